@@ -1,0 +1,364 @@
+using System;
+using Ralvidor.CommonData;
+using Ralvidor.ObsaNor;
+
+namespace Ralvidor.GARLARAView.Dashboard
+{
+  public enum CurrentValueRecalculateResult
+  {
+    None,
+    NothingChanged,
+    Updated,
+    ForcedUpdated,
+    Error
+  }
+
+  public delegate void DashBoardButtonEventHandler(object sender, DashBoardButtonEventArgs e);
+
+  public enum DashBoardChangeType
+  {
+    Selection_User_ChangedOn,
+    Selection_User_ChangedOff,
+    Selection_Internal_ChangedOn,
+    TimeLineChanged,
+    WidenessChanged,
+    ContextMenu
+  }
+
+  public delegate void DashBoardChangedEventHandler(object sender, DashBoardChangedEventArgs e);
+
+  public enum DashButtonCustomAction
+  {
+    None,
+    ScrollToBegin,
+    ScrollToEnd,
+    ScrollStop,
+    DerModeSelect,
+    UnitLeft,
+    UnitRight,
+    UnitSelect,
+    Recalculate,
+    Update
+  }
+
+  public enum DashButtonStyle
+  {
+    Standard,
+    Flat,
+    TextHighlight
+  }
+
+  /// <summary>
+  /// Values other than OK are flags and may be combined; Unknown sits apart in bit 4.
+  /// </summary>
+  public enum DashFillersState : byte
+  {
+    OK                  = 0x00,
+    FullyFrustrated     = 0x01,
+    PartiallyFrustrated = 0x02,
+    Unknown             = 0x10
+  }
+
+  public enum DashSlotArrangementAlignMode
+  {
+    None,
+    Fill,
+    Left,
+    Right,
+    Top,
+    Bottom
+  }
+
+  public enum DashSlotAutoSizeMode
+  {
+    None,
+    Height,
+    Width,
+    FixedWideness
+  }
+
+  public enum DashSlotCursorMode
+  {
+    Default,
+    BorderDetectHorizontal,
+    BorderDetectVertical,
+    Hand
+  }
+
+  public enum DashSlotFeature : uint
+  {
+    None                     = 0x00000000,
+    HotAreaBeginBorder       = 0x00000001,
+    HotAreaEndBorder         = 0x00000002,
+    HotAreaBody              = 0x00000004,
+    HotAreaBefore            = 0x00000100,
+    HotAreaAfter             = 0x00000200,
+    InternalArea             = 0x00000400,
+    /// <summary>
+    /// The low 16 bits describe positions inside the internal area and the high 16 bits the
+    /// external faces and margins, so masking one half gives the other half's features zero.
+    /// </summary>
+    InternalAreaFeatureMask  = 0x0000FFFF,
+    FaceBegin                = 0x00010000,
+    FaceEnd                  = 0x00020000,
+    MarginBegin              = 0x00100000,
+    MarginEnd                = 0x00200000,
+    MarginHighlight          = 0x00400000,
+    MarginShadow             = 0x00800000,
+    MarginFeatureMask        = 0x00F00000,
+    WholeArea                = 0x10000000,
+    ExternalAreaFeatureMask  = 0xFFFF0000
+  }
+
+  public enum DashSlotInternalAreaBorderStyle
+  {
+    None           = 0x00,
+    Single         = 0x01,
+    SunkenLength   = 0x10,
+    SunkenWideness = 0x20,
+    /// <summary>
+    /// SunkenBoth is SunkenLength and SunkenWideness combined.
+    /// </summary>
+    SunkenBoth     = 0x30
+  }
+
+  public enum DashSlotOrientation
+  {
+    Vertical,
+    Horizontal
+  }
+
+  public enum DashSlotUpdateDependentContentMode
+  {
+    None,
+    Drag,
+    Release
+  }
+
+  public enum DataEventCategory : byte
+  {
+    Unknown         = 0x00,
+    UserButton      = 0x01,
+    EventVideoAudio = 0x02,
+    EventSync       = 0x04,
+    Stim            = 0x08
+  }
+
+  public enum DataEventGraduationStyle
+  {
+    SolidTop,
+    SolidMiddle,
+    SolidBottom
+  }
+
+  public enum FeatureContext
+  {
+    LeftMouseButton,
+    RightMouseButton
+  }
+
+  public enum FillerDataDrawMode
+  {
+    Undetermined,
+    StatVerticalBar,
+    PercentHistogramm,
+    Line,
+    CoarseLine,
+    Gradient,
+    SingleLineGradient
+  }
+
+  public enum FillerRebuildReason : byte
+  {
+    None                 = 0x00,
+    ShadowRecreated      = 0x01,
+    Frustrated           = 0x02,
+    NoFillers            = 0x04,
+    VirtualSizeChanged   = 0x10,
+    VirtualOffsetChanged = 0x20,
+    FillerRequildRequest = 0x80
+  }
+
+  /// <summary>
+  /// The low nibble selects partial or whole rendering and the high nibble selects input or browse
+  /// mode; a filler declares which combinations it takes part in.
+  /// </summary>
+  public enum FillerRenderScope : byte
+  {
+    Partial         = 0x01,
+    Whole           = 0x02,
+    PartialAndWhole = Partial | Whole,
+    Input           = 0x10,
+    Browse          = 0x20,
+    BrowseAndInput  = Input | Browse,
+    /// <summary>
+    /// All bits set, so this matches any scope test.
+    /// </summary>
+    Anywhere_       = 0xFF
+  }
+
+  public enum FillerUpdateMode : uint
+  {
+    None       = 0x00,
+    Occurrence = 0x01,
+    Data       = 0x02
+  }
+
+  public enum FilletWatermarkAlign
+  {
+    Near,
+    Center,
+    Far
+  }
+
+  public interface IDataBankAccesible
+  {
+    DataBankGeneric Bank { get; set; }
+  }
+
+  public interface ITrendLink
+  {
+    TrendSlotLayout Layout { get; }
+    SlotGlobalType SlotGlobalType { get; }
+    bool ChangeScale(int GainIndex, int Dir, bool UserAction);
+  }
+
+  public enum InfoDrawMode
+  {
+    None,
+    InfoSections
+  }
+
+  public enum RulerLevelAttributes : byte
+  {
+    None         = 0x00,
+    LineEnabled  = 0x01,
+    Line2Enabled = 0x02,
+    All          = 0xFF
+  }
+
+  public enum ScaleDrawAttributes : uint
+  {
+    None                = 0x00000000,
+    DirectionUp         = 0x00000001,
+    DirectionDown       = 0x00000002,
+    SupressHighValue    = 0x00000010,
+    SupressLowValue     = 0x00000020,
+    SignPositive        = 0x00000100,
+    SignNegative        = 0x00000200,
+    SignBoth            = SignPositive | SignNegative,
+    /// <summary>
+    /// Covers both sign bits and two more, so a value with all of 0x0F00 set means the sign is
+    /// picked automatically.
+    /// </summary>
+    SignAuto            = 0x00000F00,
+    GridAlignLeft       = 0x00001000,
+    GridAlignRight      = 0x00002000,
+    GridAlignFill       = 0x00004000,
+    GridMask            = 0x0000F000,
+    ValueAlignLeft      = 0x00010000,
+    ValueAlignRight     = 0x00020000,
+    ValueAlignCenter    = 0x00040000,
+    ValueMask           = 0x000F0000,
+    IntermediateTicks   = 0x00100000,
+    LimitToTargetHeight = 0x00200000,
+    IntergersOnly       = 0x00400000,
+    Colors              = 0x00800000,
+    /// <summary>
+    /// All bits set, so every attribute, including opposing pairs, counts as present.
+    /// </summary>
+    Auto                = 0xFFFFFFFF
+  }
+
+  public enum ScaleLayoutType
+  {
+    None,
+    Levels,
+    SingleBase,
+    DoubleBase
+  }
+
+  /// <summary>
+  /// The upper bits hold the mode and the low byte (FactorMask) holds a 0 to 255 factor, as
+  /// combined by SectionDrawModeExtentions.Factor.
+  /// </summary>
+  public enum SectionDrawMode
+  {
+    None                         = 0x00000000,
+    TopLine                      = 0x00000100,
+    BottomLine                   = 0x00000200,
+    MediumLine                   = 0x00000400,
+    Solid                        = 0x00000800,
+    Transparent                  = 0x00001000,
+    Splitter                     = 0x00002000,
+    /// <summary>
+    /// The ligature values from 0x00010000 to 0x00060000 are numbered, not single bits, and must be
+    /// compared as whole values, not tested bit by bit.
+    /// </summary>
+    TopLigature                  = 0x00010000,
+    BottomLigature               = 0x00020000,
+    WideTopLigature              = 0x00030000,
+    ProbeLigature                = 0x00040000,
+    ProbeLigatureWithLine        = 0x00050000,
+    ProbeLigatureWithLineAndText = 0x00060000,
+    IntervalStart                = 0x00100000,
+    IntervalStop                 = 0x00200000,
+    ModeMask                     = 0x7FFFFF00,
+    FactorMask                   = 0x000000FF,
+    Default                      = 0x07FFFFFF
+  }
+
+  public enum SliderChangeBoundsMode
+  {
+    Unknown,
+    EntireDrag,
+    EntireJump,
+    EntireShiftToBegin,
+    EntireShiftToEnd,
+    EntirePageToBegin,
+    EntirePageToEnd,
+    EntireToBegin,
+    EntireToEnd,
+    EntirePageStretchUp,
+    EntirePageStretchDown,
+    BeginDrag,
+    EndDrag
+  }
+
+  public enum SlotAlignArea
+  {
+    None              = 0x0000,
+    InternalArea      = 0x0001,
+    VirtualDataArea   = 0x0002,
+    InternalAreaMask  = 0x00FF,
+    BeginFace         = 0x0100,
+    EndFace           = 0x0200,
+    ExternalAreaMask  = 0xFF00,
+    WholeArea         = 0xFFFF
+  }
+
+  /// <summary>
+  /// Values from 0x11 up carry the AutoButtonMask bit 0x10 and can be told apart from the custom
+  /// types by it.
+  /// </summary>
+  public enum SlotGlobalType : byte
+  {
+    None           = 0x00,
+    ScrollCustom   = 0x01,
+    ScrollMaster   = 0x02,
+    ScrollVirtual  = 0x03,
+    ButtonCustom   = 0x04,
+    ButtonSelect   = 0x05,
+    ButtonBegin    = 0x11,
+    ButtonEnd      = 0x12,
+    StretchUp      = 0x13,
+    StretchDown    = 0x14,
+    AutoButtonMask = 0x10,
+    /// <summary>
+    /// 0x0F does not collide with the numbered types and has no AutoButtonMask bit.
+    /// </summary>
+    Info           = 0x0F
+  }
+
+  public delegate bool TrendResticted(TrendKind Kind, Session session);
+}

@@ -1,0 +1,34 @@
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Xpo;
+using DevExpress.Xpo;
+using DevExpress.Xpo.Metadata;
+using DevExpress.Xpo.DB;
+using DevExpress.Utils;
+using DevExpress.ExpressApp.Editors;
+
+
+using DevExpress.Persistent.Base;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.ExpressApp.Model;
+using DevExpress.ExpressApp.Validation;
+
+
+namespace TaldaNor.Module.BusinessObjects
+{
+    /// <summary>
+    /// None is -1, so it stays outside the 0–3 range of real template kinds.
+    /// </summary>
+    public enum TemplateType
+    {
+           None = -1,
+    		[ImageName("Conclusion")]
+			Conclusion = 0,
+			[ImageName("BOReport2")]
+		    PatientDiary =1,
+			[ImageName("BOReport3")]
+		    Custom = 2,
+			[ImageName("Conclusion")]
+			BFBTemplate = 3
+    }
+}

@@ -1,0 +1,71 @@
+namespace Ralvidor.ObsaNor
+{
+    public enum LinkedContentType : short
+    {
+        None = 0x0,
+        BodyPos = 0x1,
+        PolseOxy = 0x2,
+        BiofeedbackControl = 0x10,
+        Measures = 0x100,
+        Spectrum = 0x200,
+        Topos = 0x400,
+
+
+    }
+
+    public enum InfoValuesScope : short
+    {
+        Nothing     = 0x00,
+        DC          = 0x01,
+        Impedance   = 0x02,
+        DispMsrValues = 0x04,
+        ImpedanceAvailability = 0x08,
+        BodyPos     = 0x10,
+        Pulse       = 0x20,
+        Saturation  = 0x40, 
+        BioFeedback = 0x80,
+        ElectrodeType = 0x100
+    }
+
+    public enum InfoValueDisplayMode : uint
+    {
+        None = 0,
+        /// <summary>
+        /// The top byte is the mode; for Levels the low bits pick the level, 1 to 6.
+        /// </summary>
+        Undetermined    = 0xFF000000,
+        FixedColor      = 0x01000000,
+        Levels          = 0x04000000,
+        LevelsLowest    = 0x04000001,
+        LevelsLower     = 0x04000002,
+        LevelsNormal    = 0x04000003,
+        LevelsHigher    = 0x04000004,
+        LevelsHighest   = 0x04000005,
+        LevelsCritical 	= 0x04000006
+    }
+
+    public enum ChannelInfoValueState : byte
+    {
+        Unknown = 0x00,
+        Reset = 0x01,
+        Modified = 0x02,
+        Unchanged = 0x10,
+        Invalid = 0x20,
+        OK      = 0x80,
+        /// <summary>
+        /// PendingFlags covers the low four bits (Reset, Modified); the higher bits are end states.
+        /// </summary>
+        PendingFlags = 0x0F
+    }
+
+    public enum ChannelInfoValueType : byte
+    {
+        None = 0,
+        InputMode = 0x01, BrowseMode = 0x02, BothModes = InputMode | BrowseMode,
+        /// <summary>
+        /// PrimaryValue is 0, so it cannot be tested by itself; check that the SecondaryValue bit
+        /// is clear instead.
+        /// </summary>
+        PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue
+    }
+}

@@ -1,0 +1,10 @@
+using System.Timers;
+
+
+using Ralvidor.Essentials;
+using Ralvidor.CommonData;
+
+
+namespace Ralvidor.ObsaNor.Depository
+{
+}

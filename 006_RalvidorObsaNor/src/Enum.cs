@@ -1,0 +1,51 @@
+using System.Linq;
+
+
+using Ralvidor.CommonData;
+
+namespace Ralvidor.ObsaNor
+{
+    public enum DataReadMode
+    {
+        /// <summary>
+        /// The only mode that reads the data twice.
+        /// </summary>
+        DrawDetectDirection, // two passes: recording modification detect + drawing
+        DrawForwardDirection, // single pass: drawing from beginning to end
+        DrawBackwardDirection, // single pass: drawing from end to beginning
+        ProcessForwardDirection // single pass: process from beginning to end
+    }
+
+    public enum CreateInputFlags
+    {
+        None,
+        AllowedDisabledElectrodes,
+        AllowedInvalidElectrodes
+    }
+
+    public enum InteractiveFeature : uint
+    {
+        None,
+        Data = 0x1, OverlayedData = 0x2,
+        Labels = 0x100, Probes = 0x200, Artifacts = 0x400,
+        Epoches = 0x800, Markers = 0x1000, FilterZone = 0x2000,
+        Errors = 0x4000, ExtEvents = 0x8000, ArtSwitchers = 0x10000,
+        MeasureLabels = 0x20000, Media = 0x40000, HRVPeaks = 0x80000,
+        Spikes = 0x100000, SleepStages = 0x200000, AmpTracking = 0x400000,
+        Info = 0x800000,
+        SideScroll = 0x2000000,
+
+        
+        /// <summary>
+        /// Preset masks made by OR-ing the single feature flags above.
+        /// </summary>
+        StandardVisibleSet = 0x27FBF03,
+        StandardDetectableSet = 0x25B1F00,
+        StandardEditableSet = 0x5A1F00,
+
+        /// <summary>
+        /// All sets every bit, including ones with no feature.
+        /// </summary>
+        All = 0xFFFFFFFF,
+    }
+}

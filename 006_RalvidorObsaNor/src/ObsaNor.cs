@@ -1,0 +1,185 @@
+using System.Windows;
+using Ralvidor.DeviceReceiver;
+using Ralvidor.Essentials;
+using Ralvidor.BioData;
+using Ralvidor.CommonData;
+using Ralvidor.ObsaNor.Element;
+using Ralvidor.ObsaNor.Depository;
+using Ralvidor.ObsaNor.ObjectModel;
+using Ralvidor.ObsaNor.Hierarchy;
+using Ralvidor.Win32API;
+
+namespace Ralvidor.ObsaNor
+{
+	/// <summary>Перечень состояний индикации ручной детекции событий. Against suppressed state. Repeal suppressed state.</summary>
+	public enum ProcessingSecureState
+	{
+		/// <summary>
+		/// Free is 1, not 0, so a zero value matches none of these states.
+		/// </summary>
+		Free = 1,
+		Supressed = 1 << 4,
+		Fixed = 1 << 5,
+		Transparent = 1 << 6,
+	}
+	/// <summary>Перечень режимов учета мариков времени. </summary>
+	public enum TimeAnalyseMode : byte
+	{
+		/// <summary>
+		/// Bit 1 is skipped, so Forced is 4, not 2.
+		/// </summary>
+		None = 0,
+		Break = 1 << 0,
+		Forced = 1 << 2,
+	}
+	/// <summary>Перечень режимов обращения к ячейке памяти листа регистрации результата.</summary>
+	public enum ResultStorageRecordMode
+	{
+		DoNothing = 0,
+		SwitchOff = 1 << 0,
+		MakeMirroringReady = 1 << 4,
+		MakeMirroringNotAvailable = 1 << 5,
+	}
+	/// <summary>Перечень состояний отображения сессий исследования в визуальном представлении исследуемых данных.</summary>
+	public enum SessionDisplayState
+	{
+		/// <summary>Сессия недоступна для отображения.</summary>
+		Unavailable = 0,
+		/// <summary>Сессия доступна для отображения, но в настоящее время  не отображается.</summary>
+		Hidden = 1,
+		/// <summary>Сессия отображается на экране монитора.</summary>
+		Shown = 1 << 1,
+		/// <summary>Сессия отображается на экране монитора в режиме активного управления.</summary>
+		Active = 3,
+	}
+	/// <summary>Кодификатор состояний записи значения в матрицу переменной длины.</summary>
+	public enum TimeNodeFlags : uint
+	{
+		/// <summary>
+		/// None and Unknown are both 0, so they compare equal and print under either name.
+		/// </summary>
+		None = 0,
+		Unknown = 0,
+		Key = 1 << 0,
+		MandatoryKey = 1 << 3,
+		RecStart = 1 << 4,
+		RecStop = 1 << 5,
+		/// <summary>
+		/// NotRecorded (bit 29) and Recorded (bit 28) are separate bits, so a value can hold both
+		/// or neither.
+		/// </summary>
+		NotRecorded = 1 << 29,
+		Recorded = 1 <<28,
+		Redundant = 1 << 8,
+		TestBreak = 1 << 10,
+		Interruption = 1 << 11,
+		/// <summary>
+		/// Any sets all 32 bits, so masking with it keeps every flag, including unnamed ones.
+		/// </summary>
+		Any = 0xffffffff,
+	}
+	/// <summary>Коды завершения доступа к файлу.</summary>
+	public enum GARLARAExceptionCode : uint
+	{
+		OK = 0x0,
+		/// <summary>
+		/// Every code shares the 0x20000000 prefix, and only OK is zero, so any nonzero value is a
+		/// failure.
+		/// </summary>
+		File_SignatureFail = 0x20000011,
+		File_VersionTooOldFail = 0x20000012,
+		File_VersionTooNewFail = 0x20000013,
+		File_ZeroSize = 0x20000014,
+	// Exceptions
+		File_ReadIOError = 0x20000045,
+		File_WriteIOError = 0x20000046,
+		File_ReadSharingViolation  = 0x20000048,
+		File_WriteSharingViolation  = 0x20000049,
+		File_NoFreeSpaceToCreateFile = 0x20000041,
+		File_FileNameInvalid = 0x20000025,
+		File_FileMissing = 0x20000010,
+		File_PackageCorrupted = 0x20000022,
+		File_PackageRootReadFail = 0x20000023,
+		File_PackageRootWriteFail = 0x20000024,
+		/// <summary>
+		/// 0x2000001a lies among the signature and size codes, not the I/O range.
+		/// </summary>
+		File_NoSessions = 0x2000001a,
+		File_ReadUnauthorizedAccess = 0x20000026,
+		File_ReadAccessDenied = 0x20000027,
+		File_CreateUnauthorizedAccess = 0x20000028,
+		File_CreateAccessDenied = 0x20000029,
+		File_MemoryAllocationError = 0x20000030,
+		File_ReadOutOfMemory = 0x2000003b,
+		File_WriteOutOfMemory = 0x2000003c,
+	}
+	/// <summary>Перечень возможных интерпретаций функциональной использования исследуемой сессии в процессе обработки данных, записанных при проведении обследования АД пациента.</summary>
+	public enum SessionExaminationMode : uint
+	{
+		/// <summary>
+		/// Standard is 0, so it is written as "no mode bits set", not tested with a bitwise AND.
+		/// </summary>
+		Standard = 0, // It is a starting point of test procedure of a recorded data, when there are not neither ambulant nor BFB recording mode
+		// Unify detect flag
+		Unknown = 1 << 24, // Данные не модифицируются, т.е. все детектированные маркеры времени не меняются
+
+		// Ambulant initial recorded mode
+		AmbulantRecordOn=1<<8,
+		AmbulantRecordOff=1<<9,
+		AmbulantDetect = 1 << 11,
+		/// <summary>
+		/// AmbulantMask 0xf00 covers bits 8-11, so masking picks out the ambulant field alone.
+		/// </summary>
+		AmbulantMask=0xf00,
+		// BFB initial recorded mode
+		BFBPrimary = 1 << 12,
+		BFBSecondary = 1 << 13,
+		BFBDetect = 1 << 15,
+		/// <summary>
+		/// BFBMask 0xf000 covers bits 12-15.
+		/// </summary>
+		BFBMask=0xf000,
+		// PSG initial recorded mode
+		PSGStandard = 1 << 16,
+		PSGDetect = 1 << 19,
+		/// <summary>
+		/// PSGMask 0xf0000 covers bits 16-19, and Unknown at bit 24 lies outside all three masks.
+		/// </summary>
+		PSGMask=0xf0000,
+	}
+	public enum NumericShowMode
+	{
+		Enabled = 1,
+		Disabled = 2,
+		/// <summary>
+		/// ForcedEnabled is 0x11 (17) and ForcedDisabled is 0x12 (18), so masking with ForcedMask
+		/// tells forced values from plain ones.
+		/// </summary>
+		ForcedEnabled = ForcedMask | Enabled,
+		ForcedDisabled = ForcedMask | Disabled,
+		ForcedMask = 1 << 4,
+	}
+	public enum SegmentRecordState
+	{
+		Unknown = 0,
+		Recording = 1,
+		NotRecording = 2,
+	}
+	public enum ViewDataProcessMode
+	{
+		None = 0,
+		Transcode = 1,
+		Decode = 2,
+	}
+	public enum WaterMarkDrawMode : byte
+	{
+		None = 0,
+		/// <summary>
+		/// Bit 2 is skipped, so Simulation is 8 and BandFilter is 16.
+		/// </summary>
+		Monitoring = 1 << 0,
+		CardRecordError = 1 << 1,
+		Simulation = 1 << 3,
+		BandFilter = 1 << 4,
+	}
+}

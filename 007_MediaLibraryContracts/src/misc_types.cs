@@ -1,0 +1,155 @@
+using System;
+
+namespace MediaLibraryContracts
+{
+  public interface IMediaPacketSource<out TContext> : IDataSource<MediaPacket>
+  {
+    TContext Context {get;}
+  }
+
+  public interface IMediaPacketSource : IDataSource<MediaPacket>
+  {
+    MediaPacket Context { get; }
+  }
+
+  public enum RenderMode
+  {
+    SlimDX,
+    GDIPlus
+  }
+
+  public enum ViewMode
+  {
+    Original,
+    Smooth,
+    Threshold,
+    Contour
+  }
+
+  /// <summary>
+  /// Each value is a single bit, so the types can be combined, even though the enum is not marked
+  /// [Flags].
+  /// </summary>
+  public enum MediaSourceType
+  {
+    None        = 0x00,
+    Video       = 0x01,
+    Audio       = 0x02,
+    Application = 0x04,
+  }
+
+  public enum PixelFmt
+  {
+    None,
+    Yuv420P,
+    Bgr24,
+    Rgb24,
+    Bgra32,
+    Rgba32
+  }
+
+  public enum SampleFmt
+  {
+    None,
+    Unsigned8Bit,
+    Signed16Bit,
+    Signed32Bit,
+    Float,
+    Double
+  }
+
+  /// <summary>
+  /// These codes match the Err_ entries of MediaEventCode, so a value can be cast between the two
+  /// enums. Every error code carries the 0x1000_0000 bit.
+  /// </summary>
+  public enum MediaErrorCode : int
+  {
+    None = 0,
+    FileWriter_CommonError           = 0x1000_2000,
+    FileWriter_ErrorWhileWritePacket = 0x1000_2001,
+    FileWriter_FileOpeningError      = 0x1000_2002,
+    FileWriter_NoSpaceLeftOnDevice   = 0x1000_2003,
+
+    RtspSession_CommonError      = 0x1000_3000,
+    RtspSession_RtpError         = 0x1000_3001,
+    RtspSession_SocketTimeout    = 0x1000_3002,
+    RtspSession_SocketError      = 0x1000_3003,
+    RtspSession_UnstableNetwork  = 0x1000_3003, // UDP
+
+    MediaSource_CommonError      = 0x1000_4000,
+    MediaSource_DecoderError     = 0x1000_4001,
+  }
+
+  /// <summary>
+  /// The underlying type is uint, so high-bit masks such as 0x2000_0000 stay positive. The third
+  /// hex digit groups events by source: 1 is the capture device, 2 the file writer, 3 the RTSP
+  /// session and 4 the media source.
+  /// </summary>
+  public enum MediaEventCode : uint
+  {
+    None = 0,
+
+    // must дублировать коды ошибок
+    ErrorMask = 0x1000_0000,
+
+    Err_FileWriter_Common                = 0x1000_2000,
+    Err_FileWriter_ErrorWhileWritePacket = 0x1000_2001,
+
+    Err_RtspSession_Common = 0x1000_3000,
+    Err_RtspSession_RtpError = 0x1000_3001,
+    Err_RtspSession_SocketTimeout = 0x1000_3002,
+    Err_RtspSession_SocketError = 0x1000_3003,
+
+    Err_MediaSource_Common = 0x1000_4000,
+    Err_MediaSource_DecoderError = 0x1000_4001,
+
+    // general info
+    EventMask = 0x2000_0000,
+
+    CaptureDevice_Common      = 0x2000_1000,
+    CaptureDevice_Connect     = 0x2000_1001,
+    CaptureDevice_Disconnect  = 0x2000_1002,
+    CaptureDevice_Setup       = 0x2000_1003,
+    CaptureDevice_Play        = 0x2000_1004,
+    CaptureDevice_Pause       = 0x2000_1005,
+    CaptureDevice_Stop        = 0x2000_1006,
+    CaptureDevice_RecordOn    = 0x2000_1007,
+    CaptureDevice_RecordOff   = 0x2000_1008,
+    CaptureDevice_Fail        = 0x2000_1009,
+
+    FileWriter_Common         = 0x2000_2000, 
+    FileWriter_FileOpen       = 0x2000_2001,
+    FileWriter_WriteHeader    = 0x2000_2002,
+    FileWriter_FirstTs        = 0x2000_2003,
+    FileWriter_LastTs         = 0x2000_2004,
+    FileWriter_WriteTrailer   = 0x2000_2005,
+    FileWriter_FileClose      = 0x2000_2006,
+    FileWriter_NewFile        = 0x2000_2007,
+    FileWriter_UpdateSegments = 0x2000_2008,
+    FileWriter_ErrorOccured   = 0x2000_2009,
+
+    RtspSession_Common   = 0x2000_3000,
+    RtspSession_Ready    = 0x2000_3001,
+    RtspSession_Playing  = 0x2000_3002,
+    RtspSession_Paused   = 0x2000_3003,
+    RtspSession_Closed   = 0x2000_3004,
+    RtspSession_Faulted  = 0x2000_3005,
+    RtspSession_TimeCorrecting = 0x2000_3006,
+
+    MediaSource_Common        = 0x2000_4000,
+    MediaSource_DecoderOpen   = 0x2000_4001,
+    MediaSource_DecoderClose  = 0x2000_4002,
+    MediaSource_DecoderError  = 0x2000_4003,
+
+  }
+
+  /// <summary>
+  /// The numbers are set explicitly, so values that have been stored or passed on keep their
+  /// meaning if entries are reordered.
+  /// </summary>
+  public enum MediaProcessorCommand
+  {
+    MkValidate = 0, // mkv integrity check
+    MkvMerge   = 1, 
+  }
+}

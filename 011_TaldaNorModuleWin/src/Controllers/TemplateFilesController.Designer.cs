@@ -1,0 +1,21 @@
+namespace TaldaNor.Module.Win.Controllers
+{
+    partial class TemplateFilesController
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Ralvidor.Processing
+{
+    /// <summary>
+    /// Outcome of an ICA solve; only OK means a result.
+    /// </summary>
+    enum ICA_SolveResult
+    {
+        OK,
+        Cancelled,
+        NoData,
+        InvalidData,
+        NoConverge
+    }
+}

@@ -1,0 +1,426 @@
+namespace Microsoft.Office.Interop.Word {
+    using System;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+    using System.Reflection;
+
+    // Summary: 
+    //     Specifies whether to save changes when a Microsoft.Office.Interop.Word.DocumentClass
+    //     or Microsoft.Office.Interop.Word.TemplateClass subject is closed.
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSaveOptions")]
+    public enum WdSaveOptions
+    {
+        // Summary:
+        //     Don't save pending changes.
+        wdDoNotSaveChanges = 0,
+        //
+        // Summary:
+        //     Always save pending changes without prompting the user.
+        wdSaveChanges = -1,
+        //
+        // Summary:
+        //     Prompts the user to save pending changes.
+        wdPromptToSaveChanges = -2,
+    }
+
+    // Summary: 
+    //     Specifies the part of the document or the header or footer type to target exclusively or to
+    //     include with a find-and-replace operation.
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSeekView")]
+    public enum WdSeekView
+    {
+        // Summary:
+        //     The document's main story.
+        wdSeekMainDocument = 0,
+        //
+        // Summary:
+        //     The primary header for odd pages.
+        wdSeekPrimaryHeader = 1,
+        //
+        // Summary:
+        //     The primary header for the first page.
+        wdSeekFirstPageHeader = 2,
+        //
+        // Summary:
+        //     The primary header for even pages.
+        wdSeekEvenPagesHeader = 3,
+        //
+        // Summary:
+        //     The primary footer for odd pages.
+        wdSeekPrimaryFooter = 4,
+        //
+        // Summary:
+        //     The primary footer for the first page.
+        wdSeekFirstPageFooter = 5,
+        //
+        // Summary:
+        //     The primary footer for even pages.
+        wdSeekEvenPagesFooter = 6,
+        //
+        // Summary:
+        //     The footnote part of the document.
+        wdSeekFootnotes = 7,
+        //
+        // Summary:
+        //     The endnote part of the document.
+        wdSeekEndnotes = 8,
+        //
+        // Summary:
+        //     The header for the current page.
+        wdSeekCurrentPageHeader = 9,
+        //
+        // Summary:
+        //     The footer for the current page.
+        wdSeekCurrentPageFooter = 10,
+    }
+
+    // Summary:
+    //     Specifies a unit of measure.
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdUnits")]
+    public enum WdUnits
+    {
+        // Summary:
+        //     Character.
+        wdCharacter = 1,
+        //
+        // Summary:
+        //     Word.
+        wdWord = 2,
+        //
+        // Summary:
+        //     Sentence.
+        wdSentence = 3,
+        //
+        // Summary:
+        //     Paragraph.
+        wdParagraph = 4,
+        //
+        // Summary:
+        //     Line.
+        wdLine = 5,
+        //
+        // Summary:
+        //     Story.
+        wdStory = 6,
+        //
+        // Summary:
+        //     Screen.
+        wdScreen = 7,
+        //
+        // Summary:
+        //     Section.
+        wdSection = 8,
+        //
+        // Summary:
+        //     Column.
+        wdColumn = 9,
+        //
+        // Summary:
+        //     Row.
+        wdRow = 10,
+        //
+        // Summary:
+        //     Window.
+        wdWindow = 11,
+        //
+        // Summary:
+        //     Cell.
+        wdCell = 12,
+        //
+        // Summary:
+        //     Character formatting (include font name, font size, and text attributes).
+        wdCharacterFormatting = 13,
+        //
+        // Summary:
+        //     Paragraph formatting (such as alignment, first-line indent, line and paragraph
+        //     spacing, and so on).
+        wdParagraphFormatting = 14,
+        //
+        // Summary:
+        //     Table (equivalent to pressing the ALT+5 key combination on the numeric keypad).
+        wdTable = 15,
+        //
+        // Summary:
+        //     Item.
+        wdItem = 16,
+    }
+
+    // Summary:
+    //     Specifies the view type.
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdViewType")]
+    public enum WdViewType
+    {
+        // Summary:
+        //     Normal view.
+        wdNormalView = 1,
+        //
+        // Summary:
+        //     Outline view.
+        wdOutlineView = 2,
+        //
+        // Summary:
+        //     Print layout view.
+        wdPrintView = 3,
+        //
+        // Summary:
+        //     Print preview.
+        wdPrintPreview = 4,
+        //
+        // Summary:
+        //     Master view.
+        wdMasterView = 5,
+        //
+        // Summary:
+        //     Web layout view.
+        wdWebView = 6,
+        //
+        // Summary:
+        //     Reading view.
+        wdReadingView = 7,
+        //
+        // Summary:
+        //     Conflict view.
+        wdConflictView = 8,
+    }
+
+    // Summary: 
+    //     Describes the size of a Microsoft Office Word window.
+    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdWindowState")]
+    public enum WdWindowState
+    {
+        // Summary:
+        //     Specifies the normal size for a Word window.
+        wdWindowStateNormal = 0,
+        //
+        // Summary:
+        //     Specifies a maximized Word window.
+        wdWindowStateMaximize = 1,
+        //
+        // Summary:
+        //     Specifies a minimized Word window.
+        wdWindowStateMinimize = 2,
+    }
+
+    // Summary:
+    //     Represents a window.
+    [ComImport, TypeIdentifier, Guid("00020962-0000-0000-C000-000000000046"), DefaultMember("Caption")]
+    public interface Window
+    {
+        // Summary:
+        //     Returns a Pane object representing the active pane.
+        //
+        // Returns:
+        //     A Pane object representing the active pane.
+        Pane ActivePane { [DispId(1)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Gets or sets a System.Int32 value that represents the distance between the
+        //     left edge of the window and the left edge of the main Word window.
+        //
+        // Returns:
+        //     The position of the left edge of the window.
+        int Left { [DispId(5)] get; [DispId(5)] [param: In] set; }
+        //
+        // Summary:
+        //     Gets or sets a System.Int32 value that represents the distance between the
+        //     top edge of the window and the top edge of the main Word window.
+        //
+        // Returns:
+        //     The position of the top edge of the window.
+        int Top { [DispId(6)] get; [DispId(6)] [param: In] set; }
+        //
+        // Summary:
+        //     Gets or sets a value that represents the width of the window, in points.
+        //
+        // Returns:
+        //     The width of the window.
+        int Width { [DispId(7)] get; [DispId(7)] [param: In] set; }
+        //
+        // Summary:
+        //     Gets or sets a value that represents the height of the window, in points.
+        //
+        // Returns:
+        //     The height of the window.
+        int Height { [DispId(8)] get; [DispId(8)] [param: In] set; }
+        //
+        // Summary:
+        //     Returns a System.String that represents the text that appears on a window's
+        //     title bar.
+        //
+        // Returns:
+        //     The text that appears on window's title bar.
+        string Caption { [DispId(0)] [return: MarshalAs(UnmanagedType.BStr)] get; [DispId(0)] [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+        //
+        // Summary:
+        //     Gets or sets the size of the window.
+        //
+        // Returns:
+        //     The size of the window. Can be one of the WdWindowState values.
+        WdWindowState WindowState { [DispId(11)] get; [DispId(11)] [param: In] set; }
+    }
+
+    // Summary:
+    //     Represents the Microsoft Word application.
+    [ComImport, TypeIdentifier, Guid("00020970-0000-0000-C000-000000000046"), DefaultMember("Name")]
+    public interface _Application
+    {
+        // Summary:
+        //     Returns an Application object that represents the creator of the specified
+        //     object.
+        //
+        // Returns:
+        //     An Application object that represents the creator of the specified object
+        Application Application { [DispId(1000)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Returns a Documents object that represents all the open documents.
+        //
+        // Returns:
+        //     The Documents collection.
+        Documents Documents { [DispId(6)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Returns a Document object that represents the active document. If no document
+        //     is open, an error occurs.
+        //
+        // Returns:
+        //     The active Word document.
+        //
+        // Exceptions:
+        //   System.Runtime.InteropServices.COMException:
+        //     Occurs when there is no active document.
+        Document ActiveDocument { [DispId(3)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Returns a Window object that represents the active window (the window with
+        //     the focus). If no documents are open, an error occurs.
+        //
+        // Returns:
+        //     The active window.
+        //
+        // Exceptions:
+        //   System.Runtime.InteropServices.COMException:
+        //     Occurs when there are no documents open.
+        Window ActiveWindow { [DispId(4)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Returns a Selection object that represents the selection. Only one selection
+        //     can exist at a given time in a given document, so if you have multiple windows,
+        //     the selection is shared among all of them. If there's no selection, an error
+        //     occurs.
+        //
+        // Returns:
+        //     A Selection object that represents the selection
+        //
+        // Exceptions:
+        //   System.Runtime.InteropServices.COMException:
+        //     Occurs when there are no open documents or no active view.
+        Selection Selection { [DispId(5)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     True if Microsoft Word is visible. If Microsoft Word is run starting from a
+        //     separate application, the default value is True. If the instance of Microsoft
+        //     Word is run as an Automation server, the default value is False.
+        //
+        // Returns:
+        //     True if the Word application is visible.
+        bool Visible { [DispId(23)] get; [DispId(23)] [param: In] set; }
+
+        /// <summary>
+        /// Closes the whole Word application, along with every document it has open. Once Quit
+        /// returns, calls through this reference or any object obtained from it fail with a
+        /// COMException. Each argument is an optional VARIANT passed by reference, so the caller
+        /// passes a variable, not a literal. To leave an argument out, pass a variable that holds
+        /// Type.Missing. SaveChanges takes a boxed WdSaveOptions value. wdDoNotSaveChanges throws
+        /// away unsaved edits, and wdSaveChanges writes them without asking. The DispId 1105 is
+        /// also used by _Document.Close; dispatch ids are scoped per interface, so the two do not
+        /// clash.
+        /// </summary>
+        [DispId(1105)]
+        void Quit([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveChanges, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object OriginalFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object RouteDocument);
+        //
+        // Summary:
+        //     Activates the object: a document is shown, an add-in or COM add-in is loaded, or an Automation object is marked as active, depending on the object's class.
+        [DispId(385)]
+        void Activate();
+    }
+
+    // Summary:
+    //     Represents a Microsoft Word document.
+    [ComImport, TypeIdentifier, Guid("0002096B-0000-0000-C000-000000000046"), DefaultMember("Name")]
+    public interface _Document
+    {
+        // Summary:
+        //     Returns a MailMerge object representing the mail merge for the specified document. Read-only.
+        //
+        // Returns:
+        //     A MailMerge object representing the mail merge for the specified document.
+        MailMerge MailMerge { [DispId(27)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+        //
+        // Summary:
+        //     Returns a String representing the complete target path and file name of the
+        //     document opened in Microsoft Word. Read-only.
+        //
+        // Returns:
+        //     A String representing the complete target path and file name.
+        string FullName { [DispId(29)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        //
+        // Summary:
+        //     True if the document has not been modified since the most recent save. Read/write Boolean.
+        //
+        // Returns:
+        //     True if the document has not been modified since the most recent save.
+        bool Saved { [DispId(40)] get; [DispId(40)] [param: In] set; }
+        //
+        // Summary:
+        //     Returns a Window object representing the window that displays the specified
+        //     document. Read-only.
+        //
+        // Returns:
+        //     A Window object that represents the window displaying the specified document.
+        //
+        // Exceptions:
+        //   System.Runtime.InteropServices.COMException:
+        //     Thrown when there are no document windows open.
+        Window ActiveWindow { [DispId(42)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        /// <summary>
+        /// Closes only this document, and the Word application keeps running. The arguments follow
+        /// the same by-reference VARIANT rules as Quit, with Type.Missing passed for any that are
+        /// left out. If SaveChanges is left out and Saved is false, Word prompts the user about the
+        /// pending changes. Passing wdDoNotSaveChanges, or setting Saved to true first, closes the
+        /// document without that prompt. After Close, this reference and any Window taken from
+        /// ActiveWindow can no longer be used. Save, SaveAs and Activate all need the document to
+        /// still be open, so call them before Close.
+        /// </summary>
+        [DispId(1105)]
+        void Close([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveChanges, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object OriginalFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object RouteDocument);
+        //
+        // Summary:
+        //     Saves changes to the specified document, template, mail-merge data source,
+        //     main text file, header source, query-results source, mail-merge data file,
+        //     or catalog. The document is saved to its current file with its current file
+        //     format. Attempting to save a mail-merge results document causes a run-time
+        //     error. You can save any other post-merge Microsoft Word document, including
+        //     individual mail-merge result documents that contain the results of up to 32,767
+        //     records. To save a document under a different file name or format, use Document.SaveAs.
+        [DispId(108)]
+        void Save();
+        //
+        // Summary:
+        //     Activates the object: a document is shown, an add-in or COM add-in is loaded,
+        //     or an Automation object is marked as active, depending on the object's class.
+        [DispId(113)]
+        void Activate();
+        //
+        // Summary:
+        //     Saves the document with a new name. Also saves the document in a different
+        //     format if FileFormat is specified. This method can also save catalogs, mail-merge
+        //     data sources, query results sources, header sources, data files, and main
+        //     text files. Saving a mail-merge results document, or any document associated
+        //     with such a document, causes a run-time error. 
+        [DispId(376)]
+        void SaveAs([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object FileName, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object FileFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object LockComments, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object Password, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AddToRecentFiles, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object WritePassword, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object ReadOnlyRecommended, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object EmbedTrueTypeFonts, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveNativePictureFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveFormsData, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveAsAOCELetter, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object Encoding, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object InsertLineBreaks, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AllowSubstitutions, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object LineEnding, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AddBiDiMarks);
+    }
+}

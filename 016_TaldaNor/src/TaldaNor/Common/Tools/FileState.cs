@@ -1,0 +1,13 @@
+namespace TaldaNor.Common.Tools
+{
+    public enum FileState
+    {
+        /// <summary>
+        /// None is 0, so it is the value of an unset FileState.
+        /// </summary>
+        None,
+        Open,
+        Close,
+        NotFound
+    }
+}

@@ -1,0 +1,18 @@
+using DevExpress.ExpressApp.Utils;
+
+namespace TaldaNor.Configuration {
+    public enum DBErrorCode {
+        OK = 0x00000000,
+
+        FileNotFound = 0x00000001,
+        InvalidFileFormat = 0x00000002,
+        InvalidDbFormat = 0x00000004,
+        VersionNotSupported = 0x00000008,
+        AccessDenied = 0x00000010,
+        InvalidPathOrFileName = 0x00000020,
+        SchemaCorrectionNeeded = 0x00000040,
+        VersionMismatch = 0x00000080,
+        NewDatabase = 0x00000100,
+        UnknownError = 0x00000400,
+    }
+}

@@ -1,0 +1,8 @@
+namespace Lidgren.Network
+{
+	enum MessageResendReason
+	{
+		Delay,
+		HoleInSequence
+	}
+}

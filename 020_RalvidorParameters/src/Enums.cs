@@ -1,0 +1,511 @@
+using System.Collections.Generic;
+
+namespace Ralvidor.Parameters
+{
+    public delegate List<string> GetLibraryFiles(string BasePath);
+    public delegate string GetLibraryOrderFile(string BasePath);
+
+    /// <summary>
+    /// The high 16 bits choose the action and the low 16 bits hold its parameters; mask with
+    /// ActionMask and ParametersMask.
+    /// </summary>
+    public enum AccessoryButtonAction : uint
+    {
+        None = 0,
+        LinkSwitch = 0x00080000,
+        HighGainModeSet = 0x00100000,
+        LowGainModeSet = 0x00200000,
+        ActionMask = 0xFFFF0000,
+        ParametersMask = 0x0000FFFF,
+    }
+
+    /// <summary>
+    /// These are bit flags; All = 15 also sets bit 8, which has no named flag.
+    /// </summary>
+    public enum AddItemFlags : byte
+    {
+        None = 0,
+        GenerateFileNameEnabled = 1,
+        CheckDuplicateNameEnabled = 2,
+        SortEnabled = 4,
+        All = 15,
+    }
+
+    public enum ChannelInfoPrintMode : byte
+    {
+        None = 0,
+        Name = 1,
+        Description = 2,
+        Color = 4,
+        Group = 8,
+        InfoValue = 16,
+        Full = 255,
+    }
+
+    public enum ChannelPanelPrintMode
+    {
+        None = 0,
+        Standard = 1,
+        Overlay = 2,
+    }
+
+    public enum ChartAllocationMode
+    {
+        Undetermined = 0,
+        Grid = 1,
+        Singular = 2,
+        VerticalLine = 3,
+        HorizontalLine = 4,
+    }
+
+    public enum ChartLayersMode
+    {
+        Discrete = 0,
+        Histogramm = 1,
+        Time = 2,
+        TimeTrace = 3,
+    }
+
+    public enum ChartProportionMode
+    {
+        Default = 0,
+        VerticalyExtended = 0x1000,
+        HorizontalyExtended = 0x2000,
+        Auto = 0x8000,
+    }
+
+    public enum ColorAppearancePrintMode
+    {
+        Gray = 0,
+        Color = 1,
+        ColorWithClearBackground = 2,
+    }
+
+    public enum CorrelationCalculationMode
+    {
+        FFT = 0,
+        Convolution = 1,
+    }
+
+    public enum DashboardCloneOptions : byte
+    {
+        /// <summary>
+        /// All is 255 and includes DisableCloneCalculationParameters, so All disables cloning of
+        /// calculation parameters as well.
+        /// </summary>
+        All = 255,
+        DisableCloneCalculationParameters = 1,
+    }
+
+    public enum DashboardMode : uint
+    {
+        None = 0,
+        DataPlot = 3,
+        Telescope = 4,
+        SimpleVertical = 10,
+        SimpleHorizontal = 11,
+    }
+
+    public enum DataPlotElementFontType
+    {
+        General = 0,
+        Seconds = 1,
+        PulseOxy = 2,
+    }
+
+    public enum DataPlotElementType
+    {
+        Back = 0,
+        TopArea = 1,
+        BottomArea = 2,
+        LabelDefaultBack = 3,
+        LabelDefaultText = 4,
+        TimeGrid = 5,
+        GainLines = 6,
+        ZeroLines = 7,
+        Seconds = 8,
+        WaveHighlight = 9,
+        DataEeg = 10,
+        DataPoly = 11,
+        Active = 12,
+        Drag = 13,
+        Overlay = 14,
+        StimFlash = 15,
+        StimAudio = 16,
+        Rec = 17,
+        Epoch = 18,
+        Artifact = 19,
+        Marker = 20,
+        WaterMark = 21,
+        MediaTrack1 = 22,
+        MediaTrack2 = 23,
+        AudioTrack = 24,
+        Spikes = 25,
+        UserEvent1 = 26,
+        UserEvent2 = 27,
+        UserEvent3 = 28,
+        UserEvent4 = 29,
+        UserEvent5 = 30,
+        UserEvent6 = 31,
+        UserEvent7 = 32,
+        UserEvent8 = 33,
+        EventVideo = 34,
+        EventAudio = 35,
+        EventSync = 36,
+        /// <summary>
+        /// Total is the element count (37) and must stay last and equal to the number of elements
+        /// when entries are added.
+        /// </summary>
+        Total = 37,
+    }
+
+    public enum GlobalValueProcessingMode : uint
+    {
+        None = 0,
+        Power = 1,
+        Amp = 2,
+        SqrtAmp = 3,
+        /// <summary>
+        /// The low 4 bits select the Power/Amp/SqrtAmp mode; IndZeroCross and IndExtremum are
+        /// separate flag bits above them.
+        /// </summary>
+        PoweAmpMask = 15,
+        IndZeroCross = 0x1000,
+        IndExtremum = 0x2000,
+    }
+
+    /// <summary>
+    /// The low byte sets the symmetric bit, and bits 8 to 11 choose the FastICA nonlinearity, e.g.
+    /// 0x301 is Tanh combined with Symmetric.
+    /// </summary>
+    public enum ICAMethod : uint
+    {
+        Symmetric = 1,
+        FastICACube = 0x100,
+        FastICAGauss = 0x200,
+        FastICATanh = 0x300,
+        FastICACubeSymm = 0x101,
+        FastICAGaussSymm = 0x201,
+        FastICATanhSymm = 0x301,
+        JADE = 0x1000,
+        InfoMax = 0x100000,
+    }
+
+    public enum ImpedanceCorrectionMode
+    {
+        ToZero = 0,
+        ToSingle10 = 1,
+        ToDistributed10 = 2,
+    }
+
+    public enum IndicesMode
+    {
+        ZeroCross = 0,
+        Extremums = 1,
+    }
+
+    public enum InfoDataPrintMode
+    {
+        TopAndBottom = 0,
+        LeftAndRight = 1,
+    }
+
+    public enum InputParametersSetType : uint
+    {
+        Default = 0,
+        Scenario = 0x10000,
+        AmbulatoryNew = 0x20000,
+        AmbulatoryMonitor = 0x40000,
+        BiofeedbackPrimary = 0x80000,
+        BiofeedbackSecondary = 0x100000,
+        Unknown = 0xFFFFFFFF,
+    }
+
+    public enum InteractiveItemType
+    {
+        None = 0,
+        DeviceDetectMode = 1,
+        DeviceList = 2,
+        AuxDeviceList = 3,
+        RefMode = 4,
+        OverrideRefMode = 5,
+        SamplingFrequency = 6,
+        Montage = 7,
+        CommutationProfile = 8,
+        ImpedanceThreshold = 9,
+        ImpedanceScaleName = 10,
+        HardGainEEG = 11,
+        HardGainPoly = 12,
+        HardGainRef = 13,
+        Shorting = 14,
+        Speed = 15,
+        Filters = 16,
+        Sens = 17,
+    }
+
+    public enum LayoutType
+    {
+        Unknown = 0,
+        Asquisition = 1,
+        AsquisitionAlternate = 2,
+        Process = 3,
+        View = 4,
+    }
+
+    public enum LibrarySortMode : byte
+    {
+        None = 0,
+        ByOrderFile = 1,
+        ByRating = 16,
+        ByRatingAndPriority = 32,
+    }
+
+    public enum LineWidthPrintMode
+    {
+        Thin = 0,
+        Normal = 1,
+        Wide = 2,
+        ExtraWide = 3,
+    }
+
+    public enum MapStyle
+    {
+        Simple = 0,
+        FramedHead = 1,
+        Brain = 2,
+    }
+
+    public enum MediaMarkerMode
+    {
+        AlwaysOn = 0,
+        AdjustVideo = 1,
+        AdjustEEG = 2,
+    }
+
+    public enum MethodType
+    {
+        Unknown = -1,
+        Amplitude = 0,
+        SlowWaves = 1,
+        FastWaves = 2,
+    }
+
+    public enum MouseLeftModeAction
+    {
+        SelectChannel = 0,
+        SelectRange = 1,
+        Scan = 2,
+        Pan = 3,
+    }
+
+    public enum MouseRightModeAction
+    {
+        ContextMenu = 0,
+        SelectChannel = 1,
+    }
+
+    public enum MouseWheelModeAction
+    {
+        Gain = 0,
+        Scroll = 1,
+        Select = 2,
+        Seconds = 3,
+    }
+
+    public enum NavigationBarPageType : uint
+    {
+        None = 0,
+        ScenarioMode = 1,
+        ScenarioControls = 2,
+        ScenarioEntries = 4,
+        Timer = 16,
+        FlashStimulation = 32,
+        InputControls = 128,
+        Probes = 256,
+        Labels = 512,
+        Video = 4096,
+        All = 0xFFFFFFFF,
+    }
+
+    public enum NavigationBarTimerMode : uint
+    {
+        Unknown = 0,
+        Manual = 1,
+        Probe = 2,
+    }
+
+    public enum NormalizationMode
+    {
+        Local = 0,
+        Global = 1,
+        Custom = 2,
+        None = 3,
+        Disabled = 4,
+    }
+
+    public enum PairsMode
+    {
+        None = -1,
+        Exact = 0x10000,
+        Averaged = 0x20000,
+    }
+
+    public enum PlotDataSign
+    {
+        Default = 0,
+        Positive = 1,
+        Negative = 2,
+        Both = 3,
+    }
+
+    public enum PlotFillMode
+    {
+        None = 0,
+        Solid = 1,
+        Bands = 2,
+        Vertical = 3,
+        Horizontal = 4,
+        Smart = 5,
+        Gradient = 6,
+        Transparent = 8,
+        Disabled = 9,
+    }
+
+    public enum PlotZoomMode
+    {
+        None = 0,
+        VerticalOnly = 1,
+        HorizontalOnly = 2,
+        Both = 3,
+    }
+
+    public enum ProcessingType : byte
+    {
+        None = 0,
+        Spectrum = 1,
+        Indices = 2,
+        Mapping = 3,
+        Measurement = 4,
+        Coherence = 5,
+        Correlation = 6,
+        /// <summary>
+        /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
+        /// each contain it.
+        /// </summary>
+        InstantMeasures = 17,
+        InstantMeasuresMaps = 19,
+        InstantMeasuresBFB = 31,
+        InstantMeasuresMask = 16,
+    }
+
+    public enum RangeProcessingMode : uint
+    {
+        None = 0,
+        Sum = 1,
+        Max = 2,
+        Min = 4,
+        Peak = 8,
+        Average = 16,
+        Count = 4096,
+    }
+
+    public enum RulerMode
+    {
+        None = 0,
+        Every = 1,
+        SideOnly = 2,
+    }
+
+    public enum ScrollSliderDrawMode : short
+    {
+        None = 0,
+        InnerRectangle = 1,
+        OuterRectangle = 2,
+        InnerCenterLine = 4,
+        InnerArrows = 16,
+        ResizeArrows = 32,
+        AccentedTopBottom = 128,
+        Background = 256,
+    }
+
+    public enum SectionLayoutMode
+    {
+        None = 0,
+        Top = 1,
+        Bottom = 2,
+        Left = 3,
+        Right = 4,
+    }
+
+    public enum SleepStageID
+    {
+        Unmarked = -1,
+        Wake = 1,
+        REM = 2,
+        NREM = 3,
+        NREM1 = 4,
+        NREM2 = 5,
+        NREM3 = 6,
+        Active = 16,
+        Quiet = 17,
+        Unscoreable = 18,
+        Indetermined = 19,
+        Unsure = 20,
+    }
+
+    public enum StandardPathID
+    {
+        None = 0,
+        Data = 1,
+        Montages = 2,
+        AverageMatrixes = 3,
+        Occurrences = 4,
+        GradientScales = 5,
+        Firs = 6,
+        Bands = 7,
+        PhotoStimulations = 8,
+        PhonoStimulations = 9,
+        ConclusionTemplates = 10,
+        PlugIns = 11,
+        Pairs = 12,
+        ERP = 13,
+        Blanks = 14,
+        Scenario = 15,
+        SleepStages = 16,
+        TrendDescriptions = 17,
+        TrendSets = 18,
+        CommutationProfiles = 19,
+        Layouts = 20,
+        BioProtocols = 21,
+        DashboardLayouts = 22,
+        BFBPresenters = 23,
+        Media = 24,
+        Downloads = 25,
+        PlayLists = 26,
+        /// <summary>
+        /// Total counts the path IDs including None, and can serve as an array size.
+        /// </summary>
+        Total = 27,
+    }
+
+    /// <summary>
+    /// The low 16 bits (SubdivMask) hold the subdivision and bit 16 marks Fixed. Flexible and None
+    /// are both 0, so the two names cannot be told apart.
+    /// </summary>
+    public enum TimeGridMode
+    {
+        Flexible = 0,
+        Fixed = 0x10000,
+        SubdivMask = 0xFFFF,
+        None = 0,
+        FlexibleSecond = 1,
+        FlexibleMilliseconds = 5,
+        FixedSecond = 0x10003,
+    }
+
+    public enum VerticalUnitsControlMode
+    {
+        Factor = 0,
+        UpperAndLower = 1,
+    }
+}

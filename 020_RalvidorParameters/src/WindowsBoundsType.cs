@@ -1,0 +1,39 @@
+using Ralvidor.Essentials;
+using Ralvidor.CommonData;
+
+namespace Ralvidor.Parameters
+{
+	/// <summary>
+	/// Values are implicit and sequential, so inserting or reordering members renumbers every
+	/// member after the change.
+	/// </summary>
+	public enum WindowsBoundsType
+	{
+		/// <summary>
+		/// First member is zero, so an unset or default value reads as Unknown.
+		/// </summary>
+		Unknown,
+		NewCaseDlg,
+		ComputeWizardDlg,
+		ExportWizardDlg,
+		PublishParamDlg,
+		PrintDlg,
+		TimeDlg,
+		PlayListAudio,
+		PlayListPictures,
+		ImpedanceWizardDlg,
+		InfoWizardDlg,
+		AmbulatoryWizardDlg,
+		BiofeedbackWizardDlg,
+		//---- bio-feedback --------
+		BiofeedbackScenarioDlg,
+		BFB_MediaSettingsDlg,
+		BFB_ScreenFadeSettingsDlg,
+		BFB_GameSettingsDlg,
+		BFB_VideoSettingsDlg,
+		BFB_RestSettingsDlg,
+
+		DocForm,
+		AppOptionsDlg,
+	}
+}

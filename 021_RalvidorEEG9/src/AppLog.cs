@@ -1,0 +1,149 @@
+#region Using Directives
+
+using System.IO;
+using System.IO.Compression;
+using System.Net.NetworkInformation;
+using System.Resources;
+using System.Runtime.CompilerServices;
+using System.Runtime.ConstrainedExecution;
+using System.Security;
+using System.Windows.Forms;
+using System.Windows.Threading;
+
+using Microsoft.Win32;
+
+using Dicom;
+using Dicom.Media;
+using Dicom.IO;
+using Dicom.IO.Writer;
+
+using Ralvidor;
+using Ralvidor.Common;
+using Ralvidor.Essentials;
+using Ralvidor.GARLARA;
+using Ralvidor.Parameters;
+using Ralvidor.Parameters.Converters;
+using Ralvidor.Win32API;
+using Ralvidor.Dicom;
+
+using Elegant.Ui;
+
+using MediaLibraryContracts;
+using Ralvidor.GARLARAPlus.AI;
+using Ralvidor.GARLARAPlus.AIAgents;
+using Ralvidor.Setup.Headwear;
+using Ralvidor.SharedTypes;
+using Ralvidor.EEG9.AutoSleepStaging;
+#endregion
+
+namespace Ralvidor.EEG9
+{
+    public enum BandGridError : uint
+    {
+        /// <summary>
+        /// Bit flags; a band can carry several errors at once, e.g. 0x0301 means no name plus
+        /// duplicate name and range.
+        /// </summary>
+        None = 0x00000000,                                                           // "-"
+        NameNotSet = 0x00000001,                                    // "Имя диапазона не указано"
+        InvalidRange = 0x00000002,                                  // "Некорректный интервал"
+        DuplicateName = 0x00000100,                                 // "Дублирующееся имя диапазона"
+        DuplicateRange = 0x00000200,                                // "Дублирующийся интервал"
+        NoFormula = 0x1000,                                         // "Для интервала не указаны формулы"
+        NoEnabledFormula = 0x2000,                                  // "Для интервала отсутствуют активные формулы"
+        ContainsFormula = 0x8000,                                   // "Для интервала присутствует сообщение об ошибке в формуле: *Ошибка"
+    }
+    public enum DeviceSelectorCommand
+    {
+        None = 0,
+        Add,
+        Identify,
+        Remove,
+        RemoveAll,
+        Settings
+    }
+    #region Algorhytm Descriptors
+
+    public enum EnumerateFlags
+    {
+        None = 0x00,
+
+        VendorUserSwitch = 0x01,
+        ProtocolUserSwitch = 0x02,
+
+        EnumerateRequest = 0x08,
+
+        Primary = 0x10,
+        Companions = 0x20,
+    }
+
+    #endregion
+
+    #region Document Descriptors
+    public enum FilterGraphControlMode
+    {
+        Amp,
+        Imp,
+    }
+    public enum AddressDialogOptions
+    {
+        None = 0x0,
+
+        WifiSettingsVisible = 0x1,
+        CredentialsVisible = 0x2,
+        IPSettingsVisible = 0x4,
+
+        WifiSettingsEnabled = 0x10,
+        CredentialsEnabled = 0x20,
+        IPSettingsEnabled = 0x40,
+    }
+
+    #endregion
+
+    #region Other
+
+    public enum NameAlignMode
+    {
+        None = 0x00000000,              // По левой границе
+
+        Detect      = 0x00000001,
+        Default     = 0x00000002,
+        Upper       = 0x00001000,
+        Lower       = 0x00002000,
+        Left        = 0x00004000,
+        Right       = 0x00008000,
+
+        SideAuto_LeftOrRight    = 0x00010000,
+        SideAuto_RightOrLeft    = 0x00020000,
+
+        SideAuto_LeftOrLower    = 0x00040000,
+        SideAuto_RightOrLower   = 0x00080000,
+
+        SideAutoChecker1        = 0x00100000,
+        SideAutoChecker2        = 0x00200000,
+        /// <summary>
+        /// SideAutoMinMax has the same value as SideAutoChecker2, so the two cannot be told apart.
+        /// </summary>
+        SideAutoMinMax          = 0x00200000,
+    }
+    public enum PrintResult
+    {
+        Unknown = 0x00,    // There was a problem initializing the PrintDocument and the callback 
+        // was not called
+        Complete,           // The Send operation finished successfully.  
+        MorePagesRequired,  // The Send operation succeeded, but PrintDocument has more pages. The
+        // application should return TRUE and call StartDoc
+        Cancelled           // The print operation was cancelled.
+    }
+    internal enum LicenseMode
+    {
+        None,
+        Code,
+        File,
+    }
+    /// <summary>
+    /// Predicate that decides whether a given name may be used.
+    /// </summary>
+    public delegate bool IsNameAllowed(string name);
+    #endregion
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Ralvidor.EEG9.Properties;
+
+
+namespace Ralvidor.EEG9
+{
+    public class ErrorProviderController
+    {
+        public ErrorProviderController()
+        {
+        }
+
+        private string m_ErrorTip;
+
+        private ErrorProvider ErrorProvider = new ErrorProvider();
+
+        public static Int32 InfoSize
+        {
+            get { return 20; }
+        }
+
+        /// <summary>
+        /// Must be called before SetError or ClearError, which both act on the control stored here.
+        /// </summary>
+        public void TuneToControl(Control ctrl)
+        {
+            ServicedControl = ctrl;
+            ErrorProvider.Icon = Icon.FromHandle(Resources.Sign_Warning.GetHicon());
+            ErrorProvider.SetIconAlignment(ctrl, ErrorIconAlignment.MiddleRight);
+            ErrorProvider.SetIconPadding(ctrl, 2);
+            ErrorProvider.BlinkRate = 500;
+            ErrorProvider.BlinkStyle = ErrorBlinkStyle.AlwaysBlink;
+            IsError = false;
+        }
+
+        public string ErrorTip
+        {
+            get { return m_ErrorTip; }
+            set
+            {
+                m_ErrorTip = value;
+
+                // A new tip is pushed to the provider only while an error is shown, so setting it
+                // never raises an error by itself.
+                if (IsError)
+                {
+                    SetError();
+                }
+            }
+        }
+
+        public Control ServicedControl { get; private set; }
+
+        public bool IsError { get; private set; }
+
+        public void SetError()
+        {
+            IsError = true;
+            // ErrorProvider only shows its icon when the error text is non-empty, so an empty or
+            // null tip becomes a single space to keep the icon visible.
+            string tip = ErrorTip != null && (ErrorTip.Length > 0) ? ErrorTip : " ";
+            ErrorProvider.SetError(ServicedControl, tip);
+        }
+
+        public void ClearError()
+        {
+            // IsError stays true here, so a later ErrorTip change shows the error again.
+            ErrorProvider.SetError(ServicedControl, string.Empty);
+        }
+    }
+}

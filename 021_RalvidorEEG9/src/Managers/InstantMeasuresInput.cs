@@ -1,0 +1,20 @@
+using System.Timers;
+
+using Ralvidor.EEG9.Devices;
+using Ralvidor.EEG9.Hardware;
+using Ralvidor.CommonData.IP;
+using Ralvidor.CommonData;
+
+namespace Ralvidor.EEG9.Managers {
+    public delegate void InstantMeasuresInputEventHandler(object sender, InstantMeasuresInputEventArgsEx e);
+
+    /// <summary>
+    /// Unchanged leaves the current state as it is, so a caller can switch one state without
+    /// touching others.
+    /// </summary>
+    public enum StateSwitchMode {
+        On,
+        Off,
+        Unchanged
+    }
+}

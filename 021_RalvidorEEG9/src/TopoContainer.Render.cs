@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+using Ralvidor.CommonData;
+using Ralvidor.Converters;
+using Ralvidor.Essentials;
+using Ralvidor.HAL;
+using Ralvidor.GARLARA;
+using Ralvidor.Parameters;
+using Ralvidor.Processing;
+
+
+namespace Ralvidor.EEG9
+{
+   internal partial class TopoContainer : GraphicProcessingContainer
+    {
+
+    }
+}

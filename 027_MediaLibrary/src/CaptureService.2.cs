@@ -1,0 +1,42 @@
+using System;
+using MediaLibraryContracts;
+using System.ServiceModel.Discovery;
+using MediaLibrary.Common;
+using NLog;
+using SlimDX.Multimedia;
+using System.Dynamic;
+using System.Windows.Forms;
+using DxRender;
+
+using System.Runtime.InteropServices.ComTypes;
+using DirectShowLib;
+
+namespace MediaLibrary
+{
+    public interface ICaptureService
+    {
+        IVideoPlayer CreateVideoPlayer(string fileName, IntPtr handle,
+            EventHandler<MediaPlayerProgressEventArgs> onMove, object sync);
+
+        DiscoveryInfo[] FindDevicesInfo();
+
+        ICaptureDevice GetCaptureDevice(DiscoveryInfo info, string user, string pass, CameraParameters param);
+
+        IDisposable[] JoinSink(ICaptureDevice device, IntPtr handle, bool detectBlink = false,
+            ViewMode viewMode = ViewMode.Original, Action<DateTime> onBlink = null);
+
+        void AnalizeFile(FileAnalizeTuple[] fileNames, long masterSamplingFrequency, Action<long, int> tolalMs, Action<long> onBlink, Action onEnd);
+    }
+    public delegate void RawFrameReceivedHandler(IntPtr Ptr, int Size, bool KeyFlag, long Timestamp, DateTime time);
+    /// <summary>
+    /// Shares its name with DxRender.IFrameSource. Files that import both namespaces, as this one
+    /// does, must qualify the name to avoid an ambiguous reference.
+    /// </summary>
+    public interface IFrameSource
+    {
+        void Start();
+        void Setup();
+        void Stop();
+        event RawFrameReceivedHandler  RawFrameReceived;
+    }
+}

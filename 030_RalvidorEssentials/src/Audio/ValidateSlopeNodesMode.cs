@@ -1,0 +1,7 @@
+namespace Ralvidor.Essentials.Audio {
+	/// <summary>
+	/// AdjustLeft is zero and the default.
+	/// </summary>
+	public enum ValidateSlopeNodesMode { AdjustLeft, AdjustRight, AdjustBoth };
+
+}

@@ -1,0 +1,7 @@
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// DoesNotMatter is zero; UserAction covers the three user bits 0x2, 0x4 and 0x8.
+	/// </summary>
+	public enum EnumOptions : byte { DoesNotMatter, Init = 0x0010, UserVendorGallerySelection = 0x0002, UserProtocolGallerySelection = 0x0004, UserScanButtonClick = 0x8,  UserAction = 0x0f, ForcedLongDetected = 0x40, Internal = 0x80 };
+
+}

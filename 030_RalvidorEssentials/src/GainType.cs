@@ -1,0 +1,6 @@
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// Default is zero; BIO and REF follow as 1 and 2.
+	/// </summary>
+	public enum GainType { Default, BIO, REF };
+}

@@ -1,0 +1,7 @@
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// INVALID and ANY share zero; FLASH and AUDIO both contain the ANY_STIMULATOR bit 0x10000000.
+	/// </summary>
+	public enum HardwareClassID { INVALID = 0, ANY = 0, EEG = 0x00000001, BIOFB = 0x00000002, PULSE = 0x00000040, POLY = 0x80, SEMIMASTER_DEVICE_MASK = 0x000000F0, EMITTER_MASK = 0xFF, FLASH = 0x30010000, AUDIO = 0x10100000, SENSOR = 0x10800000, ANY_STIMULATOR = 0x10000000, STIMULATOR_LIGHT_MASK = 0x20000000 };
+
+}

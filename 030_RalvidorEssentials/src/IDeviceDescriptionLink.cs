@@ -1,0 +1,24 @@
+using System;
+
+
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// Describes a detected device; IsEquivalent can optionally compare resources too, and
+	/// CloneObject returns an untyped copy.
+	/// </summary>
+	public interface IDeviceDescriptionLink {
+		String GetTitle(Boolean AddressEnabled);
+		String GetCategoryID();
+		DeviceDetectBundle GetDeviceDetectBundle();
+		HardwareClassID GetHardwareClassID();
+		Object GetThumbnail();
+		DeviceState GetState();
+		void SetState(DeviceState state);
+		Boolean IsEquivalent(IDeviceDescriptionLink OtherDev, Boolean CompareResourcesEnabled);
+		DeviceDescriptionLinkFlags Flags { get; set; }
+		String SignalStrength { get; set; }
+
+		Object CloneObject();
+	}
+
+}

@@ -1,0 +1,8 @@
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// FatalMask 0x03 covers only the ElectrodeType and SamplingFrequency bits, not TestSignal or
+	/// Master.
+	/// </summary>
+	public enum ImpedanceRestrictionCode : byte { None = 0x00, ElectrodeType = 0x01, SamplingFrequency = 0x02, TestSignal = 0x04, Master = 0x08, FatalMask = 0x03 };
+
+}

@@ -1,0 +1,16 @@
+using System;
+
+
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// Empty is 0xff, the top byte value, apart from the small codes.
+	/// </summary>
+	public enum InfoChannelElementType : Byte {
+		Undetermined = 0x00
+		,Impedance = 0x01
+		,DC = 0x02
+		,Battery = 0x03
+		,Empty = 0xff
+	};
+
+}

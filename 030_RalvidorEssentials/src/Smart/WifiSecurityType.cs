@@ -1,0 +1,20 @@
+namespace Ralvidor.Essentials.Smart
+{
+    /// <summary>Wi-Fi security type</summary>
+    public enum WifiSecurityType
+    {
+        /// <summary>Unkown</summary>
+        UNKNOWN = 0,
+        /// <summary>No password</summary>
+        OPEN = 1,
+        /// <summary>WEP security</summary>
+        WEP = 2,
+        /// <summary>WPA1 security</summary>
+        WPA1 = 3,
+        /// <summary>Mixed WPA1+WPA2 security</summary>
+        WPA1_WPA2 = 4,
+        /// <summary>WPA2 security</summary>
+        WPA2 = 5,
+    }
+
+}

@@ -1,0 +1,16 @@
+using System;
+
+
+namespace Ralvidor.Essentials {
+	/// <summary>
+	/// Off is zero and the default.
+	/// </summary>
+	public enum StimMode
+{
+	Off = 0,
+	Periodic = 1,
+	Double = 2,
+	Single = 3
+}
+
+}
