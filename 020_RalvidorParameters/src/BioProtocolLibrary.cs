@@ -41,7 +41,7 @@ namespace Ralvidor.Parameters
             if (this.itemlist.Count == 0)
             {
                 // программная инициализация протокола
-                GetServiceItem(BioProtocolAlpha);
+                GetServiceItem(BioProtocolAlpha, true, true, true);
             }
 
             SortItems(sortMode: SortMode);

@@ -256,8 +256,11 @@ namespace Ralvidor.Parameters
     {
         None = 0,
         ByOrderFile = 1,
+        ByDate = 2,
+        ByName = 4,
         ByRating = 16,
         ByRatingAndPriority = 32,
+        UserDefined = ByOrderFile,
     }
 
     public enum LineWidthPrintMode

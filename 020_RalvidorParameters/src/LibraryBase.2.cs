@@ -180,7 +180,7 @@ namespace Ralvidor.Parameters
 			item.Version = Version;
 
 			////
-			if ((Flags & AddItemFlags.ValidateUniqueName) > 0)
+			if ((Flags & AddItemFlags.CheckDuplicateNameEnabled) > 0)
 			{
 				// Name uniqueness is enforced only when both the flag is set and duplicates are
 				// disallowed.
@@ -194,7 +194,7 @@ namespace Ralvidor.Parameters
 
 			////
 			//// Synchronize library version tag and file name if applicable
-			if ((Flags & AddItemFlags.NameSyncEnabled) > 0)
+			if ((Flags & AddItemFlags.GenerateFileNameEnabled) > 0)
 			{
 				CheckFileName(item, item.BaseLibraryPath);
 			}
@@ -1484,7 +1484,7 @@ namespace Ralvidor.Parameters
 		{
 			////
 			//// Re-order before anything else to prepare files
-			if (Initial && ((SortMode & LibrarySortMode.UseOrderFile) > 0))
+			if (Initial && ((SortMode & LibrarySortMode.ByOrderFile) > 0))
 			{
 				if (OrderFileEnabled)
 				{
@@ -1740,7 +1740,7 @@ namespace Ralvidor.Parameters
 			////
 			//// Sort via sorting method defined by application factory mode 
 			//// Otherwis use rating
-			if ((SortMode & LibrarySortMode.UsePriorityTag) > 0)
+			if ((SortMode & LibrarySortMode.ByRatingAndPriority) > 0)
 			{
 				itemlist.Sort(SortByRatingAndPriority);
 			}

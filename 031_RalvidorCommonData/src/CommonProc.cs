@@ -1,0 +1,131 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Security.Cryptography;
+using System.Threading;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Small shared helpers: paths, files, clamping and hex conversions.
+    /// </summary>
+    public static class CommonProc
+    {
+        public static string IncludeSeparator(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return path;
+            char last = path[path.Length - 1];
+            if (last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar || last == '\\') return path;
+            return path + Path.DirectorySeparatorChar;
+        }
+
+        /// <summary>Folder part of a path; with ExcludeSeparator the trailing separator is dropped.</summary>
+        public static string ExtractPath(string path, bool ExcludeSeparator)
+        {
+            if (string.IsNullOrEmpty(path)) return path;
+            string dir = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
+            if (dir == null) return path;
+            return ExcludeSeparator ? dir : IncludeSeparator(dir);
+        }
+
+        /// <summary>True when the folder exists (after creating it if Create is set).</summary>
+        public static bool CheckPath(string path, bool Create)
+        {
+            if (string.IsNullOrEmpty(path)) return false;
+            try
+            {
+                if (!Directory.Exists(path) && Create) Directory.CreateDirectory(path);
+                return Directory.Exists(path);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>Deletes a file, retrying until TimeoutMs has passed; Silent swallows the last failure.</summary>
+        public static bool RemoveFile(string FileName, int TimeoutMs, bool Silent)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(TimeoutMs);
+            while (true)
+            {
+                try
+                {
+                    if (File.Exists(FileName)) File.Delete(FileName);
+                    return true;
+                }
+                catch (Exception)
+                {
+                    if (DateTime.Now >= end)
+                    {
+                        if (Silent) return false;
+                        throw;
+                    }
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        public static byte[] GetMd5AsBinary(string FileName)
+        {
+            try
+            {
+                using (var md5 = MD5.Create())
+                using (var stream = File.OpenRead(FileName))
+                    return md5.ComputeHash(stream);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>A name of a file not yet present in Path: Prefix, a unique part, Extention.</summary>
+        public static string GenerateTemporaryFileName(string path, string Prefix, string Extention, bool PathIncluded)
+        {
+            string dir = IncludeSeparator(path ?? "");
+            string name;
+            do
+            {
+                name = Prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + Extention;
+            }
+            while (File.Exists(dir + name));
+            return PathIncluded ? dir + name : name;
+        }
+
+        public static string GenerateTemporaryFileName(string path, string Extention, bool PathIncluded)
+        {
+            return GenerateTemporaryFileName(path, "", Extention, PathIncluded);
+        }
+
+        public static void Ensure<T>(ref T value, T min, T max) where T : IComparable<T>
+        {
+            if (value.CompareTo(min) < 0) value = min;
+            if (value.CompareTo(max) > 0) value = max;
+        }
+
+        public static long FloorDown(double value)
+        {
+            return (long)Math.Floor(value);
+        }
+
+        public static bool AlmostEqual(double a, double b, double epsilon)
+        {
+            return Math.Abs(a - b) <= epsilon;
+        }
+
+        public static string DWORDToStr(uint value, int Base)
+        {
+            return Base == 16 ? value.ToString("X8") : value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        public static uint StrToDWORD(string value, int Base)
+        {
+            uint result;
+            if (string.IsNullOrEmpty(value)) return 0;
+            if (Base == 16)
+                return uint.TryParse(value, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out result) ? result : 0;
+            return uint.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : 0;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Ralvidor.CommonData
+{
+    public enum LibraryItemParameterType
+    {
+        Name = 0,
+        FileName = 1,
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// What a library keeps of each item: display name, file name, thumbnail, order and state.
+    /// </summary>
+    [Serializable]
+    public class LibraryItemParameters : ICloneable
+    {
+        [XmlAttribute]
+        public string Name;
+
+        [XmlAttribute]
+        public string CompactFileName;
+
+        [XmlAttribute]
+        public string Thumbnail;
+
+        /// <summary>Service items carry an identifier; user items leave it empty.</summary>
+        [XmlAttribute]
+        public string ServiceID;
+
+        [XmlAttribute]
+        public int Rating;
+
+        [XmlAttribute]
+        public int Priority;
+
+        [XmlAttribute]
+        public int UseCounter;
+
+        public ShortCutStruct ShortCut;
+
+        /// <summary>The rating as loaded; -1 until the item was read or written once.</summary>
+        [XmlIgnore]
+        public int OriginalRating = -1;
+
+        [XmlIgnore]
+        public LibraryItemStatus Status = LibraryItemStatus.UnChanged;
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+    }
+}
