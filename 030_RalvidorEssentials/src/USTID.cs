@@ -19,6 +19,8 @@ namespace Ralvidor.Essentials {
 		,EEG_ExtC = 268435456 + 32 + 256
 		,EEG_HiC = 268435456 + 64 + 256
 
+		,EEGSub_BaseGroup = EEGBase | EEGBaseC | EEGBaseZ_C
+
 		,EEGSphereInner = 0x10000000
 		,EEGSphereOuter = 0x20000000
 		,EEGMask = 0xF0000FFF

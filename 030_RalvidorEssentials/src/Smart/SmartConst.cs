@@ -25,6 +25,10 @@ namespace Ralvidor.Essentials.Smart
         //  признак начала сервисных данных (импеданс или события)
         public const Byte SERVICE_DATA_MARKER = 0xA5;
 
+        // размеры полей DWORD и WORD в структурах пакетов
+        public const Int32 DwordSize = 4;
+        public const Int32 WordSize = 2;
+
         // размер заголовка пакета формата Smart
         public const Int32 PacketHeaderLength = 4;
 

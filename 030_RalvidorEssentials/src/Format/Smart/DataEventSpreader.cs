@@ -1,7 +1,4 @@
-using Ralvidor.Essentials.Device;
-using Ralvidor.Essentials.Sensors;
 using Ralvidor.Essentials.Smart;
-using Ralvidor.Essentials.Utils;
 using System.Collections.Generic;
 
 namespace Ralvidor.Essentials.Format.Smart

@@ -1,0 +1,19 @@
+using System;
+
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// Electrode placement system of a commutation: the base system in the low byte, Outers adds
+    /// the outer electrodes.
+    /// </summary>
+    [Flags]
+    public enum CommutationElectrodeSystem
+    {
+        None = 0,
+        Base_10_20 = 1,
+        Base_10_10 = 2,
+        Base_10_5 = 3,
+        SystemMask = 0xFF,
+        Outers = 0x100
+    }
+}

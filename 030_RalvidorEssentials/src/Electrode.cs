@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// An electrode of a commutation: the logical UID it is shown as, the physical input
+    /// (PhysicalUID) of the recording device DeviceIndex it is wired to, its name, state and
+    /// position on the head.
+    /// </summary>
+    [Serializable]
+    public class Electrode : ICloneable
+    {
+        public UID LogicalUID { get; set; }
+        public UID PhysicalUID { get; set; }
+        public int DeviceIndex { get; set; }
+        public string Name { get; set; }
+        public ElectrodeState State { get; set; }
+        public string GroupID { get; set; }
+        public Coordinate Coords { get; set; }
+
+        /// <summary>
+        /// The defaults of the UID: wired to the input of the same UID, enabled, with the default
+        /// name and position; no position when the UID has none.
+        /// </summary>
+        public Electrode(UID LogicalUID)
+            : this(LogicalUID, LogicalUID, 0, null, ElectrodeState.Enabled, null)
+        {
+        }
+
+        /// <summary>
+        /// A null Name gives the default UID name.
+        /// </summary>
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, string GroupID = null)
+        {
+            this.LogicalUID = LogicalUID;
+            this.PhysicalUID = PhysicalUID;
+            this.DeviceIndex = DeviceIndex;
+            this.Name = Name ?? UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
+            this.State = State;
+            this.GroupID = GroupID;
+            float phi = UIDDefaultsEx.GetPhi(LogicalUID), theta = UIDDefaultsEx.GetTheta(LogicalUID);
+            if (phi >= 0 && theta >= 0) Coords = new Coordinate(phi, theta);
+        }
+
+        /// <summary>
+        /// Phi and Theta of -1 keep the default position.
+        /// </summary>
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, float Phi, float Theta)
+            : this(LogicalUID, PhysicalUID, DeviceIndex, Name, State)
+        {
+            if (Phi >= 0 && Theta >= 0) Coords = new Coordinate(Phi, Theta);
+        }
+
+        public object Clone()
+        {
+            Electrode ret = (Electrode)MemberwiseClone();
+            if (Coords != null) ret.Coords = (Coordinate)Coords.Clone();
+            return ret;
+        }
+
+        /// <summary>
+        /// The first electrode shown as uid. When there is none, CreateDefault gives a new
+        /// electrode with the defaults of uid, otherwise null.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForLogical(List<Electrode> Electrodes, UID uid, bool CreateDefault)
+        {
+            if (Electrodes != null)
+            {
+                foreach (Electrode el in Electrodes)
+                {
+                    if (el != null && el.LogicalUID == uid) return el;
+                }
+            }
+            return CreateDefault ? new Electrode(uid) : null;
+        }
+
+        /// <summary>
+        /// The first electrode wired to input uid of device DeviceIndex. When there is none,
+        /// CreateDefault gives a new electrode with the defaults of uid, otherwise null.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault)
+        {
+            if (Electrodes != null)
+            {
+                foreach (Electrode el in Electrodes)
+                {
+                    if (el != null && el.PhysicalUID == uid && el.DeviceIndex == DeviceIndex) return el;
+                }
+            }
+            if (!CreateDefault) return null;
+            Electrode ret = new Electrode(uid);
+            ret.DeviceIndex = DeviceIndex;
+            return ret;
+        }
+
+        public override string ToString()
+        {
+            return LogicalUID + "(" + PhysicalUID + ") " + Name + " " + State;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// A filter setting: cut or notch frequency in Hz, notch width and flags (order, origin).
+    /// Two settings are equal when all three are.
+    /// </summary>
+    [Serializable]
+    public struct SoftFilter
+    {
+        public double Freq;
+        public double Delta;
+        public FilterFlags Flags;
+
+        public SoftFilter(double Freq, double Delta = 0, FilterFlags Flags = FilterFlags.Order_Default)
+        {
+            this.Freq = Freq;
+            this.Delta = Delta;
+            this.Flags = Flags;
+        }
+
+        public static bool operator ==(SoftFilter a, SoftFilter b)
+        {
+            return a.Freq == b.Freq && a.Delta == b.Delta && a.Flags == b.Flags;
+        }
+
+        public static bool operator !=(SoftFilter a, SoftFilter b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is SoftFilter && this == (SoftFilter)obj;
+        }
+
+        public override int GetHashCode()
+        {
+            return Freq.GetHashCode() ^ Delta.GetHashCode() ^ (int)Flags;
+        }
+
+        public override string ToString()
+        {
+            return Delta != 0 ? Freq + "±" + Delta : Freq.ToString();
+        }
+    }
+}
