@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 
-using Ralvidor.Parameters.Toolkit;
 
 namespace Ralvidor.Parameters
 {

@@ -1,7 +1,6 @@
 namespace Ralvidor.Parameters
 {
     using Ralvidor.CommonData;
-    using Ralvidor.CommonData.Appearance;
     using System.Xml.Serialization;
 
     /// <summary>

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 
-using Ralvidor.Parameters.Toolkit;
 
 #endregion
 

@@ -104,9 +104,9 @@ namespace Ralvidor.CommonData
             if (value.CompareTo(max) > 0) value = max;
         }
 
-        public static long FloorDown(double value)
+        public static int FloorDown(double value)
         {
-            return (long)Math.Floor(value);
+            return (int)Math.Floor(value);
         }
 
         public static bool AlmostEqual(double a, double b, double epsilon)

@@ -1,0 +1,13 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Short texts shared by the user interface.
+    /// </summary>
+    public static class CommonStrings
+    {
+        public static string Herz
+        {
+            get { return "Hz"; }
+        }
+    }
+}
