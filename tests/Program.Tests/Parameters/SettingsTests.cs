@@ -1,0 +1,44 @@
+using System.IO;
+using Ralvidor.CommonData;
+using Ralvidor.CommonData.XmlSerialization;
+using Ralvidor.Parameters;
+using Xunit;
+
+namespace Program.Tests.Parameters
+{
+  public class SettingsTests
+  {
+    // The job: a settings object written to XML by the serializer service reads back equal.
+    [Fact]
+    public void SettingsReadBackEqualFromXml()
+    {
+      var spectrum = new SpectrumCalcParameters();
+      spectrum.SetDefaults();
+      spectrum.WindowType = FFTWindowType.Hann;
+      spectrum.WindowWidthIndex = 3;
+
+      string xml = XmlSerializerService.SerializeObject(spectrum);
+      var read = (SpectrumCalcParameters)XmlSerializerService.GetXmlSerializer<SpectrumCalcParameters>().Deserialize(new StringReader(xml));
+
+      Assert.True(spectrum.SignificallyEqual(read));
+      Assert.Equal(FFTWindowType.Hann, read.WindowType);
+      Assert.Equal(3, read.WindowWidthIndex);
+    }
+
+    // Validate pulls a value back into its range; SetDefaults restores the defaults.
+    [Fact]
+    public void ValidateRepairsAnOutOfRangeValue()
+    {
+      var spectrum = new SpectrumCalcParameters();
+      spectrum.WindowWidthIndex = 9;
+      spectrum.PrecisionIndex = -2;
+      spectrum.Validate();
+      Assert.Equal(SpectrumCalcParameters.WindowWidthIndexMax, spectrum.WindowWidthIndex);
+      Assert.Equal(SpectrumCalcParameters.PrecisionIndexMin, spectrum.PrecisionIndex);
+
+      spectrum.SetDefaults();
+      Assert.Equal(2, spectrum.WindowWidthIndex);
+      Assert.Equal(FFTWindowType.Hamminng, spectrum.WindowType);
+    }
+  }
+}
