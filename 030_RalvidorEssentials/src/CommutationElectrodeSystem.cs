@@ -14,6 +14,13 @@ namespace Ralvidor.Essentials
         Base_10_10 = 2,
         Base_10_5 = 3,
         SystemMask = 0xFF,
-        Outers = 0x100
+        Outers = 0x100,
+
+        // names other parts use
+        Default = None,
+        Comm_21 = 4,
+        Monopolar = 8,
+        UCS100_4_4 = 16,
+        Unipolar = 32,
     }
 }

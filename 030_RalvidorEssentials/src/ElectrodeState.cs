@@ -16,6 +16,11 @@ namespace Ralvidor.Essentials
         Valid = Enabled,
         Connected = Enabled,
         Missing = Disabled,
-        Defective = Disabled
+        Defective = Disabled,
+
+        // names other parts use
+        Discard = 4,
+        Engaged = 5,
+        NotForbidden = 6,
     }
 }

@@ -2,6 +2,15 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// OK is zero; every nonzero value names the reason that parsing failed.
 	/// </summary>
-	public enum IPAddressParseError { OK = 0, Incomplete = 1, PartNotDefined = 2, PartOutOfRange = 3, PartInvalidCharacter = 4 };
+	public enum IPAddressParseError { OK = 0, Incomplete = 1, PartNotDefined = 2, PartOutOfRange = 3, PartInvalidCharacter = 4,
+
+		// names other parts use
+		NoError = OK,
+		Success = OK,
+		InvalidCharacterError = 5,
+		InvalidValueError = 6,
+		LengthError = 7,
+		NoNumbersError = 8,
+	};
 
 }

@@ -25,6 +25,9 @@ namespace Ralvidor.Essentials {
 		/// </summary>
 		Apart = 0x00080000,
 		ApartLeft = 0x00080001,
-		ApartRight = 0x00080002
+		ApartRight = 0x00080002,
+
+		// names other parts use
+		SegmentInsideSourceInterval = 0x80003,
 	};
 }

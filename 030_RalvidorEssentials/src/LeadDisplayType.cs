@@ -2,6 +2,33 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// DataMask covers the low four bits; Event is a separate high flag.
 	/// </summary>
-	public enum LeadDisplayType { None = 0, Wave = 1, Numeric = 2, DataMask = 15, Event = 0x00010000 };
+	public enum LeadDisplayType { None = 0, Wave = 1, Numeric = 2, DataMask = 15, Event = 0x00010000,
+
+		// names other parts use
+		DT_NONE = None,
+		NotDefined = None,
+		Undefined = None,
+		notset = None,
+		Analyzed = 4,
+		Anamorph = 8,
+		Any = 16,
+		Background = 32,
+		BitField = 64,
+		EMF = 128,
+		Foreground = 256,
+		Hidden = 512,
+		INVISIBLE = 1024,
+		Inverted = 2048,
+		LeadDisplayUnused = 4096,
+		NEG = 8192,
+		Nonparametric = 16384,
+		Polar = 32768,
+		Raw = 0x20000,
+		ReferenceExternal = 0x40000,
+		Regular = 0x80000,
+		SNGL = 0x100000,
+		UND = 0x200000,
+		WaveTraceExternal = 0x400000,
+	};
 
 }

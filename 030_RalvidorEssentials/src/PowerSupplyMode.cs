@@ -34,7 +34,29 @@ namespace Ralvidor.Essentials {
 		/// Unknown 0xFFFE0000 sets most condition bits and so fails a single-bit test against any
 		/// of them.
 		/// </summary>
-		Unknown = 0xFFFE0000
+		Unknown = 0xFFFE0000,
+
+		// names other parts use
+		Ac = WiredAC,
+		BatteryCondition_Critical = BatteryCritical,
+		BatteryCondition_High = BatteryHigh,
+		BatteryCondition_Low = BatteryLow,
+		BatteryCondition_Med = BatteryMed,
+		BatteryCondition_Used = BatteryUsed,
+		BatteryMid = BatteryMed,
+		BatteryUnknown = Unknown,
+		Low = BatteryLow,
+		None = Disabled,
+		Off = NoPower,
+		UndefinedSupply = NotDetected,
+		UsbDevice = WiredUSB,
+		WiredSupply_AC = WiredAC,
+		WiredSupply_USB = WiredUSB,
+		Battery = 1,
+		Charging = 2,
+		DischargedBattery = 4,
+		Fail = 8,
+		Wireless = 16,
 	};
 
 }

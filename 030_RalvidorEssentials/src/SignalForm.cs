@@ -21,7 +21,15 @@ namespace Ralvidor.Essentials {
 	Delta,
 	RandomDelta=17,
 	RandomEvent,
-	Level
-}
+	Level,
+
+	// names other parts use
+	Rectangle = 20,
+	RectangleMaxThree = 21,
+	SawtoothNegative = 22,
+	Silence = 23,
+	SinusNegativeTwo = 24,
+	SinusPositiveOne = 25,
+	}
 
 }

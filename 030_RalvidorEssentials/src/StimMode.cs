@@ -10,7 +10,12 @@ namespace Ralvidor.Essentials {
 	Off = 0,
 	Periodic = 1,
 	Double = 2,
-	Single = 3
-}
+	Single = 3,
+
+	// names other parts use
+	Default = Off,
+	RiseTone = 4,
+	SimpleLR = 5,
+	}
 
 }

@@ -9,7 +9,11 @@ namespace Ralvidor.Essentials {
 	Second = 2,
 	Third = 3,
 	Fourth = 4,
-	Full = 0x7fffffff
-}
+	Full = 0x7fffffff,
+
+	// names other parts use
+	Default = None,
+	Random = 5,
+	}
 
 }

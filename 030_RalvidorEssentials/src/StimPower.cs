@@ -7,7 +7,11 @@ namespace Ralvidor.Essentials {
 	P25 = 0,
 	P50 = 1,
 	P75 = 2,
-	P100 = 3
-}
+	P100 = 3,
+
+	// names other parts use
+	Default = P25,
+	B100 = 4,
+	}
 
 }

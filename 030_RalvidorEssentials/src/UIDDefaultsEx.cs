@@ -831,6 +831,9 @@ namespace Ralvidor.Essentials
             /// Head order (the same used in PRO-chain config screen)
             /// </summary>
             HeadOrder = 2,
+
+            // names other parts use
+            SameFrequency = 3,
         }
 
         /// <summary>

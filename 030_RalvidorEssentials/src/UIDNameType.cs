@@ -9,7 +9,18 @@ namespace Ralvidor.Essentials {
 		,AlternateSignal = 2
 		,Test = 3
 		,Numeric = 4
-		,Appearance = 5
+		,Appearance = 5,
+
+		// names other parts use
+		Any = 6,
+		CommonName = 7,
+		Description = 8,
+		Full = 9,
+		NameOnly = 10,
+		Normal = 11,
+		Physical = 12,
+		Thin = 13,
+		Uniplat = 14,
 	}
 
 }

@@ -2,6 +2,16 @@ namespace Ralvidor.Essentials.Audio {
 	/// <summary>
 	/// None is -1; Delta is 6 and Wave is 9.
 	/// </summary>
-	public enum ImpulseType { None = -1, Silence = 0, Sin, Square, Triangle, Saw, Delta = 6, Wave = 9 };
+	public enum ImpulseType { None = -1, Silence = 0, Sin, Square, Triangle, Saw, Delta = 6, Wave = 9,
+
+		// names other parts use
+		Unknown = Silence,
+		BGSound = 10,
+		Gausse = 11,
+		Metandr_Impulse = 12,
+		Sinus = 13,
+		Test_Step = 14,
+		Wav = 15,
+	};
 
 }

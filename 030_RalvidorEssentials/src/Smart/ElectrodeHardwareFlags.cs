@@ -8,6 +8,14 @@ namespace Ralvidor.Essentials.Smart
         Unknown = 0xFF,
         Standard = 0x00,
         DrySupportedAndOff = 0x01,
-        DrySupportedAndOn = 0x02
+        DrySupportedAndOn = 0x02,
+
+        // names other parts use
+        None = Standard,
+        Active = 3,
+        Configured = 4,
+        Dry = 5,
+        OPEN = 6,
+        Used = 7,
     }
 }

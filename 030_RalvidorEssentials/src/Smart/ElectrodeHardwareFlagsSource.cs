@@ -9,6 +9,15 @@ namespace Ralvidor.Essentials.Smart
         PrepareInputStart,
         PrepareInputStop,
         Event,
-        Start
+        Start,
+
+        // names other parts use
+        DerivedFromResource = 5,
+        DeviceChange = 6,
+        DeviceStart = 7,
+        Montage = 8,
+        ReopenInput = 9,
+        Review = 10,
+        UserInterface = 11,
     }
 }

@@ -10,6 +10,11 @@ namespace Ralvidor.Essentials.Smart
 
         Commutation = 0xE1,    // ExtendedBlockType_16x8 
         View = 0xE2,    // ExtendedBlockType_64x4I2
-        PataDataEx = 0xE3     // new ExtendedBlockType PataData
+        PataDataEx = 0xE3,     // new ExtendedBlockType PataData
+
+        // names other parts use
+        CommutationProfile = Commutation,
+        DefaultView = View,
+        ViewProfile = View,
     }
 }

@@ -19,5 +19,11 @@ namespace Ralvidor.Essentials.Smart
 
         /// <summary>WinEEG Montage was 10-10 (Waveguard in WinEEG or not)</summary>
         WinEEG_Waveguard = 0x0200,
+
+        // names other parts use
+        DC = 2,
+        OneHundredTwoElectrodeMode = 4,
+        VerifyImpedance = 8,
+        Waveguard = 16,
     }
 }

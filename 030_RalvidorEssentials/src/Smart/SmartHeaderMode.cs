@@ -28,6 +28,11 @@ namespace Ralvidor.Essentials.Smart
         /// <summary>
         /// AND with this mask first, then compare the result with a customized mode for equality.
         /// </summary>
-        CustomizedMask = 0xF0
+        CustomizedMask = 0xF0,
+
+        // names other parts use
+        ExtendedAmendBits = 2,
+        ExtendedAmendHint = 4,
+        NoPool = 8,
     }
 }

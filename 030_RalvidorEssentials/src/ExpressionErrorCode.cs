@@ -1,0 +1,10 @@
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// Error of evaluating an expression.
+    /// </summary>
+    public enum ExpressionErrorCode
+    {
+        ExpressionIsNotDefined = 1,
+    }
+}

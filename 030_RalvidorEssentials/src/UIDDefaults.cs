@@ -1,0 +1,115 @@
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// The UIDs under the names of the recording and montage code; UIDDefaultsEx holds their
+    /// descriptions.
+    /// </summary>
+    public static class UIDDefaults
+    {
+        public const UID A1 = UID.A1;
+        public const UID A2 = UID.A2;
+        public const UID AF3 = UID.AF3;
+        public const UID AF4 = UID.AF4;
+        public const UID AF7 = UID.AF7;
+        public const UID AF8 = UID.AF8;
+        public const UID AFZ = UID.AFZ;
+        public const UID BACKREF = UID.BACKREF;
+        public const UID BACKREF12 = UID.BACKREF12;
+        public const UID BATTERY_PERCENT = UID.BATTERY_PERCENT;
+        public const UID C1 = UID.C1;
+        public const UID C2 = UID.C2;
+        public const UID C3 = UID.C3;
+        public const UID C4 = UID.C4;
+        public const UID C5 = UID.C5;
+        public const UID C6 = UID.C6;
+        public const UID CONTINIOUS_INFO_ACCELEROMETER = UID.CONTINIOUS_INFO_ACCELEROMETER;
+        public const UID CONTINIOUS_INFO_CANALEEG = UID.CONTINIOUS_INFO_CANALEEG;
+        public const UID CONTINIOUS_INFO_EVENT_IMPEDANCE = UID.CONTINIOUS_INFO_EVENT_IMPEDANCE;
+        public const UID CP1 = UID.CP1;
+        public const UID CP2 = UID.CP2;
+        public const UID CP3 = UID.CP3;
+        public const UID CP4 = UID.CP4;
+        public const UID CP5 = UID.CP5;
+        public const UID CP6 = UID.CP6;
+        public const UID CPZ = UID.CPZ;
+        public const UID CURRENTREF = UID.CURRENTREF;
+        public const UID CZ = UID.CZ;
+        public const UID EEG1 = UID.EEG1;
+        public const UID EVENTSPLIT0 = UID.EVENTSPLIT0;
+        public const UID EVENTSPLIT0REF_ = UID.EVENTSPLIT0REF_;
+        public const UID EVENTSPLIT1 = UID.EVENTSPLIT1;
+        public const UID Emitter_A1 = UID.Emitter_A1;
+        public const UID Emitter_A2 = UID.Emitter_A2;
+        public const UID Emitter_GND = UID.Emitter_GND;
+        public const UID Emitter_REF = UID.Emitter_REF;
+        public const UID F1 = UID.F1;
+        public const UID F2 = UID.F2;
+        public const UID F3 = UID.F3;
+        public const UID F4 = UID.F4;
+        public const UID F5 = UID.F5;
+        public const UID F6 = UID.F6;
+        public const UID F7 = UID.F7;
+        public const UID F8 = UID.F8;
+        public const UID FC1 = UID.FC1;
+        public const UID FC2 = UID.FC2;
+        public const UID FC3 = UID.FC3;
+        public const UID FC5 = UID.FC5;
+        public const UID FC6 = UID.FC6;
+        public const UID FCZ = UID.FCZ;
+        public const UID FP1 = UID.FP1;
+        public const UID FP2 = UID.FP2;
+        public const UID FPZ = UID.FPZ;
+        public const UID FRONTREF = UID.FRONTREF;
+        public const UID FT7 = UID.FT7;
+        public const UID FZ = UID.FZ;
+        public const UID IZ = UID.IZ;
+        public const UID Input_A1 = UID.Input_A1;
+        public const UID Input_A1A2 = UID.Input_A1A2;
+        public const UID Input_A2 = UID.Input_A2;
+        public const UID Input_PG = UID.Input_PG;
+        public const UID Input_PPG = UID.Input_PPG;
+        public const UID LINKREF = UID.LINKREF;
+        public const UID MAGNETO_EVENT = UID.MAGNETO_EVENT;
+        public const UID NL = UID.NL;
+        public const UID NN = UID.NN;
+        public const UID NNEEG = UID.NNEEG;
+        public const UID NN_R = UID.NN_R;
+        public const UID None = UID.None;
+        public const UID NullChannel = UID.NullChannel;
+        public const UID O1 = UID.O1;
+        public const UID O10 = UID.O10;
+        public const UID O2 = UID.O2;
+        public const UID O9 = UID.O9;
+        public const UID OZ = UID.OZ;
+        public const UID P1 = UID.P1;
+        public const UID P2 = UID.P2;
+        public const UID P3 = UID.P3;
+        public const UID P4 = UID.P4;
+        public const UID P5 = UID.P5;
+        public const UID P6 = UID.P6;
+        public const UID PO3 = UID.PO3;
+        public const UID PO4 = UID.PO4;
+        public const UID PO5 = UID.PO5;
+        public const UID PO6 = UID.PO6;
+        public const UID PO7 = UID.PO7;
+        public const UID PO8 = UID.PO8;
+        public const UID POZ = UID.POZ;
+        public const UID PZ = UID.PZ;
+        public const UID REF = UID.REF;
+        public const UID Session = UID.Session;
+        public const UID T3 = UID.T3;
+        public const UID T4 = UID.T4;
+        public const UID T5 = UID.T5;
+        public const UID T5R = UID.T5R;
+        public const UID T6 = UID.T6;
+        public const UID T6R = UID.T6R;
+        public const UID TP7 = UID.TP7;
+        public const UID TP8 = UID.TP8;
+        public const UID TimeChannel = UID.TimeChannel;
+        public const UID UID_EOG_DEFLECTION = UID.UID_EOG_DEFLECTION;
+        public const UID UID_SD_SPIKE = UID.UID_SD_SPIKE;
+        public const UID UID_TRIGGER_INFO_VALUE = UID.UID_TRIGGER_INFO_VALUE;
+        public const UID XLTX = UID.XLTX;
+        public const UID XLTX_R = UID.XLTX_R;
+    }
+}
