@@ -11,6 +11,13 @@ namespace Ralvidor.Essentials
         public double Phi { get; set; }
         public double Theta { get; set; }
 
+        // place on a map drawn from the coordinates
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double R { get; set; }
+        public int Index { get; set; }
+        public UID uid { get; set; }
+
         public Coordinate() { }
 
         public Coordinate(double Phi, double Theta)

@@ -18,6 +18,9 @@ namespace Ralvidor.Essentials
         public ElectrodeState State { get; set; }
         public string GroupID { get; set; }
         public Coordinate Coords { get; set; }
+        public bool Default { get; set; }
+        public bool HardwareReferent { get; set; }
+        public string StandardPhysicalName { get; set; }
 
         /// <summary>
         /// The defaults of the UID: wired to the input of the same UID, enabled, with the default
@@ -50,6 +53,26 @@ namespace Ralvidor.Essentials
             : this(LogicalUID, PhysicalUID, DeviceIndex, Name, State)
         {
             if (Phi >= 0 && Theta >= 0) Coords = new Coordinate(Phi, Theta);
+        }
+
+        /// <summary>
+        /// Same wiring, name, state and position.
+        /// </summary>
+        public bool EqualTo(Electrode other)
+        {
+            if (other == null) return false;
+            bool sameCoords = Coords == null ? other.Coords == null
+                : other.Coords != null && Coords.Phi == other.Coords.Phi && Coords.Theta == other.Coords.Theta;
+            return LogicalUID == other.LogicalUID && PhysicalUID == other.PhysicalUID && DeviceIndex == other.DeviceIndex
+                && Name == other.Name && State == other.State && sameCoords;
+        }
+
+        /// <summary>
+        /// An empty name takes the default UID name.
+        /// </summary>
+        public void ValidateParameters()
+        {
+            if (string.IsNullOrEmpty(Name)) Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
         }
 
         public object Clone()
@@ -91,6 +114,19 @@ namespace Ralvidor.Essentials
             if (!CreateDefault) return null;
             Electrode ret = new Electrode(uid);
             ret.DeviceIndex = DeviceIndex;
+            return ret;
+        }
+
+        /// <summary>
+        /// As above; a new electrode takes the input's name from the device's resource.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault, IHardwareResource Resource)
+        {
+            Electrode ret = GetElectrodeInstanceForPhysical(Electrodes, uid, DeviceIndex, false);
+            if (ret != null || !CreateDefault) return ret;
+            ret = GetElectrodeInstanceForPhysical(null, uid, DeviceIndex, true);
+            string name = Resource != null ? Resource.GetDeviceUIDName(uid, UIDNameType.Default) : null;
+            if (!string.IsNullOrEmpty(name)) ret.Name = name;
             return ret;
         }
 

@@ -15,6 +15,26 @@ namespace Ralvidor.Essentials
         public int HardwareIndex { get; set; }
         public int DeviceIndex { get; set; }
 
+        // sample format and the hardware filters of the channel
+        public double SamplingFrequency { get; set; }
+        public int BytesPerSample { get; set; } = 4;
+        public int BitsPerSample { get; set; } = 24;
+        public float UnitsPerSample { get; set; } = 1f;
+        public int CodingMode { get; set; }
+        public double HardLowPass { get; set; }
+        public double HardHighPass { get; set; }
+        public double HardNotch { get; set; }
+        public int FilterSetIndex { get; set; }
+        public int Align { get; set; }
+        public ReferentOperationMode RefMode { get; set; } = ReferentOperationMode.Unassigned;
+
+        // latest measured values
+        public double ImpedanceResultValue { get; set; }
+        public float InfoValue { get; set; }
+
+        [NonSerialized]
+        public Calibration.CalEntry CalEntryLink;
+
         [NonSerialized]
         public EmitterMeasureValueSet StatMsrValues = new EmitterMeasureValueSet(EmitterMeasureSetScope.All & ~EmitterMeasureSetScope.SpreadFir);
         [NonSerialized]

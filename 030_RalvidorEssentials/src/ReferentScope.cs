@@ -4,7 +4,7 @@ namespace Ralvidor.Essentials
     /// One entry of a ReferentKit: the referent mode of the data of one source and device, the
     /// mode suggested for it, and the UID to highlight for that mode.
     /// </summary>
-    public class ReferentScope
+    public class ReferentScope : System.ICloneable
     {
         public string DataSourceID { get; set; }
         public int DeviceIndex { get; set; }
@@ -12,6 +12,8 @@ namespace Ralvidor.Essentials
         public ReferentOperationMode SuggestedRefMode { get; set; } = ReferentOperationMode.Invalid;
         public UID HighlightedUID { get; set; } = UID.NOP;
         public bool Valid { get; set; }
+        public bool AADetected { get; set; }
+        public UTID UIDType { get; set; } = UTID.NOP;
 
         public ReferentScope(ReferentOperationMode RefMode, int DeviceIndex)
         {
@@ -24,6 +26,11 @@ namespace Ralvidor.Essentials
         {
             this.DataSourceID = DataSourceID;
             this.DeviceIndex = DeviceIndex;
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
 
         /// <summary>

@@ -20,6 +20,28 @@ namespace Ralvidor.Essentials
             this.Flags = Flags;
         }
 
+        /// <summary>
+        /// A frequency is set.
+        /// </summary>
+        public bool Defined { get { return Freq > 0; } }
+
+        public void SetValues(double Freq, double Delta, FilterFlags Flags)
+        {
+            this.Freq = Freq;
+            this.Delta = Delta;
+            this.Flags = Flags;
+        }
+
+        /// <summary>
+        /// Flags of a notch setting: StrictMask covers the component bits of FilterFlags.
+        /// </summary>
+        [Flags]
+        public enum NotchFlags
+        {
+            None = 0,
+            StrictMask = FilterFlags.ComponentMask
+        }
+
         public static bool operator ==(SoftFilter a, SoftFilter b)
         {
             return a.Freq == b.Freq && a.Delta == b.Delta && a.Flags == b.Flags;

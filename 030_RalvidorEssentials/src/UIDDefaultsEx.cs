@@ -104,6 +104,12 @@ namespace Ralvidor.Essentials
         public const UID VOID_LAST = UID.VOID15;
 
         /// <summary>
+        /// UID of a missing reference, and of an invalid channel
+        /// </summary>
+        public const UID UID_For_RUIDEmpty = UID.NOREF;
+        public const UID UID_INVALID = UID.INVALID;
+
+        /// <summary>
         /// Maximal UID value
         /// </summary>
         public const short UIDValueMax = 1024;

@@ -10,6 +10,10 @@ namespace Ralvidor.Essentials.Smart
     {
         static int SampleHeaderLength = 8 * 1024;
 
+        // device versions of the 24-channel recorders whose files lack a commutation
+        public const int DEVICETYPEVERSION_WINEEG_92_INT4 = 92;
+        public const int DEVICETYPEVERSION_WINEEG_93_INT4 = 93;
+
         public const string ExceptionMessage_SmartHeader_SignatureLow              = "SmartHeader_SignatureLow";
         public const string ExceptionMessage_SmartHeader_SignatureUnknown          = "SmartHeader_SignatureUnknown";
 
