@@ -157,7 +157,7 @@ namespace Ralvidor.Essentials.Smart
 		}
 	}
 
-	public class InfoBoxInfoDevice : InfoBox, IInfoBoxDeviceIdentification, IInfoBoxDiskInformation, IInfoBoxSDState, IInfoBoxBatteryState, IInfoBoxElectrodeFlags, IInfoBoxReferents
+	public class InfoBoxInfoDevice : InfoBox, IInfoBoxDeviceIdentification, IInfoBoxFirmwareVersions, IInfoBoxDiskInformation, IInfoBoxSDState, IInfoBoxBatteryState, IInfoBoxElectrodeFlags, IInfoBoxReferents
 	{
 		InfoDevice infodevice__;
 
