@@ -13,7 +13,8 @@ namespace GameContracts
     public enum ExerciseFlags : uint
     {
         None = 0,
-        TestMode = 1
+        TestMode = 1,
+        TestModeEnabled = TestMode
     }
 
     public interface IBFBExercise

@@ -18,12 +18,15 @@ namespace BFBExercisePack
             return GameList.ToArray();
         }
 
-        void IBFBExercise.Link(IntPtr Handle, string Name, ExerciseFlags Flags)
+        int IBFBExercise.Link(IntPtr Handle, ExerciseCallbackFunction CallBackFunc, string Name, string ResourceFileName, ExerciseFlags Flags)
         {
             // Any exercise that is already linked is destroyed first, even when the new handle or
             // name gives no exercise.
             if (exercise != null)
                 exercise.Destroy();
+            // A host that names no exercise gets the pack's first one.
+            if (Name == null)
+                Name = GameList[0];
             if (Handle != IntPtr.Zero)
             {
                 if (Name != null)
@@ -34,22 +37,33 @@ namespace BFBExercisePack
                     {
                         case "balloon":
                             exercise = new ExerciseBalloon(Handle, Flags);
-                            break;
+                            exercise.CallBack = CallBackFunc;
+                            return 0;
                     }
                 }
+                return -1;
             }
+            return 0;
         }
 
-        void IBFBExercise.ExecuteCommand(string cmd, int Param1, int Param2)
+        void IBFBExercise.SetParameters(float Value, float Edge)
         {
+            if (exercise != null)
+                exercise.SetParameters(Value, Edge);
+        }
+
+        int IBFBExercise.ExecuteCommand(string cmd, object obj)
+        {
+            // The host asks for the contract version before linking.
+            if (cmd == "GETVERSION")
+                return AssemblyConsts.MajorVersion;
             // Commands sent before any Link are ignored.
             if (exercise == null)
-                return;
+                return -1;
             switch (cmd)
             {
                 default:
-                    exercise.ExecuteCommand(cmd, Param1, Param2);
-                    break;
+                    return exercise.ExecuteCommand(cmd, obj);
             }
         }        
     }
