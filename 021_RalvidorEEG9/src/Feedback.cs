@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
-using ObreRenSystem;
 using System.Xml.Serialization;
 using NLog;
 

@@ -17,13 +17,13 @@ namespace Ralvidor.EEG9.BioFeedback
     {
         private bool DebugMessages = false;
 
-        private ObreRenSystem _zfs = null;
-        private ZukorGlobals.SourceID sID = ZukorGlobals.SourceID.Source1;
+        private AlnoTia _zfs = null;
+        private SelreroGlobals.SourceID sID = SelreroGlobals.SourceID.Source1;
         /// <summary>
         /// Holds the status last sent, or null once it has been replayed to a connecting client;
         /// null until the first Start, Stop, Pause or Exit.
         /// </summary>
-        private ZukorGlobals.Status? LastStatus;
+        private SelreroGlobals.Status? LastStatus;
         private static int c;
 
         /// <summary>
@@ -43,16 +43,16 @@ namespace Ralvidor.EEG9.BioFeedback
             LastStatus = null;
 
             string APP_NAME = "EEGStudio";
-            ZukorGlobals.SystemID system = ZukorGlobals.SystemID.HeartRateNotNeeded;
+            SelreroGlobals.SystemID system = SelreroGlobals.SystemID.HeartRateNotNeeded;
             // The static Create must run before Created and Instance are read; when it fails, this
             // method returns false without any message.
-            ObreRenSystem.Create(system, APP_NAME, version: 1, local: true);
-            if (ObreRenSystem.Created == true)
+            AlnoTia.Create(system, APP_NAME);
+            if (AlnoTia.Created == true)
             {
-                _zfs = ObreRenSystem.Instance;
+                _zfs = AlnoTia.Instance;
                 if (_zfs != null)
                 {
-                    if (_zfs.IsZukorLauncherInstalled())
+                    if (_zfs.IsSelreroLauncherInstalled())
                     {
                         // Subscribed only when the launcher is installed, so Destroy unhooks the
                         // handler only when Created is true.
@@ -100,7 +100,7 @@ namespace Ralvidor.EEG9.BioFeedback
             {
                 if (_zfs != null)
                 {
-                    _zfs.StartZukorLauncher();
+                    _zfs.StartSelreroLauncher();
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace Ralvidor.EEG9.BioFeedback
         /// </summary>
         public void Start()
         {
-            SendStatus(ZukorGlobals.Status.Started);
+            SendStatus(SelreroGlobals.Status.Started);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace Ralvidor.EEG9.BioFeedback
         /// </summary>
         public void Stop()
         {
-            SendStatus(ZukorGlobals.Status.Stopped);
+            SendStatus(SelreroGlobals.Status.Stopped);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Ralvidor.EEG9.BioFeedback
         /// </summary>
         public void Pause()
         {
-            SendStatus(ZukorGlobals.Status.Paused);
+            SendStatus(SelreroGlobals.Status.Paused);
         }
 
         /// <summary>
@@ -167,10 +167,10 @@ namespace Ralvidor.EEG9.BioFeedback
         /// </summary>
         public void Exit()
         {
-            SendStatus(ZukorGlobals.Status.ExitProgarm);
+            SendStatus(SelreroGlobals.Status.Exit);
         }
 
-        private void SendStatus(ZukorGlobals.Status status)
+        private void SendStatus(SelreroGlobals.Status status)
         {
             if (_zfs != null)
             {
@@ -217,7 +217,7 @@ namespace Ralvidor.EEG9.BioFeedback
                 AddLogEntry("Client Connected");
                 // Every newly connected client is told the training rule first: success means the
                 // parameter is above the edge.
-                _zfs.SetTrainigInfo(sID, ZukorGlobals.TrueWhen.ParameterIsAboveEdge, ZukorGlobals.TrainingType.BiofeedbackFeedback, 0, 0);
+                _zfs.SetTrainigInfo(sID, SelreroGlobals.TrueWhen.ParameterIsAboveEdge, SelreroGlobals.TrainingType.BiofeedbackFeedback, 0, 0);
 
                 // Replays the last command so that a client connecting after Start, Stop or Pause
                 // sees the current state. It is cleared afterwards, so only the first client to
