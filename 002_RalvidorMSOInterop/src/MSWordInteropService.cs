@@ -937,6 +937,16 @@ namespace Ralvidor.MSOInterop
 			if(destination != null) destination.Close();
 		}
 		public const string GlobalWordObjectName	= "Word.Application";
+
+		public const uint MSWORD_UNKNOWN_ERROR							= (uint)MSWordErrorCode.UnknownError;
+		public const uint MSWORD_FILE_CONCLUSION_FILE_OPEN_ERROR		= (uint)MSWordErrorCode.FileOpenError;
+		public const uint MSWORD_FILE_CONCLUSION_FILE_SAVE_ERROR		= (uint)MSWordErrorCode.FileSaveError;
+		public const uint MSWORD_CONCLUSION_SACE_PDF_ERROR				= (uint)MSWordErrorCode.SaveAsConvertedFileError;
+		public const uint MSWORD_FILE_CONCLUSION_FILE_REANONLY_ERROR	= (uint)MSWordErrorCode.FileReadOnly;
+		public const uint MSWORD_FILE_CONCLUSION_MERGING_ERROR			= (uint)MSWordErrorCode.FileIsTooBig;
+		public const uint MSWORD_FILE_MERGE_DOCUMENT_NOT_FOUND			= (uint)MSWordErrorCode.MergeDocumentNotFound;
+		public const uint MSWORD_FILE_MERGE_DOCUMENT_EMPTY_ERROR		= (uint)MSWordErrorCode.MergeDocumentEmpty;
+		public const uint MSWORD_FILE_EQUIPMENT_NOT_INSTALLED			= (uint)MSWordErrorCode.ApplicationNotFound;
 	}
 
     internal class			MSWordConst

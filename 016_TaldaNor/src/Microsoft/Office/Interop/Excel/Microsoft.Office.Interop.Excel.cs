@@ -8,14 +8,14 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// The base object returned by the <see cref="_Workbook.Worksheets"/>property. Provides access to all sheets in an Excel workbook.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("000208D7-0000-0000-C000-000000000046")]
+    [ComImport, Guid("000208D7-0000-0000-C000-000000000046")]
     public interface Sheets : IEnumerable
     {
         /// <summary>
         /// Index may be a 1-based sheet number or a sheet name, passed as a VARIANT.
         /// </summary>
         [IndexerName("_Default")]
-        object this[[MarshalAs(UnmanagedType.Struct), In] object Index]
+        dynamic this[[MarshalAs(UnmanagedType.Struct), In] object Index]
         {
             [DispId(0)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -26,7 +26,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// A collection of all the Workbook objects currently open in the Microsoft Excel application.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("000208DB-0000-0000-C000-000000000046"), DefaultMember("_Default")]
+    [ComImport, Guid("000208DB-0000-0000-C000-000000000046"), DefaultMember("_Default")]
     public interface Workbooks : IEnumerable
     {
         [return: MarshalAs(UnmanagedType.Interface)]
@@ -44,7 +44,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Represents an open Microsoft Excel workbook.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("000208DA-0000-0000-C000-000000000046")]
+    [ComImport, Guid("000208DA-0000-0000-C000-000000000046")]
     public interface _Workbook
     {
         /// <summary>
@@ -69,7 +69,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Represents a cell, a row, a column or a selection of cells.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("00020846-0000-0000-C000-000000000046")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00020846-0000-0000-C000-000000000046")]
     public interface Range
     {
         Range Cells
@@ -93,7 +93,7 @@ namespace Microsoft.Office.Interop.Excel
         /// Default indexer on Cells takes row then column, both 1-based.
         /// </summary>
         [IndexerName("_Default")]
-        object this[[Optional, MarshalAs(UnmanagedType.Struct), In] object RowIndex, [Optional, MarshalAs(UnmanagedType.Struct), In] object ColumnIndex]
+        dynamic this[[Optional, MarshalAs(UnmanagedType.Struct), In] object RowIndex, [Optional, MarshalAs(UnmanagedType.Struct), In] object ColumnIndex]
         {
             [MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
             [return: MarshalAs(UnmanagedType.Struct)]
@@ -125,12 +125,20 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         [DispId(6), MethodImpl(MethodImplOptions.PreserveSig), SpecialName]
         void set_Value([Optional, MarshalAs(UnmanagedType.Struct), In] object RangeValueDataType, [Optional, MarshalAs(UnmanagedType.Struct), In] object value);
+        /// <summary>
+        /// The value of the range, read and written without a data type.
+        /// </summary>
+        dynamic Value { get; set; }
+        /// <summary>
+        /// get_Resize as callers index it: Resize[RowSize, ColumnSize].
+        /// </summary>
+        dynamic Resize { get; }
     }
 
     /// <summary>
     /// Represents the main Excel application. 
     /// </summary>
-    [ComImport, DefaultMember("_Default"), TypeIdentifier, Guid("000208D5-0000-0000-C000-000000000046")]
+    [ComImport, DefaultMember("_Default"), Guid("000208D5-0000-0000-C000-000000000046")]
     public interface _Application
     {
         Workbooks Workbooks
@@ -170,7 +178,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// A collection of all the ListObject objects on a worksheet.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("00024470-0000-0000-C000-000000000046")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024470-0000-0000-C000-000000000046")]
     public interface ListObjects
     {
         /// <summary>
@@ -188,7 +196,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Represents a table
     /// </summary>
-    [DefaultMember("_Default"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024471-0000-0000-C000-000000000046"), TypeIdentifier]
+    [DefaultMember("_Default"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("00024471-0000-0000-C000-000000000046")]
     public interface ListObject
     {
         /// <summary>
@@ -212,5 +220,48 @@ namespace Microsoft.Office.Interop.Excel
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
         }
+    }
+
+    /// <summary>
+    /// How SaveAs changes the workbook's access.
+    /// </summary>
+    public enum XlSaveAsAccessMode
+    {
+        xlNoChange,
+    }
+
+    /// <summary>
+    /// File formats a workbook is saved in.
+    /// </summary>
+    public enum XlFileFormat
+    {
+        xlExcel8,
+        xlOpenXMLWorkbook,
+    }
+
+    /// <summary>
+    /// Represents the main Excel application.
+    /// </summary>
+    [ComImport, Guid("5173c9af-d5ae-413d-b577-b35986f7d95e")]
+    public interface Application : _Application
+    {
+    }
+
+    /// <summary>
+    /// Represents an open Microsoft Excel workbook.
+    /// </summary>
+    [ComImport, Guid("39392b14-196e-43b2-abb0-aaf9bd35baea")]
+    public interface Workbook : _Workbook
+    {
+    }
+
+    /// <summary>
+    /// A sheet of a workbook.
+    /// </summary>
+    [ComImport, Guid("2abcc07a-3b09-4d13-b98d-35efc708d751")]
+    public interface Worksheet
+    {
+        string Name { get; }
+        ListObjects ListObjects { get; }
     }
 }

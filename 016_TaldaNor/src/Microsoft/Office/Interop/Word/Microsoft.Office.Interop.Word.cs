@@ -1,5 +1,6 @@
 namespace Microsoft.Office.Interop.Word {
     using System;
+    using System.Collections;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
@@ -8,7 +9,6 @@ namespace Microsoft.Office.Interop.Word {
     // Summary: 
     //     Specifies whether to save changes when a Microsoft.Office.Interop.Word.DocumentClass
     //     or Microsoft.Office.Interop.Word.TemplateClass subject is closed.
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSaveOptions")]
     public enum WdSaveOptions
     {
         // Summary:
@@ -27,7 +27,6 @@ namespace Microsoft.Office.Interop.Word {
     // Summary: 
     //     Specifies the part of the document or the header or footer type to target exclusively or to
     //     include with a find-and-replace operation.
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdSeekView")]
     public enum WdSeekView
     {
         // Summary:
@@ -77,7 +76,6 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary:
     //     Specifies a unit of measure.
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdUnits")]
     public enum WdUnits
     {
         // Summary:
@@ -148,7 +146,6 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary:
     //     Specifies the view type.
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdViewType")]
     public enum WdViewType
     {
         // Summary:
@@ -186,7 +183,6 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary: 
     //     Describes the size of a Microsoft Office Word window.
-    [TypeIdentifier("00020905-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Word.WdWindowState")]
     public enum WdWindowState
     {
         // Summary:
@@ -204,7 +200,7 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary:
     //     Represents a window.
-    [ComImport, TypeIdentifier, Guid("00020962-0000-0000-C000-000000000046"), DefaultMember("Caption")]
+    [ComImport, Guid("00020962-0000-0000-C000-000000000046"), DefaultMember("Caption")]
     public interface Window
     {
         // Summary:
@@ -262,7 +258,7 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary:
     //     Represents the Microsoft Word application.
-    [ComImport, TypeIdentifier, Guid("00020970-0000-0000-C000-000000000046"), DefaultMember("Name")]
+    [ComImport, Guid("00020970-0000-0000-C000-000000000046"), DefaultMember("Name")]
     public interface _Application
     {
         // Summary:
@@ -348,7 +344,7 @@ namespace Microsoft.Office.Interop.Word {
 
     // Summary:
     //     Represents a Microsoft Word document.
-    [ComImport, TypeIdentifier, Guid("0002096B-0000-0000-C000-000000000046"), DefaultMember("Name")]
+    [ComImport, Guid("0002096B-0000-0000-C000-000000000046"), DefaultMember("Name")]
     public interface _Document
     {
         // Summary:
@@ -422,5 +418,223 @@ namespace Microsoft.Office.Interop.Word {
         //     with such a document, causes a run-time error. 
         [DispId(376)]
         void SaveAs([In, Optional, MarshalAs(UnmanagedType.Struct)] ref object FileName, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object FileFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object LockComments, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object Password, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AddToRecentFiles, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object WritePassword, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object ReadOnlyRecommended, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object EmbedTrueTypeFonts, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveNativePictureFormat, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveFormsData, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object SaveAsAOCELetter, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object Encoding, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object InsertLineBreaks, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AllowSubstitutions, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object LineEnding, [In, Optional, MarshalAs(UnmanagedType.Struct)] ref object AddBiDiMarks);
+        //
+        // Summary:
+        //     The document's sections; a document without section breaks has one.
+        Sections Sections { get; }
+        //
+        // Summary:
+        //     A range of the document between two character positions.
+        Range Range([In, Optional] ref object Start, [In, Optional] ref object End);
+        //
+        // Summary:
+        //     Writes the document to a file in a fixed format such as PDF.
+        void ExportAsFixedFormat(string OutputFileName, WdExportFormat ExportFormat, bool OpenAfterExport, WdExportOptimizeFor OptimizeFor, WdExportRange Range, int From, int To, WdExportItem Item, bool IncludeDocProps, bool KeepIRM, WdExportCreateBookmarks CreateBookmarks, bool DocStructureTags, bool BitmapMissingFonts, bool UseISO19005_1, [In, Optional] ref object FixedFormatExtClassPtr);
+    }
+
+    // Summary:
+    //     File formats a document is saved in.
+    public enum WdSaveFormat { wdFormatDocument, wdFormatRTF }
+
+    // Summary:
+    //     Fixed formats a document is exported to.
+    public enum WdExportFormat { wdExportFormatPDF }
+
+    public enum WdExportOptimizeFor { wdExportOptimizeForPrint }
+
+    public enum WdExportRange { wdExportAllDocument }
+
+    public enum WdExportItem { wdExportDocumentContent }
+
+    public enum WdExportCreateBookmarks { wdExportCreateNoBookmarks }
+
+    // Summary:
+    //     Kinds of places Selection.GoTo moves to.
+    public enum WdGoToItem { wdGoToPercent }
+
+    public enum WdGoToDirection { wdGoToLast }
+
+    public enum WdBreakType { wdPageBreak }
+
+    public enum WdFieldType { wdFieldMergeField }
+
+    public enum WdReplace { wdReplaceNone, wdReplaceOne, wdReplaceAll }
+
+    // Summary:
+    //     Represents the Microsoft Word application.
+    [ComImport, Guid("d7401b57-fe42-4bcc-b44a-34d23ea364a1")]
+    public interface Application : _Application
+    {
+    }
+
+    // Summary:
+    //     Represents a Microsoft Word document.
+    [ComImport, Guid("582a06c5-bed8-4309-8296-3cdd76038659")]
+    public interface Document : _Document
+    {
+    }
+
+    // Summary:
+    //     The open documents.
+    [ComImport, Guid("dab6ced7-f07c-4ff4-8a4d-219bac1d28b1")]
+    public interface Documents : IEnumerable
+    {
+        int Count { get; }
+        // Summary:
+        //     Opens a file; a file already open gives its open document.
+        Document Open([In] ref object FileName, [In, Optional] ref object ConfirmConversions, [In, Optional] ref object ReadOnly, [In, Optional] ref object AddToRecentFiles, [In, Optional] ref object PasswordDocument, [In, Optional] ref object PasswordTemplate, [In, Optional] ref object Revert, [In, Optional] ref object WritePasswordDocument, [In, Optional] ref object WritePasswordTemplate, [In, Optional] ref object Format, [In, Optional] ref object Encoding, [In, Optional] ref object Visible, [In, Optional] ref object OpenAndRepair, [In, Optional] ref object DocumentDirection, [In, Optional] ref object NoEncodingDialog, [In, Optional] ref object XMLTransform);
+        // Summary:
+        //     Makes a new document with the text of a template.
+        Document Add([In, Optional] ref object Template, [In, Optional] ref object NewTemplate, [In, Optional] ref object DocumentType, [In, Optional] ref object Visible);
+    }
+
+    // Summary:
+    //     A pane of a window.
+    [ComImport, Guid("46902dd1-513b-48a1-86d9-76daf8ea093b")]
+    public interface Pane
+    {
+        View View { get; }
+    }
+
+    // Summary:
+    //     The view of a pane: its type, and the story (body, header or footer) it shows.
+    [ComImport, Guid("b7b518f4-1b46-4fd9-8e82-042e99d77c69")]
+    public interface View
+    {
+        WdViewType Type { get; set; }
+        WdSeekView SeekView { get; set; }
+    }
+
+    // Summary:
+    //     A part of a document.
+    [ComImport, Guid("f115dd10-3725-4fb4-8793-f9fe6973face")]
+    public interface Range
+    {
+        string Text { get; set; }
+        int Start { get; }
+        int End { get; }
+        Fields Fields { get; }
+        void Select();
+    }
+
+    // Summary:
+    //     The selection, or the insertion point, of the active document.
+    [ComImport, Guid("13df70d4-3a72-4c31-bcde-09cec2cd0e5d")]
+    public interface Selection
+    {
+        Range Range { get; }
+        Fields Fields { get; }
+        HeaderFooter HeaderFooter { get; }
+        InlineShapes InlineShapes { get; }
+        Find Find { get; }
+        void TypeText(string Text);
+        Range GoTo([In, Optional] ref object What, [In, Optional] ref object Which, [In, Optional] ref object Count, [In, Optional] ref object Name);
+        int EndKey([In, Optional] ref object Unit, [In, Optional] ref object Extend);
+        void InsertBreak([In, Optional] ref object Type);
+        void InsertFile(string FileName, [In, Optional] ref object Range, [In, Optional] ref object ConfirmConversions, [In, Optional] ref object Link, [In, Optional] ref object Attachment);
+    }
+
+    // Summary:
+    //     The fields of a range.
+    [ComImport, Guid("0f654521-184b-4415-b4dc-34cb41df6e25")]
+    public interface Fields : IEnumerable
+    {
+        int Count { get; }
+        Field Add(Range Range, [In, Optional] ref object Type, [In, Optional] ref object Text, [In, Optional] ref object PreserveFormatting);
+    }
+
+    // Summary:
+    //     A field; its code is the text between the field braces, e.g. "MERGEFIELD  Name".
+    [ComImport, Guid("b9f24f72-1087-43e0-9293-34a65472aa91")]
+    public interface Field
+    {
+        Range Code { get; }
+        InlineShape InlineShape { get; }
+        void Select();
+        void Delete();
+    }
+
+    // Summary:
+    //     The mail merge of a document.
+    [ComImport, Guid("63f0fb0c-81e1-409f-ac41-9c1634d1f419")]
+    public interface MailMerge
+    {
+        MailMergeFields Fields { get; }
+    }
+
+    // Summary:
+    //     The merge fields of a document's main story.
+    [ComImport, Guid("44a999a0-c024-4ea1-a7ad-34df51c889be")]
+    public interface MailMergeFields : IEnumerable
+    {
+        int Count { get; }
+    }
+
+    // Summary:
+    //     A merge field of a document's main story.
+    [ComImport, Guid("f93d4577-f5d4-4b32-926b-95ff6bbc680e")]
+    public interface MailMergeField
+    {
+        Range Code { get; }
+        void Select();
+        void Delete();
+    }
+
+    // Summary:
+    //     The header or footer shown by the view.
+    [ComImport, Guid("76ac1a95-aad9-4816-b3eb-3a104a6b3e5c")]
+    public interface HeaderFooter
+    {
+        Range Range { get; }
+    }
+
+    // Summary:
+    //     The sections of a document.
+    [ComImport, Guid("4db33b2c-7ab9-4199-8920-b534bf7c898e")]
+    public interface Sections : IEnumerable
+    {
+        int Count { get; }
+        Section Last { get; }
+    }
+
+    [ComImport, Guid("7bc4c89f-c53a-4895-9cbf-89c3a8cc3557")]
+    public interface Section
+    {
+        Range Range { get; }
+    }
+
+    // Summary:
+    //     The pictures in a range.
+    [ComImport, Guid("bf19d04a-be82-4e29-88bf-266335f34e9f")]
+    public interface InlineShapes : IEnumerable
+    {
+        InlineShape AddPicture(string FileName, [In, Optional] ref object LinkToFile, [In, Optional] ref object SaveWithDocument, [In, Optional] ref object Range);
+    }
+
+    // Summary:
+    //     A picture in the text; its size is in points.
+    [ComImport, Guid("3baacfb3-35ea-4d7f-a6a5-7cf7b30782cb")]
+    public interface InlineShape
+    {
+        float Width { get; set; }
+        float Height { get; set; }
+    }
+
+    // Summary:
+    //     Find and replace over the selection.
+    [ComImport, Guid("c03b495e-83b0-40f3-bb7c-e9762af12ea0")]
+    public interface Find
+    {
+        string Text { get; set; }
+        Replacement Replacement { get; }
+        void ClearFormatting();
+        bool Execute([In, Optional] ref object FindText, [In, Optional] ref object MatchCase, [In, Optional] ref object MatchWholeWord, [In, Optional] ref object MatchWildcards, [In, Optional] ref object MatchSoundsLike, [In, Optional] ref object MatchAllWordForms, [In, Optional] ref object Forward, [In, Optional] ref object Wrap, [In, Optional] ref object Format, [In, Optional] ref object ReplaceWith, [In, Optional] ref object Replace, [In, Optional] ref object MatchKashida, [In, Optional] ref object MatchDiacritics, [In, Optional] ref object MatchAlefHamza, [In, Optional] ref object MatchControl);
+    }
+
+    [ComImport, Guid("5509aed2-c842-4e71-b72a-c14f5bc37cef")]
+    public interface Replacement
+    {
+        string Text { get; set; }
+        void ClearFormatting();
     }
 }
