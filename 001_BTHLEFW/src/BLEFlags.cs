@@ -26,6 +26,8 @@ namespace BTHLEFW
         WriteResultEnabled = 4,
         // Write command will ask for response from device (not for all devices)
         WriteResponseEnabled = 8,
+        WriteWithResult = WriteResultEnabled,
+        WriteWithResponse = WriteResponseEnabled,
     };
 
 
@@ -48,5 +50,19 @@ namespace BTHLEFW
         Success = 0x0010,
         // print everything except success results
         Verbose = Event|Stages|Errors|FunctionCalls,
+        Functions = FunctionCalls,
+        Error = Errors,
+        Async = Stages,
+        DeviceOperationSuccess = Success,
+        // Print the steps of one area of the device
+        Module = 0x0020,
+        Device = 0x0040,
+        Services = 0x0080,
+        Characteristics = 0x0100,
+        Read = 0x0200,
+        Write = 0x0400,
+        Subscribe = 0x0800,
+        // Print operation times
+        Timing = 0x1000,
     }
 }
