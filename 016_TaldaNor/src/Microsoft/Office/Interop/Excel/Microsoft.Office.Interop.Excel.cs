@@ -1,3 +1,4 @@
+// Stand-in declarations of Microsoft Excel's interop interfaces (Excel is a host program: declarations only, no COM here).
 namespace Microsoft.Office.Interop.Excel
 {
     using System.Collections;

@@ -1,3 +1,4 @@
+// Stand-in declarations of Microsoft Word's interop interfaces (Word is a host program: no COM here; ApplicationClass in Microsoft.Office.Interop.Word.StandIn.cs runs them in-process).
 namespace Microsoft.Office.Interop.Word {
     using System;
     using System.Collections;
