@@ -22,9 +22,9 @@ namespace DomainComponents.Common
         /// <summary>
         /// Aggregated: each address is owned by this object and goes with it when it is deleted.
         /// </summary>
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IGenericAddress RegistrationAddress { get; set; }
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IGenericAddress LivingAdress { get; set; }
 
     }

@@ -40,7 +40,7 @@ namespace TaldaNor.Module.DC {
         /// Aggregated, so examinations are owned by the patient and go with it when it is deleted;
         /// the delete action is disabled while any examination is busy.
         /// </summary>
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IList<IExamination> Examinations { get; }
 
         [NonPersistentDc]

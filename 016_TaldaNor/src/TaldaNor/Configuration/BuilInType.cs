@@ -3,7 +3,7 @@ namespace TaldaNor.Configuration {
     /// Members are 0, 1 and 2 by position, so reordering them changes their values.
     /// </summary>
     public enum BuilInType : uint {
-        IdentifyCard,
+        IdentifyCardType,
         TermsOfPayment,
         ExaminationType        
     }

@@ -1,0 +1,290 @@
+// Stand-in for XAF actions, view items and editors, the application model, updaters and utilities (CaptionHelper, Guard, Tracing): plain objects that let the callers run.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace DevExpress.ExpressApp.Actions
+{
+    public enum SelectionDependencyType { Independent, RequireSingleObject, RequireMultipleObjects }
+    public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
+
+    public abstract class ActionBase : Component
+    {
+        protected ActionBase(Controller owner, string id, string category)
+        {
+            Id = id; Category = category; Controller = owner; Active = new BoolList(); Enabled = new BoolList();
+            if (owner != null) owner.AddAction(this);
+        }
+        protected ActionBase() : this(null, null, null) { }
+        public string Id { get; set; }
+        public string Caption { get; set; }
+        public string Category { get; set; }
+        public string ToolTip { get; set; }
+        public string ImageName { get; set; }
+        public string ConfirmationMessage { get; set; }
+        public string TargetObjectsCriteria { get; set; }
+        public Type TargetObjectType { get; set; }
+        public ViewType TargetViewType { get; set; }
+        public string TargetViewId { get; set; }
+        public Nesting TargetViewNesting { get; set; }
+        public SelectionDependencyType SelectionDependencyType { get; set; }
+        public ActionItemPaintStyle PaintStyle { get; set; }
+        public object Shortcut { get; set; }
+        public Controller Controller { get; private set; }
+        public BoolList Active { get; private set; }
+        public BoolList Enabled { get; private set; }
+        public bool QuickAccess { get; set; }
+        public View SelectionContext { get; set; }
+        public event EventHandler<EventArgs> Executed;
+        public event CancelEventHandler Executing;
+        protected bool OnExecuting() { CancelEventArgs e = new CancelEventArgs(); if (Executing != null) Executing(this, e); return !e.Cancel; }
+        protected void OnExecuted() { if (Executed != null) Executed(this, EventArgs.Empty); }
+    }
+
+    public class ActionBaseEventArgs : EventArgs
+    {
+        public ActionBaseEventArgs(ActionBase action) { Action = action; ShowViewParameters = new ShowViewParameters(); }
+        public ActionBase Action { get; private set; }
+        public ShowViewParameters ShowViewParameters { get; private set; }
+        public IList SelectedObjects { get; set; }
+        public object CurrentObject { get; set; }
+    }
+
+    public class SimpleActionExecuteEventArgs : ActionBaseEventArgs
+    {
+        public SimpleActionExecuteEventArgs(ActionBase action, object selectionContext) : base(action) { }
+    }
+    public delegate void SimpleActionExecuteEventHandler(object sender, SimpleActionExecuteEventArgs e);
+
+    public class SimpleAction : ActionBase
+    {
+        public SimpleAction() { }
+        public SimpleAction(Controller owner, string id, string category) : base(owner, id, category) { }
+        public SimpleAction(Controller owner, string id, object category) : base(owner, id, Convert.ToString(category)) { }
+        public event SimpleActionExecuteEventHandler Execute;
+        public void DoExecute()
+        {
+            if (!OnExecuting()) return;
+            if (Execute != null) Execute(this, new SimpleActionExecuteEventArgs(this, null));
+            OnExecuted();
+        }
+    }
+
+    public class ChoiceActionItem
+    {
+        public ChoiceActionItem() { Items = new List<ChoiceActionItem>(); }
+        public ChoiceActionItem(string id, string caption, object data) : this() { Id = id; Caption = caption; Data = data; }
+        public ChoiceActionItem(string caption, object data) : this(caption, caption, data) { }
+        public string Id { get; set; }
+        public string Caption { get; set; }
+        public object Data { get; set; }
+        public string ImageName { get; set; }
+        public List<ChoiceActionItem> Items { get; private set; }
+        public BoolList Active { get; } = new BoolList();
+        public BoolList Enabled { get; } = new BoolList();
+    }
+
+    public class SingleChoiceActionExecuteEventArgs : ActionBaseEventArgs
+    {
+        public SingleChoiceActionExecuteEventArgs(ActionBase action, object selectionContext, ChoiceActionItem selectedChoiceActionItem) : base(action) { SelectedChoiceActionItem = selectedChoiceActionItem; }
+        public ChoiceActionItem SelectedChoiceActionItem { get; private set; }
+    }
+    public delegate void SingleChoiceActionExecuteEventHandler(object sender, SingleChoiceActionExecuteEventArgs e);
+
+    public class SingleChoiceAction : ActionBase
+    {
+        public SingleChoiceAction() { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction(Controller owner, string id, object category) : this(owner, id, Convert.ToString(category)) { }
+        public List<ChoiceActionItem> Items { get; private set; }
+        public ChoiceActionItem SelectedItem { get; set; }
+        public object ItemType { get; set; }
+        public bool ShowItemsOnClick { get; set; }
+        public event SingleChoiceActionExecuteEventHandler Execute;
+        public void DoExecute(ChoiceActionItem item)
+        {
+            if (!OnExecuting()) return;
+            SelectedItem = item;
+            if (Execute != null) Execute(this, new SingleChoiceActionExecuteEventArgs(this, null, item));
+            OnExecuted();
+        }
+    }
+
+    public class CustomizePopupWindowParamsEventArgs : EventArgs
+    {
+        public CustomizePopupWindowParamsEventArgs(XafApplication application) { Application = application; DialogController = new DialogController(); }
+        public XafApplication Application { get; private set; }
+        public View View { get; set; }
+        public DialogController DialogController { get; set; }
+        public TargetWindow Context { get; set; }
+    }
+    public class PopupWindowShowActionExecuteEventArgs : ActionBaseEventArgs
+    {
+        public PopupWindowShowActionExecuteEventArgs(ActionBase action, Window popupWindow) : base(action) { PopupWindow = popupWindow; }
+        public Window PopupWindow { get; private set; }
+        public View PopupWindowView { get { return PopupWindow == null ? null : PopupWindow.View; } }
+        public IList PopupWindowViewSelectedObjects { get { return PopupWindowView == null ? new object[0] : PopupWindowView.SelectedObjects; } }
+        public object PopupWindowViewCurrentObject { get { return PopupWindowView == null ? null : PopupWindowView.CurrentObject; } }
+    }
+    public delegate void CustomizePopupWindowParamsEventHandler(object sender, CustomizePopupWindowParamsEventArgs e);
+    public delegate void PopupWindowShowActionExecuteEventHandler(object sender, PopupWindowShowActionExecuteEventArgs e);
+
+    public class PopupWindowShowAction : ActionBase
+    {
+        public PopupWindowShowAction() { }
+        public PopupWindowShowAction(Controller owner, string id, string category) : base(owner, id, category) { }
+        public PopupWindowShowAction(Controller owner, string id, object category) : base(owner, id, Convert.ToString(category)) { }
+        public string AcceptButtonCaption { get; set; }
+        public string CancelButtonCaption { get; set; }
+        public event CustomizePopupWindowParamsEventHandler CustomizePopupWindowParams;
+        public event PopupWindowShowActionExecuteEventHandler Execute;
+        public event EventHandler Cancel;
+        public CustomizePopupWindowParamsEventArgs GetPopupWindowParams(XafApplication application)
+        {
+            CustomizePopupWindowParamsEventArgs args = new CustomizePopupWindowParamsEventArgs(application);
+            if (CustomizePopupWindowParams != null) CustomizePopupWindowParams(this, args);
+            return args;
+        }
+        public void DoExecute(Window window)
+        {
+            if (Execute != null) Execute(this, new PopupWindowShowActionExecuteEventArgs(this, window));
+            OnExecuted();
+        }
+    }
+}
+
+namespace DevExpress.ExpressApp.Editors
+{
+    public abstract class ViewItem : IDisposable
+    {
+        protected ViewItem(Type objectType, string id) { ObjectType = objectType; Id = id; }
+        public string Id { get; private set; }
+        public Type ObjectType { get; private set; }
+        public object Control { get; protected set; }
+        public virtual object CurrentObject { get; set; }
+        public string Caption { get; set; }
+        public View View { get; set; }
+        public event EventHandler ControlCreated;
+        protected void OnControlCreated() { if (ControlCreated != null) ControlCreated(this, EventArgs.Empty); }
+        public virtual void Dispose() { }
+    }
+
+    public abstract class PropertyEditor : ViewItem
+    {
+        protected PropertyEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model == null ? null : model.Id) { Model = model; }
+        public DevExpress.ExpressApp.Model.IModelMemberViewItem Model { get; private set; }
+        public string PropertyName { get { return Id; } }
+        public object PropertyValue { get; set; }
+        public bool AllowEdit { get; set; }
+        public event EventHandler ValueStored;
+        protected void OnValueStored() { if (ValueStored != null) ValueStored(this, EventArgs.Empty); }
+    }
+
+    public class ListPropertyEditor : PropertyEditor
+    {
+        public ListPropertyEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
+        public Frame Frame { get; set; }
+        public ListView ListView { get { return Frame == null ? null : Frame.View as ListView; } }
+    }
+
+    public abstract class ListEditor : IDisposable
+    {
+        public object Control { get; protected set; }
+        public IList SelectedObjects { get; protected set; }
+        public object FocusedObject { get; set; }
+        public virtual void Refresh() { }
+        public virtual void Dispose() { }
+    }
+}
+
+namespace DevExpress.ExpressApp.Model
+{
+    public interface IModelNode { string Id { get; } }
+    public interface IModelApplication : IModelNode { string Title { get; set; } }
+    public interface IModelMemberViewItem : IModelNode { }
+    public class ModelInterfaceExtenders
+    {
+        public void Add<TTarget, TExtension>() { }
+    }
+}
+
+namespace DevExpress.ExpressApp.Updating
+{
+    public abstract class ModuleUpdater
+    {
+        protected ModuleUpdater(IObjectSpace objectSpace, Version currentDBVersion) { ObjectSpace = objectSpace; CurrentDBVersion = currentDBVersion; }
+        public IObjectSpace ObjectSpace { get; private set; }
+        public Version CurrentDBVersion { get; private set; }
+        public virtual void UpdateDatabaseBeforeUpdateSchema() { }
+        public virtual void UpdateDatabaseAfterUpdateSchema() { }
+    }
+}
+
+namespace DevExpress.ExpressApp.Utils
+{
+    /// <summary>Texts of the application model by group and name; the name itself where none is given.</summary>
+    public static class CaptionHelper
+    {
+        static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+        public static void SetLocalizedText(string group, string name, string text) { texts[group + "/" + name] = text; }
+        public static string GetLocalizedText(string group, string name)
+        {
+            string text;
+            return texts.TryGetValue(group + "/" + name, out text) ? text : name;
+        }
+        public static string GetLocalizedText(string group, string name, params object[] args) { return string.Format(GetLocalizedText(group, name), args); }
+        public static string GetClassCaption(string className)
+        {
+            string text;
+            if (texts.TryGetValue("Classes/" + className, out text)) return text;
+            return className == null ? string.Empty : className.Substring(className.LastIndexOf('.') + 1);
+        }
+        public static string GetMemberCaption(Type type, string memberName) { return memberName; }
+        public static string GetDisplayText(object obj) { return Convert.ToString(obj); }
+    }
+
+    public static class Guard
+    {
+        public static void ArgumentNotNull(object value, string name) { if (value == null) throw new ArgumentNullException(name); }
+        public static void ArgumentNotNullOrEmpty(string value, string name) { if (string.IsNullOrEmpty(value)) throw new ArgumentException(name + " is null or empty", name); }
+    }
+}
+
+namespace DevExpress.Persistent.Base
+{
+    /// <summary>Enumeration captions: the value's name where the model gives none.</summary>
+    public class EnumDescriptor
+    {
+        readonly Type type;
+        public EnumDescriptor(Type enumType) { type = enumType; }
+        public string GetCaption(object value) { return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, Convert.ToString(value)); }
+        public Array Values { get { return Enum.GetValues(type); } }
+    }
+
+    public interface IFileData
+    {
+        string FileName { get; set; }
+        int Size { get; }
+        void LoadFromStream(string fileName, System.IO.Stream stream);
+        void SaveToStream(System.IO.Stream destination);
+        void Clear();
+    }
+    public interface IEmptyCheckable { bool IsEmpty { get; } }
+    public static class FileDataHelper
+    {
+        public static bool IsFileDataEmpty(IFileData fileData) { return fileData == null || string.IsNullOrEmpty(fileData.FileName); }
+    }
+}
+
+namespace DevExpress.Persistent.Base.Tracing
+{
+    public static class Tracer
+    {
+        public static void LogError(Exception e) { LogText(e.ToString()); }
+        public static void LogError(string text, params object[] args) { LogText(text, args); }
+        public static void LogWarning(string text, params object[] args) { LogText(text, args); }
+        public static void LogText(string text, params object[] args) { System.Diagnostics.Trace.WriteLine(args.Length == 0 ? text : string.Format(text, args)); }
+    }
+}
