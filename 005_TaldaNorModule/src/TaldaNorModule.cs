@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.DC;
-using TaldaNor.FileSystemData.Core;
 using TaldaNor.Module.DC;
 using TaldaNor.Module.BusinessObjects;
 using DomainComponents.Common;

@@ -67,7 +67,6 @@ namespace DevExpress.Persistent.Base
     [AttributeUsage(AttributeTargets.All)] public class ModelDefaultAttribute : Attribute { public ModelDefaultAttribute(string name, string value) { } }
     [AttributeUsage(AttributeTargets.All)] public class EditorAliasAttribute : Attribute { public EditorAliasAttribute(string alias) { } }
     [AttributeUsage(AttributeTargets.All)] public class FileAttachmentAttribute : Attribute { public FileAttachmentAttribute(string fileDataPropertyName) { } }
-    [AttributeUsage(AttributeTargets.All)] public class DefaultPropertyAttribute : Attribute { public DefaultPropertyAttribute(string name) { } }
     [AttributeUsage(AttributeTargets.All)] public class ToolTipAttribute : Attribute { public ToolTipAttribute(string toolTip) { } }
 }
 

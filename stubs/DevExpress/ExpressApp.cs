@@ -459,6 +459,7 @@ namespace DevExpress.ExpressApp
         public event EventHandler Deactivated;
         public event EventHandler FrameAssigned;
         internal void AddAction(ActionBase action) { if (!actions.Contains(action)) actions.Add(action); }
+        protected void RegisterActions(IContainer container) { }
         internal virtual void SetFrame(Frame frame) { Frame = frame; OnFrameAssigned(); if (FrameAssigned != null) FrameAssigned(this, EventArgs.Empty); }
         protected virtual void OnFrameAssigned() { }
         protected virtual void OnActivated() { if (Activated != null) Activated(this, EventArgs.Empty); }
@@ -552,6 +553,10 @@ namespace DevExpress.ExpressApp
         public ActionBaseEventArgs InnerArgs { get; private set; }
     }
 
+}
+
+namespace DevExpress.ExpressApp.Templates
+{
     public interface ISupportActionsToolbarVisibility
     {
         void SetVisibility(bool isVisible);

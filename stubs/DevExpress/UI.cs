@@ -168,6 +168,7 @@ namespace DevExpress.ExpressApp.Editors
         public View View { get; set; }
         public event EventHandler ControlCreated;
         protected void OnControlCreated() { if (ControlCreated != null) ControlCreated(this, EventArgs.Empty); }
+        public virtual void Refresh() { }
         public virtual void Dispose() { }
     }
 

@@ -214,23 +214,27 @@ namespace DevExpress.Xpo
         readonly Dictionary<string, IList> collections = new Dictionary<string, IList>();
         internal Dictionary<string, List<object>> storedCollections = new Dictionary<string, List<object>>();
 
+        /// <summary>An object made by the caller (not read from the store) is new in its session.</summary>
         protected XPBaseObject(Session session)
         {
             Session = session;
+            if (session != null && !session.IsObjectsLoading)
+            {
+                InitKey();
+                session.Register(this);
+                AfterConstruction();
+            }
         }
 
         internal static XPBaseObject CreateInstance(Type type, Session session, bool isNew)
         {
             if (type.IsInterface)
                 type = DevExpress.ExpressApp.DC.DcRuntime.GetImplType(type);
-            XPBaseObject obj = (XPBaseObject)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { session }, null);
-            if (isNew)
-            {
-                obj.InitKey();
-                session.Register(obj);
-                obj.AfterConstruction();
-            }
-            return obj;
+            bool wasLoading = session.IsObjectsLoading;
+            session.IsObjectsLoading = !isNew;
+            try { return (XPBaseObject)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { session }, null); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            finally { session.IsObjectsLoading = wasLoading; }
         }
 
         public Session Session { get; private set; }

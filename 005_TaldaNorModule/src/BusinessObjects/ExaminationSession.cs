@@ -87,7 +87,7 @@ namespace TaldaNor.Module.BusinessObjects
         /// <summary>
         /// Aggregated means the examination file belongs to this session.
         /// </summary>
-        [Association, Aggregated]
+        [Association, DevExpress.Xpo.Aggregated]
         public ExaminationFile ExaminationFile
         {
             get { return examinationFile; }

@@ -7,7 +7,6 @@ using DevExpress.Persistent.Validation;
 using DevExpress.ExpressApp.DC;
 using DevExpress.Xpo.Metadata;
 using TaldaNor.FileSystemData.BusinessObjects;
-using TaldaNor.FileSystemData.Controls;
 using DevExpress.Persistent.BaseImpl;
 using TaldaNor.Module.DC;
 using DevExpress.ExpressApp.Model;

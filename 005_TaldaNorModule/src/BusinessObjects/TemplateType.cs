@@ -4,14 +4,12 @@ using DevExpress.ExpressApp.Xpo;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo.DB;
-using DevExpress.Utils;
 using DevExpress.ExpressApp.Editors;
 
 
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.ExpressApp.Model;
-using DevExpress.ExpressApp.Validation;
 
 
 namespace TaldaNor.Module.BusinessObjects

@@ -5,8 +5,6 @@ using DevExpress.ExpressApp.Actions;
 
 
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 using TaldaNor.Module.BusinessObjects;
 
 namespace TaldaNor.Module.Controllers {

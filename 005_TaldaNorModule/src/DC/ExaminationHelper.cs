@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TaldaNor.Configuration.Config;
+using TaldaNor.Configuration;
 using Nostrum.XDynamicModule;
 using TaldaNor.Common.Tools;
 using System.Xml.Linq;

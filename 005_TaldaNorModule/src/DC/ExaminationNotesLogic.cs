@@ -5,11 +5,10 @@ using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.Persistent.Validation;
 using DevExpress.ExpressApp.Security;
-using TaldaNor.Configuration.Config;
+using TaldaNor.Configuration;
 using TaldaNor.Module.BusinessObjects;
 using TaldaNor.Module.DC;
 using DevExpress.ExpressApp.Xpo;
-using TaldaNor.Module.MetaDataHelpers;
 using Nostrum.XDynamicModule;
 
 namespace TaldaNor.Module.DC

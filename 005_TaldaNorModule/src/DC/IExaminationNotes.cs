@@ -2,14 +2,12 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo.DB;
 
-using DevExpress.Xpo.Exceptions;
 
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.DC;
 
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.Validation;
-using DevExpress.Utils;
 using DevExpress.ExpressApp.Model;
 
 namespace TaldaNor.Module.DC

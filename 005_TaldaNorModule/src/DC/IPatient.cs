@@ -9,9 +9,7 @@ using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 using DomainComponents.Common;
 using TaldaNor.Common;
-using TaldaNor.Common.FileSystemData;
 using TaldaNor.Module.BusinessObjects;
-using DevExpress.Utils;
 using DevExpress.Persistent.Validation;
 
 namespace TaldaNor.Module.DC {

@@ -7,7 +7,6 @@ using DevExpress.Persistent.BaseImpl;
 using TaldaNor.Common;
 using TaldaNor.Module.BusinessObjects;
 using DevExpress.Persistent.Base;
-using TaldaNor.Common.FileSystemData;
 
 namespace TaldaNor.Module.DC {
     [DomainComponent]

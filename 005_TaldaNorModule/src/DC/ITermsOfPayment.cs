@@ -3,7 +3,6 @@ using DevExpress.ExpressApp.DC;
 using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 using TaldaNor.Common;
-using TaldaNor.Common.FileSystemData;
 using DevExpress.Persistent.Validation;
 
 namespace TaldaNor.Module.DC {

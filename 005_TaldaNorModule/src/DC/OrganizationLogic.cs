@@ -5,7 +5,7 @@ using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.Editors;
 using DevExpress.Persistent.Validation;
 using DevExpress.ExpressApp.Security;
-using TaldaNor.Configuration.Config;
+using TaldaNor.Configuration;
 using TaldaNor.Module.BusinessObjects;
 using TaldaNor.Module.DC;
 

@@ -14,15 +14,11 @@ using TaldaNor.Module.DC;
 using Nostrum.Objects;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.ExpressApp.Model;
-using DevExpress.Persistent.AuditTrail;
 using System.Security.Cryptography;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.Metadata;
-using TaldaNor.Module.MetaDataHelpers;
 using DevExpress.Xpo;
 using DevExpress.Persistent.Base;
-using Nostrum.Data.Providers.ADOProvider;
-using TaldaNor.Module.Utils;
 
 namespace TaldaNor.Module.DC
 {

@@ -12,7 +12,6 @@ using DevExpress.ExpressApp.Security.Strategy;
 using DevExpress.Data.Filtering;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.ExpressApp.Model;
-using DevExpress.Persistent.AuditTrail;
 using System.Security.Cryptography;
 using DevExpress.Xpo.DB;
 

@@ -7,7 +7,6 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
-using DevExpress.Persistent.Base.General;
 using DevExpress.Persistent.Validation;
 using System.ComponentModel;
 using DevExpress.ExpressApp.ConditionalAppearance;

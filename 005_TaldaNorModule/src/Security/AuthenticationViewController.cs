@@ -6,7 +6,6 @@ namespace TaldaNor.Module.Security
     using DevExpress.ExpressApp.Editors;
     using DevExpress.ExpressApp.Model;
     using DevExpress.ExpressApp.SystemModule;
-    using DevExpress.ExpressApp.Win.SystemModule;
     using DevExpress.Persistent.Base;
     using DevExpress.Persistent.Validation;
     using TaldaNor.Module.BusinessObjects;

@@ -5,8 +5,6 @@ using DevExpress.ExpressApp.SystemModule;
 
 
 using DevExpress.Data.Filtering;
-using DevExpress.Data.Linq;
-using DevExpress.Data.Linq.Helpers;
 
 namespace TaldaNor.Module.Controllers.BuiltinControllers {
     /// <summary>

@@ -1,0 +1,110 @@
+// Stand-in for the XAF system and Windows modules' built-in controllers, the reports module and the XtraBars bars: their actions and events, plainly.
+using System;
+using System.Collections.Generic;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.Xpo;
+
+namespace DevExpress.ExpressApp.SystemModule
+{
+    public sealed class SystemModule : ModuleBase { }
+
+    public class RecordsNavigationController : ViewController
+    {
+        public RecordsNavigationController()
+        {
+            PreviousObjectAction = new SimpleAction(this, "PreviousObject", "RecordsNavigation");
+            NextObjectAction = new SimpleAction(this, "NextObject", "RecordsNavigation");
+        }
+        public SimpleAction PreviousObjectAction { get; private set; }
+        public SimpleAction NextObjectAction { get; private set; }
+    }
+
+    /// <summary>Deletes the selected objects of the view and commits a root view's object space.</summary>
+    public class DeleteObjectsViewController : ViewController
+    {
+        public DeleteObjectsViewController()
+        {
+            DeleteAction = new SimpleAction(this, "Delete", "Edit");
+            DeleteAction.Execute += (s, e) => Delete();
+        }
+        public SimpleAction DeleteAction { get; private set; }
+        protected virtual void Delete()
+        {
+            foreach (object o in new List<object>(System.Linq.Enumerable.Cast<object>(View.SelectedObjects))) View.ObjectSpace.Delete(o);
+            if (View.IsRoot) View.ObjectSpace.CommitChanges();
+        }
+    }
+
+    public class ListViewProcessCurrentObjectController : ViewController<ListView>
+    {
+        public ListViewProcessCurrentObjectController()
+        {
+            ProcessCurrentObjectAction = new SimpleAction(this, "ListViewShowObject", "ListView");
+            ProcessCurrentObjectAction.Execute += (s, e) => ProcessCurrentObject(e);
+        }
+        public SimpleAction ProcessCurrentObjectAction { get; private set; }
+        public event EventHandler<CustomProcessListViewSelectedItemEventArgs> CustomProcessSelectedItem;
+        /// <summary>Opens the current object in a detail view unless a handler has done the work.</summary>
+        protected virtual void ProcessCurrentObject(ActionBaseEventArgs e)
+        {
+            CustomProcessListViewSelectedItemEventArgs args = new CustomProcessListViewSelectedItemEventArgs(e);
+            if (CustomProcessSelectedItem != null) CustomProcessSelectedItem(this, args);
+            if (!args.Handled && View != null && View.CurrentObject != null)
+                e.ShowViewParameters.CreatedView = Application.CreateDetailView(View.ObjectSpace, View.CurrentObject);
+        }
+    }
+}
+
+namespace DevExpress.ExpressApp.Reports
+{
+    public sealed class ReportsModule : ModuleBase
+    {
+        public Type ReportDataType { get; set; }
+    }
+}
+
+namespace DevExpress.Persistent.BaseImpl
+{
+    /// <summary>A stored report: its name and layout.</summary>
+    public class ReportData : BaseObject
+    {
+        public ReportData(Session session) : base(session) { }
+        public string ReportName { get { return GetPropertyValue<string>("ReportName"); } set { SetPropertyValue("ReportName", value); } }
+        public byte[] Content { get { return GetPropertyValue<byte[]>("Content"); } set { SetPropertyValue("Content", value); } }
+        public bool IsInplaceReport { get { return GetPropertyValue<bool>("IsInplaceReport"); } set { SetPropertyValue("IsInplaceReport", value); } }
+        public Type DataType { get { return GetPropertyValue<Type>("DataType"); } set { SetPropertyValue("DataType", value); } }
+    }
+}
+
+namespace DevExpress.Xpo.Metadata
+{
+    public class TypeToStringConverter : ValueConverter
+    {
+        public override Type StorageType { get { return typeof(string); } }
+        public override object ConvertToStorageType(object value) { return value == null ? null : ((Type)value).AssemblyQualifiedName; }
+        public override object ConvertFromStorageType(object value) { return value == null ? null : Type.GetType((string)value); }
+    }
+}
+
+namespace DevExpress.XtraBars
+{
+    public class Bar
+    {
+        public string BarName { get; set; }
+        public bool Visible { get; set; }
+    }
+
+    public class BarManager : System.ComponentModel.Component
+    {
+        public List<Bar> Bars { get; } = new List<Bar>();
+    }
+}
+
+namespace DevExpress.ExpressApp.Win.Controls
+{
+    public interface IBarManagerHolder
+    {
+        DevExpress.XtraBars.BarManager BarManager { get; }
+    }
+}
