@@ -395,8 +395,7 @@ namespace DevExpress.ExpressApp
 
     public class CollectionSourceBase
     {
-        public CriteriaOperator Criteria { get; set; }
-        public Dictionary<string, CriteriaOperator> CriteriaDictionary { get; } = new Dictionary<string, CriteriaOperator>();
+        public Dictionary<string, CriteriaOperator> Criteria { get; } = new Dictionary<string, CriteriaOperator>();
         public IList List { get; set; }
     }
 
@@ -559,7 +558,7 @@ namespace DevExpress.ExpressApp.Templates
 {
     public interface ISupportActionsToolbarVisibility
     {
-        void SetVisibility(bool isVisible);
+        void SetVisible(bool isVisible);
     }
 }
 

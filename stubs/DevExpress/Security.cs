@@ -74,6 +74,17 @@ namespace DevExpress.ExpressApp.Security
         public void Logoff() { Authentication.Logoff(); User = null; }
     }
 
+    public class AuthenticationStandardLogonParameters
+    {
+        public string UserName { get; set; }
+        public string Password { get; set; }
+    }
+}
+
+namespace DevExpress.ExpressApp
+{
+    using DevExpress.ExpressApp.Security;
+
     public static class SecuritySystem
     {
         public static ISecurityStrategyBase Instance { get; private set; }
@@ -84,26 +95,25 @@ namespace DevExpress.ExpressApp.Security
         public static Type UserType { get { SecurityStrategyComplex s = Instance as SecurityStrategyComplex; return s == null ? null : s.UserType; } }
         public static bool IsGranted(object permissionRequest) { return true; }
     }
-
-    public class AuthenticationStandardLogonParameters
-    {
-        public string UserName { get; set; }
-        public string Password { get; set; }
-    }
 }
 
 namespace DevExpress.ExpressApp.Security.Strategy
 {
     using DevExpress.ExpressApp.Security;
 
-    public class SecuritySystemUser : BaseObject, IAuthenticationStandardUser
+    public class SecuritySystemUser : SecuritySystemUserBase
     {
         public SecuritySystemUser(Session session) : base(session) { }
+        public XPCollection<SecuritySystemRole> Roles { get { return GetCollection<SecuritySystemRole>("Roles"); } }
+    }
+
+    public abstract class SecuritySystemUserBase : BaseObject, IAuthenticationStandardUser
+    {
+        protected SecuritySystemUserBase(Session session) : base(session) { }
         public string UserName { get { return GetPropertyValue<string>("UserName"); } set { SetPropertyValue("UserName", value); } }
         public bool IsActive { get { return GetPropertyValue<bool>("IsActive"); } set { SetPropertyValue("IsActive", value); } }
         public bool ChangePasswordOnFirstLogon { get { return GetPropertyValue<bool>("ChangePasswordOnFirstLogon"); } set { SetPropertyValue("ChangePasswordOnFirstLogon", value); } }
         public string StoredPassword { get { return GetPropertyValue<string>("StoredPassword"); } set { SetPropertyValue("StoredPassword", value); } }
-        public XPCollection<SecuritySystemRole> Roles { get { return GetCollection<SecuritySystemRole>("Roles"); } }
         public override void AfterConstruction() { base.AfterConstruction(); IsActive = true; SetPassword(""); }
 
         /// <summary>Keeps a salted SHA-256 hash of the password, never the password.</summary>

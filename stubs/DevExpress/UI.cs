@@ -166,7 +166,7 @@ namespace DevExpress.ExpressApp.Editors
         public virtual object CurrentObject { get; set; }
         public string Caption { get; set; }
         public View View { get; set; }
-        public event EventHandler ControlCreated;
+        public event EventHandler<EventArgs> ControlCreated;
         protected void OnControlCreated() { if (ControlCreated != null) ControlCreated(this, EventArgs.Empty); }
         public virtual void Refresh() { }
         public virtual void Dispose() { }
@@ -246,6 +246,15 @@ namespace DevExpress.ExpressApp.Utils
         public static string GetDisplayText(object obj) { return Convert.ToString(obj); }
     }
 
+    /// <summary>Enumeration captions: the value's name where the model gives none.</summary>
+    public class EnumDescriptor
+    {
+        readonly Type type;
+        public EnumDescriptor(Type enumType) { type = enumType; }
+        public string GetCaption(object value) { return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, Convert.ToString(value)); }
+        public Array Values { get { return Enum.GetValues(type); } }
+    }
+
     public static class Guard
     {
         public static void ArgumentNotNull(object value, string name) { if (value == null) throw new ArgumentNullException(name); }
@@ -255,13 +264,14 @@ namespace DevExpress.ExpressApp.Utils
 
 namespace DevExpress.Persistent.Base
 {
-    /// <summary>Enumeration captions: the value's name where the model gives none.</summary>
-    public class EnumDescriptor
+    /// <summary>Writes to the trace.</summary>
+    public class Tracing
     {
-        readonly Type type;
-        public EnumDescriptor(Type enumType) { type = enumType; }
-        public string GetCaption(object value) { return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, Convert.ToString(value)); }
-        public Array Values { get { return Enum.GetValues(type); } }
+        public static readonly Tracing Tracer = new Tracing();
+        public void LogError(Exception e) { System.Diagnostics.Trace.WriteLine(e); }
+        public void LogError(string text, params object[] args) { LogText(text, args); }
+        public void LogWarning(string text, params object[] args) { LogText(text, args); }
+        public void LogText(string text, params object[] args) { System.Diagnostics.Trace.WriteLine(args.Length == 0 ? text : string.Format(text, args)); }
     }
 
     public interface IFileData
@@ -276,16 +286,5 @@ namespace DevExpress.Persistent.Base
     public static class FileDataHelper
     {
         public static bool IsFileDataEmpty(IFileData fileData) { return fileData == null || string.IsNullOrEmpty(fileData.FileName); }
-    }
-}
-
-namespace DevExpress.Persistent.Base.Tracing
-{
-    public static class Tracer
-    {
-        public static void LogError(Exception e) { LogText(e.ToString()); }
-        public static void LogError(string text, params object[] args) { LogText(text, args); }
-        public static void LogWarning(string text, params object[] args) { LogText(text, args); }
-        public static void LogText(string text, params object[] args) { System.Diagnostics.Trace.WriteLine(args.Length == 0 ? text : string.Format(text, args)); }
     }
 }

@@ -142,6 +142,17 @@ namespace DevExpress.Xpo
             return (T)GetObjectByKey(o.GetType(), o.GetKey());
         }
 
+        /// <summary>Objects of this session whose stored members refer to the object.</summary>
+        public ICollection CollectReferencingObjects(object target)
+        {
+            List<object> result = new List<object>();
+            foreach (DataStore.Record r in Store.Records(typeof(object)))
+                if (r.Values.Values.OfType<DataStore.RefKey>().Any(k => Equals(k.Key, GetKeyValue(target))))
+                    result.Add(Materialize(r));
+            return result;
+        }
+        public XPClassInfo GetClassInfo(object obj) { return Dictionary.GetClassInfo(obj.GetType()); }
+
         public void Delete(object obj)
         {
             XPBaseObject o = obj as XPBaseObject;
@@ -513,6 +524,7 @@ namespace DevExpress.Xpo.Metadata
         }
         public XPMemberInfo GetMember(string name) { return FindMember(name); }
         public IEnumerable<XPMemberInfo> Members { get { return DevExpress.Xpo.ObjectValue.Properties(ClassType).Select(p => new XPMemberInfo(p)); } }
+        public IEnumerable<XPMemberInfo> PersistentProperties { get { return Members; } }
         public bool IsAssignableTo(XPClassInfo other) { return other.ClassType.IsAssignableFrom(ClassType); }
     }
 

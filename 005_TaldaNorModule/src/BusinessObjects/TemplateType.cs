@@ -27,6 +27,11 @@ namespace TaldaNor.Module.BusinessObjects
 			[ImageName("BOReport3")]
 		    Custom = 2,
 			[ImageName("Conclusion")]
-			BFBTemplate = 3
+			BFBTemplate = 3,
+			ConclusionPreset = Conclusion,
+			DiaryPreset = PatientDiary,
+			PatientsDiary = PatientDiary,
+			PatientsDairy = PatientDiary,
+			BfbTemplate = BFBTemplate
     }
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 using DevExpress.Xpo;
 using System.IO;
 using DevExpress.Persistent.Base;
-using DevExpress.Persistent.Base.Tracing;
+using static DevExpress.Persistent.Base.Tracing;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.ConditionalAppearance;
 using System.Linq;

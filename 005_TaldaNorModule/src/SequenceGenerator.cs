@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using DevExpress.ExpressApp.DC;
 using DevExpress.Xpo;
-using TaldaNor.Module;
 
-namespace Nostrum.Objects {
+namespace TaldaNor.Module {
     /// <summary>
     /// Hands out the next number of a type from its Sequence row, in a unit of work of its own;
     /// Accept writes the numbers taken, Dispose without Accept gives them back.
