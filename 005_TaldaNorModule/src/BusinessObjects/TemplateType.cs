@@ -4,14 +4,12 @@ using DevExpress.ExpressApp.Xpo;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo.DB;
-using DevExpress.Utils;
 using DevExpress.ExpressApp.Editors;
 
 
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.ExpressApp.Model;
-using DevExpress.ExpressApp.Validation;
 
 
 namespace TaldaNor.Module.BusinessObjects
@@ -29,6 +27,11 @@ namespace TaldaNor.Module.BusinessObjects
 			[ImageName("BOReport3")]
 		    Custom = 2,
 			[ImageName("Conclusion")]
-			BFBTemplate = 3
+			BFBTemplate = 3,
+			ConclusionPreset = Conclusion,
+			DiaryPreset = PatientDiary,
+			PatientsDiary = PatientDiary,
+			PatientsDairy = PatientDiary,
+			BfbTemplate = BFBTemplate
     }
 }

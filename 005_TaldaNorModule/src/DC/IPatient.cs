@@ -9,9 +9,7 @@ using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 using DomainComponents.Common;
 using TaldaNor.Common;
-using TaldaNor.Common.FileSystemData;
 using TaldaNor.Module.BusinessObjects;
-using DevExpress.Utils;
 using DevExpress.Persistent.Validation;
 
 namespace TaldaNor.Module.DC {
@@ -40,7 +38,7 @@ namespace TaldaNor.Module.DC {
         /// Aggregated, so examinations are owned by the patient and go with it when it is deleted;
         /// the delete action is disabled while any examination is busy.
         /// </summary>
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IList<IExamination> Examinations { get; }
 
         [NonPersistentDc]
