@@ -2,21 +2,25 @@ namespace MediaLibraryContracts
 {
     public enum CodecId
     {
-        None = 0,
+        NONE = 0,
         /// <summary>
-        /// Values after Mjpeg count upward from 1, so inserting a member renumbers all later
+        /// Values after MJPEG count upward from 1, so inserting a member renumbers all later
         /// codecs.
         /// </summary>
-        Mjpeg = 1,
-        Mpeg4,
+        MJPEG = 1,
+        MPEG4,
         H264,
         MuLaw,
-        ALaw,
-        Aac,
+        PCM_ALAW,
+        AAC,
         G711,
         G726,
         VndOnvifMetadata,
         Raw,
-        Hevc,
+        H265,
+        CODEC_ID_G729,
+        UNKNOWN = -1,
+        MP4 = MPEG4,
+        CODEC_ID_H264 = H264,
     }
 }

@@ -41,21 +41,21 @@ namespace MediaLibraryContracts
   public enum PixelFmt
   {
     None,
-    Yuv420P,
-    Bgr24,
-    Rgb24,
-    Bgra32,
-    Rgba32
+    YUV420P,
+    BGR24,
+    RGB24,
+    BGRA,
+    RGBA
   }
 
   public enum SampleFmt
   {
-    None,
-    Unsigned8Bit,
-    Signed16Bit,
-    Signed32Bit,
-    Float,
-    Double
+    NONE,
+    U8,
+    S16,
+    S32,
+    FLT,
+    DBL
   }
 
   /// <summary>
@@ -149,7 +149,7 @@ namespace MediaLibraryContracts
   /// </summary>
   public enum MediaProcessorCommand
   {
-    MkValidate = 0, // mkv integrity check
+    Validate = 0, // mkv integrity check
     MkvMerge   = 1, 
   }
 }

@@ -16,7 +16,7 @@ namespace MediaLibrary
         public override MediaContext CreateContext(MediaDescription description)
         {
             var context = new AppContext();
-            context.CodecId = CodecId.Unknhown;
+            context.CodecId = CodecId.UNKNOWN;
             return context;
         }
 

@@ -65,7 +65,7 @@ namespace MediaLibrary
 			// Any other command keeps the previous provider.
 			if (Command == MediaProcessorCommand.Validate)
 				ProcessProvider = new MkValidatorProvider(this.ExecPath);
-			else if (Command == MediaProcessorCommand.Merge)
+			else if (Command == MediaProcessorCommand.MkvMerge)
 				ProcessProvider = new MkvMergeProvider(this.ExecPath);
 
 			SyncContext = SynchronizationContext.Current;

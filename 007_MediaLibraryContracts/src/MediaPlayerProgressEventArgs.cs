@@ -1,6 +1,6 @@
 using System;
 
-namespace MediaLibrary
+namespace MediaLibraryContracts
 {
     /// <summary>
     /// Progress is a percentage of the file duration; CurrentTime is the position of the frame.

@@ -1,0 +1,12 @@
+namespace MediaLibraryContracts
+{
+    /// <summary>
+    /// One recorded file and the global times, in milliseconds, of its first and last frames.
+    /// </summary>
+    public class FileSegment
+    {
+        public string FileName { get; set; }
+        public long FirstTimestamp { get; set; }
+        public long LastTimestamp { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MediaLibraryContracts
+{
+    /// <summary>
+    /// Marks a packet that an IDataSource raises.
+    /// </summary>
+    public interface IDataPacket
+    {
+    }
+}

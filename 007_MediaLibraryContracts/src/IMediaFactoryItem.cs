@@ -1,0 +1,9 @@
+namespace MediaLibraryContracts
+{
+    /// <summary>
+    /// Marks the items that IMediaFactory.Create hands out.
+    /// </summary>
+    public interface IMediaFactoryItem
+    {
+    }
+}
