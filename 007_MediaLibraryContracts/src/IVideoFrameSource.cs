@@ -11,10 +11,9 @@ namespace MediaLibraryContracts
     Rectangle Rect { get; }
     double TotalTime { get; }
     /// <summary>
-    /// When this returns false, videoFrame has still been assigned, because out parameters must
-    /// always be set.
+    /// When this returns false, videoFrame keeps the value it came in with.
     /// </summary>
-    bool GetVideoFrame(double timestamp, out VideoFrame videoFrame);
+    bool GetVideoFrame(double timestamp, ref VideoFrame videoFrame);
     object ExecuteCommand(string cmd, object obj);
     void Close();
   }

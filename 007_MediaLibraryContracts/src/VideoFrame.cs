@@ -4,30 +4,25 @@ using System.Drawing;
 namespace MediaLibraryContracts
 {
     /// <summary>
-    /// A frame as a bitmap with its time in seconds and its stream timestamp.
+    /// A frame as a bitmap with its time in seconds; Dispose frees the bitmap.
     /// </summary>
     public class VideoFrame : IDisposable
     {
-        public VideoFrame()
-        {
-        }
+        public Bitmap bitmap;
+        public double timestamp;
 
-        public VideoFrame(Bitmap bitmap, double time)
+        public VideoFrame(Bitmap bitmap, double timestamp)
         {
-            Bitmap = bitmap;
-            Time = time;
+            this.bitmap = bitmap;
+            this.timestamp = timestamp;
         }
-
-        public Bitmap Bitmap { get; set; }
-        public double Time { get; set; }
-        public long Timestamp { get; set; }
 
         public void Dispose()
         {
-            if (Bitmap != null)
+            if (bitmap != null)
             {
-                Bitmap.Dispose();
-                Bitmap = null;
+                bitmap.Dispose();
+                bitmap = null;
             }
         }
     }

@@ -7,7 +7,7 @@ namespace FFmpegWrapper
     /// Relays library log lines to the static LogDataReceived event; subscribers are shared by
     /// every instance because the event is static.
     /// </summary>
-    public class FFLogger : IDisposable
+    public partial class FFLogger : IDisposable
     {
 public static event Action<string, int> LogDataReceived;
         /// <summary>

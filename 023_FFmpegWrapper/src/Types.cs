@@ -5,10 +5,16 @@ namespace FFmpegWrapper
 
 public enum AudioCodecType
 {
-  None = 0,
+  NONE = 0,
   G711 = 1,
   G721 = 2,
   AAC = 3,
+  G711_ALAW = 4,
+  G711_ULAW = 5,
+  AUDIO_AAC = AAC,
+  AUDIO_MP3 = G711_ULAW,
+  A_PCM_ALAW = G711_ALAW,
+  A_PCM_MULAW = G711_ULAW,
 }
 
 public enum AudioSampleFormat
@@ -33,11 +39,12 @@ public enum AudioSampleFormat
 
 public enum VideoCodecType
 {
-  None = 0,
-  JPEG = 1,
+  NONE = 0,
+  MJPEG = 1,
   MPEG4 = 2,
   H264 = 3,
   RAW = 4,
+  MP4V_ES = MPEG4,
 }
 
 /// <summary>

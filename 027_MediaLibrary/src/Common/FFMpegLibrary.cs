@@ -104,20 +104,20 @@ namespace MediaLibrary.Common
                 MediaLibraryContracts.SampleFmt sf = MediaLibraryContracts.SampleFmt.NONE;
                 switch (Format)
                 {
-                    case AudioSampleFormat.UINT8:
-                    case AudioSampleFormat.UINT8P:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_U8:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_U8P:
                         sf = MediaLibraryContracts.SampleFmt.U8;
                         break;
-                    case AudioSampleFormat.INT16:
-                    case AudioSampleFormat.INT16P:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_S16:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_S16P:
                         sf = MediaLibraryContracts.SampleFmt.S16;
                         break;
-                    case AudioSampleFormat.INT32:
-                    case AudioSampleFormat.INT32P:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_S32:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_S32P:
                         sf = MediaLibraryContracts.SampleFmt.S32;
                         break;
-                    case AudioSampleFormat.FLT:
-                    case AudioSampleFormat.FLTP:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_FLT:
+                    case AudioSampleFormat.AV_SAMPLE_FMT_FLTP:
                         sf = MediaLibraryContracts.SampleFmt.FLT;
                         break;
                 }

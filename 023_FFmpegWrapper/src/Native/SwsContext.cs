@@ -1,0 +1,9 @@
+namespace FFmpegWrapper
+{
+    /// <summary>
+    /// FFmpeg's opaque SwsContext, only handled through pointers.
+    /// </summary>
+    public struct SwsContext
+    {
+    }
+}
