@@ -160,10 +160,9 @@ namespace FFmpegWrapper
             double result = -1.0;
             if (context != null)
             {
-                // Reads the container duration at a fixed offset that must match the library's
-                // struct layout; microseconds become seconds, so 90,000,000 gives 90.0. Returns -1
+                // The container duration is in microseconds, so 90,000,000 gives 90.0. Returns -1
                 // when no file is open.
-                result = (double)(*(long*)((byte*)context + 1064u)) / 1000000.0;
+                result = (double)context->duration / 1000000.0;
             }
             return result;
         }

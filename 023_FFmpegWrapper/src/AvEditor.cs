@@ -64,7 +64,8 @@ namespace FFmpegWrapper
                     return result;
 
                 AVStream* main_st = in_ctx->streams[main];
-                long seekTs = (long)(leftBound / NativeMethods.av_q2d(main_st->time_base));
+                long seekTs = (long)Math.Round(leftBound / NativeMethods.av_q2d(main_st->time_base));
+                long rightTs = (long)Math.Round(rightBound / NativeMethods.av_q2d(main_st->time_base));
                 NativeMethods.av_seek_frame(in_ctx, main, seekTs, AVSEEK_FLAG_BACKWARD);
 
                 // Each stream's first written timestamp becomes its zero, so the output starts at 0.
@@ -87,7 +88,7 @@ namespace FFmpegWrapper
                     {
                         if (double.IsNaN(start))
                             start = time;
-                        if (time > rightBound)
+                        if (ts > rightTs)
                         {
                             NativeMethods.av_packet_unref(pkt);
                             break;

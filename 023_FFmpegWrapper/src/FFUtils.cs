@@ -80,14 +80,13 @@ namespace FFmpegWrapper
             result = 0.0;
             if (frame != null)
             {
-                // Reads a 64-bit timestamp at a fixed byte offset inside the frame; the offset
-                // depends on the library's struct layout and must match the linked build.
-                result = (double)(*(long*)((byte*)frame + 120u));
+                // The frame's decode timestamp is read first.
+                result = (double)frame->pkt_dts;
                 // This double equals long.MinValue, the library's "no timestamp" marker, so the
-                // other field at offset 112 is tried next, then 0.
+                // presentation timestamp is tried next, then 0.
                 if (result == -9.223372036854776E+18)
                 {
-                    result = (double)(*(long*)((byte*)frame + 112u));
+                    result = (double)frame->pkt_pts;
                     if (result == -9.223372036854776E+18)
                     {
                         result = 0.0;

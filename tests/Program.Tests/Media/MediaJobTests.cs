@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Threading;
+using FFmpegWrapper;
+using MediaLibrary;
+using MediaLibraryContracts;
+using Xunit;
+
+namespace Program.Tests.Media
+{
+  // The media jobs EEGStudio runs through MediaLibrary.dll: play, export to mp4, trim.
+  public class MediaJobTests
+  {
+    public MediaJobTests()
+    {
+      MediaLibrary.Common.FFMpegLibrary.Init();
+      SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+    }
+
+    [Fact]
+    public void PlaysAFileAndHandsOnItsFramesAtTheirTimes()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "play.mkv");
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      Assert.Equal(1.0, segment.GetDuration().TotalSeconds, 1);
+
+      var times = new List<long>();
+      var done = new ManualResetEvent(false);
+      int width = 0, blue = 0, red = 0;
+      segment.VideoSource.FrameReceived += (s, e) =>
+      {
+        times.Add(e.Frame.Timestamp);
+        width = e.Frame.width;
+        // The test pattern is cyan at (30, 30); the frame is BGRA.
+        int at = 30 * e.Frame.linesize[0] + 30 * 4;
+        blue = System.Runtime.InteropServices.Marshal.ReadByte(e.Frame.data[0], at);
+        red = System.Runtime.InteropServices.Marshal.ReadByte(e.Frame.data[0], at + 2);
+        if (times.Count == 10)
+          done.Set();
+      };
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      segment.Start();
+      Assert.True(done.WaitOne(5000), "frames: " + times.Count);
+      segment.Stop();
+      segment.Close();
+
+      Assert.Equal(new long[] { 0, 100, 200, 300, 400, 500, 600, 700, 800, 900 }, times);
+      Assert.Equal(160, width);
+      Assert.True(blue > 150 && red < 100, blue + " " + red);
+      Assert.True(watch.ElapsedMilliseconds >= 800, "paced by the frame times: " + watch.ElapsedMilliseconds);
+    }
+
+    [Fact]
+    public void SeeksToAPositionWhilePaused()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "seek.mkv", 2);
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      long shown = -1;
+      var got = new AutoResetEvent(false);
+      segment.VideoSource.FrameReceived += (s, e) => { shown = e.Frame.Timestamp; got.Set(); };
+      segment.Start(true);
+      segment.SetPosition(1500, false);
+      Assert.True(got.WaitOne(5000));
+      Assert.Equal(1500, shown);
+      Assert.Equal(1500, segment.GetPosition());
+      segment.Close();
+    }
+
+    [Fact]
+    public void ExportsFramesToMp4ThatReadBack()
+    {
+      string dir = MediaFiles.NewFolder();
+      string src = MediaFiles.MakeVideo(dir, "src.mkv");
+      string mp4 = Path.Combine(dir, "out.mp4");
+
+      var source = new VideoFrameSource();
+      source.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
+      source.AddSegments(new List<FileSegment> { new FileSegment { FileName = src } });
+      IVideoMaker maker = new VideoMaker();
+      maker.Init(source, mp4, new VideoContext { Width = 160, Height = 120, FrameRate = 10 });
+      maker.Process();
+
+      var back = new VideoFrameSource();
+      back.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
+      back.AddSegments(new List<FileSegment> { new FileSegment { FileName = mp4 } });
+      VideoFrame frame = null;
+      Assert.True(back.GetVideoFrame(0.5, ref frame));
+      Assert.Equal(0.5, frame.timestamp, 2);
+      Assert.Equal(160, frame.bitmap.Width);
+      Assert.Equal(1.0, back.TotalTime, 1);
+      // The test pattern is cyan at (30, 30), in the copy too.
+      Color c = frame.bitmap.GetPixel(30, 30);
+      Assert.True(c.R < 100 && c.G > 150 && c.B > 150, c.ToString());
+      frame.Dispose();
+      back.Close();
+    }
+
+    [Fact]
+    public void TrimsAFileFromTheKeyFrameBeforeTheLeftBound()
+    {
+      string dir = MediaFiles.NewFolder();
+      string src = MediaFiles.MakeVideo(dir, "long.mkv");
+      string dst = Path.Combine(dir, "cut.mkv");
+      IMediaEditor editor = new MediaEditor();
+      var done = new ManualResetEvent(false);
+      double left = -1, right = -1;
+      editor.OperationCompleted += (s, d, l, r) => { left = l; right = r; done.Set(); };
+      editor.Start(src, dst, 0.3, 0.7);
+      Assert.True(done.WaitOne(10000));
+
+      Assert.Equal(0.2, left, 3);
+      Assert.Equal(0.7, right, 3);
+      var segment = new MediaSegment();
+      segment.Open(dst);
+      Assert.Equal(0.6, segment.GetDuration().TotalSeconds, 1);
+      segment.Close();
+    }
+
+    [Fact]
+    public void TrimReportsAnErrorForAMissingFile()
+    {
+      IMediaTrimer trimmer = new AvEditor();
+      double left = 0, right = 1;
+      string dir = MediaFiles.NewFolder();
+      Assert.Equal((int)ProcStatus.Error, trimmer.Trim(Path.Combine(dir, "none.mkv"), Path.Combine(dir, "out.mkv"), ref left, ref right));
+    }
+  }
+}
