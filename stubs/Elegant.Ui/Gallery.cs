@@ -1,0 +1,274 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Elegant.Ui
+{
+    /// <summary>A gallery: its items (its own or its data source's) shown as item controls in rows; a click selects one.</summary>
+    public class Gallery : Control
+    {
+        private object dataSource;
+        private object selectedItem;
+        private int firstRow;
+
+        public event EventHandler<GallerySelectedItemChangedEventArgs> SelectedItemChanged;
+        public event EventHandler<GalleryItemClickEventArgs> ItemClick;
+        public event EventHandler<GalleryDrawItemEventArgs> DrawItem;
+        public event EventHandler<IsPopupOpenChangingEventArgs> IsPopupOpenChanging;
+        public event EventHandler ButtonClick;
+        public event PreviewEventHandler PreviewClick;
+        public event PreviewMouseEventHandler PreviewMouseClick;
+        public event PreviewMouseEventHandler PreviewMouseDown;
+        public event PreviewMouseEventHandler PreviewMouseDoubleClick;
+
+        public Gallery()
+        {
+            Items = new GalleryItemCollection(this);
+            Popup = new PopupMenu();
+            SetStyle(ControlStyles.Selectable, true);
+        }
+
+        public GalleryItemCollection Items { get; }
+        public GalleryItemCategoryCollection ItemCategories { get; } = new GalleryItemCategoryCollection();
+        public PopupMenu Popup { get; }
+        public int ItemWidth { get; set; } = 48;
+        public int ItemHeight { get; set; } = 48;
+        public int MaximumItemsInRowCount { get; set; }
+        public int MinimumItemsInRowCount { get; set; }
+        public int PopupMaximumItemsInRowCount { get; set; }
+        public int PopupMinimumItemsInRowCount { get; set; }
+        public GalleryPopupResizeMode PopupResizeMode { get; set; }
+        public GalleryItemDrawMode ItemDrawMode { get; set; }
+        public GalleryInteractionMode InteractionMode { get; set; }
+        public bool ExpandButtonVisible { get; set; } = true;
+        public bool ItemCategoryFilterDropDownVisible { get; set; }
+        public bool ItemCategoryFilterEnabled { get; set; }
+        public string ItemCategoryNamePropertyName { get; set; }
+        public string ItemImagePropertyName { get; set; }
+        public string ItemTooltipTextPropertyName { get; set; }
+        public Padding ItemContentPadding { get; set; }
+        public Size AutoScrollMinSize { get; set; }
+        public ContentAlignment TextAlign { get; set; } = ContentAlignment.MiddleLeft;
+        public ContentAlignment ImageAlign { get; set; } = ContentAlignment.MiddleLeft;
+        public TextImageRelation TextImageRelation { get; set; } = TextImageRelation.ImageBeforeText;
+        public int ImageToTextSpace { get; set; } = 3;
+        public bool AutoEllipsis { get; set; }
+        public bool WordWrap { get; set; }
+        public FlatStyle FlatStyle { get; set; }
+        public ControlImageSet SmallImages { get; } = new ControlImageSet();
+        public ControlImageSet LargeImages { get; } = new ControlImageSet();
+        public Image DefaultSmallImage { get; set; }
+
+        /// <summary>The item under the mouse.</summary>
+        public object HoveredItem { get; internal set; }
+
+        public override ControlInformativeness Informativeness
+        {
+            get { return Parent is RibbonGroup ? (ControlInformativeness)new RibbonGroupGalleryInformativeness(InformativenessLevel) : new GalleryInformativeness(InformativenessLevel); }
+        }
+
+        /// <summary>The list the items come from: each of its elements is an item; a binding list's changes are followed.</summary>
+        public object DataSource
+        {
+            get { return dataSource; }
+            set
+            {
+                IBindingList old = dataSource as IBindingList;
+                if (old != null)
+                    old.ListChanged -= DataSource_ListChanged;
+                dataSource = value;
+                IBindingList list = value as IBindingList;
+                if (list != null)
+                    list.ListChanged += DataSource_ListChanged;
+                FillFromDataSource();
+            }
+        }
+
+        public object SelectedItem
+        {
+            get { return selectedItem; }
+            set { Select(value, false); }
+        }
+
+        public virtual Image GetSmallImage()
+        {
+            return DefaultSmallImage ?? SmallImages.Normal;
+        }
+
+        public void EnsureItemVisible(object item)
+        {
+            int i = Items.IndexOf(item);
+            int perRow = PerRow, rows = VisibleRows;
+            if (i < 0)
+                return;
+            int row = i / perRow;
+            if (row < firstRow)
+                firstRow = row;
+            else if (row >= firstRow + rows)
+                firstRow = row - rows + 1;
+            PerformLayout();
+        }
+
+        public void InvalidateItem(object item)
+        {
+            foreach (System.Windows.Forms.Control c in Controls)
+            {
+                GalleryItemControl ic = c as GalleryItemControl;
+                if (ic != null && Equals(ic.GalleryItem, item))
+                    ic.Invalidate();
+            }
+        }
+
+        public void UpdateItemCategories()
+        {
+            PerformLayout();
+            Invalidate(true);
+        }
+
+        internal void Select(object item, bool byUser)
+        {
+            if (Equals(selectedItem, item))
+                return;
+            selectedItem = item;
+            Invalidate(true);
+            OnSelectedItemChanged(new GallerySelectedItemChangedEventArgs(item, byUser));
+        }
+
+        protected virtual void OnSelectedItemChanged(GallerySelectedItemChangedEventArgs e)
+        {
+            SelectedItemChanged?.Invoke(this, e);
+        }
+
+        protected virtual void OnDrawItem(GalleryDrawItemEventArgs e)
+        {
+            DrawItem?.Invoke(this, e);
+        }
+
+        internal void PaintItem(GalleryDrawItemEventArgs e)
+        {
+            bool ownerDraw = ItemDrawMode == GalleryItemDrawMode.OwnerDraw || ItemDrawMode == GalleryItemDrawMode.OwnerDrawFixed;
+            if (ownerDraw && (DrawItem != null || GetType().GetMethod("OnDrawItem", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).DeclaringType != typeof(Gallery)))
+                OnDrawItem(e);
+            else
+            {
+                e.PaintStandardBackground();
+                e.PaintStandardContent(ItemImage(e.Item), ItemText(e.Item));
+            }
+        }
+
+        internal void ItemClicked(GalleryItemControl control, MouseEventArgs e)
+        {
+            PreviewMouseEventArgs p = new PreviewMouseEventArgs(control, e);
+            PreviewMouseClick?.Invoke(this, p);
+            PreviewClick?.Invoke(this, p);
+            if (p.Handled)
+                return;
+            Select(control.GalleryItem, true);
+            ItemClick?.Invoke(this, new GalleryItemClickEventArgs(control.GalleryItem));
+            ButtonClick?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal bool ItemPreview(GalleryItemControl control, MouseEventArgs e, bool doubleClick)
+        {
+            PreviewMouseEventArgs p = new PreviewMouseEventArgs(control, e);
+            (doubleClick ? PreviewMouseDoubleClick : PreviewMouseDown)?.Invoke(this, p);
+            return p.Handled;
+        }
+
+        internal string ItemText(object item)
+        {
+            GalleryItem gi = item as GalleryItem;
+            return gi != null ? gi.Text : Convert.ToString(item);
+        }
+
+        internal Image ItemImage(object item)
+        {
+            GalleryItem gi = item as GalleryItem;
+            if (gi != null)
+                return gi.Image;
+            return Property(item, ItemImagePropertyName) as Image;
+        }
+
+        internal string ItemTooltip(object item)
+        {
+            GalleryItem gi = item as GalleryItem;
+            if (gi != null)
+                return gi.TooltipText;
+            return Convert.ToString(Property(item, ItemTooltipTextPropertyName));
+        }
+
+        private static object Property(object item, string name)
+        {
+            if (item == null || string.IsNullOrEmpty(name))
+                return null;
+            PropertyDescriptor pd = TypeDescriptor.GetProperties(item)[name];
+            return pd == null ? null : pd.GetValue(item);
+        }
+
+        private void DataSource_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            FillFromDataSource();
+        }
+
+        private void FillFromDataSource()
+        {
+            IEnumerable list = dataSource as IEnumerable;
+            if (dataSource is IListSource)
+                list = ((IListSource)dataSource).GetList();
+            Items.Clear();
+            if (list != null)
+                foreach (object o in list)
+                    Items.Add(o);
+            if (selectedItem != null && !Items.Contains(selectedItem))
+                Select(null, false);
+        }
+
+        private int PerRow
+        {
+            get
+            {
+                int n = Math.Max(1, Width / Math.Max(1, ItemWidth));
+                return MaximumItemsInRowCount > 0 ? Math.Min(n, MaximumItemsInRowCount) : n;
+            }
+        }
+
+        private int VisibleRows
+        {
+            get { return Math.Max(1, Height / Math.Max(1, ItemHeight)); }
+        }
+
+        internal void ItemsChanged()
+        {
+            Controls.Clear();
+            foreach (object item in Items)
+                Controls.Add(new GalleryItemControl(this, item));
+            PerformLayout();
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            int perRow = PerRow, rows = VisibleRows, w = Math.Min(ItemWidth, Math.Max(1, Width));
+            if (perRow == 1)
+                w = Width;
+            for (int i = 0; i < Controls.Count; i++)
+            {
+                int row = i / perRow - firstRow;
+                System.Windows.Forms.Control c = Controls[i];
+                c.Visible = row >= 0 && row < rows;
+                c.SetBounds(i % perRow * w, row * ItemHeight, w, ItemHeight);
+            }
+            base.OnLayout(levent);
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            int maxFirst = Math.Max(0, (Items.Count + PerRow - 1) / PerRow - VisibleRows);
+            firstRow = Math.Max(0, Math.Min(maxFirst, firstRow - Math.Sign(e.Delta)));
+            PerformLayout();
+        }
+    }
+}

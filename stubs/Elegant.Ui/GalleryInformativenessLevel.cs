@@ -1,0 +1,16 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+namespace Elegant.Ui
+{
+    /// <summary>Stand-in enum: the values its callers name.</summary>
+    public enum GalleryInformativenessLevel
+    {
+        Expanded,
+        DropDownSmallImage,
+        DropDownLargeImage,
+        IconAndText,
+        IconAndSmallText,
+        Level0,
+        Level1,
+        Level2
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+namespace Elegant.Ui
+{
+    /// <summary>Stand-in enum: the values its callers name.</summary>
+    public enum GalleryPopupResizeMode
+    {
+        None,
+        Both,
+        Default,
+        Disable,
+        Disabled,
+        AdaptSizeToContent,
+        InCellsAndAvailableFixedSize,
+        InExpanded,
+        Manual,
+        MaximumColumnWidth,
+        ResizeToContent,
+        ShowVerticalScrollBar,
+        VisibleItemsOnly
+    }
+}

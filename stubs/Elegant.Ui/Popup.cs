@@ -1,0 +1,152 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Elegant.Ui
+{
+    /// <summary>A popup window: holds its Child (or items) and shows them in a borderless window placed against its owner.</summary>
+    public class Popup : Control
+    {
+        private Form host;
+        private System.Windows.Forms.Control child;
+
+        public event EventHandler Showing;
+
+        public Popup()
+        {
+            Size = new Size(100, 100);
+        }
+
+        public Popup(IContainer container) : this()
+        {
+            if (container != null)
+                container.Add(this);
+        }
+
+        public Popup(System.Windows.Forms.Control owner) : this()
+        {
+            Owner = owner;
+        }
+
+        public System.Windows.Forms.Control Owner { get; set; }
+        public PopupPlacementMode PlacementMode { get; set; } = PopupPlacementMode.Bottom;
+        public Size PlacementOffset { get; set; }
+        public SizeToContentMode SizeToContentMode { get; set; }
+        public bool AllowAnimation { get; set; }
+        public bool AllowShadow { get; set; }
+        public bool AutoCloseOnHide { get; set; }
+        public bool HideByClickingOnParentControl { get; set; }
+        public bool HideOnMenuDown { get; set; }
+        public bool HidingAnimationEnabled { get; set; }
+        public bool KeepPopupsWithOffsetPlacementWithinPlacementArea { get; set; }
+        public bool RedirectKeyboardInputToChild { get; set; }
+        public bool SetInitialFocus { get; set; }
+
+        /// <summary>The one control the popup shows.</summary>
+        public System.Windows.Forms.Control Child
+        {
+            get { return child; }
+            set
+            {
+                if (child != null)
+                    Controls.Remove(child);
+                child = value;
+                if (child != null)
+                {
+                    Size = child.Size;
+                    child.Location = Point.Empty;
+                    Controls.Add(child);
+                }
+            }
+        }
+
+        /// <summary>True while the popup's window is shown.</summary>
+        public new bool Visible
+        {
+            get { return host != null && !host.IsDisposed && host.Visible; }
+        }
+
+        /// <summary>Shows the popup against its owner, at its placement offset.</summary>
+        public void Show()
+        {
+            ShowAt(Owner, PlacementMode);
+        }
+
+        public void ShowWithoutOwner()
+        {
+            ShowAt(Owner, PlacementMode);
+        }
+
+        public new void Hide()
+        {
+            if (host != null && !host.IsDisposed && host.Visible)
+            {
+                host.Hide();
+                OnVisibleChanged(EventArgs.Empty);
+            }
+        }
+
+        public void Close()
+        {
+            Hide();
+        }
+
+        internal void ShowAt(System.Windows.Forms.Control owner, PopupPlacementMode mode)
+        {
+            Showing?.Invoke(this, EventArgs.Empty);
+            if (host == null || host.IsDisposed)
+            {
+                host = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, StartPosition = FormStartPosition.Manual, TopMost = true };
+                host.Deactivate += (s, e) => Hide();
+            }
+            if (Parent != host)
+            {
+                Dock = DockStyle.None;
+                Location = Point.Empty;
+                host.Controls.Add(this);
+            }
+            PerformLayout();
+            Size size = Size;
+            if (size.Width <= 0 || size.Height <= 0)
+                size = PreferredSize;
+            host.ClientSize = Size = size;
+            Point origin = Point.Empty;
+            if (owner != null && !IsScreenPlacement(mode))
+            {
+                origin = owner.PointToScreen(Point.Empty);
+                if (IsBelowPlacement(mode))
+                    origin.Y += owner.Height;
+                else if (mode == PopupPlacementMode.Right || mode == PopupPlacementMode.RightBottom)
+                    origin.X += owner.Width;
+            }
+            host.Location = origin + PlacementOffset;
+            host.Show();
+            OnVisibleChanged(EventArgs.Empty);
+        }
+
+        private static bool IsScreenPlacement(PopupPlacementMode mode)
+        {
+            return mode == PopupPlacementMode.Absolute || mode == PopupPlacementMode.AbsolutePoint || mode == PopupPlacementMode.ScreenLeft;
+        }
+
+        private static bool IsBelowPlacement(PopupPlacementMode mode)
+        {
+            return mode == PopupPlacementMode.Bottom || mode == PopupPlacementMode.Below || mode == PopupPlacementMode.BottomLeft || mode == PopupPlacementMode.BottomRight
+                || mode == PopupPlacementMode.DropDown || mode == PopupPlacementMode.BottomSizeToContent || mode == PopupPlacementMode.BelowOrAboveAvoidArea
+                || mode == PopupPlacementMode.ControlLeftTopControlLeftBottom || mode == PopupPlacementMode.Automatic || mode == PopupPlacementMode.BestFit;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && host != null)
+            {
+                host.Controls.Remove(this);
+                host.Dispose();
+                host = null;
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

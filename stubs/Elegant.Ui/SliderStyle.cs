@@ -1,0 +1,11 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+namespace Elegant.Ui
+{
+    /// <summary>Stand-in enum: the values its callers name.</summary>
+    public enum SliderStyle
+    {
+        Standard,
+        Float,
+        Progress
+    }
+}

@@ -1,0 +1,11 @@
+// Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
+using System.Drawing;
+
+namespace Elegant.Ui
+{
+    /// <summary>A glyph painted from a texture image.</summary>
+    public class TextureGlyph : Glyph
+    {
+        public Image Texture { get; set; }
+    }
+}
