@@ -49,9 +49,18 @@ namespace Elegant.Ui
             base.OnPaint(e);
         }
 
-        /// <summary>Draws the image and the text inside r.</summary>
+        /// <summary>Draws the image and the text inside r: a tall control shows its large image above the text.</summary>
         protected void PaintContent(Graphics g, Rectangle r)
         {
+            Image large = DefaultLargeImage ?? LargeImages.Normal;
+            if (large != null && r.Height >= 56)
+            {
+                int side = Math.Min(32, r.Width - 4);
+                g.DrawImage(large, new Rectangle(r.X + (r.Width - side) / 2, r.Y + 3, side, side));
+                TextRenderer.DrawText(g, DisplayText, Font, Rectangle.FromLTRB(r.Left, r.Top + side + 5, r.Right, r.Bottom),
+                    Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.WordBreak);
+                return;
+            }
             Image img = CurrentImage;
             if (img != null)
             {
@@ -63,7 +72,7 @@ namespace Elegant.Ui
                 r = Rectangle.FromLTRB(x + s.Width + ImageToTextSpace, r.Top, r.Right, r.Bottom);
             }
             TextFormatFlags flags = TextFormatFlags.VerticalCenter | (WordWrap ? TextFormatFlags.WordBreak : TextFormatFlags.SingleLine)
-                | (img != null ? TextFormatFlags.Left : TextFormatFlags.HorizontalCenter) | (AutoEllipsis ? TextFormatFlags.EndEllipsis : 0);
+                | (img != null ? TextFormatFlags.Left : TextFlags.Of(TextAlign) & ~TextFormatFlags.Bottom) | (AutoEllipsis ? TextFormatFlags.EndEllipsis : 0);
             TextRenderer.DrawText(g, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, flags);
         }
     }

@@ -13,6 +13,11 @@ namespace Elegant.Ui
         public event EventHandler CheckedChanged;
         public event EventHandler CheckStateChanged;
 
+        public CheckBox()
+        {
+            TextAlign = ContentAlignment.MiddleLeft;
+        }
+
         public bool ThreeState { get; set; }
         public bool UserInteractionEnabled { get; set; } = true;
 

@@ -12,6 +12,11 @@ namespace Elegant.Ui
 
         public event EventHandler CheckedChanged;
 
+        public RadioButton()
+        {
+            TextAlign = ContentAlignment.MiddleLeft;
+        }
+
         public string RadioGroupName { get; set; }
 
         public bool Checked

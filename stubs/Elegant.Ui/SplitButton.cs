@@ -43,6 +43,8 @@ namespace Elegant.Ui
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            if (Button == null)
+                return;
             Button.Size = new Size(Math.Max(0, Width - ArrowWidth), Height);
             DropDown.Bounds = new Rectangle(Width - ArrowWidth, 0, ArrowWidth, Height);
         }
