@@ -1,0 +1,10 @@
+// Stand-in for the Guardant dongle API: error codes.
+namespace Guardant
+{
+	public enum GrdE
+	{
+		OK,
+		NoMemory,
+		NotFound
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Guardant dongle API: dongle interfaces.
+namespace Guardant
+{
+	public enum GrdFMI
+	{
+		AccPWUseDef
+	}
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Guardant dongle API: login modes.
+namespace Guardant
+{
+	public enum GrdLM
+	{
+		Exclusive
+	}
+}
