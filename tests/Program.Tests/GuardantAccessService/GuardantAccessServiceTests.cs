@@ -24,11 +24,18 @@ namespace Program.Tests.GuardantAccessService
       {
         psi.Arguments = "\"" + psi.FileName + "\" " + psi.Arguments;
         psi.FileName = "mono";
+        // Now and then Mono's shutdown aborts on the WCF listener's threads; no gdb dump then, so that it ends at once.
+        psi.EnvironmentVariables["MONO_DEBUG"] = "no-gdb-backtrace";
       }
       var output = new StringBuilder();
-      var ready = new ManualResetEvent(false);
+      ManualResetEvent ready = new ManualResetEvent(false), terminating = new ManualResetEvent(false);
       Process host = new Process { StartInfo = psi };
-      host.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); if (e.Data == "The services is ready.") ready.Set(); };
+      host.OutputDataReceived += (s, e) =>
+      {
+        lock (output) output.AppendLine(e.Data);
+        if (e.Data == "The services is ready.") ready.Set();
+        if (e.Data == "Terminating.") terminating.Set();
+      };
       host.Start();
       host.BeginOutputReadLine();
       try
@@ -36,9 +43,8 @@ namespace Program.Tests.GuardantAccessService
         Assert.True(ready.WaitOne(30000), output.ToString());
         Assert.False(host.HasExited);
         parent.Kill();
-        Assert.True(host.WaitForExit(30000));
-        host.WaitForExit();
-        Assert.Contains("Terminating.", output.ToString());
+        Assert.True(terminating.WaitOne(30000), output.ToString());
+        Assert.True(host.WaitForExit(30000), output.ToString());
       }
       finally
       {
