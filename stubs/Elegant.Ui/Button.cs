@@ -15,7 +15,7 @@ namespace Elegant.Ui
 
         public void PerformClick()
         {
-            if (CanSelect || Visible)
+            if (CanSelect)
                 OnClick(EventArgs.Empty);
         }
 

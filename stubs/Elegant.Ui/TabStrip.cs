@@ -51,13 +51,19 @@ namespace Elegant.Ui
             return t.StartsWith("_") ? t.Substring(1) : t;
         }
 
+        /// <summary>The area below the headers, where the pages stand.</summary>
+        public override Rectangle DisplayRectangle
+        {
+            get { return new Rectangle(0, HeaderHeight, Width, Math.Max(0, Height - HeaderHeight)); }
+        }
+
         protected override void OnLayout(LayoutEventArgs levent)
         {
             T shown = Current;
             foreach (T p in Pages)
             {
-                if (p == shown)
-                    p.SetBounds(0, HeaderHeight, Width, Math.Max(0, Height - HeaderHeight));
+                if (p == shown && p.Dock == DockStyle.None)
+                    p.Bounds = DisplayRectangle;
                 p.Visible = p == shown;
             }
             base.OnLayout(levent);
