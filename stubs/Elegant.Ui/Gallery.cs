@@ -134,7 +134,7 @@ namespace Elegant.Ui
                 return;
             selectedItem = item;
             Invalidate(true);
-            OnSelectedItemChanged(new GallerySelectedItemChangedEventArgs(item, byUser));
+            OnSelectedItemChanged(new GallerySelectedItemChangedEventArgs(byUser));
         }
 
         protected virtual void OnSelectedItemChanged(GallerySelectedItemChangedEventArgs e)

@@ -6,6 +6,5 @@ namespace Elegant.Ui
     {
         public string CategoryName { get; set; }
         public string TooltipText { get; set; }
-        public object Tag { get; set; }
     }
 }

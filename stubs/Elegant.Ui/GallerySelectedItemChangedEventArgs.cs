@@ -3,16 +3,14 @@ using System;
 
 namespace Elegant.Ui
 {
-    /// <summary>Tells a gallery's new selected item and whether the user chose it.</summary>
+    /// <summary>Tells whether the user chose a gallery's new selected item.</summary>
     public class GallerySelectedItemChangedEventArgs : EventArgs
     {
-        public GallerySelectedItemChangedEventArgs(object newSelectedItem, bool causedByUser)
+        public GallerySelectedItemChangedEventArgs(bool causedByUser)
         {
-            NewSelectedItem = newSelectedItem;
             CausedByUser = causedByUser;
         }
 
-        public object NewSelectedItem { get; }
         public bool CausedByUser { get; }
     }
 }

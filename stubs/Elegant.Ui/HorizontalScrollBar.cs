@@ -13,12 +13,7 @@ namespace Elegant.Ui
 
         public HorizontalScrollBar()
         {
-            int old = 0;
-            bar.ValueChanged += (s, e) =>
-            {
-                ValueChanged?.Invoke(this, new ScrollBarValueChangedEventArgs(old, bar.Value));
-                old = bar.Value;
-            };
+            bar.ValueChanged += (s, e) => ValueChanged?.Invoke(this, new ScrollBarValueChangedEventArgs());
             Controls.Add(bar);
             Height = SystemInformation.HorizontalScrollBarHeight;
         }

@@ -34,12 +34,6 @@ namespace Elegant.Ui
             heightModes[gallery] = mode;
         }
 
-        public GalleryItemHeightMeasurementMode GetGalleryItemHeightMeasurementMode(Gallery gallery)
-        {
-            GalleryItemHeightMeasurementMode mode;
-            return heightModes.TryGetValue(gallery, out mode) ? mode : default(GalleryItemHeightMeasurementMode);
-        }
-
         protected override void OnCurrentChanged(EventArgs e)
         {
             CurrentTabPageChanged?.Invoke(this, e);

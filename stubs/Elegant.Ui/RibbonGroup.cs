@@ -11,8 +11,6 @@ namespace Elegant.Ui
         private readonly HashSet<System.Windows.Forms.Control> flowBreaks = new HashSet<System.Windows.Forms.Control>();
         private readonly HashSet<System.Windows.Forms.Control> verticallyDistributed = new HashSet<System.Windows.Forms.Control>();
 
-        public event System.EventHandler DialogLauncherButtonClick;
-
         public bool DialogLauncherButtonEnabled { get; set; } = true;
         public bool DialogLauncherButtonVisible { get; set; } = true;
         public int CollapseIndex { get; set; }
@@ -22,21 +20,9 @@ namespace Elegant.Ui
             if (value) flowBreaks.Add(control); else flowBreaks.Remove(control);
         }
 
-        public bool GetFlowBreak(System.Windows.Forms.Control control)
-        {
-            return flowBreaks.Contains(control);
-        }
-
         public void SetVerticallyDistributed(System.Windows.Forms.Control control, bool value)
         {
             if (value) verticallyDistributed.Add(control); else verticallyDistributed.Remove(control);
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e)
-        {
-            base.OnMouseUp(e);
-            if (DialogLauncherButtonVisible && DialogLauncherButtonEnabled && e.X > Width - 14 && e.Y > Height - 14)
-                DialogLauncherButtonClick?.Invoke(this, System.EventArgs.Empty);
         }
 
         protected override void OnPaint(PaintEventArgs e)

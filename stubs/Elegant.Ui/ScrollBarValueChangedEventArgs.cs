@@ -3,16 +3,8 @@ using System;
 
 namespace Elegant.Ui
 {
-    /// <summary>A scroll bar's old and new value.</summary>
+    /// <summary>Raised when a scroll bar's value changes.</summary>
     public class ScrollBarValueChangedEventArgs : EventArgs
     {
-        public ScrollBarValueChangedEventArgs(int oldValue, int newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public int OldValue { get; }
-        public int NewValue { get; }
     }
 }

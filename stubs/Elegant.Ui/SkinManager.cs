@@ -9,8 +9,6 @@ namespace Elegant.Ui
     {
         private static readonly Dictionary<string, ControlSkin> skins = new Dictionary<string, ControlSkin>();
 
-        public static EmbeddedTheme? Theme { get; private set; }
-
         public static bool TryGetSkin(string name, out ControlSkin skin)
         {
             return skins.TryGetValue(name, out skin);
@@ -18,7 +16,6 @@ namespace Elegant.Ui
 
         public static void LoadEmbeddedTheme(EmbeddedTheme theme, Product product)
         {
-            Theme = theme;
             Add("Label", () => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
             Add("Panel", () => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
             foreach (string name in new[] { "ToggleButton.SmallImage", "ToggleButton.LargeImage", "Button.SmallImage", "Button.LargeImage" })

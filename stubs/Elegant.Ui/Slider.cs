@@ -37,10 +37,9 @@ namespace Elegant.Ui
                 int v = Math.Max(minimum, Math.Min(maximum, value));
                 if (v == this.value)
                     return;
-                int old = this.value;
                 this.value = v;
                 Invalidate();
-                ValueChanged?.Invoke(this, new SliderValueChangedEventArgs(old, v));
+                ValueChanged?.Invoke(this, new SliderValueChangedEventArgs());
             }
         }
 

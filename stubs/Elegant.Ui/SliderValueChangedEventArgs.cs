@@ -3,16 +3,8 @@ using System;
 
 namespace Elegant.Ui
 {
-    /// <summary>A slider's old and new value.</summary>
+    /// <summary>Raised when a slider's value changes.</summary>
     public class SliderValueChangedEventArgs : EventArgs
     {
-        public SliderValueChangedEventArgs(int oldValue, int newValue)
-        {
-            OldValue = oldValue;
-            NewValue = newValue;
-        }
-
-        public int OldValue { get; }
-        public int NewValue { get; }
     }
 }

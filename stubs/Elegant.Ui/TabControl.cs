@@ -6,8 +6,6 @@ namespace Elegant.Ui
     /// <summary>A tab control: a row of tabs, the selected page shown below.</summary>
     public class TabControl : TabStrip<TabPage>
     {
-        public event EventHandler SelectedTabPageChanged;
-
         public PageCollection<TabPage> TabPages { get { return Pages; } }
         public bool EqualTabHeight { get; set; }
         public bool EqualTabWidth { get; set; }
@@ -20,7 +18,6 @@ namespace Elegant.Ui
 
         protected override void OnCurrentChanged(EventArgs e)
         {
-            SelectedTabPageChanged?.Invoke(this, e);
         }
     }
 }
