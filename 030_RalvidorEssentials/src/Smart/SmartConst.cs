@@ -134,6 +134,7 @@ namespace Ralvidor.Essentials.Smart
                 case PacketType.PACK_IMPEDANCES_24:
                 case PacketType.PACK_IMPEDANCES_32:
                 case PacketType.PACK_IMPEDANCES_64:
+                case PacketType.PACK_NONE:
                     return false;
                 default:
                     return true;
