@@ -401,7 +401,20 @@ namespace Ralvidor.Essentials.Smart
 			PACK_SIGNALS_64PACKED		= 0x1D,		// пакет сжатый по BFB
 			PACK_SIGNALS_64x2PACKED		= 0x1E,		// пакет с 2 отсчетами сжатых по BFB
 			PACK_SIGNALS_64x2			= 0x1F,		// пакет с 2 отсчетами по 64 канала
-			PACK_NONE					= 0xFF
+			PACK_NONE					= 0xFF,
+
+			// names of the recording importer: the signal packets by gain and rate
+			SignalHiGain16UV			= PACK_SIGNALS,
+			SignalHiGain16UV_48			= PACK_SIGNALS_2,
+			SignalGain300UV				= PACK_SIGNALS_24,
+			SignalGain150UV				= PACK_SIGNALS_32,
+			SignalGain300UV_48			= PACK_SIGNALS_24x2,
+			SignalGain150UV_48			= PACK_SIGNALS_32x2,
+			SignalOptimized64			= PACK_SIGNALS_64,
+			SignalOptimized64_24		= PACK_SIGNALS_64x2,
+			SignalOptimized64_12		= PACK_SIGNALS_64x8,
+			SignalChannels8				= PACK_SIGNALS_8,
+			SignalChannels16			= PACK_SIGNALS_16
 		}; // PacketType
 
 
