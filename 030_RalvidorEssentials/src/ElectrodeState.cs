@@ -19,8 +19,8 @@ namespace Ralvidor.Essentials
         Defective = Disabled,
 
         // names other parts use
-        Discard = 4,
-        Engaged = 5,
-        NotForbidden = 6,
+        Discard = Disabled,
+        Engaged = Enabled,
+        NotForbidden = Enabled,
     }
 }

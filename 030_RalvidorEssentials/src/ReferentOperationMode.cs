@@ -79,11 +79,11 @@ namespace Ralvidor.Essentials {
 		ProcessingModeMask = 0xffff0000,
 
 		// names other parts use
-		None = Joined,
-		NotSet = Joined,
-		UNDEFINED = Joined,
-		Undefined = Joined,
-		Unknown = Joined,
+		None = Invalid,
+		NotSet = Invalid,
+		UNDEFINED = Invalid,
+		Undefined = Invalid,
+		Unknown = Invalid,
 		Monopolar = MonoPolar,
 		Not_used = NotUsed,
 		Ref = REF,

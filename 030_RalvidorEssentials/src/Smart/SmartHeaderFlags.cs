@@ -21,9 +21,9 @@ namespace Ralvidor.Essentials.Smart
         WinEEG_Waveguard = 0x0200,
 
         // names other parts use
-        DC = 2,
+        DC = WinEEG_MCS,
         OneHundredTwoElectrodeMode = 4,
         VerifyImpedance = 8,
-        Waveguard = 16,
+        Waveguard = WinEEG_Waveguard,
     }
 }
