@@ -15,6 +15,8 @@ namespace Ralvidor.Essentials {
 		ANY=0xffffffff,
 
 		// names other parts use
+		_131072_REF = REF,
+		_256_PULSE = PULSE,
 		Bio = BIO,
 		Eeg = EEG,
 		Extra = EXTRA,
