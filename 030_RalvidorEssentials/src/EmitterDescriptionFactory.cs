@@ -286,6 +286,14 @@ namespace Ralvidor.Essentials
             return -1;
         }
 
+        /// <summary>
+        /// Typed enumeration, so foreach over the factory yields EmitterDescription entries.
+        /// </summary>
+        public List<EmitterDescription>.Enumerator GetEnumerator()
+        {
+            return list.GetEnumerator();
+        }
+
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             return (System.Collections.IEnumerator)list.GetEnumerator();
