@@ -77,6 +77,24 @@ namespace Program.Tests.Essentials
       Assert.Equal(160 << 8, pack.Signal[0]);
     }
 
+    // At 500 Hz a packet carries two compressed sample sets of 99 bytes each; the second set
+    // continues from the first, and the counter's channel comes uncompressed in both.
+    [Fact]
+    public void DecompressesBothSampleSetsOfA500HzPacket()
+    {
+      byte[] data = new byte[208];                            // SignalDataPack642xC.PACKETDATASIZE
+      data[6] = 7;                                            // counter at byte 11: channel 7 uncompressed
+      PutDeltas(data, 10, 10, 0);                             // first set: channel 0 +10
+      data[106] = 0x01; data[107] = 0x02; data[108] = 0x03;   // first set, channel 7
+      PutDeltas(data, 109, 10, 0);                            // second set: channel 0 +10 more
+      data[205] = 0x04; data[206] = 0x05; data[207] = 0x06;   // second set, channel 7
+      SignalDataPackBase pack = Pack("SignalDataPack642xC");
+      pack.SetData(Frame(SmartConst.PacketType.PACK_SIGNALS_64x2PACKED, 0, 208, data));
+      Assert.Equal(128, pack.Signal.Length);
+      Assert.Equal(new[] { 80 << 8, 160 << 8 }, new[] { pack.Signal[0], pack.Signal[64] });
+      Assert.Equal(new[] { 0x01020300, 0x04050600 }, new[] { pack.Signal[7], pack.Signal[64 + 7] });
+    }
+
     // The job: an info packet is decoded by its data type; the state packet carries recording
     // length and limit, the battery percent, free clusters and the stand-by time-out.
     [Fact]
