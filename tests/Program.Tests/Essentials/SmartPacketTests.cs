@@ -95,6 +95,22 @@ namespace Program.Tests.Essentials
       Assert.Equal(new[] { 0x01020300, 0x04050600 }, new[] { pack.Signal[7], pack.Signal[64 + 7] });
     }
 
+    // The job: the amplifier's event word becomes event-channel bits; a short button press or
+    // marker is held for 5 % of a second so that it shows on screen.
+    [Fact]
+    public void SpreadsShortEventsOverFollowingSamples()
+    {
+      var spreader = new Ralvidor.Essentials.Format.Smart.DataEventSpreader(200);
+      var got = new System.Collections.Generic.List<int> { spreader.GetData(0x08000000) };
+      for (int i = 0; i < 10; i++) got.Add(spreader.GetData(0));
+      Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 0 }, got);
+      Assert.Equal(3 << 10, spreader.GetData((int)DataEvent.MK1));
+      Assert.Equal(0, spreader.GetData(0));
+      Assert.Equal(1 << 14, spreader.GetData((int)DataEvent.MK2));
+      Assert.Equal(1 << 14, spreader.GetData(0));
+      Assert.Equal(1 << 20 | 1 << 14, spreader.GetData(0x00080000));
+    }
+
     // The job: an info packet is decoded by its data type; the state packet carries recording
     // length and limit, the battery percent, free clusters and the stand-by time-out.
     [Fact]
