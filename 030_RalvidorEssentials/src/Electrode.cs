@@ -39,9 +39,12 @@ namespace Ralvidor.Essentials
             this.LogicalUID = LogicalUID;
             this.PhysicalUID = PhysicalUID;
             this.DeviceIndex = DeviceIndex;
-            this.Name = Name ?? UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
             this.State = State;
             this.GroupID = GroupID;
+            this.Name = Name;
+            // UIDs outside the defaults table (0 .. UIDValueMax-1) have no default name or position
+            if ((int)LogicalUID < 0 || (int)LogicalUID >= UIDDefaultsEx.UIDValueMax) return;
+            if (Name == null) this.Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
             float phi = UIDDefaultsEx.GetPhi(LogicalUID), theta = UIDDefaultsEx.GetTheta(LogicalUID);
             if (phi >= 0 && theta >= 0) Coords = new Coordinate(phi, theta);
         }
@@ -72,7 +75,8 @@ namespace Ralvidor.Essentials
         /// </summary>
         public void ValidateParameters()
         {
-            if (string.IsNullOrEmpty(Name)) Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
+            if (string.IsNullOrEmpty(Name) && (int)LogicalUID >= 0 && (int)LogicalUID < UIDDefaultsEx.UIDValueMax)
+                Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
         }
 
         public object Clone()
