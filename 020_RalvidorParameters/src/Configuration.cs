@@ -2,7 +2,6 @@ namespace Ralvidor.Parameters
 {
     using System.Drawing;
     using System.Xml.Serialization;
-    using Ralvidor.HAL;
 
     using Ralvidor.CommonData;
     using Ralvidor.Essentials;

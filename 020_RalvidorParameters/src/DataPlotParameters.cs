@@ -4,7 +4,6 @@ namespace Ralvidor.Parameters
 	using System.Collections.Generic;
 	using System.Xml.Serialization;
 	using Ralvidor.CommonData;
-	using Ralvidor.HAL;
 
 	/// <summary>
 	/// Plot behaviour settings: mouse and wheel actions, renderer choice, monitor stretch and the

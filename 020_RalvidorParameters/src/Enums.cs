@@ -391,6 +391,10 @@ namespace Ralvidor.Parameters
         Measurement = 4,
         Coherence = 5,
         Correlation = 6,
+        ERP = 7,
+        ERQ = 8,
+        Window_10s = 9,
+        Video = 10,
         /// <summary>
         /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
         /// each contain it.

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.HAL;
 
 
 #region INDIVIDUAL

@@ -4,7 +4,6 @@ namespace Ralvidor.Parameters
     using System.Xml.Serialization;
     using Ralvidor.CommonData;
     using Ralvidor.Essentials;
-    using Ralvidor.HAL;
     using System;
 
     /// <summary>

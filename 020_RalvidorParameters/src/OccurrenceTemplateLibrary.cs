@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 
 using Ralvidor.Essentials;
-using Ralvidor.HAL;
 using Ralvidor.Win32API;
 using Ralvidor.CommonData;
 using System.Drawing.Imaging;

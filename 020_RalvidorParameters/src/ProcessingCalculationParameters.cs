@@ -160,7 +160,7 @@ namespace Ralvidor.Parameters
 				// list.
 				this.ProcessingTypeList = new List<ProcessingTypeValue>();
 				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.Measurement));
-				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.Spectr));
+				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.Spectrum));
 				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.ERP));
 				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.ERQ));
 				this.ProcessingTypeList.Add(new ProcessingTypeValue(ProcessingType.Window_10s));

@@ -2,7 +2,6 @@ using System;
 using Ralvidor.CommonData;
 using System.Xml.Serialization;
 using Ralvidor.Essentials;
-using Ralvidor.HAL;
 using Ralvidor.Win32API;
 
 namespace Ralvidor.Parameters

@@ -5,7 +5,6 @@ using Ralvidor.CommonData;
 using System.Drawing;
 using System.Xml;
 using Ralvidor.Essentials;
-using Ralvidor.HAL;
 
 namespace Ralvidor.Parameters
 {

@@ -5,7 +5,6 @@ namespace Ralvidor.Parameters
 	using System.Xml.Serialization;
 	using System.ComponentModel;
 
-	using Ralvidor.HAL;
 
 	using Ralvidor.Essentials;
 	using Ralvidor.CommonData;

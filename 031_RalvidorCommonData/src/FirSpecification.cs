@@ -25,6 +25,17 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public double SamplingFrequency;
 
+        public FirSpecification()
+        {
+        }
+
+        public FirSpecification(double LowPass, double HighPass, int Order)
+        {
+            this.LowPass = LowPass;
+            this.HighPass = HighPass;
+            this.Order = Order;
+        }
+
         /// <summary>Order kept inside its range; edges kept non-negative and in order.</summary>
         public override void ValidateParameters()
         {

@@ -1,0 +1,13 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Which intervals a plug-in needs: an output interval, an input interval, or both.
+    /// </summary>
+    [System.Flags]
+    public enum PlugInIntervalMode : uint
+    {
+        None = 0,
+        OutputMandatory = 0x1,
+        InputMandatory = 0x2,
+    }
+}
