@@ -372,6 +372,9 @@ namespace Ralvidor.Parameters
         Gradient = 6,
         Transparent = 8,
         Disabled = 9,
+        FunctionColoring = 10,
+        AccumulativeMaling = 11,
+        SignedDamBreak = 12,
     }
 
     public enum PlotZoomMode

@@ -26,7 +26,7 @@ namespace Ralvidor.Parameters
         public MeasureUnits VerticalUnits;
 
         [XmlAttribute(AttributeName = "GainControlMode")]
-        public VerticalUnitsControlMode GainControlMode = VerticalUnitsControlMode.UpperOnly;
+        public VerticalUnitsControlMode GainControlMode = VerticalUnitsControlMode.Factor;
 
         /// <summary>
         /// One slot per GainIndex (0..15) in each array. These arrays are not serialized, so the
@@ -128,7 +128,7 @@ namespace Ralvidor.Parameters
         /// </summary>
         public void ChangeGain(int Dir, double factor)
         {
-            if (this.GainControlMode == VerticalUnitsControlMode.UpperOnly)
+            if (this.GainControlMode == VerticalUnitsControlMode.Factor)
             {
                 if (Dir > 0) this.GainFactor *= factor;
                 if (Dir < 0) this.GainFactor /= factor;
