@@ -12,6 +12,21 @@ namespace Ralvidor.Parameters
 
 		public ColorStorage Col = new ColorStorage();
 
+		// Values of Adjustable.
+		public const Int32 AntialiasingDisabled = 0;
+		public const Int32 AntialiasingEnabled = 1;
+
+		// Values of Mode: the element's size in pixels.
+		public const Int32 PixelSize_TopArea = 24;
+		public const Int32 PixelSize_BottomArea = 24;
+		public const Int32 PixelSize_TimeGrid = 1;
+		public const Int32 PixelSize_ZeroLines = 1;
+		public const Int32 PixelSize_Marker = 16;
+		public const Int32 PixelSize_MarkEpochTop = 16;
+		public const Int32 PixelSize_MediaTracks = 12;
+		public const Int32 PixelSize_AudioTrack = 24;
+		public const Int32 PixelSize_Spike = 16;
+
 		[XmlAttribute]
 		public Int32	Mode;
 		[XmlAttribute]

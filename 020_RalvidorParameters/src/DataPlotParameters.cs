@@ -100,9 +100,9 @@ namespace Ralvidor.Parameters
 			for (int i = 0; i < 8; i++)
 			{
 				uint col = 0;
-				// Colour slots are reached by offset from Color_0, so the eight Color_N members
-				// must stay consecutive in DataPlotElementType.
-				DataPlotElementType et = (DataPlotElementType)((int)DataPlotElementType.Color_0 + i);
+				// Colour slots are reached by offset from UserEvent1, so the eight UserEventN
+				// members must stay consecutive in DataPlotElementType.
+				DataPlotElementType et = (DataPlotElementType)((int)DataPlotElementType.UserEvent1 + i);
 				switch (i)
 				{
 					case 0:
@@ -186,7 +186,7 @@ namespace Ralvidor.Parameters
 			{
 				// Every colour slot is opaque black in print.
 				uint col = 0xFF000000;
-				DataPlotElementType et = (DataPlotElementType)((int)DataPlotElementType.Color_0 + i);
+				DataPlotElementType et = (DataPlotElementType)((int)DataPlotElementType.UserEvent1 + i);
 				Styles.Element.Add(new DataPlotElementStyle(et, col, 0, DataPlotElementStyle.AntialiasingEnabled));
 			}
 
