@@ -560,7 +560,7 @@ namespace Ralvidor.Parameters
 
             // Filled before the GetResultPath calls below, which index into it.
             StandardConfigPath = new string[StandardConfigPathCount];
-            StandardConfigPath[(int)StandardPathID.Montages_Obsolete] = "";
+            StandardConfigPath[(int)StandardPathID.None] = "";
             StandardConfigPath[(int)StandardPathID.Data] = "Data\\";
             StandardConfigPath[(int)StandardPathID.Montages] = "Montages\\";
             StandardConfigPath[(int)StandardPathID.AverageMatrixes] = "Matrixes\\";
