@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Chunk lengths in seconds a processing window offers, and the chosen one (0 = no chunking).
+    /// </summary>
+    [Serializable]
+    public class ChunkingModeList : ICloneable
+    {
+        public bool Enabled;
+
+        public int Index;
+
+        public List<float> Items = new List<float>();
+
+        public int Count
+        {
+            get { return Items.Count; }
+        }
+
+        /// <summary>The chosen chunk length, 0 when none is chosen.</summary>
+        public float Seconds
+        {
+            get { return (Index >= 0 && Index < Items.Count) ? Items[Index] : 0; }
+        }
+
+        public void PopulateList(float[] seconds)
+        {
+            Items = new List<float>(seconds);
+            Index = 0;
+        }
+
+        public object Clone()
+        {
+            ChunkingModeList result = (ChunkingModeList)MemberwiseClone();
+            result.Items = new List<float>(Items);
+            return result;
+        }
+    }
+}
