@@ -1,0 +1,25 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Colour helpers for ARGB values.
+    /// </summary>
+    public static class GraphicUtility
+    {
+        /// <summary>
+        /// Color1 with Percent (0..100) of Color2 blended in, channel by channel. Without
+        /// BlendAlpha the result keeps Color1's alpha.
+        /// </summary>
+        public static uint GetDissolveColor(uint Color1, uint Color2, int Percent, bool BlendAlpha = true)
+        {
+            uint result = 0;
+            for (int shift = 0; shift < 32; shift += 8)
+            {
+                int a = (int)((Color1 >> shift) & 0xFF);
+                int b = (int)((Color2 >> shift) & 0xFF);
+                int c = (shift == 24 && !BlendAlpha) ? a : a + (b - a) * Percent / 100;
+                result |= (uint)c << shift;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// How an occurrence is drawn; combined as flags.
+    /// </summary>
+    [System.Flags]
+    public enum OccurrenceDisplayStyle : uint
+    {
+        None = 0,
+        LowBar = 0x1,
+        HighBar = 0x2,
+        Highlight = 0x4,
+        Interval = 0x8,
+        Filled = 0x10,
+        FramedDepended = 0x20,
+        ShowText = 0x40,
+    }
+}
