@@ -2,7 +2,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.Essentials;
 using System;
-using Ralvidor.HAL;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 
