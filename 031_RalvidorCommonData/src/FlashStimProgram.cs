@@ -1,0 +1,29 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// A photic stimulation program kept in the photic stimulation library.
+    /// </summary>
+    [Serializable]
+    public class FlashStimProgram : LibraryItem
+    {
+        [XmlElement("Entry")]
+        public List<FlashStimProgramEntry> Entries = new List<FlashStimProgramEntry>();
+
+        public override void CheckAfterDeserialization()
+        {
+            if (Entries == null) Entries = new List<FlashStimProgramEntry>();
+        }
+
+        public override object Clone()
+        {
+            FlashStimProgram result = (FlashStimProgram)base.Clone();
+            result.Entries = new List<FlashStimProgramEntry>();
+            foreach (FlashStimProgramEntry e in Entries) result.Entries.Add((FlashStimProgramEntry)e.Clone());
+            return result;
+        }
+    }
+}
