@@ -242,6 +242,9 @@ namespace DevExpress.ExpressApp
             if (ObjectSpaceProvider == null) Setup();
             return ObjectSpaceProvider.CreateObjectSpace();
         }
+        public virtual IObjectSpace CreateObjectSpace(Type objectType) { return CreateObjectSpace(); }
+        public T CreateController<T>() where T : Controller, new() { return new T(); }
+        public ShowViewStrategyBase ShowViewStrategy { get; set; } = new ShowViewStrategyBase();
 
         /// <summary>Authenticates with the security's logon parameters; raises LoggedOn, or LogonFailed and rethrows.</summary>
         public virtual void Logon()
@@ -306,8 +309,19 @@ namespace DevExpress.ExpressApp
     public enum Nesting { Any, Root, Nested }
     public enum TargetWindow { Default, Current, NewWindow, NewModalWindow }
 
+    /// <summary>Shows views: a plain stand-in opens the view in a window of its controllers.</summary>
+    public class ShowViewStrategyBase
+    {
+        public virtual void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource)
+        {
+            Window window = new Window(null, parameters.Context, parameters.Controllers, false);
+            window.SetView(parameters.CreatedView);
+        }
+    }
+
     public class ShowViewParameters
     {
+        public bool CreateAllControllers { get; set; }
         public ShowViewParameters() { Controllers = new List<Controller>(); }
         public ShowViewParameters(View view) : this() { CreatedView = view; }
         public View CreatedView { get; set; }

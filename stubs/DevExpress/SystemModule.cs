@@ -58,6 +58,11 @@ namespace DevExpress.ExpressApp.SystemModule
 
 namespace DevExpress.ExpressApp.Reports
 {
+    public class XafReport : DevExpress.XtraReports.UI.XtraReport
+    {
+        public IObjectSpace ObjectSpace { get; set; }
+    }
+
     public sealed class ReportsModule : ModuleBase
     {
         public Type ReportDataType { get; set; }
@@ -74,6 +79,12 @@ namespace DevExpress.Persistent.BaseImpl
         public byte[] Content { get { return GetPropertyValue<byte[]>("Content"); } set { SetPropertyValue("Content", value); } }
         public bool IsInplaceReport { get { return GetPropertyValue<bool>("IsInplaceReport"); } set { SetPropertyValue("IsInplaceReport", value); } }
         public Type DataType { get { return GetPropertyValue<Type>("DataType"); } set { SetPropertyValue("DataType", value); } }
+        /// <summary>Keeps the report's layout and name.</summary>
+        public void SaveReport(DevExpress.XtraReports.UI.XtraReport report)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream()) { report.SaveLayout(ms); Content = ms.ToArray(); }
+            ReportName = report.ReportName;
+        }
     }
 }
 
@@ -84,6 +95,22 @@ namespace DevExpress.Xpo.Metadata
         public override Type StorageType { get { return typeof(string); } }
         public override object ConvertToStorageType(object value) { return value == null ? null : ((Type)value).AssemblyQualifiedName; }
         public override object ConvertFromStorageType(object value) { return value == null ? null : Type.GetType((string)value); }
+    }
+}
+
+namespace DevExpress.XtraReports.UI
+{
+    /// <summary>A report: its layout is kept as the bytes it was loaded from.</summary>
+    public class XtraReport : System.ComponentModel.Component
+    {
+        byte[] layout = new byte[0];
+        public string ReportName { get; set; }
+        public bool LockedInUserDesigner { get; set; }
+        public void LoadLayout(System.IO.Stream stream)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream()) { stream.CopyTo(ms); layout = ms.ToArray(); }
+        }
+        public void SaveLayout(System.IO.Stream stream) { stream.Write(layout, 0, layout.Length); }
     }
 }
 

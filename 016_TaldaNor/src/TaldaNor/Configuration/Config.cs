@@ -40,6 +40,14 @@ namespace TaldaNor.Configuration {
             get { return Path.Combine(ApplicationPath, "Templates"); }
         }
 
+        public static string ReportsPath {
+            get { return Path.Combine(ApplicationPath, "Reports"); }
+        }
+
+        public static string FilesPath {
+            get { return Path.Combine(ApplicationPath, "Files"); }
+        }
+
         public static string DocumentsPath {
             get { return Path.Combine(ApplicationPath, "Documents"); }
         }

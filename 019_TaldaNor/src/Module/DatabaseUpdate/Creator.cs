@@ -600,7 +600,7 @@ namespace TaldaNor.Module.DatabaseUpdate
                         //
                         string newNameConclusion = exam.CodePath;
                         ConclusionFile conclFile = exam.ConclusionFile;
-                        OrganizationLogic orgLogic = OrganizationLogic.GetInstance(objectSpace);
+                        IOrganization orgLogic = OrganizationLogic.GetInstance(objectSpace);
 
                         // conclusion file name with rtf extension by default
                         string fn = CommonProc.GetFileNameWithoutInvalidChars(fileMoniker, ".rtf");
