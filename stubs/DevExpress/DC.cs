@@ -117,6 +117,14 @@ namespace DevExpress.ExpressApp.DC
         /// <summary>Every interface member of the built class comes here.</summary>
         public object DcInvoke(MethodInfo method, object[] args)
         {
+            object result = Dispatch(method, args);
+            Type type = method.ReturnType;
+            if (result == null && type.IsValueType && type != typeof(void)) return Activator.CreateInstance(type);
+            return result;
+        }
+
+        object Dispatch(MethodInfo method, object[] args)
+        {
             object result;
             string name = method.Name;
             if (name.StartsWith("get_") && args.Length == 0)
@@ -414,7 +422,7 @@ namespace DevExpress.ExpressApp
             return FindTypeInfo(t);
         }
         public IEnumerable<ITypeInfo> PersistentTypes { get { lock (infos) return infos.Values.Where(i => i.IsPersistent).ToList(); } }
-        public void RegisterEntity(string name, Type interfaceType) { entities[name] = interfaceType; FindTypeInfo(interfaceType); }
+        public void RegisterEntity(string name, Type interfaceType) { lock (entities) entities[name] = interfaceType; FindTypeInfo(interfaceType); }
         public void RegisterEntity(Type interfaceType) { RegisterEntity(interfaceType.Name, interfaceType); }
         public void RegisterSharedPart(Type interfaceType) { FindTypeInfo(interfaceType); }
         public void RefreshInfo(Type type) { }

@@ -243,6 +243,11 @@ namespace DevExpress.ExpressApp
             return ObjectSpaceProvider.CreateObjectSpace();
         }
         public virtual IObjectSpace CreateObjectSpace(Type objectType) { return CreateObjectSpace(); }
+        public virtual DevExpress.ExpressApp.Updating.DatabaseUpdater CreateDatabaseUpdater()
+        {
+            if (ObjectSpaceProvider == null) Setup();
+            return new DevExpress.ExpressApp.Updating.DatabaseUpdater(ObjectSpaceProvider, Modules, ApplicationName);
+        }
         public T CreateController<T>() where T : Controller, new() { return new T(); }
         public ShowViewStrategyBase ShowViewStrategy { get; set; } = new ShowViewStrategyBase();
 

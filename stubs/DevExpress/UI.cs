@@ -213,6 +213,45 @@ namespace DevExpress.ExpressApp.Model
 
 namespace DevExpress.ExpressApp.Updating
 {
+    public class CompatibilityError
+    {
+        public CompatibilityError(string message, Exception exception) { Message = message; Exception = exception; }
+        public string Message { get; private set; }
+        public Exception Exception { get; private set; }
+    }
+
+    public class CompatibilityUnableToOpenDatabaseError : CompatibilityError
+    {
+        public CompatibilityUnableToOpenDatabaseError(Exception exception) : base(exception.Message, exception) { }
+    }
+
+    /// <summary>Runs the module updaters of every module over the database.</summary>
+    public class DatabaseUpdater
+    {
+        readonly IObjectSpaceProvider provider;
+        readonly IList<ModuleBase> modules;
+        public DatabaseUpdater(IObjectSpaceProvider provider, IList<ModuleBase> modules, string applicationName) { this.provider = provider; this.modules = modules; }
+
+        /// <summary>Null when the database can be opened.</summary>
+        public virtual CompatibilityError CheckCompatibility()
+        {
+            try { using (IObjectSpace os = provider.CreateObjectSpace()) os.GetObjects<object>(); }
+            catch (Exception e) { return new CompatibilityUnableToOpenDatabaseError(e); }
+            return null;
+        }
+
+        public virtual void Update()
+        {
+            using (IObjectSpace os = provider.CreateUpdatingObjectSpace(true))
+            {
+                List<ModuleUpdater> updaters = modules.SelectMany(m => m.GetModuleUpdaters(os, new Version(0, 0))).ToList();
+                foreach (ModuleUpdater u in updaters) u.UpdateDatabaseBeforeUpdateSchema();
+                foreach (ModuleUpdater u in updaters) u.UpdateDatabaseAfterUpdateSchema();
+                os.CommitChanges();
+            }
+        }
+    }
+
     public abstract class ModuleUpdater
     {
         protected ModuleUpdater(IObjectSpace objectSpace, Version currentDBVersion) { ObjectSpace = objectSpace; CurrentDBVersion = currentDBVersion; }

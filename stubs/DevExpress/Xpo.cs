@@ -178,11 +178,12 @@ namespace DevExpress.Xpo
             List<XPBaseObject> saved = new List<XPBaseObject>();
             for (int pass = 0; pass < 10; pass++)
             {
-                List<XPBaseObject> toSave = newObjects.Concat(loaded.Values).Where(o => !deleted.Contains(o) && (o.dirty || newObjects.Contains(o)) && !saved.Contains(o)).ToList();
+                List<XPBaseObject> toSave = newObjects.Concat(loaded.Values).Concat(deleted).Distinct()
+                    .Where(o => (o.dirty || newObjects.Contains(o) || deleted.Contains(o)) && !saved.Contains(o)).ToList();
                 if (toSave.Count == 0) break;
                 foreach (XPBaseObject o in toSave) { o.CallOnSaving(); saved.Add(o); }
             }
-            foreach (XPBaseObject o in saved) Store.Write(o);
+            foreach (XPBaseObject o in saved) if (!deleted.Contains(o)) Store.Write(o);
             foreach (XPBaseObject o in deleted) if (!newObjects.Contains(o)) Store.Remove(o);
             foreach (XPBaseObject o in newObjects) if (!deleted.Contains(o)) loaded[DataStore.Id(DataStore.RootType(o.GetType()), o.GetKey())] = o;
             newObjects.Clear();

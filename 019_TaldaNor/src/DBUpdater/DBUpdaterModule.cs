@@ -26,6 +26,11 @@ namespace TaldaNor.DBUpdater
 			InitializeComponent();
 		}
 
+		public override System.Collections.Generic.IEnumerable<ModuleUpdater> GetModuleUpdaters(IObjectSpace objectSpace, Version versionFromDB)
+		{
+			return new ModuleUpdater[] { new Module.DatabaseUpdate.Updater(objectSpace, versionFromDB) };
+		}
+
 		/// <summary>
 		/// Looks up an optional dynamic module manager; FirstOrDefault yields null when no such
 		/// module is loaded, and the creator receives that null as is.
