@@ -207,8 +207,9 @@ namespace DevExpress.ExpressApp
         {
             if (setUp) return;
             setUp = true;
-            if (SettingUp != null) SettingUp(this, EventArgs.Empty);
+            OnSetupStarted();
             foreach (ModuleBase m in modules.ToList()) AddRequired(m);
+            OnSettingUp(new ExpressApplicationSetupParameters(ApplicationName, modules));
             foreach (ModuleBase m in modules.ToList()) m.Setup(this);
             if (ObjectSpaceProvider == null)
             {
@@ -216,7 +217,18 @@ namespace DevExpress.ExpressApp
                 OnCreateCustomObjectSpaceProvider(args);
                 ObjectSpaceProvider = args.ObjectSpaceProvider ?? new XPObjectSpaceProvider(ConnectionString, Connection);
             }
-            if (SetupComplete != null) SetupComplete(this, EventArgs.Empty);
+            OnSetupComplete();
+        }
+        protected virtual void OnSetupStarted() { }
+        protected virtual void OnSettingUp(ExpressApplicationSetupParameters parameters) { if (SettingUp != null) SettingUp(this, EventArgs.Empty); }
+        protected virtual void OnSetupComplete() { if (SetupComplete != null) SetupComplete(this, EventArgs.Empty); }
+
+        /// <summary>Checks the database against the modules; the updater does the work.</summary>
+        public void CheckCompatibility() { CheckCompatibilityCore(); }
+        protected virtual void CheckCompatibilityCore()
+        {
+            DevExpress.ExpressApp.Updating.CompatibilityError error = CreateDatabaseUpdater().CheckCompatibility();
+            if (error != null) throw error.Exception ?? new InvalidOperationException(error.Message);
         }
 
         void AddRequired(ModuleBase m)
@@ -249,10 +261,17 @@ namespace DevExpress.ExpressApp
             return new DevExpress.ExpressApp.Updating.DatabaseUpdater(ObjectSpaceProvider, Modules, ApplicationName);
         }
         public T CreateController<T>() where T : Controller, new() { return new T(); }
-        public ShowViewStrategyBase ShowViewStrategy { get; set; } = new ShowViewStrategyBase();
+        ShowViewStrategyBase showViewStrategy;
+        public ShowViewStrategyBase ShowViewStrategy { get { return showViewStrategy ?? (showViewStrategy = CreateShowViewStrategy()); } set { showViewStrategy = value; } }
+        protected virtual ShowViewStrategyBase CreateShowViewStrategy() { return new ShowViewStrategyBase(); }
 
         /// <summary>Authenticates with the security's logon parameters; raises LoggedOn, or LogonFailed and rethrows.</summary>
-        public virtual void Logon()
+        /// <summary>The logon window's accept: logs on with the parameters it shows.</summary>
+        protected virtual void Logon(PopupWindowShowActionExecuteEventArgs logonWindowArgs) { Logon(); }
+        protected virtual IObjectSpace CreateLogonWindowObjectSpace(object logonParameters) { return CreateObjectSpace(); }
+        protected virtual List<Controller> CreateLogonWindowControllers() { return new List<Controller>(); }
+
+        public void Logon()
         {
             object parameters = Security == null ? null : Security.LogonParameters;
             if (LoggingOn != null) LoggingOn(this, new LogonEventArgs(parameters));
@@ -273,7 +292,7 @@ namespace DevExpress.ExpressApp
             OnLoggedOn(new LogonEventArgs(parameters));
         }
         protected virtual void OnLoggedOn(LogonEventArgs args) { if (LoggedOn != null) LoggedOn(this, args); }
-        public virtual void Logoff()
+        public virtual void LogOff()
         {
             if (Security != null) Security.Logoff();
             IsLoggedOn = false;
@@ -303,8 +322,18 @@ namespace DevExpress.ExpressApp
         public virtual Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new Window(this, context, controllers, isMain); }
         public string GetDetailViewId(Type type) { return XafTypesInfo.Instance.FindTypeInfo(type).Name + "_DetailView"; }
         public string GetListViewId(Type type) { return XafTypesInfo.Instance.FindTypeInfo(type).Name + "_ListView"; }
-        public virtual void Exit() { }
+        public void Exit() { ExitCore(); }
+        protected virtual void ExitCore() { }
+        protected override void Dispose(bool disposing) { if (disposing) DisposeCore(); base.Dispose(disposing); }
+        protected virtual void DisposeCore() { }
         public virtual void ShowViewStrategyShow(ShowViewParameters parameters, ShowViewSource source) { }
+    }
+
+    public class ExpressApplicationSetupParameters
+    {
+        public ExpressApplicationSetupParameters(string applicationName, IList<ModuleBase> modules) { ApplicationName = applicationName; Modules = modules; }
+        public string ApplicationName { get; private set; }
+        public IList<ModuleBase> Modules { get; private set; }
     }
 
     public enum DatabaseUpdateMode { Never, UpdateDatabaseAlways, UpdateOldDatabase }
