@@ -14,5 +14,14 @@ namespace TaldaNor.Configuration {
         VersionMismatch = 0x00000080,
         NewDatabase = 0x00000100,
         UnknownError = 0x00000400,
+
+        None = OK,
+        DatabaseFileNotFound = FileNotFound,
+        DatabaseNotTaldaNor = InvalidDbFormat,
+        UnableToOpenDatabase = InvalidFileFormat,
+        DatabaseIsPossiblyLocked = AccessDenied,
+        NeedToUpdateDatabase = SchemaCorrectionNeeded,
+        AssemblyVersioinMismatch = VersionMismatch,
+        Unhandled = UnknownError,
     }
 }

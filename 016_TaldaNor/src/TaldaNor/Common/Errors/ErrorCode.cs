@@ -31,7 +31,18 @@ namespace TaldaNor.Common.Errors {
         Application_DatabaseCompabilityError,
         Application_DatabaseUnknownError,
         Application_DatabaseStartUpError,
+        TableCreaingException,
+        ErrorGettingUpdater,
 
-        Null = 0xFFFFFFFF
+        Null = 0xFFFFFFFF,
+
+        Success = OK,
+        YouDontHavePermittionForConclusion = DocumentServer_CurrentUserCanNotWorkWithConclusion,
+        TooMuchLogonAttempts = Application_LogonAttemptsAmountedToLimit,
+        UserCancelledException = Application_DatabaseUpdateCanceled,
+        DatabaseUpdatingException = Application_DatabaseUpdateFailed,
+        BaseCreationException = Application_DatabaseCreateFailed,
+        BaseExtractException = Application_UnrecognizedDatabaseFormat,
+        OtherBaseExtractException = Application_DatabaseUnknownError
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
 
-using Support.DataAccess.DB;
 
 namespace TaldaNor.Common.Managers {
     /// <summary>

@@ -8,6 +8,7 @@ namespace TaldaNor.Common.Tools
         None,
         Open,
         Close,
-        NotFound
+        NotFound,
+        Locked = Open
     }
 }

@@ -1,0 +1,17 @@
+using System;
+
+namespace TaldaNor.Common.Errors {
+    /// <summary>
+    /// An error of the program, with its code.
+    /// </summary>
+    public class AppException : Exception {
+        public ErrorCode ErrorCode { get; private set; }
+
+        public AppException(ErrorCode errorCode) : this(errorCode, errorCode.ToString()) {
+        }
+
+        public AppException(ErrorCode errorCode, string message) : base(message) {
+            ErrorCode = errorCode;
+        }
+    }
+}
