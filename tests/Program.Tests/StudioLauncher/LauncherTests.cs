@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Program.Tests.StudioLauncher
 {
+  [Collection("Registry")]
   public class LauncherTests
   {
     static readonly Type launcher = Assembly.Load("Ralvidor.StudioLauncher").GetType("Ralvidor.StudioLauncher.Program");
