@@ -81,5 +81,36 @@ namespace Program.Tests.Plugins
         }
       }
     }
+
+    // The job behind 021's DataStudioManager: what EEGStudio sends over the plug-in's
+    // net.pipe service reaches the host. Mono's pipe clients fail, so the service is called directly.
+    [Fact]
+    public void TheCommunicationServicePassesMessagesDataAndFilesToTheHost()
+    {
+      using (var run = new PluginRun("unused.exe"))
+      {
+        var module = new EEGStudioModule();
+        var service = (ICommunicationService)module;
+        Guid exam = Guid.NewGuid();
+        try
+        {
+          module.Plug(run);
+
+          service.SendTextMessage(exam, "SET_SESSION_ID", new object[] { 3, "S0003" });
+          service.SendData(exam, "application/rtf", new byte[] { 1, 2 });
+          service.UploadData(new DataInfo { Context = exam, FileName = "report.pdf", Length = 3, ByteStream = new MemoryStream(new byte[] { 7, 8, 9 }) });
+
+          var messages = run.WaitForMessage("report.pdf").Where(m => m.Item1 == exam).ToList();
+          Assert.Equal(new[] { "SET_SESSION_ID", "application/rtf", "report.pdf" }, messages.Select(m => m.Item2));
+          Assert.Equal(new object[] { 3, "S0003" }, messages[0].Item3);
+          Assert.Equal(new byte[] { 1, 2 }, messages[1].Item3[0]);
+          Assert.Equal(new byte[] { 7, 8, 9 }, messages[2].Item3[0]);
+        }
+        finally
+        {
+          PluginRun.Shutdown(module);
+        }
+      }
+    }
   }
 }

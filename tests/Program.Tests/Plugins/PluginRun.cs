@@ -96,8 +96,17 @@ namespace Program.Tests.Plugins
         messages.Add(Tuple.Create(context, command, param));
     }
 
-    void IModuleExchange.TransferData(Guid context, string contentType, Stream dataStream) { }
-    void IModuleExchange.TransferFile(Guid context, string fileName, Stream dataStream, long initialSize) { }
+    // Data and files are kept as messages named after them, with the bytes as the parameter.
+    void IModuleExchange.TransferData(Guid context, string contentType, Stream dataStream)
+    {
+      ((IModuleExchange)this).ProcessMessage(context, contentType, new object[] { new BinaryReader(dataStream).ReadBytes(1 << 20) });
+    }
+
+    void IModuleExchange.TransferFile(Guid context, string fileName, Stream dataStream, long initialSize)
+    {
+      ((IModuleExchange)this).ProcessMessage(context, fileName, new object[] { new BinaryReader(dataStream).ReadBytes((int)initialSize) });
+    }
+
     void IModuleExchange.WriteLog(string msg) { }
 
     public void Dispose()
