@@ -22,9 +22,9 @@ namespace DomainComponents.Common
         /// <summary>
         /// Aggregated: each address is owned by this object and goes with it when it is deleted.
         /// </summary>
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IGenericAddress RegistrationAddress { get; set; }
-        [Aggregated]
+        [DevExpress.ExpressApp.DC.Aggregated]
         IGenericAddress LivingAdress { get; set; }
 
     }
@@ -69,7 +69,7 @@ namespace DomainComponents.Common
     #endregion
 
     #region Person
-    public enum Gender { None, Male, Female }
+    public enum Gender { None, Unknown = None, Undefine = None, Male, Female }
     public enum MartialStatus { None, Single, Married, Divorced, Widowed }
 
     /// <summary>

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// An electrode of a commutation: the logical UID it is shown as, the physical input
+    /// (PhysicalUID) of the recording device DeviceIndex it is wired to, its name, state and
+    /// position on the head.
+    /// </summary>
+    [Serializable]
+    public class Electrode : ICloneable
+    {
+        public UID LogicalUID { get; set; }
+        public UID PhysicalUID { get; set; }
+        public int DeviceIndex { get; set; }
+        public string Name { get; set; }
+        public ElectrodeState State { get; set; }
+        public string GroupID { get; set; }
+        public Coordinate Coords { get; set; }
+        public bool Default { get; set; }
+        public bool HardwareReferent { get; set; }
+        public string StandardPhysicalName { get; set; }
+
+        /// <summary>
+        /// The defaults of the UID: wired to the input of the same UID, enabled, with the default
+        /// name and position; no position when the UID has none.
+        /// </summary>
+        public Electrode(UID LogicalUID)
+            : this(LogicalUID, LogicalUID, 0, null, ElectrodeState.Enabled, null)
+        {
+        }
+
+        /// <summary>
+        /// A null Name gives the default UID name.
+        /// </summary>
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, string GroupID = null)
+        {
+            this.LogicalUID = LogicalUID;
+            this.PhysicalUID = PhysicalUID;
+            this.DeviceIndex = DeviceIndex;
+            this.State = State;
+            this.GroupID = GroupID;
+            this.Name = Name;
+            // UIDs outside the defaults table (0 .. UIDValueMax-1) have no default name or position
+            if ((int)LogicalUID < 0 || (int)LogicalUID >= UIDDefaultsEx.UIDValueMax) return;
+            if (Name == null) this.Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
+            float phi = UIDDefaultsEx.GetPhi(LogicalUID), theta = UIDDefaultsEx.GetTheta(LogicalUID);
+            if (phi >= 0 && theta >= 0) Coords = new Coordinate(phi, theta);
+        }
+
+        /// <summary>
+        /// Phi and Theta of -1 keep the default position.
+        /// </summary>
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, float Phi, float Theta)
+            : this(LogicalUID, PhysicalUID, DeviceIndex, Name, State)
+        {
+            if (Phi >= 0 && Theta >= 0) Coords = new Coordinate(Phi, Theta);
+        }
+
+        /// <summary>
+        /// Same wiring, name, state and position.
+        /// </summary>
+        public bool EqualTo(Electrode other)
+        {
+            if (other == null) return false;
+            bool sameCoords = Coords == null ? other.Coords == null
+                : other.Coords != null && Coords.Phi == other.Coords.Phi && Coords.Theta == other.Coords.Theta;
+            return LogicalUID == other.LogicalUID && PhysicalUID == other.PhysicalUID && DeviceIndex == other.DeviceIndex
+                && Name == other.Name && State == other.State && sameCoords;
+        }
+
+        /// <summary>
+        /// An empty name takes the default UID name.
+        /// </summary>
+        public void ValidateParameters()
+        {
+            if (string.IsNullOrEmpty(Name) && (int)LogicalUID >= 0 && (int)LogicalUID < UIDDefaultsEx.UIDValueMax)
+                Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
+        }
+
+        public object Clone()
+        {
+            Electrode ret = (Electrode)MemberwiseClone();
+            if (Coords != null) ret.Coords = (Coordinate)Coords.Clone();
+            return ret;
+        }
+
+        /// <summary>
+        /// The first electrode shown as uid. When there is none, CreateDefault gives a new
+        /// electrode with the defaults of uid, otherwise null.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForLogical(List<Electrode> Electrodes, UID uid, bool CreateDefault)
+        {
+            if (Electrodes != null)
+            {
+                foreach (Electrode el in Electrodes)
+                {
+                    if (el != null && el.LogicalUID == uid) return el;
+                }
+            }
+            return CreateDefault ? new Electrode(uid) : null;
+        }
+
+        /// <summary>
+        /// The first electrode wired to input uid of device DeviceIndex. When there is none,
+        /// CreateDefault gives a new electrode with the defaults of uid, otherwise null.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault)
+        {
+            if (Electrodes != null)
+            {
+                foreach (Electrode el in Electrodes)
+                {
+                    if (el != null && el.PhysicalUID == uid && el.DeviceIndex == DeviceIndex) return el;
+                }
+            }
+            if (!CreateDefault) return null;
+            Electrode ret = new Electrode(uid);
+            ret.DeviceIndex = DeviceIndex;
+            return ret;
+        }
+
+        /// <summary>
+        /// As above; a new electrode takes the input's name from the device's resource.
+        /// </summary>
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault, IHardwareResource Resource)
+        {
+            Electrode ret = GetElectrodeInstanceForPhysical(Electrodes, uid, DeviceIndex, false);
+            if (ret != null || !CreateDefault) return ret;
+            ret = GetElectrodeInstanceForPhysical(null, uid, DeviceIndex, true);
+            string name = Resource != null ? Resource.GetDeviceUIDName(uid, UIDNameType.Default) : null;
+            if (!string.IsNullOrEmpty(name)) ret.Name = name;
+            return ret;
+        }
+
+        public override string ToString()
+        {
+            return LogicalUID + "(" + PhysicalUID + ") " + Name + " " + State;
+        }
+    }
+}
