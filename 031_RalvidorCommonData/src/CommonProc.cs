@@ -80,22 +80,25 @@ namespace Ralvidor.CommonData
             }
         }
 
-        /// <summary>A name of a file not yet present in Path: Prefix, a unique part, Extention.</summary>
-        public static string GenerateTemporaryFileName(string path, string Prefix, string Extention, bool PathIncluded)
+        /// <summary>
+        /// The full name (folder included) of a file not yet present in the folder: Prefix, a
+        /// unique part, Extention. Nothing is created. Callers pass a flag that changes nothing.
+        /// </summary>
+        public static string GenerateTemporaryFileName(string path, string Prefix, string Extention, bool Flag)
         {
             string dir = IncludeSeparator(path ?? "");
             string name;
             do
             {
-                name = Prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + Extention;
+                name = dir + Prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + Extention;
             }
-            while (File.Exists(dir + name));
-            return PathIncluded ? dir + name : name;
+            while (File.Exists(name));
+            return name;
         }
 
-        public static string GenerateTemporaryFileName(string path, string Extention, bool PathIncluded)
+        public static string GenerateTemporaryFileName(string path, string Extention, bool Flag)
         {
-            return GenerateTemporaryFileName(path, "", Extention, PathIncluded);
+            return GenerateTemporaryFileName(path, "", Extention, Flag);
         }
 
         public static void Ensure<T>(ref T value, T min, T max) where T : IComparable<T>

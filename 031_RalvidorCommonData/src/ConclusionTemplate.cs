@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// A template the conclusion of a record is written from; kept in the conclusion library.
+    /// </summary>
+    [Serializable]
+    public class ConclusionTemplate : LibraryItem
+    {
+        /// <summary>The label a branch jumps to to end the conclusion.</summary>
+        public const string ENDLabel = "END";
+
+        [XmlAttribute]
+        public ConclusionTemplateType TemplateType;
+
+        [XmlElement("Entry")]
+        public List<ConclusionTemplateEntry> Entries = new List<ConclusionTemplateEntry>();
+
+        public override void CheckAfterDeserialization()
+        {
+            if (Entries == null) Entries = new List<ConclusionTemplateEntry>();
+        }
+
+        public override object Clone()
+        {
+            ConclusionTemplate result = (ConclusionTemplate)base.Clone();
+            result.Entries = new List<ConclusionTemplateEntry>();
+            foreach (ConclusionTemplateEntry e in Entries) result.Entries.Add((ConclusionTemplateEntry)e.Clone());
+            return result;
+        }
+    }
+}
