@@ -44,7 +44,7 @@ namespace Ralvidor.Parameters
                 GetServiceItem(BioProtocolAlpha, true, true, true);
             }
 
-            SortItems(sortMode: SortMode);
+            SortItems(true, SortMode);
             return true;
         }
 

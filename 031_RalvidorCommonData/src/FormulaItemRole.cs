@@ -1,0 +1,11 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Whether a formula rule rewards a rise or a fall of its band.
+    /// </summary>
+    public enum FormulaItemRole
+    {
+        RoleUp = 0,
+        RoleDown = 1,
+    }
+}
