@@ -2,14 +2,9 @@ namespace Ralvidor.Parameters
 {
     using Ralvidor.CommonData;
     using Ralvidor.CommonData.Composite;
-    using Ralvidor.CommonData.Interface;
-    using Ralvidor.CommonData.Services;
-    using Ralvidor.CommonData.Utils;
     using Ralvidor.Essentials;
     using Ralvidor.Essentials.Filtering;
     using Ralvidor.Hardware;
-    using Ralvidor.Parameters.LSLabeling;
-    using Ralvidor.Parameters.Protection;
     using System;
     using System.Runtime.CompilerServices;
     using System.Xml.Serialization;

@@ -1,0 +1,10 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// Identifies a montage (commutation profile).
+    /// </summary>
+    public enum CommutationProfileCode
+    {
+        None = 0,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// How the user changes the vertical scale; combined as flags.
+    /// </summary>
+    [System.Flags]
+    public enum VerticalScaleInteractionMode : uint
+    {
+        None = 0,
+        Wheel = 1,
+        Scroll = 2,
+        Arrows = 4,
+    }
+}
