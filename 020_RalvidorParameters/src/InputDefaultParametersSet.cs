@@ -7,7 +7,6 @@ using System.Resources;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
-using Ralvidor.HAL;
 
 namespace Ralvidor.Parameters
 {
