@@ -15,6 +15,7 @@ namespace Ralvidor.CommonData
         Command_Playlist_Add = 0x6000,
         Command_UserData = 0x7000,
         DashboardConfigUpdateLayout = 0x8000,
+        Trend = 0x9000,
         SleepStageW = 0xD000,
         SleepStageI = 0xD001,
         SleepStageQ = 0xD002,

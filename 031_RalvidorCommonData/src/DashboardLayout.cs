@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// The trend slots of a dashboard and the width of its advanced mode panel.
+    /// </summary>
+    [Serializable]
+    public class DashboardLayout : ICloneable
+    {
+        [XmlAttribute]
+        public int UserAdvancedModeWideness;
+
+        [XmlElement("Slot")]
+        public List<TrendSlotLayout> TrendSlotList = new List<TrendSlotLayout>();
+
+        /// <summary>A missing slot list becomes empty; slots without a kind are dropped.</summary>
+        public void Validate()
+        {
+            if (TrendSlotList == null) TrendSlotList = new List<TrendSlotLayout>();
+            TrendSlotList.RemoveAll(s => s == null || s.Kind == null);
+            if (UserAdvancedModeWideness < 0) UserAdvancedModeWideness = 0;
+        }
+
+        /// <summary>Takes over the other layout's width and (copies of) its slots.</summary>
+        public void Implant(DashboardLayout Other)
+        {
+            if (Other == null) return;
+            DashboardLayout copy = (DashboardLayout)Other.Clone();
+            UserAdvancedModeWideness = copy.UserAdvancedModeWideness;
+            TrendSlotList = copy.TrendSlotList;
+        }
+
+        public object Clone()
+        {
+            DashboardLayout result = (DashboardLayout)MemberwiseClone();
+            if (TrendSlotList != null)
+            {
+                result.TrendSlotList = new List<TrendSlotLayout>();
+                foreach (TrendSlotLayout s in TrendSlotList) result.TrendSlotList.Add((TrendSlotLayout)s.Clone());
+            }
+            return result;
+        }
+    }
+}

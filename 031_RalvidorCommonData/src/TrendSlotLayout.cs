@@ -1,0 +1,37 @@
+using System;
+using System.Xml.Serialization;
+using Ralvidor.Essentials;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>
+    /// A trend slot of a dashboard: the trend kind it shows and the curves chosen by the user.
+    /// </summary>
+    [Serializable]
+    public class TrendSlotLayout : ICloneable
+    {
+        public TrendKind Kind = new TrendKind();
+
+        [XmlAttribute]
+        public UID UserPrimaryUID;
+
+        [XmlAttribute]
+        public UID UserSecondaryUID;
+
+        public TrendSlotLayout()
+        {
+        }
+
+        public TrendSlotLayout(TrendKind Kind)
+        {
+            this.Kind = Kind;
+        }
+
+        public object Clone()
+        {
+            TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();
+            if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
+            return result;
+        }
+    }
+}
