@@ -82,9 +82,9 @@ namespace Ralvidor.Parameters
                 SteadyStateLengthInMilliseconds = 1000,
                 BooleanFalseSignalValueInMKV = -200.0f,
                 BooleanTrueSignalValueInMKV = 200.0f,
-                PreliminarySensorChannelUID = 990,
-                DetectedSensorChannelUID = 990,
-                DebugChannelID = 133,
+                PreliminarySensorChannelUID = (UID)990,
+                DetectedSensorChannelUID = (UID)990,
+                DebugChannelID = (UID)133,
                 EnableUseDebugChannelID = false,
                 ProbePoint = "ImpulseDetectorLPFOutput",
                 NoiseEdge = 3.0f,
@@ -103,9 +103,9 @@ namespace Ralvidor.Parameters
                 SteadyStateLengthInMilliseconds = 1000,
                 BooleanFalseSignalValueInMKV = -200.0f,
                 BooleanTrueSignalValueInMKV = 200.0f,
-                PreliminarySensorChannelUID = 990,
-                DetectedSensorChannelUID = 990,
-                DebugChannelID = 134,
+                PreliminarySensorChannelUID = (UID)990,
+                DetectedSensorChannelUID = (UID)990,
+                DebugChannelID = (UID)134,
                 EnableUseDebugChannelID = false,
                 ProbePoint = "ImpulseDetectorLPFOutput",
                 NoiseEdge = 3.0f,
@@ -330,7 +330,7 @@ namespace Ralvidor.Parameters
             /// The field starts at 990, so a deserialized object without a SensorUID element still
             /// points at channel 990.
             /// </summary>
-            private UID preliminarySensorChannelUID = 990;
+            private UID preliminarySensorChannelUID = (UID)990;
 
             [Description("Угол, для определения начала сигнала")]
             public double TrashAngle { get; set; }

@@ -72,11 +72,11 @@ namespace Ralvidor.Parameters
 		[XmlAttribute(AttributeName = "Prefiltering")]
 		public Boolean PrefilteringEnabled = true;
 		[XmlElement(ElementName = "LowCut")]
-		public SoftFilter	PreLowCut	= null;
+		public SoftFilter	PreLowCut;
 		[XmlElement(ElementName = "HighCut")]
-		public SoftFilter	PreHighCut	= null;
+		public SoftFilter	PreHighCut;
 		[XmlElement(ElementName = "Notch")]
-		public SoftFilter	PreNotch	= null;
+		public SoftFilter	PreNotch;
 
 		[XmlAttribute(AttributeName = "MasterLowCut")]
 		public Boolean MasterLowCutEnabled = true;
