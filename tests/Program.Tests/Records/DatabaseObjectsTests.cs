@@ -1,0 +1,41 @@
+using System.IO;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DomainComponents.Common;
+using TaldaNor.Module.BusinessObjects;
+using TaldaNor.Module.DC;
+using Xunit;
+
+namespace Program.Tests.Records
+{
+    [Collection("Records")]
+    public class DatabaseObjectsTests
+    {
+        [Fact]
+        public void NewDatabaseHoldsTheBuiltInObjectsOnce()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.Modules.FindModule<TaldaNor.DBUpdater.DBUpdaterModule>().CreateDatabaseObjects();
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    Employee admin = os.GetObjects<Employee>().Single();
+                    Assert.Equal("Administrator", admin.UserName);
+                    Assert.True(admin.ComparePassword(""));
+                    Assert.False(admin.AllowToDelete);
+                    Assert.Equal("Administrators", admin.Roles.Cast<ExtendedSecurityRole>().Single().Name);
+                    Assert.Equal(new[] { "Administrator", "Doctor", "Technician" },
+                        os.GetObjects<ExtendedSecurityRole>().Select(r => r.BuiltInIdentifier).OrderBy(s => s));
+                    Assert.Equal(new[] { "Birth certificate", "Passport" },
+                        os.GetObjects<IIdentifyCardType>().Select(c => c.DocumentName).OrderBy(s => s));
+                    Assert.Equal(2, os.GetObjects<ITermsOfPayment>().Count);
+                    TemplateFile conclusion = os.FindObject<TemplateFile>(CriteriaOperator.Parse("TemplateType = ?", TemplateType.ConclusionPreset));
+                    Assert.True(File.Exists(conclusion.RealFileName));
+                    Assert.Equal(3, os.GetObjects<TemplateFile>().Count);
+                    Assert.Equal("BaseSequence", os.GetObjects<DBNumerator>().Single().Name);
+                }
+            }
+        }
+    }
+}

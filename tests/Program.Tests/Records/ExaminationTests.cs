@@ -1,0 +1,62 @@
+using System.IO;
+using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.DC;
+using TaldaNor.Module.DC;
+using Xunit;
+
+namespace Program.Tests.Records
+{
+    [Collection("Records")]
+    public class ExaminationTests
+    {
+        [Fact]
+        public void ExaminationBelongsToItsPatientAndChangesStatus()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.LogonAutomatically();
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IPatient patient = os.CreateObject<IPatient>();
+                    patient.LastName = "Petrova";
+                    IExamination examination = os.CreateObject<IExamination>();
+                    examination.Patient = patient;
+                    Assert.Equal(ExaminationStatus.Registered, examination.Status);
+                    Assert.Equal("Administrator", examination.Examiner.UserName);
+                    Assert.Equal(((DCBaseObject)examination).Oid, examination.ConclusionFile.OwnerId);
+                    os.CommitChanges();
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IPatient patient = os.FindObject<IPatient>(CriteriaOperator.Parse("[LastName] = ?", "Petrova"));
+                    IExamination examination = patient.Examinations.Single();
+                    Assert.StartsWith("PET" + examination.ObjectCode + "_", examination.Moniker);
+                    examination.Status = ExaminationStatus.InProgress;
+                    examination.IsBusy = true;
+                    Assert.True(File.Exists(Path.Combine(ExaminationLogic.OpenedExaminationsDirectory, ((DCBaseObject)examination).Oid.ToString())));
+                    os.CommitChanges();
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IExamination examination = os.GetObjects<IExamination>(new DevExpress.Data.Filtering.BinaryOperator("Status", ExaminationStatus.InProgress)).Single();
+                    Assert.True(examination.Patient.HasIsBusyExaminations);
+                    examination.IsBusy = false;
+                    examination.Status = ExaminationStatus.Completed;
+                    os.CommitChanges();
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IPatient patient = os.FindObject<IPatient>(CriteriaOperator.Parse("[LastName] = ?", "Petrova"));
+                    Assert.False(patient.HasIsBusyExaminations);
+                    Assert.Equal(ExaminationStatus.Completed, patient.Examinations.Single().Status);
+                    os.Delete(patient);
+                    os.CommitChanges();
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                    Assert.Empty(os.GetObjects<IExamination>());
+            }
+        }
+    }
+}
