@@ -237,10 +237,17 @@ namespace DevExpress.Data.Filtering
             if (x != null || y != null)
                 return x != null && y != null && Equals(x.Session.GetKeyValue(x), y.Session.GetKeyValue(y))
                     && (x.GetType().IsInstanceOfType(y) || y.GetType().IsInstanceOfType(x));
-            if (a is Enum && b is string) return a.ToString() == (string)b;
-            if (b is Enum && a is string) return b.ToString() == (string)a;
+            if (a is Enum && b is string) return SameEnumValue((Enum)a, (string)b);
+            if (b is Enum && a is string) return SameEnumValue((Enum)b, (string)a);
             if ((a is Enum || IsNumber(a)) && (b is Enum || IsNumber(b))) return Convert.ToDecimal(a) == Convert.ToDecimal(b);
             return a.Equals(b);
+        }
+
+        /// <summary>An enum value against a member name: equal when the name stands for the same value.</summary>
+        static bool SameEnumValue(Enum value, string name)
+        {
+            Type t = value.GetType();
+            return Enum.IsDefined(t, name) && Convert.ToInt64(Enum.Parse(t, name)) == Convert.ToInt64(value);
         }
 
         public static int Compare(object a, object b)

@@ -290,7 +290,13 @@ namespace DevExpress.ExpressApp.Utils
     {
         readonly Type type;
         public EnumDescriptor(Type enumType) { type = enumType; }
-        public string GetCaption(object value) { return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, Convert.ToString(value)); }
+        /// <summary>The caption of the first member declared with this value (later members may share it).</summary>
+        public string GetCaption(object value)
+        {
+            System.Reflection.FieldInfo field = type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .FirstOrDefault(f => Equals(f.GetValue(null), value));
+            return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, field == null ? Convert.ToString(value) : field.Name);
+        }
         public Array Values { get { return Enum.GetValues(type); } }
     }
 

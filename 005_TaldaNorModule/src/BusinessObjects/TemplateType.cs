@@ -32,6 +32,11 @@ namespace TaldaNor.Module.BusinessObjects
 			DiaryPreset = PatientDiary,
 			PatientsDiary = PatientDiary,
 			PatientsDairy = PatientDiary,
-			BfbTemplate = BFBTemplate
+			BfbTemplate = BFBTemplate,
+			ConclusionTitle = Conclusion,
+			CONCLUSION_RESOLUTION = Conclusion,
+			WordTemplate = Conclusion,
+			DIARY_RESOLUTION = PatientDiary,
+			ActiveExamDiary = PatientDiary
     }
 }

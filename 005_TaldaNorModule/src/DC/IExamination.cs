@@ -33,7 +33,21 @@ namespace TaldaNor.Module.DC
         Approved = 7,
         Archived = 8,
         Uploaded = 11,
-        RecordOnCard = 12
+        RecordOnCard = 12,
+        Busy = 13,
+        SolvingIssue = 14,
+        NotAnalysed = 15,
+        AnalysisPlanned = 16,
+        Downloaded = 17,
+        ErrorLoading = 18,
+        Added = Registered,
+        Created = Registered,
+        Recording = InProgress,
+        InputSuspended = Paused,
+        Successfully = Completed,
+        ClosedWithNoData = Dropped,
+        Badly = Corrupted,
+        Ambulatory = RecordOnCard
 	}
 
 	[DomainComponent]
