@@ -34,6 +34,7 @@ namespace TaldaNor.Module.BusinessObjects
 			PatientsDairy = PatientDiary,
 			BfbTemplate = BFBTemplate,
 			ConclusionTitle = Conclusion,
+			Конклюзия = Conclusion,
 			CONCLUSION_RESOLUTION = Conclusion,
 			WordTemplate = Conclusion,
 			DIARY_RESOLUTION = PatientDiary,

@@ -48,6 +48,14 @@ namespace TaldaNor.Configuration {
             get { return Path.Combine(ApplicationPath, "Files"); }
         }
 
+        public static string PluginPath {
+            get { return Path.Combine(ApplicationPath, "Plugins"); }
+        }
+
+        public static string TraceLogFile {
+            get { return Path.Combine(ConfigDirectory, "TaldaNor.log"); }
+        }
+
         public static string DocumentsPath {
             get { return Path.Combine(ApplicationPath, "Documents"); }
         }

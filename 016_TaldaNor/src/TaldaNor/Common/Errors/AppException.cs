@@ -5,13 +5,13 @@ namespace TaldaNor.Common.Errors {
     /// An error of the program, with its code.
     /// </summary>
     public class AppException : Exception {
-        public ErrorCode ErrorCode { get; private set; }
+        public ErrorCode Code { get; private set; }
 
         public AppException(ErrorCode errorCode) : this(errorCode, errorCode.ToString()) {
         }
 
         public AppException(ErrorCode errorCode, string message) : base(message) {
-            ErrorCode = errorCode;
+            Code = errorCode;
         }
     }
 }

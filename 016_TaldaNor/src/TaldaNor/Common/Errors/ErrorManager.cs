@@ -18,7 +18,7 @@ namespace TaldaNor.Common.Errors {
         /// </summary>
         public static uint GetExceptionCode(Exception exception) {
             AppException appException = exception as AppException;
-            return (uint)(appException != null ? appException.ErrorCode : ErrorCode.Null);
+            return (uint)(appException != null ? appException.Code : ErrorCode.Null);
         }
     }
 }
