@@ -256,8 +256,11 @@ namespace Ralvidor.Parameters
     {
         None = 0,
         ByOrderFile = 1,
+        ByDate = 2,
+        ByName = 4,
         ByRating = 16,
         ByRatingAndPriority = 32,
+        UserDefined = ByOrderFile,
     }
 
     public enum LineWidthPrintMode
@@ -369,6 +372,9 @@ namespace Ralvidor.Parameters
         Gradient = 6,
         Transparent = 8,
         Disabled = 9,
+        FunctionColoring = 10,
+        AccumulativeMaling = 11,
+        SignedDamBreak = 12,
     }
 
     public enum PlotZoomMode
@@ -388,6 +394,10 @@ namespace Ralvidor.Parameters
         Measurement = 4,
         Coherence = 5,
         Correlation = 6,
+        ERP = 7,
+        ERQ = 8,
+        Window_10s = 9,
+        Video = 10,
         /// <summary>
         /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
         /// each contain it.

@@ -19,6 +19,8 @@ namespace Ralvidor.Essentials {
 		,EEG_ExtC = 268435456 + 32 + 256
 		,EEG_HiC = 268435456 + 64 + 256
 
+		,EEGSub_BaseGroup = EEGBase | EEGBaseC | EEGBaseZ_C
+
 		,EEGSphereInner = 0x10000000
 		,EEGSphereOuter = 0x20000000
 		,EEGMask = 0xF0000FFF
@@ -31,7 +33,58 @@ namespace Ralvidor.Essentials {
 		,EarsEx = 0x08000000
 		,DigitalBase = 0x00100000
 
-		,Any = 0xffffffff
+		,Any = 0xffffffff,
+
+		// names other parts use
+		A = 4,
+		AB = 512,
+		ATDUMMY = 1024,
+		ATDUMMY_LOGIC_N = 2048,
+		All = 16384,
+		Auxiliary = 32768,
+		AuxiliaryAllowed = 0x20000,
+		BlockFrom = 0x40000,
+		DEVICE_COMMUT = 0x80000,
+		DEVICE_COMMUT_CH = 0x200000,
+		DEVICE_EXTERNAL_EEG = 0x400000,
+		DEVICE_NAME = 0x800000,
+		DEVICE_PARAM_CDAC = 0x40000000,
+		DEVICE_PARAM_DAD = 0x80000000,
+		DEVICE_PARAM_IDENTIFY = 0x20000011,
+		DEVICE_PARAM_STATE = 0x20000012,
+		DraggableElectrode = 0x20000013,
+		ECG = 0x20000014,
+		ENG_ALL_BIO = 0x20000015,
+		ENG_BIP_BFB = 0x20000016,
+		ENG_BIP_C = 0x20000017,
+		ENG_BIP_Mnt = 0x20000018,
+		EYE_ALL = 0x20000019,
+		Electrode = 0x2000001A,
+		Electroencephalogram = 0x2000001B,
+		IT_ELECTRODE = 0x2000001C,
+		Impedance = 0x2000001D,
+		Light32 = 0x2000001E,
+		Light32ChannelsExt = 0x2000001F,
+		Logic = 0x20000020,
+		Pulse = 0x20000021,
+		REF_ALL = 0x20000022,
+		RawMode = 0x20000023,
+		RefL = 0x20000024,
+		RefR = 0x20000025,
+		Reference = 0x20000026,
+		Selective = 0x20000027,
+		ValidForCommute = 0x20000028,
+		_ElectrodeSpace_ = 0x20000029,
+		custom = 0x2000002A,
+		eAux = 0x2000002B,
+		eBio = 0x2000002C,
+		exIsBION = 0x2000002D,
+		exIsElectrode = 0x2000002E,
+		exIsExActive = 0x2000002F,
+		exIsLogicN = 0x20000030,
+		exIsOldTwoChannelRefNotation = 0x20000031,
+		exIsRefNotation = 0x20000032,
+		user = 0x20000033,
 	};
 
 
