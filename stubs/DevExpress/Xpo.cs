@@ -158,7 +158,8 @@ namespace DevExpress.Xpo
             XPBaseObject o = obj as XPBaseObject;
             if (o == null || deleted.Contains(o)) return;
             deleted.Add(o);
-            o.CallOnDeleting();
+            try { o.CallOnDeleting(); }
+            catch { deleted.Remove(o); throw; }
             o.isDeleted = true;
             o.CallOnDeleted();
         }

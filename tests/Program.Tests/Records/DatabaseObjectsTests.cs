@@ -37,5 +37,35 @@ namespace Program.Tests.Records
                 }
             }
         }
+
+        [Fact]
+        public void ProtectedAndReferencedObjectsAreNotDeleted()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.LogonAutomatically();
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    Assert.Throws<UserFriendlyException>(() => os.Delete(os.FindObject<Employee>(CriteriaOperator.Parse("UserName = 'Administrator'"))));
+                    Assert.Throws<UserFriendlyException>(() => os.Delete(os.FindObject<ExtendedSecurityRole>(CriteriaOperator.Parse("BuiltInIdentifier = 'Administrator'"))));
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IIdentifyCardType passport = os.FindObject<IIdentifyCardType>(CriteriaOperator.Parse("DocumentName = 'Passport'"));
+                    IPatient patient = os.CreateObject<IPatient>();
+                    patient.LastName = "Sidorov";
+                    patient.IdentityCardType = passport;
+                    os.CommitChanges();
+                    Assert.Throws<UserFriendlyException>(() => os.Delete(passport));
+                }
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IIdentifyCardType unused = os.FindObject<IIdentifyCardType>(CriteriaOperator.Parse("DocumentName = 'Birth certificate'"));
+                    os.Delete(unused);
+                    os.CommitChanges();
+                    Assert.Equal(1, os.GetObjects<IIdentifyCardType>().Count);
+                }
+            }
+        }
     }
 }
