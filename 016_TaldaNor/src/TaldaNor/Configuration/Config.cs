@@ -14,14 +14,8 @@ namespace TaldaNor.Configuration {
         public UserSettings UserSettings { get; set; } = new UserSettings();
         public DatabasesList DatabasesList { get; set; } = new DatabasesList();
 
-        /// <summary>
-        /// Folder of the settings file; TALDANOR_CONFIG_DIR points it elsewhere.
-        /// </summary>
         public static string ConfigDirectory {
-            get {
-                return Environment.GetEnvironmentVariable("TALDANOR_CONFIG_DIR")
-                    ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TaldaNor");
-            }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "TaldaNor"); }
         }
 
         public static string ConfigFile {
