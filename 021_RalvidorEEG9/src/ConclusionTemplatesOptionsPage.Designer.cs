@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Elegant.Ui;
+using Panel = System.Windows.Forms.Panel;
 
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Application_Options;

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using Elegant.Ui;
+using MessageBox = System.Windows.Forms.MessageBox;
 using Microsoft.Win32;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.XmlSerialization;

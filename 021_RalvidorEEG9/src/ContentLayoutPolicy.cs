@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace Ralvidor.EEG9
 {

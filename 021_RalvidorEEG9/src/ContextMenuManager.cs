@@ -36,7 +36,7 @@ namespace Ralvidor.EEG9
     using Ralvidor.SharedTypes;
     using Ralvidor.Win32APIHelpers;
     using MediaLibraryContracts.Dto;
-    using Ralvidor.WinFormsUI.Docking;
+    using WeifenLuo.WinFormsUI.Docking;
     using Ralvidor.Processing.PowerBrainServiceReference;
     using Ralvidor.Win32APIHelpers.SafeHandles;
     using Ralvidor.Core.Trend;

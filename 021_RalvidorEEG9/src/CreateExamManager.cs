@@ -1,4 +1,6 @@
 using Elegant.Ui;
+using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
+using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.CommonData.Composite;

@@ -3,7 +3,7 @@ using Ralvidor.Effects;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.SharedTypes;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using Nostrum.XDynamicModule;
 using System;
 using System.Collections.Generic;

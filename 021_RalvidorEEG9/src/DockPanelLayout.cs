@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using Win32API = Ralvidor.Win32API;
 using System.Linq;
 

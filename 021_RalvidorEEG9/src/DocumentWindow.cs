@@ -11,7 +11,7 @@ using Ralvidor.CommonData;
 
 using EEG9.Printing;
 
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using System.Windows.Input;
 using System.Drawing;
 
@@ -828,7 +828,7 @@ namespace Ralvidor.EEG9
             this.Controls.Add(this.panelInfo);
             this.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
             this.Name = "DocumentWindow";
-            this.ShowHint = Ralvidor.WinFormsUI.Docking.DockState.Document;
+            this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.Document;
             this.ShowInTaskbar = false;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.DocumentWindow_FormClosing);
             this.panelInfo.ResumeLayout(false);

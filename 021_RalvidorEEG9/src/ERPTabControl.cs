@@ -10,7 +10,6 @@ using Ralvidor.Essentials;
 using Ralvidor.Media.Core;
 using Microsoft.Win32;
 using Ralvidor.EEG9.Properties;
-using Elegant.Ui.Common;
 using Ralvidor.HAL;
 
 namespace Ralvidor.EEG9

@@ -510,7 +510,7 @@ namespace Ralvidor.EEG9.InstanceCoordinator
         Entire = 0x0U,
         Process = 0x1U,
         Input = 0x2U,
-        View = 0x3U
+        Viewer = 0x3U
     }
 }
 

@@ -7,7 +7,7 @@ using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using Ralvidor.GARLARAView;
 using Ralvidor.Essentials;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace Ralvidor.EEG9
 {

@@ -7,7 +7,7 @@ using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace Ralvidor.EEG9 {
    /// <summary>

@@ -18,7 +18,7 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
 using Ralvidor.SharedTypes;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace Ralvidor.EEG9
 {

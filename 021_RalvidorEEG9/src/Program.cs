@@ -37,17 +37,17 @@ namespace Ralvidor.EEG9
 
 		public static bool IsInputModule
 		{
-			get { return Module_Type == ApplicationModuleType.Full || Module_Type == ApplicationModuleType.Input; }
+			get { return Module_Type == ApplicationModuleType.Entire || Module_Type == ApplicationModuleType.Input; }
 		}
 
 		public static bool IsProcessingModule
 		{
-			get { return Module_Type == ApplicationModuleType.Full || Module_Type == ApplicationModuleType.Process; }
+			get { return Module_Type == ApplicationModuleType.Entire || Module_Type == ApplicationModuleType.Process; }
 		}
 
 		public static bool IsViewModule
 		{
-			get { return Module_Type == ApplicationModuleType.View; }
+			get { return Module_Type == ApplicationModuleType.Viewer; }
 		}
 
 		public static bool IsProtected

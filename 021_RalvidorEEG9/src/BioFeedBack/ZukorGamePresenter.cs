@@ -6,7 +6,6 @@ using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.Media;
 using System.Xml.Serialization;
 using System.ServiceModel;
-using Guardant;
 
 namespace Ralvidor.EEG9.BioFeedback
 {

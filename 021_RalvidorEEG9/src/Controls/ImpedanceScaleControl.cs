@@ -19,7 +19,6 @@ using Ralvidor.EEG9.Managers;
 using Ralvidor.ObsaNor;
 using Ralvidor.SharedTypes.Drawing;
 using Ralvidor.Extensions;
-using Ralvidor.WinFormsUI.Windows;
 using Ralvidor.ControllerWinForms;
 
 namespace Ralvidor.EEG9.Controls

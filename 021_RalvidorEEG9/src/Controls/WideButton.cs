@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.EEG9.Properties;
-using Elegant.Ui.Utils.ThemeEngine;
 using Ralvidor.CommonData;
 
 namespace Ralvidor.EEG9.Controls

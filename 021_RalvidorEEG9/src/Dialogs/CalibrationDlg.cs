@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using Elegant.Ui;
+using MessageBox = System.Windows.Forms.MessageBox;
 using Ralvidor.Hardware;
 using Ralvidor.Essentials;
 using Ralvidor.Essentials.Calibration;

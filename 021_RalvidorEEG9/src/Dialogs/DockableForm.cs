@@ -17,7 +17,7 @@ namespace Ralvidor.EEG9.Dialogs
 	/// <summary>
 	/// базовый класс для док-форм.
 	/// </summary>
-	internal class DockableForm : Ralvidor.WinFormsUI.Docking.DockContent, Ralvidor.CommonData.IPublishable
+	internal class DockableForm : WeifenLuo.WinFormsUI.Docking.DockContent, Ralvidor.CommonData.IPublishable
 	{
 		private const int WM_GETDLGCODE = 0x0087;
 		private const int DLGC_WANTARROWS = 0x0001;

@@ -5,6 +5,7 @@ using System.Drawing ;
 using System.Text ;
 using System.Windows.Forms ;
 using Elegant.Ui ;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;

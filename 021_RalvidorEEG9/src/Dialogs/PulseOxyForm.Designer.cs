@@ -1,6 +1,5 @@
 using Ralvidor.EEG9.CompareChannelNodes;
 using Ralvidor.EEG9.Filters;
-using Ralvidor.WinFormsUI;
 using Ralvidor.EEG9;
 using Ralvidor.Win32API;
 

@@ -2,7 +2,6 @@ using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
-using Ralvidor.WinFormsUI;
 using System;
 using System.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;

@@ -7,7 +7,6 @@ using Ralvidor.EEG9.ERP.TestFlow;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData;
-using Ralvidor.EEG9.GuardantAccessService;
 
 namespace Ralvidor.EEG9.ERP
 {

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Elegant.Ui;
+using FlatStyle = System.Windows.Forms.FlatStyle;
+using Control = System.Windows.Forms.Control;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.CommonData.RtfExport;

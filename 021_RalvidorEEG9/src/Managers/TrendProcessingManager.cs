@@ -1,6 +1,7 @@
 namespace Ralvidor.EEG9.Managers;
 
 using Elegant.Ui;
+using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.EEG9.Controls;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Elegant.Ui;
+using Button = Elegant.Ui.Button;
 
 namespace Ralvidor.EEG9.Controls.Media
 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Ralvidor.EEG9.Properties;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using System.Reflection;
 using Ralvidor.CommonData;
 
@@ -384,7 +384,7 @@ namespace Ralvidor.EEG9.Controls.Media
             this.fullscreenButton = new Ralvidor.EEG9.Controls.Media.MediaButton();
             this.settingsButton = new Ralvidor.EEG9.Controls.Media.MediaButton();
             this.playbackScrollPanel = new System.Windows.Forms.Panel();
-            this.playbackSlider = new Ralvidor.WinFormsUI.Docking.SliderControl();
+            this.playbackSlider = new SliderControl();
             this.currentTimeLabel = new Elegant.Ui.Label();
             this.totalTimeLabel = new Elegant.Ui.Label();
             this.leftScrollButton = new System.Windows.Forms.Button();
@@ -460,7 +460,7 @@ namespace Ralvidor.EEG9.Controls.Media
             this.muteButton.UseVisualStyleBackColor = true;
 
             this.volumeSlider.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(74)), ((System.Byte)(77)), ((System.Byte)(78)));
-            this.volumeSlider.Direction = Ralvidor.WinFormsUI.Docking.SlideDirection.LeftToRight;
+            this.volumeSlider.Direction = SlideDirection.LeftToRight;
             this.volumeSlider.HidePointer = false;
             this.volumeSlider.Location = new System.Drawing.Point(35, 1);
             this.volumeSlider.Margin = new System.Windows.Forms.Padding(1);
@@ -644,7 +644,7 @@ namespace Ralvidor.EEG9.Controls.Media
             this.playbackScrollPanel.Size = new System.Drawing.Size(484, 1);
             this.playbackScrollPanel.TabIndex = 59;
             this.playbackSlider.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(74)), ((System.Byte)(77)), ((System.Byte)(78)));
-            this.playbackSlider.Direction = Ralvidor.WinFormsUI.Docking.SlideDirection.LeftToRight;
+            this.playbackSlider.Direction = SlideDirection.LeftToRight;
             this.playbackSlider.Dock = System.Windows.Forms.DockStyle.Fill;
             this.playbackSlider.HidePointer = false;
             this.playbackSlider.Location = new System.Drawing.Point(48, 0);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Elegant.Ui;
+using Control = System.Windows.Forms.Control;
 using Ralvidor.CommonData;
 
 namespace Ralvidor.EEG9.Controls.Media

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Elegant.Ui;
+using MessageBox = System.Windows.Forms.MessageBox;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.CommonData.XmlSerialization;
@@ -19,7 +20,7 @@ using Ralvidor.EEG9.Layout;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.EEG9.ResourceLocalization;
 using Ralvidor.Parameters;
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using System.Timers;
 using NLog;
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Elegant.Ui;
+using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using Ralvidor.EEG9;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.GridEditor;
