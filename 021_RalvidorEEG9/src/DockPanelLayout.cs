@@ -344,7 +344,7 @@ namespace Ralvidor.EEG9
 				ContentLayout c = new ContentLayout()
 				{
 					ID = dockPanel.Contents.IndexOf(content),
-					PersistString = content.DockHandler.PersistString,
+					PersistString = content.DockHandler.GetPersistStringCallback != null ? content.DockHandler.GetPersistStringCallback() : content.DockHandler.Form.GetType().ToString(),
 					AutoHidePortion = content.DockHandler.AutoHidePortion,
 					IsHidden = content.DockHandler.IsHidden,
 					IsFloat = content.DockHandler.IsFloat,

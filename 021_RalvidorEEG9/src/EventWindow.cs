@@ -243,7 +243,6 @@ namespace Ralvidor.EEG9
                 splitContainer.Panel2.SuspendLayout();
 
                 ParentDocForm.DepositoryStateChanged += DepositoryStateChanged;
-                DockHandler.FloatRectangle = new Rectangle(Location, Size);
 
                 // Columns stay those defined in the designer. Each is bound by name to an EEGEvent
                 // property.

@@ -20,6 +20,11 @@ namespace Ralvidor.EEG9
         /// </summary>
         CodeMask = 0xFFFF0000,
 
+        /// <summary>
+        /// SenderMask keeps the sending module's index from the low bits.
+        /// </summary>
+        SenderMask = 0x0000FFFF,
+
         ModuleMask = 0x0000000F
     }
 }

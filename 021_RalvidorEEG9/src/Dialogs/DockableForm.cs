@@ -65,9 +65,6 @@ namespace Ralvidor.EEG9.Dialogs
 			Owner = ParentDocForm;
 			this.ParentDocForm = ParentDocForm;
 			DockedVisible = false;
-			// The float rectangle is taken from the current location and size, so a panel that is
-			// floated later opens with them.
-			DockHandler.FloatRectangle = new System.Drawing.Rectangle(this.Location, this.Size);
 			DockStateChanged += new EventHandler(OnDockStateChanged);
 		}
 

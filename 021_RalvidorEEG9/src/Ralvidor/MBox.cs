@@ -7,6 +7,7 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.EEG9;
+using Strings = Ralvidor.EEG9.Strings;
 
 namespace Ralvidor
 {
