@@ -11,5 +11,8 @@ namespace MediaLibraryContracts
         Media = 4,
         Recording = 8,
         Credential = 16,
+        PtzTiltPanZoom = PTZ,
+        MediaStream = Media,
+        Recordable = Recording,
     }
 }

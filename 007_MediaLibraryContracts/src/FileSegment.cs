@@ -8,5 +8,14 @@ namespace MediaLibraryContracts
         public string FileName { get; set; }
         public long FirstTimestamp { get; set; }
         public long LastTimestamp { get; set; }
+        /// <summary>
+        /// A MediaErrorCode value when writing the file failed, else 0.
+        /// </summary>
+        public int ErrorCode { get; set; }
+
+        public FileSegment Clone()
+        {
+            return (FileSegment)MemberwiseClone();
+        }
     }
 }

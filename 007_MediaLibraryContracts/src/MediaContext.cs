@@ -11,6 +11,7 @@ namespace MediaLibraryContracts
         }
 
         public MediaSourceType MediaType { get; private set; }
+        public string Name { get; set; }
         public CodecId CodecId { get; set; }
         public int ClockRate { get; set; }
         public int Bitrate { get; set; }

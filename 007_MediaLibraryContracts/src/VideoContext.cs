@@ -12,5 +12,9 @@ namespace MediaLibraryContracts
         public int FrameRate { get; set; }
         public int Interval { get; set; }
         public int GovLength { get; set; }
+        /// <summary>
+        /// The codec's extra data (parameter sets) as the stream announced it.
+        /// </summary>
+        public byte[] PrivData { get; set; }
     }
 }

@@ -3,7 +3,6 @@ using MediaLibraryContracts;
 using System.ServiceModel.Discovery;
 using MediaLibrary.Common;
 using NLog;
-using SlimDX.Multimedia;
 using System.Dynamic;
 using System.Windows.Forms;
 using DxRender;
@@ -26,17 +25,5 @@ namespace MediaLibrary
             ViewMode viewMode = ViewMode.Original, Action<DateTime> onBlink = null);
 
         void AnalizeFile(FileAnalizeTuple[] fileNames, long masterSamplingFrequency, Action<long, int> tolalMs, Action<long> onBlink, Action onEnd);
-    }
-    public delegate void RawFrameReceivedHandler(IntPtr Ptr, int Size, bool KeyFlag, long Timestamp, DateTime time);
-    /// <summary>
-    /// Shares its name with DxRender.IFrameSource. Files that import both namespaces, as this one
-    /// does, must qualify the name to avoid an ambiguous reference.
-    /// </summary>
-    public interface IFrameSource
-    {
-        void Start();
-        void Setup();
-        void Stop();
-        event RawFrameReceivedHandler  RawFrameReceived;
     }
 }

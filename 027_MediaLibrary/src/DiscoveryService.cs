@@ -8,7 +8,6 @@ namespace MediaLibrary
     using NLog;
     using MediaLibraryContracts;
     using System;
-    using MediaLibrary.Common.FFMpegLibrary;
 
 
     public class DiscoveryService : IDiscoveryService, IMediaFactoryItem

@@ -1,5 +1,5 @@
 using FFmpegWrapper;
-using MediaLibrary.Common.FFMpegLibrary;
+using static MediaLibrary.Common.FFMpegLibrary;
 using MediaLibrary.Renderers.Audio;
 using MediaLibraryContracts;
 using System;
@@ -42,7 +42,7 @@ namespace MediaLibrary
 
         private AudioCodecParams AudioParams;
 
-        private VideoFrame CurrentFrame;
+        private __VideoFrame CurrentFrame;
 
         private System.Diagnostics.Stopwatch sw = new System.Diagnostics.Stopwatch();
 
@@ -63,7 +63,7 @@ namespace MediaLibrary
 
         private AudioRendererBase AudioRenderer;
 
-        public event EventHandler<AVFrameEventArgs> FrameReceived;
+        public event EventHandler<__AVFrameEventArgs> FrameReceived;
 
         System.IO.FileStream stream;
         int progress;
@@ -102,7 +102,7 @@ namespace MediaLibrary
 
                 // A blank frame of the video size is set so CurrentFrame is never null before the
                 // first decode.
-                CurrentFrame = new VideoFrame() { Bitmap = new Bitmap(VideoParams.Width, VideoParams.Height), Timestamp = 0 };
+                CurrentFrame = new __VideoFrame() { Bitmap = new Bitmap(VideoParams.Width, VideoParams.Height), Timestamp = 0 };
                 thread = new Thread(GrabberThread);
 
                 thread.Start();
@@ -138,7 +138,7 @@ namespace MediaLibrary
         {
             var TimeStamp = DateTime.Now;
 
-            CurrentFrame = new VideoFrame() { Bitmap = new Bitmap(Width, Height, Size, PixelFormat.Format24bppRgb, Ptr), Time = TimeStamp, Timestamp = Pts };
+            CurrentFrame = new __VideoFrame() { Bitmap = new Bitmap(Width, Height, Size, PixelFormat.Format24bppRgb, Ptr), Time = TimeStamp, Timestamp = Pts };
 
             GrabberSync.Set();
             DecoderSync.WaitOne();
@@ -254,10 +254,10 @@ namespace MediaLibrary
             return FileDuration;
         }
 
-        private void OnFrameReceived(VideoFrame frame)
+        private void OnFrameReceived(__VideoFrame frame)
         {
             if (FrameReceived != null)
-                FrameReceived(this, new AVFrameEventArgs(frame));
+                FrameReceived(this, new __AVFrameEventArgs(frame));
         }
 
         public void Start()

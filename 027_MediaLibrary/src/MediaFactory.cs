@@ -1,7 +1,6 @@
 using System;
 using FFmpegWrapper;
 using MediaLibraryContracts;
-using MediaLibrary.Renderers.Video;
 using MediaLibrary.Common;
 using NLog;
 

@@ -26,6 +26,7 @@ namespace MediaLibrary {
 
     enum RtspState {
         None = 0,
+        Init = None,
         Ready = 1,
         Playing = 2,
         Paused = 3,

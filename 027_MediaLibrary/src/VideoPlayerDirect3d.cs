@@ -1,6 +1,4 @@
 using MediaLibraryContracts;
-using SlimDX.Direct3D9;
-using SlimDX.Multimedia;
 using Color = System.Drawing.Color;
 using Rectangle = System.Drawing.Rectangle;
 using MediaLibrary.Common;

@@ -3,9 +3,7 @@ using MediaLibrary.Common;
 using MediaLibraryContracts;
 using System.Windows;
 
-using SlimDX.Direct3D9;
 using DxRender;
-using SlimDX.Multimedia;
 using NLog;
 using System.Drawing;
 

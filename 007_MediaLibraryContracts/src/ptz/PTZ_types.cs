@@ -137,7 +137,80 @@ namespace MediaLibraryContracts.ptz {
         [System.Xml.Serialization.XmlElementAttribute(Order=2)]
         public string NodeToken { get; set; }
         
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)]
+        public PanTiltLimits PanTiltLimits { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=4)]
+        public ZoomLimits ZoomLimits { get; set; }
+        
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string token { get; set; }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class PanTiltLimits {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public Space2DDescription Range { get; set; }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class ZoomLimits {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public Space1DDescription Range { get; set; }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class Space2DDescription {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string URI { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public FloatRange XRange { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)]
+        public FloatRange YRange { get; set; }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class Space1DDescription {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string URI { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public FloatRange XRange { get; set; }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class FloatRange {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public float Min { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public float Max { get; set; }
     }
 }

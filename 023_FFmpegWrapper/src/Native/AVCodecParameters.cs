@@ -4,11 +4,13 @@ using System.Runtime.InteropServices;
 namespace FFmpegWrapper
 {
     [StructLayout(LayoutKind.Explicit)]
-    public struct AVCodecParameters
+    public unsafe struct AVCodecParameters
     {
         [FieldOffset(0)] public int codec_type;
         [FieldOffset(4)] public AVCodecID codec_id;
         [FieldOffset(8)] public uint codec_tag;
+        [FieldOffset(16)] public byte* extradata;
+        [FieldOffset(24)] public int extradata_size;
         [FieldOffset(28)] public int format;
         [FieldOffset(32)] public long bit_rate;
         [FieldOffset(56)] public int width;

@@ -51,6 +51,12 @@ namespace FFmpegWrapper
         public static extern void sws_freeContext(SwsContext* context);
 
         [DllImport(AvUtil, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void av_audio_fifo_free(AVAudioFifo* fifo);
+
+        [DllImport("swresample", CallingConvention = CallingConvention.Cdecl)]
+        public static extern void swr_free(SwrContext** s);
+
+        [DllImport(AvUtil, CallingConvention = CallingConvention.Cdecl)]
         public static extern AVFrame* av_frame_alloc();
 
         [DllImport(AvUtil, CallingConvention = CallingConvention.Cdecl)]
@@ -145,6 +151,9 @@ namespace FFmpegWrapper
 
         [DllImport(AvCodec, CallingConvention = CallingConvention.Cdecl)]
         public static extern void av_packet_unref(AVPacket* pkt);
+
+        [DllImport(AvCodec, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int av_new_packet(AVPacket* pkt, int size);
 
         [DllImport(AvCodec, CallingConvention = CallingConvention.Cdecl)]
         public static extern void av_packet_rescale_ts(AVPacket* pkt, AvRational src, AvRational dst);

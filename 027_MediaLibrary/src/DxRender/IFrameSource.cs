@@ -1,9 +1,6 @@
 using System;
 using MediaLibrary.Common;
-using SlimDX;
-using SlimDX.Direct3D9;
 using MediaLibraryContracts;
-using SlimDX.Multimedia;
 
 namespace DxRender
 {

@@ -9,6 +9,7 @@ using NLog;
 
 using PixelFormat = MediaLibraryContracts.PixelFmt;
 using MediaLibrary.Common;
+using Ralvidor.Media;
 
 namespace MediaLibrary.Renderers
 {

@@ -11,13 +11,24 @@ using Xunit;
 
 namespace Program.Tests.Media
 {
-  // The media jobs EEGStudio runs through MediaLibrary.dll: play, export to mp4, trim.
+  // The media jobs EEGStudio runs through MediaLibrary.dll, after its MediaFactory is set up:
+  // play, export to mp4, trim.
   public class MediaJobTests
   {
+    readonly IMediaFactory factory = new MediaFactory();
+
     public MediaJobTests()
     {
-      MediaLibrary.Common.FFMpegLibrary.Init();
+      Assert.True(factory.Init());
       SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+    }
+
+    IVideoFrameSource Source(string file)
+    {
+      var source = factory.Create<IVideoFrameSource>();
+      source.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
+      source.AddSegments(new List<FileSegment> { new FileSegment { FileName = file } });
+      return source;
     }
 
     [Fact]
@@ -78,16 +89,11 @@ namespace Program.Tests.Media
       string src = MediaFiles.MakeVideo(dir, "src.mkv");
       string mp4 = Path.Combine(dir, "out.mp4");
 
-      var source = new VideoFrameSource();
-      source.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
-      source.AddSegments(new List<FileSegment> { new FileSegment { FileName = src } });
-      IVideoMaker maker = new VideoMaker();
-      maker.Init(source, mp4, new VideoContext { Width = 160, Height = 120, FrameRate = 10 });
+      IVideoMaker maker = factory.Create<IVideoMaker>();
+      maker.Init(Source(src), mp4, new VideoContext { Width = 160, Height = 120, FrameRate = 10 });
       maker.Process();
 
-      var back = new VideoFrameSource();
-      back.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
-      back.AddSegments(new List<FileSegment> { new FileSegment { FileName = mp4 } });
+      IVideoFrameSource back = Source(mp4);
       VideoFrame frame = null;
       Assert.True(back.GetVideoFrame(0.5, ref frame));
       Assert.Equal(0.5, frame.timestamp, 2);

@@ -1,0 +1,12 @@
+namespace MediaLibraryContracts
+{
+    /// <summary>
+    /// An application (metadata) stream.
+    /// </summary>
+    public class AppContext : MediaContext
+    {
+        public AppContext() : base(MediaSourceType.Application)
+        {
+        }
+    }
+}
