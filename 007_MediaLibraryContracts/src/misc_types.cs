@@ -23,7 +23,8 @@ namespace MediaLibraryContracts
     Original,
     Smooth,
     Threshold,
-    Contour
+    Contour,
+    None
   }
 
   /// <summary>
@@ -36,6 +37,7 @@ namespace MediaLibraryContracts
     Video       = 0x01,
     Audio       = 0x02,
     Application = 0x04,
+    Data        = Application,
   }
 
   public enum PixelFmt
@@ -45,7 +47,12 @@ namespace MediaLibraryContracts
     BGR24,
     RGB24,
     BGRA,
-    RGBA
+    RGBA,
+    YUV422P,
+    YUVA420P,
+    ARGB32,
+    RGB32 = BGRA,
+    BGR32 = RGBA
   }
 
   public enum SampleFmt
@@ -55,7 +62,11 @@ namespace MediaLibraryContracts
     S16,
     S32,
     FLT,
-    DBL
+    DBL,
+    AV_SAMPLE_FMT_U8 = U8,
+    AV_SAMPLE_FMT_S16 = S16,
+    AV_SAMPLE_FMT_S32 = S32,
+    AV_SAMPLE_FMT_FLT = FLT
   }
 
   /// <summary>
@@ -78,6 +89,11 @@ namespace MediaLibraryContracts
 
     MediaSource_CommonError      = 0x1000_4000,
     MediaSource_DecoderError     = 0x1000_4001,
+
+    RtpcastFatal                 = RtspSession_CommonError,
+    RtpcastReceiveTimeout        = RtspSession_SocketTimeout,
+    RtpcastSocketError           = RtspSession_SocketError,
+    DecoderFatal                 = MediaSource_DecoderError,
   }
 
   /// <summary>
@@ -103,6 +119,17 @@ namespace MediaLibraryContracts
     Err_MediaSource_Common = 0x1000_4000,
     Err_MediaSource_DecoderError = 0x1000_4001,
 
+    Err_MediaViewer_Common = 0x1000_5000,
+
+    ErrorOccured          = ErrorMask,
+    Error                 = Err_MediaViewer_Common,
+    ErrorTool             = Err_MediaViewer_Common,
+    EventMediaViewerError = Err_MediaViewer_Common,
+    EventMediaSourceError = Err_MediaSource_Common,
+    DecoderFatal          = Err_MediaSource_DecoderError,
+    DeviceError           = Err_RtspSession_Common,
+    RecordError           = Err_FileWriter_Common,
+
     // general info
     EventMask = 0x2000_0000,
 
@@ -117,6 +144,15 @@ namespace MediaLibraryContracts
     CaptureDevice_RecordOff   = 0x2000_1008,
     CaptureDevice_Fail        = 0x2000_1009,
 
+    DeviceConnected    = CaptureDevice_Connect,
+    DeviceDisconected  = CaptureDevice_Disconnect,
+    DeviceReadyToPlay  = CaptureDevice_Setup,
+    DevicePlaying      = CaptureDevice_Play,
+    DeviceStoped       = CaptureDevice_Stop,
+    DeviceFatal        = CaptureDevice_Fail,
+    RecordStarted      = CaptureDevice_RecordOn,
+    RecordStoped       = CaptureDevice_RecordOff,
+
     FileWriter_Common         = 0x2000_2000, 
     FileWriter_FileOpen       = 0x2000_2001,
     FileWriter_WriteHeader    = 0x2000_2002,
@@ -127,6 +163,10 @@ namespace MediaLibraryContracts
     FileWriter_NewFile        = 0x2000_2007,
     FileWriter_UpdateSegments = 0x2000_2008,
     FileWriter_ErrorOccured   = 0x2000_2009,
+
+    RecordFirstSample            = FileWriter_FirstTs,
+    RecordingSegmentOpening      = FileWriter_NewFile,
+    RecordingSegmentClosingReady = FileWriter_FileClose,
 
     RtspSession_Common   = 0x2000_3000,
     RtspSession_Ready    = 0x2000_3001,

@@ -358,13 +358,19 @@ namespace MediaLibraryContracts.deviceio {
     public partial class Capabilities1 {
         
         [System.Xml.Serialization.XmlElementAttribute(Order=0)]
-        public ImagingCapabilities Imaging { get; set; }
+        public DeviceCapabilities Device { get; set; }
         
         [System.Xml.Serialization.XmlElementAttribute(Order=1)]
-        public MediaCapabilities Media { get; set; }
+        public ImagingCapabilities Imaging { get; set; }
         
         [System.Xml.Serialization.XmlElementAttribute(Order=2)]
+        public MediaCapabilities Media { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)]
         public PTZCapabilities PTZ { get; set; }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=4)]
+        public CapabilitiesExtension Extension { get; set; }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]

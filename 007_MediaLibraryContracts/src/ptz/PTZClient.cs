@@ -16,7 +16,7 @@ namespace MediaLibraryContracts.ptz {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/ContinuousMove", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        void ContinuousMove(string ProfileToken, PTZSpeed Velocity, string Timeout);
+        ContinuousMoveResponse ContinuousMove(ContinuousMoveRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/Stop", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -79,8 +79,17 @@ namespace MediaLibraryContracts.ptz {
             return base.Channel.GetServiceCapabilities();
         }
         
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        ContinuousMoveResponse PTZ.ContinuousMove(ContinuousMoveRequest request) {
+            return base.Channel.ContinuousMove(request);
+        }
+        
         public void ContinuousMove(string ProfileToken, PTZSpeed Velocity, string Timeout) {
-            base.Channel.ContinuousMove(ProfileToken, Velocity, Timeout);
+            ContinuousMoveRequest inValue = new ContinuousMoveRequest();
+            inValue.ProfileToken = ProfileToken;
+            inValue.Velocity = Velocity;
+            inValue.Timeout = Timeout;
+            ((PTZ)(this)).ContinuousMove(inValue);
         }
         
         public void Stop(string ProfileToken, bool PanTilt, bool Zoom) {

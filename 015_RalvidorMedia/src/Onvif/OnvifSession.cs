@@ -3,6 +3,7 @@ using MediaLibraryContracts.deviceio;
 using MediaLibraryContracts.imaging;
 using MediaLibraryContracts.media;
 using MediaLibraryContracts.ptz;
+using MediaLibrary.Tools.MessageInspectors;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -394,7 +395,7 @@ namespace Ralvidor.Media.Onvif
                             var model = "";
                             var firmwareVersion = "";
                             var serialNumber = "";
-                            var hardwareId = deviceClient2.GetDeviceInformation(ref manufacturer, ref model, ref firmwareVersion, ref serialNumber);
+                            manufacturer = deviceClient2.GetDeviceInformation(out model, out firmwareVersion, out serialNumber, out var hardwareId);
 
                             DeviceIoInfo = new OnvifDeviceIOInfo(hardwareId, manufacturer, model, firmwareVersion, serialNumber);
                             sb.AppendLine(DeviceIoInfo.ToString());

@@ -1,0 +1,13 @@
+namespace MediaLibraryContracts.deviceio {
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1067.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.onvif.org/ver10/schema")]
+    public partial class DeviceCapabilities {
+        
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public string XAddr { get; set; }
+    }
+}
