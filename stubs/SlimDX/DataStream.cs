@@ -1,5 +1,6 @@
 // Stand-in for SlimDX's DataStream and DataRectangle: a block of memory and its row pitch.
 using System;
+using System.Runtime.InteropServices;
 
 namespace SlimDX
 {
@@ -13,6 +14,17 @@ namespace SlimDX
 
         public IntPtr DataPointer { get; private set; }
         public long Length { get; private set; }
+        public long Position { get; set; }
+
+        public void WriteRange(IntPtr source, long count)
+        {
+            if (Position + count > Length)
+                throw new ArgumentOutOfRangeException("count");
+            byte[] bytes = new byte[count];
+            Marshal.Copy(source, bytes, 0, (int)count);
+            Marshal.Copy(bytes, 0, DataPointer + (int)Position, (int)count);
+            Position += count;
+        }
     }
 
     public class DataRectangle
