@@ -125,8 +125,8 @@ namespace Ralvidor.ObsaNor
                         // skip every exclusion. The left-edge variant is used for the start and
                         // the right-edge variant for the stop. The swallowed flags record that the
                         // tick fell inside an excluded stretch.
-                        FullCollapsedStart = session.Depository.ExcludeIntervalFatalList.GetLeftEdgeCollapsedOffset((long)FullExpandedStart, out FullCollapsedStartSwallowed);
-                        ActiveStart = session.Depository.ExcludeIntervalList.GetCollapsedOffset((long)FullExpandedStart, out ActiveStartSwallowed);
+                        FullCollapsedStart = session.Depository.ExcludeIntervalFatalList.GetLeftEdgeCollapsedOffset((long)FullExpandedStart, ref FullCollapsedStartSwallowed);
+                        ActiveStart = session.Depository.ExcludeIntervalList.GetCollapsedOffset((long)FullExpandedStart, ref ActiveStartSwallowed);
                     }
                 }
             }
@@ -153,8 +153,8 @@ namespace Ralvidor.ObsaNor
                 {
                     if (session.Depository.ExcludeIntervalList != null)
                     {
-                        FullCollapsedStop = session.Depository.ExcludeIntervalFatalList.GetRightEdgeCollapsedOffset((long)FullExpandedStop, out FullCollapsedStopSwallowed);
-                        ActiveStop = session.Depository.ExcludeIntervalList.GetCollapsedOffset((long)FullExpandedStop, out ActiveStopSwallowed);
+                        FullCollapsedStop = session.Depository.ExcludeIntervalFatalList.GetRightEdgeCollapsedOffset((long)FullExpandedStop, ref FullCollapsedStopSwallowed);
+                        ActiveStop = session.Depository.ExcludeIntervalList.GetCollapsedOffset((long)FullExpandedStop, ref ActiveStopSwallowed);
                     }
                 }
             }

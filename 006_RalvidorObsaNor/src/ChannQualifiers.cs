@@ -66,6 +66,7 @@ namespace Ralvidor.ObsaNor
         /// PrimaryValue is 0, so it cannot be tested by itself; check that the SecondaryValue bit
         /// is clear instead.
         /// </summary>
-        PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue
+        PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue,
+        AnyMode = BothModes | SecondaryValue
     }
 }

@@ -18,6 +18,11 @@ namespace Ralvidor.ObsaNor
         private int source_row;
         private long start_column, end_column;
 
+        public CyclicDataMatrixIterator(int row, CyclicDataMatrix<T> source_matrix)
+            : this(row, source_matrix, source_matrix.TickStart, source_matrix.TickStop)
+        {
+        }
+
         public CyclicDataMatrixIterator(int row, CyclicDataMatrix<T> source_matrix, long start_column, long end_column)
         {
             this.current_tick = -1;

@@ -1,9 +1,6 @@
 using System;
-using Ralvidor.DeviceReceiver;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.ObsaNor.Element;
-using Ralvidor.ObsaNor.ObjectModel;
 using Ralvidor.ObsaNor.Depository;
 
 

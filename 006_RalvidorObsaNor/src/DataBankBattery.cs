@@ -19,7 +19,7 @@ namespace Ralvidor.ObsaNor
             if (this.DataElementCount == 0)
                 return TrendErrorState.OK;
 
-            ArrayTranspose Tracer = this.Tracer;
+            DataBankTracer Tracer = this.Tracer;
             if (Tracer == null)
                 return TrendErrorState.OK;
 

@@ -1,7 +1,6 @@
 using System.Runtime.InteropServices;
 using Ralvidor.Essentials;
 
-using Ralvidor.ObsaNor.ObjectModel;
 
 namespace Ralvidor.ObsaNor
 {

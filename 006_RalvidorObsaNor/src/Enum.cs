@@ -13,7 +13,8 @@ namespace Ralvidor.ObsaNor
         DrawDetectDirection, // two passes: recording modification detect + drawing
         DrawForwardDirection, // single pass: drawing from beginning to end
         DrawBackwardDirection, // single pass: drawing from end to beginning
-        ProcessForwardDirection // single pass: process from beginning to end
+        ProcessForwardDirection, // single pass: process from beginning to end
+        Idle // no reading
     }
 
     public enum CreateInputFlags

@@ -4,6 +4,7 @@ namespace Ralvidor.ObsaNor
     using System.Text;
     using Essentials;
     using Essentials.Filtering;
+    using CommonData;
 
     /// <summary>
     /// Filter state for one channel pair, keyed by uid and reference uid. Inc is the pass in which

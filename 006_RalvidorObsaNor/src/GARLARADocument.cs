@@ -11,10 +11,8 @@ using Ralvidor.CommonData.XmlSerialization;
 using System.Xml;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using System.Windows;
 
 using Ralvidor.ObsaNor.Depository;
-using Ralvidor.GARLARA.DataStructures;
 using System.Linq;
 using Ralvidor.CommonData.ERP;
 using Ralvidor.CommonData.ERP.Data;
@@ -236,8 +234,8 @@ namespace Ralvidor.ObsaNor
                                 case PatInfoID.BirthMonth:
                                     break;
                                 
-                                case PatInfoIDEx.StimulationParameters:
-                                case PatInfoIDEx.StimulationParametersText: 
+                                case (PatInfoID)PatInfoIDEx.StimulationParameters:
+                                case (PatInfoID)PatInfoIDEx.StimulationParametersText: 
                                     break;
                                 
                                 default:
@@ -430,7 +428,7 @@ namespace Ralvidor.ObsaNor
             
             // A virtual examination takes all start times from the exam date and has no stop time.
             // Otherwise the start times are left unset and the stop time is now.
-            if (info.GetExaminationID() == ExaminationID.Virtual)
+            if (info.GetExaminationID() == ExaminationMethodId.Virtual)
             {   
                 DateTime dt = info.GetExamDateTime(true);
                 session.Info.RegisterDateTime = dt;
@@ -599,7 +597,7 @@ namespace Ralvidor.ObsaNor
 
             if (this._FileAccessMode == FileAccess.Read)
             {
-                this.root.AuthorizationInfo.Flags |= (Int64)SessionAuthorizationFlags.DataGuaranteedUnchanged;
+                this.root.AuthorizationInfo.Flags |= (Int32)SessionAuthorizationFlags.DataGuaranteedUnchanged;
             }
 
             return true;

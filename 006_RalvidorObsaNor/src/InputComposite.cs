@@ -13,14 +13,6 @@ namespace Ralvidor.ObsaNor
   [Serializable]
   public class InputComposite : Composite
   {
-    public enum ProcessingSecureState
-    {
-      Free,
-      Public_Read,
-      Public_Modify,
-      Internal_Read,
-      Internal_Modify,
-    }
 
     [XmlIgnore]
     public bool BinariesReconciled = false;

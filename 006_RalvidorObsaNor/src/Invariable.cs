@@ -21,7 +21,9 @@ namespace Ralvidor.ObsaNor
     {
         Checked,
         Disabled,
-        Forced
+        Forced,
+        /// <summary>Reload even when the data is held already.</summary>
+        NoMatterWhat = 4
     }
 
     public enum AutoSaveTimerMode
@@ -36,7 +38,8 @@ namespace Ralvidor.ObsaNor
     {
         Unknown = 0,
         Transcode = 1,
-        Transfer = 2
+        Transfer = 2,
+        Idle = 3
     }
 
 

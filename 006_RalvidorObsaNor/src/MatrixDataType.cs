@@ -1,7 +1,5 @@
-using Ralvidor.DeviceReceiver;
 using Ralvidor.Essentials;
 using Ralvidor.Win32API;
-using Ralvidor.ObsaNor.ObjectModel;
 
 namespace Ralvidor.ObsaNor
 {

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Interfaces;
 using Ralvidor.Essentials;
 using Ralvidor.Win32API;
 using MS = Ralvidor.Essentials;

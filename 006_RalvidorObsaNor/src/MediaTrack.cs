@@ -46,7 +46,7 @@ namespace Ralvidor.ObsaNor
             MediaTrackInterval interval = null;
             foreach (MediaTrackInterval mti in this.intervallist)
             {
-                if (mti.Cluster.CollapsedState == TailClusterState.Deleted) continue;
+                if (mti.Cluster.CollapsedState == (int)TailClusterState.Deleted) continue;
 
                 if (mti.Cluster.CollapsedOffsetStop > CollapsedOffset)
                 {
@@ -78,7 +78,7 @@ namespace Ralvidor.ObsaNor
             MediaTrackInterval interval = null;
             foreach (MediaTrackInterval mti in this.intervallist)
             {
-                if (mti.Cluster.CollapsedState == TailClusterState.Deleted) continue;
+                if (mti.Cluster.CollapsedState == (int)TailClusterState.Deleted) continue;
 
                 if (mti.Cluster.CollapsedOffsetStop < CollapsedOffset)
                 {

@@ -1,12 +1,7 @@
 using System.Windows;
-using Ralvidor.DeviceReceiver;
 using Ralvidor.Essentials;
-using Ralvidor.BioData;
 using Ralvidor.CommonData;
-using Ralvidor.ObsaNor.Element;
 using Ralvidor.ObsaNor.Depository;
-using Ralvidor.ObsaNor.ObjectModel;
-using Ralvidor.ObsaNor.Hierarchy;
 using Ralvidor.Win32API;
 
 namespace Ralvidor.ObsaNor
@@ -73,6 +68,9 @@ namespace Ralvidor.ObsaNor
 		Redundant = 1 << 8,
 		TestBreak = 1 << 10,
 		Interruption = 1 << 11,
+		RecEvents = 1 << 6,
+		NeedSearchForEstablishTime = 1 << 12,
+		Discontinuity = 1 << 13,
 		/// <summary>
 		/// Any sets all 32 bits, so masking with it keeps every flag, including unnamed ones.
 		/// </summary>
@@ -112,6 +110,13 @@ namespace Ralvidor.ObsaNor
 		File_MemoryAllocationError = 0x20000030,
 		File_ReadOutOfMemory = 0x2000003b,
 		File_WriteOutOfMemory = 0x2000003c,
+		File_ReadFileNotFound = File_FileMissing,
+		File_ReadFormatSignatureWrong = File_SignatureFail,
+		File_ReadVersionObsolete = File_VersionTooOldFail,
+		File_ReadVersionIncompatible = File_VersionTooNewFail,
+		File_ReadRootRestorationFailed = File_PackageRootReadFail,
+		User_DataFileNameNotSet = 0x20000050,
+		File_ReadCannotRestoreAutoSave = 0x20000051,
 	}
 	/// <summary>Перечень возможных интерпретаций функциональной использования исследуемой сессии в процессе обработки данных, записанных при проведении обследования АД пациента.</summary>
 	public enum SessionExaminationMode : uint
@@ -146,6 +151,10 @@ namespace Ralvidor.ObsaNor
 		/// PSGMask 0xf0000 covers bits 16-19, and Unknown at bit 24 lies outside all three masks.
 		/// </summary>
 		PSGMask=0xf0000,
+		None = Standard,
+		// How a session is examined
+		Dialog = 1 << 20,
+		Interactive = 1 << 21,
 	}
 	public enum NumericShowMode
 	{

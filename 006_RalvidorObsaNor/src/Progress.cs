@@ -9,6 +9,7 @@ namespace Ralvidor.ObsaNor
     public enum DataBankErrorCode
     {
         OK = 0,
+        None = OK,
         /// <summary>
         /// This error appears when program can not load "garlara.data.filter.dll"
         /// </summary>

@@ -183,16 +183,16 @@ namespace Ralvidor.ObsaNor
             {
                 case IntervalMode.Decoded:
                     {
-                        ExcludeIntervalFatalList excludeIntervalFatalList = base.session.Depository.ExcludeIntervalFatalList;
-                        return excludeIntervalFatalList.GetExpandedOffset(activeoffset, express_: false);
+                        TickIntervalList excludeIntervalFatalList = base.session.Depository.ExcludeIntervalFatalList;
+                        return excludeIntervalFatalList.GetExpandedOffset(activeoffset, false);
                     }
                 case IntervalMode.Raw:
                     return activeoffset;
                 case IntervalMode.Recorded:
                 default:
                     {
-                        ExcludeIntervalRecordedList excludeIntervalList = base.session.Depository.ExcludeIntervalList;
-                        return excludeIntervalList.GetExpandedOffset(activeoffset, express_: false);
+                        TickIntervalList excludeIntervalList = base.session.Depository.ExcludeIntervalList;
+                        return excludeIntervalList.GetExpandedOffset(activeoffset, false);
                     }
             }
         }
@@ -405,7 +405,7 @@ namespace Ralvidor.ObsaNor
         public override void CreateProcessWrappersList()
         {
             ProcessWrappersList = new List<Wrapper>();
-            ViewClump activeView = session.ActiveView;
+            AdvancedViewComposite activeView = session.ActiveView;
             foreach (ViewCompositeChannel viewCompositeChannel in activeView.Channels)
             {
                 // The trigger channel is gated by EventEnabled, while channels of type EVENT are
@@ -415,7 +415,7 @@ namespace Ralvidor.ObsaNor
                     Electrode electrode = null;
                     if (session.Input.Commutation != null)
                     {
-                        electrode = session.Input.Commutation.GetElectrodeInstance(viewCompositeChannel.UID, achievable: true);
+                        electrode = session.Input.Commutation.GetElectrodeInstance(viewCompositeChannel.UID, true);
                     }
                     AddProcessWrapper(viewCompositeChannel, electrode);
                 }
@@ -435,7 +435,7 @@ namespace Ralvidor.ObsaNor
         public override bool CreateExclusiveWrapper(ViewCompositeChannel lead)
         {
             ProcessWrappersList = new List<Wrapper>();
-            if (lead.Display == LeadDisplayMode.Invisible)
+            if (lead.Display == (int)LeadDisplayMode.Invisible)
             {
                 return false;
             }
@@ -452,7 +452,7 @@ namespace Ralvidor.ObsaNor
                 return false;
             }
             _ = UIDDefaultsEx.GetType(lead.UID);
-            ViewClump activeView = session.ActiveView;
+            AdvancedViewComposite activeView = session.ActiveView;
             if (activeView.GetDataSource(lead.DataSourceID) == null)
             {
                 return false;
@@ -460,7 +460,7 @@ namespace Ralvidor.ObsaNor
             Electrode electrode = null;
             if (session.Input.Commutation != null)
             {
-                electrode = session.Input.Commutation.GetElectrodeInstance(lead.UID, achievable: true);
+                electrode = session.Input.Commutation.GetElectrodeInstance(lead.UID, true);
             }
             AddProcessWrapper(lead, electrode);
             return true;

@@ -12,9 +12,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 
 using Ralvidor.CommonData.Composite;
-using Ralvidor.CommonData.ProbeBank;
-using Ralvidor.CommonData.Trigger;
-using Ralvidor.CommonData.Montage;
 
 using Ralvidor.Essentials;
 
@@ -551,7 +548,7 @@ public partial class Session
 	/// exactly one classification bit is added per primary type. The referent mode is resolved
 	/// first from the primary channel, then from the reference channel, then from refkit.
 	/// </summary>
-	public static LeadJointType GetJointType(InputComposite input, UID primary_uid, UID ref_uid, ReferentKitEx refkit, Boolean CheckMode, bool AllowPrimaryAsReferent = false)
+	public static LeadJointType GetJointType(InputComposite input, UID primary_uid, UID ref_uid, ReferentKitEx refkit, Boolean CheckMode = false, bool AllowPrimaryAsReferent = false)
 	{
 		LeadJointType output = 0;
 		// A lead referenced to itself is an error, except for the active view group.
@@ -793,9 +790,9 @@ public partial class Session
 
 				if (ivFactors.AAInvolveFactor != 0.0F)
 				{
-					if ((refstates.AAState & ReferentState.PhysicalChannel) > 0)
+					if ((refstates.AAState & REFState.Exists) > 0)
 					{
-						if ((refstates.AAState & ReferentState.Registered) == 0)
+						if ((refstates.AAState & REFState.Registered) == 0)
 						{
 							output |= LeadJointType.ErrorNonregREFElectrode;
 						}
@@ -808,9 +805,9 @@ public partial class Session
 
 				if (ivFactors.A1InvolveFactor != 0.0F)
 				{
-					if ((refstates.A1State & ReferentState.PhysicalChannel) > 0)
+					if ((refstates.A1State & REFState.Exists) > 0)
 					{
-						if ((refstates.A1State & ReferentState.Registered) == 0)
+						if ((refstates.A1State & REFState.Registered) == 0)
 						{
 							output |= LeadJointType.ErrorNonregREFElectrode;
 						}
@@ -833,9 +830,9 @@ public partial class Session
 
 				if (ivFactors.A2InvolveFactor != 0.0F)
 				{
-					if ((refstates.A2State & ReferentState.PhysicalChannel) > 0)
+					if ((refstates.A2State & REFState.Exists) > 0)
 					{
-						if ((refstates.A2State & ReferentState.Registered) == 0)
+						if ((refstates.A2State & REFState.Registered) == 0)
 						{
 							output |= LeadJointType.ErrorNonregREFElectrode;
 						}

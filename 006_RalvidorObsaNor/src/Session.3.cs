@@ -52,7 +52,7 @@ namespace Ralvidor.ObsaNor
 
             bool DisplayNonEEGEnabled = IsPrimaryActiveView && DestinationView.SpacialMode != SpacialFilterMode.LocalXYZ;
 
-            DestinationView.Commutation = (Commutation) null;
+            DestinationView.Commutation = (CommutationProfile) null;
             ReferentKitEx r = Input.GetReferentKitWithRefStates();
             int i = GetAverageMatrixCount();
             int[] MatrixAffected = new int[i];
@@ -119,7 +119,7 @@ namespace Ralvidor.ObsaNor
                 if (w.Weight <= 0)
                     w.Weight = 100;
 
-                w.JointType = GetJointType(Input, w.UID, w.REF_UID, r, IsSinglePoint: false, IsNotchActive: false);
+                w.JointType = GetJointType(Input, w.UID, w.REF_UID, r, false, false);
                 if (InvalidReferentsAllowed)
                 {
                     // When invalid referents are allowed, the joint type is masked with VALID_MASK
@@ -539,7 +539,7 @@ namespace Ralvidor.ObsaNor
                 {
                     WindowSamples = (long)vdatasource.SamplingFrequency * ViewRetentionBufferSize_Seconds;
                 }
-                if (vdatasource.DeployMatrixWindow(WindowSamples, isViewSource: true) == true)
+                if (vdatasource.DeployMatrixWindow(WindowSamples, true) == true)
                 {
                     Allowed = true;
                     if (Input.Autonomous == true)
@@ -617,7 +617,7 @@ namespace Ralvidor.ObsaNor
                         {
                             if (((int)UIDDefaultsEx.GetSubType(q.UID) & ScalpSubTypeMask) != 0)
                             {
-                                Electrode e = Input.Commutation.GetElectrodeInstance(q.UID, noNoseDisplace: true);
+                                Electrode e = Input.Commutation.GetElectrodeInstance(q.UID, true);
                                 // A negative Theta places the electrode off the scalp.
                                 if (e.Coords.Theta >= 0)
                                 {
@@ -629,7 +629,7 @@ namespace Ralvidor.ObsaNor
                 }
             }
             int nd1 = 0;
-            foreach (var q in TargetActiveView.Channels)
+            foreach (ViewCompositeChannel q in TargetActiveView.Channels)
             {
                 if (q.OnScalp == true)
                 {
@@ -904,7 +904,7 @@ namespace Ralvidor.ObsaNor
                 ZeroOffset = 0;
                 if (Depository.ExcludeIntervalList is not null)
                 {
-                    ZeroOffset = Depository.ExcludeIntervalList.GetExpandedOffset(referenceoffset, isEndOfInterval: false);
+                    ZeroOffset = Depository.ExcludeIntervalList.GetExpandedOffset(referenceoffset, false);
                 }
                 GlobalZeroOffset = ZeroOffset;
                 if (probe is not null)

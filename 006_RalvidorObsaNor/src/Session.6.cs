@@ -321,7 +321,7 @@ namespace Ralvidor.ObsaNor
                     {
                         // A single info channel without ONLY_DATA is enough to switch on
                         // coding-mode detection during the scan.
-                        if ((channel.CodingMode & ChannelCodingMode.ONLY_DATA) == 0)
+                        if ((channel.CodingMode & (int)ChannelCodingMode.ONLY_DATA) == 0)
                         {
                             allInfoChannelDataValid = false;
                         }
@@ -539,19 +539,19 @@ namespace Ralvidor.ObsaNor
                                                 case InfoChannelElementType.LowFrequency:
                                                     {
                                                         if (DebugIV) AppTrace.Instance.WriteLine($"marked as 2 low freq (caseCounter={caseCounter})");
-                                                        channel.CodingMode |= ChannelCodingMode.ONLY_HF;
+                                                        channel.CodingMode |= (int)ChannelCodingMode.ONLY_HF;
                                                     }
                                                     break;
                                                 case InfoChannelElementType.HighFrequency:
                                                     {
                                                         if (DebugIV) AppTrace.Instance.WriteLine($"marked as 4 hi freq (caseCounter={caseCounter})");
-                                                        channel.CodingMode |= ChannelCodingMode.ONLY_LF;
+                                                        channel.CodingMode |= (int)ChannelCodingMode.ONLY_LF;
                                                     }
                                                     break;
                                                 case InfoChannelElementType.Complete:
                                                     {
                                                         if (DebugIV) AppTrace.Instance.WriteLine($"marked as 8 combined (caseCounter={caseCounter})");
-                                                        channel.CodingMode |= ChannelCodingMode.COMBINED;
+                                                        channel.CodingMode |= (int)ChannelCodingMode.COMBINED;
                                                     }
                                                     break;
                                                 default:
@@ -811,10 +811,10 @@ namespace Ralvidor.ObsaNor
                         {
                             if (channel.UID == UID.INFO_VALUE_CHANNEL_ID)
                             {
-                                if ((channel.CodingMode & ChannelCodingMode.ONLY_DATA) == 0)
+                                if ((channel.CodingMode & (int)ChannelCodingMode.ONLY_DATA) == 0)
                                 {
                                     if (DebugIV) AppTrace.Instance.WriteLine("   Free ONLY_DATA mark for INFO_VALUE_CHANNEL_ID on tick pos=" + ViewTick);
-                                    channel.CodingMode |= ChannelCodingMode.ONLY_DATA;
+                                    channel.CodingMode |= (int)ChannelCodingMode.ONLY_DATA;
                                 }
                                 else
                                 {
@@ -889,7 +889,7 @@ namespace Ralvidor.ObsaNor
 
                     UTID chanculc = UIDDefaultsEx.GetType(vcc.UID);
 
-                    if (chanculc.IsEmitter())
+                    if (UIDDefaultsEx.IsEmitter(chanculc))
                     {
                         string baseViewDSID = DataSource.ExtractBaseID(view_ds.ID);
                         var realChannel = Input.GetChannel(vcc.UID, baseViewDSID);
@@ -939,7 +939,7 @@ namespace Ralvidor.ObsaNor
                                     {
                                         aggrAbsIV = realChannel.InfoValues.GetValue(cit);
                                         aggrAbsIVSI = realChannel.InfoValues.GetValue(cit | ChannelInfoValueType.SecondaryValue);
-                                        if (DebugTranscodeIV) AppTrace.Instance.WriteLine($"     GetValue = {aggrAbsIV} BI={vcc.WidthImpedanceMode}");
+                                        if (DebugTranscodeIV) AppTrace.Instance.WriteLine($"     GetValue = {aggrAbsIV} BI={vcc.ImpedanceInfoMode}");
                                         // In LF mode values keep their sign. A larger y replaces x
                                         // only when x is already positive, so a zero or negative
                                         // value holds.

@@ -504,14 +504,14 @@ namespace Ralvidor.ObsaNor {
                     long? ExpandedTickStart = null;
                     // The start is taken only if the tail has a Legal or LegalScreen bit.
                     // Otherwise it stays null and the interval is open at that side.
-                    if (((Occ.Tail.IntervalState & IntervalMode.Legal) > 0) || ((Occ.Tail.IntervalState & IntervalMode.LegalScreen) > 0)) {
+                    if (((Occ.Tail.IntervalState & (int)IntervalMode.Legal) > 0) || ((Occ.Tail.IntervalState & (int)IntervalMode.LegalScreen) > 0)) {
                         ExpandedTickStart = Occ.Tail.ExpandedOffsetStart;
                     }
                     
                     long? ExpandedTickStop = null;
                     // The stop is taken only if the tail has an Occurrence or OccurrenceScreen
                     // bit.
-                    if (((Occ.Tail.IntervalState & IntervalMode.Occurrence) > 0) || ((Occ.Tail.IntervalState & IntervalMode.OccurrenceScreen) > 0)) {
+                    if (((Occ.Tail.IntervalState & (int)IntervalMode.Occurrence) > 0) || ((Occ.Tail.IntervalState & (int)IntervalMode.OccurrenceScreen) > 0)) {
                         ExpandedTickStop = Occ.Tail.ExpandedOffsetStop;
                     }
 
@@ -563,9 +563,9 @@ namespace Ralvidor.ObsaNor {
                 // When Input or its channel list is missing, null is passed rather than an empty
                 // list.
                 RegisteredUIDList = new List<UID>();
-                foreach (var ch in Input.Channels) {
+                foreach (InputCompositeChannel ch in Input.Channels) {
                     // Channels registered as OFF are left out of the matrix.
-                    if (ch.Registered != ImpedanceAssemblyState.OFF) RegisteredUIDList.Add(ch.UID);
+                    if (ch.Registered != (int)ImpedanceAssemblyState.OFF) RegisteredUIDList.Add(ch.UID);
                 }
             }
             
@@ -578,8 +578,8 @@ namespace Ralvidor.ObsaNor {
             if (!matrix.IsDeployed) return null;
             
             var result = new List<MatrixUID>();
-            foreach (var ch in Input.Channels) {
-                if (ch.Registered != ImpedanceAssemblyState.OFF) {
+            foreach (InputCompositeChannel ch in Input.Channels) {
+                if (ch.Registered != (int)ImpedanceAssemblyState.OFF) {
                     int ind = matrix.GetIndex(ch.UID);
                     if (ind >= 0) {
                         int weight = matrix.GetWeight(ind, ind);
@@ -922,12 +922,16 @@ namespace Ralvidor.ObsaNor {
         	/// <summary>
         	/// The mask keeps the upper four bits, which hold the nodes mode.
         	/// </summary>
-        	NodesMask = 0xF0
+        	NodesMask = 0xF0,
+        	/// <summary>The calculation method bits; any of them needs time information.</summary>
+        	CalculationMethodMask = NodesMask,
+        	UseDeviceTimeDefault = Default
         }
         public enum TimeRetrieveTicksMode : byte {
         	Auto = 0x0,
         	View = 0x1,
-        	Input = 0x2
+        	Input = 0x2,
+        	Default = Auto
         }
         #endregion
 

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Configurations;
-using Ralvidor.GARLARA;
-using Ralvidor.ObsaNor.Alarms;
 using System.Windows.Forms;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Win32API;
 using Ralvidor.CommonData.Biofeedback;
 using System.IO;
-using Ralvidor.GARLARA.Data.State;
 using System.Globalization;
 
 namespace Ralvidor.ObsaNor

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Interfaces;
 using MS = Ralvidor.Essentials;
 
 namespace Ralvidor.ObsaNor
@@ -14,7 +13,7 @@ namespace Ralvidor.ObsaNor
     {
         internal MatrixDataType RawDataType = MatrixDataType.shorts;
         internal bool Valid = false;
-        internal MS.ReferentOperationMode RefMode = MS.ReferentOperationMode.Participant;
+        internal MS::ReferentOperationMode RefMode = MS::ReferentOperationMode.Participant;
         internal DataSource input_ds;
         internal int[] in_data_int = null;
         internal short[] in_data_short = null;
@@ -35,8 +34,8 @@ namespace Ralvidor.ObsaNor
         internal int ViewChannelCount = 0;
         internal bool EncodedChannelsPresent = false;
         internal Transcode_MatrixData[] m_data = null;
-        MS.BunchValueBase sat = null;
-        MS.BunchValueBase chr = null;
+        MS::BunchValueBase sat = null;
+        MS::BunchValueBase chr = null;
         /// <summary>
         /// Both decoders are built with a bunch count of this index plus an offset, saturation plus
         /// 3 and the character channel plus 4. Only CHRBunchIndex is used.
@@ -52,14 +51,14 @@ namespace Ralvidor.ObsaNor
                 {
                     // The decoder's element type must match the raw sample width. DecodeChannels
                     // only finds the decoder when the short or int types agree.
-                    this.sat = new MS.BunchValue<short, MS.BunchOperations_short>(CHRBunchIndex + 3, 25, 0);
+                    this.sat = new MS::BunchValue<short, MS::BunchOperations_short>(CHRBunchIndex + 3, 25, 0);
                 }
             }
             else
             {
                 if (this.sat == null)
                 {
-                    this.sat = new MS.BunchValue<int, MS.BunchOperations_int>(CHRBunchIndex + 3, 25, 0);
+                    this.sat = new MS::BunchValue<int, MS::BunchOperations_int>(CHRBunchIndex + 3, 25, 0);
                 }
             } 
             if (this.sat != null)
@@ -76,14 +75,14 @@ namespace Ralvidor.ObsaNor
             {
                 if (this.chr == null)
                 {
-                    this.chr = new MS.BunchValue<short, MS.BunchOperations_short>(CHRBunchIndex + 4, 25, 0);
+                    this.chr = new MS::BunchValue<short, MS::BunchOperations_short>(CHRBunchIndex + 4, 25, 0);
                 }
             }
             else
             {
                 if (this.chr == null)
                 {
-                    this.chr = new MS.BunchValue<int, MS.BunchOperations_int>(CHRBunchIndex + 4, 25, 0);
+                    this.chr = new MS::BunchValue<int, MS::BunchOperations_int>(CHRBunchIndex + 4, 25, 0);
                 }
             }
             if (this.chr != null)
@@ -521,15 +520,15 @@ namespace Ralvidor.ObsaNor
                             svalue = 0;
                             switch (tvd[ch].uid)
                             {
-                                case MS.UID.CHARACTA:
+                                case MS::UID.CHARACTA:
                                     // The type check returns false when InitCHR was not called or
                                     // was called with another width, and the output is then 0.
-                                    if (chr is MS.IBunchDecodeCaller<short>)
-                                        svalue = (chr as MS.IBunchDecodeCaller<short>).DecodeValue(in_data_short[input_tic + tvd[ch].InputDataIndex], 2);
+                                    if (chr is MS::IBunchDecodeCaller<short>)
+                                        svalue = (chr as MS::IBunchDecodeCaller<short>).DecodeValue(in_data_short[input_tic + tvd[ch].InputDataIndex], 2);
                                     break;
-                                case MS.UID.SATURATION:
-                                    if (sat is MS.IBunchDecodeCaller<short>)
-                                        svalue = (sat as MS.IBunchDecodeCaller<short>).DecodeValue(in_data_short[input_tic + tvd[ch].InputDataIndex], 2);
+                                case MS::UID.SATURATION:
+                                    if (sat is MS::IBunchDecodeCaller<short>)
+                                        svalue = (sat as MS::IBunchDecodeCaller<short>).DecodeValue(in_data_short[input_tic + tvd[ch].InputDataIndex], 2);
                                     break;
                                 default:
                                     break;
@@ -548,13 +547,13 @@ namespace Ralvidor.ObsaNor
                             int value = 0;
                             switch (tvd[ch].uid)
                             {
-                                case MS.UID.CHARACTA:
-                                    if (chr is MS.IBunchDecodeCaller<int>)
-                                        value = (chr as MS.IBunchDecodeCaller<int>).DecodeValue(in_data_int[input_tic + tvd[ch].InputDataIndex], 2);
+                                case MS::UID.CHARACTA:
+                                    if (chr is MS::IBunchDecodeCaller<int>)
+                                        value = (chr as MS::IBunchDecodeCaller<int>).DecodeValue(in_data_int[input_tic + tvd[ch].InputDataIndex], 2);
                                     break;
-                                case MS.UID.SATURATION:
-                                    if (sat is MS.IBunchDecodeCaller<int>)
-                                        value = (sat as MS.IBunchDecodeCaller<int>).DecodeValue(in_data_int[input_tic + tvd[ch].InputDataIndex], 2);
+                                case MS::UID.SATURATION:
+                                    if (sat is MS::IBunchDecodeCaller<int>)
+                                        value = (sat as MS::IBunchDecodeCaller<int>).DecodeValue(in_data_int[input_tic + tvd[ch].InputDataIndex], 2);
                                     break;
                                 default:
                                     break;

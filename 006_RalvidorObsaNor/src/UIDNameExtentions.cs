@@ -189,7 +189,7 @@ namespace Ralvidor.ObsaNor {
                                 str2 = DiscoverName(ref_uid, resource, NameType);
                             }
                         } else {
-                            if (input != null && ref_uid.IsEmitter()) {
+                            if (input != null && UIDDefaultsEx.IsEmitter(ref_uid)) {
                                 InputCompositeChannel icc3 = input.GetChannel(ref_uid);
                                 if (icc3 != null) {
                                     str2 = icc3.Name;
@@ -220,7 +220,7 @@ namespace Ralvidor.ObsaNor {
             return "";
         }
 
-        public static string DiscoverName(this ViewCompositeChannel channel, InputComposite input, IHardwareResource resource, UIDNameType NameType) {
+        public static string DiscoverName(this ViewCompositeChannel channel, InputComposite input, IHardwareResource resource = null, UIDNameType NameType = default(UIDNameType)) {
             if (channel != null) {
                 return DiscoverName(channel.UID, channel.REF_UID, input, resource, NameType);
             }

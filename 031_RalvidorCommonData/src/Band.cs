@@ -27,6 +27,16 @@ namespace Ralvidor.CommonData
 
         public ColorStorage Color = new ColorStorage();
 
+        [XmlIgnore]
+        public BandEnabledState EnabledState;
+
+        /// <summary>True when the band's value comes from its expression, not from summing the spectrum.</summary>
+        [XmlIgnore]
+        public bool ExpressionAssigned
+        {
+            get { return !string.IsNullOrEmpty(FullExpressionStr); }
+        }
+
         public object Clone()
         {
             Band result = (Band)MemberwiseClone();

@@ -9,7 +9,7 @@ namespace Ralvidor.CommonData
     /// <summary>
     /// Small shared helpers: paths, files, clamping and hex conversions.
     /// </summary>
-    public static class CommonProc
+    public static partial class CommonProc
     {
         public static string IncludeSeparator(string path)
         {
@@ -117,12 +117,12 @@ namespace Ralvidor.CommonData
             return Math.Abs(a - b) <= epsilon;
         }
 
-        public static string DWORDToStr(uint value, int Base)
+        public static string DWORDToStr(uint value, uint Base)
         {
             return Base == 16 ? value.ToString("X8") : value.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static uint StrToDWORD(string value, int Base)
+        public static uint StrToDWORD(string value, uint Base)
         {
             uint result;
             if (string.IsNullOrEmpty(value)) return 0;

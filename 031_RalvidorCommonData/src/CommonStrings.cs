@@ -9,5 +9,10 @@ namespace Ralvidor.CommonData
         {
             get { return "Hz"; }
         }
+
+        public static string Epoch
+        {
+            get { return "Epoch"; }
+        }
     }
 }

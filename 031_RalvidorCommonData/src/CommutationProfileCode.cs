@@ -6,5 +6,6 @@ namespace Ralvidor.CommonData
     public enum CommutationProfileCode
     {
         None = 0,
+        ActiveByDefault = 1,
     }
 }

@@ -25,6 +25,14 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public double SamplingFrequency;
 
+        /// <summary>Contact types the filter applies to.</summary>
+        [XmlAttribute]
+        public Ralvidor.Essentials.UTID ChannelTypeSet = Ralvidor.Essentials.UTID.EEG;
+
+        /// <summary>The taps for <see cref="SamplingFrequency"/>; null until calculated.</summary>
+        [XmlIgnore]
+        public double[] Coef;
+
         public FirSpecification()
         {
         }
@@ -48,6 +56,36 @@ namespace Ralvidor.CommonData
                 LowPass = HighPass;
                 HighPass = t;
             }
+        }
+    
+        public bool AreParametersEqual(FirSpecification other)
+        {
+            return other != null && Order == other.Order && LowPass == other.LowPass && HighPass == other.HighPass &&
+                ChannelTypeSet == other.ChannelTypeSet;
+        }
+
+        /// <summary>
+        /// Calculates Order + 1 band-pass taps (windowed sinc, Hamming window) for the sampling
+        /// frequency. False, and no taps, when the band does not fit below half that frequency.
+        /// </summary>
+        public bool RecalculateCoefficients(double SamplingFrequency)
+        {
+            Coef = null;
+            this.SamplingFrequency = SamplingFrequency;
+            double nyquist = SamplingFrequency / 2;
+            if (SamplingFrequency <= 0 || HighPass <= LowPass || HighPass > nyquist) return false;
+            int n = Order + 1;
+            double f1 = LowPass / SamplingFrequency, f2 = HighPass / SamplingFrequency;
+            var taps = new double[n];
+            double middle = Order / 2.0;
+            for (int i = 0; i < n; i++)
+            {
+                double k = i - middle;
+                double ideal = k == 0 ? 2 * (f2 - f1) : (Math.Sin(2 * Math.PI * f2 * k) - Math.Sin(2 * Math.PI * f1 * k)) / (Math.PI * k);
+                taps[i] = ideal * (0.54 - 0.46 * Math.Cos(2 * Math.PI * i / Order));
+            }
+            Coef = taps;
+            return true;
         }
     }
 }

@@ -11,5 +11,8 @@ namespace Ralvidor.CommonData
         Rhythms = 3,
         Custom = 4,
         Muscle = 5,
+        ICAOff = 6,
+        ICAAutomatic = 7,
+        Independent = 8,
     }
 }

@@ -9,5 +9,7 @@ namespace Ralvidor.CommonData
         Modified = 1,
         New = 2,
         OrderService = 3,
+        Normal = 4,
+        Calibration = 5,
     }
 }

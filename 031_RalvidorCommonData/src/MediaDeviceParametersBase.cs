@@ -8,6 +8,18 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class MediaDeviceParametersBase : ICloneable
     {
+        [System.Xml.Serialization.XmlAttribute]
+        public MediaDeviceDescriptionType DeviceType;
+
+        [System.Xml.Serialization.XmlAttribute]
+        public string Location;
+
+        [System.Xml.Serialization.XmlAttribute]
+        public string DeviceUri;
+
+        [System.Xml.Serialization.XmlAttribute]
+        public string DeviceUri_;
+
         public virtual object Clone()
         {
             return MemberwiseClone();

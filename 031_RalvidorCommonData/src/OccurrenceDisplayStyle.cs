@@ -14,5 +14,8 @@ namespace Ralvidor.CommonData
         Filled = 0x10,
         FramedDepended = 0x20,
         ShowText = 0x40,
+        TextOnLine = 0x80,
+        Default = 0x100,
+        Hightlight = 0x200,
     }
 }

@@ -11,6 +11,9 @@ namespace Ralvidor.CommonData
     public class OccurrenceTemplate : LibraryItem
     {
         [XmlAttribute]
+        public int ID = -1;
+
+        [XmlAttribute]
         public GlobalOccurrenceType GlobalType;
 
         [XmlAttribute]

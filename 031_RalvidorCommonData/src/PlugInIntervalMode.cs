@@ -9,5 +9,7 @@ namespace Ralvidor.CommonData
         None = 0,
         OutputMandatory = 0x1,
         InputMandatory = 0x2,
+        FromMarkersToEntire = 0x4,
+        FromEntireToMarkers = 0x8,
     }
 }

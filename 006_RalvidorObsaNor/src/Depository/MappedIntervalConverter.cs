@@ -94,7 +94,7 @@ namespace Ralvidor.ObsaNor.Depository
 				return -1;
 			if( CurrentIntervalList.Count == 0 )
 				return -1;
-			foreach( var TI in CurrentIntervalList ) {
+			foreach( TickInterval TI in CurrentIntervalList ) {
 				if( Offset >= TI.Start && Offset < TI.Stop ) {
 					if( Offset == TI.Start ) {
 						return TI.MappedStart;
@@ -134,7 +134,7 @@ namespace Ralvidor.ObsaNor.Depository
 			if( MappedValue >= TOTAL )
 				return CurrentIntervalList[ CurrentIntervalList.Count - 1 ].Stop;
 
-			foreach( var TI in CurrentIntervalList ) {
+			foreach( TickInterval TI in CurrentIntervalList ) {
 				if( MappedValue >= TI.MappedStart && MappedValue < TI.MappedStop ) {
 					return (int)( ( MappedValue - TI.MappedStart ) * TI.Length / TI.MappedLength + 0.5 ) + TI.Start;
 				}

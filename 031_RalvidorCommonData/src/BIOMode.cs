@@ -1,0 +1,8 @@
+namespace Ralvidor.CommonData
+{
+    [System.Flags]
+    public enum BIOMode
+    {
+        BIO_POLARIZED = 0,
+    }
+}

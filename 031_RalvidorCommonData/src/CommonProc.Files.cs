@@ -1,0 +1,205 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.IO.Packaging;
+using System.Text;
+using System.Threading;
+
+namespace Ralvidor.CommonData
+{
+    public static partial class CommonProc
+    {
+        public enum FileSystemCode
+        {
+            Unknown = 0,
+            FAT = 1,
+            FAT32 = 2,
+            NTFS = 3,
+            Other = 4,
+        }
+
+        private static readonly Random random = new Random();
+
+        /// <summary>Throws an <see cref="EncodedException"/> with the code.</summary>
+        public static void RaiseEncodedException(uint Code, string Message = null, Exception Inner = null)
+        {
+            throw new EncodedException(Code, Message, Inner);
+        }
+
+        /// <summary>A random number from 0 to Max - 1.</summary>
+        public static int GetRandom(int Max)
+        {
+            lock (random) return random.Next(Max);
+        }
+
+        /// <summary>Rounds up to the next whole number.</summary>
+        public static long CeilUp(double value)
+        {
+            return (long)Math.Ceiling(value);
+        }
+
+        public static string LongToStr(long value, int Base)
+        {
+            return Convert.ToString(value, Base).ToUpperInvariant();
+        }
+
+        /// <summary>0 for a null, empty or malformed string.</summary>
+        public static long StrToLong(string value, int Base)
+        {
+            try { return string.IsNullOrEmpty(value) ? 0 : Convert.ToInt64(value, Base); }
+            catch (FormatException) { return 0; }
+            catch (OverflowException) { return 0; }
+        }
+
+        /// <summary>The text without the characters XML cannot hold.</summary>
+        public static string ValidateString(string value)
+        {
+            if (value == null) return null;
+            var sb = new StringBuilder(value.Length);
+            foreach (char c in value)
+                if (c == '\t' || c == '\n' || c == '\r' || (c >= 0x20 && c <= 0xD7FF) || (c >= 0xE000 && c <= 0xFFFD))
+                    sb.Append(c);
+            return sb.ToString();
+        }
+
+        /// <summary>The text with every letter and digit replaced by '*'.</summary>
+        public static string GetMaskedString(string value)
+        {
+            if (value == null) return null;
+            var sb = new StringBuilder(value);
+            for (int i = 0; i < sb.Length; i++)
+                if (char.IsLetterOrDigit(sb[i])) sb[i] = '*';
+            return sb.ToString();
+        }
+
+        /// <summary>The text cut to Length characters, with "..." when it was longer.</summary>
+        public static string GetSpletString(string value, int Length)
+        {
+            if (value == null || value.Length <= Length) return value;
+            return Length > 3 ? value.Substring(0, Length - 3) + "..." : value.Substring(0, Length);
+        }
+
+        public static CompareListDimentionsResult CompareListDimentions(IList a, IList b)
+        {
+            if (a == null && b == null) return CompareListDimentionsResult.BothNull;
+            if (a == null) return b.Count == 0 ? CompareListDimentionsResult.BothEmpty : CompareListDimentionsResult.FirstNullSecondNotEmpty;
+            if (b == null) return a.Count == 0 ? CompareListDimentionsResult.BothEmpty : CompareListDimentionsResult.FirstNotEmptySecondNull;
+            return a.Count == b.Count ? CompareListDimentionsResult.SameSize : CompareListDimentionsResult.BothNotNullButSizeDifferent;
+        }
+
+        public static string ExtractFileName(string path, bool WithExtention)
+        {
+            return WithExtention ? Path.GetFileName(path) : Path.GetFileNameWithoutExtension(path);
+        }
+
+        /// <summary>The path without a trailing separator.</summary>
+        public static string ExcludeSeparator(string path)
+        {
+            if (string.IsNullOrEmpty(path)) return path;
+            return path.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar, '\\');
+        }
+
+        /// <summary>
+        /// Copies a part of the source package to the destination package under the destination
+        /// name (replacing a part there), or, with no destination package, to the file of that
+        /// name. False when the part is missing or cannot be copied.
+        /// </summary>
+        public static bool CopyFile(Package SourcePackage, string SourceName, Package DestinationPackage, string DestinationName)
+        {
+            try
+            {
+                var uri = PackUriHelper.CreatePartUri(new Uri(SourceName.Replace('\\', '/'), UriKind.Relative));
+                if (SourcePackage == null || !SourcePackage.PartExists(uri)) return false;
+                var sourcePart = SourcePackage.GetPart(uri);
+                using (var source = sourcePart.GetStream(FileMode.Open, FileAccess.Read))
+                {
+                    if (DestinationPackage == null)
+                    {
+                        using (var target = File.Create(DestinationName))
+                            source.CopyTo(target);
+                        return true;
+                    }
+                    var targetUri = PackUriHelper.CreatePartUri(new Uri(DestinationName.Replace('\\', '/'), UriKind.Relative));
+                    if (DestinationPackage.PartExists(targetUri)) DestinationPackage.DeletePart(targetUri);
+                    var targetPart = DestinationPackage.CreatePart(targetUri, sourcePart.ContentType, sourcePart.CompressionOption);
+                    using (var target = targetPart.GetStream(FileMode.Create, FileAccess.Write))
+                        source.CopyTo(target);
+                    return true;
+                }
+            }
+            catch (IOException) { return false; }
+            catch (UnauthorizedAccessException) { return false; }
+        }
+
+        /// <summary>Moves a file, retrying until TimeoutMs has passed; false when it could not be moved.</summary>
+        public static bool MoveFile(string SourceFileName, string DestinationFileName, int TimeoutMs, bool Async)
+        {
+            DateTime stop = DateTime.Now.AddMilliseconds(TimeoutMs);
+            while (true)
+            {
+                try
+                {
+                    if (File.Exists(DestinationFileName)) File.Delete(DestinationFileName);
+                    File.Move(SourceFileName, DestinationFileName);
+                    return true;
+                }
+                catch (IOException)
+                {
+                    if (DateTime.Now >= stop) return false;
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        /// <summary>True when the error is "disk full" (ERROR_DISK_FULL or ERROR_HANDLE_DISK_FULL).</summary>
+        public static bool IsDiskFullException(Exception ex)
+        {
+            int code = ex == null ? 0 : ex.HResult & 0xffff;
+            return ex is IOException && (code == 0x70 || code == 0x27);
+        }
+
+        public static FileSystemCode GetFileSystem(string Root)
+        {
+            try
+            {
+                string format = new DriveInfo(Root).DriveFormat.ToUpperInvariant();
+                switch (format)
+                {
+                    case "NTFS": return FileSystemCode.NTFS;
+                    case "FAT": return FileSystemCode.FAT;
+                    case "FAT32": return FileSystemCode.FAT32;
+                    default: return FileSystemCode.Other;
+                }
+            }
+            catch (Exception)
+            {
+                return FileSystemCode.Unknown;
+            }
+        }
+
+        /// <summary>Parses a date in the format, or in any invariant form; MinValue when it cannot.</summary>
+        public static DateTime ParseDateTimeInvariant(string value, string Format)
+        {
+            DateTime result;
+            if (!string.IsNullOrEmpty(Format) &&
+                DateTime.TryParseExact(value, Format, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
+                return result;
+            if (DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
+                return result;
+            return DateTime.MinValue;
+        }
+
+        /// <summary>The date of one value with the time of day of the other, seconds kept only if asked.</summary>
+        public static DateTime MergeDateTime(DateTime Date, DateTime Time, bool SecondsEnabled)
+        {
+            return Date.Date.Add(new TimeSpan(Time.Hour, Time.Minute, SecondsEnabled ? Time.Second : 0));
+        }
+
+        /// <summary>Stopwatch ticks in milliseconds, scaled by the speed factor.</summary>
+        public static long StopWatchTicksToMilliseconds(long StopWatchTicks, double SpeedFactor)
+        {
+            return (long)(StopWatchTicks * 1000.0 * SpeedFactor / System.Diagnostics.Stopwatch.Frequency);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Ralvidor.CommonData.ERP
+{
+    /// <summary>One evoked-potential test of a document.</summary>
+    [Serializable]
+    public class Test
+    {
+        public string Name;
+    }
+}

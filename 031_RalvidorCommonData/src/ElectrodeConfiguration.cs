@@ -1,0 +1,7 @@
+namespace Ralvidor.CommonData
+{
+    public enum ElectrodeConfiguration
+    {
+        B2Generators = 0,
+    }
+}

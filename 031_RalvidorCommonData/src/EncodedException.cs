@@ -1,0 +1,17 @@
+using System;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>An error raised under a numeric code (see <see cref="CommonProc.RaiseEncodedException"/>).</summary>
+    public class EncodedException : Exception
+    {
+        public uint Code { get; private set; }
+
+        public EncodedException(uint Code, string Message, Exception Inner)
+            : base(string.Format("0x{0:X8}{1}", Code, string.IsNullOrEmpty(Message) ? "" : ": " + Message), Inner)
+        {
+            this.Code = Code;
+            HResult = unchecked((int)Code);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Ralvidor.CommonData
+{
+    public enum ExaminationMethodId
+    {
+        Unknown = 0,
+        UniversalData = 1,
+        SimpleEEG = 2,
+        AmbulatoryEEG = 3,
+        BFB = 4,
+        VideoEEGRecord = 5,
+        VEP = 6,
+        CFM = 7,
+        PolySomnoGraphy = 8,
+        Reoenceaphalography = 9,
+        All = 10,
+        EEGStudio = 11,
+        Polysomnography = 12,
+        Ambulatory = 13,
+        ViewEEG = 14,
+        Biofeedback = 15,
+        Cognitive = 16,
+        Deferred = 17,
+        EEG = 18,
+        EEG_Competition = 19,
+        EEG_Biography = 20,
+        EEG_BirthDataMapping = 21,
+        EEG_Active = 22,
+        FunctionalTest = 23,
+        None = 24,
+        RevExaminationMethod = 25,
+        RevExaminationMethod_Persist = 26,
+        AmbulantExam = 27,
+        BiofeedbackExam = 28,
+        ViewSessionByOnce = 29,
+        PSGExam = 30,
+        Virtual = 31,
+    }
+}

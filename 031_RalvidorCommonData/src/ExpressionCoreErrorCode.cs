@@ -1,0 +1,10 @@
+namespace Ralvidor.CommonData
+{
+    public enum ExpressionCoreErrorCode
+    {
+        None = 0,
+        NO_ERROR = None,
+        NotExecuted = 1,
+        SyntaxError = 2,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvidor.CommonData
+{
+    public enum ImpedanceAssemblyState
+    {
+        OFF = 0,
+    }
+}

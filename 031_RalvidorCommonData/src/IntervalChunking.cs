@@ -1,0 +1,22 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>Splits the segments of a processing run into chunks of RequiredSegmentCount segments and tells which chunk is current.</summary>
+    public class IntervalChunking
+    {
+        public IntervalChunkingMode ModeList = new IntervalChunkingMode();
+        public bool NavigationEnabled;
+        public bool ModeSwitchEnabled;
+        /// <summary>When set, a run processes only the current chunk.</summary>
+        public bool Isolated;
+        public bool EntireCoverMode;
+        public int RequiredSegmentCount;
+        public int AlignedTotalSegmentCount;
+        public int TotalChunkCount;
+        public int ChunkIndex;
+        public int SegmentStartIndex;
+        public int SegmentStopIndex;
+        public long StartTickExpandedOffset;
+        public long StopTickExpandedOffset;
+        public long TickExpandedLength;
+    }
+}

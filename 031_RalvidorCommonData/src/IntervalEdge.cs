@@ -1,0 +1,8 @@
+namespace Ralvidor.CommonData
+{
+    public enum IntervalEdge
+    {
+        Start = 0,
+        Stop = 1,
+    }
+}

@@ -1,0 +1,38 @@
+namespace Ralvidor.CommonData
+{
+    public enum IntervalMode
+    {
+        Expanded = 0,
+        Collapsed = 1,
+        Active = 2,
+        Decoded = 3,
+        Raw = 4,
+        Recorded = 5,
+        Exterior = 6,
+        Occurrence = 7,
+        Legal = 8,
+        LegalScreen = 9,
+        OccurrenceScreen = 10,
+        CollapseDefinition = 11,
+        Report = 12,
+        Primary = 13,
+        Artifacts = 14,
+        Full = 15,
+        COMMON_LIST_EVENTS_SIMPLIFIED_LONG_BASELINE = 16,
+        Original = 17,
+        Complete = 18,
+        Output = 19,
+        Logical = 20,
+        DiscardOriginal = 21,
+        CleanData = 22,
+        RawData = 23,
+        Standard = 24,
+        UTC = 25,
+        Data = 26,
+        Left = 27,
+        None = 28,
+        Processing = 29,
+        ProcessingFound = 30,
+        Calculation = 31,
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using Ralvidor.Essentials;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>Where media playback stands: its start time and the intervals it skips.</summary>
+    public class MediaPlaybackStatus
+    {
+        public DateTime StartDateTime;
+
+        /// <summary>Intervals left out of playback; null when nothing is left out.</summary>
+        public TickIntervalList ExcludeIntervalList;
+
+        /// <summary>The collapsed offset of an expanded offset, the left-out intervals taken away.</summary>
+        public long GetRelativeCollapsedOffset(long ExpandedOffset)
+        {
+            if (ExcludeIntervalList == null) return ExpandedOffset;
+            return ExcludeIntervalList.GetCollapsedOffset(ExpandedOffset);
+        }
+    }
+}

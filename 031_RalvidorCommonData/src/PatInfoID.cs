@@ -1,0 +1,39 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>Codes of the patient and examination fields kept in a patient data dictionary.</summary>
+    public enum PatInfoID : uint
+    {
+        Unknown = 0x0000,
+        Name = 0x0001,
+        BirthDate = 0x0002,
+        Sex = 0x0003,
+        Code = 0x0004,
+        Address = 0x0005,
+        Phone = 0x0006,
+        Job = 0x0007,
+        Passport = 0x0008,
+        Direction = 0x0009,
+        DeceaseHistory = 0x000A,
+        Profession = 0x000B,
+        Reserved = 0x000C,
+        ExamCode = 0x000D,
+        ExpDate = 0x000E,
+        ExpTime = 0x000F,
+        Age = 0x0010,
+        Diagnosis = 0x0011,
+        PrimDiagnose = 0x0012,
+        Comment = 0x0013,
+        DoctorName = 0x0014,
+        Height = 0x0015,
+        Weight = 0x0016,
+        Coeff = 0x0017,
+        Edist = 0x0018,
+        SPressure = 0x0019,
+        DPressure = 0x001a,
+        Blood = 0x001b,
+        Surname = 0x001c,
+        FName = 0x001d,
+        BirthMonth = 0x001e,
+        MDFXCB_FILE = 0x1000,
+    }
+}

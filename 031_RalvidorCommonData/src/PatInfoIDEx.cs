@@ -1,0 +1,30 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>Extended codes of the patient and examination fields, beyond <see cref="PatInfoID"/>.</summary>
+    public enum PatInfoIDEx : uint
+    {
+        PatientID = 0x0101,
+        DiseaseHistoryText = 0x0102,
+        DeviceID = 0x0104,
+        ExaminationSamplingFrequency = 0x010f,
+        ExaminationID = 0x0201,
+        _ExaminationState = 0x0202,
+        _ExaminationDescription = 0x0203,
+        Guid = 0x0f00,
+        DoctorName = 0x1003,
+        Organization = 0x1004,
+        ProcessId = 0x1005,
+        AgeFormat = 0x1006,
+        AgeFormatEx = 0x1007,
+        DateFormat = 0x1008,
+        BirthDateFormat = 0x1009,
+        TextPath = 0x100a,
+        ConclusionDOC = 0x100b,
+        ConclusionPDF = 0x100c,
+        DoctorSignFile = 0x100d,
+        DoctorStampFile = 0x100e,
+        StimulationParameters = 0x100f,
+        StimulationParametersText = 0x1010,
+        AlternateMediaPath = 0x1020,
+    }
+}

@@ -1,0 +1,27 @@
+namespace Ralvidor.CommonData
+{
+    public enum ServiceOccurrenceMode
+    {
+        None = 0,
+        OccA = 1,
+        OccB = 2,
+        SERVICE_OCCURRENCE_MODE_UNKNOWN = 3,
+        Source = 4,
+        NotAService = 5,
+        NONE = 6,
+        Normal = 7,
+        ClusteredOutput = 8,
+        ClusteredInput = 9,
+        Multimedia = 10,
+        Cursor = 11,
+        Interval = 12,
+        Measure = 13,
+        Selection = 14,
+        Undefined = 15,
+        EMG = 16,
+        EOG = 17,
+        Comb = 18,
+        Ticks = 19,
+        TrendInhibition = 20,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Ralvidor.CommonData
+{
+    public enum ViewCompositeDisplayType
+    {
+        HDN = 0,
+    }
+}
