@@ -661,7 +661,7 @@ namespace Ralvidor.ObsaNor
       {
         //n is n1 or n2 depending of iSample0
         LogicalUID = UIDDefaultsEx.GetNForIndex(emitterdescription.DeviceIndex);
-        NewName = UIDNameExtentions.DiscoverName(new Electrode(LogicalUID, NewUID, emitterdescription.DeviceIndex, LogicalUID.ToString(), ElectrodeState.DisabledAutomatically, emitterdescription.DeviceIndex.ToString()), resource, DataType);
+        NewName = UIDNameExtentions.DiscoverName(new Electrode(LogicalUID, NewUID, emitterdescription.DeviceIndex, LogicalUID.ToString(), ElectrodeState.DisabledAutomatically, emitterdescription.DeviceIndex), resource, DataType);
       }
       else
       {
