@@ -15,6 +15,9 @@ namespace Ralvidor.CommonData
 
         public ColorStorage _DefaultForeColor;
 
+        public RequiredChannelMode ChannelMode;
+        public bool PartialRepeaterEnabled;
+
         public TrendKindParameters()
         {
         }

@@ -5,7 +5,8 @@ using Ralvidor.Essentials;
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// A trend slot of a dashboard: the trend kind it shows and the curves chosen by the user.
+    /// A trend slot of a dashboard: the trend kind it shows, the curves chosen by the user,
+    /// its channel configuration, active contacts and bands.
     /// </summary>
     [Serializable]
     public class TrendSlotLayout : ICloneable
@@ -17,6 +18,17 @@ namespace Ralvidor.CommonData
 
         [XmlAttribute]
         public UID UserSecondaryUID;
+
+        [XmlIgnore]
+        public TrendKindParameters KindPars = new TrendKindParameters();
+        public TrendChannelConfigurationMode ChannelConfigMode;
+        public string MatrixCompactFileName;
+        [XmlIgnore]
+        public UID ActivePrimaryUID;
+        [XmlIgnore]
+        public UID ActiveSecondaryUID;
+        [XmlIgnore]
+        public BandSet ActiveBands;
 
         public TrendSlotLayout()
         {
