@@ -3,7 +3,7 @@ namespace Ralvidor.CommonData
     /// <summary>
     /// Colour helpers for ARGB values.
     /// </summary>
-    public static class GraphicUtility
+    public static partial class GraphicUtility
     {
         /// <summary>
         /// Color1 with Percent (0..100) of Color2 blended in, channel by channel. Without

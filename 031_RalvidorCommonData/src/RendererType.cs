@@ -1,7 +1,7 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Drawing back-end of the plots.
+    /// Drawing back-end of the plots. ACCELERATED is a flag bit that every GPU back-end carries.
     /// </summary>
     public enum RendererType
     {
@@ -12,5 +12,23 @@ namespace Ralvidor.CommonData
         GDIPlus = 4,
         Print = 5,
         Null = 6,
+        Frame = 7,
+        Debug = 8,
+        QT4 = 9,
+        HighBit = 10,
+        GDI32 = GDI,
+        GDI_FRAME = Frame,
+        WindowsGDIplus = GDIPlus,
+        Win32GDIPlus = GDIPlus,
+        ACCELERATED = 0x100,
+        SlimDX9 = ACCELERATED | 1,
+        SlimDX9Ex = ACCELERATED | 2,
+        XNA = ACCELERATED | 3,
+        SharpDX11 = ACCELERATED | 4,
+        SharpDX11C = ACCELERATED | 5,
+        SharpDX9C = ACCELERATED | 6,
+        Microsoft5C = ACCELERATED | 7,
+        DIRECT3D_9 = SlimDX9,
+        DIRECTX11XNA = SharpDX11,
     }
 }

@@ -1,18 +1,18 @@
-// Stand-in for SlimDX's DataStream and DataRectangle: a block of memory and its row pitch.
+// Stand-in for SlimDX's DataStream and DataRectangle: a stream over a block of memory, and its row pitch.
 using System;
+using System.IO;
 
 namespace SlimDX
 {
-    public class DataStream
+    public class DataStream : UnmanagedMemoryStream
     {
-        public DataStream(IntPtr pointer, long length)
+        public unsafe DataStream(IntPtr pointer, long length)
+            : base((byte*)pointer, length, length, FileAccess.ReadWrite)
         {
             DataPointer = pointer;
-            Length = length;
         }
 
         public IntPtr DataPointer { get; private set; }
-        public long Length { get; private set; }
     }
 
     public class DataRectangle

@@ -7,13 +7,13 @@ namespace SlimDX.Direct3D9
     public enum DeviceType { Hardware = 1, Reference = 2, Software = 3 }
 
     [Flags]
-    public enum CreateFlags { None = 0, SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40, Multithreaded = 0x4 }
+    public enum CreateFlags { None = 0, FpuPreserve = 0x2, SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40, Multithreaded = 0x4 }
 
     public enum SwapEffect { Discard = 1, Flip = 2, Copy = 3 }
 
     public enum PresentInterval { Default = 0, One = 1, Immediate = unchecked((int)0x80000000) }
 
-    public enum Format { Unknown = 0, A8R8G8B8 = 21, X8R8G8B8 = 22 }
+    public enum Format { Unknown = 0, A8R8G8B8 = 21, X8R8G8B8 = 22, D16 = 80 }
 
     public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
 
@@ -31,16 +31,22 @@ namespace SlimDX.Direct3D9
         public SwapEffect SwapEffect = SwapEffect.Discard;
         public PresentInterval PresentationInterval;
         public IntPtr DeviceWindowHandle;
+        public Format AutoDepthStencilFormat;
+        public MultisampleType Multisample;
+        public int MultisampleQuality;
     }
 
-    public class Direct3D : IDisposable
+    public partial class Direct3D : IDisposable
     {
+        public bool Disposed { get; private set; }
+
         public void Dispose()
         {
+            Disposed = true;
         }
     }
 
-    public class Device : IDisposable
+    public partial class Device : IDisposable
     {
         private readonly Surface backBuffer;
 
@@ -65,13 +71,16 @@ namespace SlimDX.Direct3D9
         {
         }
 
+        public bool Disposed { get; private set; }
+
         public void Dispose()
         {
             backBuffer.Dispose();
+            Disposed = true;
         }
     }
 
-    public class Surface : IDisposable
+    public partial class Surface : IDisposable
     {
         private IntPtr data;
         private readonly int pitch;
@@ -84,6 +93,8 @@ namespace SlimDX.Direct3D9
         }
 
         public int Height { get; private set; }
+        public int Width { get { return pitch / 4; } }
+        public bool Disposed { get { return data == IntPtr.Zero; } }
 
         public static Surface CreateOffscreenPlain(Device device, int width, int height, Format format, Pool pool)
         {

@@ -14,7 +14,6 @@ using CatalogDisplayMode=Ralvidor.CommonData.CatalogDisplayMode;
 
 using System.Windows.Forms;
 
-using Dev=Ralvidor.DevelopmentData;
 using CommonData=Ralvidor.CommonData;
 using Ralvidor.GARLARAView;
 

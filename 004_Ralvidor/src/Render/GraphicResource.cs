@@ -9,7 +9,6 @@ using DX11=SlimDX.Direct3D11;
 using DX2D=SlimDX.Direct2D;
 
 using Win32=Ralvidor.Win32API.Win32;
-using Dev=Ralvidor.DevelopmentData;
 
 
 namespace Ralvidor.Render {

@@ -23,7 +23,11 @@ namespace Ralvidor.Render
     Horizontal = 0x0101,
     Vertical   = 0x0011,
     Diagonal1  = 0x1001,
-    Diagonal2  = 0x0110
+    Diagonal2  = 0x0110,
+    TopL       = 0x0001,
+    TopR       = 0x0010,
+    BottomL    = 0x0100,
+    BottomR    = 0x1000
   }
 
   public enum PenLineStyle

@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 
 using Ralvidor.Win32API;
 
-using static Ralvidor.CommonData.LabelType;
 using Ralvidor.CommonData;
 
 

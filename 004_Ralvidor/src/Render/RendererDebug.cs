@@ -1,7 +1,6 @@
 using Ralvidor.Win32API;
 using System;
 using Ralvidor.CommonData;
-using static Ralvidor.CommonData.LabelType;
 
 
 namespace Ralvidor.Render

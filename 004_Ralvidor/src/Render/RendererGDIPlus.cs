@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 
 using Ralvidor.Win32API;
 
-using static Ralvidor.CommonData.LabelType;
 
 
 using Ralvidor.CommonData;

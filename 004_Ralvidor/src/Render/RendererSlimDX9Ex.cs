@@ -30,10 +30,10 @@ namespace Ralvidor.Render {
 			catch(Direct3DX9NotFoundException x) {
 				// A missing runtime maps to PlatformUnavailable, separate from other creation
 				// failures, so callers can tell the two cases apart.
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.PlatformUnavailable,x.Message);
+				throw new RendererException(Renderer_CoreErrorCode.PlatformUnavailable,x.Message);
 				}
 			catch(Exception x) {
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.PlatformCreateFailed,x.Message);
+				throw new RendererException(Renderer_CoreErrorCode.PlatformCreateFailed,x.Message);
 				}
 			}
 
@@ -52,7 +52,7 @@ namespace Ralvidor.Render {
 				_graphicDevice_deviceEx=new DeviceEx(_platform_direct3DEx,0,DeviceType.Hardware,Owner.Handle,_createFlags,_presentParameters);
 				}
 			catch(Exception x) {
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.DeviceCreatefailed,x.Message);
+				throw new RendererException(Renderer_CoreErrorCode.DeviceCreatefailed,x.Message);
 				}
 			}
 

@@ -18,7 +18,7 @@ namespace Ralvidor.Render {
 		/// <summary>
 		/// Установить перо
 		/// </summary>
-		public override void SetPen(uint color,Ralvidor.CommonData.ColorCombinationMode Mode,Ralvidor.CommonData.PenLineStyle lineStyle = Ralvidor.CommonData.PenLineStyle.Solid)
+		public override void SetPen(uint color,ColorCombinationMode Mode,PenLineStyle lineStyle = PenLineStyle.Solid)
 			{
 			// Stored with red and blue swapped, so a later swap restores the original channel
 			// order.
@@ -32,7 +32,7 @@ namespace Ralvidor.Render {
 		/// <summary>
 		/// Установить кисть
 		/// </summary>
-		public override void SetBrush(uint color,Ralvidor.CommonData.ColorCombinationMode Mode) {
+		public override void SetBrush(uint color,ColorCombinationMode Mode) {
 			// The brush colour uses the same red and blue swap as the pen, so both colours share
 			// one byte order.
 			BrushColor=(uint)RendererBase.SwapRB((int)color);

@@ -11,9 +11,6 @@ using XNAGame=Microsoft.Xna.Framework;
 using Ralvidor.Win32API;
 
 using CommonData=Ralvidor.CommonData;
-using SampleBuilder=Ralvidor.CommonData.SampleBuilder;
-using ColorFormatter=Ralvidor.CommonData.ColorFormatter;
-using Ralvidor.Parameters.Cursors;
 
 
 namespace Ralvidor.Render {
@@ -133,7 +130,7 @@ namespace Ralvidor.Render {
 			//
 			if(bbs.Width>RendererXNA.ResolutionMax || bbs.Height>RendererXNA.ResolutionMax) {
 				// Sizes above 4096 in either direction are refused before any device is created.
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.ResolutionNotSupported);
+				throw new RendererException(Renderer_CoreErrorCode.ResolutionNotSupported);
 				}
 			//
 			this._presentParameters=new XNA.PresentationParameters {
@@ -163,7 +160,7 @@ namespace Ralvidor.Render {
 				this.graphicsDevice=new XNA.GraphicsDevice(XNA.GraphicsAdapter.DefaultAdapter,xnagp,this._presentParameters);
 				}
 			catch(Exception x) {
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.DeviceCreatefailed,x.Message);
+				throw new RendererException(Renderer_CoreErrorCode.DeviceCreatefailed,x.Message);
 				}
 			this.effect=new XNA.BasicEffect(this.graphicsDevice) {
 				Alpha=1.0f,
@@ -322,7 +319,7 @@ namespace Ralvidor.Render {
 				// If the back buffer cannot be created, the device is destroyed as well, so the
 				// caller must create the device again.
 				this.DestroyDevice();
-				throw new RendererException(CommonData.Renderer_CoreErrorCode.BackBufferCreatefailed,x.Message);
+				throw new RendererException(Renderer_CoreErrorCode.BackBufferCreatefailed,x.Message);
 				}
 			}
 
@@ -427,19 +424,19 @@ namespace Ralvidor.Render {
 		/// Установить цвет рисовательного пера
 		/// </summary>
 		/// <param name="color"></param>
-		public override void SetPen(uint color,CommonData.ColorCombinationMode Mode,CommonData.PenLineStyle lineStyle = CommonData.PenLineStyle.Solid) {
+		public override void SetPen(uint color,ColorCombinationMode Mode,PenLineStyle lineStyle = PenLineStyle.Solid) {
 			//
 			uint a=(color&0xFF000000)>>24;
 			uint r=(color&0x00FF0000)>>16;
 			uint g=(color&0x0000FF00)>>8;
 			uint b=(color&0x000000FF);
-			if(Mode==CommonData.ColorCombinationMode.SemiTransparent) {
+			if(Mode==ColorCombinationMode.SemiTransparent) {
 				// Semi-transparent mode replaces the caller's alpha with a fixed value of 176.
 				a=176;
 				this.graphicsDevice.BlendState=this.SolidBlendState;
 				}
 			//
-			else if(Mode==Ralvidor.CommonData.ColorCombinationMode.AntiAliased && LocalParameters.LineAntialiasing) {
+			else if(Mode==ColorCombinationMode.AntiAliased && LocalParameters.LineAntialiasing) {
 				this.graphicsDevice.BlendState=this.AntialiasedBlendState;
 				}
 			else {
@@ -453,7 +450,7 @@ namespace Ralvidor.Render {
 		/// Установить цвет кисти
 		/// </summary>
 		/// <param name="color"></param>
-		public override void SetBrush(uint color,CommonData.ColorCombinationMode Mode) {
+		public override void SetBrush(uint color,ColorCombinationMode Mode) {
 			//
 			uint a=(color&0xFF000000)>>24;
 			uint r=(color&0x00FF0000)>>16;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Dev=Ralvidor.DevelopmentData;
 
 using Ralvidor.ObsaNor.Depository;
 
