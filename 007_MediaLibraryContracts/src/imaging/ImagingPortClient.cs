@@ -8,6 +8,7 @@ namespace MediaLibraryContracts.imaging {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/imaging/wsdl/GetImagingSettings", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="ImagingSettings")]
         ImagingSettings20 GetImagingSettings(string VideoSourceToken);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/imaging/wsdl/SetImagingSettings", ReplyAction="*")]
@@ -16,6 +17,7 @@ namespace MediaLibraryContracts.imaging {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/imaging/wsdl/GetOptions", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="ImagingOptions")]
         ImagingOptions20 GetOptions(string VideoSourceToken);
     }
     

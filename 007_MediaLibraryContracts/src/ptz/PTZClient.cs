@@ -12,6 +12,7 @@ namespace MediaLibraryContracts.ptz {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/GetServiceCapabilities", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="Capabilities")]
         Capabilities GetServiceCapabilities();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/ContinuousMove", ReplyAction="*")]
@@ -24,6 +25,7 @@ namespace MediaLibraryContracts.ptz {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/GetStatus", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="PTZStatus")]
         PTZStatus GetStatus(string ProfileToken);
     }
     

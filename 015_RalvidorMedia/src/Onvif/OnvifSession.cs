@@ -726,6 +726,9 @@ namespace Ralvidor.Media.Onvif
 
             if (credential != null)
             {
+                // Mono's HTTP transport takes the user name for Digest from here.
+                factory.Credentials.UserName.UserName = credential.username;
+                factory.Credentials.UserName.Password = credential.password;
                 factory.Endpoint.Behaviors.Add(new PasswordDigestBehavior(credential.username, credential.password, credential.offset));
             }
 

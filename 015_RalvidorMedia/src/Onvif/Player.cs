@@ -14,6 +14,8 @@ namespace Ralvidor.Media.Onvif
 		ProtocolError = 6,
 		CommunicationError = 7,
 		UnknownError = 8,
+		NoError = Ok,
+		DeviceError = UnknownError,
 	}
 }
 
