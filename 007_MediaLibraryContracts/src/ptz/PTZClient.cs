@@ -12,11 +12,12 @@ namespace MediaLibraryContracts.ptz {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/GetServiceCapabilities", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="Capabilities")]
         Capabilities GetServiceCapabilities();
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/ContinuousMove", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
-        void ContinuousMove(string ProfileToken, PTZSpeed Velocity, string Timeout);
+        ContinuousMoveResponse ContinuousMove(ContinuousMoveRequest request);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/Stop", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
@@ -24,6 +25,7 @@ namespace MediaLibraryContracts.ptz {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.onvif.org/ver20/ptz/wsdl/GetStatus", ReplyAction="*")]
         [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        [return: System.ServiceModel.MessageParameterAttribute(Name="PTZStatus")]
         PTZStatus GetStatus(string ProfileToken);
     }
     
@@ -79,8 +81,17 @@ namespace MediaLibraryContracts.ptz {
             return base.Channel.GetServiceCapabilities();
         }
         
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        ContinuousMoveResponse PTZ.ContinuousMove(ContinuousMoveRequest request) {
+            return base.Channel.ContinuousMove(request);
+        }
+        
         public void ContinuousMove(string ProfileToken, PTZSpeed Velocity, string Timeout) {
-            base.Channel.ContinuousMove(ProfileToken, Velocity, Timeout);
+            ContinuousMoveRequest inValue = new ContinuousMoveRequest();
+            inValue.ProfileToken = ProfileToken;
+            inValue.Velocity = Velocity;
+            inValue.Timeout = Timeout;
+            ((PTZ)(this)).ContinuousMove(inValue);
         }
         
         public void Stop(string ProfileToken, bool PanTilt, bool Zoom) {
