@@ -1,6 +1,4 @@
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Trends;
-using Ralvidor.HAL.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -436,6 +436,9 @@ namespace Ralvidor.Parameters
         ResizeArrows = 32,
         AccentedTopBottom = 128,
         Background = 256,
+        RightBottom = 512,
+        AroundArrows = 1024,
+        Full = 2048,
     }
 
     public enum SectionLayoutMode

@@ -9,7 +9,7 @@ namespace Ralvidor.CommonData
     /// of weights shared by all leads; otherwise each contact has its own row.
     /// </summary>
     [Serializable]
-    public class AverageMatrix
+    public class AverageMatrix : LibraryItem
     {
         public bool Simple = true;
         /// <summary>The contacts the matrix is deployed on, in index order; null before deployment.</summary>
@@ -39,6 +39,14 @@ namespace Ralvidor.CommonData
         public int GetIndex(UID uid)
         {
             return UIDs == null ? -1 : UIDs.IndexOf(uid);
+        }
+
+        public override object Clone()
+        {
+            AverageMatrix result = (AverageMatrix)base.Clone();
+            if (UIDs != null) result.UIDs = new List<UID>(UIDs);
+            if (w != null) result.w = (int[])w.Clone();
+            return result;
         }
 
         public int GetWeight(int Row, int Col)

@@ -21,6 +21,21 @@ namespace Ralvidor.CommonData
             if (Entries == null) Entries = new List<Band>();
         }
 
+        /// <summary>
+        /// A copy of the set for a trend: all bands where Mode is Full, else only plain bands, or only
+        /// expression bands where Mode asks for expressions; each band in the given state.
+        /// </summary>
+        public BandSet CreateBandsForTrend(ColumnEnabledState State, RequiredBandsMode Mode, bool BodyPosBands)
+        {
+            BandSet result = (BandSet)Clone();
+            if ((Mode & RequiredBandsMode.Full) == 0)
+            {
+                bool expressions = (Mode & RequiredBandsMode.Expressions) != 0;
+                result.Entries.RemoveAll(b => b.ExpressionAssigned != expressions);
+            }
+            return result;
+        }
+
         public override object Clone()
         {
             BandSet result = (BandSet)base.Clone();

@@ -13,6 +13,11 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int UserAdvancedModeWideness;
 
+        [XmlAttribute]
+        public bool AdvancedModeEnabled;
+
+        public TimeLineLayoutParameters TimeLinePar = new TimeLineLayoutParameters();
+
         [XmlElement("Slot")]
         public List<TrendSlotLayout> TrendSlotList = new List<TrendSlotLayout>();
 
@@ -22,6 +27,7 @@ namespace Ralvidor.CommonData
             if (TrendSlotList == null) TrendSlotList = new List<TrendSlotLayout>();
             TrendSlotList.RemoveAll(s => s == null || s.Kind == null);
             if (UserAdvancedModeWideness < 0) UserAdvancedModeWideness = 0;
+            if (TimeLinePar == null) TimeLinePar = new TimeLineLayoutParameters();
         }
 
         /// <summary>Takes over the other layout's width and (copies of) its slots.</summary>
@@ -30,12 +36,15 @@ namespace Ralvidor.CommonData
             if (Other == null) return;
             DashboardLayout copy = (DashboardLayout)Other.Clone();
             UserAdvancedModeWideness = copy.UserAdvancedModeWideness;
+            AdvancedModeEnabled = copy.AdvancedModeEnabled;
+            TimeLinePar = copy.TimeLinePar;
             TrendSlotList = copy.TrendSlotList;
         }
 
         public object Clone()
         {
             DashboardLayout result = (DashboardLayout)MemberwiseClone();
+            if (TimeLinePar != null) result.TimeLinePar = (TimeLineLayoutParameters)TimeLinePar.Clone();
             if (TrendSlotList != null)
             {
                 result.TrendSlotList = new List<TrendSlotLayout>();

@@ -3,7 +3,7 @@ using System;
 namespace Ralvidor.CommonData
 {
     /// <summary>A marked point of the time line: a left-out interval or a time origin, at a collapsed and an expanded offset.</summary>
-    public class TimePoint
+    public class TimePoint : System.ICloneable
     {
         public TimePointType Type;
         public long CollapsedOffset;
@@ -28,6 +28,11 @@ namespace Ralvidor.CommonData
         public override int GetHashCode()
         {
             return CollapsedOffset.GetHashCode() ^ ExpandedOffset.GetHashCode();
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData
 {
@@ -17,6 +19,83 @@ namespace Ralvidor.CommonData
 
         public RequiredChannelMode ChannelMode;
         public bool PartialRepeaterEnabled;
+        public bool ChannelMatrixSupported;
+
+        /// <summary>The band set last chosen for this kind.</summary>
+        public string RecentBandsCompactFileName;
+
+        [XmlElement("GradientScale")]
+        public List<GradientScaleAdjust> GradientScaleAdjustList;
+
+        /// <summary>The kind's calculation settings, set by the dashboard.</summary>
+        [XmlIgnore]
+        public TrendCalculationParameters CalcParams;
+
+        /// <summary>The spectrum kinds show bands; the others none.</summary>
+        [XmlIgnore]
+        public RequiredBandsMode BandsMode
+        {
+            get
+            {
+                switch (Kind == null ? TrendBaseDataType.None : Kind.BaseType)
+                {
+                    case TrendBaseDataType.Spectrum:
+                    case TrendBaseDataType.Spectrum2:
+                    case TrendBaseDataType.Spectrum3:
+                    case TrendBaseDataType.AEEG2:
+                    case TrendBaseDataType.AutoSpectrum:
+                        return RequiredBandsMode.Full;
+                }
+                return RequiredBandsMode.NotRequired;
+            }
+        }
+
+        [XmlIgnore]
+        public bool RequiresBands { get { return BandsMode != RequiredBandsMode.NotRequired; } }
+
+        [XmlIgnore]
+        public bool RequiresChannel { get { return ChannelMode != RequiredChannelMode.None; } }
+
+        /// <summary>The kinds painted through a gradient scale.</summary>
+        [XmlIgnore]
+        public bool RequiresGradientScaleAdjust
+        {
+            get
+            {
+                switch (Kind == null ? TrendBaseDataType.None : Kind.BaseType)
+                {
+                    case TrendBaseDataType.BodyPos:
+                    case TrendBaseDataType.BTBracket:
+                    case TrendBaseDataType.Spectrum:
+                    case TrendBaseDataType.AutoSpectrum:
+                    case TrendBaseDataType.Impedance:
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>The kind's gradient scale setting of that ID, made (Created) where there was none.</summary>
+        public GradientScaleAdjust GetGradientScaleAdjust(int ID, out bool Created)
+        {
+            Created = false;
+            if (GradientScaleAdjustList == null) GradientScaleAdjustList = new List<GradientScaleAdjust>();
+            GradientScaleAdjust adj = GradientScaleAdjustList.Find(a => a.ID == ID);
+            if (adj == null)
+            {
+                adj = new GradientScaleAdjust(ID);
+                GradientScaleAdjustList.Add(adj);
+                Created = true;
+            }
+            return adj;
+        }
+
+        /// <summary>A stored colour left empty (zero) is dropped, so the kind's default applies.</summary>
+        public void ValidateColors()
+        {
+            if (_DefaultBackColor != null && _DefaultBackColor.ToUint() == 0) _DefaultBackColor = null;
+            if (_DefaultForeColor != null && _DefaultForeColor.ToUint() == 0) _DefaultForeColor = null;
+        }
 
         public TrendKindParameters()
         {
@@ -47,6 +126,8 @@ namespace Ralvidor.CommonData
             if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
             if (_DefaultBackColor != null) result._DefaultBackColor = (ColorStorage)_DefaultBackColor.Clone();
             if (_DefaultForeColor != null) result._DefaultForeColor = (ColorStorage)_DefaultForeColor.Clone();
+            if (GradientScaleAdjustList != null)
+                result.GradientScaleAdjustList = GradientScaleAdjustList.ConvertAll(a => (GradientScaleAdjust)a.Clone());
             return result;
         }
     }

@@ -29,6 +29,32 @@ namespace Ralvidor.CommonData
         public UID ActiveSecondaryUID;
         [XmlIgnore]
         public BandSet ActiveBands;
+        public string BandsCompactFileName;
+        [XmlIgnore]
+        public AverageMatrix AvMatrix;
+        [XmlAttribute]
+        public DataValueMode ValueMode;
+        [XmlIgnore]
+        public GradientScaleAdjust Adj_GradientScale;
+        public ValueScaleAdjust Adj_ValueScale;
+
+        public RequiredBandsMode GetBandsMode()
+        {
+            return KindPars == null ? RequiredBandsMode.NotRequired : KindPars.BandsMode;
+        }
+
+        /// <summary>Each modification of a kind keeps its own gradient scale.</summary>
+        public int GetGradientScaleAdjustID()
+        {
+            return Kind == null ? 0 : Kind.Modification;
+        }
+
+        /// <summary>Takes a copy of the given value scale where one is given; an empty scale where none stands.</summary>
+        public void ValidateValueScaleAdjust(ValueScaleAdjust Sample)
+        {
+            if (Sample != null) Adj_ValueScale = (ValueScaleAdjust)Sample.Clone();
+            if (Adj_ValueScale == null) Adj_ValueScale = new ValueScaleAdjust();
+        }
 
         public TrendSlotLayout()
         {
@@ -43,6 +69,7 @@ namespace Ralvidor.CommonData
         {
             TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();
             if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
+            if (Adj_ValueScale != null) result.Adj_ValueScale = (ValueScaleAdjust)Adj_ValueScale.Clone();
             return result;
         }
     }

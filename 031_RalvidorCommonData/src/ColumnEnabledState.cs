@@ -1,0 +1,23 @@
+using System;
+
+namespace Ralvidor.CommonData
+{
+    /// <summary>State flags of a column (band, measure) of a processing table.</summary>
+    [Flags]
+    public enum ColumnEnabledState
+    {
+        NONE = 0,
+        Enable = 1 << 0,
+        Enabled = Enable,
+        Used = Enable,
+        EnabledChecked = 1 << 1,
+        CENTRAL = 1 << 2,
+        MAP = 1 << 3,
+        NUMERIC = 1 << 4,
+        VALIDATED = 1 << 5,
+        REGISTERED = 1 << 6,
+        PatientDataBlock = 1 << 7,
+        DefaultAvailability = Enable | EnabledChecked,
+        Unused = NONE,
+    }
+}
