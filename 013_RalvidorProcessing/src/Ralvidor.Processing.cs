@@ -1,7 +1,8 @@
 using System;
 
 using Ralvidor.CommonData;
-using Ralvidor.Ipp;
+using ipp = Ralvidor.Ipp;
+using Ralvidor.Processing.Advanced.OmniFiltering;
 using Ralvidor.Essentials;
 using Ralvidor.Parameters;
 

@@ -42,7 +42,7 @@ namespace Ralvidor.CommonData
         public void ProcessDataChannelFIR(float[] data, int Channel, int DataIndex, long TickStart, long TickStop)
         {
             if (FirSpec == null || FirSpec.Coef == null) return;
-            double[] taps = FirSpec.Coef;
+            float[] taps = FirSpec.Coef;
             long count = TickStop - TickStart;
             var source = new float[count];
             for (long t = 0; t < count; t++) source[t] = data[Index(TickStart + t, DataIndex)];

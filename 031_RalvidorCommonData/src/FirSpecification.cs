@@ -31,7 +31,7 @@ namespace Ralvidor.CommonData
 
         /// <summary>The taps for <see cref="SamplingFrequency"/>; null until calculated.</summary>
         [XmlIgnore]
-        public double[] Coef;
+        public float[] Coef;
 
         public FirSpecification()
         {
@@ -76,13 +76,13 @@ namespace Ralvidor.CommonData
             if (SamplingFrequency <= 0 || HighPass <= LowPass || HighPass > nyquist) return false;
             int n = Order + 1;
             double f1 = LowPass / SamplingFrequency, f2 = HighPass / SamplingFrequency;
-            var taps = new double[n];
+            var taps = new float[n];
             double middle = Order / 2.0;
             for (int i = 0; i < n; i++)
             {
                 double k = i - middle;
                 double ideal = k == 0 ? 2 * (f2 - f1) : (Math.Sin(2 * Math.PI * f2 * k) - Math.Sin(2 * Math.PI * f1 * k)) / (Math.PI * k);
-                taps[i] = ideal * (0.54 - 0.46 * Math.Cos(2 * Math.PI * i / Order));
+                taps[i] = (float)(ideal * (0.54 - 0.46 * Math.Cos(2 * Math.PI * i / Order)));
             }
             Coef = taps;
             return true;

@@ -1,5 +1,6 @@
 using System;
 using Ralvidor.Essentials;
+using Ralvidor.CommonData;
 
 
 namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope

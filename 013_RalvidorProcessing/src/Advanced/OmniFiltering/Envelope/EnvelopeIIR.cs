@@ -1,4 +1,5 @@
-using ipp;
+using Ralvidor.Ipp;
+using ipp = Ralvidor.Ipp;
 using Ralvidor.CommonData;
 using System.Windows.Forms;
 
