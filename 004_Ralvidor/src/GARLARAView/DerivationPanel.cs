@@ -249,7 +249,7 @@ namespace Ralvidor.GARLARAView
 		/// </summary>
 		public void CaptureGraphics()
 		{
-			if (BoundPlot.Renderer.PlatformType == RenderingPlatforms.Printer)
+			if (BoundPlot.Renderer.PlatformType == RendererType.Print)
 			{
 				ActiveGraphics = (BoundPlot.Renderer as RendererPrint).GraphicsOverride;
 			}
@@ -275,7 +275,7 @@ namespace Ralvidor.GARLARAView
 		/// </summary>
 		public void ReleaseGraphics()
 		{
-			if (BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				if (this.OverlayGraphics == null && ActiveGraphics != null)
 				{
@@ -325,7 +325,7 @@ namespace Ralvidor.GARLARAView
 
 			#region BackArea (прямоугольник с фоном, реальной и виртуальной высотой)
 
-			if (this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				this.BoundViewAreaHeight = this.BoundPlot.Renderer.ViewArea.Height;
 			    if (this.BoundViewAreaHeight == 0)
@@ -609,7 +609,7 @@ namespace Ralvidor.GARLARAView
 					case DerivationPanelElementType.CustomArea: elem.Visible = true; break;
 				}
 
-				if (this.BoundPlot.Renderer.PlatformType == RenderingPlatforms.Printer)
+				if (this.BoundPlot.Renderer.PlatformType == RendererType.Print)
 				{
 					if (!elem.Printed)
 					{
@@ -750,7 +750,7 @@ namespace Ralvidor.GARLARAView
 				}
 			}
 
-			if (this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				if (Present)
 				{
@@ -943,7 +943,7 @@ namespace Ralvidor.GARLARAView
 			{
 				if (seq.ButtonRect.Height > 1)
 				{
-					if (BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+					if (BoundPlot.Renderer.PlatformType != RendererType.Print)
 					{
 						if (this.OverlayGraphics == null)
 						{
@@ -1025,7 +1025,7 @@ namespace Ralvidor.GARLARAView
 
 			Color FontColor = Color.Black;
 
-			if (BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 
 				bool LightenColor = false;
@@ -1198,7 +1198,7 @@ namespace Ralvidor.GARLARAView
 					YBegin = CommonProc.FloorDown(RectMiddle - TestSize.Height / 2.0f);
 				}
 
-				if (this.BoundPlot.Renderer.PlatformType == RenderingPlatforms.Printer)
+				if (this.BoundPlot.Renderer.PlatformType == RendererType.Print)
 				{
 					if (this.BoundPlot.PrintPar.ChannelPanelMode == Parameters.ChannelPanelPrintMode.FillAndFrame)
 					{
@@ -1223,7 +1223,7 @@ namespace Ralvidor.GARLARAView
 				{
 					int YBegin = CommonProc.FloorDown((AvailableHeight - (SizeB + SizeA)) / 2.0f + SizeA + seq.ButtonRect.Top);
 
-					if (this.BoundPlot.Renderer.PlatformType == RenderingPlatforms.Printer)
+					if (this.BoundPlot.Renderer.PlatformType == RendererType.Print)
 					{
 						if (this.BoundPlot.PrintPar.ChannelPanelMode == Parameters.ChannelPanelPrintMode.FillAndFrame)
 						{
@@ -1638,7 +1638,7 @@ namespace Ralvidor.GARLARAView
 			Color FillColor = Color.White;
 			Color FrameColor = Color.Black;
 			
-			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				FillColor = Color.FromArgb(this.OverlayAlpha, Color.White);
 				FrameColor = Color.FromArgb(this.OverlayAlpha, Color.Black);
@@ -1798,7 +1798,7 @@ namespace Ralvidor.GARLARAView
 			ResultFillColor = Color.FromArgb((int)GraphicUtility.GetDissolveColor((uint)SourceColor.ToArgb(), 0xFFFFFFFF, FillFade, false));
 			ResultFrameColor = Color.FromArgb((int)GraphicUtility.GetDissolveColor((uint)SourceColor.ToArgb(), 0xFF000000, FrameFade, false));
 
-			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				ResultFillColor = Color.FromArgb(this.OverlayAlpha, ResultFillColor);
 				ResultFrameColor = Color.FromArgb(this.OverlayAlpha, ResultFrameColor);
@@ -1810,7 +1810,7 @@ namespace Ralvidor.GARLARAView
 			ResultFillColor = Color.FromArgb((int)GraphicUtility.GetDissolveColor(SourceCol, 0xFFFFFFFF, FillFade, false));
 			ResultFrameColor = Color.FromArgb((int)GraphicUtility.GetDissolveColor(SourceCol, 0xFF000000, FrameFade, false));
 
-			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.LayoutPar.OverlayModeEnabled && this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 				ResultFillColor = Color.FromArgb(this.OverlayAlpha, ResultFillColor);
 				ResultFrameColor = Color.FromArgb(this.OverlayAlpha, ResultFrameColor);
@@ -1954,7 +1954,7 @@ namespace Ralvidor.GARLARAView
 								Rectangle ColorRect = new Rectangle(elem.Rect.Left + 1, CommonProc.FloorDown(RectMiddle - DiameterAdj / 2), DiameterAdj, DiameterAdj);
 								ActiveGraphics.FillRectangle(ColorBrush, ColorRect);
 
-								if (BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+								if (BoundPlot.Renderer.PlatformType != RendererType.Print)
 								{
 									ActiveGraphics.DrawImage(GlyphCon.ChannelColorTextureBmp, ColorRect.Left, ColorRect.Top, DiameterAdj, DiameterAdj);
 								}
@@ -1988,7 +1988,7 @@ namespace Ralvidor.GARLARAView
 
 					float RectMiddle = (seq.ButtonRect.Bottom + seq.ButtonRect.Top) / 2.0f;
 
-					if (this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+					if (this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 					{
 						int GlyphSize = CommonProc.FloorDown(17 * this.BoundPlot.Renderer.ScaleFactor);
 						// On screen, the group is shown as a stored glyph image. Print mode draws
@@ -2168,7 +2168,7 @@ namespace Ralvidor.GARLARAView
 			Color BlackRare = Color.FromArgb(100, Color.Black);
 			Color WhiteRare = Color.FromArgb(100, Color.White);
 
-			if (this.BoundPlot.Renderer.PlatformType == RenderingPlatforms.Printer)
+			if (this.BoundPlot.Renderer.PlatformType == RendererType.Print)
 			{
 				BlackSemi = Color.Black;
 				WhiteSemi = Color.Black;
@@ -2253,7 +2253,7 @@ namespace Ralvidor.GARLARAView
 		{
 			StampFontDescription StampTest = this.BoundPlot.Renderer.Stamp[0];
 
-			if (this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+			if (this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 			{
 						Image Up = this.BoundPlot.PlotPar.PolarityMinusUp ? Resources.DerPanelSignMinus_16 : Resources.DerPanelSignPluse_16;
 						Image Down = this.BoundPlot.PlotPar.PolarityMinusUp ? Resources.DerPanelSignPluse_16 : Resources.DerPanelSignMinus_16;
@@ -2406,7 +2406,7 @@ namespace Ralvidor.GARLARAView
 							// this Mode will redraw.
 							if ((Mode & DerivationsUpdateMode.Full) == DerivationsUpdateMode.Full)
 							{
-								if (this.BoundPlot.Renderer.PlatformType != RenderingPlatforms.Printer)
+								if (this.BoundPlot.Renderer.PlatformType != RendererType.Print)
 								{
 									if (!LayoutPar.OverlayModeEnabled)
 									{

@@ -7,6 +7,7 @@ using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Essentials;
+using Ralvidor.Hardware.Common;
 
 namespace Ralvidor.GARLARAView
 {
