@@ -20,5 +20,6 @@ namespace Ralvidor.CommonData
         IA2X = 15,
         g0_5 = 16,
         uV50 = 17,
+        None = 18,
     }
 }
