@@ -276,7 +276,7 @@ namespace Ralvidor.EEG9
         { 
             return GetDocumentForm(RequestType, DocumentFormReturnType.Null, AutoShowEnabled);
         }
-        public DocumentForm GetDocumentForm(DocumentFormReturnType RequestType, DocumentFormReturnType AlternativeRequestType, bool AutoShowEnabled = true)
+        public DocumentForm GetDocumentForm(DocumentFormReturnType RequestType, DocumentFormReturnType AlternativeRequestType, bool AutoShowEnabled)
         {
             return GetDocumentForm(RequestType, AlternativeRequestType, null, null, AutoShowEnabled);
         }

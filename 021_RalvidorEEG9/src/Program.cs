@@ -22,7 +22,6 @@ using Ralvidor.EEG9.Protection;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.InstanceCoordinator;
-using Ralvidor.EEG9.Docking;
 using Ralvidor.EEG9.Managers;
 
 using NLog;

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+using Elegant.Ui;
+using Button = Elegant.Ui.Button;
+
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.ObsaNor;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The visible main window, one per examination: a ribbon with the form's commands above a
+	/// dock panel that holds the document windows, one EEG window per session of the document.
+	/// DocumentFormManager creates, shows, hides and reuses these forms.
+	/// </summary>
+	internal partial class DocumentForm : System.Windows.Forms.Form
+	{
+		private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
+
+		/// <summary>The options dialog, shared by all forms while it is open.</summary>
+		internal static ApplicationOptionsDlg applicationOptionsDlg = null;
+
+		/// <summary>The form's commands by ID; the ribbon's controls are their instances.</summary>
+		public CommandManager controller = new CommandManager();
+
+		private Ribbon ribbon;
+		private DockPanel dockPanel;
+		private OpenDocumentOptions documentOptions = new OpenDocumentOptions();
+		private Rectangle savedBounds;
+		private FormWindowState savedWindowState;
+
+		public DocumentForm(bool InitialForm)
+		{
+			this.InitialForm = InitialForm;
+
+			SuspendLayout();
+			Text = Application.ProductName;
+			Size = new Size(1024, 768);
+			StartPosition = FormStartPosition.WindowsDefaultLocation;
+			KeyPreview = true;
+
+			dockPanel = new DockPanel();
+			dockPanel.Dock = DockStyle.Fill;
+			dockPanel.DocumentStyle = DocumentStyle.DockingWindow;
+			dockPanel.Theme = new DockPanelSuiteTheme.PlainTheme();
+			Controls.Add(dockPanel);
+
+			ribbon = new Ribbon();
+			ribbon.Dock = DockStyle.Top;
+			ribbon.Height = 120;
+			Controls.Add(ribbon);
+
+			CreateCommands();
+			ResumeLayout();
+
+			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
+			Shown += delegate { IsShown = true; };
+			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; };
+		}
+
+		#region State
+
+		/// <summary>The first form of the program, made before any command line is read.</summary>
+		public bool InitialForm { get; private set; }
+
+		/// <summary>Shown to the user; a hidden form is kept for reuse.</summary>
+		public bool VisibleForUser { get; set; }
+
+		/// <summary>Set while DocumentFormManager shows or hides the form.</summary>
+		public bool VisibleForUserSwitching { get; set; }
+
+		/// <summary>A random number that tells the forms apart.</summary>
+		public int VisibleForUserID { get; set; }
+
+		/// <summary>The document windows have been made for the open document.</summary>
+		public bool ContentsCreated { get; private set; }
+
+		public bool IsShown { get; private set; }
+
+		public GARLARADocument DocumentFile { get; private set; }
+
+		public ExternalApplicationManager ExternalAppManager { get; private set; }
+
+		public bool FormCompared { get; set; }
+
+		public bool FormComparedSynchronous { get; set; }
+
+		/// <summary>The layout of the examination method the form was opened for.</summary>
+		public uint LayoutID
+		{
+			get { return documentOptions.LayoutID; }
+		}
+
+		public event EventHandler<EventArgs> DocumentOpened;
+		public event EventHandler<EventArgs> DocumentClosed;
+
+		/// <summary>
+		/// An empty form takes any layout when none is asked for (UInt32.MaxValue), else only its
+		/// own.
+		/// </summary>
+		public bool AcceptsLayout(uint layoutID)
+		{
+			return (layoutID == UInt32.MaxValue) || (layoutID == LayoutID);
+		}
+
+		#endregion
+
+		#region Showing and hiding
+
+		/// <summary>Takes the options the form is shown with, before it becomes visible.</summary>
+		public void BeforeShow(OpenDocumentOptions options)
+		{
+			if (options != null)
+				documentOptions = (OpenDocumentOptions)options.Clone();
+			UpdateCaption();
+			UpdateCommands();
+		}
+
+		/// <summary>
+		/// Before the form is hidden; SaveEnabled marks the last visible form. The form keeps
+		/// nothing of its own yet: the config is saved by the exit sequence.
+		/// </summary>
+		public void BeforeHide(bool SaveEnabled)
+		{
+		}
+
+		/// <summary>No external application vetoes the close of a form.</summary>
+		public bool ExternalAppManagerApproveClose()
+		{
+			return true;
+		}
+
+		public void Arranger_SaveFormState()
+		{
+			savedWindowState = WindowState;
+			savedBounds = (WindowState == FormWindowState.Normal) ? Bounds : RestoreBounds;
+		}
+
+		public void Arranger_LoadFormState()
+		{
+			if (savedBounds.IsEmpty)
+				return;
+			WindowState = FormWindowState.Normal;
+			Bounds = savedBounds;
+			WindowState = savedWindowState;
+		}
+
+		#endregion
+
+		#region Document
+
+		/// <summary>
+		/// Opens a document file in this form, one EEG window for each session; false when the
+		/// form already holds a document or the file does not open.
+		/// </summary>
+		public bool OpenDocument(string FileName, OpenDocumentOptions options, bool AddToRecents)
+		{
+			logger.Trace("OpenDocument(" + FileName + ")");
+			if (DocumentFile != null)
+				return false;
+
+			if (options != null)
+				documentOptions = (OpenDocumentOptions)options.Clone();
+
+			GARLARADocument document = new GARLARADocument();
+			if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))
+				return false;
+
+			DocumentFile = document;
+			CreateDocumentWindows();
+
+			if (AddToRecents)
+				Program.FormManager.UpdateRecents(true);
+			return true;
+		}
+
+		/// <summary>
+		/// Makes a new document with one default session in a temporary file and opens it.
+		/// </summary>
+		public bool CreateAndOpenGARLARADocument(OpenDocumentOptions options)
+		{
+			logger.Trace("CreateAndOpenGARLARADocument()");
+			if (DocumentFile != null)
+				return false;
+
+			if (options != null)
+				documentOptions = (OpenDocumentOptions)options.Clone();
+
+			GARLARADocument document = new GARLARADocument();
+			document.CreateDocument();
+			document.AddDefaultSession();
+
+			DocumentFile = document;
+			CreateDocumentWindows();
+			return true;
+		}
+
+		/// <summary>Asks for a document file, from BrowsePath when given, and opens it.</summary>
+		public void OpenDialog(string BrowsePath)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Filter = "GARLARA (*.garlara)|*.garlara|*.*|*.*";
+				if (!string.IsNullOrEmpty(BrowsePath) && Directory.Exists(BrowsePath))
+					dialog.InitialDirectory = BrowsePath;
+				if (dialog.ShowDialog(this) != DialogResult.OK)
+					return;
+
+				if (DocumentFile == null)
+					OpenDocument(dialog.FileName, documentOptions, true);
+				else
+				{
+					DocumentForm form = Program.FormManager.GetDocumentForm(DocumentFormReturnType.Document, DocumentFormReturnType.New, dialog.FileName, documentOptions, true);
+					if ((form != null) && (form.DocumentFile == null))
+						form.OpenDocument(dialog.FileName, documentOptions, true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Closes the document and its windows. The document may refuse (the user cancels);
+		/// DocumentFile then stays set.
+		/// </summary>
+		public void CloseGARLARADocument()
+		{
+			if (DocumentFile == null)
+				return;
+
+			if (!DocumentFile.CloseDocument())
+				return;
+
+			foreach (DocumentWindow window in GetDocumentWindows())
+				window.Close();
+
+			DocumentFile = null;
+			ContentsCreated = false;
+			UpdateCaption();
+			UpdateCommands();
+			if (DocumentClosed != null)
+				DocumentClosed(this, EventArgs.Empty);
+		}
+
+		public void CloseDocument()
+		{
+			CloseGARLARADocument();
+		}
+
+		private void CreateDocumentWindows()
+		{
+			Session session;
+			for (int i = 0; (session = DocumentFile.GetSession(i)) != null; i++)
+			{
+				EEGWindow window = new EEGWindow(this, session.ID);
+				window.CreateContents();
+				window.Show(dockPanel, DockState.Document);
+			}
+			ContentsCreated = true;
+			UpdateCaption();
+			UpdateCommands();
+			if (DocumentOpened != null)
+				DocumentOpened(this, EventArgs.Empty);
+		}
+
+		public List<DocumentWindow> GetDocumentWindows()
+		{
+			List<DocumentWindow> windows = new List<DocumentWindow>();
+			foreach (IDockContent content in dockPanel.Contents)
+			{
+				DocumentWindow window = content as DocumentWindow;
+				if (window != null)
+					windows.Add(window);
+			}
+			return windows;
+		}
+
+		/// <summary>The active document window, or with AnyIfNone the first one.</summary>
+		public DocumentWindow GetActiveDocumentWindow(bool AnyIfNone)
+		{
+			DocumentWindow window = dockPanel.ActiveDocument as DocumentWindow;
+			if ((window == null) && AnyIfNone)
+			{
+				List<DocumentWindow> windows = GetDocumentWindows();
+				if (windows.Count > 0)
+					window = windows[0];
+			}
+			return window;
+		}
+
+		/// <summary>The EEG window showing that session itself (not its review or components).</summary>
+		public EEGWindow GetOriginalEegWindow(Session session)
+		{
+			foreach (DocumentWindow window in GetDocumentWindows())
+			{
+				EEGWindow eegWindow = window as EEGWindow;
+				if ((eegWindow != null) && !eegWindow.IsReviewWindow && !eegWindow.IsComponentsWindow && (eegWindow.GetBoundSession() == session))
+					return eegWindow;
+			}
+			return null;
+		}
+
+		private void UpdateCaption()
+		{
+			Text = (DocumentFile == null) ? Application.ProductName : Application.ProductName + " - " + Path.GetFileName(DocumentFile.DocumentFileName);
+		}
+
+		#endregion
+
+		#region Ribbon and commands
+
+		private RibbonGroup groupDocument;
+
+		private void CreateCommands()
+		{
+			RibbonTabPage pageMain = new RibbonTabPage();
+			pageMain.Text = Strings.Ribbon_TabPageMain_Text;
+			ribbon.TabPages.Add(pageMain);
+
+			groupDocument = new RibbonGroup();
+			groupDocument.Text = Strings.Ribbon_GroupDocForms_Text;
+			pageMain.Controls.Add(groupDocument);
+
+			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateAndOpenGARLARADocument(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
+			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
+			AddCommand("CLOSEDOC", Strings.Menu_Main_ButtonCloseDocument_Text, delegate { CloseDocument(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
+			AddCommand("EXIT", Strings.Menu_Main_ExitButton_Text, delegate { Close(); }, null);
+		}
+
+		private void AddCommand(string ID, string Text, Command.ExecuteHandler Execute, Command.UpdateHandler Update)
+		{
+			Command command = new Command(ID, Execute, Update);
+			controller.Add(command);
+
+			Button button = new Button();
+			button.Text = Text;
+			groupDocument.Controls.Add(button);
+			command.CommandInstances.Add(button);
+		}
+
+		/// <summary>Sets every command's state anew from the form's state.</summary>
+		public void UpdateCommands()
+		{
+			controller.ProcessUpdates();
+		}
+
+		/// <summary>The commands that depend on the other forms (comparing side by side).</summary>
+		public void UpdateMultiFormRelatedCommands()
+		{
+			UpdateCommands();
+		}
+
+		/// <summary>True when the group listing the open forms has to be drawn anew.</summary>
+		public bool UpdateDocFormManagerRibbonGroup()
+		{
+			return false;
+		}
+
+		public void RefreshRibbon()
+		{
+			ribbon.Invalidate(true);
+		}
+
+		/// <summary>The form lists no recent documents yet, so there is nothing to redraw.</summary>
+		public void UpdateRecents()
+		{
+		}
+
+		#endregion
+	}
+}
