@@ -1127,6 +1127,7 @@ namespace MediaLibrary
             logger.Trace("SetupOnvifInternals() BEGIN");
             var binding = CreateCustomBinding();
             var devcli = new deviceio.DeviceClient(binding, new EndpointAddress(MainUri));
+            devcli.ClientCredentials.UserName.UserName = credential.UserName;
 
             var stm = devcli.GetSystemDateAndTime();
             var deviceTime = ParseSystemDateAndTime(stm);

@@ -30,6 +30,9 @@ namespace MediaLibrary
             {
                 if ((credential.UserName != null) && (credential.Password != null))
                 {
+                    // Mono's HTTP transport takes the user name for Digest from here.
+                    client.ClientCredentials.UserName.UserName = credential.UserName;
+                    client.ClientCredentials.UserName.Password = credential.Password;
                     var existingBehavior = client.Endpoint.Behaviors.OfType<PasswordDigestBehavior>().FirstOrDefault();
                     if (existingBehavior == null)
                     {

@@ -171,7 +171,7 @@ namespace MediaLibrary
             if (!string.IsNullOrEmpty(Authorization))
                 strRequest += string.Format("Authorization: {0}\r\n", this.Authorization);
 
-            strRequest += Environment.NewLine;
+            strRequest += "\r\n";
             return strRequest;
         }
     }

@@ -465,9 +465,9 @@ namespace MediaLibrary
 
         private void ParseSdpText()
         {
-            // Lines must end with Environment.NewLine ("\r\n" on Windows). With other line endings
+            // Lines must end with "\r\n", as RFC 4566 writes them. With other line endings
             // the whole text is read as one field.
-            var mySdpDescFields = OriginalSdpText.Split(new string[] { System.Environment.NewLine },StringSplitOptions.None);
+            var mySdpDescFields = OriginalSdpText.Split(new string[] { "\r\n" },StringSplitOptions.None);
             if (mySdpDescFields == null || mySdpDescFields.Length == 0)
             {
                 throw new InvalidOperationException("SdpString");

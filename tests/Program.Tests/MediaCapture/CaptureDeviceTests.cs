@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using MediaLibrary;
+using MediaLibraryContracts;
+using Xunit;
+
+namespace Program.Tests.MediaCapture
+{
+  // The capture jobs EEGStudio's MediaCaptureController runs on an ONVIF camera through MediaLibrary.dll.
+  public class CaptureDeviceTests : IClassFixture<CameraFixture>
+  {
+    readonly CameraFixture fixture;
+    readonly IMediaFactory factory = new MediaFactory();
+    readonly BlockingCollection<object[]> events = new BlockingCollection<object[]>();
+
+    public CaptureDeviceTests(CameraFixture fixture)
+    {
+      this.fixture = fixture;
+      fixture.Camera.ClockOffset = TimeSpan.Zero;
+      Assert.True(factory.Init());
+    }
+
+    ICaptureDevice Connect()
+    {
+      var info = new OnvifDiscoveryInfo("camera", fixture.Camera.DeviceUri, "urn:uuid:1", "1");
+      var device = factory.Create<ICaptureDevice>(new object[] { info });
+      device.StatusChanged += (d, args) => events.Add(args);
+      Assert.True(device.Connect(new NetworkCredential(CameraFixture.User, CameraFixture.Password)));
+      return device;
+    }
+
+    object[] WaitFor(MediaEventCode code)
+    {
+      object[] args;
+      while (events.TryTake(out args, 10000))
+        if ((MediaEventCode)args[0] == code)
+          return args;
+      throw new TimeoutException(code.ToString());
+    }
+
+    [Fact]
+    public void PlaysAndRecordsTheStreamIntoSegmentedFiles()
+    {
+      var device = Connect();
+      var profiles = device.GetMediaProfiles();
+      Assert.Equal("profile_1", ((MediaProfile)profiles.Single()).Token);
+      Assert.True(device.Setup(profiles[0]));
+      ((dynamic)device).SegmentDuration = TimeSpan.FromSeconds(1);
+
+      int frames = 0;
+      foreach (var source in device.MediaSources)
+        source.FrameReceived += (s, e) => Interlocked.Increment(ref frames);
+      Assert.True(device.Play());
+      WaitFor(MediaEventCode.DevicePlaying);
+
+      string file = Path.Combine(fixture.Folder, "record.mkv");
+      Assert.True(device.Record(file, 0));
+      WaitFor(MediaEventCode.RecordStarted);
+      Thread.Sleep(3000);
+      Assert.True(device.Record(null, 0));
+      WaitFor(MediaEventCode.RecordStoped);
+      Assert.True(device.Stop());
+      Assert.True(frames > 25, frames + " frames");
+
+      var segments = Directory.GetFiles(fixture.Folder, "record*");
+      Assert.True(segments.Length >= 2, string.Join(", ", segments));
+      var segment = new MediaSegment();
+      segment.Open(segments.OrderBy(f => f).First());
+      Assert.InRange(segment.GetDuration().TotalSeconds, 0.5, 2.0);
+      device.Disconnect();
+    }
+  }
+}
