@@ -74,5 +74,24 @@ namespace Program.Tests.MediaCapture
       Assert.InRange(segment.GetDuration().TotalSeconds, 0.5, 2.0);
       device.Disconnect();
     }
+
+    [Fact]
+    public void MovesAndStopsPtzAndSetsTheCameraClock()
+    {
+      var device = Connect();
+      // PTZ moves the profile chosen at Setup.
+      Assert.True(device.Setup(device.GetMediaProfiles()[0]));
+      device.ExecuteCommand("ContinuousMove", new object[] { 0.5f, 0.5f, 0f, "PT5S" });
+      Assert.Equal(0.5f, fixture.Camera.PanVelocity);
+      device.ExecuteCommand("StopMove", new object[] { true, true });
+      Assert.Equal(0f, fixture.Camera.PanVelocity);
+
+      var time = new DateTime(2030, 5, 6, 7, 8, 9);
+      device.ExecuteCommand("SetDateTime", new object[] { time });
+      Assert.InRange((fixture.Camera.Clock - time).TotalSeconds, 0, 5);
+      var read = (DateTime?)device.ExecuteCommand("GetSystemDateAndTime");
+      Assert.InRange((read.Value - time).TotalSeconds, 0, 5);
+      device.Disconnect();
+    }
   }
 }
