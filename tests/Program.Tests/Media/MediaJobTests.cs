@@ -66,6 +66,29 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void FileSourcePlaysBitmapsInTimeOrder()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "source.mkv");
+      var source = new FileSource(file);
+      source.Open();
+      Assert.Equal(1.0, source.GetDuration().TotalSeconds, 1);
+      var times = new List<long>();
+      var done = new ManualResetEvent(false);
+      source.FrameReceived += (s, e) =>
+      {
+        var frame = (__VideoFrame)e.Frame;
+        Assert.Equal(160, frame.Bitmap.Width);
+        times.Add(frame.Timestamp);
+        if (times.Count == 5)
+          done.Set();
+      };
+      source.Start();
+      Assert.True(done.WaitOne(5000), "frames: " + times.Count);
+      source.Close();
+      Assert.Equal(new long[] { 0, 100, 200, 300, 400 }, times.GetRange(0, 5));
+    }
+
+    [Fact]
     public void SeeksToAPositionWhilePaused()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "seek.mkv", 2);
