@@ -11,6 +11,9 @@ public partial class FFmpegVideoPlayerEx
   public void Close()
   {
     Debug.WriteLine("FFmpegVideoDecoder::Close()");
+    // The demux and decode threads end before the contexts they use are freed.
+    StopPlayerLoop();
+    WaitForThreads();
 
     unsafe
     {

@@ -60,7 +60,7 @@ namespace MediaLibrary
             int result = 0;
             VideoPicture vp = null;
 
-            result = VideoPlayer.GetVideoPicture(out vp);
+            result = VideoPlayer.GetVideoPicture(ref vp);
             if (result >= 0 && vp!= null)
             {
                 delay = vp.delay;

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace FFmpegWrapper
 {
-    [StructLayout(LayoutKind.Explicit)]
+    [StructLayout(LayoutKind.Explicit, Size = 104)]
     public unsafe struct AVPacket
     {
         [FieldOffset(8)] public long pts;

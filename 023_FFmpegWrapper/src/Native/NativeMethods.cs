@@ -56,6 +56,24 @@ namespace FFmpegWrapper
         [DllImport("swresample", CallingConvention = CallingConvention.Cdecl)]
         public static extern void swr_free(SwrContext** s);
 
+        [DllImport("swresample", CallingConvention = CallingConvention.Cdecl)]
+        public static extern SwrContext* swr_alloc_set_opts(SwrContext* s, long outChLayout, int outSampleFmt, int outSampleRate, long inChLayout, int inSampleFmt, int inSampleRate, int logOffset, void* logCtx);
+
+        [DllImport("swresample", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int swr_init(SwrContext* s);
+
+        [DllImport("swresample", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int swr_convert(SwrContext* s, byte** output, int outCount, byte** input, int inCount);
+
+        [DllImport(AvUtil, CallingConvention = CallingConvention.Cdecl)]
+        public static extern long av_get_default_channel_layout(int nbChannels);
+
+        [DllImport(AvCodec, CallingConvention = CallingConvention.Cdecl)]
+        public static extern void av_packet_move_ref(AVPacket* dst, AVPacket* src);
+
+        [DllImport(AvFormat, CallingConvention = CallingConvention.Cdecl)]
+        public static extern int avio_close(void* s);
+
         [DllImport(AvUtil, CallingConvention = CallingConvention.Cdecl)]
         public static extern AVFrame* av_frame_alloc();
 

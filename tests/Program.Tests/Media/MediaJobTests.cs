@@ -89,6 +89,30 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void MediaPlayerHandsOutPicturesWhenPulled()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "pull.mkv");
+      var player = new MediaPlayer();
+      player.Open(file);
+      Assert.Equal(160, player.VideoInfo.Width);
+      player.Start();
+      MediaLibrary.IVideoStream stream = player;
+      Bitmap bmp = null;
+      int delay = -1;
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      while (bmp == null && watch.ElapsedMilliseconds < 5000)
+      {
+        Thread.Sleep(50);
+        Assert.Equal(0, stream.GetVideoSample(ref bmp, ref delay));
+        if (bmp != null && bmp.GetPixel(30, 30).B < 150)
+          bmp = null;
+      }
+      Assert.NotNull(bmp);
+      Assert.True(delay >= 10, "delay " + delay);
+      player.Close();
+    }
+
+    [Fact]
     public void SeeksToAPositionWhilePaused()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "seek.mkv", 2);
