@@ -83,6 +83,8 @@ public unsafe partial class FFmpegVideoPlayerEx : IAudioStream
       audio_buf = (byte*)NativeMethods.av_malloc(AudioBufferSize);
       audio_frame = NativeMethods.av_frame_alloc();
     }
+    if (video_stream_index >= 0)
+      show_first_picture();
   }
 
   private int OpenStream(int type, out AVCodecContext* ctx, out AVStream* stream)
@@ -270,15 +272,7 @@ public unsafe partial class FFmpegVideoPlayerEx : IAudioStream
             while (pictq_size >= VIDEO_PICTURE_QUEUE_SIZE && Runing && !Monitor.Wait(pictq_mutex, 100))
             {
             }
-            NativeMethods.sws_scale(rgb_convert_context, frame->data, frame->linesize, 0, frame->height, rgb_frame->data, rgb_frame->linesize);
-            pictq.bmp = (IntPtr)rgb_buffer;
-            pictq.linesize = rgb_frame->linesize[0];
-            pictq.width = frame->width;
-            pictq.height = frame->height;
-            pictq.pts = pts;
-            pictq.allocated = 1;
-            pictq_size = 1;
-            position = (long)(pts * 1000000);
+            queue_picture(pts);
           }
           sessionCounter.ReceivedFrameCount++;
           OnFrameDecoded((IntPtr)rgb_buffer, rgb_frame->linesize[0] * frame->height, frame->width, frame->height, sessionCounter.ReceivedFrameCount, (long)(pts * 1000), frame->key_frame);
@@ -296,6 +290,53 @@ public unsafe partial class FFmpegVideoPlayerEx : IAudioStream
     {
       NativeMethods.av_packet_free(&pkt);
       Interlocked.Decrement(ref running_threads);
+    }
+  }
+
+  // Converts the decoded frame into the picture slot.
+  private void queue_picture(double pts)
+  {
+    NativeMethods.sws_scale(rgb_convert_context, frame->data, frame->linesize, 0, frame->height, rgb_frame->data, rgb_frame->linesize);
+    pictq.bmp = (IntPtr)rgb_buffer;
+    pictq.linesize = rgb_frame->linesize[0];
+    pictq.width = frame->width;
+    pictq.height = frame->height;
+    pictq.pts = pts;
+    pictq.allocated = 1;
+    pictq_size = 1;
+    position = (long)(pts * 1000000);
+  }
+
+  // Decodes up to the first picture, so the slot holds one from Open on; audio read on the way
+  // is queued.
+  private void show_first_picture()
+  {
+    AVPacket* pkt = NativeMethods.av_packet_alloc();
+    try
+    {
+      while (NativeMethods.av_read_frame(format_context, pkt) >= 0)
+      {
+        if (pkt->stream_index == audio_stream_index)
+        {
+          packet_queue_put(ref audioq, pkt, true);
+          continue;
+        }
+        bool video = pkt->stream_index == video_stream_index && NativeMethods.avcodec_send_packet(video_codec_context, pkt) >= 0;
+        NativeMethods.av_packet_unref(pkt);
+        if (video && NativeMethods.avcodec_receive_frame(video_codec_context, frame) >= 0)
+        {
+          long ts = frame->best_effort_timestamp;
+          video_clock = ts == NativeMethods.AV_NOPTS_VALUE ? 0 : ts * NativeMethods.av_q2d(video_stream->time_base);
+          lock (pictq_mutex)
+            queue_picture(video_clock);
+          NativeMethods.av_frame_unref(frame);
+          return;
+        }
+      }
+    }
+    finally
+    {
+      NativeMethods.av_packet_free(&pkt);
     }
   }
 

@@ -100,15 +100,16 @@ namespace Program.Tests.Media
       Bitmap bmp = null;
       int delay = -1;
       var watch = System.Diagnostics.Stopwatch.StartNew();
-      while (bmp == null && watch.ElapsedMilliseconds < 5000)
+      var seen = new List<int>();
+      while (seen.Count < 5 && watch.ElapsedMilliseconds < 5000)
       {
-        Thread.Sleep(50);
         Assert.Equal(0, stream.GetVideoSample(ref bmp, ref delay));
-        if (bmp != null && bmp.GetPixel(30, 30).B < 150)
-          bmp = null;
+        Assert.Equal(120, bmp.Height);
+        seen.Add(delay);
+        Thread.Sleep(delay);
       }
-      Assert.NotNull(bmp);
-      Assert.True(delay >= 10, "delay " + delay);
+      // Once running, pictures are paced at the file's 10 frames a second.
+      Assert.InRange(seen[4], 80, 120);
       player.Close();
     }
 
