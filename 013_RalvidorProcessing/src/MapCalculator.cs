@@ -38,13 +38,13 @@ namespace Ralvidor.Processing
 		/// <returns></returns>
 		public override bool AssignParameters(List<Coordinate> CoordList, double ShrinkFactor, int Resolution, int Precision)
 		{
-			errorCode = MapErrorCode.OK;
+			errorCode = Essentials.MapErrorCode.OK;
 
 			ActiveResolution = Resolution;
 
 			if (ActiveResolution > ResolutionMax)
 			{
-				errorCode = MapErrorCode.InvalidParameters;
+				errorCode = Essentials.MapErrorCode.InvalidParameters;
 				return false;
 			}
 
@@ -52,7 +52,7 @@ namespace Ralvidor.Processing
 			// Only precisions 0 to 3 are accepted.
 			if ((ActivePrecision < 0) || (ActivePrecision > 3))
 			{
-				errorCode = MapErrorCode.InvalidParameters;
+				errorCode = Essentials.MapErrorCode.InvalidParameters;
 				return false;
 			}
 			return base.AssignParameters(CoordList, ShrinkFactor, Resolution, Precision);
@@ -63,7 +63,7 @@ namespace Ralvidor.Processing
 		/// </summary>
 		public override void Recalculate()
 		{
-			errorCode = MapErrorCode.Unfinished;
+			errorCode = Essentials.MapErrorCode.Unfinished;
 			// The map is square: Resolution × Resolution cells.
 			lpPotentMap = new double[ActiveResolution * ActiveResolution];
 
@@ -78,11 +78,11 @@ namespace Ralvidor.Processing
 					coord[k].theta = ActiveCoordList_[k].Theta;
 				}
 				map.InitParameters(ActivePrecision, ActiveResolution, ActiveElectrodeShrinkFactor, num_args, ref coord);
-				errorCode = MapErrorCode.OK;
+				errorCode = Essentials.MapErrorCode.OK;
 			}
 			catch
 			{
-				errorCode = MapErrorCode.PolynomError;
+				errorCode = Essentials.MapErrorCode.PolynomError;
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace Ralvidor.Processing
 			bool ret = false;
 			if (fTargetData == null) return false;
 			if (fElectrodeValue == null) return false;
-			if (ErrorCode == MapErrorCode.OK)
+			if (ErrorCode == Essentials.MapErrorCode.OK)
 			{
 				map.PotentialMap(fTargetData, fElectrodeValue);
 				ret = true;

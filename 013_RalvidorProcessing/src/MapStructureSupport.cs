@@ -13,8 +13,8 @@ namespace Ralvidor.Processing
         }
 
 
-        protected MapErrorCode errorCode;
-        public MapErrorCode ErrorCode
+        protected Essentials.MapErrorCode errorCode;
+        public Essentials.MapErrorCode ErrorCode
         {
             get { return errorCode; }
             private set { errorCode = value; }
