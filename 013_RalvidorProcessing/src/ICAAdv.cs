@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Base = Ralvidor.Essentials.DataBase;
 using Ralvidor.Parameters;
 
 namespace Ralvidor.Processing

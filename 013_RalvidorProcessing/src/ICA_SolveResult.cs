@@ -1,14 +1,12 @@
 namespace Ralvidor.Processing
 {
-    /// <summary>
-    /// Outcome of an ICA solve; only OK means a result.
-    /// </summary>
-    enum ICA_SolveResult
+    /// <summary>How an ICA solution ended.</summary>
+    public enum ICA_SolveResult
     {
         OK,
         Cancelled,
-        NoData,
         InvalidData,
-        NoConverge
+        NoData,
+        NoConverge,
     }
 }

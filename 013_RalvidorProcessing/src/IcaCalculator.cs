@@ -503,21 +503,4 @@ namespace Ralvidor.Processing
             ica.Cancelled = true;
         }
     }
-
-    public struct ICAMethodDescription
-    {
-        public ICAMethod Method;
-        public int Iterations;
-
-        public ICAMethodDescription(ICAMethod Method, int Iterations)
-        {
-            this.Method = Method;
-            this.Iterations = Iterations;
-        }
-
-        public override string ToString()
-        {
-            return Method.ToString() + " " + Iterations.ToString();
-        }
-    }
 }

@@ -189,6 +189,9 @@ namespace Ralvidor.Parameters
         FastICATanhSymm = 0x301,
         JADE = 0x1000,
         InfoMax = 0x100000,
+        METHOD_CUBE = FastICACube,
+        METHOD_GAUSS = FastICAGauss,
+        METHOD_TANH = FastICATanh,
     }
 
     public enum ImpedanceCorrectionMode
