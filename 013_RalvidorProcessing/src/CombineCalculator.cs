@@ -4,6 +4,7 @@ namespace Ralvidor.Processing
 	using Essentials;
 	using ObsaNor;
 	using Ipp;
+	using ipp = Ralvidor.Ipp;
 	using Parameters;
 	using System;
 	using System.Collections.Generic;

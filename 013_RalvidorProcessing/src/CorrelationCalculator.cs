@@ -6,7 +6,7 @@ using Ralvidor.CommonData;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
-using Ralvidor.Ipp;
+using ipp = Ralvidor.Ipp;
 
 namespace Ralvidor.Processing
 {

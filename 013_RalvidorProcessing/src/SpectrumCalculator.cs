@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
-using ipp;
+using Ralvidor.Ipp;
 using Ralvidor.Parameters;
 
 namespace Ralvidor.Processing

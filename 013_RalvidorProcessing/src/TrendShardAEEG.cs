@@ -171,7 +171,7 @@ namespace Ralvidor.Processing
 					this.PortionLength=1;
 				}
 
-				ParksMcClellanEnabled=(TrendParams.FIRMode==TrendArrayCalcParameters.FirProfileSelectionMode.ServiceItem);
+				ParksMcClellanEnabled=(TrendParams.FIRMode==FirProfileSelectionMode.ServiceItem);
 
 			}
 
