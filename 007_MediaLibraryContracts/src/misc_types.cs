@@ -50,7 +50,7 @@ namespace MediaLibraryContracts
     RGBA,
     YUV422P,
     YUVA420P,
-    ARGB32
+    ARGB32 = BGRA
   }
 
   public enum SampleFmt

@@ -66,6 +66,35 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void VideoSinkShowsThePlayedFramesInAWindow()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "show.mkv");
+      var form = new System.Windows.Forms.Form { ClientSize = new Size(160, 120), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(0, 0) };
+      form.Show();
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      var sink = factory.Create<IVideoSink>();
+      sink.Setup(segment.VideoSource, form.Handle, RenderMode.GDIPlus);
+      sink.Start();
+      segment.Start();
+      for (int i = 0; i < 60; i++)
+      {
+        System.Windows.Forms.Application.DoEvents();
+        Thread.Sleep(10);
+      }
+      var shot = new Bitmap(1, 1);
+      using (var g = Graphics.FromImage(shot))
+        g.CopyFromScreen(form.PointToScreen(new Point(30, 30)), Point.Empty, new Size(1, 1));
+      segment.Stop();
+      sink.Close();
+      segment.Close();
+      form.Close();
+      // The test pattern is cyan at (30, 30).
+      Color c = shot.GetPixel(0, 0);
+      Assert.True(c.R < 100 && c.G > 150 && c.B > 150, c.ToString());
+    }
+
+    [Fact]
     public void FileSourcePlaysBitmapsInTimeOrder()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "source.mkv");
