@@ -182,7 +182,7 @@ namespace Ralvidor.ObsaNor
                 // The URI is built from the bare file name, so directory components of
                 // BaseFileName are ignored.
                 Uri partUriDictionary = PackUriHelper.CreatePartUri(
-                    new Uri(@".\" + FileName, UriKind.Relative));
+                    new Uri(FileName, UriKind.Relative));
 
                 if (package.PartExists(partUriDictionary))
                 {

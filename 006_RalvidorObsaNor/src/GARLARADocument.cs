@@ -1154,7 +1154,7 @@ namespace Ralvidor.ObsaNor
                 {
                     // The relative path ".\" plus the file name is normalised by CreatePartUri
                     // into a part URI at the package root.
-                    Uri HeadertUri = PackUriHelper.CreatePartUri(new Uri(@".\" + filename, UriKind.Relative));
+                    Uri HeadertUri = PackUriHelper.CreatePartUri(new Uri(filename, UriKind.Relative));
 
                     if (!package.PartExists(HeadertUri))
                         return null;
@@ -1355,7 +1355,7 @@ namespace Ralvidor.ObsaNor
                             CommonProc.CopyFile(package, filename, package, filename_bak);
                         }
 
-                        Uri HeadertUri = PackUriHelper.CreatePartUri(new Uri(@".\" + filename, UriKind.Relative));
+                        Uri HeadertUri = PackUriHelper.CreatePartUri(new Uri(filename, UriKind.Relative));
                         // The part is deleted and recreated rather than truncated, which is how
                         // the header contents are replaced.
                         if (package.PartExists(HeadertUri))

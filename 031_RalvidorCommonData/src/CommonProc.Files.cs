@@ -178,16 +178,24 @@ namespace Ralvidor.CommonData
             }
         }
 
-        /// <summary>Parses a date in the format, or in any invariant form; MinValue when it cannot.</summary>
+        /// <summary>
+        /// Parses a date in the format, invariantly; a '?' in the format stands for any one
+        /// separator ("dd?MM?yyyy" reads 01.02.1980 and 01/02/1980 alike). MinValue when the text
+        /// does not fit.
+        /// </summary>
         public static DateTime ParseDateTimeInvariant(string value, string Format)
         {
+            if (string.IsNullOrEmpty(value) || string.IsNullOrEmpty(Format)) return DateTime.MinValue;
+            var format = new StringBuilder();
+            for (int i = 0; i < Format.Length; i++)
+            {
+                if (Format[i] != '?') format.Append(Format[i]);
+                else if (i < value.Length && !char.IsLetterOrDigit(value[i])) format.Append('\\').Append(value[i]);
+                else return DateTime.MinValue;
+            }
             DateTime result;
-            if (!string.IsNullOrEmpty(Format) &&
-                DateTime.TryParseExact(value, Format, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-                return result;
-            if (DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
-                return result;
-            return DateTime.MinValue;
+            return DateTime.TryParseExact(value, format.ToString(), CultureInfo.InvariantCulture, DateTimeStyles.None, out result)
+                ? result : DateTime.MinValue;
         }
 
         /// <summary>The date of one value with the time of day of the other, seconds kept only if asked.</summary>

@@ -3,7 +3,7 @@ namespace Ralvidor.CommonData
     /// <summary>
     /// Plot speed: a time stretch factor, or (Sweep bit) a sweep of the given seconds a screen.
     /// </summary>
-    public enum SpeedCode : uint
+    public enum SpeedCode
     {
         None = 0,
         x0_125 = 1,
