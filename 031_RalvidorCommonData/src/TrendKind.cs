@@ -9,6 +9,10 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class TrendKind : ICloneable
     {
+        public static readonly TrendKind None = new TrendKind(TrendBaseDataType.None, 0);
+        public static readonly TrendKind Biofeedback = new TrendKind(TrendBaseDataType.BIOFEEDBACK, 0);
+        public static readonly TrendKind BiofeedbackTotal = new TrendKind(TrendBaseDataType.BIOFEEDBACKTOTAL, 0);
+
         [XmlAttribute]
         public TrendBaseDataType BaseType;
 

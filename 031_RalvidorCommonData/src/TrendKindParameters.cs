@@ -10,6 +10,10 @@ namespace Ralvidor.CommonData
     {
         public TrendKind Kind = new TrendKind();
 
+        public RequiredChannelMode ChannelMode;
+
+        public bool PartialRepeaterEnabled;
+
         /// <summary>Colours the user gave this kind; null where the kind's default applies.</summary>
         public ColorStorage _DefaultBackColor;
 

@@ -18,6 +18,13 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public UID UserSecondaryUID;
 
+        public TrendKindParameters KindPars = new TrendKindParameters();
+        public TrendChannelConfigurationMode ChannelConfigMode;
+        public string MatrixCompactFileName;
+        public UID ActivePrimaryUID;
+        public UID ActiveSecondaryUID;
+        public BandSet ActiveBands;
+
         public TrendSlotLayout()
         {
         }
@@ -31,6 +38,7 @@ namespace Ralvidor.CommonData
         {
             TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();
             if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
+            if (KindPars != null) result.KindPars = (TrendKindParameters)KindPars.Clone();
             return result;
         }
     }
