@@ -77,20 +77,22 @@ namespace Program.Tests.Media
       sink.Setup(segment.VideoSource, form.Handle, RenderMode.GDIPlus);
       sink.Start();
       segment.Start();
-      for (int i = 0; i < 60; i++)
+      // Under load the first frames may come late: look again until the picture is there (5 s at most).
+      var shot = new Bitmap(1, 1);
+      Color c = Color.Empty;
+      for (int i = 0; i < 500 && !(c.R < 100 && c.G > 150 && c.B > 150); i++)
       {
         System.Windows.Forms.Application.DoEvents();
         Thread.Sleep(10);
+        using (var g = Graphics.FromImage(shot))
+          g.CopyFromScreen(form.PointToScreen(new Point(30, 30)), Point.Empty, new Size(1, 1));
+        c = shot.GetPixel(0, 0);
       }
-      var shot = new Bitmap(1, 1);
-      using (var g = Graphics.FromImage(shot))
-        g.CopyFromScreen(form.PointToScreen(new Point(30, 30)), Point.Empty, new Size(1, 1));
       segment.Stop();
       sink.Close();
       segment.Close();
       form.Close();
       // The test pattern is cyan at (30, 30).
-      Color c = shot.GetPixel(0, 0);
       Assert.True(c.R < 100 && c.G > 150 && c.B > 150, c.ToString());
     }
 
