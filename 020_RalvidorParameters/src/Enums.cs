@@ -189,6 +189,9 @@ namespace Ralvidor.Parameters
         FastICATanhSymm = 0x301,
         JADE = 0x1000,
         InfoMax = 0x100000,
+        METHOD_CUBE = FastICACube,
+        METHOD_GAUSS = FastICAGauss,
+        METHOD_TANH = FastICATanh,
     }
 
     public enum ImpedanceCorrectionMode
@@ -436,6 +439,9 @@ namespace Ralvidor.Parameters
         ResizeArrows = 32,
         AccentedTopBottom = 128,
         Background = 256,
+        RightBottom = 512,
+        AroundArrows = 1024,
+        Full = 2048,
     }
 
     public enum SectionLayoutMode

@@ -46,7 +46,7 @@ namespace Ralvidor.CommonData
 
         public override string ToString()
         {
-            return BaseType + ":" + Modification;
+            return BaseType + (Modification != 0 ? "." + Modification : "");
         }
     }
 }

@@ -17,7 +17,7 @@ namespace Ralvidor.EEG9.Dialogs
 	/// <summary>
 	/// базовый класс для док-форм.
 	/// </summary>
-	internal class DockableForm : Ralvidor.WinFormsUI.Docking.DockContent, Ralvidor.CommonData.IPublishable
+	internal class DockableForm : WeifenLuo.WinFormsUI.Docking.DockContent, Ralvidor.CommonData.IPublishable
 	{
 		private const int WM_GETDLGCODE = 0x0087;
 		private const int DLGC_WANTARROWS = 0x0001;
@@ -65,9 +65,6 @@ namespace Ralvidor.EEG9.Dialogs
 			Owner = ParentDocForm;
 			this.ParentDocForm = ParentDocForm;
 			DockedVisible = false;
-			// The float rectangle is taken from the current location and size, so a panel that is
-			// floated later opens with them.
-			DockHandler.FloatRectangle = new System.Drawing.Rectangle(this.Location, this.Size);
 			DockStateChanged += new EventHandler(OnDockStateChanged);
 		}
 
