@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void ChannelOperationEventHandler(object sender, ChannelOperationEventArgs e);
+}

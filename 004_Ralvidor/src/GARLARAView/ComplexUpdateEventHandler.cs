@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void ComplexUpdateEventHandler(object sender, ComplexUpdateEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void ExternalContextEventHandler(object sender, ExternalContextEventArgs e);
+}

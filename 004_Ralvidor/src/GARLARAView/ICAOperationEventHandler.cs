@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void ICAOperationEventHandler(object sender, ICAOperationEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void InfoPanelUpdateEventHandler(object sender, InfoPanelUpdateEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void OccurrenceOperationEventHandler(object sender, OccurrenceOperationEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.CommonData
+{
+    public delegate void ParametricEventHandler(object sender, ParametricEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.CommonData
+{
+    public delegate void ViewOperationEventHandler(object sender, ViewOperationEventArgs e);
+}
