@@ -96,12 +96,12 @@ namespace Ralvidor.GARLARAView.Dashboard
 
             // The internal border thickness takes space from the length, on both ends. The
             // external border thickness takes space from the width.
-            if ((borderstyle & BorderStyles.Internal) > 0)
+            if ((borderstyle & DashSlotInternalAreaBorderStyle.Internal) > 0)
             {
                 InnerBorderThicknessWidePlus = BorderThickness * 2;
                 InnerBorderThicknessWide = BorderThickness;
             }
-            if ((borderstyle & BorderStyles.External) > 0)
+            if ((borderstyle & DashSlotInternalAreaBorderStyle.External) > 0)
             {
                 InnerBorderThicknessLongPlus = BorderThickness * 2;
                 InnerBorderThicknessLong = BorderThickness;
@@ -211,10 +211,10 @@ namespace Ralvidor.GARLARAView.Dashboard
             {
                 // Faces are hit-tested only in absolute context and only when the detection flags
                 // allow it. Anything else falls through to the base.
-                if ((LeftFeatureDetection & DashSlotFeatureDetection.FaceBegin) > 0)
+                if ((LeftFeatureDetection & DashSlotFeature.FaceBegin) > 0)
                     if (FaceBeginArea.Contains(X,Y))
                         return DashSlotFeature.FaceBegin;
-                if ((LeftFeatureDetection & DashSlotFeatureDetection.FaceEnd) > 0)
+                if ((LeftFeatureDetection & DashSlotFeature.FaceEnd) > 0)
                     if (FaceEndArea.Contains(X,Y))
                         return DashSlotFeature.FaceEnd;              
             }

@@ -66,7 +66,13 @@ namespace Ralvidor.GARLARAView.Dashboard
     Left,
     Right,
     Top,
-    Bottom
+    Bottom,
+    BottomRight,
+    BottomRightCopied,
+    BottomTail,
+    RightBot,
+    RightBotCopied,
+    RightTail
   }
 
   public enum DashSlotAutoSizeMode
@@ -94,6 +100,12 @@ namespace Ralvidor.GARLARAView.Dashboard
     HotAreaBefore            = 0x00000100,
     HotAreaAfter             = 0x00000200,
     InternalArea             = 0x00000400,
+    ButtonUp                 = 0x00000008,
+    ButtonDown               = 0x00000010,
+    MovingSlider             = 0x00000020,
+    StretchUp                = 0x00000040,
+    StretchDown              = 0x00000080,
+    IsActiveAreaMask         = 0x000000F8,
     /// <summary>
     /// The low 16 bits describe positions inside the internal area and the high 16 bits the
     /// external faces and margins, so masking one half gives the other half's features zero.
@@ -101,11 +113,15 @@ namespace Ralvidor.GARLARAView.Dashboard
     InternalAreaFeatureMask  = 0x0000FFFF,
     FaceBegin                = 0x00010000,
     FaceEnd                  = 0x00020000,
+    Face                     = FaceBegin | FaceEnd,
     MarginBegin              = 0x00100000,
     MarginEnd                = 0x00200000,
     MarginHighlight          = 0x00400000,
     MarginShadow             = 0x00800000,
     MarginFeatureMask        = 0x00F00000,
+    Margin                   = MarginBegin | MarginEnd,
+    MarginAny                = MarginFeatureMask,
+    IsTypeMask               = 0x10F307FF,
     WholeArea                = 0x10000000,
     ExternalAreaFeatureMask  = 0xFFFF0000
   }
@@ -119,7 +135,11 @@ namespace Ralvidor.GARLARAView.Dashboard
     /// <summary>
     /// SunkenBoth is SunkenLength and SunkenWideness combined.
     /// </summary>
-    SunkenBoth     = 0x30
+    SunkenBoth     = 0x30,
+    SunkenHorisontal = SunkenLength,
+    SunkenVertical   = SunkenWideness,
+    Internal         = SunkenLength,
+    External         = SunkenWideness
   }
 
   public enum DashSlotOrientation
@@ -154,7 +174,11 @@ namespace Ralvidor.GARLARAView.Dashboard
   public enum FeatureContext
   {
     LeftMouseButton,
-    RightMouseButton
+    RightMouseButton,
+    Mouse,
+    ActiveSlot,
+    VICINITY,
+    absolute
   }
 
   public enum FillerDataDrawMode
@@ -183,7 +207,7 @@ namespace Ralvidor.GARLARAView.Dashboard
   /// The low nibble selects partial or whole rendering and the high nibble selects input or browse
   /// mode; a filler declares which combinations it takes part in.
   /// </summary>
-  public enum FillerRenderScope : byte
+  public enum FillerRenderScope : uint
   {
     Partial         = 0x01,
     Whole           = 0x02,
@@ -194,14 +218,36 @@ namespace Ralvidor.GARLARAView.Dashboard
     /// <summary>
     /// All bits set, so this matches any scope test.
     /// </summary>
-    Anywhere_       = 0xFF
+    Anywhere_       = 0xFF,
+    Both            = PartialAndWhole,
+    All             = Anywhere_,
+    Background      = 0x00000100,
+    BACKGROUND      = Background,
+    BackgroundDecoration = 0x00000200,
+    LINE            = 0x00000400,
+    CURSOR          = 0x00000800,
+    MarginTop       = 0x00001000,
+    Preliminary     = 0x00002000,
+    Finishing       = 0x00004000,
+    Journal         = 0x00008000,
+    Print           = 0x00010000,
+    NonPrintable    = 0x00020000,
+    BaseReRender    = 0x00040000,
+    CompleteReRender = 0x00080000,
+    OverPaint       = 0x00100000,
+    ContoursFillingGrid = 0x00200000,
+    MagnifierBarsGrid = 0x00400000,
+    TrySourceZentricRendering = 0x00800000,
+    UseSourceZentricBitmapWidth = 0x01000000,
+    UseTrend        = 0x02000000
   }
 
   public enum FillerUpdateMode : uint
   {
     None       = 0x00,
     Occurrence = 0x01,
-    Data       = 0x02
+    Data       = 0x02,
+    Synchronous = 0x04
   }
 
   public enum FilletWatermarkAlign
@@ -234,10 +280,12 @@ namespace Ralvidor.GARLARAView.Dashboard
     None         = 0x00,
     LineEnabled  = 0x01,
     Line2Enabled = 0x02,
+    DrawLine     = 0x04,
+    DrawValue    = 0x08,
     All          = 0xFF
   }
 
-  public enum ScaleDrawAttributes : uint
+  public enum ScaleDrawAttributes : ulong
   {
     None                = 0x00000000,
     DirectionUp         = 0x00000001,
@@ -264,10 +312,49 @@ namespace Ralvidor.GARLARAView.Dashboard
     LimitToTargetHeight = 0x00200000,
     IntergersOnly       = 0x00400000,
     Colors              = 0x00800000,
+    FLAG_2              = 0x00000004,
+    FLAG_3              = 0x00000008,
+    FLAG_10             = 0x00000400,
+    FLAG_15             = 0x00008000,
+    ValuesAlignRight    = ValueAlignRight,
+    AlignCenterVertical = 0x1000000UL,
+    AlignLeft           = 0x2000000UL,
+    AlignRight          = 0x4000000UL,
+    AutoRangeH          = 0x8000000UL,
+    BODY_POS            = 0x10000000UL,
+    BODY_POS_GRIDLINES  = 0x20000000UL,
+    BackArrow           = 0x40000000UL,
+    BackgroundText      = 0x80000000UL,
+    BarHorizontal       = 0x100000000UL,
+    BoldText            = 0x200000000UL,
+    DO_NOT_DRAW         = 0x400000000UL,
+    DrawArrow           = 0x800000000UL,
+    DrawDoubleText      = 0x1000000000UL,
+    DrawFramedTexts     = 0x2000000000UL,
+    DrawLines           = 0x4000000000UL,
+    DrawValuesOutside   = 0x8000000000UL,
+    FirstPlus           = 0x10000000000UL,
+    Fixed               = 0x20000000000UL,
+    ForegroundText      = 0x40000000000UL,
+    GridLines           = 0x80000000000UL,
+    GridOffByDefault    = 0x100000000000UL,
+    IsRightSide         = 0x200000000000UL,
+    LaconizeSingle      = 0x400000000000UL,
+    MajorVerticalValues = 0x800000000000UL,
+    ManualRange         = 0x1000000000000UL,
+    MinorVerticalValues = 0x2000000000000UL,
+    Mirror              = 0x4000000000000UL,
+    PowFFT              = 0x8000000000000UL,
+    RelatedValues       = 0x10000000000000UL,
+    Resolution_OverValue = 0x20000000000000UL,
+    SharedRulerYProhibit = 0x40000000000000UL,
+    ShowAlways          = 0x80000000000000UL,
+    SingleRuler         = 0x100000000000000UL,
+    TextOnGrid          = 0x200000000000000UL,
     /// <summary>
     /// All bits set, so every attribute, including opposing pairs, counts as present.
     /// </summary>
-    Auto                = 0xFFFFFFFF
+    Auto                = 0xFFFFFFFFFFFFFFFF
   }
 
   public enum ScaleLayoutType
