@@ -1,14 +1,16 @@
 using System;
-using System.Runtime.InteropServices;
 
 namespace Ralvidor.Media
 {
     /// <summary>
-    /// The kernel32 function the renderer calls.
+    /// Memory copies between native buffers.
     /// </summary>
     internal static class NativeMethods
     {
-        [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory", SetLastError = false)]
-        public static extern void CopyMemory(IntPtr dest, IntPtr src, int count);
+        public static unsafe void CopyMemory(IntPtr dest, IntPtr src, int count)
+        {
+            if (count > 0)
+                Buffer.MemoryCopy((void*)src, (void*)dest, count, count);
+        }
     }
 }
