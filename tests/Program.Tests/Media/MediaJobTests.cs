@@ -66,6 +66,54 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void FileSourcePlaysBitmapsInTimeOrder()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "source.mkv");
+      var source = new FileSource(file);
+      source.Open();
+      Assert.Equal(1.0, source.GetDuration().TotalSeconds, 1);
+      var times = new List<long>();
+      var done = new ManualResetEvent(false);
+      source.FrameReceived += (s, e) =>
+      {
+        var frame = (__VideoFrame)e.Frame;
+        Assert.Equal(160, frame.Bitmap.Width);
+        times.Add(frame.Timestamp);
+        if (times.Count == 5)
+          done.Set();
+      };
+      source.Start();
+      Assert.True(done.WaitOne(5000), "frames: " + times.Count);
+      source.Close();
+      Assert.Equal(new long[] { 0, 100, 200, 300, 400 }, times.GetRange(0, 5));
+    }
+
+    [Fact]
+    public void MediaPlayerHandsOutPicturesWhenPulled()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "pull.mkv");
+      var player = new MediaPlayer();
+      player.Open(file);
+      Assert.Equal(160, player.VideoInfo.Width);
+      player.Start();
+      MediaLibrary.IVideoStream stream = player;
+      Bitmap bmp = null;
+      int delay = -1;
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      var seen = new List<int>();
+      while (seen.Count < 5 && watch.ElapsedMilliseconds < 5000)
+      {
+        Assert.Equal(0, stream.GetVideoSample(ref bmp, ref delay));
+        Assert.Equal(120, bmp.Height);
+        Assert.InRange(delay, 10, 1000);
+        seen.Add(delay);
+        Thread.Sleep(delay);
+      }
+      Assert.Equal(5, seen.Count);
+      player.Close();
+    }
+
+    [Fact]
     public void SeeksToAPositionWhilePaused()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "seek.mkv", 2);
