@@ -1,0 +1,37 @@
+using System.IO;
+using Program.Tests.Media;
+using Ralvidor.Media.Player;
+using Xunit;
+
+namespace Program.Tests.MediaCapture
+{
+  // The sound player biofeedback creates (MediaAudioSwitcher), up to its output device.
+  public class AudioPlayerTests
+  {
+    [Fact]
+    public void SelectsAndValidatesSoundFilesAndReportsAFailedOpen()
+    {
+      string dir = MediaFiles.NewFolder();
+      string sound = Path.Combine(dir, "tone.wav");
+      MediaFiles.Run("ffmpeg", "-v error -y -f lavfi -i sine=frequency=440:duration=1 \"" + sound + "\"");
+      string broken = Path.Combine(dir, "broken.wav");
+      File.WriteAllText(broken, "not a sound");
+
+      Assert.Equal(MediaFileErrorCode.OK, WasapiAudioPlayer.ValidateFile(sound));
+      Assert.Equal(MediaFileErrorCode.FileLoadError, WasapiAudioPlayer.ValidateFile(broken));
+      Assert.Equal(MediaFileErrorCode.FileDoesNotExist, WasapiAudioPlayer.ValidateFile(Path.Combine(dir, "none.wav")));
+
+      var player = new WasapiAudioPlayerSFX();
+      Assert.False(player.SelectFile(Path.Combine(dir, "none.wav"), -1, false, true, 1f));
+      Assert.Equal(MediaFileErrorCode.FileDoesNotExist, player.ErrorCode);
+      Assert.True(player.SelectFile(sound, -1, false, true, 1f));
+      Assert.Equal(PlayerState.Selected, player.State);
+
+      // Under Mono NAudio finds no WASAPI output device: the open fails, is reported and undone.
+      player.OpenSelected();
+      Assert.Equal(MediaFileErrorCode.FileLoadError, player.ErrorCode);
+      Assert.Equal(PlayerState.Closed, player.State);
+      Assert.False(player.Valid);
+    }
+  }
+}
