@@ -55,6 +55,13 @@ namespace Program.Tests.MediaCapture
       int frames = 0;
       foreach (var source in device.MediaSources)
         source.FrameReceived += (s, e) => Interlocked.Increment(ref frames);
+      // The picture goes to a SlimDXSink on a control, as EEGStudio shows it.
+      var video = device.MediaSources.OfType<IMediaSourceEx<VideoContext>>().Single();
+      var sinkErrors = new List<object>();
+      var control = new System.Windows.Forms.Control();
+      var sink = new Ralvidor.Media.SlimDXSink(video, control.Handle);
+      sink.StatusChanged += (code, args) => { if (code.HasFlag(MediaEventCode.ErrorOccured)) sinkErrors.Add(args?.FirstOrDefault()); };
+      sink.Start();
       Assert.True(device.Play());
       WaitFor(MediaEventCode.DevicePlaying);
 
@@ -64,7 +71,9 @@ namespace Program.Tests.MediaCapture
       Thread.Sleep(3000);
       Assert.True(device.Record(null, 0));
       WaitFor(MediaEventCode.RecordStoped);
+      sink.Stop();
       Assert.True(device.Stop());
+      Assert.Empty(sinkErrors);
       Assert.True(frames > 25, frames + " frames");
 
       var segments = Directory.GetFiles(fixture.Folder, "record*");
