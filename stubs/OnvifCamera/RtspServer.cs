@@ -1,10 +1,11 @@
-// Stand-in for an IP camera's RTSP server: answers OPTIONS/DESCRIBE/SETUP/PLAY/TEARDOWN and sends a H.264 file as RTP (RFC 6184) over UDP to 127.0.0.1.
+// Stand-in for an IP camera's RTSP server: Digest authentication, OPTIONS/DESCRIBE/SETUP/PLAY/TEARDOWN, and a H.264 file sent as RTP (RFC 6184) over UDP to 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 
@@ -15,11 +16,16 @@ namespace OnvifCamera
         private readonly TcpListener listener;
         private readonly List<byte[]> nals;
         private readonly int frameRate;
+        private readonly string userName, password;
+        private readonly string nonce = Guid.NewGuid().ToString("N");
+        private const string Realm = "StandInCamera";
         private volatile bool closed;
 
-        public RtspServer(string videoFile, int frameRate)
+        public RtspServer(string videoFile, int frameRate, string userName, string password)
         {
             this.frameRate = frameRate;
+            this.userName = userName;
+            this.password = password;
             nals = SplitAnnexB(File.ReadAllBytes(videoFile));
             listener = new TcpListener(IPAddress.Loopback, StandInCamera.FreePort());
             listener.Start();
@@ -103,6 +109,9 @@ namespace OnvifCamera
 
                         var reply = new StringBuilder("RTSP/1.0 200 OK\r\nCSeq: " + headers["CSeq"] + "\r\n");
                         string body = null;
+                        string authorization;
+                        if (!headers.TryGetValue("Authorization", out authorization) || !Authorized(method, authorization))
+                            method = "401";
                         switch (method)
                         {
                             case "OPTIONS":
@@ -136,6 +145,10 @@ namespace OnvifCamera
                             case "SET_PARAMETER":
                                 reply.Append("Session: " + session + "\r\n");
                                 break;
+                            case "401":
+                                reply = new StringBuilder("RTSP/1.0 401 Unauthorized\r\nCSeq: " + headers["CSeq"] + "\r\n");
+                                reply.Append("WWW-Authenticate: Digest realm=\"" + Realm + "\", nonce=\"" + nonce + "\"\r\n");
+                                break;
                             default:
                                 reply = new StringBuilder("RTSP/1.0 405 Method Not Allowed\r\nCSeq: " + headers["CSeq"] + "\r\n");
                                 break;
@@ -159,6 +172,32 @@ namespace OnvifCamera
                     stop.Set();
                 }
             }
+        }
+
+        /// <summary>
+        /// RFC 2069 digest: response = MD5(MD5(user:realm:password):nonce:MD5(method:uri)).
+        /// </summary>
+        private bool Authorized(string method, string authorization)
+        {
+            if (!authorization.StartsWith("Digest "))
+                return false;
+            var fields = authorization.Substring(7).Split(',')
+                .Select(f => f.Trim().Split(new[] { '=' }, 2))
+                .Where(f => f.Length == 2)
+                .ToDictionary(f => f[0], f => f[1].Trim('"'));
+            string user, uri, response, n;
+            if (!fields.TryGetValue("username", out user) || !fields.TryGetValue("uri", out uri) ||
+                !fields.TryGetValue("response", out response) || !fields.TryGetValue("nonce", out n))
+                return false;
+            string ha1 = Md5(user + ":" + Realm + ":" + password);
+            string ha2 = Md5(method + ":" + uri);
+            return user == userName && n == nonce && response == Md5(ha1 + ":" + nonce + ":" + ha2);
+        }
+
+        private static string Md5(string text)
+        {
+            using (var md5 = MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(Encoding.ASCII.GetBytes(text))).Replace("-", "").ToLowerInvariant();
         }
 
         private string Sdp()

@@ -37,7 +37,7 @@ namespace OnvifCamera
             Width = width;
             Height = height;
             FrameRate = frameRate;
-            Rtsp = new RtspServer(videoFile, frameRate);
+            Rtsp = new RtspServer(videoFile, frameRate, userName, password);
 
             int port = FreePort();
             BaseUri = "http://127.0.0.1:" + port + "/onvif/";
