@@ -71,5 +71,30 @@ namespace Program.Tests.ObsaNor
       Assert.Equal(written, back);
       again.CloseDocument();
     }
+
+    // Opening a missing file and saving a document that has no file name fail with their codes.
+    [Fact]
+    public void ReportsMissingFileAndName()
+    {
+      var missing = Assert.Throws<EncodedException>(() => new GARLARADocument().OpenDocument(Path.Combine(dir, "none.garlara"), false));
+      Assert.Equal((uint)GARLARAExceptionCode.File_ReadFileNotFound, missing.Code);
+
+      var doc = new GARLARADocument();
+      doc.CreateDocument();
+      var unnamed = Assert.Throws<EncodedException>(() => doc.SaveDocument());
+      Assert.Equal((uint)GARLARAExceptionCode.User_DataFileNameNotSet, unnamed.Code);
+    }
+
+    // Birth dates follow the declared format; without one, day comes before month whatever the
+    // separator.
+    [Fact]
+    public void ReadsBirthDateInDeclaredOrder()
+    {
+      var patient = new PatientInformation();
+      patient.SetValue(PatInfoID.BirthDate, "01/02/1980");
+      Assert.Equal(new DateTime(1980, 2, 1), patient.GetBirthDate_DateTime());
+      patient.SetValue(PatInfoIDEx.BirthDateFormat, "MM/dd/yyyy");
+      Assert.Equal(new DateTime(1980, 1, 2), patient.GetBirthDate_DateTime());
+    }
   }
 }
