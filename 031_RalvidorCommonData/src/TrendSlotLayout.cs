@@ -19,21 +19,10 @@ namespace Ralvidor.CommonData
         public UID UserSecondaryUID;
 
         public TrendKindParameters KindPars = new TrendKindParameters();
-
-        [XmlAttribute]
         public TrendChannelConfigurationMode ChannelConfigMode;
-
-        [XmlAttribute]
         public string MatrixCompactFileName;
-
-        /// <summary>The lead the slot shows now.</summary>
-        [XmlIgnore]
         public UID ActivePrimaryUID;
-
-        [XmlIgnore]
         public UID ActiveSecondaryUID;
-
-        [XmlIgnore]
         public BandSet ActiveBands;
 
         public TrendSlotLayout()
@@ -49,6 +38,7 @@ namespace Ralvidor.CommonData
         {
             TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();
             if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
+            if (KindPars != null) result.KindPars = (TrendKindParameters)KindPars.Clone();
             return result;
         }
     }

@@ -11,13 +11,24 @@ using Xunit;
 
 namespace Program.Tests.Media
 {
-  // The media jobs EEGStudio runs through MediaLibrary.dll: play, export to mp4, trim.
+  // The media jobs EEGStudio runs through MediaLibrary.dll, after its MediaFactory is set up:
+  // play, export to mp4, trim.
   public class MediaJobTests
   {
+    readonly IMediaFactory factory = new MediaFactory();
+
     public MediaJobTests()
     {
-      MediaLibrary.Common.FFMpegLibrary.Init();
+      Assert.True(factory.Init());
       SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+    }
+
+    IVideoFrameSource Source(string file)
+    {
+      var source = factory.Create<IVideoFrameSource>();
+      source.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
+      source.AddSegments(new List<FileSegment> { new FileSegment { FileName = file } });
+      return source;
     }
 
     [Fact]
@@ -55,6 +66,83 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void VideoSinkShowsThePlayedFramesInAWindow()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "show.mkv");
+      var form = new System.Windows.Forms.Form { ClientSize = new Size(160, 120), StartPosition = System.Windows.Forms.FormStartPosition.Manual, Location = new Point(0, 0) };
+      form.Show();
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      var sink = factory.Create<IVideoSink>();
+      sink.Setup(segment.VideoSource, form.Handle, RenderMode.GDIPlus);
+      sink.Start();
+      segment.Start();
+      for (int i = 0; i < 60; i++)
+      {
+        System.Windows.Forms.Application.DoEvents();
+        Thread.Sleep(10);
+      }
+      var shot = new Bitmap(1, 1);
+      using (var g = Graphics.FromImage(shot))
+        g.CopyFromScreen(form.PointToScreen(new Point(30, 30)), Point.Empty, new Size(1, 1));
+      segment.Stop();
+      sink.Close();
+      segment.Close();
+      form.Close();
+      // The test pattern is cyan at (30, 30).
+      Color c = shot.GetPixel(0, 0);
+      Assert.True(c.R < 100 && c.G > 150 && c.B > 150, c.ToString());
+    }
+
+    [Fact]
+    public void FileSourcePlaysBitmapsInTimeOrder()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "source.mkv");
+      var source = new FileSource(file);
+      source.Open();
+      Assert.Equal(1.0, source.GetDuration().TotalSeconds, 1);
+      var times = new List<long>();
+      var done = new ManualResetEvent(false);
+      source.FrameReceived += (s, e) =>
+      {
+        var frame = (__VideoFrame)e.Frame;
+        Assert.Equal(160, frame.Bitmap.Width);
+        times.Add(frame.Timestamp);
+        if (times.Count == 5)
+          done.Set();
+      };
+      source.Start();
+      Assert.True(done.WaitOne(5000), "frames: " + times.Count);
+      source.Close();
+      Assert.Equal(new long[] { 0, 100, 200, 300, 400 }, times.GetRange(0, 5));
+    }
+
+    [Fact]
+    public void MediaPlayerHandsOutPicturesWhenPulled()
+    {
+      string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "pull.mkv");
+      var player = new MediaPlayer();
+      player.Open(file);
+      Assert.Equal(160, player.VideoInfo.Width);
+      player.Start();
+      MediaLibrary.IVideoStream stream = player;
+      Bitmap bmp = null;
+      int delay = -1;
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      var seen = new List<int>();
+      while (seen.Count < 5 && watch.ElapsedMilliseconds < 5000)
+      {
+        Assert.Equal(0, stream.GetVideoSample(ref bmp, ref delay));
+        Assert.Equal(120, bmp.Height);
+        Assert.InRange(delay, 10, 1000);
+        seen.Add(delay);
+        Thread.Sleep(delay);
+      }
+      Assert.Equal(5, seen.Count);
+      player.Close();
+    }
+
+    [Fact]
     public void SeeksToAPositionWhilePaused()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "seek.mkv", 2);
@@ -78,16 +166,11 @@ namespace Program.Tests.Media
       string src = MediaFiles.MakeVideo(dir, "src.mkv");
       string mp4 = Path.Combine(dir, "out.mp4");
 
-      var source = new VideoFrameSource();
-      source.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
-      source.AddSegments(new List<FileSegment> { new FileSegment { FileName = src } });
-      IVideoMaker maker = new VideoMaker();
-      maker.Init(source, mp4, new VideoContext { Width = 160, Height = 120, FrameRate = 10 });
+      IVideoMaker maker = factory.Create<IVideoMaker>();
+      maker.Init(Source(src), mp4, new VideoContext { Width = 160, Height = 120, FrameRate = 10 });
       maker.Process();
 
-      var back = new VideoFrameSource();
-      back.Init(true, new Rectangle(0, 0, 160, 120), PixelFormat.Format32bppArgb);
-      back.AddSegments(new List<FileSegment> { new FileSegment { FileName = mp4 } });
+      IVideoFrameSource back = Source(mp4);
       VideoFrame frame = null;
       Assert.True(back.GetVideoFrame(0.5, ref frame));
       Assert.Equal(0.5, frame.timestamp, 2);
