@@ -6,9 +6,9 @@ namespace Ralvidor.CommonData
     public delegate void ProgressMeterCommandEventHandler(object sender, ProgressMeterCommand Command, long Value, object Argument);
 
     /// <summary>
-    /// Base of a data processing run: <see cref="Execute"/> creates the process data, processes
-    /// the interval and destroys the data again. Subclasses fill in the steps, report progress
-    /// through <see cref="FireProgressMeterCommand"/> and errors through ErrorCode/ErrorMessage.
+    /// Base of a data processing run: the caller creates the process data, processes the interval
+    /// and destroys the data again. Subclasses fill in the steps, report progress through
+    /// <see cref="FireProgressMeterCommand"/> and errors through ErrorCode/ErrorMessage.
     /// </summary>
     public class DataProcessor
     {
@@ -58,24 +58,6 @@ namespace Ralvidor.CommonData
         public virtual bool PostProcessData()
         {
             return true;
-        }
-
-        /// <summary>Runs the processing; false when a step failed or the run was cancelled.</summary>
-        public virtual bool Execute()
-        {
-            Cancelled = false;
-            ErrorCode = 0;
-            ErrorMessage = "";
-            try
-            {
-                if (!CreateProcessData()) return false;
-                ProcessDataInterval();
-            }
-            finally
-            {
-                DestroyProcessData();
-            }
-            return !Cancelled && ErrorCode == 0;
         }
     }
 }

@@ -5,6 +5,5 @@ namespace Ralvidor.CommonData
         None = 0,
         NO_ERROR = None,
         NotExecuted = 1,
-        SyntaxError = 2,
     }
 }
