@@ -929,7 +929,7 @@ namespace Ralvidor.EEG9.Dialogs
 {
     public enum SplashMode
     {
-        Creating,
+        Starting,
         Showing,
         Hiding,
         Closed

@@ -20,28 +20,6 @@ using Ralvidor.Parameters;
 
 namespace Ralvidor.EEG9.Controls
 {
-    public delegate void InputConfigSelectedItemChangedHandler(object sender, InputConfigSelectedItemChangedEventArgs e);
-
-    /// <summary>
-    /// Identifies which setting changed, for EventSelectedItemChanged listeners.
-    /// </summary>
-    public enum InputConfigItemType
-    {
-        Reset,
-        Montage,
-        Commutation,
-        ReferentEx,
-        NotchInterfaceMode
-    }
-
-    public class InputConfigSelectedItemChangedEventArgs : EventArgs
-    {
-        public InputConfigItemType ItemType { get; private set; }
-        public InputConfigSelectedItemChangedEventArgs(InputConfigItemType ItemType)
-        {
-            this.ItemType = ItemType;
-        }
-    }
     /// <summary>
     /// Settings panel for the recording input: wiring scheme, reference electrode per amplifier (at
     /// most two), montage, sampling rate and speed. Call Setup before reading any selection, and

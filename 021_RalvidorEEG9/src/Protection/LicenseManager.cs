@@ -6,13 +6,8 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using Elegant.Ui;
 using Ralvidor.Essentials;
-using Ralvidor.CommonData.Eeg;
-using Ralvidor.Controls.Formating;
-using Ralvidor.EEG9.Main;
-using Ralvidor.GARLARA;
 using Ralvidor.Win32API;
 using GuardantAccessController.ServiceContract;
-using Dicom.Network;
 
 namespace Ralvidor.EEG9.Protection
 {

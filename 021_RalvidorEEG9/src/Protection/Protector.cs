@@ -1,6 +1,3 @@
-using Ralvidor.EEG9.Devices.RalvidorDevice;
-using Ralvidor.EEG9.Protection.RestrictedCode;
-using Ralvidor.EEG9.Protection.RestrictedCode.Services;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -654,7 +651,7 @@ namespace Ralvidor.EEG9.Protection
                                 cState = KeyFeatureState.Error;
                             }
                         }
-                        else if (f.LastCheckResult == CheckResult.IMPOSSIBLE || f.LastCheckResult == CheckResult.UNKNOWN)
+                        else if (f.LastCheckResult == CheckResult.IMPOSSIBLE || f.LastCheckResult == CheckResult.NONE)
                         {
                             subtitle = Strings.Licence_FeatureStatus_Closed;
                             cState = KeyFeatureState.Disabled;

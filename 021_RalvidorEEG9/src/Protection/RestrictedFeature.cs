@@ -205,7 +205,7 @@ namespace Ralvidor.EEG9.Protection
 
 		public string DeadLineDescription()
 		{
-			return this.Deadline.ToString(Ralvidor.EEG9.DocumentFormSupport.Config.Data.CurrentCultureInfo);
+			return this.Deadline.ToString(Config.Data.CurrentCultureInfo);
 		}
 		
 
