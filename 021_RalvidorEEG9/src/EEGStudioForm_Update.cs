@@ -397,7 +397,7 @@ namespace Ralvidor.EEG9
                     fullDescription = content_;
             }
 
-            var updateDlg = new AppUpdateDlg();
+            var updateDlg = new AppUpdateDlgEx();
             updateDlg.Setup(content, fullDescription);
             var result = updateDlg.ShowDialog();
             if (result == DialogResult.OK)

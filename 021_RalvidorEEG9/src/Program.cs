@@ -1468,7 +1468,7 @@ namespace Ralvidor.EEG9
 				if (form.IsHandleCreated)
 				{
 					if (form is MBox || form is WizardDlg || form is ComputerWizardDlgEx || form is UserFeedbackDlg || form is FindCalibrationFileDlg || form is LoadingDlg || form is NewCaseInformationDlg ||
-						form is PrintDlgEx || form is IProgressAffordable || form is AppUpdateDlg)
+						form is PrintDlgEx || form is IProgressAffordable || form is AppUpdateDlgEx)
 						l.Add(form);
 				}
 			}
