@@ -901,7 +901,7 @@ namespace Ralvidor.EEG9
                     if (ChangeMode == ImpedanceOptionsChangeMode.HeadBoxConnecting)
                     {
                         bool fReal = false;
-                        GradientScaleAdjust gsaTemp = tkpars.GetGradientScaleAdjust(0, ref fReal);
+                        GradientScaleAdjust gsaTemp = tkpars.GetGradientScaleAdjust(0, out fReal);
                         if (gsaTemp != null)
                         {
                             if (gsaTemp.ActiveScale != null)

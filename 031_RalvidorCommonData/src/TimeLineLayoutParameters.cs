@@ -13,6 +13,25 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public double TotalSeconds;
 
+        /// <summary>The total still grows (input running, or nothing recorded yet).</summary>
+        [XmlIgnore]
+        public bool VariableTotalSamplesMode;
+
+        /// <summary>Screen resolution the time line's centimetres are measured in.</summary>
+        [XmlIgnore]
+        public double DPI = 96;
+
+        /// <summary>Marks show the time of day rather than the time from the record's start.</summary>
+        [XmlAttribute]
+        public bool AbsoluteTimeMode;
+
+        /// <summary>Bounds of the sweep apertures offered, in seconds; 0 leaves a side open.</summary>
+        [XmlAttribute]
+        public double ApertureSweepMin;
+
+        [XmlAttribute]
+        public double ApertureSweepMax;
+
         public TrendTimeAperture ActiveAperture = new TrendTimeAperture();
 
         /// <summary>Sets the recorded span; a forced set may also shrink it.</summary>
