@@ -1,11 +1,12 @@
 namespace Ralvidor.CommonData
 {
+    /// <summary>Which band values a trend bank needs.</summary>
     [System.Flags]
     public enum RequiredBandsMode
     {
-        Variables = 0,
-        Expressions = 1 << 0,
-        Full = 1 << 1,
-        NotRequired = 1 << 2,
+        NotRequired = 0,
+        Variables = 1 << 0,
+        Expressions = 1 << 1,
+        Full = Variables | Expressions,
     }
 }
