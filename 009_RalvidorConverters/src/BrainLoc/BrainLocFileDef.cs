@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ralvidor.CommonData.BinarySerialization;
-using Ralvidor.GARLARA;
 using System.IO;
 using Ralvidor.Essentials;
 

@@ -6,7 +6,6 @@ using Ralvidor.CommonData;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Ralvidor.CommonData.BinarySerialization;
-using Ralvidor.CommonData.PageMarking;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.Converters.MDFF

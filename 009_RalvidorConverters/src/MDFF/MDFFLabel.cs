@@ -8,6 +8,11 @@ namespace Ralvidor.Converters.MDFF
     /// </summary>
     class MDFFLabel
     {
+        /// <summary>Link modes in the order of LabelLinkMode: time, channel, montage, map.</summary>
+        public const int LinkModeAll = 1;
+        public const int LinkModeSelect = 2;
+        public const int LinkModeRecord = 3;
+
         /// <summary>
         /// The label text itself is not stored here. It stays in the file's data block, and Offset
         /// and Length locate it.

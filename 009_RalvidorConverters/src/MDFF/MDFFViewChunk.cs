@@ -14,6 +14,9 @@ namespace Ralvidor.Converters.MDFF
     /// </summary>
     unsafe  class MDFFViewChunk : MDFFInputChunk
     {
+        const int STRING_LENGTH_32 = 32;
+        const int STRING_LENGTH_16 = 16;
+
         #region Вложенные типы
         /// <summary>
         /// Абстрактный канал

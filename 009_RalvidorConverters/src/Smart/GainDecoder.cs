@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Ralvidor.Essentials.Smart;
-using Ralvidor.HAL;
 
 
 namespace Ralvidor.Converters.Smart

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData.BinarySerialization;
-using Ralvidor.GARLARA;
 
 namespace Ralvidor.Converters.WinEEG
 {
