@@ -363,7 +363,7 @@ namespace Ralvidor.Converters.WinEEG
     public unsafe struct EEGHeaderExtentions
     {
         [FieldOffset(0)]
-        public EEGHeaderExtentions.DumpBuffer Dump;
+        public fixed byte Dump[0x8000];
 
         /// <summary>
         /// These single bytes overlap the start of Dump. They cover the first 8 bytes by name.
@@ -417,47 +417,47 @@ namespace Ralvidor.Converters.WinEEG
         /// 16 * 32 = 512 bytes, from 0x10 to 0x210, which is where Referent starts.
         /// </summary>
         [FieldOffset(0x10)]
-        public ActiveElectrodeBuffer ActiveElectrode;
+        public fixed Int16 ActiveElectrode[0x100];
 
         /// <summary>
         /// Массив индексов входных каналов, задействованных в подсчете усредненного референта для представления
         /// индекс элемента массива соотвествует индексу отображаемого канала
         /// </summary>
         [FieldOffset(0x210)]
-        public ReferentBuffer Referent;
+        public fixed Int16 Referent[0x100];
 
         /// <summary>
         /// Массив Allow_AV - флагов выключенности выходного канала из расчета усредненного референта
         /// </summary>
         [FieldOffset(0x410)]
-        public AverageReferentBuffer AverageReferent;
+        public fixed byte AverageReferent[0x100];
 
         [FieldOffset(0x510)]
-        public Reserved1Buffer Reserved1;
+        public fixed byte Reserved1[0x100];
 
         [FieldOffset(0x610)]
-        public Reserved2Buffer Reserved2;
+        public fixed byte Reserved2[0x100];
 
         /// <summary>
         /// Each of these per-channel tables is 0x100 = 256 one-byte entries. They lie back to back,
         /// 0x100 apart.
         /// </summary>
         [FieldOffset(0x710)]
-        public GainBuffer Gain;
+        public fixed byte Gain[0x100];
 
         [FieldOffset(0x810)]
-        public HighPassFilterBuffer HighPassFilter;
+        public fixed byte HighPassFilter[0x100];
         [FieldOffset(0x910)]
-        public LowPassFilterBuffer LowPassFilter;
+        public fixed byte LowPassFilter[0x100];
         [FieldOffset(0xA10)]
-        public RejectorBuffer Rejector;
+        public fixed byte Rejector[0x100];
 
         [FieldOffset(0xB10)]
-        public IsDisplayedBuffer IsDisplayed;
+        public fixed byte IsDisplayed[0x100];
         [FieldOffset(0xC10)]
-        public IsGroupBuffer IsGroup;
+        public fixed byte IsGroup[0x100];
         [FieldOffset(0xD10)]
-        public IsProcBuffer IsProc;
+        public fixed byte IsProc[0x100];
 
         /// <summary>
         /// должно ли отображаться значение коэфициента усиления входа
@@ -469,20 +469,20 @@ namespace Ralvidor.Converters.WinEEG
         /// Название монтажа
         /// </summary>
         [FieldOffset(3602)]
-        public MontageNameBuffer MontageName;  //string[32]
+        public fixed byte MontageName[32];  //string[32]
 
         /// <summary>
         /// Color is 256 bytes starting at 3634 = 0xE32, so it ends at 0xF32, where OffsetCode
         /// begins.
         /// </summary>
         [FieldOffset(3634)]
-        public ColorBuffer Color;
+        public fixed byte Color[0x100];
 
         /// <summary>
         /// к какому смещению надо привести канал
         /// </summary>
         [FieldOffset(0xF32)]
-        public OffsetCodeBuffer OffsetCode;
+        public fixed byte OffsetCode[0x100];
 
         /// <summary>
         /// Режим расчета референта: 0-фиксированный референт, 1-усредненный референт
@@ -504,7 +504,7 @@ namespace Ralvidor.Converters.WinEEG
         /// reachable only through Dump.
         /// </summary>
         [FieldOffset(0x103A)]
-        public ReservedBuffer Reserved;
+        public fixed byte Reserved[0xe2a];
 
         /// <summary>
         /// Empty. Calling it does nothing.
@@ -526,7 +526,7 @@ namespace Ralvidor.Converters.WinEEG
             this.ChannelsCount = -1;
             // The name is written as a C string into the 32-byte buffer. A name longer than the
             // buffer depends on how WriteCPPString handles it.
-            fixed (byte* str = &MontageName.FixedElementField)
+            fixed (byte* str = MontageName)
             {
                 CommonData.BinarySerialization.FixedBuffers.WriteCPPString(str, Name, 32, null);
             }
@@ -536,168 +536,6 @@ namespace Ralvidor.Converters.WinEEG
         /// Действительные ли данные в структуре, или был заполнен нулями
         /// </summary>
         public bool Valid { get { return this.ChannelsCount != -1; } }
-
-        [StructLayout(LayoutKind.Sequential, Size = 16 * 32)]
-        [UnsafeValueType]
-        public struct ActiveElectrodeBuffer
-        {
-            public Int16 FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct AverageReferentBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct ColorBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Same size as the whole struct. Its byte 0 aliases Reserved0_.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x8000)]
-        [UnsafeValueType]
-        public struct DumpBuffer
-        {
-            public byte FixedElementField;
-
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct GainBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct HighPassFilterBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct IsDisplayedBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct IsGroupBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct IsProcBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct LowPassFilterBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x20
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x20)]
-        [UnsafeValueType]
-        public struct MontageNameBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct OffsetCodeBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        [StructLayout(LayoutKind.Sequential, Size = 0xe2a)]
-        [UnsafeValueType]
-        public struct ReservedBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// 0x200 bytes, read as 256 Int16 values starting at FixedElementField.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x200)]
-        [UnsafeValueType]
-        public struct ReferentBuffer
-        {
-            public Int16 FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct RejectorBuffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct Reserved1Buffer
-        {
-            public byte FixedElementField;
-        }
-
-        /// <summary>
-        /// Buffer0x100_
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 0x100)]
-        [UnsafeValueType]
-        public struct Reserved2Buffer
-        {
-            public byte FixedElementField;
-        }
     }
 
 }

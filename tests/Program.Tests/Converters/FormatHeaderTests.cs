@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Text;
+using Ralvidor.CommonData.BinarySerialization;
+using Ralvidor.Converters.EDF;
+using Ralvidor.Converters.WinEEG;
+using Xunit;
+
+namespace Program.Tests.Converters
+{
+  public class FormatHeaderTests
+  {
+    static byte[] Write<T>(T value)
+    {
+      using (var stream = new MemoryStream())
+      {
+        BinarySerializer.WriteStruct(stream, value);
+        return stream.ToArray();
+      }
+    }
+
+    // The EDF+ export starts its file with this header: 256 bytes, version "0" and the channel
+    // count as space-padded text in the last four bytes.
+    [Fact]
+    public unsafe void EdfHeaderIsTheFixed256BytesWithVersionAndChannelCount()
+    {
+      byte[] bytes = Write(new EDFplusHeader(3));
+
+      Assert.Equal(256, bytes.Length);
+      Assert.Equal("0       ", Encoding.ASCII.GetString(bytes, 0, 8));
+      Assert.Equal("3   ", Encoding.ASCII.GetString(bytes, 252, 4));
+
+      EDFplusHeader back = BinarySerializer.ReadStruct<EDFplusHeader>(new MemoryStream(bytes));
+      int count;
+      Assert.True(FixedBuffers.ReadEDFInt(&back.ChannelsCount.FixedElementField, out count, 4));
+      Assert.Equal(3, count);
+    }
+
+    [Fact]
+    public void EdfHeaderCutShortIsNotRead()
+    {
+      byte[] bytes = Write(new EDFplusHeader(3));
+      Assert.Throws<EndOfStreamException>(() => BinarySerializer.ReadStruct<EDFplusHeader>(new MemoryStream(bytes, 0, 200)));
+    }
+
+    // The WinEEG montage extension as a file holds it: a 32 KB block with the channel count at 14
+    // and the montage name at 3602.
+    [Fact]
+    public unsafe void WinEegMontageExtensionIsReadAtItsOffsets()
+    {
+      byte[] bytes = new byte[0x8000];
+      bytes[14] = 19;
+      Encoding.ASCII.GetBytes("Bipolar").CopyTo(bytes, 3602);
+
+      EEGHeaderExtentions back = BinarySerializer.ReadStruct<EEGHeaderExtentions>(new MemoryStream(bytes));
+
+      Assert.True(back.Valid);
+      Assert.Equal(19, back.ChannelsCount);
+      Assert.Equal("Bipolar", FixedBuffers.ReadCPPString(back.MontageName, Encoding.ASCII));
+    }
+  }
+}
