@@ -13,14 +13,6 @@ namespace Ralvidor.ObsaNor
   [Serializable]
   public class InputComposite : Composite
   {
-    public enum ProcessingSecureState
-    {
-      Free,
-      Public_Read,
-      Public_Modify,
-      Internal_Read,
-      Internal_Modify,
-    }
 
     [XmlIgnore]
     public bool BinariesReconciled = false;
@@ -669,7 +661,7 @@ namespace Ralvidor.ObsaNor
       {
         //n is n1 or n2 depending of iSample0
         LogicalUID = UIDDefaultsEx.GetNForIndex(emitterdescription.DeviceIndex);
-        NewName = UIDNameExtentions.DiscoverName(new Electrode(LogicalUID, NewUID, emitterdescription.DeviceIndex, LogicalUID.ToString(), ElectrodeState.DisabledAutomatically, emitterdescription.DeviceIndex.ToString()), resource, DataType);
+        NewName = UIDNameExtentions.DiscoverName(new Electrode(LogicalUID, NewUID, emitterdescription.DeviceIndex, LogicalUID.ToString(), ElectrodeState.DisabledAutomatically, emitterdescription.DeviceIndex), resource, DataType);
       }
       else
       {
