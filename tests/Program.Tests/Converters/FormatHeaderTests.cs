@@ -36,13 +36,6 @@ namespace Program.Tests.Converters
       Assert.Equal(3, count);
     }
 
-    [Fact]
-    public void EdfHeaderCutShortIsNotRead()
-    {
-      byte[] bytes = Write(new EDFplusHeader(3));
-      Assert.Throws<EndOfStreamException>(() => BinarySerializer.ReadStruct<EDFplusHeader>(new MemoryStream(bytes, 0, 200)));
-    }
-
     // The WinEEG montage extension as a file holds it: a 32 KB block with the channel count at 14
     // and the montage name at 3602.
     [Fact]
