@@ -53,11 +53,9 @@ namespace Ralvidor.Converters.MDFF
         public unsafe struct MDFF_FileHeader
         {
             [FieldOffset(0)]
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            byte[] _signature;
+            fixed byte _signature[4];
             [FieldOffset(4)]
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            byte[] _dataType;
+            fixed byte _dataType[4];
             [FieldOffset(8)]
             public Int16 DataTypeCode;
             [FieldOffset(10)]
@@ -65,20 +63,21 @@ namespace Ralvidor.Converters.MDFF
             [FieldOffset(12)]
             public Int16 ChunksCount;
 
-            internal string Signature { get { return BytesToString(_signature); } }
-            internal string DataType { get { return BytesToString(_dataType); } }
+            internal string Signature { get { fixed (byte* c = _signature) { return BytesToString(c); } } }
+            internal string DataType { get { fixed (byte* c = _dataType) { return BytesToString(c); } } }
 
             /// <summary>
             /// Each byte becomes one char with no encoding, so a byte of 0 stays in the string as a
-            /// char 0. A null array gives "".
+            /// char 0. A null pointer gives "". The fields are four bytes, held as fixed buffers so that
+            /// the structures load in a 64-bit process.
             /// </summary>
-            public static string BytesToString(byte[] c)
+            public static string BytesToString(byte* c)
             {
                 if (c == null) return "";
                 StringBuilder builder = new StringBuilder();
-                foreach (byte intValue in c)
+                for (int i = 0; i < 4; i++)
                 {
-                    builder.Append((char)intValue);
+                    builder.Append((char)c[i]);
                 }
                 return builder.ToString();
             }
@@ -92,8 +91,7 @@ namespace Ralvidor.Converters.MDFF
         public unsafe struct MDFF_FileChunkHeader
         {
             [FieldOffset(0)]
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
-            byte[] _signature;
+            fixed byte _signature[4];
 
             [FieldOffset(4)]
             public Int32 Size;
@@ -102,7 +100,7 @@ namespace Ralvidor.Converters.MDFF
             [FieldOffset(10)]
             public Int16 Reserved;
 
-            internal string Signature { get { return MDFF_FileHeader.BytesToString(_signature); } }
+            internal string Signature { get { fixed (byte* c = _signature) { return MDFF_FileHeader.BytesToString(c); } } }
 
             /// <summary>
             /// Signatures are compared exactly, case-sensitive, with all four chars. Anything else

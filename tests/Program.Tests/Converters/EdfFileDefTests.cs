@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using Ralvidor.CommonData;
 using Ralvidor.Converters.EDF;
@@ -13,24 +12,9 @@ namespace Program.Tests.Converters
   // internal class, reached here by reflection).
   public class EdfFileDefTests
   {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static readonly Type FileDef = typeof(EDFplusHeader).Assembly.GetType("Ralvidor.Converters.EDF.EDFileDef", true);
-
-    static object Get(object o, string name)
-    {
-      return o.GetType().GetField(name, Any).GetValue(o);
-    }
-
     static object Read(byte[] bytes)
     {
-      try
-      {
-        return Activator.CreateInstance(FileDef, Any, null, new object[] { new MemoryStream(bytes) }, null);
-      }
-      catch (TargetInvocationException e)
-      {
-        throw e.InnerException;
-      }
+      return Internals.New("Ralvidor.Converters.EDF.EDFileDef", new MemoryStream(bytes));
     }
 
     static string Field(string value, int width)
@@ -65,21 +49,21 @@ namespace Program.Tests.Converters
       byte[] bytes = EdfHeader();
       object def = Read(bytes);
 
-      var channels = ((Array)Get(def, "Channels")).Cast<object>().ToArray();
+      var channels = ((Array)Internals.Get(def, "Channels")).Cast<object>().ToArray();
       Assert.Equal(2, channels.Length);
-      Assert.Equal("Fp1", Get(channels[0], "ChannelName"));
-      Assert.Equal("AgAgCl electrode", Get(channels[0], "ElectrodeType"));
-      Assert.Equal("uV", Get(channels[0], "PhysicalDimension"));
-      Assert.Equal(-500f, Get(channels[0], "PhysicalMinimum"));
-      Assert.Equal(500f, Get(channels[0], "PhysicalMaximum"));
-      Assert.Equal(-32768, Get(channels[0], "DigitalMinimum"));
-      Assert.Equal(32767, Get(channels[0], "DigitalMaximum"));
-      Assert.Equal(256, Get(channels[0], "TicksPerBlock"));
-      Assert.Equal(EDFConst.AnnotationsChannelName, Get(channels[1], "ChannelName"));
-      Assert.Equal(60, Get(channels[1], "TicksPerBlock"));
+      Assert.Equal("Fp1", Internals.Get(channels[0], "ChannelName"));
+      Assert.Equal("AgAgCl electrode", Internals.Get(channels[0], "ElectrodeType"));
+      Assert.Equal("uV", Internals.Get(channels[0], "PhysicalDimension"));
+      Assert.Equal(-500f, Internals.Get(channels[0], "PhysicalMinimum"));
+      Assert.Equal(500f, Internals.Get(channels[0], "PhysicalMaximum"));
+      Assert.Equal(-32768, Internals.Get(channels[0], "DigitalMinimum"));
+      Assert.Equal(32767, Internals.Get(channels[0], "DigitalMaximum"));
+      Assert.Equal(256, Internals.Get(channels[0], "TicksPerBlock"));
+      Assert.Equal(EDFConst.AnnotationsChannelName, Internals.Get(channels[1], "ChannelName"));
+      Assert.Equal(60, Internals.Get(channels[1], "TicksPerBlock"));
 
       var written = new MemoryStream();
-      FileDef.GetMethod("Serialize", Any).Invoke(def, new object[] { written });
+      Internals.Call(def, "Serialize", written);
       Assert.Equal(bytes, written.ToArray());
     }
 
