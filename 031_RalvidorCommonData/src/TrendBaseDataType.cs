@@ -52,5 +52,8 @@ namespace Ralvidor.CommonData
         Spectrum2 = 44,
         Spectrum3 = 45,
         Spikes = 46,
+        OCCURRENCES_EVX = 47,
+        INFO_VALUES_USL = 48,
+        INFO_VALUES_SF = 49,
     }
 }

@@ -10,6 +10,9 @@ namespace Ralvidor.CommonData
     {
         public TrendKind Kind = new TrendKind();
 
+        /// <summary>Which channels a trend of this kind needs.</summary>
+        public RequiredChannelMode ChannelMode;
+
         /// <summary>Colours the user gave this kind; null where the kind's default applies.</summary>
         public ColorStorage _DefaultBackColor;
 

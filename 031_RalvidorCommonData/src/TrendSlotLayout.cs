@@ -18,6 +18,24 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public UID UserSecondaryUID;
 
+        public TrendKindParameters KindPars = new TrendKindParameters();
+
+        [XmlAttribute]
+        public TrendChannelConfigurationMode ChannelConfigMode;
+
+        [XmlAttribute]
+        public string MatrixCompactFileName;
+
+        /// <summary>The lead the slot shows now.</summary>
+        [XmlIgnore]
+        public UID ActivePrimaryUID;
+
+        [XmlIgnore]
+        public UID ActiveSecondaryUID;
+
+        [XmlIgnore]
+        public BandSet ActiveBands;
+
         public TrendSlotLayout()
         {
         }
