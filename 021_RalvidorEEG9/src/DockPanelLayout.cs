@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 
-using Ralvidor.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 using Win32API = Ralvidor.Win32API;
 using System.Linq;
 
@@ -344,7 +344,7 @@ namespace Ralvidor.EEG9
 				ContentLayout c = new ContentLayout()
 				{
 					ID = dockPanel.Contents.IndexOf(content),
-					PersistString = content.DockHandler.PersistString,
+					PersistString = content.DockHandler.GetPersistStringCallback != null ? content.DockHandler.GetPersistStringCallback() : content.DockHandler.Form.GetType().ToString(),
 					AutoHidePortion = content.DockHandler.AutoHidePortion,
 					IsHidden = content.DockHandler.IsHidden,
 					IsFloat = content.DockHandler.IsFloat,

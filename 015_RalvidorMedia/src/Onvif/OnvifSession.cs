@@ -3,6 +3,7 @@ using MediaLibraryContracts.deviceio;
 using MediaLibraryContracts.imaging;
 using MediaLibraryContracts.media;
 using MediaLibraryContracts.ptz;
+using MediaLibrary.Tools.MessageInspectors;
 using NLog;
 using System;
 using System.Collections.Generic;
@@ -394,7 +395,7 @@ namespace Ralvidor.Media.Onvif
                             var model = "";
                             var firmwareVersion = "";
                             var serialNumber = "";
-                            var hardwareId = deviceClient2.GetDeviceInformation(ref manufacturer, ref model, ref firmwareVersion, ref serialNumber);
+                            manufacturer = deviceClient2.GetDeviceInformation(out model, out firmwareVersion, out serialNumber, out var hardwareId);
 
                             DeviceIoInfo = new OnvifDeviceIOInfo(hardwareId, manufacturer, model, firmwareVersion, serialNumber);
                             sb.AppendLine(DeviceIoInfo.ToString());
@@ -725,6 +726,9 @@ namespace Ralvidor.Media.Onvif
 
             if (credential != null)
             {
+                // Mono's HTTP transport takes the user name for Digest from here.
+                factory.Credentials.UserName.UserName = credential.username;
+                factory.Credentials.UserName.Password = credential.password;
                 factory.Endpoint.Behaviors.Add(new PasswordDigestBehavior(credential.username, credential.password, credential.offset));
             }
 
