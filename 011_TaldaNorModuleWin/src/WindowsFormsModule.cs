@@ -36,7 +36,6 @@ using System.Diagnostics;
 using System.Drawing;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Utils;
-using TaldaNor.Module.Mapping;
 
 namespace TaldaNor.Module.Win {
 	[ToolboxItemFilter("Xaf.Platform.Win")]

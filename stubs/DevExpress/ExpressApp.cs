@@ -190,7 +190,8 @@ namespace DevExpress.ExpressApp
         public Window MainWindow { get; protected set; }
         public DatabaseUpdateMode DatabaseUpdateMode { get; set; }
         public CheckCompatibilityType CheckCompatibilityType { get; set; }
-        public bool IsLoggedOn { get; private set; }
+        protected bool isLoggedOn;
+        public bool IsLoggedOn { get { return isLoggedOn; } }
 
         public event EventHandler<LogonEventArgs> LoggedOn;
         public event EventHandler<LogonEventArgs> LoggingOn;
@@ -225,9 +226,11 @@ namespace DevExpress.ExpressApp
 
         /// <summary>Checks the database against the modules; the updater does the work.</summary>
         public void CheckCompatibility() { CheckCompatibilityCore(); }
+        static readonly object locker = new object();
         protected virtual void CheckCompatibilityCore()
         {
-            DevExpress.ExpressApp.Updating.CompatibilityError error = CreateDatabaseUpdater().CheckCompatibility();
+            DevExpress.ExpressApp.Updating.CompatibilityError error;
+            lock (locker) error = CreateDatabaseUpdater().CheckCompatibility();
             if (error != null) throw error.Exception ?? new InvalidOperationException(error.Message);
         }
 
@@ -288,14 +291,14 @@ namespace DevExpress.ExpressApp
                 if (!failed.Handled) throw;
                 return;
             }
-            IsLoggedOn = true;
+            isLoggedOn = true;
             OnLoggedOn(new LogonEventArgs(parameters));
         }
         protected virtual void OnLoggedOn(LogonEventArgs args) { if (LoggedOn != null) LoggedOn(this, args); }
         public virtual void LogOff()
         {
             if (Security != null) Security.Logoff();
-            IsLoggedOn = false;
+            isLoggedOn = false;
             if (LoggedOff != null) LoggedOff(this, EventArgs.Empty);
         }
 
@@ -338,7 +341,19 @@ namespace DevExpress.ExpressApp
 
     public enum DatabaseUpdateMode { Never, UpdateDatabaseAlways, UpdateOldDatabase }
     public enum CheckCompatibilityType { DatabaseSchema, ModuleInfo }
-    public enum TemplateContext { View, ApplicationWindow, PopupWindow, LookupWindow, LookupControl, NestedFrame }
+    /// <summary>The kind of window a template is made for, by name (the program adds names of its own).</summary>
+    public struct TemplateContext
+    {
+        readonly string name;
+        public TemplateContext(string name) { this.name = name; }
+        public static readonly TemplateContext View = "View", ApplicationWindow = "ApplicationWindow", PopupWindow = "PopupWindow", LookupWindow = "LookupWindow", LookupControl = "LookupControl", NestedFrame = "NestedFrame";
+        public static implicit operator TemplateContext(string name) { return new TemplateContext(name); }
+        public static bool operator ==(TemplateContext a, TemplateContext b) { return a.name == b.name; }
+        public static bool operator !=(TemplateContext a, TemplateContext b) { return a.name != b.name; }
+        public override bool Equals(object obj) { return obj is TemplateContext && ((TemplateContext)obj).name == name; }
+        public override int GetHashCode() { return name == null ? 0 : name.GetHashCode(); }
+        public override string ToString() { return name; }
+    }
     public enum ViewType { Any, DetailView, ListView, DashboardView }
     public enum Nesting { Any, Root, Nested }
     public enum TargetWindow { Default, Current, NewWindow, NewModalWindow }
@@ -346,6 +361,8 @@ namespace DevExpress.ExpressApp
     /// <summary>Shows views: a plain stand-in opens the view in a window of its controllers.</summary>
     public class ShowViewStrategyBase
     {
+        public virtual Window MainWindow { get; set; }
+        public virtual bool CloseAllWindows() { return true; }
         public virtual void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource)
         {
             Window window = new Window(null, parameters.Context, parameters.Controllers, false);
@@ -584,7 +601,12 @@ namespace DevExpress.ExpressApp
         public bool CanCloseWindow { get; set; }
         public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
         public event EventHandler Cancelling;
-        public void Accept(SimpleActionExecuteEventArgs args) { if (Accepting != null) Accepting(this, new DialogControllerAcceptingEventArgs(args)); }
+        public bool Accept(SimpleActionExecuteEventArgs args)
+        {
+            DialogControllerAcceptingEventArgs e = new DialogControllerAcceptingEventArgs(args);
+            if (Accepting != null) Accepting(this, e);
+            return !e.Cancel;
+        }
         public void Cancel(SimpleActionExecuteEventArgs args) { if (Cancelling != null) Cancelling(this, EventArgs.Empty); }
     }
 

@@ -18,6 +18,9 @@ namespace DevExpress.ExpressApp.Security
         void Logon(IObjectSpace objectSpace);
         void Logoff();
         bool IsAuthenticated { get; }
+        Type UserType { get; }
+        bool NeedLogonParameters { get; }
+        void ClearSecuredLogonParameters();
     }
 
     public interface IAuthenticationStandard
@@ -54,12 +57,10 @@ namespace DevExpress.ExpressApp.Security
     }
 
     /// <summary>Logs on through its authentication and keeps the user for SecuritySystem.</summary>
-    public class SecurityStrategyComplex : ISecurityStrategyBase
+    public partial class SecurityStrategyComplex : SecurityStrategyBase, ISecurityStrategyBase
     {
         public SecurityStrategyComplex(Type userType, Type roleType, AuthenticationBase authentication) { UserType = userType; RoleType = roleType; Authentication = authentication; }
-        public Type UserType { get; set; }
         public Type RoleType { get; set; }
-        public AuthenticationBase Authentication { get; set; }
         public object LogonParameters { get { return Authentication.LogonParameters; } }
         public object User { get; private set; }
         public object UserId { get { return User == null ? null : ((XPBaseObject)User).Session.GetKeyValue(User); } }
@@ -89,6 +90,7 @@ namespace DevExpress.ExpressApp
     {
         public static ISecurityStrategyBase Instance { get; private set; }
         public static void SetInstance(ISecurityStrategyBase instance) { Instance = instance; }
+        public static object LogonParameters { get { return Instance == null ? null : Instance.LogonParameters; } }
         public static object CurrentUser { get { return Instance == null ? null : Instance.User; } }
         public static object CurrentUserId { get { return Instance == null ? null : Instance.UserId; } }
         public static string CurrentUserName { get { return Instance == null ? string.Empty : Instance.UserName; } }

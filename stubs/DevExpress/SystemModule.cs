@@ -66,6 +66,7 @@ namespace DevExpress.ExpressApp.Reports
     public sealed class ReportsModule : ModuleBase
     {
         public Type ReportDataType { get; set; }
+        public bool EnableInplaceReports { get; set; }
     }
 }
 

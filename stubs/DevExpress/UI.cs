@@ -124,6 +124,7 @@ namespace DevExpress.ExpressApp.Actions
     {
         public PopupWindowShowActionExecuteEventArgs(ActionBase action, Window popupWindow) : base(action) { PopupWindow = popupWindow; }
         public Window PopupWindow { get; private set; }
+        public bool CanCloseWindow { get; set; } = true;
         public View PopupWindowView { get { return PopupWindow == null ? null : PopupWindow.View; } }
         public IList PopupWindowViewSelectedObjects { get { return PopupWindowView == null ? new object[0] : PopupWindowView.SelectedObjects; } }
         public object PopupWindowViewCurrentObject { get { return PopupWindowView == null ? null : PopupWindowView.CurrentObject; } }
@@ -147,10 +148,13 @@ namespace DevExpress.ExpressApp.Actions
             if (CustomizePopupWindowParams != null) CustomizePopupWindowParams(this, args);
             return args;
         }
-        public void DoExecute(Window window)
+        /// <summary>False when a handler keeps the window open.</summary>
+        public bool DoExecute(Window window)
         {
-            if (Execute != null) Execute(this, new PopupWindowShowActionExecuteEventArgs(this, window));
+            PopupWindowShowActionExecuteEventArgs args = new PopupWindowShowActionExecuteEventArgs(this, window) { CurrentObject = window == null || window.View == null ? null : window.View.CurrentObject };
+            if (Execute != null) Execute(this, args);
             OnExecuted();
+            return args.CanCloseWindow;
         }
     }
 }
@@ -232,9 +236,13 @@ namespace DevExpress.ExpressApp.Updating
         readonly IList<ModuleBase> modules;
         public DatabaseUpdater(IObjectSpaceProvider provider, IList<ModuleBase> modules, string applicationName) { this.provider = provider; this.modules = modules; }
 
-        /// <summary>Null when the database can be opened.</summary>
+        public bool ForceUpdateDatabase { get; set; }
+
+        /// <summary>Null when the database can be opened; a database file that is not there cannot be.</summary>
         public virtual CompatibilityError CheckCompatibility()
         {
+            string file = DevExpress.Xpo.DataStore.FileOf(provider.ConnectionString);
+            if (file.Length > 0 && !System.IO.File.Exists(file)) return new CompatibilityUnableToOpenDatabaseError(new System.IO.FileNotFoundException("Could not find file '" + file + "'.", file));
             try { using (IObjectSpace os = provider.CreateObjectSpace()) os.GetObjects<object>(); }
             catch (Exception e) { return new CompatibilityUnableToOpenDatabaseError(e); }
             return null;
@@ -316,6 +324,8 @@ namespace DevExpress.Persistent.Base
         public void LogError(Exception e) { System.Diagnostics.Trace.WriteLine(e); }
         public void LogError(string text, params object[] args) { LogText(text, args); }
         public void LogWarning(string text, params object[] args) { LogText(text, args); }
+        public void LogSeparator(string text) { LogText("==== " + text); }
+        public void LogSubSeparator(string text) { LogText("---- " + text); }
         public void LogText(string text, params object[] args) { System.Diagnostics.Trace.WriteLine(args.Length == 0 ? text : string.Format(text, args)); }
     }
 

@@ -42,7 +42,7 @@ namespace TaldaNor.Module.Win.Controllers
                         {
                             String filePath = examination.CodePath;
                             conclusionFile = os.CreateObject<ConclusionFile>();
-                            conclusionFile.OwnerId = examination.Oid;
+                            conclusionFile.OwnerId = ((DevExpress.ExpressApp.DC.DCBaseObject)examination).Oid;
                             conclusionFile.FilePath = filePath;
                             string objectCode = examination.ObjectCode;
                             DateTime date = examination.RegDate;
@@ -77,9 +77,9 @@ namespace TaldaNor.Module.Win.Controllers
                 conclusionFile = session.ConclusionFile;
                 if (conclusionFile == null)
                 {
-                    int index = session.SessionNumber;
+                    int index = session.SessionIndex;
                     conclusionFile = os.CreateObject<ConclusionFile>();
-                    conclusionFile.OwnerId = examination.Oid;
+                    conclusionFile.OwnerId = ((DevExpress.ExpressApp.DC.DCBaseObject)examination).Oid;
                     conclusionFile.TemplateType = TemplateType.Конклюзия;
                     string objectCode = examination.ObjectCode;
                     DateTime date = examination.RegDate;

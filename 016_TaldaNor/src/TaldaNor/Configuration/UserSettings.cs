@@ -4,7 +4,14 @@ namespace TaldaNor.Configuration {
     /// </summary>
     public class UserSettings {
         public string Culture { get; set; } = string.Empty;
-        public bool Localize { get; set; } = true;
+
+        /// <summary>
+        /// Takes the language the program has just switched to.
+        /// </summary>
+        public void Localize() {
+            Culture = System.Threading.Thread.CurrentThread.CurrentUICulture.Name;
+        }
+
         public AgeFormatParameters AgeFormatPars { get; set; } = new AgeFormatParameters();
     }
 }

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using TaldaNor.Configuration;
+
+namespace TaldaNor.Win {
+	/// <summary>
+	/// Chooses the database to work with from the list of databases, or adds a new one by name and
+	/// file. OK makes the chosen one active and the program's database file.
+	/// </summary>
+	public class DatabasesManagmentDialog : Form {
+		private readonly XafApplication application;
+		private readonly ListBox databasesList = new ListBox { Dock = DockStyle.Fill, DisplayMember = "Name" };
+		private readonly TextBox nameBox = new TextBox { Dock = DockStyle.Top, Text = "TaldaNor" };
+		private readonly TextBox fileBox = new TextBox { Dock = DockStyle.Top };
+
+		public DatabasesManagmentDialog(XafApplication application) {
+			this.application = application;
+			Text = "Databases";
+			Size = new System.Drawing.Size(500, 350);
+			fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", "TaldaNor.mdb");
+			Button add = new Button { Text = "Add", Dock = DockStyle.Top };
+			add.Click += (s, e) => AddDatabase(nameBox.Text, fileBox.Text);
+			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+			Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+			buttons.Controls.Add(cancel);
+			buttons.Controls.Add(ok);
+			Controls.Add(databasesList);
+			Controls.Add(add);
+			Controls.Add(fileBox);
+			Controls.Add(nameBox);
+			Controls.Add(buttons);
+			AcceptButton = ok;
+			CancelButton = cancel;
+			foreach (DatabasesListItem item in Config.Data.DatabasesList.Databases) {
+				databasesList.Items.Add(item);
+			}
+			databasesList.SelectedItem = Config.Data.DatabasesList.Databases.FirstOrDefault(d => d.IsActive);
+		}
+
+		/// <summary>
+		/// Adds a database to the list and selects it; the file is created when the program connects.
+		/// </summary>
+		public DatabasesListItem AddDatabase(string name, string fileName) {
+			DatabasesListItem item = new DatabasesListItem { Name = name, FileName = Path.GetFullPath(fileName) };
+			Config.Data.DatabasesList.Databases.Add(item);
+			databasesList.Items.Add(item);
+			databasesList.SelectedItem = item;
+			return item;
+		}
+
+		protected override void OnFormClosing(FormClosingEventArgs e) {
+			DatabasesListItem selected = databasesList.SelectedItem as DatabasesListItem;
+			if (DialogResult == DialogResult.OK) {
+				if (selected == null) {
+					e.Cancel = true;
+					return;
+				}
+				foreach (DatabasesListItem item in Config.Data.DatabasesList.Databases) {
+					item.IsActive = item == selected;
+				}
+				Config.Data.AppSettings.DatabaseFile = selected.FileName;
+				Config.Data.Save();
+			}
+			base.OnFormClosing(e);
+		}
+	}
+}

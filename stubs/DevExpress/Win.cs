@@ -1,0 +1,377 @@
+// Stand-in for XAF's Windows Forms application (DevExpress.ExpressApp.Win): plain WinForms windows show each view, its actions on a toolbar.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Security;
+using DevExpress.ExpressApp.Updating;
+using DevExpress.ExpressApp.Win.Templates;
+using DevExpress.ExpressApp.Xpo;
+
+namespace DevExpress.ExpressApp.Win
+{
+    /// <summary>Message boxes of the application; a test may put its own in place.</summary>
+    public class Messaging
+    {
+        public virtual DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(message, caption, buttons, icon); }
+        public DialogResult Show(string caption, string message) { return Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Information); }
+    }
+
+    public interface ISplash
+    {
+        void Start();
+        void Stop();
+        void SetDisplayText(string displayText);
+        bool IsStarted { get; }
+    }
+
+    public class CustomHandleExceptionEventArgs : HandledEventArgs
+    {
+        public CustomHandleExceptionEventArgs(Exception exception) { Exception = exception; }
+        public Exception Exception { get; private set; }
+    }
+
+    /// <summary>The Windows application: connects, sets up, logs on through a popup window and runs the main window.</summary>
+    public class WinApplication : XafApplication, ISupportInitialize
+    {
+        public static Messaging Messaging { get; set; } = new Messaging();
+        protected bool ignoreUserModelDiffs;
+        protected Type moduleInfoType = typeof(ModuleInfo);
+        public bool DelayedViewItemsInitialization { get; set; }
+        public ISplash SplashScreen { get; set; }
+        public string UserModelDifferenceFilePath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
+
+        public event EventHandler<CustomHandleExceptionEventArgs> CustomHandleException;
+        public event EventHandler<DatabaseVersionMismatchEventArgs> DatabaseVersionMismatch;
+        public event EventHandler<CustomizeLanguagesListEventArgs> CustomizeLanguagesList;
+        public event EventHandler<CreateCustomTemplateEventArgs> CreateCustomTemplate;
+        public event EventHandler<LastLogonParametersReadEventArgs> LastLogonParametersRead;
+        public event EventHandler<LastLogonParametersWritingEventArgs> LastLogonParametersWriting;
+        public event EventHandler<LastLogonParametersReadingEventArgs> LastLogonParametersReading;
+        public event EventHandler<LoggingOffEventArgs> LoggingOff;
+
+        void ISupportInitialize.BeginInit() { OnInitializing(); }
+        void ISupportInitialize.EndInit() { OnInitialized(); }
+        protected virtual void OnInitializing() { }
+        protected virtual void OnInitialized() { }
+
+        public override void Setup()
+        {
+            SecuritySystem.SetInstance(Security);
+            base.Setup();
+        }
+
+        /// <summary>A new connection string points the object space provider at the new database.</summary>
+        public override string ConnectionString
+        {
+            get { return base.ConnectionString; }
+            set
+            {
+                base.ConnectionString = value;
+                if (ObjectSpaceProvider != null)
+                {
+                    CreateCustomObjectSpaceProviderEventArgs args = new CreateCustomObjectSpaceProviderEventArgs(value);
+                    OnCreateCustomObjectSpaceProvider(args);
+                    ObjectSpaceProvider = args.ObjectSpaceProvider ?? new XPObjectSpaceProvider(value, null);
+                }
+            }
+        }
+
+        public void HandleException(Exception e)
+        {
+            CustomHandleExceptionEventArgs args = new CustomHandleExceptionEventArgs(e);
+            if (CustomHandleException != null) CustomHandleException(this, args);
+            if (!args.Handled) Messaging.Show(e.Message, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        public virtual void StartSplash() { if (SplashScreen != null && !SplashScreen.IsStarted) SplashScreen.Start(); }
+        public virtual void StopSplash() { if (SplashScreen != null && SplashScreen.IsStarted) SplashScreen.Stop(); }
+        public void RemoveSplash() { StopSplash(); SplashScreen = null; }
+        public virtual void UpdateSplash(string context, string caption, string description, params object[] additionalParams)
+        {
+            if (SplashScreen != null) SplashScreen.SetDisplayText(caption);
+        }
+
+        protected virtual void OnDatabaseVersionMismatch(DatabaseVersionMismatchEventArgs args) { if (DatabaseVersionMismatch != null) DatabaseVersionMismatch(this, args); }
+        protected virtual IApplicationUpdater CreateApplicationUpdater() { return null; }
+        protected virtual void OnLoggingOn(LogonEventArgs args) { }
+        protected virtual void OnLoggingOff(LoggingOffEventArgs args) { if (LoggingOff != null) LoggingOff(this, args); }
+        protected virtual void OnLoggedOff() { }
+        protected virtual bool OnLogonFailed(object logonParameters, Exception exception) { return false; }
+        protected void EnsureShowViewStrategy() { ShowViewStrategy.GetType(); }
+
+        public string GetPreferredLanguage() { return System.Threading.Thread.CurrentThread.CurrentUICulture.Name; }
+        protected void InitializeLanguage()
+        {
+            List<string> languages = new List<string> { "en-US" };
+            if (CustomizeLanguagesList != null) CustomizeLanguagesList(this, new CustomizeLanguagesListEventArgs(languages));
+            SetLanguageCore(GetPreferredLanguage());
+        }
+        public void SetLanguage(string languageName) { SetLanguageCore(languageName); }
+        protected virtual void SetLanguageCore(string languageName) { }
+
+        public virtual void SaveModelChanges() { }
+        protected virtual void LoadUserDifferences() { }
+        protected void DropModel() { }
+        protected DevExpress.ExpressApp.Model.Core.ModelDifferenceStore CreateUserModelDifferenceStore() { return null; }
+        protected Form CreateModelEditorForm() { return new Form { Text = "Model Editor" }; }
+
+        SettingsStorage LogonSettings { get { return new SettingsStorage(Path.Combine(TaldaNorSettingsFolder, "LogonParameters")); } }
+        static string TaldaNorSettingsFolder { get { return Path.GetDirectoryName(Path.GetFullPath(Application.LocalUserAppDataPath)); } }
+
+        /// <summary>The action whose popup window asks for the logon parameters and logs on with them.</summary>
+        protected PopupWindowShowAction CreateLogonAction()
+        {
+            PopupWindowShowAction action = new PopupWindowShowAction(null, "Logon", "PopupActions");
+            action.CustomizePopupWindowParams += (s, e) =>
+            {
+                object parameters = SecuritySystem.LogonParameters;
+                IObjectSpace os = CreateLogonWindowObjectSpace(parameters);
+                if (LastLogonParametersReading != null) LastLogonParametersReading(this, new LastLogonParametersReadingEventArgs(parameters, LogonSettings));
+                if (LastLogonParametersRead != null) LastLogonParametersRead(this, new LastLogonParametersReadEventArgs(parameters, LogonSettings));
+                e.View = CreateDetailView(os, parameters.GetType().Name + "_DetailView", true, parameters);
+            };
+            action.Execute += (s, e) => Logon(e);
+            return action;
+        }
+
+        protected void WriteLastLogonParameters(DetailView view, object logonObject)
+        {
+            LastLogonParametersWritingEventArgs args = new LastLogonParametersWritingEventArgs(logonObject, LogonSettings);
+            if (LastLogonParametersWriting != null) LastLogonParametersWriting(this, args);
+        }
+
+        /// <summary>Shows each module's startup action in a popup window, one after the other.</summary>
+        protected void ProcessStartupActions()
+        {
+            foreach (ModuleBase module in Modules.ToList())
+                foreach (PopupWindowShowAction action in module.GetStartupActions())
+                    using (WinWindow window = new PopupWindowShowActionHelper(action).CreatePopupWindow(this, false))
+                        window.ShowDialog();
+        }
+
+        /// <summary>The main window: all window controllers, the startup view of the model.</summary>
+        protected void ShowStartupWindow()
+        {
+            WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(WindowController)), true);
+            MainWindow = window;
+            ((WinShowViewStrategyBase)ShowViewStrategy).MainWindow = window;
+            View view = CreateStartupView();
+            if (view != null) window.SetView(view);
+            window.Show();
+        }
+
+        /// <summary>The startup view: the dashboard the model names, else none.</summary>
+        protected virtual View CreateStartupView()
+        {
+            string id = ApplicationModel.StartupViewId;
+            return id == null ? null : CreateDashboardView(CreateObjectSpace(), id, true);
+        }
+
+        public DashboardView CreateDashboardView(IObjectSpace objectSpace, string viewId, bool isRoot)
+        {
+            DashboardView view = new DashboardView(viewId, objectSpace, isRoot);
+            foreach (KeyValuePair<string, string> item in ApplicationModel.DashboardItems(viewId))
+                view.Items.Add(new DashboardViewItem(item.Key, item.Value, this));
+            return view;
+        }
+
+        protected void DoApplicationRun() { System.Windows.Forms.Application.Run(((WinWindow)MainWindow).Form); }
+
+        public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
+
+        /// <summary>One new controller of each public controller class of the modules that derives from the given kind.</summary>
+        public List<Controller> CreateControllers(Type kind)
+        {
+            List<Controller> result = new List<Controller>();
+            foreach (Type t in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes()))
+                if (kind.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
+                    result.Add((Controller)Activator.CreateInstance(t));
+            return result;
+        }
+
+        internal Form CreateTemplate(TemplateContext context)
+        {
+            CreateCustomTemplateEventArgs args = new CreateCustomTemplateEventArgs(this, context);
+            if (CreateCustomTemplate != null) CreateCustomTemplate(this, args);
+            return args.Template as Form ?? (context == TemplateContext.ApplicationWindow ? new MainForm() : context == TemplateContext.View ? new DetailViewForm() : (Form)new PopupForm());
+        }
+
+        protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
+        public void Exit(bool quiet) { ExitCore(); }
+        protected override void ExitCore() { System.Windows.Forms.Application.Exit(); }
+    }
+
+    /// <summary>Key/value options kept one a line in a file.</summary>
+    public class SettingsStorage
+    {
+        readonly string file;
+        public SettingsStorage(string file) { this.file = file; }
+        Dictionary<string, string> Read()
+        {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            if (File.Exists(file))
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    int eq = line.IndexOf('=');
+                    if (eq > 0) d[line.Substring(0, eq)] = line.Substring(eq + 1);
+                }
+            return d;
+        }
+        public string LoadOption(string path, string name)
+        {
+            string v;
+            return Read().TryGetValue(path + "/" + name, out v) ? v : null;
+        }
+        public void SaveOption(string path, string name, string value)
+        {
+            Dictionary<string, string> d = Read();
+            d[path + "/" + name] = value;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllLines(file, d.Select(p => p.Key + "=" + p.Value));
+        }
+    }
+
+    public class CreateCustomTemplateEventArgs : EventArgs
+    {
+        public CreateCustomTemplateEventArgs(XafApplication application, TemplateContext context) { Application = application; Context = context; }
+        public XafApplication Application { get; private set; }
+        public TemplateContext Context { get; private set; }
+        public object Template { get; set; }
+    }
+
+    public class CustomizeLanguagesListEventArgs : EventArgs
+    {
+        public CustomizeLanguagesListEventArgs(List<string> languages) { Languages = languages; }
+        public List<string> Languages { get; private set; }
+    }
+
+    public class LastLogonParametersReadingEventArgs : HandledEventArgs
+    {
+        public LastLogonParametersReadingEventArgs(object logonObject, SettingsStorage storage) { LogonObject = logonObject; SettingsStorage = storage; }
+        public object LogonObject { get; private set; }
+        public SettingsStorage SettingsStorage { get; private set; }
+    }
+
+    public class LastLogonParametersReadEventArgs : EventArgs
+    {
+        public LastLogonParametersReadEventArgs(object logonObject, SettingsStorage storage) { LogonObject = logonObject; SettingsStorage = storage; }
+        public object LogonObject { get; private set; }
+        public SettingsStorage SettingsStorage { get; private set; }
+    }
+
+    public class LastLogonParametersWritingEventArgs : HandledEventArgs
+    {
+        public LastLogonParametersWritingEventArgs(object logonObject, SettingsStorage storage) { LogonObject = logonObject; SettingsStorage = storage; }
+        public object LogonObject { get; private set; }
+        public SettingsStorage SettingsStorage { get; private set; }
+    }
+
+    public class LoggingOffEventArgs : CancelEventArgs
+    {
+        public LoggingOffEventArgs(object logonParameters, bool canCancel) { LogonParameters = logonParameters; CanCancel = canCancel; }
+        public object LogonParameters { get; private set; }
+        public bool CanCancel { get; private set; }
+    }
+
+    /// <summary>A window of the application: a form made from the template of its context, showing its view.</summary>
+    public class WinWindow : Window
+    {
+        Form form;
+        public WinWindow(XafApplication application, TemplateContext context, ICollection<Controller> controllers, bool isMain) : base(application, context, controllers, isMain) { }
+        public PopupWindowShowAction Action { get; set; }
+        public Form Form
+        {
+            get
+            {
+                if (form == null)
+                {
+                    form = ((WinApplication)Application).CreateTemplate(Context);
+                    Template = form;
+                    FormTemplate template = form as FormTemplate;
+                    if (template != null) template.SetFrame(this);
+                }
+                return form;
+            }
+        }
+        public override bool SetView(View view)
+        {
+            base.SetView(view);
+            FormTemplate template = form as FormTemplate;
+            if (template != null) template.SetFrame(this);
+            return true;
+        }
+        public void Show() { Form.Show(); }
+        public DialogResult ShowDialog() { return Form.ShowDialog(); }
+        public new void Close() { if (form != null) form.Close(); }
+        public override void Dispose() { if (form != null && !IsMain) form.Dispose(); }
+    }
+
+    /// <summary>Makes the popup window of a popup window show action, its view and dialog controller from the action's parameters.</summary>
+    public class PopupWindowShowActionHelper
+    {
+        readonly PopupWindowShowAction action;
+        public PopupWindowShowActionHelper(PopupWindowShowAction action) { this.action = action; }
+        public WinWindow CreatePopupWindow(bool isSizeable) { return CreatePopupWindow((XafApplication)action.Controller.Application, isSizeable); }
+        public WinWindow CreatePopupWindow(XafApplication application, bool isSizeable)
+        {
+            CustomizePopupWindowParamsEventArgs args = action.GetPopupWindowParams(application);
+            WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, new List<Controller> { args.DialogController }, false);
+            window.Action = action;
+            window.SetView(args.View);
+            return window;
+        }
+    }
+
+    public class WinShowViewStrategyBase : ShowViewStrategyBase
+    {
+        readonly List<WinWindow> windows = new List<WinWindow>();
+        public WinShowViewStrategyBase(XafApplication application) { Application = application; }
+        public XafApplication Application { get; private set; }
+        public IList<WinWindow> Windows { get { return windows; } }
+        public override void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource) { ShowViewCore(parameters, showViewSource); }
+        protected virtual void ShowViewCore(ShowViewParameters parameters, ShowViewSource showViewSource) { ShowViewInNewWindow(parameters, showViewSource); }
+        protected virtual Window ShowViewInNewWindow(ShowViewParameters parameters, ShowViewSource showViewSource) { return null; }
+
+        /// <summary>Closes every window; false when one of them stays open.</summary>
+        public override bool CloseAllWindows()
+        {
+            foreach (WinWindow w in windows.ToList()) { w.Close(); windows.Remove(w); }
+            if (MainWindow != null) { ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
+            return true;
+        }
+        protected virtual void ShowDialogWindow(WinWindow window) { window.ShowDialog(); }
+        protected virtual void ShowWindow(WinWindow window) { windows.Add(window); window.Show(); }
+    }
+
+    /// <summary>Each view in a window of its own; a modal one for a new modal window.</summary>
+    public class ShowInMultipleWindowsStrategy : WinShowViewStrategyBase
+    {
+        public ShowInMultipleWindowsStrategy(XafApplication application) : base(application) { }
+        protected override Window ShowViewInNewWindow(ShowViewParameters parameters, ShowViewSource showViewSource)
+        {
+            bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow;
+            List<Controller> controllers = new List<Controller>(parameters.Controllers);
+            if (parameters.CreateAllControllers) controllers.AddRange(((WinApplication)Application).CreateControllers(typeof(ViewController)));
+            bool dialog = controllers.OfType<DialogController>().Any();
+            WinWindow window = (WinWindow)Application.CreateWindow(modal || dialog ? (dialog ? TemplateContext.PopupWindow : TemplateContext.View) : TemplateContext.View, controllers, false);
+            window.SetView(parameters.CreatedView);
+            if (modal || dialog) ShowDialogWindow(window); else ShowWindow(window);
+            return window;
+        }
+    }
+}
+
+namespace DevExpress.ExpressApp.Win.SystemModule
+{
+    public sealed class SystemWindowsFormsModule : ModuleBase { }
+    public class WinFocusDefaultDetailViewItemController : ViewController<DetailView> { }
+}
+
+namespace DevExpress.ExpressApp.Win.Core.ModelEditor
+{
+    public interface IModelEditorSettings { }
+}

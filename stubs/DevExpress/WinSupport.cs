@@ -1,0 +1,387 @@
+// Stand-in for the XAF pieces the Windows application names beside WinApplication: updater errors, localization, model layers, modules, dashboards, images, window templates.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Updating;
+using DevExpress.ExpressApp.Win;
+using DevExpress.Persistent.BaseImpl;
+using DevExpress.Xpo;
+
+namespace DevExpress.ExpressApp
+{
+    public interface IApplicationUpdater
+    {
+        bool CheckAndUpdate();
+        bool NeedAppUpdate();
+    }
+
+    public interface IUserFriendlyException { }
+
+    public class DatabaseVersionMismatchEventArgs : System.ComponentModel.HandledEventArgs
+    {
+        public DatabaseVersionMismatchEventArgs(DatabaseUpdater updater, CompatibilityError compatibilityError) { Updater = updater; CompatibilityError = compatibilityError; }
+        public DatabaseUpdater Updater { get; private set; }
+        public CompatibilityError CompatibilityError { get; private set; }
+    }
+
+    public class CompatibilityException : Exception
+    {
+        public CompatibilityException(CompatibilityError error) : base(error.Message, error.Exception) { Error = error; }
+        public CompatibilityError Error { get; private set; }
+    }
+
+    public class ActionExecutionException : Exception
+    {
+        public ActionExecutionException(ActionBase action, Exception inner) : base(inner.Message, inner) { Action = action; }
+        public ActionBase Action { get; private set; }
+    }
+
+    /// <summary>The version of each module the database was last updated with.</summary>
+    public class ModuleInfo : BaseObject, IModuleInfo
+    {
+        public ModuleInfo(Session session) : base(session) { }
+        public string Name { get { return GetPropertyValue<string>("Name"); } set { SetPropertyValue("Name", value); } }
+        public string Version { get { return GetPropertyValue<string>("Version"); } set { SetPropertyValue("Version", value); } }
+        public string AssemblyFileName { get { return GetPropertyValue<string>("AssemblyFileName"); } set { SetPropertyValue("AssemblyFileName", value); } }
+        public bool IsMain { get { return GetPropertyValue<bool>("IsMain"); } set { SetPropertyValue("IsMain", value); } }
+    }
+
+    public static class ApplicationStatusUpdater
+    {
+        public static void Notify(object context, string message) { DevExpress.Persistent.Base.Tracing.Tracer.LogText(message); }
+    }
+
+    /// <summary>A view of views: each item shows a list view in a nested frame.</summary>
+    public class DashboardView : View
+    {
+        readonly List<ViewItem> items = new List<ViewItem>();
+        public DashboardView(string id, IObjectSpace objectSpace, bool isRoot) : base(id, objectSpace, isRoot) { }
+        public IList<ViewItem> Items { get { return items; } }
+        public IEnumerable<T> GetItems<T>() { return items.OfType<T>(); }
+        public ViewItem FindItem(string id) { return items.FirstOrDefault(i => i.Id == id); }
+    }
+
+    public class DashboardViewItem : ViewItem
+    {
+        readonly WinApplication application;
+        public DashboardViewItem(string id, string viewId, WinApplication application) : base(typeof(object), id) { ViewId = viewId; this.application = application; }
+        public string ViewId { get; private set; }
+        public Frame Frame { get; private set; }
+
+        /// <summary>Makes the nested frame with its controllers and the list view the model names.</summary>
+        public void CreateControl()
+        {
+            string typeName = ViewId.Substring(0, ViewId.LastIndexOf('_'));
+            Type type = application.Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes()).First(t => t.Name == typeName);
+            ListView view = application.CreateListView(application.CreateObjectSpace(), type, true);
+            view.Id = ViewId;
+            view.CollectionSource = new CollectionSourceBase();
+            Frame = new NestedFrame(application, TemplateContext.NestedFrame, this, application.CreateControllers(typeof(ViewController)));
+            Frame.SetView(view);
+            Control = view;
+            OnControlCreated();
+        }
+    }
+
+    /// <summary>The parts of the application model the program reads: its startup view and dashboards, from the *.xafml files beside it.</summary>
+    public static class ApplicationModel
+    {
+        static IEnumerable<XElement> Roots
+        {
+            get { return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xafml").Select(f => XDocument.Load(f).Root); }
+        }
+        public static string StartupViewId
+        {
+            get { return Roots.Elements("NavigationItems").Select(n => (string)n.Attribute("StartupNavigationItem")).FirstOrDefault(s => s != null); }
+        }
+        public static IEnumerable<KeyValuePair<string, string>> DashboardItems(string viewId)
+        {
+            return Roots.Elements("Views").Elements("DashboardView").Where(v => (string)v.Attribute("Id") == viewId)
+                .Descendants("DashboardViewItem").Select(i => new KeyValuePair<string, string>((string)i.Attribute("Id"), (string)i.Attribute("ViewId")));
+        }
+    }
+}
+
+namespace DevExpress.ExpressApp.Updating
+{
+    public class CompatibilityDatabaseIsOldError : CompatibilityError
+    {
+        public CompatibilityDatabaseIsOldError(Version versionFromDatabase, Version moduleVersion) : base("The database is older than the application.", null) { VersionFromDatabase = versionFromDatabase; ModuleVersion = moduleVersion; }
+        public Version VersionFromDatabase { get; private set; }
+        public Version ModuleVersion { get; private set; }
+    }
+
+    public class CompatibilityApplicationIsOldError : CompatibilityError
+    {
+        public CompatibilityApplicationIsOldError(Version versionFromDatabase, Version moduleVersion) : base("The application is older than the database.", null) { VersionFromDatabase = versionFromDatabase; ModuleVersion = moduleVersion; }
+        public Version VersionFromDatabase { get; private set; }
+        public Version ModuleVersion { get; private set; }
+    }
+}
+
+namespace DevExpress.ExpressApp.Localization
+{
+    public enum ApplicationStatusMesssageId { ButtonStart, LogonStart, LogonFinish, CheckCompatibility, CheckCompatibilityAndUpdate }
+    public enum UserVisibleExceptionId { UnexpectedRecursiveApplicationUpdate }
+
+    /// <summary>Texts of status messages and exceptions: the identifier's name.</summary>
+    public class ApplicationStatusMesssagesLocalizer
+    {
+        public static readonly ApplicationStatusMesssagesLocalizer Active = new ApplicationStatusMesssagesLocalizer();
+        public string GetLocalizedString(ApplicationStatusMesssageId id) { return id.ToString(); }
+    }
+    public class UserVisibleExceptionResourceLocalizer { }
+    public static class ExceptionLocalizerTemplate<TLocalizer, TId>
+    {
+        public static string GetExceptionMessage(TId id) { return id.ToString(); }
+    }
+}
+
+namespace DevExpress.ExpressApp.Model.Core
+{
+    public interface ICurrentAspectProvider { string CurrentAspect { get; } }
+    public class CurrentAspectProvider : ICurrentAspectProvider
+    {
+        public CurrentAspectProvider(string aspect) { CurrentAspect = aspect; }
+        public string CurrentAspect { get; private set; }
+    }
+    public abstract class ModelApplicationBase : DevExpress.ExpressApp.Model.IModelApplication
+    {
+        public string Id { get { return "Application"; } }
+        public string Title { get; set; }
+        public ModelApplicationBase LastLayer { get { return this; } }
+        public ICurrentAspectProvider CurrentAspectProvider { get; set; }
+    }
+    public abstract class ModelDifferenceStore
+    {
+        public abstract void SaveDifference(ModelApplicationBase model);
+    }
+    public class ModelDeserializationException : Exception { }
+}
+
+namespace DevExpress.ExpressApp.Validation
+{
+    public sealed class ValidationModule : ModuleBase { public bool AllowValidationDetailsAccess { get; set; } }
+}
+namespace DevExpress.ExpressApp.Validation.Win
+{
+    public sealed class ValidationWindowsFormsModule : ModuleBase { }
+}
+namespace DevExpress.Persistent.Validation
+{
+    public class ValidationException : Exception { public ValidationException(string message) : base(message) { } }
+}
+namespace DevExpress.ExpressApp.Reports.Win
+{
+    public sealed class ReportsWindowsFormsModule : ModuleBase { }
+}
+namespace DevExpress.ExpressApp.ConditionalAppearance
+{
+    public sealed class ConditionalAppearanceModule : ModuleBase { }
+}
+namespace DevExpress.ExpressApp.FileAttachments.Win
+{
+    public sealed class FileAttachmentsWindowsFormsModule : ModuleBase { }
+}
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { Default, True, False }
+}
+
+namespace DevExpress.ExpressApp.Xpo
+{
+    public interface IXpoDataStoreProvider { string ConnectionString { get; } }
+    public class ConnectionStringDataStoreProvider : IXpoDataStoreProvider
+    {
+        public ConnectionStringDataStoreProvider(string connectionString) { ConnectionString = connectionString; }
+        public string ConnectionString { get; private set; }
+    }
+}
+
+namespace DevExpress.Xpo.DB
+{
+    public class DataCacheRoot { }
+}
+namespace DevExpress.Xpo.DB.Exceptions
+{
+    public class UnableToOpenDatabaseException : Exception { public UnableToOpenDatabaseException(string message, Exception inner) : base(message, inner) { } }
+}
+
+namespace DevExpress.ExpressApp.Utils
+{
+    public class ImageInfo
+    {
+        public ImageInfo(string name, Image image) { Name = name; Image = image; }
+        public string Name { get; private set; }
+        public Image Image { get; private set; }
+    }
+    public abstract class ImageSource
+    {
+        public abstract Image FindImage(string name);
+    }
+
+    /// <summary>Images kept as resources of an assembly, by name; equal for the same assembly.</summary>
+    public class AssemblyResourceImageSource : ImageSource
+    {
+        public AssemblyResourceImageSource(string assemblyName) { AssemblyName = assemblyName; }
+        public string AssemblyName { get; private set; }
+        public override Image FindImage(string name)
+        {
+            System.Reflection.Assembly assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == AssemblyName);
+            string resource = assembly == null ? null : assembly.GetManifestResourceNames().FirstOrDefault(r => r.EndsWith("." + name + ".png", StringComparison.OrdinalIgnoreCase));
+            return resource == null ? null : Image.FromStream(assembly.GetManifestResourceStream(resource));
+        }
+        public override bool Equals(object obj) { AssemblyResourceImageSource o = obj as AssemblyResourceImageSource; return o != null && o.AssemblyName == AssemblyName; }
+        public override int GetHashCode() { return AssemblyName.GetHashCode(); }
+    }
+
+    public class ImageLoader
+    {
+        static ImageLoader instance;
+        public static ImageLoader Instance { get { return instance ?? (instance = new ImageLoader(new ImageSource[0])); } }
+        ImageLoader(ImageSource[] sources) { ImageSources = sources; }
+        public ImageSource[] ImageSources { get; private set; }
+        public static void Reset() { instance = null; }
+        public static void Init(params ImageSource[] sources) { instance = new ImageLoader(sources); }
+        public ImageInfo GetImageInfo(string name) { return new ImageInfo(name, ImageSources.Select(s => s.FindImage(name)).FirstOrDefault(i => i != null)); }
+    }
+}
+
+namespace DevExpress.ExpressApp.Win.Templates
+{
+    /// <summary>A window's form: a toolbar of the frame's active actions over the view's control.</summary>
+    public class FormTemplate : Form
+    {
+        readonly ToolStrip toolbar = new ToolStrip { Dock = DockStyle.Top };
+        readonly Panel content = new Panel { Dock = DockStyle.Fill };
+        public FormTemplate()
+        {
+            Size = new Size(800, 600);
+            Controls.Add(content);
+            Controls.Add(toolbar);
+        }
+        public Frame Frame { get; private set; }
+
+        public virtual void SetFrame(Frame frame)
+        {
+            Frame = frame;
+            toolbar.Items.Clear();
+            content.Controls.Clear();
+            if (frame.View == null) return;
+            Text = frame.View.Caption ?? frame.View.Id;
+            foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled))
+                toolbar.Items.Add(ActionItem(action));
+            content.Controls.Add(ViewControls.Create(frame.View));
+        }
+
+        ToolStripItem ActionItem(ActionBase action)
+        {
+            SingleChoiceAction choice = action as SingleChoiceAction;
+            if (choice != null)
+            {
+                ToolStripDropDownButton button = new ToolStripDropDownButton(action.Caption ?? action.Id);
+                foreach (ChoiceActionItem item in choice.Items)
+                {
+                    ChoiceActionItem chosen = item;
+                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => choice.DoExecute(chosen));
+                }
+                return button;
+            }
+            return new ToolStripButton(action.Caption ?? action.Id, null, (s, e) => Execute(action));
+        }
+
+        void Execute(ActionBase action)
+        {
+            SimpleAction simple = action as SimpleAction;
+            if (simple != null) simple.DoExecute();
+            PopupWindowShowAction popup = action as PopupWindowShowAction;
+            if (popup != null)
+                using (WinWindow window = new PopupWindowShowActionHelper(popup).CreatePopupWindow(Frame.Application, false))
+                    window.ShowDialog();
+            if (Frame.View != null) SetFrame(Frame);
+        }
+    }
+
+    public class MainForm : FormTemplate { }
+    public class DetailViewForm : FormTemplate { }
+
+    /// <summary>A dialog: the view with OK and Cancel of its dialog controller, or of the popup action that opened it.</summary>
+    public class PopupForm : FormTemplate
+    {
+        readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+        public PopupForm()
+        {
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            Button ok = new Button { Text = "OK" };
+            ok.Click += (s, e) => Accept();
+            buttons.Controls.Add(cancel);
+            buttons.Controls.Add(ok);
+            Controls.Add(buttons);
+            AcceptButton = ok;
+            CancelButton = cancel;
+        }
+
+        /// <summary>The dialog controller accepts, then the popup action runs; the window closes unless one of them keeps it.</summary>
+        public void Accept()
+        {
+            DialogController controller = Frame.Controllers.OfType<DialogController>().FirstOrDefault();
+            object current = Frame.View == null ? null : Frame.View.CurrentObject;
+            if (controller != null && !controller.Accept(new SimpleActionExecuteEventArgs(controller.AcceptAction, null) { CurrentObject = current })) return;
+            WinWindow window = Frame as WinWindow;
+            if (window != null && window.Action != null && !window.Action.DoExecute(window)) return;
+            DialogResult = DialogResult.OK;
+        }
+    }
+
+    public class NestedFrameTemplate : UserControl { }
+
+    /// <summary>The control of a view: a property grid for a detail view, a grid for a list view, the items side by side for a dashboard.</summary>
+    public static class ViewControls
+    {
+        public static Control Create(View view)
+        {
+            Control control;
+            DashboardView dashboard = view as DashboardView;
+            ListView list = view as ListView;
+            if (dashboard != null)
+            {
+                TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = dashboard.Items.Count };
+                foreach (DashboardViewItem item in dashboard.GetItems<DashboardViewItem>())
+                {
+                    item.CreateControl();
+                    panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / dashboard.Items.Count));
+                    panel.Controls.Add(Create(item.Frame.View));
+                }
+                control = panel;
+            }
+            else if (list != null)
+            {
+                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+                grid.DataSource = new BindingSource { DataSource = Objects(list) };
+                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.DataBoundItem; };
+                list.CurrentObjectChanged += (s, e) => { };
+                control = grid;
+            }
+            else
+                control = new PropertyGrid { SelectedObject = view.CurrentObject };
+            control.Dock = DockStyle.Fill;
+            view.CreateControls();
+            return control;
+        }
+
+        /// <summary>The objects of a list view's type that meet every criterion of its collection source.</summary>
+        public static IList Objects(ListView list)
+        {
+            CriteriaOperator criteria = list.CollectionSource == null ? null : GroupOperator.And(list.CollectionSource.Criteria.Values.ToArray());
+            return list.ObjectSpace.GetObjects(list.ObjectTypeInfoType, criteria).Cast<object>().ToList();
+        }
+    }
+}
