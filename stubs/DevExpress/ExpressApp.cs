@@ -14,7 +14,7 @@ using DevExpress.Xpo;
 
 namespace DevExpress.ExpressApp
 {
-    public class UserFriendlyException : Exception
+    public class UserFriendlyException : Exception, IUserFriendlyException
     {
         public UserFriendlyException(string message) : base(message) { }
         public UserFriendlyException(Exception inner) : base(inner.Message, inner) { }

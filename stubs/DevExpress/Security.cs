@@ -37,7 +37,7 @@ namespace DevExpress.ExpressApp.Security
         bool ChangePasswordOnFirstLogon { get; set; }
     }
 
-    public class AuthenticationException : Exception
+    public class AuthenticationException : Exception, IUserFriendlyException
     {
         public AuthenticationException(string userName, string message) : base(message) { UserName = userName; }
         public string UserName { get; private set; }

@@ -125,7 +125,9 @@ namespace DevExpress.ExpressApp.Win
         /// <summary>The action whose popup window asks for the logon parameters and logs on with them.</summary>
         protected PopupWindowShowAction CreateLogonAction()
         {
-            PopupWindowShowAction action = new PopupWindowShowAction(null, "Logon", "PopupActions");
+            WindowController owner = new WindowController();
+            new Window(this, TemplateContext.PopupWindow, new[] { owner }, false);
+            PopupWindowShowAction action = new PopupWindowShowAction(owner, "Logon", "PopupActions");
             action.CustomizePopupWindowParams += (s, e) =>
             {
                 object parameters = SecuritySystem.LogonParameters;
@@ -137,6 +139,8 @@ namespace DevExpress.ExpressApp.Win
             action.Execute += (s, e) => Logon(e);
             return action;
         }
+
+        internal List<Controller> LogonWindowControllers { get { return CreateLogonWindowControllers(); } }
 
         protected void WriteLastLogonParameters(DetailView view, object logonObject)
         {
@@ -188,7 +192,7 @@ namespace DevExpress.ExpressApp.Win
         {
             List<Controller> result = new List<Controller>();
             foreach (Type t in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes()))
-                if (kind.IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
+                if (kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
                     result.Add((Controller)Activator.CreateInstance(t));
             return result;
         }
@@ -319,7 +323,9 @@ namespace DevExpress.ExpressApp.Win
         public WinWindow CreatePopupWindow(XafApplication application, bool isSizeable)
         {
             CustomizePopupWindowParamsEventArgs args = action.GetPopupWindowParams(application);
-            WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, new List<Controller> { args.DialogController }, false);
+            List<Controller> controllers = new List<Controller> { args.DialogController };
+            if (action.Id == "Logon") controllers.AddRange(((WinApplication)application).LogonWindowControllers);
+            WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, controllers, false);
             window.Action = action;
             window.SetView(args.View);
             return window;
@@ -340,7 +346,7 @@ namespace DevExpress.ExpressApp.Win
         public override bool CloseAllWindows()
         {
             foreach (WinWindow w in windows.ToList()) { w.Close(); windows.Remove(w); }
-            if (MainWindow != null) { ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
+            if (MainWindow != null) { if (!((WinWindow)MainWindow).Form.IsDisposed) ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
             return true;
         }
         protected virtual void ShowDialogWindow(WinWindow window) { window.ShowDialog(); }

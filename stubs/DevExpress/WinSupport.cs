@@ -277,7 +277,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             content.Controls.Clear();
             if (frame.View == null) return;
             Text = frame.View.Caption ?? frame.View.Id;
-            foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled))
+            foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
                 toolbar.Items.Add(ActionItem(action));
             content.Controls.Add(ViewControls.Create(frame.View));
         }
@@ -364,7 +364,10 @@ namespace DevExpress.ExpressApp.Win.Templates
             }
             else if (list != null)
             {
-                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
+                foreach (System.ComponentModel.PropertyDescriptor p in System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType))
+                    if (p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)))
+                        grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = p.Name, HeaderText = p.DisplayName });
                 grid.DataSource = new BindingSource { DataSource = Objects(list) };
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.DataBoundItem; };
                 list.CurrentObjectChanged += (s, e) => { };

@@ -80,7 +80,7 @@ namespace DevExpress.Xpo
                 if (eq < 0) continue;
                 string name = part.Substring(0, eq).Trim().ToLowerInvariant();
                 if (name == "data source" || name == "datasource" || name == "file")
-                    return Path.GetFullPath(part.Substring(eq + 1).Trim());
+                    return Path.GetFullPath(part.Substring(eq + 1).Trim().Trim('"'));
             }
             return "";
         }

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp.Win;
+using DevExpress.Xpo;
+using TaldaNor.Configuration;
+using TaldaNor.Win;
+
+namespace Program.Tests.RecordsWin
+{
+    /// <summary>
+    /// The records program started as its Main starts it, with its settings in a folder of their own
+    /// and the plug-ins in its Plugins folder. Each window it opens goes to the first handler that
+    /// takes that kind of form; message boxes are kept instead of shown.
+    /// </summary>
+    public sealed class RecordsProgram : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "records-win-" + Guid.NewGuid().ToString("N"));
+        public readonly List<string> Messages = new List<string>();
+        public WindowsFormsApplication Application;
+        readonly List<KeyValuePair<Type, Action<Form>>> handlers = new List<KeyValuePair<Type, Action<Form>>>();
+        readonly HashSet<Form> handled = new HashSet<Form>();
+        readonly Timer timer = new Timer { Interval = 50 };
+
+        public RecordsProgram()
+        {
+            Directory.CreateDirectory(Folder);
+            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", Folder);
+            Config.Data = null;
+            string plugins = Config.PluginPath;
+            Directory.CreateDirectory(plugins);
+            foreach (string name in new[] { "Plugin.Synapse.Win.dll", "Plugin.EEGStudio.Win.dll", "Plugin.WinEEG.Win.dll" })
+                File.Copy(Path.Combine(Config.ApplicationPath, name), Path.Combine(plugins, name.ToLowerInvariant()), true);
+            WinApplication.Messaging = new KeptMessages(Messages);
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && !handled.Contains(f)).ToList())
+                {
+                    KeyValuePair<Type, Action<Form>> handler = handlers.FirstOrDefault(h => h.Key.IsInstanceOfType(form));
+                    if (handler.Value == null) continue;
+                    handled.Add(form);
+                    handlers.Remove(handler);
+                    handler.Value(form);
+                }
+            };
+            timer.Start();
+        }
+
+        public string DatabaseFile { get { return Path.Combine(Folder, "Databases", "TaldaNor.mdb"); } }
+
+        /// <summary>The next window of this kind that opens goes to the handler.</summary>
+        public void OnWindow<T>(Action<T> handler) where T : Form { handlers.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => handler((T)f))); }
+
+        /// <summary>Starts the program as Main does; returns when its main window is closed.</summary>
+        public void Start()
+        {
+            Application = new WindowsFormsApplication();
+            Application.Setup();
+            Application.StartEx();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+            if (Application != null) Application.Dispose();
+            DataStore.Reset();
+            WinApplication.Messaging = new Messaging();
+            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", null);
+            Config.Data = null;
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+
+        class KeptMessages : Messaging
+        {
+            readonly List<string> messages;
+            public KeptMessages(List<string> messages) { this.messages = messages; }
+            public override DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+            {
+                messages.Add(message);
+                return buttons == MessageBoxButtons.RetryCancel ? DialogResult.Cancel : DialogResult.OK;
+            }
+        }
+    }
+}

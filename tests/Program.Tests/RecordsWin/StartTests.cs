@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Win.Templates;
+using TaldaNor.DBUpdater;
+using TaldaNor.Module.BusinessObjects;
+using TaldaNor.Module.DC;
+using TaldaNor.Module.Win.Templates;
+using TaldaNor.Win;
+using Xunit;
+
+namespace Program.Tests.RecordsWin
+{
+    [Collection("Records")]
+    public class StartTests
+    {
+        /// <summary>
+        /// First start: the database dialog adds a new database, the program creates it and asks
+        /// for the organization and the first doctor, then shows the main window.
+        /// </summary>
+        internal static void FirstStart(RecordsProgram program, System.Action<MainFormTemplate> inMainWindow)
+        {
+            program.OnWindow<DatabasesManagmentDialog>(d =>
+            {
+                d.AddDatabase("Clinic", program.DatabaseFile);
+                d.DialogResult = DialogResult.OK;
+            });
+            program.OnWindow<CustomPopupForm>(f =>
+            {
+                UserSuppliedValues values = (UserSuppliedValues)f.Frame.View.CurrentObject;
+                values.Organization = "City Clinic";
+                values.Employee = "Doctor";
+                f.Accept();
+            });
+            program.OnWindow<MainFormTemplate>(f =>
+            {
+                inMainWindow(f);
+                f.Close();
+            });
+            program.Start();
+        }
+
+        internal static List<object> Listed(MainFormTemplate main, string itemId)
+        {
+            DashboardViewItem item = (DashboardViewItem)((DashboardView)main.Frame.View).FindItem(itemId);
+            return ViewControls.Objects((DevExpress.ExpressApp.ListView)item.Frame.View).Cast<object>().ToList();
+        }
+
+        [Fact]
+        public void FirstStartCreatesTheDatabaseAndAsksForOrganizationAndDoctor()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string user = null;
+                List<object> patients = null;
+                FirstStart(program, main =>
+                {
+                    user = SecuritySystem.CurrentUserName;
+                    patients = Listed(main, "wsPatients");
+                });
+                Assert.True(File.Exists(program.DatabaseFile));
+                Assert.Equal("Doctor", user);
+                Assert.Single(patients);
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                {
+                    Assert.Equal("City Clinic", OrganizationLogic.GetInstance(os).OrganizationName);
+                    Employee doctor = os.FindObject<Employee>(DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Doctor'"));
+                    Assert.Contains(doctor.Roles.OfType<ExtendedSecurityRole>(), r => r.BuiltInIdentifier == "Doctor");
+                }
+            }
+        }
+
+        [Fact]
+        public void TheProgramLoadsThePluginsAndRegistersTheirSoftTypes()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                FirstStart(program, main => { });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Equal(new[] { "EEG Studio", "EEG Synapse", "WinEEG" }, os.GetObjects<ExaminationSoftType>().Select(t => t.Name).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void LogonAsksForThePasswordAgainUntilItIsRight()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                FirstStart(program, main => { });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                {
+                    os.FindObject<Employee>(DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Doctor'")).SetPassword("secret");
+                    os.CommitChanges();
+                }
+                program.Application.Dispose();
+                string user = null;
+                program.OnWindow<CustomPopupForm>(f =>
+                {
+                    TaldaNor.Module.Security.CustomLogonParameters logon = (TaldaNor.Module.Security.CustomLogonParameters)f.Frame.View.CurrentObject;
+                    logon.Password = "wrong";
+                    f.Accept();
+                    Assert.True(f.Visible);
+                    logon.Password = "secret";
+                    f.Accept();
+                });
+                program.OnWindow<MainFormTemplate>(f =>
+                {
+                    user = SecuritySystem.CurrentUserName;
+                    f.Close();
+                });
+                program.Start();
+                Assert.Equal("Doctor", user);
+                Assert.Single(program.Messages);
+            }
+        }
+    }
+}
