@@ -50,7 +50,9 @@ namespace MediaLibraryContracts
     RGBA,
     YUV422P,
     YUVA420P,
-    ARGB32 = BGRA
+    ARGB32 = BGRA,
+    RGB32 = BGRA,
+    BGR32 = RGBA
   }
 
   public enum SampleFmt
@@ -60,7 +62,11 @@ namespace MediaLibraryContracts
     S16,
     S32,
     FLT,
-    DBL
+    DBL,
+    AV_SAMPLE_FMT_U8 = U8,
+    AV_SAMPLE_FMT_S16 = S16,
+    AV_SAMPLE_FMT_S32 = S32,
+    AV_SAMPLE_FMT_FLT = FLT
   }
 
   /// <summary>
