@@ -16,6 +16,7 @@ namespace Ralvidor.CommonData
         Debug = 8,
         QT4 = 9,
         HighBit = 10,
+        Mobile = 11,
         GDI32 = GDI,
         GDI_FRAME = Frame,
         WindowsGDIplus = GDIPlus,

@@ -83,7 +83,8 @@ namespace Ralvidor.GARLARAView
     UncheckedHovered,
     Checked,
     Pressed,
-    PressedHovered
+    PressedHovered,
+    Shadowed
   }
 
 

@@ -509,7 +509,7 @@ namespace Ralvidor.GARLARAView
 
 			// For grayscale printing, numeric leads are a fixed mid-gray and other leads use the
 			// style colour. Lead colours, power-state tints and reserve colours are skipped.
-			if (Renderer.PlatformType == ObsaNor.PlatformType.Printing && PrintPar.GrayScale)
+			if (Renderer.PlatformType == RendererType.Print && PrintPar.GrayScale)
 			{
 				if (lead.CompositeChannelLink.DisplayType == LeadDisplayType.Numeric)
 					return 0xff999999;
@@ -686,7 +686,7 @@ namespace Ralvidor.GARLARAView
 			// When printing, the renderer's context is released, and drawing goes straight to
 			// GraphicsOverride clipped to the plot area. The context is captured again at the end,
 			// so both steps must stay paired.
-			if (Renderer.PlatformType == PlatformType.Printing)
+			if (Renderer.PlatformType == RendererType.Print)
 			{
 				Renderer.ReleaseGraphicContext(0);
 				Renderer.GraphicsOverride.Clip = new Region(Renderer.BackArea);
@@ -706,7 +706,7 @@ namespace Ralvidor.GARLARAView
 			int lastX = LastBackX;
 			SetOccurrenceDrawEdges(ref firstX, ref lastX);
 
-			if (Renderer.PlatformType != PlatformType.Printing)
+			if (Renderer.PlatformType != RendererType.Print)
 			{
 				foreach (Render.Sprite ds in dlist)
 				{
@@ -860,7 +860,7 @@ namespace Ralvidor.GARLARAView
 					}
 				}
 			}
-			if (Renderer.PlatformType == PlatformType.Printing)
+			if (Renderer.PlatformType == RendererType.Print)
 			{
 				Renderer.GraphicsOverride.ResetClip();
 				Renderer.CaptureGraphicContext(0);

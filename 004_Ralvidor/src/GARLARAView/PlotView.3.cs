@@ -88,7 +88,7 @@ namespace Ralvidor.GARLARAView
 
                 // On print, tag cluster frames are left out, and in grayscale mode the frame takes
                 // the selection style colour instead of the occurrence's own colour.
-                if (this.Renderer.PlatformType == Ralvidor.Render.PlatformType.Print)
+                if (this.Renderer.PlatformType == RendererType.Print)
                 {
                     if (obj.Occurrence_Link.GlobalType == GlobalOccurrenceType.TagCluster)
                     {
@@ -574,7 +574,7 @@ namespace Ralvidor.GARLARAView
             Stamp = Renderer.Stamp[0];
 
 
-            if (this.Renderer.PlatformType == PlatformType.Print)
+            if (this.Renderer.PlatformType == RendererType.Print)
             {
                 if (this.PrintPar.GrayScale)
                 {
@@ -642,7 +642,7 @@ namespace Ralvidor.GARLARAView
                 MarkLateral = false;
                 // On print the label is turned 270 degrees to run upward along the left edge,
                 // except for the small-height tail style, which keeps horizontal text.
-                if (this.Renderer.PlatformType == PlatformType.Print)
+                if (this.Renderer.PlatformType == RendererType.Print)
                 {
                     if (obj.Occurrence_Link.DispStyle != OccurrenceDisplayStyle.TailSmallHeight)
                     {
@@ -727,7 +727,7 @@ namespace Ralvidor.GARLARAView
                     SecondaryWidthSize = TargetGraphics.MeasureString(ShowString, Stamp.FontObject, new Point(), Stamp.StringFormat);
                     obj.Resource.SecondaryTextWidth = (int)(SecondaryWidthSize.Width);
 
-                    if (this.Renderer.PlatformType == PlatformType.Print)
+                    if (this.Renderer.PlatformType == RendererType.Print)
                     {
                         TargetGraphics.TranslateTransform(0.0F, (Single)TargetRect.Bottom);
                         TargetGraphics.RotateTransform(270);
@@ -803,7 +803,7 @@ namespace Ralvidor.GARLARAView
                     {
                         // A transparent small cluster tail is marked by one line: along the top on
                         // screen, along the left side on print, where the label is rotated.
-                        if (this.Renderer.PlatformType != PlatformType.Print)
+                        if (this.Renderer.PlatformType != RendererType.Print)
                         {
                             TargetGraphics.DrawLine(Pen, TargetRect.Left, TargetRect.Top, TargetRect.Right, TargetRect.Top);
                         }

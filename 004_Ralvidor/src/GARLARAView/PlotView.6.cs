@@ -13,7 +13,6 @@ using Elegant.Ui;
 
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
-using Ralvidor.GARLARA;
 using Ralvidor.Render;
 using Ralvidor.Essentials;
 
@@ -379,7 +378,7 @@ namespace Ralvidor.GARLARAView
                         {
                             // Software platforms render the caption into a bitmap here; the
                             // hardware path only sizes the resource.
-                            if (Renderer.PlatformType != GraphicsPlatformType.Hardware)
+                            if (!Renderer.IsAccelerated())
                             {
                                 bool platformRendered = false;
                                 // In input scroll mode 0, a stale caption is re-rendered only once

@@ -272,7 +272,7 @@ namespace Ralvidor.GARLARAView {
         #endregion
         private void DrawBackground(bool Transparent) {
             // On paper with no colour background, nothing is filled and the paper stays white.
-            if (Renderer.PlatformType == RenderPlatformType.Print && !PrintPar.ColorBackground) {
+            if (Renderer.PlatformType == RendererType.Print && !PrintPar.ColorBackground) {
                 return;
             }
             int FillTop = GetFillTop();
@@ -285,7 +285,7 @@ namespace Ralvidor.GARLARAView {
             Renderer.SetBrush(BackColor, ColorCombinationMode.Uniform);
             // A partial fill covers only the dirty strip; when the strip spans the whole view,
             // Purge clears it at once. Print always fills, since it has no prior surface.
-            if (LastBackX - FirstBackX < Renderer.ViewArea.Width || (Renderer.PlatformType == RenderPlatformType.Print)) {
+            if (LastBackX - FirstBackX < Renderer.ViewArea.Width || (Renderer.PlatformType == RendererType.Print)) {
                 Renderer.Fill(Renderer.BackArea.Left + FirstBackX, FillTop, Renderer.BackArea.Left + LastBackX, FillBottom);
             } else {
                 Renderer.Purge();
@@ -320,7 +320,7 @@ namespace Ralvidor.GARLARAView {
             // captured custom extent gets a stronger value so the selection stands out.
             var dissolve = 0x14;
             ColorMode = ColorCombinationMode.Blended;
-            if (Renderer.PlatformType == RenderPlatformType.Print) {
+            if (Renderer.PlatformType == RendererType.Print) {
                 if (PrintPar.GrayScale) {
                     frameColor = PlotPar.Style.Element[4].Col.ToUint();
                     dissolve = 5;// грубый перевод
@@ -348,7 +348,7 @@ namespace Ralvidor.GARLARAView {
                 var neutralcolor = PlotPar.Style.Element[0].Col.ToUint();
                 // The neutral colour must match what is under the highlight: white paper when
                 // printing without a background.
-                if (Renderer.PlatformType == RenderPlatformType.Print && !PrintPar.ColorBackground) {
+                if (Renderer.PlatformType == RendererType.Print && !PrintPar.ColorBackground) {
                     neutralcolor = 0xffffffff;
                 }
                 color = GraphicUtility.GetDissolveColor(frameColor, neutralcolor, dissolve, false);
@@ -482,7 +482,7 @@ namespace Ralvidor.GARLARAView {
                                 var height = CommonProc.FloorDown(this.SleepStagesHighlightHeight * this.Renderer.ScaleFactor);
                                 GradientColor = stageentry.Color.ToUint();
                                 if (stageentry.SpriteIndex != -1) {
-                                    if (Renderer.PlatformType == RenderPlatformType.Print) {
+                                    if (Renderer.PlatformType == RendererType.Print) {
                                         System.Drawing.Color basecolor = stageentry.Color.ToColor();
                                         if (PrintPar.GrayScale) {
                                             basecolor = System.Drawing.Color.Gray;
@@ -533,7 +533,7 @@ namespace Ralvidor.GARLARAView {
                                 }
                                 continue;
                             case GlobalOccurrenceType.ObjectArtifact:
-                                if (Renderer.PlatformType == RenderPlatformType.Print) {
+                                if (Renderer.PlatformType == RendererType.Print) {
                                     // On print, artifact rows are stacked by Altitude in fixed
                                     // steps of 7 units times the scale factor, each 0.68 of a step
                                     // high. Example: scale 1, Altitude 2 gives Y1 = TopY +
@@ -567,7 +567,7 @@ namespace Ralvidor.GARLARAView {
                     case GlobalOccurrenceType.ObjectMarkers:
                         // The markers background draws only on screen, outside input, when style
                         // element 20 has mode 1.
-                        if (!Compound.SessionLink.Parameters.Inputing && Renderer.PlatformType != RenderPlatformType.Print && Compound.SessionLink.Depository.MarkersOccurrence != null && this.PlotPar.Style.Element[20].Mode == 1) {
+                        if (!Compound.SessionLink.Parameters.Inputing && Renderer.PlatformType != RendererType.Print && Compound.SessionLink.Depository.MarkersOccurrence != null && this.PlotPar.Style.Element[20].Mode == 1) {
                             Draw = true;
                         }
                         break;
@@ -613,7 +613,7 @@ namespace Ralvidor.GARLARAView {
         }
         private void DrawViewWaterMarks() {
             var resindex = Renderer.WaterMarkGraphicResourceIndex;
-            if (Renderer.PlatformType == RenderPlatformType.Print) {
+            if (Renderer.PlatformType == RendererType.Print) {
                 return; //пока избежать интерполяции 
             }
             if (!Compound.SessionLink.Parameters.Inputing && (Compound.SessionLink.Parameters.WaterMarkMode != 0)) {

@@ -471,7 +471,7 @@ namespace Ralvidor.GARLARAView
                 OptimizedPolylineLocal = false;
                 // The optimized polyline is used only below 0.34 pixels per sample on non-mobile
                 // platforms, where several samples share one pixel.
-                if ((PlotPar.PolylineOptimization) && (Renderer.PlatformType != PlatformType.Mobile)
+                if ((PlotPar.PolylineOptimization) && (Renderer.PlatformType != RendererType.Mobile)
                     && (Compound.PrimaryDataView.ScaleRace.TimeStretch < 0.34))
                     OptimizedPolylineLocal = true;
                 // A null position is treated as the start. When the data fits in view while

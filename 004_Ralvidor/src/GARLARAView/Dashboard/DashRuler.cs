@@ -80,7 +80,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 					g.DrawImageUnscaled(ScaleParams.BackgroundImage, FaceArea.Rect.Right - ScaleParams.BackgroundImage.Width - 2,
 					                    ParentSlot.WholeArea.Rect.Top + 1);
 				}
-                if (ScaleParams.RulerAttributes != RulerAttributes.None)
+                if (ScaleParams.RulerAttributes != ScaleDrawAttributes.None)
                 {
 					using(Font TestFont = new Font(ScaleParams.FontName, ScaleParams.FontSize))
 					{

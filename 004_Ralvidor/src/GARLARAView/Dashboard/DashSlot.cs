@@ -4,7 +4,6 @@ namespace Ralvidor.GARLARAView.Dashboard
 	using System.Collections.Generic;
 	using System.Drawing;
 	using System.Windows.Forms;
-	using Ralvidor.Com.Controls.Dashboard;
 	using Ralvidor.CommonData;
 
 	/// <summary>

@@ -1,7 +1,6 @@
 namespace Ralvidor.GARLARAView.Dashboard
 {
 	using System.Drawing;
-	using Ralvidor.Com.Controls.Dashboard;
 	using Ralvidor.CommonData;
 
 	/// <summary>

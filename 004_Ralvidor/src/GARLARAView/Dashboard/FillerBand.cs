@@ -64,7 +64,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 					{
 						Band band = orderedBands[i];
 						// Red and blue are swapped to match the palette's byte order.
-						Palette[i] = Render.RendererBase.SwapRB(band.Color.ToUint());
+						Palette[i] = Ralvidor.Render.RendererBase.SwapRB(band.Color.ToUint());
 					}
 					return Palette;
 				}

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Parameters;

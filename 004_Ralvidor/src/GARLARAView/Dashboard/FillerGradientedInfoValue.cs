@@ -6,11 +6,9 @@ using Ralvidor.CommonData;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.ObsaNor;
 using Ralvidor.Essentials;
-using Ralvidor.WindowsUtility;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.Loaders;
 using System.Drawing.Imaging;
 
 namespace Ralvidor.GARLARAView.Dashboard

@@ -6,8 +6,6 @@ using System.Drawing.Drawing2D;
 
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.CommonData;
-using Ralvidor.GraphicToolkit;
-using Ralvidor.GraphicToolkit.Dashboard;
 using Ralvidor.ObsaNor;
 using Ralvidor.Essentials;
 

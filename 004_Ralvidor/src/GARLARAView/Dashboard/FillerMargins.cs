@@ -2,7 +2,6 @@ using System.Drawing;
 
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.Loaders;
 using Ralvidor.ObsaNor.Depository;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

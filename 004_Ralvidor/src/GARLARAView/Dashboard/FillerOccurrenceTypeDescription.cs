@@ -1,8 +1,6 @@
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.CommonData;
-using Ralvidor.GraphicToolkit;
-using Ralvidor.GraphicToolkit.Dashboard;
 using Ralvidor.Essentials;
 using System.Drawing.Drawing2D;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Drawing;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 

@@ -1,6 +1,5 @@
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor.Depository;
-using Ralvidor.Analysis;
 
 namespace Ralvidor.GARLARAView.Dashboard
 {

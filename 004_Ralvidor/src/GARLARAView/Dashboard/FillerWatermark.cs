@@ -1,7 +1,6 @@
 using Ralvidor.CommonData;
 using System.Windows.Forms;
 using System.Drawing;
-using Ralvidor.GARLARAView.Dashboard.Common;
 
 namespace Ralvidor.GARLARAView.Dashboard
 {
