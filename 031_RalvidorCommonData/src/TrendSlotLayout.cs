@@ -69,6 +69,7 @@ namespace Ralvidor.CommonData
         {
             TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();
             if (Kind != null) result.Kind = (TrendKind)Kind.Clone();
+            if (KindPars != null) result.KindPars = (TrendKindParameters)KindPars.Clone();
             if (Adj_ValueScale != null) result.Adj_ValueScale = (ValueScaleAdjust)Adj_ValueScale.Clone();
             return result;
         }
