@@ -10,16 +10,9 @@ using Microsoft.Win32;
 
 using Elegant.Ui;
 
-using Dicom;
-using Dicom.Media;
-using Dicom.IO;
-using Dicom.IO.Writer;
-
 using MediaLibraryContracts;
 using Ralvidor;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
-using Ralvidor.Setup;
 using Ralvidor.Parameters;
 
 namespace Ralvidor.EEG9
