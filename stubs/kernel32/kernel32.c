@@ -1,32 +1,31 @@
-/* Stand-in for kernel32's GetSystemTimes (the host OS): the machine's idle, kernel and user times from /proc/stat, in 100 ns units, kernel time counting idle as Windows does. */
-#include <stdint.h>
+/* Stand-in for kernel32.dll's GetSystemTimes under Linux: idle, kernel (system plus idle, as Windows counts it) and user time of all CPUs from /proc/stat, in 100 ns units. */
 #include <stdio.h>
 #include <unistd.h>
 
-typedef struct { uint32_t low, high; } FILETIME;
+typedef struct { unsigned int dwLowDateTime, dwHighDateTime; } FILETIME;
 
-static void Put(FILETIME *time, unsigned long long ticks, long hz)
+static void set_time(FILETIME *ft, unsigned long long ticks, long hz)
 {
-    unsigned long long t = ticks * (10000000ULL / hz);
-    if (time) {
-        time->low = (uint32_t)t;
-        time->high = (uint32_t)(t >> 32);
+    unsigned long long v = ticks * (10000000ULL / (unsigned long long)hz);
+    if (ft) {
+        ft->dwLowDateTime = (unsigned int)v;
+        ft->dwHighDateTime = (unsigned int)(v >> 32);
     }
 }
 
 int GetSystemTimes(FILETIME *idle, FILETIME *kernel, FILETIME *user)
 {
-    unsigned long long u, n, s, i, w = 0, q = 0, sq = 0;
+    unsigned long long u = 0, n = 0, s = 0, i = 0, w = 0, irq = 0, sirq = 0;
     FILE *f = fopen("/proc/stat", "r");
     if (!f)
         return 0;
-    int fields = fscanf(f, "cpu %llu %llu %llu %llu %llu %llu %llu", &u, &n, &s, &i, &w, &q, &sq);
+    int k = fscanf(f, "cpu %llu %llu %llu %llu %llu %llu %llu", &u, &n, &s, &i, &w, &irq, &sirq);
     fclose(f);
-    if (fields < 4)
+    if (k < 4)
         return 0;
     long hz = sysconf(_SC_CLK_TCK);
-    Put(idle, i + w, hz);
-    Put(kernel, s + q + sq + i + w, hz);
-    Put(user, u + n, hz);
+    set_time(idle, i, hz);
+    set_time(kernel, s + irq + sirq + i, hz);
+    set_time(user, u + n, hz);
     return 1;
 }
