@@ -189,6 +189,9 @@ namespace Ralvidor.Parameters
         FastICATanhSymm = 0x301,
         JADE = 0x1000,
         InfoMax = 0x100000,
+        METHOD_CUBE = FastICACube,
+        METHOD_GAUSS = FastICAGauss,
+        METHOD_TANH = FastICATanh,
     }
 
     public enum ImpedanceCorrectionMode
@@ -372,6 +375,9 @@ namespace Ralvidor.Parameters
         Gradient = 6,
         Transparent = 8,
         Disabled = 9,
+        FunctionColoring = 10,
+        AccumulativeMaling = 11,
+        SignedDamBreak = 12,
     }
 
     public enum PlotZoomMode
@@ -391,6 +397,10 @@ namespace Ralvidor.Parameters
         Measurement = 4,
         Coherence = 5,
         Correlation = 6,
+        ERP = 7,
+        ERQ = 8,
+        Window_10s = 9,
+        Video = 10,
         /// <summary>
         /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
         /// each contain it.
@@ -429,6 +439,9 @@ namespace Ralvidor.Parameters
         ResizeArrows = 32,
         AccentedTopBottom = 128,
         Background = 256,
+        RightBottom = 512,
+        AroundArrows = 1024,
+        Full = 2048,
     }
 
     public enum SectionLayoutMode

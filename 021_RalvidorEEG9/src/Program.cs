@@ -22,7 +22,6 @@ using Ralvidor.EEG9.Protection;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.InstanceCoordinator;
-using Ralvidor.EEG9.Docking;
 using Ralvidor.EEG9.Managers;
 
 using NLog;
@@ -37,17 +36,17 @@ namespace Ralvidor.EEG9
 
 		public static bool IsInputModule
 		{
-			get { return Module_Type == ApplicationModuleType.Full || Module_Type == ApplicationModuleType.Input; }
+			get { return Module_Type == ApplicationModuleType.Entire || Module_Type == ApplicationModuleType.Input; }
 		}
 
 		public static bool IsProcessingModule
 		{
-			get { return Module_Type == ApplicationModuleType.Full || Module_Type == ApplicationModuleType.Process; }
+			get { return Module_Type == ApplicationModuleType.Entire || Module_Type == ApplicationModuleType.Process; }
 		}
 
 		public static bool IsViewModule
 		{
-			get { return Module_Type == ApplicationModuleType.View; }
+			get { return Module_Type == ApplicationModuleType.Viewer; }
 		}
 
 		public static bool IsProtected
@@ -1469,7 +1468,7 @@ namespace Ralvidor.EEG9
 				if (form.IsHandleCreated)
 				{
 					if (form is MBox || form is WizardDlg || form is ComputerWizardDlgEx || form is UserFeedbackDlg || form is FindCalibrationFileDlg || form is LoadingDlg || form is NewCaseInformationDlg ||
-						form is PrintDlgEx || form is IProgressAffordable || form is AppUpdateDlg)
+						form is PrintDlgEx || form is IProgressAffordable || form is AppUpdateDlgEx)
 						l.Add(form);
 				}
 			}

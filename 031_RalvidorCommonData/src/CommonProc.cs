@@ -9,7 +9,7 @@ namespace Ralvidor.CommonData
     /// <summary>
     /// Small shared helpers: paths, files, clamping and hex conversions.
     /// </summary>
-    public static class CommonProc
+    public static partial class CommonProc
     {
         public static string IncludeSeparator(string path)
         {
@@ -80,22 +80,25 @@ namespace Ralvidor.CommonData
             }
         }
 
-        /// <summary>A name of a file not yet present in Path: Prefix, a unique part, Extention.</summary>
-        public static string GenerateTemporaryFileName(string path, string Prefix, string Extention, bool PathIncluded)
+        /// <summary>
+        /// The full name (folder included) of a file not yet present in the folder: Prefix, a
+        /// unique part, Extention. Nothing is created. Callers pass a flag that changes nothing.
+        /// </summary>
+        public static string GenerateTemporaryFileName(string path, string Prefix, string Extention, bool Flag)
         {
             string dir = IncludeSeparator(path ?? "");
             string name;
             do
             {
-                name = Prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + Extention;
+                name = dir + Prefix + Guid.NewGuid().ToString("N").Substring(0, 8) + Extention;
             }
-            while (File.Exists(dir + name));
-            return PathIncluded ? dir + name : name;
+            while (File.Exists(name));
+            return name;
         }
 
-        public static string GenerateTemporaryFileName(string path, string Extention, bool PathIncluded)
+        public static string GenerateTemporaryFileName(string path, string Extention, bool Flag)
         {
-            return GenerateTemporaryFileName(path, "", Extention, PathIncluded);
+            return GenerateTemporaryFileName(path, "", Extention, Flag);
         }
 
         public static void Ensure<T>(ref T value, T min, T max) where T : IComparable<T>
@@ -114,12 +117,12 @@ namespace Ralvidor.CommonData
             return Math.Abs(a - b) <= epsilon;
         }
 
-        public static string DWORDToStr(uint value, int Base)
+        public static string DWORDToStr(uint value, uint Base)
         {
             return Base == 16 ? value.ToString("X8") : value.ToString(CultureInfo.InvariantCulture);
         }
 
-        public static uint StrToDWORD(string value, int Base)
+        public static uint StrToDWORD(string value, uint Base)
         {
             uint result;
             if (string.IsNullOrEmpty(value)) return 0;

@@ -14,7 +14,7 @@ using DevExpress.Xpo;
 
 namespace DevExpress.ExpressApp
 {
-    public class UserFriendlyException : Exception
+    public class UserFriendlyException : Exception, IUserFriendlyException
     {
         public UserFriendlyException(string message) : base(message) { }
         public UserFriendlyException(Exception inner) : base(inner.Message, inner) { }
@@ -190,7 +190,8 @@ namespace DevExpress.ExpressApp
         public Window MainWindow { get; protected set; }
         public DatabaseUpdateMode DatabaseUpdateMode { get; set; }
         public CheckCompatibilityType CheckCompatibilityType { get; set; }
-        public bool IsLoggedOn { get; private set; }
+        protected bool isLoggedOn;
+        public bool IsLoggedOn { get { return isLoggedOn; } }
 
         public event EventHandler<LogonEventArgs> LoggedOn;
         public event EventHandler<LogonEventArgs> LoggingOn;
@@ -207,8 +208,9 @@ namespace DevExpress.ExpressApp
         {
             if (setUp) return;
             setUp = true;
-            if (SettingUp != null) SettingUp(this, EventArgs.Empty);
+            OnSetupStarted();
             foreach (ModuleBase m in modules.ToList()) AddRequired(m);
+            OnSettingUp(new ExpressApplicationSetupParameters(ApplicationName, modules));
             foreach (ModuleBase m in modules.ToList()) m.Setup(this);
             if (ObjectSpaceProvider == null)
             {
@@ -216,7 +218,20 @@ namespace DevExpress.ExpressApp
                 OnCreateCustomObjectSpaceProvider(args);
                 ObjectSpaceProvider = args.ObjectSpaceProvider ?? new XPObjectSpaceProvider(ConnectionString, Connection);
             }
-            if (SetupComplete != null) SetupComplete(this, EventArgs.Empty);
+            OnSetupComplete();
+        }
+        protected virtual void OnSetupStarted() { }
+        protected virtual void OnSettingUp(ExpressApplicationSetupParameters parameters) { if (SettingUp != null) SettingUp(this, EventArgs.Empty); }
+        protected virtual void OnSetupComplete() { if (SetupComplete != null) SetupComplete(this, EventArgs.Empty); }
+
+        /// <summary>Checks the database against the modules; the updater does the work.</summary>
+        public void CheckCompatibility() { CheckCompatibilityCore(); }
+        static readonly object locker = new object();
+        protected virtual void CheckCompatibilityCore()
+        {
+            DevExpress.ExpressApp.Updating.CompatibilityError error;
+            lock (locker) error = CreateDatabaseUpdater().CheckCompatibility();
+            if (error != null) throw error.Exception ?? new InvalidOperationException(error.Message);
         }
 
         void AddRequired(ModuleBase m)
@@ -242,9 +257,24 @@ namespace DevExpress.ExpressApp
             if (ObjectSpaceProvider == null) Setup();
             return ObjectSpaceProvider.CreateObjectSpace();
         }
+        public virtual IObjectSpace CreateObjectSpace(Type objectType) { return CreateObjectSpace(); }
+        public virtual DevExpress.ExpressApp.Updating.DatabaseUpdater CreateDatabaseUpdater()
+        {
+            if (ObjectSpaceProvider == null) Setup();
+            return new DevExpress.ExpressApp.Updating.DatabaseUpdater(ObjectSpaceProvider, Modules, ApplicationName);
+        }
+        public T CreateController<T>() where T : Controller, new() { return new T(); }
+        ShowViewStrategyBase showViewStrategy;
+        public ShowViewStrategyBase ShowViewStrategy { get { return showViewStrategy ?? (showViewStrategy = CreateShowViewStrategy()); } set { showViewStrategy = value; } }
+        protected virtual ShowViewStrategyBase CreateShowViewStrategy() { return new ShowViewStrategyBase(); }
 
         /// <summary>Authenticates with the security's logon parameters; raises LoggedOn, or LogonFailed and rethrows.</summary>
-        public virtual void Logon()
+        /// <summary>The logon window's accept: logs on with the parameters it shows.</summary>
+        protected virtual void Logon(PopupWindowShowActionExecuteEventArgs logonWindowArgs) { Logon(); }
+        protected virtual IObjectSpace CreateLogonWindowObjectSpace(object logonParameters) { return CreateObjectSpace(); }
+        protected virtual List<Controller> CreateLogonWindowControllers() { return new List<Controller>(); }
+
+        public void Logon()
         {
             object parameters = Security == null ? null : Security.LogonParameters;
             if (LoggingOn != null) LoggingOn(this, new LogonEventArgs(parameters));
@@ -261,14 +291,14 @@ namespace DevExpress.ExpressApp
                 if (!failed.Handled) throw;
                 return;
             }
-            IsLoggedOn = true;
+            isLoggedOn = true;
             OnLoggedOn(new LogonEventArgs(parameters));
         }
         protected virtual void OnLoggedOn(LogonEventArgs args) { if (LoggedOn != null) LoggedOn(this, args); }
-        public virtual void Logoff()
+        public virtual void LogOff()
         {
             if (Security != null) Security.Logoff();
-            IsLoggedOn = false;
+            isLoggedOn = false;
             if (LoggedOff != null) LoggedOff(this, EventArgs.Empty);
         }
 
@@ -295,19 +325,54 @@ namespace DevExpress.ExpressApp
         public virtual Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new Window(this, context, controllers, isMain); }
         public string GetDetailViewId(Type type) { return XafTypesInfo.Instance.FindTypeInfo(type).Name + "_DetailView"; }
         public string GetListViewId(Type type) { return XafTypesInfo.Instance.FindTypeInfo(type).Name + "_ListView"; }
-        public virtual void Exit() { }
+        public void Exit() { ExitCore(); }
+        protected virtual void ExitCore() { }
+        protected override void Dispose(bool disposing) { if (disposing) DisposeCore(); base.Dispose(disposing); }
+        protected virtual void DisposeCore() { }
         public virtual void ShowViewStrategyShow(ShowViewParameters parameters, ShowViewSource source) { }
+    }
+
+    public class ExpressApplicationSetupParameters
+    {
+        public ExpressApplicationSetupParameters(string applicationName, IList<ModuleBase> modules) { ApplicationName = applicationName; Modules = modules; }
+        public string ApplicationName { get; private set; }
+        public IList<ModuleBase> Modules { get; private set; }
     }
 
     public enum DatabaseUpdateMode { Never, UpdateDatabaseAlways, UpdateOldDatabase }
     public enum CheckCompatibilityType { DatabaseSchema, ModuleInfo }
-    public enum TemplateContext { View, ApplicationWindow, PopupWindow, LookupWindow, LookupControl, NestedFrame }
+    /// <summary>The kind of window a template is made for, by name (the program adds names of its own).</summary>
+    public struct TemplateContext
+    {
+        readonly string name;
+        public TemplateContext(string name) { this.name = name; }
+        public static readonly TemplateContext View = "View", ApplicationWindow = "ApplicationWindow", PopupWindow = "PopupWindow", LookupWindow = "LookupWindow", LookupControl = "LookupControl", NestedFrame = "NestedFrame";
+        public static implicit operator TemplateContext(string name) { return new TemplateContext(name); }
+        public static bool operator ==(TemplateContext a, TemplateContext b) { return a.name == b.name; }
+        public static bool operator !=(TemplateContext a, TemplateContext b) { return a.name != b.name; }
+        public override bool Equals(object obj) { return obj is TemplateContext && ((TemplateContext)obj).name == name; }
+        public override int GetHashCode() { return name == null ? 0 : name.GetHashCode(); }
+        public override string ToString() { return name; }
+    }
     public enum ViewType { Any, DetailView, ListView, DashboardView }
     public enum Nesting { Any, Root, Nested }
     public enum TargetWindow { Default, Current, NewWindow, NewModalWindow }
 
+    /// <summary>Shows views: a plain stand-in opens the view in a window of its controllers.</summary>
+    public class ShowViewStrategyBase
+    {
+        public virtual Window MainWindow { get; set; }
+        public virtual bool CloseAllWindows() { return true; }
+        public virtual void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource)
+        {
+            Window window = new Window(null, parameters.Context, parameters.Controllers, false);
+            window.SetView(parameters.CreatedView);
+        }
+    }
+
     public class ShowViewParameters
     {
+        public bool CreateAllControllers { get; set; }
         public ShowViewParameters() { Controllers = new List<Controller>(); }
         public ShowViewParameters(View view) : this() { CreatedView = view; }
         public View CreatedView { get; set; }
@@ -536,7 +601,12 @@ namespace DevExpress.ExpressApp
         public bool CanCloseWindow { get; set; }
         public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
         public event EventHandler Cancelling;
-        public void Accept(SimpleActionExecuteEventArgs args) { if (Accepting != null) Accepting(this, new DialogControllerAcceptingEventArgs(args)); }
+        public bool Accept(SimpleActionExecuteEventArgs args)
+        {
+            DialogControllerAcceptingEventArgs e = new DialogControllerAcceptingEventArgs(args);
+            if (Accepting != null) Accepting(this, e);
+            return !e.Cancel;
+        }
         public void Cancel(SimpleActionExecuteEventArgs args) { if (Cancelling != null) Cancelling(this, EventArgs.Empty); }
     }
 

@@ -124,6 +124,7 @@ namespace DevExpress.ExpressApp.Actions
     {
         public PopupWindowShowActionExecuteEventArgs(ActionBase action, Window popupWindow) : base(action) { PopupWindow = popupWindow; }
         public Window PopupWindow { get; private set; }
+        public bool CanCloseWindow { get; set; } = true;
         public View PopupWindowView { get { return PopupWindow == null ? null : PopupWindow.View; } }
         public IList PopupWindowViewSelectedObjects { get { return PopupWindowView == null ? new object[0] : PopupWindowView.SelectedObjects; } }
         public object PopupWindowViewCurrentObject { get { return PopupWindowView == null ? null : PopupWindowView.CurrentObject; } }
@@ -147,10 +148,13 @@ namespace DevExpress.ExpressApp.Actions
             if (CustomizePopupWindowParams != null) CustomizePopupWindowParams(this, args);
             return args;
         }
-        public void DoExecute(Window window)
+        /// <summary>False when a handler keeps the window open.</summary>
+        public bool DoExecute(Window window)
         {
-            if (Execute != null) Execute(this, new PopupWindowShowActionExecuteEventArgs(this, window));
+            PopupWindowShowActionExecuteEventArgs args = new PopupWindowShowActionExecuteEventArgs(this, window) { CurrentObject = window == null || window.View == null ? null : window.View.CurrentObject };
+            if (Execute != null) Execute(this, args);
             OnExecuted();
+            return args.CanCloseWindow;
         }
     }
 }
@@ -213,6 +217,49 @@ namespace DevExpress.ExpressApp.Model
 
 namespace DevExpress.ExpressApp.Updating
 {
+    public class CompatibilityError
+    {
+        public CompatibilityError(string message, Exception exception) { Message = message; Exception = exception; }
+        public string Message { get; private set; }
+        public Exception Exception { get; private set; }
+    }
+
+    public class CompatibilityUnableToOpenDatabaseError : CompatibilityError
+    {
+        public CompatibilityUnableToOpenDatabaseError(Exception exception) : base(exception.Message, exception) { }
+    }
+
+    /// <summary>Runs the module updaters of every module over the database.</summary>
+    public class DatabaseUpdater
+    {
+        readonly IObjectSpaceProvider provider;
+        readonly IList<ModuleBase> modules;
+        public DatabaseUpdater(IObjectSpaceProvider provider, IList<ModuleBase> modules, string applicationName) { this.provider = provider; this.modules = modules; }
+
+        public bool ForceUpdateDatabase { get; set; }
+
+        /// <summary>Null when the database can be opened; a database file that is not there cannot be.</summary>
+        public virtual CompatibilityError CheckCompatibility()
+        {
+            string file = DevExpress.Xpo.DataStore.FileOf(provider.ConnectionString);
+            if (file.Length > 0 && !System.IO.File.Exists(file)) return new CompatibilityUnableToOpenDatabaseError(new System.IO.FileNotFoundException("Could not find file '" + file + "'.", file));
+            try { using (IObjectSpace os = provider.CreateObjectSpace()) os.GetObjects<object>(); }
+            catch (Exception e) { return new CompatibilityUnableToOpenDatabaseError(e); }
+            return null;
+        }
+
+        public virtual void Update()
+        {
+            using (IObjectSpace os = provider.CreateUpdatingObjectSpace(true))
+            {
+                List<ModuleUpdater> updaters = modules.SelectMany(m => m.GetModuleUpdaters(os, new Version(0, 0))).ToList();
+                foreach (ModuleUpdater u in updaters) u.UpdateDatabaseBeforeUpdateSchema();
+                foreach (ModuleUpdater u in updaters) u.UpdateDatabaseAfterUpdateSchema();
+                os.CommitChanges();
+            }
+        }
+    }
+
     public abstract class ModuleUpdater
     {
         protected ModuleUpdater(IObjectSpace objectSpace, Version currentDBVersion) { ObjectSpace = objectSpace; CurrentDBVersion = currentDBVersion; }
@@ -251,7 +298,13 @@ namespace DevExpress.ExpressApp.Utils
     {
         readonly Type type;
         public EnumDescriptor(Type enumType) { type = enumType; }
-        public string GetCaption(object value) { return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, Convert.ToString(value)); }
+        /// <summary>The caption of the first member declared with this value (later members may share it).</summary>
+        public string GetCaption(object value)
+        {
+            System.Reflection.FieldInfo field = type.GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static)
+                .FirstOrDefault(f => Equals(f.GetValue(null), value));
+            return DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("Enums/" + type.FullName, field == null ? Convert.ToString(value) : field.Name);
+        }
         public Array Values { get { return Enum.GetValues(type); } }
     }
 
@@ -271,6 +324,8 @@ namespace DevExpress.Persistent.Base
         public void LogError(Exception e) { System.Diagnostics.Trace.WriteLine(e); }
         public void LogError(string text, params object[] args) { LogText(text, args); }
         public void LogWarning(string text, params object[] args) { LogText(text, args); }
+        public void LogSeparator(string text) { LogText("==== " + text); }
+        public void LogSubSeparator(string text) { LogText("---- " + text); }
         public void LogText(string text, params object[] args) { System.Diagnostics.Trace.WriteLine(args.Length == 0 ? text : string.Format(text, args)); }
     }
 

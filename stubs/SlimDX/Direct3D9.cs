@@ -19,12 +19,12 @@ namespace SlimDX.Direct3D9
     [Flags]
     public enum PresentFlags { None = 0, Video = 0x10 }
 
-    public enum Format { Unknown = 0, R8G8B8 = 20, A8R8G8B8 = 21, X8R8G8B8 = 22 }
+    public enum Format { Unknown = 0, R8G8B8 = 20, A8R8G8B8 = 21, X8R8G8B8 = 22, D16 = 80 }
 
     public enum Pool { Default = 0, Managed = 1, SystemMemory = 2 }
 
     [Flags]
-    public enum Usage { None = 0, Dynamic = 0x200 }
+    public enum Usage { None = 0, RenderTarget = 1, Dynamic = 0x200 }
 
     [Flags]
     public enum Filter { None = 1, Point = 2, Linear = 3, Default = -1 }
@@ -60,13 +60,13 @@ namespace SlimDX.Direct3D9
         SourceBlend = 19, DestinationBlend = 20, CullMode = 22, DitherEnable = 26, AlphaBlendEnable = 27,
         FogEnable = 28, SpecularEnable = 29, StencilEnable = 52, Clipping = 136, Lighting = 137,
         ColorVertex = 141, LocalViewer = 142, VertexBlend = 151, ClipPlaneEnable = 152,
-        PointSpriteEnable = 156, MultisampleAntialias = 161, BlendOperation = 171, ScissorTestEnable = 174,
+        PointSize = 154, PointSpriteEnable = 156, MultisampleAntialias = 161, BlendOperation = 171, ScissorTestEnable = 174,
         AntialiasedLineEnable = 176, EnableAdaptiveTessellation = 184, DepthBias = 195,
         SeparateAlphaBlendEnable = 206, SourceBlendAlpha = 207, DestinationBlendAlpha = 208,
         BlendOperationAlpha = 209,
     }
 
-    public enum Blend { SourceAlpha = 5, InverseSourceAlpha = 6 }
+    public enum Blend { Zero = 1, One = 2, SourceColor = 3, SourceAlpha = 5, InverseSourceAlpha = 6 }
 
     public enum BlendOperation { Add = 1 }
 
@@ -74,9 +74,9 @@ namespace SlimDX.Direct3D9
 
     public enum FillMode { Solid = 3 }
 
-    public enum ShadeMode { Gouraud = 2 }
+    public enum ShadeMode { Flat = 1, Gouraud = 2 }
 
-    public enum VertexBlend { Disable = 0 }
+    public enum VertexBlend { Disable = 0, Weights3 = 3 }
 
     public enum ZBufferType { DontUseZBuffer = 0 }
 
@@ -85,6 +85,7 @@ namespace SlimDX.Direct3D9
         public static readonly Result Success = new Result(0);
         public static readonly Result DeviceLost = new Result(unchecked((int)0x88760868));
         public static readonly Result DeviceNotReset = new Result(unchecked((int)0x88760869));
+        public static readonly Result WasStillDrawing = new Result(unchecked((int)0x8876021C));
     }
 
     public class Direct3D9Exception : SlimDXException
@@ -128,9 +129,12 @@ namespace SlimDX.Direct3D9
         public PresentInterval PresentationInterval;
         public PresentFlags PresentFlags;
         public IntPtr DeviceWindowHandle;
+        public Format AutoDepthStencilFormat;
+        public MultisampleType Multisample;
+        public int MultisampleQuality;
     }
 
-    public class Direct3D : ComObject
+    public partial class Direct3D : ComObject
     {
         public Direct3D()
         {
@@ -167,7 +171,7 @@ namespace SlimDX.Direct3D9
     /// <summary>
     /// Keeps the states it is given; each call succeeds without a screen.
     /// </summary>
-    public class Device : ComObject
+    public partial class Device : ComObject
     {
         private readonly Surface backBuffer;
         private readonly Dictionary<RenderState, int> renderStates = new Dictionary<RenderState, int>();
@@ -229,7 +233,7 @@ namespace SlimDX.Direct3D9
         public int Height;
     }
 
-    public class Surface : ComObject
+    public partial class Surface : ComObject
     {
         private IntPtr data;
         private readonly int pitch;
@@ -270,7 +274,7 @@ namespace SlimDX.Direct3D9
         }
     }
 
-    public class Texture : ComObject
+    public partial class Texture : ComObject
     {
         private readonly Surface surface;
 
@@ -300,7 +304,7 @@ namespace SlimDX.Direct3D9
         }
     }
 
-    public class Sprite : ComObject
+    public partial class Sprite : ComObject
     {
         public Sprite(Device device)
         {

@@ -6,6 +6,7 @@ using Xunit;
 namespace Program.Tests.MediaCapture
 {
   // The sound player biofeedback creates (MediaAudioSwitcher), up to its output device.
+  [Collection("MediaCapture")]
   public class AudioPlayerTests
   {
     [Fact]
