@@ -2,9 +2,16 @@ using System;
 using System.IO;
 using OnvifCamera;
 using Program.Tests.Media;
+using Xunit;
 
 namespace Program.Tests.MediaCapture
 {
+  // The capture tests stream and decode video in real time: they run alone, after the others.
+  [CollectionDefinition("MediaCapture", DisableParallelization = true)]
+  public class MediaCaptureCollection
+  {
+  }
+
   // One stand-in camera on 127.0.0.1, streaming a 320x240 H.264 test pattern made with ffmpeg.
   public class CameraFixture : IDisposable
   {

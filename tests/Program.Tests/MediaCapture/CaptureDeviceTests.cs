@@ -12,6 +12,7 @@ using Xunit;
 namespace Program.Tests.MediaCapture
 {
   // The capture jobs EEGStudio's MediaCaptureController runs on an ONVIF camera through MediaLibrary.dll.
+  [Collection("MediaCapture")]
   public class CaptureDeviceTests : IClassFixture<CameraFixture>
   {
     readonly CameraFixture fixture;
@@ -62,17 +63,23 @@ namespace Program.Tests.MediaCapture
       var sink = new Ralvidor.Media.SlimDXSink(video, control.Handle);
       sink.StatusChanged += (code, args) => { if (code.HasFlag(MediaEventCode.ErrorOccured)) sinkErrors.Add(args?.FirstOrDefault()); };
       sink.Start();
-      Assert.True(device.Play());
-      WaitFor(MediaEventCode.DevicePlaying);
-
       string file = Path.Combine(fixture.Folder, "record.mkv");
-      Assert.True(device.Record(file, 0));
-      WaitFor(MediaEventCode.RecordStarted);
-      Thread.Sleep(3000);
-      Assert.True(device.Record(null, 0));
-      WaitFor(MediaEventCode.RecordStoped);
-      sink.Stop();
-      Assert.True(device.Stop());
+      try
+      {
+        Assert.True(device.Play());
+        WaitFor(MediaEventCode.DevicePlaying);
+        Assert.True(device.Record(file, 0));
+        WaitFor(MediaEventCode.RecordStarted);
+        Thread.Sleep(3000);
+        Assert.True(device.Record(null, 0));
+        WaitFor(MediaEventCode.RecordStoped);
+      }
+      finally
+      {
+        // The renderer's threads keep the process alive until the sink stops.
+        sink.Stop();
+        device.Stop();
+      }
       Assert.Empty(sinkErrors);
       Assert.True(frames > 25, frames + " frames");
 

@@ -8,6 +8,7 @@ using Xunit;
 namespace Program.Tests.MediaCapture
 {
   // The camera session EEGStudio's video options open (VideoOptionsPage.TryToSetup), against the stand-in camera.
+  [Collection("MediaCapture")]
   public class OnvifSessionTests : IClassFixture<CameraFixture>
   {
     readonly CameraFixture fixture;
