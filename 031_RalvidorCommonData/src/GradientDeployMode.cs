@@ -6,6 +6,10 @@ namespace Ralvidor.CommonData
     public enum GradientDeployMode
     {
         Default = 0,
+        Bitmap = 100,
+        Uint = 101,
+        Reversed = 102,
+        ImpedanceAndDCInput = 103,
         Automatic = 1,
         Auto = 2,
         UserDefined = 3,

@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// A colour scale for maps and value panels, kept in the gradient scale library.
     /// </summary>
     [Serializable]
-    public class GradientScale : LibraryItem
+    public partial class GradientScale : LibraryItem
     {
         /// <summary>Where the scale may be used.</summary>
         [XmlAttribute]

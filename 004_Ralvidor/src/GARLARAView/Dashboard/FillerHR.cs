@@ -340,7 +340,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			var midv = (double)0;
 			var grscale = (double)1;
 
-			if ( scale.ColorInfo.Count > 0 )
+			if ( scale.Colors.Count > 0 )
 			{
 				// The reversed palette is built once and reused on later draws.
 				if ( scale.IsDeployed( GradientDeployMode.Reversed ) == false )
