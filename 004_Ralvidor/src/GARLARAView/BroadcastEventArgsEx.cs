@@ -1,0 +1,25 @@
+using System;
+using Ralvidor.CommonData;
+
+namespace Ralvidor.GARLARAView
+{
+    /// <summary>
+    /// A plot view's position passed to the other views: the move since the last broadcast and
+    /// the position, both in milliseconds.
+    /// </summary>
+    public class BroadcastEventArgsEx : EventArgs
+    {
+        public long DeltaMillisecond;
+        public long MillisecondOffset;
+        public BroadcastMode Mode;
+        public int Tag;
+
+        public BroadcastEventArgsEx(long DeltaMillisecond, long MillisecondOffset, BroadcastMode Mode, int Tag)
+        {
+            this.DeltaMillisecond = DeltaMillisecond;
+            this.MillisecondOffset = MillisecondOffset;
+            this.Mode = Mode;
+            this.Tag = Tag;
+        }
+    }
+}

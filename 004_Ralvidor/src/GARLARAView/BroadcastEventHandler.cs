@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+    public delegate void BroadcastEventHandler(object sender, BroadcastEventArgsEx e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView.Dashboard
+{
+  public delegate void ScrollStatusChangeEventHandler(object sender, ScrollStatusChangeEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Ralvidor.CommonData
+{
+    public delegate void MediaBroadcastEventHandler(object sender, MediaBroadcastEventArgs e);
+}
