@@ -17,6 +17,7 @@ namespace Ralvidor.CommonData
 
         public ColorStorage _DefaultForeColor;
 
+        /// <summary>Which channels a trend of this kind needs.</summary>
         public RequiredChannelMode ChannelMode;
         public bool PartialRepeaterEnabled;
         public bool ChannelMatrixSupported;
