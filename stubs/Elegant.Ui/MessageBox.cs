@@ -6,6 +6,11 @@ namespace Elegant.Ui
     /// <summary>The library's message box, shown as a WinForms one.</summary>
     public static class MessageBox
     {
+        public static DialogResult Show(string text)
+        {
+            return System.Windows.Forms.MessageBox.Show(text);
+        }
+
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
             return System.Windows.Forms.MessageBox.Show(owner, text, caption, ButtonsOf(buttons), IconOf(icon));

@@ -7,7 +7,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Essentials;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.Parameters;
-using Ralvidor.Win32.Graphics;
 
 namespace Ralvidor.GARLARAView
 {

@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 
 using Ralvidor.GARLARAView;
-using Ralvidor.GARLARAView.Layouts.V2;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
-using Ralvidor.Win32;
 
 namespace Ralvidor.GARLARAView
 {

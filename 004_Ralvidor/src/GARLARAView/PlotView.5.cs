@@ -20,7 +20,6 @@ using Ralvidor.Win32API;
 using Ralvidor.Render;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
-using Ralvidor.UI;
 
 using Ralvidor.GARLARAView.Properties;
 

@@ -6,12 +6,10 @@ using System.Drawing;
 
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.DataManagment;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.ObsaNor.Session;
 using Ralvidor.Drivers.Filters;
 using Ralvidor.Drivers.EMD;
-using Ralvidor.Drivers;
 using Ralvidor.Parameters;
 
 namespace Ralvidor.GARLARAView

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Ralvidor;
 using Ralvidor.Essentials;
-using Ralvidor.EssentialsCLX;
 using Ralvidor.ObsaNor.TargetDefinitions;
 using Ralvidor.Parameters;
 using Ralvidor.Popups;

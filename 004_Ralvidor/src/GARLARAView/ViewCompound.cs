@@ -5,7 +5,6 @@ using Ralvidor.Essentials;
 using Ralvidor.GARLARAView.Dashboard;
 using Elegant.Ui;
 using Ralvidor.Parameters;
-using AG = Ralvidor.AssociatedGroups;
 using MV = Ralvidor.GARLARAView;
 
 namespace Ralvidor.GARLARAView

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using RALVIDOR_COMMON;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;

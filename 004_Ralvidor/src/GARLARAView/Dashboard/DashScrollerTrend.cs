@@ -7,9 +7,6 @@ using Ralvidor.CommonData.Catalogue;
 using Ralvidor.CommonData.Trends;
 using Ralvidor.CommonData.TrendEntity;
 using Ralvidor.CommonData.TrendHardware;
-using Ralvidor.GARLARAView.LX;
-using Ralvidor.GARLARAView.LX.Trend;
-using Ralvidor.GARLARAView.LX.TurboUi;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Catalogue;
