@@ -794,7 +794,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             }
         }
 
-        protected void RenderSlot(string Name, DashboardUpdateMode Mode, bool DropEnabled)
+        protected void RenderSlot(string Name, DashboardUpdateMode Mode, bool DropEnabled = false)
         {
             DashSlot slot = GetSlot(Name);
             if (slot != null)
@@ -806,7 +806,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         /// that region is also copied straight to the window. If there is no shadow bitmap nothing
         /// is drawn, but the copy can still happen.
         /// </summary>
-        public void RenderSlot(DashSlot slot, DashboardUpdateMode Mode, bool DropEnabled)
+        public void RenderSlot(DashSlot slot, DashboardUpdateMode Mode, bool DropEnabled = false)
         {
             if (slot == null)
                 return;

@@ -410,6 +410,17 @@ namespace Ralvidor.GARLARAView.Dashboard
 			return changed;
 		}
 
+		/// <summary>
+		/// Renders every trend slot whose kind is Kind.
+		/// </summary>
+		public void RenderTrendSlots(TrendKind Kind, DashboardUpdateMode Mode)
+		{
+			if (TrendSlotList != null)
+				foreach (DashScrollerTrend trendSlot in TrendSlotList)
+					if (trendSlot.Layout != null && trendSlot.Layout.KindPars.Kind.TheSameAs(Kind))
+						RenderSlot(trendSlot, Mode);
+		}
+
 		public void SetFillersState(ITrendLink tlink, DashFillersState state)
 		{
 			if (tlink == null) return;
