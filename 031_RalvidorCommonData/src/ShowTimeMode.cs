@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
         AbsoluteMode = 0,
         BeforeRec = 1,
         DEFAULT = 2,
-        Default = 3,
+        Default = DEFAULT,
         FromTen = 4,
         Full = 5,
         FullIfNotShort = 6,

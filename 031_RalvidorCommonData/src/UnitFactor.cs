@@ -19,7 +19,7 @@ namespace Ralvidor.CommonData
         Milli = 11,
         n = 12,
         OneToTenMaxValue = 13,
-        µ = 14,
-        μ = 15,
+        µ = Micro,
+        μ = Micro,
     }
 }

@@ -9,7 +9,7 @@ namespace Ralvidor.CommonData
         CenteredZero = 1,
         Double = 2,
         FIXED = 3,
-        Fixed = 4,
+        Fixed = FIXED,
         FRECVENCY = 5,
         FRECVENCY_RELATIVE = 6,
         Gradient = 7,
