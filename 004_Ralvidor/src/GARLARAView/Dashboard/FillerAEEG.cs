@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.GARLARAView.Dashboard;
 

@@ -1,7 +1,7 @@
 using System;
 using Ralvidor.CommonData;
 
-namespace Ralvidor.GARLARAView.Dashboard
+namespace Ralvidor.GARLARAView
 {
   /// <summary>
   /// A master scroll's state and its bounds at that moment.

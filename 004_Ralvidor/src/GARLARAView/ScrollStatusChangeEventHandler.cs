@@ -1,4 +1,4 @@
-namespace Ralvidor.GARLARAView.Dashboard
+namespace Ralvidor.GARLARAView
 {
   public delegate void ScrollStatusChangeEventHandler(object sender, ScrollStatusChangeEventArgs e);
 }
