@@ -159,7 +159,11 @@ namespace Ralvidor.GARLARAView
     BottomSide              = 0x02000000,
     Scanning                = 0x04000000,
     Panning                 = 0x08000000,
-    LabelTopSwitcher        = 0x10000000
+    LabelTopSwitcher        = 0x10000000,
+    OccurrenceCloseButton   = 0x20000000,
+    TailEdgeMask            = TailWholeEdgesMask,
+    TayilBodyDetectMask     = TailBody,
+    DetectableMask          = TailWholeEdgesMask | TailBody | ClusterEdgeMask | ClusterBody | LabelMask | OccurrenceCloseButton
   }
   
   internal enum ToolTipMode

@@ -6,15 +6,10 @@ using Ralvidor;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor.TargetDefinitions;
 using Ralvidor.Parameters;
-using Ralvidor.Popups;
 using Ralvidor.Render;
-using Ralvidor.SignalDefinitions;
 using Ralvidor.Win32API;
 using Ralvidor.CommonData;
-using Ralvidor.RalvidorAnalytics.Analytics;
-using Ralvidor.CommonData.Original;
 using XnaColor = Microsoft.Xna.Framework.Color;
-using Ralvidor.Parameters.SoundControl;
 using Ralvidor.ObsaNor;
 
 namespace Ralvidor.GARLARAView

@@ -39,6 +39,8 @@ namespace Ralvidor.Render
   public enum RendererState
   {
     OK,
+    Ready = OK,
+    Normal = OK,
     Unknown,
     Lost,
     NotReset,

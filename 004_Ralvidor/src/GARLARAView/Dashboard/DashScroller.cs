@@ -8,7 +8,6 @@ using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using RALVIDOR_GARLARA = Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
-using E = Ralvidor.GARLARAView.Dashboard.DashButton.CaptionEvntArgs;
 
 
 namespace Ralvidor.GARLARAView.Dashboard

@@ -56,6 +56,7 @@ namespace Ralvidor.GARLARAView.Dashboard
     OK                  = 0x00,
     FullyFrustrated     = 0x01,
     PartiallyFrustrated = 0x02,
+    NeedUpdateClusteredData = 0x04,
     Unknown             = 0x10
   }
 
