@@ -1166,7 +1166,7 @@ namespace Ralvidor.EEG9
 								if (!success && od.ExternalAppMode == ExternalApplicationMode.DataStudio)
 								{
 									DataStudioManager dsManager = new DataStudioManager(null);
-									dsManager.SendCommand(od.ExternalGUID, "FileOpenError", filename);
+									dsManager.SendCommand(od.ExternalGUID, "FileOpenError", new object[] { filename });
 								}
 								// The input module opens only the first file that opens
 								// successfully. Other modules open every file in the list.
