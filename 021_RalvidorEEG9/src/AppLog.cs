@@ -12,28 +12,16 @@ using System.Windows.Threading;
 
 using Microsoft.Win32;
 
-using Dicom;
-using Dicom.Media;
-using Dicom.IO;
-using Dicom.IO.Writer;
 
 using Ralvidor;
-using Ralvidor.Common;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.Converters;
 using Ralvidor.Win32API;
-using Ralvidor.Dicom;
 
 using Elegant.Ui;
 
 using MediaLibraryContracts;
-using Ralvidor.GARLARAPlus.AI;
-using Ralvidor.GARLARAPlus.AIAgents;
-using Ralvidor.Setup.Headwear;
 using Ralvidor.SharedTypes;
-using Ralvidor.EEG9.AutoSleepStaging;
 #endregion
 
 namespace Ralvidor.EEG9

@@ -1,21 +1,13 @@
 using System;
 using System.Windows.Forms;
-using ObsaNor;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.Features;
 using Ralvidor.Media;
 using Ralvidor.Processing;
 using Ralvidor.CommonData;
-using Ralvidor.Essentials.Decomposition.ICA;
-using Ralvidor.MediaLibrary;
-using Ralvidor.EEG8.Studio;
-using Ralvidor.EEG9.Views;
-using Ralvidor.EEG8.Componets;
 using Ralvidor.EEG9.Dialogs;
-using Ralvidor.DFX1;
 using Ralvidor.SharedTypes;
 
 namespace Ralvidor.EEG9

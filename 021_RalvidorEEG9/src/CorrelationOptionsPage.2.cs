@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Elegant.Ui;
-using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.Parameters;
 using Label = Elegant.Ui.Label;

@@ -3,14 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.Media;
-using Ralvidor.EEG9.ServiceReference;
 using Elegant.Ui;
-using Ralvidor.GARLARA;
 using Ralvidor.Essentials;
-using Ralvidor.Media.Core;
 using Microsoft.Win32;
 using Ralvidor.EEG9.Properties;
-using Ralvidor.HAL;
 
 namespace Ralvidor.EEG9
 {

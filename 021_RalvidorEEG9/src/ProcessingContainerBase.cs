@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Ralvidor.Comm;
-using Ralvidor.GARLARA;
 using Ralvidor.Media;
 using Ralvidor.Parameters;
 using Ralvidor.CommonData;

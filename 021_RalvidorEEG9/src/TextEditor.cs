@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Elegant.Ui;
-using Ralvidor.ParameterEdit;
 
 namespace Ralvidor.EEG9
 {

@@ -2,7 +2,6 @@ using System.Drawing;
 
 using Ralvidor.CommonData;
 using Ralvidor.Converters;
-using Ralvidor.HAL;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
 

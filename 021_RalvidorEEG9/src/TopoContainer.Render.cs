@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Converters;
 using Ralvidor.Essentials;
-using Ralvidor.HAL;
-using Ralvidor.GARLARA;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
 

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using ObreRen;
-using Ralvidor.Logger;
 using NLog;
 using System.Resources;
 using System.Diagnostics;

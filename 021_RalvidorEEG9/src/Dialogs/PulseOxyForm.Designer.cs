@@ -1,5 +1,3 @@
-using Ralvidor.EEG9.CompareChannelNodes;
-using Ralvidor.EEG9.Filters;
 using Ralvidor.EEG9;
 using Ralvidor.Win32API;
 

@@ -1,5 +1,3 @@
-using Ralvidor.EEG9.Containers;
-using Ralvidor.EEG9.Misc;
 
 namespace Ralvidor.EEG9.ERP
 {

@@ -1,7 +1,5 @@
 using Ralvidor.CommonData.ERP;
 using Ralvidor.CommonData.ERP.Data;
-using Ralvidor.CommonData.ERP.Data.Exceptions;
-using Ralvidor.CommonData.Logging;
 using Ralvidor.EEG9.ERP.PresentationServiceControlling;
 using Ralvidor.EEG9.ERP.TestFlow;
 using Ralvidor.Essentials;

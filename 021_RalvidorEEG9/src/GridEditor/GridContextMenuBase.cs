@@ -1,8 +1,6 @@
 using Elegant.Ui;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.EEG9.Forms;
-using Ralvidor.EEG9.GlobalEnumerations;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Properties;
 using System;

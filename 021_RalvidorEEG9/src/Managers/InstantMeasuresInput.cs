@@ -1,8 +1,5 @@
 using System.Timers;
 
-using Ralvidor.EEG9.Devices;
-using Ralvidor.EEG9.Hardware;
-using Ralvidor.CommonData.IP;
 using Ralvidor.CommonData;
 
 namespace Ralvidor.EEG9.Managers {

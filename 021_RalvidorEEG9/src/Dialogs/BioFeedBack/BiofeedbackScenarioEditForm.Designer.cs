@@ -1,5 +1,4 @@
 using Ralvidor.EEG9.Controls;
-using Ralvidor.EEG9.Layout;
 
 namespace Ralvidor.EEG9.Dialogs.BioFeedBack
 {
