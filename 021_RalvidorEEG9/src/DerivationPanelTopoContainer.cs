@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
+using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;

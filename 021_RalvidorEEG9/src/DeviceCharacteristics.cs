@@ -1,4 +1,5 @@
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
 using Ralvidor.Media;

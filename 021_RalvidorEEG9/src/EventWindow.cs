@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 using Ralvidor.GARLARAView;
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.CommonData.ExternalEvents;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.Essentials;

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 
 using Ralvidor.CommonData.XmlSerialization;
 

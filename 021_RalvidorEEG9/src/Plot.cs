@@ -6,6 +6,7 @@ using System.Drawing;
 namespace Ralvidor.EEG9
 {
     using Ralvidor.CommonData;
+    using CommonProc = Ralvidor.CommonData.CommonProc;
 
     using Ralvidor.Essentials;
 

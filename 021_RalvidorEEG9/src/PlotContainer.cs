@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.Essentials;
 using Ralvidor.GARLARA;
 using Ralvidor.Media;

@@ -7,6 +7,7 @@ using Microsoft.Win32;
 
 using Ralvidor.Parameters;
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.CommonData.PlayList;
 using Ralvidor.Essentials;
 using Ralvidor.Media;

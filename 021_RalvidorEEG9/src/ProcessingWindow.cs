@@ -7,9 +7,11 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.CommonData.RtfExport;
 using Ralvidor.Converters;
 using Ralvidor.Essentials;
+using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.Media;
 using Ralvidor.GARLARA;
 using Ralvidor.GARLARAView;

@@ -6,7 +6,9 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.Essentials;
+using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.HAL;
 using Ralvidor.Media;
 using Ralvidor.Parameters;

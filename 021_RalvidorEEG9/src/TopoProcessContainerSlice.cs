@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.Essentials;
+using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.Processing;
 
 namespace Ralvidor.EEG9

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.ObsaNor;

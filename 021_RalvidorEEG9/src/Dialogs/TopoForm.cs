@@ -8,6 +8,7 @@ using Ralvidor.Parameters;
 using Ralvidor.EEG9.ProcessingMenu;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
+using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.ObsaNor;
 using Ralvidor.RalvidorMenu;
 using Ralvidor.Processing;

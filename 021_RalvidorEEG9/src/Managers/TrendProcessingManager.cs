@@ -3,6 +3,7 @@ namespace Ralvidor.EEG9.Managers;
 using Elegant.Ui;
 using MessageBoxButtons = System.Windows.Forms.MessageBoxButtons;
 using Ralvidor.CommonData;
+using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.Essentials;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs;
