@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using RALVIDOR_COMMON;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using RALVIDOR_GARLARA = Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
-using E = Ralvidor.GARLARAView.Dashboard.DashButton.CaptionEvntArgs;
 
 
 namespace Ralvidor.GARLARAView.Dashboard

@@ -1,0 +1,4 @@
+namespace Ralvidor.GARLARAView
+{
+  public delegate void ScrollStatusChangeEventHandler(object sender, ScrollStatusChangeEventArgs e);
+}
