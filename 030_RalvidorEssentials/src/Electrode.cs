@@ -16,7 +16,7 @@ namespace Ralvidor.Essentials
         public int DeviceIndex { get; set; }
         public string Name { get; set; }
         public ElectrodeState State { get; set; }
-        public string GroupID { get; set; }
+        public int GroupID { get; set; }
         public Coordinate Coords { get; set; }
         public bool Default { get; set; }
         public bool HardwareReferent { get; set; }
@@ -27,14 +27,14 @@ namespace Ralvidor.Essentials
         /// name and position; no position when the UID has none.
         /// </summary>
         public Electrode(UID LogicalUID)
-            : this(LogicalUID, LogicalUID, 0, null, ElectrodeState.Enabled, null)
+            : this(LogicalUID, LogicalUID, 0, null, ElectrodeState.Enabled, 0)
         {
         }
 
         /// <summary>
         /// A null Name gives the default UID name.
         /// </summary>
-        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, string GroupID = null)
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, int GroupID = 0)
         {
             this.LogicalUID = LogicalUID;
             this.PhysicalUID = PhysicalUID;
@@ -47,6 +47,15 @@ namespace Ralvidor.Essentials
             if (Name == null) this.Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
             float phi = UIDDefaultsEx.GetPhi(LogicalUID), theta = UIDDefaultsEx.GetTheta(LogicalUID);
             if (phi >= 0 && theta >= 0) Coords = new Coordinate(phi, theta);
+        }
+
+        /// <summary>
+        /// A null Coords keeps the default position.
+        /// </summary>
+        public Electrode(UID LogicalUID, UID PhysicalUID, int DeviceIndex, string Name, ElectrodeState State, Coordinate Coords)
+            : this(LogicalUID, PhysicalUID, DeviceIndex, Name, State)
+        {
+            if (Coords != null) this.Coords = Coords;
         }
 
         /// <summary>

@@ -84,6 +84,10 @@ namespace Ralvidor.Essentials {
 		UNDEFINED = Invalid,
 		Undefined = Invalid,
 		Unknown = Invalid,
+		/// <summary>
+		/// Not chosen yet: a transcoder takes the mode of its input.
+		/// </summary>
+		Participant = Invalid,
 		Monopolar = MonoPolar,
 		Not_used = NotUsed,
 		Ref = REF,

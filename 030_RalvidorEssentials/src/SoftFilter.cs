@@ -25,6 +25,15 @@ namespace Ralvidor.Essentials
         /// </summary>
         public bool Defined { get { return Freq > 0; } }
 
+        /// <summary>
+        /// The setting packed in four bytes (frequency in hundredths of Hz in the low word, width in
+        /// tenths of Hz, the low byte of the flags), so that a FilterCheckCode of it changes with it.
+        /// </summary>
+        public uint CheckCode
+        {
+            get { return ((uint)Math.Round(Freq * 100) & 0xFFFF) | (((uint)Math.Round(Delta * 10) & 0xFF) << 16) | (((uint)Flags & 0xFF) << 24); }
+        }
+
         public void SetValues(double Freq, double Delta, FilterFlags Flags)
         {
             this.Freq = Freq;
