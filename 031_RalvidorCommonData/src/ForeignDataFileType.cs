@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.CommonData
 {
     /// <summary>
@@ -19,5 +21,33 @@ namespace Ralvidor.CommonData
         Test = 11,
         VideoCompressedMkv = 12,
         Dicom = 13,
+        // Files offered for import, by their first bytes or extension (ImportBase.GetFileType).
+        Undefined = 14,
+        Unsupported = 15,
+        CloudRawEEG = 16,
+        CloudRec = 17,
+        MDFF = 18,
+        SmartEEG = 19,
+        FirmwarePackage = 20,
+        // The same kinds under the names other callers give them; settings files keep the first names.
+        [XmlIgnore] Nul = Undefined,
+        [XmlIgnore] Unknown = Unsupported,
+        [XmlIgnore] ReadFile4 = CloudRawEEG,
+        [XmlIgnore] GARLARA8 = CloudRec,
+        [XmlIgnore] ExportFormat = MDFF,
+        [XmlIgnore] RawEEG9 = SmartEEG,
+        [XmlIgnore] ObsaNorZIP = FirmwarePackage,
+        [XmlIgnore] EDF = Foreign_EDF,
+        [XmlIgnore] EDFFormat = Foreign_EDF,
+        [XmlIgnore] Binary = BinaryRalvidor,
+        [XmlIgnore] BrainLoc = Foreign_BrainLoc,
+        [XmlIgnore] DICOM = Dicom,
+        [XmlIgnore] InTest = Test,
+        [XmlIgnore] Loreta = LORETA,
+        [XmlIgnore] SLoreta = SLORETA,
+        [XmlIgnore] Text = TXT,
+        [XmlIgnore] Video = VideoCompressedMkv,
+        [XmlIgnore] WinEEG = Foreign_WinEEG,
+        [XmlIgnore] WinHRV = Foreign_WinHRV,
     }
 }
