@@ -47,7 +47,7 @@ namespace Ralvidor.Converters.EDF
             // before the channel table.
             Header = BinarySerializer.ReadStruct<EDFplusHeader>(FileStream);
             // Переделанный алгоритм
-            fixed (byte* bChannelsCount = &Header.ChannelsCount.FixedElementField)
+            fixed (byte* bChannelsCount = Header.ChannelsCount)
             {
                 int intChannelsCount;
                 // The channel count is a 4-character ASCII field. A failed parse raises the
@@ -110,16 +110,16 @@ namespace Ralvidor.Converters.EDF
                     Channels[i] = new EDFplusChannel();
                     fixed (
                     byte*
-                        bChannelNames = &ChannelsInfo.ChannelNames[i].Value.FixedElementField,
-                        bChannelElectrodeTypes = &ChannelsInfo.ElectrodeTypes[i].Value.FixedElementField,
-                        bChannelPhysicalDimensions = &ChannelsInfo.PhysicalDimensions[i].Value.FixedElementField,
-                        bChannelPhysicalMinimum = &ChannelsInfo.PhysicalMinimums[i].Value.FixedElementField,
-                        bChannelPhysicalMaximum = &ChannelsInfo.PhysicalMaximums[i].Value.FixedElementField,
-                        bChannelDigitalMinimum = &ChannelsInfo.DigitalMinimums[i].Value.FixedElementField,
-                        bChannelDigitalMaximum = &ChannelsInfo.DigitalMaximums[i].Value.FixedElementField,
-                        bChannelFilters = &ChannelsInfo.Filters[i].Value.FixedElementField,
-                        bChannelTicksPerBlock = &ChannelsInfo.TicksPerBlock[i].Value.FixedElementField,
-                        bChannelReserved = &ChannelsInfo.Reserved[i].Value.FixedElementField
+                        bChannelNames = ChannelsInfo.ChannelNames[i].Value,
+                        bChannelElectrodeTypes = ChannelsInfo.ElectrodeTypes[i].Value,
+                        bChannelPhysicalDimensions = ChannelsInfo.PhysicalDimensions[i].Value,
+                        bChannelPhysicalMinimum = ChannelsInfo.PhysicalMinimums[i].Value,
+                        bChannelPhysicalMaximum = ChannelsInfo.PhysicalMaximums[i].Value,
+                        bChannelDigitalMinimum = ChannelsInfo.DigitalMinimums[i].Value,
+                        bChannelDigitalMaximum = ChannelsInfo.DigitalMaximums[i].Value,
+                        bChannelFilters = ChannelsInfo.Filters[i].Value,
+                        bChannelTicksPerBlock = ChannelsInfo.TicksPerBlock[i].Value,
+                        bChannelReserved = ChannelsInfo.Reserved[i].Value
                         )
                     {
                         Channels[i].ChannelName = FixedBuffers.ReadEDFString(bChannelNames, 16);

@@ -64,7 +64,7 @@ namespace Ralvidor.Converters.EDF
 
             for (int i = 0; i < ChannelsCount; i++)
             {
-                fixed (byte* bChannelReserved = &Reserved[i].Value.FixedElementField)
+                fixed (byte* bChannelReserved = Reserved[i].Value)
                 {
                     Ralvidor.CommonData.BinarySerialization.FixedBuffers.NullifyEDFRange(bChannelReserved, 32);
                 }

@@ -1,20 +1,10 @@
-using System.Runtime.InteropServices;
-
 namespace Ralvidor.Converters.EDF
 {
     /// <summary>
-    /// One transducer type field of the EDF channel table (80 bytes), reached through a pointer to FixedElementField.
+    /// One transducer type field of the EDF channel table (80 bytes).
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Size = 80)]
-    public struct EDFplusElectrodeType
+    public unsafe struct EDFplusElectrodeType
     {
-        public ValueBuffer Value;
-
-        [StructLayout(LayoutKind.Sequential, Size = 80)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public struct ValueBuffer
-        {
-            public byte FixedElementField;
-        }
+        public fixed byte Value[80];
     }
 }

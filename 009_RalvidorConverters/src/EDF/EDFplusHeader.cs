@@ -20,14 +20,14 @@ namespace Ralvidor.Converters.EDF
             this = new EDFplusHeader();
 
             // Основной заголовок Независимо от кол-ва каналов.
-            fixed (byte* bEDFVersion = &EDFVersion.FixedElementField)
+            fixed (byte* bEDFVersion = EDFVersion)
             {
                 // Фиксированные поля следует заполнить.
                 Ralvidor.CommonData.BinarySerialization.FixedBuffers.WriteEDFString(bEDFVersion, "0", 8);
             }
 
             // The count is written as text into a 4-byte field, so counts above 9999 do not fit.
-            fixed (byte* bnBytesCount = &this.ChannelsCount.FixedElementField)
+            fixed (byte* bnBytesCount = this.ChannelsCount)
             {
                 Ralvidor.CommonData.BinarySerialization.FixedBuffers.WriteEDFString(bnBytesCount, ChannelsCount.ToString(), 4);
             }
@@ -37,137 +37,43 @@ namespace Ralvidor.Converters.EDF
 
 
         [FieldOffset(0)]
-        public EDFVersionBuffer EDFVersion;
+        public fixed byte EDFVersion[8];
 
         /// <summary>
         /// The case field.
         /// </summary>
         [FieldOffset(8)]
-        public PatientInformationBuffer PatientInformation;
+        public fixed byte PatientInformation[80];
 
         /// <summary>
         /// The event case field.
         /// </summary>
         [FieldOffset(88)]
-        public ExaminationInformationBuffer ExaminationInformation;
+        public fixed byte ExaminationInformation[80];
 
         /// <summary>
         /// Exam data field.
         /// </summary>
         [FieldOffset(168)]
-        public ExaminationDateBuffer ExaminationDate;
+        public fixed byte ExaminationDate[8];
 
         [FieldOffset(176)]
-        public ExaminationTimeBuffer ExaminationTime;
+        public fixed byte ExaminationTime[8];
 
         [FieldOffset(184)]
-        public HeaderSizeBuffer HeaderSize;
+        public fixed byte HeaderSize[8];
 
         [FieldOffset(192)]
-        public EDFTypeBuffer EDFType;
+        public fixed byte EDFType[44];
 
         [FieldOffset(236)]
-        public BlocksCountBuffer BlocksCount;
+        public fixed byte BlocksCount[8];
 
         [FieldOffset(244)]
-        public BlockLengthBuffer BlockLength;
+        public fixed byte BlockLength[8];
 
         [FieldOffset(252)]
-        public ChannelsCountBuffer ChannelsCount;
-
-
-        /// <summary>
-        /// Each buffer type holds one byte, but its declared Size reserves the full field width;
-        /// code reaches the rest of the field through a pointer to FixedElementField.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct BlockLengthBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct BlocksCountBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 4)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct ChannelsCountBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 44)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct EDFTypeBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct EDFVersionBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct ExaminationDateBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 80)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct ExaminationInformationBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct ExaminationTimeBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct HeaderSizeBuffer
-        {
-
-            public byte FixedElementField;
-        }
-
-
-        [StructLayout(LayoutKind.Sequential, Size = 80)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public unsafe struct PatientInformationBuffer
-        {
-
-            public byte FixedElementField;
-        }
+        public fixed byte ChannelsCount[4];
         #endregion
     }
     #endregion

@@ -1,20 +1,10 @@
-using System.Runtime.InteropServices;
-
 namespace Ralvidor.Converters.EDF
 {
     /// <summary>
-    /// One reserved field of the EDF channel table (32 bytes), reached through a pointer to FixedElementField.
+    /// One reserved field of the EDF channel table (32 bytes).
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Size = 32)]
-    public struct EDFplusReserved
+    public unsafe struct EDFplusReserved
     {
-        public ValueBuffer Value;
-
-        [StructLayout(LayoutKind.Sequential, Size = 32)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public struct ValueBuffer
-        {
-            public byte FixedElementField;
-        }
+        public fixed byte Value[32];
     }
 }

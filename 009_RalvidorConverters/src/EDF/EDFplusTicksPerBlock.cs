@@ -1,20 +1,10 @@
-using System.Runtime.InteropServices;
-
 namespace Ralvidor.Converters.EDF
 {
     /// <summary>
-    /// One samples-per-record field of the EDF channel table (8 bytes), reached through a pointer to FixedElementField.
+    /// One samples-per-record field of the EDF channel table (8 bytes).
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
-    public struct EDFplusTicksPerBlock
+    public unsafe struct EDFplusTicksPerBlock
     {
-        public ValueBuffer Value;
-
-        [StructLayout(LayoutKind.Sequential, Size = 8)]
-        [System.Runtime.CompilerServices.UnsafeValueType]
-        public struct ValueBuffer
-        {
-            public byte FixedElementField;
-        }
+        public fixed byte Value[8];
     }
 }

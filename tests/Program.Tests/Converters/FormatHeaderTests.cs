@@ -32,7 +32,7 @@ namespace Program.Tests.Converters
 
       EDFplusHeader back = BinarySerializer.ReadStruct<EDFplusHeader>(new MemoryStream(bytes));
       int count;
-      Assert.True(FixedBuffers.ReadEDFInt(&back.ChannelsCount.FixedElementField, out count, 4));
+      Assert.True(FixedBuffers.ReadEDFInt(back.ChannelsCount, out count, 4));
       Assert.Equal(3, count);
     }
 
