@@ -4,10 +4,8 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 
 using Ralvidor.GARLARAView;
-using Ralvidor.GARLARAView.Layouts.V2;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
-using Ralvidor.Win32;
 
 namespace Ralvidor.GARLARAView
 {
@@ -161,7 +159,11 @@ namespace Ralvidor.GARLARAView
     BottomSide              = 0x02000000,
     Scanning                = 0x04000000,
     Panning                 = 0x08000000,
-    LabelTopSwitcher        = 0x10000000
+    LabelTopSwitcher        = 0x10000000,
+    OccurrenceCloseButton   = 0x20000000,
+    TailEdgeMask            = TailWholeEdgesMask,
+    TayilBodyDetectMask     = TailBody,
+    DetectableMask          = TailWholeEdgesMask | TailBody | ClusterEdgeMask | ClusterBody | LabelMask | OccurrenceCloseButton
   }
   
   internal enum ToolTipMode
