@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.ExpressApp;
 using TaldaNor.Configuration;
 
 namespace TaldaNor.Win {
@@ -11,23 +10,26 @@ namespace TaldaNor.Win {
 	/// file. OK makes the chosen one active and the program's database file.
 	/// </summary>
 	public class DatabasesManagmentDialog : Form {
-		private readonly XafApplication application;
+		private readonly WindowsFormsApplication application;
 		private readonly ListBox databasesList = new ListBox { Dock = DockStyle.Fill, DisplayMember = "Name" };
 		private readonly TextBox nameBox = new TextBox { Dock = DockStyle.Top, Text = "TaldaNor" };
 		private readonly TextBox fileBox = new TextBox { Dock = DockStyle.Top };
 
-		public DatabasesManagmentDialog(XafApplication application) {
+		public DatabasesManagmentDialog(WindowsFormsApplication application) {
 			this.application = application;
 			Text = "Databases";
 			Size = new System.Drawing.Size(500, 350);
 			fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", "TaldaNor.mdb");
 			Button add = new Button { Text = "Add", Dock = DockStyle.Top };
 			add.Click += (s, e) => AddDatabase(nameBox.Text, fileBox.Text);
+			Button properties = new Button { Text = "Properties" };
+			properties.Click += (s, e) => ShowProperties();
 			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
 			Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
 			FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
 			buttons.Controls.Add(cancel);
 			buttons.Controls.Add(ok);
+			buttons.Controls.Add(properties);
 			Controls.Add(databasesList);
 			Controls.Add(add);
 			Controls.Add(fileBox);
@@ -50,6 +52,18 @@ namespace TaldaNor.Win {
 			databasesList.Items.Add(item);
 			databasesList.SelectedItem = item;
 			return item;
+		}
+
+		/// <summary>
+		/// Shows the properties of the selected database.
+		/// </summary>
+		public void ShowProperties() {
+			DatabasesListItem selected = databasesList.SelectedItem as DatabasesListItem;
+			if (selected != null) {
+				using (DatabasePropertiesDialog dialog = new DatabasePropertiesDialog(selected, application)) {
+					dialog.ShowDialog(this);
+				}
+			}
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e) {

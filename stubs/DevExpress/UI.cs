@@ -234,7 +234,8 @@ namespace DevExpress.ExpressApp.Updating
     {
         readonly IObjectSpaceProvider provider;
         readonly IList<ModuleBase> modules;
-        public DatabaseUpdater(IObjectSpaceProvider provider, IList<ModuleBase> modules, string applicationName) { this.provider = provider; this.modules = modules; }
+        readonly string applicationName;
+        public DatabaseUpdater(IObjectSpaceProvider provider, IList<ModuleBase> modules, string applicationName) { this.provider = provider; this.modules = modules; this.applicationName = applicationName; }
 
         public bool ForceUpdateDatabase { get; set; }
 
@@ -248,6 +249,15 @@ namespace DevExpress.ExpressApp.Updating
             return null;
         }
 
+        /// <summary>The version each module updated the database with, as the program reads it back.</summary>
+        static void WriteModuleInfo(IObjectSpace os, string name, string fileName, string version, bool isMain)
+        {
+            IModuleInfo info = (IModuleInfo)os.FindObject(typeof(DevExpress.ExpressApp.Xpo.Updating.ModuleInfo), new DevExpress.Data.Filtering.BinaryOperator("Name", name));
+            if (info == null) { info = (IModuleInfo)os.CreateObject(typeof(DevExpress.ExpressApp.Xpo.Updating.ModuleInfo)); info.Name = name; info.IsMain = isMain; }
+            info.AssemblyFileName = fileName;
+            info.Version = version;
+        }
+
         public virtual void Update()
         {
             using (IObjectSpace os = provider.CreateUpdatingObjectSpace(true))
@@ -255,6 +265,8 @@ namespace DevExpress.ExpressApp.Updating
                 List<ModuleUpdater> updaters = modules.SelectMany(m => m.GetModuleUpdaters(os, new Version(0, 0))).ToList();
                 foreach (ModuleUpdater u in updaters) u.UpdateDatabaseBeforeUpdateSchema();
                 foreach (ModuleUpdater u in updaters) u.UpdateDatabaseAfterUpdateSchema();
+                foreach (ModuleBase m in modules) WriteModuleInfo(os, m.Name, System.IO.Path.GetFileName(m.GetType().Assembly.Location), m.Version.ToString(), false);
+                if (!string.IsNullOrEmpty(applicationName)) WriteModuleInfo(os, applicationName, string.Empty, string.Empty, true);
                 os.CommitChanges();
             }
         }

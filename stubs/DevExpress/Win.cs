@@ -39,7 +39,7 @@ namespace DevExpress.ExpressApp.Win
     {
         public static Messaging Messaging { get; set; } = new Messaging();
         protected bool ignoreUserModelDiffs;
-        protected Type moduleInfoType = typeof(ModuleInfo);
+        protected Type moduleInfoType = typeof(DevExpress.ExpressApp.Xpo.Updating.ModuleInfo);
         public bool DelayedViewItemsInitialization { get; set; }
         public ISplash SplashScreen { get; set; }
         public string UserModelDifferenceFilePath { get { return AppDomain.CurrentDomain.BaseDirectory; } }

@@ -44,6 +44,14 @@ namespace DevExpress.ExpressApp
         public ActionBase Action { get; private set; }
     }
 
+    public static class ApplicationStatusUpdater
+    {
+        public static void Notify(object context, string message) { DevExpress.Persistent.Base.Tracing.Tracer.LogText(message); }
+    }
+}
+
+namespace DevExpress.ExpressApp.Xpo.Updating
+{
     /// <summary>The version of each module the database was last updated with.</summary>
     public class ModuleInfo : BaseObject, IModuleInfo
     {
@@ -53,11 +61,10 @@ namespace DevExpress.ExpressApp
         public string AssemblyFileName { get { return GetPropertyValue<string>("AssemblyFileName"); } set { SetPropertyValue("AssemblyFileName", value); } }
         public bool IsMain { get { return GetPropertyValue<bool>("IsMain"); } set { SetPropertyValue("IsMain", value); } }
     }
+}
 
-    public static class ApplicationStatusUpdater
-    {
-        public static void Notify(object context, string message) { DevExpress.Persistent.Base.Tracing.Tracer.LogText(message); }
-    }
+namespace DevExpress.ExpressApp
+{
 
     /// <summary>A view of views: each item shows a list view in a nested frame.</summary>
     public class DashboardView : View

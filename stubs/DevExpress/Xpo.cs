@@ -37,6 +37,7 @@ namespace DevExpress.Xpo
         {
             return new SimpleDataLayer(DataStore.Open(connectionString));
         }
+        public static IDataLayer GetDataLayer(string connectionString, DevExpress.Xpo.Metadata.XPDictionary dictionary, AutoCreateOption option) { return GetDataLayer(connectionString, option); }
     }
 
     /// <summary>A unit of objects read from and written to one data store.</summary>

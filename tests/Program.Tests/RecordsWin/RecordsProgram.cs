@@ -27,7 +27,7 @@ namespace Program.Tests.RecordsWin
         public RecordsProgram()
         {
             Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", Folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Config.Data = null;
             string plugins = Config.PluginPath;
             Directory.CreateDirectory(plugins);
@@ -67,7 +67,7 @@ namespace Program.Tests.RecordsWin
             if (Application != null) Application.Dispose();
             DataStore.Reset();
             WinApplication.Messaging = new Messaging();
-            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", null);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
             Config.Data = null;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using TaldaNor.Win;
+using Xunit;
+
+namespace Program.Tests.RecordsWin
+{
+    [Collection("Records")]
+    public class DatabasePropertiesTests
+    {
+        static IEnumerable<Control> All(Control c) { return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))); }
+
+        [Fact]
+        public void DatabasePropertiesShowTheDatabaseFacts()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main => { });
+                Dictionary<string, string> facts = null;
+                program.OnWindow<DatabasePropertiesDialog>(d =>
+                {
+                    GridControl grid = All(d).OfType<GridControl>().Single();
+                    Timer wait = new Timer { Interval = 50 };
+                    wait.Tick += (s, e) =>
+                    {
+                        if (grid.DataSource == null) return;
+                        wait.Dispose();
+                        facts = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value.ToString());
+                        d.Close();
+                    };
+                    wait.Start();
+                });
+                using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
+                    databases.ShowProperties();
+                Assert.Equal(program.DatabaseFile, facts["DatabaseFile"]);
+                Assert.Equal("1", facts["PatientsCount"]);
+                Assert.Equal("0", facts["ExaminationsCount"]);
+                Assert.Equal("City Clinic", facts["Organization"]);
+            }
+        }
+    }
+}
