@@ -394,6 +394,7 @@ namespace DevExpress.ExpressApp
         readonly Dictionary<string, bool> items = new Dictionary<string, bool>();
         public bool this[string key] { get { bool v; return !items.TryGetValue(key, out v) || v; } set { items[key] = value; Changed(); } }
         public void SetItemValue(string key, bool value) { this[key] = value; }
+        public bool ResultValue { get { return this; } }
         public void RemoveItem(string key) { items.Remove(key); Changed(); }
         public bool Contains(string key) { return items.ContainsKey(key); }
         public void Clear() { items.Clear(); Changed(); }
@@ -512,12 +513,12 @@ namespace DevExpress.ExpressApp
 
     public abstract class Controller : Component
     {
-        readonly List<ActionBase> actions = new List<ActionBase>();
+        readonly DevExpress.ExpressApp.Actions.ActionList actions = new DevExpress.ExpressApp.Actions.ActionList();
         protected Controller() { Active = new BoolList(); }
         public Frame Frame { get; private set; }
         public XafApplication Application { get { return Frame == null ? null : Frame.Application; } }
         public BoolList Active { get; private set; }
-        public IList<ActionBase> Actions { get { return actions; } }
+        public DevExpress.ExpressApp.Actions.ActionList Actions { get { return actions; } }
         public string Name { get { return GetType().FullName; } }
         public event EventHandler Activated;
         public event EventHandler Deactivated;

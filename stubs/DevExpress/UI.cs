@@ -61,6 +61,7 @@ namespace DevExpress.ExpressApp.Actions
     public class SimpleAction : ActionBase
     {
         public SimpleAction() { }
+        public SimpleAction(IContainer container) { if (container != null) container.Add(this); }
         public SimpleAction(Controller owner, string id, string category) : base(owner, id, category) { }
         public SimpleAction(Controller owner, string id, object category) : base(owner, id, Convert.ToString(category)) { }
         public event SimpleActionExecuteEventHandler Execute;
@@ -96,6 +97,7 @@ namespace DevExpress.ExpressApp.Actions
     public class SingleChoiceAction : ActionBase
     {
         public SingleChoiceAction() { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction(IContainer container) : this() { if (container != null) container.Add(this); }
         public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new List<ChoiceActionItem>(); }
         public SingleChoiceAction(Controller owner, string id, object category) : this(owner, id, Convert.ToString(category)) { }
         public List<ChoiceActionItem> Items { get; private set; }

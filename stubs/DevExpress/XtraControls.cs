@@ -163,6 +163,7 @@ namespace DevExpress.XtraGrid
             set { mainView = value; }
         }
         public List<DevExpress.XtraGrid.Views.Base.BaseView> ViewCollection { get; } = new List<DevExpress.XtraGrid.Views.Base.BaseView>();
+        public DevExpress.XtraGrid.Views.Base.BaseView FocusedView { get { return mainView; } }
         public new object DataSource
         {
             get { return base.DataSource; }
@@ -226,6 +227,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public BehaviorOptions OptionsBehavior { get; } = new BehaviorOptions();
         public ViewOptions OptionsView { get; } = new ViewOptions();
         public bool LoadingPanelVisible { get; private set; }
+        public int FocusedRowHandle { get { return GridControl == null || GridControl.CurrentRow == null ? -1 : GridControl.CurrentRow.Index; } }
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public void ShowLoadingPanel() { LoadingPanelVisible = true; }
         public void HideLoadingPanel() { LoadingPanelVisible = false; }

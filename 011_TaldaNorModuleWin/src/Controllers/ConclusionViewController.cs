@@ -16,7 +16,6 @@ using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Xpo;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.ExpressApp.Editors;
-using DevExpress.XtraSplashScreen;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
@@ -449,7 +448,7 @@ namespace TaldaNor.Module.Win.Controllers
             {
                 string codePath = examination.CodePath;
                 ConclusionFile conclusionFile = this.ObjectSpace.CreateObject<ConclusionFile>();
-                conclusionFile.OwnerId = examination.Oid;
+                conclusionFile.OwnerId = ((DevExpress.ExpressApp.DC.DCBaseObject)examination).Oid;
                 conclusionFile.TemplateType = template.TemplateType;
                 conclusionFile.Name = template.Name;
                 string code = examination.ObjectCode;

@@ -20,6 +20,8 @@ namespace Program.Tests.RecordsWin
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "records-win-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Messages = new List<string>();
         public WindowsFormsApplication Application;
+        /// <summary>The first exception a window handler threw; the program's message loop would swallow it.</summary>
+        public Exception Failure;
         readonly List<KeyValuePair<Type, Action<Form>>> handlers = new List<KeyValuePair<Type, Action<Form>>>();
         readonly HashSet<Form> handled = new HashSet<Form>();
         readonly Timer timer = new Timer { Interval = 50 };
@@ -42,7 +44,8 @@ namespace Program.Tests.RecordsWin
                     if (handler.Value == null) continue;
                     handled.Add(form);
                     handlers.Remove(handler);
-                    handler.Value(form);
+                    try { handler.Value(form); }
+                    catch (Exception x) { Failure = Failure ?? x; form.Close(); }
                 }
             };
             timer.Start();
@@ -59,6 +62,7 @@ namespace Program.Tests.RecordsWin
             Application = new WindowsFormsApplication();
             Application.Setup();
             Application.StartEx();
+            if (Failure != null) throw new Exception("A window handler failed", Failure);
         }
 
         public void Dispose()
