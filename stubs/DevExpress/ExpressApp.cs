@@ -357,6 +357,7 @@ namespace DevExpress.ExpressApp
     public enum ViewType { Any, DetailView, ListView, DashboardView }
     public enum Nesting { Any, Root, Nested }
     public enum TargetWindow { Default, Current, NewWindow, NewModalWindow }
+    public enum WindowType { Any, Main, Child }
 
     /// <summary>Shows views: a plain stand-in opens the view in a window of its controllers.</summary>
     public class ShowViewStrategyBase
@@ -478,7 +479,9 @@ namespace DevExpress.ExpressApp
         public XafApplication Application { get; private set; }
         public TemplateContext Context { get; set; }
         public View View { get; private set; }
-        public object Template { get; set; }
+        object template;
+        public object Template { get { return template; } set { template = value; if (TemplateChanged != null) TemplateChanged(this, EventArgs.Empty); } }
+        public event EventHandler TemplateChanged;
         public IList<Controller> Controllers { get { return controllers; } }
         public event EventHandler ViewChanged;
         public void RegisterController(Controller controller)
@@ -536,8 +539,9 @@ namespace DevExpress.ExpressApp
     public class WindowController : Controller
     {
         public Window Window { get { return Frame as Window; } }
-        public bool TargetWindowType { get; set; }
-        internal override void SetFrame(Frame frame) { base.SetFrame(frame); Activate(); }
+        public WindowType TargetWindowType { get; set; }
+        internal override void SetFrame(Frame frame) { OnWindowChanging(frame as Window); base.SetFrame(frame); Activate(); }
+        protected virtual void OnWindowChanging(Window window) { }
     }
 
     public class ViewController : Controller

@@ -287,6 +287,8 @@ namespace DevExpress.ExpressApp.Win
         Form form;
         public WinWindow(XafApplication application, TemplateContext context, ICollection<Controller> controllers, bool isMain) : base(application, context, controllers, isMain) { }
         public PopupWindowShowAction Action { get; set; }
+        public event CancelEventHandler Closing;
+        public event EventHandler Closed;
         public Form Form
         {
             get
@@ -294,6 +296,8 @@ namespace DevExpress.ExpressApp.Win
                 if (form == null)
                 {
                     form = ((WinApplication)Application).CreateTemplate(Context);
+                    form.FormClosing += (s, e) => { if (Closing != null) Closing(this, e); };
+                    form.FormClosed += (s, e) => { if (Closed != null) Closed(this, e); };
                     Template = form;
                     FormTemplate template = form as FormTemplate;
                     if (template != null) template.SetFrame(this);
@@ -338,6 +342,8 @@ namespace DevExpress.ExpressApp.Win
         public WinShowViewStrategyBase(XafApplication application) { Application = application; }
         public XafApplication Application { get; private set; }
         public IList<WinWindow> Windows { get { return windows; } }
+        /// <summary>The open windows that show the application's views, the main one among them.</summary>
+        public IList<WinWindow> Explorers { get { return windows.Concat(MainWindow == null ? new WinWindow[0] : new[] { (WinWindow)MainWindow }).ToList(); } }
         public override void ShowView(ShowViewParameters parameters, ShowViewSource showViewSource) { ShowViewCore(parameters, showViewSource); }
         protected virtual void ShowViewCore(ShowViewParameters parameters, ShowViewSource showViewSource) { ShowViewInNewWindow(parameters, showViewSource); }
         protected virtual Window ShowViewInNewWindow(ShowViewParameters parameters, ShowViewSource showViewSource) { return null; }

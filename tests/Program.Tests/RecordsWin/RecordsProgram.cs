@@ -19,6 +19,8 @@ namespace Program.Tests.RecordsWin
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "records-win-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Messages = new List<string>();
+        /// <summary>The answers the next message boxes get; OK (or Cancel for Retry/Cancel) when none is queued.</summary>
+        public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
         public WindowsFormsApplication Application;
         /// <summary>The first exception a window handler threw; the program's message loop would swallow it.</summary>
         public Exception Failure;
@@ -35,7 +37,7 @@ namespace Program.Tests.RecordsWin
             Directory.CreateDirectory(plugins);
             foreach (string name in new[] { "Plugin.Synapse.Win.dll", "Plugin.EEGStudio.Win.dll", "Plugin.WinEEG.Win.dll" })
                 File.Copy(Path.Combine(Config.ApplicationPath, name), Path.Combine(plugins, name.ToLowerInvariant()), true);
-            WinApplication.Messaging = new KeptMessages(Messages);
+            WinApplication.Messaging = new KeptMessages(Messages, Answers);
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && !handled.Contains(f)).ToList())
@@ -79,10 +81,12 @@ namespace Program.Tests.RecordsWin
         class KeptMessages : Messaging
         {
             readonly List<string> messages;
-            public KeptMessages(List<string> messages) { this.messages = messages; }
+            readonly Queue<DialogResult> answers;
+            public KeptMessages(List<string> messages, Queue<DialogResult> answers) { this.messages = messages; this.answers = answers; }
             public override DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
             {
                 messages.Add(message);
+                if (answers.Count > 0) return answers.Dequeue();
                 return buttons == MessageBoxButtons.RetryCancel ? DialogResult.Cancel : DialogResult.OK;
             }
         }

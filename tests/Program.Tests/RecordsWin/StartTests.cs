@@ -112,7 +112,25 @@ namespace Program.Tests.RecordsWin
                 });
                 program.Start();
                 Assert.Equal("Doctor", user);
-                Assert.Single(program.Messages);
+                Assert.Single(program.Messages, m => m == "CustomAuthenticationExceptionPasswordMismatch");
+            }
+        }
+
+        [Fact]
+        public void ClosingTheMainWindowAsksBeforeTheProgramExits()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool stayedOpen = false;
+                FirstStart(program, main =>
+                {
+                    program.Answers.Enqueue(DialogResult.No);
+                    main.Close();
+                    stayedOpen = main.Visible;
+                    program.Answers.Enqueue(DialogResult.Yes);
+                });
+                Assert.True(stayedOpen);
+                Assert.Equal(2, program.Messages.Count(m => m == "ApplicationExitConfirmation"));
             }
         }
     }
