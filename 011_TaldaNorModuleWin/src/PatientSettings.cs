@@ -9,7 +9,6 @@ using DevExpress.Persistent.BaseImpl;
 using TaldaNor.Configuration;
 using TaldaNor.Common.Managers;
 using TaldaNor.Module.Win.Controllers;
-using TaldaNor.Module.DC.Base;
 using DevExpress.XtraReports.UI;
 using DevExpress.Persistent.Validation;
 using TaldaNor.Module.Reports;

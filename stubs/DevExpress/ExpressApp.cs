@@ -200,6 +200,8 @@ namespace DevExpress.ExpressApp
         public event EventHandler<ListViewCreatingEventArgs> ListViewCreating;
         public event EventHandler<CreateCustomObjectSpaceProviderEventArgs> CreateCustomObjectSpaceProvider;
         public event EventHandler LoggedOff;
+        public event EventHandler<ViewShownEventArgs> ViewShown;
+        public event EventHandler<DashboardViewCreatedEventArgs> DashboardViewCreated;
         public event EventHandler SettingUp;
         public event EventHandler SetupComplete;
 
@@ -532,8 +534,9 @@ namespace DevExpress.ExpressApp
         protected virtual void OnFrameAssigned() { }
         protected virtual void OnActivated() { if (Activated != null) Activated(this, EventArgs.Empty); }
         protected virtual void OnDeactivated() { if (Deactivated != null) Deactivated(this, EventArgs.Empty); }
-        internal void Activate() { OnActivated(); }
-        internal void Deactivate() { OnDeactivated(); }
+        bool activated;
+        internal void Activate() { activated = true; OnActivated(); }
+        internal void Deactivate() { if (!activated) return; activated = false; OnDeactivated(); }
     }
 
     public class WindowController : Controller
@@ -565,7 +568,7 @@ namespace DevExpress.ExpressApp
             OnViewChanged();
             if (view != null && Fits(view))
             {
-                OnActivated();
+                Activate();
                 view.ControlsCreated += (s, e) => OnViewControlsCreated();
             }
         }

@@ -287,6 +287,8 @@ namespace DevExpress.ExpressApp.Win.Templates
             foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
                 toolbar.Items.Add(ActionItem(action));
             content.Controls.Add(ViewControls.Create(frame.View));
+            DevExpress.ExpressApp.SystemModule.WindowTemplateController caption = frame.GetController<DevExpress.ExpressApp.SystemModule.WindowTemplateController>();
+            if (caption != null) caption.UpdateWindowCaption();
         }
 
         ToolStripItem ActionItem(ActionBase action)

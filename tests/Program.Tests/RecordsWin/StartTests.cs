@@ -53,15 +53,17 @@ namespace Program.Tests.RecordsWin
         {
             using (RecordsProgram program = new RecordsProgram())
             {
-                string user = null;
+                string user = null, caption = null;
                 List<object> patients = null;
                 FirstStart(program, main =>
                 {
+                    caption = main.Text;
                     user = SecuritySystem.CurrentUserName;
                     patients = Listed(main, "wsPatients");
                 });
                 Assert.True(File.Exists(program.DatabaseFile));
                 Assert.Equal("Doctor", user);
+                Assert.StartsWith("City Clinic", caption);
                 Assert.Single(patients);
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                 {
