@@ -252,3 +252,18 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
     }
 }
+
+namespace DevExpress.XtraEditors.DXErrorProvider
+{
+    public class ErrorInfo
+    {
+        public string ErrorText { get; set; }
+    }
+
+    /// <summary>An object that tells the editors bound to it what is wrong with it and its properties.</summary>
+    public interface IDXDataErrorInfo
+    {
+        void GetPropertyError(string propertyName, ErrorInfo info);
+        void GetError(ErrorInfo info);
+    }
+}
