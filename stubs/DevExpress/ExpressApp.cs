@@ -535,6 +535,7 @@ namespace DevExpress.ExpressApp
         protected virtual void OnActivated() { if (Activated != null) Activated(this, EventArgs.Empty); }
         protected virtual void OnDeactivated() { if (Deactivated != null) Deactivated(this, EventArgs.Empty); }
         bool activated;
+        internal bool IsActivated { get { return activated; } }
         internal void Activate() { activated = true; OnActivated(); }
         internal void Deactivate() { if (!activated) return; activated = false; OnDeactivated(); }
     }

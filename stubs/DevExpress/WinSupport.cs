@@ -284,7 +284,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             content.Controls.Clear();
             if (frame.View == null) return;
             Text = frame.View.Caption ?? frame.View.Id;
-            foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
+            foreach (ActionBase action in frame.Controllers.Where(c => c.IsActivated).SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
                 toolbar.Items.Add(ActionItem(action));
             content.Controls.Add(ViewControls.Create(frame.View));
             DevExpress.ExpressApp.SystemModule.WindowTemplateController caption = frame.GetController<DevExpress.ExpressApp.SystemModule.WindowTemplateController>();
