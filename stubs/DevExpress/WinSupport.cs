@@ -373,13 +373,14 @@ namespace DevExpress.ExpressApp.Win.Templates
             }
             else if (list != null)
             {
-                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
-                foreach (System.ComponentModel.PropertyDescriptor p in System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType))
-                    if (p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)))
-                        grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = p.Name, HeaderText = p.DisplayName });
-                grid.DataSource = new BindingSource { DataSource = Objects(list) };
-                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.DataBoundItem; };
-                list.CurrentObjectChanged += (s, e) => { };
+                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+                List<System.ComponentModel.PropertyDescriptor> columns = System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType).Cast<System.ComponentModel.PropertyDescriptor>()
+                    .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime))).ToList();
+                foreach (System.ComponentModel.PropertyDescriptor p in columns)
+                    grid.Columns.Add(p.Name, p.DisplayName);
+                foreach (object o in Objects(list))
+                    grid.Rows[grid.Rows.Add(columns.Select(p => p.GetValue(o)).ToArray())].Tag = o;
+                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
             else
