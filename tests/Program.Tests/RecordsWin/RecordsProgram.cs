@@ -19,7 +19,11 @@ namespace Program.Tests.RecordsWin
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "records-win-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Messages = new List<string>();
+        /// <summary>The answers the next message boxes get; OK (or Cancel for Retry/Cancel) when none is queued.</summary>
+        public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
         public WindowsFormsApplication Application;
+        /// <summary>The first exception a window handler threw; the program's message loop would swallow it.</summary>
+        public Exception Failure;
         readonly List<KeyValuePair<Type, Action<Form>>> handlers = new List<KeyValuePair<Type, Action<Form>>>();
         readonly HashSet<Form> handled = new HashSet<Form>();
         readonly Timer timer = new Timer { Interval = 50 };
@@ -27,13 +31,13 @@ namespace Program.Tests.RecordsWin
         public RecordsProgram()
         {
             Directory.CreateDirectory(Folder);
-            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", Folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Config.Data = null;
             string plugins = Config.PluginPath;
             Directory.CreateDirectory(plugins);
             foreach (string name in new[] { "Plugin.Synapse.Win.dll", "Plugin.EEGStudio.Win.dll", "Plugin.WinEEG.Win.dll" })
                 File.Copy(Path.Combine(Config.ApplicationPath, name), Path.Combine(plugins, name.ToLowerInvariant()), true);
-            WinApplication.Messaging = new KeptMessages(Messages);
+            WinApplication.Messaging = new KeptMessages(Messages, Answers);
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in System.Windows.Forms.Application.OpenForms.Cast<Form>().Where(f => f.Visible && !handled.Contains(f)).ToList())
@@ -42,7 +46,8 @@ namespace Program.Tests.RecordsWin
                     if (handler.Value == null) continue;
                     handled.Add(form);
                     handlers.Remove(handler);
-                    handler.Value(form);
+                    try { handler.Value(form); }
+                    catch (Exception x) { Failure = Failure ?? x; form.Close(); }
                 }
             };
             timer.Start();
@@ -59,6 +64,7 @@ namespace Program.Tests.RecordsWin
             Application = new WindowsFormsApplication();
             Application.Setup();
             Application.StartEx();
+            if (Failure != null) throw new Exception("A window handler failed", Failure);
         }
 
         public void Dispose()
@@ -67,7 +73,7 @@ namespace Program.Tests.RecordsWin
             if (Application != null) Application.Dispose();
             DataStore.Reset();
             WinApplication.Messaging = new Messaging();
-            Environment.SetEnvironmentVariable("TALDANOR_CONFIG_DIR", null);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
             Config.Data = null;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
@@ -75,10 +81,12 @@ namespace Program.Tests.RecordsWin
         class KeptMessages : Messaging
         {
             readonly List<string> messages;
-            public KeptMessages(List<string> messages) { this.messages = messages; }
+            readonly Queue<DialogResult> answers;
+            public KeptMessages(List<string> messages, Queue<DialogResult> answers) { this.messages = messages; this.answers = answers; }
             public override DialogResult Show(string message, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
             {
                 messages.Add(message);
+                if (answers.Count > 0) return answers.Dequeue();
                 return buttons == MessageBoxButtons.RetryCancel ? DialogResult.Cancel : DialogResult.OK;
             }
         }
