@@ -104,6 +104,10 @@ namespace Ralvidor.Parameters
         Telescope = 4,
         SimpleVertical = 10,
         SimpleHorizontal = 11,
+        AreaScrollV = SimpleVertical,
+        AreaScrollH = SimpleHorizontal,
+        TelescopicScroll = Telescope,
+        TrendSimple = 12,
     }
 
     public enum DataPlotElementFontType
@@ -111,6 +115,11 @@ namespace Ralvidor.Parameters
         General = 0,
         Seconds = 1,
         PulseOxy = 2,
+        PulseOxymetryFontIndex = PulseOxy,
+        // Kinds past the style's font list fall back to the general font (GetElementFont).
+        Term = 3,
+        Annotation = 4,
+        SleepStage = 5,
     }
 
     public enum DataPlotElementType
@@ -152,6 +161,21 @@ namespace Ralvidor.Parameters
         EventVideo = 34,
         EventAudio = 35,
         EventSync = 36,
+        // Other names of the elements above.
+        WorkingArea = Back,
+        FooterArea = BottomArea,
+        FooterBackground = BottomArea,
+        SecondsMark = Seconds,
+        RecordMark = Rec,
+        DataEvents = UserEvent1,
+        EventIsDefault = UserEvent1,
+        EventBeforeRaceSpike = UserEvent2,
+        EventAfterRaceSpike = UserEvent3,
+        EventAcceptByInvalidation = UserEvent4,
+        EventOcular = UserEvent5,
+        EventMyographic = UserEvent6,
+        EventCardiographic = UserEvent7,
+        EventRespiratory = UserEvent8,
         /// <summary>
         /// Total is the element count (37) and must stay last and equal to the number of elements
         /// when entries are added.
@@ -442,6 +466,13 @@ namespace Ralvidor.Parameters
         RightBottom = 512,
         AroundArrows = 1024,
         Full = 2048,
+        Back = Background,
+        BackBorder = OuterRectangle,
+        BackDoubled = 8,
+        InternalLines = 64,
+        Shadows = 4096,
+        SliderStretchable = 8192,
+        UnitPerPixelFixedSlider = 16384,
     }
 
     public enum SectionLayoutMode

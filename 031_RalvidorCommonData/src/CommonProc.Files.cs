@@ -34,9 +34,9 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>Rounds up to the next whole number.</summary>
-        public static long CeilUp(double value)
+        public static int CeilUp(double value)
         {
-            return (long)Math.Ceiling(value);
+            return (int)Math.Ceiling(value);
         }
 
         public static string LongToStr(long value, int Base)

@@ -16,6 +16,22 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public bool AdvancedModeEnabled;
 
+        [XmlAttribute]
+        public bool InfoAreaEnabled = true;
+
+        [XmlAttribute]
+        public bool TimeMarksEnabled = true;
+
+        /// <summary>The width in use: the user's, corrected to fit the board.</summary>
+        [XmlIgnore]
+        public int CorrectedAdvancedModeWideness;
+
+        /// <summary>The height kept within 0 and the board's limit.</summary>
+        public int ValidateHeight(int Height, int Limit)
+        {
+            return Math.Max(0, Math.Min(Height, Limit));
+        }
+
         public TimeLineLayoutParameters TimeLinePar = new TimeLineLayoutParameters();
 
         [XmlElement("Slot")]

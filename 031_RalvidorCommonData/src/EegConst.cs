@@ -3,6 +3,13 @@ namespace Ralvidor.CommonData
     /// <summary>Constants of the EEG applications.</summary>
     public static class EegConst
     {
+        /// <summary>Big steps of a value ruler, 1-2-5 in each decade, from a thousandth up.</summary>
+        public static readonly double[] ValueRulerStretch =
+        {
+            0.001, 0.002, 0.005, 0.01, 0.02, 0.05, 0.1, 0.2, 0.5, 1, 2, 5, 10, 20, 50, 100, 200, 500,
+            1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000,
+        };
+
         /// <summary>The line naming the application that wrote a document, e.g. "EEGStudio 9.1".</summary>
         public static string GetApplicationDescription(string AppName, string AppVersion)
         {

@@ -142,5 +142,9 @@ namespace Ralvidor.CommonData
         ERPTrial = 75,
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
+        Label = LABEL,
+        Probe = PROBE,
+        Note = Notes,
+        Unknown = UnknownType,
     }
 }

@@ -34,6 +34,32 @@ namespace Ralvidor.CommonData
 
         public TrendTimeAperture ActiveAperture = new TrendTimeAperture();
 
+        /// <summary>The step (seconds) by which a growing total is widened past the input.</summary>
+        [XmlAttribute]
+        public double InputTotalSeconsInc = 600;
+
+        /// <summary>The virtual area's length over the visible area's (CmPerHour apertures).</summary>
+        [XmlIgnore]
+        public double VirtualFactor = 1;
+
+        /// <summary>Pixels the whole span takes at the aperture's centimetres an hour.</summary>
+        public double GetVirtualAreaLength()
+        {
+            return TotalSeconds / 3600.0 * ActiveAperture.Seconds * DPI / 2.54;
+        }
+
+        public void UpdateVirtualAreaFactor(double VirtualLength, double AreaLength)
+        {
+            VirtualFactor = AreaLength > 0 ? VirtualLength / AreaLength : 1;
+        }
+
+        /// <summary>The total of a growing record; it still grows.</summary>
+        public void UpdateVariableSamplesParameters(double TotalSeconds)
+        {
+            VariableTotalSamplesMode = true;
+            SetTotalSeconds(TotalSeconds, false);
+        }
+
         /// <summary>Sets the recorded span; a forced set may also shrink it.</summary>
         public void SetTotalSeconds(double Seconds, bool Forced)
         {

@@ -17,6 +17,37 @@ namespace Ralvidor.CommonData
 
         public ColorStorage _DefaultForeColor;
 
+        /// <summary>The colours a slot of this kind paints with; the stored colour where the user gave one.</summary>
+        [XmlIgnore]
+        public System.Drawing.Color BackColor { get { return _DefaultBackColor != null ? _DefaultBackColor.ToColor() : System.Drawing.Color.White; } }
+
+        [XmlIgnore]
+        public System.Drawing.Color ForeColor { get { return _DefaultForeColor != null ? _DefaultForeColor.ToColor() : System.Drawing.Color.Black; } }
+
+        [XmlIgnore]
+        public System.Drawing.Color SecondaryColor { get { return System.Drawing.Color.Red; } }
+
+        [XmlIgnore]
+        public System.Drawing.Color GridColor { get { return System.Drawing.Color.Gray; } }
+
+        [XmlIgnore]
+        public System.Drawing.Color LightGridColor { get { return System.Drawing.Color.LightGray; } }
+
+        /// <summary>The value past which a gradient or impedance slot marks a value as critical.</summary>
+        public int EdgeValue;
+
+        /// <summary>What the mouse wheel does over a slot of this kind, without and with the modifier key.</summary>
+        public TrendMouseWheelAction PrimaryWheelAction = TrendMouseWheelAction.ChangeScale;
+        public TrendMouseWheelAction SecondaryWheelAction = TrendMouseWheelAction.ChangeSecondaryScale;
+
+        /// <summary>The height (unscaled pixels) every slot of this kind takes.</summary>
+        public int CommonWideness = 60;
+
+        public void SetCommonWidenesss(int Value)
+        {
+            CommonWideness = Value;
+        }
+
         /// <summary>Which channels a trend of this kind needs.</summary>
         public RequiredChannelMode ChannelMode;
         public bool PartialRepeaterEnabled;

@@ -38,6 +38,89 @@ namespace Ralvidor.CommonData
         public GradientScaleAdjust Adj_GradientScale;
         public ValueScaleAdjust Adj_ValueScale;
 
+        /// <summary>The slot's number on its board.</summary>
+        [XmlAttribute]
+        public int InstanceID;
+
+        /// <summary>The slot's height in unscaled pixels.</summary>
+        [XmlAttribute]
+        public int Wideness = 60;
+
+        public bool InfoSectionsVisible = true;
+
+        [XmlIgnore]
+        public System.Collections.Generic.List<TrendInfoSectionBase> InfoSectionList;
+
+        /// <summary>What keeps the slot from showing its trend; OK while it shows.</summary>
+        [XmlIgnore]
+        public TrendErrorState ErrorState = TrendErrorState.OK;
+
+        /// <summary>Whether the channels the slot shows stand in the montage of the record.</summary>
+        [XmlIgnore]
+        public bool PresentInMontage = true;
+
+        [XmlIgnore]
+        public bool Valid { get { return Kind != null && KindPars != null; } }
+
+        public string GetSlotTitle(bool Short)
+        {
+            return Kind == null ? string.Empty : Kind.BaseType.ToString();
+        }
+
+        /// <summary>The low and high value of the slot's scale (value scale dimensions 0 and 1).</summary>
+        public void GetDoubleScales(ref double Low, ref double High)
+        {
+            if (Adj_ValueScale == null || Adj_ValueScale.Dimensions < 2) return;
+            Low = Adj_ValueScale[0].Value;
+            High = Adj_ValueScale[1].Value;
+        }
+
+        public void SetDoubleScales(double Low, double High)
+        {
+            if (Adj_ValueScale == null) Adj_ValueScale = new ValueScaleAdjust();
+            while (Adj_ValueScale.Dimensions < 2) Adj_ValueScale.__Values.Add(new ValueScaleAdjustValue());
+            Adj_ValueScale[0].Value = Low;
+            Adj_ValueScale[1].Value = High;
+        }
+
+        /// <summary>Pixels a value unit for a slot of that height, and the value at its bottom; -1 where the scale is empty.</summary>
+        public double GetValueFactor(double Height, out double Low)
+        {
+            Low = 0;
+            double High = 0;
+            GetDoubleScales(ref Low, ref High);
+            return High > Low ? Height / (High - Low) : -1;
+        }
+
+        public double GetValueFactor(double Height)
+        {
+            double Low;
+            return GetValueFactor(Height, out Low);
+        }
+
+        /// <summary>Units of the values the slot's kind shows.</summary>
+        public MeasureUnits GetScaleUnits()
+        {
+            switch (ValueMode)
+            {
+                case DataValueMode.EstimatedPower:
+                case DataValueMode.Square: return MeasureUnits.V_SQR;
+                case DataValueMode.SqrtAmplitude:
+                case DataValueMode.Sqrt: return MeasureUnits.V_SQRT;
+            }
+            return MeasureUnits.V;
+        }
+
+        /// <summary>Widens (Dir above 0) or narrows the scale by half its range about its low end; false where no scale stands.</summary>
+        public bool ChangeNormalization(int Dir)
+        {
+            double Low = 0, High = 0;
+            GetDoubleScales(ref Low, ref High);
+            if (High <= Low) return false;
+            SetDoubleScales(Low, Low + (High - Low) * (Dir > 0 ? 2 : 0.5));
+            return true;
+        }
+
         public RequiredBandsMode GetBandsMode()
         {
             return KindPars == null ? RequiredBandsMode.NotRequired : KindPars.BandsMode;

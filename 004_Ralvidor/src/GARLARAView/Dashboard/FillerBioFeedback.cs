@@ -93,7 +93,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             Par.GridAttributes = ScaleDrawAttributes.FLAG_2 | ScaleDrawAttributes.FLAG_10;
 
             double Base = 0;
-            double Factor = Layout.GetValueFactor(VirtualRect.Height, ref Base);
+            double Factor = Layout.GetValueFactor(VirtualRect.Height, out Base);
             // A factor of -1 from the layout falls back to 1.
             if (Factor == -1) Factor = 1;
 

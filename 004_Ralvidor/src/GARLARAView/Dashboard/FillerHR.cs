@@ -311,7 +311,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			var bandrect = this.VirtualRect;
 
 			var bpmreal0 = (double)0;
-			var ky = layout.GetValueFactor( bandrect.Height, ref bpmreal0 );
+			var ky = layout.GetValueFactor( bandrect.Height, out bpmreal0 );
 
 			// A factor of -1 means the layout has no vertical scaling yet, so nothing can be
 			// placed.

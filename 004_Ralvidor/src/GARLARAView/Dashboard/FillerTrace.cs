@@ -168,7 +168,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			}
 
 			double MinY = 0;
-			double Factor = trendSlot.Layout.GetValueFactor(VirtualRect.Height, ref MinY);
+			double Factor = trendSlot.Layout.GetValueFactor(VirtualRect.Height, out MinY);
 
 			if (Factor == -1)
 			{
