@@ -13,7 +13,7 @@ namespace Ralvidor.ObsaNor
 
     }
 
-    public enum InfoValuesScope : short
+    public enum InfoValuesScope : int
     {
         Nothing     = 0x00,
         DC          = 0x01,
@@ -24,7 +24,18 @@ namespace Ralvidor.ObsaNor
         Pulse       = 0x20,
         Saturation  = 0x40, 
         BioFeedback = 0x80,
-        ElectrodeType = 0x100
+        ElectrodeType = 0x100,
+        // What the plot view refreshes beside the channel values.
+        ControlPolygons = 0x200,
+        InfoPanel_ViewSignalAverage = 0x400,
+        InfoPanel_ViewRange = 0x800,
+        InfoPanel_ViewSignalRange = 0x1000,
+        Credit = 0x2000,
+        ActiveSelectors = 0x4000,
+        FrameDuringView = 0x8000,
+        EventMarginalVolume = 0x10000,
+        EventMarginalCount = 0x20000,
+        EventInstantVolume = 0x40000
     }
 
     public enum InfoValueDisplayMode : uint

@@ -14,7 +14,12 @@ namespace Ralvidor.ObsaNor
         DrawForwardDirection, // single pass: drawing from beginning to end
         DrawBackwardDirection, // single pass: drawing from end to beginning
         ProcessForwardDirection, // single pass: process from beginning to end
-        Idle // no reading
+        Idle, // no reading
+        // Names the plot view uses: a repaint from the start, a scroll forward or back, a read for processing.
+        Begin = DrawDetectDirection,
+        End = DrawForwardDirection,
+        Reverse = DrawBackwardDirection,
+        Filtered = ProcessForwardDirection
     }
 
     public enum CreateInputFlags
@@ -35,6 +40,8 @@ namespace Ralvidor.ObsaNor
         Spikes = 0x100000, SleepStages = 0x200000, AmpTracking = 0x400000,
         Info = 0x800000,
         SideScroll = 0x2000000,
+        SideScrolling = SideScroll,
+        SynthesisFeatureObject = 0x1000000,
 
         
         /// <summary>

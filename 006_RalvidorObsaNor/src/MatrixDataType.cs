@@ -13,5 +13,13 @@ namespace Ralvidor.ObsaNor
 		shorts=2,
 		ints=4,
 		floats=10,
+		// Names the plot view uses for the same sample types.
+		Int16=shorts,
+		Int32=ints,
+		CyclicInteger=ints,
+		Float=floats,
+		Float1d=floats,
+		CyclicFloat=floats,
+		CyclicDataMatrixFloat=floats,
 	}
 }

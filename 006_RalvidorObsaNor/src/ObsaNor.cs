@@ -155,6 +155,9 @@ namespace Ralvidor.ObsaNor
 		// How a session is examined
 		Dialog = 1 << 20,
 		Interactive = 1 << 21,
+		// Names the plot view's watermark uses.
+		AmbulantRec = AmbulantRecordOn,
+		AmbulantEmg = AmbulantRecordOff,
 	}
 	public enum NumericShowMode
 	{
@@ -190,5 +193,9 @@ namespace Ralvidor.ObsaNor
 		CardRecordError = 1 << 1,
 		Simulation = 1 << 3,
 		BandFilter = 1 << 4,
+		// Names the plot view uses when it draws the watermark over the record's cells.
+		ForEachRecord = Monitoring,
+		Odd = Simulation,
+		OddFrame = CardRecordError,
 	}
 }

@@ -1008,7 +1008,7 @@ namespace Ralvidor.ObsaNor
 
             return GetAbsoluteDateTime(OriginProbe, Offset, CalcMode, TicksMode, EndOfInterval);
         }
-        public DateTime GetAbsoluteDateTime(Occurrence OriginProbe, long Offset, TimeRetrieveCalculationMode CalcMode, TimeRetrieveTicksMode TicksMode, bool EndOfInterval)
+        public DateTime GetAbsoluteDateTime(Occurrence OriginProbe, long Offset, TimeRetrieveCalculationMode CalcMode, TimeRetrieveTicksMode TicksMode, bool EndOfInterval = false)
         {
             if (TicksMode == TimeRetrieveTicksMode.Default)
             {

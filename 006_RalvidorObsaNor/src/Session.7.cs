@@ -925,13 +925,22 @@ namespace Ralvidor.ObsaNor {
         	NodesMask = 0xF0,
         	/// <summary>The calculation method bits; any of them needs time information.</summary>
         	CalculationMethodMask = NodesMask,
-        	UseDeviceTimeDefault = Default
+        	UseDeviceTimeDefault = Default,
+        	// Names the plot view and the dashboard use: device time (nodes) or linear time.
+        	Physical = Default,
+        	Auto = Default,
+        	WholeTimeWithAverage = NodesEx,
+        	NotORT = None,
+        	LocalMode = None
         }
         public enum TimeRetrieveTicksMode : byte {
         	Auto = 0x0,
         	View = 0x1,
         	Input = 0x2,
-        	Default = Auto
+        	Default = Auto,
+        	Relative = Auto,
+        	EntranceTicksOnly = View,
+        	ForceNormalize = View
         }
         #endregion
 

@@ -176,6 +176,16 @@ namespace Ralvidor.Parameters
         EventMyographic = UserEvent6,
         EventCardiographic = UserEvent7,
         EventRespiratory = UserEvent8,
+        SingleSelected = Active,
+        EpisodeFill = Epoch,
+        TagCluster = Marker,
+        WaveDetector = WaveHighlight,
+        SleepStageText = LabelDefaultText,
+        Spindle = Spikes,
+        Baseline = ZeroLines,
+        Video = EventVideo,
+        UserTruncEvent = UserEvent1,
+        GraphicsWatermark = WaterMark,
         /// <summary>
         /// Total is the element count (37) and must stay last and equal to the number of elements
         /// when entries are added.
@@ -296,6 +306,11 @@ namespace Ralvidor.Parameters
         Normal = 1,
         Wide = 2,
         ExtraWide = 3,
+        // Names the print path uses: line widths of one half, one, one and a half and two times the 300 dpi width.
+        Thin2 = Thin,
+        Thin1 = Normal,
+        Thick1 = Wide,
+        Thick2 = ExtraWide,
     }
 
     public enum MapStyle

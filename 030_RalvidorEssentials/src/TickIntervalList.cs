@@ -337,7 +337,7 @@ namespace Ralvidor.Essentials
 		/// LeftInclusive false, it also adds that span's own length, so the result lands after the
 		/// span.
 		/// </summary>
-		public long GetExpandedOffset(long CollapsedOffset, bool LeftInclusive)
+		public long GetExpandedOffset(long CollapsedOffset, bool LeftInclusive = false)
 		{
 			long ret = CollapsedOffset;
 			int index = GetCollapsedIntervalIndex(CollapsedOffset);

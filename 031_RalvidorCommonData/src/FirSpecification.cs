@@ -64,6 +64,12 @@ namespace Ralvidor.CommonData
                 ChannelTypeSet == other.ChannelTypeSet;
         }
 
+        /// <summary>The watermark a filtered view shows: the band in hertz and the order.</summary>
+        public string GetWaterMarkText()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "FIR {0}-{1} Hz ({2})", LowPass, HighPass, Order);
+        }
+
         /// <summary>
         /// Calculates Order + 1 band-pass taps (windowed sinc, Hamming window) for the sampling
         /// frequency. False, and no taps, when the band does not fit below half that frequency.

@@ -6,6 +6,11 @@ namespace Ralvidor.CommonData
     public enum GlobalOccurrenceType
     {
         Default = 0,
+        // Other names the plot view and the dashboard use.
+        Label = LABEL,
+        Probe = PROBE,
+        Note = Notes,
+        Unknown = UnknownType,
         // Kinds the plot view and the dashboard name, from 1000 on.
         Analysis = 1000,
         ArtifactLeadInterval = 1001,
@@ -142,9 +147,5 @@ namespace Ralvidor.CommonData
         ERPTrial = 75,
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
-        Label = LABEL,
-        Probe = PROBE,
-        Note = Notes,
-        Unknown = UnknownType,
     }
 }

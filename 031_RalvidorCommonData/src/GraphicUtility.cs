@@ -5,6 +5,17 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static partial class GraphicUtility
     {
+        public const uint COLOR_BLACK = 0xFF000000;
+
+        /// <summary>
+        /// Pixels a microvolt at a gain of GainFactor microvolts a millimetre, for a screen of DpiY
+        /// dots an inch.
+        /// </summary>
+        public static double GetYStretch(double DpiY, double GainFactor)
+        {
+            return DpiY / 25.4 / GainFactor;
+        }
+
         /// <summary>
         /// Color1 with Percent (0..100) of Color2 blended in, channel by channel. Without
         /// BlendAlpha the result keeps Color1's alpha.

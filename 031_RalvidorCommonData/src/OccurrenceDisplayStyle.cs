@@ -17,5 +17,16 @@ namespace Ralvidor.CommonData
         TextOnLine = 0x80,
         Default = 0x100,
         Hightlight = 0x200,
+        // Styles the plot view draws tails, captions and labels in.
+        ClusterTail = 0x400,
+        TailSmallHeight = 0x800,
+        ClusterTailSmallHeight = ClusterTail | TailSmallHeight,
+        Smear = 0x1000,
+        Clipped = 0x2000,
+        OccureceCaptionOnTop = 0x4000,
+        VerticalLine = 0x8000,
+        HorizontalLabel = 0x10000,
+        Horz = HorizontalLabel,
+        Text = ShowText,
     }
 }

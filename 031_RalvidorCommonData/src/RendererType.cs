@@ -31,5 +31,7 @@ namespace Ralvidor.CommonData
         Microsoft5C = ACCELERATED | 7,
         DIRECT3D_9 = SlimDX9,
         DIRECTX11XNA = SharpDX11,
+        // The back buffer with no screen behind it, which the plot view never presents.
+        CompatibilityKit = Null,
     }
 }

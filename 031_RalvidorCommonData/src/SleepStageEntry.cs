@@ -29,6 +29,24 @@ namespace Ralvidor.CommonData
 
         public ColorStorage Color = new ColorStorage();
 
+        /// <summary>The plot view's graphic resource drawn for this stage; set when the view builds it.</summary>
+        [XmlIgnore]
+        public int SpriteIndex = -1;
+
+        public SleepStageEntry()
+        {
+        }
+
+        public SleepStageEntry(int ID, int Level, System.Drawing.Color Color, string IdentificationNameShort, string IdentificationNameLong, string ThumbnailNameID)
+        {
+            this.ID = ID;
+            this.Level = Level;
+            this.Color = new ColorStorage(Color);
+            this.IdentificationNameShort = IdentificationNameShort;
+            this.IdentificationNameLong = IdentificationNameLong;
+            this.ThumbnailNameID = ThumbnailNameID;
+        }
+
         public object Clone()
         {
             SleepStageEntry result = (SleepStageEntry)MemberwiseClone();

@@ -10,5 +10,8 @@ namespace Ralvidor.CommonData
         Wheel = 1,
         Scroll = 2,
         Arrows = 4,
+        // The gain shown in microvolts a millimetre rather than in percent.
+        Microvolts = 8,
+        Normal = None,
     }
 }

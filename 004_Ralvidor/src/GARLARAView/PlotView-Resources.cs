@@ -9,6 +9,9 @@ using Ralvidor.Parameters;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using DataPlotElement = Ralvidor.Parameters.DataPlotElementType;
+using ExaminationMode = Ralvidor.ObsaNor.SessionExaminationMode;
+using HardwareProtocol = Ralvidor.Essentials.ProtocolClassID;
 
 namespace Ralvidor.GARLARAView
 {

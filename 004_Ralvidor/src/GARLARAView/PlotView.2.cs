@@ -7,6 +7,9 @@ using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
+using DisplayStyle = Ralvidor.CommonData.OccurrenceDisplayStyle;
+using SpareWaterDrops = Ralvidor.ObsaNor.WaterMarkDrawMode;
+using EventRecordingScroll = Ralvidor.Parameters.DataPlotInputScrollMode;
 
 namespace Ralvidor.GARLARAView
 {

@@ -15,6 +15,9 @@ using Ralvidor.Render;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using CollapsedStateType = Ralvidor.Essentials.TickIntervalSimpleState;
+using StyleElementType = Ralvidor.Parameters.DataPlotElementType;
+using TintenStyle = Ralvidor.Parameters.DataPlotElementStyle;
 
 namespace Ralvidor.GARLARAView
 {

@@ -7,6 +7,7 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
 using Ralvidor.Win32API;
+using InputingScrollOptions = Ralvidor.Parameters.DataPlotInputScrollMode;
 
 namespace Ralvidor.GARLARAView
 {

@@ -22,6 +22,7 @@ using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 
 using Ralvidor.GARLARAView.Properties;
+using BackBufferType = Ralvidor.CommonData.RendererType;
 
 namespace Ralvidor.GARLARAView
 {

@@ -18,6 +18,7 @@ using Ralvidor.Essentials;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using DispStyle = Ralvidor.CommonData.OccurrenceDisplayStyle;
 
 namespace Ralvidor.GARLARAView
 {

@@ -7,10 +7,9 @@ using System.Drawing;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor.Depository;
-using Ralvidor.ObsaNor.Session;
-using Ralvidor.Drivers.Filters;
-using Ralvidor.Drivers.EMD;
+using static Ralvidor.ObsaNor.Session;
 using Ralvidor.Parameters;
+using DispStyleFlags = Ralvidor.CommonData.OccurrenceDisplayStyle;
 
 namespace Ralvidor.GARLARAView
 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Ralvidor.Render;
 
 using Ralvidor.ObsaNor;
-using Ralvidor.ObsaNor.Session;
+using static Ralvidor.ObsaNor.Session;
 using Ralvidor.ObsaNor.Depository;
 
 using Ralvidor.CommonData;
@@ -14,6 +14,7 @@ using Ralvidor.Parameters;
 using Ralvidor.Essentials;
 
 using Ralvidor.Win32API;
+using OccurrenceDispStyle = Ralvidor.CommonData.OccurrenceDisplayStyle;
 
 namespace Ralvidor.GARLARAView
 {

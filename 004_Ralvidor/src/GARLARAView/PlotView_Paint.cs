@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Ralvidor;
 using Ralvidor.Essentials;
-using Ralvidor.ObsaNor.TargetDefinitions;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
 using Ralvidor.Win32API;

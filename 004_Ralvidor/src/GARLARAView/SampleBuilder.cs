@@ -9,8 +9,6 @@ using Ralvidor.ObsaNor.Depository;
 
 using Ralvidor.Parameters;
 using Ralvidor.CommonData;
-using UserChannels=Ralvidor.ObsaNor.DatasourceObjects.Channels;
-using CatalogDisplayMode=Ralvidor.CommonData.CatalogDisplayMode;
 
 using System.Windows.Forms;
 

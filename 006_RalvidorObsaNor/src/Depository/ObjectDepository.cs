@@ -418,7 +418,7 @@ namespace Ralvidor.ObsaNor.Depository
 		/// </summary>
 		/// <param name="ExpandedOffset"></param>
 		/// <returns></returns>
-		public Occurrence GetCurrentProbeForExpanded(long ExpandedOffset, bool EndOfInterval)
+		public Occurrence GetCurrentProbeForExpanded(long ExpandedOffset, bool EndOfInterval = false)
 		{
 			Occurrence _probe = null;
 			if (ProbeList != null)

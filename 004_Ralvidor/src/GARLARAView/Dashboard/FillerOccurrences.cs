@@ -233,7 +233,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                                 } else if (occ.GlobalType == GlobalOccurrenceType.Marker) {
                                     g.DrawLine(Pens.Red, x1 + 1, ystart, x1 + 1, y2);
                                 } else {
-                                    if (occ.DispStyle == 4384) {
+                                    if ((uint)occ.DispStyle == 4384) {
                                         g.DrawLine(Pens.Black, x1 + 1, ystart, x1 + 1, y2);
                                     } else {
                                         Pen P = Pens.Black;
