@@ -5,6 +5,7 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
+using Depository = Ralvidor.ObsaNor.Depository;
 using System.Linq;
 using System.Threading.Tasks;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
+using Depository = Ralvidor.ObsaNor.Depository;
 using Ralvidor.Parameters;
 using Ralvidor.Win32API;
 

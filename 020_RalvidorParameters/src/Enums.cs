@@ -291,9 +291,12 @@ namespace Ralvidor.Parameters
     public enum MethodType
     {
         Unknown = -1,
+        _UNKNOWN = Unknown,
         Amplitude = 0,
         SlowWaves = 1,
         FastWaves = 2,
+        GRADIENT = 3,
+        GRADIENT_EX = 4,
     }
 
     public enum MouseLeftModeAction

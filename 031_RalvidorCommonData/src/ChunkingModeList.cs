@@ -26,6 +26,18 @@ namespace Ralvidor.CommonData
             get { return (Index >= 0 && Index < Items.Count) ? Items[Index] : 0; }
         }
 
+        /// <summary>The offered lengths, in list order.</summary>
+        public float[] SecondsArray
+        {
+            get { return Items.ToArray(); }
+        }
+
+        /// <summary>Back to no chunking.</summary>
+        public void Reset()
+        {
+            Index = -1;
+        }
+
         public void PopulateList(float[] seconds)
         {
             Items = new List<float>(seconds);

@@ -14,5 +14,10 @@ namespace Ralvidor.CommonData
         {
             get { return "Epoch"; }
         }
+
+        public static string Artifact
+        {
+            get { return "Artifact"; }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.CommonData
@@ -10,11 +11,11 @@ namespace Ralvidor.CommonData
     /// and destroys the data again. Subclasses fill in the steps, report progress through
     /// <see cref="FireProgressMeterCommand"/> and errors through ErrorCode/ErrorMessage.
     /// </summary>
-    public class DataProcessor
+    public class DataProcessor : DataProcessorBase
     {
         public EEG9ErrorCode ErrorCode;
         public string ErrorMessage = "";
-        public bool ShowMessages;
+        public static bool ShowMessages;
         /// <summary>Which time line the run works on.</summary>
         public IntervalMode IntervalOperationMode = IntervalMode.Recorded;
         public ProgressAdvanceMode AdvanceMode = ProgressAdvanceMode.Processing;
@@ -24,7 +25,22 @@ namespace Ralvidor.CommonData
         public event ProgressMeterCommandEventHandler ProgressMeterCommandEvent;
 
         /// <summary>Set by <see cref="Cancel"/>; the run stops at its next check.</summary>
-        public bool Cancelled { get; private set; }
+        public bool Cancelled { get; protected set; }
+
+        /// <summary>Whether the run covers several selected intervals rather than one.</summary>
+        public bool MultipleIntervalMode;
+
+        /// <summary>Bounds of the whole processed range, first start to last stop, set by the launcher.</summary>
+        public long EntireIntervalExpandedOffsetStart { get; private set; }
+        public long EntireIntervalExpandedOffsetStop { get; private set; }
+        public long EntireIntervalExpandedOffsetLength { get; private set; }
+
+        public void SetEntireIntervalOffsets(long Start, long Stop)
+        {
+            EntireIntervalExpandedOffsetStart = Start;
+            EntireIntervalExpandedOffsetStop = Stop;
+            EntireIntervalExpandedOffsetLength = Stop - Start;
+        }
 
         public void Cancel()
         {
@@ -32,9 +48,15 @@ namespace Ralvidor.CommonData
             ErrorCode = EEG9ErrorCode.UserCancelled;
         }
 
-        public void FireProgressMeterCommand(ProgressMeterCommand Command, long Value, object Argument)
+        public void FireProgressMeterCommand(ProgressMeterCommand Command, long Value = 0, object Argument = null)
         {
             ProgressMeterCommandEvent?.Invoke(this, Command, Value, Argument);
+        }
+
+        /// <summary>Readies the session before the wrappers are made; true when the run may go on.</summary>
+        public virtual bool PrepareEnvironment()
+        {
+            return true;
         }
 
         public virtual bool CreateProcessData()
@@ -42,22 +64,18 @@ namespace Ralvidor.CommonData
             return true;
         }
 
+        /// <summary>Sets up the run over the given intervals.</summary>
+        public virtual bool CreateProcessData(List<TickInterval> IntervalList)
+        {
+            return CreateProcessData();
+        }
+
         public virtual void DestroyProcessData()
         {
         }
 
-        public virtual bool PreProcessData(bool iterated = false)
-        {
-            return true;
-        }
-
         public virtual void ProcessDataInterval()
         {
-        }
-
-        public virtual bool PostProcessData()
-        {
-            return true;
         }
     }
 }

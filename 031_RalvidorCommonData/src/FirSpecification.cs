@@ -87,5 +87,14 @@ namespace Ralvidor.CommonData
             Coef = taps;
             return true;
         }
+
+        /// <summary>The band as "low-high", with the Hz unit and the order when asked.</summary>
+        public string GetTextDescription(bool ShowUnits, bool ShowOrder)
+        {
+            string text = string.Format("{0}-{1}", LowPass, HighPass);
+            if (ShowUnits) text += " " + CommonStrings.Herz;
+            if (ShowOrder) text += string.Format(", {0}", Order);
+            return text;
+        }
     }
 }

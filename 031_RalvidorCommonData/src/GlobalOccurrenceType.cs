@@ -142,5 +142,6 @@ namespace Ralvidor.CommonData
         ERPTrial = 75,
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
+        GOC_FPHASE = 78,
     }
 }

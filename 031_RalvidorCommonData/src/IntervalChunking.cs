@@ -3,7 +3,7 @@ namespace Ralvidor.CommonData
     /// <summary>Splits the segments of a processing run into chunks of RequiredSegmentCount segments and tells which chunk is current.</summary>
     public class IntervalChunking
     {
-        public IntervalChunkingMode ModeList = new IntervalChunkingMode();
+        public ChunkingModeList ModeList = new ChunkingModeList();
         public bool NavigationEnabled;
         public bool ModeSwitchEnabled;
         /// <summary>When set, a run processes only the current chunk.</summary>

@@ -10,6 +10,9 @@ namespace Ralvidor.CommonData
         public double PrevValue;
         public double NextValue;
 
+        /// <summary>The node given where none exists yet.</summary>
+        public static readonly WaveNode Empty = new WaveNode();
+
         public WaveNode()
         {
         }
