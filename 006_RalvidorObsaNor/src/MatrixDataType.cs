@@ -13,5 +13,12 @@ namespace Ralvidor.ObsaNor
 		shorts=2,
 		ints=4,
 		floats=10,
+
+		// names other parts use
+		SHORT=shorts,
+		Short=shorts,
+		INT=ints,
+		Int=ints,
+		Float=floats,
 	}
 }

@@ -143,5 +143,6 @@ namespace Ralvidor.CommonData
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
         GOC_FPHASE = 78,
+        EXTERNAL_EVENT = 79,
     }
 }
