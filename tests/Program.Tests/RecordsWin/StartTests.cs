@@ -53,15 +53,17 @@ namespace Program.Tests.RecordsWin
         {
             using (RecordsProgram program = new RecordsProgram())
             {
-                string user = null;
+                string user = null, caption = null;
                 List<object> patients = null;
                 FirstStart(program, main =>
                 {
+                    caption = main.Text;
                     user = SecuritySystem.CurrentUserName;
                     patients = Listed(main, "wsPatients");
                 });
                 Assert.True(File.Exists(program.DatabaseFile));
                 Assert.Equal("Doctor", user);
+                Assert.StartsWith("City Clinic", caption);
                 Assert.Single(patients);
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                 {
@@ -112,7 +114,25 @@ namespace Program.Tests.RecordsWin
                 });
                 program.Start();
                 Assert.Equal("Doctor", user);
-                Assert.Single(program.Messages);
+                Assert.Single(program.Messages, m => m == "CustomAuthenticationExceptionPasswordMismatch");
+            }
+        }
+
+        [Fact]
+        public void ClosingTheMainWindowAsksBeforeTheProgramExits()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool stayedOpen = false;
+                FirstStart(program, main =>
+                {
+                    program.Answers.Enqueue(DialogResult.No);
+                    main.Close();
+                    stayedOpen = main.Visible;
+                    program.Answers.Enqueue(DialogResult.Yes);
+                });
+                Assert.True(stayedOpen);
+                Assert.Equal(2, program.Messages.Count(m => m == "ApplicationExitConfirmation"));
             }
         }
     }
