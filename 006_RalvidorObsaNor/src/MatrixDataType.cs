@@ -21,5 +21,9 @@ namespace Ralvidor.ObsaNor
 		Float1d=floats,
 		CyclicFloat=floats,
 		CyclicDataMatrixFloat=floats,
+		SHORT=shorts,
+		Short=shorts,
+		INT=ints,
+		Int=ints,
 	}
 }
