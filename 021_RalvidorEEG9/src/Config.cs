@@ -303,27 +303,27 @@ namespace Ralvidor.EEG9
             {
                 // Common folders to be scanned for library configuration files
                 var vecttypestoreader = new List<StandardPathID>();
-                vecttypestoreader.Add(StandardPathID.ScenarioProgsPath);
-                vecttypestoreader.Add(StandardPathID.ConclusionTemplatesPath);
-                vecttypestoreader.Add(StandardPathID.TrendDescriptionsPath);
-                vecttypestoreader.Add(StandardPathID.DashboardsPath);
+                vecttypestoreader.Add(StandardPathID.Scenario);
+                vecttypestoreader.Add(StandardPathID.ConclusionTemplates);
+                vecttypestoreader.Add(StandardPathID.TrendDescriptions);
+                vecttypestoreader.Add(StandardPathID.DashboardLayouts);
 
-                vecttypestoreader.Add(StandardPathID.BandSetsPath);
-                vecttypestoreader.Add(StandardPathID.OccurrenceTemplatesPath);
-                vecttypestoreader.Add(StandardPathID.MontagesPath);
-                vecttypestoreader.Add(StandardPathID.AverageMatrixesPath);
-                vecttypestoreader.Add(StandardPathID.PairSetsPath);
-                vecttypestoreader.Add(StandardPathID.CommutationProfilesPath);
-                vecttypestoreader.Add(StandardPathID.GradientScalesPath);
-                vecttypestoreader.Add(StandardPathID.BioProtocolsPath);
+                vecttypestoreader.Add(StandardPathID.Bands);
+                vecttypestoreader.Add(StandardPathID.Occurrences);
+                vecttypestoreader.Add(StandardPathID.Montages);
+                vecttypestoreader.Add(StandardPathID.AverageMatrixes);
+                vecttypestoreader.Add(StandardPathID.Pairs);
+                vecttypestoreader.Add(StandardPathID.CommutationProfiles);
+                vecttypestoreader.Add(StandardPathID.GradientScales);
+                vecttypestoreader.Add(StandardPathID.BioProtocols);
 
-                vecttypestoreader.Add(StandardPathID.BFBPresentersPath);
-                vecttypestoreader.Add(StandardPathID.PlayListsPath);
-                vecttypestoreader.Add(StandardPathID.SleepStageSetsPath);
+                vecttypestoreader.Add(StandardPathID.BFBPresenters);
+                vecttypestoreader.Add(StandardPathID.PlayLists);
+                vecttypestoreader.Add(StandardPathID.SleepStages);
 
 
-                vecttypestoreader.Add(StandardPathID.FlashStimProgsPath);
-                vecttypestoreader.Add(StandardPathID.AudioStimProgsPath);
+                vecttypestoreader.Add(StandardPathID.PhotoStimulations);
+                vecttypestoreader.Add(StandardPathID.PhonoStimulations);
 
                 List<LibraryFolder> LibFolderList = new List<LibraryFolder>();
                 foreach (var pathtype in vecttypestoreader)

@@ -1,4 +1,4 @@
-namespace Ralvidor.Essentials
+namespace Ralvidor.CommonData
 {
     /// <summary>
     /// The role the program is started in by an external application; None is a stand-alone start.
