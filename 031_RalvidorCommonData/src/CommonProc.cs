@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.IO;
 using System.Security.Cryptography;
 using System.Threading;
@@ -20,12 +21,67 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>Folder part of a path; with ExcludeSeparator the trailing separator is dropped.</summary>
-        public static string ExtractPath(string path, bool ExcludeSeparator)
+        public static string ExtractPath(string path, bool ExcludeSeparator = false)
         {
             if (string.IsNullOrEmpty(path)) return path;
             string dir = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
             if (dir == null) return path;
             return ExcludeSeparator ? dir : IncludeSeparator(dir);
+        }
+
+        /// <summary>A command-line parameter in double quotes (kept as it is when already quoted).</summary>
+        public static string IncludeQuotes(string value)
+        {
+            if (value == null) value = "";
+            if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"') return value;
+            return "\"" + value + "\"";
+        }
+
+        /// <summary>True when the signal processing library (Ralvidor.Ipp) can be loaded.</summary>
+        public static bool CheckIPP()
+        {
+            try
+            {
+                return Assembly.Load("Ralvidor.Ipp") != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// True when every managed library in the program's folder loads into the process; files that
+        /// are not assemblies (native libraries) are passed over.
+        /// </summary>
+        public static bool CheckProcessDLL(string path)
+        {
+            if (!Directory.Exists(path)) return false;
+            foreach (string file in Directory.GetFiles(path, "*.dll"))
+            {
+                AssemblyName name;
+                try
+                {
+                    name = AssemblyName.GetAssemblyName(file);
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                try
+                {
+                    Assembly.Load(name);
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>True when the folder exists (after creating it if Create is set).</summary>
