@@ -29,6 +29,7 @@ namespace Ralvidor.Parameters
         CheckDuplicateNameEnabled = 2,
         SortEnabled = 4,
         All = 15,
+        AddItemFlags_Change_Add_Update_Lib = All,
     }
 
     public enum ChannelInfoPrintMode : byte

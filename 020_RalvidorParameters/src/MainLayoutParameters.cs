@@ -24,7 +24,7 @@ namespace Ralvidor.Parameters
         /// Shared by all instances; Unknown is replaced by Asquisition on first access through
         /// GetActiveSet.
         /// </summary>
-        static LayoutType ActiveLayoutType;
+        public static LayoutType ActiveLayoutType { get; private set; }
         public static void SetActiveLayoutType(LayoutType LayoutType)
         { ActiveLayoutType = LayoutType; }
 

@@ -1349,11 +1349,11 @@ namespace Ralvidor.EEG9
             RegisterMasterPathes();
 
             if (Program.IsInputModule)
-                MainLayoutParameters.SetActiveLayoutType(LayoutType.DataAcquisition);
+                MainLayoutParameters.SetActiveLayoutType(LayoutType.Asquisition);
             else if (Program.IsProcessingModule)
-                MainLayoutParameters.SetActiveLayoutType(LayoutType.DataPostprocessingSolo);
+                MainLayoutParameters.SetActiveLayoutType(LayoutType.Process);
             else
-                MainLayoutParameters.SetActiveLayoutType(LayoutType.Report);
+                MainLayoutParameters.SetActiveLayoutType(LayoutType.View);
             // The path layout mirrors the chosen main layout, so this must come after
             // SetActiveLayoutType.
             PathParameters.SetActiveLayoutType(MainLayoutParameters.ActiveLayoutType);
@@ -1481,7 +1481,7 @@ namespace Ralvidor.EEG9
                 cp.ValidateParameters();
                 cp.CheckElectrodeSystem();
 
-                if (cp.Parameters.ServiceID == ServiceCommutationProfileID.Default)
+                if (cp.Parameters.ServiceID == CommutationProfileLibrary.CommProfile_Default)
                     cp.Parameters.Thumbnail = "Comm_00";
 
                 // Of the "smartbci_mcscap" profiles, the first one seen is kept. A later one whose
@@ -1642,7 +1642,7 @@ namespace Ralvidor.EEG9
                 ScenarioProgram scparts = Program.ScenarioProgList.GetLibraryItem_ByFileName(this.SysPar.ScenarioProgCompactFileName, false);
                 if (scparts == null)
                 {
-                    scparts = Program.ScenarioProgList.GenerateServiceItem(ServiceScenarioProgID.Manual);
+                    scparts = Program.ScenarioProgList.GenerateServiceItem(ScenarioProgramLibrary.Program_Manual);
                     if (scparts != null)
                     {
                         scparts.Parameters.Thumbnail = "Scenario00_32";
@@ -1721,7 +1721,7 @@ namespace Ralvidor.EEG9
                 if (pd == null)
                 {
                     if (pd == null)
-                        pd = Program.PresDescriptionList.GetServiceItem(PresDescriptions.ServiceID_AudioBar, false, false, false, AddItemFlags.AddItemFlags_Change_Add_Update_Lib);
+                        pd = Program.PresDescriptionList.GetServiceItem(PresenterDescriptionLibrary.audioWithBarID, false, false, false, AddItemFlags.AddItemFlags_Change_Add_Update_Lib);
                     if (pd == null)
                         pd = Program.PresDescriptionList.GetAnyAvailableItem();
                     if (pd == null)
@@ -1737,7 +1737,7 @@ namespace Ralvidor.EEG9
             if (Program.PlugInDescriptionList.Enabled)
             {
                 PlugInDescription processPd = Program.PlugInDescriptionList.GetServiceItem(
-                    Ralvidor.Parameters.PlugInDescriptions.ServiceID_Process, true, true, true, AddItemFlags.AddItemFlags_Change_Add_Update_Lib);
+                    PlugInDescriptionLibrary.ProcessLaunchID, true, true, true, AddItemFlags.AddItemFlags_Change_Add_Update_Lib);
                 // The service process plug-in is always present and is given the %GARLARA command
                 // line. The Input module defaults to it; other modules default to the first other
                 // plug-in.
@@ -1756,7 +1756,7 @@ namespace Ralvidor.EEG9
                     {
                         foreach (PlugInDescription pd2 in Program.PlugInDescriptionList)
                         {
-                            if (pd2.Parameters.ServiceID != Ralvidor.Parameters.PlugInDescriptions.ServiceID_Process)
+                            if (pd2.Parameters.ServiceID != PlugInDescriptionLibrary.ProcessLaunchID)
                             {
                                 pd = pd2;
                                 break;
