@@ -122,6 +122,29 @@ namespace Ralvidor.CommonData
             }
         }
 
+        /// <summary>Deletes a folder with all it holds, retrying until TimeoutMs has passed; Silent swallows the last failure.</summary>
+        public static bool RemoveFolderWithContents(string FolderName, int TimeoutMs, bool Silent)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(TimeoutMs);
+            while (true)
+            {
+                try
+                {
+                    if (Directory.Exists(FolderName)) Directory.Delete(FolderName, true);
+                    return true;
+                }
+                catch (Exception)
+                {
+                    if (DateTime.Now >= end)
+                    {
+                        if (Silent) return false;
+                        throw;
+                    }
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
         public static byte[] GetMd5AsBinary(string FileName)
         {
             try

@@ -1,11 +1,15 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// A simple template is one RTF text; a composition is built from labelled entries.
+    /// A simple (general) template is one RTF text; a composition (group) is built from labelled
+    /// entries. Unknown is a template read without the field.
     /// </summary>
     public enum ConclusionTemplateType
     {
-        Simple = 0,
-        Composition = 1,
+        Unknown = 0,
+        Simple = 1,
+        General = Simple,
+        Composition = 2,
+        group = Composition,
     }
 }

@@ -10,6 +10,9 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class FlashStimProgram : LibraryItem
     {
+        /// <summary>Highest flash frequency a program may hold (Hz); the system settings set it.</summary>
+        public static int FrequencyMax = 60;
+
         [XmlElement("Entry")]
         public List<FlashStimProgramEntry> Entries = new List<FlashStimProgramEntry>();
 
