@@ -13,5 +13,6 @@ namespace Ralvidor.ObsaNor
 		shorts=2,
 		ints=4,
 		floats=10,
+		Short = shorts, ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }
