@@ -25,5 +25,6 @@ namespace Ralvidor.ObsaNor
 		Short=shorts,
 		INT=ints,
 		Int=ints,
+		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }
