@@ -29,7 +29,8 @@ namespace Ralvidor.CommonData
         WarningStateMismatch = 1L << 19,
         WarningUnsuitableChannel = 1L << 20,
         Standard = 1L << 32,
-        Referential = 1L << 33,
+        /// <summary>Referential to the reference kit, as GetJointType marks it.</summary>
+        Referential = Standard,
         ReferentialType = 1L << 34,
         Split = 1L << 35,
         Unstandard_Bipolar = 1L << 36,
@@ -37,8 +38,10 @@ namespace Ralvidor.CommonData
         Unstandard_Patient = 1L << 38,
         ByPointFromSource = 1L << 39,
         fromLeadDefinition = 1L << 40,
-        ala = 1L << 41,
-        _eeg_emg = 1L << 42,
+        /// <summary>Two input channels, primary minus referent.</summary>
+        ala = Unstandard_Bipolar,
+        /// <summary>A single emitter channel with no referent.</summary>
+        _eeg_emg = Unstandard_Emitter,
         /// <summary>Everything but the error bits.</summary>
         VALID_MASK = ~ErrorMask,
     }

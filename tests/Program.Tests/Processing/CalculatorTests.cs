@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Ralvidor.CommonData;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using Ralvidor.Processing;
+using Xunit;
+
+namespace Program.Tests.Processing
+{
+  public class CalculatorTests : IDisposable
+  {
+    const int Rate = 256;
+    readonly string file = Path.Combine(Path.GetTempPath(), "calc-" + Guid.NewGuid().ToString("N") + ".garlara");
+
+    public void Dispose() { File.Delete(file); }
+
+    // A recording of the given channels (the last one the common referent, each sample from
+    // signal(tick, line)), saved and opened again, with a montage of each channel against the
+    // last and the active view the program builds from them. Referents are not checked.
+    Session MakeSession(int ticks, Func<int, int, double> signal, params UID[] uids)
+    {
+      var doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var session = doc.GetSession(doc.AddDefaultSession());
+      session.Parameters.MasterSamplingFrequency = Rate;
+      var source = new DataSource(MatrixDataType.shorts, Rate) { Lines = uids.Length };
+      session.Input.AddDataSource(source);
+      doc.SaveDocument();
+      doc.ReconcileBinaries(session, 0);
+      var bytes = new byte[ticks * uids.Length * 2];
+      for (int t = 0; t < ticks; t++)
+        for (int l = 0; l < uids.Length; l++)
+          BitConverter.GetBytes((short)Math.Round(signal(t, l))).CopyTo(bytes, (t * uids.Length + l) * 2);
+      Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
+      source.TotalExpandedSampleCount = ticks;
+      for (int l = 0; l < uids.Length; l++)
+        session.Input.IncorporateChannel(new InputCompositeChannel(uids[l]) { DataSourceID = source.ID, DataIndex = l, UnitsPerSample = 1 });
+      doc.SaveDocument();
+      Assert.True(doc.CloseDocument());
+      doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(file, false));
+      session = doc.GetSession(0);
+      session.Parameters.InvalidReferentsAllowed = true;
+      session.Input.State = ProcessingSecureState.Fixed;
+      doc.ReconcileBinaries(session, 0);
+      session.View = new ViewComposite();
+      for (int l = 0; l < uids.Length - 1; l++)
+        session.View.AddChannel(new ViewCompositeChannel(uids[l], uids[uids.Length - 1]));
+      session.ReallocateDataShell();
+      return session;
+    }
+
+    static T Run<T>(T calculator, int ticks) where T : DataProcessor
+    {
+      var channels = calculator as ChannelDataProcessor;
+      channels.CreateProcessWrappersList();
+      Assert.Equal(EEG9ErrorCode.OK, calculator.ErrorCode);
+      calculator.SetEntireIntervalOffsets(0, ticks);
+      Assert.True(calculator.CreateProcessData(new List<TickInterval> { new TickInterval(0, ticks) }), calculator.ErrorCode + " " + calculator.ErrorMessage);
+      calculator.ProcessDataInterval();
+      Assert.Equal(EEG9ErrorCode.OK, calculator.ErrorCode);
+      return calculator;
+    }
+
+    // The job: the power spectrum of a 10 Hz sine peaks at 10 Hz.
+    [Fact]
+    public void SpectrumOfSinePeaksAtItsFrequency()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var spectrum = Run(new SpectrumCalculator(session, new SpectrumCalcParameters()), ticks);
+      float[] power = spectrum.Fibres[0].Fractions[0].Data;
+      int peak = 0;
+      for (int i = 1; i < power.Length; i++) if (power[i] > power[peak]) peak = i;
+      Assert.Equal(10.0, peak / spectrum.OverallDataDensityFactor, 0);
+    }
+
+    // The job: coherence of two channels sharing a 10 Hz rhythm (under their own noise) is near 1
+    // at 10 Hz and low where only the noise is.
+    [Fact]
+    public void CoherenceOfRelatedChannelsIsHighAtSharedFrequency()
+    {
+      int ticks = Rate * 16;
+      var noise = new Random(7);
+      var n = new double[ticks, 2];
+      for (int t = 0; t < ticks; t++) { n[t, 0] = noise.NextDouble() * 400 - 200; n[t, 1] = noise.NextDouble() * 400 - 200; }
+      var session = MakeSession(ticks, (t, l) => l == 2 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate + l) + n[t, l], UID.O1, UID.O2, UID.Oz);
+      var coherence = Run(new CoherenceCalculator(session, new CoherenceCalcParameters()), ticks);
+      var f = coherence.Fibres;
+      Func<int, double> at = bin =>
+      {
+        double re = f[f.GetFibreIndex(1, 0)].Fractions[0].Data[bin], im = f[f.GetFibreIndex(1, 0)].Fractions[1].Data[bin];
+        return (re * re + im * im) / (f[f.GetFibreIndex(0)].Fractions[0].Data[bin] * f[f.GetFibreIndex(1)].Fractions[0].Data[bin]);
+      };
+      int ten = (int)Math.Round(10 * coherence.OverallDataDensityFactor);
+      Assert.True(at(ten) > 0.9, "coherence at 10 Hz " + at(ten));
+      Assert.True(at(3 * ten) < 0.5, "coherence at 30 Hz " + at(3 * ten));
+    }
+  }
+}
