@@ -99,5 +99,26 @@ namespace Program.Tests.Processing
       Assert.True(at(ten) > 0.9, "coherence at 10 Hz " + at(ten));
       Assert.True(at(3 * ten) < 0.5, "coherence at 30 Hz " + at(3 * ten));
     }
+
+    // The job: the amplitude method marks an artifact occurrence over a burst above its edge,
+    // widened by the intervals before and after it, and nowhere else.
+    [Fact]
+    public void ArtifactDetectorMarksPlantedBurst()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : (t >= 1000 && t < 1050 ? 2000 : 50) * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new ArtifactDetectionParameters();
+      parameters.Validate();
+      foreach (var method in parameters.Methods) method.Enabled = false;
+      var amplitude = parameters.GetMethod(MethodType.Amplitude);
+      amplitude.Enabled = true;
+      amplitude.AmplitudeEdge = 500;
+      amplitude.IntervalBefore_msec = amplitude.IntervalAfter_msec = 100;
+      Run(new ArtifactCalculator(session, parameters), ticks);
+      var found = session.Depository.Occurrences.FindAll(o => o.GlobalType == GlobalOccurrenceType.ARTIFACT);
+      Assert.Single(found);
+      Assert.InRange(found[0].Tail.ExpandedOffsetStart, 1000 - 26, 1000 - 20);
+      Assert.InRange(found[0].Tail.ExpandedOffsetStop, 1050 + 20, 1050 + 26);
+    }
   }
 }
