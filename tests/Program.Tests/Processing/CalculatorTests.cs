@@ -120,5 +120,21 @@ namespace Program.Tests.Processing
       Assert.InRange(found[0].Tail.ExpandedOffsetStart, 1000 - 26, 1000 - 20);
       Assert.InRange(found[0].Tail.ExpandedOffsetStop, 1050 + 20, 1050 + 26);
     }
+
+    // The job: a sharp spike (39 ms up, 39 ms down, 200 uV) planted in a slow 10 uV rhythm is found,
+    // as one spike cluster at its peak.
+    [Fact]
+    public void SpikeDetectorFindsPlantedSpike()
+    {
+      int ticks = Rate * 8;
+      Func<int, double> spike = t => Math.Max(0, 200 - 20 * Math.Abs(t - 1000));
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 10 * Math.Sin(2 * Math.PI * 3 * t / Rate) + spike(t), UID.O1, UID.Oz);
+      var detector = new SpikeCalculator(session, new SpikeDetectionParameters());
+      detector.GetResourceString = name => name;
+      Run(detector, ticks);
+      var clusters = detector.ResultOccurrence.Tail.Clusters.Items;
+      Assert.Single(clusters);
+      Assert.InRange(clusters[0].ExpandedOffsetStart, 995, 1005);
+    }
   }
 }
