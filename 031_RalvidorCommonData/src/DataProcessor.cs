@@ -48,6 +48,12 @@ namespace Ralvidor.CommonData
             ErrorCode = EEG9ErrorCode.UserCancelled;
         }
 
+        /// <summary>The user broke the run off (the progress window's cancel).</summary>
+        public virtual void OnCancelled(object sender, EventArgs e)
+        {
+            Cancel();
+        }
+
         public void FireProgressMeterCommand(ProgressMeterCommand Command, long Value = 0, object Argument = null)
         {
             ProgressMeterCommandEvent?.Invoke(this, Command, Value, Argument);
