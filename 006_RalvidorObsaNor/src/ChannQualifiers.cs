@@ -52,7 +52,8 @@ namespace Ralvidor.ObsaNor
         LevelsNormal    = 0x04000003,
         LevelsHigher    = 0x04000004,
         LevelsHighest   = 0x04000005,
-        LevelsCritical 	= 0x04000006
+        LevelsCritical 	= 0x04000006,
+        Default         = None
     }
 
     public enum ChannelInfoValueState : byte
@@ -78,6 +79,8 @@ namespace Ralvidor.ObsaNor
         /// is clear instead.
         /// </summary>
         PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue,
-        AnyMode = BothModes | SecondaryValue
+        AnyMode = BothModes | SecondaryValue,
+        // The impedance of a panel channel, shown in both modes.
+        Impedance = BothModes
     }
 }

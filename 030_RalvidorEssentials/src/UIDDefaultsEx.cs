@@ -997,7 +997,7 @@ namespace Ralvidor.Essentials
         /// <summary>
         /// Returns true if uid value is emitter: i.e starts hardware
         /// </summary>
-        public static bool IsEmitter(UID uid) { return IsEmitter(UIDDefaultsEx.GetType(uid)); }
+        public static bool IsEmitter(this UID uid) { return IsEmitter(UIDDefaultsEx.GetType(uid)); }
         /// <summary>
         /// Returns true if uid is event flag
         /// </summary>

@@ -107,7 +107,7 @@ namespace Ralvidor.CommonData
             if (value.CompareTo(max) > 0) value = max;
         }
 
-        public static int FloorDown(double value)
+        public static int FloorDown(this double value)
         {
             return (int)Math.Floor(value);
         }

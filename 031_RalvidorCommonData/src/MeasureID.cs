@@ -34,5 +34,8 @@ namespace Ralvidor.CommonData
         Spectrum_Log_Quantile = 26,
         Spectrum_Quantile = 27,
         Spectrum_RPower = 28,
+        // The two amplitudes of an evoked potential wave the view picks between.
+        AEPAmp1 = 29,
+        AEPAmp2 = 30,
     }
 }

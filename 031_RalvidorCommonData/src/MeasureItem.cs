@@ -15,6 +15,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public bool Enabled;
 
+        /// <summary>The value last measured.</summary>
+        [XmlIgnore]
+        public float Value;
+
         public MeasureItem()
         {
         }

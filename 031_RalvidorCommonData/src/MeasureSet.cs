@@ -19,6 +19,12 @@ namespace Ralvidor.CommonData
             get { return items.Count; }
         }
 
+        /// <summary>Index of the measure of that ID; -1 where the set has none.</summary>
+        public int GetMeasureItemIndex(MeasureID ID)
+        {
+            return items.FindIndex(item => item.ID == ID);
+        }
+
         /// <summary>Every measure of the set is calculated.</summary>
         public void SetDefaults()
         {

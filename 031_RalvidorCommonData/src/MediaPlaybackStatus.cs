@@ -8,6 +8,12 @@ namespace Ralvidor.CommonData
     {
         public DateTime StartDateTime;
 
+        /// <summary>Media is playing and its position can be followed.</summary>
+        public bool Valid;
+
+        /// <summary>The stopwatch tick the media position was last taken at.</summary>
+        public long MediaSyncStopWatchTicks;
+
         /// <summary>Intervals left out of playback; null when nothing is left out.</summary>
         public TickIntervalList ExcludeIntervalList;
 

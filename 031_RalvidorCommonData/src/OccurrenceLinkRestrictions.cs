@@ -29,6 +29,12 @@ namespace Ralvidor.CommonData
             return UIDGroups.Count == 0 || UIDGroups.Contains(uid);
         }
 
+        /// <summary>The channels an occurrence may be linked to.</summary>
+        public List<UID> GetComplyList()
+        {
+            return new List<UID>(UIDGroups);
+        }
+
         public object Clone()
         {
             OccurrenceLinkRestrictions result = new OccurrenceLinkRestrictions();

@@ -11,6 +11,15 @@ namespace Ralvidor.CommonData
         /// <summary>Unrecorded ticks before the point.</summary>
         public long Gap_;
 
+        /// <summary>The time line's running total of gaps up to the point, and the point's number.</summary>
+        public long ComplexGap;
+        public int Index;
+
+        public TimePointType PointType { get { return Type; } }
+
+        /// <summary>The point's place on the view axis.</summary>
+        public long ViewOffset { get { return CollapsedOffset; } }
+
         public TimePoint(TimePointType Type, long CollapsedOffset, long ExpandedOffset)
         {
             this.Type = Type;

@@ -116,7 +116,18 @@ namespace Ralvidor.GARLARAView
 
     Trend                   = 0x01000000,
     MasterScroll            = 0x02000000,
-    TimeLine                = 0x04000000
+    TimeLine                = 0x04000000,
+    // Layout choices of the time line and the trend slots' scales.
+    PRECISED_LAYOUT         = 0x00000004,
+    TimeText                = 0x00000008,
+    ValuesUseMajorColor     = 0x00000400,
+    ShowAll                 = 0x00000800,
+    ShowRidges              = 0x00004000,
+    CapEnd                  = 0x00008000,
+    AppLayout               = 0x00010000,
+    CenterPoints            = 0x00020000,
+    Labels                  = 0x00040000,
+    SpreadInBox             = 0x00080000
   }
 
   [Flags]
@@ -163,6 +174,7 @@ namespace Ralvidor.GARLARAView
     OccurrenceCloseButton   = 0x20000000,
     TailEdgeMask            = TailWholeEdgesMask,
     TayilBodyDetectMask     = TailBody,
+    Custom                  = TailBody | ClusterBody,
     DetectableMask          = TailWholeEdgesMask | TailBody | ClusterEdgeMask | ClusterBody | LabelMask | OccurrenceCloseButton
   }
   

@@ -256,7 +256,7 @@ namespace Ralvidor.GARLARAView
 		private Win32.POINT[] pnt = new Win32.POINT[3000];
 		/// <summary>Событие обнаруженная стимуляция аудиэподражателем.</summary>
 		private DataEvent AudioStimEventMask = DataEvent.AudioStimMask;
-		private int CommonEventMask = (int)DataEvent.Everything;
+		private int CommonEventMask = unchecked((int)DataEvent.Everything);
 		private int EventID_ = -1;
 		public Rectangle PrintArea = Rectangle.Empty;
 		private object RendererLock = new object();

@@ -216,7 +216,7 @@ namespace Ralvidor.GARLARAView
 			int? t = (view_X.HasValue ? new int?(viewX + view_X.GetValueOrDefault() + 1) : (int?)null);
 			// view_X has a value is assumed here; if it is null, t.Value throws
 			// InvalidOperationException instead of yielding a cursor.
-			long Cursor = t.Value / Scale.TimeStretch;
+			long Cursor = (long)(t.Value / Scale.TimeStretch);
 			// Integer division and a click left of the data can put the cursor out of range, so it
 			// is clamped to 0..TotalCollapsedSampleCountMax before it is reported.
 			CommonProc.Ensure(ref Cursor, 0, Compound.SessionLink.Parameters.TotalCollapsedSampleCountMax);

@@ -10,6 +10,7 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
+using CaptureOccurrenceExtentFeature = Ralvidor.GARLARAView.Feature;
 
 namespace Ralvidor.GARLARAView {
     [Synchronization(true)]

@@ -2773,6 +2773,126 @@ namespace Ralvidor.GARLARAView
       }
     }
 
+    /// <summary>
+    /// Follows the mouse. A drag that ProcessMouseDown began moves what it captured: a tail edge
+    /// (the markers' edges too; an undetermined side is decided by the drag direction), a
+    /// cluster's edge or body, a label or the overlay marker. A side-scroll area scrolls the view,
+    /// panning drags it, scanning repaints the scan cursor. With nothing captured the cursor takes
+    /// the shape of the feature under the mouse. Moved is false for the call made at the press.
+    /// </summary>
+    internal void ProcessMouseMove(int X, int Y, bool Moved)
+    {
+      if (BoundPlot.BoundSession == null || !BoundPlot.PageX.HasValue)
+      {
+        return;
+      }
+      SampleSequenceRace Race = BoundPlot.Compound.PrimaryDataView.Races[0];
+      TickIntervalList Excluded = BoundPlot.BoundSession.Depository.ExcludeIntervalList;
+      long Tick = (long)((X + BoundPlot.PageX.Value + 1) / Race.TimeStretch);
+      CommonProc.Ensure(ref Tick, 0, BoundPlot.BoundSession.Parameters.TotalCollapsedSampleCountMax);
+
+      if (OccurrenceCapture != null && OccurrenceCapture.Tail != null && (CaptureFeature & Feature.TailLeftRightEdgesMask) > 0)
+      {
+        OccurrenceTail Tail = OccurrenceCapture.Tail;
+        if (CaptureFeature == Feature.TailLeftRightUndetermined)
+        {
+          if (!Moved || (Tail.IntervalState & SAMPLE_FIXED) == 0)
+          {
+            // The press sets both edges; the first move decides which of them follows.
+            Tail.CollapsedOffsetStart = Tail.CollapsedOffsetStop = Tick;
+            Tail.IntervalState = SAMPLE_FIXED;
+          }
+          else if (Tick != Tail.CollapsedOffsetStart)
+          {
+            CaptureFeature = Tick < Tail.CollapsedOffsetStart ? Feature.TailEdgeLeft : Feature.TailEdgeRight;
+          }
+        }
+        if (CaptureFeature == Feature.TailEdgeLeft || CaptureFeature == Feature.TailEdgeRight)
+        {
+          bool Left = CaptureFeature == Feature.TailEdgeLeft;
+          // An edge dragged over the other one swaps roles with it.
+          if (Left && Tick > Tail.CollapsedOffsetStop)
+          {
+            Tail.CollapsedOffsetStart = Tail.CollapsedOffsetStop;
+            Left = false;
+          }
+          else if (!Left && Tick < Tail.CollapsedOffsetStart)
+          {
+            Tail.CollapsedOffsetStop = Tail.CollapsedOffsetStart;
+            Left = true;
+          }
+          if (Left) Tail.CollapsedOffsetStart = Tick; else Tail.CollapsedOffsetStop = Tick;
+          CaptureFeature = Left ? Feature.TailEdgeLeft : Feature.TailEdgeRight;
+          Tail.IntervalState |= Left ? SAMPLE_LEFT_VISIBLE : SAMPLE_RIGHT_VISIBLE;
+        }
+        Tail.ExpandedOffsetStart = Excluded.GetExpandedOffset(Tail.CollapsedOffsetStart, false);
+        Tail.ExpandedOffsetStop = Excluded.GetExpandedOffset(Tail.CollapsedOffsetStop, false);
+        UpdateObjectLeft(ObjCapture, Tail.CollapsedOffsetStart);
+        BoundPlot.Render(0, 0, true);
+      }
+      else if (OccurrenceCapture != null && OccurrenceCapture.Tail != null && OccurrenceCapture.Tail.Clusters != null &&
+        ((CaptureFeature & Feature.ClusterEdgeMask) > 0 || (CaptureFeature & Feature.ClusterBody) > 0))
+      {
+        TailCluster Item = OccurrenceCapture.Tail.Clusters.ActiveCluster;
+        if (Item == null)
+        {
+          return;
+        }
+        if ((CaptureFeature & Feature.ClusterBody) > 0 && OccurrenceCapture.ClusterBodyMovable && DragStartedX.HasValue)
+        {
+          long Length = Item.CollapsedOffsetStop - Item.CollapsedOffsetStart;
+          long Start = (long)((X - DragStartedX.Value + BoundPlot.PageX.Value) / Race.TimeStretch);
+          CommonProc.Ensure(ref Start, 0, BoundPlot.BoundSession.Parameters.TotalCollapsedSampleCountMax - Length);
+          Item.CollapsedOffsetStart = Start;
+          Item.CollapsedOffsetStop = Start + Length;
+        }
+        else if ((CaptureFeature & Feature.ClusterEdgeLeft) > 0 && OccurrenceCapture.ClusterLeftEdgeMovable && Tick <= Item.CollapsedOffsetStop)
+        {
+          Item.CollapsedOffsetStart = Tick;
+        }
+        else if ((CaptureFeature & Feature.ClusterEdgeRight) > 0 && OccurrenceCapture.ClusterRightEdgeMovable && Tick >= Item.CollapsedOffsetStart)
+        {
+          Item.CollapsedOffsetStop = Tick;
+        }
+        Item.ExpandedOffsetStart = Excluded.GetExpandedOffset(Item.CollapsedOffsetStart, false);
+        Item.ExpandedOffsetStop = Excluded.GetExpandedOffset(Item.CollapsedOffsetStop, false);
+        BoundPlot.Render(0, 0, true);
+      }
+      else if (OccurrenceCapture != null && CaptureFeature == Feature.LabelMovable && DragStartedX.HasValue)
+      {
+        if (CalculateOccurrenceOffsetsByCoordinate(OccurrenceCapture, X - DragStartedX.Value) == CalculateOccurrenceOffsetsResult.OK)
+        {
+          UpdateObjectLeft(ObjCapture, OccurrenceCapture.CollapsedOffset);
+          BoundPlot.Render(0, 0, true);
+        }
+      }
+      else if (CaptureFeature == Feature.OverlayObject && DragStartedX.HasValue)
+      {
+        BoundPlot.OverlayMarkerLeft = X + DragStartedX.Value;
+        BoundPlot.Render(0, 0, true);
+      }
+      else if ((CaptureFeature & Feature.SideScrollMask) > 0)
+      {
+        bool Backward = (CaptureFeature & (Feature.LeftSideScroll_0 | Feature.LeftSideScroll_1 | Feature.LeftSideScroll_2 | Feature.LeftSideScroll_3)) > 0;
+        PerformViewOperation(ViewOperationEx.PANE_EXT | ViewOperationEx.PERFORM_MASK | (Backward ? ViewOperationEx.BackwardLeft : ViewOperationEx.FORWARD), 0, 0, null, true);
+      }
+      else if (CaptureFeature == Feature.Panning && EntireDragX.HasValue)
+      {
+        // The record follows the mouse: a drag to the right shows earlier data.
+        BoundPlot.SetViewX(BoundPlot.GetViewX().GetValueOrDefault() + EntireDragX.Value - X, BroadcastMode.IncludeReceivers, true);
+        EntireDragX = X;
+        EntireDragY = Y;
+      }
+      else if (CaptureFeature == Feature.Scanning)
+      {
+        BoundPlot.Render(0, 0, true);
+      }
+      else if (CaptureFeature == Feature.Nothing)
+      {
+        CursorMode = GetFeatureCursor(DetectFeatureAtPoint(X, Y, true, (ActiveOperationMode & ViewOperationEx.EDITMODE) > 0, true));
+      }
+    }
+
     internal void ProcessMouseMove()
     {
       System.Drawing.Point mousePoint = BoundPlot.PointToClient(System.Windows.Forms.Cursor.Position);

@@ -431,7 +431,7 @@ namespace Ralvidor.GARLARAView
             // An inactive control presents the last frame without restoring the background.
             if (!this.Active)
             {
-                Present(restoreBackground: false);
+                Present(false);
                 return;
             }
 
@@ -582,7 +582,7 @@ namespace Ralvidor.GARLARAView
                 // scroll starts from a clean origin.
                 if (PlotPar.InputScrollMode == 0 && Compound.SessionLink.Parameters.Inputing && ResetConditions > 0)
                 {
-                    Redraw_Core(muteStaticParts: false, syncLastTic: true);
+                    Redraw_Core(false, true);
 
                     foreach (ViewCompound row_plotView in Compound.View_List)       // Iterate forced next Scroll down. 
                     {
@@ -607,7 +607,7 @@ namespace Ralvidor.GARLARAView
                 // parts and control continues to the directional branches.
                 if (Compound.SessionLink.Parameters.Inputing || (!Compound.SessionLink.Parameters.Inputing && !Overflowing))
                 {
-                    Present(restoreBackground: true); //Если пришло время обновить экран, то само OnPaint не будет вызываться, а мы наружно это сделаем.
+                    Present(true); //Если пришло время обновить экран, то само OnPaint не будет вызываться, а мы наружно это сделаем.
                     return;
                 }
                 else if (!Compound.SessionLink.Parameters.Inputing)

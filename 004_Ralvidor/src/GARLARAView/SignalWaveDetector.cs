@@ -431,7 +431,7 @@ namespace Ralvidor.GARLARAView
                 string desc = null;
 
                 this.BoundPlot.TunePar.spikeWaveMetric.SetDetectionParameters(this.SamplingFrequency);
-                this.BoundPlot.TunePar.spikeWaveMetric.Conforms(nodeList, true, out desc);
+                this.BoundPlot.TunePar.spikeWaveMetric.Conforms(nodeList, true, ref desc);
 
                 spikedescr.AppendFormat(desc);
             }

@@ -17,6 +17,27 @@ namespace Ralvidor.CommonData.Composite
         public string GlyphLetter;
         public ColorStorage GlyphColor = new ColorStorage();
         public ColorStorage LineColor = new ColorStorage();
+        /// <summary>Which pattern the group's glyph is drawn in.</summary>
+        [XmlAttribute]
+        public int GlyphPattern;
+
+        public ElectrodeGroup()
+        {
+        }
+
+        public ElectrodeGroup(int ID, string GlyphLetter, System.Drawing.Color GlyphColor)
+        {
+            this.ID = ID;
+            this.GlyphLetter = GlyphLetter;
+            this.GlyphColor = new ColorStorage(GlyphColor);
+        }
+
+        /// <summary>Same glyph: the same letter, colour and pattern.</summary>
+        public bool TheSame(ElectrodeGroup Other)
+        {
+            return Other != null && GlyphLetter == Other.GlyphLetter && GlyphPattern == Other.GlyphPattern &&
+                GlyphColor.ToUint() == Other.GlyphColor.ToUint();
+        }
 
         public object Clone()
         {
