@@ -147,5 +147,7 @@ namespace Ralvidor.CommonData
         ERPTrial = 75,
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
+        GOC_FPHASE = 78,
+        EXTERNAL_EVENT = 79,
     }
 }

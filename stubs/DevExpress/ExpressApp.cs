@@ -200,6 +200,8 @@ namespace DevExpress.ExpressApp
         public event EventHandler<ListViewCreatingEventArgs> ListViewCreating;
         public event EventHandler<CreateCustomObjectSpaceProviderEventArgs> CreateCustomObjectSpaceProvider;
         public event EventHandler LoggedOff;
+        public event EventHandler<ViewShownEventArgs> ViewShown;
+        public event EventHandler<DashboardViewCreatedEventArgs> DashboardViewCreated;
         public event EventHandler SettingUp;
         public event EventHandler SetupComplete;
 
@@ -357,6 +359,7 @@ namespace DevExpress.ExpressApp
     public enum ViewType { Any, DetailView, ListView, DashboardView }
     public enum Nesting { Any, Root, Nested }
     public enum TargetWindow { Default, Current, NewWindow, NewModalWindow }
+    public enum WindowType { Any, Main, Child }
 
     /// <summary>Shows views: a plain stand-in opens the view in a window of its controllers.</summary>
     public class ShowViewStrategyBase
@@ -394,6 +397,7 @@ namespace DevExpress.ExpressApp
         readonly Dictionary<string, bool> items = new Dictionary<string, bool>();
         public bool this[string key] { get { bool v; return !items.TryGetValue(key, out v) || v; } set { items[key] = value; Changed(); } }
         public void SetItemValue(string key, bool value) { this[key] = value; }
+        public bool ResultValue { get { return this; } }
         public void RemoveItem(string key) { items.Remove(key); Changed(); }
         public bool Contains(string key) { return items.ContainsKey(key); }
         public void Clear() { items.Clear(); Changed(); }
@@ -477,7 +481,9 @@ namespace DevExpress.ExpressApp
         public XafApplication Application { get; private set; }
         public TemplateContext Context { get; set; }
         public View View { get; private set; }
-        public object Template { get; set; }
+        object template;
+        public object Template { get { return template; } set { template = value; if (TemplateChanged != null) TemplateChanged(this, EventArgs.Empty); } }
+        public event EventHandler TemplateChanged;
         public IList<Controller> Controllers { get { return controllers; } }
         public event EventHandler ViewChanged;
         public void RegisterController(Controller controller)
@@ -512,12 +518,12 @@ namespace DevExpress.ExpressApp
 
     public abstract class Controller : Component
     {
-        readonly List<ActionBase> actions = new List<ActionBase>();
+        readonly DevExpress.ExpressApp.Actions.ActionList actions = new DevExpress.ExpressApp.Actions.ActionList();
         protected Controller() { Active = new BoolList(); }
         public Frame Frame { get; private set; }
         public XafApplication Application { get { return Frame == null ? null : Frame.Application; } }
         public BoolList Active { get; private set; }
-        public IList<ActionBase> Actions { get { return actions; } }
+        public DevExpress.ExpressApp.Actions.ActionList Actions { get { return actions; } }
         public string Name { get { return GetType().FullName; } }
         public event EventHandler Activated;
         public event EventHandler Deactivated;
@@ -528,15 +534,18 @@ namespace DevExpress.ExpressApp
         protected virtual void OnFrameAssigned() { }
         protected virtual void OnActivated() { if (Activated != null) Activated(this, EventArgs.Empty); }
         protected virtual void OnDeactivated() { if (Deactivated != null) Deactivated(this, EventArgs.Empty); }
-        internal void Activate() { OnActivated(); }
-        internal void Deactivate() { OnDeactivated(); }
+        bool activated;
+        internal bool IsActivated { get { return activated; } }
+        internal void Activate() { activated = true; OnActivated(); }
+        internal void Deactivate() { if (!activated) return; activated = false; OnDeactivated(); }
     }
 
     public class WindowController : Controller
     {
         public Window Window { get { return Frame as Window; } }
-        public bool TargetWindowType { get; set; }
-        internal override void SetFrame(Frame frame) { base.SetFrame(frame); Activate(); }
+        public WindowType TargetWindowType { get; set; }
+        internal override void SetFrame(Frame frame) { OnWindowChanging(frame as Window); base.SetFrame(frame); Activate(); }
+        protected virtual void OnWindowChanging(Window window) { }
     }
 
     public class ViewController : Controller
@@ -560,7 +569,7 @@ namespace DevExpress.ExpressApp
             OnViewChanged();
             if (view != null && Fits(view))
             {
-                OnActivated();
+                Activate();
                 view.ControlsCreated += (s, e) => OnViewControlsCreated();
             }
         }

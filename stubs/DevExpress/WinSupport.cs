@@ -44,6 +44,14 @@ namespace DevExpress.ExpressApp
         public ActionBase Action { get; private set; }
     }
 
+    public static class ApplicationStatusUpdater
+    {
+        public static void Notify(object context, string message) { DevExpress.Persistent.Base.Tracing.Tracer.LogText(message); }
+    }
+}
+
+namespace DevExpress.ExpressApp.Xpo.Updating
+{
     /// <summary>The version of each module the database was last updated with.</summary>
     public class ModuleInfo : BaseObject, IModuleInfo
     {
@@ -53,11 +61,10 @@ namespace DevExpress.ExpressApp
         public string AssemblyFileName { get { return GetPropertyValue<string>("AssemblyFileName"); } set { SetPropertyValue("AssemblyFileName", value); } }
         public bool IsMain { get { return GetPropertyValue<bool>("IsMain"); } set { SetPropertyValue("IsMain", value); } }
     }
+}
 
-    public static class ApplicationStatusUpdater
-    {
-        public static void Notify(object context, string message) { DevExpress.Persistent.Base.Tracing.Tracer.LogText(message); }
-    }
+namespace DevExpress.ExpressApp
+{
 
     /// <summary>A view of views: each item shows a list view in a nested frame.</summary>
     public class DashboardView : View
@@ -277,9 +284,11 @@ namespace DevExpress.ExpressApp.Win.Templates
             content.Controls.Clear();
             if (frame.View == null) return;
             Text = frame.View.Caption ?? frame.View.Id;
-            foreach (ActionBase action in frame.Controllers.SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
+            foreach (ActionBase action in frame.Controllers.Where(c => c.IsActivated).SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
                 toolbar.Items.Add(ActionItem(action));
             content.Controls.Add(ViewControls.Create(frame.View));
+            DevExpress.ExpressApp.SystemModule.WindowTemplateController caption = frame.GetController<DevExpress.ExpressApp.SystemModule.WindowTemplateController>();
+            if (caption != null) caption.UpdateWindowCaption();
         }
 
         ToolStripItem ActionItem(ActionBase action)
@@ -364,13 +373,14 @@ namespace DevExpress.ExpressApp.Win.Templates
             }
             else if (list != null)
             {
-                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, AutoGenerateColumns = false };
-                foreach (System.ComponentModel.PropertyDescriptor p in System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType))
-                    if (p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)))
-                        grid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = p.Name, HeaderText = p.DisplayName });
-                grid.DataSource = new BindingSource { DataSource = Objects(list) };
-                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.DataBoundItem; };
-                list.CurrentObjectChanged += (s, e) => { };
+                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+                List<System.ComponentModel.PropertyDescriptor> columns = System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType).Cast<System.ComponentModel.PropertyDescriptor>()
+                    .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime))).ToList();
+                foreach (System.ComponentModel.PropertyDescriptor p in columns)
+                    grid.Columns.Add(p.Name, p.DisplayName);
+                foreach (object o in Objects(list))
+                    grid.Rows[grid.Rows.Add(columns.Select(p => p.GetValue(o)).ToArray())].Tag = o;
+                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
             else
