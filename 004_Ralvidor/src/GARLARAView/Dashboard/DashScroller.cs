@@ -8,6 +8,7 @@ using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using RALVIDOR_GARLARA = Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using static Ralvidor.ObsaNor.Session;
 
 
 namespace Ralvidor.GARLARAView.Dashboard

@@ -3,19 +3,9 @@ using System.Drawing;
 using System.Drawing.Printing;
 
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Catalogue;
-using Ralvidor.CommonData.Trends;
-using Ralvidor.CommonData.TrendEntity;
-using Ralvidor.CommonData.TrendHardware;
 
 using Ralvidor.ObsaNor;
-using Ralvidor.ObsaNor.Catalogue;
 using Ralvidor.ObsaNor.Depository;
-using Ralvidor.ObsaNor.TrendCardModule;
-using Ralvidor.ObsaNor.DataReading;
-using Ralvidor.ObsaNor.MDSpectraIntegration;
-using Ralvidor.ObsaNor.MsgProcessing;
-using Ralvidor.ObsaNor.PostIntegration;
 
 using Ralvidor.Parameters;
 
@@ -594,6 +584,40 @@ namespace Ralvidor.GARLARAView.Dashboard
                 }
             }
             return HasChanged;
+        }
+
+        /// <summary>
+        /// Zooms one end of the slot's scale by the wheel: GainIndex 0 moves the high end, 1 the
+        /// low end, so the span halves for Dir above 0 and doubles below. The fillers' scaling is
+        /// prepared again and the slot repainted; false where the slot has no scale or Dir is 0.
+        /// </summary>
+        public bool ChangeScale(int GainIndex, int Dir, bool UserAction)
+        {
+            double Low = 0, High = 0;
+            Layout.GetDoubleScales(ref Low, ref High);
+            if (Dir == 0 || High <= Low)
+                return false;
+            double Span = (High - Low) * (Dir > 0 ? 0.5 : 2.0);
+            if (GainIndex == 0)
+                Layout.SetDoubleScales(Low, Low + Span);
+            else
+                Layout.SetDoubleScales(High - Span, High);
+            if (MainFiller != null && MainFiller.Scaling != null)
+                MainFiller.PrepareScaling(Layout);
+            Board.RenderSlot(this, DashboardUpdateMode.FillersBackground | DashboardUpdateMode.MainFiller);
+            return true;
+        }
+
+        /// <summary>A trend with no occurrence to show has no data.</summary>
+        private TrendErrorState GetErrorState(Occurrence Occurrence, bool InputMode)
+        {
+            return Occurrence == null ? TrendErrorState.NoData : TrendErrorState.OK;
+        }
+
+        /// <summary>A trend without a data bank has no data.</summary>
+        private TrendErrorState GetErrorState(DataBankGeneric bank, bool InputMode)
+        {
+            return bank == null ? TrendErrorState.NoData : TrendErrorState.OK;
         }
 
         /// <summary/>

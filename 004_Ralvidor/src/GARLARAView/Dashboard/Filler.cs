@@ -310,7 +310,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			}
 		}
 
-		protected virtual void DrawVerticalBarDouble(Graphics g, Color color, int x1, int x2, int y1, int y2, bool ZeroHeightEnabled) {
+		protected virtual void DrawVerticalBarDouble(Graphics g, Color color, int x1, int x2, int y1, int y2, bool ZeroHeightEnabled = false) {
 			// Coordinates beyond plus or minus one million are skipped, since such values come
 			// from degenerate scaling.
 			if (y1 > -1000000 && y1 < 1000000 && y2 > -1000000 && y2 < 1000000) {
@@ -483,10 +483,10 @@ namespace Ralvidor.GARLARAView.Dashboard
 					// lies wholly inside excluded time has both breaks set and no width, so it is
 					// skipped.
 					stringOffset = Slot.Board.BoundSession.Depository.ExcludeIntervalList.GetLeftEdgeCollapsedOffset(
-						cluster.ExpandedOffsetStart, out leftBreak);
+						cluster.ExpandedOffsetStart, ref leftBreak);
 					bool rightBreak = false;
 					stringOffsetEnd = Slot.Board.BoundSession.Depository.ExcludeIntervalList.GetLeftEdgeCollapsedOffset(
-						cluster.ExpandedOffsetStop, out rightBreak);
+						cluster.ExpandedOffsetStop, ref rightBreak);
 					if (leftBreak & rightBreak && stringOffsetEnd - stringOffset <= 0) 
 					{
 						continue;
@@ -618,6 +618,24 @@ namespace Ralvidor.GARLARAView.Dashboard
 		public virtual float[] GetCurrentValues(int Index) 
 		{
 			return currentValues;
+		}
+
+		/// <summary>The current value of that index as text, with its units where asked; its alarm mode.</summary>
+		public virtual string GetCurrentFormattedValue(int Index, bool UnitsEnabled, out ValueAlarmMode Alarm)
+		{
+			Alarm = ValueAlarmMode.Normal;
+			float? Value = currentValues != null ? (Index < currentValues.Length ? currentValues[Index] : (float?)null) : (Index == 0 ? currentValue : null);
+			if (!Value.HasValue)
+			{
+				return string.Empty;
+			}
+			DashScrollerTrend Trend = Slot as DashScrollerTrend;
+			return UnitFactorConvert.ShowValue(Value.Value, UnitsEnabled && Trend != null ? Trend.Layout.GetScaleUnits() : Ralvidor.Essentials.MeasureUnits.None);
+		}
+
+		public string GetCurrentFormattedValue()
+		{
+			return GetCurrentFormattedValue(0, true);
 		}
 
 		public string GetCurrentFormattedValue(int Index, bool UnitsEnabled) 

@@ -135,8 +135,8 @@ namespace Ralvidor.GARLARAView.Dashboard
 			if (DrawBank.DataElementCount == 0)
 				return;
 
-			int LeftEdge = Slot.GetLeftFillerDrawLimit(overwriteInputMode: false);
-			int RightEdge = Slot.GetRightFillerDrawLimit(overwriteInputMode: false);
+			int LeftEdge = Slot.GetLeftFillerDrawLimit(false);
+			int RightEdge = Slot.GetRightFillerDrawLimit(false);
 
 			int ZeroY = GetCorrectedZeroY();
 			DrawTracedMultiLine(g, trendSlot, DrawBank, tracer, StartTraceIndex, ZeroY, LeftEdge, RightEdge, 0, Partial);

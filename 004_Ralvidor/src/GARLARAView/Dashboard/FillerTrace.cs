@@ -510,6 +510,44 @@ namespace Ralvidor.GARLARAView.Dashboard
 		}
 
 
+		/// <summary>
+		/// Paints each element's span over the whole height in a shade between the kind's back
+		/// and fore colours, darker the higher its value stands on the slot's scale.
+		/// </summary>
+		protected virtual void DrawTracedGradient(System.Drawing.Graphics g, DashScrollerTrend trendSlot, DataBankTracedElements DrawBank, DataBankTracer tracer,
+			int StartTraceIndex, int ZeroY, int LeftEdge, int RightEdge, bool Partial)
+		{
+			double Low = 0, High = 0;
+			trendSlot.Layout.GetDoubleScales(ref Low, ref High);
+			if (High <= Low)
+			{
+				return;
+			}
+			uint Back = (uint)trendSlot.Layout.KindPars.BackColor.ToArgb();
+			uint Fore = (uint)trendSlot.Layout.KindPars.ForeColor.ToArgb();
+			long ContHiddenOffset = tracer.DataElementCount - DrawBank.DataElementCount;
+			int PrevX = LeftEdge;
+			for (int i = StartTraceIndex; i < tracer.DataElementCount && PrevX <= RightEdge; i++)
+			{
+				int NextX = i < tracer.DataElementCount - 1 ? CollapsedOffsetToX(tracer.DataElementList[i + 1].CollapsedOffset) : CollapsedOffsetToX(Slot.TotalSamplesMax);
+				if (NextX > RightEdge)
+				{
+					NextX = RightEdge;
+				}
+				int IntraBankIndex = (int)(i - ContHiddenOffset);
+				DataElementSingle Se = IntraBankIndex >= 0 ? DrawBank.GetDataElement(IntraBankIndex) as DataElementSingle : null;
+				if (Se != null && NextX > PrevX)
+				{
+					int Percent = (int)Math.Max(0, Math.Min(100, (Se.Value - Low) * 100 / (High - Low)));
+					using (SolidBrush Brush = new SolidBrush(System.Drawing.Color.FromArgb((int)GraphicUtility.GetDissolveColor(Back, Fore, Percent))))
+					{
+						g.FillRectangle(Brush, PrevX, VirtualRect.Top, NextX - PrevX, VirtualRect.Height);
+					}
+				}
+				PrevX = Math.Max(PrevX, NextX);
+			}
+		}
+
 		protected virtual int ValueToPaletteIndex(double Value, double ScaleMin, double ScaleFactor, int PaletteMaxIndex, DataValueMode dataValueMode)
 		{
 			// The scaled value is clamped to 0 to PaletteMaxIndex; dataValueMode is not used here.
