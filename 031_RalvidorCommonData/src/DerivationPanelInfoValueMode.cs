@@ -14,6 +14,8 @@ namespace Ralvidor.CommonData
         DCsignal = 1 << 2,
         SaturationOrPulse = 1 << 3,
         FullDescription = 1 << 4,
+        DC = DCsignal,
+        IMP = Impedance,
         _value_wrdmask = 0xffff,
         REFERENTIAL = 1 << 16,
         BIPOLAR = 1 << 17,
