@@ -1785,6 +1785,8 @@ namespace Ralvidor.ObsaNor
         public enum WriteToBinaryError
         {
             OK,
+            AllOk = OK,
+            None = OK,
             Unknown,
             NoData,
             NoBinaryLink,

@@ -16,6 +16,11 @@ namespace Ralvidor.ObsaNor
 		Supressed = 1 << 4,
 		Fixed = 1 << 5,
 		Transparent = 1 << 6,
+		/// <summary>Recording stopped: memory ran out.</summary>
+		StoppedWithOutOfMemory = 1 << 7,
+		/// <summary>Imported data as recorded, or already processed (events of unknown kinds kept).</summary>
+		Raw = Free,
+		Processed = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

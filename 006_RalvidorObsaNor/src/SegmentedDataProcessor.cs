@@ -58,7 +58,7 @@ namespace Ralvidor.ObsaNor
         /// and adds nothing when channel is null. Scale and device index come from the matching
         /// input channel, otherwise they stay at 1 and -1.
         /// </summary>
-        public Wrapper AddProcessWrapper(CompositeChannel channel, Electrode electrode)
+        public Wrapper AddProcessWrapper(CompositeChannel channel, Electrode electrode = null)
         {
             Wrapper wrapper = null;
             if (channel != null)

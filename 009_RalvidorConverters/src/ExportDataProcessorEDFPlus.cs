@@ -8,7 +8,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.CommonData.BinarySerialization;
 using Ralvidor.Essentials;
-using Ralvidor.CommonData.UIP3;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;

@@ -14,5 +14,15 @@ namespace Ralvidor.CommonData
         {
             get { return "Epoch"; }
         }
+
+        public static string Interval_Start
+        {
+            get { return "Start"; }
+        }
+
+        public static string Interval_Stop
+        {
+            get { return "Stop"; }
+        }
     }
 }

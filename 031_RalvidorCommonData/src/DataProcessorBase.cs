@@ -13,6 +13,20 @@ namespace Ralvidor.CommonData
     /// </summary>
     public class DataProcessorBase
     {
+        /// <summary>When the run's progress meter moves on.</summary>
+        [Flags]
+        public enum ProgressAdvanceMode
+        {
+            None = 0,
+            Processing = 1 << 0,
+            Subprocessing = 1 << 1,
+            VolumeBlock = 1 << 2,
+            ByCompletion = 1 << 3,
+            OnIlterationEnd = 1 << 4,
+            ByProcessData = Processing,
+            ADVANCE_IF_SUBPROCESSING_COMPLETED = Subprocessing,
+        }
+
         public EEG9ErrorCode ErrorCode;
         public string ErrorMessage = "";
         /// <summary>A warning the run met without failing; ERR_Unknown when there is none.</summary>

@@ -34,6 +34,43 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public bool Enabled = true;
 
+        /// <summary>Raw mode exports the recorded input channels; otherwise the montage as shown.</summary>
+        [XmlAttribute]
+        public bool RawDataModeEnabled;
+
+        [XmlAttribute]
+        public bool RawDataAllowed = true;
+
+        [XmlAttribute]
+        public bool ArtifactsExcludeEnabled;
+
+        [XmlAttribute]
+        public bool ArtifactsExcludeAllowed = true;
+
+        [XmlAttribute]
+        public bool HidePrivateDataEnabled;
+
+        [XmlAttribute]
+        public bool OccurrencesEnabled = true;
+
+        /// <summary>Whether the event, impedance and accelerometer channels are exported.</summary>
+        [XmlAttribute]
+        public bool EventsEnabled = true;
+
+        [XmlAttribute]
+        public bool ImpedancesEnabled;
+
+        [XmlAttribute]
+        public bool AccelerometerEnabled;
+
+        /// <summary>Free disk space a new export file needs; zero or less skips the check.</summary>
+        [XmlIgnore]
+        public long FileCreate_FreeDiskSpace_Bytes;
+
+        /// <summary>Asks the user a question on the export's behalf.</summary>
+        [XmlIgnore]
+        public UserInteractionRequest UserRequest;
+
         public ExportTypeParametersBase()
         {
         }
@@ -42,6 +79,14 @@ namespace Ralvidor.CommonData
         {
             this.DataType = DataType;
             this.Extention = Extention;
+        }
+
+        /// <summary>Raw data (when allowed) is read from the input with all its channels, else from the view as displayed.</summary>
+        public virtual SimpleExportMode GetSimpleExportMode()
+        {
+            if (RawDataModeEnabled && RawDataAllowed)
+                return SimpleExportMode.ExportFromInput | SimpleExportMode.AllChannels;
+            return SimpleExportMode.ExportFromView | SimpleExportMode.DisplayedChannels;
         }
 
         public virtual void SetDefaults()

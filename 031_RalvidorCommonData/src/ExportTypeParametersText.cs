@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData
 {
@@ -6,8 +7,12 @@ namespace Ralvidor.CommonData
     /// Export settings of plain text.
     /// </summary>
     [Serializable]
-    public class ExportTypeParametersText : ExportTypeParametersBase
+    public class ExportTypeParametersText : ExportTypeParametersBaseEx
     {
+        /// <summary>The file starts with the patient and recording header.</summary>
+        [XmlAttribute]
+        public bool HeaderEnabled = true;
+
         public ExportTypeParametersText()
             : base(ForeignDataFileType.TXT, null)
         {
@@ -15,6 +20,11 @@ namespace Ralvidor.CommonData
 
         public ExportTypeParametersText(string Extention)
             : base(ForeignDataFileType.TXT, Extention)
+        {
+        }
+
+        protected ExportTypeParametersText(ForeignDataFileType DataType, string Extention)
+            : base(DataType, Extention)
         {
         }
     }

@@ -7,7 +7,7 @@ namespace Ralvidor.CommonData
     public class FilterGroup
     {
         public Biquad[] LowFilter;
-        public Biquad[] HighFilter;
+        public HighPassFilter HighFilter;
         public List<Biquad> NotchFilterList;
         public bool Inverted;
         public FilterState State = FilterState.Ready;

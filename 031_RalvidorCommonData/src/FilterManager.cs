@@ -21,11 +21,10 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>A high-pass section cutting below Freq; null when the cut is off or out of range.</summary>
-        public static Biquad[] ComputeHigh(double SamplingFrequency, double Freq, bool Enabled)
+        public static HighPassFilter ComputeHigh(double SamplingFrequency, double Freq, bool Enabled)
         {
             if (!Enabled || Freq <= 0 || Freq >= SamplingFrequency / 2) return null;
-            double w0 = 2 * Math.PI * Freq / SamplingFrequency, alpha = Math.Sin(w0) / (2 * Math.Sqrt(0.5)), c = Math.Cos(w0);
-            return new[] { Biquad.Create((1 + c) / 2, -(1 + c), (1 + c) / 2, 1 + alpha, -2 * c, 1 - alpha) };
+            return new HighPassFilter(SamplingFrequency, Freq);
         }
 
         /// <summary>Notch sections at the notch frequency and, with Delta, its harmonics below half the sampling frequency.</summary>

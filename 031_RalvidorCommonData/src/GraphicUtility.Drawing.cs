@@ -25,6 +25,14 @@ namespace Ralvidor.CommonData
             return (v & 0xFF00FF00) | ((v & 0xFF) << 16) | ((v & 0xFF0000) >> 16);
         }
 
+        /// <summary>The red, green and blue bytes of an ARGB colour value.</summary>
+        public static void SplitColor(uint Color, out uint Red, out uint Green, out uint Blue)
+        {
+            Red = (Color >> 16) & 0xFF;
+            Green = (Color >> 8) & 0xFF;
+            Blue = Color & 0xFF;
+        }
+
         /// <summary>Color, or Reserve when Color is fully transparent (no colour set).</summary>
         public static uint GetColorWithReserve(uint Color, uint Reserve)
         {

@@ -17,5 +17,7 @@ namespace Ralvidor.CommonData
         TextOnLine = 0x80,
         Default = 0x100,
         Hightlight = 0x200,
+        FlagDown = 0x400,
+        LongtailUp = 0x800,
     }
 }

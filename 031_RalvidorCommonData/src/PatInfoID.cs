@@ -35,5 +35,10 @@ namespace Ralvidor.CommonData
         FName = 0x001d,
         BirthMonth = 0x001e,
         MDFXCB_FILE = 0x1000,
+        // Other names of the fields above.
+        PatInfo_Name = Name, PatientName = Name, PatInfo_Gender = Sex, PatientSex = Sex,
+        PatInfo_ID = Code, PatientDBID = Code, ED_ID = Code, ED_DiagnosisIRB = Diagnosis, ED_DateBirth = BirthDate,
+        ReferenceDate = ExpDate, ED_DateRec = ExpDate, Date = ExpDate, ReferenceTime = ExpTime, ED_TimeRec = ExpTime, Time = ExpTime,
+        InternalLastName = Surname,
     }
 }

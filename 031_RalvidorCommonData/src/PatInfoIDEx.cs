@@ -26,5 +26,9 @@ namespace Ralvidor.CommonData
         StimulationParameters = 0x100f,
         StimulationParametersText = 0x1010,
         AlternateMediaPath = 0x1020,
+        /// <summary>The place of the examination, written into the EDF+ recording field.</summary>
+        PatInfoEx_CustomLocalization = 0x1011,
+        // Other names of the fields.
+        PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
     }
 }
