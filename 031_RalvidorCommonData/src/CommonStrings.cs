@@ -59,5 +59,15 @@ namespace Ralvidor.CommonData
         {
             get { return "Artifact"; }
         }
+
+        public static string Interval_Start
+        {
+            get { return "Start"; }
+        }
+
+        public static string Interval_Stop
+        {
+            get { return "Stop"; }
+        }
     }
 }

@@ -16,6 +16,20 @@ namespace Ralvidor.CommonData
         /// <summary>Gives the text of a resource name; null until the host links it.</summary>
         public GetString GetResourceString;
 
+        /// <summary>When the run's progress meter moves on.</summary>
+        [Flags]
+        public enum ProgressAdvanceMode
+        {
+            None = 0,
+            Processing = 1 << 0,
+            Subprocessing = 1 << 1,
+            VolumeBlock = 1 << 2,
+            ByCompletion = 1 << 3,
+            OnIlterationEnd = 1 << 4,
+            ByProcessData = Processing,
+            ADVANCE_IF_SUBPROCESSING_COMPLETED = Subprocessing,
+        }
+
         public EEG9ErrorCode ErrorCode;
         public string ErrorMessage = "";
         /// <summary>A warning the run met without failing; ERR_Unknown when there is none.</summary>

@@ -28,5 +28,7 @@ namespace Ralvidor.CommonData
         HorizontalLabel = 0x10000,
         Horz = HorizontalLabel,
         Text = ShowText,
+        FlagDown = 0x20000,
+        LongtailUp = 0x40000,
     }
 }
