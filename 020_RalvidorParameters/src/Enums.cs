@@ -256,6 +256,7 @@ namespace Ralvidor.Parameters
         AmbulatoryMonitor = 0x40000,
         BiofeedbackPrimary = 0x80000,
         BiofeedbackSecondary = 0x100000,
+        Calibration = 0x200000,
         Unknown = 0xFFFFFFFF,
     }
 
@@ -298,6 +299,7 @@ namespace Ralvidor.Parameters
         ByName = 4,
         ByRating = 16,
         ByRatingAndPriority = 32,
+        SortMode_Service = 64,
         UserDefined = ByOrderFile,
     }
 
@@ -444,6 +446,8 @@ namespace Ralvidor.Parameters
         ERQ = 8,
         Window_10s = 9,
         Video = 10,
+        Pair = 11,
+        CSD = 12,
         /// <summary>
         /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
         /// each contain it.

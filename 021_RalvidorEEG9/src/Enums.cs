@@ -35,7 +35,15 @@ namespace Ralvidor.EEG9
         PassedTimeEnabled = 0x40000,
         EstimatedTimeEnabled = 0x80000,
         HourGlass = 0x1000000,
-        Foreground = 0x10000000
+        Foreground = 0x10000000,
+        HourGlassEnabled = HourGlass,
+        /// <summary>
+        /// The kinds of visual progress (the bits under VisualProgressEnabledMask).
+        /// </summary>
+        ProgressKinds = VisualProgressEnabledMask,
+        TaskOptions_CancelMode_Button = CancelEnabled,
+        TaskOptions_ProgressPanel_Progressbar = VisualProgressEnabled,
+        TaskOptions_ProgressPanel_ExtraPreprocessor = 0x200000
     }
 
     public enum ProgressReport

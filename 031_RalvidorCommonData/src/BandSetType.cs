@@ -11,5 +11,7 @@ namespace Ralvidor.CommonData
         Expression = 2,
         Standard = 4,
         AEEG2 = 8,
+        Channel = 16,
+        Report = 32,
     }
 }
