@@ -110,7 +110,8 @@ namespace Ralvidor.EEG9
     public enum RulerUnitsMode
     {
         cm = 0,
-        Inch
+        Inch,
+        Cm = cm
     }
 
     internal enum ScenarioState
@@ -500,6 +501,8 @@ namespace Ralvidor.EEG9.GridEditor
     public enum GridEditMode : uint
     {
         Nothing = 0x0,
+        None = Nothing,
+        Ignored = Nothing,
         AddEnabled = 0x1,
         RemoveEnabled = 0x2,
         MoveEnabled = 0x4,

@@ -10,6 +10,12 @@ namespace Ralvidor.CommonData
             1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000,
         };
 
+        /// <summary>Background of a window that shows no session.</summary>
+        public static readonly System.Drawing.Color WindowNoSessionColor = System.Drawing.SystemColors.AppWorkspace;
+
+        /// <summary>Background of a window that shows an error state.</summary>
+        public static readonly System.Drawing.Color WindowErrorColor = System.Drawing.Color.FromArgb(255, 204, 204);
+
         /// <summary>The line naming the application that wrote a document, e.g. "EEGStudio 9.1".</summary>
         public static string GetApplicationDescription(string AppName, string AppVersion)
         {

@@ -32,10 +32,16 @@ namespace Elegant.Ui
         /// <summary>Fills the item's background as selected, hovered or plain.</summary>
         public void PaintStandardBackground()
         {
+            PaintStandardBackground(Graphics);
+        }
+
+        /// <summary>Fills the item's background on the given graphics.</summary>
+        public void PaintStandardBackground(Graphics graphics)
+        {
             if (selected)
-                Graphics.FillRectangle(SystemBrushes.Highlight, Bounds);
+                graphics.FillRectangle(SystemBrushes.Highlight, Bounds);
             else if (hovered)
-                Graphics.FillRectangle(SystemBrushes.ControlLight, Bounds);
+                graphics.FillRectangle(SystemBrushes.ControlLight, Bounds);
         }
 
         internal void PaintStandardContent(Image image, string text)

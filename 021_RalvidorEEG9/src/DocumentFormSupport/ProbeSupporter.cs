@@ -58,7 +58,7 @@ namespace Ralvidor.EEG9.DocumentFormSupport
 		/// </summary>
 		public override bool Include(Occurrence occ)
 		{
-			return (base.Include(occ) && occ.GlobalType == OccurrenceGlobalType.PROBE);
+			return (base.Include(occ) && occ.GlobalType == GlobalOccurrenceType.PROBE);
 		}
 	}
 }
