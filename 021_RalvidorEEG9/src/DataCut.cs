@@ -1,5 +1,6 @@
 using System;
 using Ralvidor.CommonData;
+using Ralvidor.Processing;
 
 namespace Ralvidor.EEG9
 {
