@@ -16,8 +16,8 @@ namespace Ralvidor.CommonData.GallerySupport
         {
         }
 
-        public GalleryValue(T value, string userValue, Image image, string category, string toolTip, GalleryValueFlags flags)
-            : base(userValue, image, category, toolTip, flags)
+        public GalleryValue(T value, string userValue, Image thumbnail, string category, string toolTip, GalleryValueFlags flags)
+            : base(userValue, thumbnail, category, toolTip, flags)
         {
             Value = value;
         }

@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Ralvidor.CommonData.GallerySupport
 {
     /// <summary>
-    /// A gallery entry: the text shown (UserValue), its image, category, tool tip and flags.
+    /// A gallery entry: the text shown (UserValue), its thumbnail, category, tool tip and flags.
     /// </summary>
     public class GalleryValue
     {
@@ -12,10 +12,10 @@ namespace Ralvidor.CommonData.GallerySupport
             Flags = GalleryValueFlags.Default;
         }
 
-        public GalleryValue(string userValue, Image image, string category, string toolTip, GalleryValueFlags flags)
+        public GalleryValue(string userValue, Image thumbnail, string category, string toolTip, GalleryValueFlags flags)
         {
             UserValue = userValue;
-            Image = image;
+            Thumbnail = thumbnail;
             Category = category;
             ToolTip = toolTip;
             Flags = flags;
@@ -23,13 +23,21 @@ namespace Ralvidor.CommonData.GallerySupport
 
         public string UserValue { get; set; }
 
-        public Image Image { get; set; }
+        public Image Thumbnail { get; set; }
 
         public string Category { get; set; }
 
         public string ToolTip { get; set; }
 
         public GalleryValueFlags Flags { get; set; }
+
+        /// <summary>
+        /// An accented entry is drawn in the accent colour (the Special1 flag).
+        /// </summary>
+        public bool Accented
+        {
+            get { return (Flags & SpecialFlags.Special1) != 0; }
+        }
 
         public bool Enabled
         {
