@@ -467,6 +467,10 @@ namespace Ralvidor.Parameters
         Peak = 8,
         Average = 16,
         Count = 4096,
+        Summa = Sum,
+        Amplitude = Peak,
+        ArithmeticMean = Average,
+        CountIntegral = Count,
     }
 
     public enum RulerMode

@@ -1,0 +1,33 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Ralvidor.CommonData
+{
+    public static partial class CommonProc
+    {
+        private const string FitEllipsis = "...";
+
+        /// <summary>
+        /// Shortens Text, ending it with "...", until it is no wider than Width in the given
+        /// graphics, font and format.
+        /// </summary>
+        public static void FitString2(ref string Text, int Width, Graphics g, Font font, StringFormat format)
+        {
+            if (string.IsNullOrEmpty(Text) || g.MeasureString(Text, font, int.MaxValue, format).Width <= Width)
+                return;
+            string body = Text;
+            while (body.Length > 0 && g.MeasureString(body + FitEllipsis, font, int.MaxValue, format).Width > Width)
+                body = body.Substring(0, body.Length - 1);
+            Text = body + FitEllipsis;
+        }
+
+        /// <summary>
+        /// Shortens Text, ending it with "...", until it is no wider than Width in the control's font.
+        /// </summary>
+        public static void FitString2(ref string Text, Control control, int Width)
+        {
+            using (Graphics g = control.CreateGraphics())
+                FitString2(ref Text, Width, g, control.Font, StringFormat.GenericDefault);
+        }
+    }
+}
