@@ -18,8 +18,8 @@ namespace Ralvidor.ObsaNor
 		Transparent = 1 << 6,
 		/// <summary>Recording stopped: memory ran out.</summary>
 		StoppedWithOutOfMemory = 1 << 7,
-		/// <summary>Imported data as recorded, or already processed (events of unknown kinds kept).</summary>
-		Raw = Free,
+		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
+		Raw = Fixed,
 		Processed = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>

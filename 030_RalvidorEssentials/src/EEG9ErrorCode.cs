@@ -204,7 +204,7 @@ namespace Ralvidor.Essentials
         DeviceVersionUndefined = 178,
         DiskSpaceLack = 179,
         DiskSpaceLackAfterWritingData = 180,
-        DoNothing = 181,
+        DoNothing = Success,
         DocumentInvalidOrCorruptedFileFormat = 182,
         EDF_INVALID_OLDVERSION = 183,
         EDF_REMOVED_LOCATIONS_EXPORT = 184,

@@ -22,6 +22,11 @@ namespace Ralvidor.Essentials
         public bool HardwareReferent { get; set; }
         public string StandardPhysicalName { get; set; }
 
+        /// <summary>For the XML serializer, which fills the fields afterwards.</summary>
+        public Electrode()
+        {
+        }
+
         /// <summary>
         /// The defaults of the UID: wired to the input of the same UID, enabled, with the default
         /// name and position; no position when the UID has none.

@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// Export settings of EDF: plain EDF or EDF+, and whether EDF+ carries the events as annotations.
     /// </summary>
     [Serializable]
-    public class ExportTypeParametersEDF : ExportTypeParametersBase
+    public class ExportTypeParametersEDF : ExportTypeParametersBaseEx
     {
         [XmlAttribute]
         public EDFFormatMode FormatMode = EDFFormatMode.EDFPlus;

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Ralvidor.CommonData;
+using Ralvidor.Converters;
+using Ralvidor.Converters.EDF;
+using Ralvidor.Converters.Import;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.Converters
+{
+  public class EdfRoundTripTests : IDisposable
+  {
+    readonly string dir = Path.Combine(Path.GetTempPath(), "edf-" + Guid.NewGuid().ToString("N"));
+
+    public EdfRoundTripTests() { Directory.CreateDirectory(dir); }
+
+    public void Dispose() { Directory.Delete(dir, true); }
+
+    const int Rate = 250, Ticks = 750;
+
+    static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
+
+    // A recording of two EEG channels (C3, C4) in microvolts, 0.1 uV a sample, with one stimulus.
+    Session MakeDocument(string file, out GARLARADocument doc)
+    {
+      doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var session = doc.GetSession(doc.AddDefaultSession());
+      var source = new DataSource(MatrixDataType.shorts, Rate) { Lines = 2 };
+      session.Input.AddDataSource(source);
+      var view = new ViewComposite();
+      UID[] uids = { UID.C3, UID.C4 };
+      for (int line = 0; line < 2; line++)
+      {
+        session.Input.Channels.Add(new InputCompositeChannel(uids[line]) { DataSourceID = source.ID, DataIndex = line, UnitsPerSample = 0.1f });
+        view.Channels.Add(new ViewCompositeChannel(uids[line], (UID)991, null));
+      }
+      session.View = view;
+      doc.SaveDocument();
+      doc.ReconcileBinaries(session, 0);
+      var bytes = new byte[Ticks * 2 * 2];
+      for (int t = 0; t < Ticks; t++)
+        for (int line = 0; line < 2; line++)
+          BitConverter.GetBytes(Sample(t, line)).CopyTo(bytes, (t * 2 + line) * 2);
+      Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
+      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = Ticks;
+      session.Input.State = ProcessingSecureState.Fixed;
+      var stimulus = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "flash", LinkMode = LabelLinkMode.OnBegining };
+      stimulus.CollapsedOffset = stimulus.ExpandedOffset = 300;
+      session.AddOccurrenceToDepository(stimulus);
+      doc.SaveDocument();
+      doc.CloseDocument();
+      doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(file, false));
+      session = doc.GetSession(0);
+      doc.ReconcileBinaries(session, 0);
+      session.ReallocateDataShell();
+      return session;
+    }
+
+    // Runs an exporter over the whole recording as the program's process manager does.
+    static void Export(ExportDataProcessorBase exporter, Session session)
+    {
+      exporter.PrepareEnvironment();
+      exporter.CreateProcessWrappersList();
+      Assert.Equal(EEG9ErrorCode.OK, exporter.ErrorCode);
+      exporter.SetEntireIntervalOffsets(0, Ticks);
+      Assert.True(exporter.CreateProcessData(new List<TickInterval> { new TickInterval(0, Ticks) }), exporter.ErrorCode.ToString());
+      exporter.ProcessDataInterval();
+      exporter.DestroyProcessData();
+      Assert.Equal(EEG9ErrorCode.OK, exporter.ErrorCode);
+    }
+
+    // The job: a document exported to EDF+ imports back with the same channels at the same rate
+    // and the samples within the EDF's 16-bit step (0.1 uV here).
+    [Fact]
+    public void ExportsAndImportsEdfPlus()
+    {
+      GARLARADocument doc;
+      var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      string edf = Path.Combine(dir, "rec.edf");
+      Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+
+      string back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      var c3 = read.Input.GetChannel(UID.C3);
+      var c4 = read.Input.GetChannel(UID.C4);
+      Assert.NotNull(c3);
+      Assert.NotNull(c4);
+      var source = read.Input.GetDataSource(c3.DataSourceID);
+      Assert.Equal(Rate, source.SamplingFrequency);
+      Assert.Equal(Ticks, source.TotalExpandedSampleCount);
+      again.ReconcileBinaries(read, 0);
+      var bytes = new byte[Ticks * source.Lines * source.BytesPerSample];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      for (int t = 0; t < Ticks; t++)
+      {
+        Assert.InRange(BitConverter.ToSingle(bytes, (t * source.Lines + c3.DataIndex) * 4), Sample(t, 0) * 0.1f - 0.05f, Sample(t, 0) * 0.1f + 0.05f);
+        Assert.InRange(BitConverter.ToSingle(bytes, (t * source.Lines + c4.DataIndex) * 4), Sample(t, 1) * 0.1f - 0.05f, Sample(t, 1) * 0.1f + 0.05f);
+      }
+      again.CloseDocument();
+    }
+  }
+}
