@@ -49,7 +49,7 @@ namespace Program.Tests.Converters
       Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
       source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = Ticks;
       session.Input.State = ProcessingSecureState.Fixed;
-      var stimulus = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "flash", LinkMode = LabelLinkMode.OnBegining };
+      var stimulus = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "flash", LinkMode = LabelLinkMode.Start };
       stimulus.CollapsedOffset = stimulus.ExpandedOffset = 300;
       session.AddOccurrenceToDepository(stimulus);
       doc.SaveDocument();
@@ -59,6 +59,8 @@ namespace Program.Tests.Converters
       session = doc.GetSession(0);
       doc.ReconcileBinaries(session, 0);
       session.ReallocateDataShell();
+      // The plot view sets the texts shown (and exported) for the events.
+      foreach (GraphicOccurrence o in session.Depository.Occurrences) o.UpdateDisplayedTitle(false, false);
       return session;
     }
 
@@ -75,8 +77,9 @@ namespace Program.Tests.Converters
       Assert.Equal(EEG9ErrorCode.OK, exporter.ErrorCode);
     }
 
-    // The job: a document exported to EDF+ imports back with the same channels at the same rate
-    // and the samples within the EDF's 16-bit step (0.1 uV here).
+    // The job: a document exported to EDF+ carries its stimulus as an annotation at its time and
+    // imports back with the same channels at the same rate and the samples within the EDF's
+    // 16-bit step (0.1 uV here).
     [Fact]
     public void ExportsAndImportsEdfPlus()
     {
@@ -86,6 +89,10 @@ namespace Program.Tests.Converters
       Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
       doc.CloseDocument();
 
+      // Each 1 s record: 250 samples of C3, of C4, then the annotations; the stimulus is in the second.
+      byte[] file = File.ReadAllBytes(edf);
+      Assert.Equal(1024 + 3 * 1500, file.Length);
+      Assert.StartsWith("+1\u0014\u0014\0+1.2\u0014flash\u0014\0", System.Text.Encoding.ASCII.GetString(file, 1024 + 1500 + 1000, 500));
       string back = Path.Combine(dir, "back.garlara");
       var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
       Assert.True(importer.InitializeFileProcessing());
