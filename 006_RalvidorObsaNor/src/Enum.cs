@@ -43,6 +43,16 @@ namespace Ralvidor.ObsaNor
         SideScrolling = SideScroll,
         SynthesisFeatureObject = 0x1000000,
 
+        /// <summary>
+        /// What the user may do with the mouse and keys in a view.
+        /// </summary>
+        ChannelScaleOffset = 0x4, ScaleGroupSwitch = 0x8, WhellVScaling = 0x10, WhellHScaling = 0x20,
+        TimeProgramming = 0x40, Crosshair = 0x80, DeveloperTools = 0x4000000, ChannelSwitch = 0x8000000,
+        VertSeparatorMove = 0x10000000, Impedances = 0x20000000, DerivationsEdit = 0x40000000,
+        InputBreakOnSelection = 0x80000000,
+        OccurrenceCreate = Labels, OccurrenceEdit = Labels, MarkersMove = Markers,
+        MontageEdit = DerivationsEdit, ProgramModeOn = TimeProgramming, TimeScale = WhellHScaling,
+
         
         /// <summary>
         /// Preset masks made by OR-ing the single feature flags above.

@@ -931,7 +931,11 @@ namespace Ralvidor.ObsaNor {
         	Auto = Default,
         	WholeTimeWithAverage = NodesEx,
         	NotORT = None,
-        	LocalMode = None
+        	LocalMode = None,
+        	// Names the event list, media and LSL code use: device (real) time, or linear time from the offset.
+        	Human = Default,
+        	AlwaysReal = Default,
+        	TimeOffsetExpanded = Linear
         }
         public enum TimeRetrieveTicksMode : byte {
         	Auto = 0x0,
@@ -940,7 +944,12 @@ namespace Ralvidor.ObsaNor {
         	Default = Auto,
         	Relative = Auto,
         	EntranceTicksOnly = View,
-        	ForceNormalize = View
+        	ForceNormalize = View,
+        	// Recorded (collapsed) offsets are view ticks, live (expanded input) offsets input ticks.
+        	Collapsed = View,
+        	Record = View,
+        	Start = View,
+        	Expanded = Input
         }
         #endregion
 

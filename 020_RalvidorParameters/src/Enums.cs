@@ -48,6 +48,11 @@ namespace Ralvidor.Parameters
         None = 0,
         Standard = 1,
         Overlay = 2,
+        InPrintPreview = 3,
+        // Other names of the modes above.
+        Standalone = Standard,
+        SideBySide = Standard,
+        Overlayed = Overlay,
     }
 
     public enum ChartAllocationMode
@@ -65,6 +70,11 @@ namespace Ralvidor.Parameters
         Histogramm = 1,
         Time = 2,
         TimeTrace = 3,
+        // Other names of the modes above.
+        Single = Discrete,
+        Dynamic = Histogramm,
+        Steady = Time,
+        Trace = TimeTrace,
     }
 
     public enum ChartProportionMode
@@ -207,6 +217,22 @@ namespace Ralvidor.Parameters
         PoweAmpMask = 15,
         IndZeroCross = 0x1000,
         IndExtremum = 0x2000,
+        special_working_debug_mode_1 = 4,
+        special_working_debug_mode_2 = 5,
+        AbsolutePower = 6,
+        RelativePower = 7,
+        Pure = 8,
+        ZPhase = 9,
+        Env = 10,
+        // Other names of the modes above.
+        NORMAL = None,
+        amplitudes_in_power = Power,
+        AlternatePower = Power,
+        amplitudes = Amp,
+        AlternateAmplitude = Amp,
+        amplitudes_in_sqrt_units = SqrtAmp,
+        AlternateSqrtAmplitude = SqrtAmp,
+        Absolute = AbsolutePower,
     }
 
     /// <summary>
@@ -246,6 +272,13 @@ namespace Ralvidor.Parameters
     {
         TopAndBottom = 0,
         LeftAndRight = 1,
+        // Other names: Linear bands at the top and bottom, Blocks as strips at the left and right.
+        Top = TopAndBottom,
+        TopBottom = TopAndBottom,
+        Linear = TopAndBottom,
+        Left = LeftAndRight,
+        LeftRight = LeftAndRight,
+        Blocks = LeftAndRight,
     }
 
     public enum InputParametersSetType : uint
@@ -257,7 +290,14 @@ namespace Ralvidor.Parameters
         BiofeedbackPrimary = 0x80000,
         BiofeedbackSecondary = 0x100000,
         Calibration = 0x200000,
+        Device = 0x400000,
+        Impedance = 0x800000,
         Unknown = 0xFFFFFFFF,
+        // Other names of the sets above; None is no set active.
+        None = Unknown,
+        Current = Default,
+        Ambulatory = AmbulatoryNew,
+        Biofeedback_Primary = BiofeedbackPrimary,
     }
 
     public enum InteractiveItemType
@@ -407,6 +447,13 @@ namespace Ralvidor.Parameters
         Positive = 1,
         Negative = 2,
         Both = 3,
+        Zero = 4,
+        AbsValue = 5,
+        // Other names of the signs above: data on the positive (right) side, or balanced round zero.
+        Left = Positive,
+        Right = Negative,
+        PositiveSignData = Positive,
+        Balanced = Both,
     }
 
     public enum PlotFillMode
@@ -423,6 +470,14 @@ namespace Ralvidor.Parameters
         FunctionColoring = 10,
         AccumulativeMaling = 11,
         SignedDamBreak = 12,
+        Float1024 = 13,
+        Byte256 = 14,
+        PaletteColor = 15,
+        Surface = 16,
+        Trace = 17,
+        // Other names of the modes above.
+        Flood = Solid,
+        LayerGradient = Gradient,
     }
 
     public enum PlotZoomMode
@@ -456,6 +511,33 @@ namespace Ralvidor.Parameters
         InstantMeasuresMaps = 19,
         InstantMeasuresBFB = 31,
         InstantMeasuresMask = 16,
+        // Other names of the types above.
+        Undefined = None,
+        Unknown = None,
+        Spectral = Spectrum,
+        Indice = Indices,
+        Maps = Mapping,
+        Topo = Mapping,
+        Measure = Measurement,
+        MEASUREMENTS = Measurement,
+        Window = Window_10s,
+        // Further kinds; kept clear of the InstantMeasuresMask bit.
+        Amplitude = 32,
+        Individual = 33,
+        SourceLocation = 34,
+        Combine3D = 35,
+        Synchro = 36,
+        RSR = 37,
+        Impedance = 38,
+        PostFilter = 39,
+        Prospect = 40,
+        PairwiseCoherence = 41,
+        Artifacts = 42,
+        Ambient = 43,
+        Summation = 44,
+        SummationChannelwise = 45,
+        SummationSliscewise = 46,
+        CoherencyTable = 47,
     }
 
     public enum RangeProcessingMode : uint

@@ -1082,7 +1082,7 @@ namespace Ralvidor.EEG9
                 // A renderer failure comes back as an exception carrying an encoded code and
                 // message. Decoding it turns the exception into an EEG9ErrorCode, so the caller
                 // can try the next renderer instead of unwinding.
-                CommonProc.RetrieveEncodedExceptionData(ex, ref ec, ref ErrorMessage);
+                CommonProc.RetrieveEncodedExceptionData(ex, out ec, out ErrorMessage);
                 ErrorCode = (EEG9ErrorCode)ec;
             }
 

@@ -1505,7 +1505,7 @@ namespace Ralvidor.EEG9
         {
             uint complexCode = 0;
             string errorMessage = null;
-            CommonProc.RetrieveEncodedExceptionData(ex, ref complexCode, ref errorMessage);
+            CommonProc.RetrieveEncodedExceptionData(ex, out complexCode, out errorMessage);
 
             EEG9ErrorCode eegError = (EEG9ErrorCode)complexCode;
 

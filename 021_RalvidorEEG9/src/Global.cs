@@ -113,7 +113,19 @@ namespace Ralvidor.EEG9
         TopoInfoPanel = 15,
         ToolWindow = 16,
         BFBControlPanel = 17,
-        BFBPresentationPanel = 18
+        BFBPresentationPanel = 18,
+        // The names the layout policies use for the windows above.
+        StampTable = EventsWindow,
+        NavigationWindow = NavigatorWindow,
+        VideoWindow_Patient = MediaWindow1,
+        VideoWindow_Experimentor = MediaWindow2,
+        QuickMeasureWindow = MeasureInfoPanel,
+        BodyPosWindow = BodyPosInfoPanel,
+        PulseOxyWindow = PulseOxyInfoPanel,
+        SpectrumWindow = SpectrumInfoPanel,
+        TopoWindow = TopoInfoPanel,
+        BioFeedbackControlWindow = BFBControlPanel,
+        BioFeedbackPresentationWindow = BFBPresentationPanel
     }
     public enum HardwareType : byte
     {

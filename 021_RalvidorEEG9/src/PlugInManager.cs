@@ -211,7 +211,7 @@ namespace Ralvidor.EEG9
 							{
 								uint ec = 0;
 								string txt = null;
-								CommonProc.RetrieveEncodedExceptionData( ex, ref ec, ref txt );
+								CommonProc.RetrieveEncodedExceptionData( ex, out ec, out txt );
 
 								// 0xFFFFFFFF from RetrieveEncodedExceptionData marks an exception
 								// that carried no encoded code. It is re-raised with its message

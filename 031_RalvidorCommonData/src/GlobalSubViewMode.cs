@@ -20,5 +20,23 @@ namespace Ralvidor.CommonData
         MeasureMaps = 12,
         InstantMeasures = 13,
         Ligature = 14,
+        // The plot and map layouts below are single bits, so that they can be tested as a set.
+        PlotsHystogammLine = 0x10,
+        PlotsFrequenceBandMap = 0x20,
+        PlotsOneLine = 0x40,
+        Topo_Maps = 0x80,
+        Topo_MapsPant = 0x100,
+        Ligament_Pant = 0x200,
+        Processing = 0x400,
+        FFT = 0x800,
+        Spectrum = 0x1000,
+        LastUsed = 0x2000,
+        NoPublish = 0x4000,
+        // Other names of the layouts above.
+        Unknown = None,
+        Hystogramm = Histogram,
+        List = Table,
+        Topo = Scalp,
+        Map = Topo_Maps,
     }
 }

@@ -1,24 +1,27 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Power-of-ten factor of a value's units (µ, milli, ...).
+    /// Power-of-ten factor of a value's units (µ, milli, ...): the index of its row in
+    /// UnitFactorConvert.UnitFactorList, which runs from 10^5 (index 0) down to 10^-12; index 5
+    /// is the units themselves (10^0). Fm7 is 10^-7, F2 10^2.
     /// </summary>
     public enum UnitFactor
     {
-        none = 0,
-        _1 = 1,
-        _100 = 2,
-        Auto = 3,
-        F0 = 4,
-        F2 = 5,
-        Fm2 = 6,
-        Fm3 = 7,
-        Fm4 = 8,
-        Fm7 = 9,
-        Micro = 10,
-        Milli = 11,
-        n = 12,
-        OneToTenMaxValue = 13,
+        /// <summary>Choose the factor from the value.</summary>
+        Auto = -1,
+        F2 = 3,
+        F0 = 5,
+        Fm2 = 7,
+        Fm3 = 8,
+        Fm4 = 9,
+        Fm7 = 12,
+        Micro = 11,
+        Milli = Fm3,
+        n = 14,
+        none = F0,
+        _1 = F0,
+        _100 = F2,
+        OneToTenMaxValue = F0,
         µ = Micro,
         μ = Micro,
     }

@@ -29,7 +29,23 @@ namespace Ralvidor.GARLARAView
     OccurrenceGlobalClose = 0x20000000,
     OccurrenceGlobalCountChange = 0x40000000,
     OccurrenceGlobalStateChange = 0x80000000,
-    OccurrenceGlobalWindowSwitch = 0x01000000  // switching from one window to another
+    OccurrenceGlobalWindowSwitch = 0x01000000,  // switching from one window to another
+    OccurrenceMovedPosponed = 0x02000000,
+    /// <summary>
+    /// The global changes (high byte): a view rebuilds its whole set for them.
+    /// </summary>
+    DuplicateState = 0xFF000000,
+    SessionIsOpenned = OccurrenceGlobalInit,
+    SessionClosed = OccurrenceGlobalClose,
+    OccurrenceMoved = OccurrenceChangedOffset,
+    OccurrenceChanged = 0x00000004,
+    OccurrenceEdited = OccurrenceChanged,
+    OccurrenceUpdated = 0x00000008,
+    OccurrenceSelected = 0x00000100,
+    OccurrenceDeleted = OccurrenceRemoved,
+    OccurrenceAboutToRemove = 0x00040000,
+    ContentChanged = 0x00080000,
+    DataChanged = 0x00100000
   }
 
   public delegate void DeposistoryStateChangedEventHandler(object sender, DeposistoryStateChangedEventArgs e);
@@ -50,7 +66,15 @@ namespace Ralvidor.GARLARAView
     GroupMark, 
     CustomArea,
     InfoArea,
-    Ruler
+    Ruler,
+    // The names the views use for the elements above.
+    FrameLabel = Separator,
+    ColoredBand = Color,
+    Group = GroupMark,
+    Label = Name,
+    SymbolLabel = Selector,
+    GaugeBand = CustomArea,
+    TopoBand = CustomArea
   };
 
   public enum DerivationPanelElementAction
@@ -90,7 +114,10 @@ namespace Ralvidor.GARLARAView
   {
     None,
     HighlightStart,
-    HighlightStop
+    HighlightStop,
+    // The lead's band starts the highlighted span, the group's band ends it.
+    LeadID = HighlightStart,
+    Group = HighlightStop
   }
 
   [Flags]
