@@ -56,12 +56,12 @@ namespace Ralvidor.Processing
 			return (activeFlags & 15) > 0;
 		}
 
-		public static bool ActiveInSpectrum(byte activeFlags)
+		public static bool ActiveInSpectrum(this byte activeFlags)
 		{
 			return (activeFlags & 48) > 0;
 		}
 
-		public static bool ActiveInTopos(byte activeFlags)
+		public static bool ActiveInTopos(this byte activeFlags)
 		{
 			return (activeFlags & 128) > 0;
 		}

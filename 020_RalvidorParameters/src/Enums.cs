@@ -17,6 +17,12 @@ namespace Ralvidor.Parameters
         LowGainModeSet = 0x00200000,
         ActionMask = 0xFFFF0000,
         ParametersMask = 0x0000FFFF,
+        // Property buttons of a plot: the property in the high word, its index in the low word.
+        LinkProperty = 0x00010000,
+        GainPropertyFactor = 0x00020000,
+        GainPropertyInterval = 0x00040000,
+        LayerSelector = 0x00400000,
+        PropertyModeMask = ActionMask,
     }
 
     /// <summary>
@@ -83,6 +89,12 @@ namespace Ralvidor.Parameters
         VerticalyExtended = 0x1000,
         HorizontalyExtended = 0x2000,
         Auto = 0x8000,
+        /// <summary>The body sized from the window (histogram palette).</summary>
+        Palette = 0x4000,
+        // Other names of the modes above.
+        None = Default,
+        Wide = VerticalyExtended,
+        Fat = HorizontalyExtended,
     }
 
     public enum ColorAppearancePrintMode
@@ -361,6 +373,12 @@ namespace Ralvidor.Parameters
         Simple = 0,
         FramedHead = 1,
         Brain = 2,
+        // Other names of the styles above.
+        Compact = Simple,
+        Full = Simple,
+        Classic = FramedHead,
+        IsoLines = FramedHead,
+        Decorated = Brain,
     }
 
     public enum MediaMarkerMode
@@ -560,6 +578,11 @@ namespace Ralvidor.Parameters
         None = 0,
         Every = 1,
         SideOnly = 2,
+        Proportion = 3,
+        // Other names of the modes above: rulers on every element, or on the side ones only.
+        Normal = Every,
+        Values = Every,
+        Inverse = SideOnly,
     }
 
     public enum ScrollSliderDrawMode : short
@@ -591,6 +614,12 @@ namespace Ralvidor.Parameters
         Bottom = 2,
         Left = 3,
         Right = 4,
+        // Other names: a section shown (at the top) or not; a scale shown (at the right) or not.
+        Hide = None,
+        Disabled = None,
+        Display = Top,
+        Uniform = Right,
+        Nominal = None,
     }
 
     public enum SleepStageID
@@ -663,5 +692,11 @@ namespace Ralvidor.Parameters
     {
         Factor = 0,
         UpperAndLower = 1,
+        SetByVertStep = 2,
+        AUTO = 3,
+        // Other names of the modes above.
+        Unit2UnitDiapasone = Factor,
+        Interval = UpperAndLower,
+        Manual = UpperAndLower,
     }
 }

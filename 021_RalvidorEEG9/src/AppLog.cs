@@ -121,7 +121,10 @@ namespace Ralvidor.EEG9
         Complete,           // The Send operation finished successfully.  
         MorePagesRequired,  // The Send operation succeeded, but PrintDocument has more pages. The
         // application should return TRUE and call StartDoc
-        Cancelled           // The print operation was cancelled.
+        Cancelled,          // The print operation was cancelled.
+        // Names a page printer answers with: the last page done, or more pages to come.
+        FinalPage = Complete,
+        MorePages = MorePagesRequired
     }
     internal enum LicenseMode
     {

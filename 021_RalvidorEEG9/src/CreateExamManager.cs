@@ -736,7 +736,7 @@ namespace Ralvidor.EEG9
 				var ReferentKitEx = ResMan.GetCurrentReferentKitWithRefStates();
 
 				if ( actView.Channels !=  null ) 
-					foreach ( var vChannel in actView.Channels )
+					foreach ( ViewCompositeChannel vChannel in actView.Channels )
 					{
 						UTID ControllerChannel = Ralvidor.Essentials.UIDDefaultsEx.GetType( vChannel.UID );
 						if ( vChannel.UID != Ralvidor.Essentials.UID.NO_CHANNEL && ControllerChannel != UTID.REF )

@@ -67,6 +67,8 @@ namespace Ralvidor.EEG9
     {
         Draw,
         Measure,
+        Paint = Draw,
+        Full = Draw,
     }
     public enum ContentDockMode
     {

@@ -205,6 +205,10 @@ namespace Ralvidor.EEG9
 			NoChange            = 0x00,
 			ElementChanged      = 0x01,
 			IndividualityChanged= 0x02,
+			// Names the containers use: nothing changed; another element (its selectors to refresh) or its state changed.
+			NotChanged          = NoChange,
+			SelectorsRefresh    = ElementChanged,
+			FocusedStateChanged = ElementChanged | IndividualityChanged,
 		};
 			
 		/////////////////////////////

@@ -44,6 +44,18 @@ namespace Ralvidor.CommonData
             Index = 0;
         }
 
+        /// <summary>The lengths another list offers; the first one chosen.</summary>
+        public void PopulateList(ChunkingModeList other)
+        {
+            PopulateList(other.SecondsArray);
+        }
+
+        /// <summary>Chooses the length of the given seconds; no chunking when the list lacks it.</summary>
+        public void SetIndex(float Seconds)
+        {
+            Index = Items.IndexOf(Seconds);
+        }
+
         public object Clone()
         {
             ChunkingModeList result = (ChunkingModeList)MemberwiseClone();

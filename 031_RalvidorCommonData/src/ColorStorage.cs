@@ -44,6 +44,12 @@ namespace Ralvidor.CommonData
             argb = unchecked((uint)color.ToArgb());
         }
 
+        /// <summary>A colour is set (an empty value reads as 0, no colour).</summary>
+        public bool IsDefined()
+        {
+            return argb != 0;
+        }
+
         public uint ToUint()
         {
             return argb;

@@ -22,7 +22,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>A high-pass (low cut) setting: its frequency, and with ShowTimeConstant the time constant 1/(2πf) in seconds; an unset one is "None".</summary>
-        public static string ShowHighPass(SoftFilter Filter, bool ShowUnits, bool ShowTimeConstant)
+        public static string ShowHighPass(this SoftFilter Filter, bool ShowUnits, bool ShowTimeConstant)
         {
             if (!Filter.Defined) return CommonStrings.None;
             string text = ShowHz(Filter.Freq, ShowUnits);
@@ -37,7 +37,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>A low-pass (high cut) setting: its frequency; an unset one is "None".</summary>
-        public static string ShowLowPass(SoftFilter Filter, bool ShowUnits)
+        public static string ShowLowPass(this SoftFilter Filter, bool ShowUnits)
         {
             return Filter.Defined ? ShowHz(Filter.Freq, ShowUnits) : CommonStrings.None;
         }

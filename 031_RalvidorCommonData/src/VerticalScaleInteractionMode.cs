@@ -13,5 +13,8 @@ namespace Ralvidor.CommonData
         // The gain shown in microvolts a millimetre rather than in percent.
         Microvolts = 8,
         Normal = None,
+        // The names the EEG window uses: the gain in abstract units (percent), or as scale coefficients (volts a length).
+        Abstract = Normal,
+        ScaleCoefficients = Microvolts,
     }
 }

@@ -18,7 +18,8 @@ namespace Elegant.Ui
             Editor = box;
         }
 
-        public DateTime Value { get { return box.Value; } set { box.Value = value; } }
+        /// <summary>The chosen date and time (never null here; setting null keeps the current one).</summary>
+        public DateTime? Value { get { return box.Value; } set { if (value.HasValue) box.Value = value.Value; } }
         public DateTime MinDate { get { return box.MinDate; } set { box.MinDate = value; } }
         public DateTime MaxDate { get { return box.MaxDate; } set { box.MaxDate = value; } }
         public Font BannerTextFont { get; set; }

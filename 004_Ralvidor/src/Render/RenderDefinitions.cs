@@ -45,7 +45,11 @@ namespace Ralvidor.Render
     Lost,
     NotReset,
     WorkingAreaInvalid,
-    Null
+    Null,
+    // Names the EEG window uses: working, lost (to be reset), gone.
+    Good = OK,
+    Suffering = Lost,
+    Overdead = Null
   }
 
   /// <summary>

@@ -117,7 +117,7 @@ namespace Ralvidor.EEG9.Controls
 					// Only single-channel trend kinds get a view list; the average-reference
 					// channel, UID_CH_SHMB, channels with an invalid joint and channel types the
 					// trend kind does not support are left out.
-					foreach (var cVi in View.Channels)
+					foreach (ViewCompositeChannel cVi in View.Channels)
 					{
 						if (cVi.UID != UID.UID_CH_SHMB && !cVi.REF_UID.IsAverageReferent() && cVi.JointType.IsValid()
 							&& tLink.Layout.KindPars.ChannelTypeSupported(cVi.UID))

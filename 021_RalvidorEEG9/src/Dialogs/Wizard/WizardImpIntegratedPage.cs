@@ -135,7 +135,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                     var RefKit = ResMan.EngagedInput.GetReferentKitWithRefStates();
 
                     // Joint types must be set before affected UIDs are collected from the view.
-                    foreach (var Chn in View.Channels)
+                    foreach (Ralvidor.ObsaNor.ViewCompositeChannel Chn in View.Channels)
                         Chn.JointType = Ralvidor.ObsaNor.Session.GetJointType
                             (ResMan.EngagedInput, Chn.UID, Chn.REF_UID, RefKit, false, false);
 

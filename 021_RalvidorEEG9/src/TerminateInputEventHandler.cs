@@ -1,0 +1,4 @@
+namespace Ralvidor.EEG9
+{
+	public delegate void TerminateInputEventHandler(object sender, TerminateInputEventArgs e);
+}
