@@ -160,6 +160,8 @@ namespace Ralvidor.ObsaNor
 		// How a session is examined
 		Dialog = 1 << 20,
 		Interactive = 1 << 21,
+		// The apnoe test: a recording during which no event clusters are kept.
+		ApnoeTest = 1 << 22,
 		// Names the plot view's watermark uses.
 		AmbulantRec = AmbulantRecordOn,
 		AmbulantEmg = AmbulantRecordOff,

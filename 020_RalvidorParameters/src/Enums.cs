@@ -47,6 +47,9 @@ namespace Ralvidor.Parameters
         Group = 8,
         InfoValue = 16,
         Full = 255,
+        // Other names: the channel names alone, the data (info values) beside them.
+        NamesOnly = Name,
+        Data = InfoValue,
     }
 
     public enum ChannelPanelPrintMode
@@ -68,6 +71,8 @@ namespace Ralvidor.Parameters
         Singular = 2,
         VerticalLine = 3,
         HorizontalLine = 4,
+        /// <summary>Left to the container to choose (Undetermined).</summary>
+        AutoBrowse = Undetermined,
     }
 
     public enum ChartLayersMode
@@ -457,6 +462,8 @@ namespace Ralvidor.Parameters
         None = -1,
         Exact = 0x10000,
         Averaged = 0x20000,
+        /// <summary>Pairs taken from a pair set given by its index in the low 16 bits.</summary>
+        ReferenceBit = 0x40000,
     }
 
     public enum PlotDataSign
@@ -567,6 +574,8 @@ namespace Ralvidor.Parameters
         Peak = 8,
         Average = 16,
         Count = 4096,
+        /// <summary>Each column normalised by itself, over its own range (measurement tables).</summary>
+        OWN_NORMALIZATION_AND_INDEPENDENT_RANGES = 0x10000,
         Summa = Sum,
         Amplitude = Peak,
         ArithmeticMean = Average,

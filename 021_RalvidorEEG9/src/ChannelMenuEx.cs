@@ -11,7 +11,6 @@ using Ralvidor.EEG9.Managers;
 
 using Elegant.Ui;
 
-using Ralvidor.Processing.Emulator;
 using Ralvidor.EEG9.Dialogs;
 
 namespace Ralvidor.EEG9

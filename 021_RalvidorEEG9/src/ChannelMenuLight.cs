@@ -6,7 +6,6 @@ using Elegant.Ui;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Essentials.Filtering;
-using Ralvidor.ObsaNor.View;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.ObsaNor;

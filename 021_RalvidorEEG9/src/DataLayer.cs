@@ -11,6 +11,16 @@ namespace Ralvidor.EEG9
 {
     public class DataLayer
     {
+        /// <summary>
+        /// Values of the plots' interpolation setting (IndividualParametersBase.InterpolationMode):
+        /// 0 draws the samples as steps, 1 (the default) joins them linearly.
+        /// </summary>
+        protected static class InterpolationMode
+        {
+            public const int AccumTrapeze = 0;
+            public const int Linear = 1;
+        }
+
         protected DataLayerType layerType;
         protected double fFactor = 0;
         public string Title;

@@ -1,7 +1,5 @@
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.Garlara.Model;
-using Ralvidor.Garlara.Structs.Implementations;
 using Ralvidor.Parameters;
 using System;
 using System.Drawing;

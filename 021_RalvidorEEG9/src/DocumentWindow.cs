@@ -19,7 +19,7 @@ namespace Ralvidor.EEG9
 {
 	internal class DocumentWindow : DockContent, IPublishable
 	{
-		public RibbonTabPage AccociatedRibbonTabPage = null;
+		public Elegant.Ui.RibbonTabPage AccociatedRibbonTabPage = null;
 
 		private Elegant.Ui.ContextMenuExtenderProvider contextMenuExtenderProvider1;
 

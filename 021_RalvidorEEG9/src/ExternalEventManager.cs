@@ -4,7 +4,6 @@ using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Processing;
-using Ralvidor.Processing.Runtime;
 
 namespace Ralvidor.EEG9
 {

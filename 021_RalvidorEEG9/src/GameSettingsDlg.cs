@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Elegant.Ui;
 using Ralvidor.CommonData;
-using Ralvidor.EEGStudio.Properties;
 
 namespace Ralvidor.EEG9
 {

@@ -917,5 +917,7 @@ namespace Ralvidor.EEG9
         Screen = 0,
         ExternalBitmap,
         Print,
+        /// <summary>The window's own shadow bitmap, copied to the screen afterwards.</summary>
+        WindowedBitmap,
     }
 }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Ralvidor.CommonControls.DataGrid;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 
@@ -43,7 +42,7 @@ namespace Ralvidor.EEG9
         }
 
 
-        public event EventHandler<CommonControls.DataGrid.RowCheckClickedEventArgs> RowCheckClicked;
+        public event EventHandler<RowCheckClickedEventArgs> RowCheckClicked;
 
 
 
@@ -693,7 +692,7 @@ namespace Ralvidor.EEG9
                     StringBuilder box = new StringBuilder();
                     box.Append(Strings.ErrorMsg_Proc_Absent_Table_Title);
                     box.Append(" ");
-                    string ErrMsg = Ralvidor.Essentials.ErrorManager.GetErrorText(ErrorCode);
+                    string ErrMsg = ErrorManager.GetErrorText(ErrorCode);
                     box.Append(ErrMsg);
 
                     RenderErrorMessage(e.Graphics, box.ToString());

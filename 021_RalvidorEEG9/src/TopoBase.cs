@@ -5,6 +5,7 @@ using Ralvidor.Parameters;
 using Ralvidor.Processing;
 using Elegant.Ui;
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using System.Text;
 
 namespace Ralvidor.EEG9

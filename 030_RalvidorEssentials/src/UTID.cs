@@ -144,6 +144,7 @@ namespace Ralvidor.Essentials {
 		ncBLACK = 0x20059,
 		utid_Electrode = 0x2005A,
 		utid_Reference = 0x2005B,
+		Telemetry = 0x2005C,
 	};
 
 }

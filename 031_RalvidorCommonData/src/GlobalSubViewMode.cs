@@ -32,6 +32,8 @@ namespace Ralvidor.CommonData
         Spectrum = 0x1000,
         LastUsed = 0x2000,
         NoPublish = 0x4000,
+        /// <summary>Maps of how many sensors each value rests on.</summary>
+        SensorCount = 0x8000,
         // Other names of the layouts above.
         Unknown = None,
         Hystogramm = Histogram,

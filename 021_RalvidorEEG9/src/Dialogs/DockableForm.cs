@@ -3,12 +3,7 @@ using System.Windows.Forms;
 
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.MediaLibrary;
-using Ralvidor.EEGStudio;
-using Ralvidor.EEGStudio.Definitions;
 using Ralvidor.EEG9.Managers;
-
-using SOTypes = Ralvidor.EEG9.Definitions.Common.Types;
 
 
 

@@ -9,15 +9,12 @@ using MessageBox = System.Windows.Forms.MessageBox;
 
 using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;
-using Ralvidor.DataManager ;
 using Ralvidor.Devices ;
 using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
 using Ralvidor.Hardware.Interface ;
 using Ralvidor.GARLARA ;
 using Ralvidor.Utilities ;
-using ZKR.Service;
-using EEG_Doctor;
 using System.Linq;
 
 namespace Ralvidor.EEG9.Dialogs

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
-using Ralvidor.EEG9.ProcessingMenu;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Parameters;
 

@@ -5,12 +5,10 @@ using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
-using Ralvidor.EEG9.ProcessingMenu;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.ObsaNor;
-using Ralvidor.RalvidorMenu;
 using Ralvidor.Processing;
 using Ralvidor.Publish;
 

@@ -75,6 +75,9 @@ namespace Ralvidor.EEG9.Managers {
 
     public enum InstantMeasuresCommand {
         Reset,
-        UpdateValues
+        UpdateValues,
+        // Nothing to do; stop the work queued in the background.
+        None,
+        StopBackgroundWork
     }
 }
