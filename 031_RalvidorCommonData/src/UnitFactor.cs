@@ -1,23 +1,24 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Power-of-ten factor of a value's units (µ, milli, ...): the index of its row in
-    /// UnitFactorConvert.UnitFactorList, which runs from 10^5 (index 0) down to 10^-12; index 5
-    /// is the units themselves (10^0). Fm7 is 10^-7, F2 10^2.
+    /// Prefix of a value's units (µ, milli, ...): the index of its row in
+    /// UnitFactorConvert.UnitFactorList, which runs in steps of a thousand from femto (0) up to
+    /// peta (10); row 5 is the units themselves. The F names count those steps (Fm3: three
+    /// steps down, nano). Fm7 lies below the table and serves only as a bound.
     /// </summary>
     public enum UnitFactor
     {
-        /// <summary>Choose the factor from the value.</summary>
-        Auto = -1,
-        F2 = 3,
+        /// <summary>Choose the prefix from the value.</summary>
+        Auto = -1000,
+        Fm7 = -2,
+        Fm4 = 1,
+        Fm3 = 2,
+        Fm2 = 3,
         F0 = 5,
-        Fm2 = 7,
-        Fm3 = 8,
-        Fm4 = 9,
-        Fm7 = 12,
-        Micro = 11,
-        Milli = Fm3,
-        n = 14,
+        F2 = 7,
+        n = Fm3,
+        Micro = Fm2,
+        Milli = 4,
         none = F0,
         _1 = F0,
         _100 = F2,

@@ -10,7 +10,7 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static class UnitFactorConvert
     {
-        /// <summary>One row of the prefix table: its text (k, m, µ, or 10^-7) and the divisor it stands for.</summary>
+        /// <summary>One row of the prefix table: its text (k, m, µ) and the divisor it stands for.</summary>
         public class UnitFactorItem
         {
             public string Str;
@@ -18,30 +18,16 @@ namespace Ralvidor.CommonData
         }
 
         const int NeutralIndex = (int)UnitFactor.F0;
-        const int LastIndex = 17;
+        static readonly string[] Prefixes = { "f", "p", "n", "µ", "m", "", "k", "M", "G", "T", "P" };
 
-        /// <summary>Rows 0..17: 10^5 down to 10^-12, row 5 the units themselves.</summary>
+        /// <summary>Rows 0..10: femto up to peta in steps of a thousand, row 5 the units themselves.</summary>
         public static List<UnitFactorItem> UnitFactorList = BuildList();
 
         static List<UnitFactorItem> BuildList()
         {
             var list = new List<UnitFactorItem>();
-            for (int i = 0; i <= LastIndex; i++)
-            {
-                int exp = NeutralIndex - i;
-                string str;
-                switch (exp)
-                {
-                    case 3: str = "k"; break;
-                    case 0: str = string.Empty; break;
-                    case -3: str = "m"; break;
-                    case -6: str = "µ"; break;
-                    case -9: str = "n"; break;
-                    case -12: str = "p"; break;
-                    default: str = "10^" + exp.ToString(CultureInfo.InvariantCulture) + " "; break;
-                }
-                list.Add(new UnitFactorItem { Str = str, Div = Math.Pow(10, exp) });
-            }
+            for (int i = 0; i < Prefixes.Length; i++)
+                list.Add(new UnitFactorItem { Str = Prefixes[i], Div = Math.Pow(1000, i - NeutralIndex) });
             return list;
         }
 
@@ -52,35 +38,31 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// The row to divide Value (given in FactorIn units) by, so that it lands in 1..1000 (or, with
-        /// AnyPower, in 1..10), while the prefix it is then shown with (the row plus FactorIn's offset
-        /// from F0) stays between LabelFrom and LabelTo. A zero value takes Default (Auto: FactorIn).
+        /// The row to divide Value (given in FactorIn units) by, so that it lands in 1..1000, while
+        /// the prefix it is then shown with (the row plus FactorIn's offset from F0) stays between
+        /// LabelFrom and LabelTo: clamped to them, or with Strict the Default is taken instead. A
+        /// zero value takes Default (Auto: FactorIn).
         /// </summary>
-        public static int GetUnitFactor(double Value, UnitFactor FactorIn, UnitFactor LabelFrom, UnitFactor LabelTo, UnitFactor Default, bool AnyPower = false)
+        public static int GetUnitFactor(double Value, UnitFactor FactorIn, UnitFactor LabelFrom, UnitFactor LabelTo, UnitFactor Default, bool Strict = false)
         {
             int shift = (int)FactorIn - NeutralIndex;
             int lo = Math.Min((int)LabelFrom, (int)LabelTo), hi = Math.Max((int)LabelFrom, (int)LabelTo);
+            int fallback = Default == UnitFactor.Auto ? (int)FactorIn : (int)Default;
             int label;
             double abs = Math.Abs(Value);
             if (abs == 0 || double.IsNaN(abs) || double.IsInfinity(abs))
-            {
-                label = Default == UnitFactor.Auto ? (int)FactorIn : (int)Default;
-            }
+                label = fallback;
             else
-            {
-                int exp = (int)Math.Floor(Math.Log10(abs));
-                if (!AnyPower)
-                    exp = 3 * (int)Math.Floor(exp / 3.0);
-                label = NeutralIndex - exp + shift;
-            }
-            label = Math.Max(lo, Math.Min(hi, label));
-            return Math.Max(0, Math.Min(LastIndex, label - shift));
+                label = (int)FactorIn + (int)Math.Floor(Math.Log10(abs) / 3);
+            if (label < lo || label > hi)
+                label = Strict ? fallback : Math.Max(lo, Math.Min(hi, label));
+            return Math.Max(0, Math.Min(Prefixes.Length - 1, label - shift));
         }
 
         /// <summary>The row a value of the units is shown with when they carry no prefix of their own.</summary>
         public static int GetStandardUnitFactorIndex(double Value, MeasureUnits Units)
         {
-            return GetUnitFactor(Value, UnitFactor.F0, (UnitFactor)0, (UnitFactor)LastIndex, UnitFactor.F0);
+            return GetUnitFactor(Value, UnitFactor.F0, (UnitFactor)0, (UnitFactor)(Prefixes.Length - 1), UnitFactor.F0);
         }
 
         /// <summary>The units' name as a table column header shows it (empty for units without a name).</summary>
@@ -124,7 +106,7 @@ namespace Ralvidor.CommonData
             if (FactorIndex < 0)
             {
                 FactorIndex = (Mode & UnitFormatMode.UseEng3for1) != 0
-                    ? GetUnitFactor(Value, UnitFactor.F0, (UnitFactor)0, (UnitFactor)LastIndex, UnitFactor.F0)
+                    ? GetUnitFactor(Value, UnitFactor.F0, (UnitFactor)0, (UnitFactor)(Prefixes.Length - 1), UnitFactor.F0)
                     : NeutralIndex;
             }
             FactorIndex = Math.Min(FactorIndex, UnitFactorList.Count - 1);
