@@ -27,6 +27,34 @@ namespace Ralvidor.EEG9
         }
 
         /// <summary>
+        /// Runs the converter (open the files, convert, close them) in the background with the
+        /// progress the options ask for. ResultErrorCode and ResultErrorMessage tell how it ended:
+        /// Success, Cancelled when the user broke it off, or the converter's error.
+        /// </summary>
+        public static void LaunchConverter(ImportBase converter, string Title, ProgressOptions Options)
+        {
+            converter.ErrorCode = EEG9ErrorCode.Success;
+            converter.ErrorMessage = "";
+            if (CheckConditions(converter))
+            {
+                DataProcessManager.RunInBackground(converter, () =>
+                {
+                    if (converter.InitializeFileProcessing())
+                    {
+                        converter.ProcessDataInterval();
+                        converter.FinalizeFileProcessing();
+                    }
+                    else if (converter.ErrorCode == EEG9ErrorCode.Success)
+                    {
+                        converter.ErrorCode = EEG9ErrorCode.ERROR;
+                    }
+                }, Options, Title, ProgressControl);
+            }
+            ResultErrorCode = converter.Cancelled ? EEG9ErrorCode.Cancelled : converter.ErrorCode;
+            ResultErrorMessage = converter.ErrorMessage;
+        }
+
+        /// <summary>
         /// Returns null for firmware packages, which are not imports, and for Undefined or
         /// Unsupported types after reporting the error; Title is left unchanged in those cases.
         /// </summary>
