@@ -13,6 +13,11 @@ namespace Ralvidor.CommonData
         /// </summary>
         public static void FitString2(ref string Text, int Width, Graphics g, Font font, StringFormat format)
         {
+            FitString2(ref Text, (float)Width, g, font, format);
+        }
+
+        public static void FitString2(ref string Text, float Width, Graphics g, Font font, StringFormat format)
+        {
             if (string.IsNullOrEmpty(Text) || g.MeasureString(Text, font, int.MaxValue, format).Width <= Width)
                 return;
             string body = Text;
