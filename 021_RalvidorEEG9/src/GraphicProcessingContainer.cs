@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.Text;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
+using VisualFactorType = Ralvidor.CommonData.AppearanceParameter;
 using Ralvidor.Parameters;
 using Ralvidor.Essentials;
 

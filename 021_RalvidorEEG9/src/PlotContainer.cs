@@ -7,6 +7,7 @@ using System.Drawing.Text;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using CommonProc = Ralvidor.CommonData.CommonProc;
+using VisualFactorType = Ralvidor.CommonData.AppearanceParameter;
 using Ralvidor.Essentials;
 using Ralvidor.GARLARA;
 using Ralvidor.Media;

@@ -7,6 +7,7 @@ using System.Drawing;
 
 using Ralvidor.CommonData;
 using CommonProc = Ralvidor.CommonData.CommonProc;
+using VisualFactorType = Ralvidor.CommonData.AppearanceParameter;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.HAL;

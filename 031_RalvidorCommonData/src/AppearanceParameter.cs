@@ -31,5 +31,14 @@ namespace Ralvidor.CommonData
         ShowAverage,
         ShowBarSpace,
         ShowValues,
+        // The view factors the containers step (their VisualFactorType): the amplitude index steps
+        // the vertical scale, the doubled one the zoom.
+        Zero,
+        Horizontal,
+        MapShiftFactorMin,
+        MapShiftFactorMax,
+        Vertical = AmplitudeIndex,
+        Zoom = AmplitudeIndexX2,
+        ZoomIn = AmplitudeIndexX2,
     }
 }
