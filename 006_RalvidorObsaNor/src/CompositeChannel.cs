@@ -24,8 +24,11 @@ namespace Ralvidor.ObsaNor
         [XmlIgnore]
         public string DataSourceID;
 
+        /// <summary>The DataIndex of a channel bound to no data.</summary>
+        public const int UndefinedDataIndex = -1;
+
         [XmlIgnore]
-        public int DataIndex = -1;
+        public int DataIndex = UndefinedDataIndex;
 
         [XmlIgnore]
         public int ProcessIndex = -1;

@@ -184,7 +184,7 @@ namespace Ralvidor.Processing
 				Wrapper newWrapper = AddProcessWrapper(viewCh, electrode);
 
 				bool is_selected = (viewCh == SelectedViewChannel_);
-				bool is_displayed = (viewCh.Display != LeadDisplayType.Hidden);
+				bool is_displayed = (viewCh.Display != 0);
 				// The selected channel counts as active; hidden channels never join topo.
 				newWrapper.ActiveFlags = ChannelMode.GetActiveFlags(is_selected, is_displayed);
 

@@ -13,5 +13,16 @@ namespace Ralvidor.Processing
 		SpectrumMask = SpectrumAll | SpectrumSingle,
 		TopoAll = SpectrumAll << 2,
 		TopoMask = TopoAll,
+		/// <summary>
+		/// The instant measure manager's names of the same bits: measures of the selected channel
+		/// (aligned to the marks while recording) or of all, spectra of the selected channel or of
+		/// the available ones, and the topography of the working interval.
+		/// </summary>
+		Unknown = Nothing,
+		AlignToMarks = MeasureSingle,
+		ConsiderWorkingIntervalButMsrs = MeasuresAll,
+		SelectedChannelOnly = SpectrumSingle,
+		AvailableChannelsOnly = SpectrumAll,
+		ConsiderWorkingInterval = TopoAll,
 	}
 }

@@ -8,5 +8,13 @@ namespace Ralvidor.Processing
         View,
         Input,
         InputInit,
+        /// <summary>A run over a part of the record that replaces its stored results.</summary>
+        LocalRun,
+        // The callers' names: browsing a record runs the standard calculation, no global mode.
+        None = View,
+        Standard = View,
+        BrowseMode = View,
+        InputMode = Input,
+        InputModeInit = InputInit,
     }
 }

@@ -86,6 +86,11 @@ namespace Ralvidor.Parameters
     {
         FFT = 0,
         Convolution = 1,
+        PowerSpectrum = FFT,
+        fft = FFT,
+        CCM_FFT = FFT,
+        fir = Convolution,
+        CCM_CONCURRENT = Convolution,
     }
 
     public enum DashboardCloneOptions : byte
@@ -240,6 +245,7 @@ namespace Ralvidor.Parameters
     {
         ZeroCross = 0,
         Extremums = 1,
+        Extremes = Extremums,
     }
 
     public enum InfoDataPrintMode

@@ -19,6 +19,11 @@ namespace Ralvidor.CommonData
         {
         }
 
+        public ICAModeDescription(ICAMode Mode)
+        {
+            this.Mode = Mode;
+        }
+
         public ICAModeDescription(ICAMode Mode, int WindowsMode)
         {
             this.Mode = Mode;

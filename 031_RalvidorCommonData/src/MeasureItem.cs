@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Ralvidor.Essentials;
 
 namespace Ralvidor.CommonData
 {
@@ -13,7 +14,18 @@ namespace Ralvidor.CommonData
         public MeasureID ID;
 
         [XmlAttribute]
-        public bool Enabled;
+        public bool Visible;
+
+        /// <summary>Units the measure is shown in, in place of the window's.</summary>
+        [XmlAttribute]
+        public MeasureUnits UnitsOverride;
+
+        /// <summary>Name of the measure as a variable of the table's expressions.</summary>
+        [XmlIgnore]
+        public string VariableID
+        {
+            get { return ID.ToString(); }
+        }
 
         /// <summary>The value last measured.</summary>
         [XmlIgnore]
@@ -23,10 +35,10 @@ namespace Ralvidor.CommonData
         {
         }
 
-        public MeasureItem(MeasureID ID, bool Enabled)
+        public MeasureItem(MeasureID ID, bool Visible)
         {
             this.ID = ID;
-            this.Enabled = Enabled;
+            this.Visible = Visible;
         }
 
         public object Clone()

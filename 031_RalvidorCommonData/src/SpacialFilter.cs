@@ -16,6 +16,25 @@ namespace Ralvidor.CommonData
         public int ChannelCount;
         public int[] MatrixIndex;
         public float[] Matrix;
+        /// <summary>The mixing matrix: row of an input channel, column of a component.</summary>
+        public float[] MixingMatrix;
+
+        public SpacialFilter()
+        {
+        }
+
+        /// <summary>
+        /// A filter from an ICA solution: the separating matrix (components from channels) and
+        /// the mixing matrix (channels from components), both row after row, each kept when its
+        /// flag says so.
+        /// </summary>
+        public SpacialFilter(int[] MatrixIndex, double[] Separating, double[] Mixing, bool KeepSeparating, bool KeepMixing)
+        {
+            this.MatrixIndex = MatrixIndex;
+            this.ChannelCount = MatrixIndex.Length;
+            if (KeepSeparating) this.Matrix = Array.ConvertAll(Separating, x => (float)x);
+            if (KeepMixing) this.MixingMatrix = Array.ConvertAll(Mixing, x => (float)x);
+        }
 
         [XmlIgnore]
         public int ValidComponentCount
@@ -27,6 +46,20 @@ namespace Ralvidor.CommonData
         public bool Validate(int InputChannelCount)
         {
             return MatrixIndex != null && Matrix != null && ChannelCount == InputChannelCount && MatrixIndex.Length == InputChannelCount;
+        }
+
+        /// <summary>
+        /// The weight of a component on each input channel (its column of the mixing matrix),
+        /// 0 on channels outside the filter; null without a mixing matrix or such component.
+        /// </summary>
+        public float[] GetComponentWeights(int ComponentIndex)
+        {
+            int n = ValidComponentCount;
+            if (MixingMatrix == null || MatrixIndex == null || ComponentIndex < 0 || ComponentIndex >= n) return null;
+            var weights = new float[MatrixIndex.Length];
+            for (int i = 0; i < weights.Length; i++)
+                if (MatrixIndex[i] != -1) weights[i] = MixingMatrix[MatrixIndex[i] * n + ComponentIndex];
+            return weights;
         }
 
         /// <summary>The matrix to apply in the mode; the identity when the mode is off.</summary>
