@@ -136,5 +136,22 @@ namespace Program.Tests.Processing
       Assert.Single(clusters);
       Assert.InRange(clusters[0].ExpandedOffsetStart, 995, 1005);
     }
+
+    // The job: the measures of a 10 Hz sine of amplitude 1000: its extremes, its deviation
+    // (amplitude / sqrt 2) and its mean frequency from the half-waves.
+    [Fact]
+    public void MeasuresOfSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new MeasureCalcParameters { Set = new MeasureSet() };
+      foreach (var id in new[] { MeasureID.F_MIN, MeasureID.F_MAX, MeasureID.F_STDDEV, MeasureID.F_MEAN_FREQ })
+        parameters.Set.items.Add(new MeasureItem(id, true));
+      var measures = Run(new SimpleMeasureCalculator(session, parameters), ticks).ActiveMsrSet[0];
+      Assert.Equal(-1000, measures.GetMeasureItem(MeasureID.F_MIN).Value, 0);
+      Assert.Equal(1000, measures.GetMeasureItem(MeasureID.F_MAX).Value, 0);
+      Assert.Equal(1000 / Math.Sqrt(2), measures.GetMeasureItem(MeasureID.F_STDDEV).Value, 0);
+      Assert.Equal(10, measures.GetMeasureItem(MeasureID.F_MEAN_FREQ).Value, 1);
+    }
   }
 }
