@@ -71,7 +71,7 @@ namespace Ralvidor.Processing
             ica.ProgressMeterFunction = new ICAAdv.ProgressMeterCommandFunction(ProgressMeterFunction);
             if (Params.PrefilteringEnabled)
             {
-                Composite.LeadGroup MasterLeadGroup = ((ViewComposite)session.ActiveView).GroupManager.GetMasterGroup();
+                CommonData.Composite.LeadGroup MasterLeadGroup = ((ViewComposite)session.ActiveView).GroupManager.GetMasterGroup();
                 if (Params.MasterLowCutEnabled)
                     ica.LowCut = MasterLeadGroup.LowCut;
                 else
@@ -203,7 +203,7 @@ namespace Ralvidor.Processing
                         if (inchannel.Registered != 0)
                         {
                             // Channels bound as a league master are left out.
-                            if ((Session.GetJointType(Input, inchannel.UID, UIDDefaults.NullChannel, referentKit) & JointType.LEAGUE_MASTER) == 0)
+                            if ((Session.GetJointType(Input, inchannel.UID, UIDDefaults.NullChannel, referentKit) & LeadJointType.LEAGUE_MASTER) == 0)
                             {
                                 UTID utid = UIDDefaultsEx.GetType(inchannel.UID);
                                 if (utid == UTID.utid_Electrode || utid == UTID.utid_Reference)

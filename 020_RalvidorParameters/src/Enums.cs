@@ -232,6 +232,9 @@ namespace Ralvidor.Parameters
         METHOD_CUBE = FastICACube,
         METHOD_GAUSS = FastICAGauss,
         METHOD_TANH = FastICATanh,
+        /// <summary>The solver passes' names: Bell and Sejnowski's tanh contrast, and kurtosis (the cube).</summary>
+        B = FastICATanh,
+        K = FastICACube,
     }
 
     public enum ImpedanceCorrectionMode

@@ -50,7 +50,7 @@ namespace Ralvidor.CommonData
         public event ProgressMeterCommandEventHandler ProgressMeterCommandEvent;
 
         /// <summary>Set by <see cref="Cancel"/>; the run stops at its next check.</summary>
-        public bool Cancelled { get; private set; }
+        public bool Cancelled { get; protected set; }
 
         public void Cancel()
         {

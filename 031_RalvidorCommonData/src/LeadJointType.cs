@@ -23,6 +23,8 @@ namespace Ralvidor.CommonData
         ErrorNonregREFElectrode = 1L << 12,
         ErrorRecursion = 1L << 13,
         ErrorMask = 0xffffL,
+        /// <summary>The bits GetJointType gives a channel that is its device's instrumental referent.</summary>
+        LEAGUE_MASTER = ErrorSlaveElectrode | ErrorBusyElectrode | ErrorSlaveDevice,
         WarningAAElectrodeDisabled = 1L << 16,
         WarningAmplifierMismatch = 1L << 17,
         WarningInsubstantialREF = 1L << 18,
