@@ -4,9 +4,6 @@ using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
-using DD5 = Ralvidor.CommonData.DataDecode;
-using Base = Ralvidor.Essentials.DataBase;
-using Res = Ralvidor.Parameters.EEG9Resources;
 
 namespace Ralvidor.Processing
 {

@@ -153,5 +153,21 @@ namespace Program.Tests.Processing
       Assert.Equal(1000 / Math.Sqrt(2), measures.GetMeasureItem(MeasureID.F_STDDEV).Value, 0);
       Assert.Equal(10, measures.GetMeasureItem(MeasureID.F_MEAN_FREQ).Value, 1);
     }
+
+    // The job: the zero-crossing index of a 10 Hz sine puts its half-waves at 10 Hz.
+    [Fact]
+    public void IndexOfSinePeaksAtItsFrequency()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new IndicesCalcParameters();
+      parameters.Validate();
+      var index = Run(new Indices_Calculator(session, parameters), ticks);
+      float[] histogram = index.Fibres[0].Fractions[0].Data;
+      int peak = 0;
+      for (int i = 1; i < histogram.Length; i++) if (histogram[i] > histogram[peak]) peak = i;
+      Assert.True(histogram[peak] > 0);
+      Assert.Equal(10.0, peak / index.OverallDataDensityFactor, 0);
+    }
   }
 }
