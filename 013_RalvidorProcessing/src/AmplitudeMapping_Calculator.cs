@@ -147,7 +147,7 @@ namespace Ralvidor.Processing	{
 			foreach (ViewCompositeChannel viewCh in session.ActiveView.Channels)
 			{
 				// Only visible, non-polar channels with a data index and of type FP1 are sampled.
-				if (viewCh.Display == LeadDisplayType.Hidden || viewCh.DisplayType == LeadDisplayType.Polar || viewCh.DataIndex == CompositeChannel.UndefinedDataIndex) continue;
+				if (viewCh.Display == 0 || viewCh.DisplayType == LeadDisplayType.Polar || viewCh.DataIndex == CompositeChannel.UndefinedDataIndex) continue;
 				UTID t = UIDDefaultsEx.GetType(viewCh.UID);
 				if (t != UTID.FP1) continue;
 				DataSource dataSource = ((Composite)session.ActiveView).GetDataSource(viewCh.DataSourceID);

@@ -72,7 +72,8 @@ namespace Ralvidor.Essentials {
 		ElectrodeGround = 0x20011,
 		ElectrodeLogical = 0x20012,
 		Electroencephalogram = 0x20013,
-		FP1 = 0x20014,
+		// The calculators select EEG channels by FP1 and the pulse-gated event channels by Sem.
+		FP1 = EEG,
 		Freereference = 0x20015,
 		GND = 0x20016,
 		ID_ED_EEG_REFERENTIAL_CHANNEL = EEG,
@@ -115,7 +116,7 @@ namespace Ralvidor.Essentials {
 		STIM = 0x2003C,
 		STIMULUS = 0x2003D,
 		Scalp = 0x2003E,
-		Sem = 0x2003F,
+		Sem = EVENT,
 		Service = 0x20040,
 		SourceLayer = 0x20041,
 		Switch = 0x20042,

@@ -54,6 +54,12 @@ namespace Ralvidor.CommonData
             return sb.ToString();
         }
 
+        /// <summary>The same, for callers that pass the options by reference.</summary>
+        public static string ShowTimeOffset(double Seconds, ref ShowTimeOptions Options, ShowTimeMode Mode = ShowTimeMode.Default, bool AllowZeroMinutes = false, bool Reserved = false)
+        {
+            return ShowTimeOffset(Seconds, Options, Mode, AllowZeroMinutes, Reserved);
+        }
+
         /// <summary>
         /// "start - stop" of two offsets in seconds; a missing stop shows the start alone.
         /// </summary>

@@ -6,6 +6,8 @@ namespace Ralvidor.CommonData
         public ChunkingModeList ModeList = new ChunkingModeList();
         public bool NavigationEnabled;
         public bool ModeSwitchEnabled;
+        /// <summary>Text the chunk navigator shows, e.g. the length of a chunk.</summary>
+        public string BannerText;
         /// <summary>When set, a run processes only the current chunk.</summary>
         public bool Isolated;
         public bool EntireCoverMode;

@@ -169,5 +169,21 @@ namespace Program.Tests.Processing
       Assert.True(histogram[peak] > 0);
       Assert.Equal(10.0, peak / index.OverallDataDensityFactor, 0);
     }
+
+    // The job: amplitude mapping samples every channel at each step, time after time.
+    [Fact]
+    public void AmplitudeMappingSamplesEachChannelAtItsStep()
+    {
+      int ticks = 400;
+      var session = MakeSession(ticks, (t, l) => l == 0 ? 3 * t : l == 1 ? -2 * t : 0, UID.O1, UID.O2, UID.Oz);
+      var mapping = Run(new AmplitudeMapping_Calculator(session, new AmpMappingCalcParameters { Step = 4, TotalCount = 100 }), ticks);
+      Assert.Equal(2, mapping.RawDataChannelCount);
+      Assert.Equal(100, mapping.RawTicksCount);
+      for (int k = 0; k < 100; k++)
+      {
+        Assert.Equal(3 * 4 * k, mapping.RawTopoData[k * 2], 0);
+        Assert.Equal(-2 * 4 * k, mapping.RawTopoData[k * 2 + 1], 0);
+      }
+    }
   }
 }
