@@ -4,6 +4,7 @@ using Ralvidor.Essentials;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData;
+using Ralvidor.Processing.Advanced.OmniFiltering;
 
 namespace Ralvidor.Processing
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Ralvidor;
 using Ralvidor.Essentials;
-using Ralvidor.Messaging;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;

@@ -1,6 +1,5 @@
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using System.Collections.Generic;
 

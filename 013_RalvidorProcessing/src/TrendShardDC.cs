@@ -1,5 +1,4 @@
 using Ralvidor.CommonData;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 
 namespace Ralvidor.Processing

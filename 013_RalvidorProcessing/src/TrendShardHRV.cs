@@ -1,6 +1,5 @@
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Win32API;

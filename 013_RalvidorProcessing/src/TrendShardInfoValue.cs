@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
-using Ralvidor.Processing.Filters;
-using Ralvidor.Processing.RpointHRV;
 
 namespace Ralvidor.Processing
 {

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
-using Ralvidor.Processing.Filters;
-using Ralvidor.Processing.RpointHRV;
 
 namespace Ralvidor.Processing
 {
