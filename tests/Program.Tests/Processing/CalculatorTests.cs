@@ -185,5 +185,60 @@ namespace Program.Tests.Processing
         Assert.Equal(-2 * 4 * k, mapping.RawTopoData[k * 2 + 1], 0);
       }
     }
+
+    // The job: ICA over a recording whose five electrodes each carry a different mix of five
+    // sources gives a spatial filter whose components are the sources (up to sign and scale).
+    [Fact]
+    public void IcaFilterSeparatesMixedSources()
+    {
+      int ticks = Rate * 12;
+      var random = new Random(3);
+      var sources = new double[5, ticks];
+      for (int t = 0; t < ticks; t++)
+      {
+        sources[0, t] = Math.Sin(2 * Math.PI * 7 * t / Rate);
+        sources[1, t] = (t / 19) % 2 == 0 ? 1 : -1;
+        sources[2, t] = (t % 50) / 25.0 - 1;
+        sources[3, t] = Math.Sin(2 * Math.PI * 3 * t / Rate) * Math.Sin(2 * Math.PI * 0.5 * t / Rate);
+        sources[4, t] = random.NextDouble() * 2 - 1;
+      }
+      var mix = new double[5, 5];
+      for (int l = 0; l < 5; l++) for (int k = 0; k < 5; k++) mix[l, k] = l == k ? 1 : random.NextDouble() - 0.5;
+      Func<int, int, double> signal = (t, l) => { double v = 0; for (int k = 0; k < 5; k++) v += 300 * mix[l, k] * sources[k, t]; return v; };
+      var session = MakeSession(ticks, signal, UID.O1, UID.O2, UID.P3, UID.P4, UID.Oz);
+      var parameters = new IcaParameters { PrefilteringEnabled = false };
+      var ica = Run(new IcaCalculator(session, parameters), ticks);
+      var filter = ica.Filter;
+      Assert.True(filter.Validate(5));
+      int n = filter.ValidComponentCount;
+      Assert.Equal(5, n);
+      for (int c = 0; c < n; c++)
+      {
+        var component = new double[ticks];
+        for (int t = 0; t < ticks; t++)
+          for (int l = 0; l < 5; l++) component[t] += filter.Matrix[c * n + filter.MatrixIndex[l]] * signal(t, l);
+        double best = 0;
+        for (int k = 0; k < 5; k++)
+        {
+          var source = new double[ticks];
+          for (int t = 0; t < ticks; t++) source[t] = sources[k, t];
+          best = Math.Max(best, Math.Abs(Correlation(component, source)));
+        }
+        Assert.True(best > 0.98, "component " + c + " " + best);
+      }
+    }
+
+    static double Correlation(double[] a, double[] b)
+    {
+      double ma = 0, mb = 0, sab = 0, saa = 0, sbb = 0;
+      for (int i = 0; i < a.Length; i++) { ma += a[i] / a.Length; mb += b[i] / b.Length; }
+      for (int i = 0; i < a.Length; i++)
+      {
+        sab += (a[i] - ma) * (b[i] - mb);
+        saa += (a[i] - ma) * (a[i] - ma);
+        sbb += (b[i] - mb) * (b[i] - mb);
+      }
+      return sab / Math.Sqrt(saa * sbb);
+    }
   }
 }
