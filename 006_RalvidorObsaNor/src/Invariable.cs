@@ -23,7 +23,9 @@ namespace Ralvidor.ObsaNor
         Disabled,
         Forced,
         /// <summary>Reload even when the data is held already.</summary>
-        NoMatterWhat = 4
+        NoMatterWhat = 4,
+        /// <summary>Read what the memory holds (just processed), loading only what it lacks.</summary>
+        ForceFromMemory = 8
     }
 
     public enum AutoSaveTimerMode

@@ -10,6 +10,10 @@ namespace Ralvidor.Processing
         InputInit,
         /// <summary>A run over a part of the record that replaces its stored results.</summary>
         LocalRun,
+        /// <summary>Every bank calculated anew, none taken over from the previous run.</summary>
+        Recalculation,
+        /// <summary>Calculation catching up a gap, bounded by the run's last tick.</summary>
+        CyclediffRecovery,
         // The callers' names: browsing a record runs the standard calculation, no global mode.
         None = View,
         Standard = View,

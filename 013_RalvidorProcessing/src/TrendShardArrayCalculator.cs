@@ -215,7 +215,7 @@ namespace Ralvidor.Processing
                     {
                         // A slot whose error state is anything other than Undefined is flagged as
                         // a primary recalculation.
-                        trendSlot.PrimaryRecalculation = trendSlot.ErrorState != RalvidorDataProcessingErrorState.Undefined;
+                        trendSlot.PrimaryRecalculation = trendSlot.ErrorState != TrendErrorState.Undefined;
 
                         TrendShardBase shard = GetTrendShard(trendSlot.Kind, true /*CreateIfAbsent*/);
                         if (shard != null)

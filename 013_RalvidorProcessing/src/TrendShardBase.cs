@@ -168,7 +168,7 @@ namespace Ralvidor.Processing
 
 			// Old banks are reused only outside full recalculation. A reused bank is added to the
 			// current set, and its tracer group is not reassigned.
-			if (TrendCalc.GlobalMode!=CalculationMode.Recalculation && TrendCalc.Old_Banks!=null)
+			if (TrendCalc.GlobalMode!=GlobalTrendCalculatorMode.Recalculation && TrendCalc.Old_Banks!=null)
 			{		
 				bank=this.GetExistingDataBank(TrendCalc.Old_Banks,CheckKind,SlotLayout.ChannelConfigMode,WrappersList,SlotLayout.MatrixCompactFileName,false);
 
@@ -346,7 +346,7 @@ namespace Ralvidor.Processing
 			return true;
 		}
 	
-		protected virtual bool AddDataElement(DataBankTracedElements bank,DataElementBase element,long Offset,UpdateStatsMode statsMode,int MasterStatsElementIndex=-1)
+		protected virtual bool AddDataElement(DataBankTracedElements bank,DataElementBase element,long Offset,UpdateStatsMode statsMode=UpdateStatsMode.Stats,int MasterStatsElementIndex=-1)
 		{
 			bank.AddDataElement(element);
 			bank.UpdateElementStats(element,statsMode,MasterStatsElementIndex);

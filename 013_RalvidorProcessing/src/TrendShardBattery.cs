@@ -110,7 +110,7 @@ namespace Ralvidor.Processing
                     if (DataBankX != null)
                     {
                         if (DebugMode0)
-                            System.Diagnostics.Trace.WriteLine("batt tick (" + interval.Offset.ToString() + ")", "debugmode");
+                            System.Diagnostics.Trace.WriteLine("batt tick (" + interval.Start.ToString() + ")", "debugmode");
 
 
                         List<WrapperSegmentData> WSDataList = new List<WrapperSegmentData>();
@@ -202,7 +202,7 @@ namespace Ralvidor.Processing
                                                     if (AddInfoValueDataElement(DataBankX, collapsed_sample_index0))
                                                     {
                                                         if (DebugMode0)
-                                                            System.Diagnostics.Trace.WriteLine("new battery data (" + DataEl.Value.ToString() + ")", "debugmode");
+                                                            System.Diagnostics.Trace.WriteLine("new battery data (" + DataEl.ResultValue.ToString() + ")", "debugmode");
                                                         FlagsChanged = true;
                                                     }
 

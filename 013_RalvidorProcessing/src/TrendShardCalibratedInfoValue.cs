@@ -58,7 +58,7 @@ namespace Ralvidor.Processing
 							{
 								if (wrapper.channel_ is ViewCompositeChannel compCH)
 								{
-									int _DataSourceID = compCH.DataSourceID;
+									string _DataSourceID = compCH.DataSourceID;
 									bool _DebugMode = DebugMode;
 
 									// Only data sources with integer segment builders are tracked;

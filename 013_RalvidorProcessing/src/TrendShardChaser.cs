@@ -46,7 +46,7 @@ namespace Ralvidor.Processing
                 this.ZeroValueMode = pars.ZeroValueMode;
                 this.SignalChangeSensitivity = pars.Sensitivity;
                 // The break interval depends on whether the calculator is in View mode.
-                this.ChaseBreakerTicks = pars.GetChaseBreakerTicks_(this.TrendCalc.SamplingFrequency, this.TrendCalc.GlobalMode != TrendGlobalMode.View);
+                this.ChaseBreakerTicks = pars.GetChaseBreakerTicks_(this.TrendCalc.SamplingFrequency, this.TrendCalc.GlobalMode != GlobalTrendCalculatorMode.View);
                 this.DelayLineLength = 0;
             }
             // This is set even when the parameters are not chaser parameters.

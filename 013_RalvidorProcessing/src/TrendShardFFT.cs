@@ -511,7 +511,7 @@ namespace Ralvidor.Processing
                             }
 
                             // Update each band bank that depends on the updated FFT core bank.
-                            if (TrendCalc.GlobalMode == TrendCalculationMode.CyclediffRecovery)
+                            if (TrendCalc.GlobalMode == GlobalTrendCalculatorMode.CyclediffRecovery)
                             {
                                 continue;
                             }
@@ -742,7 +742,7 @@ namespace Ralvidor.Processing
             stripLength = TrendCalc.SegmentLength * 2 + PortionLength * 2;
 
             long excessStrip;
-            if (TrendCalc.GlobalMode == TrendCalculationMode.CyclediffRecovery)
+            if (TrendCalc.GlobalMode == GlobalTrendCalculatorMode.CyclediffRecovery)
             {
                 // In recovery mode the strip extent is bounded by the total stop tick. Otherwise
                 // -1 is passed.

@@ -235,7 +235,7 @@ namespace Ralvidor.Processing
             }
             if (CreateFiltering() == false)
             {
-                int _flt_err = flt.ErrorCode;
+                int _flt_err = (int)flt.ErrorCode;
                 bankErrorCode = DataBankErrorCode.InsufficientFilteringData;
                 return false;
             }
@@ -572,7 +572,7 @@ namespace Ralvidor.Processing
             {
                 long _newclustersource = _offset;
 
-                long _new_start_offset_ins = session.Depository.ExcludeIntervalList.GetExpandedOffset(_newclustersource, asStartPos: false);
+                long _new_start_offset_ins = session.Depository.ExcludeIntervalList.GetExpandedOffset(_newclustersource, false);
                 cluster.ExpandedOffsetStart = _new_start_offset_ins;
                 cluster.ExpandedOffsetStop = _new_start_offset_ins + 5;
             }

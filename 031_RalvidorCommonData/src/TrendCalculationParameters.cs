@@ -24,6 +24,10 @@ namespace Ralvidor.CommonData
     {
         public TrendKind Kind = new TrendKind();
 
+        /// <summary>How long a shard keeps its recent results before it lets them go.</summary>
+        [XmlAttribute]
+        public int RetentionMilliseconds = 5000;
+
         /// <summary>The kind's display settings, set by the dashboard each time the parameters are fetched.</summary>
         [XmlIgnore]
         public TrendKindParameters KindPars;

@@ -3,6 +3,8 @@ namespace Ralvidor.CommonData
     public enum TrendErrorState
     {
         None = 0,
+        /// <summary>Not calculated yet.</summary>
+        Undefined = None,
         DataBankImpedanceInputCompositionNotAvailable = 1,
         WrongPrerequisite = 2,
         OK = 3,

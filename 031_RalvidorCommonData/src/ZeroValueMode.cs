@@ -6,5 +6,7 @@ namespace Ralvidor.CommonData
         None = 0,
         NoZeroValues = 1,
         DoNotFix = 2,
+        /// <summary>Only the zeros before the first nonzero sample are left out.</summary>
+        FixOnlyLeadingSequence = 3,
     }
 }
