@@ -72,5 +72,18 @@ namespace Ralvidor.CommonData
                 s += " - " + ShowTimeOffset(Stop.Value, Options);
             return s;
         }
+
+        /// <summary>
+        /// The first local maximum (Sign +1) or minimum (Sign -1) of Data past Start, looking right
+        /// (Direction 0 or more) or left (below 0); -1 where there is none.
+        /// </summary>
+        public static int GetExtremumPosition(double[] Data, int Sign, int Start, int Direction)
+        {
+            int step = Direction < 0 ? -1 : 1;
+            for (int i = Start + step; i > 0 && i < Data.Length - 1; i += step)
+                if (Sign * (Data[i] - Data[i - 1]) > 0 && Sign * (Data[i] - Data[i + 1]) >= 0)
+                    return i;
+            return -1;
+        }
     }
 }

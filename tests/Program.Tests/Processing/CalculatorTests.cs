@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Program.Tests.Processing
 {
-  public class CalculatorTests : IDisposable
+  public partial class CalculatorTests : IDisposable
   {
     const int Rate = 256;
     readonly string file = Path.Combine(Path.GetTempPath(), "calc-" + Guid.NewGuid().ToString("N") + ".garlara");
