@@ -240,5 +240,23 @@ namespace Program.Tests.Processing
       }
       return sab / Math.Sqrt(saa * sbb);
     }
+
+    // The job: the combined calculation the instant measures run with the mode their manager
+    // builds (measures and spectra of all channels) gives both the measures and the spectrum.
+    [Fact]
+    public void CombinedMeasuresAndSpectrumOfSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new CombineCalcParameters { Set = new MeasureSet() };
+      parameters.Set.items.Add(new MeasureItem(MeasureID.F_MAX, true));
+      var mode = CombineChannelProcessingMode.ConsiderWorkingIntervalButMsrs | CombineChannelProcessingMode.AvailableChannelsOnly;
+      var combine = Run(new CombineCalculator(session, null, parameters, mode, 0), ticks);
+      Assert.Equal(1000, combine.ActiveMsrSet[0].GetMeasureItem(MeasureID.F_MAX).Value, 0);
+      float[] power = combine.Fibres[0].Fractions[0].Data;
+      int peak = 0;
+      for (int i = 1; i < power.Length; i++) if (power[i] > power[peak]) peak = i;
+      Assert.Equal(10.0, peak / combine.OverallDataDensityFactor, 0);
+    }
   }
 }
