@@ -1,4 +1,5 @@
 using System;
+using Ralvidor.CommonData.Trends;
 
 namespace Ralvidor.CommonData
 {
@@ -6,6 +7,7 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class TrendAmpChaserCalculationParameters : TrendCalculationParameters
     {
+        public AmpChaseChannelList Channels = new AmpChaseChannelList();
 
         public TrendAmpChaserCalculationParameters()
         {
