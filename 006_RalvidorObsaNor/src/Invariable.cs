@@ -66,6 +66,8 @@ namespace Ralvidor.ObsaNor
         UserButtons12 = 0x01, UserButtons34 = 0x02, UserButtonsHigh = 0x08,
         EventVideoAudio = 0x10, EventExternalSync = 0x20,
         Stimulation = 0x80,
+        /// <summary>The tracker's user events 5-8, which come as the high user buttons.</summary>
+        TrackerEvents = UserButtonsHigh,
         /// <summary>
         /// All = 0xBB, the union of every flag above; bits 0x04 and 0x40 are not used.
         /// </summary>

@@ -187,6 +187,23 @@ namespace Ralvidor.Parameters
         Video = EventVideo,
         UserTruncEvent = UserEvent1,
         GraphicsWatermark = WaterMark,
+        Background = Back,
+        Waveforms = DataEeg,
+        OtherWaveforms = DataPoly,
+        SelectedWaveforms = Active,
+        SuperimposedData = Overlay,
+        GridLines = TimeGrid,
+        Markers = Marker,
+        FlashStimuli = StimFlash,
+        AudioStimuli = StimAudio,
+        RecordLine = Rec,
+        Artifacts = Artifact,
+        Epochs = Epoch,
+        PatternEventVideo = EventVideo,
+        PatternEventAudio = EventAudio,
+        EvenSync = EventSync,
+        PrimaryMediaTrack = MediaTrack1,
+        SecondaryMediaTrack = MediaTrack2,
         /// <summary>
         /// Total is the element count (37) and must stay last and equal to the number of elements
         /// when entries are added.

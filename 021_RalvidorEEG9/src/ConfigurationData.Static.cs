@@ -465,7 +465,7 @@ namespace Ralvidor.EEG9
             }
         }
 
-        public static String GetReferentModeName(ReferentOperationMode refmode, InputComposite Input, Boolean FullName)
+        public static String GetReferentModeName(this ReferentOperationMode refmode, InputComposite Input, Boolean FullName)
         {
             Boolean printUIDS = Program.TestModeEnabled;
             switch (refmode)
@@ -508,7 +508,7 @@ namespace Ralvidor.EEG9
             }
         }
 
-        public static String GetReferentModeNameTip(ReferentOperationMode refmode, InputComposite Input)
+        public static String GetReferentModeNameTip(this ReferentOperationMode refmode, InputComposite Input)
         {
             // These five modes have their own tooltip text. All other modes build the tooltip from
             // the full mode name under a common heading.
@@ -590,7 +590,7 @@ namespace Ralvidor.EEG9
             }
         }
 
-        public static String GetMontageErrorDescription(LeadJointType jointtype, Int32 DeviceIndex, Boolean DeviceMode)
+        public static String GetMontageErrorDescription(this LeadJointType jointtype, Int32 DeviceIndex = -1, Boolean DeviceMode = true)
         {
             switch (jointtype)
             {
@@ -653,7 +653,7 @@ namespace Ralvidor.EEG9
             }
         }
 
-        public static String GetPairsErrorDescription(LeadJointType jointtype, Int32 DeviceIndex, Boolean DeviceMode)
+        public static String GetPairsErrorDescription(this LeadJointType jointtype, Int32 DeviceIndex, Boolean DeviceMode)
         {
             return GetMontageErrorDescription(jointtype, DeviceIndex, DeviceMode);
         }

@@ -191,20 +191,32 @@ namespace Ralvidor.EEG9
     {
         None = 0x0,
         PrimaryMode = 0x1,
+        DescriptionAsPhysical = 0x2,
+        AverageAvailable = 0x4,
+        AverageUnavailable = 0x8,
         EarsAsPrimary = 0x10,
         AutoAvailable = 0x20,
+        AddAllowed_AUTO = AutoAvailable,
         ViewSectionVisible = 0x100,
+        ViewSectionEnabled = ViewSectionVisible,
         MainSectionVisible = 0x200,
+        CanUseMain = MainSectionVisible,
+        EEGCategory = MainSectionVisible,
+        COMPLEXCategory = MainSectionVisible,
         AuxSectionVisible = 0x400,
+        CanUseAux = AuxSectionVisible,
         MatrixSectionVisible = 0x800,
+        MatrixSectionEnabled = MatrixSectionVisible,
         ViewSectionKeepEmpty = 0x1000,
         MainSectionKeepEmpty = 0x2000,
         AuxSectionKeepEmpty = 0x4000,
         MatrixSectionKeepEmpty = 0x8000,
         ComplexForceExpanded = 0x10000,
+        Complex19_Blank = ComplexForceExpanded,
         MainIsAux = 0x20000,
         AuxInUndetermined = 0x40000,
         PhysicalName = 0x1000000,
+        MainInPhysicalName = PhysicalName,
         LogicalName = 0x2000000
     }
 
@@ -343,12 +355,28 @@ namespace Ralvidor.EEG9.Controls
     public enum IntervalChoiceTreeOptions
     {
         ProbesEnabled = 0x1,
+        Probes = ProbesEnabled,
         EpochesEnabled = 0x2,
+        Epoches = EpochesEnabled,
         EntireEnabled = 0x4,
+        Entire = EntireEnabled,
         MarkersEnabled = 0x8,
+        Markers = MarkersEnabled,
         ScreenEnabled = 0x10,
+        Screen = ScreenEnabled,
         AllEnabled = 0xFF,
-        ScreenAsPage = 0x10000
+        /// <summary>Lists of probes and epochs to pick from.</summary>
+        ShowListSelectionOptions = ProbesEnabled | EpochesEnabled,
+        /// <summary>The spans that need no list: the whole record and the screen.</summary>
+        ListSelectionAvailable = EntireEnabled | ScreenEnabled,
+        Intervals = ShowListSelectionOptions | ListSelectionAvailable,
+        ShowOccurrence = MarkersEnabled,
+        Occurrences = MarkersEnabled,
+        OccurrenceSelectionAvailable = 0x100,
+        StimulationObjects = 0x200,
+        SubTypes = 0x400,
+        ScreenAsPage = 0x10000,
+        Document = ScreenAsPage
     }
 
     public enum IntervalTreeItemType
@@ -425,7 +453,8 @@ namespace Ralvidor.EEG9.GridEditor
     public enum NumericFormattingOptions
     {
         None = 0x0,
-        ZeroIsPause = 0x1
+        ZeroIsPause = 0x1,
+        EmptyIfZero = ZeroIsPause
     }
 
     /// <summary>
@@ -435,6 +464,7 @@ namespace Ralvidor.EEG9.GridEditor
     public enum SelectRowsWithElectrodeMode // bit flags
     {
         None = 0x0,
+        Nothing = None,
         IncludingPrimary = 0x1,
         IncludingSecondary = 0x2,
         PrimaryOrSecondary = 0x4,
@@ -503,13 +533,26 @@ namespace Ralvidor.EEG9.GridEditor
         Nothing = 0x0,
         None = Nothing,
         Ignored = Nothing,
+        NoEdition = Nothing,
         AddEnabled = 0x1,
         RemoveEnabled = 0x2,
         MoveEnabled = 0x4,
         CellUsing = 0x1000,
+        AllowUsed = CellUsing,
+        UsageWriteable = CellUsing,
+        CheckboxActive = CellUsing,
+        EnableDisableGroups = CellUsing,
         CellName = 0x2000,
+        AllowNames = CellName,
         CellOther = 0x4000,
+        AllowGroups = CellOther,
+        ChangeColor = CellOther,
+        Data = CellOther,
         CellConnections = 0x8000,
+        AllowPassive = CellConnections,
+        Connections = CellConnections,
+        /// <summary>Electrodes may be picked and joined on the head picture.</summary>
+        Head = 0x10000,
         All = 0xFFFFFFFF
     }
 }

@@ -29,6 +29,21 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public Ralvidor.Essentials.UTID ChannelTypeSet = Ralvidor.Essentials.UTID.EEG;
 
+        /// <summary>The window the taps are shaped with.</summary>
+        [XmlAttribute]
+        public FFTWindowType WindowType = FFTWindowType.Hamming;
+
+        /// <summary>Scale the taps so that the pass band's peak gain is 1.</summary>
+        [XmlAttribute]
+        public bool NormalizeAmplitude;
+
+        /// <summary>Ipp when the filter comes with coefficients calculated elsewhere.</summary>
+        [XmlAttribute]
+        public ExternalCoefficientsState PreCalcState = ExternalCoefficientsState.Unknown;
+
+        /// <summary>The coefficients calculated elsewhere (PreCalcState Ipp).</summary>
+        public double[] preloadedCoef;
+
         /// <summary>The taps for <see cref="SamplingFrequency"/>; null until calculated.</summary>
         [XmlIgnore]
         public float[] Coef;
@@ -42,6 +57,57 @@ namespace Ralvidor.CommonData
             this.LowPass = LowPass;
             this.HighPass = HighPass;
             this.Order = Order;
+        }
+
+        /// <summary>The order kept inside its range and even, so the taps are symmetric about the middle one.</summary>
+        public static int ValidateOrder(int Order)
+        {
+            CommonProc.Ensure(ref Order, OrderMin, OrderMax);
+            return Order & ~1;
+        }
+
+        /// <summary>The windows a filter may be designed with; any other gives Hamming.</summary>
+        public static FFTWindowType ValidateWindowType(FFTWindowType WindowType)
+        {
+            switch (WindowType)
+            {
+                case FFTWindowType.Rect:
+                case FFTWindowType.Triangle:
+                case FFTWindowType.Blackman:
+                case FFTWindowType.Hamming:
+                case FFTWindowType.Hann:
+                    return WindowType;
+                default:
+                    return FFTWindowType.Hamming;
+            }
+        }
+
+        /// <summary>
+        /// A sum over what decides the taps (the parameters, or the preloaded coefficients), so that
+        /// a change of filter is seen.
+        /// </summary>
+        public uint GetCoeffCheckSum()
+        {
+            unchecked
+            {
+                uint sum = (uint)PreCalcState;
+                if (PreCalcState == ExternalCoefficientsState.Unknown)
+                {
+                    sum = sum * 31 + (uint)Order;
+                    sum = sum * 31 + (uint)LowPass.GetHashCode();
+                    sum = sum * 31 + (uint)HighPass.GetHashCode();
+                    sum = sum * 31 + (uint)WindowType;
+                    sum = sum * 31 + (NormalizeAmplitude ? 1u : 0u);
+                }
+                else if (preloadedCoef != null)
+                {
+                    foreach (double c in preloadedCoef)
+                    {
+                        sum = sum * 31 + (uint)c.GetHashCode();
+                    }
+                }
+                return sum;
+            }
         }
 
         /// <summary>Order kept inside its range; edges kept non-negative and in order.</summary>
@@ -71,27 +137,63 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// Calculates Order + 1 band-pass taps (windowed sinc, Hamming window) for the sampling
-        /// frequency. False, and no taps, when the band does not fit below half that frequency.
+        /// Calculates Order + 1 band-pass taps for the sampling frequency: the preloaded ones, or a
+        /// windowed sinc. False, and no taps, when the band does not fit below half that frequency.
         /// </summary>
         public bool RecalculateCoefficients(double SamplingFrequency)
         {
             Coef = null;
             this.SamplingFrequency = SamplingFrequency;
+            double[] taps = PreCalcState == ExternalCoefficientsState.Ipp ? preloadedCoef : DesignTaps(SamplingFrequency);
+            if (taps == null) return false;
+            Coef = Array.ConvertAll(taps, x => (float)x);
+            return true;
+        }
+
+        /// <summary>Order + 1 windowed-sinc band-pass taps; null when the band does not fit.</summary>
+        public double[] DesignTaps(double SamplingFrequency)
+        {
             double nyquist = SamplingFrequency / 2;
-            if (SamplingFrequency <= 0 || HighPass <= LowPass || HighPass > nyquist) return false;
+            if (SamplingFrequency <= 0 || HighPass <= LowPass || HighPass > nyquist) return null;
             int n = Order + 1;
             double f1 = LowPass / SamplingFrequency, f2 = HighPass / SamplingFrequency;
-            var taps = new float[n];
+            var taps = new double[n];
             double middle = Order / 2.0;
             for (int i = 0; i < n; i++)
             {
                 double k = i - middle;
                 double ideal = k == 0 ? 2 * (f2 - f1) : (Math.Sin(2 * Math.PI * f2 * k) - Math.Sin(2 * Math.PI * f1 * k)) / (Math.PI * k);
-                taps[i] = (float)(ideal * (0.54 - 0.46 * Math.Cos(2 * Math.PI * i / Order)));
+                taps[i] = ideal * Window((double)i / Order);
             }
-            Coef = taps;
-            return true;
+            if (NormalizeAmplitude)
+            {
+                // The gain at the band's middle frequency is brought to 1.
+                double w = Math.PI * (f1 + f2), re = 0, im = 0;
+                for (int i = 0; i < n; i++)
+                {
+                    re += taps[i] * Math.Cos(w * i);
+                    im -= taps[i] * Math.Sin(w * i);
+                }
+                double gain = Math.Sqrt(re * re + im * im);
+                if (gain > 0)
+                {
+                    for (int i = 0; i < n; i++) taps[i] /= gain;
+                }
+            }
+            return taps;
+        }
+
+        /// <summary>The window's weight at x, running 0..1 over the taps.</summary>
+        double Window(double x)
+        {
+            switch (ValidateWindowType(WindowType))
+            {
+                case FFTWindowType.Rect: return 1;
+                case FFTWindowType.Triangle: return 1 - Math.Abs(2 * x - 1);
+                case FFTWindowType.Blackman: return 0.42 - 0.5 * Math.Cos(2 * Math.PI * x) + 0.08 * Math.Cos(4 * Math.PI * x);
+                case FFTWindowType.Hann: return 0.5 - 0.5 * Math.Cos(2 * Math.PI * x);
+                default: return 0.54 - 0.46 * Math.Cos(2 * Math.PI * x);
+            }
         }
 
         /// <summary>The band as "low-high", with the Hz unit and the order when asked.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Ralvidor.CommonData
 {
@@ -8,6 +9,18 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class IntervalPreferences : ICloneable
     {
+        /// <summary>The kind of interval last picked in the interval tree.</summary>
+        public IntervalSelectionMode PrefferedIntervalSelection { get; set; }
+
+        /// <summary>The occurrences (probes, epochs, screen) last picked; null for none.</summary>
+        public List<OccurrenceSelection> OccSelectionList { get; set; }
+
+        public bool ProbesExpanded { get; set; }
+
+        public bool EpochesExpanded { get; set; }
+
+        public bool OtherExpanded { get; set; }
+
         public object Clone()
         {
             return MemberwiseClone();
