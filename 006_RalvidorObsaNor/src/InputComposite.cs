@@ -81,6 +81,12 @@ namespace Ralvidor.ObsaNor
       return State != ProcessingSecureState.Free;
     }
 
+    /// <summary>How a lead from primary_uid to ref_uid joins on this input (Session.GetJointType).</summary>
+    public LeadJointType GetJointType(UID primary_uid, UID ref_uid, ReferentKitEx refkit, Boolean CheckMode = false, bool AllowPrimaryAsReferent = false)
+    {
+      return Session.GetJointType(this, primary_uid, ref_uid, refkit, CheckMode, AllowPrimaryAsReferent);
+    }
+
     public ReferentKitEx GetReferentKitWithRefStates()
     {
       ReferentKitEx kit = GetReferentKit();

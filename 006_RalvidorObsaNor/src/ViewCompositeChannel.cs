@@ -72,6 +72,13 @@ namespace Ralvidor.ObsaNor
 		[XmlAttribute (AttributeName = "Display")]
 		public int Display = 1;
 
+		/// <summary>The values of Display.</summary>
+		public static class EDisplay
+		{
+			public const int Invisible = 0;
+			public const int Visible = 1;
+		}
+
 		[XmlIgnore] // working var
 		public int PositionIndex = -1;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
-using Ralvidor.EEG9.UI;
 using ElegantUi = Elegant.Ui;
 
 

@@ -71,6 +71,8 @@ namespace Ralvidor.EEG9
     public enum FilterGraphControlMode
     {
         Amp,
+        /// <summary>The amplitude (transfer) characteristic.</summary>
+        Transfer = Amp,
         Imp,
     }
     public enum AddressDialogOptions
@@ -113,6 +115,9 @@ namespace Ralvidor.EEG9
         /// SideAutoMinMax has the same value as SideAutoChecker2, so the two cannot be told apart.
         /// </summary>
         SideAutoMinMax          = 0x00200000,
+
+        /// <summary>Names mirrored left to right, for a horizontally mirrored section.</summary>
+        HorizontalMirror        = 0x00400000,
     }
     public enum PrintResult
     {

@@ -9,7 +9,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.CommonData;
 
-using EEG9.Printing;
 
 using WeifenLuo.WinFormsUI.Docking;
 using System.Windows.Input;

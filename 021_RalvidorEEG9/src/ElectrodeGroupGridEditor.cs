@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using Ralvidor.GARLARA.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Composite;
-using Ralvidor.EEG9.Menus;
 using Ralvidor.EEG9.GridEditor;
 
 namespace Ralvidor.EEG9

@@ -752,7 +752,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         Unregistered = 0x03,
         Service = 0x04,
         Excluded = 0x05,
-        Disabled = 0x06
+        Disabled = 0x06,
+        /// <summary>No cap drawn; Arrow marks the end of a lead whose electrode has a problem.</summary>
+        Nothing = None,
+        Arrow = 0x07
     }
 
     public enum ArrangeAlignMode : byte
@@ -846,14 +849,24 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         Background = 0x01,
         ConnectionsAndElectrodes = 0x02,
         ElectrodeHighlight = 0x04,
-        DynamicLines = 0x08
+        DynamicLines = 0x08,
+        /// <summary>The top layer, clear but for the edit highlights drawn on it.</summary>
+        TopInvisibleOverlay = 0x10,
+        EditHighlight = TopInvisibleOverlay
     }
 
     public enum HeadSelectMode : byte
     {
         None = 0x00,
         Electrode = 0x01,
-        Connections = 0x10
+        ElectrodeSingleClick = Electrode,
+        ElectrodeDoubleClick = 0x02,
+        Group = 0x04,
+        Connections = 0x10,
+        ConnectionSingleClick = Connections,
+        Highlight = 0x20,
+        AnchorMove = 0x40,
+        EditConnection = 0x80
     }
 
     public enum HeadEditMode : byte

@@ -1,6 +1,5 @@
 #region Using directives
 
-using EEG9;
 using Microsoft.VisualBasic;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Xml.Serialization;
 
-using EEG9;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Filtering;
 

@@ -225,6 +225,9 @@ namespace Ralvidor.EEG9
     public enum ElectrodeOutLetMode
     {
         Valid,
+        /// <summary>No outlet state given: the electrode is drawn as a valid one.</summary>
+        None = Valid,
+        Normal = Valid,
         Unregistered,
         Invalid,
         Service,
@@ -787,6 +790,9 @@ namespace Ralvidor.EEG9
         None = 0,
         Square,
         Circle,
+        Round = Circle,
+        Hexagon,
+        Composite,
     }
     public delegate void EmitterStatsAccumulatedCallBack();
     public enum ExtentionButtons : uint

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.GUI;
 
 namespace Ralvidor.EEG9
 {

@@ -3,7 +3,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Application_Options.LibraryInterface;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.EEG9.ServiceUI;
 using Ralvidor.Parameters;
 using System;
 using System.Collections.Generic;

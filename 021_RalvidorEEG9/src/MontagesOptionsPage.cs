@@ -13,12 +13,9 @@ using Ralvidor.Hardware.DeviceOptionSupport;
 
 using Ralvidor.EEG9;
 using Ralvidor.CommonData.GallerySupport;
-using Ralvidor.Essentials.Lexicon;
 using Ralvidor.Parameters;
 using GalleryExtentions = Ralvidor.CommonData.GallerySupport.GalleryExtentions;
-using Ralvidor.CommonData.Announcement;
 using Ralvidor.CommonData.Composite;
-using EEG9;
 using Ralvidor.EEG9.Controls.HeadControl_;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;

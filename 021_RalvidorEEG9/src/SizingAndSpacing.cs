@@ -283,7 +283,7 @@ namespace Ralvidor.EEG9
         /// Needs a created handle on the label, because CreateGraphics is used. A null label is
         /// ignored.
         /// </summary>
-        public static void SetLabelWidth(Label label, bool WrapEnabled = true)
+        public static void SetLabelWidth(this Label label, bool WrapEnabled = true)
         {
             if (label != null)
             {
@@ -444,7 +444,7 @@ namespace Ralvidor.EEG9
         /// This overload uses a scaled 32 for the box instead of 15, so the two overloads give
         /// different widths for the same check box.
         /// </summary>
-        public static void SetCheckBoxWidth(CheckBox checkBox)
+        public static void SetCheckBoxWidth(this CheckBox checkBox)
         {
             if (checkBox != null)
             {
@@ -618,7 +618,7 @@ namespace Ralvidor.EEG9
             }
         }
 
-        public static void SetRadioWidth(RadioButton radioButton)
+        public static void SetRadioWidth(this RadioButton radioButton)
         {
             if (radioButton != null)
             {
@@ -660,7 +660,7 @@ namespace Ralvidor.EEG9
         /// Uses the WinForms Scale, which scales the location, size and children of upControl.
         /// Skipped at factor 1, where it would change nothing.
         /// </summary>
-        public static void ScaleFormDpi(Control upControl)
+        public static void ScaleFormDpi(this Control upControl)
         {
             if (upControl != null)
             {
@@ -799,7 +799,7 @@ namespace Ralvidor.EEG9
         /// Affects only rows created from the template after this call. Existing rows keep their
         /// height.
         /// </summary>
-        public static void ResizeGrid(DataGridView grid)
+        public static void ResizeGrid(this DataGridView grid)
         {
             if (grid != null)
             {

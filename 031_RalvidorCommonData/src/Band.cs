@@ -25,6 +25,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public string FullExpressionStr;
 
+        /// <summary>The name other bands' expressions use for this band's value (null: "X" and its index).</summary>
+        [XmlAttribute]
+        public string VariableID;
+
         public ColorStorage Color = new ColorStorage();
 
         [XmlIgnore]
@@ -35,6 +39,20 @@ namespace Ralvidor.CommonData
         public bool ExpressionAssigned
         {
             get { return !string.IsNullOrEmpty(FullExpressionStr); }
+        }
+
+        /// <summary>
+        /// The range in hertz: "From-To Hz" when both edges are set (only "&lt; To Hz" unless
+        /// ShowMinMaxIfBoth), "&gt; From Hz" or "&lt; To Hz" when one is.
+        /// </summary>
+        public string GetDescription(bool ShowMinMaxIfBoth)
+        {
+            var c = System.Globalization.CultureInfo.CurrentCulture;
+            if (From > 0 && To > 0)
+                return ShowMinMaxIfBoth ? string.Format(c, "{0}-{1} {2}", From, To, CommonStrings.Herz) : string.Format(c, "< {0} {1}", To, CommonStrings.Herz);
+            if (From > 0)
+                return string.Format(c, "> {0} {1}", From, CommonStrings.Herz);
+            return string.Format(c, "< {0} {1}", To, CommonStrings.Herz);
         }
 
         public object Clone()

@@ -16,6 +16,28 @@ namespace Ralvidor.CommonData
         [XmlElement("Band")]
         public List<Band> Entries = new List<Band>();
 
+        /// <summary>The band grid's sort column, kept with the set.</summary>
+        [XmlAttribute]
+        public string SortColumn;
+
+        /// <summary>True when a band's value comes from an expression over the others.</summary>
+        [XmlIgnore]
+        public bool ContainsExpression
+        {
+            get { return Entries != null && Entries.Exists(b => b.ExpressionAssigned); }
+        }
+
+        /// <summary>The relation band a spectrum adds when the set has none: the first band over the second.</summary>
+        public static Band CreateDefaultExpressionBand()
+        {
+            return new Band
+            {
+                Name = "X00/X01",
+                FullExpressionStr = "X00/X01",
+                EnabledState = BandEnabledState.IsValid | BandEnabledState.DescriptionEnabled
+            };
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<Band>();

@@ -19,7 +19,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>The stored (swapped) value of a colour; IntToColor(.., true) gives it back.</summary>
-        public static uint ColorToInt(Color Col)
+        public static uint ColorToInt(this Color Col)
         {
             uint v = (uint)Col.ToArgb();
             return (v & 0xFF00FF00) | ((v & 0xFF) << 16) | ((v & 0xFF0000) >> 16);

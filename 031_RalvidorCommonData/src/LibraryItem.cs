@@ -53,6 +53,20 @@ namespace Ralvidor.CommonData
         {
         }
 
+        /// <summary>Copies the files that belong to Source into this item's library folder.</summary>
+        public virtual void CloneDependentFiles(LibraryItem Source)
+        {
+            var files = new List<string>();
+            Source.UpdateDependentFiles(files);
+            if (string.IsNullOrEmpty(BaseLibraryPath)) return;
+            foreach (string file in files)
+            {
+                string target = Path.Combine(BaseLibraryPath, Path.GetFileName(file));
+                if (File.Exists(file) && !string.Equals(Path.GetFullPath(file), Path.GetFullPath(target), StringComparison.OrdinalIgnoreCase))
+                    File.Copy(file, target, true);
+            }
+        }
+
         /// <summary>The file's name relative to the library folder, without extension.</summary>
         public virtual string ExtractLocalCompactFileName(string FullFileName, string Extention)
         {

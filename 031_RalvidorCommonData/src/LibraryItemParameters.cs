@@ -31,6 +31,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int UseCounter;
 
+        /// <summary>The gallery category the item is listed under; null for the default one.</summary>
+        [XmlAttribute]
+        public string CategoryName;
+
         public ShortCutStruct ShortCut;
 
         /// <summary>The rating as loaded; -1 until the item was read or written once.</summary>
@@ -39,6 +43,12 @@ namespace Ralvidor.CommonData
 
         [XmlIgnore]
         public LibraryItemStatus Status = LibraryItemStatus.UnChanged;
+
+        /// <summary>Counts one more use of the item.</summary>
+        public void IncrementUseCounter()
+        {
+            UseCounter++;
+        }
 
         public object Clone()
         {

@@ -15,7 +15,6 @@ using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
 using Ralvidor.Hardware.Interface ;
 using Ralvidor.GARLARA ;
-using Ralvidor.Utilities ;
 using ZKR.Service;
 using EEG_Doctor;
 using System.Linq;

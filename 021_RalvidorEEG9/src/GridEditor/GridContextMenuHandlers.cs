@@ -14,7 +14,6 @@ using Ralvidor.GARLARAView;
 
 using ElementIndex = System.Int32;
 using ResourceIndex = System.Int32;
-using Ralvidor.EEG9.Utility;
 
 namespace Ralvidor.EEG9.GridEditor
 {

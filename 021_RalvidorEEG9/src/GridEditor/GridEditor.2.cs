@@ -14,10 +14,8 @@ using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.CommonData.RtfExport;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Properties;
-using Ralvidor.EEG9.RibbonControl;
 using Ralvidor.Win32API;
 using DataGridView = System.Windows.Forms.DataGridView;
-using MessageBox = Ralvidor.EEG9.RibbonControl.MessageBox;
 
 namespace Ralvidor.EEG9.GridEditor
 {

@@ -20,6 +20,9 @@ namespace Ralvidor.CommonData.Composite
         /// <summary>Which pattern the group's glyph is drawn in.</summary>
         [XmlAttribute]
         public int GlyphPattern;
+        /// <summary>True for a group the user made, false for one that came with the program.</summary>
+        [XmlAttribute]
+        public bool Created;
 
         public ElectrodeGroup()
         {

@@ -10,10 +10,21 @@ namespace Ralvidor.CommonData.Composite
     {
         public System.Collections.Generic.List<ElectrodeGroup> Groups = new System.Collections.Generic.List<ElectrodeGroup>();
 
-        public ElectrodeGroup CreateNew(string Name)
+        /// <summary>The shared store of groups (the depository) that this manager's menus offer.</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public ElectrodeGroupManager GroupDepoLink;
+
+        /// <summary>The lowest electrode group ID no group has.</summary>
+        public int GetUnusedID()
         {
             int id = GroupCommon.ElectrodeIDStart;
             while (Groups.Exists(g => g.ID == id)) id++;
+            return id;
+        }
+
+        public ElectrodeGroup CreateNew(string Name)
+        {
+            int id = GetUnusedID();
             var group = new ElectrodeGroup { ID = id, BaseName = Name };
             Groups.Add(group);
             return group;
@@ -42,6 +53,7 @@ namespace Ralvidor.CommonData.Composite
         {
             var clone = new ElectrodeGroupManager();
             foreach (var g in Groups) clone.Groups.Add((ElectrodeGroup)g.Clone());
+            clone.GroupDepoLink = GroupDepoLink;
             return clone;
         }
     }

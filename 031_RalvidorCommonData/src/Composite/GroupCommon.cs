@@ -23,5 +23,11 @@ namespace Ralvidor.CommonData.Composite
             if (GroupID < ElectrodeIDStart) return GroupCommonType.UserDefined;
             return GroupCommonType.Internal;
         }
+
+        /// <summary>A row's background tinted with a quarter of its group's colour.</summary>
+        public static System.Drawing.Color GetGroupHighlight(System.Drawing.Color BackColor, System.Drawing.Color GroupColor)
+        {
+            return System.Drawing.Color.FromArgb((int)GraphicUtility.GetDissolveColor((uint)BackColor.ToArgb(), (uint)GroupColor.ToArgb(), 25, false));
+        }
     }
 }

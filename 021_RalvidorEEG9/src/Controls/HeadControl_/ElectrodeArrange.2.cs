@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Text;
 
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Settings;
 
 namespace Ralvidor.EEG9.Controls.HeadControl_
 {
@@ -198,7 +197,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 				if( RoundedGrid == true )
 				{
 					UID CheckedUID = _uid;
-					if( descr.Type != UIDType.Bio )
+					if( descr.Type != UTID.Bio )
 						CheckedUID = (UID)( ( (int)_uid ) - ( ((int)_uid) - ((int)descr.FirstUID + 1) ) % ( CommonGridCount ) );
 					if( CheckedUID < GridStartUID )
 						GridStartUID = CheckedUID;

@@ -11,10 +11,7 @@ using System.Windows.Forms;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 
-using Ralvidor.Utilities;
 
-using Ralvidor.EEG9.LibraryManager;
-using Ralvidor.EEG9.EDFViewer2;
 
 
 using Ralvidor.EEG9.Controls.HeadControl_;

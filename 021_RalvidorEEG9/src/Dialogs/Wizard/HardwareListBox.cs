@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 
-using EEG9.CommonRes;
 using Elegant.Ui;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
