@@ -120,11 +120,11 @@ namespace Ralvidor.EEG9
       TablesEnabledCount = 0;
       foreach (ProcessingColumnBase l_Column in List)
       {
-        if ((l_Column.EnabledState & ColumnStates.cs_EnabledAsBand) != 0)
+        if ((l_Column.EnabledState & ColumnEnabledState.Enable) != 0)
           BandsEnabledCount++;
-        if ((l_Column.EnabledState & ColumnStates.cs_EnabledAsMap) != 0)
+        if ((l_Column.EnabledState & ColumnEnabledState.MAP) != 0)
           MapsEnabledCount++;
-        if ((l_Column.EnabledState & ColumnStates.cs_EnabledAsTable) != 0)
+        if ((l_Column.EnabledState & ColumnEnabledState.NUMERIC) != 0)
           TablesEnabledCount++;
       }
     }

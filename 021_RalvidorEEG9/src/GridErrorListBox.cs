@@ -5,7 +5,7 @@ using Elegant.Ui;
 using Ralvidor.EEG9.GridEditor;
 using System.Linq;
 
-namespace Ralvidor.EEG9
+namespace Ralvidor.EEG9.GridEditor
 {
   /// <summary>
   /// Компонент, реализующий отображение списка ошибок

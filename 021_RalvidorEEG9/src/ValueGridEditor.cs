@@ -75,7 +75,7 @@ namespace Ralvidor.EEG9
             ColumnItemList = new List<ColumnValueItem>();
             foreach (ProcessingColumnNumeric column in ColumnMan.List)
             {
-                if( ( column.EnabledState & Ralvidor.CommonData.ProcessingColumnEnabledState.NUMERIC) != Ralvidor.CommonData.ProcessingColumnEnabledState.NONE)
+                if( ( column.EnabledState & Ralvidor.CommonData.ColumnEnabledState.NUMERIC) != Ralvidor.CommonData.ColumnEnabledState.NONE)
                 {
                     ColumnValueItem item = new ColumnValueItem();
                     item.Units = column.Units;
@@ -242,7 +242,7 @@ namespace Ralvidor.EEG9
                 {
                     // The same NUMERIC filter as in Restructure keeps ColItemIndex aligned with
                     // ColumnItemList.
-                    if ((column.EnabledState & Ralvidor.CommonData.ProcessingColumnEnabledState.NUMERIC) != 0)
+                    if ((column.EnabledState & Ralvidor.CommonData.ColumnEnabledState.NUMERIC) != 0)
                     {
                         ColumnValueItem item = ColumnItemList[ColItemIndex];
 

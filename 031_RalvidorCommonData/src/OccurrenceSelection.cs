@@ -15,6 +15,9 @@ namespace Ralvidor.CommonData
 
         public long ExpandedOffsetStart { get; set; }
 
+        /// <summary>Where the occurrence's tail ends, when it has one.</summary>
+        public long ExpandedOffsetStop { get; set; }
+
         public OccurrenceSelection()
         {
         }

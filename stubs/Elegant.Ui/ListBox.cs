@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Elegant.Ui
 {
     /// <summary>A list box: holds a WinForms list box; owner-drawn items are drawn by DrawItem.</summary>
-    public class ListBox : Control
+    public class ListBox : ScrollableControl
     {
         private readonly System.Windows.Forms.ListBox box = new System.Windows.Forms.ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         private ListBoxItemDrawMode itemDrawMode;
@@ -32,7 +32,7 @@ namespace Elegant.Ui
 
         public System.Windows.Forms.ListBox.ObjectCollection Items { get { return box.Items; } }
         public bool FormattingEnabled { get { return box.FormattingEnabled; } set { box.FormattingEnabled = value; } }
-        public bool AutoScroll { get; set; }
+        public new bool AutoScroll { get; set; }
 
         public object SelectedItem
         {

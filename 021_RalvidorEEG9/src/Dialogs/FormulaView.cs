@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Ralvidor.CommonData;
 
-using Strings = MindwaveRes.Strings;
 
 namespace Ralvidor.EEG9.Dialogs
 {

@@ -874,8 +874,8 @@ namespace Ralvidor.EEG9.GridEditor
         /// UnlockGrid.
         /// </summary>
         protected void FireGridChanged(GlobalGridChangeLevel Level,
-                                       GridEditorColumnType ColType,
-                                       int RowIndex)
+                                       GridEditorColumnType ColType = GridEditorColumnType.Unknown,
+                                       int RowIndex = -1)
         {
             if (GridUpdating)
             {
