@@ -433,6 +433,12 @@ namespace Ralvidor.EEG9 {
             }
         }
         
+        public static string MontagesOptionsPage_ServiceDummyMontage {
+            get {
+                return ResourceManager.GetString("MontagesOptionsPage_ServiceDummyMontage", resourceCulture);
+            }
+        }
+        
         public static string MontagesOptionsPage_ServiceDefaultMontage {
             get {
                 return ResourceManager.GetString("MontagesOptionsPage_ServiceDefaultMontage", resourceCulture);
@@ -496,6 +502,12 @@ namespace Ralvidor.EEG9 {
         public static string NavigationBar_Caption_OccMode_Text {
             get {
                 return ResourceManager.GetString("NavigationBar_Caption_OccMode_Text", resourceCulture);
+            }
+        }
+        
+        public static string NavigationBar_galleryPhoticTestList_WindowSignal {
+            get {
+                return ResourceManager.GetString("NavigationBar_galleryPhoticTestList_WindowSignal", resourceCulture);
             }
         }
         

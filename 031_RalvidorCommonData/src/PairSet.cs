@@ -13,6 +13,10 @@ namespace Ralvidor.CommonData
         [XmlElement("Pair")]
         public List<Pair> Entries = new List<Pair>();
 
+        /// <summary>The pairs grid's sort column, kept with the set.</summary>
+        [XmlAttribute]
+        public string SortColumn;
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<Pair>();
