@@ -1,10 +1,9 @@
 // Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
-using System.Collections.ObjectModel;
 
 namespace Elegant.Ui
 {
     /// <summary>The item categories of a gallery.</summary>
-    public class GalleryItemCategoryCollection : Collection<GalleryItemCategory>
+    public class GalleryItemCategoryCollection : ListWithEvents<object>
     {
         public void AddRange(GalleryItemCategory[] categories)
         {

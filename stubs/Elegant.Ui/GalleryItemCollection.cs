@@ -1,10 +1,9 @@
 // Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
-using System.Collections.ObjectModel;
 
 namespace Elegant.Ui
 {
     /// <summary>The items of a gallery; its gallery rebuilds its item controls when they change.</summary>
-    public class GalleryItemCollection : Collection<object>
+    public class GalleryItemCollection : ListWithEvents<object>
     {
         private readonly Gallery owner;
 
