@@ -14,7 +14,6 @@ using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
 using Ralvidor.Hardware.Interface ;
 using Ralvidor.GARLARA ;
-using Ralvidor.Utilities ;
 using System.Linq;
 
 namespace Ralvidor.EEG9.Dialogs
