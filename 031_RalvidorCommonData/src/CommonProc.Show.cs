@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using System.Windows.Forms;
+using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.CommonData
@@ -54,6 +55,28 @@ namespace Ralvidor.CommonData
             string text = Num(Filter.Freq, "0.###");
             if (Filter.Delta > 0) text += "±" + Num(Filter.Delta, "0.###");
             return ShowUnits ? text + " Hz" : text;
+        }
+
+        /// <summary>The mains frequencies notch filters are grouped by in a gallery.</summary>
+        private static readonly double[] NotchMainsFrequencies = { 50, 60 };
+
+        /// <summary>The gallery category of a notch filter: its mains frequency, or "None" for the unset one.</summary>
+        public static string GetNotchCategory(SoftFilter Filter)
+        {
+            if (!Filter.Defined) return CommonStrings.None;
+            double mains = NotchMainsFrequencies[0];
+            foreach (double f in NotchMainsFrequencies)
+                if (Math.Abs(Filter.Freq - f) < Math.Abs(Filter.Freq - mains)) mains = f;
+            return ShowHz(mains, true);
+        }
+
+        /// <summary>The gallery categories of the notch filters: "None", then each mains frequency.</summary>
+        public static List<CategoryDescription> GetNotchCatagoryList()
+        {
+            var result = new List<CategoryDescription> { new CategoryDescription(CommonStrings.None, CommonStrings.None, false, true) };
+            foreach (double f in NotchMainsFrequencies)
+                result.Add(new CategoryDescription(ShowHz(f, true), ShowHz(f, true), false, true));
+            return result;
         }
 
         public static string ShowSamplingFrequency(double Freq, bool ShowUnits)
