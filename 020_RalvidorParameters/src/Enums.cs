@@ -62,6 +62,8 @@ namespace Ralvidor.Parameters
         Standalone = Standard,
         SideBySide = Standard,
         Overlayed = Overlay,
+        /// <summary>Over the traces, so its texts get a white backing.</summary>
+        FillAndFrame = Overlay,
     }
 
     public enum ChartAllocationMode
