@@ -63,7 +63,7 @@ namespace Ralvidor.ObsaNor
         /// only stores the expanded edges; the other views remain as they were until UpdateOffsets
         /// runs.
         /// </summary>
-        public void SetExpandedOffsets(long? start, long? stop, bool UpdateOffsetsEnabled)
+        public void SetExpandedOffsets(long? start, long? stop, bool UpdateOffsetsEnabled = false)
         {
             if (start != null && stop != null)
             {

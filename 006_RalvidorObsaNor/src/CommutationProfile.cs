@@ -242,7 +242,7 @@ namespace Ralvidor.ObsaNor
 			return null;
 		}
 
-		public Electrode GetElectrodeInstance(UID LogicalUID, bool ValidateParameters)
+		public Electrode GetElectrodeInstance(UID LogicalUID, bool ValidateParameters = true)
 		{
 			return Electrode.GetElectrodeInstanceForLogical(Electrodes, LogicalUID, ValidateParameters);
 		}

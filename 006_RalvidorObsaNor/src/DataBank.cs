@@ -570,7 +570,7 @@ namespace Ralvidor.ObsaNor
                                 // band allow variables; BandElemIndex therefore packs the slots
                                 // with no gaps.
                                 if ((BandsMode & RequiredBandsMode.Variables) > 0 &&
-                                         (B.EnabledState & BandEnabledState.IsVariable) != 0)
+                                         (B.EnabledState & ColumnEnabledState.IsVariable) != 0)
                                 {
                                     NewDataElementArray.Values[BandElemIndex] = Sum;
                                     BandElemIndex++;
@@ -606,7 +606,7 @@ namespace Ralvidor.ObsaNor
                                 {
                                     return false;
                                 }
-                                if ((B.EnabledState & BandEnabledState.IsVariable) != 0)
+                                if ((B.EnabledState & ColumnEnabledState.IsVariable) != 0)
                                 {
                                     NewDataElementArray.Values[BandElemIndex] = (float)Tmp;
                                     BandElemIndex++;

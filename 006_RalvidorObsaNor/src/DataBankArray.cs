@@ -397,7 +397,7 @@ namespace Ralvidor.ObsaNor
             {
                 if (refbands.Entries[i].EnabledState == bands.Entries[i].EnabledState)
                 {
-                    if ((refbands.Entries[i].EnabledState & BandEnabledState.DescriptionEnabled) > 0)
+                    if ((refbands.Entries[i].EnabledState & ColumnEnabledState.DescriptionEnabled) > 0)
                     {
                         if (refbands.Entries[i].Color != bands.Entries[i].Color)
                         {

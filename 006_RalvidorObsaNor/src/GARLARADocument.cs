@@ -208,7 +208,7 @@ namespace Ralvidor.ObsaNor
         /// stimulation fields are dropped. Other fields are shared with the root, not copied. Empty
         /// fields are skipped unless IncludeEmptyFields is set.
         /// </summary>
-        public PatientInformation GetPatientInformation(bool IncludeEmptyFields, bool HidePrivateData)
+        public PatientInformation GetPatientInformation(bool IncludeEmptyFields = false, bool HidePrivateData = false)
         {
             if (this.root != null)
             {

@@ -215,7 +215,7 @@ namespace Ralvidor.ObsaNor
         }
 
         // Moves temporary media file to its destination according to mediaPath
-        public bool FinalizeFile(ref string ResultFileName, bool AsyncEnabled)
+        public bool FinalizeFile(ref string ResultFileName, bool AsyncEnabled = false)
         {
             bool MoveComplete = false;
             ResultFileName = "";

@@ -317,7 +317,7 @@ namespace Ralvidor.Parameters
             return (DeviceDescription)AuxDevDesc[0];
         }
 
-        public HardwareClassID GetSelectedAuxHardwareClassID(HardwareClassID ReplacementClassID)
+        public HardwareClassID GetSelectedAuxHardwareClassID(HardwareClassID ReplacementClassID = HardwareClassID.Undefined)
         {
             DeviceDescription auxDd = GetSelectedAuxDevice_Description();
             if (auxDd != null)

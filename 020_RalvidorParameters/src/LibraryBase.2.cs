@@ -351,7 +351,7 @@ namespace Ralvidor.Parameters
 			return ScList;
 		}
 
-		public virtual T GetServiceItem(string ServiceID, bool MustExist, bool AutoSync, bool KeepServiceID, AddItemFlags Flags = AddItemFlags.All)
+		public virtual T GetServiceItem(string ServiceID, bool MustExist = false, bool AutoSync = true, bool KeepServiceID = true, AddItemFlags Flags = AddItemFlags.All)
 		{
 			T result = null;
 

@@ -37,7 +37,7 @@ namespace Ralvidor.EEG9
 			return this.tableLayoutPanelMain;
 		}
 #pragma warning disable IDE0051 // Remove unused private members
-		internal AmpMappingOptionsPage(ApplicationOptionsDlg AppOptDlg) : base(AppOptDlg, dataChanged: false)
+		internal AmpMappingOptionsPage(ApplicationOptionsDlg AppOptDlg) : base(AppOptDlg, false)
 		{
 			this.InitializeComponent();
 			this.ProcessControls(this);

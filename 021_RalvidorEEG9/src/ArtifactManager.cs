@@ -41,9 +41,9 @@ namespace Ralvidor.EEG9
 			}
 			// The selection bounds are converted to expanded offsets, which is what occurrences
 			// store.
-			long startOffset = boundSession.Depository.ExcludeIntervalList.GetExpandedOffset(start.Value, isRight: false);
-			long stopOffset = boundSession.Depository.ExcludeIntervalList.GetExpandedOffset(stop.Value, isRight: false);
-			OccurrenceTemplate serviceItem = Program.OccurrenceTemplateList.GetServiceItem("art_02", ignoreCase: true, directive: true, addIfNotExist: true);
+			long startOffset = boundSession.Depository.ExcludeIntervalList.GetExpandedOffset(start.Value, false);
+			long stopOffset = boundSession.Depository.ExcludeIntervalList.GetExpandedOffset(stop.Value, false);
+			OccurrenceTemplate serviceItem = Program.OccurrenceTemplateList.GetServiceItem("art_02", true, true, true);
 			// The shared "art_02" template is fetched or created, and its text is cleared on every
 			// call.
 			serviceItem.Text = "";
@@ -67,7 +67,7 @@ namespace Ralvidor.EEG9
 				return false;
 			}
 			ArtifactCalculator artifactCalculator = new ArtifactCalculator(boundSession, Config.Data.ProcCalcPar.ArtDetect);
-			artifactCalculator.OccurrenceTemplate = Program.OccurrenceTemplateList.GetServiceItem("art_02", ignoreCase: true, directive: true, addIfNotExist: true);
+			artifactCalculator.OccurrenceTemplate = Program.OccurrenceTemplateList.GetServiceItem("art_02", true, true, true);
 			ProcessTickInterval processIntervalForEntire = boundSession.GetProcessIntervalForEntire();
 			DataProcessManager processMan = eegwindow.ProcessMan;
 			// Only one process can run per window at a time, so a second launch is refused.
@@ -164,7 +164,7 @@ namespace Ralvidor.EEG9
 				}
 				if (graphicOccurrence == null)
 				{
-					OccurrenceTemplate serviceItem = Program.OccurrenceTemplateList.GetServiceItem("filterzone", ignoreCase: true, directive: true, addIfNotExist: true);
+					OccurrenceTemplate serviceItem = Program.OccurrenceTemplateList.GetServiceItem("filterzone", true, true, true);
 					graphicOccurrence = new GraphicOccurrence(serviceItem);
 					boundSession.AddOccurrenceToDepository(graphicOccurrence);
 				}

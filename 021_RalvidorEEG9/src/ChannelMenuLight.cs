@@ -33,7 +33,7 @@ namespace Ralvidor.EEG9
         Elegant.Ui.Button buttonClose;
         Elegant.Ui.Panel panelHeader;
 
-        public ChannelMenuLight(Popup popup, System.Windows.Forms.Form owner)
+        public ChannelMenuLight(Popup popup, System.Windows.Forms.Form owner = null)
         {
             InitializeComponent();
 

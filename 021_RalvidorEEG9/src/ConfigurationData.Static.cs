@@ -17,7 +17,12 @@ namespace Ralvidor.EEG9
 {
     public static class ConfigExtentions
     {
-        internal static string GetDescription(this CalcParametersBase Params, Int32 Param)
+        internal static string GetDescription(this CalcParametersBase Params, ObjectDescriptionFormat Format)
+        {
+            return GetDescription(Params, (Int32)Format);
+        }
+
+        internal static string GetDescription(this CalcParametersBase Params, Int32 Param = 0)
         {
             StringBuilder sb = new StringBuilder();
             if (Params is CorrelationCalcParameters)

@@ -54,8 +54,8 @@ namespace Ralvidor.EEG9
                 {
                     // Both flags are cleared so the interval is left neither collapsed nor
                     // expanded, and the plot shows it in its normal form.
-                    ContextPar.Occurrence.Tail.IntervalState &= ~GlobalIntervalVisibilityState.Collapsed; //Удаляем состояния сжатия/развертки интервала
-                    ContextPar.Occurrence.Tail.IntervalState &= ~GlobalIntervalVisibilityState.Expanded;
+                    ContextPar.Occurrence.Tail.IntervalState &= ~(int)GlobalIntervalVisibilityState.Collapsed; //Удаляем состояния сжатия/развертки интервала
+                    ContextPar.Occurrence.Tail.IntervalState &= ~(int)GlobalIntervalVisibilityState.Expanded;
 
                     //Встановлюємо контекст події для перемальовки, щоб згорнутий маркер став нормальним
                     ContextPar.eegwindow?.ComplexUpdate(

@@ -21,7 +21,7 @@ namespace Ralvidor.EEG9
 		}
 
 		public DeviceLinkGalleryValue(IDeviceDescriptionLink value, string user_value, Image image,
-			string category, string ToolTip, GalleryValueFlags flags)
+			string category, string ToolTip = null, GalleryValueFlags flags = GalleryValueFlags.Default)
 			: base(value, user_value, image, category, ToolTip, flags)
 		{
 		}

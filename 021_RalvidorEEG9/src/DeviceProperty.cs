@@ -26,7 +26,7 @@ namespace Ralvidor.EEG9
 		/// <param name="KeepLine">
 		/// If true, the device description (title and value) is placed in a single line
 		/// </param>
-		public DeviceProperty(DevicePropertyType PropType, string Title, string Value, bool KeepLine,
+		public DeviceProperty(DevicePropertyType PropType, string Title, string Value, bool KeepLine = false,
 			Image SignImage = null, DevicePropertyState State = DevicePropertyState.OK)
 		{
 			this.PropType = PropType;

@@ -1221,7 +1221,7 @@ namespace Ralvidor.EEG9
         /// picture export and frame extraction. It also does nothing when the renderer is broken
         /// and cannot be restored.
         /// </summary>
-        public void ComplexUpdate(PlotViewUpdateMode viewupdate_, DashboardUpdateMode dashboardupdate, DerivationsUpdateMode dersupdate)
+        public void ComplexUpdate(PlotViewUpdateMode viewupdate_, DashboardUpdateMode dashboardupdate = DashboardUpdateMode.None, DerivationsUpdateMode dersupdate = DerivationsUpdateMode.None)
         {
             if (mview == null)
                 return;

@@ -94,7 +94,7 @@ namespace Ralvidor.EEG9 {
         /// <param name="AppOptDlg"> Reference to nesting ApplicationOptionsDlg object.</param>
         /// <param name="remap">Callback to reasign shortcut.</param>
         /// <param name="remove">Callback to remove shortcut.</param>
-        internal LabelsOptionsPage(ApplicationOptionsDlg AppOptDlg, ShortсutRemapDelegate<OccurrenceTemplate> remap = null, ShortCutRemoveDelegate<OccurrenceTemplate> remove = null) : base(AppOptDlg, usesColorsFromBg: false) {
+        internal LabelsOptionsPage(ApplicationOptionsDlg AppOptDlg, ShortсutRemapDelegate<OccurrenceTemplate> remap = null, ShortCutRemoveDelegate<OccurrenceTemplate> remove = null) : base(AppOptDlg, false) {
             InitializeComponent();
 
             AddColorBoxes();

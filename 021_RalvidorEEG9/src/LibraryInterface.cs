@@ -423,7 +423,7 @@ namespace Ralvidor.EEG9
     /// <param name="PopulateGalleryEnabled">Заполнить галерею библиотеки из объекта библиотеки <see cref="LibraryInterface{TLibraryItem}.Library"/> Library.</param>
     /// <param name="SelectAnyValidItem">Если не удалось найти <paramref name="SelectItem"/>, то выбрать любой подходящий элемент.</param>
     /// <param name="DefaultItemCompactFileName">Имя файла компактного описания элемента библиотеки, который нужно сделать текущим по умолчанию.</param>
-    public void UpdateMainGalleryEnvironment(LibraryItem SelectItem, bool PopulateGalleryEnabled, bool SelectAnyValidItem = false, string DefaultItemCompactFileName = null)
+    public void UpdateMainGalleryEnvironment(LibraryItem SelectItem, bool PopulateGalleryEnabled = true, bool SelectAnyValidItem = false, string DefaultItemCompactFileName = null)
     {
       PopulateGalleryLibrary(SelectItem, SelectAnyValidItem, DefaultItemCompactFileName);
       SetButtonMoveUpEnabled();

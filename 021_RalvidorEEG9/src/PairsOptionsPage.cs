@@ -546,7 +546,7 @@ namespace Ralvidor.EEG9 {
         }
 
         private void head_controller_NewConnection(object sender, NewConnectionEventArgs e) {
-            PairEditor.AddConnection(e.FirstUID, e.SecondUID, forceUpdate: true);
+            PairEditor.AddConnection(e.FirstUID, e.SecondUID, true);
         }
 
         private void head_controller_EditConnection(object sender, EditConnectionEventArgs e) {

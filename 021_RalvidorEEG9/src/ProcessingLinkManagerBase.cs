@@ -134,7 +134,7 @@ namespace Ralvidor.EEG9 {
             return false;
         }
 
-        public virtual void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs) {
+        public virtual void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs = null) {
         }
 
         public virtual bool GetEnabledState(int LinkIndex) {

@@ -83,7 +83,7 @@ namespace Ralvidor.EEG9
        
         //Общая часть обработкек списков 2х типов
         
-        public override void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs)
+        public override void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs = null)
         {
             // A fresh list is built on every call and is only installed when it differs from the
             // current one, so per-link state such as cuts survives when nothing changed.

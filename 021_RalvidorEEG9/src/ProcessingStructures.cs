@@ -129,7 +129,7 @@ namespace Ralvidor.EEG9
         public ProcessingLinkManager() { }
 
 
-        public override void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs)
+        public override void CreateProcessingLinkList(ChannelDataProcessor ChProc, PairSet Pairs = null)
         {
             if (Pairs != null)
             {

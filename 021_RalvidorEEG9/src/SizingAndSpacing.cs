@@ -81,7 +81,7 @@ namespace Ralvidor.EEG9
         /// Sets every control to the widest current width. A null array does nothing, and an empty
         /// array leaves nothing to set.
         /// </summary>
-        public static void EqualizeControlsWidth(Elegant.Ui.Control[] controls, bool IsScaled = false)
+        public static void EqualizeControlsWidth(Elegant.Ui.Control[] controls, bool includeHints = false)
         {
             if (controls != null)
             {
@@ -111,7 +111,7 @@ namespace Ralvidor.EEG9
         /// sample is used only for its type. Every child of parent must be an Elegant.Ui.Control,
         /// because the foreach casts each one and throws on anything else.
         /// </summary>
-        public static void EqualizeControlsWidth(Control parent, Control type, bool IsScaled = false)
+        public static void EqualizeControlsWidth(Control parent, Control type, bool wide = false)
         {
             float maxLabelWidth = 0;
             float currLabelWidth = 0;
@@ -283,13 +283,13 @@ namespace Ralvidor.EEG9
         /// Needs a created handle on the label, because CreateGraphics is used. A null label is
         /// ignored.
         /// </summary>
-        public static void SetLabelWidth(this Label label, bool WrapEnabled = true)
+        public static void SetLabelWidth(this Label label, bool wide = true)
         {
             if (label != null)
             {
                 using (Graphics g = label.CreateGraphics())
                 {
-                    label.Width = GetLabelWidth(g, label, WrapEnabled);
+                    label.Width = GetLabelWidth(g, label, wide);
                 }
             }
         }
@@ -546,7 +546,7 @@ namespace Ralvidor.EEG9
         /// <summary>
         /// Only TextDropDownGallery is sized, and empty ones return unchanged.
         /// </summary>
-        public static void SetTextDropDownGalleryWidth(Gallery gallery, bool UpdateGalleryWidth, bool UpdateItemsWidth)
+        public static void SetTextDropDownGalleryWidth(Gallery gallery, bool UpdateGalleryWidth = true, bool UpdateItemsWidth = true)
         {
             if (gallery != null)
             {

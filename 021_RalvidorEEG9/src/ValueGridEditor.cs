@@ -647,7 +647,7 @@ namespace Ralvidor.EEG9
                 {
                     if (column.Expr != null)
                     {
-                        if (column.Expr.ErrorCode == Ralvidor.Essentials.ExpressionErrorCode.ExpressionIsNotDefined)
+                        if (column.Expr.ErrorCode == Ralvidor.CommonData.ExpressionCoreErrorCode.ExpressionIsNotDefined)
                         {
                             result.Append( Strings.Processing_NoFormula_Text);
                         }

@@ -3,7 +3,7 @@ using System;
 
 namespace Ralvidor.Essentials {
 	/// <summary>
-	/// Describes a detected device; IsEquivalent can optionally compare resources too, and
+	/// Describes a detected device; IsEquivalent can optionally compare resources too (AdditionalCheck), and
 	/// CloneObject returns an untyped copy.
 	/// </summary>
 	public interface IDeviceDescriptionLink {
@@ -14,7 +14,7 @@ namespace Ralvidor.Essentials {
 		Object GetThumbnail();
 		DeviceState GetState();
 		void SetState(DeviceState state);
-		Boolean IsEquivalent(IDeviceDescriptionLink OtherDev, Boolean CompareResourcesEnabled);
+		Boolean IsEquivalent(IDeviceDescriptionLink OtherDev, Boolean AdditionalCheck = false);
 		DeviceDescriptionLinkFlags Flags { get; set; }
 		String SignalStrength { get; set; }
 

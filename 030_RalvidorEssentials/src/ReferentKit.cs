@@ -304,7 +304,7 @@ namespace Ralvidor.Essentials
         /// <param name="uid">проверяемый UID</param>
         /// <param name="A1A2AffctedByLinkedEars">A1/A2 в режиме Separate зависят от режиме связки ушей</param>
         /// <returns>истина, если хотя бы один режим в списке позволяет определить наличие заданного электрода</returns>
-        public  bool IsHighlighted(UID uid, bool A1A2AffctedByLinkedEars)
+        public  bool IsHighlighted(UID uid, bool A1A2AffctedByLinkedEars = false)
         {
 
             if (rslist != null)

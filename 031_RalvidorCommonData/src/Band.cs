@@ -32,7 +32,7 @@ namespace Ralvidor.CommonData
         public ColorStorage Color = new ColorStorage();
 
         [XmlIgnore]
-        public BandEnabledState EnabledState;
+        public ColumnEnabledState EnabledState;
 
         /// <summary>True when the band's value comes from its expression, not from summing the spectrum.</summary>
         [XmlIgnore]

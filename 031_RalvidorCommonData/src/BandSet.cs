@@ -34,7 +34,7 @@ namespace Ralvidor.CommonData
             {
                 Name = "X00/X01",
                 FullExpressionStr = "X00/X01",
-                EnabledState = BandEnabledState.IsValid | BandEnabledState.DescriptionEnabled
+                EnabledState = ColumnEnabledState.IsValid | ColumnEnabledState.DescriptionEnabled
             };
         }
 

@@ -18,6 +18,9 @@ namespace Ralvidor.CommonData
         REGISTERED = 1 << 6,
         PatientDataBlock = 1 << 7,
         DefaultAvailability = Enable | EnabledChecked,
+        IsValid = VALIDATED,
+        DescriptionEnabled = 1 << 8,
+        IsVariable = 1 << 9,
         Unused = NONE,
     }
 }

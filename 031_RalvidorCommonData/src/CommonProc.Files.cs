@@ -101,30 +101,59 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// Copies a part of the source package to the destination package under the destination
-        /// name (replacing a part there), or, with no destination package, to the file of that
-        /// name. False when the part is missing or cannot be copied.
+        /// Copies a part of the source package (or, with no source package, the file of that name)
+        /// to the destination package under the destination name (replacing a part there), or,
+        /// with no destination package, to the file of that name. False when the source is
+        /// missing or cannot be copied.
         /// </summary>
         public static bool CopyFile(Package SourcePackage, string SourceName, Package DestinationPackage, string DestinationName)
         {
+            return CopyFile(SourcePackage, SourceName, DestinationPackage, DestinationName, null, 0, false);
+        }
+
+        /// <summary>
+        /// As the four-argument form, copying BlockSize bytes at a time (80 KB when 0) and
+        /// calling CallBack after each block: a false answer stops the copy and returns false.
+        /// </summary>
+        public static bool CopyFile(Package SourcePackage, string SourceName, Package DestinationPackage, string DestinationName,
+            Func<bool> CallBack, long BlockSize, bool Async)
+        {
             try
             {
-                var uri = PackUriHelper.CreatePartUri(new Uri(SourceName.Replace('\\', '/'), UriKind.Relative));
-                if (SourcePackage == null || !SourcePackage.PartExists(uri)) return false;
-                var sourcePart = SourcePackage.GetPart(uri);
-                using (var source = sourcePart.GetStream(FileMode.Open, FileAccess.Read))
+                PackagePart sourcePart = null;
+                if (SourcePackage != null)
                 {
+                    var uri = PackUriHelper.CreatePartUri(new Uri(SourceName.Replace('\\', '/'), UriKind.Relative));
+                    if (!SourcePackage.PartExists(uri)) return false;
+                    sourcePart = SourcePackage.GetPart(uri);
+                }
+                else if (!File.Exists(SourceName)) return false;
+                using (var source = sourcePart != null ? sourcePart.GetStream(FileMode.Open, FileAccess.Read) : File.OpenRead(SourceName))
+                {
+                    Stream target;
                     if (DestinationPackage == null)
                     {
-                        using (var target = File.Create(DestinationName))
-                            source.CopyTo(target);
-                        return true;
+                        target = File.Create(DestinationName);
                     }
-                    var targetUri = PackUriHelper.CreatePartUri(new Uri(DestinationName.Replace('\\', '/'), UriKind.Relative));
-                    if (DestinationPackage.PartExists(targetUri)) DestinationPackage.DeletePart(targetUri);
-                    var targetPart = DestinationPackage.CreatePart(targetUri, sourcePart.ContentType, sourcePart.CompressionOption);
-                    using (var target = targetPart.GetStream(FileMode.Create, FileAccess.Write))
-                        source.CopyTo(target);
+                    else
+                    {
+                        var targetUri = PackUriHelper.CreatePartUri(new Uri(DestinationName.Replace('\\', '/'), UriKind.Relative));
+                        if (DestinationPackage.PartExists(targetUri)) DestinationPackage.DeletePart(targetUri);
+                        var targetPart = DestinationPackage.CreatePart(targetUri,
+                            sourcePart != null ? sourcePart.ContentType : System.Net.Mime.MediaTypeNames.Application.Octet,
+                            sourcePart != null ? sourcePart.CompressionOption : CompressionOption.Normal);
+                        target = targetPart.GetStream(FileMode.Create, FileAccess.Write);
+                    }
+                    using (target)
+                    {
+                        byte[] buffer = new byte[BlockSize > 0 ? BlockSize : 81920];
+                        int read;
+                        while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            target.Write(buffer, 0, read);
+                            if (CallBack != null && !CallBack()) return false;
+                        }
+                    }
                     return true;
                 }
             }
@@ -150,6 +179,17 @@ namespace Ralvidor.CommonData
                     Thread.Sleep(50);
                 }
             }
+        }
+
+        /// <summary>Moves a file, retrying for a second; unless ignoreerrors, a failure throws.</summary>
+        public static bool MoveFile(string SourceFileName, string DestinationFileName, bool ignoreerrors)
+        {
+            bool moved = MoveFile(SourceFileName, DestinationFileName, 1000, false);
+            if (!moved && !ignoreerrors)
+            {
+                throw new IOException("Cannot move " + SourceFileName + " to " + DestinationFileName);
+            }
+            return moved;
         }
 
         /// <summary>True when the error is "disk full" (ERROR_DISK_FULL or ERROR_HANDLE_DISK_FULL).</summary>

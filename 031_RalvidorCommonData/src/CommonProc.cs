@@ -122,6 +122,12 @@ namespace Ralvidor.CommonData
             }
         }
 
+        /// <summary>Deletes a file, retrying for a second; unless ignoreerrors, the last failure is thrown.</summary>
+        public static bool RemoveFile(string FileName, bool ignoreerrors = true)
+        {
+            return RemoveFile(FileName, 1000, ignoreerrors);
+        }
+
         /// <summary>Deletes a folder with all it holds, retrying until TimeoutMs has passed; Silent swallows the last failure.</summary>
         public static bool RemoveFolderWithContents(string FolderName, int TimeoutMs, bool Silent)
         {

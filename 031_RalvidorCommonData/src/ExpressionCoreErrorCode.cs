@@ -5,5 +5,6 @@ namespace Ralvidor.CommonData
         None = 0,
         NO_ERROR = None,
         NotExecuted = 1,
+        ExpressionIsNotDefined = 2,
     }
 }

@@ -12,8 +12,10 @@ namespace Ralvidor.CommonData
         IntervalVisible = 7,
         Expand = 8,
         Collapse = 9,
-        Collapsed = 10,
-        Expanded = 11,
+        /// <summary>Also the collapse bit of a tail's IntervalState (see OccurrenceTail.IsCollapsed).</summary>
+        Collapsed = 0x100,
+        /// <summary>Also the expand bit of a tail's IntervalState.</summary>
+        Expanded = 0x200,
         EpochesHidden = 12,
         EpochesVisible = 13,
     }

@@ -32,5 +32,11 @@ namespace Ralvidor.CommonData
             }
             return result;
         }
+
+        /// <summary>Color with convertion_intensity percent of white blended in (lighter).</summary>
+        public static uint GetDissolveColor(uint Color, int convertion_intensity, bool Alpha)
+        {
+            return GetDissolveColor(Color, 0xFFFFFFFF, convertion_intensity, Alpha);
+        }
     }
 }

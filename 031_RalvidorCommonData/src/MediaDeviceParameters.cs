@@ -26,6 +26,12 @@ namespace Ralvidor.CommonData
             DeviceUri_ = Description.DeviceUri_;
         }
 
+        /// <summary>The device's name, else the base description.</summary>
+        public override string GetDescription()
+        {
+            return string.IsNullOrEmpty(Name) ? base.GetDescription() : Name;
+        }
+
         /// <summary>The prefix of the device IDs of one device kind.</summary>
         public static string GetDeviceTypePrefix(MediaDeviceDescriptionType DeviceType)
         {

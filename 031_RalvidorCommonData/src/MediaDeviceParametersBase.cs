@@ -14,11 +14,26 @@ namespace Ralvidor.CommonData
         [System.Xml.Serialization.XmlAttribute]
         public string Location;
 
-        [System.Xml.Serialization.XmlAttribute]
-        public string DeviceUri;
+        /// <summary>The device's address; kept in DeviceUri_ (null when that is empty or no URI).</summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public Uri DeviceUri
+        {
+            get
+            {
+                Uri uri;
+                return Uri.TryCreate(DeviceUri_, UriKind.RelativeOrAbsolute, out uri) && DeviceUri_.Length > 0 ? uri : null;
+            }
+            set { DeviceUri_ = value == null ? null : value.OriginalString; }
+        }
 
         [System.Xml.Serialization.XmlAttribute]
         public string DeviceUri_;
+
+        /// <summary>The caption text of the device: its location, else its kind.</summary>
+        public virtual string GetDescription()
+        {
+            return string.IsNullOrEmpty(Location) ? DeviceType.ToString() : Location;
+        }
 
         public virtual object Clone()
         {

@@ -21,6 +21,12 @@ namespace Ralvidor.CommonData
             alt = Alt;
         }
 
+        /// <summary>The key and modifiers of a key event; Keys.None gives an undefined shortcut.</summary>
+        public ShortCutStruct(System.Windows.Forms.KeyEventArgs e)
+            : this((int)e.KeyCode, e.Shift, e.Control, e.Alt)
+        {
+        }
+
         public bool IsDefined()
         {
             return keyCode > 0;

@@ -466,7 +466,7 @@ namespace Ralvidor.ObsaNor.Depository
 		/// </summary>
 		/// <param name="CollapsedOffset"></param>
 		/// <returns></returns>
-		public Occurrence GetCurrentProbeForCollapsed(long CollapsedOffset, bool UseFirst)
+		public Occurrence GetCurrentProbeForCollapsed(long CollapsedOffset, bool UseFirst = false)
 		{
 			Occurrence _probe = null;
 			if (ProbeList != null)

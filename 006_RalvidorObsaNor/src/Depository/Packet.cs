@@ -730,7 +730,7 @@ namespace Ralvidor.ObsaNor.Depository
         }
 
         public TailClusterList Clusters = null;
-        public void IntegrateCluster(TailCluster cluster, bool ConcatenationEnabled)
+        public void IntegrateCluster(TailCluster cluster, bool ConcatenationEnabled = false)
         {
             if (this.Clusters == null)
                 return;

@@ -69,7 +69,7 @@ namespace Ralvidor.EEG9.BioFeedback
         public virtual void AdoptParameters()
         {
         }
-        public virtual void Setup(bool InitEnabled)
+        public virtual void Setup(bool InitEnabled = true)
         {
             // Setup and Close each act only from the matching state, so a repeated call creates or
             // destroys nothing.
@@ -136,7 +136,7 @@ namespace Ralvidor.EEG9.BioFeedback
         /// Stores the stage type before deciding, because LaunchStage reads the stored value, not
         /// the condition; any stage other than PresentationAndBiofeedback or Idle is Invalid.
         /// </summary>
-        public virtual PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled)
+        public virtual PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled = false)
         {
             this._presenterstageType = _presenterstageType;
             PresenterStageCondition _condition = PresenterStageCondition.Invalid;

@@ -1720,7 +1720,7 @@ namespace Ralvidor.EEG9.BioFeedback
         }
 
         //------------------------------
-        public void ComplexUpdate_(int MediaIndex, bool UpdateCommandsEnabled, bool UpdateLayoutEnabled)
+        public void ComplexUpdate_(int MediaIndex, bool UpdateCommandsEnabled = true, bool UpdateLayoutEnabled = true)
         {
             if (MediaIndex != -1)
             {

@@ -200,7 +200,7 @@ namespace Ralvidor.EEG9.BioFeedback
 		/// Установить презентер.
 		/// </summary>
 		/// <param name="InitEnabled">Признак инициализации.</param>
-		public override void Setup(bool InitEnabled)
+		public override void Setup(bool InitEnabled = true)
 		{
 			// Setup runs only from the Closed state; a repeated call on an open presenter does
 			// nothing, so the switchers are not initialised twice.
@@ -249,7 +249,7 @@ namespace Ralvidor.EEG9.BioFeedback
 		/// <param name="_presenterstageType">Стадия БОС.</param>
 		/// <param name="ForcedResetEnabled">Признак продолжения по мере возможности.</param>
 		/// <returns>Условия стадии.</returns>
-        public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled)
+        public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled = false)
 		{
             // The stage type is stored so that later calls such as LaunchStage can act on the
             // current stage.

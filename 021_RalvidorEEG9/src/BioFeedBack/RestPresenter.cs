@@ -178,7 +178,7 @@ namespace Ralvidor.EEG9.BioFeedback
 		/// Also stores the stage type, which LaunchStage reads later, so this must run before
 		/// LaunchStage.
 		/// </summary>
-		public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled)
+		public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled = false)
 		{
 			this._presenterstageType = _presenterstageType;
 			PresenterStageCondition Condition = PresenterStageCondition.Invalid;

@@ -144,7 +144,7 @@ namespace Ralvidor.EEG9.BioFeedback
         /// <summary>
         /// Runs only from the Closed state, so a second Setup call does nothing.
         /// </summary>
-        public override void Setup(bool InitEnabled)
+        public override void Setup(bool InitEnabled = true)
         {
             if (State != BioFeedbackPresenterState.Closed)
                 return;
@@ -163,7 +163,7 @@ namespace Ralvidor.EEG9.BioFeedback
         }
 
 
-        public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled)
+        public override PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled = false)
         {
             this._presenterstageType = _presenterstageType;
             PresenterStageCondition Condition = PresenterStageCondition.Invalid;

@@ -267,7 +267,7 @@ namespace Ralvidor.EEG9.BioFeedback
 		{
 		}
 
-        public override void Setup(bool InitEnabled)
+        public override void Setup(bool InitEnabled = true)
         {
             if (State != BioFeedbackPresenterState.Closed)
             {

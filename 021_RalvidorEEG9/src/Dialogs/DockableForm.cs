@@ -54,11 +54,11 @@ namespace Ralvidor.EEG9.Dialogs
 
 		internal DockableForm() : base() { }
 
-		internal DockableForm(DocumentForm ParentDocForm)
+		internal DockableForm(DocumentForm parentDocForm)
 			: base()
 		{
-			Owner = ParentDocForm;
-			this.ParentDocForm = ParentDocForm;
+			Owner = parentDocForm;
+			this.ParentDocForm = parentDocForm;
 			DockedVisible = false;
 			DockStateChanged += new EventHandler(OnDockStateChanged);
 		}

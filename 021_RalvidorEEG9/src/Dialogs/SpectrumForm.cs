@@ -416,7 +416,7 @@ namespace Ralvidor.EEG9.Dialogs
             WindowPar.ValidBandsCount = 0;
             foreach(Band band in WindowPar.ActiveBands.Entries)
             {
-                if ((band.EnabledState & BandEnabledState.IsValid) != 0)
+                if ((band.EnabledState & ColumnEnabledState.IsValid) != 0)
                     WindowPar.ValidBandsCount += 1;
             }
             
@@ -429,7 +429,7 @@ namespace Ralvidor.EEG9.Dialogs
                 for (int i = (WindowPar.ActiveBands.Entries.Count - 1); i >= 0; i--)
                 {
                     Band band = WindowPar.ActiveBands.Entries[i];
-                    if ((band.EnabledState & BandEnabledState.IsValid) == 0)
+                    if ((band.EnabledState & ColumnEnabledState.IsValid) == 0)
                         continue;
 
                     if (band.ExpressionAssigned)
@@ -458,7 +458,7 @@ namespace Ralvidor.EEG9.Dialogs
             {
                 Band band = WindowPar.ActiveBands.Entries[i];
 
-                if ((band.EnabledState & BandEnabledState.IsValid) == 0)
+                if ((band.EnabledState & ColumnEnabledState.IsValid) == 0)
                     continue;
 
                 // Expression bands become columns only while ratio bands are both enabled and

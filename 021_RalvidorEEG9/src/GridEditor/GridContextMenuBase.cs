@@ -179,10 +179,10 @@ namespace Ralvidor.EEG9.GridEditor
         /// <summary>
         /// Creation of the electrode selection submenu
         /// </summary>
-        protected virtual void CreateSelectionSubmenu(bool FullSelectionMenu = true)
+        protected virtual void CreateSelectionSubmenu(bool includeAllButtons = true)
         {
             // Stored so that Localize skips the buttons that were never created.
-            this.FullSelectionMenu = FullSelectionMenu;
+            this.FullSelectionMenu = includeAllButtons;
             // dropDownSelect
             this.dropDownSelect = new Elegant.Ui.DropDown();
 

@@ -993,7 +993,7 @@ namespace Ralvidor.EEG9.GridEditor
         /// Draws a square the size of the smaller side of rect, one pixel less so the outline stays
         /// inside. The fill is inset by two scaled pixels. CellBounds is not used.
         /// </summary>
-        protected void DrawInCellSquareRect(Graphics g, Rectangle CellBounds, Rectangle rect, Color FillColor, bool Dashed)
+        protected void DrawInCellSquareRect(Graphics g, Rectangle CellBounds, Rectangle rect, Color FillColor, bool Dashed = false)
         {
             int Size = rect.Width;
             if (rect.Height < Size)
@@ -1177,15 +1177,15 @@ namespace Ralvidor.EEG9.GridEditor
         protected bool GridUpdating { get; private set; }
 
         /// <summary>
-        /// LockGrid and UnlockGrid must be used in pairs with the same AffectBinding value. They
-        /// are not counted, so a nested unlock clears GridUpdating early.
+        /// LockGrid and UnlockGrid must be used in pairs with the same blockCursor/AffectBinding value.
+        /// They are not counted, so a nested unlock clears GridUpdating early.
         /// </summary>
-        public void LockGrid(bool AffectBinding)
+        public void LockGrid(bool blockCursor = false)
         {
             if (Grid != null)
             {
                 GridUpdating = true;
-                if (AffectBinding && (bindingSource != null))
+                if (blockCursor && (bindingSource != null))
                 {
                     bindingSource.SuspendBinding();
                 }
@@ -1196,7 +1196,7 @@ namespace Ralvidor.EEG9.GridEditor
         /// <summary>
         /// Binding resumes before the reindex, and the layout resumes without a forced layout pass.
         /// </summary>
-        public void UnlockGrid(bool AffectBinding, bool ReindexEnabled)
+        public void UnlockGrid(bool AffectBinding = false, bool ReindexEnabled = false)
         {
             if (Grid != null)
             {
@@ -1440,7 +1440,7 @@ namespace Ralvidor.EEG9.GridEditor
         /// The OnOk and EditFinishedCallBack handlers are replaced on every call, so only the
         /// latest cell receives the result. The finish callback sends the integer 0, not a color.
         /// </summary>
-        public void ShowColorMenuEx(int ColumnIndex, int RowIndex, Color col, string AuxColorText)
+        public void ShowColorMenuEx(int ColumnIndex, int RowIndex, Color col, string AuxColorText = null)
         {
             if (colorSel == null)
             {

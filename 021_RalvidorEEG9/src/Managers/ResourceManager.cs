@@ -43,7 +43,7 @@ namespace Ralvidor.EEG9.Managers
 
         public ResourceManager(Session session, InputDefaultParameters InputDefPar,
                                CommutationProfileLibrary CommutationLibrary,
-                               bool AutoSyncLibraries)
+                               bool AutoSyncLibraries = true)
         {
             this.session = session;
 

@@ -16,7 +16,7 @@ namespace Ralvidor.CommonData.GallerySupport
         {
         }
 
-        public GalleryValue(T value, string userValue, Image thumbnail, string category, string toolTip, GalleryValueFlags flags)
+        public GalleryValue(T value, string userValue, Image thumbnail, string category, string toolTip, GalleryValueFlags flags = GalleryValueFlags.Default)
             : base(userValue, thumbnail, category, toolTip, flags)
         {
             Value = value;

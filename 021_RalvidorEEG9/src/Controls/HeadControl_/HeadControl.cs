@@ -535,7 +535,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         {
         }
 
-        public void Render(bool Forced)
+        public void Render(bool Forced = false)
         {
             // Nothing is drawn between Destroy and the next SetResourceManager.
             if (destroying)
@@ -3337,7 +3337,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             else
             {
                 float unit_X = ElectrodeLayout.XScale * (section.XDist);
-                if (section.CountAlign == ArrangeAlignMode.Near)
+                if (section.CountAlign == ElectrodeCountAlignMode.GridCount)
                 {
                     if (!section.HorizontallyMirrored)
                     {

@@ -37,13 +37,13 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
         /// Unlike the one-argument constructor, Available defaults to false here. A call with only
         /// PageKind resolves to the other constructor and gets Available true.
         /// </summary>
-        public WizardPageParameters(WizardPageKind PageKind, bool Key = false,
-                    bool Default = false, bool Available = false)
+        public WizardPageParameters(WizardPageKind PageKind, bool keycheck = false,
+                    bool expert = false, bool available = false)
         {
             this.PageKind = PageKind;
-            this.KeySettings = Key;
-            this.Default = Default;
-            this.Available = Available;
+            this.KeySettings = keycheck;
+            this.Default = expert;
+            this.Available = available;
         }
         public override string ToString()
         {
