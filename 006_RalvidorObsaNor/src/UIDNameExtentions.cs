@@ -6,7 +6,7 @@ namespace Ralvidor.ObsaNor {
     public static class UIDNameExtentions {
         private delegate string CheckBIOPolarized(UID uid, string name);
 
-        public static string DiscoverName(UID uid, IHardwareResource resource, InputDataType DataType) {
+        public static string DiscoverName(this UID uid, IHardwareResource resource, InputDataType DataType) {
             return DiscoverName(uid, resource, DataType.toUIDNameType());
         }
 
@@ -14,7 +14,7 @@ namespace Ralvidor.ObsaNor {
         /// Fallback order: the device's own name, then the system default, then the UID text; the
         /// result is never null or empty if uid.ToString() is not.
         /// </summary>
-        public static string DiscoverName(UID uid, IHardwareResource resource, UIDNameType NameType) {
+        public static string DiscoverName(this UID uid, IHardwareResource resource = null, UIDNameType NameType = UIDNameType.Default) {
             string RetVal = null;
             // 1. device respond.
             if (resource != null) {
@@ -35,7 +35,7 @@ namespace Ralvidor.ObsaNor {
             return DiscoverName(electrode, resource, DataType.toUIDNameType());
         }
 
-        public static string DiscoverName(this Electrode electrode, IHardwareResource resource, UIDNameType NameType) {
+        public static string DiscoverName(this Electrode electrode, IHardwareResource resource, UIDNameType NameType = UIDNameType.Default) {
             string RetVal = null;
             // For Description lookups the electrode's own name is skipped so the device or default
             // description is used.
@@ -153,7 +153,7 @@ namespace Ralvidor.ObsaNor {
         /// Builds a channel label, adding the reference name only for EEG_SBN or EEG_R channels
         /// with a defined reference. A null input gives an empty string, not null.
         /// </summary>
-        public static string DiscoverName(UID uid, UID ref_uid, InputComposite input, IHardwareResource resource, UIDNameType NameType) {
+        public static string DiscoverName(this UID uid, UID ref_uid, InputComposite input, IHardwareResource resource, UIDNameType NameType = UIDNameType.Default) {
             if (input != null) {
                 string str1 = null;
                 ReferentOperationMode rmode_ = ReferentOperationMode.UNDEFINED;

@@ -129,7 +129,7 @@ namespace Ralvidor.EEG9
         /// both X and Y means no position was given, so the menu opens at the current screen cursor
         /// position. Giving only one coordinate also falls back to the cursor.
         /// </summary>
-        public void ShowStandardPopupMenu(Control MenuOwner, Elegant.Ui.ContextMenu menu,
+        public void ShowStandardPopupMenu(System.Windows.Forms.Control MenuOwner, Elegant.Ui.ContextMenu menu,
             int X = int.MinValue, int Y = int.MinValue)
         {
             // The menu hides when its parent control is clicked. Animation and shadow are off, so

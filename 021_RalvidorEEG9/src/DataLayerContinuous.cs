@@ -186,7 +186,7 @@ namespace Ralvidor.EEG9
             
             // Converts the pixel X back to a fractional sample index, e.g. X 110 with axis 10 at 2
             // pixels per sample and zero index 0 gives 50.
-            float FloatingXLocal = (FloatingX - IndPars.AxisVerticalX) / infFactor + SlicePar.ZeroDataIndex;
+            float FloatingXLocal = (float)((FloatingX - IndPars.AxisVerticalX) / infFactor + SlicePar.ZeroDataIndex);
             int iNumFloatingXFloorDown = CommonProc.FloorDown(FloatingXLocal);
             int iNumFloatingXCeiling = CommonProc.FloorDown(FloatingXLocal)+1;
 

@@ -1302,7 +1302,7 @@ namespace Ralvidor.EEG9
                 this.EmbraceError(null, HALErrorCode.NoError, HALCoreErrorCode.NoError);
                 this.DeviceList.Clear();
                 System.Collections.Generic.List<Ralvidor.Hardware.DeviceDescription> openList = new System.Collections.Generic.List<Ralvidor.Hardware.DeviceDescription>();
-                System.Collections.Generic.List<Ralvidor.Hardware.DeviceDescription> compatibleList = DeviceDetector.GetCompatibleDeviceDescriptionList(devDescList, ref extensionCompatible);
+                System.Collections.Generic.List<Ralvidor.Hardware.DeviceDescription> compatibleList = DeviceDetector.GetCompatibleDeviceDescriptionList(devDescList, out extensionCompatible);
                 if (compatibleList != null && compatibleList.Count > 0)
                 {
                     switch (this.DevListOpenMode)

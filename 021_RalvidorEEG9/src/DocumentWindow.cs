@@ -58,6 +58,8 @@ namespace Ralvidor.EEG9
 
 		public bool ContentsCreated = false;
 		public DataProcessManager ProcessMan = new DataProcessManager();
+		/// <summary>The same manager under the name the describing methods read it by.</summary>
+		public DataProcessManager DataProcessManager { get { return ProcessMan; } }
 
 		protected bool IsClosing = false;
 

@@ -385,7 +385,7 @@ namespace Ralvidor.EEG9
                 ref tempProfile, ref ResultingCommutation);
             FilterListOptions filters = AppSharedData.conf.SysPar.GetActiveFiltersOptions();
             if (MasterInput.IsSecured())
-                filters = Config.Data.SysPar.GetActiveFiltersOptions(AppSharedData.ResMan.session.Parameters.NotchInterfaceMode);
+                filters = Config.Data.SysPar.GetActiveFiltersOptions((NotchModeInterfaceSelection)AppSharedData.ResMan.session.Parameters.NotchInterfaceMode);
 
             LeadsEditor.FilterCon = ResourceManager.UpdateFilterContainer(AppSharedData.ResMan.session, AppSharedData.conf, false);
 

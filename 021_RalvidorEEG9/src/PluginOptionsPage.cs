@@ -16,6 +16,7 @@ using TextBox = Elegant.Ui.TextBox;
 using CheckBox = Elegant.Ui.CheckBox;
 using Label = Elegant.Ui.Label;
 using PlugInProcess = Ralvidor.CommonData.PlugInDescription;
+using LibraryInterface = Ralvidor.EEG9.Application_Options.LibraryInterface;
 
 namespace Ralvidor.EEG9
 {

@@ -711,7 +711,7 @@ namespace Ralvidor.EEG9
             // window is moved to the start of the current chunk.
             if (Result && (ProcessMan.Chunking != null) && ProcessMan.Chunking.Active && WindowPar.SyncEpochWithEEG)
             {
-                EEGWindow eegwindow = this.form.GetOriginalEegWindow(this.GetBoundSession().ID);
+                EEGWindow eegwindow = this.form.GetOriginalEegWindow(this.GetBoundSession());
                 SyncChunkWithEEG(eegwindow, ProcessMan.Chunking.StartTickExpandedOffset);
             }
 

@@ -282,7 +282,7 @@ namespace Ralvidor.EEG9
             {
                 string fname_errmsg1 = null;
 
-                GARLARAExceptionCode excode = GARLARADocument.TryToCreatePackage(tempGARLARAFileName, ref fname_errmsg1, out dest_filepackage);
+                GARLARAExceptionCode excode = GARLARADocument.TryToCreatePackage(tempGARLARAFileName, ref fname_errmsg1, ref dest_filepackage);
 
                 if (excode != GARLARAExceptionCode.Success)
                 {

@@ -168,7 +168,7 @@ namespace Ralvidor.EEG9
         /// </summary>
         public void AppendShortCuts<T>(LibraryBase<T> library) where T : LibraryItem, new()
         {
-            CommandID cmd = library.CommandID;
+            CommandID cmd = (CommandID)library.CommandID;
 
             List<ShortCutStruct> shortcuts = library.GetShortCutList();
             // A null list adds nothing; the existing user shortcuts stay as they are.

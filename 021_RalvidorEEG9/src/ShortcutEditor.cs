@@ -61,7 +61,7 @@ namespace Ralvidor.EEG9 {
 			UserShortcuts.Remove( old );
 			// Add cannot throw here, because the ContainsKey check above has already rejected a
 			// duplicate key.
-			UserShortcuts.Add( @new , id );
+			UserShortcuts.Add( @new , (CommandID)id );
 			return new Result( ok: true );
 		}
 		public Result RemoveShortсut( ShortCutStruct toRemove )

@@ -60,7 +60,7 @@ namespace MediaLibrary
 			this.ExecPath = ExecPath;
 		}
 
-		public void Start(MediaProcessorCommand Command, string[] Params)
+		public void Start(MediaProcessorCommand Command, params string[] Params)
 		{
 			// Any other command keeps the previous provider.
 			if (Command == MediaProcessorCommand.Validate)

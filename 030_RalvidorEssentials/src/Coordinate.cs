@@ -12,8 +12,8 @@ namespace Ralvidor.Essentials
         public double Theta { get; set; }
 
         // place on a map drawn from the coordinates
-        public double X { get; set; }
-        public double Y { get; set; }
+        public float X { get; set; }
+        public float Y { get; set; }
         public double R { get; set; }
         public int Index { get; set; }
         public UID uid { get; set; }

@@ -990,7 +990,7 @@ namespace Ralvidor.Essentials
         /// <summary>
         /// Returns true if uid type is emitter: i.e starts hardware
         /// </summary>
-        public static bool IsEmitter(UTID type) 
+        public static bool IsEmitter(this UTID type) 
         {
             return (type == UTID.EEG || type == UTID.BIO || type == UTID.PULSE || type == UTID.EXTRA);
         }

@@ -18,7 +18,7 @@ namespace Ralvidor.CommonData
         }
 
         [XmlAttribute]
-        public float EdgeFromValue;
+        public double EdgeFromValue;
 
         public ColorStorage Color = new ColorStorage();
 

@@ -18,7 +18,7 @@ namespace Ralvidor.CommonData
         public int Duration;
 
         [XmlAttribute]
-        public double Freq;
+        public int Freq;
 
         [XmlAttribute]
         public StimPattern Pattern;

@@ -10,5 +10,12 @@ namespace Ralvidor.CommonData
         {
             return SubViewMode == GlobalSubViewMode.Unified || SubViewMode == GlobalSubViewMode.UnifiedPlots;
         }
+
+        /// <summary>Channels drawn as plots (curves), in one common plot or in one plot each, not as maps.</summary>
+        public static bool IsCharts(this GlobalSubViewMode SubViewMode)
+        {
+            return SubViewMode.IsUnifiedPlots() || SubViewMode == GlobalSubViewMode.DiscretePlots || SubViewMode == GlobalSubViewMode.Vertical ||
+                SubViewMode == GlobalSubViewMode.PlotsHystogammLine || SubViewMode == GlobalSubViewMode.PlotsFrequenceBandMap || SubViewMode == GlobalSubViewMode.PlotsOneLine;
+        }
     }
 }

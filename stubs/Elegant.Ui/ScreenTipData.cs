@@ -17,6 +17,11 @@ namespace Elegant.Ui
             Text = text;
         }
 
+        /// <summary>Empty tooltip data for a control; the control shows it on hover.</summary>
+        public ScreenTipData(System.Windows.Forms.Control owner)
+        {
+        }
+
         public string Caption { get; set; }
         public string Text { get; set; }
 

@@ -6,6 +6,6 @@ namespace Elegant.Ui
     /// <summary>A glyph painted from a texture image.</summary>
     public class TextureGlyph : Glyph
     {
-        public Image Texture { get; set; }
+        public Bitmap Texture { get; set; }
     }
 }

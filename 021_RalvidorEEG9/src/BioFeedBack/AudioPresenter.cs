@@ -75,7 +75,7 @@ namespace Ralvidor.EEG9.BioFeedback
 				if (_condition == PresenterStageCondition.Valid)
 				{
 					string Err = null;
-					bannerControl.ErrorPresent = (GetErrorCode(out Err) != 0);
+					bannerControl.ErrorPresent = (GetErrorCode(ref Err) != 0);
 					bannerControl.SetParameters(Props.FeedbackValue, Props.Edge, Props.EdgePercent, FeedbackProcessStageType.Begin, false, avaliable);
 				}
 				else

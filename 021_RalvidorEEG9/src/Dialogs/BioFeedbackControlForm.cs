@@ -821,7 +821,7 @@ namespace Ralvidor.EEG9.Dialogs
                 ProcessTickInterval res = instantMan.ResultCalcProcInterval;
                 if ( res != null )
                 {
-                    ulong EmitTicks = res.GetStart( IntervalMode.UTC );
+                    long? EmitTicks = res.GetStart( IntervalMode.UTC );
 
                     // Only a timer tick whose UTC start passes IsUpdatePending redraws the gauge;
                     // other ticks still refresh the timer, buttons and error tip if their flags

@@ -143,7 +143,7 @@ namespace Ralvidor.EEG9.Dialogs
                     default:
                         break;
                 }
-                var inputTicks = node.InputTicks;
+                double inputTicks = node.InputTicks;
                 // The first node's values become the origin, so every later point is relative to
                 // it.
                 if (TimeStart == 0)

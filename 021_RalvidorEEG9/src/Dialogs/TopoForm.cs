@@ -313,7 +313,7 @@ namespace Ralvidor.EEG9.Dialogs
             ProcessTickInterval resprocint = ims.ResultCalcProcInterval;
             if (resprocint != null)
             {
-                ulong? start = resprocint.GetStart();
+                long? start = resprocint.GetStart();
                 // A pending update at the interval start only asks for processing with an entire
                 // redraw; a state change below overrides this with a plain redraw, so the state
                 // change wins when both happen.

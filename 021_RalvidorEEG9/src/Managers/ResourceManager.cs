@@ -138,7 +138,7 @@ namespace Ralvidor.EEG9.Managers
         {
             if (!ResourcesAreOverriden)
             {
-                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, ref InternalPulseDetected);
+                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, out InternalPulseDetected);
             }
             return GetDeviceDescriptionsFromOverride();
         }
@@ -685,7 +685,7 @@ namespace Ralvidor.EEG9.Managers
             return FileMode;
         }
         public InputComposite EngageInput(InputDataType DataType,
-                                                EngageInputMode EngageMode, bool DefaultResourceAllowed)
+                                                EngageInputMode EngageMode, bool DefaultResourceAllowed = false)
         {
             CommutationProfile SelectedCommutation = null;
             CommutationProfile ResultingCommutation = null;

@@ -17,7 +17,7 @@ namespace Ralvidor.Essentials.Audio
         public double Frequency { get; set; }
         public double Plato { get; set; }
         public byte AmplitudeLevel { get; set; }
-        public double NoiseLevel { get; set; }
+        public byte NoiseLevel { get; set; }
         public double AmpDB { get; set; }
         public List<SlopeNode> SlopeNodes { get; set; } = new List<SlopeNode>();
 

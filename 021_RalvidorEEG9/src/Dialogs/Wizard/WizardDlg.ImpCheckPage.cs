@@ -125,7 +125,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			CommutationProfile Commutation = null, commutationPO = null;
 			// The engaged input must be set up before the electrode name mode and the controls
 			// that read it.
-			ParentDlg.MasterInput = ResMan.EngageInput(InputDataType.Eeg, ParentDlg.EngageMode, false, out Commutation, out commutationPO);
+			ParentDlg.MasterInput = ResMan.EngageInput(InputDataType.Eeg, ParentDlg.EngageMode, false, ref Commutation, ref commutationPO);
 
 			ResMan.UpdateElectrodeNameMode(commutationPO);
 			InitImpedanceControls(commutationPO);
@@ -297,7 +297,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 				// commutation comes from this deployment rather than from BeforeEnter.
 				ImpHeadControl.CreateLayers_();
 				ImpHeadControl.SetResourceManager(ResMan);
-				ImpHeadControl.DeployImpedanceElectrodeSpace(EngageInputMode.Auto, out commutationPO);
+				ImpHeadControl.DeployImpedanceElectrodeSpace(EngageInputMode.Auto, ref commutationPO);
 			}
 
 			UpdateImpedanceControlMode(BannerText, commutationPO);
