@@ -3111,9 +3111,9 @@ namespace Ralvidor.EEG9
             if (resource.IsROMSupported())
             {
                 byte[] memoryData = null;
-                if (device.ReadMemory(out memoryData))
+                if (device.ReadMemory(ref memoryData))
                 {
-                    Ralvidor.Hardware.CalibrationProfileIOResult readResult = Ralvidor.Hardware.CalibrationProfile.ReadFromBuffer(out desc.Calibration, resource, memoryData);
+                    Ralvidor.Hardware.CalibrationProfileIOResult readResult = Ralvidor.Hardware.CalibrationProfile.ReadFromBuffer(ref desc.Calibration, resource, memoryData);
                     if (readResult == Ralvidor.Hardware.CalibrationProfileIOResult.Success)
                     {
                         desc.Calibration.Parameters.Version = resource.Version;
@@ -3168,7 +3168,7 @@ namespace Ralvidor.EEG9
                 }
                 if (System.IO.File.Exists(CalFileName))
                 {
-                    Ralvidor.Hardware.CalibrationProfileIOResult readResult = Ralvidor.Hardware.CalibrationProfile.ReadFromFile(out Desc.Calibration, CalFileName);
+                    Ralvidor.Hardware.CalibrationProfileIOResult readResult = Ralvidor.Hardware.CalibrationProfile.ReadFromFile(ref Desc.Calibration, CalFileName);
                     if (readResult == Ralvidor.Hardware.CalibrationProfileIOResult.Success)
                     {
                         Desc.Calibration.Parameters.FullSerialNumber = resource.ValidateSerialNumber(Desc.Calibration.Parameters.FullSerialNumber);

@@ -1,6 +1,7 @@
 using System;
 
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.EEG9.GridEditor;
 
 namespace Ralvidor.EEG9

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData
 {
@@ -8,22 +6,7 @@ namespace Ralvidor.CommonData
     /// A sound stimulation program kept in the sound stimulation library.
     /// </summary>
     [Serializable]
-    public class AudioStimProgram : LibraryItem
+    public class AudioStimProgram : StimProgram
     {
-        [XmlElement("Entry")]
-        public List<AudioStimProgramEntry> Entries = new List<AudioStimProgramEntry>();
-
-        public override void CheckAfterDeserialization()
-        {
-            if (Entries == null) Entries = new List<AudioStimProgramEntry>();
-        }
-
-        public override object Clone()
-        {
-            AudioStimProgram result = (AudioStimProgram)base.Clone();
-            result.Entries = new List<AudioStimProgramEntry>();
-            foreach (AudioStimProgramEntry e in Entries) result.Entries.Add((AudioStimProgramEntry)e.Clone());
-            return result;
-        }
     }
 }

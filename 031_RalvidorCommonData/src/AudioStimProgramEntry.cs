@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Xml.Serialization;
 using Ralvidor.Essentials.Audio;
 
@@ -9,10 +10,11 @@ namespace Ralvidor.CommonData
     /// channels, or a wave file.
     /// </summary>
     [Serializable]
-    public class AudioStimProgramEntry : ICloneable
+    public class AudioStimProgramEntry : StimProgramEntry
     {
+        /// <summary>The sound is repeated every Period seconds while the step runs.</summary>
         [XmlAttribute]
-        public bool Enabled;
+        public int Period;
 
         [XmlAttribute]
         public string WaveFileName;
@@ -21,9 +23,10 @@ namespace Ralvidor.CommonData
 
         public ImpulseParameters ImpRight;
 
-        public object Clone()
+        /// <summary>The impulses of the left and right channels, in that order.</summary>
+        public List<ImpulseParameters> GetImpulseParametersList()
         {
-            return MemberwiseClone();
+            return new List<ImpulseParameters> { ImpLeft, ImpRight };
         }
     }
 }

@@ -5,18 +5,11 @@ using Ralvidor.Essentials;
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// A step of a photic stimulation program: flash frequency, pattern, mode and power for a
-    /// duration in seconds (0 = until stopped).
+    /// A step of a photic stimulation program: flash frequency, pattern, mode and power.
     /// </summary>
     [Serializable]
-    public class FlashStimProgramEntry : ICloneable
+    public class FlashStimProgramEntry : StimProgramEntry
     {
-        [XmlAttribute]
-        public bool Enabled;
-
-        [XmlAttribute]
-        public int Duration;
-
         [XmlAttribute]
         public double Freq;
 
@@ -28,10 +21,5 @@ namespace Ralvidor.CommonData
 
         [XmlAttribute]
         public StimPower Power;
-
-        public object Clone()
-        {
-            return MemberwiseClone();
-        }
     }
 }

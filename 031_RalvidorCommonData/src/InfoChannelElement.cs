@@ -58,6 +58,13 @@ namespace Ralvidor.CommonData
             };
         }
 
+        /// <summary>The code word that carries this element: type, UID and value, as Decode reads it.</summary>
+        public uint GetData()
+        {
+            int value = SpecialValue ? SpecialCode : (int)Math.Max(0, Math.Min(SpecialCode - 1, Math.Round(ResultValue)));
+            return ((uint)DataType << 28) | (((uint)LogicalUID & 0xfff) << 16) | (uint)value;
+        }
+
         public bool Valid()
         {
             return Active && !SpecialValue;

@@ -393,7 +393,7 @@ namespace Ralvidor.EEG9.Managers
 			// Reset before the device query so a caller never sees a value left over from an
 			// earlier call.
 			FreeReferentsInvolved = false;
-			List<ReferentOperationMode> supportedReferentOperationModeListEx = Resource.GetSupportedReferentOperationModeListEx(true, ref FreeReferentsInvolved);
+			List<ReferentOperationMode> supportedReferentOperationModeListEx = Resource.GetSupportedReferentOperationModeListEx(true, out FreeReferentsInvolved);
 			if (supportedReferentOperationModeListEx == null)
 			{
 				return null;

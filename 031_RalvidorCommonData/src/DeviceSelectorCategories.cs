@@ -1,4 +1,4 @@
-namespace Ralvidor.Hardware.Common
+namespace Ralvidor.CommonData
 {
     /// <summary>
     /// Device groups of the device selector, and which of them are shown expanded.

@@ -1,0 +1,13 @@
+namespace Ralvidor.Hardware
+{
+    /// <summary>
+    /// Auxiliary sensors a device supports; a flag set.
+    /// </summary>
+    [System.Flags]
+    public enum AuxiliarySupportHardware
+    {
+        None = 0x0,
+        PULSE1 = 0x1,
+        GSR = 0x2,
+    }
+}

@@ -1,0 +1,24 @@
+namespace Ralvidor.Hardware
+{
+    /// <summary>
+    /// The last error a device reported: its code, the data-flow event, the device it came
+    /// from and the text to show.
+    /// </summary>
+    public class HALErrorContainer
+    {
+        public HALErrorCode Code;
+
+        public HALCoreErrorCode CoreCode;
+
+        public DeviceDescription Description;
+
+        public string Message;
+
+        public void Assign(DeviceDescription Description, HALErrorCode Code, string Message = null)
+        {
+            this.Description = Description;
+            this.Code = Code;
+            this.Message = Message;
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+using Ralvidor.Essentials;
+
+namespace Ralvidor.Hardware
+{
+    /// <summary>
+    /// What the program knows of a device: vendor, model version, serial number, firmware and
+    /// the power state it last reported.
+    /// </summary>
+    [Serializable]
+    public class Resource_Base
+    {
+        /// <summary>Whether a device's version must be one the program knows; switched off for tests.</summary>
+        public static bool CheckVersionEnabledState = true;
+
+        public VendorID Vendor;
+        public int Version;
+        public string SerialNumber;
+        public int FirmwareVersionMajor;
+        public int FirmwareVersionMinor;
+        public int DeviceIndex;
+        public DeviceLinkHierarchy Hierarchy;
+        public PowerSupplyMode PowerMode;
+
+        public Resource_Base()
+        {
+        }
+
+        public Resource_Base(VendorID Vendor, int Version, string SerialNumber)
+        {
+            this.Vendor = Vendor;
+            this.Version = Version;
+            this.SerialNumber = SerialNumber;
+        }
+
+        /// <summary>The device keeps a recording on a memory card of its own.</summary>
+        public virtual bool IsStorageSupported()
+        {
+            return false;
+        }
+
+        public virtual string GetDeviceName()
+        {
+            return Vendor + " " + Version;
+        }
+
+        /// <summary>The serial number as stored: the given one, or the device's own when none is given.</summary>
+        public string ValidateSerialNumber(string SerialNumber)
+        {
+            return string.IsNullOrEmpty(SerialNumber) ? (this.SerialNumber ?? "") : SerialNumber;
+        }
+    }
+}

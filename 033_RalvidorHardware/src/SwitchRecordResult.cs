@@ -1,0 +1,25 @@
+namespace Ralvidor.Hardware
+{
+    /// <summary>
+    /// Answer of the device to switching its memory-card recording.
+    /// </summary>
+    public enum SwitchRecordResult
+    {
+        Success = 0,
+        OK = 0,
+        UserCancel = 1,
+        CardTurnedOn = 2,
+        CardTurnedOff = 3,
+        CardAlreadyOn = 4,
+        CardAlreadyOff = 5,
+        CardNotAppeared = 6,
+        SensorNotAppeared = 7,
+        CardInternalError = 8,
+        CardWriteRecordState = 9,
+        CardNoMemoryAvailable = 10,
+        CardInsufficientMemory = 11,
+        CardCommandProcessing = 12,
+        CardWriteError = 13,
+        CardWrongState = 14,
+    }
+}
