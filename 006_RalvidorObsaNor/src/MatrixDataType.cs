@@ -25,6 +25,9 @@ namespace Ralvidor.ObsaNor
 		Short=shorts,
 		INT=ints,
 		Int=ints,
+		_int16 = shorts, Integer16 = shorts, INT16Data = shorts,
+		_int32 = ints, Integer32 = ints, INT32Data = ints,
+		SingleData = floats,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

@@ -21,6 +21,16 @@ namespace Ralvidor.ObsaNor
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
 		Raw = Fixed,
 		Processed = Fixed,
+		// Names the program's input and montage pages use.
+		Provided = 1 << 8,
+		RecordingProvided = 1 << 9,
+		InputChange = Free,
+		MakeCommutation = Transparent,
+		Checksum = Fixed,
+		Immitator = Supressed,
+		RawInput = Fixed,
+		InputSuccessfullyFinished = Fixed,
+		Direct = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte
@@ -31,6 +41,11 @@ namespace Ralvidor.ObsaNor
 		None = 0,
 		Break = 1 << 0,
 		Forced = 1 << 2,
+		Input = 1 << 3,
+		External = 1 << 4,
+		NoDeviceSync = 1 << 5,
+		JustAdd = 1 << 6,
+		Addition = 1 << 7,
 	}
 	/// <summary>Перечень режимов обращения к ячейке памяти листа регистрации результата.</summary>
 	public enum ResultStorageRecordMode
@@ -39,6 +54,9 @@ namespace Ralvidor.ObsaNor
 		SwitchOff = 1 << 0,
 		MakeMirroringReady = 1 << 4,
 		MakeMirroringNotAvailable = 1 << 5,
+		None = DoNothing,
+		Mirror = MakeMirroringReady,
+		NoMirror = MakeMirroringNotAvailable,
 	}
 	/// <summary>Перечень состояний отображения сессий исследования в визуальном представлении исследуемых данных.</summary>
 	public enum SessionDisplayState
@@ -76,6 +94,20 @@ namespace Ralvidor.ObsaNor
 		RecEvents = 1 << 6,
 		NeedSearchForEstablishTime = 1 << 12,
 		Discontinuity = 1 << 13,
+		Receive = 1 << 1,
+		Exact = 1 << 2,
+		RecSwitched = 1 << 7,
+		External = 1 << 9,
+		Stop = 1 << 14,
+		Filtered = 1 << 15,
+		ECG_PECG = 1 << 16,
+		ECGQRS = 1 << 17,
+		ECG_PAT_ANN = 1 << 18,
+		TIMEMARK = 1 << 19,
+		BLOCKINS = 1 << 20,
+		SPECHEVENT = 1 << 21,
+		Recording = Recorded,
+		NotRecording = NotRecorded,
 		/// <summary>
 		/// Any sets all 32 bits, so masking with it keeps every flag, including unnamed ones.
 		/// </summary>
@@ -163,6 +195,24 @@ namespace Ralvidor.ObsaNor
 		// Names the plot view's watermark uses.
 		AmbulantRec = AmbulantRecordOn,
 		AmbulantEmg = AmbulantRecordOff,
+		// Names the program's exam modes use.
+		New = Standard,
+		UserDefined = Standard,
+		Ambulant = AmbulantRecordOn,
+		Ambulatory = AmbulantRecordOn,
+		AmbulantRecord = AmbulantRecordOn,
+		AmbulantMonitoring = AmbulantRecordOff,
+		AmbulantBiofeedback = AmbulantRecordOn | BFBPrimary,
+		AMB_ON = AmbulantRecordOn,
+		AMB_OFF = AmbulantRecordOff,
+		AMB_UNDEFINED = AmbulantDetect,
+		Biofeedback = BFBPrimary,
+		BiofeedbackOneChannel = BFBPrimary,
+		BiofeedbackExisting = BFBSecondary,
+		BioActive = BFBPrimary,
+		BioPassive = BFBSecondary,
+		ModFullSet = BFBDetect,
+		PSGClinical = PSGStandard,
 	}
 	public enum NumericShowMode
 	{
@@ -175,6 +225,12 @@ namespace Ralvidor.ObsaNor
 		ForcedEnabled = ForcedMask | Enabled,
 		ForcedDisabled = ForcedMask | Disabled,
 		ForcedMask = 1 << 4,
+		// Names the commutation settings use.
+		NumericNamingOnly = Enabled,
+		NoNumericNaming = Disabled,
+		OnTheHeadANDNumericNaming = 1 << 5 | Enabled,
+		NumericNamingANDOnTheHead = 1 << 6 | Enabled,
+		SingleApp_FileProfile = 1 << 7,
 	}
 	public enum SegmentRecordState
 	{

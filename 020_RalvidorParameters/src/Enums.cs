@@ -22,7 +22,7 @@ namespace Ralvidor.Parameters
     /// <summary>
     /// These are bit flags; All = 15 also sets bit 8, which has no named flag.
     /// </summary>
-    public enum AddItemFlags : byte
+    public enum AddItemFlags : uint
     {
         None = 0,
         GenerateFileNameEnabled = 1,
@@ -30,6 +30,26 @@ namespace Ralvidor.Parameters
         SortEnabled = 4,
         All = 15,
         AddItemFlags_Change_Add_Update_Lib = All,
+        // how a library takes an item that the program adds or asks for
+        AddIfNotFound = 0x10,
+        AddlIfAbsent = AddIfNotFound,
+        UpdateIfExist = 0x20,
+        UpdateParameters = 0x40,
+        MakeUnique = 0x80,
+        MakeCurrent = 0x100,
+        SaveToFile = 0x200,
+        StoreIfModified = 0x400,
+        Synchronize = 0x800,
+        Service = 0x1000,
+        ErrorIfNameMissed = 0x2000,
+        HighlightMarginIfUpdated = 0x4000,
+        AddVitalOnly = 0x8000,
+        AddImmediately = 0x10000,
+        AddToFavoriteOrService = 0x20000,
+        AffectImpActive = 0x40000,
+        AffectCurrService = 0x80000,
+        AffectCurrentDefault = 0x100000,
+        _lib_item_userpresenter = 0x200000,
     }
 
     public enum ChannelInfoPrintMode : byte

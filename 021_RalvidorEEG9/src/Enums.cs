@@ -333,7 +333,43 @@ namespace Ralvidor.EEG9.Controls
         SensVisible = 0x100000,
         LowPassVisible = 0x200000,
         HighPassVisible = 0x400000,
-        NotchVisible = 0x800000
+        NotchVisible = 0x800000,
+        ReferentsEnabled = 0x2,
+        ReferentsEditVisible = 0x4,
+        CommutationGalleryShowBiosOnly = 0x8,
+        NoManualMode = 0x10000,
+        MontageApplyEnabled = 0x20000,
+        NotchInterfaceMode = 0x40000,
+        // names the controls read the flags above by
+        EditButtonEnabled = EditEnabled,
+        IsReadOnly = EditEnabled,
+        CommutationGalleryEnabled = CommutationsVisible,
+        MontageGalleryEnabled = MontagesVisible,
+        RefExAssignEnabled = ReferentsVisible,
+        SpeedGalleryEnabled = SpeedsVisible,
+        SamplingFrequencyGalleryEnabled = FrequenciesVisible,
+        FreqsEnabled = FrequenciesVisible,
+        HardGainEEGGalleryEnabled = GainEEGVisible,
+        HardGainPolyGalleryEnabled = GainPolyVisible,
+        GainsEnabled = GainEEGVisible | GainPolyVisible,
+        ShortingCheckBoxEnabled = ShortingVisible,
+        CommutationEditButtonVisible = CommutationsEditVisible,
+        MontageEditButtonVisible = MontageEditVisible,
+        CommutationEditButtonEnabled = CommutationsEditEnabled,
+        MontageEditButtonEnabled = MontageEditEnabled,
+        SensEnabled = SensVisible,
+        needSensitivity = SensVisible,
+        LowPassEnabled = LowPassVisible,
+        needLowerPass = LowPassVisible,
+        HighPassEnabled = HighPassVisible,
+        needHighPass = HighPassVisible,
+        NotchEnabled = NotchVisible,
+        needNorchFilter = NotchVisible,
+        // option sets: the input settings page shows the default set, and outside its
+        // single-page mode also the montage and editing parts (Default)
+        InputConfigOptionsDefault = CommutationsVisible | ReferentsVisible | SpeedsVisible | GainEEGVisible | GainPolyVisible | ShortingVisible,
+        Default = MontagesVisible | CommutationsEditVisible | MontageEditVisible | CommutationsEditEnabled | MontageEditEnabled,
+        ChannelSettingsDefault = SensVisible | LowPassVisible | HighPassVisible | NotchVisible
     }
 
     /// <summary>

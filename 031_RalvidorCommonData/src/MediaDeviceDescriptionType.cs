@@ -7,5 +7,9 @@ namespace Ralvidor.CommonData
         Microphone = 1,
         CameraOnvif = 2,
         Test = 3,
+        DebugDevice = Test,
+        CameraUSB = Camera,
+        Mic = Microphone,
+        Onvif = CameraOnvif,
     }
 }
