@@ -35,7 +35,13 @@ namespace Ralvidor.ObsaNor
         FrameDuringView = 0x8000,
         EventMarginalVolume = 0x10000,
         EventMarginalCount = 0x20000,
-        EventInstantVolume = 0x40000
+        EventInstantVolume = 0x40000,
+        // What the input line changed (Session.Parameters.InfoValuesAssemblyLineChange).
+        Base = 0x80000,
+        Noise = 0x100000,
+        ImpedanceRestrictions = 0x200000,
+        BodyPosition = BodyPos,
+        ElectrodesType = ElectrodeType
     }
 
     public enum InfoValueDisplayMode : uint
@@ -67,7 +73,9 @@ namespace Ralvidor.ObsaNor
         /// <summary>
         /// PendingFlags covers the low four bits (Reset, Modified); the higher bits are end states.
         /// </summary>
-        PendingFlags = 0x0F
+        PendingFlags = 0x0F,
+        // SetValue's answer when the value really changed.
+        TrueChanged = Modified
     }
 
     public enum ChannelInfoValueType : byte
@@ -81,6 +89,9 @@ namespace Ralvidor.ObsaNor
         PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue,
         AnyMode = BothModes | SecondaryValue,
         // The impedance of a panel channel, shown in both modes.
-        Impedance = BothModes
+        Impedance = BothModes,
+        // Values the input line sets: a sensor's own value, and the impedance of the hardware referent.
+        Sensor = InputMode,
+        HardwareImpedance = 0x40
     }
 }

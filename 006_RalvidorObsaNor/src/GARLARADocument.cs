@@ -1793,7 +1793,9 @@ namespace Ralvidor.ObsaNor
             Fail,
             IOError,
             Error,
-            NoDiskSpace
+            NoDiskSpace,
+            NoError = OK,
+            DiskSpaceUp = NoDiskSpace
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

@@ -254,6 +254,9 @@ namespace Ralvidor.Parameters
         ToZero = 0,
         ToSingle10 = 1,
         ToDistributed10 = 2,
+        ZeroTarget = ToZero,
+        Target10 = ToSingle10,
+        Target10_10 = ToDistributed10,
     }
 
     public enum IndicesMode
@@ -300,6 +303,12 @@ namespace Ralvidor.Parameters
         Speed = 15,
         Filters = 16,
         Sens = 17,
+        // names the input controls use
+        t_Sens = Sens,
+        t_LowCut = Filters,
+        Commutation = CommutationProfile,
+        Referent = RefMode,
+        ShortCircuit = Shorting,
     }
 
     public enum LayoutType

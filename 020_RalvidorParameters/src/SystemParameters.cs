@@ -540,7 +540,11 @@ namespace Ralvidor.Parameters
         {
             Processed,
             Raw,
-            RawNormalized
+            RawNormalized,
+            MontageSignals = Processed,
+            ViewDataTransfer = Processed,
+            CalibratedRawSignals = Raw,
+            CompositesTransferNormalized = RawNormalized
         }
     }
 }

@@ -518,7 +518,7 @@ namespace Ralvidor.EEG9
             if (!string.IsNullOrEmpty(NetPars.LastManualLANDeviceAddress))
             {
                 IPAddressParseError ipError = IPAddressParseError.Success;
-                addr_str = DeviceDescriptionDepository.ValidateIPAddress(NetPars.LastManualLANDeviceAddress, true, out ipError);
+                addr_str = DeviceDescriptionDepository.ValidateIPAddress(NetPars.LastManualLANDeviceAddress, true, ref ipError);
             }
 
             if (addressDlg.Setup(NetPars, AddressDialogOptions.IPSettingsEnabled, TargetDevDesc) && addressDlg.ShowDialog() == DialogResult.OK)

@@ -284,7 +284,18 @@ namespace Ralvidor.EEG9.Application_Options.LibraryInterface
         MOVE_ITEM_DOWN,
         ADD_ITEM,
         EXPORT_ITEMS,
-        IMPORT_ITEMS
+        IMPORT_ITEMS,
+        SAVE_ITEM,
+        // names the option pages use for the actions above
+        ADD = ADD_ITEM,
+        COPY = CREATE_ITEM_COPY,
+        IMPORT = IMPORT_ITEMS,
+        EXPORT = EXPORT_ITEMS,
+        MOVEUP = MOVE_ITEM_UP,
+        MOVEDOWN = MOVE_ITEM_DOWN,
+        DELETE = REMOVE_ITEM,
+        RENAME_ITEM = CHANGE_NAME,
+        SET_NAME = CHANGE_NAME
     }
 }
 

@@ -121,6 +121,8 @@ namespace Ralvidor.EEG9
         Primary = 0x01,
         Companions = 0x02,
         Secondary = 0x04,
+        Auxillary = Companions,
+        MainAndAux = Primary | Companions,
     }
     /// <summary>
     /// Role values are bit flags; Incompatible is zero, so it cannot be tested with a bitwise AND.
@@ -262,6 +264,14 @@ namespace Ralvidor.EEG9
         Checked = 0x08,
         PrimaryBundle = 0x10,
         SecondaryBundle = 0x20,
+        // names the detector and the hardware page use
+        ALL = AllPossible,
+        PRIMARY = PrimaryBundle,
+        SECONDARY = SecondaryBundle,
+        FORCED = Checked,
+        CurrentCompatibleOnly = BundleCategory,
+        AllPrimaryCompatible = PrimaryBundle,
+        UsedAlways = 0x40,
     }
     public enum MediaCommandsUpdateOptions : uint
     {

@@ -14,5 +14,11 @@ namespace Ralvidor.CommonData
         Auto = 2,
         UserDefined = 3,
         AheadAsDefault = 4,
+        ReschedulePalette = 104,
+        ForButton = 105,
+        Float1024 = 106,
+        PaletteUnit = 107,
+        Horizontal = 0x1000,
+        Page = 0x2000,
     }
 }

@@ -12,7 +12,7 @@ namespace Ralvidor.Hardware
     /// adapter it is reached through, its resource, and the state and calibration it last had.
     /// </summary>
     [Serializable]
-    public class DeviceDescription : ICloneable
+    public class DeviceDescription : ICloneable, IDeviceDescriptionLink
     {
         private const char PackSeparator = '|';
 
@@ -47,7 +47,7 @@ namespace Ralvidor.Hardware
         public uint BaudRate;
 
         [XmlAttribute]
-        public DeviceDescriptionLinkFlags Flags;
+        public DeviceDescriptionLinkFlags Flags { get; set; }
 
         /// <summary>The device is reached only through another (its master).</summary>
         [XmlAttribute]
@@ -82,9 +82,9 @@ namespace Ralvidor.Hardware
         [XmlIgnore]
         public int LL_ID;
 
-        /// <summary>Radio signal strength of a wireless device, when known.</summary>
+        /// <summary>Radio signal strength of a wireless device as shown, when known.</summary>
         [XmlIgnore]
-        public int? SignalStrength;
+        public string SignalStrength { get; set; }
 
         public DeviceDescription()
         {
@@ -241,6 +241,56 @@ namespace Ralvidor.Hardware
             string s = GetNameDescription();
             string serial = GetSerialNumberDescription();
             return string.IsNullOrEmpty(serial) ? s : s + " #" + serial;
+        }
+
+        /// <summary>The device's name, with its address when AddressEnabled and one is known.</summary>
+        public string GetTitle(bool AddressEnabled)
+        {
+            string title = GetNameDescription();
+            return AddressEnabled && !string.IsNullOrEmpty(Address) ? title + " [" + Address + "]" : title;
+        }
+
+        /// <summary>The device selector's group of the device: its hardware class.</summary>
+        public string GetCategoryID()
+        {
+            return HardwareClass.ToString();
+        }
+
+        public DeviceDetectBundle GetDeviceDetectBundle()
+        {
+            return new DeviceDetectBundle(Resource != null ? Resource.Vendor : Vendor, ProtocolClass);
+        }
+
+        public HardwareClassID GetHardwareClassID()
+        {
+            return HardwareClass;
+        }
+
+        /// <summary>The picture of the device in the selector: none of its own.</summary>
+        public object GetThumbnail()
+        {
+            return null;
+        }
+
+        public DeviceState GetState()
+        {
+            return State;
+        }
+
+        public void SetState(DeviceState state)
+        {
+            State = state;
+        }
+
+        /// <summary>The same device; with CompareResourcesEnabled the driver must agree too.</summary>
+        public bool IsEquivalent(IDeviceDescriptionLink OtherDev, bool CompareResourcesEnabled)
+        {
+            return IsEquivalent(OtherDev as DeviceDescription, CompareResourcesEnabled);
+        }
+
+        public object CloneObject()
+        {
+            return Clone();
         }
 
         public virtual object Clone()
