@@ -234,7 +234,7 @@ namespace Ralvidor.EEG9
             return (str.IndexOf("%") != -1);
         }
 
-        public static String DecodeLocalizedString(String name)
+        public static String DecodeLocalizedString(this String name)
         {
             if (String.IsNullOrEmpty(name))
             {

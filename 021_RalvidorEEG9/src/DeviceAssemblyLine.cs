@@ -9,6 +9,7 @@ namespace Ralvidor.EEG9
     using Ralvidor.EEG9.Managers;
     using Ralvidor.Hardware;
     using Ralvidor.ObsaNor;
+    using Depository = Ralvidor.ObsaNor.Depository;
 
     using NLog;
 

@@ -15,7 +15,7 @@ namespace Ralvidor.EEG9
     public static class LibraryExtensions
     {
         /// <summary> Разбирает идентификационную строку пиктограммы и возвращает идентификационную строку для запрашиваемого размера. </summary>
-        internal static String GetThumbnailID(String ID, LibraryItemThumbnailSizeMode SizeMode)
+        internal static String GetThumbnailID(this String ID, LibraryItemThumbnailSizeMode SizeMode)
         {
             // Если запрошен точный размер пиктограммы, то нет смысла преобразовывать идентификационную строку пиктограммы
             if (SizeMode == LibraryItemThumbnailSizeMode.Exact)

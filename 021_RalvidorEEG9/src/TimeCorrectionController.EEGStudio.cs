@@ -4,6 +4,7 @@ using Ralvidor.CommonData;
 using Ralvidor.Hardware;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
+using Depository = Ralvidor.ObsaNor.Depository;
 
 namespace Ralvidor.EEG9
 {

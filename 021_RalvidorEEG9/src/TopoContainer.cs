@@ -9,7 +9,6 @@ using Ralvidor.CommonData;
 using CommonProc = Ralvidor.CommonData.CommonProc;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
-using Ralvidor.HAL;
 using Ralvidor.Media;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;

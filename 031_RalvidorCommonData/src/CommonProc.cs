@@ -12,7 +12,7 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static partial class CommonProc
     {
-        public static string IncludeSeparator(string path)
+        public static string IncludeSeparator(this string path)
         {
             if (string.IsNullOrEmpty(path)) return path;
             char last = path[path.Length - 1];
@@ -21,7 +21,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>Folder part of a path; with ExcludeSeparator the trailing separator is dropped.</summary>
-        public static string ExtractPath(string path, bool ExcludeSeparator = false)
+        public static string ExtractPath(this string path, bool ExcludeSeparator = false)
         {
             if (string.IsNullOrEmpty(path)) return path;
             string dir = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
@@ -30,7 +30,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>A command-line parameter in double quotes (kept as it is when already quoted).</summary>
-        public static string IncludeQuotes(string value)
+        public static string IncludeQuotes(this string value)
         {
             if (value == null) value = "";
             if (value.Length >= 2 && value[0] == '"' && value[value.Length - 1] == '"') return value;
@@ -85,7 +85,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>True when the folder exists (after creating it if Create is set).</summary>
-        public static bool CheckPath(string path, bool Create)
+        public static bool CheckPath(this string path, bool Create)
         {
             if (string.IsNullOrEmpty(path)) return false;
             try
@@ -100,7 +100,7 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>Deletes a file, retrying until TimeoutMs has passed; Silent swallows the last failure.</summary>
-        public static bool RemoveFile(string FileName, int TimeoutMs, bool Silent)
+        public static bool RemoveFile(this string FileName, int TimeoutMs, bool Silent)
         {
             DateTime end = DateTime.Now.AddMilliseconds(TimeoutMs);
             while (true)

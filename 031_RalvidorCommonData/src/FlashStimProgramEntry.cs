@@ -21,5 +21,7 @@ namespace Ralvidor.CommonData
 
         [XmlAttribute]
         public StimPower Power;
+
+        public override int FactorValue { get { return (int)Math.Round(Freq); } }
     }
 }

@@ -42,7 +42,7 @@ namespace Ralvidor.CommonData
 
         /// <summary>The address the device is reached by.</summary>
         [XmlIgnore]
-        public string _deviceUri { get { return DeviceUri; } }
+        public string _deviceUri { get { return DeviceUri; } set { DeviceUri = value; } }
 
         public void GenerateInstanceID()
         {

@@ -18,6 +18,13 @@ namespace Ralvidor.CommonData
         [XmlElement("SoundEntry", typeof(AudioStimProgramEntry))]
         public List<StimProgramEntry> Entries = new List<StimProgramEntry>();
 
+        /// <summary>The step a program starts with: its first enabled one, or null.</summary>
+        [XmlIgnore]
+        public StimProgramEntry DefaultEntry
+        {
+            get { return Entries.Find(e => e.Enabled); }
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<StimProgramEntry>();

@@ -15,6 +15,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int Duration;
 
+        /// <summary>The value the stimulation gallery shows for the step (the flash frequency, Hz).</summary>
+        [XmlIgnore]
+        public virtual int FactorValue { get { return 0; } }
+
         public virtual object Clone()
         {
             return MemberwiseClone();

@@ -8,5 +8,11 @@ namespace Ralvidor.Hardware
         public ElectrodeNumericMode NumericMode;
 
         public CreateCommutationMode CreateMode;
+
+        /// <summary>What the user may set for the electrodes: any of them, the polygraphic ones (as the device allows, as the user chose), the referents.</summary>
+        public bool ANYCustomizable;
+        public bool BIOCustomizable;
+        public bool BIOUserCustomizable;
+        public bool ReferentsCustomizable;
     }
 }

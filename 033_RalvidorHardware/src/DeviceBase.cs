@@ -53,7 +53,7 @@ namespace Ralvidor.Hardware
             return false;
         }
 
-        public void Close(bool Forced)
+        public void Close(bool Forced = false)
         {
             IsOpened = false;
             IsPowered = false;

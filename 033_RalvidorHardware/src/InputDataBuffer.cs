@@ -9,5 +9,14 @@ namespace Ralvidor.Hardware
         public int[] DataOut = new int[0];
 
         public int TicksTotalReady;
+
+        /// <summary>Ticks of the last block, and the ticks received in all.</summary>
+        public int TicksReady;
+        public int TicksReceived;
+
+        /// <summary>Least and most ticks a block takes, and the ticks skipped at the start.</summary>
+        public int TicksMin;
+        public int TicksMax;
+        public int TicksSkip;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using Ralvidor.Essentials.Smart;
 
 namespace Ralvidor.Hardware
@@ -5,7 +6,7 @@ namespace Ralvidor.Hardware
     /// <summary>
     /// State of a device's memory card and battery as the device reports it.
     /// </summary>
-    public class InternalParametersStatus
+    public class InternalParametersStatus : ICloneable
     {
         public InternalStorageState StorageState;
         public int UpdateMode;
@@ -19,6 +20,10 @@ namespace Ralvidor.Hardware
         public int RecordLength;
         public int RecordLengthLimit;
         public ReferentBitArray refBitArray;
+        public ElectrodeHardwareFlags ElectrodeFlags;
+        public bool BatteryAvailable;
+        /// <summary>Minutes without input before the device goes to stand-by.</summary>
+        public int StandByTimeOut;
 
         /// <summary>A card is in and usable.</summary>
         public bool StorageAvailable
@@ -32,6 +37,12 @@ namespace Ralvidor.Hardware
             get { return TotalClusters > 0 ? (int)(100 * (TotalClusters - FreeClusters) / TotalClusters) : 0; }
         }
 
+        /// <summary>Seconds of recording the free space of the card holds.</summary>
+        public double GetFreeSeconds(int SamplingFrequency)
+        {
+            return GetSeconds(SamplingFrequency, FreeClusters);
+        }
+
         /// <summary>Seconds of recording that Clusters hold at a sampling frequency (BytesPerTick bytes a tick).</summary>
         public double GetSeconds(int SamplingFrequency, long Clusters)
         {
@@ -40,6 +51,11 @@ namespace Ralvidor.Hardware
                 return 0;
             }
             return (double)(Clusters * BytesPerCluster) / ((long)BytesPerTick * SamplingFrequency);
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
     }
 }

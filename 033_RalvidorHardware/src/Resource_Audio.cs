@@ -10,6 +10,9 @@ namespace Ralvidor.Hardware
     {
         public AudioCapabilitiesFlags AudioCapabilities;
 
+        /// <summary>Sound is played while the caller waits.</summary>
+        public bool PlaySync;
+
         public AudioCapabilitiesFlags GetAudioCapabilities()
         {
             return AudioCapabilities;

@@ -21,6 +21,12 @@ namespace Ralvidor.Hardware
         public int DeviceIndex;
         public DeviceLinkHierarchy Hierarchy;
         public PowerSupplyMode PowerMode;
+        public bool TestSignal;
+        /// <summary>A version the device reports beside its own (0: none).</summary>
+        public int ReservedVersion;
+        public string DevicePassKey;
+        public DateTime deviceStartTime;
+        public DateTime deviceCurrentTime;
 
         public Resource_Base()
         {
@@ -31,6 +37,36 @@ namespace Ralvidor.Hardware
             this.Vendor = Vendor;
             this.Version = Version;
             this.SerialNumber = SerialNumber;
+        }
+
+        /// <summary>Takes what identifying a device told of it: serial number, versions and firmware.</summary>
+        public void SetIdentification(Resource_Base Identified)
+        {
+            if (Identified == null)
+            {
+                return;
+            }
+            Vendor = Identified.Vendor;
+            Version = Identified.Version;
+            SerialNumber = Identified.SerialNumber;
+            FirmwareVersionMajor = Identified.FirmwareVersionMajor;
+            FirmwareVersionMinor = Identified.FirmwareVersionMinor;
+            ReservedVersion = Identified.ReservedVersion;
+        }
+
+        public string GetVersionDescription()
+        {
+            return Version.ToString();
+        }
+
+        public string GetFirmwareVersionDescription()
+        {
+            return FirmwareVersionMajor + "." + FirmwareVersionMinor;
+        }
+
+        public string GetFirmwareVersionBaseDescription()
+        {
+            return FirmwareVersionMajor.ToString();
         }
 
         /// <summary>The device keeps a recording on a memory card of its own.</summary>

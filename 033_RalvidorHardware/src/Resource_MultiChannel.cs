@@ -62,11 +62,9 @@ namespace Ralvidor.Hardware
         public DeviceKeyboard Keyboard;
         public InputDataType DataType;
         public int InputHardwareChannelCountExternal;
-        public DateTime deviceCurrentTime;
         public int FrontLedThesholdValue;
         public int FrontLedRequestThesholdValue;
         public int EdgeLedState;
-        public bool TestSignal;
         public int StandByTimeOutMinutes = -1;
         public PowerSupplyMode OldPowerMode;
         public int BatteryStatusLowChangeTickCount;

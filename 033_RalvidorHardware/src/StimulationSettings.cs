@@ -15,8 +15,8 @@ namespace Ralvidor.Hardware
         public StimPower Power = StimPower.Default;
         public StimPattern Pattern = StimPattern.Default;
         public double Frequency;
-        public List<ImpulseParameters> Impulses;
-        public string WaveFileName;
+        public List<ImpulseParameters> ImpParams;
+        public string WaveSoundFile;
         public int Period;
 
         public StimulationSettings(StimulationAuxType AuxType, StimMode Mode)
@@ -33,11 +33,11 @@ namespace Ralvidor.Hardware
             this.Frequency = Frequency;
         }
 
-        public StimulationSettings(StimulationAuxType AuxType, StimMode Mode, List<ImpulseParameters> Impulses, string WaveFileName, int Period)
+        public StimulationSettings(StimulationAuxType AuxType, StimMode Mode, List<ImpulseParameters> ImpParams, string WaveSoundFile, int Period)
             : this(AuxType, Mode)
         {
-            this.Impulses = Impulses;
-            this.WaveFileName = WaveFileName;
+            this.ImpParams = ImpParams;
+            this.WaveSoundFile = WaveSoundFile;
             this.Period = Period;
         }
     }

@@ -1108,7 +1108,7 @@ namespace Ralvidor.EEG9.Controls
             {
                 // Scales that are not impedance scales, or that have no colour stops, are never
                 // listed.
-                if (((item.ScaleTypeFlag & ScaleFlags.Impedance) == 0)
+                if (((item.ScaleTypeFlag & GradientScaleTypeFlag.Impedance) == 0)
                     || (item.ColorInfo == null)
                     || (item.ColorInfo.Count == 0))
                 {

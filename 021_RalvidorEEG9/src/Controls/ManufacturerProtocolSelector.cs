@@ -11,7 +11,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using static Ralvidor.EEG9.SessionProperties;
 
 namespace Ralvidor.EEG9.Controls
 {

@@ -13,7 +13,6 @@ using Ralvidor.Parameters;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.CommandManagement;
-using Ralvidor.Essentials.Interfaces;
 
 namespace Ralvidor.EEG9.Dialogs
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
-using Ralvidor.Initialization;
 
 namespace Ralvidor.EEG9.Dialogs
 {

@@ -11,7 +11,6 @@ using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.GARLARAUtils;
 using Ralvidor.Hardware;
-using Ralvidor.Hardware.Hardware_EEG;
 using Ralvidor.Parameters;
 using Ralvidor.Tasks;
 using NLog;

@@ -8,7 +8,6 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
     using Ralvidor.EEG9.Properties;
     using Ralvidor.Essentials;
     using Ralvidor.ObsaNor;
-    using ObsaNor.HAL.Hd;
 
     /// <summary>
     /// Шапка головной диаграммы.

@@ -6,11 +6,8 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Protocols;
-using Ralvidor.Exceptions;
 using Ralvidor.Hardware;
 using Ralvidor.Parameters;
-using Ralvidor.Properties;
 using Ralvidor.Win32API;
 
 namespace Ralvidor.EEG9.Dialogs.Wizard
