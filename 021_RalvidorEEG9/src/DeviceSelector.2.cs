@@ -955,14 +955,14 @@ namespace Ralvidor.EEG9 {
 			if (CommonBundle.ProtocolID == ParticularBundle.ProtocolID) {
 				return true;
 			}
-			if (CommonBundle.ProtocolID == ProtocolID.RDAGENERIC) {
-				if (ParticularBundle.ProtocolID == ProtocolID.DUXU) {
+			if (CommonBundle.ProtocolID == ProtocolClassID.RDAGENERIC) {
+				if (ParticularBundle.ProtocolID == ProtocolClassID.DUXU) {
 					return true;
 				}
 			}
-			if (CommonBundle.ProtocolID == ProtocolID.HUB) {
-				if (ParticularBundle.ProtocolID == ProtocolID.BLUETOOTH
-					|| ParticularBundle.ProtocolID == ProtocolID.LOCALUSB) {
+			if (CommonBundle.ProtocolID == ProtocolClassID.HUB) {
+				if (ParticularBundle.ProtocolID == ProtocolClassID.BLUETOOTH
+					|| ParticularBundle.ProtocolID == ProtocolClassID.LOCALUSB) {
 					return true;
 				}
 			}

@@ -372,7 +372,7 @@ namespace Ralvidor.EEG9
 			return ces;
 		}
 
-		protected override void AssignCellStyle(GridEditorColumnType ColType, GridEditorObject o, DataGridViewCellStyle style)
+		protected override void AssignCellStyle(GridEditorColumnType ColType, GridEditor.GridEditorObject o, DataGridViewCellStyle style)
 		{
 			FlashProgGridObject fo = o as FlashProgGridObject;
 

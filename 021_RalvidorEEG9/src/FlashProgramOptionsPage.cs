@@ -6,7 +6,6 @@ using Ralvidor.EEG9.GridEditor;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
-using Ralvidor.Tools;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DataConverter;
-using DocumentTabs;
 using Elegant.Ui;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
@@ -13,7 +11,6 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
-using Ralvidor.ObsaNor.Filters;
 using Ralvidor.Parameters;
 using Ralvidor.SharedTypes;
 

@@ -14,7 +14,6 @@ using Ralvidor.CommonData;
 using Ralvidor.Processing;
 using Ralvidor.Parameters;
 using Ralvidor.Media;
-using Ralvidor.PeripheralDevices;
 
 namespace Ralvidor.EEG9
 {

@@ -8,8 +8,6 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.Essentials.Filtering;
-using Ralvidor.Hardware.StandNames;
-using Ralvidor.Hardware.DeviceOptionSupport;
 
 using Ralvidor.EEG9;
 using Ralvidor.CommonData.GallerySupport;

@@ -101,6 +101,10 @@ namespace Ralvidor.Essentials {
 		VENDOR_EXT_PROTOCOL_3 = 1878,
 		_eegProtocol = 1879,
 		e_POLY = 1880,
+		RDAGENERIC = 1881,
+		DUXU = 1882,
+		HUB = 1883,
+		LOCALUSB = 1884,
 	};
 
 }

@@ -163,5 +163,7 @@ namespace Ralvidor.CommonData
         SignalSearchMark = 77,
         GOC_FPHASE = 78,
         EXTERNAL_EVENT = 79,
+        /// <summary>An occurrence that carries a value per contact (the impedances of a check).</summary>
+        UIDData = 80,
     }
 }

@@ -34,6 +34,12 @@ namespace Elegant.Ui
         public bool FormattingEnabled { get { return box.FormattingEnabled; } set { box.FormattingEnabled = value; } }
         public bool AutoScroll { get; set; }
 
+        public int SelectedItemIndex
+        {
+            get { return box.SelectedIndex; }
+            set { box.SelectedIndex = value; }
+        }
+
         public object SelectedItem
         {
             get { return box.SelectedItem; }

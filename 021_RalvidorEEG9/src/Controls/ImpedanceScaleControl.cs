@@ -17,9 +17,6 @@ using Ralvidor.EEG9.Managers;
 
 
 using Ralvidor.ObsaNor;
-using Ralvidor.SharedTypes.Drawing;
-using Ralvidor.Extensions;
-using Ralvidor.ControllerWinForms;
 
 namespace Ralvidor.EEG9.Controls
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.Win32API;
-using UserPopups = Ralvidor.HAL.UserPopups;
 
 namespace Ralvidor.EEG9.Dialogs
 {

@@ -8,8 +8,6 @@ using Ralvidor.Parameters.Exchange;
 using Ralvidor.EEG;
 using Ralvidor.EEG.Essentials;
 using Ralvidor.EEG9.Essentials;
-using Ralvidor.EEG9.Devices;
-using Ralvidor.EEG9.Hardware;
 using Ralvidor.Algorithms.Classes.ChannelMath;
 
 namespace Ralvidor.EEG9.Managers {

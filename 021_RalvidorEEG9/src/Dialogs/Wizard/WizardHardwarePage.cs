@@ -1080,7 +1080,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
          IDeviceDescriptionLink dlink = DevSel.ActiveDeviceLink;
          // A true result asks for a short 50 ms pause before the list is refreshed.
-         bool doDelay = Ralvidor.Hardware.DeviceDetector.IdentifyHardware(DevSel, dlink, Forced);
+         bool doDelay = DeviceDetector.IdentifyHardware(DevSel, dlink, Forced);
 
          if (doDelay)
             System.Threading.Thread.Sleep(50);

@@ -4,7 +4,6 @@ using Ralvidor.Converters;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Managers;
-using Ralvidor.EEG9.Managers.Specialized;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;

@@ -7,7 +7,6 @@ using Ralvidor.EEG9.Managers;
 
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.Communications;
 using Ralvidor.Hardware;
 
 namespace Ralvidor.EEG9.Dialogs.Wizard

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Ralvidor.Resources;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;

@@ -193,7 +193,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
 		private void CreateHardwareListBox()
 		{
-			listBoxHardware = new Ralvidor.EEG9.Controls.TableSupport.HardwareListBox();
+			listBoxHardware = new HardwareListBox();
 			listBoxHardware.AutoScroll = true;
 			listBoxHardware.BackgroundImageLayout = ImageLayout.None;
 			listBoxHardware.Dock = DockStyle.Fill;
