@@ -59,6 +59,7 @@ namespace Ralvidor.EEG9
         VendorUserSwitch = 0x01,
         ProtocolUserSwitch = 0x02,
 
+        ShortDetect = 0x04,
         EnumerateRequest = 0x08,
 
         Primary = 0x10,
@@ -84,6 +85,8 @@ namespace Ralvidor.EEG9
         WifiSettingsEnabled = 0x10,
         CredentialsEnabled = 0x20,
         IPSettingsEnabled = 0x40,
+
+        Wifi = WifiSettingsVisible | IPSettingsVisible,
     }
 
     #endregion

@@ -658,7 +658,7 @@ namespace Ralvidor.EEG9
             return GetMontageErrorDescription(jointtype, DeviceIndex, DeviceMode);
         }
 
-        public static String GetElectrodesErrorDescription(ElectrodeGridError error, Int32 DeviceIndex)
+        public static String GetElectrodesErrorDescription(this ElectrodeGridError error, Int32 DeviceIndex)
         {
             switch (error)
             {

@@ -958,7 +958,8 @@ namespace Ralvidor.EEG9.Managers
     {
         Selected = 0,
         Active = 1,
-        Auto = 2
+        Auto = 2,
+        Idle = 3
     }
 
     public enum BioProtocolError : int

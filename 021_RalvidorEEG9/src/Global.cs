@@ -177,6 +177,7 @@ namespace Ralvidor.EEG9
         Band = 0x010000,
         Frequency = 0x020000,
         Status = 0x040000,
+        DownSampling = 0x080000,
         Separator = 0x10000000,
         /// <summary>
         /// 0xFFFFF1FF clears bits 0x200, 0x400 and 0x800: AdapterSerial, Address and

@@ -18,5 +18,7 @@ namespace Ralvidor.CommonData
         xWTD = 10,
         Sweep = 0x100,
         x0_5_s = 0x101,
+        /// <summary>The speed taken when none is chosen.</summary>
+        SPD = x1,
     }
 }

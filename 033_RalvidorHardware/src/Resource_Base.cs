@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.Hardware
@@ -20,12 +21,17 @@ namespace Ralvidor.Hardware
         public int FirmwareVersionMinor;
         public int DeviceIndex;
         public DeviceLinkHierarchy Hierarchy;
+        [XmlIgnore]
         public PowerSupplyMode PowerMode;
+        [XmlIgnore]
         public bool TestSignal;
         /// <summary>A version the device reports beside its own (0: none).</summary>
         public int ReservedVersion;
+        [XmlIgnore]
         public string DevicePassKey;
+        [XmlIgnore]
         public DateTime deviceStartTime;
+        [XmlIgnore]
         public DateTime deviceCurrentTime;
 
         public Resource_Base()

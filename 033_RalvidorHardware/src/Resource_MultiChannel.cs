@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 
@@ -54,19 +55,33 @@ namespace Ralvidor.Hardware
         public bool CalibrationFileSupported;
         public bool StorageSupported;
 
+        [XmlIgnore]
         public EmitterDescriptionFactory EmitterFactory = new EmitterDescriptionFactory();
+        [XmlIgnore]
         public ImpedanceElementArray ImpedanceArray;
+        [XmlIgnore]
         public ImpedanceRestrictionCode ImpedanceRestrictions;
+        [XmlIgnore]
         public DCValueArray DCArray;
+        [XmlIgnore]
         public InputDataBuffer DataBuffer = new InputDataBuffer();
+        [XmlIgnore]
         public DeviceKeyboard Keyboard;
+        [XmlIgnore]
         public InputDataType DataType;
+        [XmlIgnore]
         public int InputHardwareChannelCountExternal;
+        [XmlIgnore]
         public int FrontLedThesholdValue;
+        [XmlIgnore]
         public int FrontLedRequestThesholdValue;
+        [XmlIgnore]
         public int EdgeLedState;
+        [XmlIgnore]
         public int StandByTimeOutMinutes = -1;
+        [XmlIgnore]
         public PowerSupplyMode OldPowerMode;
+        [XmlIgnore]
         public int BatteryStatusLowChangeTickCount;
 
         public Resource_MultiChannel()

@@ -15,5 +15,11 @@ namespace Ralvidor.SharedTypes
         /// Models searched on every scan; none are known here.
         /// </summary>
         public static readonly List<SmartBciDeviceDescription> DefaultDevices = new List<SmartBciDeviceDescription>();
+
+        /// <summary>The disk drive models of the known recorders, to find their drives by.</summary>
+        public static List<string> GetSmartUSBDriveIDList()
+        {
+            return DefaultDevices.ConvertAll(d => d.ModelName);
+        }
     }
 }

@@ -21,9 +21,28 @@ namespace Elegant.Ui
         public int FixedImageBoxWidth { get; set; }
 
         /// <summary>The menu's items, top to bottom.</summary>
-        public ControlCollection Items
+        public ItemCollection Items
         {
-            get { return Controls; }
+            get { return (ItemCollection)Controls; }
+        }
+
+        protected override ControlCollection CreateControlsInstance()
+        {
+            return new ItemCollection(this);
+        }
+
+        /// <summary>The items of a menu, which may also be put in at a place.</summary>
+        public class ItemCollection : ControlCollection
+        {
+            public ItemCollection(PopupMenu owner) : base(owner)
+            {
+            }
+
+            public void Insert(int index, System.Windows.Forms.Control item)
+            {
+                Add(item);
+                SetChildIndex(item, index);
+            }
         }
 
         public override Size GetPreferredSize(Size proposedSize)

@@ -54,7 +54,7 @@ namespace Ralvidor.CommonData.Audio
                         {
                             for (int c = 0; c < channelCount; c++)
                             {
-                                double v = bits == 16 ? r.ReadInt16() / 32768.0 : (r.ReadByte() - 128) / 128.0;
+                                double v = bits == 16 ? r.ReadInt16() / 32767.0 : (r.ReadByte() - 128) / 128.0;
                                 if (c < 2) channels[c][i] = v;
                             }
                             if (channelCount == 1) channels[1][i] = channels[0][i];
