@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.CommonData
@@ -57,12 +56,6 @@ namespace Ralvidor.CommonData
             this.ResultValue = ResultValue;
             this.HardwareReferent = HardwareReferent;
             Active = true;
-        }
-
-        /// <summary>The value as written to an export: kOhm, or "---" when none was measured.</summary>
-        public string ToExportString()
-        {
-            return SpecialValue || !Active ? "---" : ResultValue.ToString("0.##", CultureInfo.InvariantCulture);
         }
     }
 }

@@ -65,6 +65,12 @@ namespace Ralvidor.CommonData
             return ((uint)DataType << 28) | (((uint)LogicalUID & 0xfff) << 16) | (uint)value;
         }
 
+        /// <summary>The value as written to an export, or "---" when none was measured.</summary>
+        public string ToExportString()
+        {
+            return SpecialValue || !Active ? "---" : ResultValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public bool Valid()
         {
             return Active && !SpecialValue;

@@ -60,6 +60,13 @@ namespace Ralvidor.Hardware
             ReservedVersion = Identified.ReservedVersion;
         }
 
+        /// <summary>Names the device as a vendor's model version (a recording's device).</summary>
+        public void SetIdentification(VendorID Vendor, int Version)
+        {
+            this.Vendor = Vendor;
+            this.Version = Version;
+        }
+
         public string GetVersionDescription()
         {
             return Version.ToString();

@@ -9,11 +9,8 @@ using Ralvidor.Converters;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
-using Ralvidor.Factories;
 using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;
-using Ralvidor.PLR;
-using Ralvidor.HAL;
 using Elegant.Ui;
 using Ralvidor.Parameters;
 
