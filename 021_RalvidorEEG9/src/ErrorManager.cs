@@ -9,7 +9,6 @@ using Ralvidor.DataBase;
 using Ralvidor.EDFiles;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
-using Ralvidor.Hardware.Ambulatory;
 using Ralvidor.Hardware.LowLevel;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;

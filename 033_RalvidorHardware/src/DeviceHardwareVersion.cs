@@ -1,33 +1,34 @@
 namespace Ralvidor.Hardware
 {
     /// <summary>
-    /// Hardware models of the EEG amplifiers.
+    /// Resource versions (Resource_Base.Version) of the EEG amplifier models whose firmware the
+    /// program knows; TEST is the test bench.
     /// </summary>
-    public enum DeviceHardwareVersion
+    public static class DeviceHardwareVersion
     {
-        TEST = 0,
-        EEG6i = 0,
-        EEG8i = 1,
-        EEG8iV11 = 2,
-        EEG8Elements = 3,
-        EEG12LTM32 = 4,
-        EEG16i = 5,
-        EEG16iV11 = 6,
-        EEG19iV11 = 7,
-        EEG20i = 8,
-        EEG21i = 9,
-        EEG30iV11 = 10,
-        EEG32iV11 = 11,
-        EEG32iV12 = 12,
-        EEG32iV13 = 13,
-        EEG48iV11 = 14,
-        EEG63iV11 = 15,
-        EEG64i = 16,
-        EEG64iV11 = 17,
-        EEG128iV11 = 18,
-        EEG144i = 19,
-        EEG200i = 20,
-        USB16 = 21,
-        AMPConstructor = 22,
+        public const int TEST = 99;
+        public const int EEG6i = 1;
+        public const int EEG8i = 2;
+        public const int EEG8iV11 = 3;
+        public const int EEG8Elements = 4;
+        public const int EEG12LTM32 = 5;
+        public const int EEG16i = 6;
+        public const int EEG16iV11 = 7;
+        public const int EEG19iV11 = 8;
+        public const int EEG20i = 9;
+        public const int EEG21i = 10;
+        public const int EEG30iV11 = 11;
+        public const int EEG32iV11 = 12;
+        public const int EEG32iV12 = 13;
+        public const int EEG32iV13 = 14;
+        public const int EEG48iV11 = 15;
+        public const int EEG63iV11 = 16;
+        public const int EEG64i = 17;
+        public const int EEG64iV11 = 18;
+        public const int EEG128iV11 = 19;
+        public const int EEG144i = 20;
+        public const int EEG200i = 21;
+        public const int USB16 = 22;
+        public const int AMPConstructor = 23;
     }
 }
