@@ -72,6 +72,8 @@ namespace Ralvidor.EEG9
     public enum FilterGraphControlMode
     {
         Amp,
+        /// <summary>The amplitude (transfer) characteristic.</summary>
+        Transfer = Amp,
         Imp,
     }
     public enum AddressDialogOptions
@@ -116,6 +118,9 @@ namespace Ralvidor.EEG9
         /// SideAutoMinMax has the same value as SideAutoChecker2, so the two cannot be told apart.
         /// </summary>
         SideAutoMinMax          = 0x00200000,
+
+        /// <summary>Names mirrored left to right, for a horizontally mirrored section.</summary>
+        HorizontalMirror        = 0x00400000,
     }
     public enum PrintResult
     {
@@ -124,7 +129,10 @@ namespace Ralvidor.EEG9
         Complete,           // The Send operation finished successfully.  
         MorePagesRequired,  // The Send operation succeeded, but PrintDocument has more pages. The
         // application should return TRUE and call StartDoc
-        Cancelled           // The print operation was cancelled.
+        Cancelled,          // The print operation was cancelled.
+        // Names a page printer answers with: the last page done, or more pages to come.
+        FinalPage = Complete,
+        MorePages = MorePagesRequired
     }
     internal enum LicenseMode
     {

@@ -1,6 +1,5 @@
 #region Using directives
 
-using EEG9;
 using Microsoft.VisualBasic;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
@@ -1504,7 +1503,7 @@ namespace Ralvidor.EEG9
         {
             uint complexCode = 0;
             string errorMessage = null;
-            CommonProc.RetrieveEncodedExceptionData(ex, ref complexCode, ref errorMessage);
+            CommonProc.RetrieveEncodedExceptionData(ex, out complexCode, out errorMessage);
 
             EEG9ErrorCode eegError = (EEG9ErrorCode)complexCode;
 

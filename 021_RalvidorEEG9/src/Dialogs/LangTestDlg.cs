@@ -9,13 +9,9 @@ using MessageBox = System.Windows.Forms.MessageBox;
 
 using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;
-using Ralvidor.DataManager ;
 using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
 using Ralvidor.GARLARA ;
-using Ralvidor.Utilities ;
-using ZKR.Service;
-using EEG_Doctor;
 using System.Linq;
 
 namespace Ralvidor.EEG9.Dialogs
