@@ -22,6 +22,30 @@ namespace Ralvidor.Parameters
         }
 
         /// <summary>
+        /// Turns a threshold scale into two colours split at the threshold impedance (kOhm): up to
+        /// it the scale's first colour, above it the last, placed on the impedance scale as the
+        /// head draws it. A threshold of 0 leaves the plain gradient (for the scale's thumbnail).
+        /// </summary>
+        public static void TransformToThreshold(GradientScale Scale, int Threshold)
+        {
+            if (Scale == null)
+                return;
+            Scale.ThresholdValue = Threshold;
+            Scale.DeployPalette(GradientDeployMode.ReschedulePalette);
+            if (Threshold <= 0 || Scale.Colors.Count == 0)
+                return;
+            int split = ImpedanceCommon.ImpedanceValueToScaleIndex_(Threshold, Scale.LogBase, GradientScale.PaletteSize - 1);
+            System.Drawing.Color below = Scale.Colors[0].ToColor();
+            System.Drawing.Color above = Scale.Colors[Scale.Colors.Count - 1].ToColor();
+            for (int i = 0; i < GradientScale.PaletteSize; i++)
+            {
+                System.Drawing.Color c = i <= split ? below : above;
+                Scale.Palette[i] = c;
+                Scale.PaletteUintImp[i] = (uint)c.ToArgb();
+            }
+        }
+
+        /// <summary>
         /// Makes Scale the library's scale named by CompactFileName. When that file is missing
         /// and Substitute is set, the first scale of the type takes its place, and both refs
         /// change. True when the scale or the name changed.
