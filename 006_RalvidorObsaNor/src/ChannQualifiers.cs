@@ -9,8 +9,9 @@ namespace Ralvidor.ObsaNor
         Measures = 0x100,
         Spectrum = 0x200,
         Topos = 0x400,
-
-
+        FFT = Spectrum,
+        CommonMeasures = Measures,
+        Mapping = Topos,
     }
 
     public enum InfoValuesScope : int

@@ -26,7 +26,8 @@ namespace Ralvidor.ObsaNor
     {
         None,
         AllowedDisabledElectrodes,
-        AllowedInvalidElectrodes
+        AllowedInvalidElectrodes,
+        BasicVersion,
     }
 
     public enum InteractiveFeature : uint

@@ -122,6 +122,7 @@ namespace Ralvidor.ObsaNor
 		File_ReadRootRestorationFailed = File_PackageRootReadFail,
 		User_DataFileNameNotSet = 0x20000050,
 		File_ReadCannotRestoreAutoSave = 0x20000051,
+		Success = OK,
 	}
 	/// <summary>Перечень возможных интерпретаций функциональной использования исследуемой сессии в процессе обработки данных, записанных при проведении обследования АД пациента.</summary>
 	public enum SessionExaminationMode : uint

@@ -361,6 +361,8 @@ namespace Ralvidor.Parameters
         Scroll = 1,
         Select = 2,
         Seconds = 3,
+        Zoom = 4,
+        Speed = 5,
     }
 
     public enum NavigationBarPageType : uint
@@ -376,6 +378,12 @@ namespace Ralvidor.Parameters
         Labels = 512,
         Video = 4096,
         All = 0xFFFFFFFF,
+        // Other names the navigator's groups use.
+        Undefined = None,
+        ScenarioOperations = ScenarioControls,
+        ScenarioProgramEntries = ScenarioEntries,
+        ControlOperations = InputControls,
+        PhotoStimulation = FlashStimulation,
     }
 
     public enum NavigationBarTimerMode : uint
@@ -392,6 +400,10 @@ namespace Ralvidor.Parameters
         Custom = 2,
         None = 3,
         Disabled = 4,
+        PaletteSuperNormalized = 5,
+        USER = 6,
+        Off = 7,
+        Overall = 8,
     }
 
     public enum PairsMode

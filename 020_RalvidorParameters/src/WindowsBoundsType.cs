@@ -35,5 +35,20 @@ namespace Ralvidor.Parameters
 
 		DocForm,
 		AppOptionsDlg,
+		ControlPanelOptions = 21,
+		BiofeedbackScenarioEditForm = 22,
+		Processing = 23,
+		PlayList = 24,
+		PublishDlg = 25,
+		CaseInformationDlgEx = 26,
+		ImpedanceWizard = 27,
+		AmbulatoryWizard = 28,
+		BioWizard = 29,
+		Generic = 30,
+		DlgSourceLocalizationSettings = 31,
+		DlgArtifactActionSettings = 32,
+		DlgBioFeedbackRestSettings = 33,
+		DlgBioFeedbackSettings = 34,
+		Print = 35,
 	}
 }

@@ -583,6 +583,14 @@ namespace Ralvidor.EEG9
         Full = 0x01,
         Single = 0x02,
         WizardMode = 0x10,
+        SelectiveSession = 0x20,
+        DisableDefaultsRestoring = 0x40,
+        Modal = 0x80,
+        RestrictBioFeedGroups = 0x100,
+        Enable = 0x200,
+        ShowDeviceBox = 0x400,
+        ShowImportBtn = 0x800,
+        RefreshView = 0x1000,
     }
     public enum AsyncMode
     {
@@ -811,6 +819,7 @@ namespace Ralvidor.EEG9
         AmbOpenFile = 0x02000000,
         AmbReadAgain = 0x04000000,
         AmbulatoryMask = 0x0F000000,
+        Standard = ReanimateInput | ReanimateCapture | OpenHardware | CreateNew | OpenInputSettings,
     }
     public enum FormDepositoryChangedAction
     {

@@ -373,7 +373,7 @@ namespace Ralvidor.EEG9
 			{
 				desc.Requirements |= PlugInRequirements.PlugIn_0x100;
 			}
-			if( desc.IntervalMode == FileMapMode.LeftRight )
+			if( desc.IntervalMode == PlugInIntervalMode.Markers )
 			{
 				desc.Requirements |= PlugInRequirements.PlugIn_0x200;
 			}

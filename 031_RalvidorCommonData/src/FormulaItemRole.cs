@@ -7,5 +7,8 @@ namespace Ralvidor.CommonData
     {
         RoleUp = 0,
         RoleDown = 1,
+        Positive = 2,
+        Negative = 3,
+        Main = 4,
     }
 }

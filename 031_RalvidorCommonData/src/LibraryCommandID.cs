@@ -24,5 +24,14 @@ namespace Ralvidor.CommonData
         SleepStageN = 0xD005,
         SleepStageR = 0xD006,
         SleepStageX = 0xD007,
+        Montages = 53256,
+        Presenter = 53257,
+        Band = 53258,
+        Filter = 53259,
+        Event = 53260,
+        Montage = 53261,
+        FP = 53262,
+        CP = 53263,
+        ScriptGeneric = 53264,
     }
 }

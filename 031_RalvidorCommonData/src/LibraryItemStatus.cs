@@ -1,15 +1,35 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Storage state of a library item: Modified items are written by the library's Sync.
+    /// Storage state of a library item: Modified items are written by the library's Sync; the states combine.
     /// </summary>
+    [System.Flags]
     public enum LibraryItemStatus
     {
         UnChanged = 0,
-        Modified = 1,
-        New = 2,
-        OrderService = 3,
-        Normal = 4,
-        Calibration = 5,
+        Modified = 0x1,
+        New = 0x2,
+        OrderService = 0x4,
+        Normal = 0x8,
+        Calibration = 0x10,
+        DataModifiedByUser = 0x20,
+        BasisSys = 0x40,
+        SomeElectrodesAreDisabled = 0x80,
+        Edited = 0x100,
+        Internal = 0x200,
+        LiftCommit = 0x400,
+        ExtractingFromGrid = 0x800,
+        UserItem = 0x1000,
+        HistoryItem = 0x2000,
+        Default = 0x4000,
+        Updated = 0x8000,
+        AppearanceChanged = 0x10000,
+        HasBeenEdited = 0x20000,
+        OK = 0x40000,
+        Common = 0x80000,
+        UserDefined = 0x100000,
+        PlugInDetectableAttribute = 0x200000,
+        InInitialization = 0x400000,
+        None = UnChanged,
     }
 }

@@ -8,5 +8,6 @@ namespace Ralvidor.CommonData
     {
         None = 0,
         Full = 0xFFFF,
+        Occurrences = 1,
     }
 }

@@ -30,5 +30,20 @@ namespace Ralvidor.CommonData
         PatInfoEx_CustomLocalization = 0x1011,
         // Other names of the fields.
         PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
+        ExaminationMethodId = 4129,
+        dx32Epoch = 4130,
+        ExaminationUID = 4131,
+        Institution = 4132,
+        AgeYearTypos = 4133,
+        AgeMonthTypos = 4134,
+        Exam_AgeYearsWord = 4135,
+        Exam_AgeMonthsWord = 4136,
+        DataStudioID = 4137,
+        Org_Name = 4138,
+        Doctor_Name = 4139,
+        DoctorSignPhoto_FileName = 4140,
+        DoctorStampPhoto_FileName = 4141,
+        ConclusionDocFileName = 4142,
+        ConclusionPdfFileName = 4143,
     }
 }

@@ -11,5 +11,9 @@ namespace Ralvidor.CommonData
         InputMandatory = 0x2,
         FromMarkersToEntire = 0x4,
         FromEntireToMarkers = 0x8,
+        WholeFile = 0x10,
+        Markers = 0x20,
+        MarkersOrWholeFile = 0x40,
+        ByUserRequest = 0x80,
     }
 }

@@ -21,6 +21,11 @@ namespace Ralvidor.CommonData
             alt = Alt;
         }
 
+        public ShortCutStruct(Ralvidor.Win32API.Win32.VK KeyCode, bool Shift, bool Control, bool Alt)
+            : this((int)KeyCode, Shift, Control, Alt)
+        {
+        }
+
         public bool IsDefined()
         {
             return keyCode > 0;

@@ -10,5 +10,6 @@ namespace Ralvidor.CommonData
         AllowSpeedChange = 1,
         AllowViewScroll = 2,
         All = 3,
+        SignalArtefactBaseView = 4,
     }
 }
