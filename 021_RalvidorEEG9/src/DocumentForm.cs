@@ -58,6 +58,7 @@ namespace Ralvidor.EEG9
 
 			CreateCommands();
 			ResumeLayout();
+			CreateManagers();
 
 			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
 			Shown += delegate { IsShown = true; };

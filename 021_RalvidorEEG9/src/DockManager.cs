@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+
+using Ralvidor.EEG9.Dialogs;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The dock panel of a document form and the panels docked in it, one of each content kind,
+	/// made on first use from the kind's layout policy and kept for reuse when hidden.
+	/// </summary>
+	internal class DockManager
+	{
+		private readonly DocumentForm form;
+		private readonly Dictionary<ContentType, DockableForm> contents = new Dictionary<ContentType, DockableForm>();
+
+		public DockManager(DocumentForm form, DockPanel DockPanel)
+		{
+			this.form = form;
+			this.DockPanel = DockPanel;
+		}
+
+		public DockPanel DockPanel { get; private set; }
+
+		/// <summary>The panel of that kind; with Create it is made when there is none yet.</summary>
+		public DockableForm GetContent(ContentType type, bool Create)
+		{
+			DockableForm content;
+			if (contents.TryGetValue(type, out content) && !content.IsDisposed)
+				return content;
+			if (!Create)
+				return null;
+			content = DockableForm.Create(type, form);
+			if (content != null)
+				contents[type] = content;
+			return content;
+		}
+
+		public IEnumerable<DockableForm> Contents
+		{
+			get { return contents.Values; }
+		}
+
+		/// <summary>True when the panel is docked in the panel and not hidden.</summary>
+		public bool IsShowed(DockableForm content)
+		{
+			return (content != null) && !content.IsDisposed && (content.DockPanel != null) && !content.IsHidden;
+		}
+
+		/// <summary>Shows a hidden panel of that kind, or hides a shown one.</summary>
+		public void SwitchContent(ContentType type)
+		{
+			DockableForm content = GetContent(type, true);
+			if (content == null)
+				return;
+			if (IsShowed(content))
+			{
+				content.Hide_();
+				return;
+			}
+			if (!content.InternalControlsCreated)
+				content.CreateInternalControls();
+			content.Show(DockPanel, GetStartupDockState(type));
+			content.UpdateContents();
+		}
+
+		private static DockState GetStartupDockState(ContentType type)
+		{
+			ContentLayoutPolicy policy = ContentLayoutPolicy.GetPolicy(type);
+			if (policy == null)
+				return DockState.Float;
+			switch (policy.StartupState)
+			{
+				case ContentDockMode.DockLeft: return DockState.DockLeft;
+				case ContentDockMode.DockRight: return DockState.DockRight;
+				case ContentDockMode.DockTop: return DockState.DockTop;
+				case ContentDockMode.DockBottom: return DockState.DockBottom;
+				case ContentDockMode.DockLeftAutoHide: return DockState.DockLeftAutoHide;
+				case ContentDockMode.DockRightAutoHide: return DockState.DockRightAutoHide;
+				case ContentDockMode.DockTopAutoHide: return DockState.DockTopAutoHide;
+				case ContentDockMode.DockBottomAutoHide: return DockState.DockBottomAutoHide;
+				case ContentDockMode.DocumentPrimaryPane:
+				case ContentDockMode.DocumentSecondaryPane: return DockState.Document;
+				default: return DockState.Float;
+			}
+		}
+
+		/// <summary>Closes every panel; the form is closing.</summary>
+		public void Destroy()
+		{
+			foreach (DockableForm content in contents.Values)
+			{
+				if (!content.IsDisposed)
+				{
+					content.DestroyAllContents();
+					content.Close();
+				}
+			}
+			contents.Clear();
+		}
+	}
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using Ralvidor.CommonData;
+using Ralvidor.EEG9.BioFeedback;
+using Ralvidor.EEG9.Dialogs;
+using Ralvidor.EEG9.Managers;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The managers a document form owns, made with the form and destroyed when it closes, and
+	/// the docked panels they and the windows reach through the form.
+	/// </summary>
+	internal partial class DocumentForm
+	{
+		public ContextMenuManager ContextMan { get; private set; }
+		public InstantMeasureManager InstantMan { get; private set; }
+		public BioFeedbackManager BFBMan { get; private set; }
+		public MediaManager MediaMan { get; private set; }
+		public TrendProcessingManager TrendMan { get; private set; }
+		public ScenarioManager ScenarioMan { get; private set; }
+		public DockManager DockManager { get; private set; }
+
+		/// <summary>Set while the ribbon's controls are being set from the form's state.</summary>
+		public bool CommandsUpdating { get; set; }
+
+		public event Action<DepositoryChangeState, GlobalOccurrenceType, Ralvidor.ObsaNor.Depository.Occurrence, int> DepositoryStateChanged;
+
+		/// <summary>Told when the device controller starts or stops input or recording.</summary>
+		public event Action<bool, bool> DeviceControllerStateChanged;
+
+		private void CreateManagers()
+		{
+			DockManager = new DockManager(this, dockPanel);
+			ContextMan = new ContextMenuManager(this);
+			InstantMan = new InstantMeasureManager(this, ProcessingType.InstantMeasures);
+			MediaMan = new MediaManager(this);
+			TrendMan = new TrendProcessingManager(this);
+			BFBMan = new BioFeedbackManager(this);
+			ScenarioMan = new ScenarioManager(this);
+			FormClosed += delegate { DestroyManagers(); };
+		}
+
+		private void DestroyManagers()
+		{
+			ScenarioMan.Stop(true);
+			BFBMan.Destroy();
+			TrendMan.Destroy();
+			MediaMan.Destroy();
+			InstantMan.Destroy();
+			ContextMan.Destroy();
+			DockManager.Destroy();
+		}
+
+		/// <summary>Tells the form's listeners that the device controller changed its state.</summary>
+		public void OnDeviceControllerStateChanged(bool InputStateChanged, bool RecordStateChanged)
+		{
+			MediaMan.DeviceControllerStateChanged(InputStateChanged, RecordStateChanged);
+			if (DeviceControllerStateChanged != null)
+				DeviceControllerStateChanged(InputStateChanged, RecordStateChanged);
+			UpdateCommands();
+		}
+
+		/// <summary>What the form is busy with: biofeedback, a running training, a calibration.</summary>
+		public GlobalInterfaceCapabilities Capabilities
+		{
+			get
+			{
+				GlobalInterfaceCapabilities caps = GlobalInterfaceCapabilities.None;
+				if (BFBMan != null && BFBMan.BoundSession != null)
+				{
+					caps |= GlobalInterfaceCapabilities.BiofeedbackMode;
+					if (BFBMan.InProgress)
+						caps |= GlobalInterfaceCapabilities.PlayNow;
+					if (BFBMan.AutoCal_State == BFBCalibrationState.InProgress)
+						caps |= GlobalInterfaceCapabilities.RestoreCurrentTest;
+				}
+				return caps;
+			}
+		}
+
+		public IDockContent ActiveDocumentWindow
+		{
+			get { return dockPanel.ActiveDocument; }
+		}
+
+		/// <summary>The active document window when it shows processing results, else null.</summary>
+		public IDockContent ActiveProcessingContent
+		{
+			get { return (ActiveDocumentWindow is IProcessingDockContent) ? ActiveDocumentWindow : null; }
+		}
+
+		/// <summary>Which command set the keyboard and the ribbon act on for that window.</summary>
+		public RibbonUpdateCommandsMode GetUpdateCommandsMode(IDockContent DockContent)
+		{
+			RibbonUpdateCommandsMode mode = RibbonUpdateCommandsMode.None;
+			if (DockContent is EEGWindow)
+				mode |= RibbonUpdateCommandsMode.EEGWindow;
+			if (DockContent is IProcessingDockContent)
+				mode |= RibbonUpdateCommandsMode.ProcessingWindow;
+			return mode;
+		}
+
+		/// <summary>The docked panel of that kind, made on first use; null when it is of another type.</summary>
+		public T GetDockableForm<T>(ContentType type) where T : DockableForm
+		{
+			return DockManager.GetContent(type, true) as T;
+		}
+
+		public bool IsContentShowed(DockableForm form)
+		{
+			return DockManager.IsShowed(form);
+		}
+
+		/// <summary>Shows the panel of that kind, or hides it when it is shown.</summary>
+		public void SwitchContentState(ContentType type)
+		{
+			DockManager.SwitchContent(type);
+			UpdateCommands();
+		}
+
+		/// <summary>The first EEG window of a review session, else the EEG window of the document.</summary>
+		public EEGWindow GetAvailableReviewOrEegWindow()
+		{
+			EEGWindow original = null;
+			foreach (DocumentWindow window in GetDocumentWindows())
+			{
+				EEGWindow eegWindow = window as EEGWindow;
+				if (eegWindow == null || eegWindow.IsComponentsWindow)
+					continue;
+				if (eegWindow.IsReviewWindow)
+					return eegWindow;
+				if (original == null)
+					original = eegWindow;
+			}
+			return original;
+		}
+
+		/// <summary>Closes the windows of a review session and removes the session.</summary>
+		public void CloseReviewSession(Session session)
+		{
+			CloseDerivedSession(session);
+		}
+
+		/// <summary>Closes the windows of a components session and removes the session.</summary>
+		public void CloseComponentsSession(Session session)
+		{
+			CloseDerivedSession(session);
+		}
+
+		private void CloseDerivedSession(Session session)
+		{
+			if (session == null || DocumentFile == null)
+				return;
+			foreach (DocumentWindow window in GetDocumentWindows())
+			{
+				if (window.GetBoundSession() == session)
+					window.Close();
+			}
+			DocumentFile.DeleteSession(session, true);
+			UpdateCommands();
+		}
+	}
+}

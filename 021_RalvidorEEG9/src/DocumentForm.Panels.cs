@@ -1,0 +1,509 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+
+using Ralvidor.CommonData;
+using Ralvidor.EEG9.Dialogs;
+using Ralvidor.EEG9.Managers;
+using Ralvidor.GARLARAView;
+using Ralvidor.GARLARAView.Dashboard;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Ralvidor.Parameters;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The information panels, the plot views' requests, montages, the options dialog and the
+	/// other commands the document form carries out for its windows.
+	/// </summary>
+	internal partial class DocumentForm
+	{
+		#region Information panels
+
+		/// <summary>Lets the shown panels take their contents anew; with UpdateStates their buttons follow.</summary>
+		public void UpdateInfoPanels(InfoPanelType PanelType, bool UpdatePanelStatesEnabled, bool Forced = false, bool MeasuresIncluded = false)
+		{
+			if (PanelType == InfoPanelType.None)
+				return;
+			foreach (DockableForm content in DockManager.Contents)
+			{
+				if (DockManager.IsShowed(content) && (Forced || !(content is BaseMeasureDockableForm) || MeasuresIncluded || (PanelType & InfoPanelType.Measure) != 0))
+					content.UpdateContents();
+			}
+			if (UpdatePanelStatesEnabled)
+				UpdateInfoPanelsStates();
+		}
+
+		/// <summary>The panels of the session's data changed.</summary>
+		public void UpdateInfoPanels(string sessionID)
+		{
+			UpdateInfoPanels(InfoPanelType.All, true);
+		}
+
+		public void OnInfoPanelUpdate(object sender, InfoPanelUpdateEventArgs e)
+		{
+			UpdateInfoPanels(e.PanelType, e.UpdatePanelStatesEnabled, e.Forced);
+		}
+
+		public void UpdateMeasureInfoPanels(InfoPanelType PanelType, bool UpdatePanelStatesEnabled)
+		{
+			UpdateInfoPanels(PanelType, UpdatePanelStatesEnabled, false, true);
+		}
+
+		/// <summary>The buttons that show and hide the panels follow the panels.</summary>
+		public void UpdateInfoPanelsStates()
+		{
+			UpdateCommands();
+		}
+
+		public void UpdateBodyPositionInfoPanel(bool Forced)
+		{
+			UpdateInfoPanel(ContentType.BodyPosInfoPanel, Forced);
+		}
+
+		public void UpdatePulseOxyInfoPanel(bool Forced)
+		{
+			UpdateInfoPanel(ContentType.PulseOxyInfoPanel, Forced);
+		}
+
+		private void UpdateInfoPanel(ContentType type, bool Forced)
+		{
+			DockableForm content = DockManager.GetContent(type, false);
+			if (content != null && (Forced || DockManager.IsShowed(content)))
+				content.UpdateContents();
+		}
+
+		/// <summary>Redraws the EEG window with its marks, and with the flags its panels and event tables.</summary>
+		public void UpdateTremblingDataWindow(EEGWindow eegwindow, bool updateInfoPanels = false, bool updateDepositoryTables = false)
+		{
+			if (eegwindow != null)
+				eegwindow.ComplexUpdate(PlotViewUpdateMode.UpdateOccurInUpdate, DashboardUpdateMode.UpdateAll, DerivationsUpdateMode.Empty);
+			if (updateInfoPanels)
+				UpdateInfoPanels(InfoPanelType.All, false);
+			if (updateDepositoryTables)
+				UpdateSelectors(SelectorScope.Occurrences);
+		}
+
+		/// <summary>The review windows read their data anew.</summary>
+		public void UpdateReviewData()
+		{
+			foreach (DocumentWindow window in GetDocumentWindows())
+			{
+				EEGWindow eegWindow = window as EEGWindow;
+				if (eegWindow != null && eegWindow.IsReviewWindow)
+					eegWindow.ComplexUpdate(PlotViewUpdateMode.All, DashboardUpdateMode.All, DerivationsUpdateMode.All);
+			}
+		}
+
+		#endregion
+
+		#region Plot view requests
+
+		public void OnUpdateCommands(object sender, EventArgs e)
+		{
+			UpdateCommands();
+		}
+
+		public void OnReloadData(object sender, EventArgs e)
+		{
+			UpdateReviewData();
+			UpdateInfoPanels(InfoPanelType.All, true);
+		}
+
+		public void OnUpdateMeasureOccurrence(object sender, ParametricEventArgs e)
+		{
+			UpdateMeasureInfoPanels(InfoPanelType.Measure, false);
+		}
+
+		public void OnDashBoardChanged(object sender, DashBoardChangedEventArgs e)
+		{
+			UpdateSelectors(SelectorScope.Chart);
+		}
+
+		/// <summary>A plot view asks for its context menu at the clicked place.</summary>
+		public void OnExternalContextMenu(object sender, ExternalContextEventArgs e)
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			if (window != null && ContextMan != null)
+				ContextMan.ShowScrollModeMenu(window, e.X, e.Y);
+		}
+
+		public void OnICAOperation(object sender, ICAOperationEventArgs e)
+		{
+			UpdateSelectors(SelectorScope.ComplexProcessing);
+			UpdateInfoPanels(InfoPanelType.All, true);
+		}
+
+		public void OnTrendChannel_UIDDataChange(object sender, UIDSelectorChangeEventArgs e)
+		{
+			UpdateSelectors(SelectorScope.Chart);
+		}
+
+		/// <summary>The device stopped the input on its own: the input is closed.</summary>
+		public void OnTerminateInputExternally(object sender, TerminateInputEventArgs e)
+		{
+			BeginInvoke(new MethodInvoker(delegate { SwitchInputState(false, false, true); }));
+		}
+
+		#endregion
+
+		#region Montages
+
+		/// <summary>Montages can be chosen: no scenario leads the examination.</summary>
+		public bool MontageSelectEnabled_External
+		{
+			get { return !ScenarioManagerEnabled; }
+		}
+
+		public bool FilterSelectEnabled_External
+		{
+			get { return !ScenarioManagerEnabled; }
+		}
+
+		/// <summary>
+		/// Builds the session's views anew from its montage and redraws the windows that show it.
+		/// </summary>
+		public void AdoptMontage(Session session, bool KeepPreviousMasterGroup, bool Silent, bool UpdateWindows)
+		{
+			if (session == null)
+				return;
+			session.CreateActiveViews(KeepPreviousMasterGroup);
+			session.ProcessAllViewData();
+			if (!UpdateWindows)
+				return;
+			foreach (DocumentWindow window in GetDocumentWindows())
+			{
+				EEGWindow eegWindow = window as EEGWindow;
+				if (eegWindow != null && eegWindow.GetBoundSession() == session)
+					eegWindow.ComplexUpdate(PlotViewUpdateMode.SetDerivationList, DashboardUpdateMode.All, DerivationsUpdateMode.All);
+			}
+			if (!Silent)
+				UpdateSelectors(SelectorScope.MontageLibrary);
+		}
+
+		/// <summary>A montage made for another recording: its leads are checked against this session first.</summary>
+		public void AdoptAlienMontage(Session session, bool KeepPreviousMasterGroup, bool Silent)
+		{
+			if (session == null || session.View == null)
+				return;
+			session.View.ValidateLeadGroups((CommutationProfile)null, false);
+			AdoptMontage(session, KeepPreviousMasterGroup, Silent, true);
+		}
+
+		/// <summary>The session's state before its windows are made: its views exist.</summary>
+		public void PrepareSessionBeforeOpen(Session session)
+		{
+			if (session != null && session.View != null)
+				session.View.ValidateLeadGroups((CommutationProfile)null, false);
+		}
+
+		/// <summary>Shows the session (the active one when null) in the montage.</summary>
+		public void SelectMontage(ViewComposite view, bool Update, Session session)
+		{
+			if (view == null)
+				return;
+			if (session == null)
+				session = GetActiveSession();
+			if (session == null)
+				return;
+			Program.MontageList.ActiveItem = view;
+			session.View = view.Clone() as ViewComposite;
+			AdoptMontage(session, false, false, Update);
+		}
+
+		/// <summary>Shows the session in the default montage of its device.</summary>
+		public void SelectDefaultMontage(bool Update, Session session)
+		{
+			if (session == null)
+				session = GetActiveSession();
+			if (session == null)
+				return;
+			SelectMontage(Program.MontageList.GenerateDeviceDefaultMontage(session.Input), Update, session);
+		}
+
+		/// <summary>The default montage of the device, which brings its default referent.</summary>
+		public void SelectDefaultMontageAndreferent(bool Update, Session session)
+		{
+			SelectDefaultMontage(Update, session);
+		}
+
+		/// <summary>Moves the active lead one place up (-1) or down (1) in the active session's montage.</summary>
+		public void MoveChannel(int Dir)
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			Session session = (window == null) ? null : window.GetBoundSession() as Session;
+			if (session == null || session.View == null)
+				return;
+			ViewCompositeChannel active = (session.ActiveView == null) ? null : session.ActiveView.GetChannelByPosition(window.mview.OperationMan.ActiveLeadPositionIndex);
+			if (active == null)
+				return;
+			List<CompositeChannel> channels = session.View.Channels;
+			int index = session.View.GetChannelIndexByEnumID(active.EnumerationID);
+			int target = index + Dir;
+			if (index < 0 || target < 0 || target >= channels.Count)
+				return;
+			CompositeChannel channel = channels[index];
+			channels[index] = channels[target];
+			channels[target] = channel;
+			AdoptMontage(session, true, false, true);
+		}
+
+		#endregion
+
+		#region Options and other commands
+
+		public ExternalApplicationMode ExternalAppMode
+		{
+			get { return documentOptions.ExternalAppMode; }
+		}
+
+		/// <summary>
+		/// Opens the options dialog on the page of that type; true when the user applied the
+		/// changes.
+		/// </summary>
+		public bool ShowApplicationOptions(Type PageType, ApplicationOptionsFlags Flags)
+		{
+			if (applicationOptionsDlg == null || applicationOptionsDlg.IsDisposed)
+				applicationOptionsDlg = new ApplicationOptionsDlg();
+
+			ApplOptSessionSharedData data = new ApplOptSessionSharedData();
+			data.conf = Config.Data;
+			data.ResMan = new ResourceManager(null, Config.Data.InputDefPar, Program.CommProfileList, false);
+			data.UserShortcuts = (Program.KeyManager.SCManager != null) ? Program.KeyManager.SCManager.ExportUserShortcuts() : null;
+			data.AudioStimLib = Program.AudioStimProgList;
+			data.ConclusionTemplateLib = Program.ConclusionTemplateList;
+			data.PlugInLib = Program.PlugInDescriptionList;
+			data.BandSetLib = Program.BandSetList;
+			data.FirsLib = Program.FirSpecificationList;
+			data.OccurrenceTemplateLib = Program.OccurrenceTemplateList;
+			data.FlashStimLib = Program.FlashStimProgList;
+			data.MontageLib = Program.MontageList;
+			data.CommutationsLib = Program.CommProfileList;
+			data.PairSetLib = Program.PairSetList;
+			if (!applicationOptionsDlg.Setup(data, Flags))
+				return false;
+
+			bool applied = applicationOptionsDlg.StartSession(this, PageType) == DialogResult.OK;
+			if (applied)
+				PopulateSelectors(SelectorScope.All);
+			return applied;
+		}
+
+		public void ShowHardwareOptions()
+		{
+			ShowApplicationOptions(typeof(HardwareOptionsPageEx), ApplicationOptionsFlags.Single);
+		}
+
+		public void HideApplicationOptionsDlg()
+		{
+			if (applicationOptionsDlg != null && !applicationOptionsDlg.IsDisposed && applicationOptionsDlg.Visible)
+			{
+				applicationOptionsDlg.DialogResult = DialogResult.Cancel;
+				applicationOptionsDlg.Hide();
+			}
+		}
+
+		/// <summary>The filter options of the active window.</summary>
+		public void EditCurrentFilter()
+		{
+			ShowApplicationOptions(typeof(FirsOptionsPageEx), ApplicationOptionsFlags.Single);
+		}
+
+		/// <summary>The label and probe templates.</summary>
+		public void EditOccurrences()
+		{
+			ShowApplicationOptions(typeof(LabelsOptionsPage), ApplicationOptionsFlags.Single);
+		}
+
+		/// <summary>Starts or stops the input: device on, recording, and the windows that show it.</summary>
+		public void SwitchInputState(bool State, bool Record, bool UpdateWindows)
+		{
+			if (State)
+				controller["TEST"].Execute();
+			else
+				controller["STOP"].Execute();
+			if (Record && State)
+				controller["REC"].Execute();
+			if (UpdateWindows)
+				UpdateCommands();
+		}
+
+		/// <summary>Opens the input anew after the device failed.</summary>
+		public void ReanimateInput()
+		{
+			SwitchInputState(true, false, true);
+		}
+
+		public void TerminateMediaPlayback()
+		{
+			if (MediaMan != null && MediaMan.BoundSession != null)
+				MediaMan.TerminatePlayback();
+		}
+
+		public bool IsERPRunning()
+		{
+			return Program.DeviceController.IsBusy && Program.DeviceController.StimState == StimulationState.On;
+		}
+
+		public void ERPPauseResumeCommand(object sender)
+		{
+			SwitchProgramRunningState(Program.DeviceController.StimState == StimulationState.Pause ? StimulationState.On : StimulationState.Pause);
+		}
+
+		/// <summary>The file name of the conclusion: the document's name with the conclusion extension.</summary>
+		public string GenerateConclusionFileName()
+		{
+			if (DocumentFile == null || string.IsNullOrEmpty(DocumentFile.DocumentFileName))
+				return "";
+			return Path.ChangeExtension(DocumentFile.DocumentFileName, ".docx");
+		}
+
+		public void SelectConclusionTemplate(ConclusionTemplate template)
+		{
+			if (template == null)
+				return;
+			Program.ConclusionTemplateList.ActiveItem = template;
+			UpdateSelectors(SelectorScope.UpdateConclusionTemplates);
+		}
+
+		/// <summary>The value a plug-in's placeholder stands for: the document's file, or its folders.</summary>
+		public string BringOutPlugInParameter(PlugInParameter par, PlugInDescription desc)
+		{
+			if (DocumentFile == null)
+				CommonProc.RaiseEncodedException((uint)EEG9ErrorCode.Action_Cancelled);
+			string fileName = DocumentFile.DocumentFileName;
+			switch (par.ParamType)
+			{
+				case PlugInParameterType.ROOT:
+					return Path.GetDirectoryName(fileName);
+				case PlugInParameterType.DATA:
+					return PathParameters.DefaultDataPath;
+				case PlugInParameterType.GARLARAFileName:
+					return fileName;
+				default:
+					return string.IsNullOrEmpty(par.FileExtension) ? fileName : Path.ChangeExtension(fileName, par.FileExtension);
+			}
+		}
+
+		/// <summary>The newly found update is offered in the application menu.</summary>
+		public void SetupUpdateControls()
+		{
+			UpdateCommands();
+		}
+
+		/// <summary>The examination on the ambulatory recorder is finished: its file opens in this form.</summary>
+		public void AmbExaminationCompleteExecute(string FileName)
+		{
+			if (DocumentFile == null && !string.IsNullOrEmpty(FileName))
+				OpenDocument(FileName, documentOptions, true);
+		}
+
+		/// <summary>Marks the sleep stage of the key (1 to 9, 0 for the tenth) of the active stage set.</summary>
+		public void ManualMarkSleepStage(object sender, CommandID ID)
+		{
+			SleepStageSet set = Program.SleepStageSetList.ActiveItem as SleepStageSet;
+			int index = (ID == CommandID.SelectSleepStage0) ? 9 : ((int)ID - (int)CommandID.SelectSleepStage1) / ((int)CommandID.SelectSleepStage2 - (int)CommandID.SelectSleepStage1);
+			if (set == null || index < 0 || index >= set.Entries.Count)
+				return;
+			OccurrenceTemplate template = new OccurrenceTemplate();
+			template.GlobalType = GlobalOccurrenceType.SleepStage;
+			template.Text = set.Entries[index].IdentificationNameShort;
+			ProcessOccurrenceTemplate(template, OccurrenceTemplateSource.Menu, LabelInstallMode.Auto);
+		}
+
+		/// <summary>The interval between the two markers becomes a mark made from the template.</summary>
+		public void ConvertMarkersToIntervalOccurrence(OccurrenceTemplate template)
+		{
+			Session session = GetActiveSession();
+			GraphicOccurrence markers = (session == null) ? null : session.Depository.GetMarkersOccurrence();
+			if (markers == null || markers.Tail == null)
+				return;
+			GraphicOccurrence occurrence = new GraphicOccurrence(template, markers.Tail.ExpandedOffsetStart, markers.Tail.ExpandedOffsetStop, IntervalVisibilityState.ENABLED_VISIBLE);
+			session.AddOccurrenceToDepository(occurrence);
+			DoDepositoryStateChanged(DepositoryChangeState.OccurrenceAdded, occurrence.GlobalType, occurrence, 0);
+		}
+
+		#endregion
+
+		#region Ribbon pages and trends
+
+		/// <summary>Trends can be shown: the form has a trend manager and this is not the viewer.</summary>
+		public bool TrendsGlobalAvailable
+		{
+			get { return TrendMan != null && !Program.IsViewModule; }
+		}
+
+		public void UpdateRibbonTabPagesLayout()
+		{
+			ribbon.PerformLayout();
+		}
+
+		/// <summary>Brings the ribbon's page of that kind to the front.</summary>
+		public void CheckRibbonCurrentTabPage(RibbonTabPageMode Mode)
+		{
+			foreach (Elegant.Ui.RibbonTabPage page in ribbon.TabPages)
+			{
+				if (page.Tag is RibbonTabPageMode && (RibbonTabPageMode)page.Tag == Mode)
+				{
+					ribbon.CurrentTabPage = page;
+					break;
+				}
+			}
+		}
+
+		/// <summary>Sets the dashboard of the form from the saved dashboard environment.</summary>
+		public void LoadDashboardEnvironment(DashboardConfigParameters Pars)
+		{
+			DashboardConfigParameters saved = dockLayout.dashEnvironment as DashboardConfigParameters;
+			if (saved != null)
+				Pars.TrendsForSessionAvailable = saved.TrendsForSessionAvailable;
+		}
+
+		public void SaveDashboardEnvironmentToDockLayout(DashboardConfigParameters Pars)
+		{
+			dockLayout.dashEnvironment = Pars;
+		}
+
+		private DockPanelLayout dockLayout = new DockPanelLayout();
+
+		/// <summary>The trends of the active EEG window take their scales anew.</summary>
+		public void ChangeTrendScale(TrendKind Kind, int Dir, int Step, bool Single)
+		{
+			UpdateTrendDashboards();
+		}
+
+		public void ChangeTrendScale(int Dir, int Step, TrendRequestMode Mode, bool Single)
+		{
+			UpdateTrendDashboards();
+		}
+
+		private void UpdateTrendDashboards()
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			if (window != null)
+				window.ComplexUpdate(PlotViewUpdateMode.None, DashboardUpdateMode.UpdateAll, DerivationsUpdateMode.Empty);
+		}
+
+		/// <summary>The time span the trends' time line shows.</summary>
+		public void SetTrendTimeAperture(TrendTimeAperture Aperture, bool Update)
+		{
+			Config.Data.DashboardPar.Layout.TimeLinePar.ActiveAperture = Aperture;
+			if (Update)
+				UpdateTrendDashboards();
+			UpdateSelectors(SelectorScope.Chart);
+		}
+
+		/// <summary>The trends' time line shows the time of day, or the time from the start.</summary>
+		public void TrendSwitchAbsoluteTime()
+		{
+			TimeLineLayoutParameters timeLine = Config.Data.DashboardPar.Layout.TimeLinePar;
+			timeLine.AbsoluteTimeMode = !timeLine.AbsoluteTimeMode;
+			UpdateTrendDashboards();
+			UpdateSelectors(SelectorScope.Chart);
+		}
+
+		#endregion
+	}
+}
