@@ -5,13 +5,10 @@ using System.Windows.Forms;
 using Elegant.Ui;
 
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Collections;
 using Ralvidor.CommonData.GallerySupport;
-using Ralvidor.CommonData.Support;
 using Ralvidor.Essentials;
 using Ralvidor.EEG9.Controls;
 
-using GalleryInformativenessLevel = Ralvidor.EEG9.Controls.GalleryInformativenessLevel;
 using Strings = Ralvidor.EEG9.Properties.Strings;
 
 namespace Ralvidor.EEG9 

@@ -213,7 +213,7 @@ namespace Ralvidor.EEG9
                 bool IsRRForAllApplied = false;
                 // A Label in any service mode other than Identity has remove, rename and split
                 // disabled below, whatever its own editable flags say.
-                IsRRForAllApplied = Par.Occurrence.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Label && Par.Occurrence.ServiceMode != Ralvidor.CommonData.OccurrenceServiceMode.Identity;
+                IsRRForAllApplied = Par.Occurrence.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Label && Par.Occurrence.ServiceMode != Ralvidor.CommonData.ServiceOccurrenceMode.Identity;
                 this.separatorOccurrenceTitle.Visible = true;
                 this.separatorOccurrence.Visible = (Par.Occurrence.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Artifact) || (Par.Occurrence.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.HighlightAgent);
                 this.separatorCopy.Visible = (Par.Occurrence.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.HighlightAgent);

@@ -9,7 +9,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Controls;
 using Elegant.Ui;
-using Ralvidor.EEG9.Controls.GallerySupport;
 using DataTable = System.Data.DataTable;
 using Ralvidor.EEG9.Properties;
 using System.Text.RegularExpressions;

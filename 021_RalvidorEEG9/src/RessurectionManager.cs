@@ -6,7 +6,6 @@ using System.Text;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData.ERP;
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Text;
 using System.IO;
 using Ralvidor.Essentials;
 using Ralvidor.Parameters;

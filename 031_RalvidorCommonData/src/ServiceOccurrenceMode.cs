@@ -23,5 +23,6 @@ namespace Ralvidor.CommonData
         Comb = 18,
         Ticks = 19,
         TrendInhibition = 20,
+        Identity = 21,
     }
 }

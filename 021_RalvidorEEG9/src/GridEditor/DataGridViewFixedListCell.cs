@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Ralvidor.EEG9.GridEditor;
-using Ralvidor.GARLARA;
 
 namespace Ralvidor.EEG9.GridEditor
 {

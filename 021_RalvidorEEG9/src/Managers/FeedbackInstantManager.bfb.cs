@@ -15,8 +15,6 @@ namespace Ralvidor.EEG9.Managers
 
 
 	using BioProtocol = Ralvidor.CommonData.BioProtocol;
-	using BioProtocolParameters = Ralvidor.CommonData.BioProtocolParameters;
-	using BioSignalState = Ralvidor.CommonData.BioSignalState;
 	using BioTestFormula = Ralvidor.CommonData.BioTestFormula;
 	using ChannelAppointment = Ralvidor.CommonData.ChannelAppointment;
 	using ExpressionCoreErrorCode = Ralvidor.CommonData.ExpressionCoreErrorCode;

@@ -1,16 +1,7 @@
 using System.Timers;
 
-using Ralvidor.Configuration;
-using Ralvidor.Configuration.Interfaces;
 using Ralvidor.Essentials;
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.Exchange;
-using Ralvidor.EEG;
-using Ralvidor.EEG.Essentials;
-using Ralvidor.EEG9.Essentials;
-using Ralvidor.EEG9.Devices;
-using Ralvidor.EEG9.Hardware;
-using Ralvidor.Algorithms.Classes.ChannelMath;
 
 namespace Ralvidor.EEG9.Managers {
     /// <summary>

@@ -1,12 +1,6 @@
 using System.Runtime;
 
 using Ralvidor.Parameters;
-using Ralvidor.Parameters.Exchange;
-using Ralvidor.EEG;
-using Ralvidor.EEG.Essentials;
-using Ralvidor.EEG9.Essentials;
-using Ralvidor.CommonData.IP;
-using Ralvidor.Algorithms.Classes.ChannelMath;
 
 namespace Ralvidor.EEG9.Managers {
     /// <summary>
