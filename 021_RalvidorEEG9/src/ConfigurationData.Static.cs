@@ -710,7 +710,7 @@ namespace Ralvidor.EEG9
 
         const Int32 PatientNameMaxLength = 50;
 
-        public static String GetPatientDescription(PatientInformation patinfo, Session session, Boolean AllowNameReduction = false)
+        public static String GetPatientDescription(this PatientInformation patinfo, Session session, Boolean AllowNameReduction = false)
         {
             StringBuilder sb = new StringBuilder();
             if (patinfo != null)
@@ -839,7 +839,7 @@ namespace Ralvidor.EEG9
             return sb.ToString();
         }
 
-        public static String GetPatientAgeString(PatientInformation PatInfo, Session session)
+        public static String GetPatientAgeString(this PatientInformation PatInfo, Session session)
         {
             if (PatInfo != null)
             {

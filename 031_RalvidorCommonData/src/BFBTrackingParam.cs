@@ -39,6 +39,50 @@ namespace Ralvidor.CommonData
             this.Flags = Flags;
         }
 
+        /// <summary>The processed-value line is the one the feedback value is smoothed by.</summary>
+        [XmlIgnore]
+        public bool Main
+        {
+            get { return Type == BFBTrackingType.ProcessedValue; }
+        }
+
+        // Exponential smoothing: each new value moves the processed value by this part of the
+        // difference; 1 leaves values as they come.
+        private double smoothWeight = 1;
+        private double processedValue;
+        private bool processedValid;
+
+        /// <summary>A smooth factor of N weighs each new value by 1/(N+1).</summary>
+        public void CalculateSmoothFactorValue(int SmoothFactor)
+        {
+            smoothWeight = 1.0 / (Math.Max(0, SmoothFactor) + 1);
+        }
+
+        /// <summary>With Reset the smoothing starts anew from the next value.</summary>
+        public void Init(bool Reset, int SamplingFrequency)
+        {
+            if (Reset)
+                processedValid = false;
+        }
+
+        public double GetProcessedValue(double RawValue)
+        {
+            if (!processedValid)
+            {
+                processedValue = RawValue;
+                processedValid = true;
+            }
+            else
+                processedValue += smoothWeight * (RawValue - processedValue);
+            return processedValue;
+        }
+
+        /// <summary>The value's bits as an integer, so it is stored in an integer record unchanged.</summary>
+        public static int ConvertToBinary(float Value)
+        {
+            return BitConverter.ToInt32(BitConverter.GetBytes(Value), 0);
+        }
+
         /// <summary>False for a line of an unknown type.</summary>
         public bool Validate()
         {

@@ -13,6 +13,65 @@ namespace Ralvidor.CommonData
         [XmlElement("Test")]
         public List<BioProtocolTest> TestList;
 
+        /// <summary>The test of that index; with Create the missing tests up to it are added.</summary>
+        public BioProtocolTest GetTest(int TestIndex, bool Create)
+        {
+            if (TestIndex < 0)
+                return null;
+            if (TestList == null)
+                TestList = new List<BioProtocolTest>();
+            while (Create && TestList.Count <= TestIndex)
+                TestList.Add(new BioProtocolTest());
+            return (TestIndex < TestList.Count) ? TestList[TestIndex] : null;
+        }
+
+        /// <summary>The formula of the test; with Create an empty one is given to a test without one.</summary>
+        public BioTestFormula GetFormula(int TestIndex, bool Create)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            if (test == null)
+                return null;
+            if (test.Formula == null && Create)
+                test.Formula = new BioTestFormula();
+            return test.Formula;
+        }
+
+        public int GetSmoothFactor(int TestIndex, bool Create)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            return (test == null) ? 0 : test.SmoothFactor;
+        }
+
+        public void SetSmoothFactor(int TestIndex, bool Create, int SmoothFactor)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            if (test != null)
+                test.SmoothFactor = SmoothFactor;
+        }
+
+        /// <summary>
+        /// The appointment of that mode of the test's channel ChannelID (-1: its first channel).
+        /// </summary>
+        public ChannelAppointment GetChannelAppointment(int TestIndex, int ChannelID, ChannelAppointmentMode Mode, bool Create)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            if (test == null)
+                return null;
+            BioTestChannelConfig config;
+            if (ChannelID < 0)
+                config = test.GetAnyChannelConfig(Create);
+            else
+            {
+                config = test.ChannelConfigList.Find(x => x.ChID == ChannelID);
+                if (config == null && Create)
+                {
+                    config = new BioTestChannelConfig(ChannelID);
+                    test.ChannelConfigList.Add(config);
+                }
+            }
+            return (config == null) ? null : config.GetChannelAppointment(Mode, Create);
+        }
+
         /// <summary>With the Name rule, protocols of different names differ.</summary>
         public bool Compare(BioProtocol other, ItemCompareRules rules)
         {

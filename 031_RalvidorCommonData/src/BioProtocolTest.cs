@@ -14,5 +14,17 @@ namespace Ralvidor.CommonData
         public List<BioTestChannelConfig> ChannelConfigList = new List<BioTestChannelConfig>();
 
         public BioTestFormula Formula;
+
+        /// <summary>How strongly the feedback value is smoothed.</summary>
+        [XmlAttribute]
+        public int SmoothFactor;
+
+        /// <summary>The first channel of the test; with Create channel 0 is added to a test without one.</summary>
+        public BioTestChannelConfig GetAnyChannelConfig(bool Create)
+        {
+            if (ChannelConfigList.Count == 0 && Create)
+                ChannelConfigList.Add(new BioTestChannelConfig(0));
+            return (ChannelConfigList.Count > 0) ? ChannelConfigList[0] : null;
+        }
     }
 }

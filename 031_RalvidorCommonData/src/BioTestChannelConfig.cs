@@ -16,6 +16,29 @@ namespace Ralvidor.CommonData
         [XmlElement("Appointment")]
         public List<ChannelAppointment> chapList = new List<ChannelAppointment>();
 
+        /// <summary>The channel's number, under the name the wizard uses.</summary>
+        [XmlIgnore]
+        public int ID
+        {
+            get { return ChID; }
+            set { ChID = value; }
+        }
+
+        /// <summary>
+        /// The appointment of that mode (Unknown: the first of any mode); with Create one is added
+        /// when there is none.
+        /// </summary>
+        public ChannelAppointment GetChannelAppointment(ChannelAppointmentMode Mode, bool Create)
+        {
+            ChannelAppointment appointment = chapList.Find(x => (Mode == ChannelAppointmentMode.Unknown) || (x.Mode == Mode));
+            if (appointment == null && Create)
+            {
+                appointment = new ChannelAppointment(Mode);
+                chapList.Add(appointment);
+            }
+            return appointment;
+        }
+
         public BioTestChannelConfig()
         {
         }

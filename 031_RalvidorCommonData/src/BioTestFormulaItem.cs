@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// (Hz) is rewarded when it rises (RoleUp) or falls (RoleDown).
     /// </summary>
     [Serializable]
-    public class BioTestFormulaItem
+    public class BioTestFormulaItem : ICloneable
     {
         [XmlAttribute]
         public int ChID;
@@ -24,6 +24,24 @@ namespace Ralvidor.CommonData
 
         [XmlAttribute]
         public FormulaItemRole Role;
+
+        public ColorStorage Color = new ColorStorage();
+
+        /// <summary>The channel's number, under the name the formula grid uses.</summary>
+        [XmlIgnore]
+        public int ChannelID
+        {
+            get { return ChID; }
+            set { ChID = value; }
+        }
+
+        /// <summary>A copy with its own colour.</summary>
+        public object Clone()
+        {
+            BioTestFormulaItem copy = (BioTestFormulaItem)MemberwiseClone();
+            copy.Color = (ColorStorage)Color.Clone();
+            return copy;
+        }
 
         public BioTestFormulaItem()
         {

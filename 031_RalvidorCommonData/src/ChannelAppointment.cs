@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Ralvidor.Essentials;
 
 namespace Ralvidor.CommonData
 {
@@ -11,6 +12,20 @@ namespace Ralvidor.CommonData
     {
         [XmlAttribute]
         public ChannelAppointmentMode Mode;
+
+        /// <summary>The electrode of the device the channel is taken from.</summary>
+        [XmlAttribute]
+        public UID DeviceUID;
+
+        /// <summary>The active and the reference electrode of the lead.</summary>
+        [XmlAttribute]
+        public UID FirstUID;
+
+        [XmlAttribute]
+        public UID SecondUID;
+
+        [XmlAttribute]
+        public string Name;
 
         public ChannelAppointment()
         {

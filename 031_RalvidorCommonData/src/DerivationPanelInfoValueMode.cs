@@ -26,7 +26,10 @@ namespace Ralvidor.CommonData
         FeedbackDC = 1 << 12,
         UsWin = 1 << 13,
         UuWin = 1 << 14,
-        ChannelResistance = 1 << 15,
+        ChannelResistance = Impedance,
+        // The kinds the calibration dialog offers; Auto leaves the choice to the device.
+        Auto = None,
+        MaxAmplitude = 1 << 15,
         Noise = Noise50HzPkPkAmp | Noise60HzPkPkAmp | Noise50HzScale | Noise60HzScale,
         PulseOximetry = SaturationOrPulse,
         _value_wrdmask = 0xffff,
@@ -42,6 +45,9 @@ namespace Ralvidor.CommonData
         IMPEDANCE = 1 << 25,
         Power60 = 1 << 26,
         Power60and50 = 1 << 27,
+        AvgAmplitudeSin = 1 << 28,
+        AvgAmplitudeSquare = 1 << 29,
+        Deviation = 1 << 30,
         _mode_wrdmask = 0x7fff0000,
     }
 }

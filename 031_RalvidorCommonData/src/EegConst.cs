@@ -10,6 +10,12 @@ namespace Ralvidor.CommonData
             1000, 2000, 5000, 10000, 20000, 50000, 100000, 200000, 500000, 1000000,
         };
 
+        /// <summary>The impedances (kOhm) the impedance scale marks; the first is its foot, not marked.</summary>
+        public static readonly double[] DisplayedImpedances = { 0, 2.5, 5, 10, 20, 40, 60, 100 };
+
+        /// <summary>The custom colours of the colour dialogs, kept while the program runs.</summary>
+        public static int[] customColors;
+
         /// <summary>Background of a window that shows no session.</summary>
         public static readonly System.Drawing.Color WindowNoSessionColor = System.Drawing.SystemColors.AppWorkspace;
 
