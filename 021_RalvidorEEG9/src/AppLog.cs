@@ -40,6 +40,11 @@ namespace Ralvidor.EEG9
         NoFormula = 0x1000,                                         // "Для интервала не указаны формулы"
         NoEnabledFormula = 0x2000,                                  // "Для интервала отсутствуют активные формулы"
         ContainsFormula = 0x8000,                                   // "Для интервала присутствует сообщение об ошибке в формуле: *Ошибка"
+        // The checks of a biofeedback formula's bands.
+        NoItems = 0x00000004,
+        FrequencyRange = InvalidRange,
+        Duplicate = DuplicateRange,
+        AllBandsDisabled = 0x00004000,
     }
     public enum DeviceSelectorCommand
     {

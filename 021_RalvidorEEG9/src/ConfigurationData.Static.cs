@@ -574,7 +574,7 @@ namespace Ralvidor.EEG9
 
         #region Configuration extensions
 
-        public static String GetBandsErrorDescription(BandGridError error)
+        public static String GetBandsErrorDescription(this BandGridError error)
         {
             switch (error)
             {

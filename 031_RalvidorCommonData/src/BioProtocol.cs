@@ -57,18 +57,7 @@ namespace Ralvidor.CommonData
             BioProtocolTest test = GetTest(TestIndex, Create);
             if (test == null)
                 return null;
-            BioTestChannelConfig config;
-            if (ChannelID < 0)
-                config = test.GetAnyChannelConfig(Create);
-            else
-            {
-                config = test.ChannelConfigList.Find(x => x.ChID == ChannelID);
-                if (config == null && Create)
-                {
-                    config = new BioTestChannelConfig(ChannelID);
-                    test.ChannelConfigList.Add(config);
-                }
-            }
+            BioTestChannelConfig config = test.GetChannelConfig(ChannelID, Create);
             return (config == null) ? null : config.GetChannelAppointment(Mode, Create);
         }
 

@@ -19,6 +19,23 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int SmoothFactor;
 
+        /// <summary>
+        /// The channel numbered ChannelID (-1: the first channel); with Create it is added when
+        /// missing, channel 0 for -1.
+        /// </summary>
+        public BioTestChannelConfig GetChannelConfig(int ChannelID, bool Create)
+        {
+            if (ChannelID < 0)
+                return GetAnyChannelConfig(Create);
+            BioTestChannelConfig config = ChannelConfigList.Find(x => x.ChID == ChannelID);
+            if (config == null && Create)
+            {
+                config = new BioTestChannelConfig(ChannelID);
+                ChannelConfigList.Add(config);
+            }
+            return config;
+        }
+
         /// <summary>The first channel of the test; with Create channel 0 is added to a test without one.</summary>
         public BioTestChannelConfig GetAnyChannelConfig(bool Create)
         {

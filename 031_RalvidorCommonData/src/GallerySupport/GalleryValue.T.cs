@@ -23,5 +23,10 @@ namespace Ralvidor.CommonData.GallerySupport
         }
 
         public T Value { get; set; }
+
+        public override object GetValue()
+        {
+            return Value;
+        }
     }
 }

@@ -45,6 +45,12 @@ namespace Ralvidor.CommonData.GallerySupport
             set { Flags = value ? Flags | GalleryValueFlags.Enabled : Flags & ~GalleryValueFlags.Enabled; }
         }
 
+        /// <summary>The value the entry carries; an entry without one gives null.</summary>
+        public virtual object GetValue()
+        {
+            return null;
+        }
+
         public override string ToString()
         {
             return UserValue ?? string.Empty;
