@@ -7,6 +7,8 @@ using System.Drawing;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.Win32API;
+using Ralvidor.Essentials;
+using Ralvidor.GARLARAView;
 
 using Elegant.Ui;
 

@@ -16,7 +16,6 @@ namespace Ralvidor.EEG9
 	using Ralvidor.EEG9.Controls;
 	using Ralvidor.EEG9.Dialogs;
     using Ralvidor.Media;
-	using Ralvidor.Essentials.UI;
 	using Ralvidor.ObsaNor;
 	using CommonProc = Ralvidor.CommonData.CommonProc;
 	using Point = System.Drawing.Point;
@@ -374,7 +373,7 @@ namespace Ralvidor.EEG9
                 {
                     foreach (Elegant.Ui.NavigationBarGroup group in this.navigationBar.Groups)
                     {
-                        Ralvidor.Essentials.UI.SizingAndSpacing.ScaleFormDpi(group.ContentControl);
+                        SizingAndSpacing.ScaleFormDpi(group.ContentControl);
                     }
                     this.PageScaled = true;
                 }
@@ -400,14 +399,14 @@ namespace Ralvidor.EEG9
         {
             if (this.InternalControlsCreated)
             {
-                Ralvidor.Essentials.UI.SizingAndSpacing.SetTextDropDownGalleryWidth(this.galleryScenarioProgram, true, true);
+                SizingAndSpacing.SetTextDropDownGalleryWidth(this.galleryScenarioProgram, true, true);
 
                 // задать размер для галлерей 5-а + 10-и
-                this.galleryPhoticTestList.ItemHeight = (int)(36 * Ralvidor.Essentials.UI.SizingAndSpacing.systemScaleFactor);
-                this.galleryPhoticTestList.ItemWidth = (int)(250 * Ralvidor.Essentials.UI.SizingAndSpacing.systemScaleFactor);
+                this.galleryPhoticTestList.ItemHeight = (int)(36 * SizingAndSpacing.systemScaleFactor);
+                this.galleryPhoticTestList.ItemWidth = (int)(250 * SizingAndSpacing.systemScaleFactor);
 
-                this.galleryPhoticFreq.ItemHeight = (int)(24 * Ralvidor.Essentials.UI.SizingAndSpacing.systemScaleFactor);
-                this.galleryPhoticFreq.ItemWidth = (int)(24  * Ralvidor.Essentials.UI.SizingAndSpacing.systemScaleFactor);
+                this.galleryPhoticFreq.ItemHeight = (int)(24 * SizingAndSpacing.systemScaleFactor);
+                this.galleryPhoticFreq.ItemWidth = (int)(24  * SizingAndSpacing.systemScaleFactor);
             }
         }
 

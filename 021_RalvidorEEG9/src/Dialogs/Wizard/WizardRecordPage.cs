@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.UI;
 using Ralvidor.Hardware;
 using Ralvidor.GARLARA;
 using Ralvidor.EEG9.Properties;
@@ -82,23 +81,23 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
             {
                 this.tableLayoutRecordParameters.SuspendLayout();
 
-                this.SizingAndSpacing.SetLabelWidth(this.labelBattery, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelBatteryValue, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelDisk, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelDiskValue, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelTotalSpace, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelTotalSpaceValue, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelUsedSpace, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelUsedSpaceValue, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelFreeSpace, true);
-                this.SizingAndSpacing.SetLabelWidth(this.labelFreeSpaceValue, true);
+                SizingAndSpacing.SetLabelWidth(this.labelBattery, true);
+                SizingAndSpacing.SetLabelWidth(this.labelBatteryValue, true);
+                SizingAndSpacing.SetLabelWidth(this.labelDisk, true);
+                SizingAndSpacing.SetLabelWidth(this.labelDiskValue, true);
+                SizingAndSpacing.SetLabelWidth(this.labelTotalSpace, true);
+                SizingAndSpacing.SetLabelWidth(this.labelTotalSpaceValue, true);
+                SizingAndSpacing.SetLabelWidth(this.labelUsedSpace, true);
+                SizingAndSpacing.SetLabelWidth(this.labelUsedSpaceValue, true);
+                SizingAndSpacing.SetLabelWidth(this.labelFreeSpace, true);
+                SizingAndSpacing.SetLabelWidth(this.labelFreeSpaceValue, true);
             }
             finally { this.tableLayoutRecordParameters.ResumeLayout(true); }
 
             try
             {
                 this.tableLayoutSettings.SuspendLayout();
-                this.SizingAndSpacing.SetCheckBoxWidth(this.checkBoxAutoMonitoring);
+                SizingAndSpacing.SetCheckBoxWidth(this.checkBoxAutoMonitoring);
             }
             finally { this.tableLayoutSettings.ResumeLayout(true); }
         }

@@ -1,0 +1,4 @@
+namespace Ralvidor.CommonData
+{
+    public delegate void ProgressMeterEventHandler(object sender, ProgressMeterCommandEventArgs e);
+}
