@@ -361,8 +361,9 @@ namespace Ralvidor.Parameters
         Scroll = 1,
         Select = 2,
         Seconds = 3,
-        Zoom = 4,
-        Speed = 5,
+        // The names the wheel handler uses: a page scroll, and the time scale's harmonic zoom.
+        Speed = Scroll,
+        Zoom = Seconds,
     }
 
     public enum NavigationBarPageType : uint
@@ -401,9 +402,10 @@ namespace Ralvidor.Parameters
         None = 3,
         Disabled = 4,
         PaletteSuperNormalized = 5,
-        USER = 6,
-        Off = 7,
-        Overall = 8,
+        // Other names of the modes above.
+        USER = Custom,
+        Off = None,
+        Overall = Global,
     }
 
     public enum PairsMode

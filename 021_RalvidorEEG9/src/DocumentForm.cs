@@ -57,6 +57,7 @@ namespace Ralvidor.EEG9
 			Controls.Add(ribbon);
 
 			CreateCommands();
+			RegisterCommands();
 			ResumeLayout();
 			CreateManagers();
 

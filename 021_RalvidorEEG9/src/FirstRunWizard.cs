@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
+using Ralvidor.Parameters;
+
 namespace Ralvidor.EEG9
 {
 	/// <summary>
@@ -13,8 +15,7 @@ namespace Ralvidor.EEG9
 	{
 		private readonly TableLayoutPanel table = new TableLayoutPanel();
 		private readonly CheckBox checkBoxDontShowAgain = new CheckBox();
-		private Label labelDeviceState;
-		private Label labelInputState;
+		private readonly System.Collections.Generic.List<Action> stateUpdates = new System.Collections.Generic.List<Action>();
 
 		public FirstRunWizard()
 		{
@@ -34,11 +35,17 @@ namespace Ralvidor.EEG9
 
 			AddText(Strings.FirstRunWizard_labelCaption_Text, true);
 			AddText(Strings.FirstRunWizard_labelCaptionDescription_Text, false);
-			labelDeviceState = AddStep(Strings.FirstRunWizard_labelDeviceCaption_Text, Strings.FirstRunWizard_labelDeviceDescription_Text, Strings.FirstRunWizard_buttonShowDeviceOptions_Text, typeof(HardwareOptionsPageEx));
-			labelInputState = AddStep(Strings.FirstRunWizard_labelInputCaption_Text, Strings.FirstRunWizard_labelInputDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(InputOptionsPageEx));
-			AddStep(Strings.FirstRunWizard_labelViewCaption_Text, Strings.FirstRunWizard_labelViewDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ViewOptionsPage));
-			AddStep(Strings.FirstRunWizard_labelERPCaption_Text, Strings.FirstRunWizard_labelERPDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ERPOptionsPage));
-			AddStep(Strings.FirstRunWizard_labelLicenseCaption_Text, Strings.FirstRunWizard_labelLicenseDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(LicenseKeyOptionsPageEx));
+			SystemParameters sys = Config.Data.SysPar;
+			AddStep(Strings.FirstRunWizard_labelDeviceCaption_Text, Strings.FirstRunWizard_labelDeviceDescription_Text, Strings.FirstRunWizard_buttonShowDeviceOptions_Text, typeof(HardwareOptionsPageEx),
+				delegate { return Config.Data.InputDefPar.MainDevDesc != null && Config.Data.InputDefPar.MainDevDesc.Count > 0; }, delegate { sys.FirstRunWizardDeviceConfigured = true; }, true);
+			AddStep(Strings.FirstRunWizard_labelInputCaption_Text, Strings.FirstRunWizard_labelInputDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(InputOptionsPageEx),
+				delegate { return sys.FirstRunWizardInputConfigured; }, delegate { sys.FirstRunWizardInputConfigured = true; }, false);
+			AddStep(Strings.FirstRunWizard_labelViewCaption_Text, Strings.FirstRunWizard_labelViewDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ViewOptionsPage),
+				delegate { return sys.FirstRunWizardViewConfigured; }, delegate { sys.FirstRunWizardViewConfigured = true; }, false);
+			AddStep(Strings.FirstRunWizard_labelERPCaption_Text, Strings.FirstRunWizard_labelERPDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ERPOptionsPage),
+				delegate { return sys.FirstRunWizardERPConfigured; }, delegate { sys.FirstRunWizardERPConfigured = true; }, false);
+			AddStep(Strings.FirstRunWizard_labelLicenseCaption_Text, Strings.FirstRunWizard_labelLicenseDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(LicenseKeyOptionsPageEx),
+				delegate { return sys.FirstRunWizardLicenseConfigured; }, delegate { sys.FirstRunWizardLicenseConfigured = true; }, false);
 
 			checkBoxDontShowAgain.Text = Strings.FirstRunWizard_checkBoxDontShowAgain_Text;
 			checkBoxDontShowAgain.AutoSize = true;
@@ -53,7 +60,7 @@ namespace Ralvidor.EEG9
 			CancelButton = buttonClose;
 
 			Controls.Add(table);
-			Shown += delegate { UpdateStates(); };
+			Shown += delegate { foreach (Action update in stateUpdates) update(); };
 			FormClosed += delegate
 			{
 				if (checkBoxDontShowAgain.Checked)
@@ -76,32 +83,34 @@ namespace Ralvidor.EEG9
 			return label;
 		}
 
-		/// <summary>A step: its caption, description, state line and the button to its page.</summary>
-		private Label AddStep(string Caption, string Description, string ButtonText, Type PageType)
+		/// <summary>
+		/// A step: its caption, description, state line and the button to its page. A step whose
+		/// page the user applied counts as configured; the device step tells whether a device is
+		/// selected.
+		/// </summary>
+		private void AddStep(string Caption, string Description, string ButtonText, Type PageType, Func<bool> IsConfigured, Action SetConfigured, bool SelectionStep)
 		{
 			AddText(Caption, true);
 			AddText(Description, false);
 			Label state = AddText("", false);
+			Action update = delegate
+			{
+				if (SelectionStep)
+					state.Text = IsConfigured() ? Strings.FirstRunWizard_SelectedMessage_Text : Strings.FirstRunWizard_NotSelectedMessage_Text;
+				else
+					state.Text = IsConfigured() ? Strings.FirstRunWizard_ConfiguredMessage_Text : Strings.FirstRunWizard_NotConfiguredMessage_Text;
+			};
+			stateUpdates.Add(update);
 			Button button = new Button();
 			button.Text = ButtonText;
 			button.AutoSize = true;
 			button.Click += delegate
 			{
-				if (DocForm != null)
-					DocForm.ShowApplicationOptions(PageType, ApplicationOptionsFlags.Single);
-				UpdateStates();
+				if (DocForm != null && DocForm.ShowApplicationOptions(PageType, ApplicationOptionsFlags.Single))
+					SetConfigured();
+				update();
 			};
 			table.Controls.Add(button, 1, table.RowCount - 1);
-			return state;
-		}
-
-		/// <summary>Whether a device is set up and a montage chosen.</summary>
-		private void UpdateStates()
-		{
-			bool deviceConfigured = Config.Data.InputDefPar.MainDevDesc != null && Config.Data.InputDefPar.MainDevDesc.Count > 0;
-			labelDeviceState.Text = deviceConfigured ? Strings.FirstRunWizard_ConfiguredMessage_Text : Strings.FirstRunWizard_NotConfiguredMessage_Text;
-			bool montageSelected = !string.IsNullOrEmpty(Config.Data.InputDefPar.MontageFileName);
-			labelInputState.Text = montageSelected ? Strings.FirstRunWizard_SelectedMessage_Text : Strings.FirstRunWizard_NotSelectedMessage_Text;
 		}
 	}
 }
