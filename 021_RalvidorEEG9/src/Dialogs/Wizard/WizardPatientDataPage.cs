@@ -248,7 +248,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                     {
                         // Service fields are skipped unless the setting is on. If every field is a
                         // service field, the list ends up empty and the "no data" panel is shown.
-                        if (this.Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled || !PatDataConst.IsServiceID(field.IDCode))
+                        if (Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled || !PatDataConst.IsServiceID(field.IDCode))
                         {
                             patInfoFields.Add(field);
                         }
@@ -274,7 +274,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
                 // The code column is shown only with service fields. The setting is applied before
                 // the empty check, so it holds on both paths.
-                this.CodeColumn.Visible = this.Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled;
+                this.CodeColumn.Visible = Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled;
 
                 // НЕТ ДАННЫХ
 
@@ -346,7 +346,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                     // stored raw value in brackets. Otherwise only the formatted text appears.
                     // Date fields use birthDate or examDate as read above, so without patInfo they
                     // show DateTime.MinValue.
-                    if (this.Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled)
+                    if (Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled)
                     {
                         switch (field.ID)
                         {
@@ -431,7 +431,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                 // clears it even if the assignment throws.
                 this.ControlsUpdating = true;
 
-                this.checkBoxShowService.Checked = this.Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled;
+                this.checkBoxShowService.Checked = Config.Data.SysPar.CaseInfoShowServiceFieldsEnabled;
             }
             finally
             {
