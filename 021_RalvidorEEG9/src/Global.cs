@@ -578,7 +578,7 @@ namespace Ralvidor.EEG9
         public string ArgumentName;
         public int[] Priorities;
     }
-    public enum ApplicationOptionsFlags : byte
+    public enum ApplicationOptionsFlags : uint
     {
         Full = 0x01,
         Single = 0x02,

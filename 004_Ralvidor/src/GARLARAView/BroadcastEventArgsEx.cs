@@ -14,6 +14,12 @@ namespace Ralvidor.GARLARAView
         public BroadcastMode Mode;
         public int Tag;
 
+        /// <summary>The position itself, which the dependent windows are aligned to.</summary>
+        public long MillisecondExact
+        {
+            get { return MillisecondOffset; }
+        }
+
         public BroadcastEventArgsEx(long DeltaMillisecond, long MillisecondOffset, BroadcastMode Mode, int Tag)
         {
             this.DeltaMillisecond = DeltaMillisecond;

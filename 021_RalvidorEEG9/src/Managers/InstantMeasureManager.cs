@@ -12,7 +12,6 @@ using Ralvidor.Parameters;
 using Ralvidor.Processing;
 
 using Strings = Ralvidor.EEG9.Properties.Strings;
-using Config = Ralvidor.EEG9.Properties.EEGConfig;
 
 
 namespace Ralvidor.EEG9.Managers
