@@ -19,6 +19,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public UID SecondUID;
 
+        /// <summary>Nonzero when the pair is used; a pair switched off makes no interval.</summary>
+        [XmlAttribute]
+        public int EnabledState = 1;
+
         public object Clone()
         {
             return MemberwiseClone();

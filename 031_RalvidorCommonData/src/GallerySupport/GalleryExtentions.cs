@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using Elegant.Ui;
 
 namespace Ralvidor.CommonData.GallerySupport
 {
@@ -53,6 +55,35 @@ namespace Ralvidor.CommonData.GallerySupport
         public static TItem FirstOrDefaultOrFirst<TItem>(this BindingList<TItem> source, Func<TItem, bool> predicate) where TItem : GalleryValue
         {
             return source.FirstOrDefault(predicate) ?? source.FirstOrDefault();
+        }
+
+        /// <summary>The gallery's categories become those described, in their order.</summary>
+        public static void FillCategory(this Gallery gallery, List<CategoryDescription> Categories)
+        {
+            gallery.ItemCategories.Clear();
+            FillUpdateCategory(gallery, Categories);
+        }
+
+        /// <summary>
+        /// Adds the described categories the gallery lacks and sets the caption and state of those
+        /// it has, by name.
+        /// </summary>
+        public static void FillUpdateCategory(this Gallery gallery, List<CategoryDescription> Categories)
+        {
+            if (Categories == null)
+                return;
+            foreach (CategoryDescription description in Categories)
+            {
+                GalleryItemCategory category = gallery.ItemCategories.OfType<GalleryItemCategory>().FirstOrDefault(x => x.Name == description.Name);
+                if (category == null)
+                {
+                    category = new GalleryItemCategory(description.Name, description.Caption);
+                    gallery.ItemCategories.Add(category);
+                }
+                category.Caption = description.Caption;
+                category.Expanded = description.Expanded || !description.Expandable;
+            }
+            gallery.UpdateItemCategories();
         }
 
         /// <summary>The first entry that matches, else the last entry; null for an empty list.</summary>
