@@ -32,5 +32,16 @@ namespace Ralvidor.CommonData
             string text = Value.ToString("0.##", CultureInfo.InvariantCulture);
             return name.Length == 0 ? text : text + " " + name;
         }
+
+        /// <summary>
+        /// The value with that many decimals (fewer than zero: up to two, as needed), and with
+        /// UnitsEnabled its units' name after it.
+        /// </summary>
+        public static string ShowValue(this double Value, MeasureUnits Units, int Digits, bool UnitsEnabled)
+        {
+            string text = Value.ToString(Digits < 0 ? "0.##" : "F" + Digits, CultureInfo.InvariantCulture);
+            string name = UnitsEnabled ? GetUnitName(Units) : string.Empty;
+            return name.Length == 0 ? text : text + " " + name;
+        }
     }
 }

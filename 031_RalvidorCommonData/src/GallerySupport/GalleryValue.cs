@@ -45,6 +45,13 @@ namespace Ralvidor.CommonData.GallerySupport
             set { Flags = value ? Flags | GalleryValueFlags.Enabled : Flags & ~GalleryValueFlags.Enabled; }
         }
 
+        /// <summary>The library's default item is marked (the IsDefault flag).</summary>
+        public bool Default
+        {
+            get { return (Flags & GalleryValueFlags.IsDefault) != 0; }
+            set { Flags = value ? Flags | GalleryValueFlags.IsDefault : Flags & ~GalleryValueFlags.IsDefault; }
+        }
+
         /// <summary>The value the entry carries; an entry without one gives null.</summary>
         public virtual object GetValue()
         {
