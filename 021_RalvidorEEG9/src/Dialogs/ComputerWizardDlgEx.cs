@@ -252,7 +252,7 @@ namespace Ralvidor.EEG9.Dialogs
 
         private void galleryProcessings_SizeChanged(object sender, EventArgs e)
         {
-            galleryProcessings.SetGalleryItemWidth();
+            GalleryExt.SetGalleryItemWidth(galleryProcessings);
         }
 
 

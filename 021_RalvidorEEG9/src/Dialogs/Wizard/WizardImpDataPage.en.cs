@@ -226,7 +226,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			UpdateImpedanceControlMode(BannerText, tran);
 		}
 
-		private void galleryImpedancePoints_SelectedItemChanged(object sender, GallerySelectedItemChangedEventArgs e)
+		private void galleryImpedancePoints_SelectedItemChanged(object sender, Elegant.Ui.GallerySelectedItemChangedEventArgs e)
 		{
 			if (InteractionSuspended)
 			{
