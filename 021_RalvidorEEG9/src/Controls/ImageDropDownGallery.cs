@@ -4,6 +4,7 @@ using Elegant.Ui;
 using System.Windows.Forms;
 using System.Drawing;
 using Ralvidor.CommonData;
+using GallerySupport = Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.CommonData.GallerySupport;
 
