@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -7,7 +8,9 @@ namespace Ralvidor.EEG9
 {
 	/// <summary>
 	/// The dock panel of a document form and the panels docked in it, one of each content kind,
-	/// made on first use from the kind's layout policy and kept for reuse when hidden.
+	/// made on first use from the kind's layout policy and kept for reuse when hidden. A panel's
+	/// controls are made when it is first shown; the navigator is then linked to the form's
+	/// gallery lists and commands.
 	/// </summary>
 	internal class DockManager
 	{
@@ -59,7 +62,17 @@ namespace Ralvidor.EEG9
 				return;
 			}
 			if (!content.InternalControlsCreated)
+			{
 				content.CreateInternalControls();
+				content.TuneView();
+				NavigationBarHostWindow navigator = content as NavigationBarHostWindow;
+				if (navigator != null)
+				{
+					navigator.LinkToDocumentForm(form);
+					navigator.SetUp();
+					form.PopulateSelectors(SelectorScope.Occurrences | SelectorScope.Stimulation | SelectorScope.ScenarioManager);
+				}
+			}
 			content.Show(DockPanel, GetStartupDockState(type));
 			content.UpdateContents();
 		}

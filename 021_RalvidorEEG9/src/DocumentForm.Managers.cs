@@ -44,6 +44,9 @@ namespace Ralvidor.EEG9
 			TrendMan = new TrendProcessingManager(this);
 			BFBMan = new BioFeedbackManager(this);
 			ScenarioMan = new ScenarioManager(this);
+			// The context menus bind their buttons to the commands once, before they are shown.
+			ContextMan.InitChannelPopupMenu();
+			ContextMan.InitDashboardContextMenu();
 			FormClosed += delegate { DestroyManagers(); };
 		}
 
