@@ -1,24 +1,28 @@
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Power-of-ten factor of a value's units (µ, milli, ...).
+    /// Prefix of a value's units (µ, milli, ...): the index of its row in
+    /// UnitFactorConvert.UnitFactorList, which runs in steps of a thousand from femto (0) up to
+    /// peta (10); row 5 is the units themselves. The F names count those steps (Fm3: three
+    /// steps down, nano). Fm7 lies below the table and serves only as a bound.
     /// </summary>
     public enum UnitFactor
     {
-        none = 0,
-        _1 = 1,
-        _100 = 2,
-        Auto = 3,
-        F0 = 4,
-        F2 = 5,
-        Fm2 = 6,
-        Fm3 = 7,
-        Fm4 = 8,
-        Fm7 = 9,
-        Micro = 10,
-        Milli = 11,
-        n = 12,
-        OneToTenMaxValue = 13,
+        /// <summary>Choose the prefix from the value.</summary>
+        Auto = -1000,
+        Fm7 = -2,
+        Fm4 = 1,
+        Fm3 = 2,
+        Fm2 = 3,
+        F0 = 5,
+        F2 = 7,
+        n = Fm3,
+        Micro = Fm2,
+        Milli = 4,
+        none = F0,
+        _1 = F0,
+        _100 = F2,
+        OneToTenMaxValue = F0,
         µ = Micro,
         μ = Micro,
     }

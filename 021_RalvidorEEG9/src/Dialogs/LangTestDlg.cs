@@ -9,14 +9,11 @@ using MessageBox = System.Windows.Forms.MessageBox;
 
 using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;
-using Ralvidor.DataManager ;
 using Ralvidor.Devices ;
 using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
 using Ralvidor.Hardware.Interface ;
 using Ralvidor.GARLARA ;
-using ZKR.Service;
-using EEG_Doctor;
 using System.Linq;
 
 namespace Ralvidor.EEG9.Dialogs
