@@ -1,5 +1,4 @@
 using Ralvidor.CommonData;
-using Ralvidor.Effects;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.SharedTypes;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
-using Ralvidor.GARLARA.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.EEG9.GridEditor;

@@ -4,8 +4,6 @@ using Microsoft.VisualBasic;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.ERP;
-using Ralvidor.DataBase;
-using Ralvidor.EDFiles;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
 using Ralvidor.Hardware.Ambulatory;

@@ -9,7 +9,6 @@ using Ralvidor.CommonData;
 using CommonProc = Ralvidor.CommonData.CommonProc;
 using VisualFactorType = Ralvidor.CommonData.AppearanceParameter;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.Media;
 using Ralvidor.Parameters;
 using Ralvidor.Win32API;

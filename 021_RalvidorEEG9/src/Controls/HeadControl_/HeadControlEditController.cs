@@ -8,7 +8,6 @@ using System.Drawing;
 
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
-using Ralvidor.GARLARA;
 using Ralvidor.Win32API;
 
 

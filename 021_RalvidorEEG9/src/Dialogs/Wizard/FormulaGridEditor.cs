@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.GridEditor;
-using Ralvidor.EEG9.Dialogs.Components;
 using Ralvidor.EEG9.Properties;
 
 namespace Ralvidor.EEG9.Dialogs.Wizard {
