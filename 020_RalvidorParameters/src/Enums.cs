@@ -481,6 +481,9 @@ namespace Ralvidor.Parameters
         Scroll = 1,
         Select = 2,
         Seconds = 3,
+        // The names the wheel handler uses: a page scroll, and the time scale's harmonic zoom.
+        Speed = Scroll,
+        Zoom = Seconds,
     }
 
     public enum NavigationBarPageType : uint
@@ -496,6 +499,12 @@ namespace Ralvidor.Parameters
         Labels = 512,
         Video = 4096,
         All = 0xFFFFFFFF,
+        // Other names the navigator's groups use.
+        Undefined = None,
+        ScenarioOperations = ScenarioControls,
+        ScenarioProgramEntries = ScenarioEntries,
+        ControlOperations = InputControls,
+        PhotoStimulation = FlashStimulation,
     }
 
     public enum NavigationBarTimerMode : uint
@@ -512,6 +521,11 @@ namespace Ralvidor.Parameters
         Custom = 2,
         None = 3,
         Disabled = 4,
+        PaletteSuperNormalized = 5,
+        // Other names of the modes above.
+        USER = Custom,
+        Off = None,
+        Overall = Global,
     }
 
     public enum PairsMode

@@ -606,11 +606,19 @@ namespace Ralvidor.EEG9
         public string ArgumentName;
         public int[] Priorities;
     }
-    public enum ApplicationOptionsFlags : byte
+    public enum ApplicationOptionsFlags : uint
     {
         Full = 0x01,
         Single = 0x02,
         WizardMode = 0x10,
+        SelectiveSession = 0x20,
+        DisableDefaultsRestoring = 0x40,
+        Modal = 0x80,
+        RestrictBioFeedGroups = 0x100,
+        Enable = 0x200,
+        ShowDeviceBox = 0x400,
+        ShowImportBtn = 0x800,
+        RefreshView = 0x1000,
     }
     public enum AsyncMode
     {
@@ -842,6 +850,7 @@ namespace Ralvidor.EEG9
         AmbOpenFile = 0x02000000,
         AmbReadAgain = 0x04000000,
         AmbulatoryMask = 0x0F000000,
+        Standard = ReanimateInput | ReanimateCapture | OpenHardware | CreateNew | OpenInputSettings,
     }
     public enum FormDepositoryChangedAction
     {

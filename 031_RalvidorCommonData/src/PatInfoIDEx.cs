@@ -30,5 +30,20 @@ namespace Ralvidor.CommonData
         PatInfoEx_CustomLocalization = 0x1011,
         // Other names of the fields.
         PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
+        ExaminationMethodId = 0x1021,
+        dx32Epoch = 0x1022,
+        ExaminationUID = Guid,
+        Institution = Organization,
+        AgeYearTypos = 0x1023,
+        AgeMonthTypos = 0x1024,
+        Exam_AgeYearsWord = AgeYearTypos,
+        Exam_AgeMonthsWord = AgeMonthTypos,
+        DataStudioID = 0x1025,
+        Org_Name = Organization,
+        Doctor_Name = DoctorName,
+        DoctorSignPhoto_FileName = DoctorSignFile,
+        DoctorStampPhoto_FileName = DoctorStampFile,
+        ConclusionDocFileName = ConclusionDOC,
+        ConclusionPdfFileName = ConclusionPDF,
     }
 }
