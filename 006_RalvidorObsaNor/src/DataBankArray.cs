@@ -334,6 +334,36 @@ namespace Ralvidor.ObsaNor
 
         #region "Compatibility"
         private delegate void AddServiceChannel(InputCompositeChannel inputChannel);
+
+        /// <summary>
+        /// The first value bank of the slot's kind whose leads suit the slot; with CheckBands a
+        /// band bank must also hold the slot's band set. Null when none is.
+        /// </summary>
+        public DataBankBase GetCompatibleDataBank(TrendSlotLayout SlotLayout, bool CheckBands)
+        {
+            if (SlotLayout == null || this.ValueBanks == null)
+            {
+                return null;
+            }
+
+            foreach (DataBankBase bank in this.ValueBanks)
+            {
+                DataBankGeneric generic = bank as DataBankGeneric;
+                if (generic == null || !generic.Kind.TheSameAs(SlotLayout.Kind) || !WrappersCompatible(SlotLayout, generic))
+                {
+                    continue;
+                }
+
+                DataBankBands bands = bank as DataBankBands;
+                if (CheckBands && bands != null && !BandsSetsCompatible(SlotLayout, bands.OriginalBands))
+                {
+                    continue;
+                }
+
+                return bank;
+            }
+            return null;
+        }
         /// <summary>
         /// In List mode only the Primary and Any channel modes can be compatible. In any mode other
         /// than Matrix the bank is always accepted.

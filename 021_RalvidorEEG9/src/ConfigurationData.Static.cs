@@ -887,7 +887,7 @@ namespace Ralvidor.EEG9
 
         #region Media tool tipes
 
-        public static String GetFileValidateErrorString(MediaFileErrorCode error)
+        public static String GetFileValidateErrorString(this MediaFileErrorCode error)
         {
             switch (error)
             {
@@ -900,7 +900,7 @@ namespace Ralvidor.EEG9
             return "";
         }
 
-        public static String GetPresenterErrorString(PresenterErrorCode error, Boolean AppendMediaType)
+        public static String GetPresenterErrorString(this PresenterErrorCode error, Boolean AppendMediaType)
         {
             String res = "";
             switch (error)

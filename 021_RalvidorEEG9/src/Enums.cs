@@ -117,6 +117,7 @@ namespace Ralvidor.EEG9
     internal enum ScenarioState
     {
         None = 0,
+        Idle = None,
         InProgress,
         Pause,
         Stop,
@@ -547,6 +548,8 @@ namespace Ralvidor.EEG9.BioFeedback
         DoesNotMatter = 0,
         AutoShow,
         AutoHide,
+        HorDockEnabled = 4,
+        External = 8,
 
         /// <summary>
         /// Set at 128, apart from the 0-2 sequence, so modes added later can go after AutoHide
@@ -556,17 +559,22 @@ namespace Ralvidor.EEG9.BioFeedback
     }
 
     /// <summary>
-    /// Backed by byte. All (0xFF) also sets 0x4 and 0x80, which have no member of their own.
+    /// Backed by byte. All (0xFF) also sets 0x80, which has no member of its own.
     /// </summary>
     public enum BiofeedbackControlFormUpdateFlags : byte
     {
         All = 0xFF,
         Gauge = 0x1,
         Time = 0x2,
+        EdgeADBParams = 0x4,
         EdgeControlButtons = 0x8,
         Formula = 0x10,
         ControlButtons = 0x20,
-        Error = 0x40
+        Error = 0x40,
+        ALL = All,
+        LocalTimer = Time,
+        Formulae = Formula,
+        ErrorControl = Error
     }
 
     public enum FactorTreatMode
@@ -574,7 +582,8 @@ namespace Ralvidor.EEG9.BioFeedback
         Ignore = 0,
         Instant,
         Fade,
-        Effect
+        Effect,
+        Bypass = Ignore
     }
 
     public enum PresenterFullScreenFormMode
@@ -972,7 +981,8 @@ namespace Ralvidor.EEG9.Dialogs
     {
         Blank,
         Input,
-        View
+        View,
+        Off = Blank
     }
 
     internal enum ScriptError

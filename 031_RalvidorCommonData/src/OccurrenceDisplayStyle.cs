@@ -30,5 +30,20 @@ namespace Ralvidor.CommonData
         Text = ShowText,
         FlagDown = 0x20000,
         LongtailUp = 0x40000,
+        // Styles the scenario and biofeedback managers and the label pages mark with.
+        Volatile = 0x80000,
+        TopMost = 0x100000,
+        NoSound = 0x200000,
+        NoHighlighting = 0x400000,
+        MarkedList = 0x800000,
+        LeftBottom = 0x1000000,
+        LeftTop = 0x2000000,
+        GridView = 0x4000000,
+        ProbeCornerTriangeTop = 0x8000000,
+        LabelCornerHorisontalUp = 0x10000000,
+        MarkedFromTopLeftCorner = 0x20000000,
+        ProbeFrame = FramedDepended,
+        LabelFrame = FramedDepended,
+        TXT_RND_BAR_GBAR = ShowText | LowBar | HighBar,
     }
 }

@@ -13,6 +13,28 @@ namespace Ralvidor.CommonData
         [XmlElement("Entry")]
         public List<ScenarioProgramEntry> Entries = new List<ScenarioProgramEntry>();
 
+        [XmlAttribute]
+        public ScenarioProgramType ProgramType;
+
+        /// <summary>The step selected or running now.</summary>
+        [XmlIgnore]
+        public ScenarioProgramEntry CurrentEntry;
+
+        /// <summary>Selects the enabled step after the current one and returns it; null after the last.</summary>
+        public ScenarioProgramEntry NextEntry()
+        {
+            int index = CurrentEntry == null ? -1 : Entries.IndexOf(CurrentEntry);
+            for (int i = index + 1; i < Entries.Count; i++)
+            {
+                if (Entries[i].Enabled)
+                {
+                    CurrentEntry = Entries[i];
+                    return CurrentEntry;
+                }
+            }
+            return null;
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<ScenarioProgramEntry>();
@@ -23,6 +45,7 @@ namespace Ralvidor.CommonData
             ScenarioProgram result = (ScenarioProgram)base.Clone();
             result.Entries = new List<ScenarioProgramEntry>();
             foreach (ScenarioProgramEntry e in Entries) result.Entries.Add((ScenarioProgramEntry)e.Clone());
+            result.CurrentEntry = CurrentEntry == null ? null : result.Entries[Entries.IndexOf(CurrentEntry)];
             return result;
         }
     }

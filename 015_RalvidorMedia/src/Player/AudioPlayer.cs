@@ -19,6 +19,21 @@ namespace Ralvidor.Media.Player
 		Stopped = 4,
 
 		Closed = 5,
+
+		Ended = 6,
+
+		Error = 7,
+
+		// The names the EEGStudio player controls use for the same states.
+		Ready = Opened,
+		Loaded = Opened,
+		FileLoaded = Opened,
+		FilePlaying = Playing,
+		FileStopped = Stopped,
+		FileClosed = Closed,
+		Unloaded = Closed,
+		Empty = Closed,
+		PlayedResult = Ended,
 	}
 
 
@@ -32,6 +47,13 @@ namespace Ralvidor.Media.Player
 		ToZero,
 
 		ToEnd,
+
+		MediaOpened,
+
+		// The names the EEGStudio player controls use.
+		Percent = Update,
+		Stopped = ToZero,
+		FileEnded = ToEnd,
 	}
 
 
@@ -110,6 +132,34 @@ namespace Ralvidor.Media.Player
 		FileLoadError = 7,   // could not load a file
 		NotSelected = 8,     // Source file was not selected
 		NothingSelected = 9, // Cannot select a file because FileSource was not specified
+		FileListIdEmpty = 10, // the play list named is not in the library
+		FileEmpty = 11,       // the file has no content
+		Paused = 12,          // state notices, not errors
+		Stopped = 13,
+		Ended = 14,
+		ErrorKindOfMediaNotSupported = 15,
+
+		// The names the EEGStudio media code uses for the same codes.
+		ErrorNone = OK,
+		File_OK = OK,
+		Ok = OK,
+		Uninitialized = NoPlayer,
+		File_Not_Open = Unknown_,
+		NotCheckedYet = Unknown_,
+		Unexpected = Unknown_,
+		FileDoesNotExists = FileDoesNotExist,
+		MediaListDoesNotExists = FileDoesNotExist,
+		FileNotFound = FileDoesNotExist,
+		ErrorFileNotFound = FileDoesNotExist,
+		MediaListEmpty = FileListEmpty,
+		ErrorEmptyFilePlayList = FileListEmpty,
+		MediaListLoadError = FileLoadError,
+		MediaPlayerError = FileLoadError,
+		UnknownFormat = FileLoadError,
+		FileNotSelected = NotSelected,
+		MediaListNotSelected = NotSelected,
+		FileNameIsNull = NotSelected,
+		ErrorMissingFilePlayList = NothingSelected,
 	}
 
 

@@ -311,7 +311,7 @@ namespace Ralvidor.EEG9.BioFeedback
             if (FeedbackMan != null)
             {
                 FeedbackMan.SetupBioProtocol(BoundSession.BFBParameters);
-                if (FeedbackMan.ProtocolError != FeedbackTaskErrorCode.OK)
+                if (FeedbackMan.ProtocolError != BioProtocolError.OK)
                 {
                     string s = FeedbackMan.ProtocolError.ToString();
                     ErrorManager.ProcessError(EEG9ErrorCode.BFBbadProtocol, s);

@@ -74,6 +74,10 @@ namespace Ralvidor.EEG9.BioFeedback
 		{
 			InitializeComponent();
 		}
+		internal PresenterContainer(BioFeedbackManager bfbMan, PresenterContainerMode Mode)
+			: this(bfbMan, (int)Mode)
+		{
+		}
 		internal PresenterContainer(BioFeedbackManager bfbMan, int MediaIndex = 0)
 		{
 			try

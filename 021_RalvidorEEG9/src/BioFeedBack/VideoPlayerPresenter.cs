@@ -66,11 +66,11 @@ namespace Ralvidor.EEG9.BioFeedback
         public override bool OpenFile(string fileName, long PreTotal, double InitialProgress, bool LoopEnabled, bool PositionTrackingEnabled)
         {
             // The error starts as Uninitialized, so any early return leaves a non-OK state.
-            SetErrorCode(Media.Player.MediaFileErrorCode.Uninitialized);
+            SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.Uninitialized);
 
             // A file that is already open is closed first, which clears the exercise file and the
             // timer.
-            if (State != Media.Player.PlayerState.FileClosed && State != Media.Player.PlayerState.Unloaded)
+            if (State != Ralvidor.Media.Player.PlayerState.FileClosed && State != Ralvidor.Media.Player.PlayerState.Unloaded)
             {
                 Close();
             }
@@ -83,12 +83,12 @@ namespace Ralvidor.EEG9.BioFeedback
             // The file name is null.
             if (String.IsNullOrWhiteSpace(FileName))
             {
-                return SetErrorCode(Media.Player.MediaFileErrorCode.FileNameIsNull);
+                return SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.FileNameIsNull);
             }
             // File doesn't exists.
             else if (!File.Exists(FileName))
             {
-                return SetErrorCode(Media.Player.MediaFileErrorCode.FileNotFound, FileName);
+                return SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.FileNotFound, FileName);
             }
 
             try
@@ -121,20 +121,20 @@ namespace Ralvidor.EEG9.BioFeedback
                 }
 
                 // Ok.
-                SetErrorCode(Media.Player.MediaFileErrorCode.OK);
-                FirePositionChanged(Media.Player.PositionChangedMode.MediaOpened, posMs, true);
+                SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.OK);
+                FirePositionChanged(Ralvidor.Media.Player.PositionChangedMode.MediaOpened, posMs, true);
                 // The state is set to FileLoaded only after the open event has fired.
-                State = Media.Player.PlayerState.FileLoaded;
+                State = Ralvidor.Media.Player.PlayerState.FileLoaded;
             }
             catch (Exception)
             {
                 // On an exception the player is closed, so the state becomes FileClosed and the
                 // error code stays MediaPlayerError.
-                SetErrorCode(Media.Player.MediaFileErrorCode.MediaPlayerError, FileName);
+                SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.MediaPlayerError, FileName);
                 Close();
             }
 
-            return ErrorCode == Media.Player.MediaFileErrorCode.OK;
+            return ErrorCode == Ralvidor.Media.Player.MediaFileErrorCode.OK;
         }
 
         public override void Close()
@@ -143,7 +143,7 @@ namespace Ralvidor.EEG9.BioFeedback
             var ok = exercise?.ExecuteCommand("SETFILE", null);
             FileName = null;
             Destroy();
-            State = Media.Player.PlayerState.FileClosed;
+            State = Ralvidor.Media.Player.PlayerState.FileClosed;
         }
 
         protected override void Destroy()
@@ -153,16 +153,16 @@ namespace Ralvidor.EEG9.BioFeedback
 
         public override void Play()
         {
-            if (State != Media.Player.PlayerState.FilePlaying)
+            if (State != Ralvidor.Media.Player.PlayerState.FilePlaying)
             {
                 StartTimer();
-                State = Media.Player.PlayerState.FilePlaying;
+                State = Ralvidor.Media.Player.PlayerState.FilePlaying;
             }
         }
 
         private bool DoStop()
         {
-            State = Media.Player.PlayerState.FileStopped;
+            State = Ralvidor.Media.Player.PlayerState.FileStopped;
 
             return true;
         }
@@ -178,7 +178,7 @@ namespace Ralvidor.EEG9.BioFeedback
         {
             // The end of playback is ignored after a stop, so a manual stop does not also report
             // completion.
-            if (State == Media.Player.PlayerState.FileStopped)
+            if (State == Ralvidor.Media.Player.PlayerState.FileStopped)
             {
                 return;
             }
@@ -342,7 +342,7 @@ namespace Ralvidor.EEG9.BioFeedback
                         var switcher = VideoSwitcher;
                         if (switcher != null)
                         {
-                            switcher.MediaDisp.player.SetErrorCode(Media.Player.MediaFileErrorCode.MediaPlayerError);
+                            switcher.MediaDisp.player.SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.MediaPlayerError);
                         }
                     } break;
                 case "MEDIAEXCEPTION":
@@ -355,7 +355,7 @@ namespace Ralvidor.EEG9.BioFeedback
                             var switcher = VideoSwitcher;
                             if (switcher != null)
                             {
-                                switcher.MediaDisp.player.SetErrorCode(Media.Player.MediaFileErrorCode.MediaPlayerError);
+                                switcher.MediaDisp.player.SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.MediaPlayerError);
                             }
                         }
                         else
@@ -381,7 +381,7 @@ namespace Ralvidor.EEG9.BioFeedback
                         SyncContext.Send((a) =>
                         {
                             ((VideoSwitcher?.MediaDisp.player) as MFMVideoPlayer)?.Stop();
-                            VideoSwitcher?.MediaDisp.player.SetErrorCode(Media.Player.MediaFileErrorCode.MediaPlayerError);
+                            VideoSwitcher?.MediaDisp.player.SetErrorCode(Ralvidor.Media.Player.MediaFileErrorCode.MediaPlayerError);
                             
                             bfbMan.SetupMediaPlayerControl(this);
                         }, null);

@@ -1403,7 +1403,7 @@ namespace Ralvidor.EEG9.Dialogs
             
             // A Reset command clears the calibration flag, the pending tick and the cached timer
             // text, and makes no update.
-            if (Args.Command == InstantMeasuresOperation.Reset)
+            if (Args.Command == InstantMeasuresCommand.Reset)
             {
                 Reset();
                 return;

@@ -12,6 +12,7 @@ namespace Ralvidor.EEG9.Managers {
     public enum StateSwitchMode {
         On,
         Off,
-        Unchanged
+        Unchanged,
+        Start = On
     }
 }

@@ -12,6 +12,28 @@ namespace Ralvidor.CommonData.PlayList
         [XmlAttribute]
         public string FullFileName;
 
+        /// <summary>The file's name shown in the list.</summary>
+        [XmlAttribute]
+        public string CompactFileName;
+
+        /// <summary>Number of the element in its list, unique there.</summary>
+        [XmlAttribute]
+        public int ID;
+
+        /// <summary>The element is played.</summary>
+        [XmlAttribute]
+        public bool Checked = true;
+
+        /// <summary>Length of the file (milliseconds of play).</summary>
+        [XmlAttribute]
+        public long Total;
+
+        public ColorStorage Color = new ColorStorage();
+
+        /// <summary>Error found checking the file; 0 when none.</summary>
+        [XmlIgnore]
+        public int Error;
+
         public FilePlayListElement()
         {
         }
@@ -23,7 +45,9 @@ namespace Ralvidor.CommonData.PlayList
 
         public object Clone()
         {
-            return MemberwiseClone();
+            var clone = (FilePlayListElement)MemberwiseClone();
+            if (Color != null) clone.Color = (ColorStorage)Color.Clone();
+            return clone;
         }
     }
 }

@@ -111,9 +111,9 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
         /// Loaded reports the track's total length in milliseconds to the editor. Empty reports 0
         /// for the same file name. Both then refresh the track display and the row indexes.
         /// </summary>
-        private void OnPlayerControlStateChanged(Media.Player.PlayerState State)
+        private void OnPlayerControlStateChanged(Ralvidor.Media.Player.PlayerState State)
         {
-            if (State == Media.Player.PlayerState.Loaded)
+            if (State == Ralvidor.Media.Player.PlayerState.Loaded)
             {
                 MediaPlayerDispatcher mediaPlayerDispatcher = playerControl.GetMediaPlayerDispatcher();
                 var player = mediaPlayerDispatcher.player;
@@ -123,7 +123,7 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
                 }
                 playlistControl.UpdateLayout(UpdateLayoutMode.TrackChanged | UpdateLayoutMode.SetIndexes);
             }
-            else if (State == Media.Player.PlayerState.Empty)
+            else if (State == Ralvidor.Media.Player.PlayerState.Empty)
             {
 
                 MediaPlayerDispatcher mediaPlayerDispatcher = playerControl.GetMediaPlayerDispatcher();

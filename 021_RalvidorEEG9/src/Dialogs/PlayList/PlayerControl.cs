@@ -199,7 +199,9 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
         {
             None = 0,
             PrevNextVisible = 1,
-            PlayVisible = 2
+            PlayVisible = 2,
+            FullScreenEnabled = 4,
+            PlayControlEnabled = PrevNextVisible | PlayVisible
         }
 
         PlayerControlMode Mode = PlayerControlMode.InternalAdvanced;
