@@ -1,7 +1,6 @@
 using Elegant.Ui;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.EEG9.Controls.Primitives;
 using Ralvidor.EEG9.Dialogs;
 using System;
 using System.ComponentModel;

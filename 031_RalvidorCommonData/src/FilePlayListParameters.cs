@@ -50,11 +50,6 @@ namespace Ralvidor.CommonData
             this.PlayListType = PlayListType;
         }
 
-        public FilePlayList GetPlayList()
-        {
-            return CustomPlayList_;
-        }
-
         /// <summary>The default file, full path: a bare name is taken from DefaultFileNamePath.</summary>
         public string GetDefaultFileName(bool FullPath)
         {
@@ -64,26 +59,34 @@ namespace Ralvidor.CommonData
             return Path.Combine(DefaultFileNamePath, DefaultFileName);
         }
 
-        /// <summary>The files to play in the current mode; empty when the list plays nothing.</summary>
-        public List<string> GetFileNameList(bool RestMode)
+        /// <summary>
+        /// The files to play in the current mode: the default file, the file chosen, or the checked
+        /// files of the library list; empty when the list plays nothing.
+        /// </summary>
+        public List<FilePlayListElement> GetPlayList(bool RestMode)
         {
-            var list = new List<string>();
+            var list = new List<FilePlayListElement>();
             switch (Mode & ~PresenterPlayListCustomizationMode.FixedFile)
             {
                 case PresenterPlayListCustomizationMode.PlayList_DefaultList:
-                    if (!string.IsNullOrEmpty(DefaultFileName)) list.Add(GetDefaultFileName(true));
+                    if (!string.IsNullOrEmpty(DefaultFileName)) list.Add(new FilePlayListElement(GetDefaultFileName(true)));
                     break;
                 case PresenterPlayListCustomizationMode.PictureFileCustom:
-                    if (!string.IsNullOrEmpty(CustomFileName)) list.Add(CustomFileName);
+                    if (!string.IsNullOrEmpty(CustomFileName)) list.Add(new FilePlayListElement(CustomFileName));
                     break;
                 case PresenterPlayListCustomizationMode.PlayList_Library:
                 case PresenterPlayListCustomizationMode.Library_Editing:
                 case PresenterPlayListCustomizationMode.AutomaticBackground:
                     if (CustomPlayList_ != null && CustomPlayList_.Entries != null)
-                        list.AddRange(CustomPlayList_.Entries.Where(e => e.Checked).Select(e => e.FullFileName));
+                        list.AddRange(CustomPlayList_.Entries.Where(e => e.Checked));
                     break;
             }
             return list;
+        }
+
+        public List<string> GetFileNameList(bool RestMode)
+        {
+            return GetPlayList(RestMode).Select(e => e.FullFileName).ToList();
         }
 
         /// <summary>The search pattern of the files a list of the type holds, e.g. "*.mp3;*.wav".</summary>

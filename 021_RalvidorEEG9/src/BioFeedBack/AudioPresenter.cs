@@ -1,7 +1,6 @@
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.MediaSwitchingService;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -75,7 +74,7 @@ namespace Ralvidor.EEG9.BioFeedback
 				if (_condition == PresenterStageCondition.Valid)
 				{
 					string Err = null;
-					bannerControl.ErrorPresent = (GetErrorCode(out Err) != 0);
+					bannerControl.ErrorPresent = (GetErrorCode(ref Err) != 0);
 					bannerControl.SetParameters(Props.FeedbackValue, Props.Edge, Props.EdgePercent, FeedbackProcessStageType.Begin, false, avaliable);
 				}
 				else

@@ -69,6 +69,11 @@ namespace Ralvidor.EEG9.BioFeedback
         public virtual void AdoptParameters()
         {
         }
+        public void Setup()
+        {
+            Setup(true);
+        }
+
         public virtual void Setup(bool InitEnabled)
         {
             // Setup and Close each act only from the matching state, so a repeated call creates or
@@ -131,6 +136,11 @@ namespace Ralvidor.EEG9.BioFeedback
         };
 
         protected FeedbackProcessStageType _presenterstageType = FeedbackProcessStageType.Idle;
+
+        public PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType)
+        {
+            return CheckStageConditions(_presenterstageType, false);
+        }
 
         /// <summary>
         /// Stores the stage type before deciding, because LaunchStage reads the stored value, not
@@ -209,7 +219,7 @@ namespace Ralvidor.EEG9.BioFeedback
             if (Args.session == null) return;
 
             // A New command only resets the stored values and starts no adjustment.
-            if (Args.Command == ObsaNor.Config.DataExchangeCommand.New)
+            if (Args.Command == InstantMeasuresCommand.Reset)
             {
                 Props.ResetFeedbackParameters();
                 return;

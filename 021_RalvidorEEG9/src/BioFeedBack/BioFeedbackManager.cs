@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using Ralvidor.Repository;
 
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
@@ -20,7 +19,6 @@ using Ralvidor.GARLARAView.Dashboard;
 
 using Ralvidor.Processing;
 using Ralvidor.SharedTypes;
-using Ralvidor.SharedTypes.Shared;
 
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.BioFeedBack;
@@ -30,10 +28,8 @@ using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Dialogs.PlayList;
-using Ralvidor.WinFormsGraph;
 using Ralvidor.CommonData.Scenario;
 using Ralvidor.EEG9.Media;
-using Ralvidor.CommonData.AutoProcessing;
 namespace Ralvidor.EEG9.BioFeedback
 {
     //======================================
@@ -1720,6 +1716,11 @@ namespace Ralvidor.EEG9.BioFeedback
         }
 
         //------------------------------
+        public void ComplexUpdate_(int MediaIndex)
+        {
+            ComplexUpdate_(MediaIndex, true, true);
+        }
+
         public void ComplexUpdate_(int MediaIndex, bool UpdateCommandsEnabled, bool UpdateLayoutEnabled)
         {
             if (MediaIndex != -1)
@@ -3586,7 +3587,7 @@ namespace Ralvidor.EEG9.BioFeedback
 
             DPars.PanelMode = DashboardMode.STATIC;
             DPars.Layout.TimeLineEnabled = false;
-            DPars.SetSystemScaleFactor(Ralvidor.EEG9.Misc.SizingAndSpacing.systemScaleFactor);
+            DPars.SetSystemScaleFactor(Ralvidor.EEG9.SizingAndSpacing.systemScaleFactor);
 
             DPars.Layout.AdvancedModeEnabled = true;
             DPars.NavigationButtonsEnabled = false;

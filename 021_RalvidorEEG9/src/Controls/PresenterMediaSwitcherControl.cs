@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
-using Ralvidor.Config.Data;
+using PlayList = Ralvidor.CommonData.PlayList;
 using Ralvidor.EEG9.Dialogs.PlayList;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Media.Player;

@@ -1,5 +1,4 @@
 using Ralvidor.CommonData.ERP.Data;
-using Ralvidor.CommonData.ERP.Data.Exceptions;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData.Logging;

@@ -72,6 +72,47 @@ namespace Ralvidor.EEG9.Media
 			return player.ErrorCode == MediaFileErrorCode.OK;
 		}
 
+		public int ItemCount
+		{
+			get { return fileList.Count; }
+		}
+
+		public int CurrentItemIndex
+		{
+			get { return fileIndex; }
+		}
+
+		/// <summary>A file before (after) the current one can be chosen; with Loop the list wraps.</summary>
+		public bool PreviousEnabled
+		{
+			get { return (fileIndex > 0) || (loopEnabled && fileList.Count > 1); }
+		}
+
+		public bool NextEnabled
+		{
+			get { return (fileIndex + 1 < fileList.Count) || (loopEnabled && fileList.Count > 1); }
+		}
+
+		/// <summary>
+		/// Moves Delta files on (-1: back), wrapping with Loop, and selects that file; it plays
+		/// on when the player was playing.
+		/// </summary>
+		public void OnIndexChanged(int Delta)
+		{
+			if (fileList.Count == 0)
+				return;
+			int index = fileIndex + Delta;
+			if (loopEnabled)
+				index = ((index % fileList.Count) + fileList.Count) % fileList.Count;
+			if ((index < 0) || (index >= fileList.Count) || (index == fileIndex))
+				return;
+
+			bool playing = player.State == PlayerState.Playing;
+			fileIndex = index;
+			if (SelectCurrentFile() && playing)
+				Play(false);
+		}
+
 		/// <summary>True when the list holds the same files in the same order.</summary>
 		public bool TheSameListAs(List<FilePlayListElement> FileList)
 		{

@@ -56,8 +56,14 @@ namespace Ralvidor.CommonData.Biofeedback
         /// <summary>The value on the 0..1 scale of the bounds, clamped; 0 while uncalibrated.</summary>
         public float GetCalibratedValue(float Value)
         {
-            if (!IsCalibrationValid) return 0;
-            float v = (Value - CalibrationValueLow) / (CalibrationValueHigh - CalibrationValueLow);
+            return GetCalibratedValue(Value, CalibrationValueLow, CalibrationValueHigh);
+        }
+
+        /// <summary>The value on the 0..1 scale between Low and High, clamped; 0 when High is not above Low.</summary>
+        public float GetCalibratedValue(float Value, float Low, float High)
+        {
+            if (High <= Low) return 0;
+            float v = (Value - Low) / (High - Low);
             return Math.Max(0, Math.Min(1, v));
         }
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Elegant.Ui;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.PlayList;
-using Ralvidor.EEG9.Annotations;
 using Ralvidor.EEG9.Media;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.GridEditor;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 #region Ralvidor
 
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.FileManager;
 using Ralvidor.CommonData.PlayList;
 
 #endregion

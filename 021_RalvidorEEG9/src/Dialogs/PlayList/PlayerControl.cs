@@ -8,9 +8,7 @@ using System.Text;
 using System.Timers;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.PlayList;
-using Ralvidor.EEG9.Graphics;
 using Ralvidor.EEG9.Media;
-using Ralvidor.EEG9.Payments;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Media.Player;
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.PlayList;
 using Ralvidor.EEG9.GridEditor;
-using Ralvidor.EEG9.Localization;
 
 namespace Ralvidor.EEG9.Dialogs.PlayList
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Ralvidor.EEG9.Localization;
 using Ralvidor.Media;
 using Ralvidor.Media.Player;
 

@@ -1,0 +1,7 @@
+namespace Ralvidor.CommonData.ERP
+{
+    /// <summary>Where the presentation of an evoked-potential test stands.</summary>
+    public enum ERPState
+    {
+    }
+}

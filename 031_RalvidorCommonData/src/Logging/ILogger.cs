@@ -1,0 +1,7 @@
+namespace Ralvidor.CommonData.Logging
+{
+    /// <summary>The journal an evoked-potential session writes to.</summary>
+    public interface ILogger
+    {
+    }
+}
