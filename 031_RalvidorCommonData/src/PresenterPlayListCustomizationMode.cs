@@ -1,9 +1,12 @@
+using System;
+
 namespace Ralvidor.CommonData
 {
     /// <summary>
     /// Where a presenter's play list takes its files from. FixedFile is a flag combined with a
-    /// colour (PictureWhite, PictureBlack).
+    /// colour (PictureWhite, PictureBlack); Flags lets the XML keep such a pair.
     /// </summary>
+    [Flags]
     public enum PresenterPlayListCustomizationMode
     {
         Disabled = 0,

@@ -28,7 +28,6 @@ using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Dialogs.PlayList;
-using Ralvidor.CommonData.Scenario;
 using Ralvidor.EEG9.Media;
 namespace Ralvidor.EEG9.BioFeedback
 {

@@ -361,7 +361,7 @@ namespace Ralvidor.EEG9.BioFeedback
 				var screens = Screen.AllScreens;
 				if (screens != null)
 				{
-					var BPFSForm = bfbMan.SwitchPresenterFullScreenState(MediaIndex, Screen.PrimaryScreen, true);
+					bfbMan.SwitchPresenterFullScreenState(MediaIndex, Screen.PrimaryScreen, true);
 				}
 			}
 			else
