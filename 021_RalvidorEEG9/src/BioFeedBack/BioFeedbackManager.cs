@@ -1697,14 +1697,14 @@ namespace Ralvidor.EEG9.BioFeedback
                 // A presenter wanting the standard window opens it when it is hidden but
                 // available. A full-screen-only presenter closes the docked window when it is
                 // shown.
-                if ((CurrentPresenter.Props.WindowMode & (MediaWindowMode.Standart)) > 0)
+                if ((CurrentPresenter.Props.WindowMode & (PresenterWindowMode.AutoShow)) > 0)
                 {
                     if ((!show) && (PresenterWindowAvailable))
                     {
                         SwitchPresentationWindowState(0);
                     }
                 }
-                else if ((CurrentPresenter.Props.WindowMode & (MediaWindowMode.FullScreen)) > 0)
+                else if ((CurrentPresenter.Props.WindowMode & (PresenterWindowMode.AutoHide)) > 0)
                 {
                     if (show)
                     {
