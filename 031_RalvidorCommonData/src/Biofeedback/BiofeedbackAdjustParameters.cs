@@ -53,18 +53,17 @@ namespace Ralvidor.CommonData.Biofeedback
             CalibrationValueHigh = Math.Max(Low, High);
         }
 
-        /// <summary>The value on the 0..1 scale of the bounds, clamped; 0 while uncalibrated.</summary>
+        /// <summary>The value on the scale where the bounds are 0 and 1; 0 while uncalibrated.</summary>
         public float GetCalibratedValue(float Value)
         {
             return GetCalibratedValue(Value, CalibrationValueLow, CalibrationValueHigh);
         }
 
-        /// <summary>The value on the 0..1 scale between Low and High, clamped; 0 when High is not above Low.</summary>
+        /// <summary>The value on the scale where Low is 0 and High is 1; 0 when High is not above Low.</summary>
         public float GetCalibratedValue(float Value, float Low, float High)
         {
             if (High <= Low) return 0;
-            float v = (Value - Low) / (High - Low);
-            return Math.Max(0, Math.Min(1, v));
+            return (Value - Low) / (High - Low);
         }
 
         /// <summary>The signal value a point of the 0..1 scale stands for.</summary>

@@ -88,10 +88,10 @@ namespace Ralvidor.CommonData.Biofeedback
             return PresenterItemList == null ? null : PresenterItemList.Find(x => x.ID == PresenterID);
         }
 
-        /// <summary>Adds the current values to the running stage's results.</summary>
+        /// <summary>Adds the current values to the running stage's results while its success share is worked out.</summary>
         public void UpdateStageParameters()
         {
-            if (StageList == null || StageList.Count == 0 || CurrentProcessedValue < 0) return;
+            if (StageList == null || StageList.Count == 0 || EdgeSuccessPercent < 0) return;
             float edge = Adjust == null ? 0 : Adjust.ActiveEdgeValue;
             StageList[StageList.Count - 1].AddValue(CurrentProcessedValue, edge, EdgeSuccessPercent);
         }

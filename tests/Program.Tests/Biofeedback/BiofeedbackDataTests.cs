@@ -105,7 +105,8 @@ namespace Program.Tests.Biofeedback
       pars.Adjust.SetCalibrationBounds(14, 6);
       Assert.True(pars.Adjust.IsCalibrationValid);
       Assert.Equal(0.5f, pars.Adjust.GetCalibratedValue(10));
-      Assert.Equal(1f, pars.Adjust.GetCalibratedValue(20));
+      Assert.Equal(1.75f, pars.Adjust.GetCalibratedValue(20));
+      Assert.Equal(0f, new BiofeedbackAdjustParameters().GetCalibratedValue(10));
       Assert.Equal(12.0, pars.Adjust.GetDecalibratedValue(0.75), 6);
 
       var bar = new PresenterDescription { PType = BioFeedbackPresenterType.PresenterBars, ItemName = "Bar" };
@@ -128,6 +129,17 @@ namespace Program.Tests.Biofeedback
       BiofeedbackStage rest = pars.StageList[2];
       Assert.Equal(10.0, rest.AverageValue, 6);
       Assert.Equal(40.0, rest.EdgePercent);
+
+      // The record goes into the session file and comes back for the report.
+      var xml = XmlSerializerService.GetXmlSerializer<BiofeedbackParameters>();
+      var text = new StringWriter();
+      xml.Serialize(text, pars);
+      var read = (BiofeedbackParameters)xml.Deserialize(new StringReader(text.ToString()));
+      Assert.True(read.StageList.Select(s => s.StageType).SequenceEqual(
+        new[] { FeedbackProcessStageType.CALIBRATING, FeedbackProcessStageType.TRAINING, FeedbackProcessStageType.REST }));
+      Assert.Equal("Balloon", read.GetPresenterItem(read.StageList[1].PresenterID).Name);
+      Assert.Equal(10.0, read.StageList[2].AverageValue, 6);
+      Assert.Equal(14f, read.Adjust.CalibrationValueHigh);
 
       var copy = (BiofeedbackParameters)pars.Clone();
       copy.Adjust.SetCalibrationBounds(0, 1);
