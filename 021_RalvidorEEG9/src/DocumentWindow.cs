@@ -9,7 +9,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.CommonData;
 
-using EEG9.Printing;
 
 using WeifenLuo.WinFormsUI.Docking;
 using System.Windows.Input;
@@ -19,7 +18,7 @@ namespace Ralvidor.EEG9
 {
 	internal class DocumentWindow : DockContent, IPublishable
 	{
-		public RibbonTabPage AccociatedRibbonTabPage = null;
+		public Elegant.Ui.RibbonTabPage AccociatedRibbonTabPage = null;
 
 		private Elegant.Ui.ContextMenuExtenderProvider contextMenuExtenderProvider1;
 

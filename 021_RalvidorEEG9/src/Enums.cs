@@ -43,7 +43,82 @@ namespace Ralvidor.EEG9
         ProgressKinds = VisualProgressEnabledMask,
         TaskOptions_CancelMode_Button = CancelEnabled,
         TaskOptions_ProgressPanel_Progressbar = VisualProgressEnabled,
-        TaskOptions_ProgressPanel_ExtraPreprocessor = 0x200000
+        TaskOptions_ProgressPanel_ExtraPreprocessor = 0x200000,
+        // The names the callers use for the options above.
+        Visualize = VisualProgressEnabled,
+        ShowProgressBar = VisualProgressEnabled,
+        ProgressMeter = VisualProgressEnabled,
+        ShowProgressMeter = VisualProgressEnabled,
+        ShowProgressForm = VisualProgressEnabled,
+        ImmediateDisplayWindow = VisualProgressEnabled,
+        ProgressAdvancing = VisualProgressEnabled,
+        Marquee = VisualProgressUndetermined,
+        MarqueeProgress = VisualProgressUndetermined,
+        Marquee_Style = VisualProgressUndetermined,
+        MarqueeProgressBarStyle = VisualProgressUndetermined,
+        IndeterminateStyle = VisualProgressUndetermined,
+        ShowAnimation = VisualProgressUndetermined,
+        NoCancel = None,
+        CancelDisabled = None,
+        NotShowTimeEstimation = None,
+        NotShowPercentage = None,
+        NoPercentage_Mode = None,
+        StageSetNone = None,
+        CancelButton = CancelEnabled,
+        Cancelable = CancelEnabled,
+        Cancellable = CancelEnabled,
+        AllowCancel = CancelEnabled,
+        UserCancel = CancelEnabled,
+        UseFixedCancel = CancelEnabled,
+        CancellationButton = CancelEnabled,
+        CancelButtonVisible = CancelEnabled,
+        ShowCancelButton = CancelEnabled,
+        ShowButtonCancel = CancelEnabled,
+        EnabledCancelButton = CancelEnabled,
+        UseBreakButton = CancelEnabled,
+        VisualBreakable = CancelEnabled,
+        WindowSuppressButton = CancelEnabled,
+        ProgressCancelling = CancelEnabled,
+        ConfirmProcessBreak = CancelConfirmationEnabled,
+        PercentVisible = PercentsEnabled,
+        StatusPercent = PercentsEnabled,
+        EnabledNumberProgress = PercentsEnabled,
+        ProgressComplete = PercentsEnabled,
+        WriteMax = StagesEnabled,
+        WriteStage = StagesEnabled,
+        ProgressStepping = StagesEnabled,
+        ShowTimeLeft = EstimatedTimeEnabled,
+        ProgressRemaining = EstimatedTimeEnabled,
+        ShowOperationElapsedTime = PassedTimeEnabled,
+        StayOnTop = Foreground,
+        AlwaysOnTop = Foreground,
+        TopMostWindow = Foreground,
+        ModeModal = Foreground,
+        ModalWindow = Foreground,
+        ShowDialog = Foreground,
+        Alert = Foreground,
+        _pm_activate_all = VisualProgressEnabled | PercentsEnabled | CancelEnabled | PassedTimeEnabled | EstimatedTimeEnabled,
+        // Options that the progress windows here do not read.
+        AllowPause = 0x10,
+        FromStart = 0x20,
+        ColorAuto = 0x40,
+        ShowTaskBar = 0x80,
+        TaskBarProgressIconVisible = ShowTaskBar,
+        Minimizable = 0x200,
+        AllowClosing = 0x400,
+        ShowCloseButton = AllowClosing,
+        AutoClosingOn = 0x800,
+        SubCaption = 0x4000,
+        StatusText = SubCaption,
+        MessageVisible = SubCaption,
+        ShowMessageArea = SubCaption,
+        ShowCaption = SubCaption,
+        ProgressMessaging = SubCaption,
+        TextInformationVisualProgressEnabled = SubCaption,
+        LocalResourcesDisabled = 0x400000,
+        AccompanyingResourcesDisabled = 0x800000,
+        WizardModeEnabled = 0x2000000,
+        ManualControl = 0x4000000
     }
 
     public enum ProgressReport
@@ -192,20 +267,32 @@ namespace Ralvidor.EEG9
     {
         None = 0x0,
         PrimaryMode = 0x1,
+        DescriptionAsPhysical = 0x2,
+        AverageAvailable = 0x4,
+        AverageUnavailable = 0x8,
         EarsAsPrimary = 0x10,
         AutoAvailable = 0x20,
+        AddAllowed_AUTO = AutoAvailable,
         ViewSectionVisible = 0x100,
+        ViewSectionEnabled = ViewSectionVisible,
         MainSectionVisible = 0x200,
+        CanUseMain = MainSectionVisible,
+        EEGCategory = MainSectionVisible,
+        COMPLEXCategory = MainSectionVisible,
         AuxSectionVisible = 0x400,
+        CanUseAux = AuxSectionVisible,
         MatrixSectionVisible = 0x800,
+        MatrixSectionEnabled = MatrixSectionVisible,
         ViewSectionKeepEmpty = 0x1000,
         MainSectionKeepEmpty = 0x2000,
         AuxSectionKeepEmpty = 0x4000,
         MatrixSectionKeepEmpty = 0x8000,
         ComplexForceExpanded = 0x10000,
+        Complex19_Blank = ComplexForceExpanded,
         MainIsAux = 0x20000,
         AuxInUndetermined = 0x40000,
         PhysicalName = 0x1000000,
+        MainInPhysicalName = PhysicalName,
         LogicalName = 0x2000000
     }
 
@@ -344,12 +431,28 @@ namespace Ralvidor.EEG9.Controls
     public enum IntervalChoiceTreeOptions
     {
         ProbesEnabled = 0x1,
+        Probes = ProbesEnabled,
         EpochesEnabled = 0x2,
+        Epoches = EpochesEnabled,
         EntireEnabled = 0x4,
+        Entire = EntireEnabled,
         MarkersEnabled = 0x8,
+        Markers = MarkersEnabled,
         ScreenEnabled = 0x10,
+        Screen = ScreenEnabled,
         AllEnabled = 0xFF,
-        ScreenAsPage = 0x10000
+        /// <summary>Lists of probes and epochs to pick from.</summary>
+        ShowListSelectionOptions = ProbesEnabled | EpochesEnabled,
+        /// <summary>The spans that need no list: the whole record and the screen.</summary>
+        ListSelectionAvailable = EntireEnabled | ScreenEnabled,
+        Intervals = ShowListSelectionOptions | ListSelectionAvailable,
+        ShowOccurrence = MarkersEnabled,
+        Occurrences = MarkersEnabled,
+        OccurrenceSelectionAvailable = 0x100,
+        StimulationObjects = 0x200,
+        SubTypes = 0x400,
+        ScreenAsPage = 0x10000,
+        Document = ScreenAsPage
     }
 
     public enum IntervalTreeItemType
@@ -426,7 +529,8 @@ namespace Ralvidor.EEG9.GridEditor
     public enum NumericFormattingOptions
     {
         None = 0x0,
-        ZeroIsPause = 0x1
+        ZeroIsPause = 0x1,
+        EmptyIfZero = ZeroIsPause
     }
 
     /// <summary>
@@ -436,6 +540,7 @@ namespace Ralvidor.EEG9.GridEditor
     public enum SelectRowsWithElectrodeMode // bit flags
     {
         None = 0x0,
+        Nothing = None,
         IncludingPrimary = 0x1,
         IncludingSecondary = 0x2,
         PrimaryOrSecondary = 0x4,
@@ -504,13 +609,26 @@ namespace Ralvidor.EEG9.GridEditor
         Nothing = 0x0,
         None = Nothing,
         Ignored = Nothing,
+        NoEdition = Nothing,
         AddEnabled = 0x1,
         RemoveEnabled = 0x2,
         MoveEnabled = 0x4,
         CellUsing = 0x1000,
+        AllowUsed = CellUsing,
+        UsageWriteable = CellUsing,
+        CheckboxActive = CellUsing,
+        EnableDisableGroups = CellUsing,
         CellName = 0x2000,
+        AllowNames = CellName,
         CellOther = 0x4000,
+        AllowGroups = CellOther,
+        ChangeColor = CellOther,
+        Data = CellOther,
         CellConnections = 0x8000,
+        AllowPassive = CellConnections,
+        Connections = CellConnections,
+        /// <summary>Electrodes may be picked and joined on the head picture.</summary>
+        Head = 0x10000,
         All = 0xFFFFFFFF
     }
 }
@@ -718,7 +836,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         Unregistered = 0x03,
         Service = 0x04,
         Excluded = 0x05,
-        Disabled = 0x06
+        Disabled = 0x06,
+        /// <summary>No cap drawn; Arrow marks the end of a lead whose electrode has a problem.</summary>
+        Nothing = None,
+        Arrow = 0x07
     }
 
     public enum ArrangeAlignMode : byte
@@ -812,14 +933,24 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         Background = 0x01,
         ConnectionsAndElectrodes = 0x02,
         ElectrodeHighlight = 0x04,
-        DynamicLines = 0x08
+        DynamicLines = 0x08,
+        /// <summary>The top layer, clear but for the edit highlights drawn on it.</summary>
+        TopInvisibleOverlay = 0x10,
+        EditHighlight = TopInvisibleOverlay
     }
 
     public enum HeadSelectMode : byte
     {
         None = 0x00,
         Electrode = 0x01,
-        Connections = 0x10
+        ElectrodeSingleClick = Electrode,
+        ElectrodeDoubleClick = 0x02,
+        Group = 0x04,
+        Connections = 0x10,
+        ConnectionSingleClick = Connections,
+        Highlight = 0x20,
+        AnchorMove = 0x40,
+        EditConnection = 0x80
     }
 
     public enum HeadEditMode : byte

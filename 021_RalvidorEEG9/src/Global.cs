@@ -67,6 +67,8 @@ namespace Ralvidor.EEG9
     {
         Draw,
         Measure,
+        Paint = Draw,
+        Full = Draw,
     }
     public enum ContentDockMode
     {
@@ -113,7 +115,19 @@ namespace Ralvidor.EEG9
         TopoInfoPanel = 15,
         ToolWindow = 16,
         BFBControlPanel = 17,
-        BFBPresentationPanel = 18
+        BFBPresentationPanel = 18,
+        // The names the layout policies use for the windows above.
+        StampTable = EventsWindow,
+        NavigationWindow = NavigatorWindow,
+        VideoWindow_Patient = MediaWindow1,
+        VideoWindow_Experimentor = MediaWindow2,
+        QuickMeasureWindow = MeasureInfoPanel,
+        BodyPosWindow = BodyPosInfoPanel,
+        PulseOxyWindow = PulseOxyInfoPanel,
+        SpectrumWindow = SpectrumInfoPanel,
+        TopoWindow = TopoInfoPanel,
+        BioFeedbackControlWindow = BFBControlPanel,
+        BioFeedbackPresentationWindow = BFBPresentationPanel
     }
     public enum HardwareType : byte
     {
@@ -225,6 +239,9 @@ namespace Ralvidor.EEG9
     public enum ElectrodeOutLetMode
     {
         Valid,
+        /// <summary>No outlet state given: the electrode is drawn as a valid one.</summary>
+        None = Valid,
+        Normal = Valid,
         Unregistered,
         Invalid,
         Service,
@@ -787,6 +804,9 @@ namespace Ralvidor.EEG9
         None = 0,
         Square,
         Circle,
+        Round = Circle,
+        Hexagon,
+        Composite,
     }
     public delegate void EmitterStatsAccumulatedCallBack();
     public enum ExtentionButtons : uint
@@ -903,5 +923,7 @@ namespace Ralvidor.EEG9
         Screen = 0,
         ExternalBitmap,
         Print,
+        /// <summary>The window's own shadow bitmap, copied to the screen afterwards.</summary>
+        WindowedBitmap,
     }
 }
