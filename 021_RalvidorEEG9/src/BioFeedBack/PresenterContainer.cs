@@ -74,6 +74,10 @@ namespace Ralvidor.EEG9.BioFeedback
 		{
 			InitializeComponent();
 		}
+		internal PresenterContainer(BioFeedbackManager bfbMan, PresenterContainerMode Mode)
+			: this(bfbMan, (int)Mode)
+		{
+		}
 		internal PresenterContainer(BioFeedbackManager bfbMan, int MediaIndex = 0)
 		{
 			try
@@ -357,7 +361,7 @@ namespace Ralvidor.EEG9.BioFeedback
 				var screens = Screen.AllScreens;
 				if (screens != null)
 				{
-					var BPFSForm = bfbMan.SwitchPresenterFullScreenState(MediaIndex, Screen.PrimaryScreen, true);
+					bfbMan.SwitchPresenterFullScreenState(MediaIndex, Screen.PrimaryScreen, true);
 				}
 			}
 			else
