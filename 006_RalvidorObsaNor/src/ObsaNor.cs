@@ -198,6 +198,8 @@ namespace Ralvidor.ObsaNor
 		CardRecordError = 1 << 1,
 		Simulation = 1 << 3,
 		BandFilter = 1 << 4,
+		/// <summary>No watermark is drawn.</summary>
+		Suppressed = 1 << 5,
 		// Names the plot view uses when it draws the watermark over the record's cells.
 		ForEachRecord = Monitoring,
 		Odd = Simulation,

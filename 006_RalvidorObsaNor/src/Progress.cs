@@ -65,7 +65,14 @@ namespace Ralvidor.ObsaNor
         /// with the current version of the program.
         /// </remarks>
         IPPLibraryNotFound = 8,
-        IPPLibraryError = 9
+        IPPLibraryError = 9,
+        /// <summary>The trend's calculation asks for operational modes that exclude each other.</summary>
+        ConflictOfOperationalModes = 10,
+        ConflictOfForcingModes = 11,
+        /// <summary>The interval holds too little data: too much of it is artifact, or it is too short.</summary>
+        TooMuchArtifactedInterval = 12,
+        TooShortNonArtifactedInterval = 13,
+        TooShortInterval = 14,
     }
 
 

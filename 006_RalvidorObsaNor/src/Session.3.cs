@@ -923,6 +923,14 @@ namespace Ralvidor.ObsaNor
                 }
             }
         }
+        /// <summary>The global (expanded) position of the reference offset, and its distance from the probe.</summary>
+        public void RetrieveCurrentOffsets(Occurrence probe, long referenceoffset, out long GlobalZeroOffset, out long ProbeOffset)
+        {
+            GlobalZeroOffset = 0;
+            ProbeOffset = 0;
+            long ZeroOffset = 0, ProbeLength = 0;
+            RetrieveCurrentOffsets(probe, referenceoffset, ref GlobalZeroOffset, ref ZeroOffset, ref ProbeOffset, ref ProbeLength);
+        }
         public void RecalculateOccurrenceAbsoluteTime(Occurrence Occ, TimeRetrieveCalculationMode CalcMode)
         {
             // An occurrence keeps any absolute time it already has. Without a known input start,

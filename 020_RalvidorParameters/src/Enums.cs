@@ -80,6 +80,7 @@ namespace Ralvidor.Parameters
         Gray = 0,
         Color = 1,
         ColorWithClearBackground = 2,
+        PastelColors = 3,
     }
 
     public enum CorrelationCalculationMode
@@ -96,6 +97,10 @@ namespace Ralvidor.Parameters
         /// </summary>
         All = 255,
         DisableCloneCalculationParameters = 1,
+        /// <summary>Only the trends' visibility is taken over.</summary>
+        TrendsVisibility = 2,
+        /// <summary>The calculation parameters stay shared with the original.</summary>
+        Minimal = DisableCloneCalculationParameters,
     }
 
     public enum DashboardMode : uint
@@ -109,6 +114,10 @@ namespace Ralvidor.Parameters
         AreaScrollH = SimpleHorizontal,
         TelescopicScroll = Telescope,
         TrendSimple = 12,
+        Clever = TrendSimple,
+        STATIC = TrendSimple,
+        AlignerHorizontal = AreaScrollH,
+        AlignerVertical = AreaScrollV,
     }
 
     public enum DataPlotElementFontType
@@ -525,6 +534,12 @@ namespace Ralvidor.Parameters
         Unscoreable = 18,
         Indetermined = 19,
         Unsure = 20,
+        Undefined = Unmarked,
+        NR = NREM,
+        UN = Unscoreable,
+        R1 = 7,
+        R2 = 8,
+        R3 = 9,
     }
 
     public enum StandardPathID

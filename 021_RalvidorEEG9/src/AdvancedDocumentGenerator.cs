@@ -43,6 +43,20 @@ namespace Ralvidor.EEG9
             }
             return ReferentOperationMode.Unknown;
         }
+
+        /// <summary>
+        /// The device version the description names after its first two characters (the second
+        /// picks the referent mode): "ms70" gives 70. No digits there give 0; the vendor stays as
+        /// given.
+        /// </summary>
+        private static int GetVersion(string str, ref VendorID vendorid)
+        {
+            int version = 0;
+            for (int i = 2; i < str.Length; i++)
+                if (char.IsDigit(str[i]))
+                    version = version * 10 + (str[i] - '0');
+            return version;
+        }
    
         /// <summary>
         /// Builds one input channel whose bit depth, units and hardware filters come from the

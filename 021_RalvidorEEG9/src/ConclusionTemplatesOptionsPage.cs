@@ -5,9 +5,7 @@ using System.Windows.Forms;
 using Elegant.Ui;
 
 using Ralvidor.CommonData;
-using Ralvidor.CommonData.Collections;
 using Ralvidor.CommonData.GallerySupport;
-using Ralvidor.CommonData.Support;
 using Ralvidor.Essentials;
 using Ralvidor.EEG9.Controls;
 

@@ -30,6 +30,9 @@ namespace Ralvidor.EEG9
             BigScroll = 0x10,
             TrendScroll = 0x20,
 
+            /// <summary>The trend areas, whose trends can all be copied out.</summary>
+            CopyToX = BigScroll | TrendScroll,
+
             /// <summary>
             /// Covers the whole high nibble (0x10 and 0x20 plus room for two more), so a test with
             /// this mask finds any trend scroll without listing each one.

@@ -12,6 +12,7 @@ using System.Linq;
 using SharedTypes = Ralvidor.SharedTypes;
 
 using Ralvidor.CommonData;
+using RtfExport = Ralvidor.CommonData.RtfExport;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.Essentials;
 using Ralvidor.Win32API;

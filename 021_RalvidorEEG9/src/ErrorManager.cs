@@ -13,7 +13,6 @@ using Ralvidor.Hardware.Ambulatory;
 using Ralvidor.Hardware.LowLevel;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
-using Ralvidor.Publish;
 using NLog;
 using System;
 using System.Diagnostics;

@@ -36,6 +36,27 @@ namespace Ralvidor.CommonData
             return result;
         }
 
+        /// <summary>
+        /// The bands, in order, that Mode takes (as CreateBandsForTrend) and that are enabled for
+        /// each place State names: bit N of State reads character N of the band's EnabledAttribute,
+        /// where '0' leaves the band out and a missing character keeps it.
+        /// </summary>
+        public List<Band> GetFilteredEntries(ColumnEnabledState State, RequiredBandsMode Mode)
+        {
+            List<Band> result = new List<Band>();
+            bool expressions = (Mode & RequiredBandsMode.Expressions) != 0;
+            foreach (Band b in Entries)
+            {
+                if ((Mode & RequiredBandsMode.Full) == 0 && b.ExpressionAssigned != expressions) continue;
+                bool enabled = true;
+                for (int bit = 0; bit < 32 && enabled; bit++)
+                    if (((int)State & (1 << bit)) != 0 && b.EnabledAttribute != null && bit < b.EnabledAttribute.Length)
+                        enabled = b.EnabledAttribute[bit] != '0';
+                if (enabled) result.Add(b);
+            }
+            return result;
+        }
+
         public override object Clone()
         {
             BandSet result = (BandSet)base.Clone();

@@ -19,6 +19,13 @@ namespace Ralvidor.CommonData
         [XmlElement("Entry")]
         public List<ConclusionTemplateEntry> Entries = new List<ConclusionTemplateEntry>();
 
+        /// <summary>Full name of the RTF file the template's first entry is written in; null where it names none.</summary>
+        public string ExtractFileName()
+        {
+            if (Entries.Count == 0 || string.IsNullOrEmpty(Entries[0].FileName)) return null;
+            return System.IO.Path.Combine(BaseLibraryPath ?? string.Empty, Entries[0].FileName);
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<ConclusionTemplateEntry>();

@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     {
         Unknown = 0,
         Simple = 1,
-        General = Simple,
+        General = Simple, Main = Simple,
         Composition = 2,
         group = Composition,
     }

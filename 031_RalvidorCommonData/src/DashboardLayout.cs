@@ -19,6 +19,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public bool InfoAreaEnabled = true;
 
+        /// <summary>The board has a time line above its trends.</summary>
+        [XmlAttribute]
+        public bool TimeLineEnabled = true;
+
         [XmlAttribute]
         public bool TimeMarksEnabled = true;
 

@@ -16,6 +16,7 @@ namespace Ralvidor.CommonData
         FullDescription = 1 << 4,
         DC = DCsignal,
         IMP = Impedance,
+        PulseOxymetry = SaturationOrPulse,
         _value_wrdmask = 0xffff,
         REFERENTIAL = 1 << 16,
         BIPOLAR = 1 << 17,

@@ -34,11 +34,21 @@ namespace Ralvidor.CommonData
         Surname = 0x001c,
         FName = 0x001d,
         BirthMonth = 0x001e,
+        Hardwares = 0x001f,
         MDFXCB_FILE = 0x1000,
         // Other names of the fields above.
         PatInfo_Name = Name, PatientName = Name, PatInfo_Gender = Sex, PatientSex = Sex,
         PatInfo_ID = Code, PatientDBID = Code, ED_ID = Code, ED_DiagnosisIRB = Diagnosis, ED_DateBirth = BirthDate,
         ReferenceDate = ExpDate, ED_DateRec = ExpDate, Date = ExpDate, ReferenceTime = ExpTime, ED_TimeRec = ExpTime, Time = ExpTime,
         InternalLastName = Surname,
+        // Names the callers use for the fields above.
+        Patient_Name = Name, ID = Code, PatientId = Code, PersonId = Code,
+        DateOfBirth = BirthDate, PatientDateOfBirth = BirthDate, Gender = Sex, PatientGender = Sex,
+        Pass = Passport, Direct = Direction, Date2 = DeceaseHistory, Job2 = Profession, Res = Reserved,
+        ExamDate = ExpDate, StartDate = ExpDate, RecordingDate = ExpDate, UID_PATIENT_STUDY_DATE = ExpDate,
+        ExamTime = ExpTime, StartTime = ExpTime, RecordingStartTime = ExpTime, UID_PATIENT_STUDY_TIME = ExpTime,
+        UID_PATIENT_AGE_YEARS = Age, Diag = Diagnosis, PreDiag = PrimDiagnose, Comments = Comment, Doctor = DoctorName,
+        Weight2 = Weight, Weight3 = Coeff, Head = Edist, Hertz_S = SPressure, Hertz_D = DPressure,
+        National = ExamCode, UID_PATIENT_SURNAME = Surname, DocumentPath = MDFXCB_FILE, ExaminationFileName = MDFXCB_FILE,
     }
 }

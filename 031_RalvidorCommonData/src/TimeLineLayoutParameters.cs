@@ -53,6 +53,22 @@ namespace Ralvidor.CommonData
             VirtualFactor = AreaLength > 0 ? VirtualLength / AreaLength : 1;
         }
 
+        /// <summary>
+        /// After the time line's slider was dragged at its begin or end: a sweep aperture is kept
+        /// (Limited) within ApertureSweepMin and ApertureSweepMax. True where the aperture changed,
+        /// which a moved end always does.
+        /// </summary>
+        public bool RecalculateApertureSeconds(bool BeginChanged, bool EndChanged, bool Limited)
+        {
+            if (!BeginChanged && !EndChanged) return false;
+            if (Limited && ActiveAperture != null && ActiveAperture.Mode.IsSweep())
+            {
+                if (ApertureSweepMin > 0 && ActiveAperture.Seconds < ApertureSweepMin) ActiveAperture.Seconds = ApertureSweepMin;
+                if (ApertureSweepMax > 0 && ActiveAperture.Seconds > ApertureSweepMax) ActiveAperture.Seconds = ApertureSweepMax;
+            }
+            return true;
+        }
+
         /// <summary>The total of a growing record; it still grows.</summary>
         public void UpdateVariableSamplesParameters(double TotalSeconds)
         {

@@ -138,6 +138,73 @@ namespace Ralvidor.CommonData
             this.Kind = Kind;
         }
 
+        /// <summary>When the kind is calculated again; SetMandatoryParameters adds the bits the kind requires.</summary>
+        [XmlAttribute]
+        public TrendRecalcMode RecalcMode;
+
+        /// <summary>The scale is fitted to the values after each calculation.</summary>
+        [XmlAttribute]
+        public bool AutoCorrectScaleAfterRecalc = true;
+
+        /// <summary>The kind builds an occurrence of the session (heart rate, spikes, sleep stages).</summary>
+        [XmlIgnore]
+        public bool OccurrenceBased
+        {
+            get
+            {
+                switch (Kind == null ? TrendBaseDataType.None : Kind.BaseType)
+                {
+                    case TrendBaseDataType.CalculateOccurrences:
+                    case TrendBaseDataType.CalculateHR:
+                    case TrendBaseDataType.SpikeDetection:
+                    case TrendBaseDataType.StagesOfSleep:
+                    case TrendBaseDataType.HR:
+                    case TrendBaseDataType.SPIKE:
+                    case TrendBaseDataType.Spikes:
+                    case TrendBaseDataType.SleepStages:
+                        return true;
+                }
+                return false;
+            }
+        }
+
+        /// <summary>A board shows the kind once: its occurrence is the session's only one.</summary>
+        [XmlIgnore]
+        public bool Singular { get { return OccurrenceBased; } }
+
+        /// <summary>The kind is calculated from the record; live values (impedance, battery, DC, events) are not.</summary>
+        [XmlIgnore]
+        public bool RecalculateAvailable
+        {
+            get
+            {
+                switch (Kind == null ? TrendBaseDataType.None : Kind.BaseType)
+                {
+                    case TrendBaseDataType.None:
+                    case TrendBaseDataType.Impedance:
+                    case TrendBaseDataType.Impedances:
+                    case TrendBaseDataType.IMPEDANCE:
+                    case TrendBaseDataType.Battery:
+                    case TrendBaseDataType.BAT:
+                    case TrendBaseDataType.DC:
+                    case TrendBaseDataType.DC_Test:
+                    case TrendBaseDataType.DataEvent:
+                    case TrendBaseDataType.DataEvents:
+                    case TrendBaseDataType.Events:
+                    case TrendBaseDataType.EVENTS:
+                        return false;
+                }
+                return true;
+            }
+        }
+
+        /// <summary>Adds the recalculation the kind requires: occurrence kinds rebuild their occurrence, the others go with the session.</summary>
+        public void SetMandatoryParameters()
+        {
+            RecalcMode &= ~(TrendRecalcMode.OccurrenceDependentSingular | TrendRecalcMode.SessionLinked);
+            RecalcMode |= OccurrenceBased ? TrendRecalcMode.OccurrenceDependentSingular : TrendRecalcMode.SessionLinked;
+        }
+
         public void SetDefaultParameters()
         {
         }

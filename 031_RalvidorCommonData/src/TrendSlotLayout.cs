@@ -62,9 +62,56 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public bool Valid { get { return Kind != null && KindPars != null; } }
 
-        public string GetSlotTitle(bool Short)
+        /// <summary>A title the slot shows instead of its kind's name; null for the kind's name.</summary>
+        public string Title;
+
+        /// <summary>The slot shows its status (info) bar.</summary>
+        public bool StatusBarEnabled = true;
+
+        /// <summary>The slot has not been calculated yet since it was laid out.</summary>
+        [XmlIgnore]
+        public bool PrimaryRecalculation = true;
+
+        /// <summary>A calculation run is to calculate this slot.</summary>
+        [XmlIgnore]
+        public bool RequiresRecalculation;
+
+        public string GetSlotTitle(bool Short = false)
         {
+            if (!string.IsNullOrEmpty(Title)) return Title;
             return Kind == null ? string.Empty : Kind.BaseType.ToString();
+        }
+
+        /// <summary>Takes the kind's settings (kind, parameters, height, recent bands) from a template.</summary>
+        public void Assign(TrendKindParameters Template)
+        {
+            if (Template == null) return;
+            KindPars = Template;
+            if (Template.Kind != null) Kind = (TrendKind)Template.Kind.Clone();
+            Wideness = Template.CommonWideness;
+            if (string.IsNullOrEmpty(BandsCompactFileName)) BandsCompactFileName = Template.RecentBandsCompactFileName;
+        }
+
+        /// <summary>The slot takes the settings last chosen for its kind.</summary>
+        public void SetRecentParameters()
+        {
+            if (KindPars != null && !string.IsNullOrEmpty(KindPars.RecentBandsCompactFileName))
+                BandsCompactFileName = KindPars.RecentBandsCompactFileName;
+        }
+
+        /// <summary>A copy made for a new slot drops what bound the original to its data.</summary>
+        public void ClearDependencies()
+        {
+            ActivePrimaryUID = UID.Undefined;
+            ActiveSecondaryUID = UID.Undefined;
+            ActiveBands = null;
+            AvMatrix = null;
+            Adj_GradientScale = null;
+            InfoSectionList = null;
+            ErrorState = TrendErrorState.OK;
+            PresentInMontage = true;
+            PrimaryRecalculation = true;
+            RequiresRecalculation = false;
         }
 
         /// <summary>The low and high value of the slot's scale (value scale dimensions 0 and 1).</summary>

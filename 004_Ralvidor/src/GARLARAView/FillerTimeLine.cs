@@ -165,11 +165,11 @@ namespace Ralvidor.GARLARAView
                             {
                                 // A point draws only its highest-priority kind: major before minor
                                 // before marker. Markers are drawn only in ZeroBased mode.
-                                if ((point.datatype & TimeDrawPointInfo.Major) > 0)
+                                if ((point.datatype & TimePointDrawDataType.MainTime) > 0)
                                     g.DrawLine(pen_major, point.X, os, point.X, oe);
-                                else if ((point.datatype & TimeDrawPointInfo.Minor) > 0)
+                                else if ((point.datatype & TimePointDrawDataType.SubTime) > 0)
                                     g.DrawLine(pen_minor, point.X, os, point.X, oe);
-                                else if ((point.datatype & TimeDrawPointInfo.Marker) > 0 && (_LayoutMode & TimeLineLayoutMode.ZeroBased) > 0)
+                                else if ((point.datatype & TimePointDrawDataType.EndingTime) > 0 && (_LayoutMode & TimeLineLayoutMode.ZeroBased) > 0)
                                 {
                                     // ARGB colour: partly transparent red.
                                     uint dc = 0xDFFF0000;
@@ -196,7 +196,7 @@ namespace Ralvidor.GARLARAView
 
                                 foreach (TimeDrawPoint point in points)
                                 {
-                                    if ((point.datatype & (TimeDrawPointInfo.MajorLabel | TimeDrawPointInfo.MinorLabel)) > 0)
+                                    if ((point.datatype & (TimePointDrawDataType.MainChar | TimePointDrawDataType.SubChar)) > 0)
                                     {
                                         if (point.Text == null) continue;
                                         SizeF size = g.MeasureString(point.Text, font, 200, sf);
@@ -259,7 +259,7 @@ namespace Ralvidor.GARLARAView
                     // Overall 2000 with 40000 samples gives sample 10000.
                     FirstSamplePositionCalculatedAsLongNowExact = (long)((double)pb.Begin * TotalSamples / (double)pb.Overall);
 
-                    Depository.Occurrence probe;
+                    ObsaNor.Depository.Occurrence probe;
                     probe = session.Depository.GetCurrentProbeForCollapsed(FirstSamplePositionCalculatedAsLongNowExact, false);
 
                     session.RetrieveCurrentOffsets(probe, FirstSamplePositionCalculatedAsLongNowExact, ref InternalProbeOffset, ref TicksAsWhole, ref TicksAsReminder, ref FirstSamplePositionAsLong);

@@ -7,7 +7,6 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.CommonData.GallerySupport;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
-using Ralvidor.SharedTypes.OptionSupport;
 
 namespace Ralvidor.EEG9.Dialogs
 {

@@ -6,7 +6,6 @@ using Elegant.Ui;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.EEG9.Dialogs.Options;
 using Ralvidor.EEG9.Properties;
 
 namespace Ralvidor.EEG9.Dialogs

@@ -1,4 +1,5 @@
 using Ralvidor.CommonData;
+using RtfExport = Ralvidor.CommonData.RtfExport;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.ObsaNor;
 using System.Collections.Generic;

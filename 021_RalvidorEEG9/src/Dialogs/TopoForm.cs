@@ -12,7 +12,6 @@ using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.ObsaNor;
 using Ralvidor.RalvidorMenu;
 using Ralvidor.Processing;
-using Ralvidor.Publish;
 
 
 namespace Ralvidor.EEG9.Dialogs

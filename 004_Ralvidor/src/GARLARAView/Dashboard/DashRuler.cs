@@ -37,6 +37,14 @@ namespace Ralvidor.GARLARAView.Dashboard
 			DrawRuler(g);
 		}
 
+		/// <summary>Units of the ruler's primary scale; null without a valid scale.</summary>
+		public string GetCaption()
+		{
+			if (Scaling == null || !Scaling.ScaleParametersVaild)
+				return null;
+			return Scaling.Params[0].ValueUnitsLabel;
+		}
+
 		private void SetDefaultColors ()
 		{
 			ValuesColor = Color.Black;

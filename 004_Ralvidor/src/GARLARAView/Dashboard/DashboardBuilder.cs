@@ -223,6 +223,130 @@ namespace Ralvidor.GARLARAView.Dashboard {
         }
 
         /// <summary>
+        /// Lays out a trend board from Pars.Layout: the time line on top where the layout enables
+        /// it, then one slot a trend in the layout's order. Each trend slot takes its kind's
+        /// parameters and bands, the standard fillers and its kind's main filler, a value ruler,
+        /// an info area where the layout shows one, its select button and, for kinds that are
+        /// calculated, the hidden recalculate button. The time line scrolls the trend slots.
+        /// </summary>
+        private static void RebuildTrendBoard(DashboardTrendsCompound board, Ralvidor.Parameters.DashboardConfigParameters Pars) {
+            if (board == null)
+                return;
+            board.TrendSlotList = new System.Collections.Generic.List<DashScrollerTrend>();
+            if (Pars.Layout == null)
+                return;
+
+            DashScrollerTimeLine TimeLine = null;
+            if (Pars.Layout.TimeLineEnabled) {
+                TimeLine = new DashScrollerTimeLine(board);
+                TimeLine.Name = TimeLineSlotName;
+                TimeLine.Orientation = DashSlotOrientation.Horizontal;
+                TimeLine.AlignMode = DashSlotArrangementAlignMode.Top;
+                TimeLine.AlignArea = SlotAlignArea.WholeArea;
+                TimeLine.SliderMode = Pars.SliderDrawMode;
+                TimeLine.BorderThickness = Pars.BorderThickness;
+                TimeLine.FixedWideness = Pars.GetScaledPixels(24);
+                TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
+                board.AddChildToHost(TimeLine);
+            }
+
+            if (Pars.Layout.TrendSlotList == null)
+                return;
+            int RulerMargin = Pars.GetScaledPixels(2);
+            foreach (TrendSlotLayout Layout in Pars.Layout.TrendSlotList) {
+                TrendKindParameters KindPars = Pars.GetTrendKindParameters(Layout);
+                if (KindPars != null)
+                    Layout.KindPars = KindPars;
+                Pars.PrepareBands(Layout);
+                Pars.PrepareValueScale(Layout);
+                Pars.PrepareColors(Layout);
+
+                DashScrollerTrend TrendSlot = new DashScrollerTrend(board, Layout);
+                TrendSlot.Name = "TREND" + Layout.InstanceID;
+                TrendSlot.Orientation = DashSlotOrientation.Horizontal;
+                TrendSlot.AlignMode = DashSlotArrangementAlignMode.Top;
+                TrendSlot.AlignArea = SlotAlignArea.WholeArea;
+                TrendSlot.SliderMode = Pars.SliderDrawMode;
+                TrendSlot.BorderThickness = Pars.BorderThickness;
+                TrendSlot.FixedWideness = Pars.GetScaledPixels(Layout.Wideness);
+
+                DashScaling Scaling = new DashScaling(RulerMargin);
+                TrendSlot.AddStandardFillers(Scaling, FillerRenderScope.Both);
+                TrendSlot.AddFiller(CreateMainFiller(Layout, Scaling), true);
+                TrendSlot.AddRuler(Scaling);
+                TrendSlot.FaceBeginArea.Length = Pars.GetScaledPixels(55);
+                if (Pars.Layout.InfoAreaEnabled && Layout.StatusBarEnabled) {
+                    int InfoWidth = Pars.GetScaledPixels(80);
+                    TrendSlot.AddInfoSlot(TrendSlot.GenerateInfoSlot(InfoWidth), Layout, InfoWidth);
+                }
+                AddSelectButton(TrendSlot, Pars.GetScaledPixels(18));
+                if (Layout.KindPars.RecalculateAvailable)
+                    AddRecalculateButton(board, TrendSlot);
+                if (TimeLine != null)
+                    TrendSlot.SetVirtualControl(TimeLine);
+
+                board.AddChildToHost(TrendSlot);
+                board.TrendSlotList.Add(TrendSlot);
+            }
+        }
+
+        /// <summary>
+        /// The filler that draws a trend kind's values; a plain trace for the kinds without a
+        /// filler of their own.
+        /// </summary>
+        private static Filler CreateMainFiller(TrendSlotLayout Layout, DashScaling Scaling) {
+            switch (Layout.Kind.BaseType) {
+                case TrendBaseDataType.BPOS:
+                case TrendBaseDataType.BodyPos:
+                    return new FillerBodyPos(Scaling, null);
+                case TrendBaseDataType.HGM:
+                case TrendBaseDataType.SleepStages:
+                case TrendBaseDataType.StagesOfSleep:
+                    return new FillerSleepStages(Scaling);
+                case TrendBaseDataType.HR:
+                case TrendBaseDataType.CalculateHR:
+                    return new FillerHR(Scaling);
+                case TrendBaseDataType.SPIKE:
+                case TrendBaseDataType.Spikes:
+                case TrendBaseDataType.SpikeDetection:
+                    return new FillerSpikes(Scaling);
+                case TrendBaseDataType.EVENTS:
+                case TrendBaseDataType.DataEvent:
+                case TrendBaseDataType.DataEvents:
+                    return new FillerDataEventsEx(Scaling, null, null);
+                case TrendBaseDataType.EVM:
+                case TrendBaseDataType.Impedance:
+                    return new FillerImpedance(Scaling, null, FillerDataDrawMode.Gradient);
+                case TrendBaseDataType.DC:
+                    return new FillerDC(Scaling, null, FillerDataDrawMode.Gradient);
+                case TrendBaseDataType.ST:
+                case TrendBaseDataType.Battery:
+                    return new FillerBatteryArray(Scaling, null, FillerDataDrawMode.Line);
+                case TrendBaseDataType.SHRED:
+                case TrendBaseDataType.Shredder:
+                    return new FillerShredderEx(Scaling, null, FillerDataDrawMode.Line);
+                case TrendBaseDataType.FFTCORE:
+                case TrendBaseDataType.DSA:
+                case TrendBaseDataType.Spectrum:
+                case TrendBaseDataType.AutoSpectrum:
+                    return new FillerDSA(Scaling, null);
+                case TrendBaseDataType.BAND:
+                case TrendBaseDataType.HBAND:
+                case TrendBaseDataType.EXPR:
+                case TrendBaseDataType.INDEX:
+                    return new FillerBand(Scaling, null, FillerDataDrawMode.Line, null);
+                case TrendBaseDataType.AEEG:
+                case TrendBaseDataType.AEEG2:
+                case TrendBaseDataType.AEEG3:
+                    return new FillerAEEG(Scaling, null, FillerDataDrawMode.StatVerticalBar);
+                case TrendBaseDataType.ENVE:
+                case TrendBaseDataType.SLIC:
+                    return new FillerDetailedSignalTrace(Scaling, null, FillerDataDrawMode.Line);
+            }
+            return new FillerTrace(Scaling, null, FillerDataDrawMode.Line, null);
+        }
+
+        /// <summary>
         /// Adds the trend slot's select button titled with the slot title, at the given width.
         /// Enabled state is not inherited from the slot, so the button stays usable while the slot
         /// is disabled.

@@ -1037,12 +1037,12 @@ namespace Ralvidor.GARLARAView.Dashboard
 				{
 					sb.Append(String.Format("{0}", CommonProc.ShowTimeOffset(SecondsDuration, ShowOpts, ShowTimeMode.AbsoluteMode)));
 
-					string sIntervals = CommonProc.ShowTimeInterval(t1, t2, true, false, out ShowOpts, false);
+					string sIntervals = CommonProc.ShowTimeInterval(t1, t2, true, false, ref ShowOpts, false);
 					sb.Append(String.Format(" ({0})", sIntervals));
 				}
 				else
 				{
-					string sIntervals = CommonProc.ShowTimeInterval(t1, t2, true, false, out ShowOpts, false);
+					string sIntervals = CommonProc.ShowTimeInterval(t1, t2, true, false, ref ShowOpts, false);
 					sb.Append(String.Format("{0}", sIntervals));
 				}
 
@@ -1417,6 +1417,232 @@ namespace Ralvidor.GARLARAView.Dashboard
 			}
 
 			return toolTipText;
+		}
+		#endregion
+
+		#region LinkDataToTrend_Core...
+		/// <summary>
+		/// Binds one trend slot to its data: the session's occurrence for the occurrence kinds,
+		/// else the session's value bank that suits the slot (kind, channels and, where the kind
+		/// shows bands, bands), stamped with MarkTag. The slot's error state follows what was
+		/// found; ForcedTransfomEnabled transforms the bank's values again.
+		/// </summary>
+		void LinkDataToTrend_Core(DashScrollerTrend trendSlot, int MarkTag, bool ForcedTransfomEnabled, bool UpdateCurrentValuesEnabled)
+		{
+			ObsaNor.Session session = BoundSession;
+			if (session == null || trendSlot == null) return;
+			TrendSlotLayout layout = trendSlot.Layout;
+			bool inputMode = session.Parameters.Inputing;
+
+			if (!CheckGlobalState(session, trendSlot))
+			{
+				trendSlot.AssignDataBank(null, MarkTag);
+				trendSlot.SetState(DashFillersState.FullyFrustrated);
+				return;
+			}
+
+			Type occurrenceFiller = null;
+			GlobalOccurrenceType occType = GlobalOccurrenceType.Unknown;
+			switch (layout.Kind.BaseType)
+			{
+				case TrendBaseDataType.SPIKE:
+				case TrendBaseDataType.Spikes:
+				case TrendBaseDataType.SpikeDetection:
+					occurrenceFiller = typeof(FillerSpikes); occType = GlobalOccurrenceType.Spikes; break;
+				case TrendBaseDataType.HGM:
+				case TrendBaseDataType.SleepStages:
+					occurrenceFiller = typeof(FillerSleepStages); occType = GlobalOccurrenceType.SleepStage; break;
+				// The calculated sleep stages stand in the session's Artifact occurrence, as the
+				// trend manager writes and clears them.
+				case TrendBaseDataType.StagesOfSleep:
+					occurrenceFiller = typeof(FillerSleepStages); occType = GlobalOccurrenceType.Artifact; break;
+			}
+
+			if (occurrenceFiller != null)
+			{
+				GraphicOccurrence occurrence = GetUniqueOccurrence(trendSlot, occType, false);
+				SetOccurrence(trendSlot, occurrenceFiller, occurrence);
+				trendSlot.UpdateError(occurrence, inputMode);
+			}
+			else
+			{
+				DataBankGeneric bank = null;
+				if (session.Banks != null)
+					bank = session.Banks.GetCompatibleDataBank(layout, layout.KindPars.RequiresBands) as DataBankGeneric;
+				trendSlot.AssignDataBank(bank, MarkTag);
+				trendSlot.UpdateError(bank, inputMode);
+				if (bank != null && ForcedTransfomEnabled)
+				{
+					DataBankTracedElements traced = bank as DataBankTracedElements;
+					if (traced != null)
+					{
+						TrendErrorState state = traced.TransformValues(layout, GetTotalSampleCount(session), session);
+						// Banks that have no transform of their own keep the state found above.
+						if (state != TrendErrorState.WrongPrerequisite)
+							layout.ErrorState = state;
+					}
+				}
+				if (bank != null)
+					layout.PrimaryRecalculation = false;
+			}
+
+			if (layout.Kind.BaseType == TrendBaseDataType.BPOS || layout.Kind.BaseType == TrendBaseDataType.BodyPos)
+				BodyPosDataRequired = true;
+
+			trendSlot.SetState(DashFillersState.NeedUpdateClusteredData);
+			if (UpdateCurrentValuesEnabled)
+				UpdateSingleCurrentValue(trendSlot, true, false);
+		}
+
+		public void LinkDataToTrends(TrendKind Kind, bool ForceTransformEnabled, bool UpdateCurrentValuesEnabled)
+		{
+			if (TrendSlotList == null) return;
+			foreach (DashScrollerTrend trendSlot in TrendSlotList)
+				if (trendSlot.Layout.Kind.TheSameAs(Kind))
+					LinkDataToTrend_Core(trendSlot, 0, ForceTransformEnabled, UpdateCurrentValuesEnabled);
+		}
+		#endregion
+
+		#region UpdateChannelConfigurationHeader...
+		/// <summary>The slot's status text names the channel it shows; empty where the montage has none.</summary>
+		void UpdateChannelConfigurationHeader(DashScrollerTrend trendSlot, ObsaNor.ViewCompositeChannel channel)
+		{
+			trendSlot.StatusText = channel != null ? channel.Name : null;
+		}
+		#endregion
+
+		#region UpdateAllCurrentValues...
+		/// <summary>
+		/// Recalculates the current value of every trend slot of the kind; the default kind stands
+		/// for all slots. False where there is no slot.
+		/// </summary>
+		public bool UpdateAllCurrentValues(TrendKind Kind, bool Forced, bool RedrawEnabled)
+		{
+			if (TrendSlotList == null || TrendSlotList.Count == 0) return false;
+			bool all = Kind == null || Kind.BaseType == default(TrendBaseDataType);
+			foreach (DashScrollerTrend trendSlot in TrendSlotList)
+				if (all || trendSlot.Layout.Kind.TheSameAs(Kind))
+					UpdateSingleCurrentValue(trendSlot, Forced, RedrawEnabled);
+			return true;
+		}
+		#endregion
+
+		#region GetErrorString...
+		/// <summary>The banner text a slot shows for its error state; null where it shows its trend.</summary>
+		public string GetErrorString(TrendSlotLayout Layout)
+		{
+			string name = null;
+			switch (Layout.ErrorState)
+			{
+				case TrendErrorState.None:
+				case TrendErrorState.OK:
+				case TrendErrorState.NoError:
+				case TrendErrorState.NO_ERROR:
+				case TrendErrorState.Valid:
+					return null;
+				case TrendErrorState.RestictedInTrial: name = "Trends_Banner_Restricted"; break;
+				case TrendErrorState.UnSecured: name = "Trends_Banner_WaitingData"; break;
+				case TrendErrorState.RestrictedOnline: name = "Trends_Banner_NotAvailableInInputMode"; break;
+				case TrendErrorState.NoData: name = "Trends_Banner_ValuesNone"; break;
+				case TrendErrorState.MontageLack: name = "Trends_Banner_ChannelNotExists"; break;
+				case TrendErrorState.CriticalMissingElement: name = "Trends_Banner_MandatoryChannelNotExists"; break;
+				case TrendErrorState.WrongPrerequisite: name = "Trends_Banner_ValuesInvalid"; break;
+				case TrendErrorState.NoLayout: name = "Trends_Banner_GlobalNoMethod"; break;
+				case TrendErrorState.InterpretationDisable: name = "Trends_Banner_OccurrenceInvalid"; break;
+				case TrendErrorState.Outdated: name = "Trends_Banner_Recalculate"; break;
+				case TrendErrorState.Stopped:
+				case TrendErrorState.DataProcessor_BreakedByUser:
+				case TrendErrorState.DataProcessor_Discarded:
+				case TrendErrorState.DataProcessor_Incompleted:
+				case TrendErrorState.DataProcessor_Suppressed: name = "Trends_Banner_NotCalculated"; break;
+				default: name = "Trends_Banner_CommonCalculateError"; break;
+			}
+			return GetResourceString(name);
+		}
+		#endregion
+
+		#region prim_VLabel...
+		/// <summary>
+		/// The value ruler of the selected trend slot, else of the first one: its units are the
+		/// amplitude scale a publication names. A ruler without scaling where there is no slot.
+		/// </summary>
+		DashRuler prim_VLabel
+		{
+			get
+			{
+				DashScrollerTrend trendSlot = GetSelectedTrendSlot() ?? GetTrendSlot();
+				if (trendSlot != null && trendSlot.Children != null)
+					foreach (DashSlot slot in trendSlot.Children)
+						if (slot is DashRuler)
+							return (DashRuler)slot;
+				return new DashRuler(this, null);
+			}
+		}
+		#endregion
+
+		#region PublishTo_...
+		/// <summary>
+		/// A picture form publishes the board's picture: into the RTF file where there is one,
+		/// else as the dump's bitmap. Text publishes each trend's values.
+		/// </summary>
+		PublishDataFormat PublishTo_(PublishDump Dump, PublishDataFormat DataFormat)
+		{
+			switch (DataFormat)
+			{
+				case PublishDataFormat.WinForms_GDI:
+				case PublishDataFormat.CF_BITMAP:
+				case PublishDataFormat.PICTURE_SINGLE_INSIDE_TABLE:
+					{
+						Bitmap whole = null;
+						GetPicturePresentation(Dump, TrendRequestMode.All, ref whole, false);
+						if (whole == null)
+						{
+							Dump.ErrorCode = PublishErrorCode.NoGraphicsToPublish;
+							return PublishDataFormat.None;
+						}
+						Bitmap bmp = new Bitmap(whole);
+						if (Dump.rtf != null)
+						{
+							using (bmp)
+							{
+								StringBuilder pict = Dump.rtf.GetPictureText_(bmp, Color.Transparent, Dump.ScaleFactor, Dump.ZoomFactor, Dump.Rotated ? 90 : 0);
+								if (pict != null)
+									Dump.rtf.WriteString(pict.ToString());
+							}
+						}
+						else
+							Dump.Bmp = bmp;
+						return PublishDataFormat.CF_BITMAP;
+					}
+				case PublishDataFormat.CF_TEXT:
+					{
+						if (TrendSlotList != null)
+							foreach (DashScrollerTrend trendSlot in TrendSlotList)
+								Dump.AddText(GetTextPresentation(Dump, trendSlot));
+						if (Dump.rtf != null && Dump.HasText)
+							Dump.rtf.WriteString(Dump.WholeText.ToString(), true);
+						return PublishDataFormat.CF_TEXT;
+					}
+			}
+			Dump.ErrorCode = PublishErrorCode.IllegalDataFormat;
+			return PublishDataFormat.None;
+		}
+
+		/// <summary>The trend's title, then its bank's column titles and values; null where the trend has no data.</summary>
+		public StringBuilder GetTextPresentation(PublishDump Dump, ITrendLink tlink)
+		{
+			DashScrollerTrend trendSlot = GetTrendSlot(tlink);
+			if (trendSlot == null || BoundSession == null) return null;
+			IDataBankAccesible access = trendSlot.MainFiller as IDataBankAccesible;
+			DataBankGeneric bank = access != null ? access.Bank : null;
+			if (bank == null) return null;
+			StringBuilder sb = new StringBuilder();
+			sb.AppendLine(trendSlot.Layout.GetSlotTitle());
+			StringBuilder titles = bank.GetExportTitles(BoundSession);
+			if (titles != null)
+				sb.AppendLine(titles.ToString());
+			sb.AppendLine(bank.GetExportText(BoundSession).ToString());
+			return sb;
 		}
 		#endregion
 

@@ -155,7 +155,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                 // collapsed sample count.
                 if (i + 1 >= Occ.Tail.Clusters.Items.Count) // Last cluster
                     {
-                    if (Slot.Board.BoundSession.Parameters.Layout.TimeLinePar.VariableTotalSamplesMode)
+                    if (Slot.Board.Pars.Layout.TimeLinePar.VariableTotalSamplesMode)
                         {
                         EndOffset = cluster.ExpandedInputOffsetStart;
                         iXStart = CollapsedOffsetToX(EndOffset);

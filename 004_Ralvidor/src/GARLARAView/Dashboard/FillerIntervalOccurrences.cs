@@ -37,11 +37,11 @@ namespace Ralvidor.GARLARAView.Dashboard
       Int64 totalSamplesMax = Slot.TotalSamplesMax;
       DashboardTrendsCompound db = Slot.Board as DashboardTrendsCompound;
       if(db.BoundSession.Depository.MarkersOccurrence != null)
-        if(db.PlotPar.Style.Element[(int)StyleElements.SE_BACK_MARKERS].Mode == 1)  
+        if(db.PlotPar.Style.Element[(int)Ralvidor.Parameters.DataPlotElementType.Marker].Mode == 1)  
           if(((Occurrence)(Slot.Board.BoundSession.Depository.MarkersOccurrence)).Status == OccurrenceStatus.OS_UpToDate)
             {
             OccurrenceTail tail = ((Occurrence)(Slot.Board.BoundSession.Depository.MarkersOccurrence)).Tail;
-            uint col = db.PlotPar.Style.Element[(int)StyleElements.SE_BACK_MARKERS].Col.ToUint();
+            uint col = db.PlotPar.Style.Element[(int)Ralvidor.Parameters.DataPlotElementType.Marker].Col.ToUint();
             // Both the first and last flags must be set, otherwise the collapsed start and stop
             // offsets do not describe a complete span.
             if((tail.IntervalState & (uint)IntervalInfoMask.OccMask_Last_First) == (uint)IntervalInfoMask.OccMask_Last_First)
@@ -167,7 +167,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                   int Order = 0;
                   foreach (int I in Vs)
                     {
-                      GraphicOccurrence gr = Slot.Board.BoundSession.Depository.MediaOccurrenceList[index(I)];
+                      GraphicOccurrence gr = Slot.Board.BoundSession.Depository.MediaOccurrenceList[index(I)] as GraphicOccurrence;
 
                       SectionDrawMode DrawMode = SectionDrawModeExtentions.Factor(SectionDrawMode.MediumLine, 85);
 

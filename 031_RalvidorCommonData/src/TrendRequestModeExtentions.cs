@@ -1,0 +1,19 @@
+namespace Ralvidor.CommonData
+{
+    /// <summary>Requests that name one trend slot (the selected or the pointed one), not the whole board.</summary>
+    public static class TrendRequestModeExtentions
+    {
+        public static bool TrendLinkRequired(this TrendRequestMode Mode)
+        {
+            switch (Mode)
+            {
+                case TrendRequestMode.GetSelected:
+                case TrendRequestMode.GetPointed:
+                case TrendRequestMode.GetCurrentValueSelected:
+                case TrendRequestMode.GetCurrentValuePointed:
+                    return true;
+            }
+            return false;
+        }
+    }
+}
