@@ -1600,7 +1600,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 							Dump.ErrorCode = PublishErrorCode.NoGraphicsToPublish;
 							return PublishDataFormat.None;
 						}
-						Bitmap bmp = new Bitmap(whole);
+						// The shadow bitmap is larger than the board; only the board's own area is published.
+						Rectangle area = Rectangle.Intersect(GetEntireRectangle(), new Rectangle(Point.Empty, whole.Size));
+						Bitmap bmp = whole.Clone(area, whole.PixelFormat);
 						if (Dump.rtf != null)
 						{
 							using (bmp)
