@@ -46,6 +46,8 @@ namespace Ralvidor.ObsaNor
         /// </summary>
         Undetermined    = 0xFF000000,
         FixedColor      = 0x01000000,
+        /// <summary>The channel shows no info value.</summary>
+        Hidden          = 0x02000000,
         Levels          = 0x04000000,
         LevelsLowest    = 0x04000001,
         LevelsLower     = 0x04000002,

@@ -51,7 +51,7 @@ namespace Ralvidor.ObsaNor
         /// <summary>
         /// Returns -1 if channel is absent
         /// </summary>
-        public int GetChannelIndex(UID uid, string DSID)
+        public int GetChannelIndex(UID uid, string DSID = null)
         {
             if (Channels != null)
             {

@@ -100,6 +100,11 @@ namespace Ralvidor.CommonData
             get { return "k"; }
         }
 
+        public static string Milli
+        {
+            get { return "m"; }
+        }
+
         public static string Common_Quit
         {
             get { return "Quit"; }

@@ -1441,7 +1441,7 @@ namespace Ralvidor.GARLARAView
 						else
 						{
 							Text = "?";
-							InfoStateDef = (ObsaNor.InfoValueDisplayMode)NullColorMode;
+							InfoStateDef = unchecked((ObsaNor.InfoValueDisplayMode)NullColorMode);
 							DrawInfoValueCell(seq, Text, GlyphRect, InfoStateDef, glyph.FontSize, sf);
 						}
 					}
@@ -1539,7 +1539,7 @@ namespace Ralvidor.GARLARAView
 									if (myFlag)
 									{
 										Text = "?";
-										DrawColorSugestion = (ObsaNor.InfoValueDisplayMode)NullColorMode;
+										DrawColorSugestion = unchecked((ObsaNor.InfoValueDisplayMode)NullColorMode);
 									}
 
 									DrawInfoValueCell(seq, Text, GlyphRect, DrawColorSugestion, glyph.FontSize, sf);
@@ -2895,7 +2895,7 @@ namespace Ralvidor.GARLARAView
 
 								// Ctrl-click sends the JiggleSingle ICA operation, a plain click
 								// sends Switch.
-								if (!AsyncWin32API.ControlPressed)
+								if (!Win32.AsyncControlPressed)
 								{
 									this.BoundPlot.FireICAOperation(ICAOperation.Switch, Channel);
 								}
