@@ -6,6 +6,7 @@ using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 using Ralvidor.GARLARAView;
+using Dashboard = Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.Essentials;
 using WeifenLuo.WinFormsUI.Docking;
 

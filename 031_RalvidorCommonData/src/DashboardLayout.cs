@@ -50,6 +50,67 @@ namespace Ralvidor.CommonData
             if (TimeLinePar == null) TimeLinePar = new TimeLineLayoutParameters();
         }
 
+        public TrendSlotLayout GetTrendSlotLayout(int InstanceID)
+        {
+            return TrendSlotList.Find(s => s.InstanceID == InstanceID);
+        }
+
+        /// <summary>The first slot of the kind.</summary>
+        public TrendSlotLayout GetTrendSlotLayout(TrendKind Kind)
+        {
+            return TrendSlotList.Find(s => s.Kind != null && s.Kind.TheSameAs(Kind));
+        }
+
+        /// <summary>The first slot of the sample's kind.</summary>
+        public TrendSlotLayout GetTrendSlotLayout(TrendSlotLayout Sample)
+        {
+            return Sample == null ? null : GetTrendSlotLayout(Sample.Kind);
+        }
+
+        public int GetTrendSlotLayoutIndex(int InstanceID)
+        {
+            return TrendSlotList.FindIndex(s => s.InstanceID == InstanceID);
+        }
+
+        /// <summary>Inserts the slot at Index (kept within the list) under a new instance number.</summary>
+        public bool AddTrendSlotLayout(TrendSlotLayout Slot, int Index)
+        {
+            if (Slot == null) return false;
+            int id = 0;
+            foreach (TrendSlotLayout s in TrendSlotList) id = Math.Max(id, s.InstanceID);
+            Slot.InstanceID = id + 1;
+            TrendSlotList.Insert(Math.Max(0, Math.Min(Index, TrendSlotList.Count)), Slot);
+            return true;
+        }
+
+        public bool RemoveTrendSlotLayout(int InstanceID)
+        {
+            return TrendSlotList.RemoveAll(s => s.InstanceID == InstanceID) > 0;
+        }
+
+        /// <summary>Removes every slot of the kind of the slot with that instance number; -1 removes all slots.</summary>
+        public void RemoveAllTrendSlotLayouts(int InstanceID)
+        {
+            if (InstanceID == -1)
+            {
+                TrendSlotList.Clear();
+                return;
+            }
+            TrendSlotLayout slot = GetTrendSlotLayout(InstanceID);
+            if (slot != null)
+                TrendSlotList.RemoveAll(s => s.Kind != null && s.Kind.TheSameAs(slot.Kind));
+        }
+
+        /// <summary>Exchanges two slots; false where either index lies outside the list.</summary>
+        public bool SwapTrendSlotLayout(int Index1, int Index2)
+        {
+            if (Index1 < 0 || Index2 < 0 || Index1 >= TrendSlotList.Count || Index2 >= TrendSlotList.Count) return false;
+            TrendSlotLayout slot = TrendSlotList[Index1];
+            TrendSlotList[Index1] = TrendSlotList[Index2];
+            TrendSlotList[Index2] = slot;
+            return true;
+        }
+
         /// <summary>Takes over the other layout's width and (copies of) its slots.</summary>
         public void Implant(DashboardLayout Other)
         {

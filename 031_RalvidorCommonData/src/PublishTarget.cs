@@ -1,19 +1,23 @@
 namespace Ralvidor.CommonData
 {
-    /// <summary>Where a view's published picture, table or text goes.</summary>
+    /// <summary>
+    /// Where a view's published picture, table or text goes. A report file is the RTF (rich text)
+    /// document the publishing run opens, whether asked for as File, RTF, RichTextDoc or as a
+    /// conclusion; a picture for the graphic clipboard goes to the clipboard.
+    /// </summary>
     public enum PublishTarget
     {
         Undefined = 0,
-        File,
-        Clipboard,
-        ClipboardPlain,
-        ClipboardRTF,
-        RTF,
-        RichTextDoc,
-        ExcelXml,
-        Graphic,
-        Media,
-        Conclusion,
-        ExternalSingle,
+        File = 1,
+        Clipboard = 2,
+        ClipboardPlain = 3,
+        ClipboardRTF = 4,
+        RTF = File,
+        RichTextDoc = File,
+        ExcelXml = 7,
+        Graphic = Clipboard,
+        Media = 9,
+        Conclusion = File,
+        ExternalSingle = 11,
     }
 }

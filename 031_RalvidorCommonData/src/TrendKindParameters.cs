@@ -198,6 +198,14 @@ namespace Ralvidor.CommonData
             }
         }
 
+        /// <summary>A channel of that contact suits the kind: one of a signal (EEG, bio, pulse, extra, AD) where the kind takes a channel at all.</summary>
+        public bool ChannelTypeSupported(Ralvidor.Essentials.UID uid)
+        {
+            if (ChannelMode == RequiredChannelMode.None) return false;
+            Ralvidor.Essentials.UTID type = Ralvidor.Essentials.UIDDefaultsEx.GetType(uid);
+            return (type & (Ralvidor.Essentials.UTID.EEG | Ralvidor.Essentials.UTID.BIO | Ralvidor.Essentials.UTID.PULSE | Ralvidor.Essentials.UTID.EXTRA | Ralvidor.Essentials.UTID.AD)) != 0;
+        }
+
         /// <summary>Adds the recalculation the kind requires: occurrence kinds rebuild their occurrence, the others go with the session.</summary>
         public void SetMandatoryParameters()
         {

@@ -68,6 +68,10 @@ namespace Ralvidor.CommonData
         /// <summary>The slot shows its status (info) bar.</summary>
         public bool StatusBarEnabled = true;
 
+        /// <summary>The slot's position (from 0) on its board, as the board was last built.</summary>
+        [XmlIgnore]
+        public int PositionIndex_ = -1;
+
         /// <summary>The slot has not been calculated yet since it was laid out.</summary>
         [XmlIgnore]
         public bool PrimaryRecalculation = true;
@@ -80,6 +84,12 @@ namespace Ralvidor.CommonData
         {
             if (!string.IsNullOrEmpty(Title)) return Title;
             return Kind == null ? string.Empty : Kind.BaseType.ToString();
+        }
+
+        /// <summary>The slot's title as its context menu heads it.</summary>
+        public string GetContextMenuTitle()
+        {
+            return GetSlotTitle(false);
         }
 
         /// <summary>Takes the kind's settings (kind, parameters, height, recent bands) from a template.</summary>

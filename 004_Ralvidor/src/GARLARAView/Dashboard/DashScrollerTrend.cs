@@ -588,20 +588,32 @@ namespace Ralvidor.GARLARAView.Dashboard
 
         /// <summary>
         /// Zooms one end of the slot's scale by the wheel: GainIndex 0 moves the high end, 1 the
-        /// low end, so the span halves for Dir above 0 and doubles below. The fillers' scaling is
-        /// prepared again and the slot repainted; false where the slot has no scale or Dir is 0.
+        /// low end, so the span halves for Dir above 0 and doubles below. Dir 0 fits the scale to
+        /// the values of the slot's bank. The fillers' scaling is prepared again and the slot
+        /// repainted; false where the slot has no scale or no values to fit.
         /// </summary>
-        public bool ChangeScale(int GainIndex, int Dir, bool UserAction)
+        public bool ChangeScale(int GainIndex, int Dir, bool UserAction = true)
         {
             double Low = 0, High = 0;
-            Layout.GetDoubleScales(ref Low, ref High);
-            if (Dir == 0 || High <= Low)
-                return false;
-            double Span = (High - Low) * (Dir > 0 ? 0.5 : 2.0);
-            if (GainIndex == 0)
-                Layout.SetDoubleScales(Low, Low + Span);
+            if (Dir == 0)
+            {
+                IDataBankAccesible access = MainFiller as IDataBankAccesible;
+                DataStats stats = access != null && access.Bank != null ? access.Bank.Stats : null;
+                if (stats == null || stats.ValueCount == 0 || stats.ValueMax <= stats.ValueMin)
+                    return false;
+                Layout.SetDoubleScales(stats.ValueMin, stats.ValueMax);
+            }
             else
-                Layout.SetDoubleScales(High - Span, High);
+            {
+                Layout.GetDoubleScales(ref Low, ref High);
+                if (High <= Low)
+                    return false;
+                double Span = (High - Low) * (Dir > 0 ? 0.5 : 2.0);
+                if (GainIndex == 0)
+                    Layout.SetDoubleScales(Low, Low + Span);
+                else
+                    Layout.SetDoubleScales(High - Span, High);
+            }
             if (MainFiller != null && MainFiller.Scaling != null)
                 MainFiller.PrepareScaling(Layout);
             Board.RenderSlot(this, DashboardUpdateMode.FillersBackground | DashboardUpdateMode.MainFiller);

@@ -9,6 +9,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 	/// </summary>
 	public class DashSlotBase
 	{
+		/// <summary>The feature a click in a master scroller's internal area (its slider track) reports.</summary>
+		public const DashSlotFeature ActiveFeature_MasterScrollInternal = DashSlotFeature.InternalArea;
+
 		public DashboardCompound Board { get; private set; }
 		public string Name = "";
 		public SlotGlobalType GlobalType;

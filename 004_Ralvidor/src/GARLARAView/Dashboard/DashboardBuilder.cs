@@ -253,7 +253,9 @@ namespace Ralvidor.GARLARAView.Dashboard {
             if (Pars.Layout.TrendSlotList == null)
                 return;
             int RulerMargin = Pars.GetScaledPixels(2);
+            Pars.TotalPositionCount = Pars.Layout.TrendSlotList.Count;
             foreach (TrendSlotLayout Layout in Pars.Layout.TrendSlotList) {
+                Layout.PositionIndex_ = board.TrendSlotList.Count;
                 TrendKindParameters KindPars = Pars.GetTrendKindParameters(Layout);
                 if (KindPars != null)
                     Layout.KindPars = KindPars;

@@ -236,7 +236,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         /// against HeightLimit + MasterWideness. It returns true only when Height really changed,
         /// which is the caller's signal to run a complex resize.
         /// </summary>
-        public bool UpdateHeight(int NewHeight, int HeightLimit, bool UserAction)
+        public bool UpdateHeight(int NewHeight, int HeightLimit, bool UserAction = false)
         {
             // If the combined limit is zero or negative there is no room to lay anything out, so
             // the height is left unchanged.

@@ -38,7 +38,18 @@ namespace Ralvidor.GARLARAView.Dashboard
     UnitRight,
     UnitSelect,
     Recalculate,
-    Update
+    Update,
+    OccurrenceLeft,
+    OccurrenceRight,
+    // The names the document window gives the buttons' actions.
+    PlayBackwards = UnitLeft,
+    PlayForwards = UnitRight,
+    Start = UnitRight,
+    Stop = ScrollStop,
+    ScrollModeMenu = UnitSelect,
+    DerPanelModeMenu = DerModeSelect,
+    UpdateAll = Update,
+    Summation = Recalculate
   }
 
   public enum DashButtonStyle

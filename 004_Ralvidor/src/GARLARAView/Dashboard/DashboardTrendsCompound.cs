@@ -512,6 +512,15 @@ namespace Ralvidor.GARLARAView.Dashboard
 					return TrendSlotList[index];
 			return null;
 		}
+		/// <summary>The first trend slot of the kind.</summary>
+		public DashScrollerTrend GetTrendSlot(TrendKind Kind)
+		{
+			if (TrendSlotList != null)
+				foreach (DashScrollerTrend trendSlot in TrendSlotList)
+					if (trendSlot.Layout.Kind.TheSameAs(Kind))
+						return trendSlot;
+			return null;
+		}
 		public DashScrollerTrend GetTrendSlot(TrendSlotLayout slotLayout)
 		{
 			if (slotLayout != null)
@@ -589,7 +598,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			return selectedTrendSlot;
 		}
 
-		public void SelectTrendSlot(TrendSlotLayout SlotLayout, bool UserAction)
+		public void SelectTrendSlot(TrendSlotLayout SlotLayout, bool UserAction = false)
 		{
 			ProcessSelection(SlotLayout, false, UserAction);
 		}
@@ -1500,6 +1509,59 @@ namespace Ralvidor.GARLARAView.Dashboard
 			foreach (DashScrollerTrend trendSlot in TrendSlotList)
 				if (trendSlot.Layout.Kind.TheSameAs(Kind))
 					LinkDataToTrend_Core(trendSlot, 0, ForceTransformEnabled, UpdateCurrentValuesEnabled);
+		}
+		#endregion
+
+		#region SetIntialChannel...
+		/// <summary>
+		/// A new trend slot whose kind needs a channel takes the first channel of the session's
+		/// view, where the user gave none (automatic channel).
+		/// </summary>
+		public void SetIntialChannel(TrendSlotLayout SlotLayout)
+		{
+			if (SlotLayout == null || !SlotLayout.KindPars.RequiresChannel) return;
+			if (!AutoSelectChannel || SlotLayout.UserPrimaryUID != UID.Undefined) return;
+			ObsaNor.ViewCompositeChannel channel = GetFirstViewChannel(BoundSession);
+			if (channel == null) return;
+			SlotLayout.ActivePrimaryUID = channel.UID;
+			SlotLayout.ActiveSecondaryUID = channel.REF_UID;
+		}
+
+		static ObsaNor.ViewCompositeChannel GetFirstViewChannel(ObsaNor.Session session)
+		{
+			if (session == null || session.ActiveView == null || session.ActiveView.Channels == null) return null;
+			foreach (CompositeChannel channel in session.ActiveView.Channels)
+				if (channel is ObsaNor.ViewCompositeChannel)
+					return (ObsaNor.ViewCompositeChannel)channel;
+			return null;
+		}
+		#endregion
+
+		#region LinkDataToTrendsForAutomatic...
+		/// <summary>
+		/// After the session's channels changed: the trend slots of the kind (Any for all) that
+		/// pick their channel automatically take the view's channel again and are linked anew.
+		/// True where a slot's channel changed.
+		/// </summary>
+		public bool LinkDataToTrendsForAutomatic(TrendKind Kind, ObsaNor.Session session, bool UpdateCurrentValuesEnabled)
+		{
+			if (session == null || session != BoundSession || TrendSlotList == null) return false;
+			bool changed = false;
+			foreach (DashScrollerTrend trendSlot in TrendSlotList)
+			{
+				TrendSlotLayout layout = trendSlot.Layout;
+				if (Kind.BaseType != TrendBaseDataType.Any && !layout.Kind.TheSameAs(Kind)) continue;
+				if (!layout.KindPars.RequiresChannel || layout.UserPrimaryUID != UID.Undefined) continue;
+				UID prim = layout.ActivePrimaryUID;
+				UID second = layout.ActiveSecondaryUID;
+				SetIntialChannel(layout);
+				if (layout.ActivePrimaryUID != prim || layout.ActiveSecondaryUID != second)
+				{
+					LinkDataToTrend_Core(trendSlot, 0, false, UpdateCurrentValuesEnabled);
+					changed = true;
+				}
+			}
+			return changed;
 		}
 		#endregion
 

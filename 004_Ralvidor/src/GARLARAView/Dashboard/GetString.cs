@@ -1,7 +1,0 @@
-namespace Ralvidor.GARLARAView.Dashboard
-{
-  /// <summary>
-  /// Text of a resource name, as the host program gives it.
-  /// </summary>
-  public delegate string GetString(string Name);
-}
