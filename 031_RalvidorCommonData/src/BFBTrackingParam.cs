@@ -45,6 +45,20 @@ namespace Ralvidor.CommonData
             return Enum.IsDefined(typeof(BFBTrackingType), Type);
         }
 
+        /// <summary>The line's curve under the name the biofeedback trend reads.</summary>
+        [XmlIgnore]
+        public BFBTrackingType ParamType
+        {
+            get { return Type; }
+        }
+
+        /// <summary>The line shows where it is visible and no artefact is marked; the raw value only in test mode.</summary>
+        public bool Available(bool InputMode, bool TestMode, bool ArtefactMode)
+        {
+            if (ArtefactMode || (Flags & BFBTrackingParamFlags.Visible) == 0) return false;
+            return Type != BFBTrackingType.RawValue || TestMode;
+        }
+
         public object Clone()
         {
             return MemberwiseClone();

@@ -12,5 +12,10 @@ namespace Ralvidor.CommonData
         InterpolationCurve = 4,
         CalibrationBound1 = 5,
         CalibrationBound2 = 6,
+        Filtered = 7,
+        TemporalFiltered = 8,
+        Average = 9,
+        Raw = RawValue,
+        Processed = ProcessedValue,
     }
 }

@@ -341,6 +341,14 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 case TrendBaseDataType.AEEG2:
                 case TrendBaseDataType.AEEG3:
                     return new FillerAEEG(Scaling, null, FillerDataDrawMode.StatVerticalBar);
+                case TrendBaseDataType.BFB_SYM:
+                case TrendBaseDataType.BFB:
+                case TrendBaseDataType.BioFeedback:
+                case TrendBaseDataType.BIOFEEDBACK:
+                case TrendBaseDataType.BIOFEEDBACKTOTAL:
+                case TrendBaseDataType.FLAG_BIOFEEDBACK:
+                case TrendBaseDataType.BASE_BIOFEEDBACK:
+                    return new FillerBioFeedback(Scaling, null, FillerDataDrawMode.Line);
                 case TrendBaseDataType.ENVE:
                 case TrendBaseDataType.SLIC:
                     return new FillerDetailedSignalTrace(Scaling, null, FillerDataDrawMode.Line);
