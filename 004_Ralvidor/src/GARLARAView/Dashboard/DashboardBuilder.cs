@@ -276,12 +276,14 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 TrendSlot.AddStandardFillers(Scaling, FillerRenderScope.Both);
                 TrendSlot.AddFiller(CreateMainFiller(Layout, Scaling), true);
                 TrendSlot.AddRuler(Scaling);
-                TrendSlot.FaceBeginArea.Length = Pars.GetScaledPixels(55);
+                // The begin face holds the select button and, right of it, the ruler.
+                int SelectWidth = Pars.GetScaledPixels(40);
+                TrendSlot.FaceBeginArea.Length = SelectWidth + Pars.GetScaledPixels(55);
                 if (Pars.Layout.InfoAreaEnabled && Layout.StatusBarEnabled) {
                     int InfoWidth = Pars.GetScaledPixels(80);
                     TrendSlot.AddInfoSlot(TrendSlot.GenerateInfoSlot(InfoWidth), Layout, InfoWidth);
                 }
-                AddSelectButton(TrendSlot, Pars.GetScaledPixels(18));
+                AddSelectButton(TrendSlot, SelectWidth);
                 if (Layout.KindPars.RecalculateAvailable)
                     AddRecalculateButton(board, TrendSlot);
                 if (TimeLine != null)
