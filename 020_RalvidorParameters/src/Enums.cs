@@ -87,6 +87,11 @@ namespace Ralvidor.Parameters
     {
         FFT = 0,
         Convolution = 1,
+        PowerSpectrum = FFT,
+        fft = FFT,
+        CCM_FFT = FFT,
+        fir = Convolution,
+        CCM_CONCURRENT = Convolution,
     }
 
     public enum DashboardCloneOptions : byte
@@ -196,6 +201,23 @@ namespace Ralvidor.Parameters
         Video = EventVideo,
         UserTruncEvent = UserEvent1,
         GraphicsWatermark = WaterMark,
+        Background = Back,
+        Waveforms = DataEeg,
+        OtherWaveforms = DataPoly,
+        SelectedWaveforms = Active,
+        SuperimposedData = Overlay,
+        GridLines = TimeGrid,
+        Markers = Marker,
+        FlashStimuli = StimFlash,
+        AudioStimuli = StimAudio,
+        RecordLine = Rec,
+        Artifacts = Artifact,
+        Epochs = Epoch,
+        PatternEventVideo = EventVideo,
+        PatternEventAudio = EventAudio,
+        EvenSync = EventSync,
+        PrimaryMediaTrack = MediaTrack1,
+        SecondaryMediaTrack = MediaTrack2,
         /// <summary>
         /// Total is the element count (37) and must stay last and equal to the number of elements
         /// when entries are added.
@@ -236,6 +258,9 @@ namespace Ralvidor.Parameters
         METHOD_CUBE = FastICACube,
         METHOD_GAUSS = FastICAGauss,
         METHOD_TANH = FastICATanh,
+        /// <summary>The solver passes' names: Bell and Sejnowski's tanh contrast, and kurtosis (the cube).</summary>
+        B = FastICATanh,
+        K = FastICACube,
     }
 
     public enum ImpedanceCorrectionMode
@@ -249,6 +274,7 @@ namespace Ralvidor.Parameters
     {
         ZeroCross = 0,
         Extremums = 1,
+        Extremes = Extremums,
     }
 
     public enum InfoDataPrintMode
