@@ -70,6 +70,24 @@ namespace Ralvidor.CommonData
             pictureIndex = 0;
         }
 
+        /// <summary>
+        /// A picture the source has just drawn into Bmp at that rectangle goes into the RTF file
+        /// as the capture's next picture, centred, a paragraph apart from the one before.
+        /// </summary>
+        public void OnPastePicture(object sender, TransferRectEventArgs e)
+        {
+            if (rtf == null || Bmp == null) return;
+            Rectangle area = Rectangle.Intersect(e.Rect, new Rectangle(Point.Empty, Bmp.Size));
+            if (area.Width <= 0 || area.Height <= 0) return;
+            using (Bitmap part = Bmp.Clone(area, Bmp.PixelFormat))
+            {
+                StringBuilder pict = rtf.GetPictureText_(part, Color.Transparent, ScaleFactor, ZoomFactor, Rotated ? 90 : 0);
+                if (pict == null) return;
+                rtf.WriteString((pictureIndex > 0 ? "{\\par}" : "") + "{\\pard\\qc " + pict + "\\par}");
+            }
+            pictureIndex++;
+        }
+
         public void AddText(StringBuilder Text)
         {
             if (Text == null) return;

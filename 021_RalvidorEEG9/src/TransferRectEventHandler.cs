@@ -1,4 +1,0 @@
-namespace Ralvidor.EEG9
-{
-	public delegate void TransferRectEventHandler(object sender, TransferRectEventArgs e);
-}

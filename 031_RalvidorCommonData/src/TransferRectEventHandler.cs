@@ -1,0 +1,4 @@
+namespace Ralvidor.CommonData
+{
+    public delegate void TransferRectEventHandler(object sender, TransferRectEventArgs e);
+}
