@@ -371,7 +371,18 @@ namespace Ralvidor.EEG9.Application_Options.LibraryInterface
         MOVE_ITEM_DOWN,
         ADD_ITEM,
         EXPORT_ITEMS,
-        IMPORT_ITEMS
+        IMPORT_ITEMS,
+        SAVE_ITEM,
+        // names the option pages use for the actions above
+        ADD = ADD_ITEM,
+        COPY = CREATE_ITEM_COPY,
+        IMPORT = IMPORT_ITEMS,
+        EXPORT = EXPORT_ITEMS,
+        MOVEUP = MOVE_ITEM_UP,
+        MOVEDOWN = MOVE_ITEM_DOWN,
+        DELETE = REMOVE_ITEM,
+        RENAME_ITEM = CHANGE_NAME,
+        SET_NAME = CHANGE_NAME
     }
 }
 
@@ -420,7 +431,43 @@ namespace Ralvidor.EEG9.Controls
         SensVisible = 0x100000,
         LowPassVisible = 0x200000,
         HighPassVisible = 0x400000,
-        NotchVisible = 0x800000
+        NotchVisible = 0x800000,
+        ReferentsEnabled = 0x2,
+        ReferentsEditVisible = 0x4,
+        CommutationGalleryShowBiosOnly = 0x8,
+        NoManualMode = 0x10000,
+        MontageApplyEnabled = 0x20000,
+        NotchInterfaceMode = 0x40000,
+        // names the controls read the flags above by
+        EditButtonEnabled = EditEnabled,
+        IsReadOnly = EditEnabled,
+        CommutationGalleryEnabled = CommutationsVisible,
+        MontageGalleryEnabled = MontagesVisible,
+        RefExAssignEnabled = ReferentsVisible,
+        SpeedGalleryEnabled = SpeedsVisible,
+        SamplingFrequencyGalleryEnabled = FrequenciesVisible,
+        FreqsEnabled = FrequenciesVisible,
+        HardGainEEGGalleryEnabled = GainEEGVisible,
+        HardGainPolyGalleryEnabled = GainPolyVisible,
+        GainsEnabled = GainEEGVisible | GainPolyVisible,
+        ShortingCheckBoxEnabled = ShortingVisible,
+        CommutationEditButtonVisible = CommutationsEditVisible,
+        MontageEditButtonVisible = MontageEditVisible,
+        CommutationEditButtonEnabled = CommutationsEditEnabled,
+        MontageEditButtonEnabled = MontageEditEnabled,
+        SensEnabled = SensVisible,
+        needSensitivity = SensVisible,
+        LowPassEnabled = LowPassVisible,
+        needLowerPass = LowPassVisible,
+        HighPassEnabled = HighPassVisible,
+        needHighPass = HighPassVisible,
+        NotchEnabled = NotchVisible,
+        needNorchFilter = NotchVisible,
+        // option sets: the input settings page shows the default set, and outside its
+        // single-page mode also the montage and editing parts (Default)
+        InputConfigOptionsDefault = CommutationsVisible | ReferentsVisible | SpeedsVisible | GainEEGVisible | GainPolyVisible | ShortingVisible,
+        Default = MontagesVisible | CommutationsEditVisible | MontageEditVisible | CommutationsEditEnabled | MontageEditEnabled,
+        ChannelSettingsDefault = SensVisible | LowPassVisible | HighPassVisible | NotchVisible
     }
 
     /// <summary>
@@ -1042,7 +1089,8 @@ namespace Ralvidor.EEG9.Managers
     {
         Selected = 0,
         Active = 1,
-        Auto = 2
+        Auto = 2,
+        Idle = 3
     }
 
     public enum BioProtocolError : int

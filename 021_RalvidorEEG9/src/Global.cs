@@ -135,6 +135,8 @@ namespace Ralvidor.EEG9
         Primary = 0x01,
         Companions = 0x02,
         Secondary = 0x04,
+        Auxillary = Companions,
+        MainAndAux = Primary | Companions,
     }
     /// <summary>
     /// Role values are bit flags; Incompatible is zero, so it cannot be tested with a bitwise AND.
@@ -189,6 +191,7 @@ namespace Ralvidor.EEG9
         Band = 0x010000,
         Frequency = 0x020000,
         Status = 0x040000,
+        DownSampling = 0x080000,
         Separator = 0x10000000,
         /// <summary>
         /// 0xFFFFF1FF clears bits 0x200, 0x400 and 0x800: AdapterSerial, Address and
@@ -279,6 +282,14 @@ namespace Ralvidor.EEG9
         Checked = 0x08,
         PrimaryBundle = 0x10,
         SecondaryBundle = 0x20,
+        // names the detector and the hardware page use
+        ALL = AllPossible,
+        PRIMARY = PrimaryBundle,
+        SECONDARY = SecondaryBundle,
+        FORCED = Checked,
+        CurrentCompatibleOnly = BundleCategory,
+        AllPrimaryCompatible = PrimaryBundle,
+        UsedAlways = 0x40,
     }
     public enum MediaCommandsUpdateOptions : uint
     {
