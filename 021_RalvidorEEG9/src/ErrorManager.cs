@@ -9,7 +9,6 @@ using Ralvidor.Hardware;
 using Ralvidor.Hardware.LowLevel;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
-using Ralvidor.Publish;
 using NLog;
 using System;
 using System.Diagnostics;

@@ -32,6 +32,7 @@ namespace Ralvidor.CommonData
         MaxAmplitude = 1 << 15,
         Noise = Noise50HzPkPkAmp | Noise60HzPkPkAmp | Noise50HzScale | Noise60HzScale,
         PulseOximetry = SaturationOrPulse,
+        PulseOxymetry = SaturationOrPulse,
         _value_wrdmask = 0xffff,
         REFERENTIAL = 1 << 16,
         BIPOLAR = 1 << 17,
