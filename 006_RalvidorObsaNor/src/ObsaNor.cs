@@ -181,6 +181,10 @@ namespace Ralvidor.ObsaNor
 		Unknown = 0,
 		Recording = 1,
 		NotRecording = 2,
+		Stopped = 3,
+		Canceled = 4,
+		Temporary = 5,
+		Absent = 6,
 	}
 	public enum ViewDataProcessMode
 	{

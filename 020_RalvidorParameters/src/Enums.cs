@@ -328,6 +328,9 @@ namespace Ralvidor.Parameters
         AlwaysOn = 0,
         AdjustVideo = 1,
         AdjustEEG = 2,
+        /// <summary>The overlay marker is switched on and off by hand.</summary>
+        ManualToggled = 3,
+        Always = AlwaysOn,
     }
 
     public enum MethodType

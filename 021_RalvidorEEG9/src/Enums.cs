@@ -91,7 +91,12 @@ namespace Ralvidor.EEG9
         WaitingRecordingEventExit = 0x400,
         WaitingInterruptingEventEnter = 0x1000,
         WaitingNotRecordingEventEnter = 0x2000,
-        WaitingNotRecordingEventExit = 0x4000
+        WaitingNotRecordingEventExit = 0x4000,
+
+        /// <summary>Recording not set up yet: nothing to wait for.</summary>
+        NotInit = Unknown,
+        /// <summary>Settled out of recording.</summary>
+        NotInRecordRelatedState = NotRecording
     }
 
     internal enum ResourceAllocationType

@@ -10,7 +10,6 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData.Composite;
 using System.Linq;
 using NLog;
-using Ralvidor.EEG9.View;
 using System.Windows.Forms;
 using Dicom.Imaging;
 using Dicom;

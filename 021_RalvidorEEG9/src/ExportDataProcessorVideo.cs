@@ -19,7 +19,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.GARLARAView;
 
 using CommonData = Ralvidor.CommonData;
-using Common = Ralvidor.EEG9.Common;
 using Strings = Ralvidor.EEG9.Properties.Resources;
 
 using MediaLibraryContracts;

@@ -335,6 +335,15 @@ namespace Ralvidor.EEG9
         DirectionVMask = 0x00300000,
 
         Continuous = 0x10000000,
+
+        /// <summary>A pan-tilt move in the direction given; Stop (None) ends the move.</summary>
+        Directive = 0x20000000,
+        None = Stop,
+
+        /// <summary>Playback steps: a frame back or forward; DecreaseSpeed with either steps back.</summary>
+        Backward = 0x01000000,
+        Forward = 0x02000000,
+        DecreaseSpeed = 0x04000000,
     }
     public enum MediaControllerRunState
     {
@@ -503,6 +512,14 @@ namespace Ralvidor.EEG9
         /// Ошибка в службе захвата, обратитесь к разработчику
         /// </summary>
         Common_SinkFail = 0x00002002,
+
+        /// <summary>
+        /// Category bits of the capture codes: 0x10000000 shows a message; 0x30000000 is critical
+        /// (no retry), a message too.
+        /// </summary>
+        MessageBox = 0x10000000,
+        Critical = 0x30000000,
+        CriticalMask = 0x30000000,
     }
     public enum NewExamInterfaceMode
     {

@@ -3,7 +3,6 @@ using System.Linq;
 using NLog;
 using Ralvidor.CommonData;
 using Ralvidor.Processing;
-using Ralvidor.EEG9.EEGAppInterop;
 using Ralvidor.Essentials;
 using Ralvidor.Converters.Import;
 using Ralvidor.ObsaNor;

@@ -30,14 +30,12 @@ using Dicom;
 using Ralvidor.ObsaNor;
 using MediaLibraryContracts;
 
-using DGParams = Ralvidor.EEG9.OperatorParams.DGOperatorParameters;
 
 using MEFPlugin = Ralvidor.CommonData.MEFPlugin;
 using MediaLibraryContracts.Data;
 using Ralvidor.Converters;
 
 
-using Ralvidor.CommonData.TripleSamples;
 
 using Ralvidor.SharedTypes;
 using System.Drawing.Text;

@@ -18,7 +18,7 @@ using System.Reflection;
 using System.Net;
 using System.ServiceModel;
 using System.Net.Sockets;
-using Ralvidor.ObsaNor.Session;
+using static Ralvidor.ObsaNor.Session;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Essentials;
 

@@ -9,7 +9,6 @@ using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.Linq;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Tools;
 using Ralvidor.CommonData;
 using Ralvidor.Processing;
 using Ralvidor.Parameters;

@@ -243,7 +243,7 @@ namespace Ralvidor.EEG9
         {
             if (MediaMan != null && MediaMan.BoundSession != null && UpdateMediaGlobalOffsetsEnabled)
             {
-                Ralvidor.ObsaNor.BrainSession bsession = MediaMan.BoundSession;
+                Ralvidor.ObsaNor.Session bsession = MediaMan.BoundSession;
                 // The expanded offset comes from stopwatch ticks and speed; the collapsed offset
                 // is derived from the expanded one, so they must be computed in this order.
                 long expand = bsession.GetPlaybackExpandedOffset(StopWatchTicks, speedFactor);
@@ -351,7 +351,7 @@ namespace Ralvidor.EEG9
             long stopwatchtick = CommonProc.MillisecondsToStopWatchTicks(straightms, speedFactor);
             if (MediaMan != null && MediaMan.BoundSession != null)
             {
-                Ralvidor.ObsaNor.BrainSession bsession = MediaMan.BoundSession;
+                Ralvidor.ObsaNor.Session bsession = MediaMan.BoundSession;
                 bsession.Parameters.PlaybackStatus.SetMediaStopWatchTicks(TimeMilliseconds, stopwatchtick);
             }
 

@@ -26,6 +26,19 @@ namespace Ralvidor.CommonData
             Days = (int)(later.Date - earlier.Date.AddMonths(months)).TotalDays;
         }
 
+        /// <summary>
+        /// The age in the words given: three years and over in years; from one to three in years
+        /// and months; under a year in months ("34 y", "2 y 5 m", "7 m").
+        /// </summary>
+        public string ToAgeString(string YearWord, string MonthWord)
+        {
+            string years = (Years + " " + YearWord).Trim();
+            string months = (Months + " " + MonthWord).Trim();
+            if (Years >= 3) return years;
+            if (Years >= 1) return years + " " + months;
+            return months;
+        }
+
         public override string ToString()
         {
             return string.Format("{0}y {1}m {2}d", Years, Months, Days);

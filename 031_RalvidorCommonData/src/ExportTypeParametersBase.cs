@@ -67,6 +67,10 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public long FileCreate_FreeDiskSpace_Bytes;
 
+        /// <summary>The file the export writes, chosen for this export.</summary>
+        [XmlIgnore]
+        public string FullFileName;
+
         /// <summary>Asks the user a question on the export's behalf.</summary>
         [XmlIgnore]
         public UserInteractionRequest UserRequest;
@@ -87,6 +91,20 @@ namespace Ralvidor.CommonData
             if (RawDataModeEnabled && RawDataAllowed)
                 return SimpleExportMode.ExportFromInput | SimpleExportMode.AllChannels;
             return SimpleExportMode.ExportFromView | SimpleExportMode.DisplayedChannels;
+        }
+
+        /// <summary>The extension of the format's files.</summary>
+        public string DefaultExtention
+        {
+            get { return Extention; }
+        }
+
+        /// <summary>Where the export goes: to the web EEG service when the program runs for it, else to a file here.</summary>
+        public ExportTarget GetTarget(ExternalApplicationMode ExtAppMode)
+        {
+            if (ExtAppMode == ExternalApplicationMode.WebEEG || ExtAppMode == ExternalApplicationMode.WEBEEG)
+                return ExportTarget.Online;
+            return ExportTarget.Local;
         }
 
         public virtual void SetDefaults()

@@ -51,6 +51,25 @@ namespace Ralvidor.CommonData
             return CompactFileName;
         }
 
+        /// <summary>
+        /// A path beside this one whose file does not exist yet: the compact name with _1, _2, ...
+        /// before its extension. CreateFile makes the file empty, so that the name is taken.
+        /// </summary>
+        public MediaPath GenerateSpawnedFileName(bool CreateFile)
+        {
+            if (!IsValid) return Empty;
+            string name = Path.GetFileNameWithoutExtension(CompactFileName);
+            string ext = Path.GetExtension(CompactFileName);
+            MediaPath spawned = this;
+            for (int i = 1; ; i++)
+            {
+                spawned.CompactFileName = name + "_" + i + ext;
+                if (!File.Exists(spawned.FullFileName)) break;
+            }
+            if (CreateFile) File.Create(spawned.FullFileName).Dispose();
+            return spawned;
+        }
+
         /// <summary>Splits a full file name into base folder, document folder and file name.</summary>
         public static MediaPath Parse(string value)
         {

@@ -26,14 +26,17 @@ namespace Elegant.Ui
         public bool WordWrap { get; set; }
         public bool AutoEllipsis { get; set; }
         public FlatStyle FlatStyle { get; set; }
+        public Image Image { get; set; }
+        public bool UseVisualStyleBackColor { get; set; }
+        public FlatButtonAppearance FlatAppearance { get; } = new FlatButtonAppearance();
 
         /// <summary>True while the control is drawn as pressed.</summary>
         protected virtual bool IsDrawnPressed { get { return false; } }
 
-        /// <summary>The image painted: the default small image, else the small set's, else the large set's.</summary>
+        /// <summary>The image painted: the default small image, else the small set's, else the large set's, else Image.</summary>
         protected Image CurrentImage
         {
-            get { return DefaultSmallImage ?? SmallImages.Normal ?? DefaultLargeImage ?? LargeImages.Normal; }
+            get { return DefaultSmallImage ?? SmallImages.Normal ?? DefaultLargeImage ?? LargeImages.Normal ?? Image; }
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -17,8 +17,27 @@ namespace Elegant.Ui
             Text = text;
         }
 
+        /// <summary>A tooltip shown on owner: setting Text shows it there.</summary>
+        public ScreenTipData(System.Windows.Forms.Control owner)
+        {
+            this.owner = owner;
+        }
+
+        private readonly System.Windows.Forms.Control owner;
+        private string text;
+
         public string Caption { get; set; }
-        public string Text { get; set; }
+
+        public string Text
+        {
+            get { return text; }
+            set
+            {
+                text = value;
+                if (owner != null)
+                    Show(owner, value);
+            }
+        }
 
         internal static void Show(System.Windows.Forms.Control control, string text)
         {

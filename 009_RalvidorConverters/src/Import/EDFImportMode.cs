@@ -1,4 +1,4 @@
-namespace Ralvidor.Converters.EDF
+namespace Ralvidor.Converters.Import
 {
     /// <summary>
     /// How EDF samples are taken in (as stored, scaled to physical values, or chosen from the

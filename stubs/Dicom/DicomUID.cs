@@ -1,0 +1,25 @@
+// Stand-in for the Dicom library: a unique identifier (dotted digits) with its name and kind.
+namespace Dicom
+{
+    public sealed class DicomUID
+    {
+        public DicomUID(string uid, string name, DicomUidType type)
+        {
+            UID = uid;
+            Name = name;
+            Type = type;
+        }
+
+        public string UID { get; }
+        public string Name { get; }
+        public DicomUidType Type { get; }
+
+        public override string ToString()
+        {
+            return UID;
+        }
+
+        public static readonly DicomUID SecondaryCaptureImageStorage = new DicomUID("1.2.840.10008.5.1.4.1.1.7", "Secondary Capture Image Storage", DicomUidType.SOPClass);
+        public static readonly DicomUID ExplicitVRLittleEndian = new DicomUID("1.2.840.10008.1.2.1", "Explicit VR Little Endian", DicomUidType.TransferSyntax);
+    }
+}
