@@ -21,6 +21,8 @@ namespace Ralvidor.ObsaNor
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
 		Raw = Fixed,
 		Processed = Fixed,
+		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
+		Border = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

@@ -120,9 +120,11 @@ namespace Ralvidor.Essentials {
 		SourceLayer = 0x20041,
 		Switch = 0x20042,
 		T_AG = 0x20043,
-		T_DATA = 0x20044,
+		/// <summary>The kinds that carry signal samples: a mask, as the composites test it.</summary>
+		T_DATA = EEG | BIO | EXTRA | PULSE | REF,
 		T_EOGh = 0x20045,
-		T_EVENT = 0x20046,
+		/// <summary>The kind that carries the device's event lines: a mask, as the composites test it.</summary>
+		T_EVENT = AD,
 		T_TEMP = 0x20047,
 		TransformedLayer = 0x20048,
 		UHF = 0x20049,

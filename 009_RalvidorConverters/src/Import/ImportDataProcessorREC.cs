@@ -90,7 +90,7 @@ namespace Ralvidor.Converters.Import {
                 var ECh = FileDef.Channels[i];
                 var chname = FixedBuffers.ReadRECString(ECh.Name, 4);
                 var uidToChange = UIDDefaultsEx.GetUIDByName(chname, false);
-                var inputCompositeChannel = new InputCompositeChannel(uid: uidToChange);
+                var inputCompositeChannel = new InputCompositeChannel(uidToChange);
                 inputCompositeChannel.Name = chname;
                 inputCompositeChannel.DataSourceID = dataSource.ID;
                 // DataIndex follows the channel's position in the header, which must match the
@@ -98,7 +98,7 @@ namespace Ralvidor.Converters.Import {
                 inputCompositeChannel.DataIndex = i;
                 session.Input.IncorporateChannel(inputCompositeChannel);
 
-                var viewChannel = new ViewCompositeChannel(channelUID: uidToChange, stimulUID: UIDDefaults.REF);
+                var viewChannel = new ViewCompositeChannel(uidToChange, UIDDefaults.REF);
                 viewChannel.Name = chname;
                 session.View.Channels.Add(viewChannel);
             }
