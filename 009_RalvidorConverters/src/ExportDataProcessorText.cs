@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Ralvidor.ObsaNor;
-using Ralvidor.MDF_Extensions;
+using Depository = Ralvidor.ObsaNor.Depository;
 using Ralvidor.CommonData;
-using Ralvidor.Essentials.Utils;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.Converters

@@ -13,6 +13,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public bool ADCDataMode;
 
+        /// <summary>Event, accelerometer and video frame codes are written as what they mean, else as raw numbers.</summary>
+        [XmlAttribute]
+        public bool DecodeADChannels = true;
+
         [XmlAttribute]
         public bool ExtraHighFilterEnabled;
 
