@@ -25,6 +25,7 @@ namespace Ralvidor.ObsaNor
 		Short=shorts,
 		INT=ints,
 		Int=ints,
+		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

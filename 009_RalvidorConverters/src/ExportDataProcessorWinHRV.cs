@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 
-using Ralvidor.CommonData.DataProcessor;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.BinarySerialization;
 using Ralvidor.CommonData.Composite;

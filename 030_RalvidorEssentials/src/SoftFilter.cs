@@ -42,13 +42,11 @@ namespace Ralvidor.Essentials
         }
 
         /// <summary>
-        /// Flags of a notch setting: StrictMask covers the component bits of FilterFlags.
+        /// Flags of a notch setting, tested on its Flags: StrictMask covers the component bits.
         /// </summary>
-        [Flags]
-        public enum NotchFlags
+        public static class NotchFlags
         {
-            None = 0,
-            StrictMask = FilterFlags.ComponentMask
+            public const FilterFlags StrictMask = FilterFlags.ComponentMask;
         }
 
         public static bool operator ==(SoftFilter a, SoftFilter b)

@@ -35,7 +35,8 @@ namespace Ralvidor.Essentials {
 		Auxiliary = 128,
 		Average = 1024,
 		AverageElectrode = 2048,
-		BIOGRAPHY = 4096,
+		/// <summary>The bio (polygraphic) kind, as WinHRV's export selects its channel by.</summary>
+		BIOGRAPHY = BIO,
 		BfbElectrode = 8192,
 		Bipolar = 16384,
 		CHANNEL = 32768,

@@ -28,6 +28,8 @@ namespace Ralvidor.CommonData
             OnIlterationEnd = 1 << 4,
             ByProcessData = Processing,
             ADVANCE_IF_SUBPROCESSING_COMPLETED = Subprocessing,
+            /// <summary>A step when a segment is written (the exports' Subprocessing step).</summary>
+            ADVANCE_IF_SEGMENT_COMPLETED = Subprocessing,
         }
 
         public EEG9ErrorCode ErrorCode;

@@ -163,5 +163,22 @@ namespace Ralvidor.CommonData
         SignalSearchMark = 77,
         GOC_FPHASE = 78,
         EXTERNAL_EVENT = 79,
+
+        // Names the WinHRV export sorts events by: markers, linked and hand-placed events are
+        // exported, the others left out.
+        MARKER = Marker,
+        INSTANT_LINKED_EVENT = Stimulus,
+        INSTANT_HAND_EVENT = LABEL,
+        PATIENT_EVENT = PatientMark,
+        SYSTEM_ERROR = Error,
+        AMPLIFIER_CONTROL_SIGNAL = 2000,
+        INSTANT_AUTO_EVENT = 2001,
+        TREND_EVENTS_AUTOCORRECTION = 2002,
+        INSTANT_CHILDSYNC_EVENT = 2003,
+        INTERVAL_AUTO_EVENT = 2004,
+        SYSTEM_WARNING = 2005,
+        USER_EVENT_INFO = 2006,
+        USER_EVENT_WARNING = 2007,
+        USER_ERROR_CONTROL = 2008,
     }
 }

@@ -40,5 +40,7 @@ namespace Ralvidor.CommonData
         PatInfo_ID = Code, PatientDBID = Code, ED_ID = Code, ED_DiagnosisIRB = Diagnosis, ED_DateBirth = BirthDate,
         ReferenceDate = ExpDate, ED_DateRec = ExpDate, Date = ExpDate, ReferenceTime = ExpTime, ED_TimeRec = ExpTime, Time = ExpTime,
         InternalLastName = Surname,
+        // Names the WinHRV export uses.
+        NAME = Name, BIRTH_DATE = BirthDate, GENDER = Sex, ADDRESS = Address, AN_NUMBER = Code, FINAL_DIAGNOSIS = Diagnosis, PRELIM_DIAGNOSIS = PrimDiagnose,
     }
 }

@@ -30,5 +30,7 @@ namespace Ralvidor.CommonData
         PatInfoEx_CustomLocalization = 0x1011,
         // Other names of the fields.
         PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
+        /// <summary>The full name (surname, name, patronymic), as the WinHRV export writes it.</summary>
+        SURNAME_NAME_FATHERSNAME = PatInfoID.Name,
     }
 }
