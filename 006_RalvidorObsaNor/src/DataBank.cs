@@ -824,6 +824,12 @@ namespace Ralvidor.ObsaNor
             TotalCollapsedSampleCount = 0;
             FltMan = null;
         }
+        /// <summary>A rate given as a float (as a file states it) is taken to the nearest whole Hz.</summary>
+        public DataSource(MatrixDataType DataType, float SamplingFrequency)
+            : this(DataType, (int)Math.Round(SamplingFrequency))
+        {
+        }
+
         //copy constructor
         public DataSource(DataSource datasource)
         {

@@ -25,7 +25,7 @@ namespace Ralvidor.ObsaNor
 		Short=shorts,
 		INT=ints,
 		Int=ints,
-		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats,
+		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats, I2 = shorts, I4c = ints,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

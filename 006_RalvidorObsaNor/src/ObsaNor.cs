@@ -23,6 +23,8 @@ namespace Ralvidor.ObsaNor
 		Processed = Fixed,
 		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
 		Border = Fixed,
+		/// <summary>An imported recording whose sensitivity the view may drop: finished as well.</summary>
+		psAffirmativeDropSensitivity = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

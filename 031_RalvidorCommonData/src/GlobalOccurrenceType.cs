@@ -180,5 +180,10 @@ namespace Ralvidor.CommonData
         USER_EVENT_INFO = 2006,
         USER_EVENT_WARNING = 2007,
         USER_ERROR_CONTROL = 2008,
+
+        // Names the MDFF import gives its labels: persistent marks, marks and markers.
+        GotPersistentMark = Mark,
+        GotMark = MarkerFlag,
+        GotMarker = GOT_MARKERS,
     }
 }

@@ -30,5 +30,11 @@ namespace Ralvidor.CommonData
         Text = ShowText,
         FlagDown = 0x20000,
         LongtailUp = 0x40000,
+        // Names the MDFF import draws its labels with: a mark low or at the top, an interval's
+        // edges or its whole box.
+        Place = LowBar,
+        PlaceTop = HighBar,
+        IntervallEdgeLineBorder = Interval,
+        IntervallFullBox = Filled,
     }
 }

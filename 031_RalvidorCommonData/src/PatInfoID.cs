@@ -42,5 +42,7 @@ namespace Ralvidor.CommonData
         InternalLastName = Surname,
         // Names the WinHRV export uses.
         NAME = Name, BIRTH_DATE = BirthDate, GENDER = Sex, ADDRESS = Address, AN_NUMBER = Code, FINAL_DIAGNOSIS = Diagnosis, PRELIM_DIAGNOSIS = PrimDiagnose,
+        // Names the MDFF import uses.
+        Card = Code, Occupation = Profession, PreliminaryDiagnose = PrimDiagnose, Diagnose = Diagnosis, Document = Passport,
     }
 }

@@ -32,5 +32,9 @@ namespace Ralvidor.CommonData
         PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
         /// <summary>The full name (surname, name, patronymic), as the WinHRV export writes it.</summary>
         SURNAME_NAME_FATHERSNAME = PatInfoID.Name,
+        /// <summary>How the name is shown (the MDFF import's name flags).</summary>
+        Initials = 0x1012,
+        /// <summary>The examination's name in the file it came from.</summary>
+        HistoryFileName = 0x1013,
     }
 }

@@ -2,7 +2,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.Composite;
 using Ralvidor.Converters.MDFF;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using System;

@@ -20,6 +20,10 @@ namespace Ralvidor.CommonData.Composite
         [XmlAttribute]
         public bool SensitivityLocked;
 
+        /// <summary>How many leads the group manager has given this group (see LeadGroupManager.IncorporateGroup).</summary>
+        [XmlIgnore]
+        public int RefCount;
+
         /// <summary>True when both groups filter, scale and invert alike (IDs aside).</summary>
         public bool SettingsEqual(LeadGroup other)
         {

@@ -61,10 +61,12 @@ namespace Ralvidor.CommonData.Composite
             return id;
         }
 
-        /// <summary>Adds the group unless a group with its ID is there already.</summary>
+        /// <summary>Adds the group unless a group with its ID is there already; either way the group with that ID counts one lead more.</summary>
         public void IncorporateGroup(LeadGroup Group)
         {
-            if (!Groups.Exists(g => g.ID == Group.ID)) Groups.Add(Group);
+            var group = Groups.Find(g => g.ID == Group.ID);
+            if (group == null) Groups.Add(group = Group);
+            group.RefCount++;
         }
 
         public object Clone()
