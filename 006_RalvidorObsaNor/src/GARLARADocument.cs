@@ -1793,7 +1793,9 @@ namespace Ralvidor.ObsaNor
             Fail,
             IOError,
             Error,
-            NoDiskSpace
+            NoDiskSpace,
+            eNoError = OK,
+            WroteNormally = OK
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

@@ -26,6 +26,7 @@ namespace Ralvidor.ObsaNor
 		INT=ints,
 		Int=ints,
 		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats, I2 = shorts, I4c = ints,
+		MXtypeShort = shorts, MXtypeInt = ints, MXtypeFloat = floats,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

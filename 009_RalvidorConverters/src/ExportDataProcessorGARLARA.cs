@@ -27,6 +27,9 @@ namespace Ralvidor.Converters
         }
 
         private ExportTechnique Technique = ExportTechnique.Transfer;
+
+        /// <summary>The length of the target's binary fragments, in seconds, as the importers make them.</summary>
+        private const int binary_buffer_size_mb = 600;
         private GARLARADocument TargetDocument = null;
         private List<TickInterval> OriginalExpandedIntervalList;
         CompressionOption CompressionMode = CompressionOption.NotCompressed;
@@ -39,7 +42,7 @@ namespace Ralvidor.Converters
 
         List<PackagePart> filelist = null;
         List<FileInfo> mediafilelist = null;
-        MediaPath destinationMediaPath = null;
+        MediaPath destinationMediaPath = MediaPath.Empty;
 
         long ByteLength = 0;
         int SourceSamplingFrequency = 100;
@@ -991,7 +994,9 @@ namespace Ralvidor.Converters
                 if (session.BelongsAsBinary(_partUri.OriginalString))
                 {
                     string _fileName = Path.GetFileName(_partUri.OriginalString);
-                    Uri _targetUri = PackUriHelper.CreatePartUri(new Uri(@".\" + _fileName, UriKind.Relative));
+                    // The bare name: Mono keeps a leading ".\" in the part's name, where .NET resolves
+                    // it to "/name" as it does the bare name.
+                    Uri _targetUri = PackUriHelper.CreatePartUri(new Uri(_fileName, UriKind.Relative));
 
                     if (_TargetPackage.PartExists(_targetUri))
                         _TargetPackage.DeletePart(_targetUri);

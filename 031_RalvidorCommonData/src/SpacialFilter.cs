@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// for each input channel (by straight index) its row in the matrix, or -1.
     /// </summary>
     [Serializable]
-    public class SpacialFilter
+    public class SpacialFilter : ICloneable
     {
         [XmlAttribute]
         public bool Enabled;
@@ -37,6 +37,15 @@ namespace Ralvidor.CommonData
             var identity = new float[n * n];
             for (int i = 0; i < n; i++) identity[i * n + i] = 1;
             return identity;
+        }
+
+        /// <summary>A copy with its own index and matrix arrays.</summary>
+        public object Clone()
+        {
+            var clone = (SpacialFilter)MemberwiseClone();
+            clone.MatrixIndex = (int[])MatrixIndex?.Clone();
+            clone.Matrix = (float[])Matrix?.Clone();
+            return clone;
         }
     }
 }
