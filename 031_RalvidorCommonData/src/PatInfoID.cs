@@ -44,5 +44,9 @@ namespace Ralvidor.CommonData
         NAME = Name, BIRTH_DATE = BirthDate, GENDER = Sex, ADDRESS = Address, AN_NUMBER = Code, FINAL_DIAGNOSIS = Diagnosis, PRELIM_DIAGNOSIS = PrimDiagnose,
         // Names the MDFF import uses.
         Card = Code, Occupation = Profession, PreliminaryDiagnose = PrimDiagnose, Diagnose = Diagnosis, Document = Passport,
+        // Names the WinEEG export and import use.
+        PatientBirthDate = BirthDate, PatientAddress = Address, PatientCode = Code, Code2 = PrimDiagnose,
+        PAT_NAME = Name, PAT_BIRTHDATE = BirthDate, PAT_SEX = Sex, PAT_ADDRESS = Address, PAT_PRELDIAG = PrimDiagnose, PAT_FINALDIAG = Diagnosis,
+        HOSP_CODE = Code, RECORDING_DATE = ExpDate, RECORDING_TIME = ExpTime,
     }
 }

@@ -36,5 +36,9 @@ namespace Ralvidor.CommonData
         Initials = 0x1012,
         /// <summary>The examination's name in the file it came from.</summary>
         HistoryFileName = 0x1013,
+        /// <summary>The examination's card code (the WinEEG examination name).</summary>
+        PatientExaminationCardCode = 0x1014,
+        /// <summary>The code of the examination's author.</summary>
+        AUTHOR_CODE = 0x1015,
     }
 }

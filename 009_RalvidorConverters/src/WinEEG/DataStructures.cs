@@ -65,6 +65,9 @@ namespace Ralvidor.Converters.WinEEG
     [StructLayout(LayoutKind.Explicit, Size = 64, Pack = 4)]
     public unsafe struct EEGChannel
     {
+        /// <summary>The length of Name, in bytes (Code follows at 8).</summary>
+        public const int NameArrayLength = 8;
+
         /// <summary>
         /// имя канала
         /// </summary>

@@ -10,6 +10,10 @@ namespace Ralvidor.Converters.WinEEG
     [StructLayout(LayoutKind.Explicit, Size = 512, Pack = 4)]
     public unsafe struct EEGExamination
     {
+        /// <summary>The lengths of the text fields below, in bytes.</summary>
+        public const int NameArrayLength = 52, DateArrayLength = 12, TimeArrayLength = 10, PatientNameArrayLength = 52,
+            PatientAddressArrayLength = 52, PatientCodeArrayLength = 32, PatientDiagnoseArrayLength = 52, PatientPreliminaryDiagnoseArrayLength = 22;
+
         #region Extensible header member.
         [FieldOffset(0)]  public Int32 Reserved;
         [FieldOffset(4)]  public fixed byte ExaminationIdentifier[12];
