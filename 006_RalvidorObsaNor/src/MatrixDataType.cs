@@ -27,6 +27,7 @@ namespace Ralvidor.ObsaNor
 		Int=ints,
 		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats, I2 = shorts, I4c = ints,
 		MXtypeShort = shorts, MXtypeInt = ints, MXtypeFloat = floats,
+		MatrixElement_16 = shorts, MatrixElement_32 = ints, MatrixElement_FLOAT = floats,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

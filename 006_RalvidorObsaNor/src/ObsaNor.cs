@@ -25,6 +25,8 @@ namespace Ralvidor.ObsaNor
 		Border = Fixed,
 		/// <summary>An imported recording whose sensitivity the view may drop: finished as well.</summary>
 		psAffirmativeDropSensitivity = Fixed,
+		/// <summary>An imported recording with its settings: finished as well.</summary>
+		HasSetupValues = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

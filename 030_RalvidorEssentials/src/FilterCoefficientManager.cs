@@ -284,7 +284,12 @@ namespace Ralvidor.Essentials
         {
             HighPass,
             LowPass,
-            Notch
+            Notch,
+            // Names the WinEEG import uses, after the cut each filter makes: the high-frequency
+            // (HighCut) filter is a low-pass, the low-frequency (LowCut) one a high-pass.
+            HF = LowPass,
+            LF = HighPass,
+            NF = Notch
         }
 
         /// <summary>
