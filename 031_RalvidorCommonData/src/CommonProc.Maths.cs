@@ -54,6 +54,12 @@ namespace Ralvidor.CommonData
             return sb.ToString();
         }
 
+        /// <summary>The same, for callers that pass the options by reference.</summary>
+        public static string ShowTimeOffset(double Seconds, ref ShowTimeOptions Options, ShowTimeMode Mode = ShowTimeMode.Default, bool AllowZeroMinutes = false, bool Reserved = false)
+        {
+            return ShowTimeOffset(Seconds, Options, Mode, AllowZeroMinutes, Reserved);
+        }
+
         /// <summary>
         /// "start - stop" of two offsets in seconds; a missing stop shows the start alone.
         /// </summary>
@@ -65,6 +71,19 @@ namespace Ralvidor.CommonData
             if (Stop.HasValue)
                 s += " - " + ShowTimeOffset(Stop.Value, Options);
             return s;
+        }
+
+        /// <summary>
+        /// The first local maximum (Sign +1) or minimum (Sign -1) of Data past Start, looking right
+        /// (Direction 0 or more) or left (below 0); -1 where there is none.
+        /// </summary>
+        public static int GetExtremumPosition(double[] Data, int Sign, int Start, int Direction)
+        {
+            int step = Direction < 0 ? -1 : 1;
+            for (int i = Start + step; i > 0 && i < Data.Length - 1; i += step)
+                if (Sign * (Data[i] - Data[i - 1]) > 0 && Sign * (Data[i] - Data[i + 1]) >= 0)
+                    return i;
+            return -1;
         }
     }
 }

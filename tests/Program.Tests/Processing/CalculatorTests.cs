@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Program.Tests.Processing
 {
-  public class CalculatorTests : IDisposable
+  public partial class CalculatorTests : IDisposable
   {
     const int Rate = 256;
     readonly string file = Path.Combine(Path.GetTempPath(), "calc-" + Guid.NewGuid().ToString("N") + ".garlara");
@@ -135,6 +135,128 @@ namespace Program.Tests.Processing
       var clusters = detector.ResultOccurrence.Tail.Clusters.Items;
       Assert.Single(clusters);
       Assert.InRange(clusters[0].ExpandedOffsetStart, 995, 1005);
+    }
+
+    // The job: the measures of a 10 Hz sine of amplitude 1000: its extremes, its deviation
+    // (amplitude / sqrt 2) and its mean frequency from the half-waves.
+    [Fact]
+    public void MeasuresOfSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new MeasureCalcParameters { Set = new MeasureSet() };
+      foreach (var id in new[] { MeasureID.F_MIN, MeasureID.F_MAX, MeasureID.F_STDDEV, MeasureID.F_MEAN_FREQ })
+        parameters.Set.items.Add(new MeasureItem(id, true));
+      var measures = Run(new SimpleMeasureCalculator(session, parameters), ticks).ActiveMsrSet[0];
+      Assert.Equal(-1000, measures.GetMeasureItem(MeasureID.F_MIN).Value, 0);
+      Assert.Equal(1000, measures.GetMeasureItem(MeasureID.F_MAX).Value, 0);
+      Assert.Equal(1000 / Math.Sqrt(2), measures.GetMeasureItem(MeasureID.F_STDDEV).Value, 0);
+      Assert.Equal(10, measures.GetMeasureItem(MeasureID.F_MEAN_FREQ).Value, 1);
+    }
+
+    // The job: the zero-crossing index of a 10 Hz sine puts its half-waves at 10 Hz.
+    [Fact]
+    public void IndexOfSinePeaksAtItsFrequency()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new IndicesCalcParameters();
+      parameters.Validate();
+      var index = Run(new Indices_Calculator(session, parameters), ticks);
+      float[] histogram = index.Fibres[0].Fractions[0].Data;
+      int peak = 0;
+      for (int i = 1; i < histogram.Length; i++) if (histogram[i] > histogram[peak]) peak = i;
+      Assert.True(histogram[peak] > 0);
+      Assert.Equal(10.0, peak / index.OverallDataDensityFactor, 0);
+    }
+
+    // The job: amplitude mapping samples every channel at each step, time after time.
+    [Fact]
+    public void AmplitudeMappingSamplesEachChannelAtItsStep()
+    {
+      int ticks = 400;
+      var session = MakeSession(ticks, (t, l) => l == 0 ? 3 * t : l == 1 ? -2 * t : 0, UID.O1, UID.O2, UID.Oz);
+      var mapping = Run(new AmplitudeMapping_Calculator(session, new AmpMappingCalcParameters { Step = 4, TotalCount = 100 }), ticks);
+      Assert.Equal(2, mapping.RawDataChannelCount);
+      Assert.Equal(100, mapping.RawTicksCount);
+      for (int k = 0; k < 100; k++)
+      {
+        Assert.Equal(3 * 4 * k, mapping.RawTopoData[k * 2], 0);
+        Assert.Equal(-2 * 4 * k, mapping.RawTopoData[k * 2 + 1], 0);
+      }
+    }
+
+    // The job: ICA over a recording whose five electrodes each carry a different mix of five
+    // sources gives a spatial filter whose components are the sources (up to sign and scale).
+    [Fact]
+    public void IcaFilterSeparatesMixedSources()
+    {
+      int ticks = Rate * 12;
+      var random = new Random(3);
+      var sources = new double[5, ticks];
+      for (int t = 0; t < ticks; t++)
+      {
+        sources[0, t] = Math.Sin(2 * Math.PI * 7 * t / Rate);
+        sources[1, t] = (t / 19) % 2 == 0 ? 1 : -1;
+        sources[2, t] = (t % 50) / 25.0 - 1;
+        sources[3, t] = Math.Sin(2 * Math.PI * 3 * t / Rate) * Math.Sin(2 * Math.PI * 0.5 * t / Rate);
+        sources[4, t] = random.NextDouble() * 2 - 1;
+      }
+      var mix = new double[5, 5];
+      for (int l = 0; l < 5; l++) for (int k = 0; k < 5; k++) mix[l, k] = l == k ? 1 : random.NextDouble() - 0.5;
+      Func<int, int, double> signal = (t, l) => { double v = 0; for (int k = 0; k < 5; k++) v += 300 * mix[l, k] * sources[k, t]; return v; };
+      var session = MakeSession(ticks, signal, UID.O1, UID.O2, UID.P3, UID.P4, UID.Oz);
+      var parameters = new IcaParameters { PrefilteringEnabled = false };
+      var ica = Run(new IcaCalculator(session, parameters), ticks);
+      var filter = ica.Filter;
+      Assert.True(filter.Validate(5));
+      int n = filter.ValidComponentCount;
+      Assert.Equal(5, n);
+      for (int c = 0; c < n; c++)
+      {
+        var component = new double[ticks];
+        for (int t = 0; t < ticks; t++)
+          for (int l = 0; l < 5; l++) component[t] += filter.Matrix[c * n + filter.MatrixIndex[l]] * signal(t, l);
+        double best = 0;
+        for (int k = 0; k < 5; k++)
+        {
+          var source = new double[ticks];
+          for (int t = 0; t < ticks; t++) source[t] = sources[k, t];
+          best = Math.Max(best, Math.Abs(Correlation(component, source)));
+        }
+        Assert.True(best > 0.98, "component " + c + " " + best);
+      }
+    }
+
+    static double Correlation(double[] a, double[] b)
+    {
+      double ma = 0, mb = 0, sab = 0, saa = 0, sbb = 0;
+      for (int i = 0; i < a.Length; i++) { ma += a[i] / a.Length; mb += b[i] / b.Length; }
+      for (int i = 0; i < a.Length; i++)
+      {
+        sab += (a[i] - ma) * (b[i] - mb);
+        saa += (a[i] - ma) * (a[i] - ma);
+        sbb += (b[i] - mb) * (b[i] - mb);
+      }
+      return sab / Math.Sqrt(saa * sbb);
+    }
+
+    // The job: the combined calculation the instant measures run with the mode their manager
+    // builds (measures and spectra of all channels) gives both the measures and the spectrum.
+    [Fact]
+    public void CombinedMeasuresAndSpectrumOfSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var parameters = new CombineCalcParameters { Set = new MeasureSet() };
+      parameters.Set.items.Add(new MeasureItem(MeasureID.F_MAX, true));
+      var mode = CombineChannelProcessingMode.ConsiderWorkingIntervalButMsrs | CombineChannelProcessingMode.AvailableChannelsOnly;
+      var combine = Run(new CombineCalculator(session, null, parameters, mode, 0), ticks);
+      Assert.Equal(1000, combine.ActiveMsrSet[0].GetMeasureItem(MeasureID.F_MAX).Value, 0);
+      float[] power = combine.Fibres[0].Fractions[0].Data;
+      int peak = 0;
+      for (int i = 1; i < power.Length; i++) if (power[i] > power[peak]) peak = i;
+      Assert.Equal(10.0, peak / combine.OverallDataDensityFactor, 0);
     }
   }
 }
