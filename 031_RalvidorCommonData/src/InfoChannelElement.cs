@@ -58,12 +58,6 @@ namespace Ralvidor.CommonData
             };
         }
 
-        /// <summary>The element as an export writes it: its kind, its contact and its value.</summary>
-        public string ToExportString()
-        {
-            return string.Format("{0} {1} {2}", DataType, UIDDefaultsEx.GetDefaultUIDName(LogicalUID), ValueStr);
-        }
-
         public bool Valid()
         {
             return Active && !SpecialValue;
