@@ -17,6 +17,12 @@ namespace Ralvidor.Parameters
         LowGainModeSet = 0x00200000,
         ActionMask = 0xFFFF0000,
         ParametersMask = 0x0000FFFF,
+        // Property buttons of a plot: the property in the high word, its index in the low word.
+        LinkProperty = 0x00010000,
+        GainPropertyFactor = 0x00020000,
+        GainPropertyInterval = 0x00040000,
+        LayerSelector = 0x00400000,
+        PropertyModeMask = ActionMask,
     }
 
     /// <summary>
@@ -41,6 +47,9 @@ namespace Ralvidor.Parameters
         Group = 8,
         InfoValue = 16,
         Full = 255,
+        // Other names: the channel names alone, the data (info values) beside them.
+        NamesOnly = Name,
+        Data = InfoValue,
     }
 
     public enum ChannelPanelPrintMode
@@ -48,6 +57,13 @@ namespace Ralvidor.Parameters
         None = 0,
         Standard = 1,
         Overlay = 2,
+        InPrintPreview = 3,
+        // Other names of the modes above.
+        Standalone = Standard,
+        SideBySide = Standard,
+        Overlayed = Overlay,
+        /// <summary>Over the traces, so its texts get a white backing.</summary>
+        FillAndFrame = Overlay,
     }
 
     public enum ChartAllocationMode
@@ -57,6 +73,8 @@ namespace Ralvidor.Parameters
         Singular = 2,
         VerticalLine = 3,
         HorizontalLine = 4,
+        /// <summary>Left to the container to choose (Undetermined).</summary>
+        AutoBrowse = Undetermined,
     }
 
     public enum ChartLayersMode
@@ -65,6 +83,11 @@ namespace Ralvidor.Parameters
         Histogramm = 1,
         Time = 2,
         TimeTrace = 3,
+        // Other names of the modes above.
+        Single = Discrete,
+        Dynamic = Histogramm,
+        Steady = Time,
+        Trace = TimeTrace,
     }
 
     public enum ChartProportionMode
@@ -73,6 +96,12 @@ namespace Ralvidor.Parameters
         VerticalyExtended = 0x1000,
         HorizontalyExtended = 0x2000,
         Auto = 0x8000,
+        /// <summary>The body sized from the window (histogram palette).</summary>
+        Palette = 0x4000,
+        // Other names of the modes above.
+        None = Default,
+        Wide = VerticalyExtended,
+        Fat = HorizontalyExtended,
     }
 
     public enum ColorAppearancePrintMode
@@ -229,6 +258,22 @@ namespace Ralvidor.Parameters
         PoweAmpMask = 15,
         IndZeroCross = 0x1000,
         IndExtremum = 0x2000,
+        special_working_debug_mode_1 = 4,
+        special_working_debug_mode_2 = 5,
+        AbsolutePower = 6,
+        RelativePower = 7,
+        Pure = 8,
+        ZPhase = 9,
+        Env = 10,
+        // Other names of the modes above.
+        NORMAL = None,
+        amplitudes_in_power = Power,
+        AlternatePower = Power,
+        amplitudes = Amp,
+        AlternateAmplitude = Amp,
+        amplitudes_in_sqrt_units = SqrtAmp,
+        AlternateSqrtAmplitude = SqrtAmp,
+        Absolute = AbsolutePower,
     }
 
     /// <summary>
@@ -272,6 +317,13 @@ namespace Ralvidor.Parameters
     {
         TopAndBottom = 0,
         LeftAndRight = 1,
+        // Other names: Linear bands at the top and bottom, Blocks as strips at the left and right.
+        Top = TopAndBottom,
+        TopBottom = TopAndBottom,
+        Linear = TopAndBottom,
+        Left = LeftAndRight,
+        LeftRight = LeftAndRight,
+        Blocks = LeftAndRight,
     }
 
     public enum InputParametersSetType : uint
@@ -283,7 +335,14 @@ namespace Ralvidor.Parameters
         BiofeedbackPrimary = 0x80000,
         BiofeedbackSecondary = 0x100000,
         Calibration = 0x200000,
+        Device = 0x400000,
+        Impedance = 0x800000,
         Unknown = 0xFFFFFFFF,
+        // Other names of the sets above; None is no set active.
+        None = Unknown,
+        Current = Default,
+        Ambulatory = AmbulatoryNew,
+        Biofeedback_Primary = BiofeedbackPrimary,
     }
 
     public enum InteractiveItemType
@@ -347,6 +406,12 @@ namespace Ralvidor.Parameters
         Simple = 0,
         FramedHead = 1,
         Brain = 2,
+        // Other names of the styles above.
+        Compact = Simple,
+        Full = Simple,
+        Classic = FramedHead,
+        IsoLines = FramedHead,
+        Decorated = Brain,
     }
 
     public enum MediaMarkerMode
@@ -428,6 +493,8 @@ namespace Ralvidor.Parameters
         None = -1,
         Exact = 0x10000,
         Averaged = 0x20000,
+        /// <summary>Pairs taken from a pair set given by its index in the low 16 bits.</summary>
+        ReferenceBit = 0x40000,
     }
 
     public enum PlotDataSign
@@ -436,6 +503,13 @@ namespace Ralvidor.Parameters
         Positive = 1,
         Negative = 2,
         Both = 3,
+        Zero = 4,
+        AbsValue = 5,
+        // Other names of the signs above: data on the positive (right) side, or balanced round zero.
+        Left = Positive,
+        Right = Negative,
+        PositiveSignData = Positive,
+        Balanced = Both,
     }
 
     public enum PlotFillMode
@@ -452,6 +526,14 @@ namespace Ralvidor.Parameters
         FunctionColoring = 10,
         AccumulativeMaling = 11,
         SignedDamBreak = 12,
+        Float1024 = 13,
+        Byte256 = 14,
+        PaletteColor = 15,
+        Surface = 16,
+        Trace = 17,
+        // Other names of the modes above.
+        Flood = Solid,
+        LayerGradient = Gradient,
     }
 
     public enum PlotZoomMode
@@ -485,6 +567,33 @@ namespace Ralvidor.Parameters
         InstantMeasuresMaps = 19,
         InstantMeasuresBFB = 31,
         InstantMeasuresMask = 16,
+        // Other names of the types above.
+        Undefined = None,
+        Unknown = None,
+        Spectral = Spectrum,
+        Indice = Indices,
+        Maps = Mapping,
+        Topo = Mapping,
+        Measure = Measurement,
+        MEASUREMENTS = Measurement,
+        Window = Window_10s,
+        // Further kinds; kept clear of the InstantMeasuresMask bit.
+        Amplitude = 32,
+        Individual = 33,
+        SourceLocation = 34,
+        Combine3D = 35,
+        Synchro = 36,
+        RSR = 37,
+        Impedance = 38,
+        PostFilter = 39,
+        Prospect = 40,
+        PairwiseCoherence = 41,
+        Artifacts = 42,
+        Ambient = 43,
+        Summation = 44,
+        SummationChannelwise = 45,
+        SummationSliscewise = 46,
+        CoherencyTable = 47,
     }
 
     public enum RangeProcessingMode : uint
@@ -496,6 +605,8 @@ namespace Ralvidor.Parameters
         Peak = 8,
         Average = 16,
         Count = 4096,
+        /// <summary>Each column normalised by itself, over its own range (measurement tables).</summary>
+        OWN_NORMALIZATION_AND_INDEPENDENT_RANGES = 0x10000,
         Summa = Sum,
         Amplitude = Peak,
         ArithmeticMean = Average,
@@ -507,6 +618,11 @@ namespace Ralvidor.Parameters
         None = 0,
         Every = 1,
         SideOnly = 2,
+        Proportion = 3,
+        // Other names of the modes above: rulers on every element, or on the side ones only.
+        Normal = Every,
+        Values = Every,
+        Inverse = SideOnly,
     }
 
     public enum ScrollSliderDrawMode : short
@@ -538,6 +654,12 @@ namespace Ralvidor.Parameters
         Bottom = 2,
         Left = 3,
         Right = 4,
+        // Other names: a section shown (at the top) or not; a scale shown (at the right) or not.
+        Hide = None,
+        Disabled = None,
+        Display = Top,
+        Uniform = Right,
+        Nominal = None,
     }
 
     public enum SleepStageID
@@ -610,5 +732,11 @@ namespace Ralvidor.Parameters
     {
         Factor = 0,
         UpperAndLower = 1,
+        SetByVertStep = 2,
+        AUTO = 3,
+        // Other names of the modes above.
+        Unit2UnitDiapasone = Factor,
+        Interval = UpperAndLower,
+        Manual = UpperAndLower,
     }
 }
