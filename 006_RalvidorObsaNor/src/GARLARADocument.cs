@@ -1363,6 +1363,9 @@ namespace Ralvidor.ObsaNor
                             package.DeletePart(HeadertUri);
                         }
                         stream = package.CreatePart(HeadertUri, "", CompressionMode).GetStream(FileMode.Open, FileAccess.ReadWrite);
+                        // Mono hands the recreated part the deleted one's bytes: a shorter header
+                        // would leave the old tail behind.
+                        stream.SetLength(0);
                     }
                     else
                     {

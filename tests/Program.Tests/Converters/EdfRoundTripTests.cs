@@ -20,12 +20,12 @@ namespace Program.Tests.Converters
 
     public void Dispose() { Directory.Delete(dir, true); }
 
-    const int Rate = 250, Ticks = 750;
+    internal const int Rate = 250, Ticks = 750;
 
-    static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
+    internal static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
 
     // A recording of two EEG channels (C3, C4) in microvolts, 0.1 uV a sample, with one stimulus.
-    Session MakeDocument(string file, out GARLARADocument doc)
+    internal static Session MakeDocument(string file, out GARLARADocument doc)
     {
       doc = new GARLARADocument();
       doc.CreateDocument(file);
@@ -65,7 +65,7 @@ namespace Program.Tests.Converters
     }
 
     // Runs an exporter over the whole recording as the program's process manager does.
-    static void Export(ExportDataProcessorBase exporter, Session session)
+    internal static void Export(ExportDataProcessorBase exporter, Session session)
     {
       exporter.PrepareEnvironment();
       exporter.CreateProcessWrappersList();
