@@ -166,6 +166,7 @@ namespace Ralvidor.CommonData
 
         // Names the WinHRV export sorts events by: markers, linked and hand-placed events are
         // exported, the others left out.
+        NONE = Default,
         MARKER = Marker,
         INSTANT_LINKED_EVENT = Stimulus,
         INSTANT_HAND_EVENT = LABEL,

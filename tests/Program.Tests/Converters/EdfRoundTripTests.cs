@@ -24,8 +24,9 @@ namespace Program.Tests.Converters
 
     internal static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
 
-    // A recording of two EEG channels (C3, C4) in microvolts, 0.1 uV a sample, with one stimulus.
-    internal static Session MakeDocument(string file, out GARLARADocument doc)
+    // A recording of two EEG channels (C3, C4, or the two given) in microvolts, 0.1 uV a sample,
+    // with one stimulus.
+    internal static Session MakeDocument(string file, out GARLARADocument doc, UID[] uids = null)
     {
       doc = new GARLARADocument();
       doc.CreateDocument(file);
@@ -33,10 +34,10 @@ namespace Program.Tests.Converters
       var source = new DataSource(MatrixDataType.shorts, Rate) { Lines = 2 };
       session.Input.AddDataSource(source);
       var view = new ViewComposite();
-      UID[] uids = { UID.C3, UID.C4 };
+      uids = uids ?? new[] { UID.C3, UID.C4 };
       for (int line = 0; line < 2; line++)
       {
-        session.Input.Channels.Add(new InputCompositeChannel(uids[line]) { DataSourceID = source.ID, DataIndex = line, UnitsPerSample = 0.1f });
+        session.Input.Channels.Add(new InputCompositeChannel(uids[line]) { DataSourceID = source.ID, DataIndex = line, UnitsPerSample = 0.1f, Registered = 1 });
         view.Channels.Add(new ViewCompositeChannel(uids[line], (UID)991, null));
       }
       session.View = view;
