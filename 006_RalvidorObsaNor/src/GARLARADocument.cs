@@ -1798,7 +1798,8 @@ namespace Ralvidor.ObsaNor
             Error,
             NoDiskSpace,
             eNoError = OK,
-            WroteNormally = OK
+            WroteNormally = OK,
+            Success = OK
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)
