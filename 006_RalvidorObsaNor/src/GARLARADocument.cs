@@ -1363,6 +1363,9 @@ namespace Ralvidor.ObsaNor
                             package.DeletePart(HeadertUri);
                         }
                         stream = package.CreatePart(HeadertUri, "", CompressionMode).GetStream(FileMode.Open, FileAccess.ReadWrite);
+                        // Mono hands the recreated part the deleted one's bytes: a shorter header
+                        // would leave the old tail behind.
+                        stream.SetLength(0);
                     }
                     else
                     {
@@ -1795,7 +1798,10 @@ namespace Ralvidor.ObsaNor
             Error,
             NoDiskSpace,
             NoError = OK,
-            DiskSpaceUp = NoDiskSpace
+            DiskSpaceUp = NoDiskSpace,
+            eNoError = OK,
+            WroteNormally = OK,
+            Success = OK
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

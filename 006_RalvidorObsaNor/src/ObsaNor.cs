@@ -31,6 +31,12 @@ namespace Ralvidor.ObsaNor
 		RawInput = Fixed,
 		InputSuccessfullyFinished = Fixed,
 		Direct = Fixed,
+		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
+		Border = Fixed,
+		/// <summary>An imported recording whose sensitivity the view may drop: finished as well.</summary>
+		psAffirmativeDropSensitivity = Fixed,
+		/// <summary>An imported recording with its settings: finished as well.</summary>
+		HasSetupValues = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte
@@ -240,6 +246,10 @@ namespace Ralvidor.ObsaNor
 		Unknown = 0,
 		Recording = 1,
 		NotRecording = 2,
+		Stopped = 3,
+		Canceled = 4,
+		Temporary = 5,
+		Absent = 6,
 	}
 	public enum ViewDataProcessMode
 	{

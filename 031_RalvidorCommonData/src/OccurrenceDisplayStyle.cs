@@ -45,5 +45,11 @@ namespace Ralvidor.CommonData
         ProbeFrame = FramedDepended,
         LabelFrame = FramedDepended,
         TXT_RND_BAR_GBAR = ShowText | LowBar | HighBar,
+        // Names the MDFF import draws its labels with: a mark low or at the top, an interval's
+        // edges or its whole box.
+        Place = LowBar,
+        PlaceTop = HighBar,
+        IntervallEdgeLineBorder = Interval,
+        IntervallFullBox = Filled,
     }
 }

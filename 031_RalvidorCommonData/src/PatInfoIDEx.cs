@@ -45,5 +45,15 @@ namespace Ralvidor.CommonData
         DoctorStampPhoto_FileName = DoctorStampFile,
         ConclusionDocFileName = ConclusionDOC,
         ConclusionPdfFileName = ConclusionPDF,
+        /// <summary>The full name (surname, name, patronymic), as the WinHRV export writes it.</summary>
+        SURNAME_NAME_FATHERSNAME = PatInfoID.Name,
+        /// <summary>How the name is shown (the MDFF import's name flags).</summary>
+        Initials = 0x1012,
+        /// <summary>The examination's name in the file it came from.</summary>
+        HistoryFileName = 0x1013,
+        /// <summary>The examination's card code (the WinEEG examination name).</summary>
+        PatientExaminationCardCode = 0x1014,
+        /// <summary>The code of the examination's author.</summary>
+        AUTHOR_CODE = 0x1015,
     }
 }

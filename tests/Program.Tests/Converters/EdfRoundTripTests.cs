@@ -20,12 +20,13 @@ namespace Program.Tests.Converters
 
     public void Dispose() { Directory.Delete(dir, true); }
 
-    const int Rate = 250, Ticks = 750;
+    internal const int Rate = 250, Ticks = 750;
 
-    static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
+    internal static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
 
-    // A recording of two EEG channels (C3, C4) in microvolts, 0.1 uV a sample, with one stimulus.
-    Session MakeDocument(string file, out GARLARADocument doc)
+    // A recording of two EEG channels (C3, C4, or the two given) in microvolts, 0.1 uV a sample,
+    // with one stimulus.
+    internal static Session MakeDocument(string file, out GARLARADocument doc, UID[] uids = null)
     {
       doc = new GARLARADocument();
       doc.CreateDocument(file);
@@ -33,10 +34,10 @@ namespace Program.Tests.Converters
       var source = new DataSource(MatrixDataType.shorts, Rate) { Lines = 2 };
       session.Input.AddDataSource(source);
       var view = new ViewComposite();
-      UID[] uids = { UID.C3, UID.C4 };
+      uids = uids ?? new[] { UID.C3, UID.C4 };
       for (int line = 0; line < 2; line++)
       {
-        session.Input.Channels.Add(new InputCompositeChannel(uids[line]) { DataSourceID = source.ID, DataIndex = line, UnitsPerSample = 0.1f });
+        session.Input.Channels.Add(new InputCompositeChannel(uids[line]) { DataSourceID = source.ID, DataIndex = line, UnitsPerSample = 0.1f, Registered = 1 });
         view.Channels.Add(new ViewCompositeChannel(uids[line], (UID)991, null));
       }
       session.View = view;
@@ -65,7 +66,7 @@ namespace Program.Tests.Converters
     }
 
     // Runs an exporter over the whole recording as the program's process manager does.
-    static void Export(ExportDataProcessorBase exporter, Session session)
+    internal static void Export(ExportDataProcessorBase exporter, Session session)
     {
       exporter.PrepareEnvironment();
       exporter.CreateProcessWrappersList();
