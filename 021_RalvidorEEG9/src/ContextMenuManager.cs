@@ -7,7 +7,6 @@ namespace Ralvidor.EEG9
 {
     using System.Drawing.Imaging;
     using Elegant.Ui;
-    using global::EEGFM.Localization;
     using Ralvidor.EEG9.BioFeedback;
     using Ralvidor.EEG9.Dialogs;
     using Ralvidor.Processing;
