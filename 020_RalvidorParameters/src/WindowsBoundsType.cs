@@ -35,5 +35,21 @@ namespace Ralvidor.Parameters
 
 		DocForm,
 		AppOptionsDlg,
+		ControlPanelOptions,
+		Processing,
+		PlayList,
+		CaseInformationDlgEx,
+		Generic,
+		DlgSourceLocalizationSettings,
+		DlgArtifactActionSettings,
+		DlgBioFeedbackSettings,
+		// Other names of the windows above.
+		BiofeedbackScenarioEditForm = BiofeedbackScenarioDlg,
+		PublishDlg = PublishParamDlg,
+		ImpedanceWizard = ImpedanceWizardDlg,
+		AmbulatoryWizard = AmbulatoryWizardDlg,
+		BioWizard = BiofeedbackWizardDlg,
+		DlgBioFeedbackRestSettings = BFB_RestSettingsDlg,
+		Print = PrintDlg,
 	}
 }

@@ -239,7 +239,7 @@ namespace Ralvidor.EEG9
             return (str.IndexOf("%") != -1);
         }
 
-        public static String DecodeLocalizedString(String name)
+        public static String DecodeLocalizedString(this String name)
         {
             if (String.IsNullOrEmpty(name))
             {
@@ -579,7 +579,7 @@ namespace Ralvidor.EEG9
 
         #region Configuration extensions
 
-        public static String GetBandsErrorDescription(BandGridError error)
+        public static String GetBandsErrorDescription(this BandGridError error)
         {
             switch (error)
             {
@@ -663,7 +663,7 @@ namespace Ralvidor.EEG9
             return GetMontageErrorDescription(jointtype, DeviceIndex, DeviceMode);
         }
 
-        public static String GetElectrodesErrorDescription(ElectrodeGridError error, Int32 DeviceIndex)
+        public static String GetElectrodesErrorDescription(this ElectrodeGridError error, Int32 DeviceIndex)
         {
             switch (error)
             {
@@ -715,7 +715,7 @@ namespace Ralvidor.EEG9
 
         const Int32 PatientNameMaxLength = 50;
 
-        public static String GetPatientDescription(PatientInformation patinfo, Session session, Boolean AllowNameReduction = false)
+        public static String GetPatientDescription(this PatientInformation patinfo, Session session, Boolean AllowNameReduction = false)
         {
             StringBuilder sb = new StringBuilder();
             if (patinfo != null)
@@ -844,7 +844,7 @@ namespace Ralvidor.EEG9
             return sb.ToString();
         }
 
-        public static String GetPatientAgeString(PatientInformation PatInfo, Session session)
+        public static String GetPatientAgeString(this PatientInformation PatInfo, Session session)
         {
             if (PatInfo != null)
             {
@@ -892,7 +892,7 @@ namespace Ralvidor.EEG9
 
         #region Media tool tipes
 
-        public static String GetFileValidateErrorString(MediaFileErrorCode error)
+        public static String GetFileValidateErrorString(this MediaFileErrorCode error)
         {
             switch (error)
             {
@@ -905,7 +905,7 @@ namespace Ralvidor.EEG9
             return "";
         }
 
-        public static String GetPresenterErrorString(PresenterErrorCode error, Boolean AppendMediaType)
+        public static String GetPresenterErrorString(this PresenterErrorCode error, Boolean AppendMediaType)
         {
             String res = "";
             switch (error)

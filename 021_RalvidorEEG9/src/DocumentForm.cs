@@ -57,7 +57,9 @@ namespace Ralvidor.EEG9
 			Controls.Add(ribbon);
 
 			CreateCommands();
+			RegisterCommands();
 			ResumeLayout();
+			CreateManagers();
 
 			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
 			Shown += delegate { IsShown = true; };

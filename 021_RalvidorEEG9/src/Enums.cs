@@ -166,7 +166,12 @@ namespace Ralvidor.EEG9
         WaitingRecordingEventExit = 0x400,
         WaitingInterruptingEventEnter = 0x1000,
         WaitingNotRecordingEventEnter = 0x2000,
-        WaitingNotRecordingEventExit = 0x4000
+        WaitingNotRecordingEventExit = 0x4000,
+
+        /// <summary>Recording not set up yet: nothing to wait for.</summary>
+        NotInit = Unknown,
+        /// <summary>Settled out of recording.</summary>
+        NotInRecordRelatedState = NotRecording
     }
 
     internal enum ResourceAllocationType
@@ -192,6 +197,7 @@ namespace Ralvidor.EEG9
     internal enum ScenarioState
     {
         None = 0,
+        Idle = None,
         InProgress,
         Pause,
         Stop,
@@ -371,7 +377,18 @@ namespace Ralvidor.EEG9.Application_Options.LibraryInterface
         MOVE_ITEM_DOWN,
         ADD_ITEM,
         EXPORT_ITEMS,
-        IMPORT_ITEMS
+        IMPORT_ITEMS,
+        SAVE_ITEM,
+        // names the option pages use for the actions above
+        ADD = ADD_ITEM,
+        COPY = CREATE_ITEM_COPY,
+        IMPORT = IMPORT_ITEMS,
+        EXPORT = EXPORT_ITEMS,
+        MOVEUP = MOVE_ITEM_UP,
+        MOVEDOWN = MOVE_ITEM_DOWN,
+        DELETE = REMOVE_ITEM,
+        RENAME_ITEM = CHANGE_NAME,
+        SET_NAME = CHANGE_NAME
     }
 }
 
@@ -420,7 +437,43 @@ namespace Ralvidor.EEG9.Controls
         SensVisible = 0x100000,
         LowPassVisible = 0x200000,
         HighPassVisible = 0x400000,
-        NotchVisible = 0x800000
+        NotchVisible = 0x800000,
+        ReferentsEnabled = 0x2,
+        ReferentsEditVisible = 0x4,
+        CommutationGalleryShowBiosOnly = 0x8,
+        NoManualMode = 0x10000,
+        MontageApplyEnabled = 0x20000,
+        NotchInterfaceMode = 0x40000,
+        // names the controls read the flags above by
+        EditButtonEnabled = EditEnabled,
+        IsReadOnly = EditEnabled,
+        CommutationGalleryEnabled = CommutationsVisible,
+        MontageGalleryEnabled = MontagesVisible,
+        RefExAssignEnabled = ReferentsVisible,
+        SpeedGalleryEnabled = SpeedsVisible,
+        SamplingFrequencyGalleryEnabled = FrequenciesVisible,
+        FreqsEnabled = FrequenciesVisible,
+        HardGainEEGGalleryEnabled = GainEEGVisible,
+        HardGainPolyGalleryEnabled = GainPolyVisible,
+        GainsEnabled = GainEEGVisible | GainPolyVisible,
+        ShortingCheckBoxEnabled = ShortingVisible,
+        CommutationEditButtonVisible = CommutationsEditVisible,
+        MontageEditButtonVisible = MontageEditVisible,
+        CommutationEditButtonEnabled = CommutationsEditEnabled,
+        MontageEditButtonEnabled = MontageEditEnabled,
+        SensEnabled = SensVisible,
+        needSensitivity = SensVisible,
+        LowPassEnabled = LowPassVisible,
+        needLowerPass = LowPassVisible,
+        HighPassEnabled = HighPassVisible,
+        needHighPass = HighPassVisible,
+        NotchEnabled = NotchVisible,
+        needNorchFilter = NotchVisible,
+        // option sets: the input settings page shows the default set, and outside its
+        // single-page mode also the montage and editing parts (Default)
+        InputConfigOptionsDefault = CommutationsVisible | ReferentsVisible | SpeedsVisible | GainEEGVisible | GainPolyVisible | ShortingVisible,
+        Default = MontagesVisible | CommutationsEditVisible | MontageEditVisible | CommutationsEditEnabled | MontageEditEnabled,
+        ChannelSettingsDefault = SensVisible | LowPassVisible | HighPassVisible | NotchVisible
     }
 
     /// <summary>
@@ -665,6 +718,8 @@ namespace Ralvidor.EEG9.BioFeedback
         DoesNotMatter = 0,
         AutoShow,
         AutoHide,
+        HorDockEnabled = 4,
+        External = 8,
 
         /// <summary>
         /// Set at 128, apart from the 0-2 sequence, so modes added later can go after AutoHide
@@ -674,17 +729,22 @@ namespace Ralvidor.EEG9.BioFeedback
     }
 
     /// <summary>
-    /// Backed by byte. All (0xFF) also sets 0x4 and 0x80, which have no member of their own.
+    /// Backed by byte. All (0xFF) also sets 0x80, which has no member of its own.
     /// </summary>
     public enum BiofeedbackControlFormUpdateFlags : byte
     {
         All = 0xFF,
         Gauge = 0x1,
         Time = 0x2,
+        EdgeADBParams = 0x4,
         EdgeControlButtons = 0x8,
         Formula = 0x10,
         ControlButtons = 0x20,
-        Error = 0x40
+        Error = 0x40,
+        ALL = All,
+        LocalTimer = Time,
+        Formulae = Formula,
+        ErrorControl = Error
     }
 
     public enum FactorTreatMode
@@ -692,7 +752,8 @@ namespace Ralvidor.EEG9.BioFeedback
         Ignore = 0,
         Instant,
         Fade,
-        Effect
+        Effect,
+        Bypass = Ignore
     }
 
     public enum PresenterFullScreenFormMode
@@ -1042,7 +1103,8 @@ namespace Ralvidor.EEG9.Managers
     {
         Selected = 0,
         Active = 1,
-        Auto = 2
+        Auto = 2,
+        Idle = 3
     }
 
     public enum BioProtocolError : int
@@ -1103,7 +1165,8 @@ namespace Ralvidor.EEG9.Dialogs
     {
         Blank,
         Input,
-        View
+        View,
+        Off = Blank
     }
 
     internal enum ScriptError

@@ -135,6 +135,8 @@ namespace Ralvidor.EEG9
         Primary = 0x01,
         Companions = 0x02,
         Secondary = 0x04,
+        Auxillary = Companions,
+        MainAndAux = Primary | Companions,
     }
     /// <summary>
     /// Role values are bit flags; Incompatible is zero, so it cannot be tested with a bitwise AND.
@@ -189,6 +191,7 @@ namespace Ralvidor.EEG9
         Band = 0x010000,
         Frequency = 0x020000,
         Status = 0x040000,
+        DownSampling = 0x080000,
         Separator = 0x10000000,
         /// <summary>
         /// 0xFFFFF1FF clears bits 0x200, 0x400 and 0x800: AdapterSerial, Address and
@@ -279,6 +282,14 @@ namespace Ralvidor.EEG9
         Checked = 0x08,
         PrimaryBundle = 0x10,
         SecondaryBundle = 0x20,
+        // names the detector and the hardware page use
+        ALL = AllPossible,
+        PRIMARY = PrimaryBundle,
+        SECONDARY = SecondaryBundle,
+        FORCED = Checked,
+        CurrentCompatibleOnly = BundleCategory,
+        AllPrimaryCompatible = PrimaryBundle,
+        UsedAlways = 0x40,
     }
     public enum MediaCommandsUpdateOptions : uint
     {
@@ -352,6 +363,15 @@ namespace Ralvidor.EEG9
         DirectionVMask = 0x00300000,
 
         Continuous = 0x10000000,
+
+        /// <summary>A pan-tilt move in the direction given; Stop (None) ends the move.</summary>
+        Directive = 0x20000000,
+        None = Stop,
+
+        /// <summary>Playback steps: a frame back or forward; DecreaseSpeed with either steps back.</summary>
+        Backward = 0x01000000,
+        Forward = 0x02000000,
+        DecreaseSpeed = 0x04000000,
     }
     public enum MediaControllerRunState
     {
@@ -520,6 +540,14 @@ namespace Ralvidor.EEG9
         /// Ошибка в службе захвата, обратитесь к разработчику
         /// </summary>
         Common_SinkFail = 0x00002002,
+
+        /// <summary>
+        /// Category bits of the capture codes: 0x10000000 shows a message; 0x30000000 is critical
+        /// (no retry), a message too.
+        /// </summary>
+        MessageBox = 0x10000000,
+        Critical = 0x30000000,
+        CriticalMask = 0x30000000,
     }
     public enum NewExamInterfaceMode
     {
@@ -595,11 +623,19 @@ namespace Ralvidor.EEG9
         public string ArgumentName;
         public int[] Priorities;
     }
-    public enum ApplicationOptionsFlags : byte
+    public enum ApplicationOptionsFlags : uint
     {
         Full = 0x01,
         Single = 0x02,
         WizardMode = 0x10,
+        SelectiveSession = 0x20,
+        DisableDefaultsRestoring = 0x40,
+        Modal = 0x80,
+        RestrictBioFeedGroups = 0x100,
+        Enable = 0x200,
+        ShowDeviceBox = 0x400,
+        ShowImportBtn = 0x800,
+        RefreshView = 0x1000,
     }
     public enum AsyncMode
     {
@@ -831,6 +867,7 @@ namespace Ralvidor.EEG9
         AmbOpenFile = 0x02000000,
         AmbReadAgain = 0x04000000,
         AmbulatoryMask = 0x0F000000,
+        Standard = ReanimateInput | ReanimateCapture | OpenHardware | CreateNew | OpenInputSettings,
     }
     public enum FormDepositoryChangedAction
     {

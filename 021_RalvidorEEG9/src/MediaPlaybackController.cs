@@ -9,12 +9,10 @@ using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.Linq;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Tools;
 using Ralvidor.CommonData;
 using Ralvidor.Processing;
 using Ralvidor.Parameters;
 using Ralvidor.Media;
-using Ralvidor.PeripheralDevices;
 
 namespace Ralvidor.EEG9
 {

@@ -10,7 +10,6 @@ using CommonProc = Ralvidor.CommonData.CommonProc;
 using VisualFactorType = Ralvidor.CommonData.AppearanceParameter;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
-using Ralvidor.HAL;
 using Ralvidor.Media;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;

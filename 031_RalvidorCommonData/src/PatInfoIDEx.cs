@@ -30,5 +30,30 @@ namespace Ralvidor.CommonData
         PatInfoEx_CustomLocalization = 0x1011,
         // Other names of the fields.
         PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
+        ExaminationMethodId = 0x1021,
+        dx32Epoch = 0x1022,
+        ExaminationUID = Guid,
+        Institution = Organization,
+        AgeYearTypos = 0x1023,
+        AgeMonthTypos = 0x1024,
+        Exam_AgeYearsWord = AgeYearTypos,
+        Exam_AgeMonthsWord = AgeMonthTypos,
+        DataStudioID = 0x1025,
+        Org_Name = Organization,
+        Doctor_Name = DoctorName,
+        DoctorSignPhoto_FileName = DoctorSignFile,
+        DoctorStampPhoto_FileName = DoctorStampFile,
+        ConclusionDocFileName = ConclusionDOC,
+        ConclusionPdfFileName = ConclusionPDF,
+        /// <summary>The full name (surname, name, patronymic), as the WinHRV export writes it.</summary>
+        SURNAME_NAME_FATHERSNAME = PatInfoID.Name,
+        /// <summary>How the name is shown (the MDFF import's name flags).</summary>
+        Initials = 0x1012,
+        /// <summary>The examination's name in the file it came from.</summary>
+        HistoryFileName = 0x1013,
+        /// <summary>The examination's card code (the WinEEG examination name).</summary>
+        PatientExaminationCardCode = 0x1014,
+        /// <summary>The code of the examination's author.</summary>
+        AUTHOR_CODE = 0x1015,
     }
 }

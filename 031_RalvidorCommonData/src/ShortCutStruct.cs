@@ -27,6 +27,11 @@ namespace Ralvidor.CommonData
         {
         }
 
+        public ShortCutStruct(Ralvidor.Win32API.Win32.VK KeyCode, bool Shift, bool Control, bool Alt)
+            : this((int)KeyCode, Shift, Control, Alt)
+        {
+        }
+
         public bool IsDefined()
         {
             return keyCode > 0;

@@ -1,7 +1,6 @@
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.MediaSwitchingService;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -69,7 +69,12 @@ namespace Ralvidor.EEG9.BioFeedback
         public virtual void AdoptParameters()
         {
         }
-        public virtual void Setup(bool InitEnabled = true)
+        public void Setup()
+        {
+            Setup(true);
+        }
+
+        public virtual void Setup(bool InitEnabled)
         {
             // Setup and Close each act only from the matching state, so a repeated call creates or
             // destroys nothing.
@@ -132,11 +137,16 @@ namespace Ralvidor.EEG9.BioFeedback
 
         protected FeedbackProcessStageType _presenterstageType = FeedbackProcessStageType.Idle;
 
+        public PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType)
+        {
+            return CheckStageConditions(_presenterstageType, false);
+        }
+
         /// <summary>
         /// Stores the stage type before deciding, because LaunchStage reads the stored value, not
         /// the condition; any stage other than PresentationAndBiofeedback or Idle is Invalid.
         /// </summary>
-        public virtual PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled = false)
+        public virtual PresenterStageCondition CheckStageConditions(FeedbackProcessStageType _presenterstageType, bool ForcedResetEnabled)
         {
             this._presenterstageType = _presenterstageType;
             PresenterStageCondition _condition = PresenterStageCondition.Invalid;
@@ -209,7 +219,7 @@ namespace Ralvidor.EEG9.BioFeedback
             if (Args.session == null) return;
 
             // A New command only resets the stored values and starts no adjustment.
-            if (Args.Command == ObsaNor.Config.DataExchangeCommand.New)
+            if (Args.Command == InstantMeasuresCommand.Reset)
             {
                 Props.ResetFeedbackParameters();
                 return;

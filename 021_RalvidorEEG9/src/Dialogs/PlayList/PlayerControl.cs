@@ -8,9 +8,7 @@ using System.Text;
 using System.Timers;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.PlayList;
-using Ralvidor.EEG9.Graphics;
 using Ralvidor.EEG9.Media;
-using Ralvidor.EEG9.Payments;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Media.Player;
 
@@ -199,7 +197,9 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
         {
             None = 0,
             PrevNextVisible = 1,
-            PlayVisible = 2
+            PlayVisible = 2,
+            FullScreenEnabled = 4,
+            PlayControlEnabled = PrevNextVisible | PlayVisible
         }
 
         PlayerControlMode Mode = PlayerControlMode.InternalAdvanced;

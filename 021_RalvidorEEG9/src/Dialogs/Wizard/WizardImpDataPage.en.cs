@@ -4,7 +4,6 @@ using Ralvidor.Converters;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Managers;
-using Ralvidor.EEG9.Managers.Specialized;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
@@ -226,7 +225,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			UpdateImpedanceControlMode(BannerText, tran);
 		}
 
-		private void galleryImpedancePoints_SelectedItemChanged(object sender, GallerySelectedItemChangedEventArgs e)
+		private void galleryImpedancePoints_SelectedItemChanged(object sender, Elegant.Ui.GallerySelectedItemChangedEventArgs e)
 		{
 			if (InteractionSuspended)
 			{
