@@ -173,7 +173,7 @@ namespace Ralvidor.Parameters
 			return itemlist.Contains(item);
 		}
 
-		public virtual void AddItem(T item, AddItemFlags Flags)
+		public virtual void AddItem(T item, AddItemFlags Flags = AddItemFlags.All)
 		{
 			// The item is stamped with the library version, so it is not flagged as outdated in
 			// Sync.

@@ -554,7 +554,7 @@ namespace Ralvidor.EEG9
                             // channel tab, which exists only when current_ViewChannel is set.
                             current_ViewChannel.GroupID = gr;
                     
-					        session.View.ValidateLeadGroups(null, false);
+					        session.View.ValidateLeadGroups((ElectrodeGroupManager)null, false);
 					        OwnerForm.AdoptMontage(session, false, false, false);
 
                             EEGWindow EEGW = OwnerForm.GetOriginalEegWindow(session);

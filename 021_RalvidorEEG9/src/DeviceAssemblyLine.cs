@@ -2038,16 +2038,16 @@ namespace Ralvidor.EEG9
                             // Restriction bits 0x08, 0x01 and 0x02 correspond to CF, Ohm and Kohm.
                             // A difference from the resource marks a change and copies the
                             // resource's restrictions into the array.
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000008) != (resource.ImpedanceRestrictions & 0x000008))
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000008) != ((int)resource.ImpedanceRestrictions & 0x000008))
                             {
                                 restrictCode |= ImpedanceRestrictionCode.CF;
                             }
 
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000001) != (resource.ImpedanceRestrictions & 0x000001))
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000001) != ((int)resource.ImpedanceRestrictions & 0x000001))
                             {
                                 restrictCode |= ImpedanceRestrictionCode.Ohm;
                             }
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000002) != (resource.ImpedanceRestrictions & 0x000002))
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000002) != ((int)resource.ImpedanceRestrictions & 0x000002))
                             {
                                 restrictCode |= ImpedanceRestrictionCode.Kohm;
                             }
@@ -2058,16 +2058,16 @@ namespace Ralvidor.EEG9
                             }
 
 
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000008) > 0)
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000008) > 0)
                             {
                                 critFlags |= ImpedanceCriticalStates.CF;
                             }
 
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000001) > 0)
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000001) > 0)
                             {
                                 critFlags |= ImpedanceCriticalStates.Ohm;
                             }
-                            if ((resource.ImpedanceArray.ImpedanceRestrictions & 0x000002) > 0)
+                            if (((int)resource.ImpedanceArray.ImpedanceRestrictions & 0x000002) > 0)
                             {
                                 critFlags |= ImpedanceCriticalStates.KOhm;
                             }

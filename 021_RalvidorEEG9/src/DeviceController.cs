@@ -3944,7 +3944,7 @@ namespace Ralvidor.EEG9
                     {
                         // Keeps only the upper 16 bits, dropping the percent part when battery
                         // percents are hidden.
-                        powerMode &= (PowerSupplyMode)unchecked((int)4294901760u);
+                        powerMode &= (PowerSupplyMode)4294901760u;
                     }
                 }
                 if (powerMode == PowerSupplyMode.Off && statusIndex == 0)

@@ -1696,6 +1696,17 @@ namespace Ralvidor.EEG9
             return ErrorManager.ProcessError(ComplexCode, Message, "", null, MBoxButtons.OK, extentionButtons);
         }
 
+        /// <summary>A device layer's code, reported as the complex code of the same value.</summary>
+        public static int ProcessError(HALErrorCode Code, string Message = "", ExtentionButtons extentionButtons = ExtentionButtons.StandardMask)
+        {
+            return ErrorManager.ProcessError((EEG9ErrorCode)Code, Message, extentionButtons);
+        }
+
+        public static int ProcessError(DeviceDescription DevDesc, HALErrorCode Code, string ErrorMessage = "")
+        {
+            return ErrorManager.ProcessError(DevDesc, (EEG9ErrorCode)Code, ErrorMessage);
+        }
+
         /// <summary>
         /// Shows the raw text in a plain MessageBox with no field splitting, no extension buttons,
         /// no logging and no reaction, and always uses the warning icon. It always returns 1.
@@ -2067,11 +2078,11 @@ namespace Ralvidor.EEG9
             int LL_ID = DevDesc.LL_ID;
             if (LL_ID != -1)
             {
-                LowLevelErrorCode LowLevelErrorCode = LowLevel_LibrarySupport.GetErrorCode(DevDesc.ProtocolClass, LL_ID);
+                LowLevelErrorCode llCode = LowLevel_LibrarySupport.GetErrorCode(DevDesc.ProtocolClass, LL_ID);
                 // 0 and -1 count as "no low-level error", so only a real low-level code is
                 // written.
-                if (LowLevelErrorCode != 0 && LowLevelErrorCode != (LowLevelErrorCode)(-1))
-                    desc_.AppendFormat("LL: {0}", LowLevelErrorCode.ToString());
+                if (llCode != 0 && llCode != (LowLevelErrorCode)(-1))
+                    desc_.AppendFormat("LL: {0}", llCode.ToString());
             }
 
             return desc_.ToString();

@@ -194,7 +194,7 @@ namespace Ralvidor.EEG9
             {
                 // The error code combines the HAL code and the core code by bitwise OR into one
                 // EEG9ErrorCode.
-                EEG9ErrorCode error = (EEG9ErrorCode)(device.HALError.Code | device.HALError.CoreCode);
+                EEG9ErrorCode error = (EEG9ErrorCode)((int)device.HALError.Code | (int)device.HALError.CoreCode);
                 if (device.ActiveDeviceDescription != null)
                     ErrorManager.ProcessError(device.ActiveDeviceDescription, error, device.HALError.Message);
                 else
@@ -287,7 +287,7 @@ namespace Ralvidor.EEG9
 
                 if (device.HALError.Code != HALErrorCode.None)
                 {
-                    EEG9ErrorCode error = (EEG9ErrorCode)(device.HALError.Code | device.HALError.CoreCode);
+                    EEG9ErrorCode error = (EEG9ErrorCode)((int)device.HALError.Code | (int)device.HALError.CoreCode);
                     if (device.ActiveDeviceDescription != null)
                         ErrorManager.ProcessError(device.ActiveDeviceDescription, error, device.HALError.Message);
                     else

@@ -605,8 +605,8 @@ namespace Ralvidor.EEG9
 					{
 						// Firmware actions need a device whose class supports updates and that is
 						// connected through USB CDC or USB HID.
-						if ((FirstDevDesc.ProtocolMode == ProtocolClassID.Proto_USB_CDC) ||
-							(FirstDevDesc.ProtocolMode == ProtocolClassID.Proto_USB_HID)) firmware_f = true;
+						if ((FirstDevDesc.ProtocolClass == ProtocolClassID.Proto_USB_CDC) ||
+							(FirstDevDesc.ProtocolClass == ProtocolClassID.Proto_USB_HID)) firmware_f = true;
 					}
 					// A device can be removed only when its protocol class matches the selected
 					// protocol and that protocol is kept in the depository.

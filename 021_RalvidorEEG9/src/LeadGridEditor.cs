@@ -447,7 +447,7 @@ namespace Ralvidor.EEG9
 
 			v.ValidateParameters();
 
-			v.ValidateLeadGroups(null, false);
+			v.ValidateLeadGroups((ElectrodeGroupManager)null, false);
 			// ------------------------------
 			GridEditorBindingSource<LeadGridObject> l = null;
 

@@ -515,7 +515,7 @@ namespace Ralvidor.EEG9
         /// <param name="Commutation"></param>
         /// <param name="mainResource"></param>
         /// <returns></returns>
-        public ViewComposite GetAppropriateMontage(InputComposite input, CommutationProfile Commutation, Resource_MultiChannel mainResource, InputDefaultParameters InputDefPar, Boolean SelectFromExistingEnabled, Boolean UpdateInputMontageEnabled)
+        public ViewComposite GetAppropriateMontage(InputComposite input, CommutationProfile Commutation, Resource_MultiChannel mainResource, InputDefaultParameters InputDefPar, Boolean SelectFromExistingEnabled = false, Boolean UpdateInputMontageEnabled = false)
         {
             ViewComposite montage = null;
 

@@ -42,7 +42,7 @@ namespace Ralvidor.EEG9 {
 			{
 				string reason;
 				var key = this.UserShortcuts[@new];
-				switch ( key )
+				switch ( (LibraryCommandID)key )
 				{
 					case LibraryCommandID.Band: reason = Strings.ApplicationOptionsDlg_ShortcutEditor_SelectBand; break;
 					case LibraryCommandID.Filter: reason = Strings.ApplicationOptionsDlg_ShortcutEditor_SelectFir; break;

@@ -415,9 +415,9 @@ namespace Ralvidor.EEG9
             topoPars.ElementSizeBase = new SizeF(SingleHeadSize, SingleHeadSize);
             topoPars.ElementBodySize = new SizeF(
                 (HeadGridMargineLeft + iExtraLeftMargin + HeadBaseSize + iExtraRightMargin + HeadGridMargineRight)
-                 * topoSlice.Pars.ActiveSubViewModePars.Zoom,
+                 * (float)topoSlice.Pars.ActiveSubViewModePars.Zoom,
                 (HeadGridMargineTop + HeadBaseSize + HeadGridMargineBottom + iExtraTopMargin + iExtraBottomMargin)
-                 * topoSlice.Pars.ActiveSubViewModePars.Zoom);
+                 * (float)topoSlice.Pars.ActiveSubViewModePars.Zoom);
 
             // PrivateRect is the head area inside the cell, offset by the zoomed left and top
             // margins.

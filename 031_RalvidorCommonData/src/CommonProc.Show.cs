@@ -122,9 +122,9 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>The share of time a biofeedback stage stayed past its edge, in percent.</summary>
-        public static string ShowBFBEdgePercent(int Percent, bool ShowUnits)
+        public static string ShowBFBEdgePercent(double Percent, bool ShowUnits)
         {
-            string text = Percent.ToString(CultureInfo.InvariantCulture);
+            string text = Percent.ToString("0", CultureInfo.InvariantCulture);
             return ShowUnits ? text + "%" : text;
         }
 

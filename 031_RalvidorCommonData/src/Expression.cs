@@ -62,9 +62,10 @@ namespace Ralvidor.CommonData
             return char.IsLetter(c) || c == '_';
         }
 
-        public static bool IsNumberChar(char c)
+        /// <summary>A digit, or the decimal point unless DigitsOnly (a variable name's characters).</summary>
+        public static bool IsNumberChar(char c, bool DigitsOnly = false)
         {
-            return char.IsDigit(c) || c == '.';
+            return char.IsDigit(c) || (!DigitsOnly && c == '.');
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
@@ -31,6 +32,29 @@ namespace Ralvidor.CommonData
         public List<ColorStorage> ColorInfo
         {
             get { return Colors; }
+        }
+
+        /// <summary>
+        /// The scale's gallery image: its colours as a vertical band over a copy of Background, with
+        /// Text (if any) written across the middle.
+        /// </summary>
+        public Image GetThumbnail(Image Background, string Text)
+        {
+            Bitmap result = new Bitmap(Background);
+            Rectangle band = new Rectangle(result.Width / 4, 2, Math.Max(1, result.Width / 2), Math.Max(1, result.Height - 4));
+            Bitmap strip = null;
+            DeployPalette(GradientDeployMode.Bitmap, band, true, ref strip);
+            using (Graphics g = Graphics.FromImage(result))
+            {
+                g.DrawImage(strip, band.Location);
+                if (!string.IsNullOrEmpty(Text))
+                {
+                    using (StringFormat sf = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
+                        g.DrawString(Text, SystemFonts.DefaultFont, Brushes.Black, new RectangleF(0, 0, result.Width, result.Height), sf);
+                }
+            }
+            strip.Dispose();
+            return result;
         }
 
         /// <summary>The deployed palette as ARGB values; null until deployed.</summary>

@@ -80,21 +80,23 @@ namespace Ralvidor.CommonData
         /// The colour gallery's standard colours, 16 a row: a grey ramp, then 16 hues at five
         /// lightnesses from dark to light.
         /// </summary>
-        public static IEnumerable<Color> GetStandardColorMatrix()
+        public static Color[] GetStandardColorMatrix()
         {
+            List<Color> colors = new List<Color>();
             for (int i = 0; i < 16; i++)
             {
                 int v = 255 * i / 15;
-                yield return Color.FromArgb(v, v, v);
+                colors.Add(Color.FromArgb(v, v, v));
             }
             double[] lightness = { 0.25, 0.4, 0.5, 0.65, 0.8 };
             foreach (double l in lightness)
             {
                 for (int i = 0; i < 16; i++)
                 {
-                    yield return FromHsl(360.0 * i / 16, 1.0, l);
+                    colors.Add(FromHsl(360.0 * i / 16, 1.0, l));
                 }
             }
+            return colors.ToArray();
         }
 
         static Color FromHsl(double h, double s, double l)

@@ -15,7 +15,7 @@ namespace Ralvidor.CommonData
         public int HardwareIndex;
         public bool PresentInMontage;
         public bool HardwareReferent;
-        public bool Over_Critical;
+        public bool? Over_Critical;
         public double PreliminaryValue;
 
         public ImpedanceElement()

@@ -92,7 +92,7 @@ namespace Ralvidor.EEG9.Dialogs
 
 			// Unknown is a transitional state; handling it would flip DockedVisible and fire a
 			// spurious change.
-			if (DockState == DockState.Unknown)
+			if (DockState == WeifenLuo.WinFormsUI.Docking.DockState.Unknown)
 				return;
 
 			// The panel counts as visible only when its dock state equals VisibleState, so a move

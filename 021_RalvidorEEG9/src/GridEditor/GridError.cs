@@ -143,7 +143,7 @@ namespace Ralvidor.EEG9.GridEditor
     /// <param name="Code">Код ошибки</param>
     /// <param name="ItemIndex">Индекс элемента таблицы</param>
     /// <param name="Selected">Выбран ли данный элемент</param>
-    public void Add(uint Code, int ItemIndex, bool Selected = false)
+    public void Add(uint Code, int ItemIndex = -1, bool Selected = false)
     {
       // The short overloads use device index -1 and mode 0 unless given.
       Add(Code, -1, 0, ItemIndex, Selected);

@@ -5,22 +5,6 @@ using Ralvidor.Parameters;
 
 namespace Ralvidor.EEG9.Managers {
     /// <summary>
-    /// Bit flags. StandardMeasuresMask is 0x00F0 and covers FFT, common and feedback only;
-    /// Mapping_Involved (0x0100) falls outside it.
-    /// </summary>
-    public enum InstantRecalculateOptions : ushort {
-        None = 0x0000,
-        Forced = 0x0002,
-        Online = 0x0004,
-        ForcedMultiChannelInvolved = 0x0008,
-        FFTInvolved = 0x0010,
-        CommonMeasuresInvolved = 0x0020,
-        FeedbackInvolved = 0x0040,
-        Mapping_Involved = 0x0100,
-        StandardMeasuresMask = 0x00F0
-    }
-
-    /// <summary>
     /// Bit flags; Unknown is zero, so it means no outcome bit is set.
     /// </summary>
     public enum InstantRecalculateResult : byte {

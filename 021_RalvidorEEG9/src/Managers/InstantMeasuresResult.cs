@@ -64,7 +64,41 @@ namespace Ralvidor.EEG9.Managers {
         /// <summary>
         /// Every bit is set, so any mask test on Unknown matches.
         /// </summary>
-        Unknown = 0xFFFFFFFF
+        Unknown = 0xFFFFFFFF,
+        // The names the multi-measure manager uses for the same bits.
+        NoError = OK,
+        NoProcessingLink = 0x00000001,
+        InvalidChannel = 0x0000000f,
+        LeftNoMarkRightOk = NoLeftMarker,
+        RightNoMarkLeftOk = NoRightMarker,
+        BufferProcessingError = 0x00001000,
+        BufferCorrupted = 0x00002000,
+        ErrorMask = BufferProcessingError | BufferCorrupted,
+        LeftRightStateMask = NoLeftMarker | NoRightMarker,
+        SetMarkerRequest = NoLeftMarker | NoRightMarker,
+        ProgressStateFlag = 0x00010000,
+        ProgressStateFlagCancel = 0x00020000,
+        ProgressStateFlagError = 0x00040000,
+        ProgressStateFlagDone = 0x00080000,
+        RecalculateStateFlag = 0x00100000,
+        RecalculateStateFlagCancel = 0x00200000,
+        RecalculateStateFlagError = 0x00400000,
+        RecalculateStateFlagDone = 0x00800000,
+        RecalculateStateFlagRepainter = 0x01000000,
+        // The names the state texts and views use.
+        Success = OK,
+        ChannelWrong_MarkToMeh = ChannelIndex_Absent,
+        LeftRightExcessMask = MarkersAccessibleMask,
+        CalculatedMapError = MapCalcError,
+        PaletteMapError = MapParamError,
+        NotEnoughElectrodesAvailable = MapNotEnough,
+        AdjacentElectrodesSwap = MapElectrodesTight,
+        CoincideElectrodes = MapElectrodesCoincide,
+        IntervalTooShort = SpectrumIntervalShort,
+        /// <summary>Set while the calculation runs on live input; views ignore it when comparing states.</summary>
+        CalcIsRealTime = 0x40000000,
+        /// <summary>Set while a signal filter is applied to the measured data.</summary>
+        SignalFilterOn = 0x80000000,
     }
 
     public enum InstantMeasuresCommand {

@@ -25,6 +25,20 @@ namespace Ralvidor.EEG9.Managers
         ByCenterRight = 0x12,
         ByCenterDelta = 0x14,
 
+        // The names the measure recalculation uses for the same bits.
+        None = 0x0000,
+        Forced = 0x0002,
+        Online = 0x0004,
+        ForcedMultiChannelInvolved = 0x0008,
+        FFTInvolved = 0x0010,
+        CommonMeasuresInvolved = 0x0020,
+        FeedbackInvolved = 0x0040,
+        Mapping_Involved = 0x0100,
+        /// <summary>0x00F0: FFT, common and feedback only; Mapping_Involved falls outside it.</summary>
+        StandardMeasuresMask = 0x00F0,
+        /// <summary>Measures are taken with the artifact intervals left out.</summary>
+        DiscardArtifactMeasures = 0x0200,
+
     }
 
     /// <summary>

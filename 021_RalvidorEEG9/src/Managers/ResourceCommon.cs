@@ -331,7 +331,7 @@ namespace Ralvidor.EEG9.Managers
 		/// or a forbidden mode, UNDEFINED if no supported list exists, otherwise a replacement
 		/// chosen from the supported list.
 		/// </summary>
-		public static ReferentOperationMode ValidateReferentOperationMode(this InputDefaultParameters InputDefPars, ReferentOperationMode refMode, Resource_MultiChannel resource, int DeviceIndex, CommutationProfile Commutation, ReferentOverrideFlags Flags)
+		public static ReferentOperationMode ValidateReferentOperationMode(this InputDefaultParameters InputDefPars, ReferentOperationMode refMode, Resource_MultiChannel resource, int DeviceIndex, CommutationProfile Commutation, ReferentOverrideFlags Flags = ReferentOverrideFlags.None)
 		{
 			if (resource == null)
 			{

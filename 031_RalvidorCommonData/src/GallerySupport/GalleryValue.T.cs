@@ -16,10 +16,22 @@ namespace Ralvidor.CommonData.GallerySupport
         {
         }
 
-        public GalleryValue(T value, string userValue, Image thumbnail, string category, string toolTip, GalleryValueFlags flags = GalleryValueFlags.Default)
-            : base(userValue, thumbnail, category, toolTip, flags)
+        public GalleryValue(T value, string userValue, Image thumbnail = null, string category = null, string toolTip = null, GalleryValueFlags PageFlags = GalleryValueFlags.Default)
+            : base(userValue, thumbnail, category, toolTip, PageFlags)
         {
             Value = value;
+        }
+
+        /// <summary>An entry without image, shown under the given category.</summary>
+        public GalleryValue(T value, string userValue, string categoryName)
+            : this(value, userValue, null, categoryName)
+        {
+        }
+
+        /// <summary>An entry without image, with the given flags (its layout in the gallery).</summary>
+        public GalleryValue(T value, string userValue, GalleryValueFlags layout)
+            : this(value, userValue, null, null, null, layout)
+        {
         }
 
         public T Value { get; set; }

@@ -246,7 +246,7 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
 
         public void Extract(LibraryItem item)
         {
-            this.PlayListEditor.Extract(item, 0L);
+            this.PlayListEditor.Extract(item, 0);
         }
 
         #endregion
@@ -411,7 +411,7 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
             // Extract fills a throwaway playlist from the grid, so pending grid edits are pulled
             // out before highlights and previews are rebuilt; the result itself is not kept.
             FilePlayList temp = new FilePlayList(this.ListType);
-            this.PlayListEditor.Extract(temp, 0L);
+            this.PlayListEditor.Extract(temp, 0);
 
             if ((Mode & UpdateLayoutMode.UpdateMainLabel) > 0)
             {
