@@ -14,7 +14,7 @@ namespace Ralvidor.ObsaNor
         {
             var list = new List<Wrapper>();
             if (SlotLayout == null || SlotLayout.ActivePrimaryUID == UID.UNDEFINED) return list;
-            var wrapper = new Wrapper(SlotLayout.ActivePrimaryUID, SlotLayout.ActiveSecondaryUID);
+            var wrapper = new Wrapper(SlotLayout.ActivePrimaryUID, SlotLayout.ActiveSecondaryUID) { RequiresRealViewChannel = true };
             if (session != null && session.ActiveView != null)
                 wrapper.channel_ = session.ActiveView.GetChannel(SlotLayout.ActivePrimaryUID, SlotLayout.ActiveSecondaryUID, "");
             list.Add(wrapper);

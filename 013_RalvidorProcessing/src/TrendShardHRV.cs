@@ -176,7 +176,7 @@ namespace Ralvidor.Processing
                 }
                 else
                 {
-					chdetParams.HRV_Occurrence = TrendCalc.session.Depository.GetClusteredOccurrence(GlobalOccurrenceType.HRV_ANACLUSTERS, wrapper.PrimaryUID, wrapper.SecondaryUID, add_if_nonexistent: true, add_if_deleted: true, add_if_uncommited: _AddIfNoExistentFlag);
+					chdetParams.HRV_Occurrence = TrendCalc.session.Depository.GetClusteredOccurrence(GlobalOccurrenceType.HRV_ANACLUSTERS, wrapper.PrimaryUID, wrapper.SecondaryUID, true, true, _AddIfNoExistentFlag);
                 }
 
                 // Delay lines are only built when the filter has a nonzero FIR order; without them

@@ -128,5 +128,7 @@ namespace Ralvidor.CommonData
         Shredder3 = 123,
         AEEG3 = 124,
         None = 125,
+        Correlation = 126,
+        Coherence = 127,
     }
 }

@@ -34,6 +34,87 @@ namespace Ralvidor.CommonData
             return new TrendKind(BaseType);
         }
 
+        /// <summary>
+        /// The base type of the shard that calculates this kind: the kinds taking spectrum
+        /// parameters are served by the FFT shard, those taking shredder parameters by the
+        /// shredder, and so on; the short names of the dashboard and the names of the
+        /// description library go to the same shards, as do the bank types that the shards'
+        /// trace groups name (statistics arrays, ECG intervals, amplitude envelope). A kind no
+        /// shard serves stays as it is.
+        /// </summary>
+        public TrendBaseDataType ShardBaseDataType
+        {
+            get
+            {
+                switch (BaseType)
+                {
+                    case TrendBaseDataType.CTA:
+                        return TrendBaseDataType.AmpChaser;
+                    case TrendBaseDataType.BodyPos:
+                    case TrendBaseDataType.BPOS:
+                        return TrendBaseDataType.BodyPosEx;
+                    case TrendBaseDataType.MarkedEvents:
+                    case TrendBaseDataType.DataEvents:
+                    case TrendBaseDataType.EVENTS:
+                        return TrendBaseDataType.DataEvent;
+                    case TrendBaseDataType.Amplitude:
+                    case TrendBaseDataType.Ke:
+                    case TrendBaseDataType.Markers:
+                    case TrendBaseDataType.IntrumentsMovements:
+                    case TrendBaseDataType.CHASER:
+                    case TrendBaseDataType.CS:
+                        return TrendBaseDataType.Chaser;
+                    case TrendBaseDataType.BFB:
+                    case TrendBaseDataType.BFB2:
+                    case TrendBaseDataType.BFB_SYM:
+                    case TrendBaseDataType.BIOFEEDBACK:
+                    case TrendBaseDataType.BIOFEEDBACKTOTAL:
+                        return TrendBaseDataType.BioFeedback;
+                    case TrendBaseDataType.IMPEDANCE:
+                    case TrendBaseDataType.EVM:
+                        return TrendBaseDataType.Impedance;
+                    case TrendBaseDataType.DC:
+                        return TrendBaseDataType.DC_Test;
+                    case TrendBaseDataType.BAT:
+                    case TrendBaseDataType.ST:
+                        return TrendBaseDataType.Battery;
+                    case TrendBaseDataType.RANDOM:
+                    case TrendBaseDataType.RND:
+                        return TrendBaseDataType.Random;
+                    case TrendBaseDataType.ArraysStat:
+                    case TrendBaseDataType.Shredder2:
+                    case TrendBaseDataType.Shredder3:
+                    case TrendBaseDataType.SHREDDER:
+                    case TrendBaseDataType.SHRED:
+                        return TrendBaseDataType.Shredder;
+                    case TrendBaseDataType.HRex:
+                    case TrendBaseDataType.EKGIntervals:
+                        return TrendBaseDataType.HRV;
+                    case TrendBaseDataType.SLICER:
+                    case TrendBaseDataType.SLIC:
+                        return TrendBaseDataType.SliceValue;
+                    case TrendBaseDataType.Spectrum:
+                    case TrendBaseDataType.Spectrum2:
+                    case TrendBaseDataType.Spectrum3:
+                    case TrendBaseDataType.AEEG2:
+                    case TrendBaseDataType.AutoSpectrum:
+                    case TrendBaseDataType.SPECTRA:
+                    case TrendBaseDataType.OVERLAP_CROSSMAP:
+                    case TrendBaseDataType.FFTCORE:
+                    case TrendBaseDataType.DSA:
+                    case TrendBaseDataType.BAND:
+                    case TrendBaseDataType.HBAND:
+                    case TrendBaseDataType.HFO:
+                    case TrendBaseDataType.EXPR:
+                        return TrendBaseDataType.FFT;
+                    case TrendBaseDataType.AEEG3:
+                    case TrendBaseDataType.AmplitudeEnvelope:
+                        return TrendBaseDataType.AEEG;
+                }
+                return BaseType;
+            }
+        }
+
         public bool TheSameAs(TrendKind other)
         {
             return other != null && other.BaseType == BaseType && other.Modification == Modification;
