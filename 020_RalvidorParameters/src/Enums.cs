@@ -28,7 +28,7 @@ namespace Ralvidor.Parameters
     /// <summary>
     /// These are bit flags; All = 15 also sets bit 8, which has no named flag.
     /// </summary>
-    public enum AddItemFlags : byte
+    public enum AddItemFlags : uint
     {
         None = 0,
         GenerateFileNameEnabled = 1,
@@ -36,6 +36,26 @@ namespace Ralvidor.Parameters
         SortEnabled = 4,
         All = 15,
         AddItemFlags_Change_Add_Update_Lib = All,
+        // how a library takes an item that the program adds or asks for
+        AddIfNotFound = 0x10,
+        AddlIfAbsent = AddIfNotFound,
+        UpdateIfExist = 0x20,
+        UpdateParameters = 0x40,
+        MakeUnique = 0x80,
+        MakeCurrent = 0x100,
+        SaveToFile = 0x200,
+        StoreIfModified = 0x400,
+        Synchronize = 0x800,
+        Service = 0x1000,
+        ErrorIfNameMissed = 0x2000,
+        HighlightMarginIfUpdated = 0x4000,
+        AddVitalOnly = 0x8000,
+        AddImmediately = 0x10000,
+        AddToFavoriteOrService = 0x20000,
+        AffectImpActive = 0x40000,
+        AffectCurrService = 0x80000,
+        AffectCurrentDefault = 0x100000,
+        _lib_item_userpresenter = 0x200000,
     }
 
     public enum ChannelInfoPrintMode : byte
@@ -109,6 +129,7 @@ namespace Ralvidor.Parameters
         Gray = 0,
         Color = 1,
         ColorWithClearBackground = 2,
+        PastelColors = 3,
     }
 
     public enum CorrelationCalculationMode
@@ -130,6 +151,10 @@ namespace Ralvidor.Parameters
         /// </summary>
         All = 255,
         DisableCloneCalculationParameters = 1,
+        /// <summary>Only the trends' visibility is taken over.</summary>
+        TrendsVisibility = 2,
+        /// <summary>The calculation parameters stay shared with the original.</summary>
+        Minimal = DisableCloneCalculationParameters,
     }
 
     public enum DashboardMode : uint
@@ -143,6 +168,10 @@ namespace Ralvidor.Parameters
         AreaScrollH = SimpleHorizontal,
         TelescopicScroll = Telescope,
         TrendSimple = 12,
+        Clever = TrendSimple,
+        STATIC = TrendSimple,
+        AlignerHorizontal = AreaScrollH,
+        AlignerVertical = AreaScrollV,
     }
 
     public enum DataPlotElementFontType
@@ -304,6 +333,9 @@ namespace Ralvidor.Parameters
         ToZero = 0,
         ToSingle10 = 1,
         ToDistributed10 = 2,
+        ZeroTarget = ToZero,
+        Target10 = ToSingle10,
+        Target10_10 = ToDistributed10,
     }
 
     public enum IndicesMode
@@ -365,6 +397,12 @@ namespace Ralvidor.Parameters
         Speed = 15,
         Filters = 16,
         Sens = 17,
+        // names the input controls use
+        t_Sens = Sens,
+        t_LowCut = Filters,
+        Commutation = CommutationProfile,
+        Referent = RefMode,
+        ShortCircuit = Shorting,
     }
 
     public enum LayoutType
@@ -419,6 +457,9 @@ namespace Ralvidor.Parameters
         AlwaysOn = 0,
         AdjustVideo = 1,
         AdjustEEG = 2,
+        /// <summary>The overlay marker is switched on and off by hand.</summary>
+        ManualToggled = 3,
+        Always = AlwaysOn,
     }
 
     public enum MethodType
@@ -452,6 +493,9 @@ namespace Ralvidor.Parameters
         Scroll = 1,
         Select = 2,
         Seconds = 3,
+        // The names the wheel handler uses: a page scroll, and the time scale's harmonic zoom.
+        Speed = Scroll,
+        Zoom = Seconds,
     }
 
     public enum NavigationBarPageType : uint
@@ -467,6 +511,12 @@ namespace Ralvidor.Parameters
         Labels = 512,
         Video = 4096,
         All = 0xFFFFFFFF,
+        // Other names the navigator's groups use.
+        Undefined = None,
+        ScenarioOperations = ScenarioControls,
+        ScenarioProgramEntries = ScenarioEntries,
+        ControlOperations = InputControls,
+        PhotoStimulation = FlashStimulation,
     }
 
     public enum NavigationBarTimerMode : uint
@@ -483,6 +533,11 @@ namespace Ralvidor.Parameters
         Custom = 2,
         None = 3,
         Disabled = 4,
+        PaletteSuperNormalized = 5,
+        // Other names of the modes above.
+        USER = Custom,
+        Off = None,
+        Overall = Global,
     }
 
     public enum PairsMode
@@ -673,6 +728,12 @@ namespace Ralvidor.Parameters
         Unscoreable = 18,
         Indetermined = 19,
         Unsure = 20,
+        Undefined = Unmarked,
+        NR = NREM,
+        UN = Unscoreable,
+        R1 = 7,
+        R2 = 8,
+        R3 = 9,
     }
 
     public enum StandardPathID

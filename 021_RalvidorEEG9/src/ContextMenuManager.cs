@@ -7,74 +7,14 @@ namespace Ralvidor.EEG9
 {
     using System.Drawing.Imaging;
     using Elegant.Ui;
-    using global::EEGFM.Localization;
-    using Ralvidor.Common.Server;
     using Ralvidor.EEG9.BioFeedback;
-    using Ralvidor.EEG9.BioFeedback.ScenarioViewer;
-    using Ralvidor.EEG9.ClinFuncs;
     using Ralvidor.EEG9.Dialogs;
-    using Ralvidor.EEG9.Dialogs.MediaLibrary;
-    using Ralvidor.EEG9.HypnoscenarioEditor;
-    using Ralvidor.EEG9.LocalizedDialogs.ImportMatlab;
-    using Ralvidor.EEG9.PrintOut;
-    using Ralvidor.EEG9.Processing;
-    using Ralvidor.EEG9.Processing.Components;
-    using Ralvidor.EEG9.Processing.EEGCentric.OccurrenceAnalysis;
-    using Ralvidor.EEG9.Processing.EEGCentric.OccurrenceAnalysis.SleepOccurrences;
-    using Ralvidor.EEG9.Processing.EEGCentric.OccurrenceAnalysis.Spikes;
-    using Ralvidor.EEG9.Processing.Infrastructure;
-    using Ralvidor.EEG9.Processing.Infrastructure.EpochsLaunchers;
-    using Ralvidor.EEG9.Processing.Infrastructure.EpochsLaunchers.EEGCentric;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade;
-    using Ralvidor.GARLARA.GarlaraService.Mutable;
-    using Ralvidor.GARLARA.GARLARA_Factory;
-    using Ralvidor.GARLARA.PARAMDFX_Service;
-    using Ralvidor.GARLARAView.GarlaraView;
-    using Ralvidor.RALVIDOR_Injector_;
-    using Ralvidor.Parameters.Api;
     using Ralvidor.Processing;
     using Ralvidor.SharedTypes;
-    using Ralvidor.Win32APIHelpers;
-    using MediaLibraryContracts.Dto;
     using WeifenLuo.WinFormsUI.Docking;
-    using Ralvidor.Processing.PowerBrainServiceReference;
-    using Ralvidor.Win32APIHelpers.SafeHandles;
-    using Ralvidor.Core.Trend;
-    using Ralvidor.EEG9.Dialogs.OccurrenceAnalyser;
-    using Ralvidor.EEG9.Dialogs.TrendsController;
-    using Ralvidor.EEG9.QEEG.Dialogs.QEEGTrendRender;
-    using Ralvidor.ClientServices.Workplaces;
-    using Ralvidor.EEG9.Dialogs.Workplaces;
-    using Ralvidor.EEG9.DbAdapters;
-    using Ralvidor.DbAdapters;
-    using Ralvidor.SimpleDbAdapter;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade.TrendsRepresentation;
-    using Ralvidor.Core.Trend.DbAdapters;
-    using Ralvidor.EEG9.Trends;
-    using Ralvidor.EEG9.Dialogs.TrendsController.ContentSource;
-    using Ralvidor.PowerBrain.Backend;
-    using Ralvidor.EEG9.Dialogs.AdditionalCalc;
-    using Ralvidor.EEG9.Dialogs.AdditionalCalc.ElementStore;
-    using Ralvidor.Processing.Occurrences;
-    using Ralvidor.UiHelpers;
-    using Ralvidor.EEG9.QEEG.Dialogs.QEEGTrendRender.ViewModels;
-    using Ralvidor.EEG9.Processing.EEGCentric.OccurrenceAnalysis.Artifacts;
-    using Ralvidor.EEG9.Processing.Infrastructure.Components;
-    using Ralvidor.EEG9.Processing.ChartEditor;
-    using Ralvidor.EEG9.Processing.Components.ChartEditor;
-    using Ralvidor.GARLARAView.GarlaraView.ViewModels.ChartEditor;
 
 
-    using Label = Ralvidor.GARLARAView.GarlaraView.Label;
-    using Trend = Ralvidor.Core.Trend.Trend;
     using TreeNode = System.Windows.Forms.TreeNode;
-    using Ralvidor.EEG9.Dialogs.ParixContractor;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade.Output;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade.TrendsRecord;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade.PartRepresentation;
-    using view = Ralvidor.EEG9.QEEG.ProtocolFacade.LogicalViewPoints;
-    using Ralvidor.EEG9.QEEG.ProtocolFacade.Primitives;
-    using Ralvidor.EEG9.Views;
 
     internal partial class ContextMenuManager : UserControl
     {

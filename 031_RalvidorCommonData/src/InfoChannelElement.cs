@@ -58,6 +58,19 @@ namespace Ralvidor.CommonData
             };
         }
 
+        /// <summary>The code word that carries this element: type, UID and value, as Decode reads it.</summary>
+        public uint GetData()
+        {
+            int value = SpecialValue ? SpecialCode : (int)Math.Max(0, Math.Min(SpecialCode - 1, Math.Round(ResultValue)));
+            return ((uint)DataType << 28) | (((uint)LogicalUID & 0xfff) << 16) | (uint)value;
+        }
+
+        /// <summary>The value as written to an export, or "---" when none was measured.</summary>
+        public string ToExportString()
+        {
+            return SpecialValue || !Active ? "---" : ResultValue.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public bool Valid()
         {
             return Active && !SpecialValue;

@@ -9,10 +9,8 @@ using MessageBox = System.Windows.Forms.MessageBox;
 
 using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;
-using Ralvidor.Devices ;
 using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
-using Ralvidor.Hardware.Interface ;
 using Ralvidor.GARLARA ;
 using System.Linq;
 

@@ -10,7 +10,6 @@ using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.ObsaNor;
 using Ralvidor.Processing;
-using Ralvidor.Publish;
 
 
 namespace Ralvidor.EEG9.Dialogs
