@@ -315,15 +315,15 @@ namespace Ralvidor.Processing
 				{
 					// A bank that received no elements gets one default element at 0 and again at
 					// the end, so it still shows a flat trace across the recording.
-					de = bt.CreateDataElement();
+					DataElementBase element = bt.CreateDataElement();
 
                     long fragEnd = TrendCalc.session.Parameters.TotalCollapsedSampleCountMax;
                     AddDataElement(
-						bt, de, 0, UpdateStatsMode.Simple, StatValueIndex
+						bt, element, 0, UpdateStatsMode.Simple, StatValueIndex
 					);
 
 					AddDataElement(
-						bt, de, fragEnd, UpdateStatsMode.Simple, StatValueIndex
+						bt, element, fragEnd, UpdateStatsMode.Simple, StatValueIndex
 					);
 				}
 			}
