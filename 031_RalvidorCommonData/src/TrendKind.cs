@@ -69,6 +69,8 @@ namespace Ralvidor.CommonData
                     case TrendBaseDataType.BFB_SYM:
                     case TrendBaseDataType.BIOFEEDBACK:
                     case TrendBaseDataType.BIOFEEDBACKTOTAL:
+                    case TrendBaseDataType.FLAG_BIOFEEDBACK:
+                    case TrendBaseDataType.BASE_BIOFEEDBACK:
                         return TrendBaseDataType.BioFeedback;
                     case TrendBaseDataType.IMPEDANCE:
                     case TrendBaseDataType.EVM:
@@ -106,6 +108,7 @@ namespace Ralvidor.CommonData
                     case TrendBaseDataType.HBAND:
                     case TrendBaseDataType.HFO:
                     case TrendBaseDataType.EXPR:
+                    case TrendBaseDataType.INDEX:
                         return TrendBaseDataType.FFT;
                     case TrendBaseDataType.AEEG3:
                     case TrendBaseDataType.AmplitudeEnvelope:
