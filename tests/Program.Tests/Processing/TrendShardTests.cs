@@ -33,5 +33,32 @@ namespace Program.Tests.Processing
       Assert.Equal(-700, element.Values[1], 0);
       Assert.Equal(1300, element.Values[2], 0);
     }
+    // A run that recalculates some slots keeps the banks of the others from the run before, with
+    // the tracer they were traced by, so that its bank set can replace the old one whole.
+    [Fact]
+    public void TrendRunKeepsBanksOfSlotsNotRecalculated()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 2 ? 0 : 100 * l, UID.O1, UID.O2, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.ArraysStat);
+      Func<UID, int, TrendSlotLayout> slot = (uid, id) => new TrendSlotLayout(kind) { ActivePrimaryUID = uid, ActiveSecondaryUID = UID.Oz, InstanceID = id, ChannelConfigMode = TrendChannelConfigurationMode.InputSelectionList, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot(UID.O1, 1), slot(UID.O2, 2) }, ConfigPars = new DashboardConfigParameters() };
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendShredderCalculationParameters(kind) };
+      var first = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      first.CreateTrendCalculationStructure(session.View, null, true);
+      Run(first, ticks);
+      Assert.Equal(2, first.Banks.Count);
+      parameters.TrendSlotList[1].RequiresRecalculation = false;
+      var second = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      second.CreateTrendCalculationStructure(session.View, first.Banks, false);
+      Assert.Equal(1, second.Banks.Count);
+      Assert.True(second.PostProcessData());
+      DataBankTracedElements kept = null;
+      foreach (DataBankGeneric b in second.Banks) if (b.InstanceID_ == 2) kept = b as DataBankTracedElements;
+      Assert.Equal(2, second.Banks.Count);
+      Assert.NotNull(kept.Tracer);
+      Assert.Same(kept.Tracer, second.Banks.GetTracer(kept.TracerGroupID, false));
+      foreach (DataBankGeneric b in first.Banks) if (b.InstanceID_ == 2) Assert.Same(b, kept);
+    }
   }
 }
