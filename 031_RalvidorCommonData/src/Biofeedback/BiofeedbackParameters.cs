@@ -51,6 +51,15 @@ namespace Ralvidor.CommonData.Biofeedback
             get { return StageList == null ? 0 : StageList.Count; }
         }
 
+        /// <summary>Takes the lead the feedback runs on from the protocol's test: its channel's appointment.</summary>
+        public void UpdateUIDS()
+        {
+            ChannelAppointment app = Protocol == null ? null : Protocol.GetChannelAppointment(BioTestIndex, -1, 0, false);
+            if (app == null) return;
+            PrimaryUID = app.FirstUID;
+            SecondaryUID = app.SecondUID;
+        }
+
         public void SetCurrentRAWValue(double Value)
         {
             CurrentRAWValue = Value;

@@ -109,6 +109,15 @@ namespace Program.Tests.Biofeedback
       Assert.Equal(0f, new BiofeedbackAdjustParameters().GetCalibratedValue(10));
       Assert.Equal(12.0, pars.Adjust.GetDecalibratedValue(0.75), 6);
 
+      // The lead the feedback runs on comes from the protocol's test channel.
+      pars.Protocol = new BioProtocol();
+      ChannelAppointment app = pars.Protocol.GetChannelAppointment(0, -1, 0, true);
+      app.FirstUID = (Ralvidor.Essentials.UID)5;
+      app.SecondUID = (Ralvidor.Essentials.UID)7;
+      pars.UpdateUIDS();
+      Assert.Equal((Ralvidor.Essentials.UID)5, pars.PrimaryUID);
+      Assert.Equal((Ralvidor.Essentials.UID)7, pars.SecondaryUID);
+
       var bar = new PresenterDescription { PType = BioFeedbackPresenterType.PresenterBars, ItemName = "Bar" };
       var game = new PresenterDescription { PType = BioFeedbackPresenterType.GAME_1_0_INTERNAL, ItemName = "Balloon" };
       pars.AddStage(FeedbackProcessStageType.CALIBRATING, bar, pars.StageCount, DateTime.Now);
