@@ -92,6 +92,12 @@ namespace Ralvidor.CommonData.Biofeedback
             StageList.Add(stage);
         }
 
+        /// <summary>The first stage that ends after Offset (its NextProbeOffset, as a report works it out); null when none does.</summary>
+        public BiofeedbackStage GetNextStage(long Offset)
+        {
+            return StageList == null ? null : StageList.Find(s => s.NextProbeOffset > Offset);
+        }
+
         public BioFeedbackPresenterItem GetPresenterItem(int PresenterID)
         {
             return PresenterItemList == null ? null : PresenterItemList.Find(x => x.ID == PresenterID);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData.ERP
 {
@@ -7,5 +9,8 @@ namespace Ralvidor.CommonData.ERP
     public class Test
     {
         public string Name;
+
+        [XmlElement("Trial")]
+        public List<Trial> Trials = new List<Trial>();
     }
 }
