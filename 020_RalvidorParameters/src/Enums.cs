@@ -130,6 +130,9 @@ namespace Ralvidor.Parameters
         Color = 1,
         ColorWithClearBackground = 2,
         PastelColors = 3,
+        GrayScale = Gray,
+        FullColor = Color,
+        ColorWithTransparent = ColorWithClearBackground,
     }
 
     public enum CorrelationCalculationMode

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
+using Ralvidor.EEG9.Interface;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;

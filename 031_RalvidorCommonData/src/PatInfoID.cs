@@ -49,7 +49,7 @@ namespace Ralvidor.CommonData
         ExamTime = ExpTime, StartTime = ExpTime, RecordingStartTime = ExpTime, UID_PATIENT_STUDY_TIME = ExpTime,
         UID_PATIENT_AGE_YEARS = Age, Diag = Diagnosis, PreDiag = PrimDiagnose, Comments = Comment, Doctor = DoctorName,
         Weight2 = Weight, Weight3 = Coeff, Head = Edist, Hertz_S = SPressure, Hertz_D = DPressure,
-        National = ExamCode, UID_PATIENT_SURNAME = Surname, DocumentPath = MDFXCB_FILE, ExaminationFileName = MDFXCB_FILE,
+        National = ExamCode, FirstName = FName, UID_PATIENT_SURNAME = Surname, DocumentPath = MDFXCB_FILE, ExaminationFileName = MDFXCB_FILE,
         // Names the WinHRV export uses.
         NAME = Name, BIRTH_DATE = BirthDate, GENDER = Sex, ADDRESS = Address, AN_NUMBER = Code, FINAL_DIAGNOSIS = Diagnosis, PRELIM_DIAGNOSIS = PrimDiagnose,
         // Names the MDFF import uses.

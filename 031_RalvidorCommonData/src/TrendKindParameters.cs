@@ -168,6 +168,13 @@ namespace Ralvidor.CommonData
             }
         }
 
+        /// <summary>The commands the kind's trend menu offers: a scale reset where its values stand on a value scale, not a gradient.</summary>
+        [XmlIgnore]
+        public TrendCommandAvailability CommandAvail
+        {
+            get { return RequiresGradientScaleAdjust ? TrendCommandAvailability.None : TrendCommandAvailability.ResetScale; }
+        }
+
         /// <summary>A board shows the kind once: its occurrence is the session's only one.</summary>
         [XmlIgnore]
         public bool Singular { get { return OccurrenceBased; } }
