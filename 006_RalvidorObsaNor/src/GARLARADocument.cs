@@ -1799,7 +1799,9 @@ namespace Ralvidor.ObsaNor
             NoDiskSpace,
             eNoError = OK,
             WroteNormally = OK,
-            Success = OK
+            Success = OK,
+            NoError = OK,
+            DiskSpaceUp = NoDiskSpace
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

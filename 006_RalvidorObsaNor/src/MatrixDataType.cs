@@ -28,6 +28,9 @@ namespace Ralvidor.ObsaNor
 		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats, I2 = shorts, I4c = ints,
 		MXtypeShort = shorts, MXtypeInt = ints, MXtypeFloat = floats,
 		MatrixElement_16 = shorts, MatrixElement_32 = ints, MatrixElement_FLOAT = floats,
+		_int16 = shorts, Integer16 = shorts, INT16Data = shorts,
+		_int32 = ints, Integer32 = ints, INT32Data = ints,
+		SingleData = floats,
 		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats, FloatType = floats, SingleFloat = floats,
 	}
 }

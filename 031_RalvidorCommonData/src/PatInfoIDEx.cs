@@ -40,5 +40,20 @@ namespace Ralvidor.CommonData
         PatientExaminationCardCode = 0x1014,
         /// <summary>The code of the examination's author.</summary>
         AUTHOR_CODE = 0x1015,
+        ExaminationMethodId = 0x1021,
+        dx32Epoch = 0x1022,
+        ExaminationUID = Guid,
+        Institution = Organization,
+        AgeYearTypos = 0x1023,
+        AgeMonthTypos = 0x1024,
+        Exam_AgeYearsWord = AgeYearTypos,
+        Exam_AgeMonthsWord = AgeMonthTypos,
+        DataStudioID = 0x1025,
+        Org_Name = Organization,
+        Doctor_Name = DoctorName,
+        DoctorSignPhoto_FileName = DoctorSignFile,
+        DoctorStampPhoto_FileName = DoctorStampFile,
+        ConclusionDocFileName = ConclusionDOC,
+        ConclusionPdfFileName = ConclusionPDF,
     }
 }

@@ -101,7 +101,7 @@ namespace Ralvidor.CommonData
         /// UseEng3for1 the prefix that brings it into 1..1000), written as Mode says; with ShowUnits
         /// the prefix and the units' name follow.
         /// </summary>
-        public static string ShowValue(double Value, MeasureUnits Units, int FactorIndex, bool ShowUnits = false, UnitFormatMode Mode = UnitFormatMode.Normal)
+        public static string ShowValue(this double Value, MeasureUnits Units, int FactorIndex, bool ShowUnits = false, UnitFormatMode Mode = UnitFormatMode.Normal)
         {
             if (FactorIndex < 0)
             {

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 
-using Ralvidor.Repository;
 
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
@@ -20,7 +19,6 @@ using Ralvidor.GARLARAView.Dashboard;
 
 using Ralvidor.Processing;
 using Ralvidor.SharedTypes;
-using Ralvidor.SharedTypes.Shared;
 
 using Ralvidor.CommonData.Biofeedback;
 using Ralvidor.EEG9.BioFeedBack;
@@ -30,10 +28,7 @@ using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Dialogs.PlayList;
-using Ralvidor.WinFormsGraph;
-using Ralvidor.CommonData.Scenario;
 using Ralvidor.EEG9.Media;
-using Ralvidor.CommonData.AutoProcessing;
 namespace Ralvidor.EEG9.BioFeedback
 {
     //======================================
@@ -311,7 +306,7 @@ namespace Ralvidor.EEG9.BioFeedback
             if (FeedbackMan != null)
             {
                 FeedbackMan.SetupBioProtocol(BoundSession.BFBParameters);
-                if (FeedbackMan.ProtocolError != FeedbackTaskErrorCode.OK)
+                if (FeedbackMan.ProtocolError != BioProtocolError.OK)
                 {
                     string s = FeedbackMan.ProtocolError.ToString();
                     ErrorManager.ProcessError(EEG9ErrorCode.BFBbadProtocol, s);
@@ -1702,14 +1697,14 @@ namespace Ralvidor.EEG9.BioFeedback
                 // A presenter wanting the standard window opens it when it is hidden but
                 // available. A full-screen-only presenter closes the docked window when it is
                 // shown.
-                if ((CurrentPresenter.Props.WindowMode & (MediaWindowMode.Standart)) > 0)
+                if ((CurrentPresenter.Props.WindowMode & (PresenterWindowMode.AutoShow)) > 0)
                 {
                     if ((!show) && (PresenterWindowAvailable))
                     {
                         SwitchPresentationWindowState(0);
                     }
                 }
-                else if ((CurrentPresenter.Props.WindowMode & (MediaWindowMode.FullScreen)) > 0)
+                else if ((CurrentPresenter.Props.WindowMode & (PresenterWindowMode.AutoHide)) > 0)
                 {
                     if (show)
                     {
@@ -1720,6 +1715,11 @@ namespace Ralvidor.EEG9.BioFeedback
         }
 
         //------------------------------
+        public void ComplexUpdate_(int MediaIndex)
+        {
+            ComplexUpdate_(MediaIndex, true, true);
+        }
+
         public void ComplexUpdate_(int MediaIndex, bool UpdateCommandsEnabled, bool UpdateLayoutEnabled)
         {
             if (MediaIndex != -1)
@@ -3586,7 +3586,7 @@ namespace Ralvidor.EEG9.BioFeedback
 
             DPars.PanelMode = DashboardMode.STATIC;
             DPars.Layout.TimeLineEnabled = false;
-            DPars.SetSystemScaleFactor(Ralvidor.EEG9.Misc.SizingAndSpacing.systemScaleFactor);
+            DPars.SetSystemScaleFactor(Ralvidor.EEG9.SizingAndSpacing.systemScaleFactor);
 
             DPars.Layout.AdvancedModeEnabled = true;
             DPars.NavigationButtonsEnabled = false;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Elegant.Ui;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.PlayList;
-using Ralvidor.EEG9.Annotations;
 using Ralvidor.EEG9.Media;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.GridEditor;
@@ -111,9 +110,9 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
         /// Loaded reports the track's total length in milliseconds to the editor. Empty reports 0
         /// for the same file name. Both then refresh the track display and the row indexes.
         /// </summary>
-        private void OnPlayerControlStateChanged(Media.Player.PlayerState State)
+        private void OnPlayerControlStateChanged(Ralvidor.Media.Player.PlayerState State)
         {
-            if (State == Media.Player.PlayerState.Loaded)
+            if (State == Ralvidor.Media.Player.PlayerState.Loaded)
             {
                 MediaPlayerDispatcher mediaPlayerDispatcher = playerControl.GetMediaPlayerDispatcher();
                 var player = mediaPlayerDispatcher.player;
@@ -123,7 +122,7 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
                 }
                 playlistControl.UpdateLayout(UpdateLayoutMode.TrackChanged | UpdateLayoutMode.SetIndexes);
             }
-            else if (State == Media.Player.PlayerState.Empty)
+            else if (State == Ralvidor.Media.Player.PlayerState.Empty)
             {
 
                 MediaPlayerDispatcher mediaPlayerDispatcher = playerControl.GetMediaPlayerDispatcher();

@@ -6,11 +6,8 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Protection;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Protocols;
-using Ralvidor.Exceptions;
 using Ralvidor.Hardware;
 using Ralvidor.Parameters;
-using Ralvidor.Properties;
 using Ralvidor.Win32API;
 
 namespace Ralvidor.EEG9.Dialogs.Wizard
@@ -1083,7 +1080,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
          IDeviceDescriptionLink dlink = DevSel.ActiveDeviceLink;
          // A true result asks for a short 50 ms pause before the list is refreshed.
-         bool doDelay = Ralvidor.Hardware.DeviceDetector.IdentifyHardware(DevSel, dlink, Forced);
+         bool doDelay = DeviceDetector.IdentifyHardware(DevSel, dlink, Forced);
 
          if (doDelay)
             System.Threading.Thread.Sleep(50);
