@@ -1797,11 +1797,11 @@ namespace Ralvidor.ObsaNor
             IOError,
             Error,
             NoDiskSpace,
+            NoError = OK,
+            DiskSpaceUp = NoDiskSpace,
             eNoError = OK,
             WroteNormally = OK,
-            Success = OK,
-            NoError = OK,
-            DiskSpaceUp = NoDiskSpace
+            Success = OK
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

@@ -21,12 +21,6 @@ namespace Ralvidor.ObsaNor
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
 		Raw = Fixed,
 		Processed = Fixed,
-		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
-		Border = Fixed,
-		/// <summary>An imported recording whose sensitivity the view may drop: finished as well.</summary>
-		psAffirmativeDropSensitivity = Fixed,
-		/// <summary>An imported recording with its settings: finished as well.</summary>
-		HasSetupValues = Fixed,
 		// Names the program's input and montage pages use.
 		Provided = 1 << 8,
 		RecordingProvided = 1 << 9,
@@ -37,6 +31,12 @@ namespace Ralvidor.ObsaNor
 		RawInput = Fixed,
 		InputSuccessfullyFinished = Fixed,
 		Direct = Fixed,
+		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
+		Border = Fixed,
+		/// <summary>An imported recording whose sensitivity the view may drop: finished as well.</summary>
+		psAffirmativeDropSensitivity = Fixed,
+		/// <summary>An imported recording with its settings: finished as well.</summary>
+		HasSetupValues = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

@@ -163,29 +163,6 @@ namespace Ralvidor.CommonData
         SignalSearchMark = 77,
         GOC_FPHASE = 78,
         EXTERNAL_EVENT = 79,
-
-        // Names the WinHRV export sorts events by: markers, linked and hand-placed events are
-        // exported, the others left out.
-        NONE = Default,
-        MARKER = Marker,
-        INSTANT_LINKED_EVENT = Stimulus,
-        INSTANT_HAND_EVENT = LABEL,
-        PATIENT_EVENT = PatientMark,
-        SYSTEM_ERROR = Error,
-        AMPLIFIER_CONTROL_SIGNAL = 2000,
-        INSTANT_AUTO_EVENT = 2001,
-        TREND_EVENTS_AUTOCORRECTION = 2002,
-        INSTANT_CHILDSYNC_EVENT = 2003,
-        INTERVAL_AUTO_EVENT = 2004,
-        SYSTEM_WARNING = 2005,
-        USER_EVENT_INFO = 2006,
-        USER_EVENT_WARNING = 2007,
-        USER_ERROR_CONTROL = 2008,
-
-        // Names the MDFF import gives its labels: persistent marks, marks and markers.
-        GotPersistentMark = Mark,
-        GotMark = MarkerFlag,
-        GotMarker = GOT_MARKERS,
         /// <summary>An occurrence that carries a value per contact (the impedances of a check).</summary>
         UIDData = 80,
         EngineOneshot = 1071,
@@ -220,5 +197,28 @@ namespace Ralvidor.CommonData
         Cortex = 1100,
         Events = 1101,
         Unread = 1102,
+
+        // Names the WinHRV export sorts events by: markers, linked and hand-placed events are
+        // exported, the others left out.
+        NONE = Default,
+        MARKER = Marker,
+        INSTANT_LINKED_EVENT = Stimulus,
+        INSTANT_HAND_EVENT = LABEL,
+        PATIENT_EVENT = PatientMark,
+        SYSTEM_ERROR = Error,
+        AMPLIFIER_CONTROL_SIGNAL = 2000,
+        INSTANT_AUTO_EVENT = 2001,
+        TREND_EVENTS_AUTOCORRECTION = 2002,
+        INSTANT_CHILDSYNC_EVENT = 2003,
+        INTERVAL_AUTO_EVENT = 2004,
+        SYSTEM_WARNING = 2005,
+        USER_EVENT_INFO = 2006,
+        USER_EVENT_WARNING = 2007,
+        USER_ERROR_CONTROL = 2008,
+
+        // Names the MDFF import gives its labels: persistent marks, marks and markers.
+        GotPersistentMark = Mark,
+        GotMark = MarkerFlag,
+        GotMarker = GOT_MARKERS,
     }
 }

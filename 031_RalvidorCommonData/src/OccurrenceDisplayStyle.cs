@@ -30,12 +30,6 @@ namespace Ralvidor.CommonData
         Text = ShowText,
         FlagDown = 0x20000,
         LongtailUp = 0x40000,
-        // Names the MDFF import draws its labels with: a mark low or at the top, an interval's
-        // edges or its whole box.
-        Place = LowBar,
-        PlaceTop = HighBar,
-        IntervallEdgeLineBorder = Interval,
-        IntervallFullBox = Filled,
         // Styles the scenario and biofeedback managers and the label pages mark with.
         Volatile = 0x80000,
         TopMost = 0x100000,
@@ -51,5 +45,11 @@ namespace Ralvidor.CommonData
         ProbeFrame = FramedDepended,
         LabelFrame = FramedDepended,
         TXT_RND_BAR_GBAR = ShowText | LowBar | HighBar,
+        // Names the MDFF import draws its labels with: a mark low or at the top, an interval's
+        // edges or its whole box.
+        Place = LowBar,
+        PlaceTop = HighBar,
+        IntervallEdgeLineBorder = Interval,
+        IntervallFullBox = Filled,
     }
 }

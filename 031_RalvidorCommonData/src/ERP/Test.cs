@@ -7,5 +7,6 @@ namespace Ralvidor.CommonData.ERP
     public class Test
     {
         public string Name;
+        public System.Collections.Generic.List<Trial> Trials = new System.Collections.Generic.List<Trial>();
     }
 }

@@ -6,5 +6,11 @@ namespace Ralvidor.CommonData.ERP
     [Serializable]
     public class Trial
     {
+        public string ID;
+        public string Label;
+        /// <summary>How long the trial lasts, in milliseconds.</summary>
+        public int Exposition;
+        /// <summary>The stimuli presented in the trial.</summary>
+        public System.Collections.Generic.List<Stimulus> Images = new System.Collections.Generic.List<Stimulus>();
     }
 }
