@@ -220,5 +220,8 @@ namespace Ralvidor.CommonData
         GotPersistentMark = Mark,
         GotMark = MarkerFlag,
         GotMarker = GOT_MARKERS,
+
+        // The WinEEG import's probes (the user's marks).
+        UserMark = PROBE,
     }
 }

@@ -51,5 +51,12 @@ namespace Ralvidor.CommonData
         PlaceTop = HighBar,
         IntervallEdgeLineBorder = Interval,
         IntervallFullBox = Filled,
+        // Names the WinEEG import and export use: the classic label (the default look), the
+        // simple one (its text), and the point and letter marks (codes their comments give).
+        Classic = Default,
+        SimpleClassic = ShowText,
+        BlackPoint = 0x1010,
+        PointNL = 0x1110,
+        Letters = 0x1120,
     }
 }

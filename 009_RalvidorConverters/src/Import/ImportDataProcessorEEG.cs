@@ -12,7 +12,6 @@ using Ralvidor.CommonData.ERP;
 using Ralvidor.Essentials;
 
 using Ralvidor.Hardware;
-using Ralvidor.HAL;
 
 
 using Ralvidor.ObsaNor;
@@ -271,7 +270,7 @@ namespace Ralvidor.Converters.Import
 
 					bool isClassic = false, isFourBlock = false;
 
-					List<ReferentOperationMode> referentList = DataResource.GetSupportedReferentOperationModeListEx(isClassic, ref isFourBlock);
+					List<ReferentOperationMode> referentList = DataResource.GetSupportedReferentOperationModeListEx(isClassic, out isFourBlock);
 
 					// When the device doesn't support the file's AAR or CAR referent, it falls
 					// back to the alternate variant if one is offered. Otherwise the unsupported

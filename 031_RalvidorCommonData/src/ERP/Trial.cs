@@ -7,7 +7,8 @@ namespace Ralvidor.CommonData.ERP
     public class Trial
     {
         public string ID;
-        public string Label;
+        /// <summary>The code that labels the trial.</summary>
+        public short Label;
         /// <summary>How long the trial lasts, in milliseconds.</summary>
         public int Exposition;
         /// <summary>The stimuli presented in the trial.</summary>
