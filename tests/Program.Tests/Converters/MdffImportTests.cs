@@ -1,0 +1,116 @@
+using System;
+using System.IO;
+using System.Text;
+using Ralvidor.Converters.Import;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Xunit;
+
+namespace Program.Tests.Converters
+{
+  public class MdffImportTests : IDisposable
+  {
+    readonly string dir = Path.Combine(Path.GetTempPath(), "mdff-" + Guid.NewGuid().ToString("N"));
+
+    public MdffImportTests() { Directory.CreateDirectory(dir); }
+
+    public void Dispose() { Directory.Delete(dir, true); }
+
+    const int Rate = 500, Ticks = 1000;
+
+    static short Sample(int t, int channel) { return (short)((channel == 0 ? 3 : -7) * (t % 100)); }
+
+    // A double as the 10-byte extended real of the file.
+    static void Extended(BinaryWriter w, double value)
+    {
+      long bits = BitConverter.DoubleToInt64Bits(value);
+      int exponent = (int)((bits >> 52) & 0x7FF) - 1023 + 16383;
+      ulong mantissa = (1UL << 63) | ((ulong)(bits & 0xFFFFFFFFFFFFFL) << 11);
+      w.Write(mantissa);
+      w.Write((short)(exponent | (value < 0 ? 0x8000 : 0)));
+    }
+
+    // An MDFF 7 file: an input chunk with Fp1 and Fp2 (500 Hz, 2 bytes a sample), a montage of
+    // both against A1, then a data chunk of one fragment holding both channels tick by tick.
+    string MakeMdff()
+    {
+      var m = new MemoryStream();
+      var w = new BinaryWriter(m);
+      w.Write(Encoding.ASCII.GetBytes("MDFFEEG ")); w.Write((short)1); w.Write((short)107); w.Write((short)3);
+      w.Write(Encoding.ASCII.GetBytes("INPT")); w.Write(12 + 4 + 8 + 2 * 98); w.Write((short)0); w.Write((short)0);
+      w.Write(0);
+      w.Write(8 + 2 * 98); w.Write(2);
+      for (short ch = 0; ch < 2; ch++)
+      {
+        w.Write((short)98); w.Write((byte)3); w.Write((short)(0x80 + ch)); w.Write(ch);
+        w.Write(Encoding.ASCII.GetBytes(ch == 0 ? "Fp1\0" : "Fp2\0")); w.Write(0);
+        w.Write(Rate); w.Write((byte)2); w.Write((byte)0);
+        Extended(w, 70); Extended(w, 0.5); Extended(w, 50); Extended(w, 0.25);
+        w.Write((byte)0); w.Write(new byte[30]);
+        w.Write((short)90); w.Write((short)45); w.Write((short)1);
+      }
+      // The montage: no input block of its own, then Fp1-A1 and Fp2-A1 as EEG view channels.
+      w.Write(Encoding.ASCII.GetBytes("MNTG")); w.Write(344); w.Write((short)0); w.Write((short)0);
+      w.Write(0); w.Write((short)(344 - 16)); w.Write(0);
+      w.Write(8); w.Write(0);
+      w.Write(82 + 2 * 116); w.Write(2); w.Write((short)8); w.Write(0); w.Write(30); w.Write(new byte[64]);
+      for (short ch = 0; ch < 2; ch++)
+      {
+        w.Write((short)116); w.Write((byte)3); w.Write((short)(0x80 + ch));
+        var name = new byte[32]; Encoding.ASCII.GetBytes(ch == 0 ? "Fp1-A1" : "Fp2-A1").CopyTo(name, 0); w.Write(name);
+        w.Write((byte)1); w.Write((short)5); w.Write(0); w.Write(0x08080808);
+        Extended(w, 0.5); Extended(w, 70); Extended(w, 0.5); Extended(w, 50);
+        w.Write((byte)0); w.Write((short)0x0a); w.Write((byte)0); w.Write(0L); w.Write(new byte[16]);
+      }
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * 2 * 2); w.Write((short)1); w.Write((short)0);
+      w.Write(0);
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * 2 * 2); w.Write(0); w.Write(Ticks); w.Write((short)2);
+      w.Write(new byte[26]);
+      foreach (short part in new short[] { 2020, 1, 2, 3, 4, 5, 0 }) w.Write(part);
+      w.Write((short)2); w.Write((short)Rate); w.Write(new byte[14]);
+      for (int t = 0; t < Ticks; t++)
+        for (int ch = 0; ch < 2; ch++)
+          w.Write(Sample(t, ch));
+      string file = Path.Combine(dir, "rec.mdf");
+      File.WriteAllBytes(file, m.ToArray());
+      return file;
+    }
+
+    // The job: an MDFF file read into a document: its channels, rate and samples as stored, and
+    // an event line added after them.
+    [Fact]
+    public void ImportsMdffIntoDocument()
+    {
+      string target = Path.Combine(dir, "rec.garlara");
+      var importer = new ImportDataProcessorMDFF(MakeMdff(), target, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+
+      var doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(target, false));
+      var session = doc.GetSession(0);
+      var fp1 = session.Input.GetChannel(UID.FP1);
+      var fp2 = session.Input.GetChannel(UID.FP2);
+      var source = session.Input.GetDataSource(fp1.DataSourceID);
+      Assert.Equal(Rate, source.SamplingFrequency);
+      Assert.Equal(Ticks, source.TotalExpandedSampleCount);
+      Assert.Equal(3, source.Lines);
+      Assert.Equal(0.25f, fp1.UnitsPerSample);
+      Assert.Equal(2, session.View.Channels.Count);
+      doc.ReconcileBinaries(session, 0);
+      var bytes = new byte[Ticks * source.Lines * 2];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      for (int t = 0; t < Ticks; t++)
+      {
+        Assert.Equal(Sample(t, 0), BitConverter.ToInt16(bytes, (t * 3 + fp1.DataIndex) * 2));
+        Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2));
+      }
+      doc.CloseDocument();
+    }
+  }
+}
