@@ -42,11 +42,11 @@ namespace Ralvidor.CommonData
 
         /// <summary>The address the device is reached by.</summary>
         [XmlIgnore]
-        public string _deviceUri { get { return DeviceUri; } set { DeviceUri = value; } }
+        public string _deviceUri { get { return DeviceUri_; } set { DeviceUri_ = value; } }
 
         public void GenerateInstanceID()
         {
-            InstanceID = (DeviceUri ?? "") + "|" + (LoginStr ?? "");
+            InstanceID = (DeviceUri_ ?? "") + "|" + (LoginStr ?? "");
         }
 
         /// <summary>A role outside the known slots falls back to Unused.</summary>

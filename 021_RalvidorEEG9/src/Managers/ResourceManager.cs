@@ -42,7 +42,7 @@ namespace Ralvidor.EEG9.Managers
 
         public ResourceManager(Session session, InputDefaultParameters InputDefPar,
                                CommutationProfileLibrary CommutationLibrary,
-                               bool AutoSyncLibraries)
+                               bool AutoSyncLibraries = true)
         {
             this.session = session;
 
@@ -137,7 +137,7 @@ namespace Ralvidor.EEG9.Managers
         {
             if (!ResourcesAreOverriden)
             {
-                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, ref InternalPulseDetected);
+                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, out InternalPulseDetected);
             }
             return GetDeviceDescriptionsFromOverride();
         }
@@ -684,7 +684,7 @@ namespace Ralvidor.EEG9.Managers
             return FileMode;
         }
         public InputComposite EngageInput(InputDataType DataType,
-                                                EngageInputMode EngageMode, bool DefaultResourceAllowed)
+                                                EngageInputMode EngageMode, bool DefaultResourceAllowed = false)
         {
             CommutationProfile SelectedCommutation = null;
             CommutationProfile ResultingCommutation = null;
