@@ -14,5 +14,5 @@ namespace DevExpress.ExpressApp.Actions
 
 namespace DevExpress.Persistent.Base
 {
-    public enum PredefinedCategory { Unspecified, Edit, RecordEdit, View, Reports, Tools, Export, Filters, Search, FullTextSearch, ObjectsCreation, OpenObject, Options, Print, PopupActions, RecordsNavigation, Save, UndoRedo, Diagnostic, Appearance, Menu, Link, Unlink }
+    public enum PredefinedCategory { Unspecified, Edit, RecordEdit, View, Reports, Tools, Export, Filters, Search, FullTextSearch, ObjectsCreation, OpenObject, Options, Print, PopupActions, RecordsNavigation, Save, UndoRedo, Diagnostic, Appearance, Menu, Link, Unlink, Workflow }
 }

@@ -10,6 +10,7 @@ namespace DevExpress.Data.Filtering
 {
     public abstract class CriteriaOperator
     {
+        public static implicit operator CriteriaOperator(string value) { return new OperandValue(value); }
         public static CriteriaOperator Parse(string criteria, params object[] parameters)
         {
             if (string.IsNullOrWhiteSpace(criteria)) return null;

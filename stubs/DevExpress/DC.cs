@@ -308,6 +308,7 @@ namespace DevExpress.ExpressApp.DC
     public interface IMemberInfo
     {
         string Name { get; }
+        string BindingName { get; }
         Type MemberType { get; }
         ITypeInfo Owner { get; }
         bool IsPersistent { get; }
@@ -382,6 +383,7 @@ namespace DevExpress.ExpressApp.DC
         readonly PropertyInfo property;
         public MemberInfo(ITypeInfo owner, PropertyInfo property) { Owner = owner; this.property = property; }
         public string Name { get { return property.Name; } }
+        public string BindingName { get { return property.Name; } }
         public Type MemberType { get { return property.PropertyType; } }
         public ITypeInfo Owner { get; private set; }
         public bool IsPersistent { get { return property.CanWrite && !property.IsDefined(typeof(NonPersistentDcAttribute), true) && !property.IsDefined(typeof(NonPersistentAttribute), true); } }
@@ -400,6 +402,7 @@ namespace DevExpress.ExpressApp
     public class XafTypesInfo : ITypesInfo
     {
         public static readonly XafTypesInfo Instance = new XafTypesInfo();
+        public static ITypeInfo CastTypeToTypeInfo(Type type) { return Instance.FindTypeInfo(type); }
         readonly Dictionary<Type, ITypeInfo> infos = new Dictionary<Type, ITypeInfo>();
         readonly Dictionary<string, Type> entities = new Dictionary<string, Type>();
 

@@ -43,6 +43,8 @@ namespace DevExpress.ExpressApp
         bool IsNewObject(object obj);
         bool IsModified { get; }
         bool IsDisposed { get; }
+        /// <summary>The root view the object space was made for.</summary>
+        object Owner { get; set; }
         event EventHandler Committed;
         event EventHandler Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
@@ -64,6 +66,7 @@ namespace DevExpress.ExpressApp
     /// <summary>A unit of work: objects created, changed and deleted here are written to the store on CommitChanges.</summary>
     public abstract class BaseObjectSpace : IObjectSpace
     {
+        public object Owner { get; set; }
         public abstract T CreateObject<T>();
         public abstract object CreateObject(Type type);
         public abstract IList<T> GetObjects<T>(CriteriaOperator criteria);
@@ -304,6 +307,9 @@ namespace DevExpress.ExpressApp
             if (LoggedOff != null) LoggedOff(this, EventArgs.Empty);
         }
 
+        /// <summary>A detail view opened from a nested frame gets its own object space.</summary>
+        public bool ShowDetailViewFrom(Frame sourceFrame) { return sourceFrame is NestedFrame; }
+        public IObjectSpace GetObjectSpaceToShowDetailViewFrom(Frame sourceFrame, Type objectType) { return CreateObjectSpace(); }
         public virtual DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true)
         {
             string id = obj == null ? "" : XafTypesInfo.Instance.FindTypeInfo(obj.GetType()).Name + "_DetailView";
@@ -408,12 +414,13 @@ namespace DevExpress.ExpressApp
 
     public abstract class View : IDisposable
     {
-        protected View(string id, IObjectSpace objectSpace, bool isRoot) { Id = id; ObjectSpace = objectSpace; IsRoot = isRoot; AllowEdit = new BoolList(); AllowDelete = new BoolList(); AllowNew = new BoolList(); }
+        protected View(string id, IObjectSpace objectSpace, bool isRoot) { Id = id; ObjectSpace = objectSpace; IsRoot = isRoot; if (isRoot && objectSpace != null && objectSpace.Owner == null) objectSpace.Owner = this; AllowEdit = new BoolList(); AllowDelete = new BoolList(); AllowNew = new BoolList(); }
         public string Id { get; set; }
         public string Caption { get; set; }
         public IObjectSpace ObjectSpace { get; private set; }
         public bool IsRoot { get; private set; }
         public virtual object CurrentObject { get; set; }
+        public object Tag { get; set; }
         public virtual IList SelectedObjects { get { return CurrentObject == null ? new object[0] : new[] { CurrentObject }; } }
         public Type ObjectTypeInfoType { get; protected set; }
         public ITypeInfo ObjectTypeInfo { get { return XafTypesInfo.Instance.FindTypeInfo(ObjectTypeInfoType); } }
@@ -438,16 +445,29 @@ namespace DevExpress.ExpressApp
         protected ObjectView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, isRoot) { ObjectTypeInfoType = objectType; }
     }
 
-    public class DetailView : ObjectView
+    /// <summary>A view made of items; each item added knows its view.</summary>
+    public abstract class CompositeView : ObjectView
     {
-        object current;
-        readonly List<ViewItem> items = new List<ViewItem>();
-        public DetailView(string id, IObjectSpace objectSpace, object obj, bool isRoot) : base(id, objectSpace, obj == null ? typeof(object) : obj.GetType(), isRoot) { current = obj; }
-        public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
-        public ViewEditMode ViewEditMode { get; set; }
+        readonly ItemList items;
+        protected CompositeView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, objectType, isRoot) { items = new ItemList(this); }
         public IList<ViewItem> Items { get { return items; } }
         public ViewItem FindItem(string id) { return items.FirstOrDefault(i => i.Id == id); }
         public IEnumerable<T> GetItems<T>() { return items.OfType<T>(); }
+
+        class ItemList : System.Collections.ObjectModel.Collection<ViewItem>
+        {
+            readonly CompositeView view;
+            public ItemList(CompositeView view) { this.view = view; }
+            protected override void InsertItem(int index, ViewItem item) { item.View = view; base.InsertItem(index, item); }
+        }
+    }
+
+    public class DetailView : CompositeView
+    {
+        object current;
+        public DetailView(string id, IObjectSpace objectSpace, object obj, bool isRoot) : base(id, objectSpace, obj == null ? typeof(object) : obj.GetType(), isRoot) { current = obj; }
+        public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
+        public ViewEditMode ViewEditMode { get; set; }
     }
 
     public enum ViewEditMode { View, Edit }
@@ -459,6 +479,7 @@ namespace DevExpress.ExpressApp
         public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
         public CollectionSourceBase CollectionSource { get; set; }
         public ListEditor Editor { get; set; }
+        public event EventHandler ProcessSelectedItem;
         public event EventHandler SelectionChanged;
     }
 
@@ -466,6 +487,17 @@ namespace DevExpress.ExpressApp
     {
         public Dictionary<string, CriteriaOperator> Criteria { get; } = new Dictionary<string, CriteriaOperator>();
         public IList List { get; set; }
+        public event EventHandler CollectionReloaded;
+        /// <summary>The list is read again from the object space by whoever listens.</summary>
+        public void Reload() { if (CollectionReloaded != null) CollectionReloaded(this, EventArgs.Empty); }
+    }
+
+    /// <summary>The objects of one list property of a master object (a nested list view's source).</summary>
+    public class PropertyCollectionSource : CollectionSourceBase
+    {
+        object masterObject;
+        public object MasterObject { get { return masterObject; } set { masterObject = value; if (MasterObjectChanged != null) MasterObjectChanged(this, EventArgs.Empty); } }
+        public event EventHandler MasterObjectChanged;
     }
 
     /// <summary>A window or a nested frame showing one view, with its controllers.</summary>

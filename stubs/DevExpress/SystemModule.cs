@@ -44,6 +44,12 @@ namespace DevExpress.ExpressApp.SystemModule
             ProcessCurrentObjectAction.Execute += (s, e) => ProcessCurrentObject(e);
         }
         public SimpleAction ProcessCurrentObjectAction { get; private set; }
+        /// <summary>Opens the object in a detail view of an object space of its own, unless it is the view's own.</summary>
+        public static void ShowObject(object obj, ShowViewParameters showViewParameters, XafApplication application, Frame sourceFrame, View sourceView)
+        {
+            IObjectSpace objectSpace = application.GetObjectSpaceToShowDetailViewFrom(sourceFrame, obj.GetType());
+            showViewParameters.CreatedView = application.CreateDetailView(objectSpace, objectSpace.GetObject(obj));
+        }
         public event EventHandler<CustomProcessListViewSelectedItemEventArgs> CustomProcessSelectedItem;
         /// <summary>Opens the current object in a detail view unless a handler has done the work.</summary>
         protected virtual void ProcessCurrentObject(ActionBaseEventArgs e)
@@ -121,11 +127,39 @@ namespace DevExpress.XtraBars
     {
         public string BarName { get; set; }
         public bool Visible { get; set; }
+        public string Text { get; set; }
+        public int DockCol { get; set; }
+        public int DockRow { get; set; }
+        public BarDockStyle DockStyle { get; set; }
+        public BarCanDockStyle CanDockStyle { get; set; }
+        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        public BarOptions OptionsBar { get; } = new BarOptions();
+
+        public class BarOptions
+        {
+            public bool DrawBorder { get; set; }
+            public bool AllowQuickCustomization { get; set; }
+            public bool DrawDragBorder { get; set; }
+            public bool UseWholeRow { get; set; }
+        }
     }
 
-    public class BarManager : System.ComponentModel.Component
+    public class BarManager : System.ComponentModel.Component, System.ComponentModel.ISupportInitialize
     {
+        public BarManager() { }
+        public BarManager(System.ComponentModel.IContainer container) { container.Add(this); }
         public List<Bar> Bars { get; } = new List<Bar>();
+        public List<BarItem> Items { get; } = new List<BarItem>();
+        public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
+        public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
+        public System.Windows.Forms.Control Form { get; set; }
+        public int MaxItemId { get; set; }
+        public Bar StatusBar { get; set; }
+        public bool AllowMoveBarOnToolbar { get; set; }
+        public bool AllowQuickCustomization { get; set; }
+        public bool AllowShowToolbarsPopup { get; set; }
+        void System.ComponentModel.ISupportInitialize.BeginInit() { }
+        void System.ComponentModel.ISupportInitialize.EndInit() { }
     }
 }
 

@@ -24,6 +24,8 @@ namespace DevExpress.ExpressApp.Actions
         public string ToolTip { get; set; }
         public string ImageName { get; set; }
         public string ConfirmationMessage { get; set; }
+        public object Tag { get; set; }
+        public Type TypeOfView { get; set; }
         public string TargetObjectsCriteria { get; set; }
         public Type TargetObjectType { get; set; }
         public ViewType TargetViewType { get; set; }
@@ -83,6 +85,8 @@ namespace DevExpress.ExpressApp.Actions
         public object Data { get; set; }
         public string ImageName { get; set; }
         public List<ChoiceActionItem> Items { get; private set; }
+        /// <summary>The item whose Items hold this one (set as it is found under a parent).</summary>
+        public ChoiceActionItem ParentItem { get; set; }
         public BoolList Active { get; } = new BoolList();
         public BoolList Enabled { get; } = new BoolList();
     }
@@ -102,6 +106,7 @@ namespace DevExpress.ExpressApp.Actions
         public SingleChoiceAction(Controller owner, string id, object category) : this(owner, id, Convert.ToString(category)) { }
         public List<ChoiceActionItem> Items { get; private set; }
         public ChoiceActionItem SelectedItem { get; set; }
+        public int SelectedIndex { get { return SelectedItem == null ? -1 : Items.IndexOf(SelectedItem); } set { SelectedItem = value < 0 || value >= Items.Count ? null : Items[value]; } }
         public object ItemType { get; set; }
         public bool ShowItemsOnClick { get; set; }
         public event SingleChoiceActionExecuteEventHandler Execute;
@@ -171,7 +176,7 @@ namespace DevExpress.ExpressApp.Editors
         public object Control { get; protected set; }
         public virtual object CurrentObject { get; set; }
         public string Caption { get; set; }
-        public View View { get; set; }
+        public CompositeView View { get; set; }
         public event EventHandler<EventArgs> ControlCreated;
         protected void OnControlCreated() { if (ControlCreated != null) ControlCreated(this, EventArgs.Empty); }
         public virtual void Refresh() { }

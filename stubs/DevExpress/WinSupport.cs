@@ -67,13 +67,9 @@ namespace DevExpress.ExpressApp
 {
 
     /// <summary>A view of views: each item shows a list view in a nested frame.</summary>
-    public class DashboardView : View
+    public class DashboardView : CompositeView
     {
-        readonly List<ViewItem> items = new List<ViewItem>();
-        public DashboardView(string id, IObjectSpace objectSpace, bool isRoot) : base(id, objectSpace, isRoot) { }
-        public IList<ViewItem> Items { get { return items; } }
-        public IEnumerable<T> GetItems<T>() { return items.OfType<T>(); }
-        public ViewItem FindItem(string id) { return items.FirstOrDefault(i => i.Id == id); }
+        public DashboardView(string id, IObjectSpace objectSpace, bool isRoot) : base(id, objectSpace, typeof(object), isRoot) { }
     }
 
     public class DashboardViewItem : ViewItem
@@ -82,6 +78,8 @@ namespace DevExpress.ExpressApp
         public DashboardViewItem(string id, string viewId, WinApplication application) : base(typeof(object), id) { ViewId = viewId; this.application = application; }
         public string ViewId { get; private set; }
         public Frame Frame { get; private set; }
+        public View InnerView { get { return Frame == null ? null : Frame.View; } }
+        public object CurrentObject { get { return InnerView == null ? null : InnerView.CurrentObject; } set { if (InnerView != null) InnerView.CurrentObject = value; } }
 
         /// <summary>Makes the nested frame with its controllers and the list view the model names.</summary>
         public void CreateControl()
@@ -258,6 +256,8 @@ namespace DevExpress.ExpressApp.Utils
         public ImageSource[] ImageSources { get; private set; }
         public static void Reset() { instance = null; }
         public static void Init(params ImageSource[] sources) { instance = new ImageLoader(sources); }
+        /// <summary>An enum value's image is named after the enum and the value, as "Type_Value".</summary>
+        public string GetEnumValueImageName(object value) { return value.GetType().Name + "_" + value; }
         public ImageInfo GetImageInfo(string name) { return new ImageInfo(name, ImageSources.Select(s => s.FindImage(name)).FirstOrDefault(i => i != null)); }
     }
 }

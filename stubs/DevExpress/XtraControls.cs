@@ -9,17 +9,40 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public class ImageCollection
+    public class ImageCollection : IDisposable
     {
         public Size ImageSize { get; set; }
-        public List<Image> Images { get; } = new List<Image>();
-        public void AddImage(Image image) { Images.Add(image); }
+        public ImageList Images { get; } = new ImageList();
+        public void AddImage(Image image) { Images.Add(image, null); }
+        public void AddImage(Image image, string key) { Images.Add(image, key); }
+        public void Dispose() { Images.Clear(); }
+
+        /// <summary>The images in order, with the key each was added under.</summary>
+        public class ImageList : List<Image>
+        {
+            public List<string> Keys { get; } = new List<string>();
+            public void Add(Image image, string key) { Add(image); Keys.Add(key); }
+            public new void Clear() { base.Clear(); Keys.Clear(); }
+        }
+    }
+
+    public enum FormatType { None, Numeric, DateTime, Custom }
+
+    public class FormatInfo
+    {
+        public FormatType FormatType { get; set; }
+        public string FormatString { get; set; }
     }
 }
 
 namespace DevExpress.XtraEditors
 {
     public class XtraForm : Form { }
+
+    public static class XtraMessageBox
+    {
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
+    }
 
     public class SimpleButton : Button
     {
@@ -36,9 +59,16 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Repository
 {
-    public class RepositoryItem : ISupportInitialize
+    public class RepositoryItem : Component, ISupportInitialize
     {
         public virtual bool ReadOnly { get; set; }
+        public string Name { get; set; }
+        public object Tag { get; set; }
+        public bool AutoHeight { get; set; }
+        public string NullText { get; set; }
+        public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
+        public AppearanceInfo Appearance { get; } = new AppearanceInfo();
+        public class AppearanceInfo { public Color BorderColor { get; set; } }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }
@@ -46,9 +76,32 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemTextEdit : RepositoryItem
     {
         readonly TextBox owner;
+        public RepositoryItemTextEdit() : this(new TextBox()) { }
         public RepositoryItemTextEdit(TextBox owner) { this.owner = owner; }
         public override bool ReadOnly { get { return owner.ReadOnly; } set { owner.ReadOnly = value; } }
         public int MaxLength { get { return owner.MaxLength; } set { owner.MaxLength = value; } }
+    }
+
+    public class RepositoryItemCheckEdit : RepositoryItem
+    {
+        public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
+        public Image PictureChecked { get; set; }
+    }
+
+    public class RepositoryItemLookUpEdit : RepositoryItem
+    {
+        public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
+        public object DataSource { get; set; }
+        public string DisplayMember { get; set; }
+        public int DropDownRows { get; set; }
+        public bool ShowFooter { get; set; }
+        public bool ShowHeader { get; set; }
+    }
+
+    public class RepositoryItemDateEdit : RepositoryItem
+    {
+        public DateTime NullDate { get; set; }
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
     }
 
     public class RepositoryItemImageComboBox : RepositoryItem
@@ -75,10 +128,22 @@ namespace DevExpress.XtraEditors.Controls
 {
     public class ImageComboBoxItem
     {
+        public ImageComboBoxItem() { }
         public ImageComboBoxItem(string description, object value, int imageIndex) { Description = description; Value = value; ImageIndex = imageIndex; }
-        public string Description { get; private set; }
-        public object Value { get; private set; }
-        public int ImageIndex { get; private set; }
+        public string Description { get; set; }
+        public object Value { get; set; }
+        public int ImageIndex { get; set; }
+    }
+
+    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum CheckStyles { Standard, Radio, UserDefined }
+    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Delete, Search, Clear, Separator, Ellipsis, Combo, DropDown, SpinUp, SpinDown, SpinRight, SpinLeft }
+
+    public class EditorButton
+    {
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { Kind = kind; }
+        public ButtonPredefines Kind { get; set; }
     }
 
     public class OpenLinkEventArgs : HandledEventArgs
@@ -164,6 +229,7 @@ namespace DevExpress.XtraGrid
         }
         public List<DevExpress.XtraGrid.Views.Base.BaseView> ViewCollection { get; } = new List<DevExpress.XtraGrid.Views.Base.BaseView>();
         public DevExpress.XtraGrid.Views.Base.BaseView FocusedView { get { return mainView; } }
+        public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
         public new object DataSource
         {
             get { return base.DataSource; }
@@ -184,8 +250,19 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
+    public class GridColumnCollection : List<GridColumn>
+    {
+        public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
+    }
+
     public class GridColumn
     {
+        public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
+        public int SortIndex { get; set; } = -1;
+        public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+        public ColumnOptions OptionsColumn { get; } = new ColumnOptions();
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
+        public class ColumnOptions { public bool ShowInCustomizationForm { get; set; } = true; public bool AllowEdit { get; set; } = true; }
         public string Name { get; set; }
         public string Caption { get; set; }
         public string FieldName { get; set; }
@@ -222,7 +299,75 @@ namespace DevExpress.XtraGrid.Views.Grid
     /// <summary>The rows of the grid's data source, by handle (the row's index).</summary>
     public class GridView : DevExpress.XtraGrid.Views.Base.BaseView
     {
-        public List<DevExpress.XtraGrid.Columns.GridColumn> Columns { get; } = new List<DevExpress.XtraGrid.Columns.GridColumn>();
+        public DevExpress.XtraGrid.Columns.GridColumnCollection Columns { get; } = new DevExpress.XtraGrid.Columns.GridColumnCollection();
+        public SelectionOptions OptionsSelection { get; } = new SelectionOptions();
+        public DetailOptions OptionsDetail { get; } = new DetailOptions();
+        public FindOptions OptionsFind { get; } = new FindOptions();
+        public class FindOptions { public bool AlwaysVisible { get; set; } public int FindDelay { get; set; } }
+        public event RowClickEventHandler RowClick;
+        public event RowCellStyleEventHandler RowCellStyle;
+        public event PopupMenuShowingEventHandler PopupMenuShowing;
+        public event EventHandler Click;
+        public event DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventHandler CustomDrawCell;
+        public event CustomMasterRowEventHandler MasterRowExpanded;
+        public event MasterRowGetRelationCountEventHandler MasterRowGetRelationCount;
+        public event MasterRowGetRelationNameEventHandler MasterRowGetRelationName;
+        public event MasterRowEmptyEventHandler MasterRowEmpty;
+        public event MasterRowGetChildListEventHandler MasterRowGetChildList;
+
+        /// <summary>A detail view shows one master row's child list; its source row is that master row.</summary>
+        public bool IsDetailView { get { return SourceRow != null; } }
+        public object SourceRow { get; private set; }
+        readonly Dictionary<int, GridView> expanded = new Dictionary<int, GridView>();
+        public void ExpandAllGroups() { }
+        public void BestFitColumns() { }
+        public void BeginUpdate() { }
+        public void EndUpdate() { }
+        public DataControllerInfo DataController { get { return new DataControllerInfo(this); } }
+        public bool IsMasterRowEmpty(int rowHandle)
+        {
+            MasterRowEmptyEventArgs args = new MasterRowEmptyEventArgs(rowHandle, 0) { IsEmpty = true };
+            if (MasterRowEmpty != null) MasterRowEmpty(this, args);
+            return args.IsEmpty;
+        }
+        public bool GetMasterRowExpanded(int rowHandle) { return expanded.ContainsKey(rowHandle); }
+        public void CollapseMasterRow(int rowHandle) { expanded.Remove(rowHandle); }
+        public void ExpandMasterRow(int rowHandle)
+        {
+            MasterRowGetChildListEventArgs args = new MasterRowGetChildListEventArgs(rowHandle, 0);
+            if (MasterRowGetChildList != null) MasterRowGetChildList(this, args);
+            GridControl control = new GridControl();
+            GridView detail = new GridView { GridControl = control, SourceRow = GetRow(rowHandle) };
+            control.MainView = detail;
+            control.DataSource = args.ChildList;
+            expanded[rowHandle] = detail;
+            if (MasterRowExpanded != null) MasterRowExpanded(this, new CustomMasterRowEventArgs(rowHandle, 0));
+        }
+        public DevExpress.XtraGrid.Views.Base.BaseView GetDetailView(int rowHandle, int relationIndex) { GridView view; return expanded.TryGetValue(rowHandle, out view) ? view : null; }
+        public void OnRowClick(int rowHandle, int clicks) { if (RowClick != null) RowClick(this, new RowClickEventArgs(rowHandle, clicks)); if (Click != null) Click(this, EventArgs.Empty); }
+        public void OnRowCellStyle(RowCellStyleEventArgs e) { if (RowCellStyle != null) RowCellStyle(this, e); }
+        public void OnPopupMenuShowing(PopupMenuShowingEventArgs e) { if (PopupMenuShowing != null) PopupMenuShowing(this, e); }
+        public void OnCustomDrawCell(DevExpress.XtraGrid.Views.Base.RowCellCustomDrawEventArgs e) { if (CustomDrawCell != null) CustomDrawCell(this, e); }
+
+        public class DataControllerInfo
+        {
+            readonly GridView view;
+            public DataControllerInfo(GridView view) { this.view = view; }
+            public object CurrentControllerRowObject { get { return view.FocusedRowHandle < 0 ? null : view.GetRow(view.FocusedRowHandle); } }
+        }
+        public class SelectionOptions
+        {
+            public bool EnableAppearanceFocusedCell { get; set; } = true;
+            public bool MultiSelect { get; set; }
+            public GridMultiSelectMode MultiSelectMode { get; set; }
+        }
+        public class DetailOptions
+        {
+            public bool EnableMasterViewMode { get; set; } = true;
+            public bool ShowDetailTabs { get; set; } = true;
+            public bool AllowZoomDetail { get; set; } = true;
+            public bool AllowExpandEmptyDetails { get; set; }
+        }
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public BehaviorOptions OptionsBehavior { get; } = new BehaviorOptions();
         public ViewOptions OptionsView { get; } = new ViewOptions();
@@ -243,12 +388,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             return args.RepositoryItem;
         }
 
-        public class BehaviorOptions { public bool ReadOnly { get; set; } }
+        public class BehaviorOptions { public bool ReadOnly { get; set; } public bool Editable { get; set; } = true; }
         public class ViewOptions
         {
             public bool ShowColumnHeaders { get; set; } = true;
             public bool ShowGroupPanel { get; set; } = true;
             public bool ShowIndicator { get; set; } = true;
+            public bool ShowDetailButtons { get; set; } = true;
         }
     }
 }

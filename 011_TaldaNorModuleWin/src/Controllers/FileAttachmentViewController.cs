@@ -24,8 +24,6 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Templates;
 using DevExpress.ExpressApp.Utils;
 using DevExpress.ExpressApp.Xpo;
-using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Export;
 
 using DevExpress.ExpressApp.Win.Editors;
 using DevExpress.XtraGrid.Views.Grid;

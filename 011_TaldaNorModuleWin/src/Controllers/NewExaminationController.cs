@@ -27,7 +27,7 @@ namespace TaldaNor.Module.Win.Controllers
     /// <summary>
     /// Создает новое обследование и запускает обследование по выбранному методу
     /// </summary>
-    public class NewExaminationController : ViewController<ListView>
+    public class NewExaminationController : ViewController<DevExpress.ExpressApp.ListView>
     {
         private Stopwatch sw = new Stopwatch();
 
