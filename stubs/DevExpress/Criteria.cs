@@ -441,6 +441,8 @@ namespace DevExpress.Data.Filtering
                 {
                     CriteriaOperator cond = Symbol("]") ? null : ParseOr();
                     if (cond is object) Symbol("]");
+                    if (cond == null && Symbol(".Count()")) return new AggregateOperand(name, Aggregate.Count);
+                    Symbol(".Exists()");
                     return new ContainsOperator(name, cond);
                 }
                 return new OperandProperty(name);

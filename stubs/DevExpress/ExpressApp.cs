@@ -587,6 +587,8 @@ namespace DevExpress.ExpressApp
         public ViewType TargetViewType { get; set; }
         public string TargetViewId { get; set; }
         public Nesting TargetViewNesting { get; set; }
+        /// <summary>The kind of view the controller works in (ViewController&lt;T&gt;: T).</summary>
+        public Type TypeOfView { get; set; } = typeof(View);
         public IObjectSpace ObjectSpace { get { return View == null ? null : View.ObjectSpace; } }
         public event EventHandler ViewControlsCreated;
         protected virtual void OnViewChanging(View view) { }
@@ -608,6 +610,7 @@ namespace DevExpress.ExpressApp
 
         bool Fits(View view)
         {
+            if (!TypeOfView.IsInstanceOfType(view)) return false;
             if (TargetObjectType != null && view.ObjectTypeInfoType != null && !TargetObjectType.IsAssignableFrom(view.ObjectTypeInfoType)) return false;
             if (TargetViewType == ViewType.DetailView && !(view is DetailView)) return false;
             if (TargetViewType == ViewType.ListView && !(view is ListView)) return false;
@@ -620,6 +623,7 @@ namespace DevExpress.ExpressApp
 
     public class ViewController<ViewType> : ViewController where ViewType : View
     {
+        public ViewController() { TypeOfView = typeof(ViewType); }
         public new ViewType View { get { return base.View as ViewType; } }
     }
 
