@@ -381,7 +381,7 @@ namespace DevExpress.ExpressApp
 
     public class ShowViewParameters
     {
-        public bool CreateAllControllers { get; set; }
+        public bool CreateAllControllers { get; set; } = true;
         public ShowViewParameters() { Controllers = new List<Controller>(); }
         public ShowViewParameters(View view) : this() { CreatedView = view; }
         public View CreatedView { get; set; }
@@ -539,7 +539,7 @@ namespace DevExpress.ExpressApp
     {
         public Window(XafApplication application, TemplateContext context, ICollection<Controller> controllers, bool isMain) : base(application, context, controllers) { IsMain = isMain; }
         public bool IsMain { get; private set; }
-        public void Close() { }
+        public virtual void Close() { }
     }
 
     public class NestedFrame : Frame
@@ -550,8 +550,8 @@ namespace DevExpress.ExpressApp
 
     public abstract class Controller : Component
     {
-        readonly DevExpress.ExpressApp.Actions.ActionList actions = new DevExpress.ExpressApp.Actions.ActionList();
-        protected Controller() { Active = new BoolList(); }
+        readonly DevExpress.ExpressApp.Actions.ActionList actions;
+        protected Controller() { Active = new BoolList(); actions = new DevExpress.ExpressApp.Actions.ActionList(this); }
         public Frame Frame { get; private set; }
         public XafApplication Application { get { return Frame == null ? null : Frame.Application; } }
         public BoolList Active { get; private set; }
@@ -560,8 +560,9 @@ namespace DevExpress.ExpressApp
         public event EventHandler Activated;
         public event EventHandler Deactivated;
         public event EventHandler FrameAssigned;
-        internal void AddAction(ActionBase action) { if (!actions.Contains(action)) actions.Add(action); }
-        protected void RegisterActions(IContainer container) { }
+        internal void AddAction(ActionBase action) { actions.Add(action); }
+        /// <summary>The actions the designer put into the container become the controller's.</summary>
+        protected void RegisterActions(IContainer container) { if (container != null) foreach (ActionBase action in container.Components.OfType<ActionBase>()) actions.Add(action); }
         internal virtual void SetFrame(Frame frame) { Frame = frame; OnFrameAssigned(); if (FrameAssigned != null) FrameAssigned(this, EventArgs.Empty); }
         protected virtual void OnFrameAssigned() { }
         protected virtual void OnActivated() { if (Activated != null) Activated(this, EventArgs.Empty); }

@@ -36,6 +36,21 @@ namespace DevExpress.ExpressApp.SystemModule
         }
     }
 
+    /// <summary>Save, and Save and Close, of a root detail view: the view's object space is committed.</summary>
+    public class ModificationsController : ViewController<DetailView>
+    {
+        public ModificationsController()
+        {
+            TargetViewNesting = Nesting.Root;
+            SaveAction = new SimpleAction(this, "Save", "Save");
+            SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
+            SaveAndCloseAction = new SimpleAction(this, "SaveAndClose", "Save");
+            SaveAndCloseAction.Execute += (s, e) => { View.ObjectSpace.CommitChanges(); ((Window)Frame).Close(); };
+        }
+        public SimpleAction SaveAction { get; private set; }
+        public SimpleAction SaveAndCloseAction { get; private set; }
+    }
+
     public class ListViewProcessCurrentObjectController : ViewController<ListView>
     {
         public ListViewProcessCurrentObjectController()

@@ -14,7 +14,7 @@ namespace DevExpress.ExpressApp.Actions
     {
         protected ActionBase(Controller owner, string id, string category)
         {
-            Id = id; Category = category; Controller = owner; Active = new BoolList(); Enabled = new BoolList();
+            Id = id; Category = category; Active = new BoolList(); Enabled = new BoolList();
             if (owner != null) owner.AddAction(this);
         }
         protected ActionBase() : this(null, null, null) { }
@@ -34,7 +34,7 @@ namespace DevExpress.ExpressApp.Actions
         public SelectionDependencyType SelectionDependencyType { get; set; }
         public ActionItemPaintStyle PaintStyle { get; set; }
         public object Shortcut { get; set; }
-        public Controller Controller { get; private set; }
+        public Controller Controller { get; internal set; }
         public BoolList Active { get; private set; }
         public BoolList Enabled { get; private set; }
         public bool QuickAccess { get; set; }
@@ -43,6 +43,16 @@ namespace DevExpress.ExpressApp.Actions
         public event CancelEventHandler Executing;
         protected bool OnExecuting() { CancelEventArgs e = new CancelEventArgs(); if (Executing != null) Executing(this, e); return !e.Cancel; }
         protected void OnExecuted() { if (Executed != null) Executed(this, EventArgs.Empty); }
+
+        /// <summary>The handlers get the selection of the view the action works in; a view they create is shown then.</summary>
+        protected void Run<T>(T args, Action<T> handlers) where T : ActionBaseEventArgs
+        {
+            View view = SelectionContext ?? (Controller == null || Controller.Frame == null ? null : Controller.Frame.View);
+            if (view != null) { args.CurrentObject = view.CurrentObject; args.SelectedObjects = view.SelectedObjects; }
+            if (handlers != null) handlers(args);
+            if (args.ShowViewParameters.CreatedView != null && Controller != null && Controller.Application != null)
+                Controller.Application.ShowViewStrategy.ShowView(args.ShowViewParameters, new ShowViewSource(Controller.Frame, this));
+        }
     }
 
     public class ActionBaseEventArgs : EventArgs
@@ -70,7 +80,7 @@ namespace DevExpress.ExpressApp.Actions
         public void DoExecute()
         {
             if (!OnExecuting()) return;
-            if (Execute != null) Execute(this, new SimpleActionExecuteEventArgs(this, null));
+            Run(new SimpleActionExecuteEventArgs(this, null), a => { if (Execute != null) Execute(this, a); });
             OnExecuted();
         }
     }
@@ -114,7 +124,7 @@ namespace DevExpress.ExpressApp.Actions
         {
             if (!OnExecuting()) return;
             SelectedItem = item;
-            if (Execute != null) Execute(this, new SingleChoiceActionExecuteEventArgs(this, null, item));
+            Run(new SingleChoiceActionExecuteEventArgs(this, null, item), a => { if (Execute != null) Execute(this, a); });
             OnExecuted();
         }
     }

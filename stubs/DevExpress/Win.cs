@@ -314,7 +314,7 @@ namespace DevExpress.ExpressApp.Win
         }
         public void Show() { Form.Show(); }
         public DialogResult ShowDialog() { return Form.ShowDialog(); }
-        public new void Close() { if (form != null) form.Close(); }
+        public override void Close() { if (form != null) form.Close(); }
         public override void Dispose() { if (form != null && !IsMain) form.Dispose(); }
     }
 

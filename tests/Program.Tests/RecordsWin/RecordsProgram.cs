@@ -46,8 +46,12 @@ namespace Program.Tests.RecordsWin
                     if (handler.Value == null) continue;
                     handled.Add(form);
                     handlers.Remove(handler);
-                    try { handler.Value(form); }
-                    catch (Exception x) { Failure = Failure ?? x; form.Close(); }
+                    // Run after the tick, so that the timer ticks again in a window the handler opens.
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        try { handler.Value(form); }
+                        catch (Exception x) { Failure = Failure ?? x; form.Close(); }
+                    }));
                 }
             };
             timer.Start();
