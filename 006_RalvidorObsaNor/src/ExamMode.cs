@@ -9,5 +9,7 @@ namespace Ralvidor.CommonData
 	public static class ExamMode
 	{
 		public const SessionExaminationMode ApnoeTest = SessionExaminationMode.ApnoeTest;
+		// a recording made on the device's memory card (the ambulant record mode)
+		public const SessionExaminationMode MemoryCard = SessionExaminationMode.AmbulantRecordOn;
 	}
 }

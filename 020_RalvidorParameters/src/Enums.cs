@@ -56,6 +56,11 @@ namespace Ralvidor.Parameters
         AffectCurrService = 0x80000,
         AffectCurrentDefault = 0x100000,
         _lib_item_userpresenter = 0x200000,
+        // names the montage page asks for a service item with
+        Normalize = GenerateFileNameEnabled,
+        CheckUniqueName = CheckDuplicateNameEnabled,
+        Add = AddIfNotFound,
+        Load = 0x400000,
     }
 
     public enum ChannelInfoPrintMode : byte
@@ -375,6 +380,13 @@ namespace Ralvidor.Parameters
         Current = Default,
         Ambulatory = AmbulatoryNew,
         Biofeedback_Primary = BiofeedbackPrimary,
+        // sets of the setups the option pages test for (game, acquisition, PSG)
+        BCI = 0x1000000,
+        LowCost = 0x2000000,
+        Acquisition = 0x4000000,
+        AcquisitionPlusStim = 0x8000000,
+        Psg = 0x10000000,
+        Qualify = 0x20000000,
     }
 
     public enum InteractiveItemType

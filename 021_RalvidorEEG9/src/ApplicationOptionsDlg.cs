@@ -10,21 +10,17 @@ using System.Drawing;
 using NLog;
 
 using Ralvidor.Parameters;
+using InputSetType = Ralvidor.Parameters.InputParametersSetType;
 using Ralvidor.Processing;
 using Ralvidor.MSOInterop;
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
-using Ralvidor.RalvidorDataRepository;
-using Ralvidor.RalvidorDataRepository.Protocol;
 using Microsoft.Win32;
-using Ralvidor.FirsLibrary;
 using Ralvidor.Hardware;
-using Ralvidor.Ext.Common;
 
 
 using GameContracts;
-using Ralvidor.EEG9.Libraries;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.Controls;

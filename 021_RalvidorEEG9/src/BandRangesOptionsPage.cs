@@ -109,7 +109,7 @@ namespace Ralvidor.EEG9
 
                             var DocForm = AppOptionsDlg.ParentDocForm;
                             if( DocForm != null &&
-                                (DocForm.Capabilities & DocumentFormCapability.BiofeedbackMode) > 0 &&
+                                (DocForm.Capabilities & GlobalInterfaceCapabilities.BiofeedbackMode) > 0 &&
                                 x.Parameters.ServiceID == "bfb" 
                               )
                                 return true;

@@ -16,6 +16,7 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Controls.HeadControl_;
 using Ralvidor.EEG9.GridEditor;
 using Ralvidor.EEG9.Managers;
+using InputSetType = Ralvidor.Parameters.InputParametersSetType;
 
 using Elegant.Ui;
 

@@ -14,7 +14,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.SharedTypes;
 using Ralvidor.Win32API;
-using Ralvidor.Win32API.File;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,14 +5,8 @@ using Elegant.Ui;
 
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
-using Ralvidor.IO;
 
 using Ralvidor.EEG9.BioFeedback;
-using Ralvidor.EEG9.MultiMedia;
-using Ralvidor.EEG9.GameInterface;
-using Ralvidor.EEG9.ClosedApp;
-using Ralvidor.Stimulation.UI;
-using Ralvidor.EEG9.Scenarios;
 
 namespace Ralvidor.EEG9
 {

@@ -11,7 +11,7 @@ namespace Ralvidor.EEG9
 	/// Set of sensor items that may be shown. Enumeration yields UIDItem objects in HashSet order,
 	/// which is not the order they were added.
 	/// </summary>
-	public class ElectrodeSpace : System.Collections.IEnumerable
+	public class ElectrodeSpace : IEnumerable<UIDItem>
 	{
 		/// <summary>
 		/// UIDItem does not override equality here, so the set compares by reference and two items
@@ -88,9 +88,13 @@ namespace Ralvidor.EEG9
 			Items.Add(item);
 		}
 
-		public System.Collections.IEnumerator GetEnumerator()
+		public IEnumerator<UIDItem> GetEnumerator()
 		{
 			return Items.GetEnumerator();
+		}
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
 		}
 		public UTID TypeFilter { get; private set; }
 

@@ -1096,7 +1096,12 @@ namespace Ralvidor.EEG9.Managers
         UNKNOWN = 0,
         EEG = 1,
         BFB = 2,
-        PULSE = 16
+        PULSE = 16,
+        // the names the wizard and montage pages test: a smart device in bio mode carries its
+        // montage, any other EEG device its cap; both take a commutation
+        IsMontage = BFB,
+        IsCap = EEG,
+        DeviceModeCommMask = EEG | BFB
     }
 
     public enum DeviceDescriptionEngageMode : int

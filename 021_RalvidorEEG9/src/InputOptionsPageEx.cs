@@ -9,7 +9,6 @@ using Ralvidor.Essentials;
 using Ralvidor.Essentials.Filtering;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;
-using Ralvidor.GARLARA;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.SharedTypes;

@@ -19,7 +19,7 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.GridEditor;
 using Ralvidor.EEG9.Application_Options.LibraryInterface;
-using DeviceMode = Ralvidor.CommonData.DeviceMode;
+using DeviceMode = Ralvidor.EEG9.Managers.GlobalDeviceModeFlags;
 
 
 namespace Ralvidor.EEG9

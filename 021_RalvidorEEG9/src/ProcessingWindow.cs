@@ -13,7 +13,6 @@ using Ralvidor.Converters;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.Media;
-using Ralvidor.GARLARA;
 using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;

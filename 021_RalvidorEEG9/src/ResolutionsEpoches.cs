@@ -10,6 +10,12 @@ namespace Ralvidor.EEG9
         res_0_5Hz = 1,
         res_0_25Hz = 2,
         res_0_125Hz = 3,
-        res_0_0625Hz = 4
+        res_0_0625Hz = 4,
+        // the same indexes by the epoch length (s) they stand for
+        epoch1 = res_1Hz,
+        epoch2 = res_0_5Hz,
+        epoch4 = res_0_25Hz,
+        epoch8 = res_0_125Hz,
+        epoch16 = res_0_0625Hz
     }
 }

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.Essentials;
-using Ralvidor.GARLARA;
 using Ralvidor.GARLARAView;
 using Ralvidor.Media.Player;
 using Timer = System.Timers.Timer;

@@ -6,7 +6,6 @@ using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9.BioFeedback;
 using Ralvidor.EEG9.Controls;
-using Ralvidor.Essentials.Devices;
 using Ralvidor.Media;
 
 namespace Ralvidor.EEG9

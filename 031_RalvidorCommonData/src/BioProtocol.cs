@@ -49,6 +49,29 @@ namespace Ralvidor.CommonData
                 test.SmoothFactor = SmoothFactor;
         }
 
+        public BioTrackingMode GetTrackingMode(int TestIndex, bool Create)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            return (test == null) ? BioTrackingMode.ABOVE : test.TrackingMode;
+        }
+
+        public void SetTrackingMode(int TestIndex, bool Create, BioTrackingMode Mode)
+        {
+            BioProtocolTest test = GetTest(TestIndex, Create);
+            if (test != null)
+                test.TrackingMode = Mode;
+        }
+
+        /// <summary>Drops from every channel of every test the appointments of another mode than Mode.</summary>
+        public void RemoveOtherAppointments(ChannelAppointmentMode Mode)
+        {
+            if (TestList == null)
+                return;
+            foreach (BioProtocolTest test in TestList)
+                foreach (BioTestChannelConfig config in test.ChannelConfigList)
+                    config.chapList.RemoveAll(x => x.Mode != Mode);
+        }
+
         /// <summary>
         /// The appointment of that mode of the test's channel ChannelID (-1: its first channel).
         /// </summary>

@@ -19,6 +19,10 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int SmoothFactor;
 
+        /// <summary>Whether the feedback rewards the formula's value above or below its threshold.</summary>
+        [XmlAttribute]
+        public BioTrackingMode TrackingMode;
+
         /// <summary>
         /// The channel numbered ChannelID (-1: the first channel); with Create it is added when
         /// missing, channel 0 for -1.

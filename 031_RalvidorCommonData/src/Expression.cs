@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Globalization;
+
 namespace Ralvidor.CommonData
 {
     /// <summary>One value of an expression array: a fixed value or a calculated one, with its error state.</summary>
@@ -55,6 +58,46 @@ namespace Ralvidor.CommonData
         public virtual double Calculate()
         {
             return Value;
+        }
+
+        /// <summary>
+        /// The expression's entries in the order written: variables (as the owner's expression of
+        /// that name), numbers, operators and '/' as the delimiter; null for an empty expression.
+        /// </summary>
+        public List<ExpressionEntry> GetExpressionEntryList()
+        {
+            if (string.IsNullOrEmpty(ExpressionStr))
+                return null;
+            List<ExpressionEntry> list = new List<ExpressionEntry>();
+            string s = ExpressionStr;
+            int i = 0;
+            while (i < s.Length)
+            {
+                char c = s[i];
+                int start = i;
+                if (IsLetterChar(c))
+                {
+                    while (i < s.Length && (IsLetterChar(s[i]) || char.IsDigit(s[i])))
+                        i++;
+                    string name = s.Substring(start, i - start);
+                    bool found = false;
+                    Expression exp = (Owner == null) ? null : Owner.GetExpression_ByVariableName(name, ref found);
+                    list.Add(new ExpressionEntry { Code = OperationCode.opVariable, Exp = exp ?? new Expression(name, name, name, Owner) });
+                }
+                else if (IsNumberChar(c))
+                {
+                    while (i < s.Length && IsNumberChar(s[i]))
+                        i++;
+                    list.Add(new ExpressionEntry { Code = OperationCode.opNumber, fValue = double.Parse(s.Substring(start, i - start), CultureInfo.InvariantCulture) });
+                }
+                else
+                {
+                    i++;
+                    if (!char.IsWhiteSpace(c))
+                        list.Add(new ExpressionEntry { Code = (c == '/') ? OperationCode.opDelimiter : OperationCode.opOperator, Operator = c });
+                }
+            }
+            return list;
         }
 
         public static bool IsLetterChar(char c)

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Elegant.Ui
 {
     /// <summary>A list box: holds a WinForms list box; owner-drawn items are drawn by DrawItem.</summary>
-    public class ListBox : ScrollableControl
+    public class ListBox : Control
     {
         private readonly System.Windows.Forms.ListBox box = new System.Windows.Forms.ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         private ListBoxItemDrawMode itemDrawMode;

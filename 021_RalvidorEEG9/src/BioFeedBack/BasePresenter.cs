@@ -6,7 +6,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.CommonData.Biofeedback;
-using Ralvidor.GARLARA;
 
 namespace Ralvidor.EEG9.BioFeedback
 {

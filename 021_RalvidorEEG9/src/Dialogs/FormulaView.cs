@@ -11,6 +11,8 @@ using Ralvidor.CommonData;
 
 namespace Ralvidor.EEG9.Dialogs
 {
+    using OperationCode = Ralvidor.CommonData.OperationCode;
+
     /// <summary>
     /// Shows the "EX" expression as a fraction, with terms before the delimiter as the numerator
     /// and terms after it as the denominator, drawn into a cached bitmap.
@@ -21,6 +23,11 @@ namespace Ralvidor.EEG9.Dialogs
 
         public string FontName = "Segoe UI";
         private int StartBaseFontSize = 16;
+
+        // what the protocol wizard asks the view to draw; their union comes in as the start size
+        public const int DrawActivityUnion = 0x1;
+        public const int DrawBitmapUnion = 0x2;
+        public const int DrawBands = 0x4;
 
         #region drawsection class
 

@@ -11,7 +11,6 @@ using Ralvidor.CommonData ;
 using Ralvidor.CommonData.GallerySupport ;
 using Ralvidor.Essentials ;
 using Ralvidor.Hardware ;
-using Ralvidor.GARLARA ;
 using System.Linq;
 
 namespace Ralvidor.EEG9.Dialogs

@@ -84,7 +84,7 @@ namespace Ralvidor.EEG9.GridEditor
   /// <summary>
   /// Список ошибок определённого индекса ошибок
   /// </summary>
-  public class GridErrorList : System.Collections.IEnumerable
+  public class GridErrorList : IEnumerable<GridError>
   {
     /// <summary>
     /// Получение размера списка
@@ -199,9 +199,14 @@ namespace Ralvidor.EEG9.GridEditor
       }
     }
 
-    public System.Collections.IEnumerator GetEnumerator()
+    public IEnumerator<GridError> GetEnumerator()
     {
       return Items.GetEnumerator();
+    }
+
+    System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+    {
+      return GetEnumerator();
     }
     
     public override string ToString()

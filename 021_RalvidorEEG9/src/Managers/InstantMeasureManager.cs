@@ -7,7 +7,6 @@ using System.Threading;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
-using Ralvidor.ObsaNor.FibreContainer;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
 
@@ -1440,7 +1439,7 @@ namespace Ralvidor.EEG9.Managers
                 }
                 FeedbackMan.Reset(docForm, session_);
 
-                SignFeedbackParameters sfp = Config.Data.ProcCalcPar.BioFeedbackPar;
+                BioFeedbackCalcParameters sfp = Config.Data.ProcCalcPar.BioFeedbackPar;
                
                 docForm.BFBMan.Setup(FeedbackMan, sfp, GlobalReset);
             }

@@ -12,6 +12,11 @@ namespace Ralvidor.Essentials.Audio {
 		Sinus = 13,
 		Test_Step = 14,
 		Wav = 15,
+		// the shapes under the names the sound page offers them by
+		Metandr_Sine = Sin,
+		Metandr_Rectangle = Square,
+		Metandr_Saw = Saw,
+		Metandr_Triangle = Triangle,
 	};
 
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Collections;
 using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;
 using Ralvidor.CommonData;

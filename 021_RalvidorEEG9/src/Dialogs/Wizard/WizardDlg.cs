@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;
-using Ralvidor.EEG9.Views;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;

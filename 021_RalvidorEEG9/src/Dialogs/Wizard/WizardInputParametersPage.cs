@@ -8,6 +8,7 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Managers;
+using ApparatusTypeMode = Ralvidor.EEG9.Managers.GlobalDeviceModeFlags;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.EEG9.Controls;
 

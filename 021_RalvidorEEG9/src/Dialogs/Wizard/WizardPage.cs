@@ -320,9 +320,9 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
             // A new list replaces any earlier one on each call, so the brief fields never repeat.
             PatInfoBriefCodeList = new List<uint>();
 
-            PatInfoBriefCodeList.Add((uint)PatInfoField.DisplayName);
-            PatInfoBriefCodeList.Add((uint)PatInfoField.Gender);
-            PatInfoBriefCodeList.Add((uint)PatInfoField.Birthdate);
+            PatInfoBriefCodeList.Add((uint)Ralvidor.CommonData.PatInfoID.Name);
+            PatInfoBriefCodeList.Add((uint)Ralvidor.CommonData.PatInfoID.Gender);
+            PatInfoBriefCodeList.Add((uint)Ralvidor.CommonData.PatInfoID.BirthDate);
         }
 
         protected void SetGridOptions(DataGridView grid)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
-using Ralvidor.GARLARA;
 using Ralvidor.EEG9.Properties;
 
 namespace Ralvidor.EEG9.Dialogs.Wizard
