@@ -97,10 +97,6 @@ namespace Ralvidor.EEG9
 		{
 			return Items.GetEnumerator();
 		}
-		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
-		}
 		public UTID TypeFilter { get; private set; }
 
 		/// <summary>
