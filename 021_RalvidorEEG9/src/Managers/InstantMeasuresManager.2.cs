@@ -17,7 +17,10 @@ namespace Ralvidor.EEG9.Managers {
         CommonMeasuresInvolved = 0x0020,
         FeedbackInvolved = 0x0040,
         Mapping_Involved = 0x0100,
-        StandardMeasuresMask = 0x00F0
+        DiscardArtifactMeasures = 0x0200,
+        StandardMeasuresMask = 0x00F0,
+        /// <summary>The spectrum and the common measures: the combined calculator serves both.</summary>
+        ByInterval = FFTInvolved | CommonMeasuresInvolved
     }
 
     /// <summary>

@@ -64,7 +64,22 @@ namespace Ralvidor.EEG9.Managers {
         /// <summary>
         /// Every bit is set, so any mask test on Unknown matches.
         /// </summary>
-        Unknown = 0xFFFFFFFF
+        Unknown = 0xFFFFFFFF,
+        // Names the managers and windows use for the states above.
+        NoError = OK,
+        Success = OK,
+        BufferProcessingError = CalculateError,
+        BufferCorrupted = NoData,
+        ChannelWrong_MarkToMeh = 0x00080000,
+        LeftRightExcessMask = MarkersSwallowed | MarkersCoincide,
+        CalculatedMapError = MapCalcError,
+        PaletteMapError = MapParamError,
+        NotEnoughElectrodesAvailable = MapNotEnough,
+        AdjacentElectrodesSwap = MapElectrodesTight,
+        CoincideElectrodes = MapElectrodesCoincide,
+        IntervalTooShort = SpectrumIntervalShort,
+        SignalFilterOn = Refiltered,
+        CalcIsRealTime = 0x40000000
     }
 
     public enum InstantMeasuresCommand {
