@@ -19,7 +19,7 @@ using Ralvidor.EEG9.Controls;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.EEG9.GridEditor;
 using Ralvidor.EEG9.Application_Options.LibraryInterface;
-using DeviceMode = Ralvidor.CommonData.DeviceMode;
+using DeviceMode = Ralvidor.EEG9.Managers.GlobalDeviceModeFlags;
 
 
 namespace Ralvidor.EEG9
@@ -383,7 +383,7 @@ namespace Ralvidor.EEG9
                 ref tempProfile, ref ResultingCommutation);
             FilterListOptions filters = AppSharedData.conf.SysPar.GetActiveFiltersOptions();
             if (MasterInput.IsSecured())
-                filters = Config.Data.SysPar.GetActiveFiltersOptions(AppSharedData.ResMan.session.Parameters.NotchInterfaceMode);
+                filters = Config.Data.SysPar.GetActiveFiltersOptions((NotchModeInterfaceSelection)AppSharedData.ResMan.session.Parameters.NotchInterfaceMode);
 
             LeadsEditor.FilterCon = ResourceManager.UpdateFilterContainer(AppSharedData.ResMan.session, AppSharedData.conf, false);
 

@@ -46,7 +46,7 @@ namespace Ralvidor.CommonData
                 band.From = item.RangeFrom;
                 band.To = item.RangeTo;
                 band.Color = (ColorStorage)item.Color.Clone();
-                band.EnabledState = BandEnabledState.DescriptionEnabled | BandEnabledState.IsValid;
+                band.EnabledState = ColumnEnabledState.DescriptionEnabled | ColumnEnabledState.IsValid;
                 Bands.Entries.Add(band);
             }
         }

@@ -69,7 +69,7 @@ namespace Ralvidor.CommonData
                             break;
                         case ExpressionArrayDescriptionMode.FULL_DEFAULTPARAMTERNAMES_VALIDATE:
                             text = Expressions[i].OriginalExpressionStr + ((band == null) ? "" : " (" + range + ")");
-                            if (band != null && (band.EnabledState & BandEnabledState.IsValid) == 0)
+                            if (band != null && (band.EnabledState & ColumnEnabledState.IsValid) == 0)
                                 text += " !";
                             break;
                         default:

@@ -21,6 +21,12 @@ namespace Ralvidor.CommonData
             alt = Alt;
         }
 
+        /// <summary>The key and modifiers of a key event; Keys.None gives an undefined shortcut.</summary>
+        public ShortCutStruct(System.Windows.Forms.KeyEventArgs e)
+            : this((int)e.KeyCode, e.Shift, e.Control, e.Alt)
+        {
+        }
+
         public ShortCutStruct(Ralvidor.Win32API.Win32.VK KeyCode, bool Shift, bool Control, bool Alt)
             : this((int)KeyCode, Shift, Control, Alt)
         {

@@ -51,6 +51,15 @@ namespace Ralvidor.CommonData.Biofeedback
             get { return StageList == null ? 0 : StageList.Count; }
         }
 
+        /// <summary>Takes the lead the feedback runs on from the protocol's test: its channel's appointment.</summary>
+        public void UpdateUIDS()
+        {
+            ChannelAppointment app = Protocol == null ? null : Protocol.GetChannelAppointment(BioTestIndex, -1, 0, false);
+            if (app == null) return;
+            PrimaryUID = app.FirstUID;
+            SecondaryUID = app.SecondUID;
+        }
+
         public void SetCurrentRAWValue(double Value)
         {
             CurrentRAWValue = Value;
@@ -81,6 +90,12 @@ namespace Ralvidor.CommonData.Biofeedback
                 stage.PresenterID = item.ID;
             }
             StageList.Add(stage);
+        }
+
+        /// <summary>The first stage that ends after Offset (its NextProbeOffset, as a report works it out); null when none does.</summary>
+        public BiofeedbackStage GetNextStage(long Offset)
+        {
+            return StageList == null ? null : StageList.Find(s => s.NextProbeOffset > Offset);
         }
 
         public BioFeedbackPresenterItem GetPresenterItem(int PresenterID)
