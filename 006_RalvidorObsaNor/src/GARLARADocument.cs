@@ -203,6 +203,12 @@ namespace Ralvidor.ObsaNor
 
         }
 
+        /// <summary>The patient's filled fields, private data included (as the DICOM export reads them).</summary>
+        public PatientInformation GetPatientInformation()
+        {
+            return GetPatientInformation(false, false);
+        }
+
         /// <summary>
         /// With HidePrivateData set, the exam code is masked on a clone and the name, birth and
         /// stimulation fields are dropped. Other fields are shared with the root, not copied. Empty

@@ -214,6 +214,12 @@ namespace Ralvidor.ObsaNor
             }
         }
 
+        /// <summary>FinalizeFile, the move made before returning.</summary>
+        public bool FinalizeFile(ref string ResultFileName)
+        {
+            return FinalizeFile(ref ResultFileName, false);
+        }
+
         // Moves temporary media file to its destination according to mediaPath
         public bool FinalizeFile(ref string ResultFileName, bool AsyncEnabled)
         {

@@ -79,7 +79,7 @@ namespace Ralvidor.EEG9
 			this.ProcIntervalList = ProcIntervalList;
 			this.intervalmode = intervalmode;
 
-			var intervals = DataProcessManager.ProcessTickIntervals(session, ProcIntervalList, intervalmode, false, out this.ErrorCode);
+			var intervals = DataProcessManager.ProcessTickIntervals(session, ProcIntervalList, intervalmode, false, ref this.ErrorCode);
 			if (this.ErrorCode == EEG9ErrorCode.NoError)
 			{
 				var eegWindow = Program.FormManager.ActiveDocumentForm.GetOriginalEegWindow(session);

@@ -955,7 +955,7 @@ namespace Ralvidor.EEG9
                         if (videoCon != null || WindowedTrackOnly == false)
                         {
                             bool Within = false;
-                            MediaTrackInterval MIT = (Dir == OffsetCutSearchDirection.Forward) ? MT.GetForwardInterval(paramCollapsedOffset, out Within) : MT.GetBackwardInterval(paramCollapsedOffset, out Within);
+                            MediaTrackInterval MIT = (Dir == OffsetCutSearchDirection.Forward) ? MT.GetForwardInterval(paramCollapsedOffset, ref Within) : MT.GetBackwardInterval(paramCollapsedOffset, ref Within);
                             if (MIT != null)
                             {
                                 SetOffsetCutParameters(MIT, Within, Dir, ref sourceOffsetCut);
@@ -969,7 +969,7 @@ namespace Ralvidor.EEG9
                     if (MT != null)
                     {
                         bool Within = false;
-                        MediaTrackInterval MIT = (Dir == OffsetCutSearchDirection.Forward) ? MT.GetForwardInterval(paramCollapsedOffset, out Within) : MT.GetBackwardInterval(paramCollapsedOffset, out Within);
+                        MediaTrackInterval MIT = (Dir == OffsetCutSearchDirection.Forward) ? MT.GetForwardInterval(paramCollapsedOffset, ref Within) : MT.GetBackwardInterval(paramCollapsedOffset, ref Within);
                         if (MIT != null)
                         {
                             SetOffsetCutParameters(MIT, Within, Dir, ref sourceOffsetCut);

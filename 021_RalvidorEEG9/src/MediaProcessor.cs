@@ -169,7 +169,7 @@ namespace Ralvidor.EEG9
 				foreach(TickInterval seg1 in _list) {
 
 					TickInterval interim = null;
-					IntervalComposition IC = TickInterval.GetIntervalComposition(seg0, seg1, out interim);
+					IntervalComposition IC = TickInterval.GetIntervalComposition(seg0, seg1, ref interim);
 
 					if((IC.IsIntersects()) && (interim != null)) {
 

@@ -57,6 +57,9 @@ namespace Ralvidor.EEG9.Controls.Media
         private bool _checked;
 
         public bool IsCheckable { get; set; }
+
+        /// <summary>The WinForms style the designer sets; the button paints itself whatever it is.</summary>
+        public new System.Windows.Forms.FlatStyle FlatStyle { get; set; }
         
         public Image DefaultImage { get; set; }
         public Image DefaultDisabledImage { get; set; }
