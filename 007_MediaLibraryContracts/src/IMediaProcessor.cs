@@ -9,7 +9,7 @@ namespace MediaLibraryContracts
     event Action<int> ProgressChanged;
 
     void Init(string Path = null);
-    void Start(MediaProcessorCommand Command, string[] Params);
+    void Start(MediaProcessorCommand Command, params string[] Params);
     void Cancel();
   }
 
