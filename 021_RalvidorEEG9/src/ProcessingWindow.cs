@@ -13,7 +13,6 @@ using Ralvidor.Converters;
 using Ralvidor.Essentials;
 using MapErrorCode = Ralvidor.Essentials.MapErrorCode;
 using Ralvidor.Media;
-using Ralvidor.GARLARA;
 using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;
@@ -711,7 +710,7 @@ namespace Ralvidor.EEG9
             // window is moved to the start of the current chunk.
             if (Result && (ProcessMan.Chunking != null) && ProcessMan.Chunking.Active && WindowPar.SyncEpochWithEEG)
             {
-                EEGWindow eegwindow = this.form.GetOriginalEegWindow(this.GetBoundSession().ID);
+                EEGWindow eegwindow = this.form.GetOriginalEegWindow(this.GetBoundSession());
                 SyncChunkWithEEG(eegwindow, ProcessMan.Chunking.StartTickExpandedOffset);
             }
 

@@ -6,13 +6,10 @@ using System.Linq;
 using System.Text;
 using Ralvidor.Essentials;
 using Ralvidor.Essentials.Filtering;
-using Ralvidor.Essentials.Signal;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
-using Ralvidor.GARLARAUtils;
 using Ralvidor.Hardware;
 using Ralvidor.Parameters;
-using Ralvidor.Tasks;
 using NLog;
 using System.Xml.Serialization;
 using Ralvidor.Media;
@@ -42,7 +39,7 @@ namespace Ralvidor.EEG9.Managers
 
         public ResourceManager(Session session, InputDefaultParameters InputDefPar,
                                CommutationProfileLibrary CommutationLibrary,
-                               bool AutoSyncLibraries)
+                               bool AutoSyncLibraries = true)
         {
             this.session = session;
 
@@ -137,7 +134,7 @@ namespace Ralvidor.EEG9.Managers
         {
             if (!ResourcesAreOverriden)
             {
-                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, ref InternalPulseDetected);
+                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, out InternalPulseDetected);
             }
             return GetDeviceDescriptionsFromOverride();
         }
@@ -684,7 +681,7 @@ namespace Ralvidor.EEG9.Managers
             return FileMode;
         }
         public InputComposite EngageInput(InputDataType DataType,
-                                                EngageInputMode EngageMode, bool DefaultResourceAllowed)
+                                                EngageInputMode EngageMode, bool DefaultResourceAllowed = false)
         {
             CommutationProfile SelectedCommutation = null;
             CommutationProfile ResultingCommutation = null;

@@ -1,17 +1,32 @@
 using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData.ERP
 {
-    /// <summary>One trial of an evoked-potential test: the stimuli presented together.</summary>
+    /// <summary>
+    /// One trial of an evoked-potential test: its length (ms), the label its presentations are
+    /// marked with, and the stimuli presented in it (pictures, sounds, texts).
+    /// </summary>
     [Serializable]
     public class Trial
     {
+        [XmlAttribute]
         public string ID;
-        /// <summary>The code that labels the trial.</summary>
-        public short Label;
-        /// <summary>How long the trial lasts, in milliseconds.</summary>
+
+        [XmlAttribute]
         public int Exposition;
-        /// <summary>The stimuli presented in the trial.</summary>
-        public System.Collections.Generic.List<Stimulus> Images = new System.Collections.Generic.List<Stimulus>();
+
+        [XmlAttribute]
+        public int Label;
+
+        [XmlElement("Image")]
+        public List<Stimulus> Images = new List<Stimulus>();
+
+        [XmlElement("Sound")]
+        public List<Stimulus> Sounds = new List<Stimulus>();
+
+        [XmlElement("Text")]
+        public List<Stimulus> Texts = new List<Stimulus>();
     }
 }
