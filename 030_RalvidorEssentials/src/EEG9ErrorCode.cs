@@ -443,7 +443,8 @@ namespace Ralvidor.Essentials
         InputVisualizer_ChannelJointUnspecified = 417,
         InputVisualizer_OperationIdle = 418,
         InvalidParameter = 419,
-        InvokeCancelRequiredForProcessor = 420,
+        /// <summary>The intermediate warning an import may end with and keep its output (ImportBase.FinalizeFileProcessing).</summary>
+        InvokeCancelRequiredForProcessor = 0x40000002,
         LICENCE_ACCESS_SERVICE_ERROR = 421,
         LICENCE_TRIAL_EXPIRED = 422,
         LICENCE_TRIAL_EXPIRED_SOON = 423,

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Text;
 using Ralvidor.Converters.Import;
@@ -110,6 +112,23 @@ namespace Program.Tests.Converters
         Assert.Equal(Sample(t, 0), BitConverter.ToInt16(bytes, (t * 3 + fp1.DataIndex) * 2));
         Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2));
       }
+      doc.CloseDocument();
+    }
+
+    [Import("MDFF2GARLARAConverter")]
+    Func<string, string, string> convert = null;
+
+    // The MEF export the EEGStudio plug-in imports by name converts an MDFF file and gives back
+    // the document's name.
+    [Fact]
+    public void PluginExportConvertsMdff()
+    {
+      new CompositionContainer(new AssemblyCatalog(typeof(ImportDataProcessorMDFF).Assembly)).ComposeParts(this);
+      string target = Path.Combine(dir, "plugin.garlara");
+      Assert.Equal(target, convert(MakeMdff(), target));
+      var doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(target, false));
+      Assert.NotNull(doc.GetSession(0).Input.GetChannel(UID.FP2));
       doc.CloseDocument();
     }
   }
