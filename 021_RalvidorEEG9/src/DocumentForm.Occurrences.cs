@@ -1,4 +1,5 @@
 using System;
+using Ralvidor.Essentials;
 
 using Ralvidor.CommonData;
 using Ralvidor.GARLARAView;
