@@ -10,6 +10,7 @@ namespace DevExpress.Data.Filtering
 {
     public abstract class CriteriaOperator
     {
+        public static implicit operator CriteriaOperator(string value) { return new OperandValue(value); }
         public static CriteriaOperator Parse(string criteria, params object[] parameters)
         {
             if (string.IsNullOrWhiteSpace(criteria)) return null;
@@ -440,6 +441,8 @@ namespace DevExpress.Data.Filtering
                 {
                     CriteriaOperator cond = Symbol("]") ? null : ParseOr();
                     if (cond is object) Symbol("]");
+                    if (cond == null && Symbol(".Count()")) return new AggregateOperand(name, Aggregate.Count);
+                    Symbol(".Exists()");
                     return new ContainsOperator(name, cond);
                 }
                 return new OperandProperty(name);

@@ -42,7 +42,6 @@ namespace Elegant.Ui
         public bool HidingAnimationEnabled { get; set; }
         public bool KeepPopupsWithOffsetPlacementWithinPlacementArea { get; set; }
         public bool RedirectKeyboardInputToChild { get; set; }
-        public bool SetInitialFocus { get; set; }
 
         /// <summary>The one control the popup shows.</summary>
         public System.Windows.Forms.Control Child
@@ -62,10 +61,19 @@ namespace Elegant.Ui
             }
         }
 
-        /// <summary>True while the popup's window is shown.</summary>
+        /// <summary>True while the popup's window is shown; setting it shows or hides the popup.</summary>
         public new bool Visible
         {
             get { return host != null && !host.IsDisposed && host.Visible; }
+            set { if (value) Show(); else Hide(); }
+        }
+
+        /// <summary>Gives the shown popup's window the focus.</summary>
+        public void SetInitialFocus()
+        {
+            if (host != null && !host.IsDisposed)
+                host.Activate();
+            Focus();
         }
 
         /// <summary>Shows the popup against its owner, at its placement offset.</summary>

@@ -62,6 +62,7 @@ namespace Ralvidor.EEG9.Managers
 		}
 	}
 
+
     /// <summary>
     /// Provides tools to analyze InstantMeasures state.
     /// </summary>
