@@ -2,16 +2,19 @@ namespace Ralvidor.CommonData
 {
     /// <summary>
     /// First command identifier of a library's items: each library's items take the commands
-    /// from its base upwards, so the values are spaced apart.
+    /// from its base upwards, so the values are spaced apart. The bases are EEGStudio's Select*
+    /// commands (montage 0x1000, occurrence 0x2000, FIR 0x3000, flash 0x4000, audio 0x5000, band
+    /// set 0x6000, conclusion 0x8000, plug-in 0xA000, pair set 0xB000, scenario 0xC000), as the
+    /// libraries that give the number themselves show.
     /// </summary>
     public enum LibraryCommandID : uint
     {
         None = 0,
-        Library_BandSets = 0x1000,
-        KIHFilters = 0x2000,
-        Conclusions = 0x3000,
-        Audio = 0x4000,
-        Stimulator = 0x5000,
+        Library_BandSets = 0x6000,
+        KIHFilters = 0x3000,
+        Conclusions = 0x8000,
+        Audio = 0x5000,
+        Stimulator = 0x4000,
         Command_Playlist_Add = 0x6000,
         Command_UserData = 0x7000,
         DashboardConfigUpdateLayout = 0x8000,
@@ -24,14 +27,14 @@ namespace Ralvidor.CommonData
         SleepStageN = 0xD005,
         SleepStageR = 0xD006,
         SleepStageX = 0xD007,
-        Montages = 53256,
+        Montages = 0x1000,
         Presenter = 53257,
-        Band = 53258,
-        Filter = 53259,
-        Event = 53260,
-        Montage = 53261,
-        FP = 53262,
-        CP = 53263,
-        ScriptGeneric = 53264,
+        Band = Library_BandSets,
+        Filter = KIHFilters,
+        Event = 0x2000,
+        Montage = Montages,
+        FP = Stimulator,
+        CP = 0xB000,
+        ScriptGeneric = 0xC000,
     }
 }
