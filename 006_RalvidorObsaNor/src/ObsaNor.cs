@@ -37,6 +37,8 @@ namespace Ralvidor.ObsaNor
 		psAffirmativeDropSensitivity = Fixed,
 		/// <summary>An imported recording with its settings: finished as well.</summary>
 		HasSetupValues = Fixed,
+		/// <summary>The input is secured from further change (the trend manager relinks on it).</summary>
+		Protected = Fixed,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte

@@ -1035,7 +1035,7 @@ namespace Ralvidor.EEG9
         }
 
 
-        public static String GetRecordingLengthDescription(Int32 RecordLength, Int32 RecordLengthLimit, Boolean ShortModeEnabled)
+        public static String GetRecordingLengthDescription(this Int32 RecordLength, Int32 RecordLengthLimit, Boolean ShortModeEnabled)
         {
             StringBuilder sb = new StringBuilder();
             Int32 time = 0;

@@ -1,6 +1,7 @@
 using System;
 
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
 using Ralvidor.EEG9.Managers;
+using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;

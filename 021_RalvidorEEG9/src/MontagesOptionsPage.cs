@@ -1055,7 +1055,7 @@ namespace Ralvidor.EEG9
                                     // BrainA2's channel name as its commutation name.
                                     if (uid == UID.BrainA2)
                                     {
-                                        if (refKit.GetMode(ch_idx) == ReferentMode.CommonInverted)
+                                        if (refKit.GetMode(ch_idx) == ReferentOperationMode.CommonInverted)
                                         {
                                             var a1Item = AppSharedData.ResMan.electrodeSpace.GetItem(UID.EMPTY);
                                             if (a1Item != null)

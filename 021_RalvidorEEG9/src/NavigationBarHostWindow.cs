@@ -668,7 +668,7 @@ namespace Ralvidor.EEG9
                         else
                         {
                             text = program.Parameters.Name;
-                            image = program.GetThumbnail(Ralvidor.Parameters.LibraryItemThumbnailSizeMode.Exact);
+                            image = program.GetThumbnail(LibraryItemThumbnailSizeMode.Exact);
                         }
                         ScenarioProgramGallerySource.Add(
                             new GalleryValue<ScenarioProgram>(program, text, image)

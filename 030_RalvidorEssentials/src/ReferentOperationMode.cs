@@ -217,6 +217,8 @@ namespace Ralvidor.Essentials {
 		__DoNotUse = 0xAB0000,
 		empty = 0xAC0000,
 		ms = 0xAD0000,
+		/// <summary>The common referent with its polarity inverted (the montage page names the A2 channel's empty item after it).</summary>
+		CommonInverted = 0xAE0000,
 	};
 
 }

@@ -933,7 +933,7 @@ namespace Ralvidor.Essentials
         /// <summary>
         /// Returns Default align by UID
         /// </summary>
-        public static GenericAlign GetDefaultAlign(UID uid)
+        public static GenericAlign GetDefaultAlign(this UID uid)
         {
             return uidlist[GetIndex(uid)].DefaultAlign;
         }

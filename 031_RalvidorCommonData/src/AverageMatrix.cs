@@ -12,6 +12,7 @@ namespace Ralvidor.CommonData
     public class AverageMatrix : LibraryItem
     {
         public bool Simple = true;
+        public AverageMatrixMode Mode = AverageMatrixMode.AverageMatrix;
         /// <summary>The contacts the matrix is deployed on, in index order; null before deployment.</summary>
         public List<UID> UIDs;
         /// <summary>The weights: OverallSize values when simple, else OverallSize rows of OverallSize.</summary>

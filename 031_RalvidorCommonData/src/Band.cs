@@ -31,6 +31,10 @@ namespace Ralvidor.CommonData
 
         public ColorStorage Color = new ColorStorage();
 
+        /// <summary>What the band is kept for (NONE: an ordinary band, shown in reports).</summary>
+        [XmlAttribute]
+        public BandServiceMode ServiceMode;
+
         [XmlIgnore]
         public BandEnabledState EnabledState;
 

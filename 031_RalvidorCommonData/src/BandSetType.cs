@@ -13,5 +13,7 @@ namespace Ralvidor.CommonData
         AEEG2 = 8,
         Channel = 16,
         Report = 32,
+        /// <summary>A set offered for biofeedback publishing beside the service set.</summary>
+        Advanced = 64,
     }
 }

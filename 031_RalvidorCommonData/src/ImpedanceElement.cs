@@ -15,7 +15,8 @@ namespace Ralvidor.CommonData
         public int HardwareIndex;
         public bool PresentInMontage;
         public bool HardwareReferent;
-        public bool Over_Critical;
+        /// <summary>Whether the value is above the critical threshold; null while not yet measured against it.</summary>
+        public bool? Over_Critical;
         public double PreliminaryValue;
 
         public ImpedanceElement()

@@ -37,6 +37,10 @@ namespace Ralvidor.CommonData
 
         public ShortCutStruct ShortCut;
 
+        /// <summary>Whether the item was written in the user's language; of two duplicates the other one goes.</summary>
+        [XmlAttribute]
+        public bool IsLocalized;
+
         /// <summary>The rating as loaded; -1 until the item was read or written once.</summary>
         [XmlIgnore]
         public int OriginalRating = -1;

@@ -62,6 +62,22 @@ namespace Ralvidor.CommonData
             return weights;
         }
 
+        /// <summary>The energy a component puts on the input channels: the sum of its squared weights; 0 when unknown.</summary>
+        public double GetEnergy(int ComponentIndex)
+        {
+            float[] weights = GetComponentWeights(ComponentIndex);
+            double energy = 0;
+            if (weights != null)
+                foreach (float w in weights) energy += (double)w * w;
+            return energy;
+        }
+
+        /// <summary>1 for a component the filter holds (all of its components are in use), -1 for none.</summary>
+        public int GetComponentState(int ComponentIndex)
+        {
+            return (ComponentIndex >= 0 && ComponentIndex < ValidComponentCount) ? 1 : -1;
+        }
+
         /// <summary>The matrix to apply in the mode; the identity when the mode is off.</summary>
         public float[] GetOriginalMatrix(SpacialFilterMode Mode)
         {

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Ralvidor.CommonData
 {
     /// <summary>
@@ -37,6 +39,30 @@ namespace Ralvidor.CommonData
         public static double GetDataSourceWindowSizeExtentCoefficient(this SpeedCode Code)
         {
             return Code.IsSweep() ? 2.0 : 1.5;
+        }
+
+        /// <summary>
+        /// The speeds the speed control offers: only the default one without AllowSpeedChange,
+        /// else every factor, shortest screen first, and the sweep.
+        /// </summary>
+        public static List<SpeedCode> GetValuesList(SpeedModeInterfaceSelectionMode Mode, SpeedModePermissions Permissions)
+        {
+            List<SpeedCode> list = new List<SpeedCode>();
+            if ((Permissions & SpeedModePermissions.AllowSpeedChange) == 0)
+            {
+                list.Add(SpeedCode.SPD);
+                return list;
+            }
+            for (SpeedCode code = SpeedCode.x0_125; code <= SpeedCode.xWTD; code++)
+                list.Add(code);
+            list.Add(SpeedCode.x0_5_s);
+            return list;
+        }
+
+        /// <summary>The code itself when it is on offer, else the default speed.</summary>
+        public static SpeedCode Validate(SpeedCode Code, SpeedModeInterfaceSelectionMode Mode, SpeedModePermissions Permissions)
+        {
+            return GetValuesList(Mode, Permissions).Contains(Code) ? Code : SpeedCode.SPD;
         }
 
         /// <summary>Pixels a sample of a factor code takes on a view of ViewAreaWidth pixels.</summary>

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Elegant.Ui
 {
     /// <summary>A list box: holds a WinForms list box; owner-drawn items are drawn by DrawItem.</summary>
-    public class ListBox : Control
+    public class ListBox : ScrollableControl
     {
         private readonly System.Windows.Forms.ListBox box = new System.Windows.Forms.ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         private ListBoxItemDrawMode itemDrawMode;
@@ -27,8 +27,12 @@ namespace Elegant.Ui
             box.MouseDoubleClick += (s, e) => OnMouseDoubleClick(e);
             box.MouseClick += (s, e) => OnMouseClick(e);
             box.KeyDown += (s, e) => OnKeyDown(e);
+            box.MouseHover += (s, e) => { if (!string.IsNullOrEmpty(ScreenTip.Text)) ScreenTipData.Show(this, ScreenTip.Text); };
             Controls.Add(box);
         }
+
+        public string Id { get; set; }
+        public ScreenTipData ScreenTip { get; set; } = new ScreenTipData();
 
         public System.Windows.Forms.ListBox.ObjectCollection Items { get { return box.Items; } }
         public bool FormattingEnabled { get { return box.FormattingEnabled; } set { box.FormattingEnabled = value; } }

@@ -189,7 +189,7 @@ namespace Ralvidor.EEG9.Dialogs
 				{
 					// Service sets are skipped because the one wanted is already added above. Only
 					// sets flagged Advanced are offered.
-					if (!item.IsService && (item.SetType & BandSetTypes.Advanced) > 0)
+					if (!item.IsService && (item.SetType & BandSetType.Advanced) > 0)
 					{
 						BandsGallerySource.Add(new GalleryValue<BandSet>(item, item.Parameters.Name, item.GetThumbnail(LibraryItemThumbnailSizeMode.Exact)));
 					}

@@ -15,6 +15,10 @@ namespace Ralvidor.Essentials.Smart
         WPA1_WPA2 = 4,
         /// <summary>WPA2 security</summary>
         WPA2 = 5,
+        // the names the Wi-Fi settings dialog offers them by
+        OpenSystem = OPEN,
+        SharedKey = WEP,
+        WPA = WPA1_WPA2,
     }
 
 }
