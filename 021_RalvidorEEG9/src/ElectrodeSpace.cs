@@ -92,9 +92,10 @@ namespace Ralvidor.EEG9
 		{
 			return Items.GetEnumerator();
 		}
+
 		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
 		{
-			return GetEnumerator();
+			return Items.GetEnumerator();
 		}
 		public UTID TypeFilter { get; private set; }
 

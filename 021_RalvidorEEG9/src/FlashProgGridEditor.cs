@@ -90,7 +90,7 @@ namespace Ralvidor.EEG9
 		private void TransferToObject (FlashProgGridObject o, FlashStimProgramEntry entry)
 		{
 			o.Using = entry.Enabled;
-			o.Frequency = entry.Freq;
+			o.Frequency = (decimal)entry.Freq;
 			o.Duration = entry.Duration;
 			o.FlashMode = (int) entry.Mode;
 			o.FlashPower = (int) entry.Power;

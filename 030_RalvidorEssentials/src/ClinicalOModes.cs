@@ -1,9 +1,11 @@
-namespace Ralvidor.Essentials {
-	/// <summary>
-	/// Operation modes of a clinical device, coded as ReferentOperationMode; NoReferentOperation:
-	/// no referent is in use.
-	/// </summary>
-	public enum ClinicalOModes : int {
-		NoReferentOperation = unchecked((int)ReferentOperationMode.Unused)
-	}
+namespace Ralvidor.Essentials
+{
+    /// <summary>
+    /// Referent operation codes outside the modes a device offers: NoReferentOperation (all bits
+    /// set, apart from every ReferentOperationMode) stands for a mask that matched no mode.
+    /// </summary>
+    public enum ClinicalOModes : uint
+    {
+        NoReferentOperation = 0xFFFFFFFF,
+    }
 }

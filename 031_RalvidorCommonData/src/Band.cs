@@ -36,7 +36,7 @@ namespace Ralvidor.CommonData
         public BandServiceMode ServiceMode;
 
         [XmlIgnore]
-        public BandEnabledState EnabledState;
+        public ColumnEnabledState EnabledState;
 
         /// <summary>True when the band's value comes from its expression, not from summing the spectrum.</summary>
         [XmlIgnore]

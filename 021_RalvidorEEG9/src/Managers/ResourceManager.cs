@@ -39,7 +39,7 @@ namespace Ralvidor.EEG9.Managers
 
         public ResourceManager(Session session, InputDefaultParameters InputDefPar,
                                CommutationProfileLibrary CommutationLibrary,
-                               bool AutoSyncLibraries)
+                               bool AutoSyncLibraries = true)
         {
             this.session = session;
 
@@ -134,7 +134,7 @@ namespace Ralvidor.EEG9.Managers
         {
             if (!ResourcesAreOverriden)
             {
-                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, ref InternalPulseDetected);
+                return DeviceDetector.GetCompatibleDeviceDescriptionList(InputDefPar, out InternalPulseDetected);
             }
             return GetDeviceDescriptionsFromOverride();
         }
@@ -681,7 +681,7 @@ namespace Ralvidor.EEG9.Managers
             return FileMode;
         }
         public InputComposite EngageInput(InputDataType DataType,
-                                                EngageInputMode EngageMode, bool DefaultResourceAllowed)
+                                                EngageInputMode EngageMode, bool DefaultResourceAllowed = false)
         {
             CommutationProfile SelectedCommutation = null;
             CommutationProfile ResultingCommutation = null;
