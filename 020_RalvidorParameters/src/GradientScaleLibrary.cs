@@ -13,6 +13,14 @@ namespace Ralvidor.Parameters
             OrderFileEnabled = true;
         }
 
+        /// <summary>
+        /// Finishes an interrupted conversion of old XSC scale files (run in test mode only). No
+        /// part of the program writes or reads the XSC format, so there is nothing to convert.
+        /// </summary>
+        public void ConvertXSCFiles()
+        {
+        }
+
         /// <summary>The first scale usable for the given type, or null.</summary>
         public GradientScale GetAnyItem(GradientScaleTypeFlag TypeFlag)
         {

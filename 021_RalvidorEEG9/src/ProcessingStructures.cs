@@ -85,6 +85,13 @@ namespace Ralvidor.EEG9
         }
 
         public List<DataCut> ActiveDataCutList;
+
+        /// <summary>The value over the range fFrom-fTo (Hz) of the link's data cut of that index.</summary>
+        public double GetRangeValue(int DataCutIndex, double fFrom, double fTo, RangeProcessingMode Mode)
+        {
+            return ProcessingLinkManagerBase.GetRangeValue(this, DataCutIndex, fFrom, fTo, Mode);
+        }
+
         public int ElectrodeIndex = -1;
         public float SuggestedCurveFactor = 1000;
 

@@ -1,3 +1,5 @@
+using Ralvidor.Essentials;
+
 namespace Ralvidor.Hardware.LowLevel
 {
     /// <summary>
@@ -11,6 +13,15 @@ namespace Ralvidor.Hardware.LowLevel
 
         /// <summary>The drivers log their packet counters.</summary>
         public static bool CounterDebugMode;
+
+        /// <summary>
+        /// The last error the low-level library holds for device instance LL_ID of that protocol
+        /// class. No native low-level library is loaded here, so no instance holds one.
+        /// </summary>
+        public static LowLevelErrorCode GetErrorCode(ProtocolClassID ProtocolClass, int LL_ID)
+        {
+            return LowLevelErrorCode.None;
+        }
 
         public static string GetVersion()
         {
