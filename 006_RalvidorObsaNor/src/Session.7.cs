@@ -949,7 +949,10 @@ namespace Ralvidor.ObsaNor {
         	Collapsed = View,
         	Record = View,
         	Start = View,
-        	Expanded = Input
+        	Expanded = Input,
+        	// Offsets without the conserved (paused) ticks are view ticks, with them input ticks.
+        	NonConserved = View,
+        	Conserved = Input
         }
         #endregion
 

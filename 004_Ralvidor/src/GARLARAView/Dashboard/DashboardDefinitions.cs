@@ -68,7 +68,9 @@ namespace Ralvidor.GARLARAView.Dashboard
     FullyFrustrated     = 0x01,
     PartiallyFrustrated = 0x02,
     NeedUpdateClusteredData = 0x04,
-    Unknown             = 0x10
+    Unknown             = 0x10,
+    // the name the document window sets fillers valid by
+    Valid               = OK
   }
 
   public enum DashSlotArrangementAlignMode

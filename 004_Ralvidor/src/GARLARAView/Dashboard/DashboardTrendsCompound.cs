@@ -791,7 +791,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 			return total;
 		}
 
-		public enum CheckTimeParametersResult { NothingChanged = 0, TotalChanged = 2, Error = 9 }
+		public enum CheckTimeParametersResult { NothingChanged = 0, TotalChanged = 2, Error = 9,
+			// a grown total changes every trend slot's area: the window lays them out anew
+			BroadcastRequired = TotalChanged }
 
 		public CheckTimeParametersResult CheckTimeParameters(bool UpdateTimePointsEnabled, long Tick)
 		{
