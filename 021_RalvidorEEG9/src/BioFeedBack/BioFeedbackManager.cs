@@ -2268,7 +2268,7 @@ namespace Ralvidor.EEG9.BioFeedback
             Flags |= ProgressOptions.CancelDisabled;
 
             string ErrorMessage = null;
-            EEG9ErrorCode res = trendMan.CalculateShardedTrendsCore_Browse(dashboard, Params, null, true, Flags, ref ErrorMessage);
+            EEG9ErrorCode res = trendMan.CalculateShardedTrendsCore_Browse(dashboard, Params, null, true, Flags, out ErrorMessage);
             if (res != EEG9ErrorCode.NO_ERROR)
             {
                 return res;
