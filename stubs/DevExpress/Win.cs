@@ -160,7 +160,7 @@ namespace DevExpress.ExpressApp.Win
         /// <summary>The main window: all window controllers, the startup view of the model.</summary>
         protected void ShowStartupWindow()
         {
-            WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(WindowController)), true);
+            WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
             ((WinShowViewStrategyBase)ShowViewStrategy).MainWindow = window;
             View view = CreateStartupView();

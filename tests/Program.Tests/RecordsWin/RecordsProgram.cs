@@ -33,6 +33,9 @@ namespace Program.Tests.RecordsWin
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Config.Data = null;
+            // Each program's process learns the plug-ins' infos afresh (the first one learnt stays in a process).
+            ((System.Collections.IDictionary)typeof(TaldaNor.Module.BusinessObjects.ExaminationSoftType)
+                .GetField("plugInDict", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             string plugins = Config.PluginPath;
             Directory.CreateDirectory(plugins);
             foreach (string name in new[] { "Plugin.Synapse.Win.dll", "Plugin.EEGStudio.Win.dll", "Plugin.WinEEG.Win.dll" })

@@ -1,11 +1,18 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using Microsoft.Win32;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.SystemModule;
 using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
+using TaldaNor.Module.Win.Controllers;
 using TaldaNor.Module.Win.Templates;
+using Nostrum.XDynamicModule;
+using Program.Tests.Plugins;
 using Xunit;
 
 namespace Program.Tests.RecordsWin
@@ -39,6 +46,46 @@ namespace Program.Tests.RecordsWin
                 });
                 Assert.Equal(2, patients.Count);
                 Assert.Contains(patients.Cast<IPatient>(), p => p.LastName == "Petrov" && p.FirstName == "Ivan");
+            }
+        }
+
+        /// <summary>
+        /// A new examination of the chosen patient, by a method of the EEG Studio plug-in: the
+        /// plug-in starts its recording program for it, the examination is listed, and it is done
+        /// once the program has ended.
+        /// </summary>
+        [Fact]
+        public void NewExaminationStartsThePluginsProgramAndIsListed()
+        {
+            using (PluginRun run = new PluginRun("EEGStudio.exe"))
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioInputPath", run.Dir);
+                run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioProcPath", null);
+                run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "Eeg9ConfigPath", run.Dir);
+                List<object> examinations = null;
+                IPatient patient = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    patient = (IPatient)StartTests.Listed(main, "wsPatients").Single();
+                    Item(main, "wsPatients").View.CurrentObject = patient;
+                    SingleChoiceAction action = (SingleChoiceAction)Item(main, "wsExaminations").GetController<NewExaminationController>().Actions[NewExaminationController.NewExaminationActionId];
+                    Assert.True(action.Enabled);
+                    action.DoExecute(action.Items.First(i => (Guid)i.Data != Guid.Empty));
+                    examinations = StartTests.Listed(main, "wsExaminations");
+                    IDynamicModule studio = ((IExamination)examinations.Single()).ExaminationSoftType.DynModule;
+                    for (int i = 0; i < 100 && (bool)studio.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
+                    {
+                        Thread.Sleep(100);
+                        System.Windows.Forms.Application.DoEvents();
+                    }
+                });
+                IExamination examination = (IExamination)examinations.Single();
+                Assert.Equal(((DCBaseObject)patient).Oid, ((DCBaseObject)examination.Patient).Oid);
+                string[] args = run.WaitForStart("EEGStudio.exe");
+                Assert.Equal(new[] { "-mdbs", "-exam=" + ((DCBaseObject)examination).Oid, "-new" }, args.Take(3));
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Equal(ExaminationStatus.Successfully, os.GetObject(examination).Status);
             }
         }
     }
