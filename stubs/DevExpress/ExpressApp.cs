@@ -497,6 +497,8 @@ namespace DevExpress.ExpressApp
     {
         object masterObject;
         public object MasterObject { get { return masterObject; } set { masterObject = value; if (MasterObjectChanged != null) MasterObjectChanged(this, EventArgs.Empty); } }
+        /// <summary>The master object's list property whose objects are listed.</summary>
+        public string MemberName { get; set; }
         public event EventHandler MasterObjectChanged;
     }
 

@@ -209,6 +209,22 @@ namespace DevExpress.ExpressApp.Editors
         public ListPropertyEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
         public Frame Frame { get; set; }
         public ListView ListView { get { return Frame == null ? null : Frame.View as ListView; } }
+        /// <summary>The application that makes the nested frame, the list view's id and the type of the list's objects.</summary>
+        public DevExpress.ExpressApp.Win.WinApplication Application { get; set; }
+        public string ListViewId { get; set; }
+        public Type ListElementType { get; set; }
+
+        /// <summary>Makes the nested frame with its controllers and the list view of the property's objects.</summary>
+        public void CreateControl()
+        {
+            ListView list = Application.CreateListView(View.ObjectSpace, ListElementType, false);
+            list.Id = ListViewId;
+            list.CollectionSource = new PropertyCollectionSource { MasterObject = View.CurrentObject, MemberName = PropertyName };
+            Frame = new NestedFrame(Application, TemplateContext.NestedFrame, this, Application.CreateControllers(typeof(ViewController)));
+            Frame.SetView(list);
+            Control = list;
+            OnControlCreated();
+        }
     }
 
     public abstract class ListEditor : IDisposable

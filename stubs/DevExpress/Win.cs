@@ -204,6 +204,34 @@ namespace DevExpress.ExpressApp.Win
             return args.Template as Form ?? (context == TemplateContext.ApplicationWindow ? new MainForm() : context == TemplateContext.View ? new DetailViewForm() : (Form)new PopupForm());
         }
 
+        public override DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true) { return AddListEditors(base.CreateDetailView(objectSpace, obj, isRoot)); }
+        public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj) { return AddListEditors(base.CreateDetailView(objectSpace, viewId, isRoot, obj)); }
+
+        /// <summary>Each browsable list property of the object becomes an item with a nested list view (the model's, else "Type_Property_ListView").</summary>
+        DetailView AddListEditors(DetailView view)
+        {
+            if (view.CurrentObject == null || view.Items.Count > 0) return view;
+            DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
+            foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
+            {
+                BrowsableAttribute browsable = member.FindAttribute<BrowsableAttribute>();
+                if (browsable != null && !browsable.Browsable) continue;
+                view.Items.Add(new DevExpress.ExpressApp.Editors.ListPropertyEditor(view.ObjectTypeInfoType, new ModelItem(member.Name))
+                {
+                    Application = this,
+                    ListElementType = member.MemberType.GetGenericArguments()[0],
+                    ListViewId = ApplicationModel.ListViewId(view.Id, member.Name) ?? info.Name + "_" + member.Name + "_ListView"
+                });
+            }
+            return view;
+        }
+
+        class ModelItem : DevExpress.ExpressApp.Model.IModelMemberViewItem
+        {
+            public ModelItem(string id) { Id = id; }
+            public string Id { get; private set; }
+        }
+
         protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
         public void Exit(bool quiet) { ExitCore(); }
         protected override void ExitCore() { System.Windows.Forms.Application.Exit(); }

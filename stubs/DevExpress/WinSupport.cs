@@ -112,6 +112,12 @@ namespace DevExpress.ExpressApp
             return Roots.Elements("Views").Elements("DashboardView").Where(v => (string)v.Attribute("Id") == viewId)
                 .Descendants("DashboardViewItem").Select(i => new KeyValuePair<string, string>((string)i.Attribute("Id"), (string)i.Attribute("ViewId")));
         }
+        /// <summary>The list view a detail view's list property shows, where the model names one.</summary>
+        public static string ListViewId(string detailViewId, string member)
+        {
+            return Roots.Elements("Views").Elements("DetailView").Where(v => (string)v.Attribute("Id") == detailViewId)
+                .Descendants("PropertyEditor").Where(i => (string)i.Attribute("Id") == member).Select(i => (string)i.Attribute("View")).FirstOrDefault();
+        }
     }
 }
 
@@ -384,7 +390,21 @@ namespace DevExpress.ExpressApp.Win.Templates
                 control = grid;
             }
             else
+            {
                 control = new PropertyGrid { SelectedObject = view.CurrentObject };
+                DetailView detail = view as DetailView;
+                if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
+                {
+                    TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
+                    panel.Controls.Add(control);
+                    foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
+                    {
+                        item.CreateControl();
+                        panel.Controls.Add(Create(item.ListView));
+                    }
+                    control = panel;
+                }
+            }
             control.Dock = DockStyle.Fill;
             view.CreateControls();
             return control;
@@ -394,6 +414,9 @@ namespace DevExpress.ExpressApp.Win.Templates
         public static IList Objects(ListView list)
         {
             CriteriaOperator criteria = list.CollectionSource == null ? null : GroupOperator.And(list.CollectionSource.Criteria.Values.ToArray());
+            PropertyCollectionSource property = list.CollectionSource as PropertyCollectionSource;
+            if (property != null)
+                return ((IEnumerable)DevExpress.Xpo.ObjectValue.Get(property.MasterObject, property.MemberName) ?? new object[0]).Cast<object>().Where(o => CriteriaEvaluator.Fit(criteria, o)).ToList();
             return list.ObjectSpace.GetObjects(list.ObjectTypeInfoType, criteria).Cast<object>().ToList();
         }
     }

@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Threading;
 using Microsoft.Win32;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.ExpressApp.SystemModule;
+using TaldaNor.FileSystemData.BusinessObjects;
 using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
 using TaldaNor.Module.Win.Controllers;
@@ -49,6 +54,32 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>The EEG Studio plug-in's recording program, stood in for in a folder of its own.</summary>
+        static PluginRun StudioProgram()
+        {
+            PluginRun run = new PluginRun("EEGStudio.exe");
+            run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioInputPath", run.Dir);
+            run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioProcPath", null);
+            run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "Eeg9ConfigPath", run.Dir);
+            return run;
+        }
+
+        /// <summary>A new examination of the listed patient by the EEG Studio plug-in, once its program has ended.</summary>
+        static IExamination NewExamination(MainFormTemplate main)
+        {
+            Item(main, "wsPatients").View.CurrentObject = StartTests.Listed(main, "wsPatients").Single();
+            SingleChoiceAction action = (SingleChoiceAction)Item(main, "wsExaminations").GetController<NewExaminationController>().Actions[NewExaminationController.NewExaminationActionId];
+            Assert.True(action.Enabled);
+            action.DoExecute(action.Items.First(i => (Guid)i.Data != Guid.Empty));
+            IExamination examination = (IExamination)Item(main, "wsExaminations").View.CurrentObject;
+            for (int i = 0; i < 100 && (bool)examination.ExaminationSoftType.DynModule.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
+            {
+                Thread.Sleep(100);
+                System.Windows.Forms.Application.DoEvents();
+            }
+            return examination;
+        }
+
         /// <summary>
         /// A new examination of the chosen patient, by a method of the EEG Studio plug-in: the
         /// plug-in starts its recording program for it, the examination is listed, and it is done
@@ -57,28 +88,16 @@ namespace Program.Tests.RecordsWin
         [Fact]
         public void NewExaminationStartsThePluginsProgramAndIsListed()
         {
-            using (PluginRun run = new PluginRun("EEGStudio.exe"))
+            using (PluginRun run = StudioProgram())
             using (RecordsProgram program = new RecordsProgram())
             {
-                run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioInputPath", run.Dir);
-                run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioProcPath", null);
-                run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "Eeg9ConfigPath", run.Dir);
                 List<object> examinations = null;
                 IPatient patient = null;
                 StartTests.FirstStart(program, main =>
                 {
                     patient = (IPatient)StartTests.Listed(main, "wsPatients").Single();
-                    Item(main, "wsPatients").View.CurrentObject = patient;
-                    SingleChoiceAction action = (SingleChoiceAction)Item(main, "wsExaminations").GetController<NewExaminationController>().Actions[NewExaminationController.NewExaminationActionId];
-                    Assert.True(action.Enabled);
-                    action.DoExecute(action.Items.First(i => (Guid)i.Data != Guid.Empty));
+                    NewExamination(main);
                     examinations = StartTests.Listed(main, "wsExaminations");
-                    IDynamicModule studio = ((IExamination)examinations.Single()).ExaminationSoftType.DynModule;
-                    for (int i = 0; i < 100 && (bool)studio.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
-                    {
-                        Thread.Sleep(100);
-                        System.Windows.Forms.Application.DoEvents();
-                    }
                 });
                 IExamination examination = (IExamination)examinations.Single();
                 Assert.Equal(((DCBaseObject)patient).Oid, ((DCBaseObject)examination.Patient).Oid);
@@ -86,6 +105,41 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal(new[] { "-mdbs", "-exam=" + ((DCBaseObject)examination).Oid, "-new" }, args.Take(3));
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                     Assert.Equal(ExaminationStatus.Successfully, os.GetObject(examination).Status);
+            }
+        }
+
+        /// <summary>
+        /// A file chosen in the attachments of an examination's window is copied into the
+        /// examination's attachments folder and listed there.
+        /// </summary>
+        [Fact]
+        public void AttachedFileIsCopiedToTheExaminationAndListed()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string source = Path.Combine(run.Dir, "referral.txt");
+                File.WriteAllText(source, "referral");
+                List<FileSystemStoreObject> attachments = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ListPropertyEditor files = (ListPropertyEditor)((DetailView)f.Frame.View).FindItem("Attachments");
+                        program.OnWindow<Form>(dialog =>
+                        {
+                            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
+                            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                        });
+                        ((SimpleAction)files.Frame.GetController<FileAttachmentViewController>().Actions["DownloadFiles"]).DoExecute();
+                        attachments = ViewControls.Objects(files.ListView).Cast<FileSystemStoreObject>().ToList();
+                        f.Close();
+                    });
+                    ((SimpleAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
+                });
+                FileSystemStoreObject attached = attachments.Single(a => a.FileName == "referral.txt");
+                Assert.Equal("referral", File.ReadAllText(attached.RealFileName));
             }
         }
     }
