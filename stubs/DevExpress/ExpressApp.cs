@@ -48,6 +48,16 @@ namespace DevExpress.ExpressApp
         event EventHandler Committed;
         event EventHandler Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
+        event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+    }
+
+    public class ObjectChangedEventArgs : EventArgs
+    {
+        public ObjectChangedEventArgs(object obj, string propertyName, object oldValue, object newValue) { Object = obj; PropertyName = propertyName; OldValue = oldValue; NewValue = newValue; }
+        public object Object { get; private set; }
+        public string PropertyName { get; private set; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
     }
 
     public class ObjectsManipulatingEventArgs : EventArgs
@@ -90,6 +100,8 @@ namespace DevExpress.ExpressApp
         public event EventHandler Committed;
         public event EventHandler Committing;
         public event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
+        public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        protected void OnObjectChanged(ObjectChangedEventArgs e) { if (ObjectChanged != null) ObjectChanged(this, e); }
         protected void OnCommitting() { if (Committing != null) Committing(this, EventArgs.Empty); }
         protected void OnCommitted() { if (Committed != null) Committed(this, EventArgs.Empty); }
         protected void OnObjectDeleted(ICollection objects) { if (ObjectDeleted != null) ObjectDeleted(this, new ObjectsManipulatingEventArgs(objects)); }
@@ -684,7 +696,12 @@ namespace DevExpress.ExpressApp.Xpo
 {
     public class XPObjectSpace : BaseObjectSpace
     {
-        public XPObjectSpace(Session session) { Session = session; if (session.Owner == null) session.Owner = this; }
+        public XPObjectSpace(Session session)
+        {
+            Session = session;
+            if (session.Owner == null) session.Owner = this;
+            session.ObjectChanged += (o, e) => OnObjectChanged(new ObjectChangedEventArgs(o, e.PropertyName, e.OldValue, e.NewValue));
+        }
         public XPObjectSpace(UnitOfWork unitOfWork) : this((Session)unitOfWork) { }
         public Session Session { get; private set; }
         public override T CreateObject<T>() { return (T)CreateObject(typeof(T)); }

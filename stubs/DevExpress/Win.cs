@@ -409,6 +409,32 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 {
     public sealed class SystemWindowsFormsModule : ModuleBase { }
     public class WinFocusDefaultDetailViewItemController : ViewController<DetailView> { }
+
+    /// <summary>A root detail window with unsaved changes asks whether to save them as it closes, unless that is suppressed.</summary>
+    public class WinDetailViewController : ViewController<DetailView>
+    {
+        public WinDetailViewController() { TargetViewNesting = Nesting.Root; }
+        public bool SuppressConfirmation { get; set; }
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            WinWindow window = Frame as WinWindow;
+            if (window != null) window.Closing += Window_Closing;
+        }
+        protected override void OnDeactivated()
+        {
+            WinWindow window = Frame as WinWindow;
+            if (window != null) window.Closing -= Window_Closing;
+            base.OnDeactivated();
+        }
+        void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (SuppressConfirmation || View == null || !View.ObjectSpace.IsModified) return;
+            DialogResult answer = WinApplication.Messaging.Show("Do you want to save changes?", Application.Title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            if (answer == DialogResult.Yes) View.ObjectSpace.CommitChanges();
+            else if (answer == DialogResult.Cancel) e.Cancel = true;
+        }
+    }
 }
 
 namespace DevExpress.ExpressApp.Win.Core.ModelEditor

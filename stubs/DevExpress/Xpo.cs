@@ -57,6 +57,9 @@ namespace DevExpress.Xpo
         /// <summary>The object space this session works for, handed to domain logic.</summary>
         public object Owner { get; set; }
         public bool IsObjectsLoading { get; internal set; }
+        /// <summary>A property of one of the session's objects has changed.</summary>
+        public event EventHandler<ObjectChangeEventArgs> ObjectChanged;
+        internal void OnObjectChanged(XPBaseObject obj, ObjectChangeEventArgs e) { if (ObjectChanged != null) ObjectChanged(obj, e); }
 
         internal void Register(XPBaseObject obj)
         {
@@ -278,7 +281,9 @@ namespace DevExpress.Xpo
             if (isLoading) return;
             dirty = true;
             if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            if (Changed != null) Changed(this, new ObjectChangeEventArgs(propertyName, oldValue, newValue));
+            ObjectChangeEventArgs args = new ObjectChangeEventArgs(propertyName, oldValue, newValue);
+            if (Changed != null) Changed(this, args);
+            if (Session != null) Session.OnObjectChanged(this, args);
         }
         internal void CallOnLoaded() { OnLoaded(); }
         internal void CallOnSaving() { OnSaving(); }

@@ -54,6 +54,33 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>A new patient's window closed untouched goes without asking to save; once edited it asks.</summary>
+        [Fact]
+        public void ClosingANewPatientsWindowAsksToSaveOnlyOnceItIsEdited()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> patients = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    SimpleAction newPatient = (SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionNewPatientId];
+                    program.OnWindow<DetailViewFormTemplate>(f => f.Close());
+                    newPatient.DoExecute();
+                    Assert.Empty(program.Messages);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ((IPatient)f.Frame.View.CurrentObject).LastName = "Petrov";
+                        program.Answers.Enqueue(DialogResult.Yes);
+                        f.Close();
+                    });
+                    newPatient.DoExecute();
+                    patients = StartTests.Listed(main, "wsPatients");
+                });
+                Assert.Equal("Do you want to save changes?", program.Messages.First());
+                Assert.Equal(2, patients.Count);
+            }
+        }
+
         /// <summary>The EEG Studio plug-in's recording program, stood in for in a folder of its own.</summary>
         static PluginRun StudioProgram()
         {
