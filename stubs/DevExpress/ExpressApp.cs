@@ -442,6 +442,7 @@ namespace DevExpress.ExpressApp
         public object Control { get; protected set; }
         public bool IsDisposed { get; private set; }
         public event EventHandler CurrentObjectChanged;
+        public event EventHandler SelectionChanged;
         public event EventHandler ControlsCreated;
         public event EventHandler Closing;
         public event EventHandler Closed;
@@ -492,7 +493,6 @@ namespace DevExpress.ExpressApp
         public CollectionSourceBase CollectionSource { get; set; }
         public ListEditor Editor { get; set; }
         public event EventHandler ProcessSelectedItem;
-        public event EventHandler SelectionChanged;
     }
 
     public class CollectionSourceBase

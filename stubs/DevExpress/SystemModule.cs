@@ -51,6 +51,28 @@ namespace DevExpress.ExpressApp.SystemModule
         public SimpleAction SaveAndCloseAction { get; private set; }
     }
 
+    /// <summary>New: a new object of the view's type in an object space of its own, shown in its detail view.</summary>
+    public class NewObjectViewController : ViewController
+    {
+        public NewObjectViewController()
+        {
+            NewObjectAction = new SingleChoiceAction(this, "New", "ObjectsCreation");
+            NewObjectAction.Execute += (s, e) =>
+            {
+                IObjectSpace objectSpace = Application.CreateObjectSpace();
+                e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, objectSpace.CreateObject((Type)e.SelectedChoiceActionItem.Data));
+            };
+        }
+        public SingleChoiceAction NewObjectAction { get; private set; }
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            NewObjectAction.Items.Clear();
+            if (View.ObjectTypeInfoType != null && View.ObjectTypeInfoType != typeof(object))
+                NewObjectAction.Items.Add(new ChoiceActionItem(View.ObjectTypeInfo.Name, View.ObjectTypeInfo.Name, View.ObjectTypeInfoType));
+        }
+    }
+
     public class ListViewProcessCurrentObjectController : ViewController<ListView>
     {
         public ListViewProcessCurrentObjectController()

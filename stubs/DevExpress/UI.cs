@@ -85,16 +85,21 @@ namespace DevExpress.ExpressApp.Actions
         }
     }
 
+    public class ChoiceActionItemCollection : List<ChoiceActionItem>
+    {
+        public ChoiceActionItem FindItemByID(string id) { return this.FirstOrDefault(i => i.Id == id); }
+    }
+
     public class ChoiceActionItem
     {
-        public ChoiceActionItem() { Items = new List<ChoiceActionItem>(); }
+        public ChoiceActionItem() { Items = new ChoiceActionItemCollection(); }
         public ChoiceActionItem(string id, string caption, object data) : this() { Id = id; Caption = caption; Data = data; }
         public ChoiceActionItem(string caption, object data) : this(caption, caption, data) { }
         public string Id { get; set; }
         public string Caption { get; set; }
         public object Data { get; set; }
         public string ImageName { get; set; }
-        public List<ChoiceActionItem> Items { get; private set; }
+        public ChoiceActionItemCollection Items { get; private set; }
         /// <summary>The item whose Items hold this one (set as it is found under a parent).</summary>
         public ChoiceActionItem ParentItem { get; set; }
         public BoolList Active { get; } = new BoolList();
@@ -110,11 +115,11 @@ namespace DevExpress.ExpressApp.Actions
 
     public class SingleChoiceAction : ActionBase
     {
-        public SingleChoiceAction() { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction() { Items = new ChoiceActionItemCollection(); }
         public SingleChoiceAction(IContainer container) : this() { if (container != null) container.Add(this); }
-        public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new ChoiceActionItemCollection(); }
         public SingleChoiceAction(Controller owner, string id, object category) : this(owner, id, Convert.ToString(category)) { }
-        public List<ChoiceActionItem> Items { get; private set; }
+        public ChoiceActionItemCollection Items { get; private set; }
         public ChoiceActionItem SelectedItem { get; set; }
         public int SelectedIndex { get { return SelectedItem == null ? -1 : Items.IndexOf(SelectedItem); } set { SelectedItem = value < 0 || value >= Items.Count ? null : Items[value]; } }
         public object ItemType { get; set; }

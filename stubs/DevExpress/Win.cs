@@ -187,14 +187,12 @@ namespace DevExpress.ExpressApp.Win
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
-        /// <summary>One new controller of each public controller class of the modules that derives from the given kind.</summary>
+        /// <summary>One new controller of each public controller class of the modules that derives from the given kind; a class another one derives from is replaced by it.</summary>
         public List<Controller> CreateControllers(Type kind)
         {
-            List<Controller> result = new List<Controller>();
-            foreach (Type t in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes()))
-                if (kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
-                    result.Add((Controller)Activator.CreateInstance(t));
-            return result;
+            List<Type> types = Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes())
+                .Where(t => kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+            return types.Where(t => !types.Any(d => d != t && t.IsAssignableFrom(d))).Select(t => (Controller)Activator.CreateInstance(t)).ToList();
         }
 
         internal Form CreateTemplate(TemplateContext context)
@@ -409,6 +407,7 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 {
     public sealed class SystemWindowsFormsModule : ModuleBase { }
     public class WinFocusDefaultDetailViewItemController : ViewController<DetailView> { }
+    public class WinNewObjectViewController : DevExpress.ExpressApp.SystemModule.NewObjectViewController { }
 
     /// <summary>A root detail window with unsaved changes asks whether to save them as it closes, unless that is suppressed.</summary>
     public class WinDetailViewController : ViewController<DetailView>

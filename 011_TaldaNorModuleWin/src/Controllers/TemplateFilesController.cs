@@ -21,7 +21,6 @@ using DevExpress.ExpressApp.Templates;
 using TaldaNor.Configuration;
 using TaldaNor.Common.Managers;
 using TaldaNor.Common;
-using TaldaNor.Common.Resources; 
 
 using TaldaNor.Module.BusinessObjects;
 using DevExpress.ExpressApp.Reports;
