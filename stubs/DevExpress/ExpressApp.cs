@@ -49,6 +49,7 @@ namespace DevExpress.ExpressApp
         event EventHandler Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        object ReloadObject(object obj);
     }
 
     public class ObjectChangedEventArgs : EventArgs
@@ -92,6 +93,7 @@ namespace DevExpress.ExpressApp
         public abstract void Delete(object obj);
         public abstract void CommitChanges();
         public abstract void Rollback();
+        public abstract object ReloadObject(object obj);
         public virtual void Refresh() { }
         public virtual void SetModified(object obj) { }
         public abstract bool IsNewObject(object obj);
@@ -725,6 +727,13 @@ namespace DevExpress.ExpressApp.Xpo
             OnCommitted();
         }
         public override void Rollback() { Session.DropChanges(); }
+        /// <summary>The object's values read again from the store.</summary>
+        public override object ReloadObject(object obj)
+        {
+            XPBaseObject o = obj as XPBaseObject;
+            if (o != null && !Session.Reload(o)) throw new DevExpress.Xpo.Exceptions.CannotLoadObjectsException("The object is no longer in the database.");
+            return obj;
+        }
         public override bool IsNewObject(object obj) { return Session.IsNewObject(obj); }
         public override bool IsModified { get { return Session.IsModified; } }
         public override void SetModified(object obj) { Session.Save(obj); }

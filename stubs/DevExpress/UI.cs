@@ -209,7 +209,13 @@ namespace DevExpress.ExpressApp.Editors
         protected void OnValueStored() { if (ValueStored != null) ValueStored(this, EventArgs.Empty); }
     }
 
-    public class ListPropertyEditor : PropertyEditor
+    /// <summary>A view item showing a view in a nested frame.</summary>
+    public interface IFrameContainer
+    {
+        Frame Frame { get; }
+    }
+
+    public class ListPropertyEditor : PropertyEditor, IFrameContainer
     {
         public ListPropertyEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
         public Frame Frame { get; set; }

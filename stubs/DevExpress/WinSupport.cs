@@ -72,7 +72,7 @@ namespace DevExpress.ExpressApp
         public DashboardView(string id, IObjectSpace objectSpace, bool isRoot) : base(id, objectSpace, typeof(object), isRoot) { }
     }
 
-    public class DashboardViewItem : ViewItem
+    public class DashboardViewItem : ViewItem, IFrameContainer
     {
         readonly WinApplication application;
         public DashboardViewItem(string id, string viewId, WinApplication application) : base(typeof(object), id) { ViewId = viewId; this.application = application; }

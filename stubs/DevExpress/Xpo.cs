@@ -79,6 +79,18 @@ namespace DevExpress.Xpo
             return o == null ? null : o.GetKey();
         }
 
+        /// <summary>Reads an object's values again from the store; false when the store no longer holds it.</summary>
+        internal bool Reload(XPBaseObject obj)
+        {
+            DataStore.Record record = Store.Find(obj.GetType(), GetKeyValue(obj));
+            if (record == null) return false;
+            obj.isLoading = true;
+            try { record.Fill(obj, this); }
+            finally { obj.isLoading = false; }
+            obj.dirty = false;
+            return true;
+        }
+
         internal XPBaseObject Materialize(DataStore.Record record)
         {
             string id = DataStore.Id(record.Type, record.Key);

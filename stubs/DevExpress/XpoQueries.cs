@@ -47,3 +47,12 @@ namespace DevExpress.Xpo.DB.Exceptions
 {
     public class SchemaCorrectionNeededException : Exception { public SchemaCorrectionNeededException(string message) : base(message) { } }
 }
+
+namespace DevExpress.Xpo.Exceptions
+{
+    /// <summary>An object could not be loaded from the store.</summary>
+    public class CannotLoadObjectsException : Exception
+    {
+        public CannotLoadObjectsException(string message) : base(message) { }
+    }
+}
