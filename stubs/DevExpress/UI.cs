@@ -8,7 +8,6 @@ using System.Linq;
 namespace DevExpress.ExpressApp.Actions
 {
     public enum SelectionDependencyType { Independent, RequireSingleObject, RequireMultipleObjects }
-    public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
 
     public abstract class ActionBase : Component
     {
@@ -32,7 +31,7 @@ namespace DevExpress.ExpressApp.Actions
         public string TargetViewId { get; set; }
         public Nesting TargetViewNesting { get; set; }
         public SelectionDependencyType SelectionDependencyType { get; set; }
-        public ActionItemPaintStyle PaintStyle { get; set; }
+        public DevExpress.ExpressApp.Templates.ActionItemPaintStyle PaintStyle { get; set; }
         public object Shortcut { get; set; }
         public Controller Controller { get; internal set; }
         public BoolList Active { get; private set; }
@@ -398,4 +397,9 @@ namespace DevExpress.Persistent.Base
     {
         public static bool IsFileDataEmpty(IFileData fileData) { return fileData == null || string.IsNullOrEmpty(fileData.FileName); }
     }
+}
+
+namespace DevExpress.ExpressApp.Templates
+{
+    public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
 }
