@@ -1,11 +1,23 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Threading;
+using Microsoft.Win32;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.DC;
+using DevExpress.ExpressApp.Editors;
+using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.ExpressApp.SystemModule;
+using TaldaNor.FileSystemData.BusinessObjects;
 using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
+using TaldaNor.Module.Win.Controllers;
 using TaldaNor.Module.Win.Templates;
+using Nostrum.XDynamicModule;
+using Program.Tests.Plugins;
 using Xunit;
 
 namespace Program.Tests.RecordsWin
@@ -39,6 +51,122 @@ namespace Program.Tests.RecordsWin
                 });
                 Assert.Equal(2, patients.Count);
                 Assert.Contains(patients.Cast<IPatient>(), p => p.LastName == "Petrov" && p.FirstName == "Ivan");
+            }
+        }
+
+        /// <summary>A new patient's window closed untouched goes without asking to save; once edited it asks.</summary>
+        [Fact]
+        public void ClosingANewPatientsWindowAsksToSaveOnlyOnceItIsEdited()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> patients = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    SimpleAction newPatient = (SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionNewPatientId];
+                    program.OnWindow<DetailViewFormTemplate>(f => f.Close());
+                    newPatient.DoExecute();
+                    Assert.Empty(program.Messages);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ((IPatient)f.Frame.View.CurrentObject).LastName = "Petrov";
+                        program.Answers.Enqueue(DialogResult.Yes);
+                        f.Close();
+                    });
+                    newPatient.DoExecute();
+                    patients = StartTests.Listed(main, "wsPatients");
+                });
+                Assert.Equal("Do you want to save changes?", program.Messages.First());
+                Assert.Equal(2, patients.Count);
+            }
+        }
+
+        /// <summary>The EEG Studio plug-in's recording program, stood in for in a folder of its own.</summary>
+        static PluginRun StudioProgram()
+        {
+            PluginRun run = new PluginRun("EEGStudio.exe");
+            run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioInputPath", run.Dir);
+            run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioProcPath", null);
+            run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "Eeg9ConfigPath", run.Dir);
+            return run;
+        }
+
+        /// <summary>A new examination of the listed patient by the EEG Studio plug-in, once its program has ended.</summary>
+        static IExamination NewExamination(MainFormTemplate main)
+        {
+            Item(main, "wsPatients").View.CurrentObject = StartTests.Listed(main, "wsPatients").Single();
+            SingleChoiceAction action = (SingleChoiceAction)Item(main, "wsExaminations").GetController<NewExaminationController>().Actions[NewExaminationController.NewExaminationActionId];
+            Assert.True(action.Enabled);
+            action.DoExecute(action.Items.First(i => (Guid)i.Data != Guid.Empty));
+            IExamination examination = (IExamination)Item(main, "wsExaminations").View.CurrentObject;
+            for (int i = 0; i < 100 && (bool)examination.ExaminationSoftType.DynModule.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
+            {
+                Thread.Sleep(100);
+                System.Windows.Forms.Application.DoEvents();
+            }
+            return examination;
+        }
+
+        /// <summary>
+        /// A new examination of the chosen patient, by a method of the EEG Studio plug-in: the
+        /// plug-in starts its recording program for it, the examination is listed, and it is done
+        /// once the program has ended.
+        /// </summary>
+        [Fact]
+        public void NewExaminationStartsThePluginsProgramAndIsListed()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> examinations = null;
+                IPatient patient = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    patient = (IPatient)StartTests.Listed(main, "wsPatients").Single();
+                    NewExamination(main);
+                    examinations = StartTests.Listed(main, "wsExaminations");
+                });
+                IExamination examination = (IExamination)examinations.Single();
+                Assert.Equal(((DCBaseObject)patient).Oid, ((DCBaseObject)examination.Patient).Oid);
+                string[] args = run.WaitForStart("EEGStudio.exe");
+                Assert.Equal(new[] { "-mdbs", "-exam=" + ((DCBaseObject)examination).Oid, "-new" }, args.Take(3));
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Equal(ExaminationStatus.Successfully, os.GetObject(examination).Status);
+            }
+        }
+
+        /// <summary>
+        /// A file chosen in the attachments of an examination's window is copied into the
+        /// examination's attachments folder and listed there.
+        /// </summary>
+        [Fact]
+        public void AttachedFileIsCopiedToTheExaminationAndListed()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string source = Path.Combine(run.Dir, "referral.txt");
+                File.WriteAllText(source, "referral");
+                List<FileSystemStoreObject> attachments = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ListPropertyEditor files = (ListPropertyEditor)((DetailView)f.Frame.View).FindItem("Attachments");
+                        program.OnWindow<Form>(dialog =>
+                        {
+                            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
+                            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                        });
+                        ((SimpleAction)files.Frame.GetController<FileAttachmentViewController>().Actions["DownloadFiles"]).DoExecute();
+                        attachments = ViewControls.Objects(files.ListView).Cast<FileSystemStoreObject>().ToList();
+                        f.Close();
+                    });
+                    ((SimpleAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
+                });
+                FileSystemStoreObject attached = attachments.Single(a => a.FileName == "referral.txt");
+                Assert.Equal("referral", File.ReadAllText(attached.RealFileName));
             }
         }
     }
