@@ -62,7 +62,7 @@ namespace Ralvidor.ObsaNor
         Mask                    = 0xFFFF,
     }
 
-    public enum DataEventSupportFlags : byte
+    public enum DataEventSupportFlags : ushort
     {
         None = 0x00,
         UserButtons12 = 0x01, UserButtons34 = 0x02, UserButtonsHigh = 0x08,
@@ -73,6 +73,9 @@ namespace Ralvidor.ObsaNor
         /// <summary>
         /// All = 0xBB, the union of every flag above; bits 0x04 and 0x40 are not used.
         /// </summary>
-        All = 0xBB
+        All = 0xBB,
+        // Event kinds the data-event trend follows; the byte had too few free bits for them.
+        Pulse = 0x100, Movement = 0x200, Presentation = 0x400,
+        Photostimulation = 0x800, Remarks = 0x1000, Requests = 0x2000,
     }
 }

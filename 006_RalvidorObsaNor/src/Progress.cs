@@ -73,6 +73,24 @@ namespace Ralvidor.ObsaNor
         TooMuchArtifactedInterval = 12,
         TooShortNonArtifactedInterval = 13,
         TooShortInterval = 14,
+        // Codes the trend shards set when a trend can not be worked out.
+        NoError = OK,
+        ShredderCreate = 15,
+        IPPFailure = 16,
+        IPPResourceFailure = 17,
+        InitMemoryFailure = 18,
+        ChannelRetrieval = 19,
+        CalculationParametersError = 20,
+        FIRSpecNotFound = 21,
+        FIRFactoryError = 22,
+        Unexpected = 23,
+        ReaderRelatedWrapperData = 24,
+        InsufficientFilteringData = 25,
+        InsufficientInternalMemory = 26,
+        NoDataSource = 27,
+        MissingFrequency = 28,
+        MissingFrequencyChannel = 29,
+        NoDetectSource = 30,
     }
 
 

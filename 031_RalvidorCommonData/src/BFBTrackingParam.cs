@@ -14,7 +14,11 @@ namespace Ralvidor.CommonData
         public BFBTrackingType Type;
 
         [XmlAttribute]
-        public float Value;
+        public double Value;
+
+        /// <summary>The value last taken as a change of the tracked curve.</summary>
+        [XmlIgnore]
+        public double LastValue;
 
         [XmlAttribute]
         public uint Color;
@@ -23,6 +27,11 @@ namespace Ralvidor.CommonData
         public BFBTrackingParamFlags Flags;
 
         public BFBTrackingParam()
+        {
+        }
+
+        public BFBTrackingParam(BFBTrackingType Type, BFBTrackingParamFlags Flags)
+            : this(Type, 0, 0, Flags)
         {
         }
 
@@ -43,7 +52,7 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public bool Main
         {
-            get { return Type == BFBTrackingType.ProcessedValue; }
+            get { return Type == BFBTrackingType.ProcessedValue || (Flags & BFBTrackingParamFlags.MainFlag) != 0; }
         }
 
         // Exponential smoothing: each new value moves the processed value by this part of the
@@ -81,6 +90,12 @@ namespace Ralvidor.CommonData
         public static int ConvertToBinary(float Value)
         {
             return BitConverter.ToInt32(BitConverter.GetBytes(Value), 0);
+        }
+
+        /// <summary>The value an integer record holds, as ConvertToBinary stored it.</summary>
+        public static float ConvertFromBinary(int Binary)
+        {
+            return BitConverter.ToSingle(BitConverter.GetBytes(Binary), 0);
         }
 
         /// <summary>False for a line of an unknown type.</summary>

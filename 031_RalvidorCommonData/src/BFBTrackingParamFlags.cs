@@ -12,5 +12,8 @@ namespace Ralvidor.CommonData
         ShowInMainGraph = 0x4,
         ShowInPresenterGraph = 0x8,
         ShowInPresenterLegend = 0x10,
+        /// <summary>The line the trend's statistics follow.</summary>
+        MainFlag = 0x20,
+        EnableFlag = 0x40,
     }
 }

@@ -17,5 +17,15 @@ namespace Ralvidor.CommonData
         Average = 9,
         Raw = RawValue,
         Processed = ProcessedValue,
+        // Names the biofeedback trend gives its curves: the device's raw value (bin tag), its
+        // smoothed forms, the marker word, the calibration bounds and the device's processed value.
+        BFBT_BinTag = RawValue,
+        BFBT_ScaleData = ProcessedValue,
+        BFBT_ParamLow = CalibrationBound1,
+        BFBT_ParamHigh = CalibrationBound2,
+        BFBT_Stat = 10,
+        BFBT_Hysteresis = 11,
+        BFBT_Probe2 = 12,
+        BFBT_Variance = 13,
     }
 }

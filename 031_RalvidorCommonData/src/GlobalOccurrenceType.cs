@@ -197,6 +197,10 @@ namespace Ralvidor.CommonData
         Cortex = 1100,
         Events = 1101,
         Unread = 1102,
+        // Kinds the trend shards keep their clustered occurrences under.
+        Amp = 1103,
+        BodyPosition = 1104,
+        HRV_ANACLUSTERS = 1105,
 
         // Names the WinHRV export sorts events by: markers, linked and hand-placed events are
         // exported, the others left out.

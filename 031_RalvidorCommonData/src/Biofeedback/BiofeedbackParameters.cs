@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData.Biofeedback
     /// Settings of a biofeedback session.
     /// </summary>
     [Serializable]
-    public class BiofeedbackParameters : ICloneable
+    public class BiofeedbackParameters : BiofeedbackParametersData, ICloneable
     {
         /// <summary>The lead the device runs biofeedback on, as its session data words last told.</summary>
         public Ralvidor.Essentials.UID PrimaryUID;
@@ -24,9 +24,6 @@ namespace Ralvidor.CommonData.Biofeedback
         public int BioTestIndex;
 
         public BiofeedbackAdjustParameters Adjust = new BiofeedbackAdjustParameters();
-
-        [XmlElement("Stage")]
-        public List<BiofeedbackStage> StageList;
 
         [XmlElement("Presenter")]
         public List<BioFeedbackPresenterItem> PresenterItemList;
@@ -90,12 +87,6 @@ namespace Ralvidor.CommonData.Biofeedback
                 stage.PresenterID = item.ID;
             }
             StageList.Add(stage);
-        }
-
-        /// <summary>The first stage that ends after Offset (its NextProbeOffset, as a report works it out); null when none does.</summary>
-        public BiofeedbackStage GetNextStage(long Offset)
-        {
-            return StageList == null ? null : StageList.Find(s => s.NextProbeOffset > Offset);
         }
 
         public BioFeedbackPresenterItem GetPresenterItem(int PresenterID)
