@@ -252,9 +252,9 @@ namespace Ralvidor.Processing
 					return GetUniqueTracer(kind);
 			}
 
-			System.Windows.Forms.MessageBox.Show("ERROR: BASE GET TRACE GROUP CALLED");
-
-			return 0;
+			// The dashboard's kinds (Shredder2, DC, Chaser...) are grouped the same way, the key the
+			// biofeedback manager looks the tracer of its kind up by.
+			return ((int)kind.BaseType+kind.Modification);
 		
 		}
 

@@ -33,6 +33,24 @@ namespace Program.Tests.Processing
       Assert.Equal(-700, element.Values[1], 0);
       Assert.Equal(1300, element.Values[2], 0);
     }
+    // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
+    // biofeedback manager looks a tracer up by, and is calculated with no message box.
+    [Fact]
+    public void DashboardShredderKindGetsTracerGroupOfItsKind()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100, UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.Shredder2);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      trends.CreateTrendCalculationStructure(session.View, null, true);
+      Run(trends, ticks);
+      DataBankTracedElements bank = null;
+      foreach (DataBankGeneric b in trends.Banks) bank = b as DataBankTracedElements;
+      Assert.Equal((int)TrendBaseDataType.Shredder2, bank.TracerGroupID);
+      Assert.Equal(ticks * 5 / Rate, bank.DataElementCount);
+    }
     // A run that recalculates some slots keeps the banks of the others from the run before, with
     // the tracer they were traced by, so that its bank set can replace the old one whole.
     [Fact]
