@@ -95,6 +95,8 @@ namespace Ralvidor.ObsaNor
         Impedance = BothModes,
         // Values the input line sets: a sensor's own value, and the impedance of the hardware referent.
         Sensor = InputMode,
-        HardwareImpedance = 0x40
+        HardwareImpedance = 0x40,
+        // The second impedance of a bipolar branch (its other electrode), OR-ed onto the mode.
+        GetOppsiteImpedanceValue = SecondaryValue
     }
 }

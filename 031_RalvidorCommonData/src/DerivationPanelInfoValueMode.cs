@@ -33,6 +33,28 @@ namespace Ralvidor.CommonData
         Noise = Noise50HzPkPkAmp | Noise60HzPkPkAmp | Noise50HzScale | Noise60HzScale,
         PulseOximetry = SaturationOrPulse,
         PulseOxymetry = SaturationOrPulse,
+        // The derivation panel's value kinds: it reads the low 12 bits as one kind and the next 4
+        // as flags. A kind that a toolbar button sets is that button's bit; the value word holds one
+        // button at a time (Session.SwitchDerPanelInfoMode), so the bit reads as the kind.
+        ImpedanceByAmpRaw = Impedance,
+        DcRaw = DCsignal,
+        DcSwed = Offset,
+        AmpPerc = Scale,
+        EnergyAmpl = UnipolarPkPkAmp,
+        PowerN50 = Noise50HzPkPkAmp,
+        PowerN60 = Noise60HzPkPkAmp,
+        N50Perc = Noise50HzScale,
+        N60Perc = Noise60HzScale,
+        // Kinds no button sets: the impedance kind over the 50 Hz amplitude, and the amplitude
+        // kinds as Voltage with one more bit, each apart from the one-bit kinds.
+        ImpedanceByAmpN50Raw = ImpedanceByAmpRaw | PowerN50,
+        ArawMax = Voltage | EnergyAmpl,
+        AaveExpanded = Voltage | AmpPerc,
+        AaveInline = Voltage | DcSwed,
+        MaxAmpRawMaxDev = Voltage | FullDescription,
+        // The panel's flag for the channel's own properties; the calibration setting's
+        // MaxAmplitude shares the bit in its own field.
+        ChannelProperties = MaxAmplitude,
         _value_wrdmask = 0xffff,
         REFERENTIAL = 1 << 16,
         BIPOLAR = 1 << 17,

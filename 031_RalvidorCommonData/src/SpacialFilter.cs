@@ -62,6 +62,34 @@ namespace Ralvidor.CommonData
             return weights;
         }
 
+        /// <summary>
+        /// The energy of a component over the input channels: the sum of its squared weights;
+        /// 0 without such a component.
+        /// </summary>
+        public double GetEnergy(int ComponentIndex)
+        {
+            float[] weights = GetComponentWeights(ComponentIndex);
+            double energy = 0;
+            if (weights != null)
+                foreach (float w in weights) energy += (double)w * w;
+            return energy;
+        }
+
+        /// <summary>
+        /// The selector state of an input channel's component: 1 while its row of the matrix
+        /// passes anything, 0 when the row is all zero, -1 when the channel is outside the filter.
+        /// </summary>
+        public int GetComponentState(int ChannelIndex)
+        {
+            int n = ValidComponentCount;
+            if (MatrixIndex == null || ChannelIndex < 0 || ChannelIndex >= MatrixIndex.Length) return -1;
+            int row = MatrixIndex[ChannelIndex];
+            if (row < 0 || row >= n) return -1;
+            for (int j = 0; j < n; j++)
+                if (Matrix[row * n + j] != 0) return 1;
+            return 0;
+        }
+
         /// <summary>The matrix to apply in the mode; the identity when the mode is off.</summary>
         public float[] GetOriginalMatrix(SpacialFilterMode Mode)
         {
