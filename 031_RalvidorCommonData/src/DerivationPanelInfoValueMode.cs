@@ -63,9 +63,11 @@ namespace Ralvidor.CommonData
         HIGH_FREQUENCY_CURRENT = 1 << 20,
         DC_DISTRENBUTION = 1 << 21,
         PATIENT_EARTH_RESISTANCE = 1 << 22,
-        SATURATION = 1 << 23,
-        PULSE = 1 << 24,
-        IMPEDANCE = 1 << 25,
+        // The session's complex mode passes on the modes it checks (GetComplexDerPanelInfoValueMode);
+        // its availability test and its readers take these three as the toolbar's own kinds.
+        SATURATION = SaturationOrPulse,
+        PULSE = SaturationOrPulse,
+        IMPEDANCE = Impedance,
         Power60 = 1 << 26,
         Power60and50 = 1 << 27,
         AvgAmplitudeSin = 1 << 28,
