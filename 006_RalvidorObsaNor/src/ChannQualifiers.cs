@@ -96,7 +96,7 @@ namespace Ralvidor.ObsaNor
         // Values the input line sets: a sensor's own value, and the impedance of the hardware referent.
         Sensor = InputMode,
         HardwareImpedance = 0x40,
-        // The value of the other electrode of a bipolar lead (kept as its secondary value).
+        // The second impedance of a bipolar branch (its other electrode), OR-ed onto the mode.
         GetOppsiteImpedanceValue = SecondaryValue
     }
 }

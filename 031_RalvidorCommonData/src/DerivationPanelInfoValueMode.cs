@@ -52,6 +52,28 @@ namespace Ralvidor.CommonData
         Noise = Noise50HzPkPkAmp | Noise60HzPkPkAmp | Noise50HzScale | Noise60HzScale,
         PulseOximetry = SaturationOrPulse,
         PulseOxymetry = SaturationOrPulse,
+        // The derivation panel's value kinds: it reads the low 12 bits as one kind and the next 4
+        // as flags. A kind that a toolbar button sets is that button's bit; the value word holds one
+        // button at a time (Session.SwitchDerPanelInfoMode), so the bit reads as the kind.
+        ImpedanceByAmpRaw = Impedance,
+        DcRaw = DCsignal,
+        DcSwed = Offset,
+        AmpPerc = Scale,
+        EnergyAmpl = UnipolarPkPkAmp,
+        PowerN50 = Noise50HzPkPkAmp,
+        PowerN60 = Noise60HzPkPkAmp,
+        N50Perc = Noise50HzScale,
+        N60Perc = Noise60HzScale,
+        // Kinds no button sets: the impedance kind over the 50 Hz amplitude, and the amplitude
+        // kinds as Voltage with one more bit, each apart from the one-bit kinds.
+        ImpedanceByAmpN50Raw = ImpedanceByAmpRaw | PowerN50,
+        ArawMax = Voltage | EnergyAmpl,
+        AaveExpanded = Voltage | AmpPerc,
+        AaveInline = Voltage | DcSwed,
+        MaxAmpRawMaxDev = Voltage | FullDescription,
+        // The panel's flag for the channel's own properties; the calibration setting's
+        // MaxAmplitude shares the bit in its own field.
+        ChannelProperties = MaxAmplitude,
         _value_wrdmask = 0xffff,
         REFERENTIAL = 1 << 16,
         BIPOLAR = 1 << 17,
@@ -60,9 +82,11 @@ namespace Ralvidor.CommonData
         HIGH_FREQUENCY_CURRENT = 1 << 20,
         DC_DISTRENBUTION = 1 << 21,
         PATIENT_EARTH_RESISTANCE = 1 << 22,
-        SATURATION = 1 << 23,
-        PULSE = 1 << 24,
-        IMPEDANCE = 1 << 25,
+        // The session's complex mode passes on the modes it checks (GetComplexDerPanelInfoValueMode);
+        // its availability test and its readers take these three as the toolbar's own kinds.
+        SATURATION = SaturationOrPulse,
+        PULSE = SaturationOrPulse,
+        IMPEDANCE = Impedance,
         Power60 = 1 << 26,
         Power60and50 = 1 << 27,
         AvgAmplitudeSin = 1 << 28,

@@ -62,7 +62,10 @@ namespace Ralvidor.CommonData
             return weights;
         }
 
-        /// <summary>The energy a component puts on the input channels: the sum of its squared weights; 0 when unknown.</summary>
+        /// <summary>
+        /// The energy of a component over the input channels: the sum of its squared weights;
+        /// 0 without such a component.
+        /// </summary>
         public double GetEnergy(int ComponentIndex)
         {
             float[] weights = GetComponentWeights(ComponentIndex);
@@ -72,10 +75,19 @@ namespace Ralvidor.CommonData
             return energy;
         }
 
-        /// <summary>1 for a component the filter holds (all of its components are in use), -1 for none.</summary>
-        public int GetComponentState(int ComponentIndex)
+        /// <summary>
+        /// The selector state of an input channel's component: 1 while its row of the matrix
+        /// passes anything, 0 when the row is all zero, -1 when the channel is outside the filter.
+        /// </summary>
+        public int GetComponentState(int ChannelIndex)
         {
-            return (ComponentIndex >= 0 && ComponentIndex < ValidComponentCount) ? 1 : -1;
+            int n = ValidComponentCount;
+            if (MatrixIndex == null || ChannelIndex < 0 || ChannelIndex >= MatrixIndex.Length) return -1;
+            int row = MatrixIndex[ChannelIndex];
+            if (row < 0 || row >= n) return -1;
+            for (int j = 0; j < n; j++)
+                if (Matrix[row * n + j] != 0) return 1;
+            return 0;
         }
 
         /// <summary>The matrix to apply in the mode; the identity when the mode is off.</summary>
