@@ -1,8 +1,6 @@
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.Composite;
-using Ralvidor.CommonData.Trend;
 using Ralvidor.Essentials;
-using Ralvidor.Essentials.Library;
 using Ralvidor.Essentials.Smart;
 using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;
@@ -697,7 +695,7 @@ namespace Ralvidor.Converters.Import
             // Above 250 Hz, the protocol class is replaced by the value also used for version 98
             // devices.
             if (SmartFile.SamplingFrequency > 250)
-                hinfo.ProtocolClass = (ProtocolClassID)unchecked((int)0x80000223); // special
+                hinfo.ProtocolClass = unchecked((ProtocolClassID)(int)0x80000223); // special
 
             hinfo.Resource_Vendor = DevDesc.Resource.Vendor;
             hinfo.Resource_Version = DevDesc.Resource.Version;
@@ -714,7 +712,7 @@ namespace Ralvidor.Converters.Import
             if (hinfo.Resource_Version == 98)
             {
                 // SMART64
-                hinfo.ProtocolClass = (ProtocolClassID)unchecked((int)0x80000223);
+                hinfo.ProtocolClass = unchecked((ProtocolClassID)(int)0x80000223);
 
             }
 
@@ -1665,7 +1663,7 @@ namespace Ralvidor.Converters.Import
             if (GlobalRefMode == ReferentOperationMode.None)
             {
                 ReferentOperationMode mode = ElectrodeUtilities.DecodeReferentOperationMode(refbitArray, resource, DeviceIndex,
-                FileCommutationProfile_, ref RefUIDs);
+                FileCommutationProfile_, out RefUIDs);
 
                 // report mode
                 if (mode != ReferentOperationMode.None)
