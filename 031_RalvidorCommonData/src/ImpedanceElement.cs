@@ -15,6 +15,7 @@ namespace Ralvidor.CommonData
         public int HardwareIndex;
         public bool PresentInMontage;
         public bool HardwareReferent;
+        /// <summary>Whether the value is above the critical threshold; null while not yet measured against it.</summary>
         public bool? Over_Critical;
         public double PreliminaryValue;
 

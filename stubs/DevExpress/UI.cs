@@ -8,7 +8,6 @@ using System.Linq;
 namespace DevExpress.ExpressApp.Actions
 {
     public enum SelectionDependencyType { Independent, RequireSingleObject, RequireMultipleObjects }
-    public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
 
     public abstract class ActionBase : Component
     {
@@ -32,7 +31,7 @@ namespace DevExpress.ExpressApp.Actions
         public string TargetViewId { get; set; }
         public Nesting TargetViewNesting { get; set; }
         public SelectionDependencyType SelectionDependencyType { get; set; }
-        public ActionItemPaintStyle PaintStyle { get; set; }
+        public DevExpress.ExpressApp.Templates.ActionItemPaintStyle PaintStyle { get; set; }
         public object Shortcut { get; set; }
         public Controller Controller { get; internal set; }
         public BoolList Active { get; private set; }
@@ -85,16 +84,21 @@ namespace DevExpress.ExpressApp.Actions
         }
     }
 
+    public class ChoiceActionItemCollection : List<ChoiceActionItem>
+    {
+        public ChoiceActionItem FindItemByID(string id) { return this.FirstOrDefault(i => i.Id == id); }
+    }
+
     public class ChoiceActionItem
     {
-        public ChoiceActionItem() { Items = new List<ChoiceActionItem>(); }
+        public ChoiceActionItem() { Items = new ChoiceActionItemCollection(); }
         public ChoiceActionItem(string id, string caption, object data) : this() { Id = id; Caption = caption; Data = data; }
         public ChoiceActionItem(string caption, object data) : this(caption, caption, data) { }
         public string Id { get; set; }
         public string Caption { get; set; }
         public object Data { get; set; }
         public string ImageName { get; set; }
-        public List<ChoiceActionItem> Items { get; private set; }
+        public ChoiceActionItemCollection Items { get; private set; }
         /// <summary>The item whose Items hold this one (set as it is found under a parent).</summary>
         public ChoiceActionItem ParentItem { get; set; }
         public BoolList Active { get; } = new BoolList();
@@ -110,11 +114,11 @@ namespace DevExpress.ExpressApp.Actions
 
     public class SingleChoiceAction : ActionBase
     {
-        public SingleChoiceAction() { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction() { Items = new ChoiceActionItemCollection(); }
         public SingleChoiceAction(IContainer container) : this() { if (container != null) container.Add(this); }
-        public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new List<ChoiceActionItem>(); }
+        public SingleChoiceAction(Controller owner, string id, string category) : base(owner, id, category) { Items = new ChoiceActionItemCollection(); }
         public SingleChoiceAction(Controller owner, string id, object category) : this(owner, id, Convert.ToString(category)) { }
-        public List<ChoiceActionItem> Items { get; private set; }
+        public ChoiceActionItemCollection Items { get; private set; }
         public ChoiceActionItem SelectedItem { get; set; }
         public int SelectedIndex { get { return SelectedItem == null ? -1 : Items.IndexOf(SelectedItem); } set { SelectedItem = value < 0 || value >= Items.Count ? null : Items[value]; } }
         public object ItemType { get; set; }
@@ -204,11 +208,33 @@ namespace DevExpress.ExpressApp.Editors
         protected void OnValueStored() { if (ValueStored != null) ValueStored(this, EventArgs.Empty); }
     }
 
-    public class ListPropertyEditor : PropertyEditor
+    /// <summary>A view item showing a view in a nested frame.</summary>
+    public interface IFrameContainer
+    {
+        Frame Frame { get; }
+    }
+
+    public class ListPropertyEditor : PropertyEditor, IFrameContainer
     {
         public ListPropertyEditor(Type objectType, DevExpress.ExpressApp.Model.IModelMemberViewItem model) : base(objectType, model) { }
         public Frame Frame { get; set; }
         public ListView ListView { get { return Frame == null ? null : Frame.View as ListView; } }
+        /// <summary>The application that makes the nested frame, the list view's id and the type of the list's objects.</summary>
+        public DevExpress.ExpressApp.Win.WinApplication Application { get; set; }
+        public string ListViewId { get; set; }
+        public Type ListElementType { get; set; }
+
+        /// <summary>Makes the nested frame with its controllers and the list view of the property's objects.</summary>
+        public void CreateControl()
+        {
+            ListView list = Application.CreateListView(View.ObjectSpace, ListElementType, false);
+            list.Id = ListViewId;
+            list.CollectionSource = new PropertyCollectionSource { MasterObject = View.CurrentObject, MemberName = PropertyName };
+            Frame = new NestedFrame(Application, TemplateContext.NestedFrame, this, Application.CreateControllers(typeof(ViewController)));
+            Frame.SetView(list);
+            Control = list;
+            OnControlCreated();
+        }
     }
 
     public abstract class ListEditor : IDisposable
@@ -371,4 +397,9 @@ namespace DevExpress.Persistent.Base
     {
         public static bool IsFileDataEmpty(IFileData fileData) { return fileData == null || string.IsNullOrEmpty(fileData.FileName); }
     }
+}
+
+namespace DevExpress.ExpressApp.Templates
+{
+    public enum ActionItemPaintStyle { Default, Caption, Image, CaptionAndImage }
 }

@@ -57,6 +57,9 @@ namespace DevExpress.Xpo
         /// <summary>The object space this session works for, handed to domain logic.</summary>
         public object Owner { get; set; }
         public bool IsObjectsLoading { get; internal set; }
+        /// <summary>A property of one of the session's objects has changed.</summary>
+        public event EventHandler<ObjectChangeEventArgs> ObjectChanged;
+        internal void OnObjectChanged(XPBaseObject obj, ObjectChangeEventArgs e) { if (ObjectChanged != null) ObjectChanged(obj, e); }
 
         internal void Register(XPBaseObject obj)
         {
@@ -74,6 +77,18 @@ namespace DevExpress.Xpo
         {
             XPBaseObject o = obj as XPBaseObject;
             return o == null ? null : o.GetKey();
+        }
+
+        /// <summary>Reads an object's values again from the store; false when the store no longer holds it.</summary>
+        internal bool Reload(XPBaseObject obj)
+        {
+            DataStore.Record record = Store.Find(obj.GetType(), GetKeyValue(obj));
+            if (record == null) return false;
+            obj.isLoading = true;
+            try { record.Fill(obj, this); }
+            finally { obj.isLoading = false; }
+            obj.dirty = false;
+            return true;
         }
 
         internal XPBaseObject Materialize(DataStore.Record record)
@@ -278,7 +293,9 @@ namespace DevExpress.Xpo
             if (isLoading) return;
             dirty = true;
             if (PropertyChanged != null) PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
-            if (Changed != null) Changed(this, new ObjectChangeEventArgs(propertyName, oldValue, newValue));
+            ObjectChangeEventArgs args = new ObjectChangeEventArgs(propertyName, oldValue, newValue);
+            if (Changed != null) Changed(this, args);
+            if (Session != null) Session.OnObjectChanged(this, args);
         }
         internal void CallOnLoaded() { OnLoaded(); }
         internal void CallOnSaving() { OnSaving(); }
