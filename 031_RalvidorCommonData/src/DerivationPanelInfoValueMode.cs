@@ -30,25 +30,6 @@ namespace Ralvidor.CommonData
         // The kinds the calibration dialog offers; Auto leaves the choice to the device.
         Auto = None,
         MaxAmplitude = 1 << 15,
-        // The kinds the derivation panel shows, read from the low 12 bits as one value: the DC
-        // (mV), impedance (kOhm), noise and amplitude pk-pk, and the ratios to their norms.
-        DcRaw = DC,
-        ImpedanceByAmpRaw = Impedance,
-        ImpedanceByAmpN50Raw = Impedance | Noise50HzPkPkAmp,
-        N50Perc = Noise50HzPkPkAmp,
-        N60Perc = Noise60HzPkPkAmp,
-        AmpPerc = UnipolarPkPkAmp,
-        PowerN50 = Noise50HzScale,
-        PowerN60 = Noise60HzScale,
-        EnergyAmpl = Scale,
-        DcSwed = Offset,
-        // Kinds only the panel's captions name: values of their own, not flags.
-        ArawMax = 0x0FFB,
-        AaveExpanded = 0x0FFC,
-        AaveInline = 0x0FFD,
-        MaxAmpRawMaxDev = 0x0FFE,
-        // A flag-only mode (the top 4 bits of the value word): the channel's properties.
-        ChannelProperties = 0xF000,
         Noise = Noise50HzPkPkAmp | Noise60HzPkPkAmp | Noise50HzScale | Noise60HzScale,
         PulseOximetry = SaturationOrPulse,
         PulseOxymetry = SaturationOrPulse,
