@@ -1344,7 +1344,7 @@ namespace Ralvidor.EEG9.Managers
             double artifamplvalue = 0;
             if (BoundSession != null)
             {
-                ExamMode exmode = BoundSession.Parameters.ExamMode;
+                SessionExaminationMode exmode = BoundSession.Parameters.ExamMode;
                 if(exmode.IsBiofeedback())
                 {
                     artifamplvalue = Config.Data.ProcCalcPar.BioFeedbackPar.ArtifactAmplitudeEdgeValue;
