@@ -1,5 +1,6 @@
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.BinarySerialization;
+using Ralvidor.CommonData.Composite;
 using Ralvidor.CommonData.ERP;
 using Ralvidor.Converters.WinEEG;
 using Ralvidor.Essentials;
@@ -14,6 +15,8 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Occurrence = Ralvidor.ObsaNor.Depository.Occurrence;
+using JointType = Ralvidor.CommonData.LeadJointType;
+using OccurrenceType = Ralvidor.CommonData.GlobalOccurrenceType;
 
 namespace Ralvidor.Converters
 {
@@ -922,7 +925,7 @@ namespace Ralvidor.Converters
             WinEEGFile.Header.BytesPerSample = (short)BytesPerSample;
             WinEEGFile.Header.BitsPerSample = (short)(BytesPerSample * 8);
             // Bit 8 is set on top of the mapped resource version.
-            WinEEGFile.Header.ResourceVersion = (short)(ExportImportService.GetEEGResourceVersion(EEG9ResourceVersion) | 256);
+            WinEEGFile.Header.ResourceVersion = (short)((int)ExportImportService.GetEEGResourceVersion(EEG9ResourceVersion) | 256);
             WinEEGFile.Header.IsDCDevice = (short)(Transformer.IsDCDevice(EEG9ResourceVersion) ? 1 : 0);
 
             WinEEGFile.Header.FragmentsCount = (short)WinEEGFile.EEGProbes.Count;

@@ -69,7 +69,7 @@ namespace Ralvidor.Converters
         /// <summary>
         /// Limits the channels by the list of allowed channels and by the channel count limit.
         /// </summary>
-        internal static List<T> LimitChannels<T>(List<T> channels, List<UID> LimitList, bool CheckLimitsEnabled, bool DIFF_AA_Present, int ChannelCountLimit, out int realCount)
+        internal static List<T> LimitChannels<T>(this List<T> channels, List<UID> LimitList, bool CheckLimitsEnabled, bool DIFF_AA_Present, int ChannelCountLimit, out int realCount)
             where T : CompositeChannel
         {
             // When filtering is off or no list is given, every channel passes and only the count

@@ -33,5 +33,20 @@ namespace Ralvidor.CommonData
             Theta = Math.Acos(sy) / Rad;
             Phi = Math.Atan2(sz, -sx) / Rad;
         }
+
+        /// <summary>
+        /// The angles of Phi, Theta on the top-pole sphere the WinEEG format keeps: the point is
+        /// drawn on the Lambert head of radius R and seen from a sphere of radius 2R standing on
+        /// the vertex, so the vertex is 90, 90, the midline has theta 90 with Fpz at phi 120 and Oz
+        /// at 60, and the left ear line lies at theta 60. The first commit fixes only those midline
+        /// points (its derived Fpz, Cz, Oz); the rest of the rule is chosen to agree with them.
+        /// </summary>
+        public static void SphereToTopPoleSphere(double Phi, double Theta, ref double phi, ref double theta, double R)
+        {
+            double x = 0, y = 0;
+            SphereToLambertProjection(R, Phi, Theta, ref x, ref y);
+            phi = 90 + Math.Asin(Math.Max(-1, Math.Min(1, -y / (2 * R)))) / Rad;
+            theta = 90 + Math.Asin(Math.Max(-1, Math.Min(1, x / (2 * R)))) / Rad;
+        }
     }
 }

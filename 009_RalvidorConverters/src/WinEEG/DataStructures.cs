@@ -72,7 +72,7 @@ namespace Ralvidor.Converters.WinEEG
         /// имя канала
         /// </summary>
         [FieldOffset(0)]
-        public _Name Name;
+        public fixed byte Name[NameArrayLength];
         /// <summary>
         /// Код канала
         /// </summary>
@@ -150,7 +150,7 @@ namespace Ralvidor.Converters.WinEEG
             {
                 // Pins the 8-byte name so it can be decoded in place. Reading it needs an unsafe
                 // context.
-                fixed (byte* name = &this.Name.FixedElementField)
+                fixed (byte* name = this.Name)
                 {
                     return Essentials.StringOperations.DecodeString(name, 8);
                 }
