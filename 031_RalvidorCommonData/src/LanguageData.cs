@@ -76,15 +76,14 @@ namespace Ralvidor.CommonData
 
         /// <summary>
         /// The language sub-folder of a library folder. CompactFolder, when null, gets the sub-folder's
-        /// name relative to the library. Null when the folder is missing, not created and MustExist.
+        /// name relative to the library. With Create or MustExist the folder is made when missing.
         /// </summary>
         public static string GetLibraryExtraPath(string BasePath, ref string CompactFolder, bool Create, bool IncludeSeparator, bool MustExist)
         {
             if (string.IsNullOrEmpty(BasePath) || string.IsNullOrEmpty(LibraryExtraFolderName)) return null;
             if (CompactFolder == null) CompactFolder = LibraryExtraFolderName;
             string path = Path.Combine(BasePath, LibraryExtraFolderName);
-            if (Create) CommonProc.CheckPath(path, true);
-            if (MustExist && !Directory.Exists(path)) return null;
+            if (Create || MustExist) CommonProc.CheckPath(path, true);
             return IncludeSeparator ? CommonProc.IncludeSeparator(path) : path;
         }
     }

@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Ralvidor.EEG9;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  /// <summary>
+  /// EEGStudio.exe started as a user starts it: under Mono on the tests' X display, its settings in
+  /// a folder of its own (no update check: its Update.xml turns it off), its windows found by their
+  /// captions and closed as a window manager closes them.
+  /// </summary>
+  [Collection("EEGStudio")]
+  public class StartTests
+  {
+    static readonly string Exe = typeof(Config).Assembly.Location;
+
+    /// <summary>The main window's caption: the product name, which without an AssemblyProduct is the innermost namespace of Main.</summary>
+    static readonly string MainCaption = typeof(Config).Assembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false).Cast<AssemblyProductAttribute>().Select(a => a.Product).FirstOrDefault()
+      ?? typeof(Config).Namespace.Split('.').Last();
+
+    sealed class Studio : IDisposable
+    {
+      public readonly string Home = Path.Combine(Path.GetTempPath(), "eegstudio-" + Guid.NewGuid().ToString("N"));
+      public readonly Process Process;
+      public readonly List<string> Output = new List<string>();
+
+      public Studio(params string[] args)
+      {
+        Directory.CreateDirectory(Parameters);
+        File.WriteAllText(Path.Combine(Parameters, "Update.xml"), "<UpdateConfig><UpdateEnabled>false</UpdateEnabled></UpdateConfig>");
+        var psi = new ProcessStartInfo("mono", "\"" + Exe + "\" " + string.Join(" ", args))
+          { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Path.GetDirectoryName(Exe) };
+        psi.EnvironmentVariables["HOME"] = Home;
+        psi.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Home, "data");
+        psi.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(Home, "config");
+        psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+        Process = new Process { StartInfo = psi };
+        Process.OutputDataReceived += (s, e) => { lock (Output) Output.Add(e.Data); };
+        Process.ErrorDataReceived += (s, e) => { lock (Output) Output.Add(e.Data); };
+        Process.Start();
+        Process.BeginOutputReadLine();
+        Process.BeginErrorReadLine();
+      }
+
+      /// <summary>The program's per-user parameters folder (PathParameters' active configuration).</summary>
+      public string Parameters { get { return Path.Combine(Home, "data", "Ralvidor", "EEG Studio", "Parameters"); } }
+
+      public string Said { get { lock (Output) return string.Join("\n", Output); } }
+
+      public void Dispose()
+      {
+        if (!Process.HasExited) Process.Kill();
+        try { Directory.Delete(Home, true); } catch (IOException) { }
+      }
+    }
+
+    /// <summary>The top-level windows of the tests' X display by caption, and their closing.</summary>
+    static class Windows
+    {
+      const string X11 = "libX11.so.6";
+      [DllImport(X11)] static extern IntPtr XOpenDisplay(string name);
+      [DllImport(X11)] static extern int XCloseDisplay(IntPtr display);
+      [DllImport(X11)] static extern IntPtr XDefaultRootWindow(IntPtr display);
+      [DllImport(X11)] static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out uint count);
+      [DllImport(X11)] static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+      [DllImport(X11)] static extern int XFree(IntPtr data);
+      [DllImport(X11)] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+      [DllImport(X11)] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref ClientMessage e);
+      [DllImport(X11)] static extern int XFlush(IntPtr display);
+
+      [StructLayout(LayoutKind.Sequential, Size = 192)]
+      struct ClientMessage
+      {
+        public int type;
+        public IntPtr serial;
+        public int send_event;
+        public IntPtr display;
+        public IntPtr window;
+        public IntPtr message_type;
+        public int format;
+        public IntPtr l0, l1, l2, l3, l4;
+      }
+
+      static IntPtr Find(IntPtr display, string caption)
+      {
+        IntPtr root, parent, children;
+        uint count;
+        XQueryTree(display, XDefaultRootWindow(display), out root, out parent, out children, out count);
+        try
+        {
+          for (int i = 0; i < count; i++)
+          {
+            IntPtr window = Marshal.ReadIntPtr(children, i * IntPtr.Size), name;
+            if (XFetchName(display, window, out name) == 0 || name == IntPtr.Zero) continue;
+            string text = Marshal.PtrToStringAnsi(name);
+            XFree(name);
+            if (text == caption) return window;
+          }
+          return IntPtr.Zero;
+        }
+        finally { if (children != IntPtr.Zero) XFree(children); }
+      }
+
+      /// <summary>Waits for the window and asks it to close (WM_DELETE_WINDOW); false when it does not show.</summary>
+      public static bool Close(string caption, Process process, int seconds = 60)
+      {
+        IntPtr display = XOpenDisplay(null);
+        try
+        {
+          IntPtr window = IntPtr.Zero;
+          for (int i = 0; i < seconds * 10 && window == IntPtr.Zero && !process.HasExited; i++)
+          {
+            window = Find(display, caption);
+            if (window == IntPtr.Zero) System.Threading.Thread.Sleep(100);
+          }
+          if (window == IntPtr.Zero) return false;
+          System.Threading.Thread.Sleep(500);
+          var e = new ClientMessage { type = 33, window = window, format = 32, message_type = XInternAtom(display, "WM_PROTOCOLS", false), l0 = XInternAtom(display, "WM_DELETE_WINDOW", false) };
+          XSendEvent(display, window, false, IntPtr.Zero, ref e);
+          XFlush(display);
+          return true;
+        }
+        finally { XCloseDisplay(display); }
+      }
+    }
+
+    // The job: the start goes from Main through the config, the system check and the licence check
+    // to the main window (the first-run wizard before it); closing that window ends the program
+    // and saves the config.
+    [Fact]
+    public void ShowsTheMainWindowAndClosingItSavesTheConfigAndEnds()
+    {
+      using (var studio = new Studio())
+      {
+        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+        Assert.True(Windows.Close(MainCaption, studio.Process), studio.Said);
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+        Assert.Equal(0, studio.Process.ExitCode);
+        Assert.Contains("<Config", File.ReadAllText(Path.Combine(studio.Parameters, "Config.xml")));
+      }
+    }
+
+    // -init writes the config (its backup copies, the start's first step) and ends, with no window.
+    [Fact]
+    public void InitWritesTheConfigAndEnds()
+    {
+      using (var studio = new Studio("-init"))
+      {
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+        Assert.Equal(0, studio.Process.ExitCode);
+        int module = Convert.ToInt32(typeof(Config).Assembly.GetType("Ralvidor.EEG9.Program").GetField("Module_Type").GetValue(null));
+        Assert.True(File.Exists(Path.Combine(studio.Parameters, "Config.bak", "Config.bak" + module)), studio.Said);
+      }
+    }
+
+    // The start's licence check with no key (no activation code, no dongle), as Main's handler runs
+    // it after Config.Initialize: the key scan finds none, the protector settles without a scan,
+    // and every restricted feature stays locked.
+    [Fact]
+    public void TheLicenceCheckFindsNoKeyAndKeepsTheRestrictedFeaturesLocked()
+    {
+      string home = Path.Combine(Path.GetTempPath(), "eegstudio-" + Guid.NewGuid().ToString("N"));
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+      try
+      {
+        Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
+        Assembly studio = typeof(Config).Assembly;
+        Type protector = studio.GetType("Ralvidor.EEG9.Protection.Protector");
+        Assert.False((bool)protector.GetMethod("CheckPresentedKeys").Invoke(null, null));
+        object instance = protector.GetProperty("Instance").GetValue(null);
+        protector.GetMethod("UpdateProtectedFeaturesSkip").Invoke(instance, null);
+        Assert.Equal("Success", protector.GetProperty("State").GetValue(instance).ToString());
+        PropertyInfo feature = protector.GetProperty("Item");
+        foreach (object f in Enum.GetValues(studio.GetType("Ralvidor.EEG9.Protection.RestrictedFeatures")))
+        {
+          object restricted = feature.GetValue(instance, new[] { f });
+          Assert.False((bool)restricted.GetType().GetProperty("IsEnabled").GetValue(restricted), f.ToString());
+        }
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        try { Directory.Delete(home, true); } catch (IOException) { }
+      }
+    }
+  }
+}
