@@ -1,6 +1,8 @@
 using System;
+using Ralvidor.Essentials;
 
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
