@@ -36,19 +36,31 @@ namespace DevExpress.ExpressApp.SystemModule
         }
     }
 
-    /// <summary>Save, and Save and Close, of a root detail view: the view's object space is committed.</summary>
-    public class ModificationsController : ViewController<DetailView>
+    /// <summary>Save, Save and Close, Save and New and Cancel of a root detail view: its object space is committed, or its changes dropped.</summary>
+    public class DetailViewController : ViewController<DetailView>
     {
-        public ModificationsController()
+        public DetailViewController()
         {
             TargetViewNesting = Nesting.Root;
             SaveAction = new SimpleAction(this, "Save", "Save");
             SaveAction.Execute += (s, e) => View.ObjectSpace.CommitChanges();
             SaveAndCloseAction = new SimpleAction(this, "SaveAndClose", "Save");
             SaveAndCloseAction.Execute += (s, e) => { View.ObjectSpace.CommitChanges(); ((Window)Frame).Close(); };
+            SaveAndNewAction = new SimpleAction(this, "SaveAndNew", "Save");
+            SaveAndNewAction.Execute += (s, e) =>
+            {
+                View.ObjectSpace.CommitChanges();
+                IObjectSpace objectSpace = Application.CreateObjectSpace();
+                e.ShowViewParameters.CreatedView = Application.CreateDetailView(objectSpace, objectSpace.CreateObject(View.ObjectTypeInfoType));
+                ((Window)Frame).Close();
+            };
+            CancelAction = new SimpleAction(this, "Cancel", "Save");
+            CancelAction.Execute += (s, e) => View.ObjectSpace.Rollback();
         }
         public SimpleAction SaveAction { get; private set; }
         public SimpleAction SaveAndCloseAction { get; private set; }
+        public SimpleAction SaveAndNewAction { get; private set; }
+        public SimpleAction CancelAction { get; private set; }
     }
 
     /// <summary>New: a new object of the view's type in an object space of its own, shown in its detail view.</summary>

@@ -410,9 +410,8 @@ namespace DevExpress.ExpressApp.Win.SystemModule
     public class WinNewObjectViewController : DevExpress.ExpressApp.SystemModule.NewObjectViewController { }
 
     /// <summary>A root detail window with unsaved changes asks whether to save them as it closes, unless that is suppressed.</summary>
-    public class WinDetailViewController : ViewController<DetailView>
+    public class WinDetailViewController : DevExpress.ExpressApp.SystemModule.DetailViewController
     {
-        public WinDetailViewController() { TargetViewNesting = Nesting.Root; }
         public bool SuppressConfirmation { get; set; }
         protected override void OnActivated()
         {

@@ -44,7 +44,7 @@ namespace Program.Tests.RecordsWin
                         IPatient patient = (IPatient)f.Frame.View.CurrentObject;
                         patient.LastName = "Petrov";
                         patient.FirstName = "Ivan";
-                        f.Frame.GetController<ModificationsController>().SaveAndCloseAction.DoExecute();
+                        f.Frame.GetController<DetailViewController>().SaveAndCloseAction.DoExecute();
                     });
                     ((SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionNewPatientId]).DoExecute();
                     patients = StartTests.Listed(main, "wsPatients");
