@@ -2,6 +2,7 @@ using System;
 using Ralvidor.Essentials;
 
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;

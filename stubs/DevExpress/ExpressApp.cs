@@ -48,6 +48,17 @@ namespace DevExpress.ExpressApp
         event EventHandler Committed;
         event EventHandler Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
+        event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        object ReloadObject(object obj);
+    }
+
+    public class ObjectChangedEventArgs : EventArgs
+    {
+        public ObjectChangedEventArgs(object obj, string propertyName, object oldValue, object newValue) { Object = obj; PropertyName = propertyName; OldValue = oldValue; NewValue = newValue; }
+        public object Object { get; private set; }
+        public string PropertyName { get; private set; }
+        public object OldValue { get; private set; }
+        public object NewValue { get; private set; }
     }
 
     public class ObjectsManipulatingEventArgs : EventArgs
@@ -82,6 +93,7 @@ namespace DevExpress.ExpressApp
         public abstract void Delete(object obj);
         public abstract void CommitChanges();
         public abstract void Rollback();
+        public abstract object ReloadObject(object obj);
         public virtual void Refresh() { }
         public virtual void SetModified(object obj) { }
         public abstract bool IsNewObject(object obj);
@@ -90,6 +102,8 @@ namespace DevExpress.ExpressApp
         public event EventHandler Committed;
         public event EventHandler Committing;
         public event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
+        public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        protected void OnObjectChanged(ObjectChangedEventArgs e) { if (ObjectChanged != null) ObjectChanged(this, e); }
         protected void OnCommitting() { if (Committing != null) Committing(this, EventArgs.Empty); }
         protected void OnCommitted() { if (Committed != null) Committed(this, EventArgs.Empty); }
         protected void OnObjectDeleted(ICollection objects) { if (ObjectDeleted != null) ObjectDeleted(this, new ObjectsManipulatingEventArgs(objects)); }
@@ -430,6 +444,7 @@ namespace DevExpress.ExpressApp
         public object Control { get; protected set; }
         public bool IsDisposed { get; private set; }
         public event EventHandler CurrentObjectChanged;
+        public event EventHandler SelectionChanged;
         public event EventHandler ControlsCreated;
         public event EventHandler Closing;
         public event EventHandler Closed;
@@ -480,7 +495,6 @@ namespace DevExpress.ExpressApp
         public CollectionSourceBase CollectionSource { get; set; }
         public ListEditor Editor { get; set; }
         public event EventHandler ProcessSelectedItem;
-        public event EventHandler SelectionChanged;
     }
 
     public class CollectionSourceBase
@@ -497,6 +511,8 @@ namespace DevExpress.ExpressApp
     {
         object masterObject;
         public object MasterObject { get { return masterObject; } set { masterObject = value; if (MasterObjectChanged != null) MasterObjectChanged(this, EventArgs.Empty); } }
+        /// <summary>The master object's list property whose objects are listed.</summary>
+        public string MemberName { get; set; }
         public event EventHandler MasterObjectChanged;
     }
 
@@ -682,7 +698,12 @@ namespace DevExpress.ExpressApp.Xpo
 {
     public class XPObjectSpace : BaseObjectSpace
     {
-        public XPObjectSpace(Session session) { Session = session; if (session.Owner == null) session.Owner = this; }
+        public XPObjectSpace(Session session)
+        {
+            Session = session;
+            if (session.Owner == null) session.Owner = this;
+            session.ObjectChanged += (o, e) => OnObjectChanged(new ObjectChangedEventArgs(o, e.PropertyName, e.OldValue, e.NewValue));
+        }
         public XPObjectSpace(UnitOfWork unitOfWork) : this((Session)unitOfWork) { }
         public Session Session { get; private set; }
         public override T CreateObject<T>() { return (T)CreateObject(typeof(T)); }
@@ -706,6 +727,13 @@ namespace DevExpress.ExpressApp.Xpo
             OnCommitted();
         }
         public override void Rollback() { Session.DropChanges(); }
+        /// <summary>The object's values read again from the store.</summary>
+        public override object ReloadObject(object obj)
+        {
+            XPBaseObject o = obj as XPBaseObject;
+            if (o != null && !Session.Reload(o)) throw new DevExpress.Xpo.Exceptions.CannotLoadObjectsException("The object is no longer in the database.");
+            return obj;
+        }
         public override bool IsNewObject(object obj) { return Session.IsNewObject(obj); }
         public override bool IsModified { get { return Session.IsModified; } }
         public override void SetModified(object obj) { Session.Save(obj); }

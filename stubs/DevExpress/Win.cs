@@ -160,7 +160,7 @@ namespace DevExpress.ExpressApp.Win
         /// <summary>The main window: all window controllers, the startup view of the model.</summary>
         protected void ShowStartupWindow()
         {
-            WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(WindowController)), true);
+            WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
             ((WinShowViewStrategyBase)ShowViewStrategy).MainWindow = window;
             View view = CreateStartupView();
@@ -187,14 +187,12 @@ namespace DevExpress.ExpressApp.Win
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
-        /// <summary>One new controller of each public controller class of the modules that derives from the given kind.</summary>
+        /// <summary>One new controller of each public controller class of the modules that derives from the given kind; a class another one derives from is replaced by it.</summary>
         public List<Controller> CreateControllers(Type kind)
         {
-            List<Controller> result = new List<Controller>();
-            foreach (Type t in Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes()))
-                if (kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
-                    result.Add((Controller)Activator.CreateInstance(t));
-            return result;
+            List<Type> types = Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes())
+                .Where(t => kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+            return types.Where(t => !types.Any(d => d != t && t.IsAssignableFrom(d))).Select(t => (Controller)Activator.CreateInstance(t)).ToList();
         }
 
         internal Form CreateTemplate(TemplateContext context)
@@ -202,6 +200,34 @@ namespace DevExpress.ExpressApp.Win
             CreateCustomTemplateEventArgs args = new CreateCustomTemplateEventArgs(this, context);
             if (CreateCustomTemplate != null) CreateCustomTemplate(this, args);
             return args.Template as Form ?? (context == TemplateContext.ApplicationWindow ? new MainForm() : context == TemplateContext.View ? new DetailViewForm() : (Form)new PopupForm());
+        }
+
+        public override DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true) { return AddListEditors(base.CreateDetailView(objectSpace, obj, isRoot)); }
+        public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj) { return AddListEditors(base.CreateDetailView(objectSpace, viewId, isRoot, obj)); }
+
+        /// <summary>Each browsable list property of the object becomes an item with a nested list view (the model's, else "Type_Property_ListView").</summary>
+        DetailView AddListEditors(DetailView view)
+        {
+            if (view.CurrentObject == null || view.Items.Count > 0) return view;
+            DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
+            foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
+            {
+                BrowsableAttribute browsable = member.FindAttribute<BrowsableAttribute>();
+                if (browsable != null && !browsable.Browsable) continue;
+                view.Items.Add(new DevExpress.ExpressApp.Editors.ListPropertyEditor(view.ObjectTypeInfoType, new ModelItem(member.Name))
+                {
+                    Application = this,
+                    ListElementType = member.MemberType.GetGenericArguments()[0],
+                    ListViewId = ApplicationModel.ListViewId(view.Id, member.Name) ?? info.Name + "_" + member.Name + "_ListView"
+                });
+            }
+            return view;
+        }
+
+        class ModelItem : DevExpress.ExpressApp.Model.IModelMemberViewItem
+        {
+            public ModelItem(string id) { Id = id; }
+            public string Id { get; private set; }
         }
 
         protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
@@ -381,6 +407,33 @@ namespace DevExpress.ExpressApp.Win.SystemModule
 {
     public sealed class SystemWindowsFormsModule : ModuleBase { }
     public class WinFocusDefaultDetailViewItemController : ViewController<DetailView> { }
+    public class WinNewObjectViewController : DevExpress.ExpressApp.SystemModule.NewObjectViewController { }
+
+    /// <summary>A root detail window with unsaved changes asks whether to save them as it closes, unless that is suppressed.</summary>
+    public class WinDetailViewController : ViewController<DetailView>
+    {
+        public WinDetailViewController() { TargetViewNesting = Nesting.Root; }
+        public bool SuppressConfirmation { get; set; }
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            WinWindow window = Frame as WinWindow;
+            if (window != null) window.Closing += Window_Closing;
+        }
+        protected override void OnDeactivated()
+        {
+            WinWindow window = Frame as WinWindow;
+            if (window != null) window.Closing -= Window_Closing;
+            base.OnDeactivated();
+        }
+        void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (SuppressConfirmation || View == null || !View.ObjectSpace.IsModified) return;
+            DialogResult answer = WinApplication.Messaging.Show("Do you want to save changes?", Application.Title, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+            if (answer == DialogResult.Yes) View.ObjectSpace.CommitChanges();
+            else if (answer == DialogResult.Cancel) e.Cancel = true;
+        }
+    }
 }
 
 namespace DevExpress.ExpressApp.Win.Core.ModelEditor
