@@ -49,12 +49,15 @@ namespace DevExpress.XtraEditors
         public object StyleController { get; set; }
     }
 
-    public class TextEdit : TextBox
+    /// <summary>An editor: a text box with its properties.</summary>
+    public class BaseEdit : TextBox
     {
-        public TextEdit() { Properties = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit(this); }
+        public BaseEdit() { Properties = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit(this); }
         public DevExpress.XtraEditors.Repository.RepositoryItemTextEdit Properties { get; private set; }
         public object StyleController { get; set; }
     }
+
+    public class TextEdit : BaseEdit { }
 }
 
 namespace DevExpress.XtraEditors.Repository
@@ -157,10 +160,25 @@ namespace DevExpress.XtraEditors.DXErrorProvider
 {
     public enum ErrorType { None, Default, Information, Warning, Critical, User1, User2 }
 
-    public class DXErrorProvider
+    /// <summary>Keeps an error text and kind for each control it is told of.</summary>
+    public class DXErrorProvider : Component
     {
+        readonly Dictionary<Control, KeyValuePair<string, ErrorType>> errors = new Dictionary<Control, KeyValuePair<string, ErrorType>>();
+        public DXErrorProvider() { }
+        public DXErrorProvider(ContainerControl containerControl) { ContainerControl = containerControl; }
+        public DXErrorProvider(IContainer container) { if (container != null) container.Add(this); }
+        public ContainerControl ContainerControl { get; set; }
         /// <summary>A blank icon: the art is not here.</summary>
         public static Image GetErrorIconInternal(ErrorType type) { return new Bitmap(12, 12); }
+        public void SetError(Control control, string errorText, ErrorType errorType) { SetErrorInfo(control, errorText, errorType); }
+        public void SetError(Control control, string errorText) { SetErrorInfo(control, errorText, ErrorType.Default); }
+        public string GetError(Control control) { KeyValuePair<string, ErrorType> e; return errors.TryGetValue(control, out e) ? e.Key : string.Empty; }
+        public bool HasErrors { get { return errors.Values.Any(e => !string.IsNullOrEmpty(e.Key)); } }
+        public void ClearErrors() { errors.Clear(); }
+        protected virtual void SetErrorInfo(Control control, string errorText, ErrorType errorType)
+        {
+            if (string.IsNullOrEmpty(errorText)) errors.Remove(control); else errors[control] = new KeyValuePair<string, ErrorType>(errorText, errorType);
+        }
     }
 }
 
