@@ -73,7 +73,7 @@ namespace Ralvidor.ObsaNor
             if (lngTestTimeMs < 0) lngTestTimeMs = 0;
             return timeSource.AddMilliseconds(lngTestTimeMs);
         }
-        public long GetOffsetByAbsoluteDateTime(DateTime TargetDateTime, TimeRetrieveCalculationMode CalcMode, TimeRetrieveTicksMode TicksMode, bool LimitByProbeLength)
+        public long GetOffsetByAbsoluteDateTime(DateTime TargetDateTime, TimeRetrieveCalculationMode CalcMode, TimeRetrieveTicksMode TicksMode, bool LimitByProbeLength = false)
         {
             // Default resolves to Input while input is running and to View otherwise, so the
             // branches below never see Default.
