@@ -107,24 +107,32 @@ namespace Program.Tests.EEGStudio
         finally { if (children != IntPtr.Zero) XFree(children); }
       }
 
-      /// <summary>Waits for the window and asks it to close (WM_DELETE_WINDOW); false when it does not show.</summary>
+      /// <summary>
+      /// Waits for the window and asks it to close (WM_DELETE_WINDOW) until it is gone, as a user
+      /// clicks again on a window that a closing dialog still holds disabled; false when it does not
+      /// show or stays.
+      /// </summary>
       public static bool Close(string caption, Process process, int seconds = 60)
       {
         IntPtr display = XOpenDisplay(null);
         try
         {
-          IntPtr window = IntPtr.Zero;
-          for (int i = 0; i < seconds * 10 && window == IntPtr.Zero && !process.HasExited; i++)
+          bool asked = false;
+          for (int i = 0, seen = 0; i < seconds * 10 && !process.HasExited; i++)
           {
-            window = Find(display, caption);
-            if (window == IntPtr.Zero) System.Threading.Thread.Sleep(100);
+            IntPtr found = Find(display, caption);
+            if (found == IntPtr.Zero && asked) return true;
+            // Asked half a second after it shows, and again every two seconds while it stays.
+            if (found != IntPtr.Zero && seen++ % 20 == 5)
+            {
+              var e = new ClientMessage { type = 33, window = found, format = 32, message_type = XInternAtom(display, "WM_PROTOCOLS", false), l0 = XInternAtom(display, "WM_DELETE_WINDOW", false) };
+              XSendEvent(display, found, false, IntPtr.Zero, ref e);
+              XFlush(display);
+              asked = true;
+            }
+            System.Threading.Thread.Sleep(100);
           }
-          if (window == IntPtr.Zero) return false;
-          System.Threading.Thread.Sleep(500);
-          var e = new ClientMessage { type = 33, window = window, format = 32, message_type = XInternAtom(display, "WM_PROTOCOLS", false), l0 = XInternAtom(display, "WM_DELETE_WINDOW", false) };
-          XSendEvent(display, window, false, IntPtr.Zero, ref e);
-          XFlush(display);
-          return true;
+          return asked && process.HasExited;
         }
         finally { XCloseDisplay(display); }
       }
