@@ -20,28 +20,55 @@ namespace Elegant.Ui
         /// <summary>The width kept for the items' images.</summary>
         public int FixedImageBoxWidth { get; set; }
 
-        /// <summary>The menu's items, top to bottom.</summary>
+        ItemCollection items;
+
+        /// <summary>The menu's items, top to bottom: each one added is a control of the menu.</summary>
         public ItemCollection Items
         {
-            get { return (ItemCollection)Controls; }
+            get { return items ?? (items = new ItemCollection(this)); }
         }
 
-        protected override ControlCollection CreateControlsInstance()
+        /// <summary>The items of a menu, kept as the menu's controls in the same order.</summary>
+        public class ItemCollection : ListWithEvents<System.Windows.Forms.Control>
         {
-            return new ItemCollection(this);
-        }
+            readonly PopupMenu owner;
 
-        /// <summary>The items of a menu, which may also be put in at a place.</summary>
-        public class ItemCollection : ControlCollection
-        {
-            public ItemCollection(PopupMenu owner) : base(owner)
+            public ItemCollection(PopupMenu owner)
             {
+                this.owner = owner;
             }
 
-            public void Insert(int index, System.Windows.Forms.Control item)
+            public void AddRange(System.Windows.Forms.Control[] controls)
             {
-                Add(item);
-                SetChildIndex(item, index);
+                foreach (System.Windows.Forms.Control c in controls)
+                    Add(c);
+            }
+
+            protected override void InsertItem(int index, System.Windows.Forms.Control item)
+            {
+                base.InsertItem(index, item);
+                owner.Controls.Add(item);
+                owner.Controls.SetChildIndex(item, index);
+            }
+
+            protected override void SetItem(int index, System.Windows.Forms.Control item)
+            {
+                owner.Controls.Remove(this[index]);
+                base.SetItem(index, item);
+                owner.Controls.Add(item);
+                owner.Controls.SetChildIndex(item, index);
+            }
+
+            protected override void RemoveItem(int index)
+            {
+                owner.Controls.Remove(this[index]);
+                base.RemoveItem(index);
+            }
+
+            protected override void ClearItems()
+            {
+                owner.Controls.Clear();
+                base.ClearItems();
             }
         }
 

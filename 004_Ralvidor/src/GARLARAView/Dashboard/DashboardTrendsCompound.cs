@@ -1505,6 +1505,27 @@ namespace Ralvidor.GARLARAView.Dashboard
 				UpdateSingleCurrentValue(trendSlot, true, false);
 		}
 
+		/// <summary>Links again the slots that show occurrences of the type (spikes, sleep stages) after one of them changed.</summary>
+		public void LinkDataToTrends(GlobalOccurrenceType OccType, bool UpdateCurrentValuesEnabled)
+		{
+			if (TrendSlotList == null) return;
+			foreach (DashScrollerTrend trendSlot in TrendSlotList)
+			{
+				GlobalOccurrenceType slotType = GlobalOccurrenceType.Unknown;
+				switch (trendSlot.Layout.Kind.BaseType)
+				{
+					case TrendBaseDataType.SPIKE:
+					case TrendBaseDataType.Spikes:
+					case TrendBaseDataType.SpikeDetection: slotType = GlobalOccurrenceType.Spikes; break;
+					case TrendBaseDataType.HGM:
+					case TrendBaseDataType.SleepStages: slotType = GlobalOccurrenceType.SleepStage; break;
+					case TrendBaseDataType.StagesOfSleep: slotType = GlobalOccurrenceType.Artifact; break;
+				}
+				if (slotType == OccType)
+					LinkDataToTrend_Core(trendSlot, 0, false, UpdateCurrentValuesEnabled);
+			}
+		}
+
 		public void LinkDataToTrends(TrendKind Kind, bool ForceTransformEnabled, bool UpdateCurrentValuesEnabled)
 		{
 			if (TrendSlotList == null) return;
