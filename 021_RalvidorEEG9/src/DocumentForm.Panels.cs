@@ -54,8 +54,8 @@ namespace Ralvidor.EEG9
 			UpdateInfoPanels(PanelType, UpdatePanelStatesEnabled, false, true);
 		}
 
-		/// <summary>The buttons that show and hide the panels follow the panels.</summary>
-		public void UpdateInfoPanelsStates()
+		/// <summary>The buttons that show and hide the panels follow the panels (of the window that changed them, when named).</summary>
+		public void UpdateInfoPanelsStates(DocumentWindow Source = null)
 		{
 			UpdateCommands();
 		}
@@ -395,9 +395,10 @@ namespace Ralvidor.EEG9
 			UpdateCommands();
 		}
 
-		/// <summary>The examination on the ambulatory recorder is finished: its file opens in this form.</summary>
-		public void AmbExaminationCompleteExecute(string FileName)
+		/// <summary>The examination on the ambulatory recorder is imported: the patient's file opens in this form.</summary>
+		public void AmbExaminationCompleteExecute(PatientInformation patinfo)
 		{
+			string FileName = CreateExamManager.GetPatientFileName(patinfo);
 			if (DocumentFile == null && !string.IsNullOrEmpty(FileName))
 				OpenDocument(FileName, documentOptions, true);
 		}

@@ -79,7 +79,7 @@ namespace Ralvidor.EEG9
 				return null;
 			if (program.Entries.Count == 0 && Create)
 				program.Entries.Add(new AudioStimProgramEntry() { Enabled = true });
-			return (program.Entries.Count > 0) ? program.Entries[0] : null;
+			return (program.Entries.Count > 0) ? program.Entries[0] as AudioStimProgramEntry : null;
 		}
 
 		public override void InitializePage()

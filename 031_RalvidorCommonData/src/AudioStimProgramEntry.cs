@@ -16,6 +16,8 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int Period;
 
+        public override int FactorValue { get { return Period; } set { Period = value; } }
+
         [XmlAttribute]
         public string WaveFileName;
 

@@ -22,6 +22,6 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public StimPower Power;
 
-        public override int FactorValue { get { return (int)Math.Round(Freq); } }
+        public override int FactorValue { get { return (int)Math.Round(Freq); } set { Freq = value; } }
     }
 }

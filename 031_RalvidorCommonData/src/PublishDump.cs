@@ -91,6 +91,12 @@ namespace Ralvidor.CommonData
         public void AddText(StringBuilder Text)
         {
             if (Text == null) return;
+            AddText(Text.ToString());
+        }
+
+        public void AddText(string Text)
+        {
+            if (Text == null) return;
             if (text == null) text = new StringBuilder();
             text.Append(Text);
         }

@@ -15,9 +15,9 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public int Duration;
 
-        /// <summary>The value the stimulation gallery shows for the step (the flash frequency, Hz).</summary>
+        /// <summary>The value the stimulation gallery shows and the manual controls step (the flash frequency, Hz; the sound period, s).</summary>
         [XmlIgnore]
-        public virtual int FactorValue { get { return 0; } }
+        public virtual int FactorValue { get { return 0; } set { } }
 
         public virtual object Clone()
         {

@@ -205,6 +205,12 @@ namespace Ralvidor.CommonData
             this.Kind = Kind;
         }
 
+        /// <summary>A slot of the described trend: its kind and its title.</summary>
+        public TrendSlotLayout(TrendDescription Description) : this((TrendKind)Description.Kind.Clone())
+        {
+            Title = Description.SlotTitle;
+        }
+
         public object Clone()
         {
             TrendSlotLayout result = (TrendSlotLayout)MemberwiseClone();

@@ -20,5 +20,11 @@ namespace Ralvidor.Hardware
             this.Code = Code;
             this.Message = Message;
         }
+
+        /// <summary>A loss the program found while writing the device's data: a full disk is the device layer's DiskFull, any other an internal storage error.</summary>
+        public void Assign(DeviceDescription Description, Ralvidor.Essentials.EEG9ErrorCode Code, string Message = null)
+        {
+            Assign(Description, Code == Ralvidor.Essentials.EEG9ErrorCode.InputLossDiskFull ? HALErrorCode.DiskFull : HALErrorCode.InternalStorageError, Message);
+        }
     }
 }

@@ -299,6 +299,12 @@ namespace Ralvidor.Hardware
             return BioMode;
         }
 
+        /// <summary>The uid's standard name; the alternates the UID table holds (signal, impedance, ...) by the name type.</summary>
+        public string GetDefaultUIDName(UID uid, UIDNameType NameType)
+        {
+            return UIDDefaultsEx.GetDefaultUIDName(uid, NameType >= UIDNameType.Signal && NameType <= UIDNameType.Appearance ? (int)NameType : 0);
+        }
+
         public string GetDeviceUIDName(UID uid, UIDNameType NameType)
         {
             return uid.ToString();

@@ -13,9 +13,11 @@ namespace Ralvidor.CommonData.GallerySupport
     {
         /// <summary>
         /// Empties the list (freeing the old thumbnails with disposeObject) and lets Fill add the
-        /// entries; the bound gallery hears of one reset at the end, not of each entry.
+        /// entries; the bound gallery hears of one reset at the end, not of each entry. With
+        /// measureImageSize the gallery sizes its images from the entries' thumbnails, which the
+        /// Elegant.Ui stand-in's gallery always does on a reset.
         /// </summary>
-        public static void Populate<TItem>(this BindingList<TItem> source, Action Fill, bool disposeObject = false) where TItem : GalleryValue
+        public static void Populate<TItem>(this BindingList<TItem> source, Action Fill, bool disposeObject = false, bool measureImageSize = false) where TItem : GalleryValue
         {
             bool raise = source.RaiseListChangedEvents;
             source.RaiseListChangedEvents = false;

@@ -27,6 +27,12 @@ namespace Ralvidor.CommonData.PlayList
         [XmlAttribute]
         public string SortColumn;
 
+        /// <summary>The list as the presenter's settings show it: its name.</summary>
+        public string GetDescription()
+        {
+            return Parameters.Name;
+        }
+
         public void ValidateWaitInterval()
         {
             WaitInterval = Math.Max(WaitIntervalMin, Math.Min(WaitIntervalMax, WaitInterval));

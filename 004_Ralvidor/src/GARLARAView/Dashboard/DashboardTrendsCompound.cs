@@ -411,13 +411,14 @@ namespace Ralvidor.GARLARAView.Dashboard
 		}
 
 		/// <summary>
-		/// Renders every trend slot whose kind is Kind.
+		/// Renders every trend slot whose kind is Kind; with AnyKindMatches, the kind Any renders them all.
 		/// </summary>
-		public void RenderTrendSlots(TrendKind Kind, DashboardUpdateMode Mode)
+		public void RenderTrendSlots(TrendKind Kind, DashboardUpdateMode Mode, bool AnyKindMatches = false)
 		{
+			bool all = AnyKindMatches && Kind.BaseType == TrendBaseDataType.Any;
 			if (TrendSlotList != null)
 				foreach (DashScrollerTrend trendSlot in TrendSlotList)
-					if (trendSlot.Layout != null && trendSlot.Layout.KindPars.Kind.TheSameAs(Kind))
+					if (trendSlot.Layout != null && (all || trendSlot.Layout.KindPars.Kind.TheSameAs(Kind)))
 						RenderSlot(trendSlot, Mode);
 		}
 
