@@ -41,6 +41,10 @@ namespace Ralvidor.CommonData
         GridView = 0x4000000,
         ProbeCornerTriangeTop = 0x8000000,
         LabelCornerHorisontalUp = 0x10000000,
+        // The label page's other two label styles: the text upright in the corner, and a stripe
+        // between vertical borders.
+        LabelCornerVertical = 0x40000000,
+        LabelVerticalBorders = 0x80000000,
         MarkedFromTopLeftCorner = 0x20000000,
         ProbeFrame = FramedDepended,
         LabelFrame = FramedDepended,
