@@ -28,6 +28,9 @@ namespace Ralvidor.ObsaNor
         AllowedDisabledElectrodes,
         AllowedInvalidElectrodes,
         BasicVersion,
+        // The import has checked the commutation and the referent itself.
+        COMMUTATION_OK = 4,
+        REFERENT_OK = 8,
     }
 
     public enum InteractiveFeature : uint

@@ -21,6 +21,10 @@ namespace Ralvidor.ObsaNor
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
 		Raw = Fixed,
 		Processed = Fixed,
+		/// <summary>Data made from a file that was not recorded here (the SmartEEG import): finished as well.</summary>
+		GoodVirtual = Fixed,
+		/// <summary>The input still changes, so there is nothing to process yet.</summary>
+		IsNotReadyToProcess = Free,
 		// Names the program's input and montage pages use.
 		Provided = 1 << 8,
 		RecordingProvided = 1 << 9,

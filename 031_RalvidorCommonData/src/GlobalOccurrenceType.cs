@@ -219,6 +219,14 @@ namespace Ralvidor.CommonData
         USER_EVENT_INFO = 2006,
         USER_EVENT_WARNING = 2007,
         USER_ERROR_CONTROL = 2008,
+        // Service marks of a recording (a new session, a new patient's session, the record
+        // stopped), the sound probe, and the mark an import puts at the recording's start.
+        NewSession = 2009,
+        NewPatientSession = 2010,
+        RecordStopped = 2011,
+        SoundProbe = 2012,
+        DefaultStart = 2013,
+        EventArtifact = Artifact,
 
         // Names the MDFF import gives its labels: persistent marks, marks and markers.
         GotPersistentMark = Mark,

@@ -7,5 +7,12 @@ namespace Ralvidor.CommonData
         {
             return Type == GlobalOccurrenceType.Artifact || Type == GlobalOccurrenceType.FilterZone;
         }
+
+        /// <summary>Plain labels with a text (a user's label, mark, marker or the patient's mark), as other programs' formats keep them.</summary>
+        public static bool IsSimpleLabel(this GlobalOccurrenceType Type)
+        {
+            return Type == GlobalOccurrenceType.LABEL || Type == GlobalOccurrenceType.Mark || Type == GlobalOccurrenceType.MarkerFlag
+                || Type == GlobalOccurrenceType.Marker || Type == GlobalOccurrenceType.PatientMark;
+        }
     }
 }

@@ -62,5 +62,11 @@ namespace Ralvidor.CommonData
         BlackPoint = 0x1010,
         PointNL = 0x1110,
         Letters = 0x1120,
+        // Names the SmartEEG import draws its start mark with: a clipped corner triangle and line,
+        // the whole text, on a grey smear.
+        ClippedTriangle = ProbeCornerTriangeTop,
+        ClippedLine = Clipped,
+        FullText = ShowText,
+        GradientGray = Smear,
     }
 }

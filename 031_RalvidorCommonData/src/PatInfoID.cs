@@ -44,7 +44,7 @@ namespace Ralvidor.CommonData
         // Names the callers use for the fields above.
         Patient_Name = Name, ID = Code, PatientId = Code, PersonId = Code,
         DateOfBirth = BirthDate, PatientDateOfBirth = BirthDate, Gender = Sex, PatientGender = Sex,
-        Pass = Passport, Direct = Direction, Date2 = DeceaseHistory, Job2 = Profession, Res = Reserved,
+        Pass = Passport, Direct = Direction, Date2 = DeceaseHistory, History = DeceaseHistory, Job2 = Profession, Res = Reserved,
         ExamDate = ExpDate, StartDate = ExpDate, RecordingDate = ExpDate, UID_PATIENT_STUDY_DATE = ExpDate,
         ExamTime = ExpTime, StartTime = ExpTime, RecordingStartTime = ExpTime, UID_PATIENT_STUDY_TIME = ExpTime,
         UID_PATIENT_AGE_YEARS = Age, Diag = Diagnosis, PreDiag = PrimDiagnose, Comments = Comment, Doctor = DoctorName,

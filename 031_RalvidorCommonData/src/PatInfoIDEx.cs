@@ -39,6 +39,10 @@ namespace Ralvidor.CommonData
         Exam_AgeYearsWord = AgeYearTypos,
         Exam_AgeMonthsWord = AgeMonthTypos,
         DataStudioID = 0x1025,
+        // The examination fields the SmartEEG recording keeps.
+        ExaminationGUID = Guid,
+        ExaminationDescription = 0x1026,
+        ExaminationType = 0x1027,
         Org_Name = Organization,
         Doctor_Name = DoctorName,
         DoctorSignPhoto_FileName = DoctorSignFile,
