@@ -25,8 +25,10 @@ namespace Ralvidor.Essentials {
 		Polar = 32768,
 		Raw = 0x20000,
 		ReferenceExternal = 0x40000,
-		Regular = 0x80000,
-		SNGL = 0x100000,
+		// The plot view draws the leads whose type shares a bit with the mask Regular (Any marks
+		// a mask) and draws a Wave lead as a trace: a plain lead (SNGL) is a Wave.
+		Regular = Any | Wave,
+		SNGL = Wave,
 		UND = 0x200000,
 		WaveTraceExternal = 0x400000,
 	};

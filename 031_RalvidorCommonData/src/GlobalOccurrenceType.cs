@@ -86,7 +86,8 @@ namespace Ralvidor.CommonData
         UserHintLong = 1070,
         DefaultProbe = 1,
         Artifact = 2,
-        EpochMarker = 3,
+        // The markers' template names them so; the depository and the plot view say Markers.
+        EpochMarker = Markers,
         Error = 4,
         FilterZone = 5,
         Invisble = 6,

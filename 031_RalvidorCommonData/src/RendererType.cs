@@ -19,7 +19,8 @@ namespace Ralvidor.CommonData
         Mobile = 11,
         GDI32 = GDI,
         GDI_FRAME = Frame,
-        WindowsGDIplus = GDIPlus,
+        // The print renderer: the plot view draws on the page's Graphics under this name.
+        WindowsGDIplus = Print,
         Win32GDIPlus = GDIPlus,
         ACCELERATED = 0x100,
         SlimDX9 = ACCELERATED | 1,

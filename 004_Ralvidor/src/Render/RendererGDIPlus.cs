@@ -220,12 +220,13 @@ namespace Ralvidor.Render
 				color = (color& 0x00ffffff) | 0xB3000000;
 			}
 
-			if (Mode == ColorCombinationMode.AntiAliased && LocalParameters.LineAntialiasing)
+			// Outside a capture (Present sets a pen before Drop) there is no Graphics to smooth.
+			if (Captured && Mode == ColorCombinationMode.AntiAliased && LocalParameters.LineAntialiasing)
 			{
 				OldSmoothingMode = CurrentGraphics.SmoothingMode;
 				CurrentGraphics.SmoothingMode = SmoothingMode.AntiAlias;// Antialiasing
 			}
-			else
+			else if (Captured)
 			{
 				// Restores the mode saved on the last antialiased SetPen; before any such call
 				// this is the enum's default value.

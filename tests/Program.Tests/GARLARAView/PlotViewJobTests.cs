@@ -1,0 +1,206 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Ralvidor.CommonData;
+using Ralvidor.Essentials;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Ralvidor.Parameters;
+using Xunit;
+
+namespace Program.Tests.GARLARAView
+{
+  public class PlotViewJobTests : IDisposable
+  {
+    readonly string dir = Path.Combine(Path.GetTempPath(), "pvjob-" + Guid.NewGuid().ToString("N"));
+    GARLARADocument doc;
+    Form form;
+    PlotView view;
+
+    public PlotViewJobTests() { Directory.CreateDirectory(dir); }
+
+    public void Dispose()
+    {
+      if (view != null) view.DestroyRenderer();
+      if (form != null) form.Dispose();
+      if (doc != null) doc.CloseDocument();
+      Directory.Delete(dir, true);
+    }
+
+    const int Rate = 250, Ticks = 5000;
+
+    // C3 steps between 0 and 1000 uV every 100 samples (low first), C4 is flat, A1 the reference.
+    static short Sample(int t, int line) { return (short)(line == 0 && t / 100 % 2 == 1 ? 1000 : 0); }
+
+    // A plot view on a form, as the EEG window sets it up, over a recording of C3-A1 and C4-A1.
+    PlotView Show()
+    {
+      string file = Path.Combine(dir, "rec.garlara");
+      doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      Session session = doc.GetSession(doc.AddDefaultSession());
+      var source = new DataSource(MatrixDataType.shorts, Rate) { Lines = 3 };
+      session.Input.AddDataSource(source);
+      UID[] uids = { UID.C3, UID.C4, UID.A1 };
+      for (int l = 0; l < uids.Length; l++)
+        session.Input.IncorporateChannel(new InputCompositeChannel(uids[l]) { DataSourceID = source.ID, DataIndex = l, UnitsPerSample = 1, Registered = 1 });
+      session.View = new ViewComposite();
+      session.View.AddChannel(new ViewCompositeChannel(UID.C3, UID.A1));
+      session.View.AddChannel(new ViewCompositeChannel(UID.C4, UID.A1));
+      doc.SaveDocument();
+      doc.ReconcileBinaries(session, 0);
+      var bytes = new byte[Ticks * 3 * 2];
+      for (int t = 0; t < Ticks; t++)
+        for (int l = 0; l < 3; l++)
+          BitConverter.GetBytes(Sample(t, l)).CopyTo(bytes, (t * 3 + l) * 2);
+      Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
+      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = Ticks;
+      session.Input.State = ProcessingSecureState.Fixed;
+      doc.SaveDocument();
+      doc.CloseDocument();
+      doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(file, false));
+      session = doc.GetSession(0);
+      doc.ReconcileBinaries(session, 0);
+      session.Parameters.InvalidReferentsAllowed = true;
+      session.ReallocateDataShell();
+
+      form = new Form { ClientSize = new Size(400, 300) };
+      view = new PlotView(session) { Parent = form };
+      view.PlotPar = new DataPlotParameters();
+      ((IParametersBase)view.PlotPar).Validate(true);
+      view.SysPar = new SystemParameters();
+      view.TunePar = new TuningParameters();
+      view.Dock = DockStyle.Fill;
+      form.Show();
+      Assert.True(view.CreateRenderer(RendererType.GDIPlus));
+      view.AssembleCompound();
+      view.Render(0, 0, true);
+      return view;
+    }
+
+    // The deflection of C3's trace (C3-A1, the upper row) in pixels below its zero line at view
+    // column x; the trace is black, the grid grey.
+    static int Deflection(Bitmap bmp, int x)
+    {
+      int first = -1, last = -1;
+      for (int y = 0; y < 140; y++)
+        if (bmp.GetPixel(x, y).GetBrightness() < 0.3f) { if (first < 0) first = y; last = y; }
+      Assert.True(first >= 0, "no trace at x=" + x);
+      Assert.Equal(first, last);
+      return first - ZeroLine(bmp);
+    }
+
+    static int ZeroLine(Bitmap bmp)
+    {
+      for (int y = 0; y < 140; y++)
+        if (bmp.GetPixel(2, y).GetBrightness() < 0.3f) return y;
+      throw new Exception("no zero line");
+    }
+
+    Bitmap Shot()
+    {
+      return view.Renderer.GetBitmap(new Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
+    }
+
+    // Columns whose tick lies ten samples or more off C3's steps show the deflection of theirs.
+    void AssertTraceFollowsSamples(Bitmap bmp, int deflection)
+    {
+      int checkedColumns = 0;
+      for (int x = 3; x < 230; x++)
+      {
+        long tick = view.ViewXToTic(view.GetViewX().Value + x);
+        if (tick % 100 < 10 || tick % 100 > 90 || x % 40 == 0) continue;
+        Assert.Equal(Sample((int)tick, 0) != 0 ? deflection : 0, Deflection(bmp, x));
+        checkedColumns++;
+      }
+      Assert.True(checkedColumns > 150);
+    }
+
+    static void Mouse(PlotView v, string handler, MouseButtons button, int x, int y)
+    {
+      typeof(PlotView).GetMethod(handler, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+        .Invoke(v, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+    }
+
+    // The traces on the form stand where the samples put them: C3 drops by its 1000 uV steps
+    // (minus up), at the pixel of each sample's tick. Dragging the view with the middle button
+    // from x=300 to x=140 scrolls it by 160 pixels, and the trace then shows the samples from
+    // 160 pixels' worth of ticks further on.
+    [Fact]
+    public void TraceShowsTheSamplesAndFollowsAPan()
+    {
+      Show();
+      int step;
+      using (Bitmap bmp = Shot())
+      {
+        step = Deflection(bmp, (int)view.TicToViewX(150));
+        Assert.True(step > 10);
+        AssertTraceFollowsSamples(bmp, step);
+      }
+
+      Mouse(view, "OnMouseDown", MouseButtons.Middle, 300, 150);
+      Mouse(view, "OnMouseMove", MouseButtons.Middle, 140, 150);
+      Mouse(view, "OnMouseUp", MouseButtons.Middle, 140, 150);
+      Assert.Equal(160, view.GetViewX());
+      using (Bitmap bmp = Shot())
+        AssertTraceFollowsSamples(bmp, step);
+    }
+
+    // Doubling the sensitivity of the leads' group (200 to 100 uV/mm), as the channel menu
+    // does before it has the EEG window repaint the view, doubles the trace's deflection.
+    [Fact]
+    public void DoubledGainDoublesTheDeflection()
+    {
+      Show();
+      var group = ((ViewComposite)view.BoundSession.ActiveView).GroupManager.GetGroup(((ViewCompositeChannel)view.BoundSession.ActiveView.Channels[0]).GroupID, true);
+      group.Gain = GainCode.G200;
+      view.Render(0, 0, true);
+      int x = (int)view.TicToViewX(150), step;
+      using (Bitmap bmp = Shot())
+        step = Deflection(bmp, x);
+      group.Gain = GainCode.G100;
+      view.Render(0, 0, true);
+      using (Bitmap bmp = Shot())
+        Assert.InRange(Deflection(bmp, x), 2 * step - 1, 2 * step + 1);
+    }
+
+    // Changing the speed code changes the pixels a tick: from x2 to x1 the screen spans half the
+    // time, a tick takes twice the pixels, and the trace follows the samples there.
+    [Fact]
+    public void SpeedSetsThePixelsATick()
+    {
+      Show();
+      view.BoundSession.Parameters.SpeedCode = SpeedCode.x2;
+      view.Render(0, 0, true);
+      double slow = view.TicToViewXFloating(1000) / 1000;
+      view.BoundSession.Parameters.SpeedCode = SpeedCode.x1;
+      view.Render(0, 0, true);
+      Assert.Equal(2 * slow, view.TicToViewXFloating(1000) / 1000, 6);
+      using (Bitmap bmp = Shot())
+      {
+        Assert.Equal(0, Deflection(bmp, (int)(slow * 2 * 50)));
+        Assert.NotEqual(0, Deflection(bmp, (int)(slow * 2 * 150)));
+      }
+    }
+
+    // A left-button drag along the view's top strip from x=50 to x=150 lays the markers, the
+    // selection, over the ticks under those columns.
+    [Fact]
+    public void MouseDragAlongTheTopSelectsItsTicks()
+    {
+      Show();
+      view.OccurrenceTemplateList = new OccurrenceTemplateLibrary();
+      Mouse(view, "OnMouseDown", MouseButtons.Left, 50, 1);
+      Mouse(view, "OnMouseMove", MouseButtons.Left, 100, 1);
+      Mouse(view, "OnMouseMove", MouseButtons.Left, 150, 1);
+      Mouse(view, "OnMouseUp", MouseButtons.Left, 150, 1);
+      OccurrenceTail selection = view.BoundSession.Depository.MarkersOccurrence.Tail;
+      double perTick = view.TicToViewXFloating(1000) / 1000;
+      Assert.InRange(selection.CollapsedOffsetStart, (long)(50 / perTick), (long)(51 / perTick));
+      Assert.InRange(selection.CollapsedOffsetStop, (long)(150 / perTick), (long)(151 / perTick));
+    }
+  }
+}
