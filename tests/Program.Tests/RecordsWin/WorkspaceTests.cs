@@ -147,6 +147,8 @@ namespace Program.Tests.RecordsWin
             {
                 string source = Path.Combine(run.Dir, "referral.txt");
                 File.WriteAllText(source, "referral");
+                // Mono's open-file dialog starts on the desktop and stops with a message box where that folder is missing.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 List<FileSystemStoreObject> attachments = null;
                 StartTests.FirstStart(program, main =>
                 {
