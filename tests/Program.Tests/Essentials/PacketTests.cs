@@ -58,6 +58,24 @@ namespace Program.Tests.Essentials
       Assert.Equal(96, sat.DecodeValue(0, oxy.BunchDValueIndex));
     }
 
+    // The job: BLE packets carry their samples by reference: a clone of an MKS EMG packet keeps
+    // its type, time and counter and shares the values; an oximeter status byte gives the alarms.
+    [Fact]
+    public void CarriesBlePackets()
+    {
+      var at = new DateTimeOffset(2026, 1, 2, 3, 4, 5, TimeSpan.Zero);
+      var emg = new Ralvidor.Essentials.MKS.PacketEMG(at, new[] { 1, -2, 3 }, 7);
+      var copy = (Ralvidor.Essentials.MKS.PacketEMG)emg.Clone();
+      Assert.Equal(Ralvidor.Essentials.Format.BLEPacketType.MKS_EMG, copy.PacketType);
+      Assert.Equal(at, copy.TimeOffset);
+      Assert.Equal(7, copy.Counter);
+      Assert.Same(emg.Values, copy.Values);
+      var status = new Ralvidor.Essentials.Format.Elratro.PacketBleContinuous(at, 1) { Status = 0x2A };
+      Assert.True(status.LowBatteries && status.Searching && status.WeakSignal && status.SensorAlarm);
+      status.Status = 0x10;
+      Assert.False(status.LowBatteries || status.Searching || status.WeakSignal || status.SensorAlarm);
+    }
+
     // The job: a Flow acknowledgement is read by laying its 19 bytes over the packet structure:
     // header, command counter at 17, result at 18.
     [Fact]
