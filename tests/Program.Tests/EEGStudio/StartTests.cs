@@ -167,6 +167,32 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // The command line as Main's handler parses it: the first pass, before the config loads, takes
+    // -init and leaves -pat= and -exam= for the later pass, which takes them (the path in its case).
+    [Fact]
+    public void TheCommandLineTakesEachSwitchInItsPass()
+    {
+      Type program = typeof(Config).Assembly.GetType("Ralvidor.EEG9.Program");
+      const BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic;
+      MethodInfo process = program.GetMethod("ProcessCommandLineParameters", Static);
+      Type mode = program.GetNestedType("CommandLineProcessMode", BindingFlags.NonPublic);
+      Func<object> options = () => program.GetProperty("DefaultOptions", Static).GetValue(null);
+      // Main's first step: the program's logger.
+      FieldInfo logger = program.GetField("logger", Static);
+      logger.SetValue(null, logger.FieldType.Assembly.GetType("NLog.LogManager").GetMethod("GetLogger", new[] { typeof(string) }).Invoke(null, new object[] { program.FullName }));
+      var exam = Guid.NewGuid();
+      string line = "-init -pat=/tmp/Patient.xml -exam=" + exam;
+
+      process.Invoke(null, new[] { line, Enum.Parse(mode, "Init"), (object)false });
+      Assert.True((bool)program.GetField("InitConfigOnly", Static).GetValue(null));
+      Assert.Null(options().GetType().GetProperty("PatientDataFileName").GetValue(options()));
+      Assert.Equal(Guid.Empty, options().GetType().GetProperty("ExternalGUID").GetValue(options()));
+
+      process.Invoke(null, new[] { line, Enum.Parse(mode, "Secondary"), (object)false });
+      Assert.Equal("/tmp/Patient.xml", options().GetType().GetProperty("PatientDataFileName").GetValue(options()));
+      Assert.Equal(exam, options().GetType().GetProperty("ExternalGUID").GetValue(options()));
+    }
+
     // The start's licence check with no key (no activation code, no dongle), as Main's handler runs
     // it after Config.Initialize: the key scan finds none, the protector settles without a scan,
     // and every restricted feature stays locked.
