@@ -28,6 +28,8 @@ namespace DevExpress.ExpressApp
         IList<T> GetObjects<T>(CriteriaOperator criteria);
         IList<T> GetObjects<T>();
         IList GetObjects(Type type, CriteriaOperator criteria);
+        /// <summary>The objects of a type, as a collection of the object space's kind.</summary>
+        IList CreateCollection(Type type);
         T FindObject<T>(CriteriaOperator criteria);
         T FindObject<T>(CriteriaOperator criteria, bool inTransaction);
         object FindObject(Type type, CriteriaOperator criteria);
@@ -46,7 +48,7 @@ namespace DevExpress.ExpressApp
         /// <summary>The root view the object space was made for.</summary>
         object Owner { get; set; }
         event EventHandler Committed;
-        event EventHandler Committing;
+        event EventHandler<CancelEventArgs> Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         event EventHandler<ObjectChangedEventArgs> ObjectChanged;
         object ReloadObject(object obj);
@@ -83,6 +85,7 @@ namespace DevExpress.ExpressApp
         public abstract IList<T> GetObjects<T>(CriteriaOperator criteria);
         public IList<T> GetObjects<T>() { return GetObjects<T>(null); }
         public abstract IList GetObjects(Type type, CriteriaOperator criteria);
+        public virtual IList CreateCollection(Type type) { return GetObjects(type, null); }
         public T FindObject<T>(CriteriaOperator criteria) { return (T)FindObject(typeof(T), criteria); }
         public T FindObject<T>(CriteriaOperator criteria, bool inTransaction) { return FindObject<T>(criteria); }
         public abstract object FindObject(Type type, CriteriaOperator criteria);
@@ -100,11 +103,12 @@ namespace DevExpress.ExpressApp
         public abstract bool IsModified { get; }
         public bool IsDisposed { get; protected set; }
         public event EventHandler Committed;
-        public event EventHandler Committing;
+        public event EventHandler<CancelEventArgs> Committing;
         public event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
         protected void OnObjectChanged(ObjectChangedEventArgs e) { if (ObjectChanged != null) ObjectChanged(this, e); }
-        protected void OnCommitting() { if (Committing != null) Committing(this, EventArgs.Empty); }
+        /// <summary>False where a handler cancels the commit.</summary>
+        protected bool OnCommitting() { CancelEventArgs args = new CancelEventArgs(); if (Committing != null) Committing(this, args); return !args.Cancel; }
         protected void OnCommitted() { if (Committed != null) Committed(this, EventArgs.Empty); }
         protected void OnObjectDeleted(ICollection objects) { if (ObjectDeleted != null) ObjectDeleted(this, new ObjectsManipulatingEventArgs(objects)); }
         public virtual void Dispose() { IsDisposed = true; }
@@ -710,6 +714,7 @@ namespace DevExpress.ExpressApp.Xpo
         public override object CreateObject(Type type) { return XPBaseObject.CreateInstance(type, Session, true); }
         public override IList<T> GetObjects<T>(CriteriaOperator criteria) { return Session.GetObjects<T>(criteria); }
         public override IList GetObjects(Type type, CriteriaOperator criteria) { return (IList)Session.GetObjects(type, criteria); }
+        public override IList CreateCollection(Type type) { return new XPCollection(Session, type, null); }
         public override object FindObject(Type type, CriteriaOperator criteria) { return Session.FindObject(type, criteria); }
         public override object GetObjectByKey(Type type, object key) { return Session.GetObjectByKey(type, key); }
         public override T GetObject<T>(T obj) { return Session.GetObject(obj); }
@@ -722,7 +727,7 @@ namespace DevExpress.ExpressApp.Xpo
         }
         public override void CommitChanges()
         {
-            OnCommitting();
+            if (!OnCommitting()) return;
             Session.CommitChanges();
             OnCommitted();
         }

@@ -250,7 +250,7 @@ namespace DevExpress.ExpressApp.Editors
 namespace DevExpress.ExpressApp.Model
 {
     public interface IModelNode { string Id { get; } }
-    public interface IModelApplication : IModelNode { string Title { get; set; } }
+    public interface IModelApplication : IModelNode { string Title { get; set; } IModelViews Views { get; } }
     public interface IModelMemberViewItem : IModelNode { }
     public class ModelInterfaceExtenders
     {
@@ -345,6 +345,7 @@ namespace DevExpress.ExpressApp.Utils
             return className == null ? string.Empty : className.Substring(className.LastIndexOf('.') + 1);
         }
         public static string GetMemberCaption(Type type, string memberName) { return memberName; }
+        public static DevExpress.ExpressApp.Model.IModelApplication ApplicationModel { get; set; } = new DevExpress.ExpressApp.Model.Core.ModelApplication();
         public static string GetDisplayText(object obj) { return Convert.ToString(obj); }
     }
 

@@ -103,6 +103,8 @@ namespace DevExpress.ExpressApp
         {
             get { return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xafml").Select(f => XDocument.Load(f).Root); }
         }
+        /// <summary>The views the model files describe.</summary>
+        public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
         public static string StartupViewId
         {
             get { return Roots.Elements("NavigationItems").Select(n => (string)n.Attribute("StartupNavigationItem")).FirstOrDefault(s => s != null); }
@@ -168,6 +170,7 @@ namespace DevExpress.ExpressApp.Model.Core
     {
         public string Id { get { return "Application"; } }
         public string Title { get; set; }
+        public DevExpress.ExpressApp.Model.IModelViews Views { get; } = new DevExpress.ExpressApp.Model.ModelViews();
         public ModelApplicationBase LastLayer { get { return this; } }
         public ICurrentAspectProvider CurrentAspectProvider { get; set; }
     }
@@ -188,7 +191,12 @@ namespace DevExpress.ExpressApp.Validation.Win
 }
 namespace DevExpress.Persistent.Validation
 {
-    public class ValidationException : Exception { public ValidationException(string message) : base(message) { } }
+    public class ValidationException : Exception
+    {
+        public ValidationException(string message) : base(message) { }
+        public ValidationException(string message, RuleSetValidationResult result) : base(message) { Result = result; }
+        public RuleSetValidationResult Result { get; private set; }
+    }
 }
 namespace DevExpress.ExpressApp.Reports.Win
 {

@@ -414,6 +414,8 @@ namespace DevExpress.Xpo
         public XPCollection(Session session, bool loadingEnabled) { this.session = session; loaded = !loadingEnabled; }
         public XPCollection(Session session, IEnumerable originalCollection) { this.session = session; loaded = true; foreach (object o in originalCollection) items.Add((T)o); }
         internal object Owner { get; set; }
+        /// <summary>The properties a grid shows, separated by ';'.</summary>
+        public string DisplayableProperties { get; set; }
         public Session Session { get { return session; } }
         public CriteriaOperator Criteria { get; set; }
 
@@ -486,6 +488,18 @@ namespace DevExpress.Xpo
     public class XPCollection : XPCollection<object>
     {
         public XPCollection(Session session, Type objType, CriteriaOperator criteria) : base(session, session.GetObjects(objType, criteria)) { }
+    }
+
+    /// <summary>The objects of a type in a session, as a grid's data source: read when the grid asks for them.</summary>
+    public class XPServerCollectionSource : IListSource
+    {
+        public XPServerCollectionSource(Session session, Type objectType) { Session = session; ObjectType = objectType; }
+        public Session Session { get; private set; }
+        public Type ObjectType { get; private set; }
+        public string DisplayableProperties { get; set; }
+        bool IListSource.ContainsListCollection { get { return false; } }
+        IList list;
+        IList IListSource.GetList() { return list ?? (list = new XPCollection(Session, ObjectType, null)); }
     }
 
     public class SortProperty

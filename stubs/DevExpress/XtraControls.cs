@@ -42,6 +42,7 @@ namespace DevExpress.XtraEditors
     public static class XtraMessageBox
     {
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
     }
 
     public class SimpleButton : Button
@@ -55,6 +56,10 @@ namespace DevExpress.XtraEditors
         public BaseEdit() { Properties = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit(this); }
         public DevExpress.XtraEditors.Repository.RepositoryItemTextEdit Properties { get; private set; }
         public object StyleController { get; set; }
+        public bool AutoSizeInLayoutControl { get; set; }
+        public object EditValue { get { return Text; } set { Text = Convert.ToString(value); } }
+        public event EventHandler EditValueChanged;
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); if (EditValueChanged != null) EditValueChanged(this, e); }
     }
 
     public class TextEdit : BaseEdit { }
@@ -71,7 +76,13 @@ namespace DevExpress.XtraEditors.Repository
         public string NullText { get; set; }
         public DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
         public AppearanceInfo Appearance { get; } = new AppearanceInfo();
-        public class AppearanceInfo { public Color BorderColor { get; set; } }
+        public class AppearanceInfo
+        {
+            public Color BorderColor { get; set; }
+            public Color BackColor { get; set; }
+            public AppearanceOptions Options { get; } = new AppearanceOptions();
+        }
+        public class AppearanceOptions { public bool UseBorderColor { get; set; } public bool UseBackColor { get; set; } }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }
@@ -87,6 +98,12 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
+        readonly Control owner;
+        public RepositoryItemCheckEdit() : this(new CheckBox()) { }
+        public RepositoryItemCheckEdit(Control owner) { this.owner = owner; }
+        public string Caption { get { return owner.Text; } set { owner.Text = value; } }
+        /// <summary>Check edits of one index (0 or more) beside each other act as radio buttons; -1 is none.</summary>
+        public int RadioGroupIndex { get; set; } = -1;
         public DevExpress.XtraEditors.Controls.CheckStyles CheckStyle { get; set; }
         public Image PictureChecked { get; set; }
     }
@@ -96,6 +113,23 @@ namespace DevExpress.XtraEditors.Repository
         public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }
+        public string ValueMember { get; set; }
+        public bool ShowLines { get; set; }
+        public bool PopupSizeable { get; set; }
+        public DevExpress.XtraEditors.Controls.BestFitMode BestFitMode { get; set; }
+        public DevExpress.XtraEditors.Controls.ResizeMode PopupResizeMode { get; set; }
+        public DevExpress.XtraEditors.Controls.LookUpColumnInfoCollection Columns { get; } = new DevExpress.XtraEditors.Controls.LookUpColumnInfoCollection();
+        public event EventHandler Initialized;
+        /// <summary>The editor takes the data source's rows.</summary>
+        public void ForceInitialize() { if (Initialized != null) Initialized(this, EventArgs.Empty); }
+        /// <summary>A column for each public property of the data source's rows.</summary>
+        public void PopulateColumns()
+        {
+            Columns.Clear();
+            IEnumerable rows = DataSource as IEnumerable;
+            object first = rows == null ? null : rows.Cast<object>().FirstOrDefault();
+            if (first != null) foreach (System.Reflection.PropertyInfo p in first.GetType().GetProperties()) Columns.Add(new DevExpress.XtraEditors.Controls.LookUpColumnInfo { FieldName = p.Name });
+        }
         public int DropDownRows { get; set; }
         public bool ShowFooter { get; set; }
         public bool ShowHeader { get; set; }
@@ -103,7 +137,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemDateEdit : RepositoryItem
     {
-        public DateTime NullDate { get; set; }
+        public object NullDate { get; set; }
+        public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
+        public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
+        public DevExpress.Utils.DefaultBoolean VistaDisplayMode { get; set; }
+        public RepositoryItemButtonEdit VistaTimeProperties { get; } = new RepositoryItemButtonEdit();
         public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
     }
 
@@ -173,7 +211,51 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void SetError(Control control, string errorText, ErrorType errorType) { SetErrorInfo(control, errorText, errorType); }
         public void SetError(Control control, string errorText) { SetErrorInfo(control, errorText, ErrorType.Default); }
         public string GetError(Control control) { KeyValuePair<string, ErrorType> e; return errors.TryGetValue(control, out e) ? e.Key : string.Empty; }
-        public bool HasErrors { get { return errors.Values.Any(e => !string.IsNullOrEmpty(e.Key)); } }
+        public bool HasErrors { get { return errors.Values.Any(e => !string.IsNullOrEmpty(e.Key)) || SourceErrors().Any(e => !string.IsNullOrEmpty(e)); } }
+
+        object dataSource;
+        /// <summary>An object that tells its errors (IDXDataErrorInfo): the controls bound to it show them, again each time it changes.</summary>
+        public object DataSource
+        {
+            get { return dataSource; }
+            set
+            {
+                if (dataSource is INotifyPropertyChanged) ((INotifyPropertyChanged)dataSource).PropertyChanged -= SourceChanged;
+                dataSource = value;
+                if (dataSource is INotifyPropertyChanged) ((INotifyPropertyChanged)dataSource).PropertyChanged += SourceChanged;
+                SourceChanged(this, null);
+            }
+        }
+
+        IEnumerable<string> SourceErrors()
+        {
+            IDXDataErrorInfo info = dataSource as IDXDataErrorInfo;
+            if (info == null) yield break;
+            ErrorInfo error = new ErrorInfo();
+            info.GetError(error);
+            yield return error.ErrorText;
+            foreach (PropertyDescriptor p in TypeDescriptor.GetProperties(dataSource)) yield return PropertyError(p.Name);
+        }
+
+        string PropertyError(string name)
+        {
+            ErrorInfo error = new ErrorInfo();
+            ((IDXDataErrorInfo)dataSource).GetPropertyError(name, error);
+            return error.ErrorText;
+        }
+
+        void SourceChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (!(dataSource is IDXDataErrorInfo) || ContainerControl == null) return;
+            Stack<Control> controls = new Stack<Control>(ContainerControl.Controls.Cast<Control>());
+            while (controls.Count > 0)
+            {
+                Control control = controls.Pop();
+                foreach (Control child in control.Controls) controls.Push(child);
+                foreach (Binding binding in control.DataBindings)
+                    if (binding.DataSource == dataSource) SetErrorInfo(control, PropertyError(binding.BindingMemberInfo.BindingField), ErrorType.Default);
+            }
+        }
         public void ClearErrors() { errors.Clear(); }
         protected virtual void SetErrorInfo(Control control, string errorText, ErrorType errorType)
         {
@@ -186,9 +268,50 @@ namespace DevExpress.XtraLayout
 {
     public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
 
-    /// <summary>Lays its controls out where the designer put them.</summary>
+    /// <summary>Lays its controls out where the designer put them; a control the designer left at no place goes where its item is, after the item's caption.</summary>
     public class LayoutControl : Panel, ISupportInitialize
     {
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            if (Root != null) Place(Root, Point.Empty);
+        }
+
+        void Place(LayoutControlGroup group, Point origin)
+        {
+            foreach (BaseLayoutItem item in group.Items)
+            {
+                Point at = new Point(origin.X + item.Location.X, origin.Y + item.Location.Y);
+                LayoutControlGroup inner = item as LayoutControlGroup;
+                if (inner != null) { Place(inner, at); continue; }
+                LayoutControlItem controlItem = item as LayoutControlItem;
+                if (controlItem == null || controlItem.Control == null || !Controls.Contains(controlItem.Control)) continue;
+                Control control = controlItem.Control;
+                if (!controlItem.Placed && control.Location != Point.Empty) continue;
+                controlItem.Placed = true;
+                bool shown = item.Visibility != DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                Rectangle bounds = new Rectangle(at, item.Size);
+                if (item.TextVisible && !string.IsNullOrEmpty(item.Text))
+                {
+                    if (item.Label.Parent != this) Controls.Add(item.Label);
+                    item.Label.Visible = shown;
+                    if (controlItem.TextLocation == DevExpress.Utils.Locations.Top)
+                    {
+                        item.Label.Bounds = new Rectangle(at.X, at.Y, item.Size.Width, 18);
+                        bounds = new Rectangle(at.X, at.Y + 18, item.Size.Width, item.Size.Height - 18);
+                    }
+                    else
+                    {
+                        int textWidth = Math.Max(item.TextSize.Width, 90) + item.TextToControlDistance;
+                        item.Label.Bounds = new Rectangle(at.X, at.Y + 2, textWidth, item.Size.Height - 2);
+                        bounds = new Rectangle(at.X + textWidth, at.Y, item.Size.Width - textWidth, item.Size.Height);
+                    }
+                }
+                control.Bounds = bounds;
+                control.Visible = shown;
+            }
+        }
+
         public bool AllowCustomizationMenu { get; set; }
         public LayoutControlGroup Root { get; set; }
         public List<BaseLayoutItem> HiddenItems { get; } = new List<BaseLayoutItem>();
@@ -201,10 +324,24 @@ namespace DevExpress.XtraLayout
 
     public class BaseLayoutItem : Component, ISupportInitialize
     {
+        string text;
+        DevExpress.XtraLayout.Utils.LayoutVisibility visibility;
+        /// <summary>The caption as its layout control shows it.</summary>
+        internal Label Label { get; } = new Label();
         public string Name { get; set; }
-        public string Text { get; set; }
+        public string Text { get { return text; } set { text = value; Label.Text = value; } }
         public string CustomizationFormText { get; set; }
-        public bool TextVisible { get; set; }
+        public bool TextVisible { get; set; } = true;
+        public DevExpress.XtraLayout.Utils.LayoutVisibility Visibility
+        {
+            get { return visibility; }
+            set
+            {
+                visibility = value;
+                LayoutControlItem item = this as LayoutControlItem;
+                if (item != null && item.Control != null && item.Placed) { item.Control.Visible = value != DevExpress.XtraLayout.Utils.LayoutVisibility.Never; Label.Visible = item.Control.Visible && Label.Parent != null; }
+            }
+        }
         public Size TextSize { get; set; }
         public int TextToControlDistance { get; set; }
         public bool AllowHotTrack { get; set; }
@@ -220,6 +357,8 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         public Control Control { get; set; }
+        public DevExpress.Utils.Locations TextLocation { get; set; }
+        internal bool Placed { get; set; }
     }
 
     public class LayoutControlGroup : BaseLayoutItem
@@ -233,12 +372,28 @@ namespace DevExpress.XtraLayout
     public class SimpleSeparator : BaseLayoutItem { }
 }
 
+namespace DevExpress.XtraLayout.Utils
+{
+    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+}
+
+namespace DevExpress.Utils
+{
+    public enum Locations { Default, Top, Left, Bottom, Right }
+}
+
 namespace DevExpress.XtraGrid
 {
     /// <summary>A grid that shows its data source through its main view's columns.</summary>
     public class GridControl : DataGridView, ISupportInitialize
     {
-        public GridControl() { ReadOnly = true; AllowUserToAddRows = false; AutoGenerateColumns = false; RowHeadersVisible = false; }
+        public GridControl()
+        {
+            ReadOnly = true; AllowUserToAddRows = false; AutoGenerateColumns = false; RowHeadersVisible = false;
+            CurrentCellChanged += (o, a) => { DevExpress.XtraGrid.Views.Grid.GridView view = mainView as DevExpress.XtraGrid.Views.Grid.GridView; if (view != null) view.OnFocusedRowChanged(); };
+        }
+        public NavigatorInfo EmbeddedNavigator { get; } = new NavigatorInfo();
+        public class NavigatorInfo { public string Text { get; set; } }
         DevExpress.XtraGrid.Views.Base.BaseView mainView;
         public DevExpress.XtraGrid.Views.Base.BaseView MainView
         {
@@ -254,9 +409,22 @@ namespace DevExpress.XtraGrid
             set
             {
                 DevExpress.XtraGrid.Views.Grid.GridView view = mainView as DevExpress.XtraGrid.Views.Grid.GridView;
+                // A view without columns gets one for each displayable property of the rows.
+                if (view != null && view.Columns.Count == 0 && value != null)
+                {
+                    DevExpress.Xpo.XPServerCollectionSource server = value as DevExpress.Xpo.XPServerCollectionSource;
+                    DevExpress.Xpo.XPCollection<object> collection = value as DevExpress.Xpo.XPCollection<object>;
+                    string shown = server != null ? server.DisplayableProperties : collection != null ? collection.DisplayableProperties : null;
+                    IList list = value is IListSource ? ((IListSource)value).GetList() : value as IList;
+                    object first = list != null && list.Count > 0 ? list[0] : null;
+                    PropertyDescriptorCollection properties = first != null && !(value is System.Data.DataTable) ? TypeDescriptor.GetProperties(first) : ListBindingHelper.GetListItemProperties(value);
+                    IEnumerable<PropertyDescriptor> names = shown == null ? properties.Cast<PropertyDescriptor>() : shown.Split(';').Select(n => properties.Find(n, false)).Where(p => p != null);
+                    foreach (PropertyDescriptor p in names)
+                        view.Columns.Add(new DevExpress.XtraGrid.Columns.GridColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true, VisibleIndex = view.Columns.Count, Width = 100 });
+                }
                 if (view != null && Columns.Count == 0)
                     foreach (DevExpress.XtraGrid.Columns.GridColumn c in view.Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
-                        Columns.Add(new DataGridViewTextBoxColumn { Name = c.Name, DataPropertyName = c.FieldName, HeaderText = c.Caption, Width = c.Width });
+                        Columns.Add(c.Shown = new DataGridViewTextBoxColumn { Name = c.Name, DataPropertyName = c.FieldName, HeaderText = c.Caption, Width = c.Width });
                 if (view != null) ColumnHeadersVisible = view.OptionsView.ShowColumnHeaders;
                 base.DataSource = value;
             }
@@ -271,6 +439,7 @@ namespace DevExpress.XtraGrid.Columns
     public class GridColumnCollection : List<GridColumn>
     {
         public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
+        public GridColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
     }
 
     public class GridColumn
@@ -282,7 +451,10 @@ namespace DevExpress.XtraGrid.Columns
         public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
         public class ColumnOptions { public bool ShowInCustomizationForm { get; set; } = true; public bool AllowEdit { get; set; } = true; }
         public string Name { get; set; }
-        public string Caption { get; set; }
+        string caption;
+        /// <summary>The grid's column that shows this one.</summary>
+        internal DataGridViewColumn Shown { get; set; }
+        public string Caption { get { return caption; } set { caption = value; if (Shown != null) Shown.HeaderText = value; } }
         public string FieldName { get; set; }
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; }
@@ -292,6 +464,14 @@ namespace DevExpress.XtraGrid.Columns
 
 namespace DevExpress.XtraGrid.Views.Base
 {
+    public class FocusedRowChangedEventArgs : EventArgs
+    {
+        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
+        public int PrevFocusedRowHandle { get; private set; }
+        public int FocusedRowHandle { get; private set; }
+    }
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+
     public class BaseView : Component, ISupportInitialize
     {
         public string Name { get; set; }
@@ -321,7 +501,19 @@ namespace DevExpress.XtraGrid.Views.Grid
         public SelectionOptions OptionsSelection { get; } = new SelectionOptions();
         public DetailOptions OptionsDetail { get; } = new DetailOptions();
         public FindOptions OptionsFind { get; } = new FindOptions();
-        public class FindOptions { public bool AlwaysVisible { get; set; } public int FindDelay { get; set; } }
+        public class FindOptions { public bool AlwaysVisible { get; set; } public int FindDelay { get; set; } public DevExpress.XtraEditors.FindMode FindMode { get; set; } }
+        /// <summary>The find panel's text (the rows are not filtered by it here).</summary>
+        public string FindFilterText { get; set; }
+        public event DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler FocusedRowChanged;
+        int lastFocused = int.MinValue;
+        public void OnFocusedRowChanged()
+        {
+            int focused = FocusedRowHandle;
+            if (focused == lastFocused) return;
+            DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs args = new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs(lastFocused, focused);
+            lastFocused = focused;
+            if (FocusedRowChanged != null) FocusedRowChanged(this, args);
+        }
         public event RowClickEventHandler RowClick;
         public event RowCellStyleEventHandler RowCellStyle;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
@@ -390,12 +582,14 @@ namespace DevExpress.XtraGrid.Views.Grid
         public BehaviorOptions OptionsBehavior { get; } = new BehaviorOptions();
         public ViewOptions OptionsView { get; } = new ViewOptions();
         public bool LoadingPanelVisible { get; private set; }
-        public int FocusedRowHandle { get { return GridControl == null || GridControl.CurrentRow == null ? -1 : GridControl.CurrentRow.Index; } }
+        /// <summary>The current row's index; int.MinValue (the invalid handle) when there is none.</summary>
+        public int FocusedRowHandle { get { return GridControl == null || GridControl.CurrentRow == null ? int.MinValue : GridControl.CurrentRow.Index; } }
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public void ShowLoadingPanel() { LoadingPanelVisible = true; }
         public void HideLoadingPanel() { LoadingPanelVisible = false; }
-        public int RowCount { get { IList rows = GridControl == null ? null : GridControl.DataSource as IList; return rows == null ? 0 : rows.Count; } }
-        public object GetRow(int rowHandle) { return ((IList)GridControl.DataSource)[rowHandle]; }
+        IList Rows { get { object source = GridControl == null ? null : GridControl.DataSource; return source is IListSource ? ((IListSource)source).GetList() : source as IList; } }
+        public int RowCount { get { IList rows = Rows; return rows == null ? 0 : rows.Count; } }
+        public object GetRow(int rowHandle) { return Rows[rowHandle]; }
         public object GetRowCellValue(int rowHandle, string fieldName) { return DevExpress.Xpo.ObjectValue.Get(GetRow(rowHandle), fieldName); }
 
         /// <summary>The editor the view's handlers give a cell.</summary>

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using TaldaNor.Module.BusinessObjects;
-using DevExpress.XtraRichEdit;
 using TaldaNor.Module.DC;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win.SystemModule;
@@ -49,6 +48,21 @@ namespace TaldaNor.Module.Win.Controllers
                     item.ControlCreated += new EventHandler<EventArgs>(item_ControlCreated);
                 }
             }
+        }
+
+        /// <summary>
+        /// The notes button opens the notes on a click, the notes text on a double click.
+        /// </summary>
+        private void item_ControlCreated(object sender, EventArgs e)
+        {
+            DevExpress.ExpressApp.Editors.ViewItem item = (DevExpress.ExpressApp.Editors.ViewItem)sender;
+            Control control = item.Control as Control;
+            if (control == null)
+                return;
+            if (item.Id == "ExaminationNotesButton")
+                control.Click += button_Click;
+            else
+                control.DoubleClick += text_DoubleClick;
         }
 
         private void text_DoubleClick(object sender, EventArgs e)

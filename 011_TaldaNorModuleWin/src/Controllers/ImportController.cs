@@ -12,7 +12,7 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Templates;
 using DevExpress.ExpressApp.Utils;
-using DevExpress.Persistent.Base.Tracing;
+using static DevExpress.Persistent.Base.Tracing;
 using TaldaNor.Common;
 using TaldaNor.Common.Managers;
 using TaldaNor.Module.Controllers;

@@ -7,6 +7,7 @@ namespace TaldaNor.Module.Win.Controllers.Import
     {
         None,
         Register,
+        InQueue,
         InProgress,
         Success,
         Cancelled,

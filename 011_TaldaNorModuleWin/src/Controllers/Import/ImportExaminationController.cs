@@ -22,7 +22,7 @@ using Nostrum.XDynamicModule;
 using DevExpress.ExpressApp.Utils;
 using TaldaNor.Module.Win.Editors;
 using DevExpress.Persistent.Base;
-using DevExpress.Persistent.Base.Tracing;
+using static DevExpress.Persistent.Base.Tracing;
 using DevExpress.ExpressApp.Win.Templates;
 using System.Windows.Forms;
 using TaldaNor.FileSystemData.BusinessObjects;
