@@ -429,7 +429,8 @@ namespace TaldaNor.Module.Win.Controllers.Import
 		/// </summary>
 		public void StartImport(IEnumerable<string> ImportFiles)
 		{
-			initialFiles = ImportFiles.Select(FileName => new ImportFileObj(FileName)).ToList();
+			// The chosen files wait in the queue that ImportAll and PrepareFiles take their files from.
+			initialFiles = ImportFiles.Select(FileName => new ImportFileObj(FileName) { Status = FileObjStatus.InQueue }).ToList();
 			PrepareFiles();
 			ConvertToGarlaraFlag = true;
 			AddingMode = FileAddingMode.ToNewPatient;

@@ -225,7 +225,8 @@ namespace TaldaNor.Module.Win.Controllers.Import {
         /// </summary>
         public static Dictionary<Gender,string> GetGenderDict() {
             Dictionary<Gender, string> gColl = new Dictionary<Gender, string>();
-            foreach(object e in Enum.GetValues(typeof(Gender))) {
+            // Gender names some values twice (Unknown, Мужской...): each value is listed once.
+            foreach(object e in Enum.GetValues(typeof(Gender)).Cast<Gender>().Distinct()) {
                 string caption = GetEnumCaption((Gender)e,typeof(Gender));
                 gColl.Add((Gender)e, caption);
             }
