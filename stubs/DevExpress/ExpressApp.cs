@@ -663,7 +663,8 @@ namespace DevExpress.ExpressApp
         }
         public SimpleAction AcceptAction { get; private set; }
         public SimpleAction CancelAction { get; private set; }
-        public bool SaveOnAccept { get; set; }
+        /// <summary>Accepting commits the changes of the window's detail view (by default).</summary>
+        public bool SaveOnAccept { get; set; } = true;
         public bool CanCloseWindow { get; set; }
         public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
         public event EventHandler Cancelling;
@@ -671,6 +672,7 @@ namespace DevExpress.ExpressApp
         {
             DialogControllerAcceptingEventArgs e = new DialogControllerAcceptingEventArgs(args);
             if (Accepting != null) Accepting(this, e);
+            if (!e.Cancel && SaveOnAccept && Frame != null && Frame.View is DetailView && Frame.View.ObjectSpace != null && Frame.View.ObjectSpace.IsModified) Frame.View.ObjectSpace.CommitChanges();
             return !e.Cancel;
         }
         public void Cancel(SimpleActionExecuteEventArgs args) { if (Cancelling != null) Cancelling(this, EventArgs.Empty); }

@@ -203,7 +203,15 @@ namespace DevExpress.ExpressApp.Win
         }
 
         public override DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true) { return AddListEditors(base.CreateDetailView(objectSpace, obj, isRoot)); }
-        public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj) { return AddListEditors(base.CreateDetailView(objectSpace, viewId, isRoot, obj)); }
+        public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj)
+        {
+            DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
+            foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
+                view.Items.Add(item.Name == "ControlDetailItem"
+                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"))
+                    : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
+            return AddListEditors(view);
+        }
 
         /// <summary>Each browsable list property of the object becomes an item with a nested list view (the model's, else "Type_Property_ListView").</summary>
         DetailView AddListEditors(DetailView view)

@@ -103,6 +103,18 @@ namespace DevExpress.ExpressApp
         {
             get { return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xafml").Select(f => XDocument.Load(f).Root); }
         }
+        /// <summary>The detail view a list view shows beside it, where the model names one.</summary>
+        public static string DetailViewId(string listViewId)
+        {
+            return Views.Where(v => v.Name == "ListView" && (string)v.Attribute("Id") == listViewId && (string)v.Attribute("MasterDetailMode") == "ListViewAndDetailView")
+                .Select(v => (string)v.Attribute("DetailViewID")).FirstOrDefault(d => d != null);
+        }
+        /// <summary>A detail view's items that the model lists with a property path (PropertyName) or as a control item.</summary>
+        public static IEnumerable<XElement> DetailItems(string detailViewId)
+        {
+            return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
+                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
+        }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
         public static string StartupViewId
@@ -381,7 +393,8 @@ namespace DevExpress.ExpressApp.Win.Templates
                 {
                     item.CreateControl();
                     panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / dashboard.Items.Count));
-                    panel.Controls.Add(Create(item.Frame.View));
+                    string detailViewId = ApplicationModel.DetailViewId(item.ViewId);
+                    panel.Controls.Add(detailViewId == null ? Create(item.Frame.View) : WithDetailView(item, detailViewId));
                 }
                 control = panel;
             }
@@ -396,6 +409,20 @@ namespace DevExpress.ExpressApp.Win.Templates
                     grid.Rows[grid.Rows.Add(columns.Select(p => p.GetValue(o)).ToArray())].Tag = o;
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
+            }
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
+            {
+                // The items the model lists, one under the other.
+                FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
+                foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
+                {
+                    DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
+                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
+                    if (text != null) text.CreateControl();
+                    if (button != null) button.CreateControl();
+                    if (item.Control is Control) panel.Controls.Add((Control)item.Control);
+                }
+                control = panel;
             }
             else
             {
@@ -416,6 +443,25 @@ namespace DevExpress.ExpressApp.Win.Templates
             control.Dock = DockStyle.Fill;
             view.CreateControls();
             return control;
+        }
+
+        /// <summary>A dashboard item's list with the detail view the model names for it below, following the list's current object.</summary>
+        static Control WithDetailView(DashboardViewItem item, string detailViewId)
+        {
+            ListView list = (ListView)item.Frame.View;
+            WinApplication application = (WinApplication)item.Frame.Application;
+            DetailView detail = application.CreateDetailView(list.ObjectSpace, detailViewId, false, list.CurrentObject);
+            Frame frame = new NestedFrame(application, TemplateContext.NestedFrame, item, application.CreateControllers(typeof(ViewController)));
+            frame.SetView(detail);
+            SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal };
+            split.Panel1.Controls.Add(Create(list));
+            split.Panel2.Controls.Add(Create(detail));
+            list.CurrentObjectChanged += (s, e) =>
+            {
+                detail.CurrentObject = list.CurrentObject;
+                foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue();
+            };
+            return split;
         }
 
         /// <summary>The objects of a list view's type that meet every criterion of its collection source.</summary>
