@@ -30,13 +30,16 @@ namespace DevExpress.ExpressApp.Win.Editors
         public string Id { get; private set; }
     }
 
-    /// <summary>A button with the item's caption.</summary>
+    /// <summary>A control of the type the model names (a DevExpress editor by its full name), else a button with the item's caption.</summary>
     public class ControlDetailItem : DevExpress.ExpressApp.Editors.ViewItem
     {
-        public ControlDetailItem(Type objectType, string id, string caption) : base(objectType, id) { Caption = caption; }
+        readonly string controlTypeName;
+        public ControlDetailItem(Type objectType, string id, string caption, string controlTypeName) : base(objectType, id) { Caption = caption; this.controlTypeName = controlTypeName; }
         public void CreateControl()
         {
-            Control = new Button { Text = Caption ?? Id, AutoSize = true };
+            Type type = controlTypeName == null ? null : typeof(ControlDetailItem).Assembly.GetType(controlTypeName);
+            Control = type == null ? new Button { Text = Caption ?? Id, AutoSize = true } : (Control)Activator.CreateInstance(type);
+            ((Control)Control).Width = 300;
             OnControlCreated();
         }
     }

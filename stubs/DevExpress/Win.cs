@@ -208,7 +208,7 @@ namespace DevExpress.ExpressApp.Win
             DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
             foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
                 view.Items.Add(item.Name == "ControlDetailItem"
-                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"))
+                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"), (string)item.Attribute("ControlTypeName"))
                     : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
             return AddListEditors(view);
         }

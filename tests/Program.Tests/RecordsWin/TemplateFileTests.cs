@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.SystemModule;
+using TaldaNor.Module.Win.Templates;
+using DevExpress.XtraEditors;
+using TaldaNor.Module.BusinessObjects;
+using Xunit;
+
+namespace Program.Tests.RecordsWin
+{
+    /// <summary>A new template file's window: an empty template, or a copy of a chosen file.</summary>
+    [Collection("Records")]
+    public class TemplateFileTests
+    {
+        /// <summary>A new template file's window (the view its module shows for a new one) saves a copy of the file chosen through its file button.</summary>
+        [Fact]
+        public void NewTemplateTakesTheChosenFile()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string source = Path.Combine(program.Folder, "letter.rtf");
+                File.WriteAllText(source, @"{\rtf1 Dear «Name»}");
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+                object oid = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    IObjectSpace os = program.Application.CreateObjectSpace();
+                    TemplateFile template = os.CreateObject<TemplateFile>();
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        DetailView view = (DetailView)f.Frame.View;
+                        program.OnWindow<Form>(dialog =>
+                        {
+                            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
+                            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                        });
+                        ((CheckEdit)view.FindItem("SelectExistTemplateFileCheckEdit").Control).Checked = true;
+                        ((ButtonEdit)view.FindItem("FilePropertyButtonEdit").Control).PerformClick(null);
+                        f.Frame.GetController<DetailViewController>().SaveAction.DoExecute();
+                        oid = os.GetKeyValue(template);
+                        f.Close();
+                    });
+                    ShowViewParameters svp = new ShowViewParameters(program.Application.CreateDetailView(os, "TemplateFile_DetailView_CreateNewEx", true, template));
+                    program.Application.ShowViewStrategy.ShowView(svp, new ShowViewSource(main.Frame, null));
+                });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                {
+                    TemplateFile saved = (TemplateFile)os.GetObjectByKey(typeof(TemplateFile), oid);
+                    Assert.Equal("letter.rtf", saved.FileName);
+                    Assert.Equal(File.ReadAllText(source), File.ReadAllText(saved.RealFileName));
+                }
+            }
+        }
+    }
+}
