@@ -426,7 +426,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             }
             else
             {
-                control = new PropertyGrid { SelectedObject = view.CurrentObject };
+                control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 DetailView detail = view as DetailView;
                 if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
                 {
@@ -453,7 +453,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             DetailView detail = application.CreateDetailView(list.ObjectSpace, detailViewId, false, list.CurrentObject);
             Frame frame = new NestedFrame(application, TemplateContext.NestedFrame, item, application.CreateControllers(typeof(ViewController)));
             frame.SetView(detail);
-            SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal };
+            SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
             split.Panel1.Controls.Add(Create(list));
             split.Panel2.Controls.Add(Create(detail));
             list.CurrentObjectChanged += (s, e) =>
