@@ -15,7 +15,7 @@ namespace Program.Tests.RecordsWin
     [Collection("Records")]
     public class TemplateFileTests
     {
-        /// <summary>A new template file's window (the view its module shows for a new one) saves a copy of the file chosen through its file button.</summary>
+        /// <summary>A new template file's window (the view its module shows for a new one) saves a copy of the file chosen through its file button, and refuses to save while the choice names no file.</summary>
         [Fact]
         public void NewTemplateTakesTheChosenFile()
         {
@@ -25,6 +25,7 @@ namespace Program.Tests.RecordsWin
                 File.WriteAllText(source, @"{\rtf1 Dear «Name»}");
                 Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 object oid = null;
+                Exception refused = null;
                 StartTests.FirstStart(program, main =>
                 {
                     IObjectSpace os = program.Application.CreateObjectSpace();
@@ -38,6 +39,8 @@ namespace Program.Tests.RecordsWin
                             dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
                         });
                         ((CheckEdit)view.FindItem("SelectExistTemplateFileCheckEdit").Control).Checked = true;
+                        // Choosing an existing file but naming none: the save is refused.
+                        refused = Assert.Throws<UserFriendlyException>(() => f.Frame.GetController<DetailViewController>().SaveAction.DoExecute()).InnerException;
                         ((ButtonEdit)view.FindItem("FilePropertyButtonEdit").Control).PerformClick(null);
                         f.Frame.GetController<DetailViewController>().SaveAction.DoExecute();
                         oid = os.GetKeyValue(template);
@@ -46,8 +49,10 @@ namespace Program.Tests.RecordsWin
                     ShowViewParameters svp = new ShowViewParameters(program.Application.CreateDetailView(os, "TemplateFile_DetailView_CreateNewEx", true, template));
                     program.Application.ShowViewStrategy.ShowView(svp, new ShowViewSource(main.Frame, null));
                 });
+                Assert.IsType<DevExpress.Persistent.Validation.ValidationException>(refused);
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                 {
+                    Assert.Single(os.GetObjects<TemplateFile>(), t => t.FileName == "letter.rtf");
                     TemplateFile saved = (TemplateFile)os.GetObjectByKey(typeof(TemplateFile), oid);
                     Assert.Equal("letter.rtf", saved.FileName);
                     Assert.Equal(File.ReadAllText(source), File.ReadAllText(saved.RealFileName));
