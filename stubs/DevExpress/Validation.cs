@@ -60,3 +60,13 @@ namespace DevExpress.ExpressApp.Validation.AllContextsView
         public DevExpress.Persistent.Validation.RuleSetValidationResultItem Item { get; private set; }
     }
 }
+
+namespace DevExpress.ExpressApp.Validation.AllContextsView
+{
+    /// <summary>The view's action that checks the object in every validation context (the rule engine is not part of the stand-in: the action runs no check).</summary>
+    public class ShowAllContextsController : ViewController
+    {
+        public ShowAllContextsController() { ShowAllContextsAction = new DevExpress.ExpressApp.Actions.SimpleAction(this, "ShowAllContexts", "RecordEdit"); }
+        public DevExpress.ExpressApp.Actions.SimpleAction ShowAllContextsAction { get; private set; }
+    }
+}

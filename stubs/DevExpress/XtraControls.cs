@@ -141,6 +141,8 @@ namespace DevExpress.XtraEditors.Repository
         public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
         public DevExpress.Utils.DefaultBoolean VistaDisplayMode { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
+        public string NullValuePrompt { get; set; }
         public RepositoryItemButtonEdit VistaTimeProperties { get; } = new RepositoryItemButtonEdit();
         public DevExpress.Utils.FormatInfo DisplayFormat { get; } = new DevExpress.Utils.FormatInfo();
     }
