@@ -40,7 +40,7 @@ namespace DevExpress.Data.Filtering
         public OperandValue(object value) { Value = value; }
         public object Value { get; set; }
         public override object Evaluate(object obj) { return Value; }
-        public override string ToString() { return Value is string ? "'" + ((string)Value).Replace("'", "''") + "'" : Convert.ToString(Value, CultureInfo.InvariantCulture); }
+        public override string ToString() { return Value is string ? "'" + ((string)Value).Replace("'", "''") + "'" : Value is Guid ? "{" + Value + "}" : Convert.ToString(Value, CultureInfo.InvariantCulture); }
     }
 
     public class ConstantValue : OperandValue
@@ -88,7 +88,13 @@ namespace DevExpress.Data.Filtering
             }
             throw new NotSupportedException(OperatorType.ToString());
         }
-        public override string ToString() { return LeftOperand + " " + OperatorType + " " + RightOperand; }
+        static readonly Dictionary<BinaryOperatorType, string> symbols = new Dictionary<BinaryOperatorType, string>
+        {
+            { BinaryOperatorType.Equal, "=" }, { BinaryOperatorType.NotEqual, "<>" }, { BinaryOperatorType.Greater, ">" }, { BinaryOperatorType.Less, "<" },
+            { BinaryOperatorType.LessOrEqual, "<=" }, { BinaryOperatorType.GreaterOrEqual, ">=" }, { BinaryOperatorType.Plus, "+" }, { BinaryOperatorType.Minus, "-" }
+        };
+        /// <summary>The criteria text that parses back to this operator.</summary>
+        public override string ToString() { string op; return LeftOperand + " " + (symbols.TryGetValue(OperatorType, out op) ? op : OperatorType.ToString()) + " " + RightOperand; }
     }
 
     public enum GroupOperatorType { And, Or }
@@ -204,6 +210,7 @@ namespace DevExpress.Data.Filtering
                 case "iif": return Values.IsTrue(arg(0)) ? arg(1) : arg(2);
                 case "concat": return string.Concat(Operands.Select((o, i) => str(i)));
                 case "tostr": return str(0);
+                case "isexacttype": return arg(0) != null && DevExpress.ExpressApp.XafTypesInfo.Instance.FindTypeInfo(arg(0).GetType()).FullName == str(1);
                 case "now": return DateTime.Now;
                 case "today": case "localdatetimetoday": return DateTime.Today;
                 case "substring": return Operands.Count == 2 ? str(0).Substring(Convert.ToInt32(arg(1))) : str(0).Substring(Convert.ToInt32(arg(1)), Convert.ToInt32(arg(2)));
@@ -416,6 +423,13 @@ namespace DevExpress.Data.Filtering
                     sb.Append(text[pos++]);
                 }
                 throw new FormatException("Unclosed string in " + text);
+            }
+            if (c == '{')
+            {
+                int end = text.IndexOf('}', pos);
+                Guid g = new Guid(text.Substring(pos + 1, end - pos - 1));
+                pos = end + 1;
+                return new OperandValue(g);
             }
             if (c == '#')
             {

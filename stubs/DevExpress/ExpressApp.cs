@@ -191,7 +191,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The application: its modules, its object space provider, security and the logon.</summary>
-    public abstract class XafApplication : Component
+    public abstract partial class XafApplication : Component
     {
         readonly ModuleList modules = new ModuleList();
         bool setUp;
@@ -202,7 +202,8 @@ namespace DevExpress.ExpressApp
         public ModuleList Modules { get { return modules; } }
         public IObjectSpaceProvider ObjectSpaceProvider { get; protected set; }
         public ISecurityStrategyBase Security { get; set; }
-        public DevExpress.ExpressApp.Model.IModelApplication Model { get; protected set; }
+        DevExpress.ExpressApp.Model.IModelApplication model;
+        public DevExpress.ExpressApp.Model.IModelApplication Model { get { return model ?? (model = new DevExpress.ExpressApp.Model.Core.ApplicationModelNode()); } protected set { model = value; } }
         public ITypesInfo TypesInfo { get { return XafTypesInfo.Instance; } }
         public Window MainWindow { get; protected set; }
         public DatabaseUpdateMode DatabaseUpdateMode { get; set; }
@@ -487,12 +488,12 @@ namespace DevExpress.ExpressApp
 
     public enum ViewEditMode { View, Edit }
 
-    public class ListView : ObjectView
+    public partial class ListView : ObjectView
     {
         object current;
         public ListView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, objectType, isRoot) { }
         public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
-        public CollectionSourceBase CollectionSource { get; set; }
+        public CollectionSourceBase CollectionSource { get; set; } = new CollectionSourceBase();
         public ListEditor Editor { get; set; }
         public event EventHandler ProcessSelectedItem;
     }
@@ -650,6 +651,10 @@ namespace DevExpress.ExpressApp
         public ObjectType ViewCurrentObject { get { return View == null ? default(ObjectType) : (ObjectType)View.CurrentObject; } }
     }
 
+}
+
+namespace DevExpress.ExpressApp.SystemModule
+{
     public class DialogController : WindowController
     {
         public DialogController()
@@ -678,6 +683,10 @@ namespace DevExpress.ExpressApp
         public SimpleActionExecuteEventArgs AcceptActionArgs { get; private set; }
     }
 
+}
+
+namespace DevExpress.ExpressApp
+{
     public class CustomProcessListViewSelectedItemEventArgs : HandledEventArgs
     {
         public CustomProcessListViewSelectedItemEventArgs(ActionBaseEventArgs innerArgs) { InnerArgs = innerArgs; }

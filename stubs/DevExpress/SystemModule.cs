@@ -113,7 +113,7 @@ namespace DevExpress.ExpressApp.SystemModule
 
 namespace DevExpress.ExpressApp.Reports
 {
-    public class XafReport : DevExpress.XtraReports.UI.XtraReport
+    public partial class XafReport : DevExpress.XtraReports.UI.XtraReport
     {
         public IObjectSpace ObjectSpace { get; set; }
     }
@@ -128,7 +128,7 @@ namespace DevExpress.ExpressApp.Reports
 namespace DevExpress.Persistent.BaseImpl
 {
     /// <summary>A stored report: its name and layout.</summary>
-    public class ReportData : BaseObject
+    public partial class ReportData : BaseObject
     {
         public ReportData(Session session) : base(session) { }
         public string ReportName { get { return GetPropertyValue<string>("ReportName"); } set { SetPropertyValue("ReportName", value); } }
@@ -157,7 +157,7 @@ namespace DevExpress.Xpo.Metadata
 namespace DevExpress.XtraReports.UI
 {
     /// <summary>A report: its layout is kept as the bytes it was loaded from.</summary>
-    public class XtraReport : System.ComponentModel.Component
+    public partial class XtraReport : System.ComponentModel.Component
     {
         byte[] layout = new byte[0];
         public string ReportName { get; set; }

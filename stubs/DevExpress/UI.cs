@@ -87,6 +87,17 @@ namespace DevExpress.ExpressApp.Actions
     public class ChoiceActionItemCollection : List<ChoiceActionItem>
     {
         public ChoiceActionItem FindItemByID(string id) { return this.FirstOrDefault(i => i.Id == id); }
+        /// <summary>The item with the id, among these items or (recursive) theirs too, a leaf or group as asked.</summary>
+        public ChoiceActionItem Find(string id, ChoiceActionItemFindType findType, ChoiceActionItemFindTarget findTarget)
+        {
+            foreach (ChoiceActionItem item in this)
+            {
+                if (item.Id == id && (findTarget == ChoiceActionItemFindTarget.Any || (findTarget == ChoiceActionItemFindTarget.Leaf) == (item.Items.Count == 0))) return item;
+                ChoiceActionItem found = findType == ChoiceActionItemFindType.Recursive ? item.Items.Find(id, findType, findTarget) : null;
+                if (found != null) return found;
+            }
+            return null;
+        }
     }
 
     public class ChoiceActionItem
@@ -98,6 +109,7 @@ namespace DevExpress.ExpressApp.Actions
         public string Caption { get; set; }
         public object Data { get; set; }
         public string ImageName { get; set; }
+        public DevExpress.ExpressApp.Model.IModelNode Model { get; set; }
         public ChoiceActionItemCollection Items { get; private set; }
         /// <summary>The item whose Items hold this one (set as it is found under a parent).</summary>
         public ChoiceActionItem ParentItem { get; set; }
@@ -135,10 +147,11 @@ namespace DevExpress.ExpressApp.Actions
 
     public class CustomizePopupWindowParamsEventArgs : EventArgs
     {
-        public CustomizePopupWindowParamsEventArgs(XafApplication application) { Application = application; DialogController = new DialogController(); }
+        public CustomizePopupWindowParamsEventArgs(XafApplication application) { Application = application; DialogController = new DevExpress.ExpressApp.SystemModule.DialogController(); }
         public XafApplication Application { get; private set; }
         public View View { get; set; }
-        public DialogController DialogController { get; set; }
+        public DevExpress.ExpressApp.SystemModule.DialogController DialogController { get; set; }
+        public bool IsSizeable { get; set; }
         public TargetWindow Context { get; set; }
     }
     public class PopupWindowShowActionExecuteEventArgs : ActionBaseEventArgs
@@ -250,7 +263,7 @@ namespace DevExpress.ExpressApp.Editors
 namespace DevExpress.ExpressApp.Model
 {
     public interface IModelNode { string Id { get; } }
-    public interface IModelApplication : IModelNode { string Title { get; set; } }
+    public partial interface IModelApplication : IModelNode { string Title { get; set; } }
     public interface IModelMemberViewItem : IModelNode { }
     public class ModelInterfaceExtenders
     {

@@ -110,8 +110,6 @@ namespace DevExpress.ExpressApp.Win
             if (CustomizeLanguagesList != null) CustomizeLanguagesList(this, new CustomizeLanguagesListEventArgs(languages));
             SetLanguageCore(GetPreferredLanguage());
         }
-        public void SetLanguage(string languageName) { SetLanguageCore(languageName); }
-        protected virtual void SetLanguageCore(string languageName) { }
 
         public virtual void SaveModelChanges() { }
         protected virtual void LoadUserDifferences() { }
@@ -158,7 +156,7 @@ namespace DevExpress.ExpressApp.Win
         }
 
         /// <summary>The main window: all window controllers, the startup view of the model.</summary>
-        protected void ShowStartupWindow()
+        protected internal void ShowStartupWindow()
         {
             WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
@@ -183,7 +181,12 @@ namespace DevExpress.ExpressApp.Win
             return view;
         }
 
-        protected void DoApplicationRun() { System.Windows.Forms.Application.Run(((WinWindow)MainWindow).Form); }
+        /// <summary>Runs until the main window closes and no other main window has opened in its place (as after a change of language).</summary>
+        protected void DoApplicationRun()
+        {
+            Form form;
+            while (MainWindow != null && !(form = ((WinWindow)MainWindow).Form).IsDisposed && form.Visible) System.Windows.Forms.Application.Run(form);
+        }
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
@@ -191,7 +194,7 @@ namespace DevExpress.ExpressApp.Win
         public List<Controller> CreateControllers(Type kind)
         {
             List<Type> types = Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes())
-                .Where(t => kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+                .Where(t => kind.IsAssignableFrom(t) && !typeof(DevExpress.ExpressApp.SystemModule.DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
             return types.Where(t => !types.Any(d => d != t && t.IsAssignableFrom(d))).Select(t => (Controller)Activator.CreateInstance(t)).ToList();
         }
 
@@ -231,6 +234,7 @@ namespace DevExpress.ExpressApp.Win
         }
 
         protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
+        public new WinShowViewStrategyBase ShowViewStrategy { get { return (WinShowViewStrategyBase)base.ShowViewStrategy; } set { base.ShowViewStrategy = value; } }
         public void Exit(bool quiet) { ExitCore(); }
         protected override void ExitCore() { System.Windows.Forms.Application.Exit(); }
     }
@@ -358,6 +362,7 @@ namespace DevExpress.ExpressApp.Win
             WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, controllers, false);
             window.Action = action;
             window.SetView(args.View);
+            window.Form.FormBorderStyle = isSizeable || args.IsSizeable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
             return window;
         }
     }
@@ -381,6 +386,7 @@ namespace DevExpress.ExpressApp.Win
             if (MainWindow != null) { if (!((WinWindow)MainWindow).Form.IsDisposed) ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
             return true;
         }
+        public void ShowStartupWindow() { ((WinApplication)Application).ShowStartupWindow(); }
         protected virtual void ShowDialogWindow(WinWindow window) { window.ShowDialog(); }
         protected virtual void ShowWindow(WinWindow window) { windows.Add(window); window.Show(); }
     }
@@ -394,7 +400,7 @@ namespace DevExpress.ExpressApp.Win
             bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow;
             List<Controller> controllers = new List<Controller>(parameters.Controllers);
             if (parameters.CreateAllControllers) controllers.AddRange(((WinApplication)Application).CreateControllers(typeof(ViewController)));
-            bool dialog = controllers.OfType<DialogController>().Any();
+            bool dialog = controllers.OfType<DevExpress.ExpressApp.SystemModule.DialogController>().Any();
             WinWindow window = (WinWindow)Application.CreateWindow(modal || dialog ? (dialog ? TemplateContext.PopupWindow : TemplateContext.View) : TemplateContext.View, controllers, false);
             window.SetView(parameters.CreatedView);
             if (modal || dialog) ShowDialogWindow(window); else ShowWindow(window);

@@ -97,7 +97,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The parts of the application model the program reads: its startup view and dashboards, from the *.xafml files beside it.</summary>
-    public static class ApplicationModel
+    public static partial class ApplicationModel
     {
         static IEnumerable<XElement> Roots
         {
@@ -164,7 +164,7 @@ namespace DevExpress.ExpressApp.Model.Core
         public CurrentAspectProvider(string aspect) { CurrentAspect = aspect; }
         public string CurrentAspect { get; private set; }
     }
-    public abstract class ModelApplicationBase : DevExpress.ExpressApp.Model.IModelApplication
+    public abstract partial class ModelApplicationBase : DevExpress.ExpressApp.Model.IModelApplication
     {
         public string Id { get { return "Application"; } }
         public string Title { get; set; }
@@ -306,7 +306,7 @@ namespace DevExpress.ExpressApp.Win.Templates
                 foreach (ChoiceActionItem item in choice.Items)
                 {
                     ChoiceActionItem chosen = item;
-                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => choice.DoExecute(chosen));
+                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => { choice.DoExecute(chosen); if (Frame.View != null && !IsDisposed) SetFrame(Frame); });
                 }
                 return button;
             }
@@ -347,7 +347,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         /// <summary>The dialog controller accepts, then the popup action runs; the window closes unless one of them keeps it.</summary>
         public void Accept()
         {
-            DialogController controller = Frame.Controllers.OfType<DialogController>().FirstOrDefault();
+            DevExpress.ExpressApp.SystemModule.DialogController controller = Frame.Controllers.OfType<DevExpress.ExpressApp.SystemModule.DialogController>().FirstOrDefault();
             object current = Frame.View == null ? null : Frame.View.CurrentObject;
             if (controller != null && !controller.Accept(new SimpleActionExecuteEventArgs(controller.AcceptAction, null) { CurrentObject = current })) return;
             WinWindow window = Frame as WinWindow;

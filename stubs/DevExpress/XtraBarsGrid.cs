@@ -110,6 +110,8 @@ namespace DevExpress.LookAndFeel
     public class UserLookAndFeel
     {
         public static UserLookAndFeel Default { get; } = new UserLookAndFeel();
+        public string SkinName { get; private set; }
+        public void SetSkinStyle(string skinName) { SkinName = skinName; }
     }
 }
 
@@ -209,6 +211,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
         public Font Font { get; set; } = Control.DefaultFont;
+        public static Font DefaultFont { get { return Control.DefaultFont; } }
     }
 
     public class RowCellStyleEventArgs : EventArgs
@@ -285,6 +288,7 @@ namespace DevExpress.ExpressApp.Win.Editors
         }
         public DevExpress.XtraGrid.GridControl Grid { get; private set; }
         public XafGridView GridView { get; private set; }
+        public AppearanceFocusedCellMode AppearanceFocusedCellMode { get; set; }
         /// <summary>The rows in the order the grid shows them.</summary>
         public IList GetOrderedObjects() { return Enumerable.Range(0, GridView.RowCount).Select(GridView.GetRow).ToList(); }
     }

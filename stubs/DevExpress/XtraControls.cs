@@ -273,7 +273,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
     }
 
-    public class GridColumn
+    public partial class GridColumn
     {
         public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public int SortIndex { get; set; } = -1;
@@ -315,7 +315,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 
     /// <summary>The rows of the grid's data source, by handle (the row's index).</summary>
-    public class GridView : DevExpress.XtraGrid.Views.Base.BaseView
+    public partial class GridView : DevExpress.XtraGrid.Views.Base.BaseView
     {
         public DevExpress.XtraGrid.Columns.GridColumnCollection Columns { get; } = new DevExpress.XtraGrid.Columns.GridColumnCollection();
         public SelectionOptions OptionsSelection { get; } = new SelectionOptions();
@@ -407,7 +407,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public class BehaviorOptions { public bool ReadOnly { get; set; } public bool Editable { get; set; } = true; }
-        public class ViewOptions
+        public partial class ViewOptions
         {
             public bool ShowColumnHeaders { get; set; } = true;
             public bool ShowGroupPanel { get; set; } = true;

@@ -15,7 +15,6 @@ using DevExpress.Persistent.Base;
 using DevExpress.Xpo;
 using Nostrum.XDynamicModule;
 using TaldaNor.Module.DC;
-using TaldaNor.Common.Core;
 
 namespace TaldaNor.Module.Win.Controllers
 {

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.ExpressApp;
+using DevExpress.XtraReports.UI;
+using TaldaNor.Module.DC;
+using TaldaNor.Module.Reports;
+using TaldaNor.Module.Win.Controllers;
+using TaldaNor.Module.Win.Templates;
+using Xunit;
+
+namespace Program.Tests.RecordsWin
+{
+    [Collection("Records")]
+    public class ReportsTests
+    {
+        /// <summary>A stored report chosen in the reports list is previewed with the patients of the database.</summary>
+        [Fact]
+        public void StoredReportPreviewListsThePatientsOfTheDatabase()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> rows = null;
+                string name = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    {
+                        CustomReportData report = os.CreateObject<CustomReportData>();
+                        report.ReportName = "Patients";
+                        report.DataType = typeof(IPatient);
+                        report.Content = new byte[] { 1, 2, 3 };
+                        os.CommitChanges();
+                    }
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        program.OnWindow<ReportPreviewForm>(p =>
+                        {
+                            name = p.Report.ReportName;
+                            rows = p.Report.Rows.Cast<object>().ToList();
+                            p.Close();
+                        });
+                        f.Frame.View.CurrentObject = MainWindowTests.Listed((ListView)f.Frame.View).Single();
+                        f.Frame.GetController<CustomReportsController>().ExecuteReportAction.DoExecute();
+                        f.Close();
+                    });
+                    MainWindowTests.Navigation(main, typeof(CustomReportData)).DoExecute();
+                });
+                Assert.Equal("Patients", name);
+                Assert.Single(rows.OfType<IPatient>());
+            }
+        }
+    }
+}
