@@ -286,7 +286,7 @@ namespace DevExpress.XtraGrid.Columns
         public string FieldName { get; set; }
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; }
-        public int Width { get; set; }
+        public int Width { get; set; } = 75;
     }
 }
 

@@ -1,4 +1,4 @@
-/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for. */
+/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none and device notifications are never registered; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for. */
 #include <stddef.h>
 
 #define SCREEN_DC ((void *)1)
@@ -19,4 +19,19 @@ int ReleaseDC(void *hWnd, void *hDC)
 {
     (void)hWnd;
     return hDC == SCREEN_DC ? 1 : 0;
+}
+
+/* No device notifications reach a window here: the registration fails (NULL), as Windows reports a failure. */
+void *RegisterDeviceNotification(void *hRecipient, void *NotificationFilter, unsigned int Flags)
+{
+    (void)hRecipient;
+    (void)NotificationFilter;
+    (void)Flags;
+    return NULL;
+}
+
+int UnregisterDeviceNotification(void *Handle)
+{
+    (void)Handle;
+    return 0;
 }

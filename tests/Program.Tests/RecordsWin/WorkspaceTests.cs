@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Threading;
 using Microsoft.Win32;
+using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
 using DevExpress.ExpressApp.DC;
@@ -12,9 +14,11 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.ExpressApp.Win.Templates;
 using DevExpress.ExpressApp.SystemModule;
 using TaldaNor.FileSystemData.BusinessObjects;
+using TaldaNor.Module.BusinessObjects;
 using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
 using TaldaNor.Module.Win.Controllers;
+using TaldaNor.Module.Win.Editors;
 using TaldaNor.Module.Win.Templates;
 using Nostrum.XDynamicModule;
 using Program.Tests.Plugins;
@@ -91,13 +95,13 @@ namespace Program.Tests.RecordsWin
             return run;
         }
 
-        /// <summary>A new examination of the listed patient by the EEG Studio plug-in, once its program has ended.</summary>
-        static IExamination NewExamination(MainFormTemplate main)
+        /// <summary>A new examination of the listed patient by a plug-in (the first one: EEG Studio), once its program has ended.</summary>
+        static IExamination NewExamination(MainFormTemplate main, string softType = null)
         {
             Item(main, "wsPatients").View.CurrentObject = StartTests.Listed(main, "wsPatients").Single();
             SingleChoiceAction action = (SingleChoiceAction)Item(main, "wsExaminations").GetController<NewExaminationController>().Actions[NewExaminationController.NewExaminationActionId];
             Assert.True(action.Enabled);
-            action.DoExecute(action.Items.First(i => (Guid)i.Data != Guid.Empty));
+            action.DoExecute(action.Items.First(i => softType == null ? (Guid)i.Data != Guid.Empty : new Guid(i.Id) == new Guid(softType)));
             IExamination examination = (IExamination)Item(main, "wsExaminations").View.CurrentObject;
             for (int i = 0; i < 100 && (bool)examination.ExaminationSoftType.DynModule.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
             {
@@ -132,6 +136,79 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal(new[] { "-mdbs", "-exam=" + ((DCBaseObject)examination).Oid, "-new" }, args.Take(3));
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                     Assert.Equal(ExaminationStatus.Successfully, os.GetObject(examination).Status);
+            }
+        }
+
+        /// <summary>
+        /// A new examination by the WinEEG or the Synapse plug-in: the plug-in writes the patient
+        /// file beside its program (the folder in HKCU Software\Ralvidor\Path) and starts it with -new.
+        /// </summary>
+        [Theory]
+        [InlineData("WINEEG.exe", "EegEvokedPath", "09EC563B-4064-4D0E-8DBA-0F7C9E216543")]
+        [InlineData("eeg.exe", "MainEegPath", "AFF8E66C-2E0A-40C9-816D-A6F8DCBE2F7F")]
+        public void NewExaminationByAnOlderProgramWritesItsPatientFileAndStartsIt(string exe, string pathValue, string softType)
+        {
+            using (PluginRun run = new PluginRun(exe))
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", pathValue, run.Dir);
+                string[] expected = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    // Only EEG Studio gets its methods on its own: the user pairs the method with the program first.
+                    program.OnWindow<DetailViewFormTemplate>(list =>
+                    {
+                        program.OnWindow<DetailViewFormTemplate>(f =>
+                        {
+                            MethodsAndPrograms pair = (MethodsAndPrograms)f.Frame.View.CurrentObject;
+                            IObjectSpace os = f.Frame.View.ObjectSpace;
+                            pair.Method = os.FindObject<ExaminationMethodic>(CriteriaOperator.Parse("[Code] = ?", ExaminationMethodId.EEG));
+                            pair.SoftType = os.FindObject<ExaminationSoftType>(CriteriaOperator.Parse("[ExaminationSoftTypeId] = ?", new Guid(softType)));
+                            f.Frame.GetController<DetailViewController>().SaveAndCloseAction.DoExecute();
+                        });
+                        NewObjectViewController create = list.Frame.GetController<NewObjectViewController>();
+                        create.NewObjectAction.DoExecute(create.NewObjectAction.Items.Single());
+                        list.Close();
+                    });
+                    // As the main menu's navigation action shows them (its controller is not in the build yet).
+                    ShowViewParameters methods = new ShowViewParameters { CreatedView = program.Application.CreateListView(program.Application.CreateObjectSpace(), typeof(MethodsAndPrograms), true), TargetWindow = TargetWindow.NewModalWindow };
+                    program.Application.ShowViewStrategy.ShowView(methods, new ShowViewSource(null, null));
+                    IExamination examination = NewExamination(main, softType);
+                    expected = new[] { examination.ExaminationFile.RealFileName, examination.Patient.FullName };
+                });
+                Assert.Equal(new[] { "-new" }, run.WaitForStart(exe));
+                string[] patData = File.ReadAllLines(Path.Combine(run.Dir, "PatData.dat"), System.Text.Encoding.GetEncoding(1251));
+                Assert.Equal(expected, patData.Take(2));
+            }
+        }
+
+        /// <summary>
+        /// The ambulatory recordings manager is offered once the EEG Studio plug-in finds its
+        /// smart-cap components beside its program; its scan ends without error and finds no recorder.
+        /// </summary>
+        [Fact]
+        public void AmbulatoryRecordingsManagerScansForRecorders()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ralvidor.SharedImpl.dll"), Path.Combine(run.Dir, "Ralvidor.SharedImpl.dll"));
+                object devices = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    SimpleAction action = (SimpleAction)main.Frame.GetController<AmbulatoryRecordingManagmentController>().Actions["AmbulatoryRecordingsManagmentMainMenu_ActionId"];
+                    Assert.True(action.Active);
+                    program.OnWindow<AmbulatoryRecordingsManager>(f =>
+                    {
+                        Func<string, object> field = name => typeof(AmbulatoryRecordingsManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                        ((DevExpress.XtraBars.BarItem)field("scanBarButton")).PerformClick();
+                        devices = ((DevExpress.XtraEditors.Repository.RepositoryItemLookUpEdit)field("devicesRepositoryItemLookUpEdit")).DataSource;
+                        f.Close();
+                    });
+                    action.DoExecute();
+                    Assert.Empty(program.Messages);
+                });
+                Assert.Empty((IEnumerable<object>)devices);
             }
         }
 
