@@ -770,9 +770,9 @@ namespace Ralvidor.EEG9
             }
             else
             {
-                // When no input is running, scrolling is switched off with a plain Forward
+                // When no input is running, scrolling is switched off with a plain Scroll
                 // operation before the components or review session is closed.
-                SwitchScroll(ViewOperationEx.Forward);
+                SwitchScroll(ViewOperationEx.Scroll);
                 Thread.Sleep(5 * 1 );
 
                 if (session.IsComponents)
@@ -1421,9 +1421,9 @@ namespace Ralvidor.EEG9
         {
             form.TerminateMediaPlayback();
 
-            // Forward is always added, so every scroll requested here runs as a continuous forward
+            // Scroll is always added, so every scroll requested here runs as a continuous scroll
             // operation.
-            ViewOp |= ViewOperationEx.Forward;
+            ViewOp |= ViewOperationEx.Scroll;
 
             FirePerformViewOperation(ViewOp, 0, Ralvidor.Parameters.MediaParameters.SpeedBoostToLong(SpeedBoost));
         }
@@ -1625,7 +1625,7 @@ namespace Ralvidor.EEG9
                 }
                 case DashButtonCustomAction.PlayBackwards:
                 {
-                    // The direction bits are cleared, then Left (or Right below) is set. Forward
+                    // The direction bits are cleared, then Left (or Right below) is set. Scroll
                     // modes start scrolling on press and stop on release. Media modes step media
                     // by one frame on release. Repeatable modes run the timer while the button is
                     // held. Any other mode fires once on release.
@@ -1633,7 +1633,7 @@ namespace Ralvidor.EEG9
 
                     if (PressDirection == 1)
                     {
-                        if ((voe & ViewOperationEx.Forward) == ViewOperationEx.Forward)
+                        if ((voe & ViewOperationEx.Scroll) == ViewOperationEx.Scroll)
                         {
                             SwitchScroll(voe);
                             break;
@@ -1647,9 +1647,9 @@ namespace Ralvidor.EEG9
                     }
                     else
                     {
-                        if ((voe & ViewOperationEx.Forward) == ViewOperationEx.Forward)
+                        if ((voe & ViewOperationEx.Scroll) == ViewOperationEx.Scroll)
                         {
-                            SwitchScroll(ViewOperationEx.Forward);
+                            SwitchScroll(ViewOperationEx.Scroll);
                             break;
                         }
                         else if ((voe & ViewOperationEx.MediaMask) == ViewOperationEx.MediaMask)
@@ -1681,7 +1681,7 @@ namespace Ralvidor.EEG9
 
                     if (PressDirection == 1)
                     {
-                        if ((voe & ViewOperationEx.Forward) == ViewOperationEx.Forward)
+                        if ((voe & ViewOperationEx.Scroll) == ViewOperationEx.Scroll)
                         {
                             SwitchScroll(voe);
                             break;
@@ -1695,9 +1695,9 @@ namespace Ralvidor.EEG9
                     }
                     else
                     {
-                        if ((voe & ViewOperationEx.Forward) == ViewOperationEx.Forward)
+                        if ((voe & ViewOperationEx.Scroll) == ViewOperationEx.Scroll)
                         {
-                            SwitchScroll(ViewOperationEx.Forward);
+                            SwitchScroll(ViewOperationEx.Scroll);
                             break;
                         }
                         else if ((voe & ViewOperationEx.MediaMask) == ViewOperationEx.MediaMask)

@@ -5,11 +5,11 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static class ViewOperationExExtentions
     {
-        /// <summary>A step (by page, delta, second or to the next event) that repeats while its button is held.</summary>
+        /// <summary>A step (by page, delta, second or to the next event, not a media frame) that repeats while its button is held.</summary>
         public static bool IsRepeatable(this ViewOperationEx Operation)
         {
-            const ViewOperationEx steps = ViewOperationEx.MoveByPage | ViewOperationEx.MoveByDelta | ViewOperationEx.MoveToSecond | ViewOperationEx.MoveToEvent;
-            return (Operation & steps) != 0;
+            return (Operation & ViewOperationEx.PANE_SCROLL) != 0
+                || ((Operation & ViewOperationEx.MoveToEvent) == ViewOperationEx.MoveToEvent && (Operation & ViewOperationEx.MediaMask) == 0);
         }
     }
 }

@@ -186,6 +186,34 @@ namespace Program.Tests.GARLARAView
       }
     }
 
+    // The operations the EEG window hands the view (PlotView.OnPerformViewOperation): the
+    // processing window's jump to a tick puts that tick at the view's left edge, a scroll by
+    // ticks moves it on by those ticks, and the speed operation sets the speed code, so a tick
+    // then takes twice the pixels at x1 as at x2.
+    [Fact]
+    public void ViewOperationsScrollByTicksAndChangeTheSpeed()
+    {
+      Show();
+      view.BoundSession.Parameters.SpeedCode = SpeedCode.x2;
+      view.Render(0, 0, true);
+      double perTick = view.TicToViewXFloating(1000) / 1000;
+      Action<ViewOperationEx, long, long> perform = (op, p1, p2) => view.OnPerformViewOperation(this, new ViewOperationEventArgs(op, p1, p2, true));
+
+      perform(ViewOperationEx.Navigation_WholeIntervalValid, 0, 1000);
+      Assert.Equal(1000, view.BoundSession.Parameters.ViewTick);
+      Assert.Equal((int)Math.Ceiling(1000 * perTick), view.GetViewX());
+      perform(ViewOperationEx.PANE_SCROLL | ViewOperationEx.TICK_USER, 0, -400);
+      Assert.Equal(600, view.BoundSession.Parameters.ViewTick);
+      Assert.Equal((int)Math.Ceiling(600 * perTick), view.GetViewX());
+      using (Bitmap bmp = Shot())
+        AssertTraceFollowsSamples(bmp, Deflection(bmp, (int)view.TicToViewX(750) - view.GetViewX().Value));
+
+      perform(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)SpeedCode.x1, 0);
+      Assert.Equal(SpeedCode.x1, view.BoundSession.Parameters.SpeedCode);
+      view.Render(0, 0, true);
+      Assert.Equal(2 * perTick, view.TicToViewXFloating(1000) / 1000, 6);
+    }
+
     // A left-button drag along the view's top strip from x=50 to x=150 lays the markers, the
     // selection, over the ticks under those columns.
     [Fact]
