@@ -127,6 +127,71 @@ namespace Ralvidor.Processing
         }
 
         /// <summary>
+        /// The slot's banks: the core bank of its leads holds each window's amplitude spectrum
+        /// (Depth / 2 values, Density bins a hertz); a band, density, correlation or coherence
+        /// slot reads a band bank of its own kind over that core, one value for each band its
+        /// band set gives.
+        /// </summary>
+        public override void UpdateBanks(TrendSlotLayout SlotLayout, List<Wrapper> WrappersList)
+        {
+            if (TrendCalc.Banks == null)
+            {
+                return;
+            }
+
+            TrendBaseDataType baseType = SlotLayout.Kind.BaseType;
+            bool bandsKind = (baseType == TrendKindBaseType.Power) ||
+                (baseType == TrendKindBaseType.SpectralDensity) ||
+                (baseType == TrendKindBaseType.Correlation) ||
+                (baseType == TrendKindBaseType.Coherence);
+            TrendKind coreKind = bandsKind ? new TrendKind(TrendKindBaseType.FFTCore, SlotLayout.Kind.Modification) : SlotLayout.Kind;
+
+            DataBankElements<DataElementArray> core = GetExistingDataBank(coreKind, SlotLayout.ChannelConfigMode, WrappersList, SlotLayout.MatrixCompactFileName, true) as DataBankElements<DataElementArray>;
+            if (core == null)
+            {
+                core = GetExistingFromOldDataBanks(coreKind, SlotLayout, WrappersList) as DataBankElements<DataElementArray>;
+            }
+            if (core == null && SlotLayout.RequiresRecalculation)
+            {
+                core = new DataBankElements<DataElementArray>(coreKind);
+                core.SetArrayLength(ResultFFTLength);
+                core.Density = (double)Depth / TrendCalc.SamplingFrequency;
+                TrendCalc.Banks.AddValueBank(core);
+                SetupDataBank(SlotLayout, core, WrappersList, true);
+            }
+
+            if (!bandsKind || core == null)
+            {
+                return;
+            }
+
+            DataBankGeneric bands = GetExistingDataBank(TrendCalc.Banks, SlotLayout.Kind, SlotLayout.ChannelConfigMode, WrappersList, SlotLayout.MatrixCompactFileName, false);
+            if (bands == null)
+            {
+                bands = GetExistingFromOldDataBanks(SlotLayout.Kind, SlotLayout, WrappersList);
+            }
+            if (bands == null && SlotLayout.RequiresRecalculation && SlotLayout.ActiveBands != null)
+            {
+                DataBankBands bandBank = new DataBankBands(SlotLayout.Kind, core);
+                RequiredBandsMode bandsMode = SlotLayout.GetBandsMode();
+                bandBank.SetBandConfiguration(SlotLayout.ActiveBands, SlotLayout.ValueMode, bandsMode);
+
+                int valueCount = 0;
+                foreach (Band band in SlotLayout.ActiveBands.Entries)
+                {
+                    RequiredBandsMode takes = band.ExpressionAssigned ? RequiredBandsMode.Expressions : RequiredBandsMode.Variables;
+                    if ((bandsMode & takes) != 0 && (band.EnabledState & ColumnEnabledState.IsVariable) != 0)
+                    {
+                        valueCount++;
+                    }
+                }
+                bandBank.SetArrayLength(valueCount);
+                TrendCalc.Banks.AddValueBank(bandBank);
+                SetupDataBank(SlotLayout, bandBank, WrappersList, true);
+            }
+        }
+
+        /// <summary>
         /// GetTraceGroup()
         /// </summary>
         /// <param name="kind">Not used, kept for universal virtual function signature</param>

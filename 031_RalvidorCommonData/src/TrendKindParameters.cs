@@ -63,7 +63,7 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public TrendCalculationParameters CalcParams;
 
-        /// <summary>The spectrum kinds show bands; the others none.</summary>
+        /// <summary>The spectrum kinds and the kinds drawn from bands of a spectrum show bands; the others none.</summary>
         [XmlIgnore]
         public RequiredBandsMode BandsMode
         {
@@ -71,6 +71,12 @@ namespace Ralvidor.CommonData
             {
                 switch (Kind == null ? TrendBaseDataType.None : Kind.BaseType)
                 {
+                    case TrendBaseDataType.BAND:
+                    case TrendBaseDataType.HBAND:
+                    case TrendBaseDataType.HFO:
+                    case TrendBaseDataType.EXPR:
+                    case TrendBaseDataType.INDEX:
+                    case TrendBaseDataType.DSA:
                     case TrendBaseDataType.Spectrum:
                     case TrendBaseDataType.Spectrum2:
                     case TrendBaseDataType.Spectrum3:

@@ -33,6 +33,33 @@ namespace Program.Tests.Processing
       Assert.Equal(-700, element.Values[1], 0);
       Assert.Equal(1300, element.Values[2], 0);
     }
+    // The job: a band trend of a 10 Hz sine of amplitude 100 gets the FFT shard's banks, a core
+    // of each 1 s window's spectrum (128 bins, one a hertz) and a band bank over it: its 8-12 Hz
+    // band holds the sine's power, spread by the Hann window over bins 9-11 as (1 + 1/4 + 1/4) of
+    // 100 squared, and its 20-30 Hz band none.
+    [Fact]
+    public void BandTrendGetsBandBankOverTheFFTCore()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.BAND);
+      var bands = new BandSet();
+      bands.Entries.Add(new Band { From = 8, To = 12, EnabledState = ColumnEnabledState.IsVariable });
+      bands.Entries.Add(new Band { From = 20, To = 30, EnabledState = ColumnEnabledState.IsVariable });
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true, ActiveBands = bands, KindPars = new TrendKindParameters { Kind = kind } };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendSpectrumCalculationParameters(kind) { WindowWidth_MS = 1000, OverlapFactor = 0 } };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      var bank = (DataBankBands)trends.Banks.GetCompatibleDataBank(slot, true);
+      Assert.Equal(128, bank.FFTCoreBank.ValuesArrayLength);
+      Assert.Equal(bank.FFTCoreBank.DataElementCount, bank.DataElementCount);
+      Assert.True(bank.DataElementCount >= 6);
+      var values = ((DataElementArray)bank.GetDataElement(3)).Values;
+      Assert.InRange(values[0], 1.5 * 100 * 100 * 0.95, 1.5 * 100 * 100 * 1.05);
+      Assert.InRange(values[1], 0, 10);
+    }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
     [Fact]
