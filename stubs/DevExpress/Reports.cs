@@ -136,6 +136,7 @@ namespace DevExpress.ExpressApp.Reports
             foreach (ReportData report in ObjectSpace.GetObjects(typeof(ReportData), null))
                 if (report.IsInplaceReport && report.DataType != null && report.DataType.IsAssignableFrom(View.ObjectTypeInfoType))
                     ShowInReportAction.Items.Add(new ChoiceActionItem(report.ReportName, report));
+            ShowInReportAction.Active["HasReports"] = ShowInReportAction.Items.Count > 0;
         }
 
         protected virtual void ShowInReport(SingleChoiceActionExecuteEventArgs e, IReportData reportData)

@@ -49,5 +49,42 @@ namespace Program.Tests.RecordsWin
                 Assert.Single(rows.OfType<IPatient>());
             }
         }
+
+        /// <summary>The patients list prints in the in-place reports of patients: the chosen one lists the patients of the database.</summary>
+        [Fact]
+        public void PatientsListPrintsInItsInplaceReport()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> rows = null;
+                List<string> reports = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    {
+                        CustomReportData report = os.CreateObject<CustomReportData>();
+                        report.ReportName = "Patients";
+                        report.DataType = typeof(IPatient);
+                        report.IsInplaceReport = true;
+                        os.CommitChanges();
+                    }
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        program.OnWindow<ReportPreviewForm>(p =>
+                        {
+                            rows = p.Report.Rows.Cast<object>().ToList();
+                            p.Close();
+                        });
+                        DevExpress.ExpressApp.Actions.SingleChoiceAction print = f.Frame.GetController<CustomReportPreviewController>().ShowInReportAction;
+                        reports = print.Items.Select(i => i.Caption).ToList();
+                        print.DoExecute(print.Items.Single());
+                        f.Close();
+                    });
+                    MainWindowTests.Navigation(main, typeof(IPatient)).DoExecute();
+                });
+                Assert.Equal(new[] { "Patients" }, reports);
+                Assert.Single(rows.OfType<IPatient>());
+            }
+        }
     }
 }
