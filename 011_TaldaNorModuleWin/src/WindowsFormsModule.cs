@@ -751,9 +751,9 @@ namespace TaldaNor.Module.Win {
 		/// </summary>
 		void IDynamicModuleManager.LoadModule(string assemblyFile, object[] args = null) {
 			try {
-				var names = AssemblyName.GetAssemblyName(assemblyFile);
+				var names = System.Reflection.AssemblyName.GetAssemblyName(assemblyFile);
 
-				var thisName = AppDomain.CurrentDomain.GetAssemblies().Where(a => AssemblyName.ReferenceMatchesDefinition(names, a.GetName())).FirstOrDefault();
+				var thisName = AppDomain.CurrentDomain.GetAssemblies().Where(a => System.Reflection.AssemblyName.ReferenceMatchesDefinition(names, a.GetName())).FirstOrDefault();
 				if(thisName == null) {
 					thisName = Assembly.Load(names);
 				}

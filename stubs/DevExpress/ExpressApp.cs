@@ -128,6 +128,7 @@ namespace DevExpress.ExpressApp
         public virtual void AddGeneratorUpdaters(object updaters) { }
         public virtual IList<PopupWindowShowAction> GetStartupActions() { return new List<PopupWindowShowAction>(); }
         public string Name { get { return GetType().Name; } }
+        public string AssemblyName { get { return GetType().Assembly.GetName().Name; } }
         public Version Version { get { return GetType().Assembly.GetName().Version; } }
     }
 

@@ -160,11 +160,33 @@ namespace DevExpress.ExpressApp
     }
 }
 
+namespace DevExpress.ExpressApp.Editors
+{
+    /// <summary>A view item showing a control of a given type.</summary>
+    public class ControlViewItem : ViewItem
+    {
+        readonly Type controlType;
+        public ControlViewItem(string id, Type controlType) : base(typeof(object), id) { this.controlType = controlType; }
+        public void CreateControl()
+        {
+            Control = Activator.CreateInstance(controlType);
+            OnControlCreated();
+        }
+    }
+}
+
 namespace DevExpress.ExpressApp
 {
     public static partial class ApplicationModel
     {
         /// <summary>The view with the id in the model files.</summary>
         public static XElement View(string id) { return Roots.Elements("Views").Elements().FirstOrDefault(v => (string)v.Attribute("Id") == id); }
+        /// <summary>The items of a detail view that show a control of their own: each one's id and the control's type.</summary>
+        public static IEnumerable<KeyValuePair<string, Type>> ControlItems(string viewId)
+        {
+            XElement view = View(viewId);
+            if (view == null) return new KeyValuePair<string, Type>[0];
+            return view.Descendants("ControlDetailItem").Select(i => new KeyValuePair<string, Type>((string)i.Attribute("Id"), Type.GetType((string)i.Attribute("Control")))).Where(i => i.Value != null).ToList();
+        }
     }
 }

@@ -393,10 +393,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             {
                 control = new PropertyGrid { SelectedObject = view.CurrentObject };
                 DetailView detail = view as DetailView;
-                if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
+                if (detail != null && detail.Items.Any(i => i is ListPropertyEditor || i is ControlViewItem))
                 {
                     TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
                     panel.Controls.Add(control);
+                    foreach (ControlViewItem item in detail.GetItems<ControlViewItem>())
+                    {
+                        item.CreateControl();
+                        panel.Controls.Add((Control)item.Control);
+                    }
                     foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
                     {
                         item.CreateControl();
