@@ -361,6 +361,7 @@ namespace DevExpress.ExpressApp.Win
             CustomizePopupWindowParamsEventArgs args = action.GetPopupWindowParams(application);
             List<Controller> controllers = new List<Controller> { args.DialogController };
             if (action.Id == "Logon") controllers.AddRange(((WinApplication)application).LogonWindowControllers);
+            else controllers.AddRange(((WinApplication)application).CreateControllers(typeof(ViewController)));
             WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, controllers, false);
             window.Action = action;
             window.SetView(args.View);
