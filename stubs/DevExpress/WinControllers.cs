@@ -155,3 +155,12 @@ namespace DevExpress.Skins
         public static bool IsStandardSkins(string skinName) { return standard.Contains(skinName); }
     }
 }
+
+namespace DevExpress.ExpressApp.Validation.AllContextsView
+{
+    /// <summary>A detail view's action that checks its object in every validation context (the rule engine is not stood in for).</summary>
+    public class ShowAllContextsController : ViewController<DetailView>
+    {
+        public ShowAllContextsController() { new SimpleAction(this, "ShowAllContexts", PredefinedCategory.RecordEdit); }
+    }
+}
