@@ -110,8 +110,6 @@ namespace DevExpress.ExpressApp.Win
             if (CustomizeLanguagesList != null) CustomizeLanguagesList(this, new CustomizeLanguagesListEventArgs(languages));
             SetLanguageCore(GetPreferredLanguage());
         }
-        public void SetLanguage(string languageName) { SetLanguageCore(languageName); }
-        protected virtual void SetLanguageCore(string languageName) { }
 
         public virtual void SaveModelChanges() { }
         protected virtual void LoadUserDifferences() { }
@@ -158,7 +156,7 @@ namespace DevExpress.ExpressApp.Win
         }
 
         /// <summary>The main window: all window controllers, the startup view of the model.</summary>
-        protected void ShowStartupWindow()
+        protected internal void ShowStartupWindow()
         {
             WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
@@ -183,7 +181,12 @@ namespace DevExpress.ExpressApp.Win
             return view;
         }
 
-        protected void DoApplicationRun() { System.Windows.Forms.Application.Run(((WinWindow)MainWindow).Form); }
+        /// <summary>Runs until the main window closes and no other main window has opened in its place (as after a change of language).</summary>
+        protected void DoApplicationRun()
+        {
+            Form form;
+            while (MainWindow != null && !(form = ((WinWindow)MainWindow).Form).IsDisposed && form.Visible) System.Windows.Forms.Application.Run(form);
+        }
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
@@ -191,7 +194,7 @@ namespace DevExpress.ExpressApp.Win
         public List<Controller> CreateControllers(Type kind)
         {
             List<Type> types = Modules.Select(m => m.GetType().Assembly).Distinct().SelectMany(a => a.GetExportedTypes())
-                .Where(t => kind.IsAssignableFrom(t) && !typeof(DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
+                .Where(t => kind.IsAssignableFrom(t) && !typeof(DevExpress.ExpressApp.SystemModule.DialogController).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null).ToList();
             return types.Where(t => !types.Any(d => d != t && t.IsAssignableFrom(d))).Select(t => (Controller)Activator.CreateInstance(t)).ToList();
         }
 
@@ -205,18 +208,16 @@ namespace DevExpress.ExpressApp.Win
         public override DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true) { return AddListEditors(base.CreateDetailView(objectSpace, obj, isRoot)); }
         public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj)
         {
-            DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
-            foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
-                view.Items.Add(item.Name == "ControlDetailItem"
-                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"), (string)item.Attribute("ControlTypeName"))
-                    : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
-            return AddListEditors(view);
+            return AddListEditors(base.CreateDetailView(objectSpace, viewId, isRoot, obj));
         }
 
         /// <summary>Each browsable list property of the object becomes an item with a nested list view (the model's, else "Type_Property_ListView").</summary>
         DetailView AddListEditors(DetailView view)
         {
-            if (view.CurrentObject == null || view.Items.Count > 0) return view;
+            if (view.Items.Count > 0) return view;
+            foreach (DevExpress.ExpressApp.Editors.ViewItem item in ApplicationModel.DetailItems(view.Id, view.ObjectTypeInfoType))
+                view.Items.Add(item);
+            if (view.CurrentObject == null) return view;
             DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
             foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
             {
@@ -239,6 +240,7 @@ namespace DevExpress.ExpressApp.Win
         }
 
         protected override ShowViewStrategyBase CreateShowViewStrategy() { return new ShowInMultipleWindowsStrategy(this); }
+        public new WinShowViewStrategyBase ShowViewStrategy { get { return (WinShowViewStrategyBase)base.ShowViewStrategy; } set { base.ShowViewStrategy = value; } }
         public void Exit(bool quiet) { ExitCore(); }
         protected override void ExitCore() { System.Windows.Forms.Application.Exit(); }
     }
@@ -363,9 +365,11 @@ namespace DevExpress.ExpressApp.Win
             CustomizePopupWindowParamsEventArgs args = action.GetPopupWindowParams(application);
             List<Controller> controllers = new List<Controller> { args.DialogController };
             if (action.Id == "Logon") controllers.AddRange(((WinApplication)application).LogonWindowControllers);
+            else controllers.AddRange(((WinApplication)application).CreateControllers(typeof(ViewController)));
             WinWindow window = (WinWindow)application.CreateWindow(TemplateContext.PopupWindow, controllers, false);
             window.Action = action;
             window.SetView(args.View);
+            window.Form.FormBorderStyle = isSizeable || args.IsSizeable ? FormBorderStyle.Sizable : FormBorderStyle.FixedDialog;
             return window;
         }
     }
@@ -389,6 +393,7 @@ namespace DevExpress.ExpressApp.Win
             if (MainWindow != null) { if (!((WinWindow)MainWindow).Form.IsDisposed) ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
             return true;
         }
+        public void ShowStartupWindow() { ((WinApplication)Application).ShowStartupWindow(); }
         protected virtual void ShowDialogWindow(WinWindow window) { window.ShowDialog(); }
         protected virtual void ShowWindow(WinWindow window) { windows.Add(window); window.Show(); }
     }
@@ -402,7 +407,7 @@ namespace DevExpress.ExpressApp.Win
             bool modal = parameters.TargetWindow == TargetWindow.NewModalWindow;
             List<Controller> controllers = new List<Controller>(parameters.Controllers);
             if (parameters.CreateAllControllers) controllers.AddRange(((WinApplication)Application).CreateControllers(typeof(ViewController)));
-            bool dialog = controllers.OfType<DialogController>().Any();
+            bool dialog = controllers.OfType<DevExpress.ExpressApp.SystemModule.DialogController>().Any();
             WinWindow window = (WinWindow)Application.CreateWindow(modal || dialog ? (dialog ? TemplateContext.PopupWindow : TemplateContext.View) : TemplateContext.View, controllers, false);
             window.SetView(parameters.CreatedView);
             if (modal || dialog) ShowDialogWindow(window); else ShowWindow(window);

@@ -97,7 +97,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The parts of the application model the program reads: its startup view and dashboards, from the *.xafml files beside it.</summary>
-    public static class ApplicationModel
+    public static partial class ApplicationModel
     {
         static IEnumerable<XElement> Roots
         {
@@ -108,12 +108,6 @@ namespace DevExpress.ExpressApp
         {
             return Views.Where(v => v.Name == "ListView" && (string)v.Attribute("Id") == listViewId && (string)v.Attribute("MasterDetailMode") == "ListViewAndDetailView")
                 .Select(v => (string)v.Attribute("DetailViewID")).FirstOrDefault(d => d != null);
-        }
-        /// <summary>A detail view's items that the model lists with a property path (PropertyName) or as a control item.</summary>
-        public static IEnumerable<XElement> DetailItems(string detailViewId)
-        {
-            return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
-                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
         }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
@@ -178,11 +172,10 @@ namespace DevExpress.ExpressApp.Model.Core
         public CurrentAspectProvider(string aspect) { CurrentAspect = aspect; }
         public string CurrentAspect { get; private set; }
     }
-    public abstract class ModelApplicationBase : DevExpress.ExpressApp.Model.IModelApplication
+    public abstract partial class ModelApplicationBase : DevExpress.ExpressApp.Model.IModelApplication
     {
         public string Id { get { return "Application"; } }
         public string Title { get; set; }
-        public DevExpress.ExpressApp.Model.IModelViews Views { get; } = new DevExpress.ExpressApp.Model.ModelViews();
         public ModelApplicationBase LastLayer { get { return this; } }
         public ICurrentAspectProvider CurrentAspectProvider { get; set; }
     }
@@ -326,7 +319,7 @@ namespace DevExpress.ExpressApp.Win.Templates
                 foreach (ChoiceActionItem item in choice.Items)
                 {
                     ChoiceActionItem chosen = item;
-                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => choice.DoExecute(chosen));
+                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => { choice.DoExecute(chosen); if (Frame.View != null && !IsDisposed) SetFrame(Frame); });
                 }
                 return button;
             }
@@ -367,7 +360,7 @@ namespace DevExpress.ExpressApp.Win.Templates
         /// <summary>The dialog controller accepts, then the popup action runs; the window closes unless one of them keeps it.</summary>
         public void Accept()
         {
-            DialogController controller = Frame.Controllers.OfType<DialogController>().FirstOrDefault();
+            DevExpress.ExpressApp.SystemModule.DialogController controller = Frame.Controllers.OfType<DevExpress.ExpressApp.SystemModule.DialogController>().FirstOrDefault();
             object current = Frame.View == null ? null : Frame.View.CurrentObject;
             if (controller != null && !controller.Accept(new SimpleActionExecuteEventArgs(controller.AcceptAction, null) { CurrentObject = current })) return;
             WinWindow window = Frame as WinWindow;
@@ -410,16 +403,16 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
-            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor))
             {
-                // The items the model lists, one under the other.
+                // A view that lists the properties it shows: its items only, one under the other.
                 FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
                 foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
                 {
                     DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
-                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
+                    ControlViewItem other = item as ControlViewItem;
                     if (text != null) text.CreateControl();
-                    if (button != null) button.CreateControl();
+                    if (other != null) other.CreateControl();
                     if (item.Control is Control) panel.Controls.Add((Control)item.Control);
                 }
                 control = panel;
@@ -428,10 +421,15 @@ namespace DevExpress.ExpressApp.Win.Templates
             {
                 control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 DetailView detail = view as DetailView;
-                if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
+                if (detail != null && detail.Items.Any(i => i is ListPropertyEditor || i is ControlViewItem))
                 {
                     TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
                     panel.Controls.Add(control);
+                    foreach (ControlViewItem item in detail.GetItems<ControlViewItem>())
+                    {
+                        item.CreateControl();
+                        panel.Controls.Add((Control)item.Control);
+                    }
                     foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
                     {
                         item.CreateControl();

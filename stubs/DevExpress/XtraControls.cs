@@ -444,7 +444,7 @@ namespace DevExpress.XtraGrid.Columns
         public GridColumn ColumnByFieldName(string fieldName) { return this[fieldName]; }
     }
 
-    public class GridColumn
+    public partial class GridColumn
     {
         public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public int SortIndex { get; set; } = -1;
@@ -460,7 +460,7 @@ namespace DevExpress.XtraGrid.Columns
         public string FieldName { get; set; }
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; }
-        public int Width { get; set; }
+        public int Width { get; set; } = 75;
     }
 }
 
@@ -497,7 +497,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void CustomRowCellEditEventHandler(object sender, CustomRowCellEditEventArgs e);
 
     /// <summary>The rows of the grid's data source, by handle (the row's index).</summary>
-    public class GridView : DevExpress.XtraGrid.Views.Base.BaseView
+    public partial class GridView : DevExpress.XtraGrid.Views.Base.BaseView
     {
         public DevExpress.XtraGrid.Columns.GridColumnCollection Columns { get; } = new DevExpress.XtraGrid.Columns.GridColumnCollection();
         public SelectionOptions OptionsSelection { get; } = new SelectionOptions();
@@ -603,7 +603,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         public class BehaviorOptions { public bool ReadOnly { get; set; } public bool Editable { get; set; } = true; }
-        public class ViewOptions
+        public partial class ViewOptions
         {
             public bool ShowColumnHeaders { get; set; } = true;
             public bool ShowGroupPanel { get; set; } = true;
