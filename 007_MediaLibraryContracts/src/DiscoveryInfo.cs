@@ -5,12 +5,17 @@ namespace MediaLibraryContracts
     /// </summary>
     public abstract class DiscoveryInfo
     {
+        /// <summary>
+        /// Flags: DiscoveryService asks HasFlag for each kind it searches, so Any and Factory
+        /// (what EEGStudio asks the factory for) hold them all.
+        /// </summary>
+        [System.Flags]
         public enum Type
         {
-            Any,
-            Factory,
-            Wsd,
-            DShow,
+            Wsd = 1,
+            DShow = 2,
+            Any = Wsd | DShow,
+            Factory = Wsd | DShow,
             ONVIF = Wsd,
             DirectShow = DShow,
         }

@@ -1,4 +1,4 @@
-// Stand-in for an ONVIF IP camera (a device): device, media, PTZ and imaging services over SOAP 1.2 on 127.0.0.1, with its own clock and PTZ state.
+// Stand-in for an ONVIF IP camera (a device): device, media, PTZ and imaging services over SOAP 1.2 on 127.0.0.1, with its own clock and PTZ state; WS-Discovery finds it.
 using System;
 using System.Globalization;
 using System.IO;
@@ -45,11 +45,13 @@ namespace OnvifCamera
             listener.Start();
             thread = new Thread(Serve) { IsBackground = true, Name = "StandInCamera" };
             thread.Start();
+            Discovery = new DiscoveryResponder(DeviceUri);
         }
 
         public string BaseUri { get; private set; }
         public Uri DeviceUri { get { return new Uri(BaseUri + "device_service"); } }
         public RtspServer Rtsp { get; private set; }
+        public DiscoveryResponder Discovery { get; private set; }
         public int Width { get; private set; }
         public int Height { get; private set; }
         public int FrameRate { get; private set; }
@@ -68,6 +70,7 @@ namespace OnvifCamera
         {
             listener.Close();
             Rtsp.Dispose();
+            Discovery.Dispose();
         }
 
         internal static int FreePort()
