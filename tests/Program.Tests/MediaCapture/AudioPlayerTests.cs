@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using NAudio.Wave;
+using NAudio.Wave.SampleProviders;
 using Program.Tests.Media;
 using Ralvidor.Media.Player;
 using Xunit;
@@ -33,6 +37,15 @@ namespace Program.Tests.MediaCapture
       Assert.Equal(MediaFileErrorCode.FileLoadError, player.ErrorCode);
       Assert.Equal(PlayerState.Closed, player.State);
       Assert.False(player.Valid);
+    }
+
+    [Fact]
+    public void BeepPlaysItsToneToTheEndOnTheWaveOutput()
+    {
+      // Beep's own path (scenario and biofeedback beeps): a tone through NAudio's WaveOutEvent, played out in real time.
+      var watch = Stopwatch.StartNew();
+      Assert.True(WasapiAudioPlayer.PlayAndForget(new SignalGenerator { Frequency = 800 }.Take(TimeSpan.FromMilliseconds(400))).Wait(10000));
+      Assert.InRange(watch.ElapsedMilliseconds, 400, 5000);
     }
   }
 }
