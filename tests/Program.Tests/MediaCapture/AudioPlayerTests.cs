@@ -32,7 +32,7 @@ namespace Program.Tests.MediaCapture
       Assert.True(player.SelectFile(sound, -1, false, true, 1f));
       Assert.Equal(PlayerState.Selected, player.State);
 
-      // Under Mono NAudio finds no WASAPI output device: the open fails, is reported and undone.
+      // Under Mono WasapiOut can't reach the audio endpoint (COM: Mono's CoCreateInstance needs an ole32 in the system's library path, and it casts COM objects to ComImport interfaces only, which NAudio 1.10's CoreAudio ones are not). The open fails, is reported and undone.
       player.OpenSelected();
       Assert.Equal(MediaFileErrorCode.FileLoadError, player.ErrorCode);
       Assert.Equal(PlayerState.Closed, player.State);
