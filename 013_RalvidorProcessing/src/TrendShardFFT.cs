@@ -128,9 +128,10 @@ namespace Ralvidor.Processing
 
         /// <summary>
         /// The slot's banks: the core bank of its leads holds each window's amplitude spectrum
-        /// (Depth / 2 values, Density bins a hertz); a band, density, correlation or coherence
-        /// slot reads a band bank of its own kind over that core, one value for each band its
-        /// band set gives.
+        /// (Depth / 2 values, Density bins a hertz), of the slot's own kind where the slot shows
+        /// the spectrum; a band (power, expression, index), density, correlation or coherence
+        /// slot reads a band bank of its own kind over an FFTCORE core, one value for each band
+        /// its band set gives.
         /// </summary>
         public override void UpdateBanks(TrendSlotLayout SlotLayout, List<Wrapper> WrappersList)
         {

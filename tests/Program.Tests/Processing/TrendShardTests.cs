@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
@@ -59,6 +60,26 @@ namespace Program.Tests.Processing
       var values = ((DataElementArray)bank.GetDataElement(3)).Values;
       Assert.InRange(values[0], 1.5 * 100 * 100 * 0.95, 1.5 * 100 * 100 * 1.05);
       Assert.InRange(values[1], 0, 10);
+    }
+    // A spectrum trend of the same sine is an FFT core of its own kind, filled by the shard with
+    // no message box: the dashboard's reader of the slot gets each window's spectrum (the default
+    // 2 s window, two bins a hertz), peaking at the sine's bin.
+    [Fact]
+    public void SpectrumTrendGetsTheFFTCoreOfItsKind()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.Spectrum);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true, KindPars = new TrendKindParameters { Kind = kind } };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      var bank = (DataBankTracedElements)trends.Banks.GetCompatibleDataBank(slot, slot.KindPars.RequiresBands);
+      Assert.True(bank.DataElementCount >= 6);
+      var values = ((DataElementArray)bank.GetDataElement(3)).Values;
+      Assert.Equal(256, values.Length);
+      Assert.Equal(20, Array.IndexOf(values, values.Max()));
     }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
