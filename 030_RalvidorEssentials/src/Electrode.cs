@@ -85,12 +85,16 @@ namespace Ralvidor.Essentials
         }
 
         /// <summary>
-        /// An empty name takes the default UID name.
+        /// An empty name takes the default UID name, a missing position the default one (a
+        /// commutation keeps neither when they are the defaults).
         /// </summary>
         public void ValidateParameters()
         {
-            if (string.IsNullOrEmpty(Name) && (int)LogicalUID >= 0 && (int)LogicalUID < UIDDefaultsEx.UIDValueMax)
+            if ((int)LogicalUID < 0 || (int)LogicalUID >= UIDDefaultsEx.UIDValueMax) return;
+            if (string.IsNullOrEmpty(Name))
                 Name = UIDDefaultsEx.GetDefaultUIDName(LogicalUID);
+            float phi = UIDDefaultsEx.GetPhi(LogicalUID), theta = UIDDefaultsEx.GetTheta(LogicalUID);
+            if (Coords == null && phi >= 0 && theta >= 0) Coords = new Coordinate(phi, theta);
         }
 
         public object Clone()
@@ -117,32 +121,37 @@ namespace Ralvidor.Essentials
         }
 
         /// <summary>
-        /// The first electrode wired to input uid of device DeviceIndex. When there is none,
-        /// CreateDefault gives a new electrode with the defaults of uid, otherwise null.
+        /// The first electrode wired to input uid of device DeviceIndex; ValidateParameters fills
+        /// its empty name. A commutation keeps only the electrodes that differ from their defaults
+        /// (CommutationProfile.IncorporateElectrode), so an input it does not name gives the
+        /// default electrode of uid, marked Default.
         /// </summary>
-        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault)
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool ValidateParameters)
         {
             if (Electrodes != null)
             {
                 foreach (Electrode el in Electrodes)
                 {
-                    if (el != null && el.PhysicalUID == uid && el.DeviceIndex == DeviceIndex) return el;
+                    if (el != null && el.PhysicalUID == uid && el.DeviceIndex == DeviceIndex)
+                    {
+                        if (ValidateParameters) el.ValidateParameters();
+                        return el;
+                    }
                 }
             }
-            if (!CreateDefault) return null;
             Electrode ret = new Electrode(uid);
             ret.DeviceIndex = DeviceIndex;
+            ret.Default = true;
             return ret;
         }
 
         /// <summary>
-        /// As above; a new electrode takes the input's name from the device's resource.
+        /// As above; a default electrode takes the input's name from the device's resource.
         /// </summary>
-        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool CreateDefault, IHardwareResource Resource)
+        public static Electrode GetElectrodeInstanceForPhysical(List<Electrode> Electrodes, UID uid, int DeviceIndex, bool ValidateParameters, IHardwareResource Resource)
         {
-            Electrode ret = GetElectrodeInstanceForPhysical(Electrodes, uid, DeviceIndex, false);
-            if (ret != null || !CreateDefault) return ret;
-            ret = GetElectrodeInstanceForPhysical(null, uid, DeviceIndex, true);
+            Electrode ret = GetElectrodeInstanceForPhysical(Electrodes, uid, DeviceIndex, ValidateParameters);
+            if (!ret.Default) return ret;
             string name = Resource != null ? Resource.GetDeviceUIDName(uid, UIDNameType.Default) : null;
             if (!string.IsNullOrEmpty(name)) ret.Name = name;
             return ret;

@@ -1084,7 +1084,7 @@ namespace Ralvidor.Essentials {
 		_Gui_TriLead = 127,
 		_INVALIDEEG = 570,
 		_LeadsRegistrator = 571,
-		_NULL = 572,
+		_NULL = NOP,
 		_S01 = 573,
 		__OUT5 = 574,
 		__OUT6 = 575,

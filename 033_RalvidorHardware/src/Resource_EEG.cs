@@ -1,5 +1,6 @@
 using System;
 using Ralvidor.Essentials;
+using Ralvidor.Essentials.Smart;
 
 namespace Ralvidor.Hardware
 {
@@ -19,6 +20,12 @@ namespace Ralvidor.Hardware
         public Resource_EEG(VendorID Vendor, int Version, string SerialNumber)
             : base(Vendor, Version, SerialNumber)
         {
+            // A Smart amplifier's inputs are its chips' eight contacts each, as its masks count them.
+            if (SmartConst.IsSmartVersion(Version))
+            {
+                int count = new ElectrodeBitArray().GetByteCount(Version) * 8;
+                for (int i = 0; i < count; i++) SupportedUIDs.Add((UID)((int)UID.FP1 + i));
+            }
         }
     }
 }

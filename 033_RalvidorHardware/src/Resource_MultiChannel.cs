@@ -234,6 +234,10 @@ namespace Ralvidor.Hardware
             return System;
         }
 
+        /// <summary>
+        /// One emitter a contact the device offers, in the device's frame order, with the
+        /// factory's rate and referent mode and the resource's sample format and filters.
+        /// </summary>
         public void PopulateEmitterFactory(bool Clear, InputDataType DataType)
         {
             if (Clear)
@@ -241,6 +245,24 @@ namespace Ralvidor.Hardware
                 EmitterFactory.ClearEmitters();
             }
             this.DataType = DataType;
+            for (int i = 0; i < SupportedUIDs.Count; i++)
+            {
+                UID uid = SupportedUIDs[i];
+                double frequency = EmitterFactory.SamplingFrequency;
+                EmitterFactory.Add(new EmitterDescription(uid, i, DeviceIndex)
+                {
+                    SamplingFrequency = frequency,
+                    BytesPerSample = Interface_GetBytesPerSample(uid),
+                    BitsPerSample = Interface_GetBitsPerSample(uid),
+                    UnitsPerSample = Interface_GetUnitsPerSample(uid),
+                    HardLowPass = Interface_GetLowHardwareFilter(uid, frequency),
+                    HardHighPass = Interface_GetHighHardwareFilter(uid, frequency),
+                    HardNotch = Interface_GetNotchHardwareFilter(uid, frequency),
+                    FilterSetIndex = Interface_GetFilterSetIndex_(uid, frequency),
+                    Align = GetGenericAlign(uid),
+                    RefMode = EmitterFactory.RefMode,
+                });
+            }
         }
 
         public void ResetImpedanceRestrictions()

@@ -37,11 +37,21 @@ namespace Ralvidor.CommonData.Composite
             else Groups.Insert(0, master);
         }
 
-        /// <summary>The group with the ID; when absent, the master group if MasterIfAbsent, else null.</summary>
-        public LeadGroup GetGroup(int ID, bool MasterIfAbsent)
+        /// <summary>
+        /// The group with the ID; when absent, CreateIfAbsent adds one with that ID (with the
+        /// master group's settings when there is a master), else null.
+        /// </summary>
+        public LeadGroup GetGroup(int ID, bool CreateIfAbsent)
         {
             var group = Groups.Find(g => g.ID == ID);
-            if (group == null && MasterIfAbsent) group = GetMasterGroup();
+            if (group == null && CreateIfAbsent)
+            {
+                var master = GetMasterGroup();
+                group = master != null ? (LeadGroup)master.Clone() : new LeadGroup();
+                group.ID = ID;
+                group.RefCount = 0;
+                Groups.Add(group);
+            }
             return group;
         }
 
