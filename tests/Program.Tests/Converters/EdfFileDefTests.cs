@@ -23,7 +23,7 @@ namespace Program.Tests.Converters
     }
 
     // A two-channel EDF+ header: one EEG signal and the annotations channel.
-    static byte[] EdfHeader()
+    internal static byte[] EdfHeader()
     {
       var s = new StringBuilder();
       s.Append(Field("0", 8)).Append(Field("X X X X", 80)).Append(Field("Startdate 13-DEC-2026 X X X", 80));
