@@ -153,7 +153,7 @@ namespace Ralvidor.ObsaNor
         /// for biofeedback processing.
         /// </summary>
         [XmlIgnore]
-        public AverageMatrix[] matrix = new AverageMatrix[AvMatrixCount];
+        public AverageMatrix[] matrix = { new AverageMatrix(), new AverageMatrix(), new AverageMatrix(), new AverageMatrix() };
 
         [XmlIgnore]
         private bool DebugLoad;

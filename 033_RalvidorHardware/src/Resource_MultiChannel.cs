@@ -198,9 +198,10 @@ namespace Ralvidor.Hardware
             return new List<double>(HardGainUnitsPerSample);
         }
 
+        /// <summary>The contacts offered; null when nothing is known of the device (no limit).</summary>
         public List<UID> GetSupportedUIDList(InputDataType DataType)
         {
-            return new List<UID>(SupportedUIDs);
+            return SupportedUIDs.Count == 0 ? null : new List<UID>(SupportedUIDs);
         }
 
         public bool IsSupported(UID uid)

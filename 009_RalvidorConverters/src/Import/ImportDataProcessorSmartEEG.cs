@@ -515,7 +515,7 @@ namespace Ralvidor.Converters.Import
             catch (Exception ex)
             {
                 ErrorCode = Essentials.EEG9ErrorCode.HeaderCorruptOrMissingMandatoryField;
-                ErrorMessage = SourceFileName + "\n" + ex.Message; ErrorMessage += ex.ToString(); //DBG
+                ErrorMessage = SourceFileName + "\n" + ex.Message;
                 return false;
             }
 

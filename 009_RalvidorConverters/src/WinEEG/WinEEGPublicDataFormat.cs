@@ -112,7 +112,8 @@ namespace Ralvidor.Converters.WinEEG
         throw new ArgumentOutOfRangeException("Index");
     }
 
-    public ViewSelector(EEGViewComposite ViewComposite, EEGHeaderExtentions ViewCompositeEx)
+    // The extension comes by reference: Mono cannot pass its 32 KB by value.
+    public ViewSelector(EEGViewComposite ViewComposite, in EEGHeaderExtentions ViewCompositeEx)
     {
       this.ViewComposite = ViewComposite; ;
       this.ViewCompositeEx = ViewCompositeEx;

@@ -125,13 +125,14 @@ namespace Ralvidor.CommonData.BinarySerialization
             return result;
         }
 
-        public static void WriteStruct<T>(Stream stream, T value)
+        // The value comes by reference: Mono cannot pass a struct of 32 KB (a WinEEG header extension) by value.
+        public static void WriteStruct<T>(Stream stream, in T value)
         {
             byte[] buffer = new byte[Marshal.SizeOf(typeof(T))];
             GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             try
             {
-                Marshal.StructureToPtr(value, handle.AddrOfPinnedObject(), false);
+                Marshal.StructureToPtr((object)value, handle.AddrOfPinnedObject(), false);
             }
             finally
             {

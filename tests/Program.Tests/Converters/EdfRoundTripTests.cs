@@ -53,11 +53,17 @@ namespace Program.Tests.Converters
       var stimulus = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "flash", LinkMode = LabelLinkMode.Start };
       stimulus.CollapsedOffset = stimulus.ExpandedOffset = 300;
       session.AddOccurrenceToDepository(stimulus);
+      return SaveAndReopen(file, ref doc);
+    }
+
+    // Saves the recording and opens it again as a reviewer does.
+    internal static Session SaveAndReopen(string file, ref GARLARADocument doc)
+    {
       doc.SaveDocument();
       doc.CloseDocument();
       doc = new GARLARADocument();
       Assert.True(doc.OpenDocument(file, false));
-      session = doc.GetSession(0);
+      var session = doc.GetSession(0);
       doc.ReconcileBinaries(session, 0);
       session.ReallocateDataShell();
       // The plot view sets the texts shown (and exported) for the events.

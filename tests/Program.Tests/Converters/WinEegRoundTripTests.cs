@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ralvidor.CommonData;
+using Ralvidor.Converters;
+using Ralvidor.Converters.Import;
+using Ralvidor.Essentials;
+using Ralvidor.Hardware;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.Converters
+{
+  public class WinEegRoundTripTests : IDisposable
+  {
+    readonly string dir = Path.Combine(Path.GetTempPath(), "eeg-" + Guid.NewGuid().ToString("N"));
+
+    public WinEegRoundTripTests() { Directory.CreateDirectory(dir); }
+
+    public void Dispose() { Directory.Delete(dir, true); }
+
+    const int Rate = 250, Ticks = 750;
+    static readonly UID[] Contacts = { UID.C3, UID.C4 };
+
+    static short Sample(int t, int line) { return (short)((line + 1) * 100 - t % 200); }
+
+    // A recording as the program makes it on an amplifier the device depository keeps: the input
+    // built from the device's contacts in the referent mode engaged (no hardware referent), the
+    // device in the session's hardware information, one label.
+    static Session MakeDocument(string file, out GARLARADocument doc)
+    {
+      var depository = new DeviceDescriptionDepository();
+      var amplifier = new Resource_EEG(VendorID.Ralvidor, 70, "0001") { BytesPerSample = 2, BitsPerSample = 16, UnitsPerSample = 0.1f };
+      amplifier.SupportedUIDs.AddRange(Contacts);
+      DeviceDescription device;
+      depository.AddNewDeviceDescription(new DeviceDescription(HardwareClassID.EEG, ProtocolClassID.USBN) { Resource = amplifier }, out device);
+      var resource = (Resource_EEG)device.Resource;
+      resource.EmitterFactory.SamplingFrequency = Rate;
+      resource.EmitterFactory.RefMode = ReferentOperationMode.NotUsed;
+      resource.PopulateEmitterFactory(true, InputDataType.Eeg);
+
+      doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var session = doc.GetSession(doc.AddDefaultSession());
+      session.Input = new InputComposite();
+      session.Input.CreateStructure(new List<IHardwareResource> { resource }, new CommutationProfile(), InputDataType.Eeg, CreateInputFlags.BasicVersion);
+      // the program's own copy of the device into the session (EEGStudio's ResourceCommon)
+      var common = typeof(Ralvidor.EEG9.ImportManager).Assembly.GetType("Ralvidor.EEG9.Managers.ResourceCommon", true);
+      session.AddHardwareInfo((HardwareInformation)common.GetMethod("ToHardwareInformation", new[] { typeof(DeviceDescription) }).Invoke(null, new object[] { device }));
+      var view = new ViewComposite();
+      view.Channels.Add(new ViewCompositeChannel(UID.C3, UID.AV, null));
+      view.Channels.Add(new ViewCompositeChannel(UID.C4, UID.AV, null));
+      session.View = view;
+      var source = session.Input.DataSources[0];
+      doc.SaveDocument();
+      doc.ReconcileBinaries(session, 0);
+      var bytes = new byte[Ticks * source.Lines * 2];
+      for (int t = 0; t < Ticks; t++)
+        foreach (InputCompositeChannel ch in session.Input.Channels)
+          BitConverter.GetBytes(Sample(t, Array.IndexOf(Contacts, ch.UID))).CopyTo(bytes, (t * source.Lines + ch.DataIndex) * 2);
+      Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
+      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = Ticks;
+      session.Input.State = ProcessingSecureState.Fixed;
+      var label = new GraphicOccurrence(GlobalOccurrenceType.LABEL) { Text = "eyes open", LinkMode = LabelLinkMode.Start, DispStyle = OccurrenceDisplayStyle.Letters };
+      label.CollapsedOffset = label.ExpandedOffset = 300;
+      session.AddOccurrenceToDepository(label);
+      return EdfRoundTripTests.SaveAndReopen(file, ref doc);
+    }
+
+    // The job: the recording exported to WinEEG as EEGStudio's export manager runs it imports
+    // back with the same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the
+    // label at its time.
+    [Fact]
+    public void ExportsAndImportsWinEeg()
+    {
+      GARLARADocument doc;
+      var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      string eeg = Path.Combine(dir, "rec.eeg");
+      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+
+      string back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorEEG(eeg, back, new ImportTypeParametersBase(ForeignDataFileType.CloudRawEEG));
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      var label = Assert.Single(read.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "eyes open");
+      Assert.Equal(300, label.ExpandedOffset);
+      var c3 = read.Input.GetChannel(UID.C3);
+      var c4 = read.Input.GetChannel(UID.C4);
+      var source = read.Input.GetDataSource(c3.DataSourceID);
+      Assert.Equal(Rate, source.SamplingFrequency);
+      Assert.Equal(Ticks, source.TotalExpandedSampleCount);
+      Assert.Equal(0.1f, c3.UnitsPerSample * c3.CalGain, 5);
+      Assert.Equal(0.1f, c4.UnitsPerSample * c4.CalGain, 5);
+      again.ReconcileBinaries(read, 0);
+      var bytes = new byte[Ticks * source.Lines * 2];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      again.CloseDocument();
+      for (int t = 0; t < Ticks; t++)
+      {
+        Assert.Equal(Sample(t, 0), BitConverter.ToInt16(bytes, (t * source.Lines + c3.DataIndex) * 2));
+        Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * source.Lines + c4.DataIndex) * 2));
+      }
+    }
+  }
+}
