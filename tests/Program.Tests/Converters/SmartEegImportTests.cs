@@ -50,10 +50,9 @@ namespace Program.Tests.Converters
             int v = Sample(i * 2 + s, c), at = 9 + (s * 24 + c) * 3;
             data[at] = (byte)(v >> 16); data[at + 1] = (byte)(v >> 8); data[at + 2] = (byte)v;
           }
-        byte[] frame = SmartPacketTests.Frame(SmartConst.PacketType.PACK_SIGNALS_24x2, 4, 153, data);
+        byte[] frame = SmartPacketTests.Frame(SmartConst.PacketType.PACK_SIGNALS_24x2, 4, 153, data);   // service field: battery
         file.Write(frame, 0, frame.Length);
       }
-      file.Write(new byte[8192], 0, 8192);
       return file.ToArray();
     }
 
