@@ -255,6 +255,8 @@ namespace Ralvidor.EEG9
 
 		private void CreateDocumentWindows()
 		{
+			// Its callers take the form from the manager unshown: it shows with its document.
+			Program.FormManager.ShowDocumentForm(this, documentOptions);
 			Session session;
 			for (int i = 0; (session = DocumentFile.GetSession(i)) != null; i++)
 			{

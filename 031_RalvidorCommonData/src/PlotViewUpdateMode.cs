@@ -11,7 +11,6 @@ namespace Ralvidor.CommonData
         NONE = 0,
         None = NONE,
         All_TopologyUpdate = 1UL << 0,
-        AssembleMask = 1UL << 1,
         CoordinatesChanged = 1UL << 2,
         CycleReset = 1UL << 3,
         DEFERRED_INDIRECTS = 1UL << 4,
@@ -48,7 +47,6 @@ namespace Ralvidor.CommonData
         Switch = 1UL << 35,
         Telescope = 1UL << 36,
         Trend = 1UL << 37,
-        TypicalMask = 1UL << 38,
         UpdateBackground = 1UL << 39,
         UpdateMontage = 1UL << 40,
         UpdateOccurInUpdate = 1UL << 41,
@@ -59,5 +57,8 @@ namespace Ralvidor.CommonData
         All = (1UL << 46) - 1,
         Everything = (1UL << 46) - 1,
         UpdateAll = (1UL << 46) - 1,
+        // The masks the window's update tests: the parts that rebuild the layout, and those that draw the plot.
+        AssembleMask = Reassemble | ReassembleOffsets | Recreate,
+        TypicalMask = All & ~NoDraw,
     }
 }

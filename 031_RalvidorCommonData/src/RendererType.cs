@@ -6,7 +6,6 @@ namespace Ralvidor.CommonData
     public enum RendererType
     {
         Undefined = 0,
-        Auto_NonAccelerated = 1,
         Auto_AcceleratedGDI = 2,
         GDI = 3,
         GDIPlus = 4,
@@ -22,6 +21,8 @@ namespace Ralvidor.CommonData
         // The print renderer: the plot view draws on the page's Graphics under this name.
         WindowsGDIplus = Print,
         Win32GDIPlus = GDIPlus,
+        // The settings' default, EEGWindow's own first non-accelerated choice.
+        Auto_NonAccelerated = GDIPlus,
         ACCELERATED = 0x100,
         SlimDX9 = ACCELERATED | 1,
         SlimDX9Ex = ACCELERATED | 2,

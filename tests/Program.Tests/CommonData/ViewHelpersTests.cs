@@ -65,7 +65,7 @@ namespace Program.Tests.CommonData
       Assert.Equal("Details", s.DetailsStr);
       Assert.Equal(new[] { "Open", "Opens the options", "#HARDWAREOPTIONS" }, s.Commands[0]);
       Assert.Equal(new[] { "", "", "" }, s.Commands[2]);
-      Assert.Equal("", CommonProc.SplitMBoxString("Only").Caption);
+      Assert.Null(CommonProc.SplitMBoxString("Only").Caption);
     }
 
     // The job: the filter choices of a recording stop below half its sampling rate and at the

@@ -154,6 +154,31 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // The job: a document file named on the command line opens in its own window (the caption
+    // names it) once the accelerated renderers' failure is told and the plot falls back to GDI+;
+    // closing it ends the program.
+    [Fact]
+    public void OpensTheDocumentOfTheCommandLineInItsWindow()
+    {
+      string dir = Path.Combine(Path.GetTempPath(), "eegdoc-" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(dir);
+      Ralvidor.ObsaNor.GARLARADocument doc;
+      Converters.EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      doc.CloseDocument();
+      try
+      {
+        using (var studio = new Studio("\"" + Path.Combine(dir, "rec.garlara") + "\""))
+        {
+          Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
+          Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+          Assert.True(Windows.Close(MainCaption + " - rec.garlara", studio.Process), studio.Said);
+          Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+          Assert.Equal(0, studio.Process.ExitCode);
+        }
+      }
+      finally { Directory.Delete(dir, true); }
+    }
+
     // -init writes the config (its backup copies, the start's first step) and ends, with no window.
     [Fact]
     public void InitWritesTheConfigAndEnds()
