@@ -174,6 +174,14 @@ namespace Ralvidor.EEG9
 			if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))
 				return false;
 
+			// Each session's data sources link to their binaries before its views read them.
+			Session session;
+			for (int i = 0; (session = document.GetSession(i)) != null; i++)
+			{
+				document.ReconcileBinaries(session, 0);
+				session.ReallocateDataShell();
+			}
+
 			DocumentFile = document;
 			CreateDocumentWindows();
 
