@@ -22,7 +22,7 @@ using Nostrum.XDynamicModule;
 using DevExpress.ExpressApp.Utils;
 using TaldaNor.Module.Win.Editors;
 using DevExpress.Persistent.Base;
-using DevExpress.Persistent.Base.Tracing;
+using static DevExpress.Persistent.Base.Tracing;
 using DevExpress.ExpressApp.Win.Templates;
 using System.Windows.Forms;
 using TaldaNor.FileSystemData.BusinessObjects;
@@ -429,7 +429,8 @@ namespace TaldaNor.Module.Win.Controllers.Import
 		/// </summary>
 		public void StartImport(IEnumerable<string> ImportFiles)
 		{
-			initialFiles = ImportFiles.Select(FileName => new ImportFileObj(FileName)).ToList();
+			// The chosen files wait in the queue that ImportAll and PrepareFiles take their files from.
+			initialFiles = ImportFiles.Select(FileName => new ImportFileObj(FileName) { Status = FileObjStatus.InQueue }).ToList();
 			PrepareFiles();
 			ConvertToGarlaraFlag = true;
 			AddingMode = FileAddingMode.ToNewPatient;
