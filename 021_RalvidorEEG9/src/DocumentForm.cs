@@ -63,6 +63,8 @@ namespace Ralvidor.EEG9
 
 			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
 			Shown += delegate { IsShown = true; };
+			// Shown to the user, the form is the active one (Windows activates it as it shows).
+			VisibleChanged += delegate { if (Visible) Program.FormManager.ActiveDocumentForm = this; };
 			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; };
 		}
 
@@ -331,6 +333,18 @@ namespace Ralvidor.EEG9
 			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
 			AddCommand("CLOSEDOC", Strings.Menu_Main_ButtonCloseDocument_Text, delegate { CloseDocument(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
 			AddCommand("EXIT", Strings.Menu_Main_ExitButton_Text, delegate { Close(); }, null);
+
+			// The application menu's and the user settings' commands, which need no document.
+			groupDocument = new RibbonGroup();
+			groupDocument.Left = pageMain.Controls[0].Right;
+			groupDocument.Text = Strings.Ribbon_GroupUserSettings_Text;
+			pageMain.Controls.Add(groupDocument);
+			AddCommand("OPTIONS", Strings.Menu_Main_OptionsButton_Text, delegate { ShowApplicationOptions(typeof(GeneralOptionsPage), ApplicationOptionsFlags.Single); }, null);
+			AddCommand("LIBRARIES", Strings.Ribbon_buttonLibraryCustomize_Text, delegate { ShowApplicationOptions(typeof(MontagesOptionsPage), ApplicationOptionsFlags.Single); }, null);
+			AddCommand("LICENSE", Strings.Menu_Main_ButtonLicense_Text, delegate { ShowApplicationOptions(typeof(LicenseKeyOptionsPageEx), ApplicationOptionsFlags.Single); }, null);
+			AddCommand("ABOUT", Strings.ApplicationOptionsDlg_ToggleButtonAboutProgram_Text, delegate { ShowApplicationOptions(typeof(AboutProgramPage), ApplicationOptionsFlags.Single); }, null);
+			AddCommand("UPDATE", Strings.Menu_Main_ButtonUpdate_Text, delegate { AppUpdateManager.CheckForUpdates(); }, null);
+			AddCommand("FEEDBACK", Strings.Menu_Main_ButtonFeedback_Text, delegate { using (UserFeedbackDlg dlg = new UserFeedbackDlg()) dlg.ShowDialog(this); }, null);
 		}
 
 		private void AddCommand(string ID, string Text, Command.ExecuteHandler Execute, Command.UpdateHandler Update)
@@ -340,7 +354,10 @@ namespace Ralvidor.EEG9
 
 			Button button = new Button();
 			button.Text = Text;
+			int index = groupDocument.Controls.Count;
+			button.SetBounds(4 + index / 3 * 154, 4 + index % 3 * 26, 150, 24);
 			groupDocument.Controls.Add(button);
+			groupDocument.Size = new Size(button.Right + 4, 100);
 			command.CommandInstances.Add(button);
 		}
 

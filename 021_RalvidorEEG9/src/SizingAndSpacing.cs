@@ -108,15 +108,15 @@ namespace Ralvidor.EEG9
 
         /// <summary>
         /// Matches on the exact runtime type of the sample control, so subclasses do not match. The
-        /// sample is used only for its type. Every child of parent must be an Elegant.Ui.Control,
-        /// because the foreach casts each one and throws on anything else.
+        /// sample is used only for its type. Other children (Mono's ErrorProvider puts its error
+        /// windows among them) are passed over.
         /// </summary>
         public static void EqualizeControlsWidth(Control parent, Control type, bool wide = false)
         {
             float maxLabelWidth = 0;
             float currLabelWidth = 0;
 
-            foreach (Elegant.Ui.Control currControl in parent.Controls)
+            foreach (Control currControl in parent.Controls)
             {
                 if (currControl.GetType() == type.GetType())
                 {
@@ -130,7 +130,7 @@ namespace Ralvidor.EEG9
             }
 
             // Second pass: the maximum must be known before any width is written.
-            foreach (Elegant.Ui.Control currControl in parent.Controls)
+            foreach (Control currControl in parent.Controls)
             {
                 if (currControl.GetType() == type.GetType())
                 {
@@ -148,7 +148,7 @@ namespace Ralvidor.EEG9
             float maxLabelWidth = 0;
             float currLabelWidth = 0;
 
-            foreach (Elegant.Ui.Control currControl in parent.Controls)
+            foreach (Control currControl in parent.Controls)
             {
                 for (int i = 0; i < type.Length; i++)
                 {
@@ -164,7 +164,7 @@ namespace Ralvidor.EEG9
                 }
             }
 
-            foreach (Elegant.Ui.Control currControl in parent.Controls)
+            foreach (Control currControl in parent.Controls)
             {
                 for (int i = 0; i < type.Length; i++)
                 {
@@ -183,7 +183,7 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		public static void EqualizeScaledLabelsWidth(Control parent)
 		{
-            foreach (Elegant.Ui.Control currControl in parent.Controls)
+            foreach (Control currControl in parent.Controls)
             {
                 if (currControl is Elegant.Ui.Label)
                 {

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace Elegant.Ui
 {
     /// <summary>A list box: holds a WinForms list box; owner-drawn items are drawn by DrawItem.</summary>
-    public class ListBox : ScrollableControl
+    public class ListBox : ScrollableControl, System.ComponentModel.ISupportInitialize
     {
         private readonly System.Windows.Forms.ListBox box = new System.Windows.Forms.ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         private ListBoxItemDrawMode itemDrawMode;
@@ -29,6 +29,14 @@ namespace Elegant.Ui
             box.KeyDown += (s, e) => OnKeyDown(e);
             box.MouseHover += (s, e) => { if (!string.IsNullOrEmpty(ScreenTip.Text)) ScreenTipData.Show(this, ScreenTip.Text); };
             Controls.Add(box);
+        }
+
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         public string Id { get; set; }

@@ -477,6 +477,7 @@ namespace Ralvidor.EEG9.GridEditor
 
             switch (ColType)
             {
+                case GridEditorColumnType.Using:
                 case GridEditorColumnType.Enabled:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
@@ -502,9 +503,9 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.Name:
                     {
                         Col = new DataGridViewTextBoxColumn();
-                        // Setting HeaderCell to null makes the grid supply a default header cell,
-                        // so the HeaderCell.Style access below still has an object to use.
-                        Col.HeaderCell = null;
+                        // A default header cell (what .NET supplies for null, while Mono's setter
+                        // throws on null), so the HeaderCell.Style access below has an object to use.
+                        Col.HeaderCell = new DataGridViewColumnHeaderCell();
                         Col.FillWeight = Weight;
                         Col.MinimumWidth = 20;
                         Col.Width = 50;
@@ -589,8 +590,12 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.X2:
                 case GridEditorColumnType.Y1:
                 case GridEditorColumnType.Y2:
+                case GridEditorColumnType.Frequency:
+                case GridEditorColumnType.Duration:
+                case GridEditorColumnType.RangeFrom:
+                case GridEditorColumnType.RangeTo:
                     Col = new DataGridViewNumericColumn();
-                    Col.HeaderCell = null;
+                    Col.HeaderCell = new DataGridViewColumnHeaderCell();
                     Col.FillWeight = Weight;
                     Col.Width = 20;
                     Col.MinimumWidth = 20;
@@ -644,11 +649,14 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.TopoSide:
                 case GridEditorColumnType.TopoArea:
                 case GridEditorColumnType.TopoCenter:
+                case GridEditorColumnType.FlashMode:
+                case GridEditorColumnType.FlashPower:
+                case GridEditorColumnType.FlashPattern:
 
                 case GridEditorColumnType.Wide:
                     {
                         Col = new DataGridViewFixedListColumn();
-                        Col.HeaderCell = null;
+                        Col.HeaderCell = new DataGridViewColumnHeaderCell();
                         Col.FillWeight = Weight;
                         Col.Width = 50;
                         Col.MinimumWidth = 50;
@@ -676,7 +684,7 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.Hint:
                     {
                         Col = new DataGridViewTextBoxColumn();
-                        Col.HeaderCell = null;
+                        Col.HeaderCell = new DataGridViewColumnHeaderCell();
                         Col.FillWeight = Weight;
                         Col.Width = 12;
                         Col.MinimumWidth = 12;
@@ -691,7 +699,7 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.Weight:
                     {
                         Col = new DataGridViewTextBoxColumn();
-                        Col.HeaderCell = null;
+                        Col.HeaderCell = new DataGridViewColumnHeaderCell();
                         Col.FillWeight = Weight;
                         Col.Width = 15;
                         Col.MinimumWidth = 15;
@@ -724,7 +732,7 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.AreaName:
                     {
                         Col = new DataGridViewTextBoxColumn();
-                        Col.HeaderCell = null;
+                        Col.HeaderCell = new DataGridViewColumnHeaderCell();
                         Col.FillWeight = Weight;
                         Col.Width = 50;
                         Col.MinimumWidth = 20;

@@ -65,9 +65,10 @@ namespace Ralvidor.EEG9.Protection
 			// Reads the 64-bit view so a 32-bit process sees the same value.
 			RegistryKey root = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
 			
+			// Under Mono the host's key may be missing: no value then.
 			using(RegistryKey sub = root.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion"))
 			{
-				obj = sub.GetValue("ProductId");
+				obj = sub?.GetValue("ProductId");
 			}
 			
 			return obj as string;
