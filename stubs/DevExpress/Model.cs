@@ -16,7 +16,6 @@ namespace DevExpress.ExpressApp.Model
         string PreferredLanguage { get; set; }
         IModelOptions Options { get; }
         IModelBOModel BOModel { get; }
-        IModelViews Views { get; }
     }
 
     public interface IModelOptions : IModelNode { }
@@ -27,13 +26,6 @@ namespace DevExpress.ExpressApp.Model
         string ImageName { get; set; }
     }
     public interface IModelBOModel : IModelNode { IModelClass this[string fullName] { get; } }
-
-    public interface IModelView : IModelNode
-    {
-        string Caption { get; set; }
-        string ImageName { get; set; }
-    }
-    public interface IModelViews : IModelNode { IModelView this[string id] { get; } }
 
     public interface IModelListView : IModelView { }
     public interface IModelListViewFilter { IModelListViewFilters Filters { get; } }
@@ -66,7 +58,6 @@ namespace DevExpress.ExpressApp.Model.Core
         public string PreferredLanguage { get; set; }
         public IModelOptions Options { get { return options; } }
         public IModelBOModel BOModel { get { return new BOModelNode(); } }
-        public IModelViews Views { get { return new ViewsNode(); } }
 
         class OptionsNode : IModelOptions, DevExpress.ExpressApp.Win.SystemModule.IModelApplicationOptionsSkin
         {
@@ -91,19 +82,6 @@ namespace DevExpress.ExpressApp.Model.Core
             }
         }
 
-        /// <summary>A view the model files name; none for another id.</summary>
-        class ViewsNode : IModelViews
-        {
-            public string Id { get { return "Views"; } }
-            public IModelView this[string id]
-            {
-                get
-                {
-                    XElement view = ApplicationModel.View(id);
-                    return view == null ? null : new ViewNode(id) { Caption = (string)view.Attribute("Caption") ?? id, ImageName = (string)view.Attribute("ImageName") };
-                }
-            }
-        }
     }
 
     class ViewNode : IModelClass, IModelListView
@@ -113,9 +91,6 @@ namespace DevExpress.ExpressApp.Model.Core
         public string Caption { get; set; }
         public string ImageName { get; set; }
     }
-
-    /// <summary>The application's model.</summary>
-    public class ApplicationModelNode : ModelApplicationBase { }
 
     /// <summary>A list view's node with its filters.</summary>
     class ListViewNode : ViewNode, IModelListViewFilter
@@ -180,7 +155,7 @@ namespace DevExpress.ExpressApp
     public static partial class ApplicationModel
     {
         /// <summary>The view with the id in the model files.</summary>
-        public static XElement View(string id) { return Roots.Elements("Views").Elements().FirstOrDefault(v => (string)v.Attribute("Id") == id); }
+        public static XElement View(string id) { return Views.FirstOrDefault(v => (string)v.Attribute("Id") == id); }
         /// <summary>The items of a detail view that show a control of their own: each one's id and the control's type.</summary>
         public static IEnumerable<KeyValuePair<string, Type>> ControlItems(string viewId)
         {

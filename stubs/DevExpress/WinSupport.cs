@@ -103,6 +103,20 @@ namespace DevExpress.ExpressApp
         {
             get { return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.xafml").Select(f => XDocument.Load(f).Root); }
         }
+        /// <summary>The detail view a list view shows beside it, where the model names one.</summary>
+        public static string DetailViewId(string listViewId)
+        {
+            return Views.Where(v => v.Name == "ListView" && (string)v.Attribute("Id") == listViewId && (string)v.Attribute("MasterDetailMode") == "ListViewAndDetailView")
+                .Select(v => (string)v.Attribute("DetailViewID")).FirstOrDefault(d => d != null);
+        }
+        /// <summary>A detail view's items that the model lists with a property path (PropertyName) or as a control item.</summary>
+        public static IEnumerable<XElement> DetailItems(string detailViewId)
+        {
+            return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
+                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
+        }
+        /// <summary>The views the model files describe.</summary>
+        public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
         public static string StartupViewId
         {
             get { return Roots.Elements("NavigationItems").Select(n => (string)n.Attribute("StartupNavigationItem")).FirstOrDefault(s => s != null); }
@@ -168,6 +182,7 @@ namespace DevExpress.ExpressApp.Model.Core
     {
         public string Id { get { return "Application"; } }
         public string Title { get; set; }
+        public DevExpress.ExpressApp.Model.IModelViews Views { get; } = new DevExpress.ExpressApp.Model.ModelViews();
         public ModelApplicationBase LastLayer { get { return this; } }
         public ICurrentAspectProvider CurrentAspectProvider { get; set; }
     }
@@ -188,7 +203,12 @@ namespace DevExpress.ExpressApp.Validation.Win
 }
 namespace DevExpress.Persistent.Validation
 {
-    public class ValidationException : Exception { public ValidationException(string message) : base(message) { } }
+    public class ValidationException : Exception
+    {
+        public ValidationException(string message) : base(message) { }
+        public ValidationException(string message, RuleSetValidationResult result) : base(message) { Result = result; }
+        public RuleSetValidationResult Result { get; private set; }
+    }
 }
 namespace DevExpress.ExpressApp.Reports.Win
 {
@@ -373,7 +393,8 @@ namespace DevExpress.ExpressApp.Win.Templates
                 {
                     item.CreateControl();
                     panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / dashboard.Items.Count));
-                    panel.Controls.Add(Create(item.Frame.View));
+                    string detailViewId = ApplicationModel.DetailViewId(item.ViewId);
+                    panel.Controls.Add(detailViewId == null ? Create(item.Frame.View) : WithDetailView(item, detailViewId));
                 }
                 control = panel;
             }
@@ -389,9 +410,23 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
+            {
+                // The items the model lists, one under the other.
+                FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
+                foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
+                {
+                    DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
+                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
+                    if (text != null) text.CreateControl();
+                    if (button != null) button.CreateControl();
+                    if (item.Control is Control) panel.Controls.Add((Control)item.Control);
+                }
+                control = panel;
+            }
             else
             {
-                control = new PropertyGrid { SelectedObject = view.CurrentObject };
+                control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 DetailView detail = view as DetailView;
                 if (detail != null && detail.Items.Any(i => i is ListPropertyEditor || i is ControlViewItem))
                 {
@@ -413,6 +448,25 @@ namespace DevExpress.ExpressApp.Win.Templates
             control.Dock = DockStyle.Fill;
             view.CreateControls();
             return control;
+        }
+
+        /// <summary>A dashboard item's list with the detail view the model names for it below, following the list's current object.</summary>
+        static Control WithDetailView(DashboardViewItem item, string detailViewId)
+        {
+            ListView list = (ListView)item.Frame.View;
+            WinApplication application = (WinApplication)item.Frame.Application;
+            DetailView detail = application.CreateDetailView(list.ObjectSpace, detailViewId, false, list.CurrentObject);
+            Frame frame = new NestedFrame(application, TemplateContext.NestedFrame, item, application.CreateControllers(typeof(ViewController)));
+            frame.SetView(detail);
+            SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
+            split.Panel1.Controls.Add(Create(list));
+            split.Panel2.Controls.Add(Create(detail));
+            list.CurrentObjectChanged += (s, e) =>
+            {
+                detail.CurrentObject = list.CurrentObject;
+                foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue();
+            };
+            return split;
         }
 
         /// <summary>The objects of a list view's type that meet every criterion of its collection source.</summary>

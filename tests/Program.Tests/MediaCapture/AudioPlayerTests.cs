@@ -1,4 +1,8 @@
+using System;
+using System.Diagnostics;
 using System.IO;
+using NAudio.Wave;
+using NAudio.Wave.SampleProviders;
 using Program.Tests.Media;
 using Ralvidor.Media.Player;
 using Xunit;
@@ -28,11 +32,20 @@ namespace Program.Tests.MediaCapture
       Assert.True(player.SelectFile(sound, -1, false, true, 1f));
       Assert.Equal(PlayerState.Selected, player.State);
 
-      // Under Mono NAudio finds no WASAPI output device: the open fails, is reported and undone.
+      // Under Mono WasapiOut can't reach the audio endpoint (COM: Mono's CoCreateInstance needs an ole32 in the system's library path, and it casts COM objects to ComImport interfaces only, which NAudio 1.10's CoreAudio ones are not). The open fails, is reported and undone.
       player.OpenSelected();
       Assert.Equal(MediaFileErrorCode.FileLoadError, player.ErrorCode);
       Assert.Equal(PlayerState.Closed, player.State);
       Assert.False(player.Valid);
+    }
+
+    [Fact]
+    public void BeepPlaysItsToneToTheEndOnTheWaveOutput()
+    {
+      // Beep's own path (scenario and biofeedback beeps): a tone through NAudio's WaveOutEvent, played out in real time.
+      var watch = Stopwatch.StartNew();
+      Assert.True(WasapiAudioPlayer.PlayAndForget(new SignalGenerator { Frequency = 800 }.Take(TimeSpan.FromMilliseconds(400))).Wait(10000));
+      Assert.InRange(watch.ElapsedMilliseconds, 400, 5000);
     }
   }
 }
