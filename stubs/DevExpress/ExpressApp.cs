@@ -208,7 +208,7 @@ namespace DevExpress.ExpressApp
         public IObjectSpaceProvider ObjectSpaceProvider { get; protected set; }
         public ISecurityStrategyBase Security { get; set; }
         DevExpress.ExpressApp.Model.IModelApplication model;
-        public DevExpress.ExpressApp.Model.IModelApplication Model { get { return model ?? (model = new DevExpress.ExpressApp.Model.Core.ApplicationModelNode()); } protected set { model = value; } }
+        public DevExpress.ExpressApp.Model.IModelApplication Model { get { return model ?? (model = new DevExpress.ExpressApp.Model.Core.ModelApplication()); } protected set { model = value; } }
         public ITypesInfo TypesInfo { get { return XafTypesInfo.Instance; } }
         public Window MainWindow { get; protected set; }
         public DatabaseUpdateMode DatabaseUpdateMode { get; set; }

@@ -16,7 +16,6 @@ namespace DevExpress.ExpressApp.Model
         string PreferredLanguage { get; set; }
         IModelOptions Options { get; }
         IModelBOModel BOModel { get; }
-        IModelViews Views { get; }
     }
 
     public interface IModelOptions : IModelNode { }
@@ -27,13 +26,6 @@ namespace DevExpress.ExpressApp.Model
         string ImageName { get; set; }
     }
     public interface IModelBOModel : IModelNode { IModelClass this[string fullName] { get; } }
-
-    public interface IModelView : IModelNode
-    {
-        string Caption { get; set; }
-        string ImageName { get; set; }
-    }
-    public interface IModelViews : IModelNode { IModelView this[string id] { get; } }
 
     public interface IModelListView : IModelView { }
     public interface IModelListViewFilter { IModelListViewFilters Filters { get; } }
@@ -66,7 +58,6 @@ namespace DevExpress.ExpressApp.Model.Core
         public string PreferredLanguage { get; set; }
         public IModelOptions Options { get { return options; } }
         public IModelBOModel BOModel { get { return new BOModelNode(); } }
-        public IModelViews Views { get { return new ViewsNode(); } }
 
         class OptionsNode : IModelOptions, DevExpress.ExpressApp.Win.SystemModule.IModelApplicationOptionsSkin
         {
@@ -91,23 +82,6 @@ namespace DevExpress.ExpressApp.Model.Core
             }
         }
 
-        /// <summary>A view the model files name; none for another id.</summary>
-        class ViewsNode : IModelViews
-        {
-            public string Id { get { return "Views"; } }
-            public IModelView this[string id]
-            {
-                get
-                {
-                    XElement view = ApplicationModel.View(id);
-                    if (view != null) return new ViewNode(id) { Caption = (string)view.Attribute("Caption") ?? id, ImageName = (string)view.Attribute("ImageName") };
-                    // The list and detail views of a business class are there without the files naming them, with the class's caption.
-                    int end = id.EndsWith("_ListView") ? id.Length - "_ListView".Length : id.EndsWith("_DetailView") ? id.Length - "_DetailView".Length : -1;
-                    ITypeInfo info = end < 0 ? null : XafTypesInfo.Instance.PersistentTypes.FirstOrDefault(t => t.Name == id.Substring(0, end));
-                    return info == null ? null : new ViewNode(id) { Caption = DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(info.FullName) };
-                }
-            }
-        }
     }
 
     class ViewNode : IModelClass, IModelListView
@@ -117,9 +91,6 @@ namespace DevExpress.ExpressApp.Model.Core
         public string Caption { get; set; }
         public string ImageName { get; set; }
     }
-
-    /// <summary>The application's model.</summary>
-    public class ApplicationModelNode : ModelApplicationBase { }
 
     /// <summary>A list view's node with its filters.</summary>
     class ListViewNode : ViewNode, IModelListViewFilter
@@ -174,7 +145,6 @@ namespace DevExpress.ExpressApp.Editors
         public void CreateControl()
         {
             Control = Activator.CreateInstance(controlType);
-            if (Caption != null) ((System.Windows.Forms.Control)Control).Text = Caption;
             OnControlCreated();
         }
     }
@@ -185,16 +155,13 @@ namespace DevExpress.ExpressApp
     public static partial class ApplicationModel
     {
         /// <summary>The view with the id in the model files.</summary>
-        public static XElement View(string id) { return Roots.Elements("Views").Elements().FirstOrDefault(v => (string)v.Attribute("Id") == id); }
-        /// <summary>The items of a detail view that show a control of their own (of the type the model names, with its caption), and those that show a property's text.</summary>
-        public static IEnumerable<DevExpress.ExpressApp.Editors.ViewItem> DetailItems(string viewId, Type objectType)
+        public static XElement View(string id) { return Views.FirstOrDefault(v => (string)v.Attribute("Id") == id); }
+        /// <summary>The items of a detail view that show a control of their own: each one's id and the control's type.</summary>
+        public static IEnumerable<KeyValuePair<string, Type>> ControlItems(string viewId)
         {
             XElement view = View(viewId);
-            if (view == null) return new DevExpress.ExpressApp.Editors.ViewItem[0];
-            return view.Descendants("ControlDetailItem").Select(i => new { Id = (string)i.Attribute("Id"), Caption = (string)i.Attribute("Caption"), Type = Type.GetType((string)i.Attribute("Control")) })
-                .Where(i => i.Type != null).Select(i => (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Editors.ControlViewItem(i.Id, i.Type) { Caption = i.Caption })
-                .Concat(view.Descendants("PropertyEditor").Where(i => i.Attribute("PropertyName") != null)
-                    .Select(i => new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(objectType, (string)i.Attribute("Id"), (string)i.Attribute("PropertyName")))).ToList();
+            if (view == null) return new KeyValuePair<string, Type>[0];
+            return view.Descendants("ControlDetailItem").Select(i => new KeyValuePair<string, Type>((string)i.Attribute("Id"), Type.GetType((string)i.Attribute("Control")))).Where(i => i.Value != null).ToList();
         }
     }
 }

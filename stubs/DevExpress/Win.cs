@@ -208,16 +208,20 @@ namespace DevExpress.ExpressApp.Win
         public override DetailView CreateDetailView(IObjectSpace objectSpace, object obj, bool isRoot = true) { return AddListEditors(base.CreateDetailView(objectSpace, obj, isRoot)); }
         public override DetailView CreateDetailView(IObjectSpace objectSpace, string viewId, bool isRoot, object obj)
         {
-            return AddListEditors(base.CreateDetailView(objectSpace, viewId, isRoot, obj));
+            DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
+            foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
+                view.Items.Add(item.Name == "ControlDetailItem"
+                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"), (string)item.Attribute("ControlTypeName"))
+                    : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
+            return AddListEditors(view);
         }
 
         /// <summary>Each browsable list property of the object becomes an item with a nested list view (the model's, else "Type_Property_ListView").</summary>
         DetailView AddListEditors(DetailView view)
         {
-            if (view.Items.Count > 0) return view;
-            foreach (DevExpress.ExpressApp.Editors.ViewItem item in ApplicationModel.DetailItems(view.Id, view.ObjectTypeInfoType))
-                view.Items.Add(item);
-            if (view.CurrentObject == null) return view;
+            if (view.CurrentObject == null || view.Items.Count > 0) return view;
+            foreach (KeyValuePair<string, Type> item in ApplicationModel.ControlItems(view.Id))
+                view.Items.Add(new DevExpress.ExpressApp.Editors.ControlViewItem(item.Key, item.Value));
             DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
             foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
             {

@@ -109,6 +109,12 @@ namespace DevExpress.ExpressApp
             return Views.Where(v => v.Name == "ListView" && (string)v.Attribute("Id") == listViewId && (string)v.Attribute("MasterDetailMode") == "ListViewAndDetailView")
                 .Select(v => (string)v.Attribute("DetailViewID")).FirstOrDefault(d => d != null);
         }
+        /// <summary>A detail view's items that the model lists with a property path (PropertyName) or as a control item.</summary>
+        public static IEnumerable<XElement> DetailItems(string detailViewId)
+        {
+            return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
+                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
+        }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
         public static string StartupViewId
@@ -176,6 +182,7 @@ namespace DevExpress.ExpressApp.Model.Core
     {
         public string Id { get { return "Application"; } }
         public string Title { get; set; }
+        public DevExpress.ExpressApp.Model.IModelViews Views { get; } = new DevExpress.ExpressApp.Model.ModelViews();
         public ModelApplicationBase LastLayer { get { return this; } }
         public ICurrentAspectProvider CurrentAspectProvider { get; set; }
     }
@@ -403,16 +410,16 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
-            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor))
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
             {
-                // A view that lists the properties it shows: its items only, one under the other.
+                // The items the model lists, one under the other.
                 FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
                 foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
                 {
                     DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
-                    ControlViewItem other = item as ControlViewItem;
+                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
                     if (text != null) text.CreateControl();
-                    if (other != null) other.CreateControl();
+                    if (button != null) button.CreateControl();
                     if (item.Control is Control) panel.Controls.Add((Control)item.Control);
                 }
                 control = panel;
