@@ -1,4 +1,4 @@
-// Stand-in for the XAF WinForms detail view items the model lists by id: a text editor of a property path and a button (control detail item), as plain WinForms controls.
+// Stand-in for the XAF WinForms property editor of a text: the value at a property path of the view's object, as a plain WinForms text box.
 using System;
 using System.Windows.Forms;
 
@@ -28,19 +28,5 @@ namespace DevExpress.ExpressApp.Win.Editors
     {
         public ModelItem(string id) { Id = id; }
         public string Id { get; private set; }
-    }
-
-    /// <summary>A control of the type the model names (a DevExpress editor by its full name), else a button with the item's caption.</summary>
-    public class ControlDetailItem : DevExpress.ExpressApp.Editors.ViewItem
-    {
-        readonly string controlTypeName;
-        public ControlDetailItem(Type objectType, string id, string caption, string controlTypeName) : base(objectType, id) { Caption = caption; this.controlTypeName = controlTypeName; }
-        public void CreateControl()
-        {
-            Type type = controlTypeName == null ? null : typeof(ControlDetailItem).Assembly.GetType(controlTypeName);
-            Control = type == null ? new Button { Text = Caption ?? Id, AutoSize = true } : (Control)Activator.CreateInstance(type);
-            ((Control)Control).Width = 300;
-            OnControlCreated();
-        }
     }
 }

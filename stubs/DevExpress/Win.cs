@@ -211,7 +211,7 @@ namespace DevExpress.ExpressApp.Win
             DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
             foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
                 view.Items.Add(item.Name == "ControlDetailItem"
-                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"), (string)item.Attribute("ControlTypeName"))
+                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Editors.ControlViewItem((string)item.Attribute("Id"), Type.GetType((string)item.Attribute("Control"))) { Caption = (string)item.Attribute("Caption") }
                     : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
             return AddListEditors(view);
         }

@@ -113,7 +113,7 @@ namespace DevExpress.ExpressApp
         public static IEnumerable<XElement> DetailItems(string detailViewId)
         {
             return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
-                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
+                .Where(i => (i.Name == "ControlDetailItem" && Type.GetType((string)i.Attribute("Control")) != null) || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
         }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
@@ -410,16 +410,16 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
-            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor))
             {
-                // The items the model lists, one under the other.
+                // A view that lists the properties it shows: its items only, one under the other, a control item with its caption.
                 FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
                 foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
                 {
                     DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
-                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
+                    ControlViewItem other = item as ControlViewItem;
                     if (text != null) text.CreateControl();
-                    if (button != null) button.CreateControl();
+                    if (other != null) { other.CreateControl(); ((Control)other.Control).Text = other.Caption ?? ((Control)other.Control).Text; }
                     if (item.Control is Control) panel.Controls.Add((Control)item.Control);
                 }
                 control = panel;

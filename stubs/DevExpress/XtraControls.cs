@@ -114,6 +114,7 @@ namespace DevExpress.XtraEditors.Repository
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool ShowLines { get; set; }
         public bool PopupSizeable { get; set; }
         public DevExpress.XtraEditors.Controls.BestFitMode BestFitMode { get; set; }
