@@ -1,9 +1,8 @@
-// Stand-in for XAF's application model: the nodes the program reads (language, skin option, business classes, views, list view filters), from the types and the *.xafml files beside the program.
+// Stand-in for XAF's application model: the nodes the program reads (language, skin option, business classes, list view filters), from the types the application knows.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Xml.Linq;
 using DevExpress.ExpressApp.DC;
 using DevExpress.ExpressApp.Model;
 using DevExpress.Persistent.Base;
@@ -132,36 +131,5 @@ namespace DevExpress.ExpressApp
     {
         IModelListView model;
         public IModelListView Model { get { return model ?? (model = new DevExpress.ExpressApp.Model.Core.ListViewNode(Id)); } }
-    }
-}
-
-namespace DevExpress.ExpressApp.Editors
-{
-    /// <summary>A view item showing a control of a given type.</summary>
-    public class ControlViewItem : ViewItem
-    {
-        readonly Type controlType;
-        public ControlViewItem(string id, Type controlType) : base(typeof(object), id) { this.controlType = controlType; }
-        public void CreateControl()
-        {
-            Control = Activator.CreateInstance(controlType);
-            OnControlCreated();
-        }
-    }
-}
-
-namespace DevExpress.ExpressApp
-{
-    public static partial class ApplicationModel
-    {
-        /// <summary>The view with the id in the model files.</summary>
-        public static XElement View(string id) { return Views.FirstOrDefault(v => (string)v.Attribute("Id") == id); }
-        /// <summary>The items of a detail view that show a control of their own: each one's id and the control's type.</summary>
-        public static IEnumerable<KeyValuePair<string, Type>> ControlItems(string viewId)
-        {
-            XElement view = View(viewId);
-            if (view == null) return new KeyValuePair<string, Type>[0];
-            return view.Descendants("ControlDetailItem").Select(i => new KeyValuePair<string, Type>((string)i.Attribute("Id"), Type.GetType((string)i.Attribute("Control")))).Where(i => i.Value != null).ToList();
-        }
     }
 }

@@ -30,6 +30,18 @@ namespace DevExpress.XtraPrinting
     }
 }
 
+namespace DevExpress.XtraPrinting.Native
+{
+    /// <summary>The document's progress on a progress bar.</summary>
+    public class ReflectorBar : ProgressReflector
+    {
+        readonly DevExpress.XtraEditors.ProgressBarControl bar;
+        public ReflectorBar(DevExpress.XtraEditors.ProgressBarControl bar) { this.bar = bar; }
+        public override int Maximum { get { return bar.Maximum; } set { bar.Maximum = value; } }
+        public override int Position { get { return bar.Position; } set { bar.Position = value; } }
+    }
+}
+
 namespace DevExpress.XtraReports.UI
 {
     public class XRControl : Component

@@ -220,8 +220,6 @@ namespace DevExpress.ExpressApp.Win
         DetailView AddListEditors(DetailView view)
         {
             if (view.CurrentObject == null || view.Items.Count > 0) return view;
-            foreach (KeyValuePair<string, Type> item in ApplicationModel.ControlItems(view.Id))
-                view.Items.Add(new DevExpress.ExpressApp.Editors.ControlViewItem(item.Key, item.Value));
             DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
             foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
             {

@@ -97,7 +97,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The parts of the application model the program reads: its startup view and dashboards, from the *.xafml files beside it.</summary>
-    public static partial class ApplicationModel
+    public static class ApplicationModel
     {
         static IEnumerable<XElement> Roots
         {
@@ -428,15 +428,10 @@ namespace DevExpress.ExpressApp.Win.Templates
             {
                 control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 DetailView detail = view as DetailView;
-                if (detail != null && detail.Items.Any(i => i is ListPropertyEditor || i is ControlViewItem))
+                if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
                 {
                     TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
                     panel.Controls.Add(control);
-                    foreach (ControlViewItem item in detail.GetItems<ControlViewItem>())
-                    {
-                        item.CreateControl();
-                        panel.Controls.Add((Control)item.Control);
-                    }
                     foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
                     {
                         item.CreateControl();

@@ -110,6 +110,7 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemLookUpEdit : RepositoryItem
     {
+        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }

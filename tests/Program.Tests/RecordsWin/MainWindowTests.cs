@@ -7,11 +7,13 @@ using System.Windows.Forms;
 using ListView = DevExpress.ExpressApp.ListView;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.ExpressApp.SystemModule;
 using DevExpress.ExpressApp.Win;
 using DevExpress.ExpressApp.Win.SystemModule;
 using DevExpress.LookAndFeel;
 using TaldaNor.Configuration;
 using TaldaNor.Module.BusinessObjects;
+using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
 using TaldaNor.Module.Win.Controllers;
 using TaldaNor.Module.Win.Templates;
@@ -83,26 +85,54 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>The about window opens sizeable with the program's version, its modules and the database file.</summary>
         [Fact]
-        public void AboutWindowOpensSizeable()
+        public void AboutWindowShowsVersionModulesAndDatabase()
         {
             using (RecordsProgram program = new RecordsProgram())
             {
-                string viewId = null;
+                string text = null;
+                List<string> summary = null;
                 FormBorderStyle border = FormBorderStyle.None;
                 StartTests.FirstStart(program, main =>
                 {
                     program.OnWindow<CustomPopupForm>(f =>
                     {
-                        viewId = f.Frame.View.Id;
+                        DetailView view = (DetailView)f.Frame.View;
+                        text = ((DevExpress.XtraEditors.LabelControl)view.FindItem("AboutText").Control).Text;
+                        summary = ((BindingSource)((DevExpress.XtraEditors.ListBoxControl)view.FindItem("SummaryInfo").Control).DataSource).Cast<string>().ToList();
                         border = f.FormBorderStyle;
                         f.Close();
                     });
                     PopupWindowShowAction about = main.Frame.GetController<CustomAboutInfoController>().AboutInfoAction;
                     using (WinWindow window = new PopupWindowShowActionHelper(about).CreatePopupWindow(false)) window.ShowDialog();
                 });
-                Assert.Equal("AboutInfo_DetailView", viewId);
+                Assert.Equal(TaldaNor.CommonData.Tools.TaldaNorVersion.GetVersionString(), text);
+                Assert.Contains("TaldaNor.Module.Win", summary);
+                Assert.Contains(program.DatabaseFile, summary);
                 Assert.Equal(FormBorderStyle.Sizable, border);
+            }
+        }
+
+        /// <summary>A detail view hides Save, Save and New and the all-contexts check; a new object's also hides Cancel and its print.</summary>
+        [Fact]
+        public void NewPatientWindowHidesSaveCancelAndPrint()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                Dictionary<string, bool> active = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        DetailViewController detail = f.Frame.GetController<DetailViewController>();
+                        active = new ActionBase[] { detail.SaveAction, detail.SaveAndNewAction, detail.CancelAction, detail.SaveAndCloseAction, f.Frame.GetController<CustomReportPreviewController>().ShowInReportAction }
+                            .ToDictionary(a => a.Id, a => a.Active[DetailViewCustomizationController.DetailViewActiveKey]);
+                        f.Close();
+                    });
+                    ((SimpleAction)WorkspaceTests.Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionNewPatientId]).DoExecute();
+                });
+                Assert.Equal(new[] { "SaveAndClose" }, active.Where(a => a.Value).Select(a => a.Key));
             }
         }
 
