@@ -39,7 +39,6 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event EventHandler ColumnFilterChanged;
         /// <summary>The filters of the columns, joined as the filter panel shows them.</summary>
         public string FilterPanelText { get { return string.Join(" And ", Columns.Where(c => c.FilterInfo != ColumnFilterInfo.Empty).Select(c => c.FilterInfo.FilterString)); } }
-        public void OnColumnFilterChanged() { if (ColumnFilterChanged != null) ColumnFilterChanged(this, EventArgs.Empty); }
 
         public class GridViewAppearances
         {

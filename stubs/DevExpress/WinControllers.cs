@@ -113,17 +113,8 @@ namespace DevExpress.ExpressApp.Win.SystemModule
         public SingleChoiceAction ChooseSkinAction { get; private set; }
     }
 
-    /// <summary>The application's about window: its title and version.</summary>
-    public class AboutInfo
-    {
-        public AboutInfo(XafApplication application)
-        {
-            Title = application.Title;
-            Version = System.Reflection.Assembly.GetEntryAssembly() == null ? null : System.Reflection.Assembly.GetEntryAssembly().GetName().Version.ToString();
-        }
-        public string Title { get; private set; }
-        public string Version { get; private set; }
-    }
+    /// <summary>The object the about window shows (its facts are the view's own items).</summary>
+    public class AboutInfo { }
 
     public class AboutInfoController : WindowController
     {
@@ -136,7 +127,7 @@ namespace DevExpress.ExpressApp.Win.SystemModule
         public PopupWindowShowAction AboutInfoAction { get; private set; }
         protected virtual void OnAboutInfoCustomizePopupWindowParams(object sender, CustomizePopupWindowParamsEventArgs e)
         {
-            e.View = Application.CreateDetailView(Application.CreateObjectSpace(), "AboutInfo_DetailView", true, new AboutInfo(Application));
+            e.View = Application.CreateDetailView(Application.CreateObjectSpace(), "AboutInfo_DetailView", true, new AboutInfo());
         }
     }
 
