@@ -211,7 +211,7 @@ namespace DevExpress.ExpressApp.Win
             DetailView view = base.CreateDetailView(objectSpace, viewId, isRoot, obj);
             foreach (System.Xml.Linq.XElement item in ApplicationModel.DetailItems(viewId))
                 view.Items.Add(item.Name == "ControlDetailItem"
-                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Editors.ControlViewItem((string)item.Attribute("Id"), Type.GetType((string)item.Attribute("Control"))) { Caption = (string)item.Attribute("Caption") }
+                    ? (DevExpress.ExpressApp.Editors.ViewItem)new DevExpress.ExpressApp.Win.Editors.ControlDetailItem(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("Caption"), (string)item.Attribute("ControlTypeName"))
                     : new DevExpress.ExpressApp.Win.Editors.StringPropertyEditor(view.ObjectTypeInfoType, (string)item.Attribute("Id"), (string)item.Attribute("PropertyName")));
             return AddListEditors(view);
         }
@@ -220,8 +220,6 @@ namespace DevExpress.ExpressApp.Win
         DetailView AddListEditors(DetailView view)
         {
             if (view.CurrentObject == null || view.Items.Count > 0) return view;
-            foreach (KeyValuePair<string, Type> item in ApplicationModel.ControlItems(view.Id))
-                view.Items.Add(new DevExpress.ExpressApp.Editors.ControlViewItem(item.Key, item.Value));
             DevExpress.ExpressApp.DC.ITypeInfo info = XafTypesInfo.Instance.FindTypeInfo(view.ObjectTypeInfoType);
             foreach (DevExpress.ExpressApp.DC.IMemberInfo member in info.Members.Where(m => m.IsList && m.MemberType.IsGenericType))
             {

@@ -97,7 +97,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The parts of the application model the program reads: its startup view and dashboards, from the *.xafml files beside it.</summary>
-    public static partial class ApplicationModel
+    public static class ApplicationModel
     {
         static IEnumerable<XElement> Roots
         {
@@ -113,7 +113,7 @@ namespace DevExpress.ExpressApp
         public static IEnumerable<XElement> DetailItems(string detailViewId)
         {
             return Views.Where(v => v.Name == "DetailView" && (string)v.Attribute("Id") == detailViewId).Elements("Items").Elements()
-                .Where(i => (i.Name == "ControlDetailItem" && Type.GetType((string)i.Attribute("Control")) != null) || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
+                .Where(i => i.Name == "ControlDetailItem" || (i.Name == "PropertyEditor" && i.Attribute("PropertyName") != null));
         }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
@@ -410,16 +410,16 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
                 control = grid;
             }
-            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor))
+            else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
             {
-                // A view that lists the properties it shows: its items only, one under the other, a control item with its caption.
+                // The items the model lists, one under the other.
                 FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false };
                 foreach (DevExpress.ExpressApp.Editors.ViewItem item in ((DetailView)view).Items)
                 {
                     DevExpress.ExpressApp.Win.Editors.StringPropertyEditor text = item as DevExpress.ExpressApp.Win.Editors.StringPropertyEditor;
-                    ControlViewItem other = item as ControlViewItem;
+                    DevExpress.ExpressApp.Win.Editors.ControlDetailItem button = item as DevExpress.ExpressApp.Win.Editors.ControlDetailItem;
                     if (text != null) text.CreateControl();
-                    if (other != null) { other.CreateControl(); ((Control)other.Control).Text = other.Caption ?? ((Control)other.Control).Text; }
+                    if (button != null) button.CreateControl();
                     if (item.Control is Control) panel.Controls.Add((Control)item.Control);
                 }
                 control = panel;
@@ -428,15 +428,10 @@ namespace DevExpress.ExpressApp.Win.Templates
             {
                 control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 DetailView detail = view as DetailView;
-                if (detail != null && detail.Items.Any(i => i is ListPropertyEditor || i is ControlViewItem))
+                if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
                 {
                     TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
                     panel.Controls.Add(control);
-                    foreach (ControlViewItem item in detail.GetItems<ControlViewItem>())
-                    {
-                        item.CreateControl();
-                        panel.Controls.Add((Control)item.Control);
-                    }
                     foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
                     {
                         item.CreateControl();

@@ -110,11 +110,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemLookUpEdit : RepositoryItem
     {
+        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public List<DevExpress.XtraEditors.Controls.EditorButton> Buttons { get; } = new List<DevExpress.XtraEditors.Controls.EditorButton>();
         public object DataSource { get; set; }
         public string DisplayMember { get; set; }
         public string ValueMember { get; set; }
-        public DevExpress.Utils.DefaultBoolean AllowDropDownWhenReadOnly { get; set; }
         public bool ShowLines { get; set; }
         public bool PopupSizeable { get; set; }
         public DevExpress.XtraEditors.Controls.BestFitMode BestFitMode { get; set; }

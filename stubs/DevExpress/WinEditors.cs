@@ -1,4 +1,4 @@
-// Stand-in for XAF's WinForms editor controls of date-time and reference properties: the plain date and look-up editors of the XtraEditors stand-in.
+// Stand-in for the controls of XAF's Windows date-time and look-up property editors: the XtraEditors controls they are made of.
 namespace DevExpress.ExpressApp.Win.Editors
 {
     public class DateTimeEdit : DevExpress.XtraEditors.DateEdit { }
