@@ -15,6 +15,7 @@ using TaldaNor.Configuration;
 using TaldaNor.Module.BusinessObjects;
 using TaldaNor.Module.Controllers;
 using TaldaNor.Module.DC;
+using TaldaNor.Module.Win;
 using TaldaNor.Module.Win.Controllers;
 using TaldaNor.Module.Win.Templates;
 using Xunit;
@@ -157,6 +158,35 @@ namespace Program.Tests.RecordsWin
         }
 
         internal static List<object> Listed(ListView list) { return DevExpress.ExpressApp.Win.Templates.ViewControls.Objects(list).Cast<object>().ToList(); }
+
+        /// <summary>The settings window stores its values in the configuration once accepted, and drops them when cancelled.</summary>
+        [Fact]
+        public void SettingsAreStoredOnlyWhenAccepted()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool afterCancel = true;
+                StartTests.FirstStart(program, main =>
+                {
+                    SimpleAction settings = Navigation(main, typeof(CommonAppSettings));
+                    program.OnWindow<CustomPopupForm>(f =>
+                    {
+                        ((CommonAppSettings)f.Frame.View.CurrentObject).AddDaysDetalization = true;
+                        f.Close();
+                    });
+                    settings.DoExecute();
+                    afterCancel = Config.Load(Config.ConfigFile).UserSettings.AgeFormatPars.AgeBeforeYearAndThreeMounth;
+                    program.OnWindow<CustomPopupForm>(f =>
+                    {
+                        ((CommonAppSettings)f.Frame.View.CurrentObject).AddDaysDetalization = true;
+                        f.Accept();
+                    });
+                    settings.DoExecute();
+                });
+                Assert.False(afterCancel);
+                Assert.True(Config.Load(Config.ConfigFile).UserSettings.AgeFormatPars.AgeBeforeYearAndThreeMounth);
+            }
+        }
 
         /// <summary>The examinations list offers all modules, then one filter a plug-in; one lists that plug-in's examinations alone.</summary>
         [Fact]
