@@ -76,23 +76,23 @@ namespace DevExpress.ExpressApp.Model.Core
                     if (info == null) return null;
                     DevExpress.ExpressApp.DC.XafDisplayNameAttribute name = info.FindAttribute<DevExpress.ExpressApp.DC.XafDisplayNameAttribute>();
                     ImageNameAttribute image = info.FindAttribute<ImageNameAttribute>();
-                    return new ViewNode(fullName) { Caption = name != null ? name.DisplayName : DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(fullName), ImageName = image == null ? null : image.ImageName };
+                    return new CaptionNode(fullName) { Caption = name != null ? name.DisplayName : DevExpress.ExpressApp.Utils.CaptionHelper.GetClassCaption(fullName), ImageName = image == null ? null : image.ImageName };
                 }
             }
         }
-
     }
 
-    class ViewNode : IModelClass, IModelListView
+    /// <summary>A business class's or a view's node: its caption and image.</summary>
+    class CaptionNode : IModelClass, IModelListView
     {
-        public ViewNode(string id) { Id = id; }
+        public CaptionNode(string id) { Id = id; }
         public string Id { get; private set; }
         public string Caption { get; set; }
         public string ImageName { get; set; }
     }
 
     /// <summary>A list view's node with its filters.</summary>
-    class ListViewNode : ViewNode, IModelListViewFilter
+    class ListViewNode : CaptionNode, IModelListViewFilter
     {
         public ListViewNode(string id) : base(id) { Filters = new FiltersNode(); }
         public IModelListViewFilters Filters { get; private set; }
