@@ -1,5 +1,6 @@
-// Stand-in for the converter of a portable recorder's files (a device's formats, not known here): it converts none.
+// Stand-in for the converter of a portable recorder's files (a device's formats, not known here): it tells a .garlara file, which needs no converting, and refuses the rest.
 using System;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Ralvidor.SharedTypes;
@@ -10,17 +11,25 @@ namespace Ralvidor.SharedImpl.Converters
     {
         public FileType GetFileType(string fileName)
         {
+            if (GarlaraFile.ReadRoot(fileName) != null)
+                return FileType.garlara;
             throw new NotSupportedException("No recorder's file is read here: " + fileName);
         }
 
+        /// <summary>A .garlara file is copied as it is; 0 is what the callers take for done.</summary>
         public uint Convert(string source, string target)
         {
-            throw new NotSupportedException("No recorder's file is converted here: " + source);
+            // Only a .garlara file passes; the recorder's own formats are refused.
+            GetFileType(source);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(source, target, true);
+            return 0;
         }
 
+        /// <summary>The callers start the task themselves.</summary>
         public Task<uint> ConvertAsync(string source, string target, CancellationToken cancellationToken, Action<int> progress)
         {
-            return Task.Run(() => Convert(source, target));
+            return new Task<uint>(() => Convert(source, target), cancellationToken);
         }
     }
 }

@@ -6,8 +6,13 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
 using DevExpress.ExpressApp.Actions;
+using DevExpress.XtraEditors;
 using DevExpress.XtraWizard;
+using Program.Tests.Plugins;
+using Ralvidor.CommonData;
+using Ralvidor.ObsaNor;
 using TaldaNor.Module.DC;
+using TaldaNor.Module.Win.Controllers.Import;
 using TaldaNor.Module.Win.Controllers;
 using TaldaNor.Module.Win.Editors;
 using Xunit;
@@ -92,6 +97,66 @@ namespace Program.Tests.RecordsWin
                 }
                 Assert.Contains("Success", report);
             }
+        }
+
+        /// <summary>
+        /// A folder's .garlara files (its subfolders' too), imported one by one (the wizard's manual
+        /// mode): EEG Studio's components beside its program tell the file and read its patient, who
+        /// becomes a new patient with the recording as an examination.
+        /// </summary>
+        [Fact]
+        public void GarlaraFileOfAFolderImportedByHandBecomesAnExamination()
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), "garlara-" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(folder, "2025", "rec.garlara");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            GARLARADocument document = new GARLARADocument();
+            document.CreateDocument(file);
+            PatientInformation patient = new PatientInformation();
+            patient.SetValue(PatInfoID.Name, "Кузнецова Анна Ивановна");
+            patient.SetValue(PatInfoID.BirthDate, "07.04.1985");
+            patient.SetValue(PatInfoID.Sex, "Ж");
+            document.SetPatientInformation(patient);
+            document.AddDefaultSession();
+            document.SaveDocument();
+            document.CloseDocument();
+            using (PluginRun run = WorkspaceTests.StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ralvidor.SharedImpl.dll"), Path.Combine(run.Dir, "Ralvidor.SharedImpl.dll"));
+                string report = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<Form>(dialog =>
+                    {
+                        TreeView tree = dialog.Controls.OfType<TreeView>().Single();
+                        tree.GetType().GetProperty("SelectedPath").SetValue(tree, folder);
+                        dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    });
+                    program.OnWindow<ImportWizardForm>(f =>
+                    {
+                        WizardControl wizard = f.Controls.OfType<WizardControl>().Single();
+                        ((RadioGroup)f.Controls.Find("ExaminationAddingRadioGroup", true).Single()).EditValue = FilesProcessingMode.Manual;
+                        wizard.OnNextClick();
+                        wizard.OnNextClick();
+                        wizard.OnNextClick();
+                        WaitFor(() => wizard.SelectedPage is CompletionWizardPage);
+                        report = string.Join(Environment.NewLine, f.Controls.Find("ImportResultMemoEdit", true).Select(c => c.Text));
+                        wizard.OnNextClick();
+                    });
+                    SingleChoiceAction import = (SingleChoiceAction)main.Frame.GetController<ImportController>().Actions[ImportController.ImportExaminationActionId];
+                    import.DoExecute(import.Items.First(i => i.Id == "ImportExaminationFromFolderId"));
+                });
+                Assert.Contains("Success", report);
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                {
+                    IExamination examination = os.GetObjects<IExamination>().Single();
+                    Assert.Equal(new[] { "Кузнецова", "Анна", "Ивановна" }, new[] { examination.Patient.LastName, examination.Patient.FirstName, examination.Patient.MiddleName });
+                    Assert.Equal(new DateTime(1985, 4, 7), examination.Patient.Birthday);
+                    Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(examination.ExaminationFile.RealFileName));
+                }
+            }
+            Directory.Delete(folder, true);
         }
     }
 }

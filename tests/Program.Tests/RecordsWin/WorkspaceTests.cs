@@ -86,7 +86,7 @@ namespace Program.Tests.RecordsWin
         }
 
         /// <summary>The EEG Studio plug-in's recording program, stood in for in a folder of its own.</summary>
-        static PluginRun StudioProgram()
+        internal static PluginRun StudioProgram()
         {
             PluginRun run = new PluginRun("EEGStudio.exe");
             run.SetValue(Registry.LocalMachine, @"Software\Ralvidor\Path", "EEGStudioInputPath", run.Dir);
