@@ -9,5 +9,7 @@ namespace Ralvidor.SharedTypes
         database,
         dwn,
         garlara,
+        /// <summary>None of the above (012's plug-in takes it as undefined).</summary>
+        unknown,
     }
 }
