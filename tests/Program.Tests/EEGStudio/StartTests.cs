@@ -179,6 +179,21 @@ namespace Program.Tests.EEGStudio
       finally { Directory.Delete(dir, true); }
     }
 
+    // -newe makes a new examination (an unsaved document with one session) in its own window, by
+    // the document form's own creation path; closing it ends the program.
+    [Fact]
+    public void NewExaminationOpensInItsWindow()
+    {
+      using (var studio = new Studio("-newe"))
+      {
+        Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
+        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+        Assert.True(Windows.Close(MainCaption + " - ", studio.Process), studio.Said);
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+        Assert.Equal(0, studio.Process.ExitCode);
+      }
+    }
+
     // -init writes the config (its backup copies, the start's first step) and ends, with no window.
     [Fact]
     public void InitWritesTheConfigAndEnds()
