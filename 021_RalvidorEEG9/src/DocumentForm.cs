@@ -9,6 +9,8 @@ using Button = Elegant.Ui.Button;
 
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
+using Ralvidor.Converters.Import;
+using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -169,6 +171,22 @@ namespace Ralvidor.EEG9
 
 			if (options != null)
 				documentOptions = (OpenDocumentOptions)options.Clone();
+
+			// A foreign recording (EDF, WinEEG, ...) is imported into a new document first; a
+			// GARLARA document (a zip, which the importers leave alone) opens as it is.
+			string title = null;
+			ImportBase converter = ImportManager.CreateConverter(ImportBase.GetFileType(FileName, true), FileName, CreateExamManager.GetTemporaryPathGARLARAFileName(".garlara"), documentOptions.ExternalAppMode, ref title);
+			if (converter != null)
+			{
+				ImportManager.LaunchConverter(converter, title, ProgressOptions.ModeModal | ProgressOptions.IndeterminateStyle | ProgressOptions.CancellationButton);
+				if (ImportManager.ResultErrorCode != EEG9ErrorCode.SUCCESS)
+				{
+					if (ImportManager.ResultErrorCode != EEG9ErrorCode.Cancelled)
+						ErrorManager.ProcessError(ImportManager.ResultErrorCode, ImportManager.ResultErrorMessage, null, null, MBoxButtons.OK, ExtentionButtons.StandardMask, true);
+					return false;
+				}
+				FileName = converter.DestinationFileName;
+			}
 
 			GARLARADocument document = new GARLARADocument();
 			if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))

@@ -100,7 +100,8 @@ namespace Program.Tests.EEGStudio
             if (XFetchName(display, window, out name) == 0 || name == IntPtr.Zero) continue;
             string text = Marshal.PtrToStringAnsi(name);
             XFree(name);
-            if (text == caption) return window;
+            // A caption ending in '*' names the start of the caption.
+            if (text == caption || (caption.EndsWith("*") && text.StartsWith(caption.TrimEnd('*')))) return window;
           }
           return IntPtr.Zero;
         }
@@ -154,44 +155,47 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // A document window as the command line asks for it: the accelerated renderers' failure is
+    // told first (the plot falls back to GDI+), then the first-run wizard; closing the window ends
+    // the program.
+    static void ShowsTheDocumentWindowAndEnds(string argument, string caption)
+    {
+      using (var studio = new Studio(argument))
+      {
+        Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
+        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+        Assert.True(Windows.Close(MainCaption + " - " + caption, studio.Process), studio.Said);
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+        Assert.Equal(0, studio.Process.ExitCode);
+      }
+    }
+
     // The job: a document file named on the command line opens in its own window (the caption
-    // names it) once the accelerated renderers' failure is told and the plot falls back to GDI+;
-    // closing it ends the program.
+    // names it); a foreign recording (EDF+) is first imported through the import manager into a
+    // new document, which opens the same way.
     [Fact]
     public void OpensTheDocumentOfTheCommandLineInItsWindow()
     {
       string dir = Path.Combine(Path.GetTempPath(), "eegdoc-" + Guid.NewGuid().ToString("N"));
       Directory.CreateDirectory(dir);
       Ralvidor.ObsaNor.GARLARADocument doc;
-      Converters.EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      var session = Converters.EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      Converters.EdfRoundTripTests.Export(new Ralvidor.Converters.ExportDataProcessorEDFPlus(Path.Combine(dir, "rec.edf"), session, new Ralvidor.CommonData.ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
       doc.CloseDocument();
       try
       {
-        using (var studio = new Studio("\"" + Path.Combine(dir, "rec.garlara") + "\""))
-        {
-          Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
-          Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
-          Assert.True(Windows.Close(MainCaption + " - rec.garlara", studio.Process), studio.Said);
-          Assert.True(studio.Process.WaitForExit(60000), studio.Said);
-          Assert.Equal(0, studio.Process.ExitCode);
-        }
+        ShowsTheDocumentWindowAndEnds("\"" + Path.Combine(dir, "rec.garlara") + "\"", "rec.garlara");
+        ShowsTheDocumentWindowAndEnds("\"" + Path.Combine(dir, "rec.edf") + "\"", "*");
       }
       finally { Directory.Delete(dir, true); }
     }
 
     // -newe makes a new examination (an unsaved document with one session) in its own window, by
-    // the document form's own creation path; closing it ends the program.
+    // the document form's own creation path.
     [Fact]
     public void NewExaminationOpensInItsWindow()
     {
-      using (var studio = new Studio("-newe"))
-      {
-        Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
-        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
-        Assert.True(Windows.Close(MainCaption + " - ", studio.Process), studio.Said);
-        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
-        Assert.Equal(0, studio.Process.ExitCode);
-      }
+      ShowsTheDocumentWindowAndEnds("-newe", "");
     }
 
     // -init writes the config (its backup copies, the start's first step) and ends, with no window.
