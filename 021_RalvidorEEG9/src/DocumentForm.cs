@@ -366,9 +366,12 @@ namespace Ralvidor.EEG9
 			Command command = new Command(ID, Execute, Update);
 			controller.Add(command);
 
+			// The buttons stand side by side, the group as wide as they are.
 			Button button = new Button();
 			button.Text = Text;
+			button.Location = new Point(groupDocument.Controls.Count * button.Width, 0);
 			groupDocument.Controls.Add(button);
+			groupDocument.Size = new Size(button.Right, ribbon.Height - 24);
 			command.CommandInstances.Add(button);
 		}
 
