@@ -28,6 +28,8 @@ namespace DevExpress.ExpressApp
         IList<T> GetObjects<T>(CriteriaOperator criteria);
         IList<T> GetObjects<T>();
         IList GetObjects(Type type, CriteriaOperator criteria);
+        /// <summary>The objects of a type, as a collection of the object space's kind.</summary>
+        IList CreateCollection(Type type);
         T FindObject<T>(CriteriaOperator criteria);
         T FindObject<T>(CriteriaOperator criteria, bool inTransaction);
         object FindObject(Type type, CriteriaOperator criteria);
@@ -46,7 +48,7 @@ namespace DevExpress.ExpressApp
         /// <summary>The root view the object space was made for.</summary>
         object Owner { get; set; }
         event EventHandler Committed;
-        event EventHandler Committing;
+        event EventHandler<CancelEventArgs> Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         event EventHandler<ObjectChangedEventArgs> ObjectChanged;
         object ReloadObject(object obj);
@@ -83,6 +85,7 @@ namespace DevExpress.ExpressApp
         public abstract IList<T> GetObjects<T>(CriteriaOperator criteria);
         public IList<T> GetObjects<T>() { return GetObjects<T>(null); }
         public abstract IList GetObjects(Type type, CriteriaOperator criteria);
+        public virtual IList CreateCollection(Type type) { return GetObjects(type, null); }
         public T FindObject<T>(CriteriaOperator criteria) { return (T)FindObject(typeof(T), criteria); }
         public T FindObject<T>(CriteriaOperator criteria, bool inTransaction) { return FindObject<T>(criteria); }
         public abstract object FindObject(Type type, CriteriaOperator criteria);
@@ -100,11 +103,12 @@ namespace DevExpress.ExpressApp
         public abstract bool IsModified { get; }
         public bool IsDisposed { get; protected set; }
         public event EventHandler Committed;
-        public event EventHandler Committing;
+        public event EventHandler<CancelEventArgs> Committing;
         public event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
         protected void OnObjectChanged(ObjectChangedEventArgs e) { if (ObjectChanged != null) ObjectChanged(this, e); }
-        protected void OnCommitting() { if (Committing != null) Committing(this, EventArgs.Empty); }
+        /// <summary>False where a handler cancels the commit.</summary>
+        protected bool OnCommitting() { CancelEventArgs args = new CancelEventArgs(); if (Committing != null) Committing(this, args); return !args.Cancel; }
         protected void OnCommitted() { if (Committed != null) Committed(this, EventArgs.Empty); }
         protected void OnObjectDeleted(ICollection objects) { if (ObjectDeleted != null) ObjectDeleted(this, new ObjectsManipulatingEventArgs(objects)); }
         public virtual void Dispose() { IsDisposed = true; }
@@ -128,6 +132,7 @@ namespace DevExpress.ExpressApp
         public virtual void AddGeneratorUpdaters(object updaters) { }
         public virtual IList<PopupWindowShowAction> GetStartupActions() { return new List<PopupWindowShowAction>(); }
         public string Name { get { return GetType().Name; } }
+        public string AssemblyName { get { return GetType().Assembly.GetName().Name; } }
         public Version Version { get { return GetType().Assembly.GetName().Version; } }
     }
 
@@ -191,7 +196,7 @@ namespace DevExpress.ExpressApp
     }
 
     /// <summary>The application: its modules, its object space provider, security and the logon.</summary>
-    public abstract class XafApplication : Component
+    public abstract partial class XafApplication : Component
     {
         readonly ModuleList modules = new ModuleList();
         bool setUp;
@@ -202,7 +207,8 @@ namespace DevExpress.ExpressApp
         public ModuleList Modules { get { return modules; } }
         public IObjectSpaceProvider ObjectSpaceProvider { get; protected set; }
         public ISecurityStrategyBase Security { get; set; }
-        public DevExpress.ExpressApp.Model.IModelApplication Model { get; protected set; }
+        DevExpress.ExpressApp.Model.IModelApplication model;
+        public DevExpress.ExpressApp.Model.IModelApplication Model { get { return model ?? (model = new DevExpress.ExpressApp.Model.Core.ModelApplication()); } protected set { model = value; } }
         public ITypesInfo TypesInfo { get { return XafTypesInfo.Instance; } }
         public Window MainWindow { get; protected set; }
         public DatabaseUpdateMode DatabaseUpdateMode { get; set; }
@@ -487,12 +493,12 @@ namespace DevExpress.ExpressApp
 
     public enum ViewEditMode { View, Edit }
 
-    public class ListView : ObjectView
+    public partial class ListView : ObjectView
     {
         object current;
         public ListView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, objectType, isRoot) { }
         public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
-        public CollectionSourceBase CollectionSource { get; set; }
+        public CollectionSourceBase CollectionSource { get; set; } = new CollectionSourceBase();
         public ListEditor Editor { get; set; }
         public event EventHandler ProcessSelectedItem;
     }
@@ -650,6 +656,10 @@ namespace DevExpress.ExpressApp
         public ObjectType ViewCurrentObject { get { return View == null ? default(ObjectType) : (ObjectType)View.CurrentObject; } }
     }
 
+}
+
+namespace DevExpress.ExpressApp.SystemModule
+{
     public class DialogController : WindowController
     {
         public DialogController()
@@ -659,7 +669,8 @@ namespace DevExpress.ExpressApp
         }
         public SimpleAction AcceptAction { get; private set; }
         public SimpleAction CancelAction { get; private set; }
-        public bool SaveOnAccept { get; set; }
+        /// <summary>Accepting commits the changes of the window's detail view (by default).</summary>
+        public bool SaveOnAccept { get; set; } = true;
         public bool CanCloseWindow { get; set; }
         public event EventHandler<DialogControllerAcceptingEventArgs> Accepting;
         public event EventHandler Cancelling;
@@ -667,6 +678,7 @@ namespace DevExpress.ExpressApp
         {
             DialogControllerAcceptingEventArgs e = new DialogControllerAcceptingEventArgs(args);
             if (Accepting != null) Accepting(this, e);
+            if (!e.Cancel && SaveOnAccept && Frame != null && Frame.View is DetailView && Frame.View.ObjectSpace != null && Frame.View.ObjectSpace.IsModified) Frame.View.ObjectSpace.CommitChanges();
             return !e.Cancel;
         }
         public void Cancel(SimpleActionExecuteEventArgs args) { if (Cancelling != null) Cancelling(this, EventArgs.Empty); }
@@ -678,6 +690,10 @@ namespace DevExpress.ExpressApp
         public SimpleActionExecuteEventArgs AcceptActionArgs { get; private set; }
     }
 
+}
+
+namespace DevExpress.ExpressApp
+{
     public class CustomProcessListViewSelectedItemEventArgs : HandledEventArgs
     {
         public CustomProcessListViewSelectedItemEventArgs(ActionBaseEventArgs innerArgs) { InnerArgs = innerArgs; }
@@ -710,6 +726,7 @@ namespace DevExpress.ExpressApp.Xpo
         public override object CreateObject(Type type) { return XPBaseObject.CreateInstance(type, Session, true); }
         public override IList<T> GetObjects<T>(CriteriaOperator criteria) { return Session.GetObjects<T>(criteria); }
         public override IList GetObjects(Type type, CriteriaOperator criteria) { return (IList)Session.GetObjects(type, criteria); }
+        public override IList CreateCollection(Type type) { return new XPCollection(Session, type, null); }
         public override object FindObject(Type type, CriteriaOperator criteria) { return Session.FindObject(type, criteria); }
         public override object GetObjectByKey(Type type, object key) { return Session.GetObjectByKey(type, key); }
         public override T GetObject<T>(T obj) { return Session.GetObject(obj); }
@@ -722,7 +739,7 @@ namespace DevExpress.ExpressApp.Xpo
         }
         public override void CommitChanges()
         {
-            OnCommitting();
+            if (!OnCommitting()) return;
             Session.CommitChanges();
             OnCommitted();
         }
