@@ -210,7 +210,10 @@ namespace Ralvidor.Essentials {
 		TransferredBack = 0xA40000,
 		TransferredBackFrom12 = 0xA50000,
 		TransferredForward = 0xA60000,
-		UID = 0xA70000,
+		/// <summary>
+		/// The bit of a mode that carries a UID in its low bits (GetUID): a custom electrode.
+		/// </summary>
+		UID = CustomElectrode,
 		UndefinedRef = 0xA80000,
 		Unregistered = 0xA90000,
 		UnusedRef = 0xAA0000,

@@ -1066,7 +1066,8 @@ namespace Ralvidor.Essentials {
 		VREF2 = 109,
 		VSYS = 110,
 		Vep = 111,
-		VideoORD = 112,
+		/// <summary>No referent: the lead is its emitter's own signal (GetJointType's single-emitter lead).</summary>
+		VideoORD = NOREF,
 		VideoSynchro = 113,
 		VirtualEmitter = 114,
 		X1A1 = 115,

@@ -101,7 +101,8 @@ namespace Ralvidor.Essentials {
 		PDS_UID = 0x2002C,
 		POLY = 0x2002D,
 		PSG = 0x2002E,
-		PatientData = 0x2002F,
+		/// <summary>The service kind (NOREF, events, ground) that GetJointType lets stand beside a lead's emitter.</summary>
+		PatientData = SRV,
 		PolySet = 0x20030,
 		R = 0x20031,
 		REFChannel = REF,

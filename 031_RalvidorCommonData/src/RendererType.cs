@@ -6,7 +6,6 @@ namespace Ralvidor.CommonData
     public enum RendererType
     {
         Undefined = 0,
-        Auto_AcceleratedGDI = 2,
         GDI = 3,
         GDIPlus = 4,
         Print = 5,
@@ -23,6 +22,9 @@ namespace Ralvidor.CommonData
         Win32GDIPlus = GDIPlus,
         // The settings' default, EEGWindow's own first non-accelerated choice.
         Auto_NonAccelerated = GDIPlus,
+        // The settings' default accelerated choice: GDI's device contexts (RendererDC), which the
+        // display driver accelerates, beside GDI+'s software bitmap.
+        Auto_AcceleratedGDI = GDI,
         ACCELERATED = 0x100,
         SlimDX9 = ACCELERATED | 1,
         SlimDX9Ex = ACCELERATED | 2,
