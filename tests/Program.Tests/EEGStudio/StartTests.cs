@@ -155,9 +155,9 @@ namespace Program.Tests.EEGStudio
       }
     }
 
-    // A document window as the command line asks for it: the accelerated renderers' failure is
-    // told first (the plot falls back to GDI+), then the first-run wizard; closing the window ends
-    // the program.
+    // A document window as the command line asks for it: the failure of the settings' accelerated
+    // renderer, GDI's device contexts, which Mono's host lacks, is told first (the plot falls back
+    // to GDI+), then the first-run wizard; closing the window ends the program.
     static void ShowsTheDocumentWindowAndEnds(string argument, string caption)
     {
       using (var studio = new Studio(argument))
