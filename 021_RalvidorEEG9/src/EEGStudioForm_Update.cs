@@ -184,6 +184,9 @@ namespace Ralvidor.EEG9
             IProgressAffordable progressFormInterface = (IProgressAffordable)form;
             progressFormInterface.UpdateProgressText(message, false);
             progressFormInterface.InitializeEx(caption, options, null);
+            // InitializeEx ties closing to the cancel option, which is not set: closable again, so
+            // the end of the search and the user can close the window.
+            form.CloseEnabled = true;
             bool isCanceled = false;
             Action<bool> cancelTask = (userClosing) =>
             {

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
+using Ralvidor.EEG9;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  /// <summary>
+  /// The jobs of EEGStudio's main window that need no document, driven in-process: the config and
+  /// the libraries as the start makes them, a document form as DocumentFormManager makes it, its
+  /// commands executed as the ribbon's buttons execute them, and each dialog they open handled
+  /// while it is shown.
+  /// </summary>
+  [Collection("EEGStudio")]
+  public class MainWindowJobsTests : IDisposable
+  {
+    const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+    static readonly Assembly Studio = typeof(Config).Assembly;
+    static Type T(string name) { return Studio.GetType("Ralvidor.EEG9." + name, true); }
+
+    readonly string home = Path.Combine(Path.GetTempPath(), "eegstudio-" + Guid.NewGuid().ToString("N"));
+    readonly Form form, main = new Form();
+
+    public MainWindowJobsTests()
+    {
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
+      Type program = T("Program");
+      FieldInfo logger = program.GetField("logger", All);
+      logger.SetValue(null, logger.FieldType.Assembly.GetType("NLog.LogManager").GetMethod("GetLogger", new[] { typeof(string) }).Invoke(null, new object[] { program.FullName }));
+      program.GetMethod("RescanAllLibraries").Invoke(null, null);
+      program.GetProperty("FormManager", All).SetValue(null, Activator.CreateInstance(T("DocumentFormManager"), new object[] { main }));
+      form = (Form)T("DocumentForm").GetConstructor(All, null, new[] { typeof(bool) }, null).Invoke(new object[] { true });
+      form.Show();
+    }
+
+    public void Dispose()
+    {
+      // Nothing of these is left on the display (the start's tests find windows by caption).
+      form.Close();
+      form.Dispose();
+      main.Dispose();
+      FieldInfo options = T("DocumentForm").GetField("applicationOptionsDlg", All);
+      ((Form)options.GetValue(null))?.Dispose();
+      options.SetValue(null, null);
+      Application.DoEvents();
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+      try { Directory.Delete(home, true); } catch (IOException) { }
+    }
+
+    void Execute(string command)
+    {
+      object controller = form.GetType().GetField("controller").GetValue(form);
+      object cmd = controller.GetType().GetProperty("Item", new[] { typeof(string) }).GetValue(controller, new object[] { command });
+      cmd.GetType().GetMethod("Execute", Type.EmptyTypes).Invoke(cmd, null);
+    }
+
+    /// <summary>
+    /// Runs the job; each showing of a dialog of the given type (its result not set yet) is handed
+    /// to the handler, then the dialog is closed.
+    /// </summary>
+    static void WhileShown(string formType, Action<Form> handler, Action job)
+    {
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+          if (open.Visible && open.GetType().Name == formType && open.DialogResult == DialogResult.None)
+          {
+            try { handler(open); }
+            finally { open.Close(); }
+          }
+      };
+      timer.Start();
+      try { job(); }
+      finally { timer.Dispose(); }
+    }
+
+    // The options command opens the options dialog; every page of its navigation shows there.
+    [Fact]
+    public void TheOptionsCommandOpensTheDialogAndEachPageShows()
+    {
+      var failed = new List<string>();
+      int shown = 0;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        MethodInfo switchPage = dlg.GetType().GetMethod("SwitchPage");
+        FieldInfo current = dlg.GetType().GetField("CurrentPageID", All);
+        foreach (object id in Enum.GetValues(T("PageID")))
+        {
+          if (id.ToString() == "Unknown" || id.ToString() == "Montages")
+            continue;
+          try
+          {
+            if (!(bool)switchPage.Invoke(dlg, new[] { id, (object)false, true }) || !Equals(current.GetValue(dlg), id))
+              failed.Add(id + ": not shown");
+            else
+              shown++;
+          }
+          catch (TargetInvocationException e) { failed.Add(id + ": " + e.InnerException); }
+        }
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.Empty(failed);
+      Assert.True(shown > 20, shown.ToString());
+    }
+
+    // The first-run wizard's steps open the options dialog on their page; a step whose page is
+    // applied (OK) counts as configured.
+    [Fact]
+    public void TheFirstRunWizardsStepsOpenTheirPagesAndApplyingOneConfiguresIt()
+    {
+      var pages = new List<string>();
+      Ralvidor.Parameters.SystemParameters sys = Config.Data.SysPar;
+      sys.FirstRunWizardViewConfigured = false;
+      // As the start makes it: its form is the active one, the form just shown.
+      Form wizard = (Form)Activator.CreateInstance(T("FirstRunWizard"), true);
+      object manager = T("Program").GetProperty("FormManager", All).GetValue(null);
+      wizard.GetType().GetProperty("DocForm").SetValue(wizard, manager.GetType().GetProperty("ActiveDocumentForm").GetValue(manager));
+      wizard.Show();
+      var steps = wizard.Controls[0].Controls.OfType<Button>().Where(b => b.DialogResult == DialogResult.None).ToList();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        pages.Add(dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg).ToString());
+        dlg.DialogResult = pages.Count == 3 ? DialogResult.OK : DialogResult.Cancel;
+      }, () => steps.ForEach(b => b.PerformClick()));
+      wizard.Close();
+      // The ERP step opens nothing: the dialog keeps its ERP page hidden.
+      Assert.Equal(new[] { "Hardware", "Input", "View", "License" }, pages);
+      Assert.True(sys.FirstRunWizardViewConfigured);
+    }
+
+    // The update check asks the update host of its settings (here a listener on this machine) for
+    // its files and offers the newer EEGStudio it lists.
+    [Fact]
+    public void TheUpdateCheckAsksTheHostOfItsSettingsAndOffersANewerVersion()
+    {
+      int port = new Random().Next(20000, 60000);
+      var listener = new HttpListener();
+      listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+      listener.Start();
+      var asked = new List<string>();
+      listener.BeginGetContext(delegate (IAsyncResult r)
+      {
+        HttpListenerContext c = listener.EndGetContext(r);
+        asked.Add(c.Request.Url.AbsolutePath);
+        byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileInfo><FileInfo><Id>7</Id><Name>EEGStudioSetup.exe</Name><FileType>EEGStudio</FileType><Version>99.0.0.0</Version></FileInfo></ArrayOfFileInfo>");
+        c.Response.OutputStream.Write(body, 0, body.Length);
+        c.Response.Close();
+      }, null);
+      try
+      {
+        File.WriteAllText(Path.Combine(Ralvidor.Parameters.PathParameters.ActiveConfigurationParametersPath, "Update.xml"),
+          "<UpdateConfig><UpdateEnabled>true</UpdateEnabled><UpdateServiceHost>http://127.0.0.1:" + port + "</UpdateServiceHost></UpdateConfig>");
+        T("AppUpdateManager").GetMethod("ScheduleApplicationUpdate").Invoke(null, null);
+        // The check ends its progress window on the UI thread's context, as in Application.Run.
+        System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        string offered = null;
+        WhileShown("AppUpdateDlgEx", dlg => { offered = ((Control)dlg.GetType().GetField("labelMainText", All).GetValue(dlg)).Text; dlg.DialogResult = DialogResult.Cancel; },
+          () => Execute("UPDATE"));
+        Assert.Equal(new[] { "/getfileinfos" }, asked);
+        Assert.Equal(string.Format(Strings.Update_NewVersion, "99.0.0.0"), offered);
+      }
+      finally { listener.Close(); }
+    }
+
+    // The feedback command shows the feedback dialog (no exception: the user's own message).
+    [Fact]
+    public void TheFeedbackCommandShowsTheFeedbackDialog()
+    {
+      string caption = null;
+      WhileShown("UserFeedbackDlg", dlg => { caption = dlg.Text; dlg.DialogResult = DialogResult.Cancel; }, () => Execute("FEEDBACK"));
+      Assert.Equal(Strings.FeedbackDlg_Caption, caption);
+    }
+  }
+}
