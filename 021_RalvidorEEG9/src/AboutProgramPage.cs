@@ -9,7 +9,7 @@ namespace Ralvidor.EEG9
 {
 	/// <summary>
 	/// Options page about the program: its module, version and build, the copyright, the
-	/// maker's contacts, the system information and the licence page.
+	/// maker's contacts, the system information, the update check and the licence page.
 	/// </summary>
 	internal class AboutProgramPage : ParametersPageBase
 	{
@@ -43,6 +43,10 @@ namespace Ralvidor.EEG9
 			{
 				using (SysInfoDlg dlg = new SysInfoDlg())
 					dlg.ShowDialog(this);
+			}));
+			buttons.Controls.Add(MakeButton(Strings.AboutProgramPage_ButtonUpdates_Text, delegate
+			{
+				AppUpdateManager.CheckForUpdates();
 			}));
 			buttons.Controls.Add(MakeButton(Strings.AboutProgramPage_ButtonRegistration_Text, delegate
 			{

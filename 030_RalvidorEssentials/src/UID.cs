@@ -1084,7 +1084,8 @@ namespace Ralvidor.Essentials {
 		_Gui_TriLead = 127,
 		_INVALIDEEG = 570,
 		_LeadsRegistrator = 571,
-		_NULL = 572,
+		// What the emitter lookups give for an absent UID (NOP), which the input's builders test as _NULL.
+		_NULL = NOP,
 		_S01 = 573,
 		__OUT5 = 574,
 		__OUT6 = 575,

@@ -94,7 +94,7 @@ namespace Program.Tests.EEGStudio
         FieldInfo current = dlg.GetType().GetField("CurrentPageID", All);
         foreach (object id in Enum.GetValues(T("PageID")))
         {
-          if (id.ToString() == "Unknown" || id.ToString() == "Montages")
+          if (id.ToString() == "Unknown")
             continue;
           try
           {
