@@ -170,13 +170,41 @@ namespace Program.Tests.EEGStudio
       finally { listener.Close(); }
     }
 
-    // The feedback command shows the feedback dialog (no exception: the user's own message).
+    // The feedback command's dialog sends the user's message as an issue to the feedback host of
+    // its settings (here a listener on this machine) and keeps the issue's number.
     [Fact]
-    public void TheFeedbackCommandShowsTheFeedbackDialog()
+    public void TheFeedbackCommandSendsTheMessageToTheFeedbackHostOfItsSettings()
     {
-      string caption = null;
-      WhileShown("UserFeedbackDlg", dlg => { caption = dlg.Text; dlg.DialogResult = DialogResult.Cancel; }, () => Execute("FEEDBACK"));
-      Assert.Equal(Strings.FeedbackDlg_Caption, caption);
+      int port = new Random().Next(20000, 60000);
+      var listener = new HttpListener();
+      listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+      listener.Start();
+      string asked = null, posted = null;
+      listener.BeginGetContext(delegate (IAsyncResult r)
+      {
+        HttpListenerContext c = listener.EndGetContext(r);
+        asked = c.Request.HttpMethod + " " + c.Request.Url.PathAndQuery;
+        using (var reader = new StreamReader(c.Request.InputStream)) posted = reader.ReadToEnd();
+        byte[] body = Encoding.UTF8.GetBytes("<issue><id>5</id><subject>s</subject></issue>");
+        c.Response.OutputStream.Write(body, 0, body.Length);
+        c.Response.Close();
+      }, null);
+      try
+      {
+        Ralvidor.Parameters.UserFeedbackParameters pars = Config.Data.SysPar.UserFeedbackPars;
+        pars.Host = "http://127.0.0.1:" + port;
+        WhileShown("UserFeedbackDlg", dlg =>
+        {
+          ((TextBox)dlg.GetType().GetField("textBoxDetails", All).GetValue(dlg)).Text = "The ribbon is grey.";
+          Control table = dlg.Controls[0];
+          table.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == Strings.FeedbackDlg_ButtonFeedbackSend_Text).PerformClick();
+          Assert.Equal(DialogResult.OK, dlg.DialogResult);
+        }, () => Execute("FEEDBACK"));
+        Assert.Equal("POST /issues.xml?key=" + pars.Key, asked);
+        Assert.Contains("The ribbon is grey.", posted);
+        Assert.Equal(5, pars.IssueId);
+      }
+      finally { listener.Close(); }
     }
   }
 }
