@@ -128,8 +128,13 @@ namespace Ralvidor.EEG9
 		public void OnExternalContextMenu(object sender, ExternalContextEventArgs e)
 		{
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
-			if (window != null && ContextMan != null)
-				ContextMan.ShowScrollModeMenu(window, e.X, e.Y);
+			if (window == null || ContextMan == null)
+				return;
+			// A new note, or an occurrence to edit, opens the text editor; else the view's menu.
+			if (e.Mode == ExternalContextMode.Note || e.Mode == ExternalContextMode.OccurrenceMenuEdit)
+				ContextMan.ShowOccurrenceEditor(window, e.OccIndex, e.X, e.Y);
+			else
+				ContextMan.ShowEEGContextMenu(window, e.OccIndex, e.ChannelEnumID, e.CollapsedOffset, e.X, e.Y);
 		}
 
 		public void OnICAOperation(object sender, ICAOperationEventArgs e)

@@ -244,6 +244,10 @@ namespace Ralvidor.EEG9
 			if (DocumentFile == null)
 				return;
 
+			// The changes (labels, montage, view) stay with a named, writable file as it closes.
+			if (!DocumentFile.IsReadOnly && !string.IsNullOrEmpty(DocumentFile.DocumentFileName))
+				DocumentFile.SaveDocument();
+
 			if (!DocumentFile.CloseDocument())
 				return;
 

@@ -131,6 +131,9 @@ namespace Elegant.Ui
             }
             host.Location = origin + PlacementOffset;
             host.Show();
+            // A menu fits the items it shows now (their visibility is set before each show).
+            if (this is PopupMenu)
+                host.ClientSize = Size = PreferredSize;
             OnVisibleChanged(EventArgs.Empty);
         }
 

@@ -1,0 +1,114 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Ralvidor.CommonData;
+using Ralvidor.EEG9;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  /// <summary>
+  /// The jobs of a document opened in 021's own form, driven in this process as the program's
+  /// start joins them: the config, the form manager, a form with the document in its EEG window.
+  /// The studio's classes are internal: they are reached by name.
+  /// </summary>
+  [Collection("EEGStudio")]
+  public class DocumentJobsTests : IDisposable
+  {
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+    static readonly Assembly Studio = typeof(Config).Assembly;
+    readonly string dir = Path.Combine(Path.GetTempPath(), "eegjobs-" + Guid.NewGuid().ToString("N"));
+    readonly string file;
+    readonly object form;
+
+    /// <summary>A member of an object (or, for a type, a static one), called or read by name.</summary>
+    static object Call(object target, string name, params object[] args)
+    {
+      Type type = target as Type ?? target.GetType();
+      object self = target is Type ? null : target;
+      for (; type != null; type = type.BaseType)
+      {
+        MethodInfo method = type.GetMethods(Any).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= args.Length);
+        if (method != null)
+          return method.Invoke(self, args.Concat(method.GetParameters().Skip(args.Length).Select(p => p.DefaultValue)).ToArray());
+        PropertyInfo property = type.GetProperty(name, Any);
+        if (property != null)
+          return property.GetValue(self);
+        FieldInfo field = type.GetField(name, Any);
+        if (field != null)
+          return field.GetValue(self);
+      }
+      throw new MissingMemberException(target.ToString(), name);
+    }
+
+    public DocumentJobsTests()
+    {
+      Directory.CreateDirectory(dir);
+      file = Path.Combine(dir, "rec.garlara");
+      GARLARADocument doc;
+      Converters.EdfRoundTripTests.MakeDocument(file, out doc);
+      doc.CloseDocument();
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(dir, "data"));
+      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
+      // Without accelerated renderers here the settings take GDI+ at once (no failure to tell).
+      Config.Data.PlotPar.AcceleratedRendererEnabled = false;
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      object manager = Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.DocumentFormManager"), Any, null,
+        new object[] { new Ralvidor.EEG9.InstanceCoordinator.MainInvisibleForm() }, null);
+      program.GetProperty("FormManager", Any).SetValue(null, manager);
+      form = Call(manager, "CreateInitialForm");
+      Assert.True((bool)Call(form, "OpenDocument", file, null, false));
+      Application.DoEvents();
+    }
+
+    public void Dispose()
+    {
+      Call(form, "CloseGARLARADocument");
+      // The form and the popups (menus, editors) it left open go, as the program's end takes them.
+      foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+        open.Dispose();
+      ((Form)form).Dispose();
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+      try { Directory.Delete(dir, true); } catch (IOException) { }
+    }
+
+    object Window { get { return Call(form, "GetActiveDocumentWindow", true); } }
+
+    static GARLARADocument Reopen(string file)
+    {
+      var doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(file, false));
+      return doc;
+    }
+
+    // The job: a right click on the trace opens the view's menu; its comment label is placed at
+    // that point, its text typed in the editor that opens; closing the document keeps it in the file.
+    [Fact]
+    public void ALabelPlacedOnTheTraceIsSavedWithTheDocument()
+    {
+      var view = (PlotView)Call(Window, "mview");
+      var at = new Point(20, view.Height / 3);
+      Cursor.Position = view.PointToScreen(at);
+      Call(form, "OnExternalContextMenu", view, new ExternalContextEventArgs(ExternalContextMode.General, -1, 0, 0, at.X, at.Y));
+      ((Elegant.Ui.Button)Call(Call(form, "ContextMan"), "buttonCreateCommentLabel")).PerformClick();
+
+      Control editor = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
+        .Single(c => c.GetType().Name == "LabelTextEditor");
+      var box = (TextBox)Call(editor, "textBox");
+      box.Text = "note";
+      Call(editor, "TextBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      GraphicOccurrence label = doc.GetSession(0).Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.Text == "note");
+      Assert.InRange(label.ExpandedOffset, 0, Converters.EdfRoundTripTests.Ticks / 3);
+      doc.CloseDocument();
+    }
+  }
+}
