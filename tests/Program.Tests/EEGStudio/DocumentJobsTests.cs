@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9;
+using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
@@ -108,6 +109,33 @@ namespace Program.Tests.EEGStudio
       GARLARADocument doc = Reopen(file);
       GraphicOccurrence label = doc.GetSession(0).Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.Text == "note");
       Assert.InRange(label.ExpandedOffset, 0, Converters.EdfRoundTripTests.Ticks / 3);
+      doc.CloseDocument();
+    }
+
+
+    // The job: a montage of the library, called by its key, shows the document's view in its
+    // derivations (here C4 against C3); the document keeps it as it closes.
+    [Fact]
+    public void AMontageCalledByItsKeyShowsTheViewInItsDerivationsAndIsSaved()
+    {
+      var montage = new ViewComposite();
+      montage.Channels.Add(new ViewCompositeChannel(UID.C4, UID.C3, null));
+      montage.Parameters.Name = "C4-C3";
+      montage.Parameters.ShortCut = new ShortCutStruct((int)Keys.F7, false, true, false);
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      Call(Call(program, "MontageList"), "Add", montage);
+      object command = Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.ShortCutCommand"), Any, null,
+        new object[] { Enum.Parse(Studio.GetType("Ralvidor.EEG9.CommandID"), "SelectMontage"), montage.Parameters.ShortCut }, null);
+      Call(Call(program, "KeyManager"), "DispatchShortCutCommand", command, form);
+
+      var session = (Session)Call(Window, "GetBoundSession");
+      ViewCompositeChannel shown = session.View.Channels.Cast<ViewCompositeChannel>().Single();
+      Assert.Equal(UID.C4, shown.UID);
+      Assert.Equal(UID.C3, shown.REF_UID);
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      Assert.Equal(UID.C3, doc.GetSession(0).View.Channels.Cast<ViewCompositeChannel>().Single().REF_UID);
       doc.CloseDocument();
     }
   }
