@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
+using Ralvidor.CommonData.Composite;
+using Ralvidor.EEG9.Dialogs;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
 
 namespace Ralvidor.EEG9
 {
@@ -16,11 +22,11 @@ namespace Ralvidor.EEG9
 		private static readonly string[] PendingCommandIDs =
 		{
 			"AMB_END", "ARTHIDEALL", "ARTMARK", "ARTSHOWALL", "ASYMM", "CAL", "CONCL_AUTODESC", "CONC_TPL",
-			"COPY", "COPYDOC", "COPYSCR", "COPYTOCONT", "DATABASE", "EPOCHMARK", "GAINDEC", "GAININC",
+			"COPY", "COPYDOC", "COPYSCR", "COPYTOCONT", "DATABASE", "EPOCHMARK",
 			"HELP", "HSDOWN", "HSUP", "IMP", "IMP_MON", "INFO", "LEADS_ALLTOMASTER", "LEADS_HIDE", "LEADS_HIDEALL",
 			"LEADS_SHOWALL", "LEADS_SHOWMASTER", "LIGAS", "LOC_EXTR", "MARKERFIND", "MARKERL", "MARKERR",
 			"MON", "MSRCOMB", "MSRINTERVAL", "MSTSCAN", "P_MSR", "PRINT", "PRINTSCR", "REC", "RECALC",
-			"RELAT", "REVIEW", "SELECTALL", "SPEEDDEC", "SPEEDINC", "SPIKESDET", "STOP", "TABLES", "TELE",
+			"RELAT", "REVIEW", "SELECTALL", "SPIKESDET", "STOP", "TABLES",
 			"TEST", "TR_CALCALL", "TR_SW", "TR_TIME", "TR_TIMEINFO", "VAMP", "VID_MARKER", "VNORM", "VPOWER",
 			"VSAMP", "VSDOWN", "VSUP", "ZERO", "ZOOMFIT",
 		};
@@ -50,8 +56,52 @@ namespace Ralvidor.EEG9
 			// Trends' time line
 			Register("TR_ABSTIME", delegate { TrendSwitchAbsoluteTime(); }, delegate (Command cmd) { cmd.Enabled = TrendsGlobalAvailable; });
 
+			// The active EEG window's view: gains (finest first, as the group editor lists them) and speeds (shortest screen first)
+			Command.UpdateHandler ViewOpen = delegate (Command cmd) { cmd.Enabled = GetActiveSession() != null; };
+			Register("GAININC", delegate { StepGain(-1); }, ViewOpen);
+			Register("GAINDEC", delegate { StepGain(1); }, ViewOpen);
+			Register("SPEEDINC", delegate { StepSpeed(-1); }, ViewOpen);
+			Register("SPEEDDEC", delegate { StepSpeed(1); }, ViewOpen);
+			Register("TELE", delegate { SwitchTelescope(); }, delegate (Command cmd) { ViewOpen(cmd); cmd.Checked = cmd.Enabled && GetActiveSession().Parameters.TelescopeMode == 1; });
+
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
+		}
+
+		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
+		private void StepGain(int Step)
+		{
+			Session session = GetActiveSession();
+			List<GainCode> gains = LeadGroupParametersEditor.GainCodes;
+			foreach (LeadGroup group in session.View.GroupManager.Groups.Where(g => !g.SensitivityLocked))
+			{
+				int index = gains.FindIndex(c => c.GainCodeToGainFactor() == group.Gain.GainCodeToGainFactor()) + Step;
+				group.Gain = gains[Math.Max(0, Math.Min(gains.Count - 1, index))];
+			}
+			GetOriginalEegWindow(session).ComplexUpdate(PlotViewUpdateMode.SetDerivationList, DashboardUpdateMode.None, DerivationsUpdateMode.All);
+			UpdateSelectors(SelectorScope.GroupGains);
+		}
+
+		/// <summary>Moves the active view Step places along the speeds its session may take, through the plot's own speed change.</summary>
+		private void StepSpeed(int Step)
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			Session session = window.GetBoundSession();
+			SpeedModePermissions permissions = session.Parameters.GetSpeedModePermissions();
+			List<SpeedCode> speeds = SpeedCodeExtentions.GetValuesList(Config.Data.SysPar.GetActiveSpeedModeInterface(permissions), permissions).Where(c => c.IsFactor()).ToList();
+			int index = Math.Max(0, Math.Min(speeds.Count - 1, speeds.IndexOf(session.Parameters.SpeedCode) + Step));
+			window.FirePerformViewOperation(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)speeds[index]);
+			window.ComplexUpdate(PlotViewUpdateMode.LAYOUT, DashboardUpdateMode.All);
+			UpdateCommands();
+		}
+
+		/// <summary>Shows or hides the active EEG window's telescope (its zoomed-out bar).</summary>
+		private void SwitchTelescope()
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			window.SetTelescopeMode(window.GetBoundSession().Parameters.TelescopeMode == 1 ? 0 : 1);
+			window.UpdateTelescopeState();
+			UpdateCommands();
 		}
 
 		private void Register(string ID, Command.ExecuteHandler Execute, Command.UpdateHandler Update)

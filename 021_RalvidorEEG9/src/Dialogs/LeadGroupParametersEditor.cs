@@ -46,6 +46,16 @@ namespace Ralvidor.EEG9.Dialogs
 
 		public event LeadGroupParameterChangedEventHandler ParameterChanged;
 
+		/// <summary>The gains a group may take, one a factor, finest first.</summary>
+		public static List<GainCode> GainCodes
+		{
+			get
+			{
+				return Enum.GetValues(typeof(GainCode)).Cast<GainCode>().Where(c => c != GainCode.None)
+					.GroupBy(c => c.GainCodeToGainFactor()).Select(g => g.First()).OrderBy(c => c.GainCodeToGainFactor()).ToList();
+			}
+		}
+
 		public LeadGroupParametersEditor()
 		{
 			foreach (Control c in new Control[] { labelGroup, comboGroup, comboGain, checkSensLock, labelFilters, comboHighPass, comboLowPass, comboNotch, checkInvert })
@@ -53,8 +63,7 @@ namespace Ralvidor.EEG9.Dialogs
 			labelGroup.AutoSize = labelFilters.AutoSize = true;
 			Controls.Add(table);
 
-			foreach (GainCode code in Enum.GetValues(typeof(GainCode)).Cast<GainCode>().Where(c => c != GainCode.None)
-				.GroupBy(c => c.GainCodeToGainFactor()).Select(g => g.First()).OrderBy(c => c.GainCodeToGainFactor()))
+			foreach (GainCode code in GainCodes)
 				comboGain.Items.Add(new Item { Value = code, Text = CommonProc.ShowGain(code, MeasureUnits.Microvolts) });
 
 			comboGroup.SelectedIndexChanged += (s, e) => OnChanged(LeadGroupParameterType.GroupID);
