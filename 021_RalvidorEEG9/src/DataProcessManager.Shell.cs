@@ -47,7 +47,7 @@ namespace Ralvidor.EEG9
 
         /// <summary>
         /// Checks the conditions, builds the tick intervals and the processor's data for them, then
-        /// runs the processor in the background. ResultErrorCode and ResultErrorMessage tell how it
+        /// runs the processor in the background and destroys that data. ResultErrorCode and ResultErrorMessage tell how it
         /// ended (Cancelled when the user broke it off); true only on success.
         /// </summary>
         bool ProcessInShell()
@@ -63,7 +63,11 @@ namespace Ralvidor.EEG9
                     && ActiveProcessor.CreateProcessData(activeIntervalList);
             }
             if (ready)
+            {
                 RunInBackground(ActiveProcessor, ActiveProcessor.ProcessDataInterval, Options, Title, ProgressControl);
+                // Its run's data go (an export's file is closed); an error in that is the run's error.
+                ActiveProcessor.DestroyProcessData();
+            }
             else if (ActiveProcessor.ErrorCode == EEG9ErrorCode.Success)
                 ActiveProcessor.ErrorCode = EEG9ErrorCode.ERROR;
 

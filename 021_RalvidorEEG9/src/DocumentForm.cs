@@ -360,6 +360,7 @@ namespace Ralvidor.EEG9
 			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateAndOpenGARLARADocument(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
 			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
 			AddCommand("CLOSEDOC", Strings.Menu_Main_ButtonCloseDocument_Text, delegate { CloseDocument(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
+			AddCommand("EXPORT", Strings.Menu_Main_ButtonExport_Text, delegate { ExportDialog(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
 			AddCommand("EXIT", Strings.Menu_Main_ExitButton_Text, delegate { Close(); }, null);
 
 			// The application menu's and the user settings' commands, which need no document.

@@ -25,7 +25,7 @@ namespace Ralvidor.CommonData
         COMMON_LIST_EVENTS_SIMPLIFIED_LONG_BASELINE = 28,
         Original = 29,
         Complete = 30,
-        Output = 31,
+        Output = Expanded,
         Logical = 32,
         DiscardOriginal = 33,
         CleanData = 34,

@@ -1,26 +1,30 @@
 namespace Ralvidor.CommonData
 {
-    /// <summary>Visibility bits of an interval; bits 0-3 of a tail's state belong to IntervalMode.</summary>
+    /// <summary>
+    /// Bits of an occurrence tail's IntervalState, as its readers test them: 0x1 the start is set,
+    /// 0x2 the stop is set (IntervalMode.Legal/Occurrence, the plot's left/right edge), 0x100
+    /// collapsed, 0x200/0x400 naturally collapsed (cleared together when completely visible).
+    /// </summary>
     [System.Flags]
     public enum IntervalVisibilityState
     {
         UNINITIALIZED = 0,
-        ENABLED_VISIBLE = 1 << 4,
-        IntraNaturalyCollapsed = 1 << 5,
-        InterNaturalyCollapsed = 1 << 6,
-        Visible = 1 << 7,
-        Fixed = 1 << 8,
-        Undefined = 1 << 9,
-        ShowIndend = 1 << 10,
-        ShowPoints = 1 << 11,
-        VISIBLE = 1 << 12,
-        NONZERO = 1 << 13,
-        COLLAPSED_STATE = 1 << 14,
-        ACTIVE = 1 << 15,
-        IsFixed = 1 << 16,
-        IsSpecable = 1 << 17,
-        Invisible = 1 << 18,
-        GoodOK = 1 << 19,
-        Active = 1 << 20,
+        Undefined = 0,
+        ShowIndend = 1 << 0,
+        ShowPoints = 1 << 1,
+        ENABLED_VISIBLE = ShowIndend | ShowPoints,
+        Visible = ENABLED_VISIBLE,
+        VISIBLE = ENABLED_VISIBLE,
+        NONZERO = ENABLED_VISIBLE,
+        Fixed = ENABLED_VISIBLE,
+        IsFixed = ENABLED_VISIBLE,
+        IsSpecable = ENABLED_VISIBLE,
+        GoodOK = ENABLED_VISIBLE,
+        ACTIVE = ENABLED_VISIBLE,
+        Active = ENABLED_VISIBLE,
+        COLLAPSED_STATE = 1 << 8,
+        Invisible = COLLAPSED_STATE,
+        IntraNaturalyCollapsed = 1 << 9,
+        InterNaturalyCollapsed = 1 << 10,
     }
 }

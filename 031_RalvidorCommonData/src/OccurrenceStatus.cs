@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
         VALID = 3,
         ActiveLocal = 4,
         ActiveGlobal = 5,
-        Normal = 6,
+        Normal = ActiveLocal,
         Deleted = 7,
         Hidden = 8,
         Broken = 9,

@@ -10,13 +10,13 @@ namespace Ralvidor.CommonData
         None = 5,
         notready = 6,
         IntersectedWithArtifacts = 7,
-        Ok = 8,
-        NullLength = 9,
+        Ok = Defined,
+        NullLength = Swallowed,
         Overlap = 10,
         Discord = 11,
-        OK = 12,
-        NoBothMarkers = 13,
+        OK = Defined,
+        NoBothMarkers = Undefined,
         LocationsCollision = 14,
-        MarkersCoincide = 15,
+        MarkersCoincide = Swallowed,
     }
 }
