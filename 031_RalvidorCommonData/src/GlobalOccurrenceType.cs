@@ -182,7 +182,8 @@ namespace Ralvidor.CommonData
         RPeak = 1084,
         AmpTracking = 1085,
         KalibrSignal = 1086,
-        SelectionScreen = 1087,
+        // The interval tree's screen item; the session makes the screen's interval of Screen.
+        SelectionScreen = Screen,
         WholeRecord = 1088,
         IntervalStart = 1089,
         FragmentAns = 1090,
