@@ -443,6 +443,55 @@ namespace Ralvidor.EEG9
 			get { return TrendMan != null && !Program.IsViewModule; }
 		}
 
+		/// <summary>
+		/// The ribbon's pages of the document's commands: for each page its text and mode, then for
+		/// each group its text and its commands' IDs, each followed by its button's text.
+		/// </summary>
+		private void CreateDocumentPages()
+		{
+			AddPage(Strings.Ribbon_TabPageMain_Text, null,
+				Strings.Ribbon_GroupTools_Text, new string[] { "INFO", Strings.Menu_Main_ButtonCaseInformation_Text, "DATABASE", Strings.Ribbon_buttonDataBase_Text, "PRINT", Strings.Ribbon_buttonPrintEEG_Text, "COPY", Strings.Ribbon_buttonCopyToClipboard_Text, "COPYTOCONT", Strings.Ribbon_buttonCopyToConclusion_Text });
+			AddPage(Strings.Ribbon_TabPageWork_Text, null,
+				Strings.Ribbon_GroupInput_Text, new string[] { "MON", Strings.Ribbon_ToggleButtonMonitor_Text, "REC", Strings.Ribbon_ToggleButtonRecord_Text, "STOP", Strings.Ribbon_ButtonStop_Text, "IMP", Strings.Ribbon_ButtonImpedance_Text, "TEST", Strings.Ribbon_Button_Test_Text, "REVIEW", Strings.Ribbon_ToggleButtonReview_Text },
+				Strings.Ribbon_GroupPhotic_Text, new string[] { "FLASHSTART", Strings.Ribbon_ButtonPhoticStart_Tip, "FLASHPAUSE", Strings.Ribbon_ButtonPhoticPause_Tip, "FLASHSTOP", Strings.Ribbon_buttonPhoticStop_Tip, "FLASHPLUS", Strings.Ribbon_ButtonPhoticPlus_Tip, "FLASHMINUS", Strings.Ribbon_ButtonPhoticMinus_Tip },
+				Strings.Ribbon_GroupAcoustic_Text, new string[] { "AUDIOSTART", Strings.Ribbon_ButtonAcousticStart_Tip },
+				Strings.Ribbon_GroupViewPanels_Text, new string[] { "MEASURE", Strings.Ribbon_ButtonEEGMeasure_Text, "CHARTS", Strings.Ribbon_ButtonEEGSpectrum_Text, "MAPS", Strings.Ribbon_ButtonEEGMapping_Text, "VID_WND1", string.Format(Strings.Ribbon_Video_WindowTitle, 1), "VID_WND2", string.Format(Strings.Ribbon_Video_WindowTitle, 2) });
+			AddPage(Strings.Ribbon_TabPageView_Text, null,
+				Strings.Ribbon_GroupFormatScaling_Text, new string[] { "VSUP", Strings.Ribbon_buttonVerScalePlus_Text, "VSDOWN", Strings.Ribbon_buttonVerScaleMinus_Text, "HSUP", Strings.Ribbon_buttonHorScalePlus_Text, "HSDOWN", Strings.Ribbon_buttonHorScaleMinus_Text },
+				Strings.Ribbon_GroupMarkers_Text, new string[] { "MARKERL", Strings.Ribbon_ToggleButtonLeftMarker_Text, "MARKERR", Strings.Ribbon_ToggleButtonRightMarker_Text, "MARKERFIND", Strings.Ribbon_ButtonFindMarkers_Text, "MSRCOMB", Strings.Ribbon_ToggleButtonManual_Text, "MSTSCAN", Strings.Ribbon_ToggleButtonMouse_Text, "MSRINTERVAL", Strings.Ribbon_ToggleButtonZoom_Text },
+				Strings.Ribbon_GroupArtifactsMark_Text, new string[] { "ARTMARK", Strings.Ribbon_ButtonMarkAsArtifact_Text, "ARTHIDEALL", Strings.Ribbon_ButtonHideAllArtifact_Text, "ARTSHOWALL", Strings.Ribbon_ButtonShowAllArtifact_Text },
+				Strings.Ribbon_GroupEpochs_Text, new string[] { "EPOCHMARK", Strings.Ribbon_ButtonMarkAsEpoch_Text },
+				Strings.Ribbon_GroupSpikes_Text, new string[] { "SPIKESDET", Strings.Ribbon_ButtonDetectSpikes_Text });
+			AddPage(Strings.Ribbon_TabPageProcessingModes_Text, null,
+				Strings.Ribbon_GroupViewMode_Text, new string[] { "TABLES", Strings.Ribbon_toggleButtonViewModeTable_Text, "LIGAS", Strings.Ribbon_toggleButtonViewModeLigaMap_Text, "ASYMM", Strings.Ribbon_toggleButtonViewModeAsymmetry_Text, "RELAT", Strings.Ribbon_toggleButtonRelation_Text, "ZOOMFIT", Strings.Ribbon_buttonFitToPage_Text, "RECALC", Strings.Ribbon_buttonRecalculate_Text },
+				Strings.Ribbon_GroupUnits_Text, new string[] { "VPOWER", Strings.Ribbon_toggleButtonPower_Text, "VAMP", Strings.Ribbon_toggleButtonAmplitude_Text, "VSAMP", Strings.Ribbon_toggleButtonSqrtAmplitude_Text, "VNORM", Strings.Ribbon_toggleButtonPercent_Text },
+				Strings.Ribbon_GroupIndModes_Text, new string[] { "ZERO", Strings.Ribbon_toggleButtonIndModeZero_Text, "LOC_EXTR", Strings.Ribbon_toggleButtonIndModeExtr_Text });
+			AddPage(Strings.Ribbon_Trends_TabPageMain_Title, RibbonTabPageMode.Trends,
+				Strings.Ribbon_Group_Trends_TimeLine, new string[] { "TR_ABSTIME", Strings.Ribbon_Trends_Button_Absolute_Text, "TR_TIMEINFO", Strings.Ribbon_Trends_Button_TimeInfo_Text, "TR_CALCALL", Strings.Ribbon_Trends_Button_RecalculateAll_Text });
+		}
+
+		/// <summary>A page of the ribbon (the main page again when its text is the main page's) with its groups.</summary>
+		private void AddPage(string Text, RibbonTabPageMode? Mode, params object[] Groups)
+		{
+			Elegant.Ui.RibbonTabPage page = ribbon.TabPages[0];
+			if (Text != page.Text)
+			{
+				page = new Elegant.Ui.RibbonTabPage();
+				page.Text = Text;
+				page.Tag = Mode;
+				ribbon.TabPages.Add(page);
+			}
+			for (int i = 0; i < Groups.Length; i += 2)
+			{
+				groupDocument = new Elegant.Ui.RibbonGroup();
+				groupDocument.Text = (string)Groups[i];
+				page.Controls.Add(groupDocument);
+				string[] buttons = (string[])Groups[i + 1];
+				for (int j = 0; j < buttons.Length; j += 2)
+					AddButton(controller[buttons[j]], buttons[j + 1]);
+			}
+		}
+
 		public void UpdateRibbonTabPagesLayout()
 		{
 			ribbon.PerformLayout();

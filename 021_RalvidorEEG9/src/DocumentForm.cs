@@ -60,6 +60,7 @@ namespace Ralvidor.EEG9
 
 			CreateCommands();
 			RegisterCommands();
+			CreateDocumentPages();
 			ResumeLayout();
 			CreateManagers();
 
@@ -383,7 +384,12 @@ namespace Ralvidor.EEG9
 		{
 			Command command = new Command(ID, Execute, Update);
 			controller.Add(command);
+			AddButton(command, Text);
+		}
 
+		/// <summary>A button of the current group, bound to the command: it runs it and shows its state.</summary>
+		private void AddButton(Command command, string Text)
+		{
 			Button button = new Button();
 			button.Text = Text;
 			int index = groupDocument.Controls.Count;

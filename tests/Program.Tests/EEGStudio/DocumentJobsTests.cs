@@ -20,7 +20,7 @@ namespace Program.Tests.EEGStudio
   /// The studio's classes are internal: they are reached by name.
   /// </summary>
   [Collection("EEGStudio")]
-  public class DocumentJobsTests : IDisposable
+  public partial class DocumentJobsTests : IDisposable
   {
     const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
     static readonly Assembly Studio = typeof(Config).Assembly;
@@ -72,7 +72,7 @@ namespace Program.Tests.EEGStudio
     {
       Call(form, "CloseGARLARADocument");
       // The form and the popups (menus, editors) it left open go, as the program's end takes them.
-      foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+      foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
         open.Dispose();
       ((Form)form).Dispose();
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
