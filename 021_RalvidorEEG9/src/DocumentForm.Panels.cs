@@ -485,6 +485,8 @@ namespace Ralvidor.EEG9
 			{
 				groupDocument = new Elegant.Ui.RibbonGroup();
 				groupDocument.Text = (string)Groups[i];
+				if (page.Controls.Count > 0)
+					groupDocument.Left = page.Controls[page.Controls.Count - 1].Right;
 				page.Controls.Add(groupDocument);
 				string[] buttons = (string[])Groups[i + 1];
 				for (int j = 0; j < buttons.Length; j += 2)
