@@ -29,13 +29,41 @@ namespace Ralvidor.EEG9
 		{
 			if (PanelType == InfoPanelType.None)
 				return;
+			bool measures = Forced || MeasuresIncluded || (PanelType & (InfoPanelType.Measure | InfoPanelType.Spectrum | InfoPanelType.Marker | InfoPanelType.MarkersObsolete)) != 0;
+			if (measures)
+				RecalculateInstantMeasures(Forced);
 			foreach (DockableForm content in DockManager.Contents)
 			{
-				if (DockManager.IsShowed(content) && (Forced || !(content is BaseMeasureDockableForm) || MeasuresIncluded || (PanelType & InfoPanelType.Measure) != 0))
+				if (DockManager.IsShowed(content) && (measures || !(content is BaseMeasureDockableForm)))
+				{
 					content.UpdateContents();
+					if (content is BaseMeasureDockableForm)
+						((BaseMeasureDockableForm)content).SetParameters(InfoPanelContentState.View);
+				}
 			}
 			if (UpdatePanelStatesEnabled)
 				UpdateInfoPanelsStates();
+		}
+
+		/// <summary>
+		/// The instant measures follow the markers of the measured session, for the measure panels
+		/// shown: the spectrum, the maps, the common measures.
+		/// </summary>
+		private void RecalculateInstantMeasures(bool Forced)
+		{
+			Session session = InstantMan.GetSession();
+			if (session != null)
+			{
+				LinkedContentType linked = session.SharedParameters.LinkedContent & ~(LinkedContentType.FFT | LinkedContentType.Mapping | LinkedContentType.CommonMeasures);
+				foreach (DockableForm content in DockManager.Contents)
+				{
+					if (DockManager.IsShowed(content))
+						linked |= (content is SpectrumForm) ? LinkedContentType.FFT : (content is TopoForm) ? LinkedContentType.Mapping
+							: (content is QuickMeasureForm) ? LinkedContentType.CommonMeasures : LinkedContentType.None;
+				}
+				session.SharedParameters.LinkedContent = linked;
+			}
+			InstantMan.UpdateRecalculateConditions(session, Forced);
 		}
 
 		/// <summary>The panels of the session's data changed.</summary>

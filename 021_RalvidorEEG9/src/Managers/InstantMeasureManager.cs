@@ -1450,7 +1450,7 @@ namespace Ralvidor.EEG9.Managers
         /// While the device is capturing, the capture session wins over the active window's
         /// session.
         /// </summary>
-        private Session GetSession()
+        public Session GetSession()
         {
             Session bind_session = null;
 
