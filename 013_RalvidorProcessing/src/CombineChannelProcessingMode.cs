@@ -15,12 +15,13 @@ namespace Ralvidor.Processing
 		TopoMask = TopoAll,
 		/// <summary>
 		/// The instant measure manager's names of the same bits: measures of the selected channel
-		/// (aligned to the marks while recording) or of all, spectra of the selected channel or of
-		/// the available ones, and the topography of the working interval.
+		/// (aligned to the marks while recording), measures and spectra of all channels over the
+		/// working interval in review (the manager's only mode for its spectrum there), spectra of
+		/// the selected channel or of the available ones, and the topography of the working interval.
 		/// </summary>
 		Unknown = Nothing,
 		AlignToMarks = MeasureSingle,
-		ConsiderWorkingIntervalButMsrs = MeasuresAll,
+		ConsiderWorkingIntervalButMsrs = MeasuresAll | SpectrumAll,
 		SelectedChannelOnly = SpectrumSingle,
 		AvailableChannelsOnly = SpectrumAll,
 		ConsiderWorkingInterval = TopoAll,

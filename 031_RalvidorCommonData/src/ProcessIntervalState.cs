@@ -1,5 +1,10 @@
 namespace Ralvidor.CommonData
 {
+    /// <summary>
+    /// What ProcessTickInterval.GetIntervalState finds; the callers' other names for the same
+    /// findings stand beside them (a positive length is Ok, coinciding edges a null length, no
+    /// edge at all no markers, an interval veiled by exclusions a collision of locations).
+    /// </summary>
     public enum ProcessIntervalState
     {
         Defined = 0,
@@ -10,13 +15,13 @@ namespace Ralvidor.CommonData
         None = 5,
         notready = 6,
         IntersectedWithArtifacts = 7,
-        Ok = 8,
-        NullLength = 9,
+        Ok = Defined,
+        NullLength = Swallowed,
         Overlap = 10,
         Discord = 11,
-        OK = 12,
-        NoBothMarkers = 13,
-        LocationsCollision = 14,
-        MarkersCoincide = 15,
+        OK = Defined,
+        NoBothMarkers = Undefined,
+        LocationsCollision = VeiledDefined,
+        MarkersCoincide = Swallowed,
     }
 }
