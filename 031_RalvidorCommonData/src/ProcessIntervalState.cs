@@ -1,5 +1,10 @@
 namespace Ralvidor.CommonData
 {
+    /// <summary>
+    /// What ProcessTickInterval.GetIntervalState finds; the callers' other names for the same
+    /// findings stand beside them (a positive length is Ok, coinciding edges a null length, no
+    /// edge at all no markers, an interval veiled by exclusions a collision of locations).
+    /// </summary>
     public enum ProcessIntervalState
     {
         Defined = 0,
@@ -16,7 +21,7 @@ namespace Ralvidor.CommonData
         Discord = 11,
         OK = Defined,
         NoBothMarkers = Undefined,
-        LocationsCollision = 14,
+        LocationsCollision = VeiledDefined,
         MarkersCoincide = Swallowed,
     }
 }
