@@ -27,6 +27,10 @@ namespace Program.Tests.MediaCapture
       {
         // Mono's DiscoveryClient reads no ProbeMatches (README, limits of Mono): the scan ends after its time, finding nothing.
         service.GetVideoTransmitters(1, int.MaxValue).ToList();
+        // Mono's client may still be sending its probe's three copies on a pool thread; a close before
+        // they are out throws there and ends the process.
+        for (int i = 0; i < 100 && fixture.Camera.Discovery.ProbesAnswered < answered + 3; i++)
+          System.Threading.Thread.Sleep(100);
       }
       finally
       {
