@@ -107,7 +107,8 @@ namespace Ralvidor.CommonData
         OCCURRENCE_GLOBAL_TYPE_ARTEFACTS = 20,
         OCCURRENCE_GLOBAL_TYPE_SPIKES = 21,
         OCCURRENCE_GLOBAL_TYPE_PROBE = 22,
-        OCCURRENCE_GLOBAL_TYPE_MARKERS = 23,
+        // The session's possibilities test the markers under this name, the plot view lays them as Markers.
+        OCCURRENCE_GLOBAL_TYPE_MARKERS = Markers,
         OCCURRENCE_GLOBAL_TYPE_FILTER_ZONE = 24,
         OCCURRENCE_GLOBAL_TYPE_EPOCH = 25,
         OCCURRENCE_GLOBAL_TYPE_ERRORS = 26,
