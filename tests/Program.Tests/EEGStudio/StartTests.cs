@@ -21,10 +21,10 @@ namespace Program.Tests.EEGStudio
     static readonly string Exe = typeof(Config).Assembly.Location;
 
     /// <summary>The main window's caption: the product name, which without an AssemblyProduct is the innermost namespace of Main.</summary>
-    static readonly string MainCaption = typeof(Config).Assembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false).Cast<AssemblyProductAttribute>().Select(a => a.Product).FirstOrDefault()
+    internal static readonly string MainCaption = typeof(Config).Assembly.GetCustomAttributes(typeof(AssemblyProductAttribute), false).Cast<AssemblyProductAttribute>().Select(a => a.Product).FirstOrDefault()
       ?? typeof(Config).Namespace.Split('.').Last();
 
-    sealed class Studio : IDisposable
+    internal sealed class Studio : IDisposable
     {
       public readonly string Home = Path.Combine(Path.GetTempPath(), "eegstudio-" + Guid.NewGuid().ToString("N"));
       public readonly Process Process;
@@ -61,7 +61,7 @@ namespace Program.Tests.EEGStudio
     }
 
     /// <summary>The top-level windows of the tests' X display by caption, and their closing.</summary>
-    static class Windows
+    internal static class Windows
     {
       const string X11 = "libX11.so.6";
       [DllImport(X11)] static extern IntPtr XOpenDisplay(string name);
@@ -158,7 +158,7 @@ namespace Program.Tests.EEGStudio
     // A document window as the command line asks for it: the failure of the settings' accelerated
     // renderer, GDI's device contexts, which Mono's host lacks, is told first (the plot falls back
     // to GDI+), then the first-run wizard; closing the window ends the program.
-    static void ShowsTheDocumentWindowAndEnds(string argument, string caption)
+    internal static void ShowsTheDocumentWindowAndEnds(string argument, string caption)
     {
       using (var studio = new Studio(argument))
       {
