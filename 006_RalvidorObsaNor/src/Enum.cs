@@ -49,13 +49,14 @@ namespace Ralvidor.ObsaNor
 
         /// <summary>
         /// What the user may do with the mouse and keys in a view. Moving the vertical lines (the
-        /// markers) stands in all three sets a window gives, as Markers in the standard sets.
+        /// markers) stands in all three sets a window gives, as Markers in the standard sets. Editing
+        /// occurrences in a view shows the kinds the standard editable set names.
         /// </summary>
         ChannelScaleOffset = 0x4, ScaleGroupSwitch = 0x8, WhellVScaling = 0x10, WhellHScaling = 0x20,
         TimeProgramming = 0x40, Crosshair = 0x80, DeveloperTools = 0x4000000, ChannelSwitch = 0x8000000,
         VertSeparatorMove = Markers, Impedances = 0x20000000, DerivationsEdit = 0x40000000,
         InputBreakOnSelection = 0x80000000,
-        OccurrenceCreate = Labels, OccurrenceEdit = Labels, MarkersMove = Markers,
+        OccurrenceCreate = Labels, OccurrenceEdit = StandardEditableSet, MarkersMove = Markers,
         MontageEdit = DerivationsEdit, ProgramModeOn = TimeProgramming, TimeScale = WhellHScaling,
 
         

@@ -1,0 +1,25 @@
+using Ralvidor.CommonData;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    // The job: an artifact and an epoch, laid in the opened document as the imports lay them, are
+    // shown by the EEG window's plot: the feature sets the window gives its session let them pass.
+    [Fact]
+    public void ArtifactsAndEpochsOfTheOpenedDocumentAreVisibleInTheEEGWindow()
+    {
+      var view = (PlotView)Call(Call(form, "GetActiveDocumentWindow", true), "mview");
+      foreach (GlobalOccurrenceType kind in new[] { GlobalOccurrenceType.Artifact, GlobalOccurrenceType.Epoch })
+      {
+        var occurrence = new GraphicOccurrence(kind, 10, 20, IntervalVisibilityState.ShowIndend | IntervalVisibilityState.ShowPoints);
+        view.BoundSession.AddOccurrenceToDepository(occurrence);
+        Assert.True(view.BoundSession.Possibilities.IsOccurenceTypeVisible(occurrence.GlobalType), kind.ToString());
+      }
+    }
+  }
+}
