@@ -67,7 +67,9 @@ namespace Ralvidor.EEG9
 			Shown += delegate { IsShown = true; };
 			// Shown to the user, the form is the active one (Windows activates it as it shows).
 			VisibleChanged += delegate { if (Visible) Program.FormManager.ActiveDocumentForm = this; };
-			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; };
+			// Activated, the form gives its active document the focus, so that its window takes the keys
+			// (as the dock panel's focus manager does on Windows; it leaves that out under Mono).
+			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; (ActiveDocumentWindow as DockContent)?.Focus(); };
 		}
 
 		#region State
