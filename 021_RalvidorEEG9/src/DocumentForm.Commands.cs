@@ -64,9 +64,23 @@ namespace Ralvidor.EEG9
 			Register("SPEEDDEC", delegate { StepSpeed(1); }, ViewOpen);
 			Register("TELE", delegate { SwitchTelescope(); }, delegate (Command cmd) { ViewOpen(cmd); cmd.Checked = cmd.Enabled && GetActiveSession().Parameters.TelescopeMode == 1; });
 
+			RegisterAcquisitionCommands();
+			RegisterTrendCommands();
+			RegisterPrintCommands();
+			RegisterViewCommands();
+			RegisterAnalysisCommands();
+			RegisterDocumentCommands();
+
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
 		}
+
+		partial void RegisterAcquisitionCommands();
+		partial void RegisterTrendCommands();
+		partial void RegisterPrintCommands();
+		partial void RegisterViewCommands();
+		partial void RegisterAnalysisCommands();
+		partial void RegisterDocumentCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
 		private void StepGain(int Step)
