@@ -175,7 +175,7 @@ namespace Ralvidor.Parameters
         AreaScrollV = SimpleVertical,
         AreaScrollH = SimpleHorizontal,
         TelescopicScroll = Telescope,
-        TrendSimple = 12,
+        TrendSimple = DataPlot,
         Clever = TrendSimple,
         STATIC = TrendSimple,
         AlignerHorizontal = AreaScrollH,

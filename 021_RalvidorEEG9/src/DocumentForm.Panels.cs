@@ -204,6 +204,14 @@ namespace Ralvidor.EEG9
 		{
 			if (session == null)
 				return;
+			// A session whose data sources are not linked to its binaries (a trend session's cloned
+			// input) links them, and takes its length from them, first.
+			if (!session.Input.BinariesReconciled && DocumentFile != null)
+			{
+				DocumentFile.ReconcileBinaries(session, 0);
+				session.ReallocateDataShell();
+				session.Input.BinariesReconciled = true;
+			}
 			session.CreateActiveViews(KeepPreviousMasterGroup);
 			session.ProcessAllViewData();
 			if (!UpdateWindows)

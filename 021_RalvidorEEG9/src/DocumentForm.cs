@@ -203,6 +203,7 @@ namespace Ralvidor.EEG9
 			{
 				document.ReconcileBinaries(session, 0);
 				session.ReallocateDataShell();
+				session.Input.BinariesReconciled = true;
 			}
 
 			DocumentFile = document;

@@ -10,8 +10,9 @@ namespace Ralvidor.CommonData
     [Serializable]
     public class DashboardLayout : ICloneable
     {
+        /// <summary>The height of the shown trend board; a new layout takes the library's empty layout's.</summary>
         [XmlAttribute]
-        public int UserAdvancedModeWideness;
+        public int UserAdvancedModeWideness = 123;
 
         [XmlAttribute]
         public bool AdvancedModeEnabled;
@@ -111,13 +112,15 @@ namespace Ralvidor.CommonData
             return true;
         }
 
-        /// <summary>Takes over the other layout's width and (copies of) its slots.</summary>
+        /// <summary>Takes over the other layout's width, time line and (copies of) its slots.</summary>
         public void Implant(DashboardLayout Other)
         {
             if (Other == null) return;
             DashboardLayout copy = (DashboardLayout)Other.Clone();
             UserAdvancedModeWideness = copy.UserAdvancedModeWideness;
             AdvancedModeEnabled = copy.AdvancedModeEnabled;
+            TimeLineEnabled = copy.TimeLineEnabled;
+            TimeMarksEnabled = copy.TimeMarksEnabled;
             TimeLinePar = copy.TimeLinePar;
             TrendSlotList = copy.TrendSlotList;
         }

@@ -49,7 +49,6 @@ namespace Ralvidor.CommonData
         PartialFull = 1UL << 35,
         Rebuild = 1UL << 36,
         RedrawFillers = 1UL << 37,
-        RegenerateEntirely = 1UL << 38,
         ReinitialiseCurves = 1UL << 39,
         RenderAligner = 1UL << 40,
         RenderMaster = 1UL << 41,
@@ -72,6 +71,7 @@ namespace Ralvidor.CommonData
         Full = (1UL << 52) - 1,
         FullMask = (1UL << 52) - 1,
         RefreshAll = (1UL << 52) - 1,
+        RegenerateEntirely = (1UL << 52) - 1,
         UpdateAll = (1UL << 52) - 1,
     }
 }

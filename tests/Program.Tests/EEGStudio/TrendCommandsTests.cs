@@ -1,0 +1,43 @@
+using System;
+using System.Linq;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.GARLARAView.Dashboard;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    // The job: TR_SW shows the EEG window's trend board under its plot; a trend added to it (as
+    // the trend menus add one) has no values until TR_CALCALL calculates the board's trends over
+    // the record and fills its slot; TR_TIME hides the board's time line, the slot taking its place.
+    [Fact]
+    public void TrendCommandsShowTheBoardCalculateItsTrendsAndSwitchItsTimeLine()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var board = (DashboardTrendsCompound)Call(Window, "dashboard");
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+
+      controller["TR_SW"].Execute();
+      Assert.True((bool)Call(Window, "TrendsActive"));
+      Assert.True(board.Height > 0);
+      Call(Studio.GetType("Ralvidor.EEG9.Managers.TrendProcessingManager"), "AddTrend", form,
+        new TrendDescription { Kind = new TrendKind(TrendBaseDataType.Spectrum) }, TrendRequestMode.All);
+      Assert.False(board.TrendSlotList.Single().DataBankAssigned);
+
+      // The record (3 s) is shorter than the minute a trend needs, which the test mode makes a second.
+      program.GetField("TestModeEnabled").SetValue(null, true);
+      try { controller["TR_CALCALL"].Execute(); }
+      finally { program.GetField("TestModeEnabled").SetValue(null, false); }
+      DashScrollerTrend slot = board.TrendSlotList.Single();
+      Assert.True(slot.DataBankAssigned);
+      Assert.Equal(TrendErrorState.OK, slot.Layout.ErrorState);
+
+      int top = slot.GetInternalArea().Rect.Top;
+      controller["TR_TIME"].Execute();
+      Assert.Null(board.GetSlot(DashboardBuilder.TimeLineSlotName));
+      Assert.True(board.TrendSlotList.Single().GetInternalArea().Rect.Top < top);
+    }
+  }
+}
