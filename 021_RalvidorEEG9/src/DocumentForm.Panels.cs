@@ -579,12 +579,14 @@ namespace Ralvidor.EEG9
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
 			if (window != null)
 				window.ComplexUpdate(PlotViewUpdateMode.None, DashboardUpdateMode.UpdateAll, DerivationsUpdateMode.Empty);
+			if (GetTrendWindow() != null)
+				GetTrendWindow().SaveDashboardParameters(true);
 		}
 
 		/// <summary>The time span the trends' time line shows.</summary>
 		public void SetTrendTimeAperture(TrendTimeAperture Aperture, bool Update)
 		{
-			Config.Data.DashboardPar.Layout.TimeLinePar.ActiveAperture = Aperture;
+			GetTrendLayout().TimeLinePar.ActiveAperture = Aperture;
 			if (Update)
 				UpdateTrendDashboards();
 			UpdateSelectors(SelectorScope.Chart);
@@ -593,7 +595,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The trends' time line shows the time of day, or the time from the start.</summary>
 		public void TrendSwitchAbsoluteTime()
 		{
-			TimeLineLayoutParameters timeLine = Config.Data.DashboardPar.Layout.TimeLinePar;
+			TimeLineLayoutParameters timeLine = GetTrendLayout().TimeLinePar;
 			timeLine.AbsoluteTimeMode = !timeLine.AbsoluteTimeMode;
 			UpdateTrendDashboards();
 			UpdateSelectors(SelectorScope.Chart);

@@ -31,6 +31,13 @@ namespace Ralvidor.EEG9
 			return (TrendsGlobalAvailable && window != null && window.TrendsAvailable) ? window : null;
 		}
 
+		/// <summary>The layout of the trend board the active EEG window shows; else the settings' one.</summary>
+		private DashboardLayout GetTrendLayout()
+		{
+			EEGWindow window = GetTrendWindow();
+			return (window != null) ? window.dashboard.Pars.Layout : Config.Data.DashboardPar.Layout;
+		}
+
 		/// <summary>Shows the active EEG window's trend board under its plot, or hides it.</summary>
 		private void SwitchTrendBoard()
 		{

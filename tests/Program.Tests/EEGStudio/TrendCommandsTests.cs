@@ -11,7 +11,8 @@ namespace Program.Tests.EEGStudio
   {
     // The job: TR_SW shows the EEG window's trend board under its plot; a trend added to it (as
     // the trend menus add one) has no values until TR_CALCALL calculates the board's trends over
-    // the record and fills its slot; TR_TIME hides the board's time line, the slot taking its place.
+    // the record and fills its slot; TR_ABSTIME switches the board's time line to the time of day,
+    // TR_TIME hides it, the slot taking its place.
     [Fact]
     public void TrendCommandsShowTheBoardCalculateItsTrendsAndSwitchItsTimeLine()
     {
@@ -34,6 +35,8 @@ namespace Program.Tests.EEGStudio
       Assert.True(slot.DataBankAssigned);
       Assert.Equal(TrendErrorState.OK, slot.Layout.ErrorState);
 
+      controller["TR_ABSTIME"].Execute();
+      Assert.True(board.Pars.Layout.TimeLinePar.AbsoluteTimeMode);
       int top = slot.GetInternalArea().Rect.Top;
       controller["TR_TIME"].Execute();
       Assert.Null(board.GetSlot(DashboardBuilder.TimeLineSlotName));
