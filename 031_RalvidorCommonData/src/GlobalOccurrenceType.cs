@@ -149,7 +149,8 @@ namespace Ralvidor.CommonData
         LABEL = 60,
         PROBE = 61,
         STIMULUS = 62,
-        SeriousFactor = 63,
+        // The depository's name of the artifacts (its artifact list, their collapsing).
+        SeriousFactor = Artifact,
         CaptionBox = 64,
         Epoch = 65,
         Markers = 66,

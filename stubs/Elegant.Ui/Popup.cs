@@ -113,7 +113,9 @@ namespace Elegant.Ui
             {
                 Dock = DockStyle.None;
                 Location = Point.Empty;
-                host.Controls.Add(this);
+                entering = true;
+                try { host.Controls.Add(this); }
+                finally { entering = false; }
             }
             PerformLayout();
             Size size = Size;
@@ -135,6 +137,15 @@ namespace Elegant.Ui
             if (this is PopupMenu)
                 host.ClientSize = Size = PreferredSize;
             OnVisibleChanged(EventArgs.Empty);
+        }
+
+        /// <summary>Set while the popup enters its (hidden) window: it tells VisibleChanged only as it shows or hides.</summary>
+        private bool entering;
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (!entering)
+                base.OnVisibleChanged(e);
         }
 
         private static bool IsScreenPlacement(PopupPlacementMode mode)
