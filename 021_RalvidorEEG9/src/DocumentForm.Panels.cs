@@ -158,9 +158,12 @@ namespace Ralvidor.EEG9
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
 			if (window == null || ContextMan == null)
 				return;
-			// A new note, or an occurrence to edit, opens the text editor; else the view's menu.
+			// A new note, or an occurrence to edit, opens the text editor; a lead of the derivation
+			// panel its channel menu; else the view's menu.
 			if (e.Mode == ExternalContextMode.Note || e.Mode == ExternalContextMode.OccurrenceMenuEdit)
 				ContextMan.ShowOccurrenceEditor(window, e.OccIndex, e.X, e.Y);
+			else if (e.Mode == ExternalContextMode.General && e.ChannelEnumID > 0)
+				ContextMan.ShowChannelParametersEditor(window, e.ChannelEnumID, e.X, e.Y);
 			else
 				ContextMan.ShowEEGContextMenu(window, e.OccIndex, e.ChannelEnumID, e.CollapsedOffset, e.X, e.Y);
 		}

@@ -82,9 +82,10 @@ namespace Elegant.Ui
             ShowAt(Owner, PlacementMode);
         }
 
+        /// <summary>Shows the popup at its placement offset on the screen (its callers give screen points).</summary>
         public void ShowWithoutOwner()
         {
-            ShowAt(Owner, PlacementMode);
+            ShowAt(null, PlacementMode);
         }
 
         public new void Hide()

@@ -12,7 +12,8 @@ namespace Program.Tests.EEGStudio
   public partial class DocumentJobsTests
   {
     // The job: the channel menu's lead commands change the leads the opened document's view
-    // shows: all hidden, all shown, and the one lead the menu was opened for hidden by its box.
+    // shows: all hidden, all shown, and the lead the menu was opened for (on the derivation
+    // panel) hidden by its box.
     [Fact]
     public void LeadCommandsHideAndShowTheLeadsOfTheOpenedDocumentsView()
     {
@@ -23,9 +24,10 @@ namespace Program.Tests.EEGStudio
       controller["LEADS_SHOWALL"].Execute();
       Assert.Equal(2, session.Parameters.PositionedChannelCount);
 
-      object menus = Call(form, "ContextMan");
-      Call(menus, "ShowChannelParametersEditor", Window, ((ViewCompositeChannel)session.View.Channels[0]).EnumerationID, 0, 0);
-      Call(Call(menus, "MenuChannel"), "checkBoxHide_Click", null, System.EventArgs.Empty);
+      // A right click on the derivation panel's first lead opens its channel menu.
+      var view = (PlotView)Call(Window, "mview");
+      Call(form, "OnExternalContextMenu", view, new ExternalContextEventArgs(ExternalContextMode.General, 0, ((ViewCompositeChannel)session.View.Channels[0]).EnumerationID, 0, 0, 0));
+      Call(Call(Call(form, "ContextMan"), "MenuChannel"), "checkBoxHide_Click", null, System.EventArgs.Empty);
       Assert.Equal(UID.C4, session.ActiveView.Channels.Cast<ViewCompositeChannel>().Single(c => c.PositionIndex >= 0).UID);
     }
 
