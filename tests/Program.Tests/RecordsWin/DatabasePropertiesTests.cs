@@ -21,11 +21,12 @@ namespace Program.Tests.RecordsWin
                 Dictionary<string, string> facts = null;
                 program.OnWindow<DatabasePropertiesDialog>(d =>
                 {
-                    GridControl grid = All(d).OfType<GridControl>().Single();
                     Timer wait = new Timer { Interval = 50 };
                     wait.Tick += (s, e) =>
                     {
-                        if (grid.DataSource == null) return;
+                        // The dialog's layout may still be placing its controls when the handler runs.
+                        GridControl grid = All(d).OfType<GridControl>().SingleOrDefault();
+                        if (grid == null || grid.DataSource == null || grid.Rows.Count == 0) return;
                         wait.Dispose();
                         facts = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value.ToString());
                         d.Close();
@@ -34,6 +35,8 @@ namespace Program.Tests.RecordsWin
                 });
                 using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
                     databases.ShowProperties();
+                if (program.Failure != null) throw new System.Exception("The properties dialog's handler failed", program.Failure);
+                Assert.NotNull(facts);
                 Assert.Equal(program.DatabaseFile, facts["DatabaseFile"]);
                 Assert.Equal("1", facts["PatientsCount"]);
                 Assert.Equal("0", facts["ExaminationsCount"]);
