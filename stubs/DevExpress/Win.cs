@@ -42,7 +42,9 @@ namespace DevExpress.ExpressApp.Win
         protected Type moduleInfoType = typeof(DevExpress.ExpressApp.Xpo.Updating.ModuleInfo);
         public bool DelayedViewItemsInitialization { get; set; }
         public ISplash SplashScreen { get; set; }
-        public string UserModelDifferenceFilePath { get { return AppDomain.CurrentDomain.BaseDirectory; } }
+        /// <summary>The folder of the user's model differences (Model.User.xafml); the application's folder unless set.</summary>
+        public string UserModelDifferenceFilePath { get; set; } = AppDomain.CurrentDomain.BaseDirectory;
+        string UserDifferencesFile { get { return Path.Combine(UserModelDifferenceFilePath, "Model.User.xafml"); } }
 
         public event EventHandler<CustomHandleExceptionEventArgs> CustomHandleException;
         public event EventHandler<DatabaseVersionMismatchEventArgs> DatabaseVersionMismatch;
@@ -103,7 +105,12 @@ namespace DevExpress.ExpressApp.Win
         protected virtual bool OnLogonFailed(object logonParameters, Exception exception) { return false; }
         protected void EnsureShowViewStrategy() { ShowViewStrategy.GetType(); }
 
-        public string GetPreferredLanguage() { return System.Threading.Thread.CurrentThread.CurrentUICulture.Name; }
+        /// <summary>The model's preferred language; the interface's culture while the model names none.</summary>
+        public string GetPreferredLanguage()
+        {
+            string language = Model.PreferredLanguage;
+            return string.IsNullOrEmpty(language) ? System.Threading.Thread.CurrentThread.CurrentUICulture.Name : language;
+        }
         protected void InitializeLanguage()
         {
             List<string> languages = new List<string> { "en-US" };
@@ -111,8 +118,19 @@ namespace DevExpress.ExpressApp.Win
             SetLanguageCore(GetPreferredLanguage());
         }
 
-        public virtual void SaveModelChanges() { }
-        protected virtual void LoadUserDifferences() { }
+        /// <summary>Keeps the user's model differences (the preferred language) in the user differences file.</summary>
+        public virtual void SaveModelChanges()
+        {
+            if (!string.IsNullOrEmpty(Model.PreferredLanguage))
+                new System.Xml.Linq.XElement("Application", new System.Xml.Linq.XAttribute("PreferredLanguage", Model.PreferredLanguage)).Save(UserDifferencesFile);
+        }
+        /// <summary>Reads back the differences SaveModelChanges kept.</summary>
+        protected virtual void LoadUserDifferences()
+        {
+            if (!File.Exists(UserDifferencesFile)) return;
+            System.Xml.Linq.XAttribute language = System.Xml.Linq.XElement.Load(UserDifferencesFile).Attribute("PreferredLanguage");
+            if (language != null) Model.PreferredLanguage = language.Value;
+        }
         protected void DropModel() { }
         protected DevExpress.ExpressApp.Model.Core.ModelDifferenceStore CreateUserModelDifferenceStore() { return null; }
         protected Form CreateModelEditorForm() { return new Form { Text = "Model Editor" }; }

@@ -31,7 +31,7 @@ namespace Program.Tests.RecordsWin
             return main.Frame.GetController<MainMenuToolBarCustomizeWindowController>().Actions.OfType<SimpleAction>().Single(a => a.TargetObjectType == type);
         }
 
-        /// <summary>A new language is saved, applied, and the main window opens again with it chosen.</summary>
+        /// <summary>A new language is saved, applied, and the main window opens again with it chosen, also at the next start.</summary>
         [Fact]
         public void ChosenLanguageIsSavedAndTheMainWindowReopensInIt()
         {
@@ -56,6 +56,18 @@ namespace Program.Tests.RecordsWin
                     Assert.Equal("en", before);
                     Assert.Equal("de", after);
                     Assert.Equal("de", saved);
+
+                    program.Application.Dispose();
+                    Thread.CurrentThread.CurrentUICulture = culture;
+                    string restarted = null;
+                    program.OnWindow<CustomPopupForm>(f => f.Accept());
+                    program.OnWindow<MainFormTemplate>(f =>
+                    {
+                        restarted = ((SingleChoiceAction)f.Frame.GetController<ChangeLanguageController>().Actions[ChangeLanguageController.ChooseLanguageActionId]).SelectedItem.Id;
+                        f.Close();
+                    });
+                    program.Start();
+                    Assert.Equal("de", restarted);
                 }
             }
             finally

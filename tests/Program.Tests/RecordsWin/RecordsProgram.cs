@@ -68,7 +68,7 @@ namespace Program.Tests.RecordsWin
         /// <summary>Starts the program as Main does; returns when its main window is closed.</summary>
         public void Start()
         {
-            Application = new WindowsFormsApplication();
+            Application = new WindowsFormsApplication { UserModelDifferenceFilePath = Folder };
             Application.Setup();
             Application.StartEx();
             if (Failure != null) throw new Exception("A window handler failed", Failure);
