@@ -73,6 +73,7 @@ namespace Program.Tests.EEGStudio
       {
         if (form != null) form.Close();
         owner.Dispose();
+        Application.DoEvents();
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
         try { Directory.Delete(home, true); } catch (IOException) { }
       }

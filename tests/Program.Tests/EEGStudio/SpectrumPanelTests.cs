@@ -95,6 +95,8 @@ namespace Program.Tests.EEGStudio
       foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
         open.Dispose();
       ((Form)form).Dispose();
+      // What the closing windows posted runs now, not in the message loop of a later test.
+      Application.DoEvents();
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
       try { Directory.Delete(dir, true); } catch (IOException) { }
     }
