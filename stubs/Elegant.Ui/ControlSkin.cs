@@ -8,9 +8,9 @@ namespace Elegant.Ui
     public class ControlSkin
     {
         private readonly Dictionary<string, PaintInformation> states = new Dictionary<string, PaintInformation>();
-        private readonly Func<PaintInformation> makeDefault;
+        private readonly Func<Enum, PaintInformation> makeDefault;
 
-        public ControlSkin(Func<PaintInformation> makeDefault)
+        public ControlSkin(Func<Enum, PaintInformation> makeDefault)
         {
             this.makeDefault = makeDefault;
         }
@@ -21,7 +21,7 @@ namespace Elegant.Ui
             PaintInformation info;
             string key = state.GetType().Name + "." + state;
             if (!states.TryGetValue(key, out info))
-                states[key] = info = makeDefault();
+                states[key] = info = makeDefault(state);
             return info;
         }
     }

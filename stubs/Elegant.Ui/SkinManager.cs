@@ -1,10 +1,11 @@
 // Stand-in for Elegant.Ui (ribbon-control library), built on WinForms.
 using System.Collections.Generic;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Elegant.Ui
 {
-    /// <summary>Holds the skins of the loaded theme. The stand-in's themes are plain: every part in the system colours, no textures.</summary>
+    /// <summary>Holds the skins of the loaded theme. The stand-in's themes are plain: every part in the system colours, no textures but the check boxes' check glyphs.</summary>
     public static class SkinManager
     {
         private static readonly Dictionary<string, ControlSkin> skins = new Dictionary<string, ControlSkin>();
@@ -16,18 +17,32 @@ namespace Elegant.Ui
 
         public static void LoadEmbeddedTheme(EmbeddedTheme theme, Product product)
         {
-            Add("Label", () => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
-            Add("Panel", () => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
+            Add("Label", s => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
+            Add("Panel", s => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
             foreach (string name in new[] { "ToggleButton.SmallImage", "ToggleButton.LargeImage", "Button.SmallImage", "Button.LargeImage" })
-                Add(name, () => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
-            Add("CheckBox.SmallImage", () => new CheckBoxPaintInformation
+                Add(name, s => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
+            // A check box's own states (CheckBoxState) draw their check glyph as a texture, the way
+            // a skin's check glyphs come; any other state keeps the plain colour.
+            Add("CheckBox.SmallImage", s => new CheckBoxPaintInformation
             {
                 BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Window },
-                CheckGlyph = new Glyph { BackgroundColor = SystemColors.ControlText }
+                CheckGlyph = (s is CheckBoxState) ? new TextureGlyph { BackgroundColor = SystemColors.ControlText, Texture = CheckBoxTexture((CheckBoxState)s) }
+                    : new Glyph { BackgroundColor = SystemColors.ControlText }
             });
         }
 
-        private static void Add(string name, System.Func<PaintInformation> makeDefault)
+        /// <summary>A 13-pixel check box in that state, drawn as the system draws one.</summary>
+        private static Bitmap CheckBoxTexture(CheckBoxState state)
+        {
+            string name = state.ToString();
+            ButtonState look = (name.StartsWith("Checked") ? ButtonState.Checked : ButtonState.Normal) | (name.EndsWith("Disabled") ? ButtonState.Inactive : ButtonState.Normal);
+            Bitmap texture = new Bitmap(13, 13);
+            using (Graphics g = Graphics.FromImage(texture))
+                ControlPaint.DrawCheckBox(g, 0, 0, 13, 13, look);
+            return texture;
+        }
+
+        private static void Add(string name, System.Func<System.Enum, PaintInformation> makeDefault)
         {
             if (!skins.ContainsKey(name))
                 skins[name] = new ControlSkin(makeDefault);

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Converters.Import;
 using Ralvidor.EEG9;
@@ -47,6 +50,66 @@ namespace Program.Tests.EEGStudio
         Assert.NotNull(read.Input.GetChannel(UID.C3));
         Assert.NotNull(read.Input.GetChannel(UID.C4));
         Assert.Equal(Converters.EdfRoundTripTests.Ticks, read.Input.GetDataSource(read.Input.GetChannel(UID.C3).DataSourceID).TotalExpandedSampleCount);
+        again.CloseDocument();
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        try { Directory.Delete(home, true); } catch (IOException) { }
+      }
+    }
+
+    // The export command's wizard: the session's whole record and its markers' selection are
+    // offered; EDF+ and the selection (the first 2 s) chosen and the file named, OK hands
+    // ExportManager the format's parameters and that interval, and the EDF+ file holds it alone.
+    [Fact]
+    public void TheExportWizardExportsTheChosenFormatOverTheChosenInterval()
+    {
+      string home = Path.Combine(Path.GetTempPath(), "eegwizard-" + Guid.NewGuid().ToString("N"));
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+      Directory.CreateDirectory(home);
+      const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+      Func<object, string, object> get = (o, name) => o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name, Any).GetValue(o);
+      try
+      {
+        Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
+        GARLARADocument doc;
+        var session = Converters.EdfRoundTripTests.MakeDocument(Path.Combine(home, "rec.garlara"), out doc);
+        var selection = new GraphicOccurrence(GlobalOccurrenceType.Markers) { Tail = new OccurrenceTail(0, 2 * Converters.EdfRoundTripTests.Rate) };
+        selection.Tail.CollapsedOffsetStop = 2 * Converters.EdfRoundTripTests.Rate;
+        selection.Tail.IntervalState = (int)(IntervalMode.Legal | IntervalMode.Occurrence);
+        session.AddOccurrenceToDepository(selection);
+        session.RecalculateOffsets();
+        string edf = Path.Combine(home, "out", "rec.edf");
+
+        using (var wizard = (Form)Activator.CreateInstance(typeof(Config).Assembly.GetType("Ralvidor.EEG9.ExportWizardDlg"), true))
+        {
+          wizard.GetType().GetMethod("Setup").Invoke(wizard, new object[] { session, Config.Data.ExportPar, doc.DocumentFileName });
+          MainWindowJobsTests.WhileShown("ExportWizardDlg", dlg =>
+          {
+            var formats = (List<ExportTypeParametersBase>)get(dlg, "formats");
+            ((ListBox)get(dlg, "listTypes")).SelectedIndex = formats.FindIndex(f => f.DataType == ForeignDataFileType.EDF);
+            var tree = (TreeView)get(dlg, "Tree");
+            tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => get(n.Tag, "ItemType").ToString() == "Markers").Checked = true;
+            ((TextBox)get(dlg, "textPath")).Text = edf;
+            dlg.DialogResult = DialogResult.OK;
+          }, () => wizard.ShowDialog());
+          Assert.Equal(DialogResult.OK, wizard.DialogResult);
+          var par = (ExportTypeParametersBase)get(wizard, "Params");
+          Assert.Equal(ForeignDataFileType.EDF, par.DataType);
+          Assert.True(ExportManager.StartExport(doc, session, par, (List<Occurrence>)wizard.GetType().GetMethod("GetOccurrenceList").Invoke(wizard, null), ExternalApplicationMode.None), "export");
+        }
+        doc.CloseDocument();
+
+        string back = Path.Combine(home, "back.garlara");
+        var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+        Assert.True(importer.InitializeFileProcessing(), "import " + importer.ErrorCode);
+        importer.ProcessDataInterval();
+        importer.FinalizeFileProcessing();
+        var again = new GARLARADocument();
+        Assert.True(again.OpenDocument(back, false));
+        var read = again.GetSession(0);
+        Assert.Equal(2 * Converters.EdfRoundTripTests.Rate, read.Input.GetDataSource(read.Input.GetChannel(UID.C3).DataSourceID).TotalExpandedSampleCount);
         again.CloseDocument();
       }
       finally

@@ -65,7 +65,7 @@ namespace Program.Tests.EEGStudio
     /// Runs the job; each showing of a dialog of the given type (its result not set yet) is handed
     /// to the handler, then the dialog is closed.
     /// </summary>
-    static void WhileShown(string formType, Action<Form> handler, Action job)
+    internal static void WhileShown(string formType, Action<Form> handler, Action job)
     {
       var timer = new Timer { Interval = 200 };
       timer.Tick += delegate

@@ -1,0 +1,97 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.EEG9;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    CommandManager Controller { get { return (CommandManager)Call(form, "controller"); } }
+
+    // The job: the case information shows the wizard's information pages, the session's page
+    // filled from the opened document (its sampling rate among the rows).
+    [Fact]
+    public void CaseInformationShowsTheSessionOfTheOpenedDocument()
+    {
+      string rate = null;
+      MainWindowJobsTests.WhileShown("WizardDlg", dlg =>
+      {
+        object page = ((IEnumerable)Call(dlg, "PageList")).Cast<object>().Single(p => p.GetType().Name == "WizardSessionDataPage");
+        object field = ((IEnumerable)Call(page, "sessionDataList")).Cast<object>()
+          .Single(f => Call(f, "ID").Equals(Enum.Parse(Call(f, "ID").GetType(), "SamplingFrequency")));
+        rate = (string)Call(field, "Value");
+      }, () => Controller["INFO"].Execute());
+      Assert.Contains(Converters.EdfRoundTripTests.Rate.ToString(), rate);
+    }
+
+    // The job: a conclusion template chosen (as its shortcut does) opens over the document; the
+    // writer starts with the first entry's text.
+    [Fact]
+    public void TheChosenConclusionTemplateOpensItsWriter()
+    {
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      var templates = (ConclusionTemplateLibrary)Call(program, "ConclusionTemplateList");
+      try
+      {
+        Call(form, "SelectConclusionTemplate", templates.GenerateServiceItem(ConclusionTemplateLibrary.SampleTemplate));
+        Controller.ProcessUpdates();
+        Assert.True(Controller["CONC_TPL"].Enabled);
+        Controller["CONC_TPL"].Execute();
+        object writer = ((IEnumerable)Call(form, "GetDocumentWindows")).Cast<object>().Single(w => w.GetType().Name == "ConclusionTemplateWindow");
+        Assert.StartsWith("CAPTION CAPTION CAPTION", (string)Call(writer, "Conclusion"));
+      }
+      finally { templates.ActiveItem = null; }
+    }
+
+    // The job: the database command is offered once the database program that started the
+    // workstation is linked (its process named in the patient data), and brings its window up.
+    [Fact]
+    public void TheDatabaseCommandFollowsTheLinkedDatabaseProgram()
+    {
+      Controller.ProcessUpdates();
+      Assert.False(Controller["DATABASE"].Enabled);
+      Type managerType = Studio.GetType("Ralvidor.EEG9.ExternalApplicationManager");
+      object manager = Call(managerType, "Create", form, ExternalApplicationMode.DataStudio);
+      form.GetType().GetProperty("ExternalAppManager").SetValue(form, manager);
+      using (Process database = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false }))
+      {
+        try
+        {
+          var patient = new PatientInformation();
+          patient.SetValue(PatInfoIDEx.DataStudioID, database.Id.ToString());
+          Call(manager, "ActivateProcessID", patient);
+          Controller.ProcessUpdates();
+          Assert.True(Controller["DATABASE"].Enabled);
+          Controller["DATABASE"].Execute();
+        }
+        finally
+        {
+          Call(Studio.GetType("Ralvidor.EEG9.DataStudioManager"), "UnlinkFromProcess");
+          database.Kill();
+        }
+      }
+    }
+
+    // The job: the video marker command switches the marker over the opened document's EEG.
+    [Fact]
+    public void TheVideoMarkerCommandSwitchesTheMarkerOfTheSession()
+    {
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      Controller.ProcessUpdates();
+      Assert.True(Controller["VID_MARKER"].Enabled);
+      int before = session.Parameters.OverlayMarkerMode;
+      Controller["VID_MARKER"].Execute();
+      Assert.NotEqual(before, session.Parameters.OverlayMarkerMode);
+      Controller["VID_MARKER"].Execute();
+      Assert.Equal(before, session.Parameters.OverlayMarkerMode);
+    }
+  }
+}
