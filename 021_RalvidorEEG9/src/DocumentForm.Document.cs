@@ -19,7 +19,7 @@ namespace Ralvidor.EEG9
 			Register("CONC_TPL", delegate { OpenConclusionTemplate(); },
 				delegate (Command cmd) { cmd.Enabled = (DocumentFile != null) && (Program.ConclusionTemplateList.ActiveItem is ConclusionTemplate); });
 			Register("DATABASE", delegate { ExternalAppManager.DoVerb(InnerCommands.ShowExternalAppWindow); },
-				delegate (Command cmd) { cmd.Enabled = (ExternalAppManager != null) && ExternalAppManager.IsActive; });
+				delegate (Command cmd) { cmd.Enabled = (ExternalAppManager != null) && (ExternalAppManager.Mode == ExternalApplicationMode.DataStudio) && ExternalAppManager.IsActive; });
 			Register("VID_MARKER", delegate { MediaMan.SwitchMediaMarkerState(); },
 				delegate (Command cmd) { cmd.Enabled = MediaMan.BoundSession != null; cmd.Checked = cmd.Enabled && MediaMan.BoundSession.Parameters.OverlayMarkerMode != 0; });
 

@@ -290,6 +290,11 @@ namespace Ralvidor.EEG9
 
 		private void CreateDocumentWindows()
 		{
+			// The application the document is opened for (the records program in DataStudio mode)
+			// links to the form through the patient data it handed over.
+			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
+			ExternalAppManager.SetExamGuid(documentOptions.ExternalGUID);
+			ExternalAppManager.ActivateProcessID(DocumentFile.GetPatientInformation());
 			// Its callers take the form from the manager unshown: it shows with its document.
 			Program.FormManager.ShowDocumentForm(this, documentOptions);
 			Session session;

@@ -38,7 +38,8 @@ namespace Ralvidor.CommonData
         AgeMonthTypos = 0x1024,
         Exam_AgeYearsWord = AgeYearTypos,
         Exam_AgeMonthsWord = AgeMonthTypos,
-        DataStudioID = 0x1025,
+        // The records program's process, which its plug-in writes as ProcessId and EEGStudio links to.
+        DataStudioID = ProcessId,
         // The examination fields the SmartEEG recording keeps.
         ExaminationGUID = Guid,
         ExaminationDescription = 0x1026,

@@ -51,23 +51,25 @@ namespace Program.Tests.EEGStudio
       finally { templates.ActiveItem = null; }
     }
 
-    // The job: the database command is offered once the database program that started the
-    // workstation is linked (its process named in the patient data), and brings its window up.
+    // The job: a document opened for the records program (DataStudio mode, its process in the
+    // patient data as its plug-in writes it) offers the database command, which brings its window up.
     [Fact]
     public void TheDatabaseCommandFollowsTheLinkedDatabaseProgram()
     {
       Controller.ProcessUpdates();
       Assert.False(Controller["DATABASE"].Enabled);
-      Type managerType = Studio.GetType("Ralvidor.EEG9.ExternalApplicationManager");
-      object manager = Call(managerType, "Create", form, ExternalApplicationMode.DataStudio);
-      form.GetType().GetProperty("ExternalAppManager").SetValue(form, manager);
       using (Process database = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false }))
       {
         try
         {
-          var patient = new PatientInformation();
-          patient.SetValue(PatInfoIDEx.DataStudioID, database.Id.ToString());
-          Call(manager, "ActivateProcessID", patient);
+          Call(form, "CloseGARLARADocument");
+          GARLARADocument doc = Reopen(file);
+          PatientInformation patient = doc.GetPatientInformation();
+          patient.SetValue(PatInfoIDEx.ProcessId, database.Id.ToString());
+          doc.SetPatientInformation(patient);
+          doc.SaveDocument();
+          doc.CloseDocument();
+          Assert.True((bool)Call(form, "OpenDocument", file, new OpenDocumentOptions { ExternalAppMode = ExternalApplicationMode.DataStudio }, false));
           Controller.ProcessUpdates();
           Assert.True(Controller["DATABASE"].Enabled);
           Controller["DATABASE"].Execute();
