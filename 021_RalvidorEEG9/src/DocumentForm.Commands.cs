@@ -21,14 +21,14 @@ namespace Ralvidor.EEG9
 		/// <summary>The commands no handler of the form carries out yet; they stay disabled.</summary>
 		private static readonly string[] PendingCommandIDs =
 		{
-			"AMB_END", "ARTHIDEALL", "ARTMARK", "ARTSHOWALL", "ASYMM", "CAL", "CONCL_AUTODESC",
+			"AMB_END", "ASYMM", "CAL", "CONCL_AUTODESC",
 			"COPY", "COPYDOC", "COPYSCR", "COPYTOCONT", "EPOCHMARK",
-			"HELP", "HSDOWN", "HSUP", "IMP", "IMP_MON", "LEADS_ALLTOMASTER", "LEADS_HIDE", "LEADS_HIDEALL",
-			"LEADS_SHOWALL", "LEADS_SHOWMASTER", "LIGAS", "LOC_EXTR", "MARKERFIND", "MARKERL", "MARKERR",
+			"HELP", "IMP", "IMP_MON", 
+			"LIGAS", "LOC_EXTR", 
 			"MON", "MSRCOMB", "MSRINTERVAL", "MSTSCAN", "P_MSR", "PRINT", "PRINTSCR", "REC", "RECALC",
-			"RELAT", "REVIEW", "SELECTALL", "SPIKESDET", "STOP", "TABLES",
-			"TEST", "TR_CALCALL", "TR_SW", "TR_TIME", "TR_TIMEINFO", "VAMP", "VNORM", "VPOWER",
-			"VSAMP", "VSDOWN", "VSUP", "ZERO", "ZOOMFIT",
+			"RELAT", "REVIEW", "SPIKESDET", "STOP", "TABLES",
+			"TEST", "TR_CALCALL", "TR_SW", "TR_TIME", "TR_TIMEINFO", "VNORM", 
+			"ZERO", 
 		};
 
 		private void RegisterCommands()

@@ -16,7 +16,8 @@ namespace Ralvidor.CommonData
         Collapsed = 0x100,
         /// <summary>Also the expand bit of a tail's IntervalState.</summary>
         Expanded = 0x200,
-        EpochesHidden = 12,
-        EpochesVisible = 13,
+        // The EEG window's print hides and shows the epochs under these names; the depository says Interval.
+        EpochesHidden = IntervalHidden,
+        EpochesVisible = IntervalVisible,
     }
 }
