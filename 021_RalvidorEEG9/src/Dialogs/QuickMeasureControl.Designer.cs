@@ -104,7 +104,7 @@ namespace Ralvidor.EEG9.Dialogs
             CommonProc.SetStyleSelectable(flist, false);
 
             flist.Margin = new Padding(28, 48, 0, 0);
-            flist.Dock = DockStyle.Fill;
+            flist.Dock = DockStyle.Top;
             flist.Width = ClientSize.Width;
             Controls.Add(flist);
 
