@@ -496,6 +496,13 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupIndModes_Text, new string[] { "ZERO", Strings.Ribbon_toggleButtonIndModeZero_Text, "LOC_EXTR", Strings.Ribbon_toggleButtonIndModeExtr_Text });
 			AddPage(Strings.Ribbon_Trends_TabPageMain_Title, RibbonTabPageMode.Trends,
 				Strings.Ribbon_Group_Trends_TimeLine, new string[] { "TR_ABSTIME", Strings.Ribbon_Trends_Button_Absolute_Text, "TR_TIMEINFO", Strings.Ribbon_Trends_Button_TimeInfo_Text, "TR_CALCALL", Strings.Ribbon_Trends_Button_RecalculateAll_Text });
+			AddPage(Strings.Ribbon_TabPageVideo_Text, null,
+				Strings.Ribbon_Video_Group_View, new string[] { "VID_WND1", string.Format(Strings.Ribbon_Video_WindowTitle, 1), "VID_WND2", string.Format(Strings.Ribbon_Video_WindowTitle, 2), "VID_MARKER", Strings.Ribbon_Video_Marker });
+			AddPage(Strings.Ribbon_TabPageAmbulatoryControl_Text, null,
+				Strings.Ribbon_GroupAmbInput_Text, new string[] { "MON", Strings.Ribbon_ToggleButtonAmbMonitor_Text },
+				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
+			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
+				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
 		}
 
 		/// <summary>A page of the ribbon (the main page again when its text is the main page's) with its groups.</summary>

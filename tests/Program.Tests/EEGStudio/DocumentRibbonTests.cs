@@ -30,6 +30,30 @@ namespace Program.Tests.EEGStudio
       Assert.True((bool)Call(dock, "IsShowed", panel));
     }
 
+    // The video, ambulator and map settings pages carry the buttons of their commands: a click on
+    // the map settings page's button shows the map panel; the ambulator's completion, not carried
+    // out yet, stays disabled.
+    [Fact]
+    public void TheVideoAmbulatorAndMapPagesCarryTheirCommands()
+    {
+      var controller = (Ralvidor.CommandManagement.CommandManager)Call(form, "controller");
+      Func<string, string, Elegant.Ui.Button> button = (pageText, id) => Ribbon.TabPages.Cast<Elegant.Ui.RibbonTabPage>().Single(p => p.Text == pageText)
+        .Controls.Cast<Control>().SelectMany(g => g.Controls.OfType<Elegant.Ui.Button>()).Single(b => controller[id].CommandInstances.Cast<object>().Contains(b));
+      button(Strings.Ribbon_TabPageVideo_Text, "VID_WND1");
+      button(Strings.Ribbon_TabPageVideo_Text, "VID_WND2");
+      button(Strings.Ribbon_TabPageVideo_Text, "VID_MARKER");
+      button(Strings.Ribbon_TabPageAmbulatoryControl_Text, "MON");
+      Assert.False(button(Strings.Ribbon_TabPageAmbulatoryControl_Text, "AMB_END").Enabled);
+
+      Elegant.Ui.Button maps = button(Strings.Ribbon_TabPageProcessingAppearance_Text, "MAPS");
+      Ribbon.CurrentTabPage = (Elegant.Ui.RibbonTabPage)maps.Parent.Parent;
+      maps.PerformClick();
+
+      object dock = Call(form, "DockManager");
+      object panel = Call(dock, "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "TopoInfoPanel"), false);
+      Assert.True((bool)Call(dock, "IsShowed", panel));
+    }
+
     // The trends' manager brings the trends' page forward by its mode.
     [Fact]
     public void TheTrendsPageComesForwardByItsMode()
