@@ -26,7 +26,7 @@ namespace Program.Tests.RecordsWin
                     {
                         // The dialog's layout may still be placing its controls when the handler runs.
                         GridControl grid = All(d).OfType<GridControl>().SingleOrDefault();
-                        if (grid == null || grid.DataSource == null || grid.Rows.Count == 0) return;
+                        if (grid == null || grid.DataSource == null) return;
                         wait.Dispose();
                         facts = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value.ToString());
                         d.Close();

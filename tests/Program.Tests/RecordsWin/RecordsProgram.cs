@@ -28,8 +28,13 @@ namespace Program.Tests.RecordsWin
         readonly HashSet<Form> handled = new HashSet<Form>();
         readonly Timer timer = new Timer { Interval = 50 };
 
+        readonly System.Threading.SynchronizationContext context = System.Threading.SynchronizationContext.Current;
+
         public RecordsProgram()
         {
+            // The program's thread posts to its windows as a WinForms thread does (the runner's own
+            // context would run the program's continuations on other threads).
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Config.Data = null;
@@ -83,6 +88,7 @@ namespace Program.Tests.RecordsWin
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
             Config.Data = null;
             try { Directory.Delete(Folder, true); } catch (IOException) { }
+            System.Threading.SynchronizationContext.SetSynchronizationContext(context);
         }
 
         class KeptMessages : Messaging
