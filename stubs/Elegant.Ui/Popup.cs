@@ -82,9 +82,10 @@ namespace Elegant.Ui
             ShowAt(Owner, PlacementMode);
         }
 
+        /// <summary>Shows the popup at its placement offset on the screen (its callers give screen points).</summary>
         public void ShowWithoutOwner()
         {
-            ShowAt(Owner, PlacementMode);
+            ShowAt(null, PlacementMode);
         }
 
         public new void Hide()
@@ -113,7 +114,9 @@ namespace Elegant.Ui
             {
                 Dock = DockStyle.None;
                 Location = Point.Empty;
-                host.Controls.Add(this);
+                entering = true;
+                try { host.Controls.Add(this); }
+                finally { entering = false; }
             }
             PerformLayout();
             Size size = Size;
@@ -135,6 +138,15 @@ namespace Elegant.Ui
             if (this is PopupMenu)
                 host.ClientSize = Size = PreferredSize;
             OnVisibleChanged(EventArgs.Empty);
+        }
+
+        /// <summary>Set while the popup enters its (hidden) window: it tells VisibleChanged only as it shows or hides.</summary>
+        private bool entering;
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (!entering)
+                base.OnVisibleChanged(e);
         }
 
         private static bool IsScreenPlacement(PopupPlacementMode mode)
