@@ -295,6 +295,11 @@ namespace Ralvidor.EEG9
 			Session session;
 			for (int i = 0; (session = DocumentFile.GetSession(i)) != null; i++)
 			{
+				// The filters the session offers, which its views describe their own by, and the
+				// screen it is shown on, which its screen interval is measured by.
+				Managers.ResourceManager.UpdateFilterContainer(session);
+				using (Graphics graphics = CreateGraphics())
+					session.SetScreenParameters(graphics.DpiX, Screen.PrimaryScreen.Bounds.Width);
 				EEGWindow window = new EEGWindow(this, session.ID);
 				window.CreateContents();
 				window.Show(dockPanel, DockState.Document);

@@ -112,13 +112,13 @@ namespace Ralvidor.CommonData
             get { return text ?? new StringBuilder(); }
         }
 
+        /// <summary>
+        /// Lets go of the picture and the text. The picture is left undisposed: the clipboard it
+        /// went to may hold that very object and draw on it when asked (Mono's does).
+        /// </summary>
         public void DisposeAll()
         {
-            if (Bmp != null)
-            {
-                Bmp.Dispose();
-                Bmp = null;
-            }
+            Bmp = null;
             text = null;
         }
     }
