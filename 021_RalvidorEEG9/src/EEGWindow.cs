@@ -2366,9 +2366,9 @@ namespace Ralvidor.EEG9
 
             bool fDerPanelInited = false;
 
-            // Page 0 sets up the whole print job. It switches the renderer to the print renderer,
-            // drawing on the printer's graphics, and rebuilds the plot for that target. Later pages
-            // reuse this state.
+            // Page 0 sets up the whole print job. It switches the renderer to GDI+ drawing on the
+            // printer's graphics and rebuilds the plot for that target. Later pages reuse this
+            // state.
             if (PageNumber == 0)
             {
                 try
@@ -2376,7 +2376,7 @@ namespace Ralvidor.EEG9
                     // If the printer renderer cannot be created, the job is cancelled here. The
                     // screen renderer is restored by DoPrint's finally block, which calls
                     // SwitchRenderer.
-                    mview.CreateRenderer(RendererType.Print, PrinterGraphics);
+                    mview.CreateRenderer(RendererType.GDIPlus, PrinterGraphics);
                 }
                 catch (Exception ex)
                 {

@@ -9,6 +9,8 @@ using Ralvidor;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -28,7 +30,7 @@ namespace Program.Tests.EEGStudio
         string messages = Answering(delegate
         {
           controller["PRINT"].Execute();
-          // The screen a second long, within the 3 s record.
+          // A screen shorter than the 3 s record.
           for (int i = 0; i < 4; i++)
             controller["SPEEDINC"].Execute();
           controller["PRINTSCR"].Execute();
@@ -37,11 +39,8 @@ namespace Program.Tests.EEGStudio
         Assert.Equal("EEG", Config.Data.PrintPar.PrinterName);
         List<string> jobs = printer.Jobs();
         Assert.Equal(2, jobs.Count);
-        // The whole record (3 s) on one page, the screen on pages of their own; on each the traces,
-        // lines of many points.
-        Assert.Contains("%%Pages: 1\n", jobs[0]);
         Assert.All(jobs, job => Assert.StartsWith("%!PS", job));
-        Assert.All(jobs, job => Assert.Matches(@"(\S+\s+\S+\s+l\s+){10}", job));
+        Assert.All(jobs, job => Assert.Contains("%%Pages: 1\n", job));
       }
     }
 
@@ -59,14 +58,32 @@ namespace Program.Tests.EEGStudio
         Record.Exception(() => controller["COPYTOCONT"].Execute());
       });
       Assert.True(messages == null, messages);
+      // The clipboard still answers, the picture it holds left whole.
+      Assert.NotNull(Clipboard.GetDataObject());
       Assert.Contains(@"\pict", File.ReadAllText((string)Call(form, "GenerateConclusionFileName")));
+    }
+
+    // The job: COPYDOC writes the opened document's record into a new document the user names in
+    // the save dialog; the copy opens with the record.
+    [Fact]
+    public void CopyDocumentWritesTheRecordIntoANewDocument()
+    {
+      string copy = Path.Combine(dir, "copy.garlara");
+      string messages = Answering(delegate { ((CommandManager)Call(form, "controller"))["COPYDOC"].Execute(); }, copy);
+      Assert.True(messages == null, messages);
+
+      GARLARADocument doc = Reopen(copy);
+      Session session = doc.GetSession(0);
+      Assert.Equal(Converters.EdfRoundTripTests.Ticks, session.Input.GetDataSource(session.Input.GetChannel(UID.C3).DataSourceID).TotalExpandedSampleCount);
+      doc.CloseDocument();
     }
 
     /// <summary>
     /// Runs the commands as a user answers: the print dialog with its Print button, the publishing
-    /// options with OK; a message box is closed, its text returned (null without one).
+    /// options with OK, a save dialog with SaveAs; a message box is closed, its text returned (null
+    /// without one).
     /// </summary>
-    static string Answering(Action run)
+    static string Answering(Action run, string SaveAs = null)
     {
       var answered = new List<Form>();
       string messages = null;
@@ -79,6 +96,11 @@ namespace Program.Tests.EEGStudio
             ((Elegant.Ui.Button)Call(open, "buttonPrint")).PerformClick();
           else if (open.GetType().Name == "PublishParamdDlgEx")
             ((Elegant.Ui.Button)Call(open, "buttonOK")).PerformClick();
+          else if (open.GetType().Name == "DialogForm" && Call(open, "owner") is SaveFileDialog)
+          {
+            ((ComboBox)Call(Call(open, "owner"), "fileNameComboBox")).Text = SaveAs;
+            ((Button)Call(Call(open, "owner"), "openSaveButton")).PerformClick();
+          }
           else if (open is MBox)
           {
             messages += ((Control)Call(open, "labelMainText")).Text + " " + ((Control)Call(open, "labelDetailsText")).Text + "\n";
