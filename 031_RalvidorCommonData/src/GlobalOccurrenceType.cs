@@ -164,7 +164,9 @@ namespace Ralvidor.CommonData
         ERPTrial = 75,
         ClusteredLevelOccurrence = 76,
         SignalSearchMark = 77,
-        GOC_FPHASE = 78,
+        // The spike detection puts its spikes in the depository under this name; the trends and
+        // the plot view read them as Spikes.
+        GOC_FPHASE = Spikes,
         EXTERNAL_EVENT = 79,
         /// <summary>An occurrence that carries a value per contact (the impedances of a check).</summary>
         UIDData = 80,

@@ -1,0 +1,67 @@
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using Ralvidor.Processing;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The analysis commands: the spike detection, the EEG window's measure modes and the
+	/// measure panel.
+	/// </summary>
+	internal partial class DocumentForm
+	{
+		partial void RegisterAnalysisCommands()
+		{
+			Command.UpdateHandler ViewOpen = delegate (Command cmd) { cmd.Enabled = GetActiveSession() != null; };
+			Register("SPIKESDET", delegate { DetectSpikes(); }, ViewOpen);
+
+			// The EEG window's measure modes: scanning with the mouse, the interval measure, the comb measure.
+			Register("MSTSCAN", delegate { SelectMeasureMode(ServiceOccurrenceMode.Cursor); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Cursor); });
+			Register("MSRINTERVAL", delegate { SelectMeasureMode(ServiceOccurrenceMode.Interval); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Interval); });
+			Register("MSRCOMB", delegate { SelectMeasureMode(ServiceOccurrenceMode.Measure); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Measure); });
+
+			Register("P_MSR", delegate { SwitchContentState(ContentType.MeasureInfoPanel); }, null);
+		}
+
+		/// <summary>
+		/// Finds the spikes of the active session's whole record with the settings' spike detection
+		/// and puts them in the session as its spike occurrence, in place of the last one.
+		/// </summary>
+		private void DetectSpikes()
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			Session session = window.GetBoundSession();
+			SpikeCalculator calculator = new SpikeCalculator(session, Config.Data.ProcCalcPar.SpikeDetect.Clone() as SpikeDetectionParameters);
+			DataProcessManager manager = new DataProcessManager();
+			manager.Title = Strings.Processing_Progress_Spikes_Title;
+			manager.Launch(calculator, session, session.GetProcessIntervalForEntire(true), IntervalMode.None,
+				ProgressOptions.ImmediateDisplayWindow | ProgressOptions.ConfirmProcessBreak | ProgressOptions.VisualBreakable | ProgressOptions.PercentVisible | ProgressOptions.VisualProgressAuto);
+			if (manager.ResultErrorCode == EEG9ErrorCode.OK)
+			{
+				session.Depository.ReplaceClusteredOccurrence(calculator.ResultOccurrence, true);
+				UpdateTremblingDataWindow(window, true, true);
+			}
+			else if (manager.ResultErrorCode != EEG9ErrorCode.Cancelled)
+				ErrorManager.ProcessError(manager.ResultErrorCode, manager.ResultErrorMessage);
+		}
+
+		/// <summary>The active EEG window measures in that mode: its plot takes the mode's service occurrence.</summary>
+		private void SelectMeasureMode(ServiceOccurrenceMode Mode)
+		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			window.GetBoundSession().Parameters.ServiceOccMode = Mode;
+			window.FirePerformViewOperation(ViewOperationEx.LocOccurrence | ViewOperationEx.CATALOG);
+			UpdateCommands();
+		}
+
+		private void UpdateMeasureMode(Command cmd, ServiceOccurrenceMode Mode)
+		{
+			Session session = GetActiveSession();
+			cmd.Enabled = session != null;
+			cmd.Checked = cmd.Enabled && session.Parameters.ServiceOccMode == Mode;
+		}
+	}
+}

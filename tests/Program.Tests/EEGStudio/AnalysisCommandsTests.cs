@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.Essentials;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    CommandManager Controller { get { return (CommandManager)Call(form, "controller"); } }
+
+    // The opened record gets one more second, with a sharp wave on C3 at tick 810: up 200 uV in
+    // 40 ms, down to -50 uV in 40 ms, back in 100 ms; C4 stays at zero.
+    void AppendSharpWave()
+    {
+      Call(form, "CloseGARLARADocument");
+      GARLARADocument doc = Reopen(file);
+      Session session = doc.GetSession(0);
+      doc.ReconcileBinaries(session, 0);
+      DataSource source = session.Input.GetDataSource(session.Input.GetChannel(UID.C3).DataSourceID);
+      var bytes = new byte[250 * 2 * 2];
+      for (int t = 50; t < 95; t++)
+        BitConverter.GetBytes((short)(t <= 60 ? (t - 50) * 200 : t <= 70 ? 2000 - (t - 60) * 250 : -500 + (t - 70) * 20)).CopyTo(bytes, t * 4);
+      Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
+      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = 1000;
+      doc.SaveDocument();
+      doc.CloseDocument();
+      Assert.True((bool)Call(form, "OpenDocument", file, null, false));
+    }
+
+    // The job: the spike detection runs over the whole record of the opened document and leaves
+    // its spikes in the session as its spike occurrence: the sharp wave's peak, and nothing on the
+    // record's slow ramps.
+    [Fact]
+    public void SpikeDetectionMarksTheSharpWaveOfTheOpenedRecord()
+    {
+      AppendSharpWave();
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      Controller.ProcessUpdates();
+      Assert.True(Controller["SPIKESDET"].Enabled);
+      Controller["SPIKESDET"].Execute();
+      GraphicOccurrence spikes = session.Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.GlobalType == GlobalOccurrenceType.Spikes);
+      Assert.Equal(810, spikes.Tail.Clusters.Items.Single().ExpandedOffsetStart);
+    }
+
+    // The job: the measure modes of the EEG window. In the interval and comb measures a click on
+    // the trace places the mode's measure there; the scan mode takes the plain cursor back.
+    [Fact]
+    public void MeasureModesPlaceTheirMeasureWhereTheTraceIsClicked()
+    {
+      var view = (PlotView)Call(Window, "mview");
+      foreach (var mode in new[] { Tuple.Create("MSRINTERVAL", ServiceOccurrenceMode.Interval, 50), Tuple.Create("MSRCOMB", ServiceOccurrenceMode.Measure, 150) })
+      {
+        Controller[mode.Item1].Execute();
+        Assert.True(Controller[mode.Item1].Checked);
+        Assert.False(Controller["MSTSCAN"].Checked);
+        foreach (string step in new[] { "OnMouseDown", "OnMouseUp" })
+          typeof(PlotView).GetMethod(step, Any).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, mode.Item3, view.Height / 3, 0) });
+        GraphicOccurrence measure = view.BoundSession.Depository.GetServiceOccurrence(mode.Item2);
+        Assert.InRange(measure.Tail.CollapsedOffsetStart, view.ViewXToTic(mode.Item3 - 1), view.ViewXToTic(mode.Item3 + 2));
+      }
+      Controller["MSTSCAN"].Execute();
+      Assert.Equal(ServiceOccurrenceMode.Cursor, view.BoundSession.Parameters.ServiceOccMode);
+      Assert.False(Controller["MSRCOMB"].Checked);
+    }
+  }
+}
