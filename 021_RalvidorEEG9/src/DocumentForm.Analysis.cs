@@ -8,8 +8,8 @@ using Ralvidor.Processing;
 namespace Ralvidor.EEG9
 {
 	/// <summary>
-	/// The analysis commands: the spike detection, the EEG window's measure modes and the
-	/// measure panel.
+	/// The analysis commands: the spike detection, the EEG window's measure modes, the measure
+	/// panel and the table mode of the active processing window.
 	/// </summary>
 	internal partial class DocumentForm
 	{
@@ -24,6 +24,14 @@ namespace Ralvidor.EEG9
 			Register("MSRCOMB", delegate { SelectMeasureMode(ServiceOccurrenceMode.Measure); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Measure); });
 
 			Register("P_MSR", delegate { SwitchContentState(ContentType.MeasureInfoPanel); }, null);
+
+			// The active processing window shows its table.
+			Register("TABLES", delegate { SelectProcessingViewMode(GlobalProcessingViewMode.TableOperational); }, delegate (Command cmd)
+			{
+				IProcessingDockContent content = ActiveProcessingContent as IProcessingDockContent;
+				cmd.Enabled = (content != null) && content.WindowPar.TableModeAvailable;
+				cmd.Checked = cmd.Enabled && content.WindowPar.ViewMode == GlobalProcessingViewMode.TableOperational;
+			});
 		}
 
 		/// <summary>
@@ -54,6 +62,15 @@ namespace Ralvidor.EEG9
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
 			window.GetBoundSession().Parameters.ServiceOccMode = Mode;
 			window.FirePerformViewOperation(ViewOperationEx.LocOccurrence | ViewOperationEx.CATALOG);
+			UpdateCommands();
+		}
+
+		/// <summary>The active processing window shows its results in that view mode.</summary>
+		private void SelectProcessingViewMode(GlobalProcessingViewMode Mode)
+		{
+			IProcessingDockContent content = ActiveProcessingContent as IProcessingDockContent;
+			content.WindowPar.ViewMode = Mode;
+			content.Complex_Update(ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.UPDATE_SETTINGS | ProcUpdateMode.REDRAW_CONTENTS);
 			UpdateCommands();
 		}
 

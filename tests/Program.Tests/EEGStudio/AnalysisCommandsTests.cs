@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommandManagement;
@@ -7,6 +8,8 @@ using Ralvidor.Essentials;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using Ralvidor.Parameters;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -68,6 +71,39 @@ namespace Program.Tests.EEGStudio
       Controller["MSTSCAN"].Execute();
       Assert.Equal(ServiceOccurrenceMode.Cursor, view.BoundSession.Parameters.ServiceOccMode);
       Assert.False(Controller["MSRCOMB"].Checked);
+    }
+
+    // The job: the table mode of the active processing window shows its table in place of its
+    // maps. The window is the measurement window of the opened record over its whole record; no
+    // command of the form names the opening of one, so the test opens it.
+    [Fact]
+    public void TablesShowTheActiveProcessingWindowsTable()
+    {
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var window = (DockContent)Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.MeasurementWindow"), Any, null, new object[] { form, session.ID, null }, null);
+      Call(Call(window, "ProcessMan"), "SetProcessIntervalOccurrenceList", new List<Occurrence> { new GraphicOccurrence(GlobalOccurrenceType.WholeRecord, 0, session.Parameters.TotalExpandedSampleCountMax, IntervalVisibilityState.Active | IntervalVisibilityState.Visible) });
+      Call(window, "CreateContents");
+      var panel = (DockPanel)Call(form, "dockPanel");
+      window.Show(panel, DockState.Document);
+      // Mono's DockPanelSuite follows no focus: the panel takes its active document anew.
+      panel.SuspendLayout(true);
+      panel.ResumeLayout(true, true);
+      Assert.True((bool)Call(window, "Recalculate", Enum.Parse(Studio.GetType("Ralvidor.EEG9.RecalculateMode"), "Standard"), 0));
+      Call(window, "Complex_Update", ProcUpdateMode.GLOBAL_VALUE_PROCESSING_MODE | ProcUpdateMode.END_PROCESSING_START_CALCULATION, false);
+      var layout = (WindowLayoutParameters)Call(window, "WindowPar");
+      var table = (Control)Call(window, "TableCon");
+      layout.ViewMode = GlobalProcessingViewMode.Scalp;
+      Call(window, "Complex_Update", ProcUpdateMode.REDRAW_CONTENTS, false);
+      Controller.ProcessUpdates();
+      Assert.False(table.Visible);
+      Assert.False(Controller["TABLES"].Checked);
+
+      Controller["TABLES"].Execute();
+      Assert.Equal(GlobalProcessingViewMode.TableOperational, layout.ViewMode);
+      Assert.True(table.Visible);
+      Assert.False(((Control)Call(window, "TopoCon")).Visible);
+      Assert.True(Controller["TABLES"].Checked);
+      window.Close();
     }
   }
 }
