@@ -20,7 +20,9 @@ namespace Ralvidor.CommonData
         Undefined = 15,
         EMG = 16,
         EOG = 17,
-        Comb = 18,
+        // The comb measure: the plot view places it from the comb measure's template and draws it as
+        // a comb.
+        Comb = Measure,
         Ticks = 19,
         TrendInhibition = 20,
         Identity = 21,

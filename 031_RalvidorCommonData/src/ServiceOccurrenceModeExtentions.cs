@@ -13,7 +13,6 @@ namespace Ralvidor.CommonData
                 case ServiceOccurrenceMode.Interval:
                 case ServiceOccurrenceMode.Measure:
                 case ServiceOccurrenceMode.Selection:
-                case ServiceOccurrenceMode.Comb:
                 case ServiceOccurrenceMode.Ticks:
                 case ServiceOccurrenceMode.EMG:
                 case ServiceOccurrenceMode.EOG:
