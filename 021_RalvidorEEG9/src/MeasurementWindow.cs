@@ -240,8 +240,8 @@ namespace Ralvidor.EEG9 {
       }
 
       /// <summary>
-      /// Each slice gets one map per column that has the MAP flag; columns only marked CENTRAL
-      /// produce no map.
+      /// Each slice gets one map per column that has the MAP flag (the measures shown, CENTRAL,
+      /// have it).
       /// </summary>
       public override void CreateTopoArray() {
          foreach (TopoProcessContainerSlice slice in TopoCon.Slice_List) {

@@ -11,9 +11,10 @@ namespace Ralvidor.CommonData
         Enabled = Enable,
         Used = Enable,
         EnabledChecked = 1 << 1,
-        CENTRAL = 1 << 2,
         MAP = 1 << 3,
         NUMERIC = 1 << 4,
+        // The measurement window's measures shown: in its table and as its maps.
+        CENTRAL = MAP | NUMERIC,
         VALIDATED = 1 << 5,
         REGISTERED = 1 << 6,
         PatientDataBlock = 1 << 7,

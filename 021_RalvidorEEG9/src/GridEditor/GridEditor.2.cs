@@ -594,6 +594,7 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.Duration:
                 case GridEditorColumnType.RangeFrom:
                 case GridEditorColumnType.RangeTo:
+                case GridEditorColumnType.ValuePack:
                     Col = new DataGridViewNumericColumn();
                     Col.HeaderCell = new DataGridViewColumnHeaderCell();
                     Col.FillWeight = Weight;

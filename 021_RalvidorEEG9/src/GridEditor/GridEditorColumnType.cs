@@ -13,9 +13,6 @@ namespace Ralvidor.EEG9
         BridgeFlags,
         ChannelID,
         Check,
-        ColName,
-        ColUsing,
-        ColValue,
         Color,
         Color1,
         Color2,
@@ -111,5 +108,9 @@ namespace Ralvidor.EEG9
         X2,
         Y1,
         Y2,
+        // The value table's names of its columns: the check, the lead's name, its values.
+        ColUsing = Using,
+        ColName = Name,
+        ColValue = ValuePack,
     }
 }

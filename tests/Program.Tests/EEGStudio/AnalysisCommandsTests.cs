@@ -74,8 +74,9 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the table mode of the active processing window shows its table in place of its
-    // maps. The window is the measurement window of the opened record over its whole record; no
-    // command of the form names the opening of one, so the test opens it.
+    // maps. The window is the measurement window of the opened record over its whole record, set
+    // to measure each lead's minimum and maximum; no command of the form names the opening of one,
+    // so the test opens it.
     [Fact]
     public void TablesShowTheActiveProcessingWindowsTable()
     {
@@ -88,6 +89,11 @@ namespace Program.Tests.EEGStudio
       // Mono's DockPanelSuite follows no focus: the panel takes its active document anew.
       panel.SuspendLayout(true);
       panel.ResumeLayout(true, true);
+      var set = new MeasureSet();
+      set.items.Add(new MeasureItem(MeasureID.F_MIN, true));
+      set.items.Add(new MeasureItem(MeasureID.F_MAX, true));
+      Ralvidor.EEG9.Config.Data.ProcCalcPar.MeasureCalc.Set = set;
+      Call(window, "SetMeasureIDList", new List<MeasureID> { MeasureID.F_MIN, MeasureID.F_MAX });
       Assert.True((bool)Call(window, "Recalculate", Enum.Parse(Studio.GetType("Ralvidor.EEG9.RecalculateMode"), "Standard"), 0));
       Call(window, "Complex_Update", ProcUpdateMode.GLOBAL_VALUE_PROCESSING_MODE | ProcUpdateMode.END_PROCESSING_START_CALCULATION, false);
       var layout = (WindowLayoutParameters)Call(window, "WindowPar");
@@ -103,6 +109,9 @@ namespace Program.Tests.EEGStudio
       Assert.True(table.Visible);
       Assert.False(((Control)Call(window, "TopoCon")).Visible);
       Assert.True(Controller["TABLES"].Checked);
+      // Each lead's row: its name, its minimum and maximum (uV).
+      var rows = ((DataGridView)Call(table, "table")).Rows.Cast<DataGridViewRow>().Take(2);
+      Assert.Equal(new[] { "C3 0 99.5", "C4 -99.5 0" }, rows.Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Skip(1).Select(c => c.FormattedValue))));
       window.Close();
     }
   }
