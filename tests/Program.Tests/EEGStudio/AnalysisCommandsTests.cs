@@ -16,7 +16,6 @@ namespace Program.Tests.EEGStudio
 {
   public partial class DocumentJobsTests
   {
-    CommandManager Controller { get { return (CommandManager)Call(form, "controller"); } }
 
     // The opened record gets one more second, with a sharp wave on C3 at tick 810: up 200 uV in
     // 40 ms, down to -50 uV in 40 ms, back in 100 ms; C4 stays at zero.
