@@ -22,10 +22,10 @@ namespace Ralvidor.EEG9
 		private static readonly string[] PendingCommandIDs =
 		{
 			"AMB_END", "ASYMM", "CAL", "CONCL_AUTODESC",
-			"COPY", "COPYDOC", "COPYSCR", "COPYTOCONT", "EPOCHMARK",
+			"EPOCHMARK",
 			"HELP", "IMP", "IMP_MON", 
 			"LIGAS", "LOC_EXTR", 
-			"MON", "MSRCOMB", "MSRINTERVAL", "MSTSCAN", "P_MSR", "PRINT", "PRINTSCR", "REC", 
+			"MON", "MSRCOMB", "MSRINTERVAL", "MSTSCAN", "P_MSR", "REC", 
 			"RELAT", "REVIEW", "SPIKESDET", "STOP", "TABLES",
 			"TEST", "VNORM", 
 			"ZERO", 
