@@ -75,6 +75,9 @@ namespace Program.Tests.EEGStudio
       foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
         open.Dispose();
       ((Form)form).Dispose();
+      // Mono takes the disposed windows off the display in its message loop: left there, they
+      // would hold the focus against a studio that a later test starts.
+      Application.DoEvents();
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
       try { Directory.Delete(dir, true); } catch (IOException) { }
     }
