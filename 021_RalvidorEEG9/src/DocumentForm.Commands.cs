@@ -25,8 +25,8 @@ namespace Ralvidor.EEG9
 			"EPOCHMARK",
 			"HELP", "IMP", "IMP_MON", 
 			"LIGAS", "LOC_EXTR", 
-			"MON", "MSRCOMB", "MSRINTERVAL", "MSTSCAN", "P_MSR", "REC", 
-			"RELAT", "REVIEW", "SPIKESDET", "STOP", "TABLES",
+			"MON", "REC", 
+			"RELAT", "REVIEW", "STOP", 
 			"TEST", "VNORM", 
 			"ZERO", 
 		};
