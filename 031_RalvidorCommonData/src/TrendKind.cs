@@ -51,56 +51,35 @@ namespace Ralvidor.CommonData
                     case TrendBaseDataType.CTA:
                         return TrendBaseDataType.AmpChaser;
                     case TrendBaseDataType.BodyPos:
-                    case TrendBaseDataType.BPOS:
                         return TrendBaseDataType.BodyPosEx;
                     case TrendBaseDataType.MarkedEvents:
-                    case TrendBaseDataType.DataEvents:
-                    case TrendBaseDataType.EVENTS:
                         return TrendBaseDataType.DataEvent;
                     case TrendBaseDataType.Amplitude:
                     case TrendBaseDataType.Ke:
                     case TrendBaseDataType.Markers:
                     case TrendBaseDataType.IntrumentsMovements:
-                    case TrendBaseDataType.CHASER:
-                    case TrendBaseDataType.CS:
                         return TrendBaseDataType.Chaser;
                     case TrendBaseDataType.BFB:
                     case TrendBaseDataType.BFB2:
                     case TrendBaseDataType.BFB_SYM:
-                    case TrendBaseDataType.BIOFEEDBACK:
                     case TrendBaseDataType.BIOFEEDBACKTOTAL:
                     case TrendBaseDataType.FLAG_BIOFEEDBACK:
                     case TrendBaseDataType.BASE_BIOFEEDBACK:
                         return TrendBaseDataType.BioFeedback;
-                    case TrendBaseDataType.IMPEDANCE:
-                    case TrendBaseDataType.EVM:
-                        return TrendBaseDataType.Impedance;
                     case TrendBaseDataType.DC:
                         return TrendBaseDataType.DC_Test;
-                    case TrendBaseDataType.BAT:
-                    case TrendBaseDataType.ST:
-                        return TrendBaseDataType.Battery;
-                    case TrendBaseDataType.RANDOM:
-                    case TrendBaseDataType.RND:
-                        return TrendBaseDataType.Random;
                     case TrendBaseDataType.ArraysStat:
                     case TrendBaseDataType.Shredder2:
                     case TrendBaseDataType.Shredder3:
-                    case TrendBaseDataType.SHREDDER:
-                    case TrendBaseDataType.SHRED:
                         return TrendBaseDataType.Shredder;
                     case TrendBaseDataType.HRex:
                     case TrendBaseDataType.EKGIntervals:
                         return TrendBaseDataType.HRV;
-                    case TrendBaseDataType.SLICER:
-                    case TrendBaseDataType.SLIC:
-                        return TrendBaseDataType.SliceValue;
                     case TrendBaseDataType.Spectrum:
                     case TrendBaseDataType.Spectrum2:
                     case TrendBaseDataType.Spectrum3:
                     case TrendBaseDataType.AEEG2:
                     case TrendBaseDataType.AutoSpectrum:
-                    case TrendBaseDataType.SPECTRA:
                     case TrendBaseDataType.OVERLAP_CROSSMAP:
                     case TrendBaseDataType.FFTCORE:
                     case TrendBaseDataType.DSA:

@@ -13,7 +13,7 @@ namespace Ralvidor.CommonData
     {
         public static readonly TrendKindBaseType FFTCore = new TrendKindBaseType(TrendBaseDataType.FFTCORE,
             TrendBaseDataType.Spectrum, TrendBaseDataType.Spectrum2, TrendBaseDataType.Spectrum3,
-            TrendBaseDataType.AutoSpectrum, TrendBaseDataType.SPECTRA, TrendBaseDataType.OVERLAP_CROSSMAP);
+            TrendBaseDataType.AutoSpectrum, TrendBaseDataType.OVERLAP_CROSSMAP);
         /// <summary>Summed power in a frequency band.</summary>
         public static readonly TrendKindBaseType Power = new TrendKindBaseType(TrendBaseDataType.BAND,
             TrendBaseDataType.HBAND, TrendBaseDataType.HFO, TrendBaseDataType.EXPR, TrendBaseDataType.INDEX);

@@ -165,7 +165,6 @@ namespace Ralvidor.CommonData
                     case TrendBaseDataType.SpikeDetection:
                     case TrendBaseDataType.StagesOfSleep:
                     case TrendBaseDataType.HR:
-                    case TrendBaseDataType.SPIKE:
                     case TrendBaseDataType.Spikes:
                     case TrendBaseDataType.SleepStages:
                         return true;
@@ -196,15 +195,11 @@ namespace Ralvidor.CommonData
                     case TrendBaseDataType.None:
                     case TrendBaseDataType.Impedance:
                     case TrendBaseDataType.Impedances:
-                    case TrendBaseDataType.IMPEDANCE:
                     case TrendBaseDataType.Battery:
-                    case TrendBaseDataType.BAT:
                     case TrendBaseDataType.DC:
                     case TrendBaseDataType.DC_Test:
                     case TrendBaseDataType.DataEvent:
-                    case TrendBaseDataType.DataEvents:
                     case TrendBaseDataType.Events:
-                    case TrendBaseDataType.EVENTS:
                         return false;
                 }
                 return true;

@@ -17,7 +17,8 @@ namespace Ralvidor.CommonData
         KeyboardShift = 9,
         Others = 10,
         Precise = 11,
-        Single = 12,
+        /// <summary>The trend menu's own slot: the one right-clicked.</summary>
+        Single = GetPointed,
         TrendPresence = 13,
     }
 }

@@ -300,7 +300,6 @@ namespace Ralvidor.GARLARAView.Dashboard {
         /// </summary>
         private static Filler CreateMainFiller(TrendSlotLayout Layout, DashScaling Scaling) {
             switch (Layout.Kind.BaseType) {
-                case TrendBaseDataType.BPOS:
                 case TrendBaseDataType.BodyPos:
                     return new FillerBodyPos(Scaling, null);
                 case TrendBaseDataType.HGM:
@@ -310,23 +309,17 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 case TrendBaseDataType.HR:
                 case TrendBaseDataType.CalculateHR:
                     return new FillerHR(Scaling);
-                case TrendBaseDataType.SPIKE:
                 case TrendBaseDataType.Spikes:
                 case TrendBaseDataType.SpikeDetection:
                     return new FillerSpikes(Scaling);
-                case TrendBaseDataType.EVENTS:
                 case TrendBaseDataType.DataEvent:
-                case TrendBaseDataType.DataEvents:
                     return new FillerDataEventsEx(Scaling, null, null);
-                case TrendBaseDataType.EVM:
                 case TrendBaseDataType.Impedance:
                     return new FillerImpedance(Scaling, null, FillerDataDrawMode.Gradient);
                 case TrendBaseDataType.DC:
                     return new FillerDC(Scaling, null, FillerDataDrawMode.Gradient);
-                case TrendBaseDataType.ST:
                 case TrendBaseDataType.Battery:
                     return new FillerBatteryArray(Scaling, null, FillerDataDrawMode.Line);
-                case TrendBaseDataType.SHRED:
                 case TrendBaseDataType.Shredder:
                     return new FillerShredderEx(Scaling, null, FillerDataDrawMode.Line);
                 case TrendBaseDataType.FFTCORE:
@@ -346,7 +339,6 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 case TrendBaseDataType.BFB_SYM:
                 case TrendBaseDataType.BFB:
                 case TrendBaseDataType.BioFeedback:
-                case TrendBaseDataType.BIOFEEDBACK:
                 case TrendBaseDataType.BIOFEEDBACKTOTAL:
                 case TrendBaseDataType.FLAG_BIOFEEDBACK:
                 case TrendBaseDataType.BASE_BIOFEEDBACK:

@@ -1457,7 +1457,6 @@ namespace Ralvidor.GARLARAView.Dashboard
 			GlobalOccurrenceType occType = GlobalOccurrenceType.Unknown;
 			switch (layout.Kind.BaseType)
 			{
-				case TrendBaseDataType.SPIKE:
 				case TrendBaseDataType.Spikes:
 				case TrendBaseDataType.SpikeDetection:
 					occurrenceFiller = typeof(FillerSpikes); occType = GlobalOccurrenceType.Spikes; break;
@@ -1498,7 +1497,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 					layout.PrimaryRecalculation = false;
 			}
 
-			if (layout.Kind.BaseType == TrendBaseDataType.BPOS || layout.Kind.BaseType == TrendBaseDataType.BodyPos)
+			if (layout.Kind.BaseType == TrendBaseDataType.BodyPos)
 				BodyPosDataRequired = true;
 
 			trendSlot.SetState(DashFillersState.NeedUpdateClusteredData);
@@ -1515,7 +1514,6 @@ namespace Ralvidor.GARLARAView.Dashboard
 				GlobalOccurrenceType slotType = GlobalOccurrenceType.Unknown;
 				switch (trendSlot.Layout.Kind.BaseType)
 				{
-					case TrendBaseDataType.SPIKE:
 					case TrendBaseDataType.Spikes:
 					case TrendBaseDataType.SpikeDetection: slotType = GlobalOccurrenceType.Spikes; break;
 					case TrendBaseDataType.HGM:
