@@ -352,25 +352,6 @@ namespace Ralvidor.EEG9
 			ShowApplicationOptions(typeof(LabelsOptionsPage), ApplicationOptionsFlags.Single);
 		}
 
-		/// <summary>Starts or stops the input: device on, recording, and the windows that show it.</summary>
-		public void SwitchInputState(bool State, bool Record, bool UpdateWindows)
-		{
-			if (State)
-				controller["TEST"].Execute();
-			else
-				controller["STOP"].Execute();
-			if (Record && State)
-				controller["REC"].Execute();
-			if (UpdateWindows)
-				UpdateCommands();
-		}
-
-		/// <summary>Opens the input anew after the device failed.</summary>
-		public void ReanimateInput()
-		{
-			SwitchInputState(true, false, true);
-		}
-
 		public void TerminateMediaPlayback()
 		{
 			if (MediaMan != null && MediaMan.BoundSession != null)

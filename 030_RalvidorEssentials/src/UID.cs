@@ -992,7 +992,7 @@ namespace Ralvidor.Essentials {
 		Source_Avg = 937,
 		Stat = 938,
 		StimulationGraphics = 939,
-		SynchroroEvents = 940,
+		SynchroroEvents = EVENT,
 		T1 = 941,
 		T1Clip = 942,
 		T2 = 943,

@@ -1,4 +1,4 @@
-// Stands in for the amplifier HAL's device object: no device is ever found or connected here.
+// Stands in for the amplifier HAL's device object: only the device simulators are found and connected here.
 using System;
 using Ralvidor.Essentials;
 
@@ -6,7 +6,8 @@ namespace Ralvidor.Hardware
 {
     /// <summary>
     /// A device the program talks to, with the description it was opened by. Without the HAL
-    /// no device answers: opening, powering and identifying fail.
+    /// only a simulator (protocol SIM, listed in SimEnumerator) answers; opening, powering and
+    /// identifying any other device fail.
     /// </summary>
     public class DeviceBase
     {
@@ -37,20 +38,32 @@ namespace Ralvidor.Hardware
         {
         }
 
-        /// <summary>Looks for devices; none is ever found.</summary>
+        /// <summary>Looks for devices: only the simulators of the vendor and class asked for are found.</summary>
         public void Enumerate(VendorID Vendor, HardwareClassID HardwareClass, ProtocolClassID ProtocolClass, ref System.Collections.Generic.List<DeviceDescription> Found)
         {
             if (Found == null)
             {
                 Found = new System.Collections.Generic.List<DeviceDescription>();
             }
+            if (!ProtocolClass.IsSimulator())
+            {
+                return;
+            }
+            foreach (SimulatorDescription sim in Common.SimEnumerator.SimDescList ?? Common.SimEnumerator.CreateDefaultSimulators())
+            {
+                if ((Vendor == VendorID.Unknown || sim.Vendor == Vendor) && (HardwareClass == HardwareClassID.INVALID || (sim.HardwareClass & HardwareClass) != 0))
+                {
+                    Found.Add(Common.SimEnumerator.CreateDeviceDescription(sim));
+                }
+            }
         }
 
+        /// <summary>Only a simulator opens.</summary>
         public bool Open(DeviceDescription Description)
         {
             ActiveDeviceDescription = Description;
-            IsOpened = false;
-            return false;
+            IsOpened = Description != null && Description.ProtocolClass.IsSimulator();
+            return IsOpened;
         }
 
         public void Close(bool Forced = false)
@@ -61,7 +74,8 @@ namespace Ralvidor.Hardware
 
         public bool PowerOn()
         {
-            return false;
+            IsPowered = IsOpened;
+            return IsPowered;
         }
 
         public void PowerOff()
@@ -69,9 +83,10 @@ namespace Ralvidor.Hardware
             IsPowered = false;
         }
 
+        /// <summary>A simulator tells what its description already holds.</summary>
         public bool Identify(bool Full)
         {
-            return false;
+            return IsPowered;
         }
 
         public bool WriteMemory(byte[] Data)

@@ -1,4 +1,4 @@
-// Stands in for the amplifier HAL's input device: no device is ever found or connected here.
+// Stands in for the amplifier HAL's input device: only a simulator connects, and its input is a generated signal.
 using System;
 using Ralvidor.Essentials;
 using Ralvidor.Essentials.Smart;
@@ -6,8 +6,10 @@ using Ralvidor.Essentials.Smart;
 namespace Ralvidor.Hardware
 {
     /// <summary>
-    /// A device that delivers input data (an EEG amplifier and its peers). Without the HAL it
-    /// never opens, so input never starts and no data, memory or record state is read.
+    /// A device that delivers input data (an EEG amplifier and its peers). Without the HAL only a
+    /// simulator opens: started, it delivers as many ticks as the time since its start holds, a
+    /// sine on each lead (a 10 Hz alpha of 50 uV, shifted a little from lead to lead) and zero on
+    /// the event channel. No memory or record state is read.
     /// </summary>
     public class DeviceInput : DeviceBase
     {
@@ -24,24 +26,76 @@ namespace Ralvidor.Hardware
             return false;
         }
 
+        private System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
+        private long ticksDelivered;
+
+        /// <summary>The resource's emitters are its inputs in frame order; the clock starts.</summary>
         public bool Start()
         {
-            return false;
+            Resource_MultiChannel resource = ActiveDeviceDescription != null ? ActiveDeviceDescription.Resource as Resource_MultiChannel : null;
+            if (!IsPowered || resource == null)
+            {
+                return false;
+            }
+            resource.PopulateEmitterFactory(true, resource.DataType);
+            resource.InputHardwareChannelCountExternal = resource.EmitterFactory.EmitterCount;
+            resource.deviceStartTime = DateTime.Now;
+            ticksDelivered = 0;
+            clock.Restart();
+            IsStarted = true;
+            return true;
         }
 
         public void Stop()
         {
+            clock.Stop();
             IsStarted = false;
         }
 
+        /// <summary>The ticks due since the start and not grabbed yet, at most TicksMax.</summary>
         public bool Scan()
         {
-            return false;
+            if (!IsStarted)
+            {
+                return false;
+            }
+            Resource_MultiChannel resource = (Resource_MultiChannel)ActiveDeviceDescription.Resource;
+            long due = (long)(clock.Elapsed.TotalSeconds * resource.EmitterFactory.SamplingFrequency) - ticksDelivered;
+            resource.DataBuffer.TicksReady = (int)Math.Min(due, resource.DataBuffer.TicksMax > 0 ? resource.DataBuffer.TicksMax : due);
+            resource.DataBuffer.TicksTotalReady = resource.DataBuffer.TicksReady;
+            resource.deviceCurrentTime = DateTime.Now;
+            return true;
         }
 
+        /// <summary>Fills DataOut with Ticks ticks (all ready ones when 0), channel by channel in frame order.</summary>
         public bool Grab(int Ticks)
         {
-            return false;
+            if (!IsStarted)
+            {
+                return false;
+            }
+            Resource_MultiChannel resource = (Resource_MultiChannel)ActiveDeviceDescription.Resource;
+            InputDataBuffer buffer = resource.DataBuffer;
+            int ticks = Ticks > 0 ? Ticks : buffer.TicksReady;
+            int channels = resource.InputHardwareChannelCountExternal;
+            if (buffer.DataOut.Length < ticks * channels)
+            {
+                buffer.DataOut = new int[ticks * channels];
+            }
+            double frequency = resource.EmitterFactory.SamplingFrequency;
+            for (int j = 0; j < ticks; j++)
+            {
+                double t = (ticksDelivered + j) / frequency;
+                for (int i = 0; i < channels; i++)
+                {
+                    EmitterDescription emitter = resource.EmitterFactory.GetEmitterDescription(i);
+                    buffer.DataOut[j * channels + i] = emitter.UID == UID.EVENT ? 0 :
+                        (int)Math.Round(50.0 / resource.UnitsPerSample * Math.Sin(2 * Math.PI * (10.0 * t + i / 19.0)));
+                }
+            }
+            ticksDelivered += ticks;
+            buffer.TicksReceived = ticks;
+            return true;
         }
 
         public bool ReadMemory(ref byte[] Data)

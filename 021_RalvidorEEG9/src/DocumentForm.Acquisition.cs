@@ -1,0 +1,224 @@
+using System.Collections.Generic;
+
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.EEG9.Dialogs;
+using Ralvidor.EEG9.Dialogs.Wizard;
+using Ralvidor.EEG9.Managers;
+using Ralvidor.Essentials;
+using Ralvidor.Hardware;
+using Ralvidor.ObsaNor;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The acquisition commands: the input from the configured devices shown in the active EEG
+	/// window (monitoring), recorded into its session, and stopped.
+	/// </summary>
+	internal partial class DocumentForm
+	{
+		partial void RegisterAcquisitionCommands()
+		{
+			Register("MON", delegate { if (Program.DeviceController.IsIdle) StartEEGInput(false); else SwitchRecordState(false); },
+				delegate (Command cmd) { cmd.Enabled = InputPossible; cmd.Checked = IsInputing && !IsRecording; });
+			Register("REC", delegate { if (Program.DeviceController.IsIdle) StartEEGInput(true); else SwitchRecordState(!IsRecording); },
+				delegate (Command cmd) { cmd.Enabled = InputPossible; cmd.Checked = IsRecording; });
+			Register("STOP", delegate { SwitchInputState(false, false, true); }, delegate (Command cmd) { cmd.Enabled = IsInputing; });
+			Register("TEST", delegate { SwitchTestSignal(); },
+				delegate (Command cmd) { cmd.Enabled = IsInputing && Program.DeviceController.TestSignalSupportMode != TestSignalSupportMode.None; cmd.Checked = cmd.Enabled && Program.DeviceController.CaptureSession.SharedParameters.TestSignalActive; });
+			Register("IMP", delegate { ShowImpedanceCheck(); }, delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle; });
+			Register("CAL", delegate { using (CalibrationDlg dlg = new CalibrationDlg(this)) dlg.ShowDialog(this); },
+				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
+		}
+
+		/// <summary>The session the input goes to: the active EEG window's own session.</summary>
+		private Session CaptureCandidate
+		{
+			get
+			{
+				Session session = GetActiveSession();
+				return (session == null || session.IsReview || session.IsComponents) ? null : session;
+			}
+		}
+
+		/// <summary>
+		/// Input can start in the active session (one not recorded yet, or one that allows more
+		/// input) while no input runs, or goes on in the form that runs it.
+		/// </summary>
+		private bool InputPossible
+		{
+			get
+			{
+				if (!Program.DeviceController.IsIdle)
+					return IsInputing;
+				Session session = CaptureCandidate;
+				return session != null && (!session.Input.IsSecured() || session.Parameters.InputAllowed);
+			}
+		}
+
+		/// <summary>The device controller feeds a window of this form.</summary>
+		private bool IsInputing
+		{
+			get { return Program.DeviceController.IsBusy && Program.DeviceController.CaptureEegWindow != null && Program.DeviceController.CaptureEegWindow.form == this; }
+		}
+
+		private bool IsRecording
+		{
+			get { return IsInputing && Program.DeviceController.CaptureSession.SharedParameters.Recording; }
+		}
+
+		/// <summary>The EEG input of the active session, shown in its window: monitoring, or recording with Record.</summary>
+		private void StartEEGInput(bool Record)
+		{
+			Program.DeviceController.SetDefaultInputParameters(InputDataType.EEGSignal);
+			SwitchInputState(true, Record, true);
+		}
+
+		/// <summary>
+		/// Starts or stops the input with the parameters the device controller was given: device
+		/// on, recording, and the windows that show it.
+		/// </summary>
+		public void SwitchInputState(bool State, bool Record, bool UpdateWindows)
+		{
+			if (State)
+				StartInput(Record);
+			else
+				StopInput();
+			OnDeviceControllerStateChanged(true, Record);
+			if (UpdateWindows)
+				UpdateCommands();
+		}
+
+		/// <summary>Opens the input anew after the device failed.</summary>
+		public void ReanimateInput()
+		{
+			SwitchInputState(true, false, true);
+		}
+
+		/// <summary>
+		/// Starts the configured devices for the active session: a session not recorded yet first
+		/// takes its input (channels, data sources, binaries) and montage from them. The EEG window
+		/// then scrolls with the input, translating what the device controller gathers.
+		/// </summary>
+		private bool StartInput(bool Record)
+		{
+			DeviceController controller = Program.DeviceController;
+			List<DeviceDescription> devices = Config.Data.InputDefPar.MainDevDesc ?? new List<DeviceDescription>();
+			if (!controller.IsIdle)
+				return false;
+			// A dialog's own input (the impedance check) runs the devices without a window.
+			if (!controller.CaptureEEGWindowMode)
+			{
+				controller.CaptureEegWindow = null;
+				if (controller.StartUp(devices, false, true, false))
+					return true;
+				controller.ShutDown();
+				controller.ProcessHALError();
+				return false;
+			}
+			Session session = CaptureCandidate;
+			if (session == null)
+				return false;
+			EEGWindow window = GetOriginalEegWindow(session);
+
+			if (!session.Input.IsSecured())
+			{
+				ResourceManager resMan = new ResourceManager(session, Config.Data.InputDefPar, Program.CommProfileList);
+				InputComposite input = resMan.EngageInput(InputDataType.Hardware, EngageInputMode.Device);
+				if (input == null || input.Channels.Count == 0)
+				{
+					ErrorManager.ProcessError(null, EEG9ErrorCode.InputEEG_ChannelsAbsent, null, MBoxButtons.OK, ExtentionButtons.StandardMask);
+					return false;
+				}
+				session.Input = input;
+				session.View = Program.MontageList.GetAppropriateMontage(input, input.Commutation, resMan.GetMainMasterEngagedResource(), Config.Data.InputDefPar, true, true).Clone() as ViewComposite;
+				session.Parameters.InputAllowed = true;
+				// A new examination is kept in a temporary file from its first input on.
+				if (string.IsNullOrEmpty(DocumentFile.DocumentFileName))
+					DocumentFile.SaveDocumentAs(CreateExamManager.GetTemporaryPathGARLARAFileName(".garlara"), true, true, false);
+				DocumentFile.ReconcileBinaries(session, 0);
+				session.Input.State = ProcessingSecureState.Provided;
+			}
+
+			controller.CaptureEegWindow = window;
+			session.Parameters.Inputing = true;
+			session.ReallocateDataShell();
+			AdoptMontage(session, false, true, true);
+
+			if (!controller.StartUp(devices, true, true, false))
+			{
+				controller.ShutDown();
+				session.Parameters.Inputing = false;
+				controller.ProcessHALError();
+				return false;
+			}
+			controller.AssemblyLine.ConserveEnabled = true;
+			session.SharedParameters.SetRecording(Record);
+			window.FirePerformViewOperation(ViewOperationEx.TerminateScroll | ViewOperationEx.ScrollAbilityFull);
+			return true;
+		}
+
+		/// <summary>Recording goes on or off while the input runs.</summary>
+		private void SwitchRecordState(bool Record)
+		{
+			if (!IsInputing)
+				return;
+			Program.DeviceController.CaptureSession.SharedParameters.SetRecording(Record);
+			OnDeviceControllerStateChanged(false, true);
+		}
+
+		/// <summary>
+		/// Stops the window's scrolling and the input thread, writes what is left of the record,
+		/// shuts the devices down and shows the session as recorded.
+		/// </summary>
+		private void StopInput()
+		{
+			DeviceController controller = Program.DeviceController;
+			if (controller.IsBusy && controller.CaptureEegWindow == null)
+				controller.ShutDown();
+			if (!IsInputing)
+				return;
+			EEGWindow window = controller.CaptureEegWindow;
+			Session session = controller.CaptureSession;
+			window.FirePerformViewOperation(ViewOperationEx.TerminateScroll);
+			controller.SwitchConveyorState(0);
+			controller.AssemblyLine.CompleteDataProcessing();
+			session.SharedParameters.SetRecording(false);
+			controller.ShutDown();
+			session.Parameters.Inputing = false;
+			session.PostProcessInputTimeOccurrences();
+			if (session.Input.State == ProcessingSecureState.Fixed)
+				DocumentFile.ReconcileBinaries(session, 0);
+			session.ReallocateDataShell();
+			AdoptMontage(session, true, true, true);
+			controller.ProcessHALError();
+		}
+
+		/// <summary>
+		/// The test signal goes on or off in the running input: the devices switch it as they can
+		/// (HotSwitch), the session's views follow its state.
+		/// </summary>
+		private void SwitchTestSignal()
+		{
+			DeviceController controller = Program.DeviceController;
+			SessionSharedParameters shared = controller.CaptureSession.SharedParameters;
+			shared.TestSignalActive = !shared.TestSignalActive;
+			if (!controller.HotSwitch())
+				controller.ProcessHALError();
+			OnDeviceControllerStateChanged(true, false);
+		}
+
+		/// <summary>The impedance check of the configured devices, on its own (the wizard's impedance page alone).</summary>
+		private void ShowImpedanceCheck()
+		{
+			using (WizardDlg dlg = new WizardDlg(this))
+			{
+				ResourceManager resMan = new ResourceManager(CaptureCandidate, Config.Data.InputDefPar, Program.CommProfileList);
+				PatientInformation patient = (DocumentFile == null) ? null : DocumentFile.GetPatientInformation();
+				if (dlg.SetUp(WizardGlobalMode.ImpedanceStandalone, resMan, WizardPageType.Default, patient))
+					dlg.ShowDialog(this);
+			}
+			UpdateCommands();
+		}
+	}
+}

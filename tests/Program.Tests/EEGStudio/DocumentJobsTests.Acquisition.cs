@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Ralvidor.CommandManagement;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.Hardware;
+using Ralvidor.ObsaNor;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  // The acquisition tests: the document form's input commands on the device simulator. (In a file
+  // that sorts after CommandLineTests.cs, so that the class keeps its place in the collection's order.)
+  public partial class DocumentJobsTests
+  {
+    static void WaitFor(Func<bool> condition)
+    {
+      var watch = Stopwatch.StartNew();
+      while (!condition() && watch.Elapsed.TotalSeconds < 20)
+      {
+        Application.DoEvents();
+        Thread.Sleep(10);
+      }
+      Assert.True(condition());
+    }
+
+    // The job: with the device simulator the hardware options offer chosen as the device (and
+    // its referent), a new document monitors its input, records two seconds of it and stops; the
+    // document holds the recorded samples and saves them.
+    [Fact]
+    public void MonitoringRecordingAndStopLeaveTheRecordInANewDocument()
+    {
+      List<DeviceDescription> found = DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
+        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar);
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { found.Single() };
+      Config.Data.InputDefPar.SetRefMode(0, ReferentOperationMode.ORIGINAL);
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      var document = (GARLARADocument)Call(form, "DocumentFile");
+      Session session = document.GetSession(0);
+      var controller = (CommandManager)Call(form, "controller");
+
+      controller["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      controller["REC"].Execute();
+      WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 500);
+      // The view's input thread ends with a last request to the view, answered as the form pumps.
+      var scroll = (Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
+      controller["STOP"].Execute();
+      WaitFor(() => !scroll.IsAlive);
+
+      Assert.False(session.Parameters.Inputing);
+      long recorded = session.Input.DataSources.Single().TotalExpandedSampleCount;
+      Assert.InRange(recorded, 500, 20 * 500);
+      string saved = document.DocumentFileName;
+      Call(form, "CloseGARLARADocument");
+      GARLARADocument doc = Reopen(saved);
+      Assert.Equal(recorded, doc.GetSession(0).Input.DataSources.Single().TotalExpandedSampleCount);
+      doc.CloseDocument();
+    }
+  }
+}
