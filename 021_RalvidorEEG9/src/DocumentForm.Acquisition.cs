@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9.Dialogs;
-using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Managers;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
@@ -26,7 +25,6 @@ namespace Ralvidor.EEG9
 			Register("STOP", delegate { SwitchInputState(false, false, true); }, delegate (Command cmd) { cmd.Enabled = IsInputing; });
 			Register("TEST", delegate { SwitchTestSignal(); },
 				delegate (Command cmd) { cmd.Enabled = IsInputing && Program.DeviceController.TestSignalSupportMode != TestSignalSupportMode.None; cmd.Checked = cmd.Enabled && Program.DeviceController.CaptureSession.SharedParameters.TestSignalActive; });
-			Register("IMP", delegate { ShowImpedanceCheck(); }, delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle; });
 			Register("CAL", delegate { using (CalibrationDlg dlg = new CalibrationDlg(this)) dlg.ShowDialog(this); },
 				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
 		}
@@ -206,19 +204,6 @@ namespace Ralvidor.EEG9
 			if (!controller.HotSwitch())
 				controller.ProcessHALError();
 			OnDeviceControllerStateChanged(true, false);
-		}
-
-		/// <summary>The impedance check of the configured devices, on its own (the wizard's impedance page alone).</summary>
-		private void ShowImpedanceCheck()
-		{
-			using (WizardDlg dlg = new WizardDlg(this))
-			{
-				ResourceManager resMan = new ResourceManager(CaptureCandidate, Config.Data.InputDefPar, Program.CommProfileList);
-				PatientInformation patient = (DocumentFile == null) ? null : DocumentFile.GetPatientInformation();
-				if (dlg.SetUp(WizardGlobalMode.ImpedanceStandalone, resMan, WizardPageType.Default, patient))
-					dlg.ShowDialog(this);
-			}
-			UpdateCommands();
 		}
 	}
 }
