@@ -17,6 +17,10 @@ namespace Ralvidor.EEG9.InstanceCoordinator
 			FormBorderStyle = FormBorderStyle.None;
 			StartPosition = FormStartPosition.Manual;
 			Size = new System.Drawing.Size(1, 1);
+			// Shown and hidden once as it is made, before a document form is there to lose the focus
+			// to it: Mono's message loop fires the forms' timers only once its main form has loaded.
+			base.SetVisibleCore(true);
+			base.SetVisibleCore(false);
 		}
 
 		/// <summary>

@@ -74,6 +74,9 @@ namespace Program.Tests.EEGStudio
       // The form and the popups (menus, editors) it left open go, as the program's end takes them.
       foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
         open.Dispose();
+      // What its closing runs at the program's end (a Dispose alone raises no FormClosed): the
+      // managers' threads (the media manager's frame queue and time controller) end.
+      Call(form, "DestroyManagers");
       ((Form)form).Dispose();
       // What the closing windows posted runs now, not in the message loop of a later test.
       Application.DoEvents();
