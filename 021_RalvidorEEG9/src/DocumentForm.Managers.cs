@@ -88,9 +88,13 @@ namespace Ralvidor.EEG9
 			}
 		}
 
+		/// <summary>
+		/// The document the user sees in the document pane. The dock panel's own ActiveDocument follows the
+		/// focus only on Windows; under Mono it stays with the first window shown, while the pane follows its tabs.
+		/// </summary>
 		public IDockContent ActiveDocumentWindow
 		{
-			get { return dockPanel.ActiveDocument; }
+			get { return (dockPanel.ActiveDocumentPane != null) ? dockPanel.ActiveDocumentPane.ActiveContent : null; }
 		}
 
 		/// <summary>The active document window when it shows processing results, else null.</summary>

@@ -332,7 +332,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The active document window, or with AnyIfNone the first one.</summary>
 		public DocumentWindow GetActiveDocumentWindow(bool AnyIfNone)
 		{
-			DocumentWindow window = dockPanel.ActiveDocument as DocumentWindow;
+			DocumentWindow window = ActiveDocumentWindow as DocumentWindow;
 			if ((window == null) && AnyIfNone)
 			{
 				List<DocumentWindow> windows = GetDocumentWindows();

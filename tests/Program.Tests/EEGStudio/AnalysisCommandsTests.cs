@@ -73,21 +73,12 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the table mode of the active processing window shows its table in place of its
-    // maps. The window is the measurement window of the opened record over its whole record, set
-    // to measure each lead's minimum and maximum; no command of the form names the opening of one,
-    // so the test opens it.
+    // maps. The window is the measurement window of the opened record, set to measure each lead's
+    // minimum and maximum.
     [Fact]
     public void TablesShowTheActiveProcessingWindowsTable()
     {
-      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
-      var window = (DockContent)Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.MeasurementWindow"), Any, null, new object[] { form, session.ID, null }, null);
-      Call(Call(window, "ProcessMan"), "SetProcessIntervalOccurrenceList", new List<Occurrence> { new GraphicOccurrence(GlobalOccurrenceType.WholeRecord, 0, session.Parameters.TotalExpandedSampleCountMax, IntervalVisibilityState.Active | IntervalVisibilityState.Visible) });
-      Call(window, "CreateContents");
-      var panel = (DockPanel)Call(form, "dockPanel");
-      window.Show(panel, DockState.Document);
-      // Mono's DockPanelSuite follows no focus: the panel takes its active document anew.
-      panel.SuspendLayout(true);
-      panel.ResumeLayout(true, true);
+      DockContent window = ShowMeasurementWindow();
       var set = new MeasureSet();
       set.items.Add(new MeasureItem(MeasureID.F_MIN, true));
       set.items.Add(new MeasureItem(MeasureID.F_MAX, true));
