@@ -7,18 +7,15 @@ namespace Ralvidor.CommonData
     {
         None = 0,
         Automatical = 1,
-        Unified = 2,
         UnifiedPlots = 3,
         UnifiedMaps = 4,
         DiscretePlots = 5,
         DiscreteMaps = 6,
         Vertical = 7,
-        Scalp = 8,
         Table = 9,
         Histogram = 10,
         Distribution = 11,
         MeasureMaps = 12,
-        InstantMeasures = 13,
         Ligature = 14,
         // The plot and map layouts below are single bits, so that they can be tested as a set.
         PlotsHystogammLine = 0x10,
@@ -39,6 +36,10 @@ namespace Ralvidor.CommonData
         Hystogramm = Histogram,
         List = Table,
         Topo = Scalp,
+        // Names the windows' view modes set, for the layouts that the settings' presets name.
+        Scalp = DiscreteMaps,
+        Unified = UnifiedPlots,
+        InstantMeasures = MeasureMaps,
         Map = Topo_Maps,
     }
 }

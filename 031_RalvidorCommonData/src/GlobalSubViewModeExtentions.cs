@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
         /// <summary>All channels drawn in one common plot.</summary>
         public static bool IsUnifiedPlots(this GlobalSubViewMode SubViewMode)
         {
-            return SubViewMode == GlobalSubViewMode.Unified || SubViewMode == GlobalSubViewMode.UnifiedPlots;
+            return SubViewMode == GlobalSubViewMode.UnifiedPlots;
         }
 
         /// <summary>Channels drawn as plots (curves), in one common plot or in one plot each, not as maps.</summary>

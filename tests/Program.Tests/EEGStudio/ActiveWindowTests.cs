@@ -60,9 +60,8 @@ namespace Program.Tests.EEGStudio
       layout.ViewMode = GlobalProcessingViewMode.Scalp;
       Call(window, "Complex_Update", ProcUpdateMode.GLOBAL_VALUE_PROCESSING_MODE | ProcUpdateMode.END_PROCESSING_START_CALCULATION, false);
       var zoom = (SubViewModeBaseParameters)Call(window, "ActiveSubViewModePars");
-      // The measurement maps' zoom as the settings' presets give it (the scalp maps here take none).
-      zoom.ZoomPar.SetParameters(2.0, 4.0, 0.5, 6.0);
       double size = zoom.ZoomPar.ZoomValues[zoom.ZoomPar.Depth];
+      Assert.True(size > 0); // the maps' own size, as the settings' presets give the scalp maps
       zoom.IncreaseZoom(1.5);
       Controller["ZOOMFIT"].Execute();
       Assert.Equal(size, zoom.ZoomPar.ZoomValues[zoom.ZoomPar.Depth]);
