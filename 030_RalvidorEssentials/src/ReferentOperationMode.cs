@@ -122,7 +122,10 @@ namespace Ralvidor.Essentials {
 		CalcErrorArrayIndex = 0x4C0000,
 		Commutation = 0x4D0000,
 		ConventionalRef = 0x4E0000,
-		CrossUnused = 0x4F0000,
+		/// <summary>
+		/// A fresh configuration's referent: no referent crossed over the leads, so the device's own (ORIGINAL).
+		/// </summary>
+		CrossUnused = ORIGINAL,
 		Cz = 0x500000,
 		DRL = 0x510000,
 		DUET_BIEG = 0x520000,
@@ -179,7 +182,11 @@ namespace Ralvidor.Essentials {
 		OD16ch = 0x850000,
 		ORIGINAL = 0x860000,
 		ORIGINAL_CC = 0x870000,
-		OVERRIDE_BION = 0x880000,
+		/// <summary>
+		/// A bit of its own, tested alone ((mode & OVERRIDE_BION) != 0), with the referent's UID in the low bits
+		/// as CustomElectrode carries one: OVERRIDE_BION | UID.M2.
+		/// </summary>
+		OVERRIDE_BION = 0x02000000,
 		OVERRIDE_CC = 0x890000,
 		OVERRIDE_ECG = 0x8A0000,
 		OVERRIDE_ELE = 0x8B0000,
