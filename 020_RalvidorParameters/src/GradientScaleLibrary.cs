@@ -21,6 +21,34 @@ namespace Ralvidor.Parameters
         {
         }
 
+        /// <summary>
+        /// Builds the scales the library makes itself: "thresholdex", the impedance threshold scale
+        /// (green up to the threshold, red above it, on the impedance ruler's logarithm of base 2.5);
+        /// any other ID, as "default", a blue-green-yellow-red scale for any use.
+        /// </summary>
+        public override GradientScale GenerateServiceItem(string ServiceID)
+        {
+            GradientScale result = new GradientScale();
+            result.Parameters.Name = ServiceID;
+            if (ServiceID == "thresholdex")
+            {
+                result.TypeFlags = GradientScaleTypeFlag.Impedance;
+                result.LogBase = 2.5;
+                result.ThresholdValue = (int)ImpedanceCommon.ThresholdImpedanceDefault;
+                result.Colors.Add(new ColorStorage(0xff00c000));
+                result.Colors.Add(new ColorStorage(0xffff0000));
+            }
+            else
+            {
+                result.TypeFlags = GradientScaleTypeFlag.Standard | GradientScaleTypeFlag.Auto;
+                result.Colors.Add(new ColorStorage(0xff0000ff));
+                result.Colors.Add(new ColorStorage(0xff00ff00));
+                result.Colors.Add(new ColorStorage(0xffffff00));
+                result.Colors.Add(new ColorStorage(0xffff0000));
+            }
+            return result;
+        }
+
         /// <summary>The first scale usable for the given type, or null.</summary>
         public GradientScale GetAnyItem(GradientScaleTypeFlag TypeFlag)
         {

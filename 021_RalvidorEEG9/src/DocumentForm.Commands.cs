@@ -58,6 +58,7 @@ namespace Ralvidor.EEG9
 			Register("TELE", delegate { SwitchTelescope(); }, delegate (Command cmd) { ViewOpen(cmd); cmd.Checked = cmd.Enabled && GetActiveSession().Parameters.TelescopeMode == 1; });
 
 			RegisterAcquisitionCommands();
+			RegisterImpedanceCommands();
 			RegisterTrendCommands();
 			RegisterPrintCommands();
 			RegisterViewCommands();
@@ -69,6 +70,7 @@ namespace Ralvidor.EEG9
 		}
 
 		partial void RegisterAcquisitionCommands();
+		partial void RegisterImpedanceCommands();
 		partial void RegisterTrendCommands();
 		partial void RegisterPrintCommands();
 		partial void RegisterViewCommands();

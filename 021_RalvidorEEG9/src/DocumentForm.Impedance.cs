@@ -1,0 +1,36 @@
+using Ralvidor.CommandManagement;
+using Ralvidor.EEG9.Dialogs.Wizard;
+using Ralvidor.EEG9.Managers;
+
+namespace Ralvidor.EEG9
+{
+	/// <summary>
+	/// The impedance window: the wizard's impedance page in its stand-alone mode, over the
+	/// configured devices.
+	/// </summary>
+	internal partial class DocumentForm
+	{
+		partial void RegisterImpedanceCommands()
+		{
+			Register("IMP", delegate { ShowImpedance(); },
+				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
+		}
+
+		/// <summary>Shows the leads' impedances on the head, as the wizard's stand-alone impedance page draws them.</summary>
+		private void ShowImpedance()
+		{
+			WizardDlg dialog = new WizardDlg(this);
+			try
+			{
+				ResourceManager resources = new ResourceManager(CaptureCandidate, Config.Data.InputDefPar, Program.CommProfileList);
+				if (dialog.SetUp(WizardGlobalMode.ImpedanceStandalone, resources, WizardPageType.Default, null))
+					dialog.ShowDialog(this);
+			}
+			finally
+			{
+				dialog.Destroy();
+				dialog.Dispose();
+			}
+		}
+	}
+}
