@@ -5,20 +5,22 @@ using Ralvidor.EEG9.Managers;
 namespace Ralvidor.EEG9
 {
 	/// <summary>
-	/// The impedance window: the wizard's impedance page in its stand-alone mode, over the
-	/// configured devices.
+	/// The impedance window: the wizard's impedance page in its stand-alone mode, over the devices
+	/// of the input this form runs (the page starts none: it draws what they measure).
 	/// </summary>
 	internal partial class DocumentForm
 	{
 		partial void RegisterImpedanceCommands()
 		{
 			Register("IMP", delegate { ShowImpedance(); },
-				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
+				delegate (Command cmd) { cmd.Enabled = IsInputing; });
 		}
 
 		/// <summary>Shows the leads' impedances on the head, as the wizard's stand-alone impedance page draws them.</summary>
 		private void ShowImpedance()
 		{
+			// The leads of the input's montage are the ones the head shows measured.
+			Program.DeviceController.UpdateInputAffectedAttibutes();
 			WizardDlg dialog = new WizardDlg(this);
 			try
 			{

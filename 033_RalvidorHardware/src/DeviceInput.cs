@@ -1,5 +1,6 @@
-// Stands in for the amplifier HAL's input device: only a simulator connects, and its input is a generated signal.
+// Stands in for the amplifier HAL's input device: only a simulator connects, its input a generated signal, each lead's impedance a fixed value.
 using System;
+using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.Essentials.Smart;
 
@@ -9,7 +10,8 @@ namespace Ralvidor.Hardware
     /// A device that delivers input data (an EEG amplifier and its peers). Without the HAL only a
     /// simulator opens: started, it delivers as many ticks as the time since its start holds, a
     /// sine on each lead (a 10 Hz alpha of 50 uV, shifted a little from lead to lead) and zero on
-    /// the event channel. No memory or record state is read.
+    /// the event channel; each lead measures an impedance of SimulatedImpedance kOhm. No memory or
+    /// record state is read.
     /// </summary>
     public class DeviceInput : DeviceBase
     {
@@ -17,6 +19,9 @@ namespace Ralvidor.Hardware
         public object Protocol;
 
         public bool Connected;
+
+        /// <summary>The impedance (kOhm) each lead of a simulated device measures.</summary>
+        public const double SimulatedImpedance = 5;
 
         public bool IsStarted { get; private set; }
 
@@ -39,6 +44,18 @@ namespace Ralvidor.Hardware
             }
             resource.PopulateEmitterFactory(true, resource.DataType);
             resource.InputHardwareChannelCountExternal = resource.EmitterFactory.EmitterCount;
+            if (resource.ImpedanceArray == null)
+            {
+                resource.ImpedanceArray = new ImpedanceElementArray(null, null);
+                for (int i = 0; i < resource.SupportedUIDs.Count; i++)
+                {
+                    if (resource.SupportedUIDs[i] != UID.EVENT)
+                    {
+                        resource.ImpedanceArray.Add(new ImpedanceElement(resource.SupportedUIDs[i], i, i, i));
+                    }
+                }
+                resource.ImpedanceArray.PrepareIndices();
+            }
             resource.deviceStartTime = DateTime.Now;
             ticksDelivered = 0;
             clock.Restart();
@@ -64,6 +81,13 @@ namespace Ralvidor.Hardware
             resource.DataBuffer.TicksReady = (int)Math.Min(due, resource.DataBuffer.TicksMax > 0 ? resource.DataBuffer.TicksMax : due);
             resource.DataBuffer.TicksTotalReady = resource.DataBuffer.TicksReady;
             resource.deviceCurrentTime = DateTime.Now;
+            if (resource.ImpedanceArray != null)
+            {
+                foreach (ImpedanceElement element in resource.ImpedanceArray)
+                {
+                    element.ResultValue = SimulatedImpedance;
+                }
+            }
             return true;
         }
 
