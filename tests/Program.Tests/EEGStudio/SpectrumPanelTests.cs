@@ -94,6 +94,7 @@ namespace Program.Tests.EEGStudio
       Call(form, "CloseGARLARADocument");
       foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
         open.Dispose();
+      Call(form, "DestroyManagers");
       ((Form)form).Dispose();
       // What the closing windows posted runs now, not in the message loop of a later test.
       Application.DoEvents();
