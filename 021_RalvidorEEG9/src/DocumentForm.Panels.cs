@@ -497,11 +497,14 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
 		}
 
-		/// <summary>A page of the ribbon (the main page again when its text is the main page's) with its groups.</summary>
+		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>
 		private void AddPage(string Text, RibbonTabPageMode? Mode, params object[] Groups)
 		{
-			Elegant.Ui.RibbonTabPage page = ribbon.TabPages[0];
-			if (Text != page.Text)
+			Elegant.Ui.RibbonTabPage page = null;
+			foreach (Elegant.Ui.RibbonTabPage existing in ribbon.TabPages)
+				if (existing.Text == Text)
+					page = existing;
+			if (page == null)
 			{
 				page = new Elegant.Ui.RibbonTabPage();
 				page.Text = Text;
