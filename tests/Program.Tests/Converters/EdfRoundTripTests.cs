@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.Converters;
 using Ralvidor.Converters.EDF;
@@ -128,6 +129,32 @@ namespace Program.Tests.Converters
         Assert.InRange(BitConverter.ToSingle(bytes, (t * source.Lines + c3.DataIndex) * 4), Sample(t, 0) * 0.1f - 0.05f, Sample(t, 0) * 0.1f + 0.05f);
         Assert.InRange(BitConverter.ToSingle(bytes, (t * source.Lines + c4.DataIndex) * 4), Sample(t, 1) * 0.1f - 0.05f, Sample(t, 1) * 0.1f + 0.05f);
       }
+      again.CloseDocument();
+    }
+
+    // The job: an EDF+ of the frontal leads (Fp1, Fp2) imports with both leads shown in the
+    // document's view, as the EEG window builds it.
+    [Fact]
+    public void FrontalLeadsOfAnEdfAreShownAfterImport()
+    {
+      GARLARADocument doc;
+      var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc, new[] { UID.Fp1, UID.Fp2 });
+      string edf = Path.Combine(dir, "rec.edf");
+      Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      string back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      again.ReconcileBinaries(read, 0);
+      read.ReallocateDataShell();
+      read.CreateActiveViews(false);
+      Assert.Equal(new[] { (int)UID.Fp1, (int)UID.Fp2 }, read.ActiveView.Channels.Cast<ViewCompositeChannel>().Where(c => c.PositionIndex >= 0).Select(c => (int)c.UID));
       again.CloseDocument();
     }
   }
