@@ -1590,7 +1590,7 @@ namespace Ralvidor.Parameters
 			{
 				////
 				//// Read order file
-				var order_filenames = File.ReadLines(libfilepath);
+				var order_filenames = File.ReadAllLines(libfilepath);
 
 				////
 				//// May be library is totallty empty 

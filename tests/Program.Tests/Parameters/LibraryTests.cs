@@ -96,6 +96,21 @@ namespace Program.Tests.Parameters
       Assert.Empty(Directory.GetFiles(dir, "*.xml"));
     }
 
+    // A library whose order file names none of its items (an empty folder, as a start finds
+    // one) reads the file and writes it anew on the next sync: the read leaves it closed.
+    [Fact]
+    public void AnOrderFileReadByAnEmptyLibraryIsWrittenAgainBySync()
+    {
+      Directory.CreateDirectory(dir);
+      string order = Path.Combine(dir, LibraryBase.OrderFileName);
+      File.WriteAllText(order, "gone\r\n");
+      var library = Open(new FirSpecificationLibrary(), dir);
+      library.Rescan();
+      library.PostRescan(LibrarySortMode.ByOrderFile);
+      library.Sync();
+      Assert.Equal("", File.ReadAllText(order));
+    }
+
     // A broken or outdated item file is skipped by a rescan and reported in ElementReadError.
     [Fact]
     public void ABrokenItemFileIsSkippedAndReported()
