@@ -330,11 +330,25 @@ namespace Ralvidor.EEG9
 			data.PairSetLib = Program.PairSetList;
 			if (!applicationOptionsDlg.Setup(data, Flags))
 				return false;
+			applicationOptionsDlg.OKAction = delegate (ApplOptSessionSharedData d) { ApplyApplicationOptions(d); };
+			applicationOptionsDlg.ApplyAction = ApplyApplicationOptions;
 
 			bool applied = applicationOptionsDlg.StartSession(this, PageType) == DialogResult.OK;
 			if (applied)
 				PopulateSelectors(SelectorScope.All);
 			return applied;
+		}
+
+		/// <summary>
+		/// The options taken (OK or Apply): the libraries' items written to their folders, their keys
+		/// taken anew, the config written.
+		/// </summary>
+		private bool ApplyApplicationOptions(ApplOptSessionSharedData data)
+		{
+			Program.SyncAllLibraries(false, true);
+			Program.UpdateUserShortCuts();
+			data.conf.Save();
+			return true;
 		}
 
 		public void ShowHardwareOptions()

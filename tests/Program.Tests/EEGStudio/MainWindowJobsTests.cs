@@ -30,8 +30,9 @@ namespace Program.Tests.EEGStudio
     public MainWindowJobsTests()
     {
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
       Type program = T("Program");
+      program.GetMethod("InitLibraries", All).Invoke(null, null);
+      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
       FieldInfo logger = program.GetField("logger", All);
       logger.SetValue(null, logger.FieldType.Assembly.GetType("NLog.LogManager").GetMethod("GetLogger", new[] { typeof(string) }).Invoke(null, new object[] { program.FullName }));
       program.GetMethod("RescanAllLibraries").Invoke(null, null);
@@ -205,6 +206,26 @@ namespace Program.Tests.EEGStudio
         Assert.Equal(5, pars.IssueId);
       }
       finally { listener.Close(); }
+    }
+
+    // The job: a montage added in the montage library, named and taken with OK, is written to the
+    // library's folder, so that the next start finds it.
+    [Fact]
+    public void AMontageAddedInTheLibraryIsWrittenForTheNextStart()
+    {
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "MontagesOptionsPage");
+        object li = page.GetType().GetField("li", All).GetValue(page);
+        ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+        ((Control)page.GetType().GetField("textBoxMontageName", All).GetValue(page)).Text = "Mine";
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+
+      var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("MontageList", All).GetValue(null);
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
   }
 }
