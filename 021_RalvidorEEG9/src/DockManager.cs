@@ -9,8 +9,8 @@ namespace Ralvidor.EEG9
 	/// <summary>
 	/// The dock panel of a document form and the panels docked in it, one of each content kind,
 	/// made on first use from the kind's layout policy and kept for reuse when hidden. A panel's
-	/// controls are made when it is first shown; the navigator is then linked to the form's
-	/// gallery lists and commands.
+	/// controls are made when it is first shown (the navigator links itself to the form's
+	/// gallery lists and commands then).
 	/// </summary>
 	internal class DockManager
 	{
@@ -63,15 +63,11 @@ namespace Ralvidor.EEG9
 			}
 			if (!content.InternalControlsCreated)
 			{
+				// The navigator links itself to the form's lists and commands as it makes its controls.
 				content.CreateInternalControls();
 				content.TuneView();
-				NavigationBarHostWindow navigator = content as NavigationBarHostWindow;
-				if (navigator != null)
-				{
-					navigator.LinkToDocumentForm(form);
-					navigator.SetUp();
+				if (content is NavigationBarHostWindow)
 					form.PopulateSelectors(SelectorScope.Occurrences | SelectorScope.Stimulation | SelectorScope.ScenarioManager);
-				}
 			}
 			content.Show(DockPanel, GetStartupDockState(type));
 			content.UpdateContents();
@@ -101,7 +97,8 @@ namespace Ralvidor.EEG9
 		/// <summary>Closes every panel; the form is closing.</summary>
 		public void Destroy()
 		{
-			foreach (DockableForm content in contents.Values)
+			// A closing panel may reach for another (the navigator's closing updates the form's selectors).
+			foreach (DockableForm content in new List<DockableForm>(contents.Values))
 			{
 				if (!content.IsDisposed)
 				{

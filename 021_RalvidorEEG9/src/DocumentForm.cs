@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Elegant.Ui;
@@ -9,6 +10,7 @@ using Button = Elegant.Ui.Button;
 
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
+using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.Converters.Import;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
@@ -404,13 +406,57 @@ namespace Ralvidor.EEG9
 		/// <summary>A button of the current group, bound to the command: it runs it and shows its state.</summary>
 		private void AddButton(Command command, string Text)
 		{
-			Button button = new Button();
-			button.Text = Text;
-			int index = groupDocument.Controls.Count;
-			button.SetBounds(4 + index / 3 * 154, 4 + index % 3 * 26, 150, 24);
-			groupDocument.Controls.Add(button);
-			groupDocument.Size = new Size(button.Right + 4, 100);
-			command.CommandInstances.Add(button);
+			AddControl(new Button(), command, Text);
+		}
+
+		/// <summary>
+		/// A control of the current group (a button, toggle button, check box, split button, gallery...),
+		/// bound to the command when there is one: the executor of its type runs the command on its click
+		/// and shows its state. Controls go three to a column; a control of Rows rows (a gallery) takes
+		/// the rows it needs, starting a new column when they do not fit.
+		/// </summary>
+		private T AddControl<T>(T control, Command command, string Text, int Rows = 1) where T : System.Windows.Forms.Control
+		{
+			control.Text = Text;
+			int slot = 0;
+			foreach (System.Windows.Forms.Control c in groupDocument.Controls)
+				slot = Math.Max(slot, (c.Left - 4) / 154 * 3 + (c.Bottom - 4 + 2) / 26);
+			if (slot % 3 + Rows > 3)
+				slot += 3 - slot % 3;
+			control.SetBounds(4 + slot / 3 * 154, 4 + slot % 3 * 26, 150, Rows * 26 - 2);
+			groupDocument.Controls.Add(control);
+			groupDocument.Size = new Size(slot / 3 * 154 + 158, 100);
+			if (command != null)
+				command.CommandInstances.Add(control);
+			return control;
+		}
+
+		/// <summary>
+		/// A gallery of the current group, Rows rows high, listing the source and bound to a new command
+		/// of that ID: a click on an entry (or the command run with the gallery's selected entry) runs
+		/// Select with its value; each update enables it by Enabled and selects the entry of Current.
+		/// </summary>
+		private Gallery AddGallery<T>(string ID, string Text, IList<GalleryValue<T>> Source, Action<T> Select, Func<T> Current, Func<bool> Enabled, int Rows = 3)
+		{
+			Gallery gallery = new Gallery();
+			gallery.ItemWidth = 150;
+			gallery.ItemHeight = 24;
+			gallery.DataSource = Source;
+			Register(ID, delegate (Command cmd)
+			{
+				GalleryValue<T> value = ((cmd.Sender as Gallery) ?? gallery).SelectedItem as GalleryValue<T>;
+				if (value != null)
+					Select(value.Value);
+			}, delegate (Command cmd)
+			{
+				cmd.Enabled = Enabled();
+				T current = cmd.Enabled ? Current() : default(T);
+				gallery.SelectedItem = Source.FirstOrDefault(v => cmd.Enabled && Equals(v.Value, current));
+				if (gallery.SelectedItem != null)
+					gallery.EnsureItemVisible(gallery.SelectedItem);
+			});
+			gallery.ScreenTip.Text = Text;
+			return AddControl(gallery, controller[ID], Text, Rows);
 		}
 
 		/// <summary>Sets every command's state anew from the form's state.</summary>

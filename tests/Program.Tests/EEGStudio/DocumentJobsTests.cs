@@ -71,8 +71,9 @@ namespace Program.Tests.EEGStudio
     public void Dispose()
     {
       Call(form, "CloseGARLARADocument");
-      // The form and the popups (menus, editors) it left open go, as the program's end takes them.
-      foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+      // The form and the popups (menus, editors) it left open go, as the program's end takes them
+      // (its docked panels go with its managers).
+      foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f != form && !(f is WeifenLuo.WinFormsUI.Docking.DockContent)).ToList())
         open.Dispose();
       // What its closing runs at the program's end (a Dispose alone raises no FormClosed): the
       // managers' threads (the media manager's frame queue and time controller) end.

@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.CommonData.Composite;
+using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    // The job: the navigator's check box shows the navigator docked in the form, its buttons bound
+    // to the form's commands (the scenario ones among them); a second click hides it.
+    [Fact]
+    public void TheNavigatorCheckBoxShowsTheNavigatorWithItsCommands()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["NAVIGATOR"].Execute();
+      object navigator = Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "NavigatorWindow"), false);
+      Assert.True((bool)Call(form, "IsContentShowed", navigator));
+      Assert.True(controller["NAVIGATOR"].Checked);
+      Assert.Contains(Call(navigator, "toggleButtonScenarioStart"), controller["SCENSTART"].CommandInstances.Cast<object>());
+      controller["NAVIGATOR"].Execute();
+      Assert.False((bool)Call(form, "IsContentShowed", navigator));
+    }
+
+    /// <summary>A gallery's entry of that value clicked: the gallery's command runs with it selected.</summary>
+    static void Choose<T>(CommandManager controller, string id, System.Func<T, bool> which)
+    {
+      var gallery = (Elegant.Ui.Gallery)controller[id].CommandInstances.Cast<object>().Single();
+      gallery.SelectedItem = gallery.Items.Cast<GalleryValue<T>>().First(v => which(v.Value));
+      controller[id].Execute(gallery);
+    }
+
+    // The job: the format galleries set the gain (of every group, or of the main group) and the
+    // speed the view is shown at; the montage group returns to the record's own montage.
+    [Fact]
+    public void TheFormatGalleriesSetTheViewsGainAndSpeed()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      LeadGroup main = session.View.GroupManager.GetMasterGroup();
+      Choose<GainCode>(controller, "GALLERY_SENSALL", g => g.GainCodeToGainFactor() == 50);
+      Assert.Equal(50, main.Gain.GainCodeToGainFactor());
+      Choose<GainCode>(controller, "GALLERY_SENSMAIN", g => g.GainCodeToGainFactor() == 25);
+      Assert.Equal(25, main.Gain.GainCodeToGainFactor());
+      Choose<SpeedCode>(controller, "GALLERY_SPD", s => s == SpeedCode.x4);
+      Assert.Equal(SpeedCode.x4, session.Parameters.SpeedCode);
+
+      // The montage the record was made with, as a recording or an import keeps it.
+      session.UpdateOriginalView(session.View, true);
+      controller["LEADS_HIDEALL"].Execute();
+      controller["MONT_INPUT"].Execute();
+      Assert.Equal(2, session.Parameters.PositionedChannelCount);
+    }
+
+    // The job: the filter galleries set the view's high-pass, low-pass and notch filters (of its
+    // main group) and its FIR filter; the document keeps them as it closes.
+    [Fact]
+    public void TheFilterGalleriesSetTheViewsFiltersAndTheyAreSaved()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Choose<SoftFilter>(controller, "GALLERY_HP", f => f.Freq == 0.53);
+      Choose<SoftFilter>(controller, "GALLERY_LP", f => f.Freq == 35);
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      LeadGroup main = doc.GetSession(0).View.GroupManager.GetMasterGroup();
+      Assert.Equal(0.53, main.LowCut.Freq);
+      Assert.Equal(35, main.HighCut.Freq);
+      doc.CloseDocument();
+    }
+  }
+}
