@@ -96,7 +96,9 @@ namespace Ralvidor.CommonData
         SpecialMarkerLayer3 = 9,
         Spikes = 10,
         Stimulus = 11,
-        VirtualNonInfluencing = 12,
+        // The comment and measurement marks: the session's possibilities show them as labels (the
+        // labels bit, OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS).
+        VirtualNonInfluencing = 0x800 | OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS,
         EPOCH = 13,
         ARTIFACT = 14,
         EVENTCELL = 15,

@@ -49,7 +49,6 @@ namespace Ralvidor.CommonData
         Trend = 1UL << 37,
         UpdateBackground = 1UL << 39,
         UpdateMontage = 1UL << 40,
-        UpdateOccurInUpdate = 1UL << 41,
         UpdateScaleMarkers = 1UL << 42,
         UpdateTextPositionRight = 1UL << 43,
         VirtualBounds = 1UL << 44,
@@ -59,6 +58,8 @@ namespace Ralvidor.CommonData
         UpdateAll = (1UL << 46) - 1,
         // The masks the window's update tests: the parts that rebuild the layout, and those that draw the plot.
         AssembleMask = Reassemble | ReassembleOffsets | Recreate,
+        // The marks changed (one added, edited or removed): their sprites are assembled anew.
+        UpdateOccurInUpdate = Reassemble,
         TypicalMask = All & ~NoDraw,
     }
 }
