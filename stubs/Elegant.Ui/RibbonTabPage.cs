@@ -12,8 +12,6 @@ namespace Elegant.Ui
 
         public RibbonTabPage()
         {
-            scroll.Dock = System.Windows.Forms.DockStyle.Bottom;
-            scroll.Height = 8;
             scroll.Visible = false;
             scroll.ValueChanged += delegate { PerformLayout(); };
             Controls.Add(scroll);
@@ -22,13 +20,15 @@ namespace Elegant.Ui
         protected override void OnLayout(System.Windows.Forms.LayoutEventArgs levent)
         {
             int x = 1 - (scroll.Visible ? scroll.Value : 0);
+            // A hidden page's groups all read as hidden: it lays them all out, and again as it shows.
             foreach (System.Windows.Forms.Control group in Controls)
-                if (group.Visible && group != scroll)
+                if (group != scroll && (group.Visible || !Visible))
                 {
                     group.Location = new System.Drawing.Point(x, group.Top);
                     x += group.Width;
                 }
             int overflow = x + (scroll.Visible ? scroll.Value : 0) - Width;
+            scroll.SetBounds(0, Height - 8, Width, 8);
             if ((overflow > 0) != scroll.Visible)
                 scroll.Visible = overflow > 0;
             if (overflow > 0)
@@ -38,6 +38,12 @@ namespace Elegant.Ui
                 scroll.SmallChange = 50;
             }
             base.OnLayout(levent);
+        }
+
+        protected override void OnVisibleChanged(System.EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            PerformLayout();
         }
     }
 }
