@@ -445,13 +445,19 @@ namespace Ralvidor.EEG9
 		/// <summary>Marks the sleep stage of the key (1 to 9, 0 for the tenth) of the active stage set.</summary>
 		public void ManualMarkSleepStage(object sender, CommandID ID)
 		{
-			SleepStageSet set = Program.SleepStageSetList.ActiveItem as SleepStageSet;
+			SleepStageSet set = ActiveSleepStageSet;
 			int index = (ID == CommandID.SelectSleepStage0) ? 9 : ((int)ID - (int)CommandID.SelectSleepStage1) / ((int)CommandID.SelectSleepStage2 - (int)CommandID.SelectSleepStage1);
 			if (set == null || index < 0 || index >= set.Entries.Count)
 				return;
+			MarkSleepStage(set.Entries[index]);
+		}
+
+		/// <summary>Marks the sleep stage (a key, or the ribbon's sleep stages gallery).</summary>
+		public void MarkSleepStage(SleepStageEntry Stage)
+		{
 			OccurrenceTemplate template = new OccurrenceTemplate();
 			template.GlobalType = GlobalOccurrenceType.SleepStage;
-			template.Text = set.Entries[index].IdentificationNameShort;
+			template.Text = Stage.IdentificationNameShort;
 			ProcessOccurrenceTemplate(template, OccurrenceTemplateSource.Menu, LabelInstallMode.Auto);
 		}
 

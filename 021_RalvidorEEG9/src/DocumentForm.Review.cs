@@ -46,6 +46,24 @@ namespace Ralvidor.EEG9
 			Register("MONT_INPUT", delegate { Session s = GetActiveSession(); s.View = s.ViewOriginal.Clone() as ViewComposite; AdoptMontage(s, false, false, true); },
 				delegate (Command cmd) { cmd.Enabled = MontageSelectEnabled_External && GetActiveSession() != null && GetActiveSession().ViewOriginal != null; });
 			Register("MONT_DEFAULT", delegate { SelectDefaultMontage(true, null); }, delegate (Command cmd) { cmd.Enabled = MontageSelectEnabled_External && GetActiveSession() != null; });
+
+			// The zoom of the active view a step in (as the mouse wheel's zoom mode steps it)
+			Register("ZOOMIN", delegate { Zoom(ViewOperationEx.Backward); }, ViewOpen);
+
+			// The document forms: one chosen, all stacked, two side by side (compared, then scrolled together) and apart again
+			Command.UpdateHandler Documents = delegate (Command cmd) { cmd.Enabled = Program.FormManager.GetVisibleForUserForms(true).Count > 1; };
+			Register("WND_ARRANGE", delegate { Program.FormManager.ArrangeAll(); }, Documents);
+			Register("WND_SIDEBYSIDE", delegate { Program.FormManager.ViewSideBySide(this); }, delegate (Command cmd) { Documents(cmd); cmd.Checked = FormCompared; });
+			Register("WND_SPLIT", delegate { Program.FormManager.ResetArrangement(); }, delegate (Command cmd) { cmd.Enabled = FormCompared; });
+			Register("WND_SYNC", delegate
+			{
+				if (FormComparedSynchronous)
+					Program.FormManager.ResetSynchronousScroll();
+				else
+					Program.FormManager.SetSynchronousScroll();
+			}, delegate (Command cmd) { cmd.Enabled = FormCompared; cmd.Checked = FormComparedSynchronous; });
+
+			RegisterMarkingCommands();
 		}
 
 		/// <summary>The ribbon's review groups: format (gains, speeds), montage, filters, panels.</summary>
@@ -75,8 +93,35 @@ namespace Ralvidor.EEG9
 			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupViewWindows_Text, new string[] { });
 			AddControl(new Elegant.Ui.CheckBox(), controller["NAVIGATOR"], Strings.Ribbon_CheckBoxNavigator_Text);
 			AddControl(new Elegant.Ui.CheckBox(), controller["EVENTWND"], Strings.Ribbon_CheckBoxEventWindow_Text);
+			Elegant.Ui.DropDown switchForms = AddControl(new Elegant.Ui.DropDown(), null, Strings.Ribbon_DropDownSwitchDocForms_Text);
+			switchForms.Popup = new Elegant.Ui.PopupMenu();
+			switchForms.IsPopupOpenChanging += delegate { DocumentFormManager.ShowRibbonDocumentFormMenu((Elegant.Ui.PopupMenu)switchForms.Popup, this); };
+			AddButton(controller["WND_ARRANGE"], Strings.Ribbon_ButtonArrangeAll_Text);
+			AddControl(new Elegant.Ui.ToggleButton(), controller["WND_SIDEBYSIDE"], Strings.Ribbon_ButtonViewSideBySide_Text);
+			AddButton(controller["WND_SPLIT"], Strings.Ribbon_ButtonSplitDocForms_Text);
+			AddControl(new Elegant.Ui.ToggleButton(), controller["WND_SYNC"], Strings.Ribbon_ButtonSynchronousScrolling_Text);
+
+			// The zoom: a step in, and the speed on a slider (its value the speed's place in the gallery's list) with its steps
+			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupFormatZooming_Text, new string[] { "ZOOMIN", Strings.Ribbon_ButtonZoom_Tip, "SPEEDDEC", Strings.Ribbon_SliderZoom_PreviousButton_Tip, "SPEEDINC", Strings.Ribbon_SliderZoom_NextButton_Tip });
+			Elegant.Ui.Slider slider = AddControl(new Elegant.Ui.Slider(), null, Strings.Ribbon_LabelZoomValue_Tip);
+			slider.ValueChanged += delegate
+			{
+				if (!CommandsUpdating && slider.Value < SpeedGallerySource.Count && GetActiveSession() != null)
+					SetSpeed(SpeedGallerySource[slider.Value].Value);
+			};
+			Register("ZOOM_SLIDER", null, delegate (Command cmd)
+			{
+				CommandsUpdating = true;
+				slider.Enabled = GetActiveSession() != null && SpeedGallerySource.Count > 0;
+				slider.SetRange(0, Math.Max(0, SpeedGallerySource.Count - 1));
+				if (slider.Enabled)
+					slider.Value = Math.Max(0, SpeedGallerySource.ToList().FindIndex(v => v.Value == GetActiveSession().Parameters.SpeedCode));
+				slider.ThumbScreenTipData.Text = slider.Enabled ? string.Format(Strings.Ribbon_SliderZoom_Thumb_Tip, CommonProc.ShowSpeed(GetActiveSession().Parameters.SpeedCode)) : "";
+				CommandsUpdating = false;
+			});
 
 			DocumentOpened += delegate { PopulateReviewGalleries(); };
+			CreateMarkingGroups();
 		}
 
 		/// <summary>The master group of the active session's montage, when it has one.</summary>
@@ -149,6 +194,13 @@ namespace Ralvidor.EEG9
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
 			window.FirePerformViewOperation(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)Speed);
 			window.ComplexUpdate(PlotViewUpdateMode.LAYOUT, DashboardUpdateMode.All);
+			UpdateCommands();
+		}
+
+		/// <summary>The active view zoomed a step in (Backward), as the mouse wheel's zoom mode does.</summary>
+		private void Zoom(ViewOperationEx Direction)
+		{
+			(GetActiveDocumentWindow(true) as EEGWindow).FirePerformViewOperation(Direction | ViewOperationEx.PostEmulationOperation | ViewOperationEx.HarmonicMultiplyUsed, 1, 0, true);
 			UpdateCommands();
 		}
 

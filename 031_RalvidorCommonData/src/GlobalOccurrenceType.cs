@@ -99,8 +99,11 @@ namespace Ralvidor.CommonData
         // The comment and measurement marks: the session's possibilities show them as labels (the
         // labels bit, OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS).
         VirtualNonInfluencing = 0x800 | OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS,
-        EPOCH = 13,
-        ARTIFACT = 14,
+        // The session counts epochs and artifacts under these names (and the artifact detection makes
+        // its artifacts so); the depository lists them, and the plot view and the board draw them, as
+        // Epoch and Artifact.
+        EPOCH = Epoch,
+        ARTIFACT = Artifact,
         EVENTCELL = 15,
         OCCURRENCE_GLOBAL_TYPE_INFO = 16,
         // The session's possibilities test these kinds under the long names; the importers, the

@@ -7,6 +7,7 @@ using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -73,6 +74,83 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(0.53, main.LowCut.Freq);
       Assert.Equal(35, main.HighCut.Freq);
       doc.CloseDocument();
+    }
+
+    // The job: the epochs group marks the markers' interval as an epoch (shown), hides and shows
+    // all epochs; the artifacts group removes the artifact between the markers; the document keeps
+    // the epoch, and not the artifact, as it closes.
+    [Fact]
+    public void EpochsAndArtifactsAreMarkedRemovedAndSwitched()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      controller["MARKERL"].Execute();
+      controller["MARKERR"].Execute();
+      controller["EPOCHMARK"].Execute();
+      Occurrence epoch = session.Depository.Occurrences.Single(o => o.GlobalType == GlobalOccurrenceType.Epoch);
+      Assert.Equal(OccurrenceStatus.Normal, epoch.Status);
+      controller["EPOCH_SWITCHALL"].Execute();
+      Assert.Equal(OccurrenceStatus.Hidden, epoch.Status);
+      controller["EPOCH_SWITCHALL"].Execute();
+      Assert.Equal(OccurrenceStatus.Normal, epoch.Status);
+
+      controller["ARTMARK"].Execute();
+      Assert.Single(session.Depository.ArtifactList);
+      controller["ART_REMOVESEL"].Execute();
+      Assert.Empty(session.Depository.ArtifactList);
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      Assert.Single(doc.GetSession(0).Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.Epoch);
+      Assert.DoesNotContain(doc.GetSession(0).Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.Artifact && o.Status != OccurrenceStatus.Deleted);
+      doc.CloseDocument();
+    }
+
+    // The job: the labels gallery places the chosen label on the view, the sleep stages gallery
+    // the chosen stage.
+    [Fact]
+    public void TheLabelsAndSleepStagesGalleriesPlaceTheirMarks()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var template = new OccurrenceTemplate { GlobalType = GlobalOccurrenceType.Label, Text = "eyes closed" };
+      template.Parameters.Name = "eyes closed";
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      Call(Call(program, "OccurrenceTemplateList"), "Add", template);
+      Call(form, "PopulateSelectors", SelectorScope.Occurrences);
+      Choose<OccurrenceTemplate>(controller, "GALLERY_LABELS", t => t == template);
+      Assert.Contains(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.GlobalType == GlobalOccurrenceType.Label && o.Text == "eyes closed");
+      Choose<SleepStageEntry>(controller, "GALLERY_SLEEP", e => true);
+      Assert.Contains(session.Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.SleepStage);
+    }
+
+    // The job: the spike group's sensitivity buttons choose the detection's method (one pressed at
+    // a time) and its remove button takes the detected spikes away.
+    [Fact]
+    public void TheSpikesGroupChoosesTheMethodAndRemovesTheSpikes()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      controller["SPIKES_LOW"].Execute();
+      Assert.Equal(2, Config.Data.ProcCalcPar.SpikeDetect.MethodIndex);
+      Assert.True(controller["SPIKES_LOW"].Checked);
+      Assert.False(controller["SPIKES_HIGH"].Checked);
+      session.AddOccurrenceToDepository(new Ralvidor.ObsaNor.Depository.GraphicOccurrence(GlobalOccurrenceType.Spikes, 10, 20, IntervalVisibilityState.ENABLED_VISIBLE));
+      controller["SPIKES_REMOVEALL"].Execute();
+      Assert.All(session.Depository.Occurrences.Where(o => o.GlobalType == GlobalOccurrenceType.Spikes), o => Assert.Equal(OccurrenceStatus.Deleted, o.Status));
+    }
+
+    // The job: the zoom group's slider sets the speed of its place in the speeds' list.
+    [Fact]
+    public void TheZoomSliderSetsTheViewsSpeed()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var slider = ((System.Windows.Forms.Form)form).Controls.OfType<Elegant.Ui.Ribbon>().Single().TabPages.Cast<System.Windows.Forms.Control>()
+        .SelectMany(p => p.Controls.Cast<System.Windows.Forms.Control>()).SelectMany(g => g.Controls.OfType<Elegant.Ui.Slider>()).Single();
+      var speeds = (System.ComponentModel.BindingList<GalleryValue<SpeedCode>>)Call(form, "SpeedGallerySource");
+      slider.Value = speeds.ToList().FindIndex(v => v.Value == SpeedCode.x2);
+      Assert.Equal(SpeedCode.x2, session.Parameters.SpeedCode);
     }
   }
 }
