@@ -1,5 +1,6 @@
-/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none and device notifications are never registered; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. */
+/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none and device notifications are never registered; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. A form brought to the front (SetForegroundWindow) is an X11 window here: its top-level window is raised through libX11, loaded as it is first needed; no window is ever minimized (IsIconic), so ShowWindow has nothing to restore. */
 #include <stddef.h>
+#include <dlfcn.h>
 
 #define SCREEN_DC ((void *)1)
 
@@ -43,5 +44,58 @@ int SystemParametersInfo(unsigned int uiAction, unsigned int uiParam, void *pvPa
     (void)uiParam;
     (void)pvParam;
     (void)fWinIni;
+    return 1;
+}
+
+/* libX11's function of that name, from the library loaded on first use (NULL when there is none). */
+static void *X11(const char *name)
+{
+    static void *lib;
+    if (lib == NULL)
+        lib = dlopen("libX11.so.6", RTLD_LAZY);
+    return lib == NULL ? NULL : dlsym(lib, name);
+}
+
+/* Raises the top-level X11 window of the form's window (the handle Mono gives a form is its X11 window). */
+int SetForegroundWindow(void *hWnd)
+{
+    static void *display;
+    void *(*openDisplay)(const char *) = (void *(*)(const char *))X11("XOpenDisplay");
+    int (*queryTree)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *) =
+        (int (*)(void *, unsigned long, unsigned long *, unsigned long *, unsigned long **, unsigned int *))X11("XQueryTree");
+    int (*raiseWindow)(void *, unsigned long) = (int (*)(void *, unsigned long))X11("XRaiseWindow");
+    int (*freeData)(void *) = (int (*)(void *))X11("XFree");
+    int (*flush)(void *) = (int (*)(void *))X11("XFlush");
+    unsigned long window = (unsigned long)hWnd, root, parent, *children;
+    unsigned int count;
+    if (openDisplay == NULL || queryTree == NULL || raiseWindow == NULL || freeData == NULL || flush == NULL)
+        return 0;
+    if (display == NULL)
+        display = openDisplay(NULL);
+    if (display == NULL)
+        return 0;
+    while (queryTree(display, window, &root, &parent, &children, &count))
+    {
+        if (children != NULL)
+            freeData(children);
+        if (parent == 0 || parent == root)
+            break;
+        window = parent;
+    }
+    raiseWindow(display, window);
+    flush(display);
+    return 1;
+}
+
+int IsIconic(void *hWnd)
+{
+    (void)hWnd;
+    return 0;
+}
+
+int ShowWindow(void *hWnd, int nCmdShow)
+{
+    (void)hWnd;
+    (void)nCmdShow;
     return 1;
 }
