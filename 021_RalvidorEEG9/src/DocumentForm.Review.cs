@@ -63,6 +63,12 @@ namespace Ralvidor.EEG9
 					Program.FormManager.SetSynchronousScroll();
 			}, delegate (Command cmd) { cmd.Enabled = FormCompared; cmd.Checked = FormComparedSynchronous; });
 
+			// The chunks of the active processing window: the first, the one before or after, the last
+			Register("CHUNK_FIRST", delegate { RecalculateChunk(0); }, delegate (Command cmd) { cmd.Enabled = ActiveChunking != null && ActiveChunking.ChunkIndex > 0; });
+			Register("CHUNK_PREV", delegate { RecalculateChunk(ActiveChunking.ChunkIndex - 1); }, delegate (Command cmd) { cmd.Enabled = ActiveChunking != null && ActiveChunking.ChunkIndex > 0; });
+			Register("CHUNK_NEXT", delegate { RecalculateChunk(ActiveChunking.ChunkIndex + 1); }, delegate (Command cmd) { cmd.Enabled = ActiveChunking != null && ActiveChunking.ChunkIndex < ActiveChunking.TotalChunkCount - 1; });
+			Register("CHUNK_LAST", delegate { RecalculateChunk(ActiveChunking.TotalChunkCount - 1); }, delegate (Command cmd) { cmd.Enabled = ActiveChunking != null && ActiveChunking.ChunkIndex < ActiveChunking.TotalChunkCount - 1; });
+
 			RegisterMarkingCommands();
 		}
 
@@ -100,6 +106,22 @@ namespace Ralvidor.EEG9
 			AddControl(new Elegant.Ui.ToggleButton(), controller["WND_SIDEBYSIDE"], Strings.Ribbon_ButtonViewSideBySide_Text);
 			AddButton(controller["WND_SPLIT"], Strings.Ribbon_ButtonSplitDocForms_Text);
 			AddControl(new Elegant.Ui.ToggleButton(), controller["WND_SYNC"], Strings.Ribbon_ButtonSynchronousScrolling_Text);
+
+			// The chunks of the active processing window: their length (none: the whole interval at once), the chunk shown and its number
+			AddPage(Strings.Ribbon_TabPageProcessingModes_Text, null, Strings.Ribbon_GroupChunks_Text, new string[] { });
+			AddGallery("GALLERY_CHUNKS", Strings.Ribbon_GalleryChunks_Tip, ChunkGallerySource, SetChunkLength,
+				() => ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeList.Seconds, () => ActiveProcessingContent is ProcessingWindow && ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking != null);
+			AddButton(controller["CHUNK_FIRST"], Strings.Ribbon_ButtonFirstChunk_Tip);
+			AddButton(controller["CHUNK_PREV"], Strings.Ribbon_ButtonPrevChunk_Tip);
+			AddButton(controller["CHUNK_NEXT"], Strings.Ribbon_ButtonNextChunk_Tip);
+			AddButton(controller["CHUNK_LAST"], Strings.Ribbon_ButtonNextLongChunk_Tip);
+			Elegant.Ui.Label chunkNumber = AddControl(new Elegant.Ui.Label(), null, "");
+			Register("CHUNK_NUMBER", null, delegate (Command cmd)
+			{
+				chunkNumber.Text = (ActiveChunking == null) ? "" : ActiveChunking.GetDescription();
+				if (ActiveProcessingContent is ProcessingWindow && ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking != null)
+					PopulateChunkGallery(((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeList);
+			});
 
 			// The zoom: a step in, and the speed on a slider (its value the speed's place in the gallery's list) with its steps
 			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupFormatZooming_Text, new string[] { "ZOOMIN", Strings.Ribbon_ButtonZoom_Tip, "SPEEDDEC", Strings.Ribbon_SliderZoom_PreviousButton_Tip, "SPEEDINC", Strings.Ribbon_SliderZoom_NextButton_Tip });
@@ -195,6 +217,47 @@ namespace Ralvidor.EEG9
 			window.FirePerformViewOperation(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)Speed);
 			window.ComplexUpdate(PlotViewUpdateMode.LAYOUT, DashboardUpdateMode.All);
 			UpdateCommands();
+		}
+
+		public BindingList<GalleryValue<float>> ChunkGallerySource { get; } = new BindingList<GalleryValue<float>>();
+
+		/// <summary>The chunking of the active processing window when it processes its interval in chunks, else null.</summary>
+		private IntervalChunking ActiveChunking
+		{
+			get
+			{
+				ProcessingWindow window = ActiveProcessingContent as ProcessingWindow;
+				IntervalChunking chunking = (window == null) ? null : window.ProcessManLink.Chunking;
+				return (chunking != null && chunking.Chunking) ? chunking : null;
+			}
+		}
+
+		/// <summary>The chunk lengths the active processing window offers (0: none).</summary>
+		private void PopulateChunkGallery(ChunkingModeList Modes)
+		{
+			if (ChunkGallerySource.Select(v => v.Value).SequenceEqual(Modes.Items))
+				return;
+			ChunkGallerySource.Populate(() =>
+			{
+				foreach (float seconds in Modes.Items)
+					ChunkGallerySource.Add(new GalleryValue<float>(seconds, (seconds == 0) ? Strings.Ribbon_galleryChunks_Off : seconds.ToString() + " " + CommonStrings.Sec));
+			});
+		}
+
+		/// <summary>The active processing window calculates that chunk of its interval.</summary>
+		private void RecalculateChunk(int Index)
+		{
+			ProcessingWindow window = (ProcessingWindow)ActiveProcessingContent;
+			window.Recalculate(RecalculateMode.Standard, Index);
+			UpdateCommands();
+		}
+
+		/// <summary>The active processing window calculates its interval in chunks of that length (0: at once), from the first.</summary>
+		private void SetChunkLength(float Seconds)
+		{
+			ProcessingWindow window = (ProcessingWindow)ActiveProcessingContent;
+			window.ProcessManLink.AdoptIntervalChunkingMode(new ChunkingMode { Seconds = Seconds });
+			RecalculateChunk(0);
 		}
 
 		/// <summary>The active view zoomed a step in (Backward), as the mouse wheel's zoom mode does.</summary>

@@ -38,13 +38,15 @@ namespace Ralvidor.CommonData
             Index = -1;
         }
 
+        /// <summary>The offered lengths anew: the chosen length stays chosen when they offer it, else the first is.</summary>
         public void PopulateList(float[] seconds)
         {
+            float chosen = Seconds;
             Items = new List<float>(seconds);
-            Index = 0;
+            Index = Math.Max(0, Items.IndexOf(chosen));
         }
 
-        /// <summary>The lengths another list offers; the first one chosen.</summary>
+        /// <summary>The lengths another list offers (the chosen one kept, as above).</summary>
         public void PopulateList(ChunkingModeList other)
         {
             PopulateList(other.SecondsArray);

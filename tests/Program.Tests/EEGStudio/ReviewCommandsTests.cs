@@ -152,5 +152,28 @@ namespace Program.Tests.EEGStudio
       slider.Value = speeds.ToList().FindIndex(v => v.Value == SpeedCode.x2);
       Assert.Equal(SpeedCode.x2, session.Parameters.SpeedCode);
     }
+
+    // The job: the chunks group has the active processing window calculate its interval in chunks
+    // of the chosen length, the first, next and last of them in turn, and tells their number.
+    [Fact]
+    public void TheChunksGroupStepsTheProcessingWindowThroughItsChunks()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var window = ShowMeasurementWindow();
+      controller["RECALC"].Execute();
+      Call(form, "UpdateCommands");
+      Choose<float>(controller, "GALLERY_CHUNKS", seconds => seconds == 1);
+      var chunking = (IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking");
+      Assert.Equal(0, chunking.ChunkIndex);
+      Assert.True(chunking.TotalChunkCount > 2, chunking.TotalChunkCount.ToString());
+      controller["CHUNK_NEXT"].Execute();
+      Assert.Equal(1, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
+      controller["CHUNK_LAST"].Execute();
+      chunking = (IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking");
+      Assert.Equal(chunking.TotalChunkCount - 1, chunking.ChunkIndex);
+      controller["CHUNK_FIRST"].Execute();
+      Assert.Equal(0, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
+      window.Close();
+    }
   }
 }
