@@ -215,9 +215,11 @@ namespace Ralvidor.EEG9
 		}
 
 		/// <summary>
-		/// Makes a new document with one default session in a temporary file and opens it.
+		/// Makes a new document with one default session of the options' examination mode for the
+		/// patient (with none, the one of the options' patient file) and opens it; with AutoStart
+		/// its input starts.
 		/// </summary>
-		public bool CreateAndOpenGARLARADocument(OpenDocumentOptions options)
+		public bool CreateAndOpenGARLARADocument(OpenDocumentOptions options, PatientInformation PatInfo = null)
 		{
 			logger.Trace("CreateAndOpenGARLARADocument()");
 			if (DocumentFile != null)
@@ -228,10 +230,17 @@ namespace Ralvidor.EEG9
 
 			GARLARADocument document = new GARLARADocument();
 			document.CreateDocument();
+			PatInfo = PatInfo ?? PatientInformation.LoadPatientData(documentOptions.PatientDataFileName, false);
+			if (PatInfo != null)
+				document.SetPatientInformation(PatInfo);
 			document.AddDefaultSession();
+			if (documentOptions.ExamMode.IsAmbulant() || documentOptions.ExamMode.IsBiofeedback())
+				document.GetSession(0).Parameters.ExamMode = documentOptions.ExamMode;
 
 			DocumentFile = document;
 			CreateDocumentWindows();
+			if (documentOptions.IsAutoStart && InputPossible)
+				StartEEGInput(documentOptions.IsAutoRecord);
 			return true;
 		}
 
@@ -375,7 +384,7 @@ namespace Ralvidor.EEG9
 			groupDocument.Text = Strings.Ribbon_GroupDocForms_Text;
 			pageMain.Controls.Add(groupDocument);
 
-			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateAndOpenGARLARADocument(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
+			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateNewExamination(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
 			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
 			AddCommand("CLOSEDOC", Strings.Menu_Main_ButtonCloseDocument_Text, delegate { CloseDocument(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
 			AddCommand("EXPORT", Strings.Menu_Main_ButtonExport_Text, delegate { ExportDialog(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });

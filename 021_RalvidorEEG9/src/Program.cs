@@ -1102,7 +1102,7 @@ namespace Ralvidor.EEG9
 				DocumentForm df = FormManager.GetDocumentForm(DocumentFormReturnType.Empty, DocumentFormReturnType.Any, null, DefaultOptions, false);
 				if (df != null)
 				{
-					success = df.CreateAndOpenGARLARADocument(DefaultOptions);
+					success = df.CreateNewExamination(DefaultOptions);
 				}
 				if (!success)
 				{

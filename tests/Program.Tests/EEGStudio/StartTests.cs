@@ -190,12 +190,19 @@ namespace Program.Tests.EEGStudio
       finally { Directory.Delete(dir, true); }
     }
 
-    // -newe makes a new examination (an unsaved document with one session) in its own window, by
-    // the document form's own creation path.
+    // -newe starts a new examination through the document form's own creation path, which first
+    // asks for the patient: closed, that leaves the main window without a document.
     [Fact]
-    public void NewExaminationOpensInItsWindow()
+    public void NewExaminationAsksForThePatient()
     {
-      ShowsTheDocumentWindowAndEnds("-newe", "");
+      using (var studio = new Studio("-newe"))
+      {
+        Assert.True(Windows.Close("NewCaseInformationDlg_Caption", studio.Process), studio.Said);
+        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+        Assert.True(Windows.Close(MainCaption, studio.Process), studio.Said);
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+        Assert.Equal(0, studio.Process.ExitCode);
+      }
     }
 
     // -init writes the config (its backup copies, the start's first step) and ends, with no window.
