@@ -43,6 +43,34 @@ namespace Ralvidor.EEG9
 			Controls.AddRange(new Control[] { labelError, AcceptOperationButton, buttonCancel });
 			AcceptButton = AcceptOperationButton;
 			CancelButton = buttonCancel;
+			// OK closes the dialog only with an address the callers can connect to; else it tells why.
+			FormClosing += delegate (object sender, FormClosingEventArgs e)
+			{
+				if (DialogResult != DialogResult.OK)
+					return;
+				labelError.Text = GetHostError();
+				e.Cancel = labelError.Text.Length > 0;
+			};
+		}
+
+		/// <summary>Why the address entered is no camera address (an http or https address), or an empty text.</summary>
+		private string GetHostError()
+		{
+			Uri uri;
+			if (!Uri.TryCreate(HostText, UriKind.Absolute, out uri) || uri.Host.Length == 0)
+				return Strings.ConnectionInfoDlg_InvalidUriFormat_Error;
+			if (uri.Scheme != Uri.UriSchemeHttp && uri.Scheme != Uri.UriSchemeHttps)
+				return Strings.ConnectionInfoDlg_InvalidUriSchema_Error;
+			return "";
+		}
+
+		private string HostText
+		{
+			get
+			{
+				string host = textBoxHost.Text.Trim();
+				return host.Contains("://") ? host : "http://" + host;
+			}
 		}
 
 		private void AddRow(string caption, TextBox box, int y)
@@ -52,14 +80,10 @@ namespace Ralvidor.EEG9
 			Controls.Add(box);
 		}
 
-		/// <summary>The address entered; an address without a scheme is taken as http.</summary>
+		/// <summary>The address entered, which OK has checked; an address without a scheme is taken as http.</summary>
 		public Uri Host
 		{
-			get
-			{
-				string host = textBoxHost.Text.Trim();
-				return new Uri(host.Contains("://") ? host : "http://" + host);
-			}
+			get { return new Uri(HostText); }
 		}
 
 		public string User

@@ -62,8 +62,12 @@ namespace Ralvidor.EEG9
         CancelDisabled = None,
         NotShowTimeEstimation = None,
         NotShowPercentage = None,
-        NoPercentage_Mode = None,
         StageSetNone = None,
+        /// <summary>
+        /// The camera's connect and scan windows (with Marquee_Style): no percentages, and the Cancel
+        /// button that ends their task, so the window may close.
+        /// </summary>
+        NoPercentage_Mode = CancelEnabled,
         CancelButton = CancelEnabled,
         Cancelable = CancelEnabled,
         Cancellable = CancelEnabled,
