@@ -585,6 +585,12 @@ namespace Ralvidor.Essentials {
 		FPz = FPZ,
 		Fp1 = FP1,
 		Fp2 = FP2,
+		/// <summary>
+		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
+		/// their input channels up under these names): the same electrodes.
+		/// </summary>
+		Fp1_Avg2 = FP1,
+		Fp2_Avg2 = FP2,
 		Fpz = FPZ,
 		Fz = FZ,
 		GND = N,
@@ -806,8 +812,6 @@ namespace Ralvidor.Essentials {
 		FRONTREF = 422,
 		FakeSum = 423,
 		Footswitch0 = 424,
-		Fp1_Avg2 = 425,
-		Fp2_Avg2 = 426,
 		Fpz_d = 427,
 		GNG = 428,
 		GrafChannelError = 429,

@@ -34,7 +34,7 @@ namespace Program.Tests.Converters
 
     // An MDFF 7 file: an input chunk with Fp1 and Fp2 (500 Hz, 2 bytes a sample), a montage of
     // both against A1, then a data chunk of one fragment holding both channels tick by tick.
-    string MakeMdff()
+    internal static string MakeMdff(string dir)
     {
       var m = new MemoryStream();
       var w = new BinaryWriter(m);
@@ -84,7 +84,7 @@ namespace Program.Tests.Converters
     public void ImportsMdffIntoDocument()
     {
       string target = Path.Combine(dir, "rec.garlara");
-      var importer = new ImportDataProcessorMDFF(MakeMdff(), target, null);
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir), target, null);
       Assert.True(importer.InitializeFileProcessing());
       importer.ProcessDataInterval();
       importer.FinalizeFileProcessing();
@@ -125,7 +125,7 @@ namespace Program.Tests.Converters
     {
       new CompositionContainer(new AssemblyCatalog(typeof(ImportDataProcessorMDFF).Assembly)).ComposeParts(this);
       string target = Path.Combine(dir, "plugin.garlara");
-      Assert.Equal(target, convert(MakeMdff(), target));
+      Assert.Equal(target, convert(MakeMdff(dir), target));
       var doc = new GARLARADocument();
       Assert.True(doc.OpenDocument(target, false));
       Assert.NotNull(doc.GetSession(0).Input.GetChannel(UID.FP2));

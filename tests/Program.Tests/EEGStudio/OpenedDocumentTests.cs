@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.Converters;
@@ -69,6 +70,39 @@ namespace Program.Tests.EEGStudio
             }
           view.DestroyRenderer();
         }
+      }
+      finally
+      {
+        if (doc != null) doc.CloseDocument();
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        Directory.Delete(dir, true);
+      }
+    }
+
+    // The job: an MDFF recording chosen in the open dialog goes through the import manager into a
+    // new document, whose view (its montage Fp1-A1, Fp2-A1; the file has no A1 lead) shows both
+    // of its leads: the active view looks Fp1 and Fp2 up as its active electrodes.
+    [Fact]
+    public void AnImportedMdffShowsItsLeads()
+    {
+      string dir = Path.Combine(Path.GetTempPath(), "eegmdff-" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(dir);
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir);
+      GARLARADocument doc = null;
+      try
+      {
+        Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
+        string mdf = Converters.MdffImportTests.MakeMdff(dir), title = null;
+        ImportBase converter = ImportManager.CreateConverter(ImportBase.GetFileType(mdf, true), mdf, Path.Combine(dir, "opened.garlara"), ExternalApplicationMode.None, ref title);
+        ImportManager.LaunchConverter(converter, title, ProgressOptions.ModeModal | ProgressOptions.IndeterminateStyle | ProgressOptions.CancellationButton);
+        Assert.Equal(EEG9ErrorCode.SUCCESS, ImportManager.ResultErrorCode);
+        doc = new GARLARADocument();
+        Assert.True(doc.OpenDocument(converter.DestinationFileName, false));
+        var session = doc.GetSession(0);
+        doc.ReconcileBinaries(session, 0);
+        session.ReallocateDataShell();
+        Assert.True(session.CreateActiveViews());
+        Assert.Equal(new[] { UID.Fp1, UID.Fp2 }, session.ActiveView.Channels.Cast<ViewCompositeChannel>().Select(c => c.UID).ToArray());
       }
       finally
       {
