@@ -23,7 +23,8 @@ namespace Ralvidor.CommonData
         Artifacts = 26,
         Full = 27,
         COMMON_LIST_EVENTS_SIMPLIFIED_LONG_BASELINE = 28,
-        Original = 29,
+        // The record's own time line, as an interval's expanded offsets give it (the DICOM export's frame start).
+        Original = Expanded,
         Complete = 30,
         Output = Expanded,
         Logical = 32,

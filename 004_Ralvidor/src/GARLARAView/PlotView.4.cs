@@ -246,6 +246,9 @@ namespace Ralvidor.GARLARAView
                         case RendererType.Frame:
                             CreateFrameRenderer();
                             break;
+                        case RendererType.HighBit:
+                            Renderer = new RendererHighBit();
+                            break;
                         case RendererType.SharpDX11:
                             CreateSharpDX11Renderer();
                             break;

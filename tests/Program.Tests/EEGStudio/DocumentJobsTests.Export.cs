@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ralvidor.CommonData;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    // The job: the opened document exported to DICOM, as the export wizard hands the whole record
+    // to the export manager: the EEG window's frame at the record's start, taken through the
+    // frame renderer, is written as a DICOM Part 10 file whose pixel data is the frame (the
+    // traces dark on the light page).
+    [Fact]
+    public void ExportsTheOpenedDocumentToDicom()
+    {
+      var doc = (GARLARADocument)Call(form, "DocumentFile");
+      var session = (Session)Call(Window, "GetBoundSession");
+      var par = (ExportTypeParametersDICOM)Config.Data.ExportPar.GetParameters(ForeignDataFileType.DICOM, true);
+      par.ImageWidth = 320;
+      par.ImageHeight = 200;
+      par.FullFileName = Path.Combine(dir, "out", "rec.dcm");
+      var wholeRecord = new GraphicOccurrence(GlobalOccurrenceType.WholeRecord, 0, session.Parameters.TotalExpandedSampleCountMax,
+        IntervalVisibilityState.Active | IntervalVisibilityState.Visible);
+      string messages = "";
+      MainWindowJobsTests.WhileShown("MBox", box => messages += ((System.Windows.Forms.Control)Call(box, "labelDetailsText")).Text,
+        () => Assert.True(ExportManager.StartExport(doc, session, par, new List<Occurrence> { wholeRecord }, ExternalApplicationMode.None), "export"));
+      Assert.Equal("", messages);
+
+      byte[] file = File.ReadAllBytes(par.FullFileName);
+      Assert.Equal("DICM", System.Text.Encoding.ASCII.GetString(file, 128, 4));
+      int at = Enumerable.Range(132, file.Length - 144).Last(i => file[i] == 0xE0 && file[i + 1] == 0x7F && file[i + 2] == 0x10 && file[i + 3] == 0x00);
+      int length = BitConverter.ToInt32(file, at + 8);
+      Assert.Equal(320 * 200 * 3, length);
+      byte[] pixels = file.Skip(at + 12).Take(length).ToArray();
+      Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] < 80 && pixels[p * 3 + 1] < 80 && pixels[p * 3 + 2] < 80);
+      Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] > 200 && pixels[p * 3 + 1] > 200 && pixels[p * 3 + 2] > 200);
+    }
+  }
+}
