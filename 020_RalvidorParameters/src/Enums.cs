@@ -304,9 +304,11 @@ namespace Ralvidor.Parameters
         Env = 10,
         // Other names of the modes above.
         NORMAL = None,
-        amplitudes_in_power = Power,
+        // The link data's own values (a spectrum's power); their square roots, the amplitudes
+        // (ProcessingLinkManager.PopulateData: power_in_amplitudes).
+        amplitudes = Power,
         AlternatePower = Power,
-        amplitudes = Amp,
+        amplitudes_in_power = Amp,
         AlternateAmplitude = Amp,
         amplitudes_in_sqrt_units = SqrtAmp,
         AlternateSqrtAmplitude = SqrtAmp,

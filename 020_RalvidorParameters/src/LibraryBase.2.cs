@@ -381,6 +381,8 @@ namespace Ralvidor.Parameters
 
 					if (result != null)
 					{
+						// A generated item is validated as a loaded one is, before it is used.
+						result.ValidateParameters();
 						if (KeepServiceID == true)
 						{
 							result.Parameters.ServiceID = ServiceID;

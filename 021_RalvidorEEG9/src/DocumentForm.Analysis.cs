@@ -23,7 +23,11 @@ namespace Ralvidor.EEG9
 			Register("MSRINTERVAL", delegate { SelectMeasureMode(ServiceOccurrenceMode.Interval); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Interval); });
 			Register("MSRCOMB", delegate { SelectMeasureMode(ServiceOccurrenceMode.Measure); }, delegate (Command cmd) { UpdateMeasureMode(cmd, ServiceOccurrenceMode.Measure); });
 
+			// The information panels: the measures, the spectrum and the map at the markers
 			Register("P_MSR", delegate { SwitchContentState(ContentType.MeasureInfoPanel); }, null);
+			Register("P_SPECTRUM", delegate { SwitchContentState(ContentType.SpectrumInfoPanel); }, null);
+			Register("P_MAPS", delegate { SwitchContentState(ContentType.TopoInfoPanel); }, null);
+			RegisterProcessingCommands();
 
 			// The active processing window shows its table.
 			Register("TABLES", delegate { SelectProcessingViewMode(GlobalProcessingViewMode.TableOperational); }, delegate (Command cmd)

@@ -21,7 +21,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The commands no handler of the form carries out yet; they stay disabled.</summary>
 		private static readonly string[] PendingCommandIDs =
 		{
-			"AMB_END", "ASYMM", "CONCL_AUTODESC", "EPOCHMARK", "HELP", "IMP_MON", "LIGAS", "LOC_EXTR", "RELAT", "REVIEW", "VNORM", "ZERO",
+			"AMB_END", "CONCL_AUTODESC", "EPOCHMARK", "HELP", "IMP_MON", "REVIEW",
 		};
 
 		private void RegisterCommands()
@@ -39,10 +39,7 @@ namespace Ralvidor.EEG9
 			Register("SCENPAUSE", delegate (Command cmd) { ScenarioPauseCommand(cmd.Sender); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
 			Register("SCENSTOP", delegate { ScenarioStopCommand(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
 
-			// Information panels
-			Register("MEASURE", delegate { SwitchContentState(ContentType.MeasureInfoPanel); }, null);
-			Register("CHARTS", delegate { SwitchContentState(ContentType.SpectrumInfoPanel); }, null);
-			Register("MAPS", delegate { SwitchContentState(ContentType.TopoInfoPanel); }, null);
+			// Video windows
 			Register("VID_WND1", delegate { SwitchContentState(ContentType.MediaWindow1); }, null);
 			Register("VID_WND2", delegate { SwitchContentState(ContentType.MediaWindow2); }, null);
 

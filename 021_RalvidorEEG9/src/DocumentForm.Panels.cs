@@ -475,7 +475,8 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupInput_Text, new string[] { "MON", Strings.Ribbon_ToggleButtonMonitor_Text, "REC", Strings.Ribbon_ToggleButtonRecord_Text, "STOP", Strings.Ribbon_ButtonStop_Text, "IMP", Strings.Ribbon_ButtonImpedance_Text, "TEST", Strings.Ribbon_Button_Test_Text, "REVIEW", Strings.Ribbon_ToggleButtonReview_Text },
 				Strings.Ribbon_GroupPhotic_Text, new string[] { "FLASHSTART", Strings.Ribbon_ButtonPhoticStart_Tip, "FLASHPAUSE", Strings.Ribbon_ButtonPhoticPause_Tip, "FLASHSTOP", Strings.Ribbon_buttonPhoticStop_Tip, "FLASHPLUS", Strings.Ribbon_ButtonPhoticPlus_Tip, "FLASHMINUS", Strings.Ribbon_ButtonPhoticMinus_Tip },
 				Strings.Ribbon_GroupAcoustic_Text, new string[] { "AUDIOSTART", Strings.Ribbon_ButtonAcousticStart_Tip },
-				Strings.Ribbon_GroupViewPanels_Text, new string[] { "MEASURE", Strings.Ribbon_ButtonEEGMeasure_Text, "CHARTS", Strings.Ribbon_ButtonEEGSpectrum_Text, "MAPS", Strings.Ribbon_ButtonEEGMapping_Text, "VID_WND1", string.Format(Strings.Ribbon_Video_WindowTitle, 1), "VID_WND2", string.Format(Strings.Ribbon_Video_WindowTitle, 2) });
+				Strings.Ribbon_GroupViewPanels_Text, new string[] { "P_MSR", Strings.Ribbon_CheckBoxMeasurePanel_Text, "P_SPECTRUM", Strings.Ribbon_CheckBoxSpectrumPanel_Text, "P_MAPS", Strings.MeasureDlg_Topo_Caption, "VID_WND1", string.Format(Strings.Ribbon_Video_WindowTitle, 1), "VID_WND2", string.Format(Strings.Ribbon_Video_WindowTitle, 2) },
+				Strings.Ribbon_GroupViewWindows_Text, new string[] { "COMPUTE", Strings.Ribbon_ButtonComputeWizard_Text, "MEASURE", Strings.Ribbon_ButtonEEGMeasure_Text, "SPECTRUM", Strings.Ribbon_ButtonEEGSpectrum_Text, "COHERENCE", Strings.Ribbon_ButtonEEGCoherence_Text, "CORRELATION", Strings.Ribbon_ButtonEEGCorrelation_Text, "INDICES", Strings.Ribbon_ButtonEEGIndice_Text, "MAPPING", Strings.Ribbon_ButtonEEGMapping_Text });
 			AddPage(Strings.Ribbon_TabPageView_Text, null,
 				Strings.Ribbon_GroupFormatScaling_Text, new string[] { "VSUP", Strings.Ribbon_buttonVerScalePlus_Text, "VSDOWN", Strings.Ribbon_buttonVerScaleMinus_Text, "HSUP", Strings.Ribbon_buttonHorScalePlus_Text, "HSDOWN", Strings.Ribbon_buttonHorScaleMinus_Text },
 				Strings.Ribbon_GroupMarkers_Text, new string[] { "MARKERL", Strings.Ribbon_ToggleButtonLeftMarker_Text, "MARKERR", Strings.Ribbon_ToggleButtonRightMarker_Text, "MARKERFIND", Strings.Ribbon_ButtonFindMarkers_Text, "MSRCOMB", Strings.Ribbon_ToggleButtonManual_Text, "MSTSCAN", Strings.Ribbon_ToggleButtonMouse_Text, "MSRINTERVAL", Strings.Ribbon_ToggleButtonZoom_Text },
@@ -483,7 +484,8 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupEpochs_Text, new string[] { "EPOCHMARK", Strings.Ribbon_ButtonMarkAsEpoch_Text },
 				Strings.Ribbon_GroupSpikes_Text, new string[] { "SPIKESDET", Strings.Ribbon_ButtonDetectSpikes_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingModes_Text, null,
-				Strings.Ribbon_GroupViewMode_Text, new string[] { "TABLES", Strings.Ribbon_toggleButtonViewModeTable_Text, "LIGAS", Strings.Ribbon_toggleButtonViewModeLigaMap_Text, "ASYMM", Strings.Ribbon_toggleButtonViewModeAsymmetry_Text, "RELAT", Strings.Ribbon_toggleButtonRelation_Text, "ZOOMFIT", Strings.Ribbon_buttonFitToPage_Text, "RECALC", Strings.Ribbon_buttonRecalculate_Text },
+				Strings.Ribbon_GroupViewMode_Text, new string[] { "CHARTS", Strings.Ribbon_ButtonViewModeCharts_Text, "CHART_DIST", Strings.Ribbon_ButtonViewModeCharts_Dist_Text, "CHART_VERT", Strings.Ribbon_ButtonViewModeCharts_Vert_Text,
+					"CHART_UNIF", Strings.Ribbon_ButtonViewModeCharts_Unified_Text, "CHART_HYST", Strings.Ribbon_ButtonViewModeCharts_Hysto_Text, "MAPS", Strings.Ribbon_toggleButtonViewModeMap_Text, "TABLES", Strings.Ribbon_toggleButtonViewModeTable_Text, "LIGAS", Strings.Ribbon_toggleButtonViewModeLigaMap_Text, "ASYMM", Strings.Ribbon_toggleButtonViewModeAsymmetry_Text, "RELAT", Strings.Ribbon_toggleButtonRelation_Text, "ZOOMFIT", Strings.Ribbon_buttonFitToPage_Text, "RECALC", Strings.Ribbon_buttonRecalculate_Text, "COPYTO", Strings.Ribbon_ButtonCopyToWizard_Tip },
 				Strings.Ribbon_GroupUnits_Text, new string[] { "VPOWER", Strings.Ribbon_toggleButtonPower_Text, "VAMP", Strings.Ribbon_toggleButtonAmplitude_Text, "VSAMP", Strings.Ribbon_toggleButtonSqrtAmplitude_Text, "VNORM", Strings.Ribbon_toggleButtonPercent_Text },
 				Strings.Ribbon_GroupIndModes_Text, new string[] { "ZERO", Strings.Ribbon_toggleButtonIndModeZero_Text, "LOC_EXTR", Strings.Ribbon_toggleButtonIndModeExtr_Text });
 			AddPage(Strings.Ribbon_Trends_TabPageMain_Title, RibbonTabPageMode.Trends,
@@ -494,7 +496,7 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbInput_Text, new string[] { "MON", Strings.Ribbon_ToggleButtonAmbMonitor_Text },
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
-				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
+				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "P_MAPS", Strings.MeasureDlg_Topo_Caption });
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>

@@ -20,7 +20,7 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { EEGWindow window = GetTrendWindow(); cmd.Enabled = window != null && window.TrendsActive && window.dashboard.Pars.Layout.TimeLineEnabled; cmd.Checked = cmd.Enabled && window.dashboard.Pars.Layout.TimeMarksEnabled; });
 			Register("TR_CALCALL", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Calculate, TrendRequestMode.All); },
 				delegate (Command cmd) { EEGWindow window = GetTrendWindow(); cmd.Enabled = window != null && window.TrendsAvailableAndActive; });
-			Register("RECALC", delegate { ProcessingWindow window = (ProcessingWindow)ActiveDocumentWindow; window.Recalculate(RecalculateMode.Standard, window.ProcessManLink.ChunkIndex); },
+			Register("RECALC", delegate { RecalculateProcessingWindow((ProcessingWindow)ActiveDocumentWindow); },
 				delegate (Command cmd) { cmd.Enabled = ActiveDocumentWindow is ProcessingWindow; });
 		}
 

@@ -1,14 +1,16 @@
 using System;
 using Ralvidor.CommonData;
+using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Processing;
 
 namespace Ralvidor.EEG9 {
 
    /// <summary>
-   /// Map window with no overrides of its own; all behaviour comes from ProcessingWindow.
+   /// Maps of the leads' amplitudes at each step of the chunk shown (AmplitudeMapping_Calculator);
+   /// the maps, their values and their drawing come from AdvancedProcessingWindow.
    /// </summary>
-   internal class MappingWindow : ProcessingWindow {
+   internal class MappingWindow : AdvancedProcessingWindow {
       /// <summary>
       /// Parameterless constructor used by the forms designer; it does not bind the window to a
       /// document or session.
@@ -21,6 +23,60 @@ namespace Ralvidor.EEG9 {
          : base(form, SessionID, WindowID) {
          InitializeComponent();
       }
+      public override ProcessingType GetWindowType() {
+         return ProcessingType.Mapping;
+      }
+
+      public override string GetWindowCaption() {
+         return Strings.ProcessingWindow_Title_Mapping;
+      }
+
+      public override string GetWindowContentsCaption() {
+         return Strings.Processing_Type_Mapping;
+      }
+
+      protected override void CreateControls() {
+         CreateHolder();
+         CreateTopoContainer();
+         CreateScrollBars(false, true);
+      }
+
+      protected override CalculatorBase CreateCalculator(Session session) {
+         return new AmplitudeMapping_Calculator(session, (AmpMappingCalcParameters)Config.Data.ProcCalcPar.AmpMappingCalc.Clone());
+      }
+
+      /// <summary>
+      /// A column (a map) for each step sampled, titled by its time from the chunk's start; the
+      /// calculator's wrappers are the links, in its order.
+      /// </summary>
+      public override void CreateColumnList() {
+         ColumnMan.List.Clear();
+         ColumnMan.ExprArray = new ExpressionArray();
+         AmplitudeMapping_Calculator calc = ProcessMan.Processor as AmplitudeMapping_Calculator;
+         Session session = GetBoundSession();
+         for (int step = 0; step < calc.RawTicksCount; step++) {
+            ProcessingColumnNumeric column = new ProcessingColumnNumeric();
+            column.Index = step;
+            column.EnabledState = ColumnEnabledState.CENTRAL;
+            column.Title = Math.Round(1000 * session.Parameters.TicksToSeconds(step * calc.TicStep)).ToString() + " ms";
+            column.Units = calc.VerticalUnits;
+            column.Data = new NumericValue[LinkMan.List.Count];
+            ColumnMan.AddColumn(column);
+         }
+         ColumnMan.CountColumns();
+      }
+
+      /// <summary>Each map's value at a lead: the lead's sample at the map's step.</summary>
+      public override void UpdateColumnData() {
+         AmplitudeMapping_Calculator calc = ProcessMan.Processor as AmplitudeMapping_Calculator;
+         foreach (ProcessingColumnNumeric column in ColumnMan.List) {
+            foreach (ProcessingLink link in LinkMan.List) {
+               column.Data[link.Index].Value = calc.RawTopoData[column.Index * calc.RawDataChannelCount + link.EndPoint[0].WrapperIndex];
+               column.Data[link.Index].State = ColumnDataState.DATA_READY;
+            }
+         }
+      }
+
       #region Windows Form Designer generated code
       /// <summary>
       /// Required designer variable.

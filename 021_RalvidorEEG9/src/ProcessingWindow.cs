@@ -411,6 +411,13 @@ namespace Ralvidor.EEG9
         /// </summary>
         public void CreatePlotContainer()
         {
+            this.PlotCon = new PlotContainer(this.WindowPar);
+            this.PlotCon.LinkMan = this.LinkMan;
+            this.PlotCon.ColumnMan = this.ColumnMan;
+            this.PlotCon.Visible = false;
+            this.PlotCon.Dock = DockStyle.Fill;
+            this.panelHolder.Controls.Add(this.PlotCon);
+            this.panelHolder.Controls.SetChildIndex(this.PlotCon, 0);
         }
 
         public void CreateTopoContainer()

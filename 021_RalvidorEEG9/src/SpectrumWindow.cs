@@ -1,4 +1,7 @@
 using ElegantWpf = Elegant.Ui;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using Ralvidor.Processing;
 
 namespace Ralvidor.EEG9
 {
@@ -27,6 +30,26 @@ namespace Ralvidor.EEG9
             : base(form, SessionID, WindowID)
         {
             this.InitializeComponent();
+        }
+
+        public override ProcessingType GetWindowType()
+        {
+            return ProcessingType.Spectrum;
+        }
+
+        protected override CalculatorBase CreateCalculator(Session session)
+        {
+            return new SpectrumCalculator(session, (SpectrumCalcParameters)Config.Data.ProcCalcPar.SpectrumCalc.Clone());
+        }
+
+        public override string GetWindowCaption()
+        {
+            return Strings.ProcessingWindow_Title_Spectrum;
+        }
+
+        public override string GetWindowContentsCaption()
+        {
+            return Strings.Processing_Type_Spectrum;
         }
 
         protected override void Dispose(bool disposing)

@@ -59,7 +59,8 @@ namespace Ralvidor.Essentials {
 		ENG_BIP_C = 0x20000017,
 		ENG_BIP_Mnt = 0x20000018,
 		EYE_ALL = 0x20000019,
-		Electrode = 0x2000001A,
+		/// <summary>The subtypes of electrodes on the scalp's inner or outer sphere.</summary>
+		Electrode = EEGSphereInner | EEGSphereOuter,
 		Electroencephalogram = 0x2000001B,
 		IT_ELECTRODE = 0x2000001C,
 		Impedance = 0x2000001D,

@@ -23,7 +23,8 @@ namespace Ralvidor.Essentials {
 		Ref = REF,
 		Undefined = NOP,
 		eeg = EEG,
-		Channel = CHANNEL,
+		/// <summary>The EEG channels, whose electrodes lie on the scalp (the processing links' monopolar leads).</summary>
+		Channel = EEG,
 		Electrode = ELECTRODE,
 		Event = EVENT,
 		Poly = POLY,

@@ -59,6 +59,22 @@ namespace Ralvidor.CommonData
             return string.Format(c, "< {0} {1}", To, CommonStrings.Herz);
         }
 
+        /// <summary>
+        /// Sets EnabledState from the band's places (bit N where character N of EnabledAttribute is
+        /// '1') and marks it VALIDATED when its value can be had: an expression, or a range whose
+        /// From is below its To.
+        /// </summary>
+        public void Validate()
+        {
+            EnabledState = ColumnEnabledState.NONE;
+            for (int bit = 0; EnabledAttribute != null && bit < EnabledAttribute.Length && bit < 32; bit++)
+                if (EnabledAttribute[bit] == '1')
+                    EnabledState |= (ColumnEnabledState)(1 << bit);
+            EnabledState &= ~ColumnEnabledState.VALIDATED;
+            if (ExpressionAssigned || From < To)
+                EnabledState |= ColumnEnabledState.VALIDATED;
+        }
+
         public object Clone()
         {
             Band result = (Band)MemberwiseClone();

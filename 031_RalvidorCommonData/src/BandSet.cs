@@ -38,6 +38,14 @@ namespace Ralvidor.CommonData
             };
         }
 
+        /// <summary>Each band takes its state from its places and its range (Band.Validate).</summary>
+        public override void ValidateParameters()
+        {
+            base.ValidateParameters();
+            foreach (Band b in Entries)
+                b.Validate();
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<Band>();

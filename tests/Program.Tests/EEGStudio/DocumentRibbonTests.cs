@@ -12,7 +12,7 @@ namespace Program.Tests.EEGStudio
   {
     Elegant.Ui.Ribbon Ribbon { get { return ((Form)form).Controls.OfType<Elegant.Ui.Ribbon>().Single(); } }
 
-    // The job: on its page, the ribbon's button of the document's MEASURE command is enabled, and
+    // The job: on its page, the ribbon's button of the document's P_MSR command is enabled, and
     // a click on it shows the measure panel.
     [Fact]
     public void TheMeasureButtonOfTheRibbonShowsTheMeasurePanel()
@@ -20,7 +20,7 @@ namespace Program.Tests.EEGStudio
       Elegant.Ui.RibbonTabPage page = Ribbon.TabPages.Cast<Elegant.Ui.RibbonTabPage>().Single(p => p.Text == Strings.Ribbon_TabPageWork_Text);
       Ribbon.CurrentTabPage = page;
       Elegant.Ui.Button button = page.Controls.Cast<Control>().SelectMany(g => g.Controls.OfType<Elegant.Ui.Button>())
-        .Single(b => b.Text == Strings.Ribbon_ButtonEEGMeasure_Text);
+        .Single(b => b.Text == Strings.Ribbon_CheckBoxMeasurePanel_Text);
       Assert.True(button.Enabled);
 
       button.PerformClick();
@@ -45,7 +45,7 @@ namespace Program.Tests.EEGStudio
       button(Strings.Ribbon_TabPageAmbulatoryControl_Text, "MON");
       Assert.False(button(Strings.Ribbon_TabPageAmbulatoryControl_Text, "AMB_END").Enabled);
 
-      Elegant.Ui.Button maps = button(Strings.Ribbon_TabPageProcessingAppearance_Text, "MAPS");
+      Elegant.Ui.Button maps = button(Strings.Ribbon_TabPageProcessingAppearance_Text, "P_MAPS");
       Ribbon.CurrentTabPage = (Elegant.Ui.RibbonTabPage)maps.Parent.Parent;
       maps.PerformClick();
 

@@ -14,7 +14,7 @@ using Xunit;
 namespace Program.Tests.EEGStudio
 {
   /// <summary>
-  /// The spectrum panel (CHARTS) of a document opened in 021's own form, driven in this process
+  /// The spectrum panel (P_SPECTRUM) of a document opened in 021's own form, driven in this process
   /// as DocumentJobsTests drives the form.
   /// </summary>
   [Collection("EEGStudio")]
@@ -108,7 +108,7 @@ namespace Program.Tests.EEGStudio
         typeof(PlotView).GetMethod(step.Item1, Any).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, step.Item2, 1, 0) });
     }
 
-    // The job: with the CHARTS panel shown and C3-C4 the active lead, a selection laid over the
+    // The job: with the P_SPECTRUM panel shown and C3-C4 the active lead, a selection laid over the
     // trace is measured: the spectrum the panel's plot is bound to peaks at 10 Hz.
     [Fact]
     public void TheSpectrumOfTheSelectionPeaksAtTheSineFrequency()
