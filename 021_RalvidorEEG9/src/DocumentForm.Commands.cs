@@ -64,6 +64,7 @@ namespace Ralvidor.EEG9
 			RegisterViewCommands();
 			RegisterAnalysisCommands();
 			RegisterDocumentCommands();
+			RegisterAddOnCommands();
 
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
@@ -76,6 +77,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterViewCommands();
 		partial void RegisterAnalysisCommands();
 		partial void RegisterDocumentCommands();
+		partial void RegisterAddOnCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
 		private void StepGain(int Step)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Ralvidor.CommonData;
@@ -88,21 +89,27 @@ namespace Ralvidor.EEG9
 			UpdateCommands();
 		}
 
+		/// <summary>The body position of the active session, or the reason there is none, in the shown panel.</summary>
 		public void UpdateBodyPositionInfoPanel(bool Forced)
 		{
-			UpdateInfoPanel(ContentType.BodyPosInfoPanel, Forced);
+			BodyPosForm panel = DockManager.GetContent(ContentType.BodyPosInfoPanel, false) as BodyPosForm;
+			if (panel == null || !(Forced || DockManager.IsShowed(panel)))
+				return;
+			InfoPanelContentState state = InfoPanelContentState.Blank;
+			panel.PrepareParameters(GetActiveSession(), Forced, ref state);
+			panel.SetParameters(state);
+			panel.UpdateContents();
 		}
 
+		/// <summary>The pulse and saturation of the active session, or the reason there are none, in the shown panel.</summary>
 		public void UpdatePulseOxyInfoPanel(bool Forced)
 		{
-			UpdateInfoPanel(ContentType.PulseOxyInfoPanel, Forced);
-		}
-
-		private void UpdateInfoPanel(ContentType type, bool Forced)
-		{
-			DockableForm content = DockManager.GetContent(type, false);
-			if (content != null && (Forced || DockManager.IsShowed(content)))
-				content.UpdateContents();
+			PulseOxyForm panel = DockManager.GetContent(ContentType.PulseOxyInfoPanel, false) as PulseOxyForm;
+			if (panel == null || !(Forced || DockManager.IsShowed(panel)))
+				return;
+			InfoPanelContentState state = InfoPanelContentState.Blank;
+			panel.PrepareParameters(GetActiveSession(), Forced, ref state);
+			panel.SetParameters(state);
 		}
 
 		/// <summary>Redraws the EEG window with its marks, and with the flags its panels and event tables.</summary>
@@ -495,6 +502,7 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
+			CreateAddOnPages();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>
@@ -513,11 +521,16 @@ namespace Ralvidor.EEG9
 			}
 			for (int i = 0; i < Groups.Length; i += 2)
 			{
-				groupDocument = new Elegant.Ui.RibbonGroup();
-				groupDocument.Text = (string)Groups[i];
-				if (page.Controls.Count > 0)
-					groupDocument.Left = page.Controls[page.Controls.Count - 1].Right;
-				page.Controls.Add(groupDocument);
+				// A group of the same text on the page takes the buttons after its own.
+				groupDocument = page.Controls.OfType<Elegant.Ui.RibbonGroup>().FirstOrDefault(g => g.Text == (string)Groups[i]);
+				if (groupDocument == null)
+				{
+					groupDocument = new Elegant.Ui.RibbonGroup();
+					groupDocument.Text = (string)Groups[i];
+					if (page.Controls.Count > 0)
+						groupDocument.Left = page.Controls[page.Controls.Count - 1].Right;
+					page.Controls.Add(groupDocument);
+				}
 				string[] buttons = (string[])Groups[i + 1];
 				for (int j = 0; j < buttons.Length; j += 2)
 					AddButton(controller[buttons[j]], buttons[j + 1]);

@@ -49,6 +49,8 @@ namespace Ralvidor.EEG9
 						FlashFreqGallerySource.Add(new GalleryValue<int>(frequency, frequency.ToString(), null, FlashFreqCategory, null, GalleryValueFlags.Default));
 				});
 			}
+			if ((Scope & SelectorScope.PlugIn) != 0)
+				PopulatePlugInGallery();
 			UpdateSelectors(Scope);
 		}
 

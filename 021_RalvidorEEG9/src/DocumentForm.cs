@@ -413,6 +413,24 @@ namespace Ralvidor.EEG9
 			command.CommandInstances.Add(button);
 		}
 
+		/// <summary>
+		/// A gallery at the end of the current group, listing the source, bound to the command: a
+		/// click on an item selects it and runs the command.
+		/// </summary>
+		private Gallery AddGallery(Command command, object DataSource)
+		{
+			Gallery gallery = new Gallery();
+			gallery.DataSource = DataSource;
+			int left = (groupDocument.Controls.Count == 0) ? 4 : groupDocument.Controls[groupDocument.Controls.Count - 1].Right + 4;
+			gallery.SetBounds(left, 4, 300, 78);
+			gallery.ItemWidth = 300;
+			gallery.ItemHeight = 24;
+			groupDocument.Controls.Add(gallery);
+			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			command.CommandInstances.Add(gallery);
+			return gallery;
+		}
+
 		/// <summary>Sets every command's state anew from the form's state.</summary>
 		public void UpdateCommands()
 		{

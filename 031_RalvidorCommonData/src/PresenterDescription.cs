@@ -60,11 +60,11 @@ namespace Ralvidor.CommonData
             }
         }
 
-        /// <summary>Allowed, active, and its game assembly (if any) is there.</summary>
+        /// <summary>Allowed, and its game assembly (if any) is there (a game's configuration sets no Active).</summary>
         [XmlIgnore]
         public bool Available
         {
-            get { return Allowed && Active && (string.IsNullOrEmpty(AssemblyFile) || File.Exists(AssemblyFile)); }
+            get { return Allowed && (string.IsNullOrEmpty(AssemblyFile) || File.Exists(AssemblyFile)); }
         }
 
         /// <summary>The game's resource file: the XML beside its configuration, same name.</summary>
