@@ -34,15 +34,16 @@ namespace Ralvidor.EEG9
 		partial void RegisterAddOnCommands()
 		{
 			Command.UpdateHandler DocumentOpen = delegate (Command cmd) { cmd.Enabled = DocumentFile != null; };
-			Register("PLUGINS", delegate { LaunchSelectedPlugIn(); }, delegate (Command cmd) { DocumentOpen(cmd); SetTooltipBySelected(galleryPlugIns, Strings.Ribbon_GalleryPlugIns_Tip, Strings.Ribbon_GalleryPlugInsSelected_Tip); });
 			Register("PLUGIN_PROCESS", delegate { PlugInManager.Launch(this, Program.PlugInDescriptionList.GetServiceItem(PlugInDescriptionLibrary.ProcessLaunchID)); }, DocumentOpen);
 
 			Register("LSL_SEND", delegate { SwitchDataTransfer(); }, delegate (Command cmd) { cmd.Checked = DataTransfer.isServerReady; });
 			Register("LSL_RECEIVE", delegate { new LslListenerForm(this).Show(this); }, null);
 			Register("DATATRANSFER", delegate { ShowApplicationOptions(typeof(PluginOptionsPage), ApplicationOptionsFlags.Single); }, null);
 
-			Register("PULSEOXY", delegate { SwitchContentState(ContentType.PulseOxyInfoPanel); }, null);
-			Register("BODYPOS", delegate { SwitchContentState(ContentType.BodyPosInfoPanel); }, null);
+			Register("PULSEOXY", delegate { SwitchContentState(ContentType.PulseOxyInfoPanel); },
+				delegate (Command cmd) { cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.PulseOxyInfoPanel, false)); });
+			Register("BODYPOS", delegate { SwitchContentState(ContentType.BodyPosInfoPanel); },
+				delegate (Command cmd) { cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BodyPosInfoPanel, false)); });
 
 			LslInletMan = new LslInletManager(this);
 			DataTransfer.EventServerDown += OnDataTransferServerDown;
@@ -59,11 +60,12 @@ namespace Ralvidor.EEG9
 		{
 			AddPage(Strings.Ribbon_TabPageAddOn_Text, null,
 				Strings.Ribbon_GroupPlugIns_Text, new string[] { "PLUGIN_PROCESS", Strings.Ribbon_buttonPlugInProcess_Text });
-			galleryPlugIns = AddGallery(controller["PLUGINS"], PlugInGallerySource);
+			galleryPlugIns = AddGallery<PlugInDescription>("PLUGINS", Strings.Ribbon_GalleryPlugIns_Tip, PlugInGallerySource, plugin => PlugInManager.Launch(this, plugin), () => null, () => DocumentFile != null);
 			AddPage(Strings.Ribbon_TabPageAddOn_Text, null,
 				Strings.Ribbon_GroupCommunications_Text, new string[] { "LSL_SEND", Strings.Ribbon_Button_LSL_Send_Tip, "LSL_RECEIVE", Strings.Ribbon_Button_LSL_Receive_Tip, "DATATRANSFER", Strings.Ribbon_launcherDataTransfer_Tip });
-			AddPage(Strings.Ribbon_TabPageWork_Text, null,
-				Strings.Ribbon_GroupViewPanels_Text, new string[] { "PULSEOXY", Strings.Ribbon_CheckBoxPulseOxyPanel_Text, "BODYPOS", Strings.Ribbon_CheckBoxBodyPosPanel_Text });
+			AddPage(Strings.Ribbon_TabPageWork_Text, null, Strings.Ribbon_GroupViewPanels_Text, new string[] { });
+			AddControl(new Elegant.Ui.CheckBox(), controller["PULSEOXY"], Strings.Ribbon_CheckBoxPulseOxyPanel_Text);
+			AddControl(new Elegant.Ui.CheckBox(), controller["BODYPOS"], Strings.Ribbon_CheckBoxBodyPosPanel_Text);
 			PopulatePlugInGallery();
 		}
 
@@ -78,13 +80,6 @@ namespace Ralvidor.EEG9
 					PlugInGallerySource.Add(new GalleryValue<PlugInDescription>(plugin, plugin.Parameters.Name, null,
 						plugin.IsService ? Strings.Ribbon_galleryPlugIns_CategoryStandard : Strings.Ribbon_galleryPlugIns_CategoryCustom, plugin.ExecutableStr, GalleryValueFlags.Default));
 			});
-		}
-
-		/// <summary>Starts the plug-in chosen in the gallery (none chosen: the plug-in manager says so).</summary>
-		private void LaunchSelectedPlugIn()
-		{
-			GalleryValue<PlugInDescription> value = galleryPlugIns.SelectedItem as GalleryValue<PlugInDescription>;
-			PlugInManager.Launch(this, (value == null) ? null : value.Value);
 		}
 
 		#endregion

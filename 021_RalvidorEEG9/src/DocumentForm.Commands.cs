@@ -64,6 +64,7 @@ namespace Ralvidor.EEG9
 			RegisterViewCommands();
 			RegisterAnalysisCommands();
 			RegisterDocumentCommands();
+			RegisterReviewCommands();
 			RegisterAddOnCommands();
 
 			foreach (string id in PendingCommandIDs)
@@ -77,6 +78,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterViewCommands();
 		partial void RegisterAnalysisCommands();
 		partial void RegisterDocumentCommands();
+		partial void RegisterReviewCommands();
 		partial void RegisterAddOnCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>

@@ -137,6 +137,7 @@ namespace Program.Tests.EEGStudio
       // As the input module's start has them: enabled, in their folders of the configuration.
       var presenters = (Ralvidor.Parameters.LibraryBase<PresenterDescription>)Call(program, "PresDescriptionList");
       var playlists = (Ralvidor.Parameters.LibraryBase)Call(program, "PlayListList");
+      bool[] enabled = { presenters.Enabled, playlists.Enabled };
       presenters.Enabled = playlists.Enabled = true;
       presenters.BaseLibraryPath = Ralvidor.Parameters.PathParameters.BFBPresentersPath;
       playlists.BaseLibraryPath = Ralvidor.Parameters.PathParameters.PlayListsPath;
@@ -153,8 +154,8 @@ namespace Program.Tests.EEGStudio
       {
         using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Ralvidor\BiofeedbackGames", true))
           key.DeleteValue("BFBExercisePack", false);
-        presenters.Enabled = playlists.Enabled = false;
-        presenters.BaseLibraryPath = playlists.BaseLibraryPath = null;
+        presenters.Enabled = enabled[0];
+        playlists.Enabled = enabled[1];
       }
     }
   }
