@@ -62,6 +62,7 @@ namespace Ralvidor.EEG9
 			RegisterAnalysisCommands();
 			RegisterDocumentCommands();
 			RegisterReviewCommands();
+			RegisterAddOnCommands();
 
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
@@ -75,6 +76,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterAnalysisCommands();
 		partial void RegisterDocumentCommands();
 		partial void RegisterReviewCommands();
+		partial void RegisterAddOnCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
 		private void StepGain(int Step)
