@@ -1585,13 +1585,34 @@ namespace Ralvidor.Converters
             return true;
         }
 
+        /// <summary>
+        /// The main source's samples as 4-byte integers: an integer source's own matrix, a float
+        /// source's (an EDF import's microvolts) in the steps the header's calibration gives each
+        /// channel (its UnitsPerSample, times its CalGain where set).
+        /// </summary>
+        private CyclicDataMatrix<int> GetIntegerMatrix()
+        {
+            object source = MainInputDataSource.AccessMatrix();
+            CyclicDataMatrix<float> floats = source as CyclicDataMatrix<float>;
+            if (floats == null)
+                return (CyclicDataMatrix<int>)source;
+            float[] steps = Enumerable.Repeat(1f, floats.Rows).ToArray();
+            foreach (InputCompositeChannel channel in EmitterChannels)
+                if (channel.DataIndex >= 0 && channel.DataIndex < floats.Rows && channel.UnitsPerSample != 0)
+                    steps[channel.DataIndex] = channel.UnitsPerSample * (channel.CalGain != 0 ? channel.CalGain : 1);
+            CyclicDataMatrix<int> matrix = new CyclicDataMatrix<int>(floats.Rows, floats.Cols);
+            for (long i = 0; i < floats.data.Length; i++)
+                matrix.data[i] = (int)Math.Round(floats.data[i] / steps[i % floats.Rows]);
+            return matrix;
+        }
+
         private void ProcessBlock24(Stream _eEGFileStream, int _length, long _startTick)
         {
             long Index;
 
             byte[] block = new byte[(_length * RawChannelCount * 3)];
             int bi = 0;
-            CyclicDataMatrix<int> matrix = (CyclicDataMatrix<int>)MainInputDataSource.AccessMatrix();
+            CyclicDataMatrix<int> matrix = GetIntegerMatrix();
 
             for (long ticks = _startTick; ticks < _startTick + _length; ticks++)
             {

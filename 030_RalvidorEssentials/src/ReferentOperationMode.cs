@@ -201,7 +201,11 @@ namespace Ralvidor.Essentials {
 		REF = 0x940000,
 		REF_MODE_NEW_EXTENDED_RECORDING = 0x950000,
 		REF_MODE_NEW_RECORDING = 0x960000,
-		RawInput = 0x970000,
+		/// <summary>
+		/// An imported recording's leads as they were recorded, their referent already in them: the
+		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
+		/// </summary>
+		RawInput = NotUsed,
 		RefSym_Ref1 = 0x980000,
 		RefSym_Ref2 = 0x990000,
 		RefSym_Ref3 = 0x9A0000,

@@ -114,6 +114,19 @@ namespace Ralvidor.Essentials {
 		OZ = 0x94,
 		PG1 = 0x95,
 		PG2 = 0x96,
+		// Other names of Fp1, Fp2 and NOREF, kept here, where they leave the names the runtime gives
+		// these values (Fp1, Fp2, NOREF: it picks one of a value's names by the order of them all).
+		/// <summary>
+		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
+		/// their input channels up under these names): the same electrodes.
+		/// </summary>
+		Fp1_Avg2 = FP1,
+		Fp2_Avg2 = FP2,
+		/// <summary>
+		/// A WinEEG view lead's referent, which its file does not determine: the lead stands on its
+		/// own, with no referent (NOREF), and its name gets no referent's.
+		/// </summary>
+		VIRTUAL_NONDETERMINED = NOREF,
 		NZ = 0x97,
 		FT7 = 0x98,
 		FC3 = 0x99,
@@ -585,12 +598,6 @@ namespace Ralvidor.Essentials {
 		FPz = FPZ,
 		Fp1 = FP1,
 		Fp2 = FP2,
-		/// <summary>
-		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
-		/// their input channels up under these names): the same electrodes.
-		/// </summary>
-		Fp1_Avg2 = FP1,
-		Fp2_Avg2 = FP2,
 		Fpz = FPZ,
 		Fz = FZ,
 		GND = N,
@@ -1062,7 +1069,6 @@ namespace Ralvidor.Essentials {
 		VEOG = 101,
 		VIRTUAL = 102,
 		VIRTUAL_LINEAR_BASE = 103,
-		VIRTUAL_NONDETERMINED = 104,
 		VIRTUAL_UNDEFINED = 105,
 		VOID = 106,
 		VPFrame = 107,

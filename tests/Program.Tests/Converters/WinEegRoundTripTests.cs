@@ -113,5 +113,53 @@ namespace Program.Tests.Converters
         Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * source.Lines + c4.DataIndex) * 2));
       }
     }
+  
+    // The job: a document imported from EDF (its leads raw input, their samples the EDF's
+    // microvolts as floats) exported to WinEEG from the view, as the export wizard does by
+    // default, imports back with its leads and samples to the microvolt the file's steps hold.
+    [Fact]
+    public void ExportsAnEdfImportToWinEeg()
+    {
+      GARLARADocument doc;
+      var session = EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      string edf = Path.Combine(dir, "rec.edf"), imported = Path.Combine(dir, "imported.garlara");
+      EdfRoundTripTests.Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      var edfImporter = new ImportDataProcessorEDF(edf, imported, new ImportTypeParametersBase(ForeignDataFileType.EDF), EDFImportMode.ApplyMappingTable, null);
+      Assert.True(edfImporter.InitializeFileProcessing());
+      edfImporter.ProcessDataInterval();
+      edfImporter.FinalizeFileProcessing();
+      session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
+      Assert.True(session.CreateActiveViews());
+
+      string eeg = Path.Combine(dir, "rec.eeg");
+      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
+      doc.CloseDocument();
+      string back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorEEG(eeg, back, new ImportTypeParametersBase(ForeignDataFileType.CloudRawEEG));
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      var c3 = read.Input.GetChannel(UID.C3);
+      var source = read.Input.GetDataSource(c3.DataSourceID);
+      Assert.Equal(EdfRoundTripTests.Ticks, source.TotalExpandedSampleCount);
+      again.ReconcileBinaries(read, 0);
+      var bytes = new byte[EdfRoundTripTests.Ticks * source.Lines * source.BytesPerSample];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      again.CloseDocument();
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+      {
+        int step = source.BytesPerSample == 2 ? BitConverter.ToInt16(bytes, (t * source.Lines + c3.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * source.Lines + c3.DataIndex) * 4);
+        Assert.InRange(step * c3.UnitsPerSample * (c3.CalGain != 0 ? c3.CalGain : 1), EdfRoundTripTests.Sample(t, 0) * 0.1f - 0.6f, EdfRoundTripTests.Sample(t, 0) * 0.1f + 0.6f);
+      }
+    }
   }
 }
