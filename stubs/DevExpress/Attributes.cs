@@ -61,9 +61,9 @@ namespace DevExpress.Persistent.Base
     public enum ExpandObjectMembers { Never, Always, InDetailView, InListView }
     [AttributeUsage(AttributeTargets.All)] public class LookupEditorModeAttribute : Attribute { public LookupEditorModeAttribute(LookupEditorMode mode) { } }
     public enum LookupEditorMode { Auto, AllItems, Search, AllItemsWithSearch }
-    [AttributeUsage(AttributeTargets.All)] public class DataSourcePropertyAttribute : Attribute { public DataSourcePropertyAttribute(string dataSourceProperty) { } public DataSourcePropertyAttribute(string dataSourceProperty, DataSourcePropertyIsNullMode mode) { } public DataSourcePropertyAttribute(string dataSourceProperty, DataSourcePropertyIsNullMode mode, string criteria) { } }
+    [AttributeUsage(AttributeTargets.All)] public class DataSourcePropertyAttribute : Attribute { public DataSourcePropertyAttribute(string dataSourceProperty) { DataSourceProperty = dataSourceProperty; } public DataSourcePropertyAttribute(string dataSourceProperty, DataSourcePropertyIsNullMode mode) : this(dataSourceProperty) { DataSourcePropertyIsNullMode = mode; } public DataSourcePropertyAttribute(string dataSourceProperty, DataSourcePropertyIsNullMode mode, string criteria) : this(dataSourceProperty, mode) { DataSourcePropertyIsNullCriteria = criteria; } public string DataSourceProperty { get; private set; } public DataSourcePropertyIsNullMode DataSourcePropertyIsNullMode { get; private set; } public string DataSourcePropertyIsNullCriteria { get; private set; } }
     public enum DataSourcePropertyIsNullMode { SelectAll, SelectNothing, CustomCriteria }
-    [AttributeUsage(AttributeTargets.All)] public class DataSourceCriteriaAttribute : Attribute { public DataSourceCriteriaAttribute(string criteria) { } }
+    [AttributeUsage(AttributeTargets.All)] public class DataSourceCriteriaAttribute : Attribute { public DataSourceCriteriaAttribute(string criteria) { DataSourceCriteria = criteria; } public string DataSourceCriteria { get; private set; } }
     [AttributeUsage(AttributeTargets.All)] public class ModelDefaultAttribute : Attribute { public ModelDefaultAttribute(string name, string value) { } }
     [AttributeUsage(AttributeTargets.All)] public class EditorAliasAttribute : Attribute { public EditorAliasAttribute(string alias) { } }
     [AttributeUsage(AttributeTargets.All)] public class FileAttachmentAttribute : Attribute { public FileAttachmentAttribute(string fileDataPropertyName) { } }
@@ -103,9 +103,11 @@ namespace DevExpress.Persistent.Validation
     public abstract class RuleBaseAttribute : Attribute
     {
         protected RuleBaseAttribute() { }
-        protected RuleBaseAttribute(string id, string targetContextIDs) { Id = id; }
-        protected RuleBaseAttribute(string id, DefaultContexts targetContexts) { Id = id; }
+        protected RuleBaseAttribute(string id, string targetContextIDs) { Id = id; TargetContextIDs = targetContextIDs; }
+        protected RuleBaseAttribute(string id, DefaultContexts targetContexts) : this(id, targetContexts.ToString()) { }
         public string Id { get; private set; }
+        /// <summary>The contexts the rule is checked in, separated by ';' (Save where none is given).</summary>
+        public string TargetContextIDs { get; private set; } = "Save";
         public string CustomMessageTemplate { get; set; }
         public bool SkipNullOrEmptyValues { get; set; }
         public string TargetCriteria { get; set; }

@@ -1,30 +1,120 @@
-// Stand-in part of the XAF detail view: what a property grid shows of a domain-component object (the properties of its interfaces).
+// Stand-in part of the XAF detail view: what a property grid shows of a persistent object (a domain-component object: the properties of its interfaces), with a look-up editor for each reference property.
 using System;
+using System.Collections;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
+using DevExpress.Data.Filtering;
+using DevExpress.Persistent.Base;
+using DevExpress.Xpo;
 
 namespace DevExpress.ExpressApp.DC
 {
-    /// <summary>A domain-component object as a property grid sees it: the browsable properties of its interface and the interfaces that one extends.</summary>
+    /// <summary>A persistent object as a property grid sees it: its browsable properties (a domain-component object's: those of its interface and the interfaces that one extends), a reference to another persistent object or a type chosen from a look-up.</summary>
     public class DcObjectView : CustomTypeDescriptor
     {
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> described = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
         readonly object obj;
         readonly Type entity;
-        DcObjectView(object obj, Type entity) { this.obj = obj; this.entity = entity; }
+        DcObjectView(ICustomTypeDescriptor parent, object obj) : base(parent) { this.obj = obj; entity = DcRuntime.EntityOf(obj.GetType()); }
 
-        /// <summary>The object itself where it is no domain-component object.</summary>
+        /// <summary>The object, whose properties (as any reader asks them of TypeDescriptor) are now these.</summary>
         public static object For(object obj)
         {
-            Type entity = obj == null ? null : DcRuntime.EntityOf(obj.GetType());
-            return entity == null ? obj : new DcObjectView(obj, entity);
+            if (obj is IXPSimpleObject) lock (described) if (!described.TryGetValue(obj, out _)) { described.Add(obj, obj); TypeDescriptor.AddProvider(new Provider(TypeDescriptor.GetProvider(obj)), obj); }
+            return obj;
+        }
+
+        class Provider : TypeDescriptionProvider
+        {
+            public Provider(TypeDescriptionProvider parent) : base(parent) { }
+            public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance)
+            {
+                ICustomTypeDescriptor parent = base.GetTypeDescriptor(objectType, instance);
+                return instance == null ? parent : new DcObjectView(parent, instance);
+            }
         }
 
         public override PropertyDescriptorCollection GetProperties() { return GetProperties(null); }
         public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
-            return new PropertyDescriptorCollection(new[] { entity }.Concat(entity.GetInterfaces())
-                .SelectMany(i => TypeDescriptor.GetProperties(i).Cast<PropertyDescriptor>()).Where(p => p.IsBrowsable).ToArray());
+            PropertyDescriptor[] properties = entity == null ? base.GetProperties().Cast<PropertyDescriptor>().ToArray()
+                : new[] { entity }.Concat(entity.GetInterfaces()).SelectMany(i => TypeDescriptor.GetProperties(i).Cast<PropertyDescriptor>()).ToArray();
+            return new PropertyDescriptorCollection(properties.Where(p => p.IsBrowsable)
+                .Select(p => !p.IsReadOnly && (typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false) || p.PropertyType == typeof(Type)) ? new LookupProperty(p, obj) : p).ToArray());
         }
         public override object GetPropertyOwner(PropertyDescriptor pd) { return obj; }
+
+        /// <summary>A reference property whose value is one of its candidates, shown by its default property.</summary>
+        class LookupProperty : PropertyDescriptor
+        {
+            readonly PropertyDescriptor inner;
+            readonly object owner;
+            public LookupProperty(PropertyDescriptor inner, object owner) : base(inner) { this.inner = inner; this.owner = owner; }
+            public override Type ComponentType { get { return inner.ComponentType; } }
+            public override bool IsReadOnly { get { return false; } }
+            public override Type PropertyType { get { return inner.PropertyType; } }
+            public override bool CanResetValue(object component) { return false; }
+            public override object GetValue(object component) { return inner.GetValue(component); }
+            public override void ResetValue(object component) { }
+            public override void SetValue(object component, object value) { inner.SetValue(component, value); }
+            public override bool ShouldSerializeValue(object component) { return false; }
+            public override TypeConverter Converter { get { return new LookupConverter(this); } }
+
+            /// <summary>
+            /// The objects the property may take: those of its data source property (none or all while
+            /// that is empty, as it says), else the persistent objects of its type, that meet its data
+            /// source criteria; for a type, the classes visible in reports.
+            /// </summary>
+            public object[] Candidates()
+            {
+                if (PropertyType == typeof(Type))
+                    return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).SelectMany(a => { try { return a.GetExportedTypes(); } catch (Exception) { return new Type[0]; } })
+                        .Where(t => t.IsDefined(typeof(VisibleInReportsAttribute), false)).OrderBy(t => t.Name).ToArray<object>();
+                DataSourcePropertyAttribute source = (DataSourcePropertyAttribute)inner.Attributes[typeof(DataSourcePropertyAttribute)];
+                IEnumerable objects = null;
+                if (source != null)
+                {
+                    objects = ObjectValue.Get(owner, source.DataSourceProperty) as IEnumerable;
+                    if (objects == null && source.DataSourcePropertyIsNullMode == DataSourcePropertyIsNullMode.SelectNothing) return new object[0];
+                }
+                objects = objects ?? ((IXPSimpleObject)owner).Session.GetObjects(PropertyType, null);
+                DataSourceCriteriaAttribute criteria = (DataSourceCriteriaAttribute)inner.Attributes[typeof(DataSourceCriteriaAttribute)];
+                CriteriaOperator filter = criteria == null ? null : CriteriaOperator.Parse(criteria.DataSourceCriteria);
+                return objects.Cast<object>().Where(o => CriteriaEvaluator.Fit(filter, o)).ToArray();
+            }
+        }
+
+        /// <summary>The candidates as standard values, each by its text.</summary>
+        class LookupConverter : TypeConverter
+        {
+            readonly LookupProperty property;
+            public LookupConverter(LookupProperty property) { this.property = property; }
+            public override bool GetStandardValuesSupported(ITypeDescriptorContext context) { return true; }
+            public override bool GetStandardValuesExclusive(ITypeDescriptorContext context) { return true; }
+            public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) { return new StandardValuesCollection(property.Candidates()); }
+            public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) { return sourceType == typeof(string); }
+            public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+            {
+                string text = (string)value;
+                return string.IsNullOrEmpty(text) ? null : property.Candidates().First(c => Text(c) == text);
+            }
+            public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            {
+                return destinationType == typeof(string) ? Text(value) : base.ConvertTo(context, culture, value, destinationType);
+            }
+        }
+
+        /// <summary>An object's text: the value of its class's default property (else of its Name), a type's name.</summary>
+        public static string Text(object value)
+        {
+            if (value == null) return "";
+            if (value is Type) return ((Type)value).Name;
+            Type type = DcRuntime.EntityOf(value.GetType()) ?? value.GetType();
+            XafDefaultPropertyAttribute xaf = (XafDefaultPropertyAttribute)Attribute.GetCustomAttribute(type, typeof(XafDefaultPropertyAttribute));
+            DefaultPropertyAttribute plain = (DefaultPropertyAttribute)Attribute.GetCustomAttribute(type, typeof(DefaultPropertyAttribute));
+            string name = xaf != null ? xaf.Name : plain != null ? plain.Name : ObjectValue.FindProperty(type, "Name") != null ? "Name" : null;
+            return Convert.ToString(name == null ? value : ObjectValue.Get(value, name));
+        }
     }
 }

@@ -51,7 +51,11 @@ namespace DevExpress.ExpressApp
         event EventHandler<CancelEventArgs> Committing;
         event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        /// <summary>The object space's objects have been read again from the store (Refresh).</summary>
+        event EventHandler Reloaded;
         object ReloadObject(object obj);
+        /// <summary>The objects created, changed or deleted here and not committed yet.</summary>
+        IList ModifiedObjects { get; }
     }
 
     public class ObjectChangedEventArgs : EventArgs
@@ -97,7 +101,9 @@ namespace DevExpress.ExpressApp
         public abstract void CommitChanges();
         public abstract void Rollback();
         public abstract object ReloadObject(object obj);
-        public virtual void Refresh() { }
+        /// <summary>Reads the objects again from the store and tells the views.</summary>
+        public virtual void Refresh() { if (Reloaded != null) Reloaded(this, EventArgs.Empty); }
+        public virtual IList ModifiedObjects { get { return new object[0]; } }
         public virtual void SetModified(object obj) { }
         public abstract bool IsNewObject(object obj);
         public abstract bool IsModified { get; }
@@ -106,6 +112,7 @@ namespace DevExpress.ExpressApp
         public event EventHandler<CancelEventArgs> Committing;
         public event EventHandler<ObjectsManipulatingEventArgs> ObjectDeleted;
         public event EventHandler<ObjectChangedEventArgs> ObjectChanged;
+        public event EventHandler Reloaded;
         protected void OnObjectChanged(ObjectChangedEventArgs e) { if (ObjectChanged != null) ObjectChanged(this, e); }
         /// <summary>False where a handler cancels the commit.</summary>
         protected bool OnCommitting() { CancelEventArgs args = new CancelEventArgs(); if (Committing != null) Committing(this, args); return !args.Cancel; }
@@ -441,6 +448,8 @@ namespace DevExpress.ExpressApp
         public bool IsRoot { get; private set; }
         public virtual object CurrentObject { get; set; }
         public object Tag { get; set; }
+        /// <summary>The frame that shows the view (last set).</summary>
+        internal Frame Frame { get; set; }
         public virtual IList SelectedObjects { get { return CurrentObject == null ? new object[0] : new[] { CurrentObject }; } }
         public Type ObjectTypeInfoType { get; protected set; }
         public ITypeInfo ObjectTypeInfo { get { return XafTypesInfo.Instance.FindTypeInfo(ObjectTypeInfoType); } }
@@ -496,20 +505,43 @@ namespace DevExpress.ExpressApp
     public partial class ListView : ObjectView
     {
         object current;
-        public ListView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, objectType, isRoot) { }
+        public ListView(string id, IObjectSpace objectSpace, Type objectType, bool isRoot) : base(id, objectSpace, objectType, isRoot)
+        {
+            // The list is read again once its object space has written or re-read its objects.
+            if (objectSpace != null)
+            {
+                objectSpace.Committed += (s, e) => CollectionSource.Reload();
+                objectSpace.Reloaded += (s, e) => CollectionSource.Reload();
+            }
+        }
         public override object CurrentObject { get { return current; } set { current = value; OnCurrentObjectChanged(); } }
         public CollectionSourceBase CollectionSource { get; set; } = new CollectionSourceBase();
+        /// <summary>The list shows its objects' values again.</summary>
+        public override void Refresh() { CollectionSource.Reload(); }
         public ListEditor Editor { get; set; }
         public event EventHandler ProcessSelectedItem;
     }
 
     public class CollectionSourceBase
     {
-        public Dictionary<string, CriteriaOperator> Criteria { get; } = new Dictionary<string, CriteriaOperator>();
+        public CollectionSourceBase() { Criteria = new CriteriaDictionary(this); }
+        public CriteriaDictionary Criteria { get; private set; }
         public IList List { get; set; }
         public event EventHandler CollectionReloaded;
         /// <summary>The list is read again from the object space by whoever listens.</summary>
         public void Reload() { if (CollectionReloaded != null) CollectionReloaded(this, EventArgs.Empty); }
+    }
+
+    /// <summary>A collection source's criteria by name; a criterion set anew reloads the collection.</summary>
+    public class CriteriaDictionary : Dictionary<string, CriteriaOperator>
+    {
+        readonly CollectionSourceBase owner;
+        public CriteriaDictionary(CollectionSourceBase owner) { this.owner = owner; }
+        public new CriteriaOperator this[string key]
+        {
+            get { return base[key]; }
+            set { base[key] = value; owner.Reload(); }
+        }
     }
 
     /// <summary>The objects of one list property of a master object (a nested list view's source).</summary>
@@ -550,6 +582,7 @@ namespace DevExpress.ExpressApp
         {
             foreach (ViewController c in controllers.OfType<ViewController>()) c.Deactivate();
             View = view;
+            if (view != null) view.Frame = this;
             foreach (ViewController c in controllers.OfType<ViewController>()) c.SetView(view);
             if (ViewChanged != null) ViewChanged(this, EventArgs.Empty);
             return true;
@@ -753,7 +786,14 @@ namespace DevExpress.ExpressApp.Xpo
         }
         public override bool IsNewObject(object obj) { return Session.IsNewObject(obj); }
         public override bool IsModified { get { return Session.IsModified; } }
+        public override IList ModifiedObjects { get { return Session.ModifiedObjects; } }
         public override void SetModified(object obj) { Session.Save(obj); }
+        /// <summary>The session's unchanged objects take the store's values again (those gone from it are dropped), then the views are told.</summary>
+        public override void Refresh()
+        {
+            Session.Refresh();
+            base.Refresh();
+        }
     }
 
     public class XPNestedObjectSpace : XPObjectSpace

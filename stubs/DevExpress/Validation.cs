@@ -1,4 +1,4 @@
-// Stand-in for the DevExpress validation results (DevExpress.Persistent.Validation, ExpressApp.Validation.AllContextsView): the results a rule check gives, kept as given.
+// Stand-in for the DevExpress validation (DevExpress.Persistent.Validation, ExpressApp.Validation): the results a rule check gives, and the check of the rule attributes a root view's objects declare when they are saved.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -68,5 +68,76 @@ namespace DevExpress.ExpressApp.Validation.AllContextsView
     {
         public ShowAllContextsController() { ShowAllContextsAction = new DevExpress.ExpressApp.Actions.SimpleAction(this, "ShowAllContexts", "RecordEdit"); }
         public DevExpress.ExpressApp.Actions.SimpleAction ShowAllContextsAction { get; private set; }
+    }
+}
+
+namespace DevExpress.ExpressApp.Validation
+{
+    using DevExpress.Persistent.Validation;
+
+    /// <summary>
+    /// A root view's object space is saved only when its new and changed objects keep the rules
+    /// their classes declare for saving (required fields, criteria); else the save stops with a
+    /// ValidationException holding the broken rules' results.
+    /// </summary>
+    public class PersistenceValidationController : ViewController
+    {
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            if (View.IsRoot && ObjectSpace != null) ObjectSpace.Committing += Validate;
+        }
+        protected override void OnDeactivated()
+        {
+            if (ObjectSpace != null) ObjectSpace.Committing -= Validate;
+            base.OnDeactivated();
+        }
+
+        void Validate(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            RuleSetValidationResult result = new RuleSetValidationResult();
+            foreach (object target in ObjectSpace.ModifiedObjects)
+                if (!(target is DevExpress.Xpo.XPBaseObject && ((DevExpress.Xpo.XPBaseObject)target).IsDeleted))
+                    foreach (RuleSetValidationResultItem item in Check(target, ContextIdentifier.Save)) result.AddResult(item);
+            if (result.State == ValidationState.Invalid)
+                throw new ValidationException("Data Validation Error: " + string.Join(" ", result.Results.Select(r => r.ErrorMessage)), result);
+        }
+
+        /// <summary>The broken rules of the object's class (a domain component's interfaces) in the context.</summary>
+        public static IEnumerable<RuleSetValidationResultItem> Check(object target, ContextIdentifier context)
+        {
+            System.Type entity = DevExpress.ExpressApp.DC.DcRuntime.EntityOf(target.GetType());
+            System.Type[] types = entity == null ? new[] { target.GetType() } : new[] { entity }.Concat(entity.GetInterfaces()).ToArray();
+            foreach (System.Type type in types)
+            {
+                foreach (RuleCriteriaAttribute rule in System.Attribute.GetCustomAttributes(type, typeof(RuleCriteriaAttribute)).Cast<RuleCriteriaAttribute>().Where(r => InContext(r, context)))
+                    if (!DevExpress.Data.Filtering.CriteriaEvaluator.Fit(DevExpress.Data.Filtering.CriteriaOperator.Parse(rule.Criteria), target))
+                        yield return Broken(target, context, rule, rule.CustomMessageTemplate ?? "\"" + rule.Criteria + "\" is not met.");
+                foreach (System.Reflection.PropertyInfo property in type.GetProperties())
+                    foreach (RuleRequiredFieldAttribute rule in System.Attribute.GetCustomAttributes(property, typeof(RuleRequiredFieldAttribute)).Cast<RuleRequiredFieldAttribute>().Where(r => InContext(r, context)))
+                    {
+                        object value = property.GetValue(target, null);
+                        if (value == null || value is string && ((string)value).Trim().Length == 0)
+                            yield return Broken(target, context, rule, (rule.CustomMessageTemplate ?? "\"{TargetPropertyName}\" must not be empty.").Replace("{TargetPropertyName}", property.Name));
+                    }
+            }
+        }
+
+        static bool InContext(RuleBaseAttribute rule, ContextIdentifier context)
+        {
+            return (rule.TargetContextIDs ?? "Save").Split(';').Select(c => c.Trim()).Contains(context.Id);
+        }
+
+        static RuleSetValidationResultItem Broken(object target, ContextIdentifier context, RuleBaseAttribute rule, string message)
+        {
+            Rule broken = new Rule(rule.Id);
+            return new RuleSetValidationResultItem(target, context, broken, new RuleValidationResult(broken, target, ValidationState.Invalid, message));
+        }
+
+        class Rule : IRule
+        {
+            public Rule(string id) { Id = id; }
+            public string Id { get; private set; }
+        }
     }
 }

@@ -86,7 +86,11 @@ namespace DevExpress.ExpressApp.Win
         {
             CustomHandleExceptionEventArgs args = new CustomHandleExceptionEventArgs(e);
             if (CustomHandleException != null) CustomHandleException(this, args);
-            if (!args.Handled) Messaging.Show(e.Message, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            if (args.Handled) return;
+            // A validation error shows the broken rules' messages, one a line.
+            DevExpress.Persistent.Validation.ValidationException validation = e as DevExpress.Persistent.Validation.ValidationException;
+            string message = validation != null && validation.Result != null ? string.Join(Environment.NewLine, validation.Result.Results.Select(r => r.ErrorMessage)) : e.Message;
+            Messaging.Show(message, Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         public virtual void StartSplash() { if (SplashScreen != null && !SplashScreen.IsStarted) SplashScreen.Start(); }
@@ -179,6 +183,7 @@ namespace DevExpress.ExpressApp.Win
             WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
             ((WinShowViewStrategyBase)ShowViewStrategy).MainWindow = window;
+            if (runContext != null) runContext.MainForm = window.Form;
             View view = CreateStartupView();
             if (view != null) window.SetView(view);
             window.Show();
@@ -200,11 +205,30 @@ namespace DevExpress.ExpressApp.Win
         }
 
         /// <summary>Runs until the main window closes and no other main window has opened in its place (as after a change of language).</summary>
+        /// <summary>An error of a window's message (an action's) goes to HandleException, and the program goes on.</summary>
         protected void DoApplicationRun()
         {
-            Form form;
-            while (MainWindow != null && !(form = ((WinWindow)MainWindow).Form).IsDisposed && form.Visible) System.Windows.Forms.Application.Run(form);
+            // Not the toolkit's own refusal to make a window (Mono makes a tool strip's overflow late) for a form already closed.
+            System.Threading.ThreadExceptionEventHandler handler = (s, e) =>
+            {
+                if (!(e.Exception is ObjectDisposedException && e.Exception.TargetSite != null && e.Exception.TargetSite.DeclaringType.Assembly == typeof(Form).Assembly)) HandleException(e.Exception);
+            };
+            System.Windows.Forms.Application.ThreadException += handler;
+            try
+            {
+                Form form;
+                while (MainWindow != null && !(form = ((WinWindow)MainWindow).Form).IsDisposed && form.Visible) System.Windows.Forms.Application.Run(runContext = new ApplicationContext(form));
+            }
+            finally
+            {
+                System.Windows.Forms.Application.ThreadException -= handler;
+                // The loop's context stays the thread's: a drop-down made later (in a dialog) must not look for the closed main form.
+                if (runContext != null) runContext.MainForm = null;
+                runContext = null;
+            }
         }
+        /// <summary>The message loop's context: its main form is the main window's (a new main window takes the place of the one it replaces).</summary>
+        ApplicationContext runContext;
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
@@ -430,6 +454,11 @@ namespace DevExpress.ExpressApp.Win
             bool dialog = controllers.OfType<DevExpress.ExpressApp.SystemModule.DialogController>().Any();
             WinWindow window = (WinWindow)Application.CreateWindow(modal || dialog ? (dialog ? TemplateContext.PopupWindow : TemplateContext.View) : TemplateContext.View, controllers, false);
             window.SetView(parameters.CreatedView);
+            // The list the view was opened from reads its objects again once the view's own object space has saved.
+            View source = showViewSource == null || showViewSource.SourceFrame == null ? null : showViewSource.SourceFrame.View;
+            IObjectSpace shown = parameters.CreatedView.ObjectSpace;
+            if (source is ListView && shown != null && shown != source.ObjectSpace)
+                shown.Committed += (s, e) => { if (!source.IsDisposed) source.ObjectSpace.Refresh(); };
             if (modal || dialog) ShowDialogWindow(window); else ShowWindow(window);
             return window;
         }

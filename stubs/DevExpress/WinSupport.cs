@@ -293,7 +293,7 @@ namespace DevExpress.ExpressApp.Win.Templates
     /// <summary>A window's form: a toolbar of the frame's active actions over the view's control.</summary>
     public class FormTemplate : Form
     {
-        readonly ToolStrip toolbar = new ToolStrip { Dock = DockStyle.Top };
+        readonly ToolStrip toolbar = new ToolStrip { Dock = DockStyle.Top, LayoutStyle = ToolStripLayoutStyle.Flow, CanOverflow = false };
         readonly Panel content = new Panel { Dock = DockStyle.Fill };
         public FormTemplate()
         {
@@ -310,38 +310,10 @@ namespace DevExpress.ExpressApp.Win.Templates
             content.Controls.Clear();
             if (frame.View == null) return;
             Text = frame.View.Caption ?? frame.View.Id;
-            foreach (ActionBase action in frame.Controllers.Where(c => c.IsActivated).SelectMany(c => c.Actions).Where(a => a.Active && a.Enabled && a.Category != "PopupActions"))
-                toolbar.Items.Add(ActionItem(action));
+            ActionsToolbar.Fill(toolbar, frame, () => { if (Frame.View != null && !IsDisposed) SetFrame(Frame); });
             content.Controls.Add(ViewControls.Create(frame.View));
             DevExpress.ExpressApp.SystemModule.WindowTemplateController caption = frame.GetController<DevExpress.ExpressApp.SystemModule.WindowTemplateController>();
             if (caption != null) caption.UpdateWindowCaption();
-        }
-
-        ToolStripItem ActionItem(ActionBase action)
-        {
-            SingleChoiceAction choice = action as SingleChoiceAction;
-            if (choice != null)
-            {
-                ToolStripDropDownButton button = new ToolStripDropDownButton(action.Caption ?? action.Id);
-                foreach (ChoiceActionItem item in choice.Items)
-                {
-                    ChoiceActionItem chosen = item;
-                    button.DropDownItems.Add(item.Caption ?? item.Id, null, (s, e) => { choice.DoExecute(chosen); if (Frame.View != null && !IsDisposed) SetFrame(Frame); });
-                }
-                return button;
-            }
-            return new ToolStripButton(action.Caption ?? action.Id, null, (s, e) => Execute(action));
-        }
-
-        void Execute(ActionBase action)
-        {
-            SimpleAction simple = action as SimpleAction;
-            if (simple != null) simple.DoExecute();
-            PopupWindowShowAction popup = action as PopupWindowShowAction;
-            if (popup != null)
-                using (WinWindow window = new PopupWindowShowActionHelper(popup).CreatePopupWindow(Frame.Application, false))
-                    window.ShowDialog();
-            if (Frame.View != null) SetFrame(Frame);
         }
     }
 
@@ -389,27 +361,18 @@ namespace DevExpress.ExpressApp.Win.Templates
             if (dashboard != null)
             {
                 TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = dashboard.Items.Count };
+                // Every item's frame is made before any list shows, as one item's controllers follow another's list.
+                foreach (DashboardViewItem item in dashboard.GetItems<DashboardViewItem>()) item.CreateControl();
                 foreach (DashboardViewItem item in dashboard.GetItems<DashboardViewItem>())
                 {
-                    item.CreateControl();
                     panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / dashboard.Items.Count));
                     string detailViewId = ApplicationModel.DetailViewId(item.ViewId);
-                    panel.Controls.Add(detailViewId == null ? Create(item.Frame.View) : WithDetailView(item, detailViewId));
+                    panel.Controls.Add(detailViewId == null ? Framed(item.Frame, Create(item.Frame.View)) : WithDetailView(item, detailViewId));
                 }
                 control = panel;
             }
             else if (list != null)
-            {
-                DataGridView grid = new DataGridView { ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-                List<System.ComponentModel.PropertyDescriptor> columns = System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType).Cast<System.ComponentModel.PropertyDescriptor>()
-                    .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime))).ToList();
-                foreach (System.ComponentModel.PropertyDescriptor p in columns)
-                    grid.Columns.Add(p.Name, p.DisplayName);
-                foreach (object o in Objects(list))
-                    grid.Rows[grid.Rows.Add(columns.Select(p => p.GetValue(o)).ToArray())].Tag = o;
-                grid.SelectionChanged += (s, e) => { if (grid.CurrentRow != null) list.CurrentObject = grid.CurrentRow.Tag; };
-                control = grid;
-            }
+                control = Grid(list);
             else if (((DetailView)view).Items.Any(i => i is DevExpress.ExpressApp.Win.Editors.StringPropertyEditor || i is DevExpress.ExpressApp.Win.Editors.ControlDetailItem))
             {
                 // The items the model lists, one under the other.
@@ -426,17 +389,22 @@ namespace DevExpress.ExpressApp.Win.Templates
             }
             else
             {
-                control = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
+                PropertyGrid properties = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
+                // A value set may change others (a method clears its program): all are read again.
+                properties.PropertyValueChanged += (s, e) => properties.Refresh();
+                control = properties;
                 DetailView detail = view as DetailView;
                 if (detail != null && detail.GetItems<ListPropertyEditor>().Any())
                 {
+                    // The properties over the lists: half the height, the lists share the rest.
                     TableLayoutPanel panel = new TableLayoutPanel { ColumnCount = 1 };
                     panel.Controls.Add(control);
                     foreach (ListPropertyEditor item in detail.GetItems<ListPropertyEditor>())
                     {
                         item.CreateControl();
-                        panel.Controls.Add(Create(item.ListView));
+                        panel.Controls.Add(Framed(item.Frame, Create(item.ListView)));
                     }
+                    foreach (Control row in panel.Controls) { row.Dock = DockStyle.Fill; panel.RowStyles.Add(new RowStyle(SizeType.Percent, row == control ? 50f : 50f / (panel.Controls.Count - 1))); }
                     control = panel;
                 }
             }
@@ -454,7 +422,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             Frame frame = new NestedFrame(application, TemplateContext.NestedFrame, item, application.CreateControllers(typeof(ViewController)));
             frame.SetView(detail);
             SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
-            split.Panel1.Controls.Add(Create(list));
+            split.Panel1.Controls.Add(Framed(item.Frame, Create(list)));
             split.Panel2.Controls.Add(Create(detail));
             list.CurrentObjectChanged += (s, e) =>
             {
@@ -462,6 +430,68 @@ namespace DevExpress.ExpressApp.Win.Templates
                 foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue();
             };
             return split;
+        }
+
+        /// <summary>A nested frame's view under the toolbar of its actions.</summary>
+        static Control Framed(Frame frame, Control view)
+        {
+            ToolStrip toolbar = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.Flow, CanOverflow = false };
+            ActionsToolbar.Fill(toolbar, frame, null);
+            Panel panel = new Panel { Dock = DockStyle.Fill };
+            view.Dock = DockStyle.Fill;
+            panel.Controls.Add(view);
+            panel.Controls.Add(toolbar);
+            return panel;
+        }
+
+        /// <summary>
+        /// A list view's objects in its grid editor's grid, read again whenever its collection reloads; the chosen
+        /// row is the view's current object (kept over a reload while it is listed), a double click
+        /// processes it as the list's default action.
+        /// </summary>
+        static Control Grid(ListView list)
+        {
+            // The grid is the list's grid editor's.
+            DevExpress.ExpressApp.Win.Editors.GridListEditor editor = new DevExpress.ExpressApp.Win.Editors.GridListEditor();
+            list.Editor = editor;
+            DataGridView grid = editor.Grid;
+            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.MultiSelect = false;
+            // Values and references (shown by their text).
+            List<System.ComponentModel.PropertyDescriptor> columns = System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType).Cast<System.ComponentModel.PropertyDescriptor>()
+                .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)
+                    || typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DevExpress.ExpressApp.DC.DomainComponentAttribute), false))).ToList();
+            foreach (System.ComponentModel.PropertyDescriptor p in columns)
+                grid.Columns.Add(p.Name, p.DisplayName);
+            Func<System.ComponentModel.PropertyDescriptor, object, object> cell = (p, o) => { object v = p.GetValue(o); return v is IXPSimpleObject ? DevExpress.ExpressApp.DC.DcObjectView.Text(v) : v; };
+            bool filling = false;
+            Action fill = () =>
+            {
+                filling = true;
+                grid.Rows.Clear();
+                DataGridViewRow current = null;
+                foreach (object o in Objects(list))
+                {
+                    DataGridViewRow row = grid.Rows[grid.Rows.Add(columns.Select(p => cell(p, o)).ToArray())];
+                    row.Tag = o;
+                    if (o == list.CurrentObject) current = row;
+                }
+                current = current ?? grid.Rows.Cast<DataGridViewRow>().FirstOrDefault();
+                grid.ClearSelection();
+                if (current != null) { grid.CurrentCell = current.Cells.Cast<DataGridViewCell>().FirstOrDefault(); current.Selected = true; }
+                filling = false;
+                object chosen = current == null ? null : current.Tag;
+                if (chosen != list.CurrentObject) list.CurrentObject = chosen;
+            };
+            fill();
+            list.CollectionSource.CollectionReloaded += (s, e) => { if (!grid.IsDisposed) fill(); };
+            grid.SelectionChanged += (s, e) => { if (!filling && grid.CurrentRow != null && grid.CurrentRow.Tag != list.CurrentObject) list.CurrentObject = grid.CurrentRow.Tag; };
+            grid.CellDoubleClick += (s, e) =>
+            {
+                DevExpress.ExpressApp.SystemModule.ListViewProcessCurrentObjectController process = list.Frame == null ? null : list.Frame.GetController<DevExpress.ExpressApp.SystemModule.ListViewProcessCurrentObjectController>();
+                if (e.RowIndex >= 0 && process != null) ActionsToolbar.Run(process.ProcessCurrentObjectAction.DoExecute, null);
+            };
+            return grid;
         }
 
         /// <summary>The objects of a list view's type that meet every criterion of its collection source.</summary>

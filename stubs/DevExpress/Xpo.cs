@@ -217,6 +217,15 @@ namespace DevExpress.Xpo
         }
 
         public bool IsModified { get { return newObjects.Count > 0 || deleted.Count > 0 || loaded.Values.Any(o => o.dirty); } }
+        /// <summary>The new, changed and deleted objects not committed yet.</summary>
+        public IList ModifiedObjects { get { return newObjects.Concat(loaded.Values.Where(o => o.dirty)).Concat(deleted).Distinct().ToList(); } }
+
+        /// <summary>The loaded objects not changed here take the store's values again; those the store no longer holds are dropped.</summary>
+        public void Refresh()
+        {
+            foreach (KeyValuePair<string, XPBaseObject> entry in loaded.ToList())
+                if (!entry.Value.dirty && !deleted.Contains(entry.Value) && !Reload(entry.Value)) loaded.Remove(entry.Key);
+        }
 
         public void Dispose() { }
     }
@@ -348,6 +357,14 @@ namespace DevExpress.Xpo
                     }
                 list = c;
                 collections[propertyName] = list;
+                // Many-to-many: the objects whose collection of the same association holds this one.
+                PropertyInfo own = ObjectValue.FindProperty(GetType(), propertyName);
+                AssociationAttribute association = own == null ? null : (AssociationAttribute)own.GetCustomAttributes(typeof(AssociationAttribute), true).FirstOrDefault();
+                PropertyInfo back = association == null ? null : typeof(T).GetProperties().FirstOrDefault(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericArguments()[0].IsInstanceOfType(this)
+                    && p.GetCustomAttributes(typeof(AssociationAttribute), true).Cast<AssociationAttribute>().Any(a => a.Name == association.Name));
+                if (back != null && Session != null)
+                    foreach (T other in Session.GetAll(typeof(T)).Cast<T>())
+                        if (!c.Contains(other) && ((IEnumerable)back.GetValue(other, null)).Cast<object>().Contains(this)) c.AddLoaded(other);
             }
             return (XPCollection<T>)list;
         }

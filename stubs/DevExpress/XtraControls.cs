@@ -590,7 +590,16 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public void ShowLoadingPanel() { LoadingPanelVisible = true; }
         public void HideLoadingPanel() { LoadingPanelVisible = false; }
-        IList Rows { get { object source = GridControl == null ? null : GridControl.DataSource; return source is IListSource ? ((IListSource)source).GetList() : source as IList; } }
+        /// <summary>The data source's rows; a grid filled row by row: the objects its rows stand for.</summary>
+        IList Rows
+        {
+            get
+            {
+                object source = GridControl == null ? null : GridControl.DataSource;
+                if (source == null && GridControl != null) return GridControl.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).ToList();
+                return source is IListSource ? ((IListSource)source).GetList() : source as IList;
+            }
+        }
         public int RowCount { get { IList rows = Rows; return rows == null ? 0 : rows.Count; } }
         public object GetRow(int rowHandle) { return Rows[rowHandle]; }
         public object GetRowCellValue(int rowHandle, string fieldName) { return DevExpress.Xpo.ObjectValue.Get(GetRow(rowHandle), fieldName); }

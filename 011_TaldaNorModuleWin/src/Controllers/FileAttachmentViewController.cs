@@ -259,7 +259,8 @@ namespace TaldaNor.Module.Win.Controllers
                 AddRepositoryItem(typeof(ExaminationFile).FullName, "Examination");
 
                 // заполняем коллекцию репозиториев по типу вложений               
-                foreach (TemplateType type in Enum.GetValues(typeof(TemplateType)))
+                // The enum's joined names share values: each value once.
+                foreach (TemplateType type in Enum.GetValues(typeof(TemplateType)).Cast<TemplateType>().Distinct())
                 {
                     var descriptor = new EnumDescriptor(typeof(TemplateType));
                     string key = typeof(ConclusionFile).FullName + "\\" + type;

@@ -137,6 +137,9 @@ namespace TaldaNor.Module.Controllers
             DeletePatientAction.Execute += new SimpleActionExecuteEventHandler(DeletePatientAction_Execute);
             Actions.Add(DeletePatientAction);
 
+            AddPatientToArchiveActionCreate();
+            RemovePatientFromArchiveActionCreate();
+
             filterAction = new SingleChoiceAction
             {
                 Id = PatientsFilterActionId,
