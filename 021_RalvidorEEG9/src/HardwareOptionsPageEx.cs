@@ -160,6 +160,9 @@ namespace Ralvidor.EEG9
 			// Synchronize context menu and call DeviceSelector.InitializeComponent
 			PrimaryDevSel.ContextMenuEnabled = true;
 
+			// Mono's table sizes the auto column that a docked control spans by the size the control
+			// was made with: the selectors take only the size the table gives them.
+			PrimaryDevSel.Size = Size.Empty;
 			PrimaryDevSel.Margin = new Padding(28, 0, 0, 0);
 			PrimaryDevSel.Padding = new Padding(0, 0, 0, 0);
 			PrimaryDevSel.Dock = DockStyle.Fill;
@@ -175,6 +178,7 @@ namespace Ralvidor.EEG9
 			SecondaryDevSel.GetCategoryID = new DeviceSelector.GetDeviceCategoryFunction(DeviceDetector.GetCategoryID);
 			SecondaryDevSel.SwitchCheckedState = new DeviceSelector.SwitchCheckedStateFunction(SwitchSecondaryCheckState);
 
+			SecondaryDevSel.Size = Size.Empty;
 			SecondaryDevSel.Margin = new Padding(28, 0, 14, 0);
 			SecondaryDevSel.Padding = new Padding(0, 0, 0, 0);
 			SecondaryDevSel.Dock = DockStyle.Fill;
@@ -1647,7 +1651,9 @@ namespace Ralvidor.EEG9
 			// checkBoxShowOnlyCompatible
 			// 
 			this.tableLayoutPanelInput.SetColumnSpan(this.checkBoxShowOnlyCompatible, 2);
-			this.checkBoxShowOnlyCompatible.Dock = System.Windows.Forms.DockStyle.Right;
+			// Held to the cell's right side by its anchors: Mono's scrolling table counts a right-docked
+			// cell's width again in its scroll area on each layout, so the page grew wider each time.
+			this.checkBoxShowOnlyCompatible.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 			this.checkBoxShowOnlyCompatible.Id = "ffacebca-6b03-4a2d-97df-81d2508545db";
 			this.checkBoxShowOnlyCompatible.Location = new System.Drawing.Point(352, 432);
 			this.checkBoxShowOnlyCompatible.Margin = new System.Windows.Forms.Padding(28, 4, 14, 0);
@@ -1671,7 +1677,7 @@ namespace Ralvidor.EEG9
 			this.flowLayoutPanelPrimaryButtons.Controls.Add(this.splitButtonFirmware);
 			this.flowLayoutPanelPrimaryButtons.Controls.Add(this.dropDownFirmware);
 			this.flowLayoutPanelPrimaryButtons.Controls.Add(this.buttonSettings);
-			this.flowLayoutPanelPrimaryButtons.Dock = System.Windows.Forms.DockStyle.Right;
+			this.flowLayoutPanelPrimaryButtons.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 			this.flowLayoutPanelPrimaryButtons.FlowDirection = System.Windows.Forms.FlowDirection.RightToLeft;
 			this.flowLayoutPanelPrimaryButtons.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
 			this.flowLayoutPanelPrimaryButtons.Location = new System.Drawing.Point(40, 191);

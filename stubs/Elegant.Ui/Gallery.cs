@@ -114,7 +114,7 @@ namespace Elegant.Ui
 
         public void InvalidateItem(object item)
         {
-            foreach (System.Windows.Forms.Control c in Controls)
+            foreach (System.Windows.Forms.Control c in ItemHost.Controls)
             {
                 GalleryItemControl ic = c as GalleryItemControl;
                 if (ic != null && Equals(ic.GalleryItem, item))
@@ -167,6 +167,8 @@ namespace Elegant.Ui
             if (p.Handled)
                 return;
             Select(control.GalleryItem, true);
+            if (DropDown)
+                SetPopupOpen(false);
             ItemClick?.Invoke(this, new GalleryItemClickEventArgs(control.GalleryItem));
             ButtonClick?.Invoke(this, EventArgs.Empty);
         }
@@ -240,12 +242,91 @@ namespace Elegant.Ui
             get { return Math.Max(1, Height / Math.Max(1, ItemHeight)); }
         }
 
+        /// <summary>
+        /// A drop-down gallery (its level one of the DropDown levels) shows its text; its items are
+        /// listed in its popup, which a click opens.
+        /// </summary>
+        private bool DropDown
+        {
+            get
+            {
+                object level = InformativenessLevel;
+                return level is GalleryInformativenessLevel && ((GalleryInformativenessLevel)level == GalleryInformativenessLevel.DropDownSmallImage || (GalleryInformativenessLevel)level == GalleryInformativenessLevel.DropDownLargeImage);
+            }
+        }
+
+        /// <summary>The control the item controls stand in: the popup of a drop-down gallery, else the gallery.</summary>
+        private System.Windows.Forms.Control ItemHost
+        {
+            get { return DropDown ? (System.Windows.Forms.Control)Popup : this; }
+        }
+
         internal void ItemsChanged()
         {
-            Controls.Clear();
+            System.Windows.Forms.Control host = ItemHost;
+            host.Controls.Clear();
             foreach (object item in Items)
-                Controls.Add(new GalleryItemControl(this, item));
+            {
+                host.Controls.Add(new GalleryItemControl(this, item));
+            }
             PerformLayout();
+        }
+
+        /// <summary>
+        /// The least the gallery needs (its items' width often follows its own): a row's height,
+        /// as wide as high; the rest is what its container gives it.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return new Size(ItemHeight, ItemHeight);
+        }
+
+        /// <summary>Opens or closes a drop-down gallery's popup, unless IsPopupOpenChanging cancels.</summary>
+        private void SetPopupOpen(bool open)
+        {
+            IsPopupOpenChangingEventArgs e = new IsPopupOpenChangingEventArgs(open);
+            IsPopupOpenChanging?.Invoke(this, e);
+            if (e.Cancel)
+                return;
+            if (open)
+            {
+                // As wide as the gallery, its items and their texts.
+                int width = Math.Max(Width, ItemWidth);
+                foreach (object item in Items)
+                    width = Math.Max(width, TextRenderer.MeasureText(ItemText(item) ?? "", Font).Width + ItemHeight + 8);
+                foreach (System.Windows.Forms.Control control in Popup.Controls)
+                    control.Height = ItemHeight;
+                Popup.Size = new Size(width, Math.Max(ItemHeight, Items.Count * ItemHeight));
+                Popup.ShowAt(this, Popup.PlacementMode);
+            }
+            else
+                Popup.Hide();
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            if (DropDown && Enabled)
+                SetPopupOpen(!Popup.Visible);
+        }
+
+        /// <summary>A drop-down gallery draws its text (its small image before it) and its drop sign.</summary>
+        protected override void OnPaintForeground(PaintEventArgs e)
+        {
+            base.OnPaintForeground(e);
+            if (!DropDown)
+                return;
+            Rectangle r = Rectangle.FromLTRB(2, 0, Width - 12, Height);
+            Image image = GetSmallImage();
+            if (image != null && !string.IsNullOrEmpty(Text))
+            {
+                e.Graphics.DrawImage(image, new Rectangle(r.X, (Height - 16) / 2, 16, 16));
+                r = Rectangle.FromLTRB(r.X + 19, r.Top, r.Right, r.Bottom);
+            }
+            TextRenderer.DrawText(e.Graphics, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            int x = Width - 9, y = Height / 2 - 1;
+            e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x, y), new Point(x + 6, y), new Point(x + 3, y + 3) });
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
         }
 
         protected override void OnLayout(LayoutEventArgs levent)
