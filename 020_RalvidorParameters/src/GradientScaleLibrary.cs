@@ -83,14 +83,14 @@ namespace Ralvidor.Parameters
 
         /// <summary>
         /// Makes Scale the library's scale named by CompactFileName. When that file is missing
-        /// and Substitute is set, the first scale of the type takes its place, and both refs
-        /// change. True when the scale or the name changed.
+        /// and Substitute is set, the first scale of the type (else the first for any use, Auto)
+        /// takes its place, and both refs change. True when the scale or the name changed.
         /// </summary>
         public bool CheckScale(ref GradientScale Scale, ref string CompactFileName, bool Substitute, GradientScaleTypeFlag TypeFlag, GradientDeployMode DeployMode, double ThresholdValue = 0)
         {
             GradientScale found = GetLibraryItem_ByFileName(CompactFileName, false);
             if (found == null && Substitute)
-                found = GetAnyItem(TypeFlag);
+                found = GetAnyItem(TypeFlag) ?? GetAnyItem(GradientScaleTypeFlag.Auto);
             if (found == null)
                 return false;
             bool changed = !ReferenceEquals(found, Scale) || found.Parameters.CompactFileName != CompactFileName;

@@ -254,6 +254,12 @@ namespace Ralvidor.EEG9
 			{
 				UpdateInfoPanel();
 				ComplexUpdateRedraw(mode);
+				// New charts' data fill their plots' height, once their plots are measured.
+				if (chain && WindowPar.ViewMode.IsCharts())
+				{
+					PlotCon.FitVerticalScale(null);
+					ComplexUpdateRedraw(mode);
+				}
 			}
 		}
 	}

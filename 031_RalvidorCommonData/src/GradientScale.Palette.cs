@@ -6,8 +6,8 @@ namespace Ralvidor.CommonData
 {
     public partial class GradientScale
     {
-        /// <summary>Number of colours a deployed palette holds.</summary>
-        public const int PaletteSize = 256;
+        /// <summary>Number of colours a deployed palette holds (the maps and plots index it 0 to 1023).</summary>
+        public const int PaletteSize = 1024;
 
         /// <summary>The deployed palette, from the first colour of the scale to the last.</summary>
         [XmlIgnore]
