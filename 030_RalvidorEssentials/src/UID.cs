@@ -819,8 +819,6 @@ namespace Ralvidor.Essentials {
 		FRONTREF = 422,
 		FakeSum = 423,
 		Footswitch0 = 424,
-		Fp1_Avg2 = FP1,
-		Fp2_Avg2 = FP2,
 		Fpz_d = 427,
 		GNG = 428,
 		GrafChannelError = 429,
