@@ -209,7 +209,8 @@ namespace Ralvidor.Essentials
         EDF_INVALID_OLDVERSION = 183,
         EDF_REMOVED_LOCATIONS_EXPORT = 184,
         EDPLUS_FORMAT_INCORRECT = 185,
-        EDPLUS_PARSE_ERROR = 186,
+        /// <summary>An EDF header that does not parse (the EDF import's code, of its file-structure group 0x3200).</summary>
+        EDPLUS_PARSE_ERROR = 0x32003601,
         EDPLUS_TOO_MANY_CHANNELS = 187,
         EDPLUS_UNSUPPORTED_MIXED_SAMLING_SPEEDS = 188,
         EEG9EX_PRINT_NOT_ACCEPTED = 189,

@@ -18,10 +18,10 @@ namespace Program.Tests.Converters
 
     // An EDF file with a broken header is refused with the importer's own code, run as EEGStudio's
     // import manager runs it, and leaves no document: a channel table that does not parse gives
-    // the header error its catch sets, a record duration that does not parse the malformed-file
-    // error.
+    // the header error its catch sets (EDF+'s parse error), a record duration that does not parse
+    // the malformed-file error; each code has its name, which the message shows beside its number.
     [Theory]
-    [InlineData(252, "x   ", (EEG9ErrorCode)838874625)]
+    [InlineData(252, "x   ", EEG9ErrorCode.EDPLUS_PARSE_ERROR)]
     [InlineData(244, "1.x     ", EEG9ErrorCode.FileReadMalformed)]
     public void BrokenHeaderIsRefused(int offset, string text, EEG9ErrorCode expected)
     {
@@ -36,6 +36,7 @@ namespace Program.Tests.Converters
       importer.FinalizeFileProcessing();
 
       Assert.Equal(expected, importer.ErrorCode);
+      Assert.True(Enum.IsDefined(typeof(EEG9ErrorCode), importer.ErrorCode));
       Assert.False(File.Exists(target));
     }
   }
