@@ -228,7 +228,7 @@ namespace DevExpress.ExpressApp.Win
             }
         }
         /// <summary>The message loop's context: its main form is the main window's (a new main window takes the place of the one it replaces).</summary>
-        ApplicationContext runContext;
+        internal ApplicationContext runContext;
 
         public override Window CreateWindow(TemplateContext context, ICollection<Controller> controllers, bool isMain) { return new WinWindow(this, context, controllers, isMain); }
 
@@ -434,7 +434,20 @@ namespace DevExpress.ExpressApp.Win
         public override bool CloseAllWindows()
         {
             foreach (WinWindow w in windows.ToList()) { w.Close(); windows.Remove(w); }
-            if (MainWindow != null) { if (!((WinWindow)MainWindow).Form.IsDisposed) ((WinWindow)MainWindow).Form.Close(); MainWindow = null; }
+            if (MainWindow != null)
+            {
+                // The main window closed here ends no message loop: the program goes on (another main window may follow).
+                Form form = ((WinWindow)MainWindow).Form;
+                ApplicationContext context = ((WinApplication)Application).runContext;
+                if (context != null && context.MainForm == form) context.MainForm = null;
+                if (!form.IsDisposed) form.Close();
+                if (!form.IsDisposed && form.Visible)
+                {
+                    if (context != null) context.MainForm = form;
+                    return false;
+                }
+                MainWindow = null;
+            }
             return true;
         }
         public void ShowStartupWindow() { ((WinApplication)Application).ShowStartupWindow(); }

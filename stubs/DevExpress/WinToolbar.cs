@@ -1,6 +1,7 @@
 // Stand-in for the XAF Windows templates' action containers: a plain tool strip of a frame's actions (a window's or a nested frame's).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data.Filtering;
@@ -16,13 +17,16 @@ namespace DevExpress.ExpressApp.Win.Templates
     /// </summary>
     public static class ActionsToolbar
     {
+        /// <summary>After an action has run: what the caller gives, else each item follows its action again (the view's objects may have changed).</summary>
         public static void Fill(ToolStrip toolbar, Frame frame, Action executed)
         {
+            List<Action> syncs = new List<Action>();
+            Action after = executed ?? (() => syncs.ForEach(s => s()));
             foreach (ActionBase action in frame.Controllers.Where(c => c.IsActivated).SelectMany(c => c.Actions).Where(a => a.Category != "PopupActions" && a.Category != "ListView"))
-                toolbar.Items.Add(Item(action, frame, executed));
+                toolbar.Items.Add(Item(action, frame, after, syncs));
         }
 
-        static ToolStripItem Item(ActionBase action, Frame frame, Action executed)
+        static ToolStripItem Item(ActionBase action, Frame frame, Action executed, List<Action> syncs)
         {
             string caption = action.Caption ?? action.Id;
             SingleChoiceAction choice = action as SingleChoiceAction;
@@ -42,8 +46,8 @@ namespace DevExpress.ExpressApp.Win.Templates
             item.Tag = action;
             Action sync = () =>
             {
-                // An item of a toolbar cleared or closed follows nothing.
-                if (item.Owner == null || item.Owner.IsDisposed) return;
+                // An item of a closed toolbar follows nothing.
+                if (item.Owner != null && item.Owner.IsDisposed) return;
                 View view = frame.View;
                 item.Available = action.Active && view != null && Targets(action, view) && (choice == null || choice.Items.Any(i => i.Active));
                 item.Enabled = action.Enabled && view != null && SelectionFits(action, view);
@@ -51,6 +55,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             action.Active.ResultValueChanged += (s, e) => sync();
             action.Enabled.ResultValueChanged += (s, e) => sync();
             if (frame.View != null) frame.View.CurrentObjectChanged += (s, e) => sync();
+            syncs.Add(sync);
             sync();
             return item;
         }

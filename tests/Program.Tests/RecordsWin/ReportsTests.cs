@@ -86,5 +86,52 @@ namespace Program.Tests.RecordsWin
                 Assert.Single(rows.OfType<IPatient>());
             }
         }
+
+        /// <summary>
+        /// A new report made in the reports list: its data type chosen from the classes visible in
+        /// reports; saved, it is listed, and its preview lists the patients of the database.
+        /// </summary>
+        [Fact]
+        public void NewReportOfPatientsPreviewsItsRows()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> rows = null;
+                List<string> types = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(list =>
+                    {
+                        program.OnWindow<DetailViewFormTemplate>(f =>
+                        {
+                            object report = f.Frame.View.CurrentObject;
+                            System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(report);
+                            properties["ReportName"].SetValue(report, "Patients");
+                            System.ComponentModel.PropertyDescriptor dataType = properties["DataType"];
+                            types = dataType.Converter.GetStandardValues().Cast<object>().Select(dataType.Converter.ConvertToString).ToList();
+                            dataType.SetValue(report, dataType.Converter.ConvertFromString("IPatient"));
+                            ((System.Windows.Forms.ToolStripButton)WorkspaceTests.ToolbarItem(f, f.Frame.GetController<DevExpress.ExpressApp.SystemModule.DetailViewController>().SaveAndCloseAction)).PerformClick();
+                        });
+                        NewObjectViewControllerOf(list).NewObjectAction.DoExecute(NewObjectViewControllerOf(list).NewObjectAction.Items.Single());
+                        program.OnWindow<ReportPreviewForm>(p =>
+                        {
+                            rows = p.Report.Rows.Cast<object>().ToList();
+                            p.Close();
+                        });
+                        ((DevExpress.ExpressApp.ListView)list.Frame.View).CurrentObject = WorkspaceTests.Shown(list.Frame.View).Single();
+                        WorkspaceTests.ToolbarItem(list, list.Frame.GetController<CustomReportsController>().ExecuteReportAction).PerformClick();
+                        list.Close();
+                    });
+                    MainWindowTests.Navigation(main, typeof(CustomReportData)).DoExecute();
+                });
+                Assert.Contains("IPatient", types);
+                Assert.Single(rows.OfType<IPatient>());
+            }
+        }
+
+        static DevExpress.ExpressApp.SystemModule.NewObjectViewController NewObjectViewControllerOf(DetailViewFormTemplate window)
+        {
+            return window.Frame.GetController<DevExpress.ExpressApp.SystemModule.NewObjectViewController>();
+        }
     }
 }

@@ -135,5 +135,44 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal(2, program.Messages.Count(m => m == "ApplicationExitConfirmation"));
             }
         }
+
+        /// <summary>
+        /// The config manager moves the program to another database: after the exit confirmation
+        /// the database dialog adds a new one, which is created with its organization and doctor,
+        /// and the main window opens on it.
+        /// </summary>
+        [Fact]
+        public void ConfigManagerMovesTheProgramToANewDatabase()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string second = Path.Combine(program.Folder, "Databases", "Second.mdb");
+                string caption = null;
+                FirstStart(program, main =>
+                {
+                    program.OnWindow<DatabasesManagmentDialog>(d =>
+                    {
+                        d.AddDatabase("Second", second);
+                        d.DialogResult = DialogResult.OK;
+                    });
+                    program.OnWindow<CustomPopupForm>(f =>
+                    {
+                        UserSuppliedValues values = (UserSuppliedValues)f.Frame.View.CurrentObject;
+                        values.Organization = "Second Clinic";
+                        values.Employee = "Doctor";
+                        f.Accept();
+                    });
+                    program.OnWindow<MainFormTemplate>(f =>
+                    {
+                        caption = f.Text;
+                        f.Close();
+                    });
+                    program.Answers.Enqueue(DialogResult.Yes);
+                    WorkspaceTests.ToolbarItem(main, main.Frame.GetController<TaldaNor.Module.Win.Controllers.DatabaseTransferController>().Actions[TaldaNor.Module.Win.Controllers.DatabaseTransferController.ConfigurationManagerActionId]).PerformClick();
+                });
+                Assert.True(File.Exists(second));
+                Assert.StartsWith("Second Clinic", caption);
+            }
+        }
     }
 }

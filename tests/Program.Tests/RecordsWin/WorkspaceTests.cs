@@ -35,6 +35,26 @@ namespace Program.Tests.RecordsWin
             return ((DashboardViewItem)((DashboardView)main.Frame.View).FindItem(itemId)).Frame;
         }
 
+        /// <summary>The toolbar item of an action in a window or its nested frames, as the user finds it.</summary>
+        internal static ToolStripItem ToolbarItem(Control window, ActionBase action)
+        {
+            Stack<Control> open = new Stack<Control>(new[] { window });
+            while (open.Count > 0)
+            {
+                Control control = open.Pop();
+                ToolStripItem item = control is ToolStrip ? ((ToolStrip)control).Items.Cast<ToolStripItem>().FirstOrDefault(i => i.Tag == action) : null;
+                if (item != null) return item;
+                foreach (Control child in control.Controls) open.Push(child);
+            }
+            throw new InvalidOperationException("No toolbar item of " + action.Id);
+        }
+
+        /// <summary>The objects a list view's grid shows, in its order.</summary>
+        internal static List<object> Shown(DevExpress.ExpressApp.View list)
+        {
+            return ((DevExpress.ExpressApp.Win.Editors.GridListEditor)((DevExpress.ExpressApp.ListView)list).Editor).GetOrderedObjects().Cast<object>().ToList();
+        }
+
         [Fact]
         public void NewPatientIsSavedAndListedInTheWorkspace()
         {
@@ -246,6 +266,155 @@ namespace Program.Tests.RecordsWin
                 });
                 FileSystemStoreObject attached = attachments.Single(a => a.FileName == "referral.txt");
                 Assert.Equal("referral", File.ReadAllText(attached.RealFileName));
+            }
+        }
+
+        /// <summary>
+        /// The workspace's examination list shows the chosen patient's examinations: a new patient
+        /// (saved from its window, then listed) has none, the first one has its examination again.
+        /// </summary>
+        [Fact]
+        public void ExaminationListFollowsTheChosenPatient()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<object> ofNew = null, ofFirst = null;
+                IExamination examination = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    examination = NewExamination(main);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ((IPatient)f.Frame.View.CurrentObject).LastName = "Petrov";
+                        ((ToolStripButton)ToolbarItem(f, f.Frame.GetController<DetailViewController>().SaveAndCloseAction)).PerformClick();
+                    });
+                    DevExpress.ExpressApp.View patients = Item(main, "wsPatients").View;
+                    ToolbarItem(main, Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionNewPatientId]).PerformClick();
+                    DataGridView grid = (DataGridView)((DevExpress.ExpressApp.ListView)patients).Editor.Control;
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IPatient)r.Tag).LastName == "Petrov").Cells[0];
+                    ofNew = Shown(Item(main, "wsExaminations").View);
+                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((IPatient)r.Tag).LastName != "Petrov").Cells[0];
+                    ofFirst = Shown(Item(main, "wsExaminations").View);
+                });
+                Assert.Empty(ofNew);
+                Assert.Equal(((DCBaseObject)examination).Oid, ((DCBaseObject)ofFirst.Single()).Oid);
+            }
+        }
+
+        /// <summary>
+        /// A method is paired with WinEEG in the pairs' window: saved with the method left empty the
+        /// pair is refused with the rule's message; the look-ups then offer the methods and, for the
+        /// method chosen, its programs; the pair saved is listed, and the workspace creates a WinEEG
+        /// examination by it.
+        /// </summary>
+        [Fact]
+        public void MethodPairedInItsWindowAfterARefusalCreatesAWinEEGExamination()
+        {
+            using (PluginRun run = new PluginRun("WINEEG.exe"))
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "EegEvokedPath", run.Dir);
+                List<string> programsWithoutMethod = null;
+                bool openAfterRefusal = false;
+                int listed = 0;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(list =>
+                    {
+                        program.OnWindow<DetailViewFormTemplate>(f =>
+                        {
+                            object pair = f.Frame.View.CurrentObject;
+                            System.ComponentModel.PropertyDescriptorCollection properties = System.ComponentModel.TypeDescriptor.GetProperties(pair);
+                            ToolStripButton save = (ToolStripButton)ToolbarItem(f, f.Frame.GetController<DetailViewController>().SaveAndCloseAction);
+                            save.PerformClick();
+                            openAfterRefusal = f.Visible;
+                            programsWithoutMethod = Choices(properties["SoftType"]);
+                            Choose(pair, properties["Method"], "EEG");
+                            Choose(pair, properties["SoftType"], "WinEEG");
+                            save.PerformClick();
+                        });
+                        NewObjectViewController create = list.Frame.GetController<NewObjectViewController>();
+                        create.NewObjectAction.DoExecute(create.NewObjectAction.Items.Single());
+                        listed = Shown(list.Frame.View).Count;
+                        list.Close();
+                    });
+                    MainWindowTests.Navigation(main, typeof(MethodsAndPrograms)).DoExecute();
+                    NewExamination(main, "09EC563B-4064-4D0E-8DBA-0F7C9E216543");
+                });
+                Assert.True(openAfterRefusal);
+                Assert.Contains("Method field type must be specified!", program.Messages.First());
+                Assert.Empty(programsWithoutMethod);
+                Assert.Equal(3, listed);
+                Assert.Equal(new[] { "-new" }, run.WaitForStart("WINEEG.exe"));
+            }
+        }
+
+        static List<string> Choices(System.ComponentModel.PropertyDescriptor property)
+        {
+            return property.Converter.GetStandardValues().Cast<object>().Select(property.Converter.ConvertToString).ToList();
+        }
+
+        static void Choose(object owner, System.ComponentModel.PropertyDescriptor property, string text)
+        {
+            property.SetValue(owner, property.Converter.ConvertFromString(text));
+        }
+
+        /// <summary>
+        /// The patients' toolbar archives the chosen patient (the list shows it archived) and then
+        /// takes it out of the archive; each action is enabled only for a patient it fits.
+        /// </summary>
+        [Fact]
+        public void PatientIsArchivedAndUnarchivedFromTheWorkspace()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<bool> states = new List<bool>();
+                StartTests.FirstStart(program, main =>
+                {
+                    Frame patients = Item(main, "wsPatients");
+                    PatientViewController controller = patients.GetController<PatientViewController>();
+                    ToolStripItem add = ToolbarItem(main, controller.Actions[PatientViewController.ActionAddPatientToArchiveId]);
+                    ToolStripItem remove = ToolbarItem(main, controller.Actions[PatientViewController.ActionRemovePatientToArchiveId]);
+                    Action note = () => states.AddRange(new[] { ((IPatient)Shown(patients.View).Single()).Archived, add.Enabled, remove.Enabled });
+                    note();
+                    add.PerformClick();
+                    note();
+                    remove.PerformClick();
+                    note();
+                });
+                Assert.Equal(new[] { false, true, false, true, false, true, false, true, false }, states);
+            }
+        }
+
+        /// <summary>
+        /// Export writes the examination's folder; that the folder can't then be opened in the
+        /// desktop (Mono starts no opener) is shown as the action's error, and the program goes on
+        /// with its main window.
+        /// </summary>
+        [Fact]
+        public void ExportWritesItsFolderAndItsErrorIsShownWhileTheProgramGoesOn()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string target = Path.Combine(program.Folder, "export");
+                Directory.CreateDirectory(target);
+                bool mainShown = false;
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    program.OnWindow<ExportExaminationDialog>(d =>
+                    {
+                        d.SelectedPath = target;
+                        d.DialogResult = DialogResult.OK;
+                    });
+                    ToolbarItem(main, Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ExportExaminationAction]).PerformClick();
+                    mainShown = main.Visible && !main.IsDisposed;
+                });
+                Assert.True(mainShown);
+                Assert.NotEmpty(Directory.GetFiles(target, "*.garlara", SearchOption.AllDirectories));
+                Assert.Equal("Cannot find the specified file", program.Messages.First());
             }
         }
     }
