@@ -22,15 +22,22 @@ namespace Program.Tests.RecordsWin
         /// </summary>
         internal static void FirstStart(RecordsProgram program, System.Action<MainFormTemplate> inMainWindow)
         {
+            NewDatabase(program, "Clinic", program.DatabaseFile, "City Clinic", inMainWindow);
+            program.Start();
+        }
+
+        /// <summary>The next database dialog adds a new database; its organization and doctor are given, then its main window opens.</summary>
+        static void NewDatabase(RecordsProgram program, string name, string file, string organization, System.Action<MainFormTemplate> inMainWindow)
+        {
             program.OnWindow<DatabasesManagmentDialog>(d =>
             {
-                d.AddDatabase("Clinic", program.DatabaseFile);
+                d.AddDatabase(name, file);
                 d.DialogResult = DialogResult.OK;
             });
             program.OnWindow<CustomPopupForm>(f =>
             {
                 UserSuppliedValues values = (UserSuppliedValues)f.Frame.View.CurrentObject;
-                values.Organization = "City Clinic";
+                values.Organization = organization;
                 values.Employee = "Doctor";
                 f.Accept();
             });
@@ -39,7 +46,6 @@ namespace Program.Tests.RecordsWin
                 inMainWindow(f);
                 f.Close();
             });
-            program.Start();
         }
 
         internal static List<object> Listed(MainFormTemplate main, string itemId)
@@ -150,23 +156,7 @@ namespace Program.Tests.RecordsWin
                 string caption = null;
                 FirstStart(program, main =>
                 {
-                    program.OnWindow<DatabasesManagmentDialog>(d =>
-                    {
-                        d.AddDatabase("Second", second);
-                        d.DialogResult = DialogResult.OK;
-                    });
-                    program.OnWindow<CustomPopupForm>(f =>
-                    {
-                        UserSuppliedValues values = (UserSuppliedValues)f.Frame.View.CurrentObject;
-                        values.Organization = "Second Clinic";
-                        values.Employee = "Doctor";
-                        f.Accept();
-                    });
-                    program.OnWindow<MainFormTemplate>(f =>
-                    {
-                        caption = f.Text;
-                        f.Close();
-                    });
+                    NewDatabase(program, "Second", second, "Second Clinic", f => caption = f.Text);
                     program.Answers.Enqueue(DialogResult.Yes);
                     WorkspaceTests.ToolbarItem(main, main.Frame.GetController<TaldaNor.Module.Win.Controllers.DatabaseTransferController>().Actions[TaldaNor.Module.Win.Controllers.DatabaseTransferController.ConfigurationManagerActionId]).PerformClick();
                 });
