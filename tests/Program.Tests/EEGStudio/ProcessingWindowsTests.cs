@@ -87,7 +87,7 @@ namespace Program.Tests.EEGStudio
     {
       object window = Open("SPECTRUM");
       var links = Links(window);
-      Assert.Equal(Leads.Length - 2, links.Count); // Fp1 and Fp2 are not in the imported view
+      Assert.Equal(Leads.Length, links.Count);
       foreach (var link in links)
       {
         double own = Sine(link.Key).Item1;
