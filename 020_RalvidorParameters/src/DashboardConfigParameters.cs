@@ -196,7 +196,8 @@ namespace Ralvidor.Parameters
 			case TrendBaseDataType.AutoSpectrum:
 				return new TrendKind(TrendBaseDataType.AutoSpectrum, 0);
 		}
-		return Kind_;
+		// The FFT shard's band, density and index kinds are calculated on the same spectra.
+		return (Kind_.ShardBaseDataType == TrendBaseDataType.FFT) ? new TrendKind(TrendBaseDataType.AutoSpectrum, 0) : Kind_;
 	}
 
 	// ========================================================================================

@@ -147,8 +147,11 @@ namespace Ralvidor.EEG9
 			UpdateMeasureInfoPanels(InfoPanelType.Measure, false);
 		}
 
+		/// <summary>The board changed; a right click on it opens its menu (of the trend, the time line or the scroll).</summary>
 		public void OnDashBoardChanged(object sender, DashBoardChangedEventArgs e)
 		{
+			if (e.EventType == DashBoardChangeType.ContextMenu && ContextMan != null)
+				ContextMan.ShowDashboardContextMenu(e.session, e.Slot, e.X, e.Y);
 			UpdateSelectors(SelectorScope.Chart);
 		}
 
@@ -172,11 +175,6 @@ namespace Ralvidor.EEG9
 		{
 			UpdateSelectors(SelectorScope.ComplexProcessing);
 			UpdateInfoPanels(InfoPanelType.All, true);
-		}
-
-		public void OnTrendChannel_UIDDataChange(object sender, UIDSelectorChangeEventArgs e)
-		{
-			UpdateSelectors(SelectorScope.Chart);
 		}
 
 		/// <summary>The device stopped the input on its own: the input is closed.</summary>
@@ -495,6 +493,7 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
+			CreateTrendPages();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>
@@ -557,14 +556,27 @@ namespace Ralvidor.EEG9
 
 		private DockPanelLayout dockLayout = new DockPanelLayout();
 
-		/// <summary>The trends of the active EEG window take their scales anew.</summary>
-		public void ChangeTrendScale(TrendKind Kind, int Dir, int Step, bool Single)
+		/// <summary>
+		/// The scale of the active EEG window's trends of the kind: its end GainIndex (0 the upper, 1
+		/// the lower) zoomed in (Dir above 0) or out, or with Dir 0 fitted to the trend's values.
+		/// </summary>
+		public void ChangeTrendScale(TrendKind Kind, int GainIndex, int Dir, bool Single)
 		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			if (window != null && window.dashboard.TrendSlotList != null)
+				foreach (DashScrollerTrend trend in window.dashboard.TrendSlotList)
+					if (trend.Layout.Kind.TheSameAs(Kind))
+						trend.ChangeScale(GainIndex, Dir, false);
 			UpdateTrendDashboards();
 		}
 
-		public void ChangeTrendScale(int Dir, int Step, TrendRequestMode Mode, bool Single)
+		/// <summary>The scale of the trend the request names (the pointed or the selected one), as above.</summary>
+		public void ChangeTrendScale(int GainIndex, int Dir, TrendRequestMode Mode, bool Single)
 		{
+			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
+			DashScrollerTrend trend = (window == null) ? null : window.dashboard.GetTrendLink(Mode) as DashScrollerTrend;
+			if (trend != null)
+				trend.ChangeScale(GainIndex, Dir, true);
 			UpdateTrendDashboards();
 		}
 
@@ -577,10 +589,23 @@ namespace Ralvidor.EEG9
 				GetTrendWindow().SaveDashboardParameters(true);
 		}
 
-		/// <summary>The time span the trends' time line shows.</summary>
+		/// <summary>
+		/// The time span the trends' time line shows; a span of seconds on the page sets the time
+		/// line's window to that share of the record (0: all of it).
+		/// </summary>
 		public void SetTrendTimeAperture(TrendTimeAperture Aperture, bool Update)
 		{
-			GetTrendLayout().TimeLinePar.ActiveAperture = Aperture;
+			TimeLineLayoutParameters timeLine = GetTrendLayout().TimeLinePar;
+			timeLine.ActiveAperture = Aperture;
+			EEGWindow window = GetTrendWindow();
+			DashScroller line = (window == null) ? null : window.dashboard.GetSlot(DashboardBuilder.TimeLineSlotName) as DashScroller;
+			ScrollPositionBoundsDual bounds = (line == null) ? null : line.GetPositionBoundsDual();
+			if (bounds != null && Aperture.Mode.IsSweep())
+			{
+				double page = (Aperture.Seconds > 0 && Aperture.Seconds < timeLine.TotalSeconds) ? bounds.Overall * Aperture.Seconds / timeLine.TotalSeconds : bounds.Overall;
+				double begin = Math.Min(bounds.Begin, bounds.Overall - page);
+				bounds.SetParameters_(begin, begin + page);
+			}
 			if (Update)
 				UpdateTrendDashboards();
 			UpdateSelectors(SelectorScope.Chart);

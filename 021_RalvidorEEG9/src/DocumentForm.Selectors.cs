@@ -49,6 +49,8 @@ namespace Ralvidor.EEG9
 						FlashFreqGallerySource.Add(new GalleryValue<int>(frequency, frequency.ToString(), null, FlashFreqCategory, null, GalleryValueFlags.Default));
 				});
 			}
+			if ((Scope & SelectorScope.Chart) != 0)
+				PopulateTrendGalleries();
 			UpdateSelectors(Scope);
 		}
 

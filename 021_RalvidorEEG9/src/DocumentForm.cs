@@ -413,6 +413,25 @@ namespace Ralvidor.EEG9
 			command.CommandInstances.Add(button);
 		}
 
+		/// <summary>
+		/// A gallery of the current group right of its controls, Columns entries wide and four high,
+		/// listing the data source's entries, bound to the command: a click on an entry runs it, the
+		/// gallery (with its selected entry) as the command's sender.
+		/// </summary>
+		private Gallery AddGallery(Command command, object DataSource, int Columns)
+		{
+			Gallery gallery = new Gallery();
+			gallery.ItemWidth = 100;
+			gallery.ItemHeight = 19;
+			int left = (groupDocument.Controls.Count == 0) ? 4 : groupDocument.Controls[groupDocument.Controls.Count - 1].Right + 4;
+			gallery.SetBounds(left, 4, Columns * gallery.ItemWidth, 4 * gallery.ItemHeight);
+			gallery.DataSource = DataSource;
+			groupDocument.Controls.Add(gallery);
+			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			command.CommandInstances.Add(gallery);
+			return gallery;
+		}
+
 		/// <summary>Sets every command's state anew from the form's state.</summary>
 		public void UpdateCommands()
 		{

@@ -55,6 +55,9 @@ namespace Ralvidor.CommonData
                 bool expressions = (Mode & RequiredBandsMode.Expressions) != 0;
                 result.Entries.RemoveAll(b => b.ExpressionAssigned != expressions);
             }
+            // The bands enabled in that state take a value of the trend each.
+            foreach (Band b in result.GetFilteredEntries(State, Mode))
+                b.EnabledState |= ColumnEnabledState.IsValid | ColumnEnabledState.IsVariable;
             return result;
         }
 

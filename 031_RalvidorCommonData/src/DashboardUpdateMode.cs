@@ -3,7 +3,7 @@ using System;
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Parts of a dashboard that an update redraws or rebuilds; All, Full and the other wide names hold every part.
+    /// Parts of a dashboard that an update redraws or rebuilds; All and the other wide names hold every part.
     /// </summary>
     [Flags]
     public enum DashboardUpdateMode : ulong
@@ -12,7 +12,6 @@ namespace Ralvidor.CommonData
         NONE = Empty,
         None = Empty,
         AdjustMaster = 1UL << 0,
-        BackgroundRepaint = 1UL << 1,
         BarContent = 1UL << 2,
         ButtonStates = 1UL << 3,
         Complete = 1UL << 4,
@@ -25,6 +24,9 @@ namespace Ralvidor.CommonData
         ExternalFirst = 1UL << 11,
         ExternalLast = 1UL << 12,
         FillersBackground = 1UL << 13,
+        /// <summary>The fillers' background repainted, their form completed: the fillers drawn anew.</summary>
+        BackgroundRepaint = FillersBackground,
+        FormComplete = FillersBackground,
         FilterByEpochs = 1UL << 14,
         FilterByHDAbilities = 1UL << 15,
         FilterByHypnodensityAbilities = 1UL << 16,
@@ -36,7 +38,6 @@ namespace Ralvidor.CommonData
         FilterByOtherAbilities = 1UL << 22,
         FilterByVideo = 1UL << 23,
         Force = 1UL << 24,
-        FormComplete = 1UL << 25,
         FullRedraw = 1UL << 26,
         Internal = 1UL << 27,
         InternalLast = 1UL << 28,
@@ -48,12 +49,14 @@ namespace Ralvidor.CommonData
         OccurrenceRelatedFullRedraw = 1UL << 34,
         PartialFull = 1UL << 35,
         Rebuild = 1UL << 36,
-        RedrawFillers = 1UL << 37,
+        /// <summary>The parts a trend slot's fillers draw: their background and the main filler.</summary>
+        RedrawFillers = FillersBackground | MainFiller,
         ReinitialiseCurves = 1UL << 39,
         RenderAligner = 1UL << 40,
         RenderMaster = 1UL << 41,
         RenderSuperMaster = 1UL << 42,
-        Scope = 1UL << 43,
+        /// <summary>The filler redraws a scroller's fillers take: full, occurrence related, their background and main filler.</summary>
+        Scope = FullRedraw | OccurrenceRelatedFullRedraw | RedrawFillers,
         Scroller = 1UL << 44,
         SeekFirstClinicallyRelevant = 1UL << 45,
         Slider = 1UL << 46,
@@ -68,7 +71,12 @@ namespace Ralvidor.CommonData
         AllChilds = (1UL << 52) - 1,
         AllPanels = (1UL << 52) - 1,
         ForcedAll = (1UL << 52) - 1,
-        Full = (1UL << 52) - 1,
+        /// <summary>
+        /// Every part of a slot redrawn but its dynamic contents: a scroller whose fillers are not
+        /// to be refreshed copies back only its slider's strip (a scroller asks its children for
+        /// DynamicRefresh where the mode is anything else).
+        /// </summary>
+        Full = ((1UL << 52) - 1) & ~DynamicRefresh,
         FullMask = (1UL << 52) - 1,
         RefreshAll = (1UL << 52) - 1,
         RegenerateEntirely = (1UL << 52) - 1,

@@ -2,10 +2,31 @@ using System.Collections.Generic;
 
 namespace Ralvidor.CommonData
 {
-    /// <summary>The time apertures offered by the trend time line, kept in the trend settings.</summary>
+    /// <summary>
+    /// The time apertures offered by the trend time line, each mode under its heading (negative
+    /// seconds): seconds on the page (0: the whole record), seconds a centimetre, and the AEEG
+    /// scales (30, 15 and 6 cm an hour).
+    /// </summary>
     public static class TimeApertureList
     {
-        public static List<TrendTimeAperture> Items = new List<TrendTimeAperture>();
+        public static List<TrendTimeAperture> Items = Create(
+            TrendTimeApertureMode.DiscreteToPage, -1, 0, 10, 30, 60, 600, 1800, 3600, 7200, 18000, 36000,
+            TrendTimeApertureMode.Sweep, -1, 10, 30, 60, 600,
+            TrendTimeApertureMode.CmPerHour, -1, 120, 240, 600);
+
+        private static List<TrendTimeAperture> Create(params object[] ModesAndSeconds)
+        {
+            List<TrendTimeAperture> list = new List<TrendTimeAperture>();
+            TrendTimeApertureMode mode = TrendTimeApertureMode.Undefined;
+            foreach (object o in ModesAndSeconds)
+            {
+                if (o is TrendTimeApertureMode)
+                    mode = (TrendTimeApertureMode)o;
+                else
+                    list.Add(new TrendTimeAperture(mode, (int)o));
+            }
+            return list;
+        }
 
         public static List<TrendTimeAperture> GetList()
         {

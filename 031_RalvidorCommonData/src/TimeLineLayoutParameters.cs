@@ -32,7 +32,8 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public double ApertureSweepMax;
 
-        public TrendTimeAperture ActiveAperture = new TrendTimeAperture();
+        /// <summary>The span shown; at first the whole record on the page.</summary>
+        public TrendTimeAperture ActiveAperture = new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, 0);
 
         /// <summary>The step (seconds) by which a growing total is widened past the input.</summary>
         [XmlAttribute]
@@ -42,10 +43,10 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public double VirtualFactor = 1;
 
-        /// <summary>Pixels the whole span takes at the aperture's centimetres an hour.</summary>
+        /// <summary>Pixels the whole span takes at the aperture's seconds a centimetre.</summary>
         public double GetVirtualAreaLength()
         {
-            return TotalSeconds / 3600.0 * ActiveAperture.Seconds * DPI / 2.54;
+            return ActiveAperture.Seconds > 0 ? TotalSeconds / ActiveAperture.Seconds * DPI / 2.54 : 0;
         }
 
         public void UpdateVirtualAreaFactor(double VirtualLength, double AreaLength)

@@ -168,13 +168,20 @@ namespace Ralvidor.CommonData
             return MeasureUnits.V;
         }
 
-        /// <summary>Widens (Dir above 0) or narrows the scale by half its range about its low end; false where no scale stands.</summary>
+        /// <summary>
+        /// The gradient's range: its upper end lowered (Dir above 0, the shades deepen) or raised by
+        /// its step factor within its bounds; Dir 0 takes the widest range back. False where the
+        /// slot is painted through no gradient.
+        /// </summary>
         public bool ChangeNormalization(int Dir)
         {
-            double Low = 0, High = 0;
-            GetDoubleScales(ref Low, ref High);
-            if (High <= Low) return false;
-            SetDoubleScales(Low, Low + (High - Low) * (Dir > 0 ? 2 : 0.5));
+            GradientScaleAdjust adj = Adj_GradientScale;
+            if (adj == null) return false;
+            float To = (Dir > 0) ? adj.Norm_To / adj.StepFactor : (Dir < 0) ? adj.Norm_To * adj.StepFactor : adj.ToMax;
+            if (adj.ToMax > adj.ToMin) To = Math.Min(Math.Max(To, adj.ToMin), adj.ToMax);
+            adj.Norm_From = adj.FromMin;
+            adj.Norm_To = To;
+            adj.DefaultDetected = Dir == 0;
             return true;
         }
 

@@ -137,6 +137,9 @@ namespace Elegant.Ui
             // A menu fits the items it shows now (their visibility is set before each show).
             if (this is PopupMenu)
                 host.ClientSize = Size = PreferredSize;
+            // The popup stays on the screen: moved up and left where it would run past its edges.
+            Rectangle screen = Screen.FromPoint(host.Location).WorkingArea;
+            host.Location = new Point(Math.Max(screen.Left, Math.Min(host.Left, screen.Right - host.Width)), Math.Max(screen.Top, Math.Min(host.Top, screen.Bottom - host.Height)));
             OnVisibleChanged(EventArgs.Empty);
         }
 

@@ -49,7 +49,8 @@ namespace Program.Tests.Processing
       bands.Entries.Add(new Band { From = 20, To = 30, EnabledState = ColumnEnabledState.IsVariable });
       var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true, ActiveBands = bands, KindPars = new TrendKindParameters { Kind = kind } };
       var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
-      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendSpectrumCalculationParameters(kind) { WindowWidth_MS = 1000, OverlapFactor = 0 } };
+      // A band trend is calculated with the dashboard's spectrum settings.
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendSpectrumCalculationParameters(new TrendKind(TrendBaseDataType.AutoSpectrum)) { WindowWidth_MS = 1000, OverlapFactor = 0 } };
       var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
       Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
       Run(trends, ticks);

@@ -589,7 +589,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         /// <summary>
         /// Zooms one end of the slot's scale by the wheel: GainIndex 0 moves the high end, 1 the
         /// low end, so the span halves for Dir above 0 and doubles below. Dir 0 fits the scale to
-        /// the values of the slot's bank. The fillers' scaling is prepared again and the slot
+        /// the values of the slot's bank (a spectrum's to all its bins). The fillers' scaling is prepared again and the slot
         /// repainted; false where the slot has no scale or no values to fit.
         /// </summary>
         public bool ChangeScale(int GainIndex, int Dir, bool UserAction = true)
@@ -599,9 +599,18 @@ namespace Ralvidor.GARLARAView.Dashboard
             {
                 IDataBankAccesible access = MainFiller as IDataBankAccesible;
                 DataStats stats = access != null && access.Bank != null ? access.Bank.Stats : null;
-                if (stats == null || stats.ValueCount == 0 || stats.ValueMax <= stats.ValueMin)
+                DataBankTracedElements arrays = (access == null) ? null : access.Bank as DataBankTracedElements;
+                // A kind painted through a gradient (a spectrum) scales its bins, all of them.
+                if (Layout.KindPars.RequiresGradientScaleAdjust && arrays != null && arrays.ValuesArrayLength > 0)
+                    Layout.SetDoubleScales(0, arrays.ValuesArrayLength);
+                else if (stats == null || stats.ValueCount == 0 || stats.ValueMax <= stats.ValueMin)
                     return false;
-                Layout.SetDoubleScales(stats.ValueMin, stats.ValueMax);
+                else
+                {
+                    // A trace stands on the slot's middle line: the scale spans its largest value each way.
+                    double Largest = System.Math.Max(System.Math.Abs(stats.ValueMin), System.Math.Abs(stats.ValueMax));
+                    Layout.SetDoubleScales(-Largest, Largest);
+                }
             }
             else
             {

@@ -246,8 +246,9 @@ namespace Ralvidor.GARLARAView.Dashboard
     Journal         = 0x00008000,
     Print           = 0x00010000,
     NonPrintable    = 0x00020000,
-    BaseReRender    = 0x00040000,
-    CompleteReRender = 0x00080000,
+    // A trace is drawn anew from its first element (complete) and from the first new one (base).
+    BaseReRender    = Partial,
+    CompleteReRender = Whole,
     OverPaint       = 0x00100000,
     ContoursFillingGrid = 0x00200000,
     MagnifierBarsGrid = 0x00400000,

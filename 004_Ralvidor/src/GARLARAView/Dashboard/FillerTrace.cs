@@ -56,6 +56,18 @@ namespace Ralvidor.GARLARAView.Dashboard
 		}
 
 		/// <summary>
+		/// The bank's traced elements drawn: all of them, or in a partial redraw those from the
+		/// first new one on.
+		/// </summary>
+		public override void Render(Graphics g, bool Partial)
+		{
+			DataBankTracedElements bank = Bank as DataBankTracedElements;
+			if (bank == null || bank.Tracer == null)
+				return;
+			DrawTracedData(g, bank, bank.Tracer, (Partial && PartialStartIndex > 0) ? PartialStartIndex : 0, Partial);
+		}
+
+		/// <summary>
 		/// Y = 0 in belt best implementation
 		/// </summary>
 		/// <param name="Inverted"></param>
@@ -512,7 +524,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 		/// <summary>
 		/// Paints each element's span over the whole height in a shade between the kind's back
-		/// and fore colours, darker the higher its value stands on the slot's scale.
+		/// and fore colours, darker the higher its value stands on the slot's scale. An element of
+		/// an array (a spectrum) is painted bin by bin up the height, the scale's bins from its low
+		/// end at the bottom, each shaded by its value within the slot's gradient range.
 		/// </summary>
 		protected virtual void DrawTracedGradient(System.Drawing.Graphics g, DashScrollerTrend trendSlot, DataBankTracedElements DrawBank, DataBankTracer tracer,
 			int StartTraceIndex, int ZeroY, int LeftEdge, int RightEdge, bool Partial)
@@ -535,6 +549,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 					NextX = RightEdge;
 				}
 				int IntraBankIndex = (int)(i - ContHiddenOffset);
+				DataElementArray Sa = IntraBankIndex >= 0 ? DrawBank.GetDataElement(IntraBankIndex) as DataElementArray : null;
+				if (Sa != null && Sa.ActiveValues != null && NextX > PrevX)
+					DrawGradientColumn(g, trendSlot.Layout, Sa.ActiveValues, Low, High, Back, Fore, PrevX, NextX);
 				DataElementSingle Se = IntraBankIndex >= 0 ? DrawBank.GetDataElement(IntraBankIndex) as DataElementSingle : null;
 				if (Se != null && NextX > PrevX)
 				{
@@ -545,6 +562,22 @@ namespace Ralvidor.GARLARAView.Dashboard
 					}
 				}
 				PrevX = Math.Max(PrevX, NextX);
+			}
+		}
+
+		/// <summary>One column of a gradient array: bins Low..High up the height, shaded within the gradient's range (else 0..1).</summary>
+		private void DrawGradientColumn(System.Drawing.Graphics g, TrendSlotLayout Layout, float[] Values, double Low, double High, uint Back, uint Fore, int X1, int X2)
+		{
+			GradientScaleAdjust adj = Layout.Adj_GradientScale;
+			double From = (adj != null) ? adj.Norm_From : 0, To = (adj != null) ? adj.Norm_To : 1;
+			double BinHeight = VirtualRect.Height / (High - Low);
+			for (int bin = Math.Max(0, (int)Low); bin < Math.Min(Values.Length, (int)Math.Ceiling(High)); bin++)
+			{
+				int Y2 = VirtualRect.Bottom - (int)((bin - Low) * BinHeight);
+				int Y1 = VirtualRect.Bottom - (int)((bin + 1 - Low) * BinHeight);
+				int Percent = (To > From) ? (int)Math.Max(0, Math.Min(100, (Values[bin] - From) * 100 / (To - From))) : 100;
+				using (SolidBrush Brush = new SolidBrush(System.Drawing.Color.FromArgb((int)GraphicUtility.GetDissolveColor(Back, Fore, Percent))))
+					g.FillRectangle(Brush, X1, Y1, X2 - X1, Math.Max(1, Y2 - Y1));
 			}
 		}
 
