@@ -51,6 +51,8 @@ namespace Ralvidor.EEG9
 			}
 			if ((Scope & SelectorScope.PlugIn) != 0)
 				PopulatePlugInGallery();
+			if ((Scope & SelectorScope.Chart) != 0)
+				PopulateTrendGalleries();
 			UpdateSelectors(Scope);
 		}
 
