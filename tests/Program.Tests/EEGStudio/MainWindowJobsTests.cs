@@ -112,6 +112,42 @@ namespace Program.Tests.EEGStudio
       Assert.True(shown > 20, shown.ToString());
     }
 
+    // The job: in the Process module (the program's module type, which the code fixes at Input: set
+    // here as that module's build would have it) its libraries are on, and the options dialog shows
+    // its own pages, the conclusion templates and the pairs, in its navigation.
+    [Fact]
+    public void TheProcessModulesOptionPagesShow()
+    {
+      FieldInfo module = T("Program").GetField("Module_Type", All);
+      object input = module.GetValue(null);
+      var shown = new List<string>();
+      try
+      {
+        module.SetValue(null, Enum.Parse(module.FieldType, "Process"));
+        T("Program").GetMethod("InitLibraries", All).Invoke(null, null);
+        T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
+        WhileShown("ApplicationOptionsDlg", dlg =>
+        {
+          foreach (string button in new[] { "toggleButtonConclusionTemplate", "toggleButtonCalcPairs" })
+          {
+            var toggle = (Control)dlg.GetType().GetField(button, All).GetValue(dlg);
+            if (toggle.Visible)
+            {
+              dlg.GetType().GetMethod("navigationToggleButton_Click", All).Invoke(dlg, new object[] { toggle, EventArgs.Empty });
+              shown.Add(dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg).ToString());
+            }
+          }
+          dlg.DialogResult = DialogResult.Cancel;
+        }, () => Execute("OPTIONS"));
+      }
+      finally
+      {
+        module.SetValue(null, input);
+        T("Program").GetMethod("InitLibraries", All).Invoke(null, null);
+      }
+      Assert.Equal(new[] { "Conclustions", "Pairs" }, shown);
+    }
+
     // The first-run wizard's steps open the options dialog on their page; a step whose page is
     // applied (OK) counts as configured.
     [Fact]
