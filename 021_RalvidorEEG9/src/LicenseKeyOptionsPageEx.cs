@@ -67,6 +67,11 @@ namespace Ralvidor.EEG9
             galleryFeatures.ItemTooltipTextPropertyName = "UserValue";
 
             userSupportManager = new UserSupportManager();
+            // The key file's activation steps (registering the installation, choosing the key file
+            // received) beside the refresh button.
+            registerAndSelectActivationCodeControl = new RegisterAndSelectActivationCodeControl(this);
+            registerAndSelectActivationCodeControl.Dock = DockStyle.Fill;
+            tableLayoutPanelMain.Controls.Add(registerAndSelectActivationCodeControl, 0, 6);
             ProcessControls(this);
         }
 

@@ -148,6 +148,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "Conclustions", "Pairs" }, shown);
     }
 
+    // The job: the licence command's page shows the key file's activation steps; its Register opens
+    // the registration dialog, which the licence server (never reached here) refuses: it closes
+    // with Cancel and the step stays not configured.
+    [Fact]
+    public void TheLicencePagesRegistrationIsRefused()
+    {
+      string status = null, registration = null;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        var steps = (Control)page.GetType().GetField("registerAndSelectActivationCodeControl", All).GetValue(page);
+        WhileShown("RegistrationDlg", reg => registration = reg.Text,
+          () => steps.GetType().GetMethod("buttonRegister_Click", All).Invoke(steps, new object[] { null, EventArgs.Empty }));
+        status = ((Control)steps.GetType().GetField("labelStatus1", All).GetValue(steps)).Text;
+        Assert.True(steps.Visible && steps.Parent != null);
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("LICENSE"));
+      Assert.NotNull(registration);
+      Assert.Equal("_Not configured", status);
+    }
+
     // The first-run wizard's steps open the options dialog on their page; a step whose page is
     // applied (OK) counts as configured.
     [Fact]
