@@ -510,6 +510,7 @@ namespace Ralvidor.EEG9
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
 			CreateReviewGroups();
+			CreateConclusionGroups();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>

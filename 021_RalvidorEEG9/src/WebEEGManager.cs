@@ -59,6 +59,7 @@ namespace Ralvidor.EEG9
         public WebEEGManager(DocumentForm owner) : base(owner)
         {
             Mode = ExternalApplicationMode.WEBEEG;
+            TemplateFileFullName = GetTemplateFileFullName();
         }
              
 
@@ -91,6 +92,7 @@ namespace Ralvidor.EEG9
                 }
 
                 ActivateDocs(ConclDoc, conclPdf);
+                PatData = CreateWebEEGPatData(PatInfo);
             }
         }
 
@@ -112,8 +114,26 @@ namespace Ralvidor.EEG9
             Execute(command, Guid.Empty, arguments);
         }
 
+        /// <summary>
+        /// The conclusion document's commands: open it, insert a document into it, finish it as a
+        /// PDF. A Word interop failure is told with its workstation code.
+        /// </summary>
         public override void Execute(string command, Guid examGuid_, params object[] arguments)
         {            
+            try
+            {
+                if (command == ExternalAppManagerCommand.Open_Conclusion)
+                    OpenConclusion();
+                else if (command == ExternalAppManagerCommand.Insert_Into_Conclusion)
+                    InsertIntoConclusionFile((string)arguments[0]);
+                else if (command == ExternalAppManagerCommand.Finalize_Conclusion)
+                    FinalizeConclusion();
+            }
+            catch (MSWordInteropException ex)
+            {
+                logger.Error(ex);
+                ErrorManager.ProcessError(GetEEG9ExceptionCode(ex));
+            }
         }
 
         /// <summary>

@@ -51,6 +51,36 @@ namespace Program.Tests.EEGStudio
       finally { templates.ActiveItem = null; }
     }
 
+    // The job: the ribbon's conclusion group lists the library's templates; the one chosen there is
+    // the active template and the group's template button opens its writer. The conclusion
+    // document's own buttons wait for the web workstation's manager (a stand-alone start has none).
+    [Fact]
+    public void TheConclusionGroupsTemplateOpensItsWriter()
+    {
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      var templates = (ConclusionTemplateLibrary)Call(program, "ConclusionTemplateList");
+      ConclusionTemplate sample = templates.GenerateServiceItem(ConclusionTemplateLibrary.SampleTemplate);
+      templates.Add(sample);
+      try
+      {
+        Call(form, "CloseGARLARADocument");
+        Assert.True((bool)Call(form, "OpenDocument", file, null, false));
+        Choose<ConclusionTemplate>(Controller, "GALLERY_CONCL_TPL", t => t == sample);
+        Assert.Same(sample, templates.ActiveItem);
+        Controller.ProcessUpdates();
+        Assert.False(Controller["CONCL_SHOW"].Enabled);
+        Assert.False(Controller["CONCL_PDF"].Enabled);
+        ((Control)Controller["CONC_TPL"].CommandInstances.Cast<object>().Single()).GetType().GetMethod("PerformClick").Invoke(Controller["CONC_TPL"].CommandInstances.Cast<object>().Single(), null);
+        object writer = ((IEnumerable)Call(form, "GetDocumentWindows")).Cast<object>().Single(w => w.GetType().Name == "ConclusionTemplateWindow");
+        Assert.StartsWith("CAPTION CAPTION CAPTION", (string)Call(writer, "Conclusion"));
+      }
+      finally
+      {
+        templates.ActiveItem = null;
+        templates.Remove(sample);
+      }
+    }
+
     // The job: a document opened for the records program (DataStudio mode, its process in the
     // patient data as its plug-in writes it) offers the database command, which brings its window up.
     [Fact]
