@@ -519,6 +519,7 @@ namespace Ralvidor.EEG9
 			CreateReviewGroups();
 			CreateAddOnPages();
 			CreateTrendPages();
+			CreateConclusionGroups();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>
