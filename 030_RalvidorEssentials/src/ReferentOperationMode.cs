@@ -180,7 +180,11 @@ namespace Ralvidor.Essentials {
 		NotAppliedRef = 0x830000,
 		NotUsed = 0x840000,
 		OD16ch = 0x850000,
-		ORIGINAL = 0x860000,
+		/// <summary>
+		/// The device's own referent: the leads come as the device recorded them, no referent is
+		/// used over them (NotUsed, as the WinEEG export writes them).
+		/// </summary>
+		ORIGINAL = NotUsed,
 		ORIGINAL_CC = 0x870000,
 		/// <summary>
 		/// A bit of its own, tested alone ((mode & OVERRIDE_BION) != 0), with the referent's UID in the low bits

@@ -17,5 +17,14 @@ namespace Ralvidor.CommonData
             : base(ForeignDataFileType.Foreign_WinEEG, Extention)
         {
         }
+
+        /// <summary>
+        /// A WinEEG file holds the recorded input (its channels, their montage beside them): the
+        /// writer reads it from the input, whatever the raw data setting.
+        /// </summary>
+        public override SimpleExportMode GetSimpleExportMode()
+        {
+            return SimpleExportMode.ExportFromInput | SimpleExportMode.AllChannels;
+        }
     }
 }

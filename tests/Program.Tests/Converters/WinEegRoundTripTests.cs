@@ -27,8 +27,8 @@ namespace Program.Tests.Converters
     static short Sample(int t, int line) { return (short)((line + 1) * 100 - t % 200); }
 
     // A recording as the program makes it on an amplifier the device depository keeps: the input
-    // built from the device's contacts in the referent mode engaged (no hardware referent), the
-    // device in the session's hardware information, one label.
+    // built from the device's contacts in the referent mode a fresh configuration engages (the
+    // device's own), the device in the session's hardware information, one label.
     static Session MakeDocument(string file, out GARLARADocument doc)
     {
       var depository = new DeviceDescriptionDepository();
@@ -38,7 +38,7 @@ namespace Program.Tests.Converters
       depository.AddNewDeviceDescription(new DeviceDescription(HardwareClassID.EEG, ProtocolClassID.USBN) { Resource = amplifier }, out device);
       var resource = (Resource_EEG)device.Resource;
       resource.EmitterFactory.SamplingFrequency = Rate;
-      resource.EmitterFactory.RefMode = ReferentOperationMode.NotUsed;
+      resource.EmitterFactory.RefMode = ReferentOperationMode.ORIGINAL;
       resource.PopulateEmitterFactory(true, InputDataType.Eeg);
 
       doc = new GARLARADocument();
@@ -69,16 +69,16 @@ namespace Program.Tests.Converters
       return EdfRoundTripTests.SaveAndReopen(file, ref doc);
     }
 
-    // The job: the recording exported to WinEEG as EEGStudio's export manager runs it imports
-    // back with the same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the
-    // label at its time.
+    // The job: the recording exported to WinEEG as EEGStudio's export manager runs it (the export
+    // wizard's settings, raw data off: WinEEG takes the input all the same) imports back with the
+    // same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the label at its time.
     [Fact]
     public void ExportsAndImportsWinEeg()
     {
       GARLARADocument doc;
       var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
       string eeg = Path.Combine(dir, "rec.eeg");
-      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG { RawDataModeEnabled = true }, doc), session);
+      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
       doc.CloseDocument();
 
       string back = Path.Combine(dir, "back.garlara");
