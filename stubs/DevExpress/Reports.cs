@@ -112,7 +112,8 @@ namespace DevExpress.XtraReports.UI
             Size = new System.Drawing.Size(800, 600);
             DataGridView grid = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false };
             object first = report.Rows.Cast<object>().FirstOrDefault();
-            List<PropertyDescriptor> columns = first == null ? new List<PropertyDescriptor>() : TypeDescriptor.GetProperties(first).Cast<PropertyDescriptor>()
+            // A domain-component row's columns are its interface's.
+            List<PropertyDescriptor> columns = first == null ? new List<PropertyDescriptor>() : TypeDescriptor.GetProperties(DevExpress.ExpressApp.DC.DcRuntime.EntityOf(first.GetType()) ?? first.GetType()).Cast<PropertyDescriptor>()
                 .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime))).ToList();
             foreach (PropertyDescriptor p in columns) grid.Columns.Add(p.Name, p.DisplayName);
             foreach (object row in report.Rows) grid.Rows.Add(columns.Select(p => p.GetValue(row)).ToArray());

@@ -413,7 +413,7 @@ namespace DevExpress.ExpressApp.Win.Templates
             return control;
         }
 
-        /// <summary>A dashboard item's list with the detail view the model names for it below, following the list's current object.</summary>
+        /// <summary>A dashboard item's list with the detail view the model names for it below, following the list's current object and its object space's refresh.</summary>
         static Control WithDetailView(DashboardViewItem item, string detailViewId)
         {
             ListView list = (ListView)item.Frame.View;
@@ -424,11 +424,14 @@ namespace DevExpress.ExpressApp.Win.Templates
             SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
             split.Panel1.Controls.Add(Framed(item.Frame, Create(list)));
             split.Panel2.Controls.Add(Create(detail));
+            Action read = () => { foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue(); };
             list.CurrentObjectChanged += (s, e) =>
             {
                 detail.CurrentObject = list.CurrentObject;
-                foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue();
+                read();
             };
+            // Values read again from the store show too.
+            detail.ObjectSpace.Reloaded += (s, e) => read();
             return split;
         }
 

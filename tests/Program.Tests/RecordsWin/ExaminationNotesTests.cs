@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
@@ -22,19 +23,26 @@ namespace Program.Tests.RecordsWin
             return null;
         }
 
-        /// <summary>The notes button beside the workspace's examinations opens the chosen examination's notes; OK saves them.</summary>
+        static IEnumerable<string> Texts(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => (c is TextBoxBase ? new[] { c.Text } : new string[0]).Concat(Texts(c)));
+        }
+
+        /// <summary>The notes button beside the workspace's examinations opens the chosen examination's notes; OK saves them, and the workspace shows them.</summary>
         [Fact]
         public void NotesEditedInTheirDialogAreSaved()
         {
             using (RecordsProgram program = new RecordsProgram())
             {
                 object oid = null;
+                bool shown = false;
                 StartTests.FirstStart(program, main =>
                 {
                     using (IObjectSpace os = program.Application.CreateObjectSpace())
                     {
                         IExamination created = os.CreateObject<IExamination>();
                         created.Patient = os.GetObjects<IPatient>().Single();
+                        created.ExaminationSoftType = os.GetObjects<TaldaNor.Module.BusinessObjects.ExaminationSoftType>().First();
                         os.CommitChanges();
                         oid = os.GetKeyValue(created);
                     }
@@ -46,7 +54,9 @@ namespace Program.Tests.RecordsWin
                         f.Accept();
                     });
                     ((Button)Find(main, "Notes")).PerformClick();
+                    shown = Texts(main).Contains("Sleep deprived");
                 });
+                Assert.True(shown);
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                     Assert.Equal("Sleep deprived", ((IExamination)os.GetObjectByKey(typeof(IExamination), oid)).ExaminationNotes.Notes);
             }
