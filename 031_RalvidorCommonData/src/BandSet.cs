@@ -38,6 +38,14 @@ namespace Ralvidor.CommonData
             };
         }
 
+        /// <summary>Each band takes its state from its places and its range (Band.Validate).</summary>
+        public override void ValidateParameters()
+        {
+            base.ValidateParameters();
+            foreach (Band b in Entries)
+                b.Validate();
+        }
+
         public override void CheckAfterDeserialization()
         {
             if (Entries == null) Entries = new List<Band>();
@@ -55,6 +63,9 @@ namespace Ralvidor.CommonData
                 bool expressions = (Mode & RequiredBandsMode.Expressions) != 0;
                 result.Entries.RemoveAll(b => b.ExpressionAssigned != expressions);
             }
+            // The bands enabled in that state take a value of the trend each.
+            foreach (Band b in result.GetFilteredEntries(State, Mode))
+                b.EnabledState |= ColumnEnabledState.IsValid | ColumnEnabledState.IsVariable;
             return result;
         }
 
