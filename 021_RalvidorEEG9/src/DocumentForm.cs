@@ -217,9 +217,11 @@ namespace Ralvidor.EEG9
 		}
 
 		/// <summary>
-		/// Makes a new document with one default session in a temporary file and opens it.
+		/// Makes a new document with one default session of the options' examination mode for the
+		/// patient (with none, the one of the options' patient file) and opens it; with AutoStart
+		/// its input starts.
 		/// </summary>
-		public bool CreateAndOpenGARLARADocument(OpenDocumentOptions options)
+		public bool CreateAndOpenGARLARADocument(OpenDocumentOptions options, PatientInformation PatInfo = null)
 		{
 			logger.Trace("CreateAndOpenGARLARADocument()");
 			if (DocumentFile != null)
@@ -230,10 +232,17 @@ namespace Ralvidor.EEG9
 
 			GARLARADocument document = new GARLARADocument();
 			document.CreateDocument();
+			PatInfo = PatInfo ?? PatientInformation.LoadPatientData(documentOptions.PatientDataFileName, false);
+			if (PatInfo != null)
+				document.SetPatientInformation(PatInfo);
 			document.AddDefaultSession();
+			if (documentOptions.ExamMode.IsAmbulant() || documentOptions.ExamMode.IsBiofeedback())
+				document.GetSession(0).Parameters.ExamMode = documentOptions.ExamMode;
 
 			DocumentFile = document;
 			CreateDocumentWindows();
+			if (documentOptions.IsAutoStart && InputPossible)
+				StartEEGInput(documentOptions.IsAutoRecord);
 			return true;
 		}
 
@@ -377,7 +386,7 @@ namespace Ralvidor.EEG9
 			groupDocument.Text = Strings.Ribbon_GroupDocForms_Text;
 			pageMain.Controls.Add(groupDocument);
 
-			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateAndOpenGARLARADocument(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
+			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateNewExamination(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
 			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
 			AddCommand("CLOSEDOC", Strings.Menu_Main_ButtonCloseDocument_Text, delegate { CloseDocument(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
 			AddCommand("EXPORT", Strings.Menu_Main_ButtonExport_Text, delegate { ExportDialog(); }, delegate (Command cmd) { cmd.Enabled = DocumentFile != null; });
@@ -457,6 +466,25 @@ namespace Ralvidor.EEG9
 			});
 			gallery.ScreenTip.Text = Text;
 			return AddControl(gallery, controller[ID], Text, Rows);
+		}
+
+		/// <summary>
+		/// A gallery of the current group right of its controls, Columns entries wide and four high,
+		/// listing the data source's entries, bound to the command: a click on an entry runs it, the
+		/// gallery (with its selected entry) as the command's sender.
+		/// </summary>
+		private Gallery AddGallery(Command command, object DataSource, int Columns)
+		{
+			Gallery gallery = new Gallery();
+			gallery.ItemWidth = 100;
+			gallery.ItemHeight = 19;
+			int left = (groupDocument.Controls.Count == 0) ? 4 : groupDocument.Controls[groupDocument.Controls.Count - 1].Right + 4;
+			gallery.SetBounds(left, 4, Columns * gallery.ItemWidth, 4 * gallery.ItemHeight);
+			gallery.DataSource = DataSource;
+			groupDocument.Controls.Add(gallery);
+			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			command.CommandInstances.Add(gallery);
+			return gallery;
 		}
 
 		/// <summary>Sets every command's state anew from the form's state.</summary>
