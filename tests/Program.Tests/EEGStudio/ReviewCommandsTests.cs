@@ -175,5 +175,39 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(0, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
       window.Close();
     }
+
+    // The job: with a second document open in a form of its own, the Windows group sets the two
+    // forms side by side (compared), has them scroll together, and sets them apart again.
+    [Fact]
+    public void TheWindowsGroupComparesTwoDocumentsSideBySide()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      string second = System.IO.Path.Combine(dir, "second.garlara");
+      GARLARADocument made;
+      Converters.EdfRoundTripTests.MakeDocument(second, out made);
+      made.CloseDocument();
+      Type kind = Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType");
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      var other = (System.Windows.Forms.Form)Call(manager, "GetDocumentForm", Enum.Parse(kind, "New"), Enum.Parse(kind, "Any"), second, null, true);
+      try
+      {
+        Assert.True((bool)Call(other, "OpenDocument", second, null, false));
+        Call(form, "UpdateCommands");
+        controller["WND_SIDEBYSIDE"].Execute();
+        Assert.True((bool)Call(form, "FormCompared") && (bool)Call(other, "FormCompared"));
+        Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / 2, ((System.Windows.Forms.Form)form).Width);
+        Call(form, "UpdateCommands");
+        controller["WND_SYNC"].Execute();
+        Assert.True((bool)Call(form, "FormComparedSynchronous") && (bool)Call(other, "FormComparedSynchronous"));
+        controller["WND_SPLIT"].Execute();
+        Assert.False((bool)Call(form, "FormCompared") || (bool)Call(other, "FormCompared"));
+      }
+      finally
+      {
+        Call(other, "CloseGARLARADocument");
+        Call(other, "DestroyManagers");
+        other.Dispose();
+      }
+    }
   }
 }
