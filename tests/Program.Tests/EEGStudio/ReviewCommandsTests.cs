@@ -209,5 +209,21 @@ namespace Program.Tests.EEGStudio
         other.Dispose();
       }
     }
+
+    // The job: a lead's channel menu (a right click on the derivation panel) sets its group's
+    // low-pass filter; the view's data is filtered anew and the ribbon's filter gallery follows.
+    [Fact]
+    public void TheChannelMenuSetsTheLeadsFilter()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
+      Call(form, "OnExternalContextMenu", view, new Ralvidor.GARLARAView.ExternalContextEventArgs(ExternalContextMode.General, 0, ((ViewCompositeChannel)session.View.Channels[0]).EnumerationID, 0, 0, 0));
+      var combo = (System.Windows.Forms.ComboBox)Call(Call(Call(Call(form, "ContextMan"), "MenuChannel"), "paramEditor"), "comboLowPass");
+      combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("35"));
+      Assert.Equal(35, session.View.GroupManager.GetMasterGroup().HighCut.Freq);
+      var gallery = (Elegant.Ui.Gallery)controller["GALLERY_LP"].CommandInstances.Cast<object>().Single();
+      Assert.Equal(35, ((GalleryValue<SoftFilter>)gallery.SelectedItem).Value.Freq);
+    }
   }
 }
