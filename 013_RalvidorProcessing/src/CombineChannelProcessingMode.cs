@@ -17,13 +17,14 @@ namespace Ralvidor.Processing
 		/// The instant measure manager's names of the same bits: measures of the selected channel
 		/// (aligned to the marks while recording), measures and spectra of all channels over the
 		/// working interval in review (the manager's only mode for its spectrum there), spectra of
-		/// the selected channel or of the available ones, and the topography of the working interval.
+		/// the selected channel or of the available ones (the maps' channels: with their
+		/// topography), and the topography of the working interval.
 		/// </summary>
 		Unknown = Nothing,
 		AlignToMarks = MeasureSingle,
 		ConsiderWorkingIntervalButMsrs = MeasuresAll | SpectrumAll,
 		SelectedChannelOnly = SpectrumSingle,
-		AvailableChannelsOnly = SpectrumAll,
+		AvailableChannelsOnly = SpectrumAll | TopoAll,
 		ConsiderWorkingInterval = TopoAll,
 	}
 }

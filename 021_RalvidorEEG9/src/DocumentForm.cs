@@ -197,11 +197,14 @@ namespace Ralvidor.EEG9
 			if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))
 				return false;
 
-			// Each session's data sources link to their binaries before its views read them.
+			// Each session's data sources link to their binaries before its views read them; their
+			// buffers hold what the screen shows (its width sets them as they are made).
 			Session session;
 			for (int i = 0; (session = document.GetSession(i)) != null; i++)
 			{
 				document.ReconcileBinaries(session, 0);
+				using (Graphics graphics = CreateGraphics())
+					session.SetScreenParameters(graphics.DpiX, Screen.PrimaryScreen.Bounds.Width);
 				session.ReallocateDataShell();
 				session.Input.BinariesReconciled = true;
 			}
@@ -411,6 +414,24 @@ namespace Ralvidor.EEG9
 			groupDocument.Controls.Add(button);
 			groupDocument.Size = new Size(button.Right + 4, 100);
 			command.CommandInstances.Add(button);
+		}
+
+		/// <summary>
+		/// A gallery of the current group (three button rows high), bound to the command: a click on
+		/// an item runs the command, which reads the gallery's SelectedItem; the command's update
+		/// fills it (its DataSource).
+		/// </summary>
+		private void AddGallery(Command command, string Text)
+		{
+			Gallery gallery = new Gallery();
+			gallery.Text = Text;
+			gallery.ItemWidth = 146;
+			gallery.ItemHeight = 20;
+			int index = groupDocument.Controls.Count;
+			gallery.SetBounds(4 + index * 154, 4, 150, 76);
+			groupDocument.Controls.Add(gallery);
+			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			command.CommandInstances.Add(gallery);
 		}
 
 		/// <summary>Sets every command's state anew from the form's state.</summary>

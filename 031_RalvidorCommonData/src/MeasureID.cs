@@ -91,22 +91,22 @@ namespace Ralvidor.CommonData
         AmplitudeOfFirstSpontaneousOscillation = 48,
         SecondMaximumAmplitude = 49,
 
-        // The quick measure rows: values at the left and right markers, their difference, the
-        // extremes and range between them, and the frequency.
-        Left = 50,
-        Right = 51,
-        LeftRight = 52,
-        Min = 53,
-        Max = 54,
-        PeakToPeak = 55,
-        F_WeightedMax = 56,
+        // The quick measure rows: the values at the left and right markers (the first and last
+        // samples between them), their difference, the extremes and range between them, the
+        // largest amplitude from the base line, and the frequency: MeasureCore's counters.
+        Left = Kolichestvo,
+        Right = Poslednij,
+        LeftRight = Dissipaciya,
+        Min = Minimum,
+        Max = Maximum,
+        PeakToPeak = Razmah,
+        F_WeightedMax = UsrednOtklonOdnofaz,
         IntervalBaseLine = Left,
         IntervalValue = Right,
         IntervalDelta = LeftRight,
         IntervalAmplitudeMin = Min,
         IntervalAmplitudeMax = Max,
         IntervalAmplitudeAbs = PeakToPeak,
-        /// <summary>The range measured from the base line; the quick measure rows do not show it.</summary>
-        IntervalAmplitudeAbsOffset = 57,
+        IntervalAmplitudeAbsOffset = ModulAmplitudy,
     }
 }

@@ -16,7 +16,7 @@ namespace Program.Tests.EEGStudio
       return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
     }
 
-    // The job: MEASURE shows the measure panel, and it settles: its list keeps the height of its
+    // The job: P_MSR shows the measure panel, and it settles: its list keeps the height of its
     // rows and is not laid out again and again (under Mono it was, endlessly).
     [Fact]
     public void TheMeasurePanelOpensAndSettles()

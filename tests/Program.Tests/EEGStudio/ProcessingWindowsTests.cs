@@ -5,7 +5,11 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
 using Ralvidor.EEG9;
+using Ralvidor.GARLARAView;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -145,6 +149,151 @@ namespace Program.Tests.EEGStudio
             Assert.Equal(0, link.Value(f, Ralvidor.Parameters.RangeProcessingMode.Max));
         }
       }
+    }
+
+    /// <summary>The gallery of the command: the item named so chosen, as a click on it chooses it.</summary>
+    void Choose(string id, string name)
+    {
+      Controller.ProcessUpdates();
+      var gallery = Controller[id].CommandInstances.Cast<object>().OfType<Elegant.Ui.Gallery>().Single();
+      Assert.True(gallery.Enabled, id);
+      gallery.SelectedItem = ((System.Collections.IEnumerable)gallery.DataSource).Cast<object>().Single(i => i.ToString() == name);
+      Controller[id].Execute(gallery);
+    }
+
+    // The job: the pairs gallery puts the coherence window on a pair set of the library: the
+    // coherence of F3 and F4 (one 6 Hz sine) at 6 Hz is near 1, that of F3 and O1 (other sines) low.
+    [Fact]
+    public void TheCoherenceWindowOnAPairSetShowsTheSineLeadsCoherent()
+    {
+      var pairs = new PairSet();
+      pairs.Parameters.Name = "front-back";
+      pairs.Entries.Add(new Pair { Name = "F3-F4", FirstUID = Ralvidor.Essentials.UID.F3, SecondUID = Ralvidor.Essentials.UID.F4 });
+      pairs.Entries.Add(new Pair { Name = "F3-O1", FirstUID = Ralvidor.Essentials.UID.F3, SecondUID = Ralvidor.Essentials.UID.O1 });
+      ((Ralvidor.Parameters.PairSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "PairSetList")).AddItem(pairs);
+      object window = Open("COHERENCE");
+      Choose("PAIRS", "front-back");
+      var links = Links(window);
+      Assert.Equal(new[] { "F3-F4", "F3-O1" }, links.Keys);
+      Assert.InRange(links["F3-F4"](6, Ralvidor.Parameters.RangeProcessingMode.Max), 0.95, 1.01);
+      Assert.InRange(links["F3-O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max), 0, 0.5);
+    }
+
+    // The job: the active processing window's view modes and appearance controls change it: charts
+    // (and a chart layout), maps, table, the bands gallery's set (the 1 Hz bands as columns), the
+    // plots' fill and the maps' normalisation.
+    [Fact]
+    public void ViewModesBandsAndAppearanceChangeTheSpectrumWindow()
+    {
+      object window = Open("SPECTRUM");
+      var layout = (Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar");
+      foreach (var mode in new[] { Tuple.Create("MAPS", "TopoCon"), Tuple.Create("TABLES", "TableCon"), Tuple.Create("CHART_UNIF", "PlotCon") })
+      {
+        Controller.ProcessUpdates();
+        Controller[mode.Item1].Execute();
+        Controller.ProcessUpdates();
+        Assert.True(Controller[mode.Item1].Checked, mode.Item1);
+        Assert.True(((Control)Call(window, mode.Item2)).Visible, mode.Item2);
+      }
+      Assert.Equal(GlobalSubViewMode.Unified, layout.PlotSubViewMode);
+
+      Controller["APP_FILL_Vertical"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["APP_FILL_Vertical"].Checked);
+      Assert.False(Controller["APP_FILL_Bands"].Checked);
+
+      ((Ralvidor.Parameters.BandSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BandSetList")).GetServiceItem(Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz, true);
+      Choose("BANDS", Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz);
+      var columns = ((System.Collections.IEnumerable)Call(Call(window, "ColumnMan"), "List")).Cast<object>().ToList();
+      Assert.Equal(40, columns.Count);
+
+      Controller["MAPS"].Execute();
+      Controller.ProcessUpdates();
+      Controller["APP_NORMLOCAL"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["APP_NORMLOCAL"].Checked);
+      Assert.False(Controller["APP_NORMGLOBAL"].Checked);
+    }
+
+    // The job: the measure window's sets: the extremes set measures each lead's minimum and
+    // maximum over the record, its sine's amplitude (O2 75 uV).
+    [Fact]
+    public void TheMeasureSetsMeasureEachLeadsExtremes()
+    {
+      object window = Open("MEASURE");
+      Controller.ProcessUpdates();
+      Controller["MSET_MINMAX"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["MSET_MINMAX"].Checked);
+      var names = ((System.Collections.IEnumerable)Call(Call(window, "LinkMan"), "List")).Cast<object>().Select(l => (string)Call(l, "Name")).ToList();
+      var max = ((System.Collections.IEnumerable)Call(Call(window, "ColumnMan"), "List")).Cast<object>()
+        .Single(c => (string)Call(c, "Title") == Strings.Processing_GridMeasure_Maximum_ColumnName);
+      Func<string, double> at = lead => (double)Call(((Array)Call(max, "Data")).GetValue(names.IndexOf(lead)), "Value");
+      Assert.InRange(at("O2"), 70, 77);
+      Assert.InRange(at("O2") / at("O1"), 1.45, 1.55);
+      Assert.InRange(at("C3"), 18, 21);
+    }
+
+    /// <summary>
+    /// The sines opened, the panels shown by their commands, O1 the active lead and a 5 s selection
+    /// (1.04 s to 6.04 s) laid over the trace as a drag lays it; the panels of that kind.
+    /// </summary>
+    System.Collections.Generic.List<object> ShowPanelsAtASelectionOnO1(params string[] commands)
+    {
+      OpenSines();
+      var view = (PlotView)Call(Window, "mview");
+      var session = (Session)Call(Window, "GetBoundSession");
+      session.Parameters.ActiveLeadPositionIndex = 15;
+      foreach (string id in commands)
+        Controller[id].Execute();
+      Application.DoEvents();
+      var selection = new GraphicOccurrence(GlobalOccurrenceType.Markers) { Tail = new OccurrenceTail(260, 1510) };
+      selection.Tail.CollapsedOffsetStart = 260;
+      selection.Tail.CollapsedOffsetStop = 1510;
+      selection.Tail.IntervalState = (int)(IntervalMode.Legal | IntervalMode.Occurrence);
+      session.AddOccurrenceToDepository(selection);
+      session.RecalculateOffsets();
+      view.FireUpdateInfoPanels(InfoPanelType.MarkersObsolete);
+      Application.DoEvents();
+      return ((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().ToList();
+    }
+
+    // The job: with the spectrum panel shown, a 5 s selection on O1 of the 20 s record (more than
+    // the view's first buffer held before the screen set its size) is measured: O1's spectrum
+    // peaks at 10 Hz.
+    [Fact]
+    public void TheSpectrumPanelMeasuresASelectionOnO1()
+    {
+      object panel = ShowPanelsAtASelectionOnO1("P_SPECTRUM").Single(c => c.GetType().Name == "SpectrumForm");
+      object spectrum = Call(panel, "BoundProcLink");
+      Assert.Equal("O1", Call(spectrum, "Name"));
+      Func<double, double> at = f => (double)Call(spectrum, "GetRangeValue", 0, f - 1, f + 1, Ralvidor.Parameters.RangeProcessingMode.Max);
+      Assert.All(new double[] { 6, 20 }, f => Assert.True(at(f) < at(10) / 100, f + " Hz"));
+    }
+
+    // The job: the measure panel gives O1's values at the markers and between them: its 50 uV
+    // sine's extremes and range; the map panel maps the values at the left marker, highest at O2
+    // (1.5 times O1).
+    [Fact]
+    public void TheMeasureAndMapPanelsMeasureTheSelection()
+    {
+      var panels = ShowPanelsAtASelectionOnO1("P_MSR", "P_MAPS");
+      string text = (string)Call(Call(Call(panels.Single(c => c.GetType().Name == "QuickMeasureForm"), "msrControl"), "ListControl"), "GetTextPresentation");
+      Func<string, double> row = title => double.Parse(text.Split('\n').Single(l => l.StartsWith(title + " ")).Split(' ')[1], System.Globalization.CultureInfo.CurrentCulture);
+      // (The view's filters shift the sine's phase a little: the left marker's value is near 29 uV.)
+      Assert.InRange(row(Strings.MeasureDlg_AmpL_Text), 20, 35);
+      Assert.InRange(row(Strings.MeasureDlg_AmpMax_Text), 47, 52);
+      Assert.InRange(row(Strings.MeasureDlg_AmpMin_Text), -52, -47);
+      Assert.InRange(row(Strings.MeasureDlg_Amp_Text), 95, 103);
+
+      object maps = Call(panels.Single(c => c.GetType().Name == "TopoForm"), "TopoCon");
+      var left = (Array)Call(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>().First(), "Electrode");
+      Func<object, double> value = link => (double)Call(left.GetValue((int)Call(link, "ElectrodeIndex")), "Value");
+      var links = ((System.Collections.IEnumerable)Call(Call(maps, "LinkMan"), "List")).Cast<object>().Where(l => (bool)Call(l, "Monopolar")).ToList();
+      Assert.Equal(Leads.Length - 2, links.Count);
+      object highest = links.OrderBy(l => -value(l)).First();
+      Assert.Equal("O2", Call(highest, "Name"));
+      Assert.InRange(value(highest) / value(links.Single(l => (string)Call(l, "Name") == "O1")), 1.45, 1.55);
     }
   }
 }
