@@ -25,8 +25,8 @@ namespace Program.Tests.Converters
     internal static short Sample(int t, int line) { return (short)((line == 0 ? 1 : -1) * (t % 200) * 5); }
 
     // A recording of two EEG channels (C3, C4, or the two given) in microvolts, 0.1 uV a sample,
-    // with one stimulus.
-    internal static Session MakeDocument(string file, out GARLARADocument doc, UID[] uids = null)
+    // with one stimulus; of the given length and samples where given.
+    internal static Session MakeDocument(string file, out GARLARADocument doc, UID[] uids = null, int ticks = Ticks, Func<int, int, short> sample = null)
     {
       doc = new GARLARADocument();
       doc.CreateDocument(file);
@@ -43,12 +43,12 @@ namespace Program.Tests.Converters
       session.View = view;
       doc.SaveDocument();
       doc.ReconcileBinaries(session, 0);
-      var bytes = new byte[Ticks * 2 * 2];
-      for (int t = 0; t < Ticks; t++)
+      var bytes = new byte[ticks * 2 * 2];
+      for (int t = 0; t < ticks; t++)
         for (int line = 0; line < 2; line++)
-          BitConverter.GetBytes(Sample(t, line)).CopyTo(bytes, (t * 2 + line) * 2);
+          BitConverter.GetBytes((sample ?? Sample)(t, line)).CopyTo(bytes, (t * 2 + line) * 2);
       Assert.Equal(GARLARADocument.WriteToBinaryError.OK, doc.WriteToBinary(source, bytes, bytes.Length));
-      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = Ticks;
+      source.TotalExpandedSampleCount = source.TotalCollapsedSampleCount = ticks;
       session.Input.State = ProcessingSecureState.Fixed;
       var stimulus = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "flash", LinkMode = LabelLinkMode.Start };
       stimulus.CollapsedOffset = stimulus.ExpandedOffset = 300;

@@ -225,7 +225,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
         /// <summary>
         /// Lays out a trend board from Pars.Layout: the time line on top where the layout enables
         /// it, then one slot a trend in the layout's order. Each trend slot takes its kind's
-        /// parameters and bands, the standard fillers and its kind's main filler, a value ruler,
+        /// parameters, bands, scales and colours, the standard fillers and its kind's main filler, a value ruler,
         /// an info area where the layout shows one, its select button and, for kinds that are
         /// calculated, the hidden recalculate button. The time line scrolls the trend slots.
         /// </summary>
@@ -261,6 +261,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                     Layout.KindPars = KindPars;
                 Pars.PrepareBands(Layout);
                 Pars.PrepareValueScale(Layout);
+                Pars.PrepareGradientScale(Layout, board.InputDefPars);
                 Pars.PrepareColors(Layout);
 
                 DashScrollerTrend TrendSlot = new DashScrollerTrend(board, Layout);

@@ -1,0 +1,221 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.GARLARAView.Dashboard;
+using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    const int SinesRate = Converters.EdfRoundTripTests.Rate, SinesSeconds = 20;
+
+    DashboardTrendsCompound Board { get { return (DashboardTrendsCompound)Call(Window, "dashboard"); } }
+
+    // The form shows, in place of the fixture's record, one of known sines: C3 at 6 Hz for its
+    // first half, at 16 Hz after; its trend board shown from the ribbon, empty.
+    void OpenSines()
+    {
+      Call(form, "CloseGARLARADocument");
+      string sines = Path.Combine(dir, "sines.garlara");
+      GARLARADocument doc;
+      Converters.EdfRoundTripTests.MakeDocument(sines, out doc, null, SinesSeconds * SinesRate,
+        (t, line) => (short)(line == 0 ? 500 * Math.Sin(2 * Math.PI * (t < SinesSeconds * SinesRate / 2 ? 6 : 16) * t / SinesRate) : 0));
+      doc.CloseDocument();
+      Assert.True((bool)Call(form, "OpenDocument", sines, null, false));
+      Controller["TR_SW"].Execute();
+      // The board's layout outlives a document: an earlier test's trends go.
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // An entry of a ribbon gallery clicked, as its command executor hands the click on.
+    void ClickGallery(string ID, Func<object, bool> Entry)
+    {
+      var gallery = Controller[ID].CommandInstances.OfType<Elegant.Ui.Gallery>().Single();
+      gallery.SelectedItem = gallery.Items.Cast<GalleryValue>().First(v => Entry(v.GetValue()));
+      Controller[ID].Execute(gallery);
+    }
+
+    void AddLibraryTrend(TrendBaseDataType Kind)
+    {
+      ClickGallery("TR_ADD", d => ((TrendDescription)d).Kind.BaseType == Kind);
+    }
+
+    void CalculateAll()
+    {
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      program.GetField("TestModeEnabled").SetValue(null, true);
+      try { Controller["TR_CALCALL"].Execute(); }
+      finally { program.GetField("TestModeEnabled").SetValue(null, false); }
+    }
+
+    static float[] Values(DashScrollerTrend Trend, double Part)
+    {
+      var bank = (DataBankTracedElements)((IDataBankAccesible)Trend.MainFiller).Bank;
+      return ((DataElementArray)bank.GetDataElement((int)(bank.DataElementCount * Part))).ActiveValues;
+    }
+
+    // The job: the board shown from the ribbon, a spectrum and a band trend (with the standard
+    // bands) added from the library's gallery and calculated over the record show its values as
+    // they change: the spectrum's peak at 6 Hz, then at 16 Hz; the theta band's power, then the
+    // beta band's. The board draws them, no banner left.
+    [Fact]
+    public void RibbonTrendsOfASpectrumAndItsBandsFollowTheRecord()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      AddLibraryTrend(TrendBaseDataType.BAND);
+      ClickGallery("TR_BAND", b => ((BandSet)b).Parameters.ServiceID == BandSetLibrary.BandSet_Std);
+      CalculateAll();
+
+      DashScrollerTrend spectrum = Board.TrendSlotList.Single(t => t.Layout.Kind.BaseType == TrendBaseDataType.SPECTRA);
+      DashScrollerTrend bands = Board.TrendSlotList.Single(t => t.Layout.Kind.BaseType == TrendBaseDataType.BAND);
+      double density = ((IDataBankAccesible)spectrum.MainFiller).Bank.Density;
+      foreach (var at in new[] { Tuple.Create(0.2, 6), Tuple.Create(0.8, 16) })
+      {
+        float[] bins = Values(spectrum, at.Item1);
+        Assert.InRange(Array.IndexOf(bins, bins.Max()) / density, at.Item2 - 1, at.Item2 + 1);
+      }
+      // Delta, theta, alpha, beta
+      float[] early = Values(bands, 0.2), late = Values(bands, 0.8);
+      Assert.True(early[1] > 10 * late[1] && late[3] > 10 * early[3], string.Join(" ", early) + " / " + string.Join(" ", late));
+
+      Board.Render(DashboardUpdateMode.All);
+      Bitmap picture = null;
+      Board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+      foreach (DashScrollerTrend trend in Board.TrendSlotList)
+      {
+        Rectangle area = Rectangle.Intersect(trend.GetInternalArea().Rect, new Rectangle(Point.Empty, picture.Size));
+        var colours = Enumerable.Range(area.Left, area.Width).SelectMany(x => Enumerable.Range(area.Top, area.Height).Select(y => picture.GetPixel(x, y).ToArgb())).Distinct().ToList();
+        Assert.DoesNotContain(DashScrollerTrend.ErrorBannerColor.ToArgb(), colours);
+        Assert.True(colours.Count > 1, trend.Layout.Kind.ToString());
+      }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: a right click on a trend of the board opens the board's menu; its clone adds
+    // another trend of the same kind, selected, right after it.
+    [Fact]
+    public void TheBoardsMenuClonesTheTrendRightClicked()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Rectangle area = Board.TrendSlotList.Single().GetInternalArea().Rect;
+      var click = new MouseEventArgs(MouseButtons.Right, 1, area.Left + area.Width / 2, area.Top + area.Height / 2, 0);
+      Call(Board, "OnMouseDown", click);
+      Call(Board, "OnMouseUp", click);
+      var clone = (Elegant.Ui.Button)Call(Call(form, "ContextMan"), "menuButtonTrendClone");
+      Assert.True(clone.Visible && clone.Enabled);
+      clone.PerformClick();
+
+      Assert.Equal(2, Board.TrendSlotList.Count(t => t.Layout.Kind.BaseType == TrendBaseDataType.SPECTRA));
+      Assert.Equal(Board.TrendSlotList[1].Layout.InstanceID, Board.GetSelectedTrendSlotLayout().InstanceID);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the time line's menu, opened from the ribbon, sets the span the page shows: ten
+    // of the record's twenty seconds spread its trend over twice the board's width.
+    [Fact]
+    public void TheTimeLinesSpanStretchesTheTrends()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      DashScrollerTrend trend = Board.TrendSlotList.Single();
+      int whole = trend.GetVirtualArea().Rect.Width;
+      Controller["TR_TIMELINE"].Execute();
+      var menu = (Elegant.Ui.ContextMenu)Call(Call(form, "ContextMan"), "menuDashboardTimeLine");
+      menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, 10).Encode()).PerformClick();
+
+      Assert.InRange(Board.TrendSlotList.Single().GetVirtualArea().Rect.Width, 2 * whole - 4, 2 * whole + 4);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the ribbon's scale buttons zoom the selected trend's values (its span halved) and
+    // fit it back to them; the normalization steps a spectrum's gradient range.
+    [Fact]
+    public void TheScaleButtonsZoomAndFitTheSelectedTrend()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      TrendSlotLayout layout = Board.GetSelectedTrendSlotLayout();
+      double low = 0, high = 0;
+      layout.GetDoubleScales(ref low, ref high);
+      Controller["TR_SCALE1UP"].Execute();
+      double low2 = 0, high2 = 0;
+      Board.GetSelectedTrendSlotLayout().GetDoubleScales(ref low2, ref high2);
+      Assert.Equal((high - low) / 2, high2 - low2, 6);
+      Controller["TR_SCALERESET"].Execute();
+      Board.GetSelectedTrendSlotLayout().GetDoubleScales(ref low2, ref high2);
+      Assert.Equal(high - low, high2 - low2, 6);
+
+      float to = layout.Adj_GradientScale.Norm_To;
+      Controller["TR_NORM"].Execute();
+      Assert.True(Board.GetSelectedTrendSlotLayout().Adj_GradientScale.Norm_To < to);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the ribbon removes the selected trend alone, then all of them.
+    [Fact]
+    public void TheRibbonRemovesTheSelectedTrendThenAll()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      AddLibraryTrend(TrendBaseDataType.BAND);
+      Controller["TR_REMOVE"].Execute();
+      Assert.Equal(TrendBaseDataType.SPECTRA, Board.TrendSlotList.Single().Layout.Kind.BaseType);
+      Controller["TR_REMOVEALL"].Execute();
+      Assert.Empty(Board.TrendSlotList);
+      Assert.False(Controller["TR_REMOVE"].Enabled);
+    }
+
+    // The job: the board's layout kept in the library comes back after the board was reset, and
+    // the library's entry removed goes.
+    [Fact]
+    public void ABoardLayoutKeptInTheLibraryComesBack()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      var library = (DashboardEnvironmentLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "DashboardsList");
+      Controller["TR_DASHSAVE"].Execute();
+      var saved = (DashboardConfigParametersBase)library.ActiveItem;
+      Controller["TR_RESET"].Execute();
+      Assert.Empty(Board.TrendSlotList);
+
+      ClickGallery("TR_LAYOUT", l => l == saved);
+      Assert.Equal(TrendBaseDataType.SPECTRA, Board.TrendSlotList.Single().Layout.Kind.BaseType);
+      Controller["TR_DASHREMOVE"].Execute();
+      Assert.DoesNotContain(saved, library);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The TRENDS licence gate: while a record is being made in the input module with no key, a
+    // trend is restricted and its slot shows the banner saying so; reviewed, it is not.
+    [Fact]
+    public void WhileRecordingWithNoKeyTheTrendsAreRestricted()
+    {
+      OpenSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      var session = (Session)Call(Window, "GetBoundSession");
+      Type manager = Studio.GetType("Ralvidor.EEG9.Managers.TrendProcessingManager");
+      var kind = new TrendKind(TrendBaseDataType.SPECTRA);
+      Assert.False((bool)Call(manager, "TrendKindRestricted", kind, session));
+      session.Parameters.Inputing = true;
+      try
+      {
+        Assert.True((bool)Call(manager, "TrendKindRestricted", kind, session));
+        Board.LinkDataToTrends(false);
+        Assert.Equal("Trends_Banner_Restricted", Board.GetErrorString(Board.TrendSlotList.Single().Layout));
+      }
+      finally { session.Parameters.Inputing = false; }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+  }
+}
