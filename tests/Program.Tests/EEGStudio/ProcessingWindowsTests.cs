@@ -243,7 +243,7 @@ namespace Program.Tests.EEGStudio
       OpenSines();
       var view = (PlotView)Call(Window, "mview");
       var session = (Session)Call(Window, "GetBoundSession");
-      session.Parameters.ActiveLeadPositionIndex = 15;
+      session.Parameters.ActiveLeadPositionIndex = Array.IndexOf(Leads, "O1");
       foreach (string id in commands)
         Controller[id].Execute();
       Application.DoEvents();
@@ -290,7 +290,7 @@ namespace Program.Tests.EEGStudio
       var left = (Array)Call(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>().First(), "Electrode");
       Func<object, double> value = link => (double)Call(left.GetValue((int)Call(link, "ElectrodeIndex")), "Value");
       var links = ((System.Collections.IEnumerable)Call(Call(maps, "LinkMan"), "List")).Cast<object>().Where(l => (bool)Call(l, "Monopolar")).ToList();
-      Assert.Equal(Leads.Length - 2, links.Count);
+      Assert.Equal(Leads.Length, links.Count);
       object highest = links.OrderBy(l => -value(l)).First();
       Assert.Equal("O2", Call(highest, "Name"));
       Assert.InRange(value(highest) / value(links.Single(l => (string)Call(l, "Name") == "O1")), 1.45, 1.55);
