@@ -495,6 +495,7 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
+			AddStimulationGalleries();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>

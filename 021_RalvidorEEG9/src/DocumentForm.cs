@@ -415,11 +415,34 @@ namespace Ralvidor.EEG9
 		{
 			Button button = new Button();
 			button.Text = Text;
-			int index = groupDocument.Controls.Count;
-			button.SetBounds(4 + index / 3 * 154, 4 + index % 3 * 26, 150, 24);
-			groupDocument.Controls.Add(button);
-			groupDocument.Size = new Size(button.Right + 4, 100);
+			AddToGroup(button);
 			command.CommandInstances.Add(button);
+		}
+
+		/// <summary>
+		/// A drop-down gallery of the current group over the list (a gallery source of the
+		/// selectors); the item the user picks is handed to Select.
+		/// </summary>
+		private Gallery AddGallery(object Source, string Tip, Action<object> Select)
+		{
+			Gallery gallery = new Gallery();
+			gallery.InformativenessFixedLevel = "Elegant.Ui.GalleryInformativenessLevel:DropDownSmallImage";
+			gallery.ItemWidth = 150;
+			gallery.ItemHeight = 24;
+			gallery.ScreenTip.Text = Tip;
+			gallery.DataSource = Source;
+			gallery.ItemClick += delegate (object sender, GalleryItemClickEventArgs e) { Select(e.Item); };
+			AddToGroup(gallery);
+			return gallery;
+		}
+
+		/// <summary>Places the control in the current group: three a column.</summary>
+		private void AddToGroup(System.Windows.Forms.Control control)
+		{
+			int index = groupDocument.Controls.Count;
+			control.SetBounds(4 + index / 3 * 154, 4 + index % 3 * 26, 150, 24);
+			groupDocument.Controls.Add(control);
+			groupDocument.Size = new Size(control.Right + 4, 100);
 		}
 
 		/// <summary>Sets every command's state anew from the form's state.</summary>

@@ -9,5 +9,7 @@ namespace Ralvidor.Hardware
         None = 0x0,
         PULSE1 = 0x1,
         GSR = 0x2,
+        /// <summary>A stimulator's port (photic or sound).</summary>
+        Stimulator = 0x4,
     }
 }

@@ -1,16 +1,18 @@
-// Stands in for the HAL's auxiliary device (stimulators): no device is ever found or connected here.
+// Stands in for the HAL's auxiliary device (stimulators): only the simulated stimulators connect.
 using System;
 
 namespace Ralvidor.Hardware
 {
     /// <summary>
-    /// An auxiliary device: a photic or sound stimulator. Without the HAL it never opens.
+    /// An auxiliary device: a photic or sound stimulator. Without the HAL only a simulated one
+    /// opens: it takes the sounds written to it and plays them into nothing; its stimuli reach
+    /// the amplifier's event channel (DeviceInput.SwitchStimulation).
     /// </summary>
     public class DeviceAux : DeviceBase
     {
         public bool Play(int Index)
         {
-            return false;
+            return IsPowered;
         }
 
         public void SetVolume(int Left, int Right)
@@ -19,7 +21,7 @@ namespace Ralvidor.Hardware
 
         public bool WriteMemory(byte[] Data, int Length, int Offset)
         {
-            return false;
+            return IsPowered;
         }
     }
 }

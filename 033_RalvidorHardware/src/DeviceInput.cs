@@ -1,4 +1,4 @@
-// Stands in for the amplifier HAL's input device: only a simulator connects, its input a generated signal, each lead's impedance a fixed value.
+// Stands in for the amplifier HAL's input device: only a simulator connects, its input a generated signal (or its test signal), each lead's impedance a fixed value, the stimuli of a connected simulated stimulator marked on its event channel.
 using System;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
@@ -11,7 +11,9 @@ namespace Ralvidor.Hardware
     /// simulator opens: started, it delivers as many ticks as the time since its start holds, a
     /// sine on each lead (a 10 Hz alpha of 50 uV, shifted a little from lead to lead) and zero on
     /// the event channel; each lead measures an impedance of SimulatedImpedance kOhm. No memory or
-    /// record state is read.
+    /// record state is read. Its test signal is a 1 Hz square of 50 uV on each lead; while a
+    /// stimulator it drives stimulates, each flash (at the flash frequency) or each sound (every
+    /// period) sets the stimulus bits 0x101 on the event channel.
     /// </summary>
     public class DeviceInput : DeviceBase
     {
@@ -33,6 +35,9 @@ namespace Ralvidor.Hardware
 
         private System.Diagnostics.Stopwatch clock = new System.Diagnostics.Stopwatch();
         private long ticksDelivered;
+        private bool testSignal;
+        private StimulationSettings stimulation;
+        private long stimulationStart;
 
         /// <summary>The resource's emitters are its inputs in frame order; the clock starts.</summary>
         public bool Start()
@@ -58,6 +63,8 @@ namespace Ralvidor.Hardware
             }
             resource.deviceStartTime = DateTime.Now;
             ticksDelivered = 0;
+            testSignal = resource.TestSignal;
+            stimulation = null;
             clock.Restart();
             IsStarted = true;
             return true;
@@ -107,14 +114,19 @@ namespace Ralvidor.Hardware
                 buffer.DataOut = new int[ticks * channels];
             }
             double frequency = resource.EmitterFactory.SamplingFrequency;
+            // Ticks between two stimuli: a flash period, or a sound's repeat period (0: once).
+            long stimulusTicks = stimulation == null ? 0 : stimulation.AuxType == StimulationAuxType.Flash ?
+                (stimulation.Frequency > 0 ? (long)Math.Round(frequency / stimulation.Frequency) : 0) : (long)(stimulation.Period * frequency);
             for (int j = 0; j < ticks; j++)
             {
                 double t = (ticksDelivered + j) / frequency;
+                long sinceStimulation = ticksDelivered + j - stimulationStart;
+                bool stimulus = stimulation != null && sinceStimulation >= 0 && (stimulusTicks > 0 ? sinceStimulation % stimulusTicks == 0 : sinceStimulation == 0);
                 for (int i = 0; i < channels; i++)
                 {
                     EmitterDescription emitter = resource.EmitterFactory.GetEmitterDescription(i);
-                    buffer.DataOut[j * channels + i] = emitter.UID == UID.EVENT ? 0 :
-                        (int)Math.Round(50.0 / resource.UnitsPerSample * Math.Sin(2 * Math.PI * (10.0 * t + i / 19.0)));
+                    double microvolts = testSignal ? (t % 1.0 < 0.5 ? 50.0 : -50.0) : 50.0 * Math.Sin(2 * Math.PI * (10.0 * t + i / 19.0));
+                    buffer.DataOut[j * channels + i] = emitter.UID == UID.EVENT ? (stimulus ? 0x101 : 0) : (int)Math.Round(microvolts / resource.UnitsPerSample);
                 }
             }
             ticksDelivered += ticks;
@@ -129,17 +141,30 @@ namespace Ralvidor.Hardware
 
         public bool SwitchTestSignalSupported()
         {
-            return false;
+            Resource_MultiChannel resource = ActiveDeviceDescription != null ? ActiveDeviceDescription.Resource as Resource_MultiChannel : null;
+            return resource != null && resource.TestSignalSupport != TestSignalSupportMode.None;
         }
 
         public bool SwitchTestSignal(bool State, bool Prestopped)
         {
-            return false;
+            if (!IsStarted || !SwitchTestSignalSupported())
+            {
+                return false;
+            }
+            testSignal = State;
+            return true;
         }
 
+        /// <summary>The connected stimulator starts (from the next tick) or stops stimulating.</summary>
         public bool SwitchStimulation(StimulationSettings Settings, DeviceAux AuxDevice)
         {
-            return false;
+            if (!IsStarted || AuxDevice == null || !AuxDevice.IsPowered)
+            {
+                return false;
+            }
+            stimulation = Settings.Mode == StimMode.Off ? null : Settings;
+            stimulationStart = ticksDelivered;
+            return true;
         }
 
         public SwitchImpedanceResult SwitchImpedanceState(bool State)

@@ -6,7 +6,7 @@ namespace Ralvidor.Hardware
     /// The resource of a sound stimulator.
     /// </summary>
     [Serializable]
-    public class Resource_Audio : Resource_Base
+    public class Resource_Audio : Resource_Auxiliary
     {
         public AudioCapabilitiesFlags AudioCapabilities;
 

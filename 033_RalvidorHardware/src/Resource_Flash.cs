@@ -6,7 +6,7 @@ namespace Ralvidor.Hardware
     /// The resource of a photic stimulator.
     /// </summary>
     [Serializable]
-    public class Resource_Flash : Resource_Base
+    public class Resource_Flash : Resource_Auxiliary
     {
         public bool RedWhiteSupported;
         public bool LeftRightSupported;

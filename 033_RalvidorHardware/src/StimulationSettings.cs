@@ -39,6 +39,8 @@ namespace Ralvidor.Hardware
             this.ImpParams = ImpParams;
             this.WaveSoundFile = WaveSoundFile;
             this.Period = Period;
+            // The sounds' rate (Hz), as a flash's frequency tells its flashes'.
+            this.Frequency = Period > 0 ? 1.0 / Period : 0;
         }
     }
 }

@@ -12,21 +12,39 @@ namespace Ralvidor.Hardware.Common
         /// <summary>The simulators in use, taken from the settings.</summary>
         public static List<SimulatorDescription> SimDescList;
 
-        /// <summary>Simulators of a fresh configuration: one EEG amplifier.</summary>
+        /// <summary>Simulators of a fresh configuration: an EEG amplifier, a photic and a sound stimulator.</summary>
         public static List<SimulatorDescription> CreateDefaultSimulators()
         {
             return new List<SimulatorDescription>
             {
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.EEG, "EEG simulator", 1, "SIM00001"),
+                new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.FLASH, "Photic stimulator simulator", 1, "SIM00002"),
+                new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.AUDIO, "Sound stimulator simulator", 1, "SIM00003"),
             };
         }
 
         /// <summary>
         /// The device a simulator stands for: an amplifier with the 19 leads of the 10-20 system
-        /// and the event channel, at 250 or 500 Hz, its leads against its own referent.
+        /// and the event channel, at 250 or 500 Hz, its leads against its own referent, an
+        /// internal test signal and a stimulator port; or a photic or sound stimulator for that
+        /// port.
         /// </summary>
         public static DeviceDescription CreateDeviceDescription(SimulatorDescription Sim)
         {
+            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, ProtocolMode.Standard);
+            description.Vendor = Sim.Vendor;
+            description.DriverName = Sim.DisplayedName;
+            description.DriverSerialNumber = Sim.SerialNumber;
+            if (Sim.HardwareClass == HardwareClassID.FLASH || Sim.HardwareClass == HardwareClassID.AUDIO)
+            {
+                Resource_Auxiliary stimulator = Sim.HardwareClass == HardwareClassID.FLASH ? (Resource_Auxiliary)new Resource_Flash() : new Resource_Audio();
+                stimulator.Vendor = Sim.Vendor;
+                stimulator.Version = Sim.Version;
+                stimulator.SerialNumber = Sim.SerialNumber;
+                stimulator.AuxiliarySupport = AuxiliarySupportHardware.Stimulator;
+                description.Resource = stimulator;
+                return description;
+            }
             Resource_EEG resource = new Resource_EEG(Sim.Vendor, Sim.Version, Sim.SerialNumber);
             resource.SupportedUIDs.Clear();
             for (UID uid = UID.FP1; uid <= UID.O2; uid++)
@@ -37,10 +55,8 @@ namespace Ralvidor.Hardware.Common
             resource.SamplingFrequencies.AddRange(new double[] { 250, 500 });
             resource.ReferentOperationModes.Add(ReferentOperationMode.ORIGINAL);
             resource.UnitsPerSample = 0.1f;
-            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, ProtocolMode.Standard);
-            description.Vendor = Sim.Vendor;
-            description.DriverName = Sim.DisplayedName;
-            description.DriverSerialNumber = Sim.SerialNumber;
+            resource.TestSignalSupport = TestSignalSupportMode.Internal;
+            resource.AuxiliarySupport = AuxiliarySupportHardware.Stimulator;
             description.Resource = resource;
             return description;
         }

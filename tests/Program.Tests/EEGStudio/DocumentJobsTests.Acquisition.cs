@@ -28,15 +28,20 @@ namespace Program.Tests.EEGStudio
       Assert.True(condition());
     }
 
+    /// <summary>The simulator of that kind (amplifier, photic or sound stimulator) the HAL offers, as the hardware options find it.</summary>
+    static DeviceDescription Simulator(HardwareClassID Kind)
+    {
+      return DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
+        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar).Single(d => d.HardwareClass == Kind);
+    }
+
     // The job: with the device simulator the hardware options offer chosen as the device (the
     // referent as a fresh configuration has it), a new document monitors its input, records two
     // seconds of it and stops; the document holds the recorded samples and saves them.
     [Fact]
     public void MonitoringRecordingAndStopLeaveTheRecordInANewDocument()
     {
-      List<DeviceDescription> found = DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
-        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar);
-      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { found.Single() };
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
       Call(form, "CloseGARLARADocument");
       Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
       var document = (GARLARADocument)Call(form, "DocumentFile");

@@ -19,9 +19,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheImpedanceCommandShowsTheMonitoredLeadsImpedances()
     {
-      List<DeviceDescription> found = DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
-        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar);
-      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { found.Single() };
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
       Config.Data.InputDefPar.SetRefMode(0, ReferentOperationMode.ORIGINAL);
       Call(form, "CloseGARLARADocument");
       Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
