@@ -16,6 +16,8 @@ namespace Ralvidor.EEG9
 				item => SelectFlashStimProgram(((GalleryValue<FlashStimProgram>)item).Value, StimulationState.TryKeepRunning));
 			AddGallery(FlashFreqGallerySource, Strings.Ribbon_GalleryPhoticFreq_Tip,
 				item => SetFlashStimulationFrequency(FactorSetMode.Set, ((GalleryValue<int>)item).Value));
+			// The lists are filled from the libraries as a document opens in the form.
+			DocumentOpened += delegate { PopulateSelectors(SelectorScope.Stimulation); };
 		}
 	}
 }
