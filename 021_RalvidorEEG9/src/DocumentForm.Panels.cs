@@ -528,6 +528,7 @@ namespace Ralvidor.EEG9
 			CreateTrendPages();
 			CreateConclusionGroups();
 			CreateProcessingPages();
+			AddStimulationGalleries();
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>

@@ -508,6 +508,22 @@ namespace Ralvidor.EEG9
 			command.CommandInstances.Add(gallery);
 		}
 
+		/// <summary>
+		/// A drop-down gallery of the current group over the list (a gallery source of the
+		/// selectors); the item the user picks is handed to Select.
+		/// </summary>
+		private Gallery AddGallery(object Source, string Tip, Action<object> Select)
+		{
+			Gallery gallery = new Gallery();
+			gallery.InformativenessFixedLevel = "Elegant.Ui.GalleryInformativenessLevel:DropDownSmallImage";
+			gallery.ItemWidth = 150;
+			gallery.ItemHeight = 24;
+			gallery.ScreenTip.Text = Tip;
+			gallery.DataSource = Source;
+			gallery.ItemClick += delegate (object sender, GalleryItemClickEventArgs e) { Select(e.Item); };
+			return AddControl(gallery, null, Tip);
+		}
+
 		/// <summary>Sets every command's state anew from the form's state.</summary>
 		public void UpdateCommands()
 		{
