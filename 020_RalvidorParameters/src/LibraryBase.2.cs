@@ -381,6 +381,8 @@ namespace Ralvidor.Parameters
 
 					if (result != null)
 					{
+						// A generated item is validated as a loaded one is, before it is used.
+						result.ValidateParameters();
 						if (KeepServiceID == true)
 						{
 							result.Parameters.ServiceID = ServiceID;
@@ -1590,7 +1592,7 @@ namespace Ralvidor.Parameters
 			{
 				////
 				//// Read order file
-				var order_filenames = File.ReadLines(libfilepath);
+				var order_filenames = File.ReadAllLines(libfilepath);
 
 				////
 				//// May be library is totallty empty 

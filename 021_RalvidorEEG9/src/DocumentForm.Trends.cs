@@ -45,7 +45,7 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { BoardShown(cmd); cmd.Checked = cmd.Enabled && GetTrendLayout().InfoAreaEnabled; });
 			Register("TR_CALCALL", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Calculate, TrendRequestMode.All); },
 				delegate (Command cmd) { EEGWindow window = GetTrendWindow(); cmd.Enabled = window != null && window.TrendsAvailableAndActive; });
-			Register("RECALC", delegate { ProcessingWindow window = (ProcessingWindow)ActiveDocumentWindow; window.Recalculate(RecalculateMode.Standard, window.ProcessManLink.ChunkIndex); },
+			Register("RECALC", delegate { RecalculateProcessingWindow((ProcessingWindow)ActiveDocumentWindow); },
 				delegate (Command cmd) { cmd.Enabled = ActiveDocumentWindow is ProcessingWindow; });
 
 			// The library's trends, added after the selected one; the selected trend's own operations

@@ -180,7 +180,11 @@ namespace Ralvidor.Essentials {
 		NotAppliedRef = 0x830000,
 		NotUsed = 0x840000,
 		OD16ch = 0x850000,
-		ORIGINAL = 0x860000,
+		/// <summary>
+		/// The device's own referent: the leads come as the device recorded them, no referent is
+		/// used over them (NotUsed, as the WinEEG export writes them).
+		/// </summary>
+		ORIGINAL = NotUsed,
 		ORIGINAL_CC = 0x870000,
 		/// <summary>
 		/// A bit of its own, tested alone ((mode & OVERRIDE_BION) != 0), with the referent's UID in the low bits
@@ -201,7 +205,11 @@ namespace Ralvidor.Essentials {
 		REF = 0x940000,
 		REF_MODE_NEW_EXTENDED_RECORDING = 0x950000,
 		REF_MODE_NEW_RECORDING = 0x960000,
-		RawInput = 0x970000,
+		/// <summary>
+		/// An imported recording's leads as they were recorded, their referent already in them: the
+		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
+		/// </summary>
+		RawInput = NotUsed,
 		RefSym_Ref1 = 0x980000,
 		RefSym_Ref2 = 0x990000,
 		RefSym_Ref3 = 0x9A0000,

@@ -27,8 +27,8 @@ namespace Program.Tests.Converters
     static short Sample(int t, int line) { return (short)((line + 1) * 100 - t % 200); }
 
     // A recording as the program makes it on an amplifier the device depository keeps: the input
-    // built from the device's contacts in the referent mode engaged (no hardware referent), the
-    // device in the session's hardware information, one label.
+    // built from the device's contacts in the referent mode a fresh configuration engages (the
+    // device's own), the device in the session's hardware information, one label.
     static Session MakeDocument(string file, out GARLARADocument doc)
     {
       var depository = new DeviceDescriptionDepository();
@@ -38,7 +38,7 @@ namespace Program.Tests.Converters
       depository.AddNewDeviceDescription(new DeviceDescription(HardwareClassID.EEG, ProtocolClassID.USBN) { Resource = amplifier }, out device);
       var resource = (Resource_EEG)device.Resource;
       resource.EmitterFactory.SamplingFrequency = Rate;
-      resource.EmitterFactory.RefMode = ReferentOperationMode.NotUsed;
+      resource.EmitterFactory.RefMode = ReferentOperationMode.ORIGINAL;
       resource.PopulateEmitterFactory(true, InputDataType.Eeg);
 
       doc = new GARLARADocument();
@@ -69,16 +69,16 @@ namespace Program.Tests.Converters
       return EdfRoundTripTests.SaveAndReopen(file, ref doc);
     }
 
-    // The job: the recording exported to WinEEG as EEGStudio's export manager runs it imports
-    // back with the same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the
-    // label at its time.
+    // The job: the recording exported to WinEEG as EEGStudio's export manager runs it (the export
+    // wizard's settings, raw data off: WinEEG takes the input all the same) imports back with the
+    // same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the label at its time.
     [Fact]
     public void ExportsAndImportsWinEeg()
     {
       GARLARADocument doc;
       var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
       string eeg = Path.Combine(dir, "rec.eeg");
-      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG { RawDataModeEnabled = true }, doc), session);
+      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
       doc.CloseDocument();
 
       string back = Path.Combine(dir, "back.garlara");
@@ -111,6 +111,54 @@ namespace Program.Tests.Converters
       {
         Assert.Equal(Sample(t, 0), BitConverter.ToInt16(bytes, (t * source.Lines + c3.DataIndex) * 2));
         Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * source.Lines + c4.DataIndex) * 2));
+      }
+    }
+  
+    // The job: a document imported from EDF (its leads raw input, their samples the EDF's
+    // microvolts as floats) exported to WinEEG from the view, as the export wizard does by
+    // default, imports back with its leads and samples to the microvolt the file's steps hold.
+    [Fact]
+    public void ExportsAnEdfImportToWinEeg()
+    {
+      GARLARADocument doc;
+      var session = EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      string edf = Path.Combine(dir, "rec.edf"), imported = Path.Combine(dir, "imported.garlara");
+      EdfRoundTripTests.Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      var edfImporter = new ImportDataProcessorEDF(edf, imported, new ImportTypeParametersBase(ForeignDataFileType.EDF), EDFImportMode.ApplyMappingTable, null);
+      Assert.True(edfImporter.InitializeFileProcessing());
+      edfImporter.ProcessDataInterval();
+      edfImporter.FinalizeFileProcessing();
+      session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
+      Assert.True(session.CreateActiveViews());
+
+      string eeg = Path.Combine(dir, "rec.eeg");
+      EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
+      doc.CloseDocument();
+      string back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorEEG(eeg, back, new ImportTypeParametersBase(ForeignDataFileType.CloudRawEEG));
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      var c3 = read.Input.GetChannel(UID.C3);
+      var source = read.Input.GetDataSource(c3.DataSourceID);
+      Assert.Equal(EdfRoundTripTests.Ticks, source.TotalExpandedSampleCount);
+      again.ReconcileBinaries(read, 0);
+      var bytes = new byte[EdfRoundTripTests.Ticks * source.Lines * source.BytesPerSample];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      again.CloseDocument();
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+      {
+        int step = source.BytesPerSample == 2 ? BitConverter.ToInt16(bytes, (t * source.Lines + c3.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * source.Lines + c3.DataIndex) * 4);
+        Assert.InRange(step * c3.UnitsPerSample * (c3.CalGain != 0 ? c3.CalGain : 1), EdfRoundTripTests.Sample(t, 0) * 0.1f - 0.6f, EdfRoundTripTests.Sample(t, 0) * 0.1f + 0.6f);
       }
     }
   }

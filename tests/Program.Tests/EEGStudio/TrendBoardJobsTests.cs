@@ -15,16 +15,14 @@ namespace Program.Tests.EEGStudio
 {
   public partial class DocumentJobsTests
   {
-    const int SinesRate = Converters.EdfRoundTripTests.Rate, SinesSeconds = 20;
-
     DashboardTrendsCompound Board { get { return (DashboardTrendsCompound)Call(Window, "dashboard"); } }
 
     // The form shows, in place of the fixture's record, one of known sines: C3 at 6 Hz for its
     // first half, at 16 Hz after; its trend board shown from the ribbon, empty.
-    void OpenSines()
+    void OpenChangingSines()
     {
       Call(form, "CloseGARLARADocument");
-      string sines = Path.Combine(dir, "sines.garlara");
+      string sines = Path.Combine(dir, "changing.garlara");
       GARLARADocument doc;
       Converters.EdfRoundTripTests.MakeDocument(sines, out doc, null, SinesSeconds * SinesRate,
         (t, line) => (short)(line == 0 ? 500 * Math.Sin(2 * Math.PI * (t < SinesSeconds * SinesRate / 2 ? 6 : 16) * t / SinesRate) : 0));
@@ -69,7 +67,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void RibbonTrendsOfASpectrumAndItsBandsFollowTheRecord()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       AddLibraryTrend(TrendBaseDataType.BAND);
       ClickGallery("TR_BAND", b => ((BandSet)b).Parameters.ServiceID == BandSetLibrary.BandSet_Std);
@@ -105,7 +103,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheBoardsMenuClonesTheTrendRightClicked()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       Rectangle area = Board.TrendSlotList.Single().GetInternalArea().Rect;
       var click = new MouseEventArgs(MouseButtons.Right, 1, area.Left + area.Width / 2, area.Top + area.Height / 2, 0);
@@ -125,7 +123,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheTimeLinesSpanStretchesTheTrends()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       DashScrollerTrend trend = Board.TrendSlotList.Single();
       int whole = trend.GetVirtualArea().Rect.Width;
@@ -142,7 +140,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheScaleButtonsZoomAndFitTheSelectedTrend()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       CalculateAll();
       TrendSlotLayout layout = Board.GetSelectedTrendSlotLayout();
@@ -166,7 +164,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheRibbonRemovesTheSelectedTrendThenAll()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       AddLibraryTrend(TrendBaseDataType.BAND);
       Controller["TR_REMOVE"].Execute();
@@ -181,7 +179,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void ABoardLayoutKeptInTheLibraryComesBack()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       var library = (DashboardEnvironmentLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "DashboardsList");
       Controller["TR_DASHSAVE"].Execute();
@@ -201,7 +199,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void WhileRecordingWithNoKeyTheTrendsAreRestricted()
     {
-      OpenSines();
+      OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       var session = (Session)Call(Window, "GetBoundSession");
       Type manager = Studio.GetType("Ralvidor.EEG9.Managers.TrendProcessingManager");

@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.CommonData.Composite;
+using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  public partial class DocumentJobsTests
+  {
+    // The job: the navigator's check box shows the navigator docked in the form, its buttons bound
+    // to the form's commands (the scenario ones among them); a second click hides it.
+    [Fact]
+    public void TheNavigatorCheckBoxShowsTheNavigatorWithItsCommands()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["NAVIGATOR"].Execute();
+      object navigator = Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "NavigatorWindow"), false);
+      Assert.True((bool)Call(form, "IsContentShowed", navigator));
+      Assert.True(controller["NAVIGATOR"].Checked);
+      Assert.Contains(Call(navigator, "toggleButtonScenarioStart"), controller["SCENSTART"].CommandInstances.Cast<object>());
+      controller["NAVIGATOR"].Execute();
+      Assert.False((bool)Call(form, "IsContentShowed", navigator));
+    }
+
+    /// <summary>A gallery's entry of that value clicked: the gallery's command runs with it selected.</summary>
+    static void Choose<T>(CommandManager controller, string id, System.Func<T, bool> which)
+    {
+      var gallery = (Elegant.Ui.Gallery)controller[id].CommandInstances.Cast<object>().Single();
+      gallery.SelectedItem = gallery.Items.Cast<GalleryValue<T>>().First(v => which(v.Value));
+      controller[id].Execute(gallery);
+    }
+
+    // The job: the format galleries set the gain (of every group, or of the main group) and the
+    // speed the view is shown at; the montage group returns to the record's own montage.
+    [Fact]
+    public void TheFormatGalleriesSetTheViewsGainAndSpeed()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      LeadGroup main = session.View.GroupManager.GetMasterGroup();
+      Choose<GainCode>(controller, "GALLERY_SENSALL", g => g.GainCodeToGainFactor() == 50);
+      Assert.Equal(50, main.Gain.GainCodeToGainFactor());
+      Choose<GainCode>(controller, "GALLERY_SENSMAIN", g => g.GainCodeToGainFactor() == 25);
+      Assert.Equal(25, main.Gain.GainCodeToGainFactor());
+      Choose<SpeedCode>(controller, "GALLERY_SPD", s => s == SpeedCode.x4);
+      Assert.Equal(SpeedCode.x4, session.Parameters.SpeedCode);
+
+      // The montage the record was made with, as a recording or an import keeps it.
+      session.UpdateOriginalView(session.View, true);
+      controller["LEADS_HIDEALL"].Execute();
+      controller["MONT_INPUT"].Execute();
+      Assert.Equal(2, session.Parameters.PositionedChannelCount);
+    }
+
+    // The job: the filter galleries set the view's high-pass, low-pass and notch filters (of its
+    // main group) and its FIR filter; the document keeps them as it closes.
+    [Fact]
+    public void TheFilterGalleriesSetTheViewsFiltersAndTheyAreSaved()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Choose<SoftFilter>(controller, "GALLERY_HP", f => f.Freq == 0.53);
+      Choose<SoftFilter>(controller, "GALLERY_LP", f => f.Freq == 35);
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      LeadGroup main = doc.GetSession(0).View.GroupManager.GetMasterGroup();
+      Assert.Equal(0.53, main.LowCut.Freq);
+      Assert.Equal(35, main.HighCut.Freq);
+      doc.CloseDocument();
+    }
+
+    // The job: the epochs group marks the markers' interval as an epoch (shown), hides and shows
+    // all epochs; the artifacts group removes the artifact between the markers; the document keeps
+    // the epoch, and not the artifact, as it closes.
+    [Fact]
+    public void EpochsAndArtifactsAreMarkedRemovedAndSwitched()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      controller["MARKERL"].Execute();
+      controller["MARKERR"].Execute();
+      controller["EPOCHMARK"].Execute();
+      Occurrence epoch = session.Depository.Occurrences.Single(o => o.GlobalType == GlobalOccurrenceType.Epoch);
+      Assert.Equal(OccurrenceStatus.Normal, epoch.Status);
+      controller["EPOCH_SWITCHALL"].Execute();
+      Assert.Equal(OccurrenceStatus.Hidden, epoch.Status);
+      controller["EPOCH_SWITCHALL"].Execute();
+      Assert.Equal(OccurrenceStatus.Normal, epoch.Status);
+
+      controller["ARTMARK"].Execute();
+      Assert.Single(session.Depository.ArtifactList);
+      controller["ART_REMOVESEL"].Execute();
+      Assert.Empty(session.Depository.ArtifactList);
+      Call(form, "CloseGARLARADocument");
+
+      GARLARADocument doc = Reopen(file);
+      Assert.Single(doc.GetSession(0).Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.Epoch);
+      Assert.DoesNotContain(doc.GetSession(0).Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.Artifact && o.Status != OccurrenceStatus.Deleted);
+      doc.CloseDocument();
+    }
+
+    // The job: the labels gallery places the chosen label on the view, the sleep stages gallery
+    // the chosen stage.
+    [Fact]
+    public void TheLabelsAndSleepStagesGalleriesPlaceTheirMarks()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var template = new OccurrenceTemplate { GlobalType = GlobalOccurrenceType.Label, Text = "eyes closed" };
+      template.Parameters.Name = "eyes closed";
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      Call(Call(program, "OccurrenceTemplateList"), "Add", template);
+      Call(form, "PopulateSelectors", SelectorScope.Occurrences);
+      Choose<OccurrenceTemplate>(controller, "GALLERY_LABELS", t => t == template);
+      Assert.Contains(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.GlobalType == GlobalOccurrenceType.Label && o.Text == "eyes closed");
+      Choose<SleepStageEntry>(controller, "GALLERY_SLEEP", e => true);
+      Assert.Contains(session.Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.SleepStage);
+    }
+
+    // The job: the spike group's sensitivity buttons choose the detection's method (one pressed at
+    // a time) and its remove button takes the detected spikes away.
+    [Fact]
+    public void TheSpikesGroupChoosesTheMethodAndRemovesTheSpikes()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      controller["SPIKES_LOW"].Execute();
+      Assert.Equal(2, Config.Data.ProcCalcPar.SpikeDetect.MethodIndex);
+      Assert.True(controller["SPIKES_LOW"].Checked);
+      Assert.False(controller["SPIKES_HIGH"].Checked);
+      session.AddOccurrenceToDepository(new Ralvidor.ObsaNor.Depository.GraphicOccurrence(GlobalOccurrenceType.Spikes, 10, 20, IntervalVisibilityState.ENABLED_VISIBLE));
+      controller["SPIKES_REMOVEALL"].Execute();
+      Assert.All(session.Depository.Occurrences.Where(o => o.GlobalType == GlobalOccurrenceType.Spikes), o => Assert.Equal(OccurrenceStatus.Deleted, o.Status));
+    }
+
+    // The job: the zoom group's slider sets the speed of its place in the speeds' list.
+    [Fact]
+    public void TheZoomSliderSetsTheViewsSpeed()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var slider = ((System.Windows.Forms.Form)form).Controls.OfType<Elegant.Ui.Ribbon>().Single().TabPages.Cast<System.Windows.Forms.Control>()
+        .SelectMany(p => p.Controls.Cast<System.Windows.Forms.Control>()).SelectMany(g => g.Controls.OfType<Elegant.Ui.Slider>()).Single();
+      var speeds = (System.ComponentModel.BindingList<GalleryValue<SpeedCode>>)Call(form, "SpeedGallerySource");
+      slider.Value = speeds.ToList().FindIndex(v => v.Value == SpeedCode.x2);
+      Assert.Equal(SpeedCode.x2, session.Parameters.SpeedCode);
+    }
+  }
+}
