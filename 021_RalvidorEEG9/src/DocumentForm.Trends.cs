@@ -78,11 +78,11 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { DashScrollerTrend trend = GetSelectedTrend(); cmd.Enabled = trend != null && trend.Layout.KindPars.RequiresBands; });
 
 			// The board's layouts: one of the library taken, the board's own kept in it or removed
-			Register("TR_LAYOUT", delegate (Command cmd) { GalleryValue<DashboardConfigParametersBase> value = ((Gallery)cmd.Sender).SelectedItem as GalleryValue<DashboardConfigParametersBase>; if (value != null) { Program.DashboardsList.ActiveItem = value.Value; SwitchTrendLayout(delegate (DashboardLayout layout) { layout.Implant(value.Value.Layout); }); } }, BoardShown);
+			Register("TR_LAYOUT", delegate (Command cmd) { GalleryValue<DashboardConfigParametersBase> value = ((Gallery)cmd.Sender).SelectedItem as GalleryValue<DashboardConfigParametersBase>; if (value != null) { Program.DashboardsList.ActiveItem = value.Value; TakeTrendLayout(value.Value); } }, BoardShown);
 			Register("TR_DASHSAVE", delegate { SaveTrendLayout(); }, BoardShown);
 			Register("TR_DASHREMOVE", delegate { Program.DashboardsList.Remove((DashboardConfigParametersBase)Program.DashboardsList.ActiveItem); PopulateSelectors(SelectorScope.Chart); },
 				delegate (Command cmd) { BoardShown(cmd); cmd.Enabled = cmd.Enabled && Program.DashboardsList.ActiveItem != null && !Program.DashboardsList.ActiveItem.IsService; });
-			Register("TR_RESET", delegate { SwitchTrendLayout(delegate (DashboardLayout layout) { layout.Implant(Program.DashboardsList.GenerateServiceItem(DashboardEnvironmentLibrary.DashboardLayoutEmpty).Layout); }); }, BoardShown);
+			Register("TR_RESET", delegate { TakeTrendLayout(Program.DashboardsList.GenerateServiceItem(DashboardEnvironmentLibrary.DashboardLayoutEmpty)); }, BoardShown);
 			Register("TR_CLOSE", delegate { SwitchTrendBoard(); }, BoardShown);
 		}
 
@@ -208,6 +208,14 @@ namespace Ralvidor.EEG9
 			window.SaveDashboardParameters(true);
 			window.ComplexUpdate(PlotViewUpdateMode.None, DashboardUpdateMode.RegenerateEntirely, DerivationsUpdateMode.All | DerivationsUpdateMode.Populate);
 			UpdateCommands();
+		}
+
+		/// <summary>The active EEG window's board takes the layout (and the trend kinds' settings) of a library's entry.</summary>
+		private void TakeTrendLayout(DashboardConfigParametersBase Environment)
+		{
+			EEGWindow window = GetTrendWindow();
+			window.dashboard.Pars.Implant(Environment, true);
+			RebuildTrendBoard(window);
 		}
 
 		/// <summary>The board's layout is kept in the library under a new name, and becomes its active entry.</summary>

@@ -112,13 +112,12 @@ namespace Ralvidor.CommonData
             return true;
         }
 
-        /// <summary>Takes over the other layout's width, time line and (copies of) its slots.</summary>
+        /// <summary>Takes over the other layout's width, time line and (copies of) its slots; the board stays shown or hidden.</summary>
         public void Implant(DashboardLayout Other)
         {
             if (Other == null) return;
             DashboardLayout copy = (DashboardLayout)Other.Clone();
             UserAdvancedModeWideness = copy.UserAdvancedModeWideness;
-            AdvancedModeEnabled = copy.AdvancedModeEnabled;
             TimeLineEnabled = copy.TimeLineEnabled;
             TimeMarksEnabled = copy.TimeMarksEnabled;
             TimeLinePar = copy.TimeLinePar;
