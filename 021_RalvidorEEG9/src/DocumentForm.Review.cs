@@ -36,9 +36,11 @@ namespace Ralvidor.EEG9
 		{
 			Command.UpdateHandler ViewOpen = delegate (Command cmd) { cmd.Enabled = GetActiveSession() != null; };
 
-			// The navigator (its scenario, input, stimulation, label and probe controls) and the event list
-			Register("NAVIGATOR", delegate { SwitchContentState(ContentType.NavigatorWindow); },
-				delegate (Command cmd) { cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.NavigatorWindow, false)); });
+			// The navigator with all its groups (scenario, input, stimulation, timer, labels, probes) or with the marks' only, and the event list
+			Register("NAVIGATOR", delegate { SwitchNavigator(NavigationBarMode.Full); },
+				delegate (Command cmd) { cmd.Checked = IsContentShowed(Navigator) && NavigatorMode == NavigationBarMode.Full; });
+			Register("OCCURRENCES", delegate { SwitchNavigator(NavigationBarMode.Occurrences); },
+				delegate (Command cmd) { cmd.Checked = IsContentShowed(Navigator) && NavigatorMode == NavigationBarMode.Occurrences; });
 			Register("EVENTWND", delegate { SwitchContentState(ContentType.EventsWindow); },
 				delegate (Command cmd) { ViewOpen(cmd); cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.EventsWindow, false)); });
 
@@ -72,6 +74,24 @@ namespace Ralvidor.EEG9
 			RegisterMarkingCommands();
 		}
 
+		/// <summary>
+		/// The navigator in that mode (all its groups, or the marks' only): shown in it, switched to it, or
+		/// hidden when it shows in it already.
+		/// </summary>
+		private void SwitchNavigator(NavigationBarMode Mode)
+		{
+			bool shown = IsContentShowed(Navigator);
+			if (!shown || NavigatorMode == Mode)
+				SwitchContentState(ContentType.NavigatorWindow);
+			NavigatorMode = Mode;
+			if (IsContentShowed(Navigator))
+			{
+				Navigator.UpdateModeLayout();
+				Navigator.UpdateGalleriesLayout();
+			}
+			UpdateCommands();
+		}
+
 		/// <summary>The ribbon's review groups: format (gains, speeds), montage, filters, panels.</summary>
 		private void CreateReviewGroups()
 		{
@@ -98,6 +118,7 @@ namespace Ralvidor.EEG9
 
 			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupViewWindows_Text, new string[] { });
 			AddControl(new Elegant.Ui.CheckBox(), controller["NAVIGATOR"], Strings.Ribbon_CheckBoxNavigator_Text);
+			AddControl(new Elegant.Ui.CheckBox(), controller["OCCURRENCES"], Strings.Ribbon_CheckBoxOccurrences_Text);
 			AddControl(new Elegant.Ui.CheckBox(), controller["EVENTWND"], Strings.Ribbon_CheckBoxEventWindow_Text);
 			Elegant.Ui.DropDown switchForms = AddControl(new Elegant.Ui.DropDown(), null, Strings.Ribbon_DropDownSwitchDocForms_Text);
 			switchForms.Popup = new Elegant.Ui.PopupMenu();

@@ -15,7 +15,8 @@ namespace Program.Tests.EEGStudio
   public partial class DocumentJobsTests
   {
     // The job: the navigator's check box shows the navigator docked in the form, its buttons bound
-    // to the form's commands (the scenario ones among them); a second click hides it.
+    // to the form's commands (the scenario ones among them); the occurrences' check box switches it
+    // to the marks' groups, and a second click hides it.
     [Fact]
     public void TheNavigatorCheckBoxShowsTheNavigatorWithItsCommands()
     {
@@ -25,7 +26,11 @@ namespace Program.Tests.EEGStudio
       Assert.True((bool)Call(form, "IsContentShowed", navigator));
       Assert.True(controller["NAVIGATOR"].Checked);
       Assert.Contains(Call(navigator, "toggleButtonScenarioStart"), controller["SCENSTART"].CommandInstances.Cast<object>());
-      controller["NAVIGATOR"].Execute();
+      // The occurrences' check box shows it with the marks' groups only; a click on it again hides it.
+      controller["OCCURRENCES"].Execute();
+      Assert.True(controller["OCCURRENCES"].Checked && !controller["NAVIGATOR"].Checked);
+      Assert.Equal(Strings.NavigationBar_Caption_OccMode_Text, ((System.Windows.Forms.Form)navigator).Text);
+      controller["OCCURRENCES"].Execute();
       Assert.False((bool)Call(form, "IsContentShowed", navigator));
     }
 
