@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
@@ -27,6 +28,35 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { cmd.Enabled = IsInputing && Program.DeviceController.TestSignalSupportMode != TestSignalSupportMode.None; cmd.Checked = cmd.Enabled && Program.DeviceController.CaptureSession.SharedParameters.TestSignalActive; });
 			Register("CAL", delegate { using (CalibrationDlg dlg = new CalibrationDlg(this)) dlg.ShowDialog(this); },
 				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
+			Register("REVIEW", delegate { SwitchReview(); }, delegate (Command cmd) { cmd.Enabled = IsInputing; cmd.Checked = cmd.Enabled && ReviewWindow != null; });
+		}
+
+		/// <summary>The window of the running input's review session, while it is open.</summary>
+		private EEGWindow ReviewWindow
+		{
+			get { return GetDocumentWindows().OfType<EEGWindow>().FirstOrDefault(w => w.IsReviewWindow); }
+		}
+
+		/// <summary>
+		/// Review during the input: what the running session has recorded, in a window of its own
+		/// over its review session (the input goes on in the session's window); again, that window
+		/// closes.
+		/// </summary>
+		private void SwitchReview()
+		{
+			EEGWindow window = ReviewWindow;
+			if (window != null)
+				window.Close();
+			else
+			{
+				Session review = Program.DeviceController.CaptureSession.CreateReviewSession();
+				DocumentFile.root.Sessions.Add(review);
+				DocumentFile.ReconcileBinaries(review, 0);
+				review.ReallocateDataShell();
+				review.Input.BinariesReconciled = true;
+				ShowSessionWindow(review);
+			}
+			UpdateCommands();
 		}
 
 		/// <summary>The session the input goes to: the active EEG window's own session.</summary>

@@ -21,7 +21,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The commands no handler of the form carries out yet; they stay disabled.</summary>
 		private static readonly string[] PendingCommandIDs =
 		{
-			"AMB_END", "ASYMM", "CONCL_AUTODESC", "EPOCHMARK", "HELP", "IMP_MON", "LIGAS", "LOC_EXTR", "RELAT", "REVIEW", "VNORM", "ZERO",
+			"AMB_END", "ASYMM", "CONCL_AUTODESC", "EPOCHMARK", "HELP", "IMP_MON", "LIGAS", "LOC_EXTR", "RELAT", "VNORM", "ZERO",
 		};
 
 		private void RegisterCommands()

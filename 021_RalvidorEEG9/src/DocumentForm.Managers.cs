@@ -149,19 +149,22 @@ namespace Ralvidor.EEG9
 			return original;
 		}
 
-		/// <summary>Closes the windows of a review session and removes the session.</summary>
+		/// <summary>
+		/// Closes the windows of a review session and removes the session; the data it reviews
+		/// stay with the session it was made of (the input may still be filling them).
+		/// </summary>
 		public void CloseReviewSession(Session session)
 		{
-			CloseDerivedSession(session);
+			CloseDerivedSession(session, false);
 		}
 
 		/// <summary>Closes the windows of a components session and removes the session.</summary>
 		public void CloseComponentsSession(Session session)
 		{
-			CloseDerivedSession(session);
+			CloseDerivedSession(session, true);
 		}
 
-		private void CloseDerivedSession(Session session)
+		private void CloseDerivedSession(Session session, bool DestroyData)
 		{
 			if (session == null || DocumentFile == null)
 				return;
@@ -170,7 +173,7 @@ namespace Ralvidor.EEG9
 				if (window.GetBoundSession() == session)
 					window.Close();
 			}
-			DocumentFile.DeleteSession(session, true);
+			DocumentFile.DeleteSession(session, DestroyData);
 			UpdateCommands();
 		}
 	}

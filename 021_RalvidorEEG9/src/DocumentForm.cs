@@ -309,21 +309,25 @@ namespace Ralvidor.EEG9
 			Program.FormManager.ShowDocumentForm(this, documentOptions);
 			Session session;
 			for (int i = 0; (session = DocumentFile.GetSession(i)) != null; i++)
-			{
-				// The filters the session offers, which its views describe their own by, and the
-				// screen it is shown on, which its screen interval is measured by.
-				Managers.ResourceManager.UpdateFilterContainer(session);
-				using (Graphics graphics = CreateGraphics())
-					session.SetScreenParameters(graphics.DpiX, Screen.PrimaryScreen.Bounds.Width);
-				EEGWindow window = new EEGWindow(this, session.ID);
-				window.CreateContents();
-				window.Show(dockPanel, DockState.Document);
-			}
+				ShowSessionWindow(session);
 			ContentsCreated = true;
 			UpdateCaption();
 			UpdateCommands();
 			if (DocumentOpened != null)
 				DocumentOpened(this, EventArgs.Empty);
+		}
+
+		/// <summary>An EEG window of the session, among the document windows.</summary>
+		private void ShowSessionWindow(Session session)
+		{
+			// The filters the session offers, which its views describe their own by, and the
+			// screen it is shown on, which its screen interval is measured by.
+			Managers.ResourceManager.UpdateFilterContainer(session);
+			using (Graphics graphics = CreateGraphics())
+				session.SetScreenParameters(graphics.DpiX, Screen.PrimaryScreen.Bounds.Width);
+			EEGWindow window = new EEGWindow(this, session.ID);
+			window.CreateContents();
+			window.Show(dockPanel, DockState.Document);
 		}
 
 		public List<DocumentWindow> GetDocumentWindows()

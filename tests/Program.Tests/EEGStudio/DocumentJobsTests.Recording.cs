@@ -47,5 +47,26 @@ namespace Program.Tests.EEGStudio
       }
       finally { StopInput(); }
     }
+
+    // The job: REVIEW during a recording opens the recorded part in a window of its own over the
+    // session's review session while the input goes on; REVIEW again closes it and its session.
+    [Fact]
+    public void ReviewDuringARecordingShowsTheRecordedPartInItsOwnWindow()
+    {
+      Session session = RecordNewDocument();
+      var document = (GARLARADocument)Call(form, "DocumentFile");
+      try
+      {
+        Controller["REVIEW"].Execute();
+        object review = Call(form, "ReviewWindow");
+        Assert.Equal(session.ReviewID, ((Session)Call(review, "GetBoundSession")).ID);
+        Assert.True(Controller["REVIEW"].Checked);
+        Assert.True(session.Parameters.Inputing);
+        Controller["REVIEW"].Execute();
+        Assert.Null(Call(form, "ReviewWindow"));
+        Assert.Null(document.GetSession(session.ReviewID));
+      }
+      finally { StopInput(); }
+    }
   }
 }
