@@ -22,7 +22,7 @@ namespace Ralvidor.EEG9
 	/// </summary>
 	internal partial class DocumentForm
 	{
-		/// <summary>The trend library's entries, which the ribbon's gallery adds to the board.</summary>
+		/// <summary>The trend library's entries (of a kind), which the ribbon's gallery adds to the board.</summary>
 		public BindingList<GalleryValue<TrendDescription>> TrendGallerySource { get; } = new BindingList<GalleryValue<TrendDescription>>();
 		/// <summary>The band sets (those with bands) a trend of bands takes.</summary>
 		public BindingList<GalleryValue<BandSet>> TrendBandGallerySource { get; } = new BindingList<GalleryValue<BandSet>>();
@@ -128,7 +128,8 @@ namespace Ralvidor.EEG9
 			TrendGallerySource.Populate(() =>
 			{
 				foreach (TrendDescription description in Program.TrendDescList)
-					TrendGallerySource.Add(new GalleryValue<TrendDescription>(description, description.Parameters.Name));
+					if (description.Kind.BaseType != default(TrendBaseDataType))
+						TrendGallerySource.Add(new GalleryValue<TrendDescription>(description, description.Parameters.Name));
 			});
 			TrendBandGallerySource.Populate(() =>
 			{
