@@ -152,5 +152,62 @@ namespace Program.Tests.EEGStudio
       slider.Value = speeds.ToList().FindIndex(v => v.Value == SpeedCode.x2);
       Assert.Equal(SpeedCode.x2, session.Parameters.SpeedCode);
     }
+
+    // The job: the chunks group has the active processing window calculate its interval in chunks
+    // of the chosen length, the first, next and last of them in turn, and tells their number.
+    [Fact]
+    public void TheChunksGroupStepsTheProcessingWindowThroughItsChunks()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var window = ShowMeasurementWindow();
+      controller["RECALC"].Execute();
+      Call(form, "UpdateCommands");
+      Choose<float>(controller, "GALLERY_CHUNKS", seconds => seconds == 1);
+      var chunking = (IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking");
+      Assert.Equal(0, chunking.ChunkIndex);
+      Assert.True(chunking.TotalChunkCount > 2, chunking.TotalChunkCount.ToString());
+      controller["CHUNK_NEXT"].Execute();
+      Assert.Equal(1, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
+      controller["CHUNK_LAST"].Execute();
+      chunking = (IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking");
+      Assert.Equal(chunking.TotalChunkCount - 1, chunking.ChunkIndex);
+      controller["CHUNK_FIRST"].Execute();
+      Assert.Equal(0, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
+      window.Close();
+    }
+
+    // The job: with a second document open in a form of its own, the Windows group sets the two
+    // forms side by side (compared), has them scroll together, and sets them apart again.
+    [Fact]
+    public void TheWindowsGroupComparesTwoDocumentsSideBySide()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      string second = System.IO.Path.Combine(dir, "second.garlara");
+      GARLARADocument made;
+      Converters.EdfRoundTripTests.MakeDocument(second, out made);
+      made.CloseDocument();
+      Type kind = Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType");
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      var other = (System.Windows.Forms.Form)Call(manager, "GetDocumentForm", Enum.Parse(kind, "New"), Enum.Parse(kind, "Any"), second, null, true);
+      try
+      {
+        Assert.True((bool)Call(other, "OpenDocument", second, null, false));
+        Call(form, "UpdateCommands");
+        controller["WND_SIDEBYSIDE"].Execute();
+        Assert.True((bool)Call(form, "FormCompared") && (bool)Call(other, "FormCompared"));
+        Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / 2, ((System.Windows.Forms.Form)form).Width);
+        Call(form, "UpdateCommands");
+        controller["WND_SYNC"].Execute();
+        Assert.True((bool)Call(form, "FormComparedSynchronous") && (bool)Call(other, "FormComparedSynchronous"));
+        controller["WND_SPLIT"].Execute();
+        Assert.False((bool)Call(form, "FormCompared") || (bool)Call(other, "FormCompared"));
+      }
+      finally
+      {
+        Call(other, "CloseGARLARADocument");
+        Call(other, "DestroyManagers");
+        other.Dispose();
+      }
+    }
   }
 }
