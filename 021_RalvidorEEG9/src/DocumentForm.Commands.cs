@@ -43,8 +43,8 @@ namespace Ralvidor.EEG9
 			Register("MEASURE", delegate { SwitchContentState(ContentType.MeasureInfoPanel); }, null);
 			Register("CHARTS", delegate { SwitchContentState(ContentType.SpectrumInfoPanel); }, null);
 			Register("MAPS", delegate { SwitchContentState(ContentType.TopoInfoPanel); }, null);
-			Register("VID_WND1", delegate { SwitchContentState(ContentType.MediaWindow1); }, null);
-			Register("VID_WND2", delegate { SwitchContentState(ContentType.MediaWindow2); }, null);
+			Register("VID_WND1", delegate { MediaMan.SwitchMediaWindowState(0); }, null);
+			Register("VID_WND2", delegate { MediaMan.SwitchMediaWindowState(1); }, null);
 
 			// Trends' time line
 			Register("TR_ABSTIME", delegate { TrendSwitchAbsoluteTime(); }, delegate (Command cmd) { cmd.Enabled = TrendsGlobalAvailable; });
@@ -64,6 +64,7 @@ namespace Ralvidor.EEG9
 			RegisterViewCommands();
 			RegisterAnalysisCommands();
 			RegisterDocumentCommands();
+			RegisterVideoCommands();
 
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
@@ -76,6 +77,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterViewCommands();
 		partial void RegisterAnalysisCommands();
 		partial void RegisterDocumentCommands();
+		partial void RegisterVideoCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
 		private void StepGain(int Step)

@@ -495,6 +495,11 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
 				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "MAPS", Strings.Ribbon_ButtonEEGMapping_Text });
+			AddPage(Strings.Ribbon_TabPageVideo_Text, null,
+				Strings.Ribbon_Video_Group_Capture, new string[] { "VID_REC1", Strings.Ribbon_Video_Rec + " 1", "VID_REC2", Strings.Ribbon_Video_Rec + " 2" },
+				Strings.Ribbon_Video_Group_Playback, new string[] { "VID_PLAY", Strings.Ribbon_Video_Playback, "VID_STEPB", Strings.Ribbon_Video_StepBackward_Tip, "VID_STEPF", Strings.Ribbon_Video_StepForward_Tip,
+					"VID_SPEEDDOWN", Strings.Ribbon_Video_SpeedDown_Tip, "VID_SPEED", Strings.Ribbon_Video_SpeedCurrent_Tip, "VID_SPEEDUP", Strings.Ribbon_Video_SpeedUp_Tip },
+				Strings.Ribbon_Video_Group_Edit, new string[] { "VID_CUTEPOCHS", Strings.Ribbon_Video_Edit_CutToEpochs, "VID_CUTMARKERS", Strings.Ribbon_Video_Edit_CutToMarkers, "VID_EXPORT", Strings.Ribbon_Video_Export, "VID_OPTIONS", Strings.Ribbon_launcherVideoCustomize_Tip });
 		}
 
 		/// <summary>A page of the ribbon (the page of that text again when there is one) with its groups.</summary>

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
+using Ralvidor.EEG9.Controls.Media;
 using Ralvidor.ObsaNor;
 
 namespace Ralvidor.EEG9
@@ -10,7 +11,9 @@ namespace Ralvidor.EEG9
 	/// <summary>
 	/// The video of one media window (MediaIndex 0 or 1, track MediaIndex + 1): while the session
 	/// records it shows the camera of that role through a capture controller; while it is reviewed
-	/// it plays the track's file through the playback controller the media manager assigns.
+	/// it plays the track's file through the playback controller the media manager assigns. The picture
+	/// goes to a video panel; under it the capture panel (record, zoom, sound) or the playback panel
+	/// (play, frames, speed, sound) of that mode, both with the full screen and the video options.
 	/// </summary>
 	internal class VideoContainer : UserControl
 	{
@@ -18,7 +21,9 @@ namespace Ralvidor.EEG9
 		public static bool ErrorTipModeEnabled;
 
 		private readonly MediaManager MediaMan;
-		private readonly Panel videoArea = new Panel { BackColor = Color.Black };
+		private readonly VideoPanel videoArea = new VideoPanel();
+		private readonly CapturePanel capturePanel = new CapturePanel { Dock = DockStyle.Bottom, Visible = false };
+		private readonly PlaybackPanel playbackPanel = new PlaybackPanel { Dock = DockStyle.Bottom, Visible = false };
 		private MediaPlaybackController playbackController;
 
 		public VideoContainer(MediaManager MediaMan, int MediaIndex)
@@ -27,13 +32,60 @@ namespace Ralvidor.EEG9
 			this.MediaIndex = MediaIndex;
 			BackColor = Color.Black;
 			Dock = DockStyle.Fill;
+			videoArea.SetCustomStyle();
 			Controls.Add(videoArea);
-			videoArea.MouseUp += (o, e) =>
-			{
-				if (e.Button == MouseButtons.Right && MediaMan.ParentDocForm != null)
-					MediaMan.ParentDocForm.ContextMan.ShowVideoContextMenu(this);
-			};
+			Controls.Add(capturePanel);
+			Controls.Add(playbackPanel);
+			// The video panel lets the mouse through to the container (where the host has no hit test, it takes it itself).
+			foreach (Control control in new Control[] { this, videoArea })
+				control.MouseUp += (o, e) =>
+				{
+					if (e.Button == MouseButtons.Right && MediaMan.ParentDocForm != null)
+						MediaMan.ParentDocForm.ContextMan.ShowVideoContextMenu(this);
+				};
+
+			capturePanel.RecordButton.Click += delegate { SwitchUserRecordCommand(MediaIndex); UpdatePanels(); };
+			capturePanel.ZoomInButton.MouseDown += delegate { CaptureController?.ExecuteCommand(MediaControllerCommand.Zoom | MediaControllerCommand.Up | MediaControllerCommand.Continuous); };
+			capturePanel.ZoomOutButton.MouseDown += delegate { CaptureController?.ExecuteCommand(MediaControllerCommand.Zoom | MediaControllerCommand.Down | MediaControllerCommand.Continuous); };
+			capturePanel.ZoomInButton.MouseUp += delegate { CaptureController?.ExecuteCommand(MediaControllerCommand.None); };
+			capturePanel.ZoomOutButton.MouseUp += delegate { CaptureController?.ExecuteCommand(MediaControllerCommand.None); };
+			playbackPanel.PlayButton.Click += delegate { MediaPlaybackSingleCommand(); };
+			playbackPanel.PrevFrameButton.Click += delegate { MediaMan.MoveDelta(-1); };
+			playbackPanel.NextFrameButton.Click += delegate { MediaMan.MoveDelta(1); };
+			playbackPanel.SpeedDownButton.Click += delegate { MediaMan.ChangeSpeedBoost(-1); };
+			playbackPanel.SpeedUpButton.Click += delegate { MediaMan.ChangeSpeedBoost(1); };
+			foreach (IMediaButton button in new[] { capturePanel.FullScreenButton, playbackPanel.FullScreenButton })
+				button.Click += delegate { MediaMan.SwitchMediaWindowFullScreenState(MediaIndex, null); };
+			foreach (IMediaButton button in new[] { capturePanel.SettingsButton, playbackPanel.SettingsButton })
+				button.Click += delegate { ShowApplicationOptions(); };
+			foreach (IMediaButton button in new[] { capturePanel.MuteButton, playbackPanel.MuteButton })
+				button.Click += delegate { SetVolume(Volume > 0 ? 0 : 1); };
+			foreach (IVolumeSlider slider in new[] { capturePanel.VolumeSlider, playbackPanel.VolumeSlider })
+				slider.VolumeChanged += (o, volume) => SetVolume(volume);
 			UpdateLayout();
+		}
+
+		/// <summary>The sound of this window's player, kept in the settings and shown by both panels.</summary>
+		private void SetVolume(float volume)
+		{
+			Volume = volume;
+			MediaController controller = GetActiveController();
+			if (controller != null)
+				controller.ExecuteSinkCommand(MediaControllerCommand.Volume, volume);
+			UpdatePanels();
+		}
+
+		/// <summary>The panel of the window's mode shows, with the state of its buttons.</summary>
+		private void UpdatePanels()
+		{
+			capturePanel.Visible = TransmissionMode == MediaWindowTransmissionMode.Capture;
+			playbackPanel.Visible = TransmissionMode == MediaWindowTransmissionMode.Playback;
+			capturePanel.RecordButton.Checked = Config.Data.MediaPar.GetRecordSyncMode(MediaIndex);
+			playbackPanel.PlayButton.Checked = MediaMan.Playing;
+			capturePanel.MuteButton.Checked = playbackPanel.MuteButton.Checked = Volume <= 0;
+			capturePanel.VolumeSlider.Volume = playbackPanel.VolumeSlider.Volume = Volume;
+			bool fullScreen = Parent is FullScreenVideoForm;
+			capturePanel.FullScreenButton.Checked = playbackPanel.FullScreenButton.Checked = fullScreen;
 		}
 
 		public int MediaIndex { get; private set; }
@@ -129,6 +181,7 @@ namespace Ralvidor.EEG9
 				TerminateCaptureTransmission(true, false);
 				TransmissionMode = MediaWindowTransmissionMode.Playback;
 			}
+			UpdateLayout();
 			Redraw(true);
 		}
 
@@ -182,12 +235,12 @@ namespace Ralvidor.EEG9
 			TerminatePlaybackTransmission();
 		}
 
-		/// <summary>Asks the active controller's picture to follow the window's size.</summary>
+		/// <summary>The active controller's picture follows the size of the video panel.</summary>
 		public void UpdateSinkStatuses()
 		{
 			MediaController controller = GetActiveController();
 			if (controller != null)
-				controller.ExecuteSinkCommand(MediaControllerCommand.UpdateSize);
+				controller.ExecuteSinkCommand(MediaControllerCommand.UpdateSize, videoArea.ClientRectangle);
 		}
 
 		/// <summary>Playback follows the session's time: the picture is brought to the current position.</summary>
@@ -197,22 +250,41 @@ namespace Ralvidor.EEG9
 			Redraw(false);
 		}
 
-		/// <summary>The picture fills the window.</summary>
+		/// <summary>The picture fills the window above the panel of its mode.</summary>
 		public void UpdateLayout()
 		{
-			videoArea.Bounds = ClientRectangle;
+			UpdatePanels();
+			Rectangle area = ClientRectangle;
+			foreach (Control panel in new Control[] { capturePanel, playbackPanel })
+				if (panel.Visible)
+					area.Height -= panel.Height;
+			videoArea.Bounds = area;
 		}
 
+		/// <summary>
+		/// The picture follows the window; without one the window is cleared and shows why its
+		/// controller has none (ErrorTipModeEnabled: as the window's own text, not a message box).
+		/// </summary>
 		public void Redraw(bool UpdateSize)
 		{
 			if (UpdateSize)
 				UpdateSinkStatuses();
-			videoArea.Invalidate();
+			MediaController controller = GetActiveController();
+			bool failed = (controller != null) && (controller.ErrorState != MediaErrorState.OK) && (controller.ErrorState != MediaErrorState.Undetermined);
+			if ((IsFrustrated || failed) && videoArea.IsHandleCreated)
+			{
+				videoArea.Clear();
+				if (failed)
+					using (Graphics graphics = Graphics.FromHwnd(videoArea.Handle))
+						TextRenderer.DrawText(graphics, controller.GetErrorDescription(), Font, videoArea.ClientRectangle, Color.White, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
+			}
 			Invalidate();
 		}
 
 		public void Localize()
 		{
+			capturePanel.UpdateText();
+			playbackPanel.UpdateText();
 			Redraw(false);
 		}
 
@@ -237,6 +309,8 @@ namespace Ralvidor.EEG9
 			TerminateTransmissions(false);
 			Controls.Clear();
 			videoArea.Dispose();
+			capturePanel.Dispose();
+			playbackPanel.Dispose();
 		}
 
 		protected override void OnResize(EventArgs e)

@@ -12,21 +12,21 @@ namespace Ralvidor.CommonData
         public static readonly MediaPath Empty = new MediaPath();
 
         /// <summary>The folder that holds the document.</summary>
-        public string BasePath;
+        public string RootPath;
         /// <summary>The document's name, which names the media folder.</summary>
         public string DocumentName;
         public string CompactFileName;
 
-        public MediaPath(string BasePath, string DocumentName, string CompactFileName)
+        public MediaPath(string RootPath, string DocumentName, string CompactFileName)
         {
-            this.BasePath = BasePath;
+            this.RootPath = RootPath;
             this.DocumentName = DocumentName;
             this.CompactFileName = CompactFileName;
         }
 
         public bool IsEmpty
         {
-            get { return string.IsNullOrEmpty(BasePath) && string.IsNullOrEmpty(DocumentName); }
+            get { return string.IsNullOrEmpty(RootPath) && string.IsNullOrEmpty(DocumentName); }
         }
 
         public bool IsValid
@@ -34,14 +34,15 @@ namespace Ralvidor.CommonData
             get { return !IsEmpty && !string.IsNullOrEmpty(CompactFileName); }
         }
 
-        public string FolderPath
+        /// <summary>The folder of the media files (its callers make, list and remove it): the document's folder named after it.</summary>
+        public string BasePath
         {
-            get { return Path.Combine(BasePath ?? "", DocumentName ?? ""); }
+            get { return Path.Combine(RootPath ?? "", DocumentName ?? ""); }
         }
 
         public string FullFileName
         {
-            get { return Path.Combine(FolderPath, CompactFileName ?? ""); }
+            get { return Path.Combine(BasePath, CompactFileName ?? ""); }
         }
 
         /// <summary>Sets a new compact file name from its parts and returns it.</summary>

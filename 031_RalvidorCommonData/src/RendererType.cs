@@ -13,7 +13,9 @@ namespace Ralvidor.CommonData
         Frame = 7,
         Debug = 8,
         QT4 = 9,
-        HighBit = 10,
+        // The frame extraction's renderer (EEGWindow.FrameExtractStart, one of the plot view's kinds):
+        // GDI+'s 32-bit ARGB back bitmap, which GetBitmap copies each frame from.
+        HighBit = GDIPlus,
         Mobile = 11,
         GDI32 = GDI,
         GDI_FRAME = Frame,

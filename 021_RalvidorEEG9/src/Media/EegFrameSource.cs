@@ -65,7 +65,10 @@ namespace Ralvidor.EEG9.Media
 			using (Graphics g = Graphics.FromImage(frame))
 			{
 				g.Clear(Color.White);
-				Bitmap eeg = Params.FrameWindow.GetFrame(Tick);
+				// The video maker asks on its own thread; the window renders on its own (the host's X
+				// display takes calls from that thread only).
+				Bitmap eeg = Params.FrameWindow.InvokeRequired ? (Bitmap)Params.FrameWindow.Invoke(new Func<Bitmap>(() => Params.FrameWindow.GetFrame(Tick)))
+					: Params.FrameWindow.GetFrame(Tick);
 				if (eeg != null)
 					g.DrawImage(eeg, new Rectangle(0, headerHeight, FrameRect.Width, FrameRect.Height));
 				if (Params.Header != null)
