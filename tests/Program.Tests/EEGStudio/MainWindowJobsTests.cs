@@ -30,8 +30,9 @@ namespace Program.Tests.EEGStudio
     public MainWindowJobsTests()
     {
       Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
       Type program = T("Program");
+      program.GetMethod("InitLibraries", All).Invoke(null, null);
+      Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
       FieldInfo logger = program.GetField("logger", All);
       logger.SetValue(null, logger.FieldType.Assembly.GetType("NLog.LogManager").GetMethod("GetLogger", new[] { typeof(string) }).Invoke(null, new object[] { program.FullName }));
       program.GetMethod("RescanAllLibraries").Invoke(null, null);
@@ -109,6 +110,63 @@ namespace Program.Tests.EEGStudio
       }, () => Execute("OPTIONS"));
       Assert.Empty(failed);
       Assert.True(shown > 20, shown.ToString());
+    }
+
+    // The job: in the Process module (the program's module type, which the code fixes at Input: set
+    // here as that module's build would have it) its libraries are on, and the options dialog shows
+    // its own pages, the conclusion templates and the pairs, in its navigation.
+    [Fact]
+    public void TheProcessModulesOptionPagesShow()
+    {
+      FieldInfo module = T("Program").GetField("Module_Type", All);
+      object input = module.GetValue(null);
+      var shown = new List<string>();
+      try
+      {
+        module.SetValue(null, Enum.Parse(module.FieldType, "Process"));
+        T("Program").GetMethod("InitLibraries", All).Invoke(null, null);
+        T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
+        WhileShown("ApplicationOptionsDlg", dlg =>
+        {
+          foreach (string button in new[] { "toggleButtonConclusionTemplate", "toggleButtonCalcPairs" })
+          {
+            var toggle = (Control)dlg.GetType().GetField(button, All).GetValue(dlg);
+            if (toggle.Visible)
+            {
+              dlg.GetType().GetMethod("navigationToggleButton_Click", All).Invoke(dlg, new object[] { toggle, EventArgs.Empty });
+              shown.Add(dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg).ToString());
+            }
+          }
+          dlg.DialogResult = DialogResult.Cancel;
+        }, () => Execute("OPTIONS"));
+      }
+      finally
+      {
+        module.SetValue(null, input);
+        T("Program").GetMethod("InitLibraries", All).Invoke(null, null);
+      }
+      Assert.Equal(new[] { "Conclustions", "Pairs" }, shown);
+    }
+
+    // The job: the licence command's page shows the key file's activation steps; its Register opens
+    // the registration dialog, which the licence server (never reached here) refuses: it closes
+    // with Cancel and the step stays not configured.
+    [Fact]
+    public void TheLicencePagesRegistrationIsRefused()
+    {
+      string status = null, registration = null;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        var steps = (Control)page.GetType().GetField("registerAndSelectActivationCodeControl", All).GetValue(page);
+        WhileShown("RegistrationDlg", reg => registration = reg.Text,
+          () => steps.GetType().GetMethod("buttonRegister_Click", All).Invoke(steps, new object[] { null, EventArgs.Empty }));
+        status = ((Control)steps.GetType().GetField("labelStatus1", All).GetValue(steps)).Text;
+        Assert.True(steps.Visible && steps.Parent != null);
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("LICENSE"));
+      Assert.NotNull(registration);
+      Assert.Equal("_Not configured", status);
     }
 
     // The first-run wizard's steps open the options dialog on their page; a step whose page is
@@ -205,6 +263,26 @@ namespace Program.Tests.EEGStudio
         Assert.Equal(5, pars.IssueId);
       }
       finally { listener.Close(); }
+    }
+
+    // The job: a montage added in the montage library, named and taken with OK, is written to the
+    // library's folder, so that the next start finds it.
+    [Fact]
+    public void AMontageAddedInTheLibraryIsWrittenForTheNextStart()
+    {
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "MontagesOptionsPage");
+        object li = page.GetType().GetField("li", All).GetValue(page);
+        ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+        ((Control)page.GetType().GetField("textBoxMontageName", All).GetValue(page)).Text = "Mine";
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+
+      var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("MontageList", All).GetValue(null);
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
   }
 }

@@ -22,15 +22,22 @@ namespace Program.Tests.RecordsWin
         /// </summary>
         internal static void FirstStart(RecordsProgram program, System.Action<MainFormTemplate> inMainWindow)
         {
+            NewDatabase(program, "Clinic", program.DatabaseFile, "City Clinic", inMainWindow);
+            program.Start();
+        }
+
+        /// <summary>The next database dialog adds a new database; its organization and doctor are given, then its main window opens.</summary>
+        static void NewDatabase(RecordsProgram program, string name, string file, string organization, System.Action<MainFormTemplate> inMainWindow)
+        {
             program.OnWindow<DatabasesManagmentDialog>(d =>
             {
-                d.AddDatabase("Clinic", program.DatabaseFile);
+                d.AddDatabase(name, file);
                 d.DialogResult = DialogResult.OK;
             });
             program.OnWindow<CustomPopupForm>(f =>
             {
                 UserSuppliedValues values = (UserSuppliedValues)f.Frame.View.CurrentObject;
-                values.Organization = "City Clinic";
+                values.Organization = organization;
                 values.Employee = "Doctor";
                 f.Accept();
             });
@@ -39,7 +46,6 @@ namespace Program.Tests.RecordsWin
                 inMainWindow(f);
                 f.Close();
             });
-            program.Start();
         }
 
         internal static List<object> Listed(MainFormTemplate main, string itemId)
@@ -133,6 +139,29 @@ namespace Program.Tests.RecordsWin
                 });
                 Assert.True(stayedOpen);
                 Assert.Equal(2, program.Messages.Count(m => m == "ApplicationExitConfirmation"));
+            }
+        }
+
+        /// <summary>
+        /// The config manager moves the program to another database: after the exit confirmation
+        /// the database dialog adds a new one, which is created with its organization and doctor,
+        /// and the main window opens on it.
+        /// </summary>
+        [Fact]
+        public void ConfigManagerMovesTheProgramToANewDatabase()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string second = Path.Combine(program.Folder, "Databases", "Second.mdb");
+                string caption = null;
+                FirstStart(program, main =>
+                {
+                    NewDatabase(program, "Second", second, "Second Clinic", f => caption = f.Text);
+                    program.Answers.Enqueue(DialogResult.Yes);
+                    WorkspaceTests.ToolbarItem(main, main.Frame.GetController<TaldaNor.Module.Win.Controllers.DatabaseTransferController>().Actions[TaldaNor.Module.Win.Controllers.DatabaseTransferController.ConfigurationManagerActionId]).PerformClick();
+                });
+                Assert.True(File.Exists(second));
+                Assert.StartsWith("Second Clinic", caption);
             }
         }
     }
