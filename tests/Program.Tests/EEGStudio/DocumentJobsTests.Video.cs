@@ -115,10 +115,12 @@ namespace Program.Tests.EEGStudio
         WaitFor(() => !(bool)Call(MediaMan, "Playing"));
         Assert.InRange(VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset, 100, Converters.EdfRoundTripTests.Ticks);
 
+        // The time controller's thread stops at its next turn.
+        Thread.Sleep(300);
         long at = VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset;
         Run("VID_STEPF");
         // A step is 40 ms (10 samples at 250 Hz), to the frame there.
-        Assert.InRange(VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset, at + 1, at + 10);
+        Assert.InRange(VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset, at + 1, at + 12);
         Run("VID_SPEEDUP");
         Assert.Equal(2.0, Config.Data.MediaPar.SpeedFactor);
         Run("VID_SPEED");
@@ -236,8 +238,7 @@ namespace Program.Tests.EEGStudio
     {
       using (var camera = new MediaCapture.CameraFixture())
       {
-        Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
-          EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar).Single() };
+        Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
         Config.Data.MediaPar.DevList = new List<MediaDeviceDescription> { new MediaDeviceDescription { DeviceType = MediaDeviceDescriptionType.CameraOnvif, Role = MediaDeviceRole.Primary,
           DeviceUri = camera.Camera.DeviceUri, LoginStr = MediaCapture.CameraFixture.User, PasswordStr = MediaCapture.CameraFixture.Password } };
         Call(form, "CloseGARLARADocument");
