@@ -40,8 +40,8 @@ namespace Ralvidor.EEG9
 			Register("SCENSTOP", delegate { ScenarioStopCommand(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
 
 			// Video windows
-			Register("VID_WND1", delegate { SwitchContentState(ContentType.MediaWindow1); }, null);
-			Register("VID_WND2", delegate { SwitchContentState(ContentType.MediaWindow2); }, null);
+			Register("VID_WND1", delegate { MediaMan.SwitchMediaWindowState(0); }, null);
+			Register("VID_WND2", delegate { MediaMan.SwitchMediaWindowState(1); }, null);
 
 			// Trends' time line
 			Register("TR_ABSTIME", delegate { TrendSwitchAbsoluteTime(); }, delegate (Command cmd) { cmd.Enabled = TrendsGlobalAvailable; });
@@ -63,6 +63,7 @@ namespace Ralvidor.EEG9
 			RegisterDocumentCommands();
 			RegisterReviewCommands();
 			RegisterAddOnCommands();
+			RegisterVideoCommands();
 
 			foreach (string id in PendingCommandIDs)
 				Register(id, null, delegate (Command cmd) { cmd.Enabled = false; });
@@ -77,6 +78,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterDocumentCommands();
 		partial void RegisterReviewCommands();
 		partial void RegisterAddOnCommands();
+		partial void RegisterVideoCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>
 		private void StepGain(int Step)
