@@ -14,7 +14,7 @@ namespace Ralvidor.EEG9
 {
 	/// <summary>
 	/// The marking controls of the ribbon: the labels and sleep stages galleries, the artifacts
-	/// (marked by hand or detected, removed), the epochs (marked, removed, all shown or hidden) and
+	/// (marked by hand or detected, the detection's methods, removed), the epochs (marked, removed, all shown or hidden) and
 	/// the spikes (the detection's sensitivity, removed).
 	/// </summary>
 	internal partial class DocumentForm
@@ -33,6 +33,10 @@ namespace Ralvidor.EEG9
 			Register("ART_REMOVE1", delegate { RemoveMarks(GlobalOccurrenceType.Artifact, true); }, LeftMarkerSet);
 			Register("ART_REMOVESEL", delegate { RemoveMarks(GlobalOccurrenceType.Artifact, false); }, MarkersSet);
 			Register("ART_REMOVEALL", delegate { RemoveMarks(GlobalOccurrenceType.Artifact, null); }, ViewOpen);
+			// The detection's methods (the voltage threshold, the slow and the fast waves), each on or off as on the options' page
+			RegisterArtifactMethod("ART_AMPLITUDE", MethodType.Amplitude);
+			RegisterArtifactMethod("ART_SLOWWAVES", MethodType.SlowWaves);
+			RegisterArtifactMethod("ART_FASTWAVES", MethodType.FastWaves);
 
 			// Epochs: the markers' interval marked, removed as the artifacts are, all of them shown or hidden
 			Register("EPOCHMARK", delegate { MarkEpoch(); }, MarkersSet);
@@ -60,8 +64,11 @@ namespace Ralvidor.EEG9
 
 			AddPage(Strings.Ribbon_TabPageView_Text, null,
 				Strings.Ribbon_SplitButtonAutomaticMark_Text, new string[] { "ART_AUTO", Strings.Ribbon_SplitButtonAutomaticMark_Text, "ART_AUTOLIST", Strings.Ribbon_ButtonAutomaticMarkList_Tip,
-					"ART_REMOVE1", Strings.Ribbon_ButtonArtifactRemoveSingle_Text, "ART_REMOVESEL", Strings.Ribbon_ButtonArtifactRemoveSelect_Tip, "ART_REMOVEALL", Strings.Ribbon_ButtonArtifactRemoveAll_Text },
-				Strings.Ribbon_ButtonEpochRemove_Text, new string[] { "EPOCH_REMOVE1", Strings.Ribbon_ButtonEpochRemoveSingle_Text, "EPOCH_REMOVESEL", Strings.Ribbon_ButtonEpochRemoveSelect_Tip,
+					"ART_REMOVE1", Strings.Ribbon_ButtonArtifactRemoveSingle_Text, "ART_REMOVESEL", Strings.Ribbon_ButtonArtifactRemoveSelect_Tip, "ART_REMOVEALL", Strings.Ribbon_ButtonArtifactRemoveAll_Text });
+			AddControl(new Elegant.Ui.ToggleButton(), controller["ART_AMPLITUDE"], Strings.Ribbon_ToggleButtonVoltageThreshold_Text);
+			AddControl(new Elegant.Ui.ToggleButton(), controller["ART_SLOWWAVES"], Strings.Ribbon_ToggleButtonSlowWaves_Text);
+			AddControl(new Elegant.Ui.ToggleButton(), controller["ART_FASTWAVES"], Strings.Ribbon_ToggleButtonFastWaves_Text);
+			AddPage(Strings.Ribbon_TabPageView_Text, null, Strings.Ribbon_ButtonEpochRemove_Text, new string[] { "EPOCH_REMOVE1", Strings.Ribbon_ButtonEpochRemoveSingle_Text, "EPOCH_REMOVESEL", Strings.Ribbon_ButtonEpochRemoveSelect_Tip,
 					"EPOCH_REMOVEALL", Strings.Ribbon_ButtonEpochRemoveAll_Text });
 			AddControl(new Elegant.Ui.ToggleButton(), controller["EPOCH_SWITCHALL"], Strings.Ribbon_ButtonEpochSwitchAll_Text);
 			AddPage(Strings.Ribbon_TabPageView_Text, null, Strings.Ribbon_ButtonSpikeSensList_Tip, new string[] { });
@@ -148,6 +155,13 @@ namespace Ralvidor.EEG9
 			foreach (Occurrence epoch in session.Depository.Occurrences.Where(o => o.GlobalType == GlobalOccurrenceType.Epoch && (o.Status == OccurrenceStatus.Normal || o.Status == OccurrenceStatus.Hidden)))
 				epoch.Status = (session.Depository.EpochState == 1) ? OccurrenceStatus.Normal : OccurrenceStatus.Hidden;
 			UpdateTremblingDataWindow(GetOriginalEegWindow(session), true, true);
+		}
+
+		/// <summary>A method of the automatic artifact detection switched on or off (the detection runs the enabled ones).</summary>
+		private void RegisterArtifactMethod(string ID, MethodType Type)
+		{
+			Register(ID, delegate { ArtifactDetectionMethod method = Config.Data.ProcCalcPar.ArtDetect.GetMethod(Type); method.Enabled = !method.Enabled; UpdateCommands(); },
+				delegate (Command cmd) { cmd.Checked = Config.Data.ProcCalcPar.ArtDetect.GetMethod(Type).Enabled; });
 		}
 
 		/// <summary>The spike detection's method: its presets stand from high (0) to low (2) sensitivity.</summary>

@@ -8,6 +8,7 @@ using Ralvidor.EEG9;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
+using Ralvidor.Parameters;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -229,6 +230,31 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(35, session.View.GroupManager.GetMasterGroup().HighCut.Freq);
       var gallery = (Elegant.Ui.Gallery)controller["GALLERY_LP"].CommandInstances.Cast<object>().Single();
       Assert.Equal(35, ((GalleryValue<SoftFilter>)gallery.SelectedItem).Value.Freq);
+    }
+
+    // The job: the artifacts group's toggle buttons switch the automatic detection's methods; the
+    // detection over the record marks what the enabled ones find: nothing while the voltage
+    // threshold is off (the slow waves' edge stands above the record), its artifacts once it is on.
+    [Fact]
+    public void TheArtifactDetectionRunsTheMethodsItsToggleButtonsSwitchOn()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      ArtifactDetectionParameters pars = Config.Data.ProcCalcPar.ArtDetect;
+      pars.GetMethod(MethodType.Amplitude).AmplitudeEdge = 50;
+      pars.GetMethod(MethodType.SlowWaves).AmplitudeEdge = 100000;
+      Assert.True(controller["ART_AMPLITUDE"].Checked && !controller["ART_SLOWWAVES"].Checked && !controller["ART_FASTWAVES"].Checked);
+      controller["ART_AMPLITUDE"].Execute();
+      controller["ART_SLOWWAVES"].Execute();
+      Assert.False(pars.GetMethod(MethodType.Amplitude).Enabled);
+      Assert.True(pars.GetMethod(MethodType.SlowWaves).Enabled);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => controller["ART_AUTO"].Execute());
+      Assert.Empty(session.Depository.ArtifactList);
+
+      controller["ART_AMPLITUDE"].Execute();
+      Assert.True(controller["ART_AMPLITUDE"].Checked);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => controller["ART_AUTO"].Execute());
+      Assert.NotEmpty(session.Depository.ArtifactList);
     }
   }
 }
