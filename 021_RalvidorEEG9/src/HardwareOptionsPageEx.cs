@@ -198,7 +198,9 @@ namespace Ralvidor.EEG9
 
 				PrimaryChars = new DeviceCharacteristics();
 				PrimaryChars.Margin = new System.Windows.Forms.Padding(28, 0, 14, 0);
-				PrimaryChars.Dock = System.Windows.Forms.DockStyle.Fill;
+				// Docked to the top, not filling: the panel sets its own height as it draws (Render), and
+				// under Mono a filling panel's table gives it another height at once, again and again.
+				PrimaryChars.Dock = System.Windows.Forms.DockStyle.Top;
 				// Column 0 with span 2 places the primary panel under the primary selector and its
 				// scan button. Column 2 does the same for the secondary side.
 				tableLayoutPanelInput.Controls.Add(this.PrimaryChars, 0, CharsRowIndex);
@@ -207,7 +209,7 @@ namespace Ralvidor.EEG9
 
 				SecondaryChars = new DeviceCharacteristics();
 				SecondaryChars.Margin = new System.Windows.Forms.Padding(28, 0, 14, 14);
-				SecondaryChars.Dock = System.Windows.Forms.DockStyle.Fill;
+				SecondaryChars.Dock = System.Windows.Forms.DockStyle.Top;
 				tableLayoutPanelInput.Controls.Add(this.SecondaryChars, 2, CharsRowIndex);
 				this.tableLayoutPanelInput.SetColumnSpan(this.SecondaryChars, 2);
 				tableLayoutPanelInput.RowStyles[CharsRowIndex].SizeType = SizeType.AutoSize;

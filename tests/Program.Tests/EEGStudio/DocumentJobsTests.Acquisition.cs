@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Ralvidor.CommandManagement;
+using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9;
 using Ralvidor.Essentials;
 using Ralvidor.Hardware;
@@ -65,6 +66,48 @@ namespace Program.Tests.EEGStudio
       GARLARADocument doc = Reopen(saved);
       Assert.Equal(recorded, doc.GetSession(0).Input.DataSources.Single().TotalExpandedSampleCount);
       doc.CloseDocument();
+    }
+
+    // The job: on the hardware options page, with the simulators' vendor and protocol current, the
+    // device list offers the amplifier simulator; its check box taken and OK pressed, it is the
+    // main device, and a new document monitors it.
+    [Fact]
+    public void TheSimulatorChosenOnTheHardwarePageIsMonitored()
+    {
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
+      Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
+      // The page lists the devices once it has been entered (its enumeration follows a pass of the
+      // message loop): the check box is taken when the simulator shows.
+      var timer = new System.Windows.Forms.Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "ApplicationOptionsDlg");
+        if (dlg == null)
+          return;
+        object selector = Call(Call(dlg, "GetPage", PageID.Hardware), "PrimaryDevSel");
+        object item = ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
+          .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == "SIM00001");
+        if (item == null)
+          return;
+        timer.Stop();
+        Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
+        var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item);
+        Call(selector, "ClickItem", item, new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
+        dlg.DialogResult = DialogResult.OK;
+      };
+      timer.Start();
+      try { Call(form, "ShowApplicationOptions", Studio.GetType("Ralvidor.EEG9.HardwareOptionsPageEx"), ApplicationOptionsFlags.Single); }
+      finally { timer.Dispose(); }
+      Assert.Equal("SIM00001", Config.Data.InputDefPar.MainDevDesc.Single().DriverSerialNumber);
+
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      ((CommandManager)Call(form, "controller"))["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      var scroll = (Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
+      ((CommandManager)Call(form, "controller"))["STOP"].Execute();
+      WaitFor(() => !scroll.IsAlive);
     }
   }
 }
