@@ -68,8 +68,9 @@ namespace Ralvidor.Hardware
         [XmlIgnore]
         public InternalParametersStatus ParamStatus;
 
+        /// <summary>The channels' calibration: empty until one is read from the device or a file, or made in the calibration dialog.</summary>
         [XmlIgnore]
-        public CalibrationProfile Calibration;
+        public CalibrationProfile Calibration = new CalibrationProfile();
 
         [XmlIgnore]
         public List<DeviceDescription> subdevices;

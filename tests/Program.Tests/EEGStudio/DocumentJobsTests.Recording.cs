@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9;
 using Ralvidor.Essentials;
@@ -65,6 +66,26 @@ namespace Program.Tests.EEGStudio
         Controller["REVIEW"].Execute();
         Assert.Null(Call(form, "ReviewWindow"));
         Assert.Null(document.GetSession(session.ReviewID));
+      }
+      finally { StopInput(); }
+    }
+
+    // The job: CAL during a recording opens the calibration dialog on the running amplifier's
+    // calibration, organized with an entry a lead.
+    [Fact]
+    public void TheCalibrationOpensOnTheRunningAmplifier()
+    {
+      RecordNewDocument();
+      try
+      {
+        Assert.True(Controller["CAL"].Enabled);
+        List<float> offsets = null;
+        MainWindowJobsTests.WhileShown("CalibrationDlg", dlg =>
+        {
+          var profile = (CalibrationProfile)Call(dlg, "profile");
+          offsets = profile.slices.SelectMany(s => s.entries).Select(e => e.Offset).ToList();
+        }, () => Controller["CAL"].Execute());
+        Assert.NotEmpty(offsets);
       }
       finally { StopInput(); }
     }
