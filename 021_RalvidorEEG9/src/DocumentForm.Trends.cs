@@ -57,7 +57,7 @@ namespace Ralvidor.EEG9
 			Register("TR_MOVEUP", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.MoveUp, TrendRequestMode.GetSelected); }, TrendSelected);
 			Register("TR_MOVEDOWN", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.MoveDown, TrendRequestMode.GetSelected); }, TrendSelected);
 			Register("TR_REMOVE", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Remove, TrendRequestMode.GetSelected); }, TrendSelected);
-			Register("TR_REMOVEOTHERS", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Remove, TrendRequestMode.Others); }, TrendSelected);
+			Register("TR_REMOVEOTHERS", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Remove, TrendRequestMode.KeyboardAlt); }, TrendSelected);
 			Register("TR_REMOVEALL", delegate { TrendProcessingManager.ExecuteTrendOperation(this, TrendOperation.Remove, TrendRequestMode.All); }, BoardShown);
 
 			// The selected trend's scales (its upper and lower ends, the fit to its values, its gradient) and height
@@ -251,6 +251,7 @@ namespace Ralvidor.EEG9
 				layout.UserPrimaryUID = e.Selection.uid;
 				layout.UserSecondaryUID = e.Selection.ref_uid;
 				layout.MatrixCompactFileName = e.Selection.ChannelMatrix;
+				GetTrendWindow().dashboard.SetIntialChannel(layout);
 			});
 			TrendMan.ChannelPopup.Close();
 		}

@@ -89,17 +89,10 @@ namespace Ralvidor.CommonData
             return TrendSlotList.RemoveAll(s => s.InstanceID == InstanceID) > 0;
         }
 
-        /// <summary>Removes every slot of the kind of the slot with that instance number; -1 removes all slots.</summary>
+        /// <summary>Removes every slot but the one with that instance number; -1 (no instance) removes all slots.</summary>
         public void RemoveAllTrendSlotLayouts(int InstanceID)
         {
-            if (InstanceID == -1)
-            {
-                TrendSlotList.Clear();
-                return;
-            }
-            TrendSlotLayout slot = GetTrendSlotLayout(InstanceID);
-            if (slot != null)
-                TrendSlotList.RemoveAll(s => s.Kind != null && s.Kind.TheSameAs(slot.Kind));
+            TrendSlotList.RemoveAll(s => s.InstanceID != InstanceID);
         }
 
         /// <summary>Exchanges two slots; false where either index lies outside the list.</summary>

@@ -5,6 +5,7 @@ namespace Ralvidor.CommonData
         Primary = 0,
         Any = 1,
         None = 2,
-        OneChannel = 3,
+        /// <summary>The one (primary) channel a trend takes, as the channel selector asks for it.</summary>
+        OneChannel = Primary,
     }
 }

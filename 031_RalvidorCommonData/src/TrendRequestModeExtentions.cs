@@ -1,6 +1,6 @@
 namespace Ralvidor.CommonData
 {
-    /// <summary>Requests that name one trend slot (the selected or the pointed one), not the whole board.</summary>
+    /// <summary>Requests that name one trend slot (the selected or the pointed one, which the keyboard's and the others' requests keep), not the whole board.</summary>
     public static class TrendRequestModeExtentions
     {
         public static bool TrendLinkRequired(this TrendRequestMode Mode)
@@ -11,6 +11,10 @@ namespace Ralvidor.CommonData
                 case TrendRequestMode.GetPointed:
                 case TrendRequestMode.GetCurrentValueSelected:
                 case TrendRequestMode.GetCurrentValuePointed:
+                case TrendRequestMode.KeyboardAlt:
+                case TrendRequestMode.KeyboardCtrl:
+                case TrendRequestMode.KeyboardShift:
+                case TrendRequestMode.Others:
                     return true;
             }
             return false;

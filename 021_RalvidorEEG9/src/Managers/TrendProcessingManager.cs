@@ -1000,9 +1000,9 @@ internal class TrendProcessingManager
                             }
                             // Current trend
                             trendindex = eegwindow.dashboard.GetTrendSlotIndex(tlink.Layout.InstanceID);
-                            // Ctrl and Alt remove every slot whose layout matches the selected
-                            // instance; a plain remove deletes only that slot.
-                            if ((Mode == TrendRequestMode.KeyboardCtrl) || (Mode == TrendRequestMode.KeyboardAlt))
+                            // Ctrl, Alt and the others' request remove every slot but the one
+                            // named; a plain remove deletes only that slot.
+                            if ((Mode == TrendRequestMode.KeyboardCtrl) || (Mode == TrendRequestMode.KeyboardAlt) || (Mode == TrendRequestMode.Others))
                                 eegwindow.dashboard.Pars.Layout.RemoveAllTrendSlotLayouts(tlink.Layout.InstanceID);
                             else
                                 eegwindow.dashboard.Pars.Layout.RemoveTrendSlotLayout(tlink.Layout.InstanceID);

@@ -25,9 +25,11 @@ namespace Ralvidor.CommonData.GallerySupport
         RibbonDropDownGallery = 0x8000,
         Service = 0x10000,
         SetSolidTextColor = 0x20000,
-        SupportsContrast = 0x40000,
+        /// <summary>An entry drawn with contrast, which can be chosen (the channel selectors' view and scheme entries).</summary>
+        SupportsContrast = Enabled | 0x40000,
         UserValue = 0x80000,
-        Validated = 0x100000,
+        /// <summary>A validated entry, which can be chosen (the channel selectors' electrodes).</summary>
+        Validated = Enabled | 0x100000,
         ImpedanceControl = 0x200000,
         Default = Enabled,
     }

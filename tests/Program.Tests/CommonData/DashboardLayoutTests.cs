@@ -1,3 +1,4 @@
+using System.Linq;
 using Ralvidor.CommonData;
 using Xunit;
 
@@ -6,8 +7,8 @@ namespace Program.Tests.CommonData
   public class DashboardLayoutTests
   {
     // The trend manager's slot operations: a slot added after the selected one takes the next
-    // free instance number and that place; moves past either end are refused; removing "all of
-    // the selected" removes every slot of its kind, -1 every slot.
+    // free instance number and that place; moves past either end are refused; removing "the
+    // others" keeps the named slot alone, -1 (no slot) removes every slot.
     [Fact]
     public void SlotsAreAddedMovedAndRemovedAsTheTrendManagerAsks()
     {
@@ -24,9 +25,8 @@ namespace Program.Tests.CommonData
       Assert.True(layout.SwapTrendSlotLayout(1, 2));
       Assert.Equal(7, layout.TrendSlotList[1].InstanceID);
 
-      layout.RemoveAllTrendSlotLayouts(4);
-      Assert.Single(layout.TrendSlotList);
-      Assert.Same(layout.GetTrendSlotLayout(7), layout.GetTrendSlotLayout(new TrendKind(TrendBaseDataType.HR)));
+      layout.RemoveAllTrendSlotLayouts(8);
+      Assert.Same(layout.GetTrendSlotLayout(8), layout.TrendSlotList.Single());
       layout.RemoveAllTrendSlotLayouts(-1);
       Assert.Empty(layout.TrendSlotList);
     }

@@ -174,6 +174,40 @@ namespace Program.Tests.EEGStudio
       Assert.False(Controller["TR_REMOVE"].Enabled);
     }
 
+    // The job: the ribbon removes the other trends, keeping the selected one.
+    [Fact]
+    public void TheRibbonRemovesTheOtherTrends()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      AddLibraryTrend(TrendBaseDataType.BAND);
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      int kept = Board.GetSelectedTrendSlotLayout().InstanceID;
+      Controller["TR_REMOVEOTHERS"].Execute();
+      Assert.Equal(kept, Board.TrendSlotList.Single().Layout.InstanceID);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the ribbon's channel selector offers the record's leads; the lead chosen (C4, flat)
+    // is the one the trend is calculated on anew, where it showed the view's first (C3's sine).
+    [Fact]
+    public void TheChannelSelectorSetsTheTrendsLead()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      Assert.True(Values(Board.TrendSlotList.Single(), 0.2).Max() > 10);
+      Controller["TR_CHANNEL"].Execute();
+      var leads = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryView");
+      leads.SelectedItem = leads.Items.Cast<GalleryValue>().Single(v => v.UserValue == "C4");
+      CalculateAll();
+
+      DashScrollerTrend trend = Board.TrendSlotList.Single();
+      Assert.Equal(Ralvidor.Essentials.UID.C4, trend.Layout.ActivePrimaryUID);
+      Assert.Equal(0, Values(trend, 0.2).Max());
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // The job: the board's layout kept in the library comes back after the board was reset, and
     // the library's entry removed goes.
     [Fact]

@@ -263,6 +263,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 Pars.PrepareValueScale(Layout);
                 Pars.PrepareGradientScale(Layout, board.InputDefPars);
                 Pars.PrepareColors(Layout);
+                board.SetIntialChannel(Layout);
 
                 DashScrollerTrend TrendSlot = new DashScrollerTrend(board, Layout);
                 TrendSlot.Name = "TREND" + Layout.InstanceID;

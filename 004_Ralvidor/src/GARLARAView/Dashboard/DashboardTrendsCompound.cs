@@ -1536,13 +1536,19 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 		#region SetIntialChannel...
 		/// <summary>
-		/// A new trend slot whose kind needs a channel takes the first channel of the session's
-		/// view, where the user gave none (automatic channel).
+		/// A trend slot whose kind needs a channel takes the channel the user chose; where the
+		/// user gave none (automatic channel), the first channel of the session's view.
 		/// </summary>
 		public void SetIntialChannel(TrendSlotLayout SlotLayout)
 		{
 			if (SlotLayout == null || !SlotLayout.KindPars.RequiresChannel) return;
-			if (!AutoSelectChannel || SlotLayout.UserPrimaryUID != UID.Undefined) return;
+			if (SlotLayout.UserPrimaryUID != UID.Undefined)
+			{
+				SlotLayout.ActivePrimaryUID = SlotLayout.UserPrimaryUID;
+				SlotLayout.ActiveSecondaryUID = SlotLayout.UserSecondaryUID;
+				return;
+			}
+			if (!AutoSelectChannel) return;
 			ObsaNor.ViewCompositeChannel channel = GetFirstViewChannel(BoundSession);
 			if (channel == null) return;
 			SlotLayout.ActivePrimaryUID = channel.UID;
@@ -1739,6 +1745,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 			{
 				case TrendRequestMode.GetSelected:
 				case TrendRequestMode.GetCurrentValueSelected:
+				case TrendRequestMode.KeyboardAlt:
+				case TrendRequestMode.KeyboardCtrl:
+				case TrendRequestMode.KeyboardShift:
 					{
 						DashScrollerTrend selectedTrendSlot = GetSelectedTrendSlot();
 						if (selectedTrendSlot != null)
@@ -1748,6 +1757,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 				case TrendRequestMode.GetPointed:
 				case TrendRequestMode.GetCurrentValuePointed:
+				case TrendRequestMode.Others:
 					{
 						if (PointedSlot != null)
 							return PointedSlot as ITrendLink;
