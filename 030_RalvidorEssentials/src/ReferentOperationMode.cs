@@ -226,9 +226,9 @@ namespace Ralvidor.Essentials {
 		TransferredBackFrom12 = 0xA50000,
 		TransferredForward = 0xA60000,
 		/// <summary>
-		/// The bit of a mode that carries a UID in its low bits (GetUID): a custom electrode.
+		/// The low bits in which a custom electrode's mode carries its UID (GetUID): the UID variable.
 		/// </summary>
-		UID = CustomElectrode,
+		UID = CustomElectrodeUID_Mask,
 		UndefinedRef = 0xA80000,
 		Unregistered = 0xA90000,
 		UnusedRef = 0xAA0000,

@@ -18,6 +18,7 @@ namespace Ralvidor.Converters.EDF
         Events_ = 0x100,
         RalvidorEvents = 0x200,
         Annotations = 0x400,
-        Events = Events_ | RalvidorEvents | Annotations,
+        /// <summary>Event channels, which carry samples; EDF+ annotations are text of their own (no data source).</summary>
+        Events = Events_ | RalvidorEvents,
     }
 }

@@ -86,7 +86,7 @@ namespace Program.Tests.Converters
     }
 
     // The job: a document exported to EDF+ carries its stimulus as an annotation at its time and
-    // imports back with the same channels at the same rate and the samples within the EDF's
+    // imports back with it and with the same channels at the same rate and the samples within the EDF's
     // 16-bit step (0.1 uV here).
     [Fact]
     public void ExportsAndImportsEdfPlus()
@@ -111,6 +111,7 @@ namespace Program.Tests.Converters
       var again = new GARLARADocument();
       Assert.True(again.OpenDocument(back, false));
       var read = again.GetSession(0);
+      Assert.Contains(read.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "flash" && o.ExpandedOffset == 300);
       var c3 = read.Input.GetChannel(UID.C3);
       var c4 = read.Input.GetChannel(UID.C4);
       Assert.NotNull(c3);

@@ -69,6 +69,17 @@ namespace Program.Tests.Converters
       return EdfRoundTripTests.SaveAndReopen(file, ref doc);
     }
 
+    // A WinEEG file's leads (their referent mode None) read back as leads, none of them grey.
+    static void AssertLeadsValid(GARLARADocument doc, Session read)
+    {
+      doc.ReconcileBinaries(read, 0);
+      read.ReallocateDataShell();
+      Assert.True(read.CreateActiveViews());
+      Assert.NotEmpty(read.ActiveView.Channels);
+      foreach (ViewCompositeChannel lead in read.ActiveView.Channels)
+        Assert.True(lead.JointType.IsValid(), lead.UID + ": " + lead.JointType);
+    }
+
     // The job: the recording exported to WinEEG as EEGStudio's export manager runs it (the export
     // wizard's settings, raw data off: WinEEG takes the input all the same) imports back with the
     // same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the label at its time.
@@ -91,6 +102,7 @@ namespace Program.Tests.Converters
       var again = new GARLARADocument();
       Assert.True(again.OpenDocument(back, false));
       var read = again.GetSession(0);
+      AssertLeadsValid(again, read);
       var label = Assert.Single(read.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "eyes open");
       Assert.Equal(300, label.ExpandedOffset);
       var c3 = read.Input.GetChannel(UID.C3);
@@ -145,6 +157,7 @@ namespace Program.Tests.Converters
       var again = new GARLARADocument();
       Assert.True(again.OpenDocument(back, false));
       var read = again.GetSession(0);
+      AssertLeadsValid(again, read);
       var c3 = read.Input.GetChannel(UID.C3);
       var source = read.Input.GetDataSource(c3.DataSourceID);
       Assert.Equal(EdfRoundTripTests.Ticks, source.TotalExpandedSampleCount);
