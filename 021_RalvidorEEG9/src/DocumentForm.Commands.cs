@@ -33,6 +33,10 @@ namespace Ralvidor.EEG9
 			Register("FLASHPLUS", delegate { SetFlashStimulationFrequency(FactorSetMode.Inc, 0); }, null);
 			Register("FLASHMINUS", delegate { SetFlashStimulationFrequency(FactorSetMode.Dec, 0); }, null);
 			Register("AUDIOSTART", delegate { SelectAudioStimProgram(null, StimulationState.TryReverse); }, null);
+			Register("AUDIOSTOP", delegate { SwitchProgramRunningState(StimulationState.Off); }, null);
+			Register("AUDIOPAUSE", delegate { SwitchProgramRunningState(StimulationState.Pause); }, null);
+			Register("AUDIOPLUS", delegate { SetAudioStimulationPeriod(FactorSetMode.Inc, 0); }, null);
+			Register("AUDIOMINUS", delegate { SetAudioStimulationPeriod(FactorSetMode.Dec, 0); }, null);
 
 			// Scenario programs
 			Register("SCENSTART", delegate { ScenarioMan.Start(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });

@@ -13,7 +13,7 @@ using Ralvidor.EEG9.Dialogs;
 namespace Ralvidor.EEG9
 {
 	/// <summary>
-	/// The lists the form's galleries show (labels, probes, flash programs and frequencies), how
+	/// The lists the form's galleries show (labels, probes, flash and sound programs, frequencies and periods), how
 	/// they are filled, and how the selectors follow the state of the form.
 	/// </summary>
 	internal partial class DocumentForm
@@ -22,8 +22,12 @@ namespace Ralvidor.EEG9
 		public BindingList<GalleryValue<OccurrenceTemplate>> ProbeGallerySource { get; } = new BindingList<GalleryValue<OccurrenceTemplate>>();
 		public BindingList<GalleryValue<FlashStimProgram>> FlashStimProgramGallerySource { get; } = new BindingList<GalleryValue<FlashStimProgram>>();
 		public BindingList<GalleryValue<int>> FlashFreqGallerySource { get; } = new BindingList<GalleryValue<int>>();
+		public BindingList<GalleryValue<AudioStimProgram>> AudioStimProgramGallerySource { get; } = new BindingList<GalleryValue<AudioStimProgram>>();
+		public BindingList<GalleryValue<int>> AudioPeriodGallerySource { get; } = new BindingList<GalleryValue<int>>();
 
 		private const string FlashFreqCategory = "Frequency";
+		private const string AudioPeriodCategory = "Period";
+		private const int AudioPeriodMax = 10;
 
 		/// <summary>
 		/// Fills the galleries' lists anew from the libraries for the scope, then sets the
@@ -47,6 +51,19 @@ namespace Ralvidor.EEG9
 				{
 					for (int frequency = 1; frequency <= FlashStimProgram.FrequencyMax; frequency++)
 						FlashFreqGallerySource.Add(new GalleryValue<int>(frequency, frequency.ToString(), null, FlashFreqCategory, null, GalleryValueFlags.Default));
+				});
+			}
+			if ((Scope & (SelectorScope.Stimulation | SelectorScope.DS_AUDIO_STIM_PROGRAM_LIST | SelectorScope.ALL_STIM_PROGRAM_LISTS)) != 0)
+			{
+				AudioStimProgramGallerySource.Populate(() =>
+				{
+					foreach (AudioStimProgram program in Program.AudioStimProgList)
+						AudioStimProgramGallerySource.Add(new GalleryValue<AudioStimProgram>(program, program.Parameters.Name, program.GetThumbnail(), program.IsService ? "Service" : "User", null, GalleryValueFlags.Default));
+				});
+				AudioPeriodGallerySource.Populate(() =>
+				{
+					for (int period = 1; period <= AudioPeriodMax; period++)
+						AudioPeriodGallerySource.Add(new GalleryValue<int>(period, period.ToString(), null, AudioPeriodCategory, null, GalleryValueFlags.Default));
 				});
 			}
 			if ((Scope & SelectorScope.PlugIn) != 0)

@@ -32,17 +32,46 @@ namespace Program.Tests.EEGStudio
       Session session = RecordNewDocument();
       try
       {
-        Gallery programs = Ribbon.TabPages.Cast<Control>().SelectMany(Descendants).OfType<Gallery>()
-          .Single(g => g.DataSource == Call(form, "FlashStimProgramGallerySource"));
-        GalleryItemControl manual = programs.Popup.Controls.OfType<GalleryItemControl>()
-          .Single(c => ((GalleryValue<FlashStimProgram>)c.GalleryItem).Value.Parameters.ServiceID == "manual");
-        typeof(Gallery).GetMethod("ItemClicked", Any).Invoke(programs, new object[] { manual, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        ClickGalleryItem("FlashStimProgramGallerySource", item => ((GalleryValue<FlashStimProgram>)item).Value.Parameters.ServiceID == "manual");
         Controller["FLASHSTART"].Execute();
         WaitFor(() => session.Depository.Occurrences.OfType<GraphicOccurrence>().Any(o => o.Text == "10 " + CommonStrings.Herz));
         Controller["FLASHSTOP"].Execute();
         Assert.Equal(StimulationState.Off, Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "StimState"));
       }
       finally { StopInput(); }
+    }
+
+    // The job: with the simulated sound stimulator beside the amplifier, the manual sound program
+    // picked in the ribbon's sound program gallery, its period in the period gallery and AUDIOSTART
+    // during a recording: the stimulator's sounds reach the amplifier's event channel and the
+    // stimulation's label (its tone) is placed in the record; AUDIOSTOP ends it.
+    [Fact]
+    public void AcousticStimulationDuringARecordingPlacesItsLabel()
+    {
+      Call(Studio.GetType("Ralvidor.EEG9.Program"), "InitLibraries");
+      object lib = Call(Studio.GetType("Ralvidor.EEG9.Program"), "AudioStimProgList");
+      Call(lib, "GetServiceItem", "manual", true, false, true, AddItemFlags.None);
+      Config.Data.InputDefPar.AuxDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.AUDIO) };
+      Session session = RecordNewDocument();
+      try
+      {
+        ClickGalleryItem("AudioStimProgramGallerySource", item => ((GalleryValue<AudioStimProgram>)item).Value.Parameters.ServiceID == "manual");
+        ClickGalleryItem("AudioPeriodGallerySource", item => ((GalleryValue<int>)item).Value == 1);
+        Controller["AUDIOSTART"].Execute();
+        WaitFor(() => session.Depository.Occurrences.OfType<GraphicOccurrence>().Any(o => o.Text == "500 " + CommonStrings.Herz));
+        Controller["AUDIOSTOP"].Execute();
+        Assert.Equal(StimulationState.Off, Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "StimState"));
+      }
+      finally { StopInput(); }
+    }
+
+    /// <summary>A click on the item of the ribbon's gallery over the form's list of that name.</summary>
+    void ClickGalleryItem(string Source, System.Func<object, bool> Item)
+    {
+      Gallery gallery = Ribbon.TabPages.Cast<Control>().SelectMany(Descendants).OfType<Gallery>()
+        .Single(g => g.DataSource == Call(form, Source));
+      GalleryItemControl control = gallery.Popup.Controls.OfType<GalleryItemControl>().Single(c => Item(c.GalleryItem));
+      typeof(Gallery).GetMethod("ItemClicked", Any).Invoke(gallery, new object[] { control, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
     }
   }
 }
