@@ -57,14 +57,23 @@ namespace Ralvidor.EEG9
 			get { return ScenarioMan != null && ScenarioMan.Enabled; }
 		}
 
-		/// <summary>Makes the program the active one and the one the scenario manager runs.</summary>
+		/// <summary>
+		/// Makes the program the active one (the one the settings name) and the one the scenario
+		/// manager runs; the navigator lists its entries and shows the scenario's groups.
+		/// </summary>
 		public void AdoptScenarioProgram(ScenarioProgram program)
 		{
 			if (program == null)
 				return;
 			Program.ScenarioProgList.ActiveItem = program;
+			Config.Data.SysPar.ScenarioProgCompactFileName = program.Parameters.CompactFileName;
 			ScenarioMan.CurrentProgram = program;
-			UpdateEntriesGallery();
+			NavigationBarHostWindow navigator = Navigator;
+			if (navigator != null)
+			{
+				navigator.PopulateScenarioEntryGallery(program);
+				navigator.UpdateModeLayout();
+			}
 			UpdateSelectors(SelectorScope.ScenarioManager);
 		}
 

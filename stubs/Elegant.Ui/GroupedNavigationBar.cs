@@ -38,14 +38,17 @@ namespace Elegant.Ui
             int y = 0, header = (GroupHeaderFont ?? Font).Height + 8;
             foreach (NavigationBarGroup g in Groups)
             {
+                System.Windows.Forms.Control c = g.ContentControl;
+                if (c != null && c.Parent != this)
+                    Controls.Add(c);
+                if (c != null)
+                    c.Visible = g.Visible && g.Expanded;
+                if (!g.Visible)
+                    continue;
                 g.SetBounds(0, y, Width, header);
                 y += header;
-                System.Windows.Forms.Control c = g.ContentControl;
                 if (c == null)
                     continue;
-                if (c.Parent != this)
-                    Controls.Add(c);
-                c.Visible = g.Expanded;
                 if (g.Expanded)
                 {
                     c.SetBounds(0, y, Width, c.Height);

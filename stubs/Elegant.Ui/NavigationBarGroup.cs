@@ -8,6 +8,7 @@ namespace Elegant.Ui
     {
         private System.Windows.Forms.Control content;
         private bool expanded = true;
+        private bool shown = true;
 
         public string Title
         {
@@ -21,6 +22,19 @@ namespace Elegant.Ui
             set
             {
                 content = value;
+                if (Parent != null)
+                    Parent.PerformLayout();
+            }
+        }
+
+        /// <summary>Whether the group shows in its bar: a hidden one's header and content take no room.</summary>
+        public new bool Visible
+        {
+            get { return shown; }
+            set
+            {
+                shown = value;
+                base.Visible = value;
                 if (Parent != null)
                     Parent.PerformLayout();
             }
