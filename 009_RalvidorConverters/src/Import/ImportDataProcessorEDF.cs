@@ -863,7 +863,7 @@ namespace Ralvidor.Converters.Import
                         ch.data.data_short[j] = sourceValue;
                     }
 
-                    ParseAnnotations(ch.data.data_byte, ticksPerBlock);
+                    ParseAnnotations(ch.data.data_byte, uniforms[0].dataSource.SamplingFrequency);
                 }
                 if(Cancelled)
                 {
@@ -930,8 +930,7 @@ namespace Ralvidor.Converters.Import
                         if ((anno[i] == 0) || (i == anno.Length - 1))
                         {
                             // prevpos is one past the byte last visited, so the slice passed
-                            // covers the TAL up to and including its terminator. SamplingFrequency
-                            // here is the annotation channel's ticks per block, not a rate in Hz.
+                            // covers the TAL up to and including its terminator.
                             List<string> LS = SplitAnnotation(anno, annoBeginPos, prevpos, SamplingFrequency);
 
                             // Fewer than three fields means there is no annotation text, so
@@ -1042,10 +1041,8 @@ namespace Ralvidor.Converters.Import
                                             oc.Text = text;
                                             // The delay in seconds times the value passed as
                                             // SamplingFrequency gives the offset in ticks. For
-                                            // example, a delay of 2.5 with 256 gives 640. Because
-                                            // the caller passes the annotation channel's ticks per
-                                            // block, the result matches signal ticks only when
-                                            // those counts agree.
+                                            // example, a delay of 2.5 with 256 gives 640: the
+                                            // caller passes the first signals' rate.
                                             oc.ExpandedOffset = (long)(delay * SamplingFrequency);
                                             if (bTime)
                                             {

@@ -133,6 +133,30 @@ namespace Program.Tests.Converters
       again.CloseDocument();
     }
 
+    // An EDF+ whose annotation channel has its own rate (60 bytes a record, beside Fp1's 256 Hz)
+    // imports with its annotation as a label at its time in the signal's ticks.
+    [Fact]
+    public void AnnotationsOfTheirOwnRateImportAtTheirTime()
+    {
+      var m = new MemoryStream();
+      m.Write(EdfFileDefTests.EdfHeader(), 0, 768);
+      m.Write(new byte[256 * 2], 0, 256 * 2);
+      var tal = new byte[120];
+      System.Text.Encoding.ASCII.GetBytes("+0\u0014\u0014\0+0.5\u0014blink\u0014\0").CopyTo(tal, 0);
+      m.Write(tal, 0, tal.Length);
+      string edf = Path.Combine(dir, "anno.edf"), back = Path.Combine(dir, "anno.garlara");
+      File.WriteAllBytes(edf, m.ToArray());
+      var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.OK, importer.ErrorCode);
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      Assert.Contains(again.GetSession(0).Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "blink" && o.ExpandedOffset == 128);
+      again.CloseDocument();
+    }
+
     // The job: an EDF+ of the frontal leads (Fp1, Fp2) imports with both leads shown in the
     // document's view, as the EEG window builds it.
     [Fact]
