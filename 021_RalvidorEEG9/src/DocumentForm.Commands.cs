@@ -37,6 +37,7 @@ namespace Ralvidor.EEG9
 			Register("AUDIOPAUSE", delegate { SwitchProgramRunningState(StimulationState.Pause); }, null);
 			Register("AUDIOPLUS", delegate { SetAudioStimulationPeriod(FactorSetMode.Inc, 0); }, null);
 			Register("AUDIOMINUS", delegate { SetAudioStimulationPeriod(FactorSetMode.Dec, 0); }, null);
+			Register("INPUTSET", delegate { ShowApplicationOptions(typeof(InputOptionsPageEx), ApplicationOptionsFlags.Single); }, null);
 
 			// Scenario programs
 			Register("SCENSTART", delegate { ScenarioMan.Start(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });

@@ -55,6 +55,9 @@ namespace Ralvidor.EEG9
 			AddPage(Strings.Ribbon_TabPageView_Text, null, Strings.Ribbon_GroupLabels_Text, new string[] { });
 			AddGallery("GALLERY_LABELS", Strings.Ribbon_GalleryLabels_Text, LabelGallerySource,
 				template => ProcessOccurrenceTemplate(template, OccurrenceTemplateSource.Menu, LabelInstallMode.Somewhere), () => null, labelsEnabled);
+			AddPage(Strings.Ribbon_TabPageWork_Text, null, Strings.Ribbon_GroupInput_Text, new string[] { });
+			AddGallery("GALLERY_PROBES", Strings.Ribbon_GalleryProbes_Text, ProbeGallerySource,
+				template => ProcessOccurrenceTemplate(template, OccurrenceTemplateSource.Menu, LabelInstallMode.Somewhere), () => null, labelsEnabled);
 			AddPage(Strings.Ribbon_TabPageView_Text, null, Strings.Ribbon_GroupSleepStages_Text, new string[] { });
 			AddGallery("GALLERY_SLEEP", Strings.Ribbon_GroupSleepStages_Text, SleepStageGallerySource, MarkSleepStage, () => null, labelsEnabled);
 

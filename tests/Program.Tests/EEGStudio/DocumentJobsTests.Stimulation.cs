@@ -65,12 +65,13 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
-    /// <summary>A click on the item of the ribbon's gallery over the form's list of that name.</summary>
+    /// <summary>A click on the item of the ribbon's gallery (in its popup or in itself) over the form's list of that name.</summary>
     void ClickGalleryItem(string Source, System.Func<object, bool> Item)
     {
       Gallery gallery = Ribbon.TabPages.Cast<Control>().SelectMany(Descendants).OfType<Gallery>()
         .Single(g => g.DataSource == Call(form, Source));
-      GalleryItemControl control = gallery.Popup.Controls.OfType<GalleryItemControl>().Single(c => Item(c.GalleryItem));
+      GalleryItemControl control = gallery.Popup.Controls.Cast<Control>().Concat(gallery.Controls.Cast<Control>())
+        .OfType<GalleryItemControl>().Single(c => Item(c.GalleryItem));
       typeof(Gallery).GetMethod("ItemClicked", Any).Invoke(gallery, new object[] { control, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
     }
   }
