@@ -41,6 +41,10 @@ namespace Elegant.Ui
                 System.Windows.Forms.Control c = g.ContentControl;
                 if (c != null && c.Parent != this)
                     Controls.Add(c);
+                // The bar places a group's content below its header: a content docked to fill
+                // fills its group's room, not the bar.
+                if (c != null)
+                    c.Dock = DockStyle.None;
                 if (c != null)
                     c.Visible = g.Visible && g.Expanded;
                 if (!g.Visible)
