@@ -521,7 +521,7 @@ namespace Ralvidor.EEG9
 				Strings.Ribbon_GroupAmbInput_Text, new string[] { "MON", Strings.Ribbon_ToggleButtonAmbMonitor_Text },
 				Strings.Ribbon_GroupAmbComplete_Text, new string[] { "AMB_END", Strings.Ribbon_ToggleButtonAmbComlpete_Text });
 			AddPage(Strings.Ribbon_TabPageProcessingAppearance_Text, null,
-				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "P_MAPS", Strings.MeasureDlg_Topo_Caption, "APP_ELECTRODES", Strings.Ribbon_Proc_Appearance_MapElectrode,
+				Strings.Ribbon_Proc_Appearance_GroupMap, new string[] { "P_MAPS", Strings.MeasureDlg_Topo_Caption, "APP_ELECTRODES", Strings.Ribbon_Proc_Appearance_MapElectrode, "APP_HEAD", Strings.Ribbon_Proc_Appearance_MapHeadCountour,
 					"APP_MAPSCALE", Strings.Ribbon_Proc_Appearance_MapVerticalScale, "APP_NORMGLOBAL", Strings.Ribbon_Proc_Appearance_NormGlobal_Text, "APP_NORMLOCAL", Strings.Ribbon_Proc_Appearance_NormLocal_Text });
 			CreateReviewGroups();
 			CreateAddOnPages();

@@ -82,7 +82,8 @@ namespace Ralvidor.EEG9
 				RegisterAppearance("APP_FILL_" + fill, AppearanceParameter.FillMode, (int)Enum.Parse(typeof(PlotFillMode), fill), w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, w => (int)((IndividualParametersPlot)w.ActiveSubViewModePars.ActiveIndPars).FillMode);
 			RegisterAppearance("APP_INTERP", AppearanceParameter.InterpolationMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
 			RegisterAppearance("APP_CONTOUR", AppearanceParameter.ContourMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
-			RegisterAppearance("APP_PLOTSCALE", AppearanceParameter.RulerVerticalMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
+			RegisterAppearance("APP_PLOTSCALE", AppearanceParameter.RulerVerticalMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, PlotScaleShown);
+			RegisterAppearance("APP_HEAD", AppearanceParameter.TopoStyle, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_ELECTRODES", AppearanceParameter.TopoElectrodeMode, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_MAPSCALE", AppearanceParameter.TopoGradientScaleMode, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_MINMAX", AppearanceParameter.HighlightMaximum, null, TableAppearance, w => TableAppearance(w).HighlightMaximum);
@@ -286,6 +287,14 @@ namespace Ralvidor.EEG9
 					window.GetAppearanceParameter(Param, out current);
 				cmd.Checked = cmd.Enabled && (Value.HasValue ? current == Value.Value : current != 0);
 			});
+		}
+
+		/// <summary>1 where the plots' vertical scale shows values (the switch's other state shows proportions).</summary>
+		private static int PlotScaleShown(ProcessingWindow window)
+		{
+			int mode;
+			window.GetAppearanceParameter(AppearanceParameter.RulerVerticalMode, out mode);
+			return (mode == (int)RulerMode.Values) ? 1 : 0;
 		}
 
 		/// <summary>The settings' appearance of the window's table (which its table takes), in its table's mode; else null.</summary>

@@ -721,9 +721,9 @@ namespace Ralvidor.EEG9
                         if (ProcLink.ReversedWrappers)//сравнить с заднего конца
                         {
                             // When the link's wrappers were found in reverse order, the data is
-                            // read from the back end of the fibre. Note that DataIndex 0 maps to
-                            // Data.Length, one past the last element.
-                            DataIndex = fibres[fIndex2].Fractions[FractionIndex].Data.Length - DataIndex;
+                            // read from the back end of the fibre, its lags mirrored about the zero
+                            // lag in its middle (the first, the lowest lag, has no mirror: it stays).
+                            DataIndex = (fibres[fIndex2].Fractions[FractionIndex].Data.Length - DataIndex) % fibres[fIndex2].Fractions[FractionIndex].Data.Length;
                         }
                         value = fibres[fIndex2].Fractions[FractionIndex].Data[DataIndex];
 

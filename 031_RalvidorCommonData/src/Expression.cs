@@ -55,8 +55,39 @@ namespace Ralvidor.CommonData
             ErrorCode = ExpressionCoreErrorCode.None;
         }
 
+        /// <summary>
+        /// The expression's value from its entries: the terms (the variables' values, numbers) added,
+        /// or taken away after a '-', those after the delimiter '/' making the divisor (as FormulaView
+        /// draws them, the numerator's terms above the denominator's).
+        /// </summary>
         public virtual double Calculate()
         {
+            List<ExpressionEntry> entries = GetExpressionEntryList();
+            if (entries == null)
+            {
+                SetErrorCode(ExpressionCoreErrorCode.ExpressionIsNotDefined);
+                return Value = 0;
+            }
+            double[] sums = new double[2];
+            int part = 0, sign = 1;
+            bool divided = false;
+            foreach (ExpressionEntry entry in entries)
+            {
+                if (entry.Code == OperationCode.opDelimiter)
+                {
+                    part = 1;
+                    divided = true;
+                    sign = 1;
+                }
+                else if (entry.Code == OperationCode.opOperator)
+                    sign = (entry.Operator == '-') ? -1 : 1;
+                else
+                {
+                    sums[part] += sign * ((entry.Code == OperationCode.opNumber) ? entry.fValue : entry.Exp.Value);
+                    sign = 1;
+                }
+            }
+            AssignFixedValue(divided ? sums[0] / sums[1] : sums[0]);
             return Value;
         }
 

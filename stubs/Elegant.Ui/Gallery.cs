@@ -224,8 +224,13 @@ namespace Elegant.Ui
             if (list != null)
                 foreach (object o in list)
                     Items.Add(o);
+            // A selection the new items lack is dropped quietly: no item was chosen (a dialog's
+            // gallery whose source is cleared as it closes reads its selection in its handler).
             if (selectedItem != null && !Items.Contains(selectedItem))
-                Select(null, false);
+            {
+                selectedItem = null;
+                Invalidate(true);
+            }
         }
 
         private int PerRow

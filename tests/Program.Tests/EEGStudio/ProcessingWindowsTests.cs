@@ -59,6 +59,9 @@ namespace Program.Tests.EEGStudio
     /// <summary>The fixture's record closed, the sines' EDF written and opened (imported) in the form.</summary>
     void OpenSines()
     {
+      // Each processing window as a fresh configuration lays it out (the settings keep the layout a
+      // window closed with, and the settings stay for the test process).
+      Ralvidor.EEG9.Config.Data.ProcAppearPar.WindowLayoutList.Clear();
       Call(form, "CloseGARLARADocument");
       string edf = Path.Combine(dir, "sines.edf");
       WriteEdf(edf);
@@ -179,6 +182,151 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(links["F3-O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max), 0, 0.5);
     }
 
+    /// <summary>A pair set of the library, named so, of the pairs given as first and second leads.</summary>
+    static void AddPairSet(string name, params Ralvidor.Essentials.UID[] leads)
+    {
+      var pairs = new PairSet();
+      pairs.Parameters.Name = name;
+      for (int i = 0; i < leads.Length; i += 2)
+        pairs.Entries.Add(new Pair { Name = leads[i] + "-" + leads[i + 1], FirstUID = leads[i], SecondUID = leads[i + 1] });
+      ((Ralvidor.Parameters.PairSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "PairSetList")).AddItem(pairs);
+    }
+
+    /// <summary>Each link of the window by its name, with its data (the calculator's fibre it reads).</summary>
+    static System.Collections.Generic.Dictionary<string, double[]> LinkData(object window)
+    {
+      return ((System.Collections.IEnumerable)Call(Call(window, "LinkMan"), "List")).Cast<object>().ToDictionary(l => (string)Call(l, "Name"),
+        l => (double[])Call(((System.Collections.IList)Call(l, "ActiveDataCutList"))[0], "Values"));
+    }
+
+    /// <summary>The band table of the window: each link's values, a column each, by the link's name.</summary>
+    static System.Collections.Generic.Dictionary<string, double[]> BandTable(object window)
+    {
+      var columns = ((System.Collections.IEnumerable)Call(Call(window, "ColumnMan"), "List")).Cast<object>().ToList();
+      return ((System.Collections.IEnumerable)Call(Call(window, "LinkMan"), "List")).Cast<object>().Select((l, i) => Tuple.Create((string)Call(l, "Name"), i))
+        .ToDictionary(l => l.Item1, l => columns.Select(c => (double)Call(((Array)Call(c, "Data")).GetValue(l.Item2), "Value")).ToArray());
+    }
+
+    // The job: the correlation window on a pair set of the library: each pair's cross-correlation,
+    // its zero lag in the middle of its lags, is 1 there for F3 and F4 (one 6 Hz sine) and near 0
+    // for F3 and O1 (6 and 10 Hz).
+    [Fact]
+    public void TheCorrelationWindowOnAPairSetCorrelatesTheLeadsOfOneSine()
+    {
+      AddPairSet("front-back", Ralvidor.Essentials.UID.F3, Ralvidor.Essentials.UID.F4, Ralvidor.Essentials.UID.F3, Ralvidor.Essentials.UID.O1);
+      object window = Open("CORRELATION");
+      Choose("PAIRS", "front-back");
+      var data = LinkData(window);
+      Assert.Equal(new[] { "F3-F4", "F3-O1" }, data.Keys);
+      Assert.InRange(data["F3-F4"][data["F3-F4"].Length / 2], 0.99, 1.01);
+      Assert.InRange(data["F3-O1"].Max(v => Math.Abs(v)), 0, 0.1);
+    }
+
+    // The job: the spectrum window in percent (VNORM): each lead's band values are its share of its
+    // power, all but nothing in its sine's band (F3's theta, O1's and O2's alpha).
+    [Fact]
+    public void ThePercentModeGivesEachLeadsShareInItsSinesBand()
+    {
+      object window = Open("SPECTRUM");
+      Controller.ProcessUpdates();
+      Controller["VNORM"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["VNORM"].Checked);
+      var table = BandTable(window);
+      Assert.InRange(table["F3"][1], 99.5, 100.01);
+      Assert.InRange(table["O1"][2], 99.5, 100.01);
+      Assert.InRange(table["O2"][2], 99.5, 100.01);
+    }
+
+    // The job: the relation bands (RELAT) of a band set with theta, alpha and their ratio (alpha
+    // over theta): the ratio's column comes with them and divides the two bands' values.
+    [Fact]
+    public void TheRelationBandsShowTheRatioOfTheBands()
+    {
+      var set = new BandSet();
+      set.Parameters.Name = "ratio";
+      set.Entries.Add(new Band { Name = "Theta", From = 4, To = 8, EnabledAttribute = "11111111" });
+      set.Entries.Add(new Band { Name = "Alpha", From = 8, To = 13, EnabledAttribute = "11111111" });
+      set.Entries.Add(new Band { Name = "Alpha/Theta", FullExpressionStr = "X01/X00", EnabledAttribute = "11111111" });
+      set.ValidateParameters();
+      ((Ralvidor.Parameters.BandSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BandSetList")).AddItem(set);
+      object window = Open("SPECTRUM");
+      Choose("BANDS", "ratio");
+      Assert.Equal(2, BandTable(window)["O1"].Length);
+      Controller["RELAT"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["RELAT"].Checked);
+      var table = BandTable(window);
+      foreach (string lead in new[] { "F3", "O1" })
+        Assert.InRange(table[lead][2] / (table[lead][1] / table[lead][0]), 0.999, 1.001);
+      Assert.True(table["O1"][2] > 10 && table["F3"][2] < 0.1);
+    }
+
+    // The job: the asymmetry (ASYMM) shows each lead's value less its opposite's: O2's alpha above
+    // O1's by as much as O1's is below, F3 and F4 equal.
+    [Fact]
+    public void TheAsymmetryShowsO2AboveO1()
+    {
+      object window = Open("SPECTRUM");
+      var before = BandTable(window);
+      Controller.ProcessUpdates();
+      Controller["ASYMM"].Execute();
+      var table = BandTable(window);
+      Assert.InRange(table["O2"][2] / (before["O2"][2] - before["O1"][2]), 0.999, 1.001);
+      Assert.Equal(-table["O2"][2], table["O1"][2], 6);
+      Assert.Equal(0, table["F3"][1]);
+    }
+
+    // The job: the coherence window's ligature maps (LIGAS): the window shows its maps container in
+    // that mode.
+    [Fact]
+    public void TheLigatureModeShowsTheCoherenceWindowsMaps()
+    {
+      object window = Open("COHERENCE");
+      Controller.ProcessUpdates();
+      Controller["LIGAS"].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["LIGAS"].Checked);
+      Assert.Equal(GlobalProcessingViewMode.Ligature, ((Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar")).ViewMode);
+      Assert.True(((Control)Call(window, "TopoCon")).Visible);
+    }
+
+    // The job: Recalculate calculates the window anew with the settings as they are now: a spectrum
+    // window whose settings' epoch is doubled has twice the bins.
+    [Fact]
+    public void RecalculateTakesTheSettingsAnew()
+    {
+      object window = Open("SPECTRUM");
+      int bins = LinkData(window)["O1"].Length;
+      Ralvidor.EEG9.Config.Data.ProcCalcPar.SpectrumCalc.WindowWidthIndex++;
+      Controller.ProcessUpdates();
+      Controller["RECALC"].Execute();
+      Assert.Equal(2 * bins, LinkData(window)["O1"].Length);
+      Ralvidor.EEG9.Config.Data.ProcCalcPar.SpectrumCalc.WindowWidthIndex--;
+      Assert.True(Links(window)["O1"](10, Ralvidor.Parameters.RangeProcessingMode.Max) > 100 * Links(window)["O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max));
+    }
+
+    // The job: the compute wizard opens the window of the processing chosen in it over the interval
+    // ticked in it: the spectrum over the whole record.
+    [Fact]
+    public void TheComputeWizardOpensTheChosenWindowOverTheTickedInterval()
+    {
+      OpenSines();
+      Controller.ProcessUpdates();
+      MainWindowJobsTests.WhileShown("ComputerWizardDlgEx", dlg =>
+      {
+        var gallery = (Elegant.Ui.Gallery)Call(dlg, "galleryProcessings");
+        gallery.SelectedItem = ((System.Collections.IEnumerable)gallery.DataSource).Cast<object>().Single(i => i.ToString() == Strings.Ribbon_ButtonEEGSpectrum_Text);
+        object tree = Call(dlg, "Tree");
+        MethodInfo check = tree.GetType().GetMethod("UpdateState");
+        check.Invoke(tree, new object[] { Enum.Parse(check.GetParameters()[0].ParameterType, "Entire"), true });
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Controller["COMPUTE"].Execute());
+      object window = Call(form, "ActiveProcessingContent");
+      Assert.Equal("SpectrumWindow", window.GetType().Name);
+      Assert.True(Links(window)["F3"](6, Ralvidor.Parameters.RangeProcessingMode.Max) > 100 * Links(window)["F3"](10, Ralvidor.Parameters.RangeProcessingMode.Max));
+    }
+
     // The job: the active processing window's view modes and appearance controls change it: charts
     // (and a chart layout), maps, table, the bands gallery's set (the 1 Hz bands as columns), the
     // plots' fill and the maps' normalisation.
@@ -213,6 +361,11 @@ namespace Program.Tests.EEGStudio
       Controller.ProcessUpdates();
       Assert.True(Controller["APP_NORMLOCAL"].Checked);
       Assert.False(Controller["APP_NORMGLOBAL"].Checked);
+      Assert.True(Controller["APP_HEAD"].Checked);
+      Controller["APP_HEAD"].Execute();
+      Controller.ProcessUpdates();
+      Assert.False(Controller["APP_HEAD"].Checked);
+      Assert.Equal(Ralvidor.Parameters.MapStyle.Full, ((Ralvidor.Parameters.SubViewModeTopoParameters)Call(window, "ActiveSubViewModePars")).Style);
     }
 
     // The job: the measure window's sets: the extremes set measures each lead's minimum and
