@@ -33,7 +33,7 @@ namespace Ralvidor.EEG9
 			Register("INDICES", delegate { OpenProcessingWindow(ProcessingType.Indices, null); }, DocumentOpen);
 			Register("MAPPING", delegate { OpenProcessingWindow(ProcessingType.Mapping, null); }, DocumentOpen);
 			Register("COMPUTE", delegate { ComputeWizard(); }, DocumentOpen);
-			Register("COPYTO", delegate { PublishManagerEx.Launch(GetActiveDocumentWindow(true), PublishTarget.File, PublishDataFormat.Default, PublishFlags.Visual); },
+			Register("COPYTO", delegate { CopyProcessingWindowToFile(); },
 				delegate (Command cmd) { cmd.Enabled = ActiveProcessingContent != null; });
 
 			// The active processing window's view modes: charts (in each chart layout), maps, ligature maps
@@ -155,6 +155,17 @@ namespace Ralvidor.EEG9
 			window.Show(dockPanel, DockState.Document);
 			RecalculateProcessingWindow(window);
 			return window;
+		}
+
+		/// <summary>The active processing window published into an RTF file the user names (the file target writes to its file name).</summary>
+		private void CopyProcessingWindowToFile()
+		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "RTF (*.rtf)|*.rtf";
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+					PublishManagerEx.Launch(GetActiveDocumentWindow(true), PublishTarget.File, PublishDataFormat.Default, PublishFlags.Visual, dialog.FileName);
+			}
 		}
 
 		/// <summary>The processing window calculates its result anew and builds its data and display from it.</summary>

@@ -222,6 +222,21 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(data["F3-O1"].Max(v => Math.Abs(v)), 0, 0.1);
     }
 
+    // The job: the single band group puts the correlation window on one band of its set: in the
+    // alpha band O1's correlation still swings at its 10 Hz, F3's no longer at its 6 Hz but at the
+    // band's edge (its zero crossings over the 8.2 s of lags: 2 a period).
+    [Fact]
+    public void TheSingleBandPutsTheCorrelationOnItsBand()
+    {
+      object window = Open("CORRELATION");
+      Func<double[], double> hz = v => v.Skip(1).Where((x, i) => Math.Sign(x) != Math.Sign(v[i])).Count() / 2.0 / (v.Length / (double)SinesRate);
+      Assert.InRange(hz(LinkData(window)["F3"]), 5.8, 6.2);
+      Choose("SINGLEBAND", "Alpha");
+      var data = LinkData(window);
+      Assert.InRange(hz(data["O1"]), 9.8, 10.2);
+      Assert.InRange(hz(data["F3"]), 7.3, 13);
+    }
+
     // The job: the spectrum window in percent (VNORM): each lead's band values are its share of its
     // power, all but nothing in its sine's band (F3's theta, O1's and O2's alpha).
     [Fact]
@@ -304,6 +319,20 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(2 * bins, LinkData(window)["O1"].Length);
       Ralvidor.EEG9.Config.Data.ProcCalcPar.SpectrumCalc.WindowWidthIndex--;
       Assert.True(Links(window)["O1"](10, Ralvidor.Parameters.RangeProcessingMode.Max) > 100 * Links(window)["O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max));
+    }
+
+    // The job: COPYTO publishes the active processing window into the RTF file named in the save
+    // dialog, with its publishing options: the spectrum window's title and its picture.
+    [Fact]
+    public void CopyToWritesTheProcessingWindowIntoAFile()
+    {
+      Open("SPECTRUM");
+      string copy = Path.Combine(dir, "spectrum.rtf");
+      string messages = Answering(delegate { Controller["COPYTO"].Execute(); }, copy);
+      Assert.True(messages == null, messages);
+      string rtf = File.ReadAllText(copy);
+      Assert.StartsWith(@"{\rtf", rtf);
+      Assert.Contains(@"\pict", rtf);
     }
 
     // The job: the compute wizard opens the window of the processing chosen in it over the interval
