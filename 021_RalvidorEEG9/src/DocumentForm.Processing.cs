@@ -285,6 +285,9 @@ namespace Ralvidor.EEG9
 					content.SetAppearanceParameter(Param, Value.Value, true);
 				else
 					content.SwitchAppearanceParameter(Param);
+				// A table takes its extremes and average as it loads its values (a repaint keeps its rows).
+				if (content.WindowPar.ViewMode.IsTables())
+					content.Complex_Update(ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.REDRAW_CONTENTS);
 				UpdateCommands();
 			}, delegate (Command cmd)
 			{

@@ -182,6 +182,15 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(links["F3-O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max), 0, 0.5);
     }
 
+    /// <summary>The command run as a click on its control runs it; it shows checked then.</summary>
+    void SwitchOn(string id)
+    {
+      Controller.ProcessUpdates();
+      Controller[id].Execute();
+      Controller.ProcessUpdates();
+      Assert.True(Controller[id].Checked, id);
+    }
+
     /// <summary>A pair set of the library, named so, of the pairs given as first and second leads.</summary>
     static void AddPairSet(string name, params Ralvidor.Essentials.UID[] leads)
     {
@@ -243,10 +252,7 @@ namespace Program.Tests.EEGStudio
     public void ThePercentModeGivesEachLeadsShareInItsSinesBand()
     {
       object window = Open("SPECTRUM");
-      Controller.ProcessUpdates();
-      Controller["VNORM"].Execute();
-      Controller.ProcessUpdates();
-      Assert.True(Controller["VNORM"].Checked);
+      SwitchOn("VNORM");
       var table = BandTable(window);
       Assert.InRange(table["F3"][1], 99.5, 100.01);
       Assert.InRange(table["O1"][2], 99.5, 100.01);
@@ -268,9 +274,7 @@ namespace Program.Tests.EEGStudio
       object window = Open("SPECTRUM");
       Choose("BANDS", "ratio");
       Assert.Equal(2, BandTable(window)["O1"].Length);
-      Controller["RELAT"].Execute();
-      Controller.ProcessUpdates();
-      Assert.True(Controller["RELAT"].Checked);
+      SwitchOn("RELAT");
       var table = BandTable(window);
       foreach (string lead in new[] { "F3", "O1" })
         Assert.InRange(table[lead][2] / (table[lead][1] / table[lead][0]), 0.999, 1.001);
@@ -298,10 +302,7 @@ namespace Program.Tests.EEGStudio
     public void TheLigatureModeShowsTheCoherenceWindowsMaps()
     {
       object window = Open("COHERENCE");
-      Controller.ProcessUpdates();
-      Controller["LIGAS"].Execute();
-      Controller.ProcessUpdates();
-      Assert.True(Controller["LIGAS"].Checked);
+      SwitchOn("LIGAS");
       Assert.Equal(GlobalProcessingViewMode.Ligature, ((Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar")).ViewMode);
       Assert.True(((Control)Call(window, "TopoCon")).Visible);
     }
@@ -395,6 +396,27 @@ namespace Program.Tests.EEGStudio
       Controller.ProcessUpdates();
       Assert.False(Controller["APP_HEAD"].Checked);
       Assert.Equal(Ralvidor.Parameters.MapStyle.Full, ((Ralvidor.Parameters.SubViewModeTopoParameters)Call(window, "ActiveSubViewModePars")).Style);
+    }
+
+    // The job: the tables' appearance: the spectrum window's table takes an average row below its
+    // leads' rows when the average is switched on, and drops it again.
+    [Fact]
+    public void TheTablesAverageAddsARowOfTheMeans()
+    {
+      object window = Open("SPECTRUM");
+      Controller["TABLES"].Execute();
+      Controller.ProcessUpdates();
+      var table = (DataGridView)Call(Call(window, "TableCon"), "table");
+      int rows = table.Rows.Count;
+      for (int i = 0; i < 2; i++)
+      {
+        bool shown = Controller["APP_AVERAGE"].Checked;
+        Controller["APP_AVERAGE"].Execute();
+        Controller.ProcessUpdates();
+        Assert.NotEqual(shown, Controller["APP_AVERAGE"].Checked);
+        Assert.Equal(rows + (shown ? -1 : 1), table.Rows.Count);
+        rows = table.Rows.Count;
+      }
     }
 
     // The job: the measure window's sets: the extremes set measures each lead's minimum and
