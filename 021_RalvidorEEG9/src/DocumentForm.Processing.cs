@@ -33,7 +33,7 @@ namespace Ralvidor.EEG9
 			Register("INDICES", delegate { OpenProcessingWindow(ProcessingType.Indices, null); }, DocumentOpen);
 			Register("MAPPING", delegate { OpenProcessingWindow(ProcessingType.Mapping, null); }, DocumentOpen);
 			Register("COMPUTE", delegate { ComputeWizard(); }, DocumentOpen);
-			Register("COPYTO", delegate { PublishManagerEx.Launch(GetActiveDocumentWindow(true), PublishTarget.File, PublishDataFormat.Default, PublishFlags.Visual); },
+			Register("COPYTO", delegate { CopyProcessingWindowToFile(); },
 				delegate (Command cmd) { cmd.Enabled = ActiveProcessingContent != null; });
 
 			// The active processing window's view modes: charts (in each chart layout), maps, ligature maps
@@ -82,7 +82,8 @@ namespace Ralvidor.EEG9
 				RegisterAppearance("APP_FILL_" + fill, AppearanceParameter.FillMode, (int)Enum.Parse(typeof(PlotFillMode), fill), w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, w => (int)((IndividualParametersPlot)w.ActiveSubViewModePars.ActiveIndPars).FillMode);
 			RegisterAppearance("APP_INTERP", AppearanceParameter.InterpolationMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
 			RegisterAppearance("APP_CONTOUR", AppearanceParameter.ContourMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
-			RegisterAppearance("APP_PLOTSCALE", AppearanceParameter.RulerVerticalMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, null);
+			RegisterAppearance("APP_PLOTSCALE", AppearanceParameter.RulerVerticalMode, null, w => w.WindowPar.ViewMode.IsCharts() ? w.PlotCon : null, PlotScaleShown);
+			RegisterAppearance("APP_HEAD", AppearanceParameter.TopoStyle, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_ELECTRODES", AppearanceParameter.TopoElectrodeMode, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_MAPSCALE", AppearanceParameter.TopoGradientScaleMode, null, w => w.WindowPar.ViewMode.IsTopos() ? w.TopoCon : null, null);
 			RegisterAppearance("APP_MINMAX", AppearanceParameter.HighlightMaximum, null, TableAppearance, w => TableAppearance(w).HighlightMaximum);
@@ -154,6 +155,17 @@ namespace Ralvidor.EEG9
 			window.Show(dockPanel, DockState.Document);
 			RecalculateProcessingWindow(window);
 			return window;
+		}
+
+		/// <summary>The active processing window published into an RTF file the user names (the file target writes to its file name).</summary>
+		private void CopyProcessingWindowToFile()
+		{
+			using (SaveFileDialog dialog = new SaveFileDialog())
+			{
+				dialog.Filter = "RTF (*.rtf)|*.rtf";
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+					PublishManagerEx.Launch(GetActiveDocumentWindow(true), PublishTarget.File, PublishDataFormat.Default, PublishFlags.Visual, dialog.FileName);
+			}
 		}
 
 		/// <summary>The processing window calculates its result anew and builds its data and display from it.</summary>
@@ -273,6 +285,9 @@ namespace Ralvidor.EEG9
 					content.SetAppearanceParameter(Param, Value.Value, true);
 				else
 					content.SwitchAppearanceParameter(Param);
+				// A table takes its extremes and average as it loads its values (a repaint keeps its rows).
+				if (content.WindowPar.ViewMode.IsTables())
+					content.Complex_Update(ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.REDRAW_CONTENTS);
 				UpdateCommands();
 			}, delegate (Command cmd)
 			{
@@ -286,6 +301,14 @@ namespace Ralvidor.EEG9
 					window.GetAppearanceParameter(Param, out current);
 				cmd.Checked = cmd.Enabled && (Value.HasValue ? current == Value.Value : current != 0);
 			});
+		}
+
+		/// <summary>1 where the plots' vertical scale shows values (the switch's other state shows proportions).</summary>
+		private static int PlotScaleShown(ProcessingWindow window)
+		{
+			int mode;
+			window.GetAppearanceParameter(AppearanceParameter.RulerVerticalMode, out mode);
+			return (mode == (int)RulerMode.Values) ? 1 : 0;
 		}
 
 		/// <summary>The settings' appearance of the window's table (which its table takes), in its table's mode; else null.</summary>
