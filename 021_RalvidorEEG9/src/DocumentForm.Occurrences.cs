@@ -51,7 +51,7 @@ namespace Ralvidor.EEG9
 				return;
 
 			DataSource source = session.Input.GetDataRelatedDataSource();
-			long offset = session.Parameters.Inputing ? Math.Max(0, source.TotalExpandedSampleCount - 1) : window.mview.ViewXToTic(window.mview.GetFirstViewX());
+			long offset = session.Parameters.Inputing ? Math.Max(0, source.TotalExpandedSampleCount - 1) : session.Depository.ExcludeIntervalList.GetExpandedOffset(window.mview.ViewXToTic(window.mview.GetViewX() ?? 0), false);
 			GraphicOccurrence occurrence = new GraphicOccurrence(template, offset, offset, IntervalVisibilityState.ENABLED_VISIBLE);
 			session.AddOccurrenceToDepository(occurrence);
 			DoDepositoryStateChanged(DepositoryChangeState.OccurrenceAdded, occurrence.GlobalType, occurrence, 0);

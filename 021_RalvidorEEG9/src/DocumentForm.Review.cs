@@ -49,9 +49,6 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { cmd.Enabled = MontageSelectEnabled_External && GetActiveSession() != null && GetActiveSession().ViewOriginal != null; });
 			Register("MONT_DEFAULT", delegate { SelectDefaultMontage(true, null); }, delegate (Command cmd) { cmd.Enabled = MontageSelectEnabled_External && GetActiveSession() != null; });
 
-			// The zoom of the active view a step in (as the mouse wheel's zoom mode steps it)
-			Register("ZOOMIN", delegate { Zoom(ViewOperationEx.Backward); }, ViewOpen);
-
 			// The document forms: one chosen, all stacked, two side by side (compared, then scrolled together) and apart again
 			Command.UpdateHandler Documents = delegate (Command cmd) { cmd.Enabled = Program.FormManager.GetVisibleForUserForms(true).Count > 1; };
 			Register("WND_ARRANGE", delegate { Program.FormManager.ArrangeAll(); }, Documents);
@@ -144,8 +141,8 @@ namespace Ralvidor.EEG9
 					PopulateChunkGallery(((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeList);
 			});
 
-			// The zoom: a step in, and the speed on a slider (its value the speed's place in the gallery's list) with its steps
-			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupFormatZooming_Text, new string[] { "ZOOMIN", Strings.Ribbon_ButtonZoom_Tip, "SPEEDDEC", Strings.Ribbon_SliderZoom_PreviousButton_Tip, "SPEEDINC", Strings.Ribbon_SliderZoom_NextButton_Tip });
+			// The zoom: the speed on a slider (its value the speed's place in the gallery's list) with its steps
+			AddPage(Strings.Ribbon_TabPageMain_Text, null, Strings.Ribbon_GroupFormatZooming_Text, new string[] { "SPEEDDEC", Strings.Ribbon_SliderZoom_PreviousButton_Tip, "SPEEDINC", Strings.Ribbon_SliderZoom_NextButton_Tip });
 			Elegant.Ui.Slider slider = AddControl(new Elegant.Ui.Slider(), null, Strings.Ribbon_LabelZoomValue_Tip);
 			slider.ValueChanged += delegate
 			{
@@ -279,13 +276,6 @@ namespace Ralvidor.EEG9
 			ProcessingWindow window = (ProcessingWindow)ActiveProcessingContent;
 			window.ProcessManLink.AdoptIntervalChunkingMode(new ChunkingMode { Seconds = Seconds });
 			RecalculateChunk(0);
-		}
-
-		/// <summary>The active view zoomed a step in (Backward), as the mouse wheel's zoom mode does.</summary>
-		private void Zoom(ViewOperationEx Direction)
-		{
-			(GetActiveDocumentWindow(true) as EEGWindow).FirePerformViewOperation(Direction | ViewOperationEx.PostEmulationOperation | ViewOperationEx.HarmonicMultiplyUsed, 1, 0, true);
-			UpdateCommands();
 		}
 
 		/// <summary>A filter of the active view's master group, as the channel menu sets one: the view's data is filtered anew.</summary>

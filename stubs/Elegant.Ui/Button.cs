@@ -21,10 +21,12 @@ namespace Elegant.Ui
 
         protected override void OnClick(EventArgs e)
         {
+            // The click's handlers run first: Mono's DialogResult setter closes a modal form at once
+            // (FormClosing included), where WinForms closes it after the click.
+            base.OnClick(e);
             Form form = FindForm();
             if (form != null && DialogResult != DialogResult.None)
                 form.DialogResult = DialogResult;
-            base.OnClick(e);
             PopupMenu menu = Parent as PopupMenu;
             if (menu != null)
                 menu.Hide();

@@ -113,7 +113,7 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the labels gallery places the chosen label on the view, the sleep stages gallery
-    // the chosen stage.
+    // the chosen stage, where the view shows the record from.
     [Fact]
     public void TheLabelsAndSleepStagesGalleriesPlaceTheirMarks()
     {
@@ -125,9 +125,10 @@ namespace Program.Tests.EEGStudio
       Call(Call(program, "OccurrenceTemplateList"), "Add", template);
       Call(form, "PopulateSelectors", SelectorScope.Occurrences);
       Choose<OccurrenceTemplate>(controller, "GALLERY_LABELS", t => t == template);
-      Assert.Contains(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.GlobalType == GlobalOccurrenceType.Label && o.Text == "eyes closed");
+      Assert.Contains(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.GlobalType == GlobalOccurrenceType.Label && o.Text == "eyes closed" && o.ExpandedOffset == 0);
       Choose<SleepStageEntry>(controller, "GALLERY_SLEEP", e => true);
-      Assert.Contains(session.Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.SleepStage);
+      // Both at the start of the shown part of the record.
+      Assert.Contains(session.Depository.Occurrences, o => o.GlobalType == GlobalOccurrenceType.SleepStage && o.ExpandedOffset == 0);
     }
 
     // The job: the spike group's sensitivity buttons choose the detection's method (one pressed at
@@ -182,37 +183,78 @@ namespace Program.Tests.EEGStudio
       window.Close();
     }
 
-    // The job: with a second document open in a form of its own, the Windows group sets the two
-    // forms side by side (compared), has them scroll together, and sets them apart again.
+    /// <summary>A document of its own (a minute long) opened in a new form, as the open command does.</summary>
+    System.Windows.Forms.Form OpenInOtherForm(string name)
+    {
+      string other = System.IO.Path.Combine(dir, name + ".garlara");
+      GARLARADocument made;
+      Converters.EdfRoundTripTests.MakeDocument(other, out made, null, 250 * 60);
+      made.CloseDocument();
+      Type kind = Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType");
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      var opened = (System.Windows.Forms.Form)Call(manager, "GetDocumentForm", Enum.Parse(kind, "New"), Enum.Parse(kind, "Any"), other, null, true);
+      Assert.True((bool)Call(opened, "OpenDocument", other, null, false));
+      return opened;
+    }
+
+    static void CloseOtherForm(System.Windows.Forms.Form other)
+    {
+      Call(other, "CloseGARLARADocument");
+      Call(other, "DestroyManagers");
+      other.Dispose();
+    }
+
+    // The job: with a second document open in a form of its own, the Windows group stacks the
+    // two forms, sets them side by side (compared), has them scroll together, and sets them apart again.
     [Fact]
     public void TheWindowsGroupComparesTwoDocumentsSideBySide()
     {
       var controller = (CommandManager)Call(form, "controller");
-      string second = System.IO.Path.Combine(dir, "second.garlara");
-      GARLARADocument made;
-      Converters.EdfRoundTripTests.MakeDocument(second, out made);
-      made.CloseDocument();
-      Type kind = Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType");
-      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
-      var other = (System.Windows.Forms.Form)Call(manager, "GetDocumentForm", Enum.Parse(kind, "New"), Enum.Parse(kind, "Any"), second, null, true);
+      var other = OpenInOtherForm("second");
       try
       {
-        Assert.True((bool)Call(other, "OpenDocument", second, null, false));
         Call(form, "UpdateCommands");
+        controller["WND_ARRANGE"].Execute();
+        Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height / 2, other.Top);
         controller["WND_SIDEBYSIDE"].Execute();
         Assert.True((bool)Call(form, "FormCompared") && (bool)Call(other, "FormCompared"));
         Assert.Equal(System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width / 2, ((System.Windows.Forms.Form)form).Width);
         Call(form, "UpdateCommands");
         controller["WND_SYNC"].Execute();
         Assert.True((bool)Call(form, "FormComparedSynchronous") && (bool)Call(other, "FormComparedSynchronous"));
+        // The other view scrolled a second at a time (its first step only sets where it starts from): this one follows.
+        object window = Call(other, "GetActiveDocumentWindow", true);
+        for (int i = 0; i < 2; i++)
+          Call(window, "FirePerformViewOperation", ViewOperationEx.ScreenSecondsScroll | ViewOperationEx.FORWARD, 0L, 0L, true);
+        Assert.InRange((double)((Session)Call(Window, "GetBoundSession")).Parameters.ViewTick, 2 * Converters.EdfRoundTripTests.Rate - 2, 2 * Converters.EdfRoundTripTests.Rate);
         controller["WND_SPLIT"].Execute();
         Assert.False((bool)Call(form, "FormCompared") || (bool)Call(other, "FormCompared"));
       }
       finally
       {
-        Call(other, "CloseGARLARADocument");
-        Call(other, "DestroyManagers");
-        other.Dispose();
+        CloseOtherForm(other);
+      }
+    }
+
+    // The job: with two other documents open, side by side asks which of them to compare with
+    // (CompareWithDlg); its OK sets the form and the one chosen there side by side.
+    [Fact]
+    public void SideBySideAmongThreeDocumentsComparesWithTheOneChosen()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var others = new[] { OpenInOtherForm("second"), OpenInOtherForm("third") };
+      try
+      {
+        Call(form, "UpdateCommands");
+        MainWindowJobsTests.WhileShown("CompareWithDlg", dlg => ((Elegant.Ui.Button)Call(dlg, "buttonOK")).PerformClick(),
+          () => controller["WND_SIDEBYSIDE"].Execute());
+        Assert.True((bool)Call(form, "FormCompared"));
+        Assert.Single(others, o => (bool)Call(o, "FormCompared"));
+      }
+      finally
+      {
+        foreach (var other in others)
+          CloseOtherForm(other);
       }
     }
 
@@ -255,6 +297,53 @@ namespace Program.Tests.EEGStudio
       Assert.True(controller["ART_AMPLITUDE"].Checked);
       MainWindowJobsTests.WhileShown("MBox", box => { }, () => controller["ART_AUTO"].Execute());
       Assert.NotEmpty(session.Depository.ArtifactList);
+    }
+
+    // The job: the montage group's gallery shows the view in the library's montage chosen there,
+    // its default button in the device's default montage (the record's two leads).
+    [Fact]
+    public void TheMontageGroupChoosesTheLibrarysOrTheDefaultMontage()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var montage = new ViewComposite();
+      montage.Channels.Add(new ViewCompositeChannel(UID.C4, UID.C3, null));
+      montage.Parameters.Name = "C4-C3";
+      Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "MontageList"), "Add", montage);
+      Call(form, "PopulateReviewGalleries");
+      Choose<ViewComposite>(controller, "GALLERY_MONTAGE", m => m == montage);
+      Session session = (Session)Call(Window, "GetBoundSession");
+      Assert.Equal(UID.C3, session.View.Channels.Cast<ViewCompositeChannel>().Single().REF_UID);
+      controller["MONT_DEFAULT"].Execute();
+      Assert.Equal(new[] { "C3", "C4" }, session.View.Channels.Cast<ViewCompositeChannel>().Select(c => c.UID.ToString()));
+    }
+
+    // The job: the FIR gallery filters the view through the library's FIR chosen there; the
+    // gallery's off entry takes it away.
+    [Fact]
+    public void TheFirGallerySetsAndClearsTheViewsFir()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var fir = new FirSpecification(1, 30, 128);
+      fir.Parameters.Name = "1-30";
+      Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "FirSpecificationList"), "Add", fir);
+      Call(form, "PopulateReviewGalleries");
+      Session session = (Session)Call(Window, "GetBoundSession");
+      Choose<FirSpecification>(controller, "GALLERY_FIR", f => f == fir);
+      Assert.Equal("1-30", session.Parameters.FirSpec.Parameters.Name);
+      Choose<FirSpecification>(controller, "GALLERY_FIR", f => f == null);
+      Assert.Null(session.Parameters.FirSpec);
+    }
+
+    // The job: the event list's check box shows the event list docked in the form, and hides it.
+    [Fact]
+    public void TheEventListCheckBoxShowsTheEventList()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["EVENTWND"].Execute();
+      object events = Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "EventsWindow"), false);
+      Assert.True((bool)Call(form, "IsContentShowed", events) && controller["EVENTWND"].Checked);
+      controller["EVENTWND"].Execute();
+      Assert.False((bool)Call(form, "IsContentShowed", events));
     }
   }
 }
