@@ -490,8 +490,8 @@ namespace Ralvidor.GARLARAView
 									{
 										Plot.Render(0, 0, true);
 									}
+									Presented = true;
 								}
-								Presented = true;
 							}, null);
 
 							if (!StaticRequest && !_freeze && !_criticalterminate && Plot.Compound.SessionLink.Parameters.PlaybackStatus.Valid)

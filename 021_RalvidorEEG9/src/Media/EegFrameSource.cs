@@ -39,7 +39,8 @@ namespace Ralvidor.EEG9.Media
 		}
 
 		/// <summary>
-		/// The frame at Seconds from the start of the first interval; false past the last one.
+		/// The frame at Seconds from the start of the first interval, its time the record's there (as the
+		/// video tracks' segments are timed); false past the last one.
 		/// </summary>
 		public bool GetVideoFrame(double Seconds, out VideoFrame Frame)
 		{
@@ -50,7 +51,7 @@ namespace Ralvidor.EEG9.Media
 				long length = interval.Stop - interval.Start;
 				if (tick < length)
 				{
-					Frame = new VideoFrame(Compose(interval.Start + tick, Seconds), Seconds);
+					Frame = new VideoFrame(Compose(interval.Start + tick, Seconds), session.Parameters.TicksToSeconds(interval.Start + tick));
 					return true;
 				}
 				tick -= length;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -45,7 +46,7 @@ namespace Program.Tests.EEGStudio
     /// stores a segment: its temporary file in the session's media folder, then its times and its
     /// final file, or with Temporary as a recording left unfinished; reopens it for video (EEGStudio's layout).
     /// </summary>
-    MediaSegment AddVideoTrack(string video, SegmentRecordState state = SegmentRecordState.Stopped)
+    MediaSegment AddVideoTrack(string video, SegmentRecordState state = SegmentRecordState.Stopped, long start = 0, long stop = VideoTicks)
     {
       Call(form, "CloseGARLARADocument");
       GARLARADocument doc = Reopen(file);
@@ -61,8 +62,8 @@ namespace Program.Tests.EEGStudio
       File.Copy(video, temporary.FullFileName);
       segment.TempMediaPath = temporary;
       segment.AbsoluteStartTime = session.Info.GlobalRecStartDateTime;
-      segment.ExpandedOffsetStart = segment.ExpandedInputOffsetStart = 0;
-      segment.ExpandedOffsetStop = segment.ExpandedInputOffsetStop = VideoTicks;
+      segment.ExpandedOffsetStart = segment.ExpandedInputOffsetStart = start;
+      segment.ExpandedOffsetStop = segment.ExpandedInputOffsetStop = stop;
       segment.RecState = state;
       session.Depository.AddMediaSegment(segment);
       string final = null;
@@ -81,6 +82,16 @@ namespace Program.Tests.EEGStudio
 
     object MediaMan { get { return Call(form, "MediaMan"); } }
     Session VideoSession { get { return (Session)Call(MediaMan, "BoundSession"); } }
+
+    /// <summary>The view's picture on the screen (the part of it the screen holds).</summary>
+    static Bitmap Shot(Control view)
+    {
+      Rectangle shown = Rectangle.Intersect(view.RectangleToScreen(view.ClientRectangle), Screen.PrimaryScreen.Bounds);
+      var shot = new Bitmap(shown.Width, shown.Height);
+      using (Graphics g = Graphics.FromImage(shot))
+        g.CopyFromScreen(shown.Location, Point.Empty, shown.Size);
+      return shot;
+    }
 
     /// <summary>Runs the command as its button does, the form's commands set anew first.</summary>
     void Run(string command)
@@ -109,11 +120,19 @@ namespace Program.Tests.EEGStudio
         // A short screen, so that the view scrolls along the 3 s record as it plays.
         for (int i = 0; i < 3; i++)
           Run("SPEEDINC");
+        // The form on the screen (each test's form opens further down).
+        ((Form)form).Location = Point.Empty;
+        Application.DoEvents();
+        var view = (Control)Call(Window, "mview");
+        Bitmap before = Shot(view);
         Run("VID_PLAY");
         Assert.True((bool)Call(MediaMan, "Playing"));
         // The view scrolls with the video until its screen reaches the record's end, and the playback stops there.
         WaitFor(() => !(bool)Call(MediaMan, "Playing"));
         Assert.InRange(VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset, 100, Converters.EdfRoundTripTests.Ticks);
+        // The screen shows the scrolled view.
+        Bitmap after = Shot(view);
+        Assert.Contains(Enumerable.Range(0, after.Width / 4), x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
 
         // The time controller's thread stops at its next turn.
         Thread.Sleep(300);
@@ -153,13 +172,14 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the Video page's export (the export wizard, its video format over the markers' selection)
-    // renders the EEG window with the track's picture into a video file of that length.
+    // renders the EEG window with the track's picture (in its corner, at the record's time) into a video file of that length.
     [Fact]
     public void TheVideoExportRendersTheSelectionWithItsVideo()
     {
       InStudioFolder(delegate
       {
-        AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 3));
+        // A second of video from 1.6 s of the record; the selection runs from 0.4 s.
+        AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 1), SegmentRecordState.Stopped, 400, 650);
         string exported = Path.Combine(dir, "export.mp4");
         MainWindowJobsTests.WhileShown("ExportWizardDlg", dlg =>
         {
@@ -174,6 +194,18 @@ namespace Program.Tests.EEGStudio
         video.Open(exported);
         Assert.InRange(video.GetDuration().TotalSeconds, 2.2, 2.6);
         video.Close();
+        // 1.4 s into the export (1.8 s of the record) the camera's test pattern fills the top right corner.
+        var factory = new MediaLibrary.MediaFactory();
+        Assert.True(factory.Init());
+        var frames = factory.Create<MediaLibraryContracts.IVideoFrameSource>();
+        frames.Init(true, new Rectangle(0, 0, 640, 360), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+        frames.AddSegments(new List<MediaLibraryContracts.FileSegment> { new MediaLibraryContracts.FileSegment { FileName = exported } });
+        MediaLibraryContracts.VideoFrame frame = null;
+        Assert.True(frames.GetVideoFrame(1.4, ref frame));
+        Color c = frame.bitmap.GetPixel(522, 22);
+        Assert.True(c.R < 100 && c.G > 150 && c.B > 150, c.ToString());
+        frame.Dispose();
+        frames.Close();
       });
     }
 
