@@ -63,6 +63,7 @@ namespace Ralvidor.EEG9
 			RegisterDocumentCommands();
 			RegisterReviewCommands();
 			RegisterAddOnCommands();
+			RegisterBiofeedbackCommands();
 			RegisterVideoCommands();
 
 			foreach (string id in PendingCommandIDs)
@@ -78,6 +79,7 @@ namespace Ralvidor.EEG9
 		partial void RegisterDocumentCommands();
 		partial void RegisterReviewCommands();
 		partial void RegisterAddOnCommands();
+		partial void RegisterBiofeedbackCommands();
 		partial void RegisterVideoCommands();
 
 		/// <summary>Moves the gain of every group of the active view whose sensitivity is not locked Step places along the gains.</summary>

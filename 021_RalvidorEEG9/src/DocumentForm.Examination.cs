@@ -1,5 +1,6 @@
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
+using Ralvidor.Parameters;
 
 namespace Ralvidor.EEG9
 {
@@ -26,6 +27,10 @@ namespace Ralvidor.EEG9
 					break;
 				case ExaminationMethodId.Biofeedback:
 					mode = NewExamInterfaceMode.BiofeedbackPrimary;
+					// With no earlier examination's file to go on, the wizard starts a primary session
+					// (as CreateExamManager does for a file without sessions).
+					if (string.IsNullOrEmpty(Options.GetFirstOpenFileName()))
+						Config.Data.InputDefPar.ActivateParametersSet(InputParametersSetType.Biofeedback_Primary);
 					break;
 			}
 

@@ -525,6 +525,7 @@ namespace Ralvidor.EEG9
 					"APP_MAPSCALE", Strings.Ribbon_Proc_Appearance_MapVerticalScale, "APP_NORMGLOBAL", Strings.Ribbon_Proc_Appearance_NormGlobal_Text, "APP_NORMLOCAL", Strings.Ribbon_Proc_Appearance_NormLocal_Text });
 			CreateReviewGroups();
 			CreateAddOnPages();
+			CreateBiofeedbackGroups();
 			CreateTrendPages();
 			CreateConclusionGroups();
 			CreateProcessingPages();

@@ -6,7 +6,7 @@ namespace Ralvidor.CommonData
     /// Settings of the bar gauge with sound presenter.
     /// </summary>
     [Serializable]
-    public class PresenterParametersAudioWithBar : PresenterParametersFileList1
+    public class PresenterParametersAudioWithBar : PresenterParametersFileList2
     {
     }
 }

@@ -83,9 +83,11 @@ namespace Ralvidor.Hardware
             IsPowered = false;
         }
 
-        /// <summary>A simulator tells what its description already holds.</summary>
+        /// <summary>A simulator tells what its description already holds; identified, it is ready.</summary>
         public bool Identify(bool Full)
         {
+            if (IsPowered)
+                ActiveDeviceDescription.State = DeviceState.OK;
             return IsPowered;
         }
 

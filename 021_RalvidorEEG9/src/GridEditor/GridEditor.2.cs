@@ -479,6 +479,7 @@ namespace Ralvidor.EEG9.GridEditor
             {
                 case GridEditorColumnType.Using:
                 case GridEditorColumnType.Enabled:
+                case GridEditorColumnType.Active:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject("TableHeaderVisible_16") as Image;
@@ -595,6 +596,8 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.RangeFrom:
                 case GridEditorColumnType.RangeTo:
                 case GridEditorColumnType.ValuePack:
+                case GridEditorColumnType.Left:
+                case GridEditorColumnType.Right:
                     Col = new DataGridViewNumericColumn();
                     Col.HeaderCell = new DataGridViewColumnHeaderCell();
                     Col.FillWeight = Weight;
@@ -609,6 +612,7 @@ namespace Ralvidor.EEG9.GridEditor
 
                 case GridEditorColumnType.ElementsColor:
                 case GridEditorColumnType.ElementColorInt:
+                case GridEditorColumnType.Color:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage =
@@ -712,6 +716,7 @@ namespace Ralvidor.EEG9.GridEditor
                         break;
                     }
                 case GridEditorColumnType.IsFormulaColor:
+                case GridEditorColumnType.Role:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage =
@@ -1150,6 +1155,8 @@ namespace Ralvidor.EEG9.GridEditor
                     case GridEditorColumnType.ElementsColor:
                     case GridEditorColumnType.ElementColorInt:
                     case GridEditorColumnType.IsFormulaColor:
+                    case GridEditorColumnType.Color:
+                    case GridEditorColumnType.Role:
                         {
                             e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.Background);
                             if ((e.PaintParts & DataGridViewPaintParts.ContentForeground) == DataGridViewPaintParts.ContentForeground)

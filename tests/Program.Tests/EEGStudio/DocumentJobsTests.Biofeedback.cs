@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Ralvidor.CommandManagement;
+using Ralvidor.CommonData;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.ObsaNor;
+using Xunit;
+
+namespace Program.Tests.EEGStudio
+{
+  // The biofeedback examination: its wizard, its panels and the licence gate they stop at.
+  public partial class DocumentJobsTests
+  {
+    // The job: the create-document command of a biofeedback examination, with no earlier
+    // examination's file, opens the biofeedback wizard for a primary session (its pages set up).
+    [Fact]
+    public void ANewBiofeedbackExaminationOpensItsWizardForAPrimarySession()
+    {
+      Call(form, "CloseGARLARADocument");
+      // The device page looks for the hardware options' choice: the simulator.
+      Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
+      object options = Call(Studio.GetType("Ralvidor.EEG9.Program"), "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
+      options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Biofeedback);
+      object mode = null;
+      // Once its first page is entered (the device scan of its showing runs the messages), the
+      // wizard is left unfinished; it asks whether to quit (yes).
+      int ticks = 0;
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        Form wizard = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "WizardDlg");
+        if (wizard != null && ++ticks == 5)
+        {
+          mode = Call(wizard, "GlobalMode");
+          wizard.Close();
+        }
+      };
+      timer.Start();
+      try { MainWindowJobsTests.WhileShown("MBox", box => box.DialogResult = DialogResult.Yes, () => Call(form, "CreateNewExamination", options)); }
+      finally { timer.Dispose(); }
+      Assert.Equal("BiofeedbackPrimary", mode?.ToString());
+      Assert.Null(Call(form, "DocumentFile"));
+    }
+
+    // The job: the new document the biofeedback wizard's OK opens (a session in the biofeedback
+    // examination mode) shows its control and presentation panels; with no key the BFB feature
+    // is locked and the presentation says so, offering the licence.
+    [Fact]
+    public void TheBiofeedbackPanelsOpenAndStopAtTheLicenceGate()
+    {
+      Call(form, "CloseGARLARADocument");
+      // As the input module's start has them: the presenters and play lists enabled, in their folders of the configuration.
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      var presenters = (Ralvidor.Parameters.LibraryBase)Call(program, "PresDescriptionList");
+      var playlists = (Ralvidor.Parameters.LibraryBase)Call(program, "PlayListList");
+      bool[] enabled = { presenters.Enabled, playlists.Enabled };
+      presenters.Enabled = playlists.Enabled = true;
+      presenters.BaseLibraryPath = Ralvidor.Parameters.PathParameters.BFBPresentersPath;
+      playlists.BaseLibraryPath = Ralvidor.Parameters.PathParameters.PlayListsPath;
+      object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Biofeedback);
+      // No protocol is in the library here: the feedback's setup says so (BFBbadProtocol).
+      try
+      {
+        MainWindowJobsTests.WhileShown("MBox", box => { },
+          () => Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", options, null)));
+      }
+      finally
+      {
+        presenters.Enabled = enabled[0];
+        playlists.Enabled = enabled[1];
+      }
+      var controller = (CommandManager)Call(form, "controller");
+      controller["BFB_CONTROL"].Execute();
+      Application.DoEvents();
+
+      object bfb = Call(form, "BFBMan");
+      Assert.NotNull(Call(bfb, "BoundSession"));
+      Assert.True((bool)Call(bfb, "Restricted"));
+      object dock = Call(form, "DockManager");
+      Type content = Studio.GetType("Ralvidor.EEG9.ContentType");
+      Assert.True((bool)Call(dock, "IsShowed", Call(dock, "GetContent", Enum.Parse(content, "BFBControlPanel"), false)));
+      object presentation = Call(dock, "GetContent", Enum.Parse(content, "BFBPresentationPanel"), false);
+      // The manager shows the presentation with its presenter; its button hides and shows it.
+      Assert.True((bool)Call(dock, "IsShowed", presentation));
+      controller["BFB_PRESENTATION"].Execute();
+      Assert.False((bool)Call(dock, "IsShowed", presentation));
+      controller["BFB_PRESENTATION"].Execute();
+      Assert.True((bool)Call(dock, "IsShowed", presentation));
+      object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
+      Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
+    }
+  }
+}
