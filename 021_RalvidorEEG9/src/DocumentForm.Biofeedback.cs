@@ -17,11 +17,7 @@ namespace Ralvidor.EEG9
 				delegate (Command cmd) { DocumentOpen(cmd); cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BFBControlPanel, false)); });
 			Register("BFB_PRESENTATION", delegate { BFBMan.SwitchPresentationWindowState(0); },
 				delegate (Command cmd) { DocumentOpen(cmd); cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BFBPresentationPanel, false)); });
-			Register("BFB_REPORT", delegate
-			{
-				BFBMan.PublishSetup(TrendMan);
-				PublishManagerEx.Launch(BFBMan, PublishTarget.File, PublishDataFormat.Default, PublishFlags.Visual);
-			}, DocumentOpen);
+			Register("BFB_REPORT", delegate { CreateBiofeedbackReport(); }, DocumentOpen);
 
 			DocumentOpened += delegate
 			{
@@ -34,6 +30,18 @@ namespace Ralvidor.EEG9
 				}
 			};
 			DocumentClosed += delegate { BFBMan.UnlinkSession(); };
+		}
+
+		/// <summary>Writes the biofeedback report into the document's conclusion and hands it to the conclusion's application, as the picture copied there.</summary>
+		private void CreateBiofeedbackReport()
+		{
+			string fileName = GenerateConclusionFileName();
+			if (string.IsNullOrEmpty(fileName))
+				return;
+			BFBMan.PublishSetup(TrendMan);
+			PublishManagerEx pman = new PublishManagerEx();
+			if (pman.Launch_(BFBMan, PublishTarget.Conclusion, PublishDataFormat.Default, PublishFlags.Visual, fileName))
+				pman.PostToExternalApplication(GetActiveSession(), ExternalAppManager, true);
 		}
 
 		/// <summary>The Operating parameters page's biofeedback group.</summary>
