@@ -661,7 +661,15 @@ namespace Ralvidor.EEG9
 		{
 			TimeLineLayoutParameters timeLine = GetTrendLayout().TimeLinePar;
 			timeLine.AbsoluteTimeMode = !timeLine.AbsoluteTimeMode;
-			UpdateTrendDashboards();
+			// the time texts drawn before are of the other mode: the board is built anew
+			EEGWindow window = GetTrendWindow();
+			if (window != null)
+			{
+				window.dashboard.Pars.ClearTimePointDrawDataList();
+				RebuildTrendBoard(window);
+			}
+			else
+				UpdateTrendDashboards();
 			UpdateSelectors(SelectorScope.Chart);
 		}
 

@@ -146,7 +146,8 @@ namespace Ralvidor.GARLARAView
     TimeLine                = 0x04000000,
     // Layout choices of the time line and the trend slots' scales.
     PRECISED_LAYOUT         = 0x00000004,
-    TimeText                = 0x00000008,
+    /// <summary>The time line's texts, which a time line of values (ValuesMandatory) shows.</summary>
+    TimeText                = ValuesMandatory,
     ValuesUseMajorColor     = 0x00000400,
     ShowAll                 = 0x00000800,
     ShowRidges              = 0x00004000,

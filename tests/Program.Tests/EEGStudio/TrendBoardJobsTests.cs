@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
@@ -132,6 +133,27 @@ namespace Program.Tests.EEGStudio
       menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, 10).Encode()).PerformClick();
 
       Assert.InRange(Board.TrendSlotList.Single().GetVirtualArea().Rect.Width, 2 * whole - 4, 2 * whole + 4);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the board's time line shows the record's time (minutes and seconds), and after
+    // TR_ABSTIME the time of day.
+    [Fact]
+    public void TheTimeLineShowsTheRecordsTimeThenTheTimeOfDay()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      Func<string[]> texts = () =>
+      {
+        var line = (DashScrollerWithFillers)Board.GetSlot(DashboardBuilder.TimeLineSlotName);
+        return Board.GetTimeData(line, 0, line.GetLeftFillerDrawLimit(true), line.GetRightFillerDrawLimit(true), 0,
+          TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory, t => 6 * t.Length).Select(p => p.Text).Where(t => t != null).ToArray();
+      };
+      Assert.Contains("00:05", texts());
+      Controller["TR_ABSTIME"].Execute();
+      try { Assert.Contains(new DateTime(1, 1, 1, 0, 0, 5).ToString(System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern.Replace(" tt", "")), texts()); }
+      finally { Controller["TR_ABSTIME"].Execute(); }
       Controller["TR_REMOVEALL"].Execute();
     }
 

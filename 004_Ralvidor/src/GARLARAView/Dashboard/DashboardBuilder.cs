@@ -246,6 +246,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 TimeLine.SliderMode = Pars.SliderDrawMode;
                 TimeLine.BorderThickness = Pars.BorderThickness;
                 TimeLine.FixedWideness = Pars.GetScaledPixels(24);
+                TimeLine.AddFiller(new FillerBackground());
                 TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
                 board.AddChildToHost(TimeLine);
             }

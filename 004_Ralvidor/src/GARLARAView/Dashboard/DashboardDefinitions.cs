@@ -245,7 +245,8 @@ namespace Ralvidor.GARLARAView.Dashboard
     Finishing       = 0x00004000,
     Journal         = 0x00008000,
     Print           = 0x00010000,
-    NonPrintable    = 0x00020000,
+    /// <summary>Drawn with the whole area on the screen (the time lines), left out of prints.</summary>
+    NonPrintable    = Whole | 0x00020000,
     // A trace is drawn anew from its first element (complete) and from the first new one (base).
     BaseReRender    = Partial,
     CompleteReRender = Whole,
