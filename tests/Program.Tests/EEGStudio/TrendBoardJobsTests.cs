@@ -196,7 +196,8 @@ namespace Program.Tests.EEGStudio
       Assert.False(Controller["TR_REMOVE"].Enabled);
     }
 
-    // The job: the ribbon removes the other trends, keeping the selected one.
+    // The job: the ribbon removes the other trends, keeping the selected one; where the others
+    // were, the board is blank.
     [Fact]
     public void TheRibbonRemovesTheOtherTrends()
     {
@@ -207,6 +208,13 @@ namespace Program.Tests.EEGStudio
       int kept = Board.GetSelectedTrendSlotLayout().InstanceID;
       Controller["TR_REMOVEOTHERS"].Execute();
       Assert.Equal(kept, Board.TrendSlotList.Single().Layout.InstanceID);
+
+      Bitmap picture = null;
+      Board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+      Rectangle rest = Board.TrendSlotList.Single().GetInternalArea().Rect;
+      var area = new Rectangle(rest.Left, rest.Bottom + 2, rest.Width, Board.Height - rest.Bottom - 2);
+      Assert.True(area.Height > 10);
+      Assert.Single(Enumerable.Range(area.Left, area.Width).SelectMany(x => Enumerable.Range(area.Top, area.Height).Select(y => picture.GetPixel(x, y).ToArgb())).Distinct());
       Controller["TR_REMOVEALL"].Execute();
     }
 

@@ -887,6 +887,11 @@ namespace Ralvidor.GARLARAView.Dashboard
                     RecreateShadow(entireRect);
 
                 GlyphCon.DeployGlyphBitmaps();
+
+                // the area no slot covers any more (below the last trend) is cleared
+                if (bitmapAreaShadow != null)
+                    using (Graphics g = Graphics.FromImage(bitmapAreaShadow))
+                        g.Clear(GlobalBackColor);
             }
 
             // SHADOW: Other contents
