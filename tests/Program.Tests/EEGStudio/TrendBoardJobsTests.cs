@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.GARLARAView;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
@@ -135,6 +136,27 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // The job: the board's time line shows the record's time (minutes and seconds), and after
+    // TR_ABSTIME the time of day.
+    [Fact]
+    public void TheTimeLineShowsTheRecordsTimeThenTheTimeOfDay()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      Func<string[]> texts = () =>
+      {
+        var line = (DashScrollerWithFillers)Board.GetSlot(DashboardBuilder.TimeLineSlotName);
+        return Board.GetTimeData(line, 0, line.GetLeftFillerDrawLimit(true), line.GetRightFillerDrawLimit(true), 0,
+          TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory, t => 6 * t.Length).Select(p => p.Text).Where(t => t != null).ToArray();
+      };
+      Assert.Contains("00:05", texts());
+      Controller["TR_ABSTIME"].Execute();
+      try { Assert.Contains(new DateTime(1, 1, 1, 0, 0, 5).ToString(System.Globalization.DateTimeFormatInfo.CurrentInfo.LongTimePattern.Replace(" tt", "")), texts()); }
+      finally { Controller["TR_ABSTIME"].Execute(); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // The job: the ribbon's scale buttons zoom the selected trend's values (its span halved) and
     // fit it back to them; the normalization steps a spectrum's gradient range.
     [Fact]
@@ -174,7 +196,8 @@ namespace Program.Tests.EEGStudio
       Assert.False(Controller["TR_REMOVE"].Enabled);
     }
 
-    // The job: the ribbon removes the other trends, keeping the selected one.
+    // The job: the ribbon removes the other trends, keeping the selected one; where the others
+    // were, the board is blank.
     [Fact]
     public void TheRibbonRemovesTheOtherTrends()
     {
@@ -185,6 +208,13 @@ namespace Program.Tests.EEGStudio
       int kept = Board.GetSelectedTrendSlotLayout().InstanceID;
       Controller["TR_REMOVEOTHERS"].Execute();
       Assert.Equal(kept, Board.TrendSlotList.Single().Layout.InstanceID);
+
+      Bitmap picture = null;
+      Board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+      Rectangle rest = Board.TrendSlotList.Single().GetInternalArea().Rect;
+      var area = new Rectangle(rest.Left, rest.Bottom + 2, rest.Width, Board.Height - rest.Bottom - 2);
+      Assert.True(area.Height > 10);
+      Assert.Single(Enumerable.Range(area.Left, area.Width).SelectMany(x => Enumerable.Range(area.Top, area.Height).Select(y => picture.GetPixel(x, y).ToArgb())).Distinct());
       Controller["TR_REMOVEALL"].Execute();
     }
 
