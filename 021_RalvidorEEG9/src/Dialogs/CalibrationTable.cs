@@ -85,6 +85,8 @@ namespace Ralvidor.EEG9.Dialogs
             datagrid.ColumnHeadersVisible = true;
             datagrid.BackgroundColor = Color.White;
             datagrid.Dock = System.Windows.Forms.DockStyle.Fill;
+            // The grid's font, as Windows' DataGridView gives a style with none; Mono's paints its cells with none.
+            colHeaderStyle.Font = CommonCellStyle.Font = datagrid.Font;
             datagrid.ColumnHeadersDefaultCellStyle = colHeaderStyle;
             datagrid.DefaultCellStyle = CommonCellStyle;
             datagrid.ClipboardCopyMode = DataGridViewClipboardCopyMode.Disable;
