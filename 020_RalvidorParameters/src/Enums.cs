@@ -383,7 +383,9 @@ namespace Ralvidor.Parameters
         // Other names of the sets above; None is no set active.
         None = Unknown,
         Current = Default,
-        Ambulatory = AmbulatoryNew,
+        // The set the ambulatory wizard fills, which the new ambulatory examination takes: the
+        // active one (nothing activates AmbulatoryNew).
+        Ambulatory = Default,
         Biofeedback_Primary = BiofeedbackPrimary,
         // sets of the setups the option pages test for (game, acquisition, PSG)
         BCI = 0x1000000,

@@ -1,4 +1,4 @@
-// Stands in for the amplifier HAL's input device: only a simulator connects, its input a generated signal (or its test signal), each lead's impedance a fixed value, the stimuli of a connected simulated stimulator marked on its event channel.
+// Stands in for the amplifier HAL's input device: only a simulator connects, its input a generated signal (or its test signal), each lead's impedance a fixed value, the stimuli of a connected simulated stimulator marked on its event channel; a simulated recorder's card records as it is switched.
 using System;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
@@ -10,10 +10,11 @@ namespace Ralvidor.Hardware
     /// A device that delivers input data (an EEG amplifier and its peers). Without the HAL only a
     /// simulator opens: started, it delivers as many ticks as the time since its start holds, a
     /// sine on each lead (a 10 Hz alpha of 50 uV, shifted a little from lead to lead) and zero on
-    /// the event channel; each lead measures an impedance of SimulatedImpedance kOhm. No memory or
-    /// record state is read. Its test signal is a 1 Hz square of 50 uV on each lead; while a
-    /// stimulator it drives stimulates, each flash (at the flash frequency) or each sound (every
-    /// period) sets the stimulus bits 0x101 on the event channel.
+    /// the event channel; each lead measures an impedance of SimulatedImpedance kOhm. Its test
+    /// signal is a 1 Hz square of 50 uV on each lead; while a stimulator it drives stimulates,
+    /// each flash (at the flash frequency) or each sound (every period) sets the stimulus bits
+    /// 0x101 on the event channel. A simulated recorder's card tells its status and switches its
+    /// recording on and off; any other device has no card.
     /// </summary>
     public class DeviceInput : DeviceBase
     {
@@ -172,19 +173,58 @@ namespace Ralvidor.Hardware
             return SwitchImpedanceResult.NotChanged;
         }
 
+        /// <summary>The status of a recorder's card (also the description's), else no card.</summary>
         public InternalParametersStatus WaitForStableInternalStatus(bool Active, InternalStorageState States)
         {
-            return new InternalParametersStatus { StorageState = InternalStorageState.NotFound };
+            InternalParametersStatus card = SimulatedCard();
+            if (card == null)
+            {
+                return new InternalParametersStatus { StorageState = InternalStorageState.Unknown };
+            }
+            ActiveDeviceDescription.ParamStatus = (InternalParametersStatus)card.Clone();
+            return (InternalParametersStatus)ActiveDeviceDescription.ParamStatus.Clone();
         }
 
+        /// <summary>A recorder's card, not recording, takes the header in one block and records for TimeLengthSeconds.</summary>
         public SwitchRecordResult SwitchInternalRecordStateOn(SmartHeaderMode Mode, DateTime Start, byte[] Header, int TimeLengthSeconds, DeviceLongOperationCallBack CallBack)
         {
-            return SwitchRecordResult.CardNotAppeared;
+            InternalParametersStatus card = SimulatedCard();
+            if (card == null)
+            {
+                return SwitchRecordResult.CardNotAppeared;
+            }
+            if (card.StorageState != InternalStorageState.Off)
+            {
+                return SwitchRecordResult.CardAlreadyOn;
+            }
+            if (CallBack != null)
+            {
+                CallBack(DeviceLongOperationStage.Init, 0);
+                CallBack(DeviceLongOperationStage.Setup, 1);
+                CallBack(DeviceLongOperationStage.BlockWrite, 0);
+                CallBack(DeviceLongOperationStage.Complete, 0);
+            }
+            card.StorageState = InternalStorageState.On;
+            card.RecordLengthEnabled = true;
+            card.RecordLengthLimit = TimeLengthSeconds;
+            return SwitchRecordResult.CardTurnedOn;
         }
 
+        /// <summary>A recorder's card stops recording.</summary>
         public SwitchRecordResult SwitchInternalRecordStateOff()
         {
-            return SwitchRecordResult.CardNotAppeared;
+            InternalParametersStatus card = SimulatedCard();
+            if (card == null)
+            {
+                return SwitchRecordResult.CardNotAppeared;
+            }
+            if (card.StorageState != InternalStorageState.On)
+            {
+                return SwitchRecordResult.CardAlreadyOff;
+            }
+            card.StorageState = InternalStorageState.Off;
+            card.RecordLengthEnabled = false;
+            return SwitchRecordResult.CardTurnedOff;
         }
 
         public void AbortRecordInit()

@@ -28,7 +28,7 @@ namespace Ralvidor.Hardware
         /// <summary>A card is in and usable.</summary>
         public bool StorageAvailable
         {
-            get { return (StorageState & (InternalStorageState.On | InternalStorageState.Off | InternalStorageState.Recording)) != 0; }
+            get { return (StorageState & (InternalStorageState.On | InternalStorageState.Off)) != 0; }
         }
 
         /// <summary>Share of the card in use (%).</summary>

@@ -12,7 +12,7 @@ namespace Ralvidor.Hardware.Common
         /// <summary>The simulators in use, taken from the settings.</summary>
         public static List<SimulatorDescription> SimDescList;
 
-        /// <summary>Simulators of a fresh configuration: an EEG amplifier, a photic and a sound stimulator.</summary>
+        /// <summary>Simulators of a fresh configuration: an EEG amplifier, a photic and a sound stimulator, and a recorder (a smart EEG version) with a memory card.</summary>
         public static List<SimulatorDescription> CreateDefaultSimulators()
         {
             return new List<SimulatorDescription>
@@ -20,6 +20,7 @@ namespace Ralvidor.Hardware.Common
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.EEG, "EEG simulator", 1, "SIM00001"),
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.FLASH, "Photic stimulator simulator", 1, "SIM00002"),
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.AUDIO, "Sound stimulator simulator", 1, "SIM00003"),
+                new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.EEG, "Recorder simulator", 93, "SIM00004"),
             };
         }
 
@@ -27,11 +28,13 @@ namespace Ralvidor.Hardware.Common
         /// The device a simulator stands for: an amplifier with the 19 leads of the 10-20 system
         /// and the event channel, at 250 or 500 Hz, its leads against its own referent, an
         /// internal test signal and a stimulator port; or a photic or sound stimulator for that
-        /// port.
+        /// port. An amplifier of a smart version is a recorder: it is driven by commands and keeps
+        /// a recording on its memory card.
         /// </summary>
         public static DeviceDescription CreateDeviceDescription(SimulatorDescription Sim)
         {
-            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, ProtocolMode.Standard);
+            bool recorder = Ralvidor.Essentials.Smart.SmartConst.IsSmartVersion(Sim.Version);
+            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, recorder ? ProtocolMode.Command : ProtocolMode.Standard);
             description.Vendor = Sim.Vendor;
             description.DriverName = Sim.DisplayedName;
             description.DriverSerialNumber = Sim.SerialNumber;
@@ -57,6 +60,7 @@ namespace Ralvidor.Hardware.Common
             resource.UnitsPerSample = 0.1f;
             resource.TestSignalSupport = TestSignalSupportMode.Internal;
             resource.AuxiliarySupport = AuxiliarySupportHardware.Stimulator;
+            resource.StorageSupported = recorder;
             description.Resource = resource;
             return description;
         }

@@ -29,11 +29,11 @@ namespace Program.Tests.EEGStudio
       Assert.True(condition());
     }
 
-    /// <summary>The simulator of that kind (amplifier, photic or sound stimulator) the HAL offers, as the hardware options find it.</summary>
+    /// <summary>The simulator of that kind (amplifier, photic or sound stimulator; of amplifiers the first, not the recorder) the HAL offers, as the hardware options find it.</summary>
     static DeviceDescription Simulator(HardwareClassID Kind)
     {
       return DeviceDetector.EnumerateHardwareLaunch(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator,
-        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar).Single(d => d.HardwareClass == Kind);
+        EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar).First(d => d.HardwareClass == Kind);
     }
 
     // The job: with the device simulator the hardware options offer chosen as the device (the

@@ -1,5 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommonData;
+using Ralvidor.CommonData.GallerySupport;
+using Ralvidor.EEG9;
+using Ralvidor.Essentials;
+using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;
 using Xunit;
 
@@ -24,6 +31,46 @@ namespace Program.Tests.EEGStudio
       var document = (GARLARADocument)Call(form, "DocumentFile");
       Assert.Equal("Ann Smith", document.GetPatientInformation().GetValue(PatInfoID.Name));
       Assert.Single(document.root.Sessions);
+    }
+
+    // The job (-test -sim -newa): the ambulatory wizard takes the recorder simulator on its devices
+    // page; its finish starts the record on the recorder's card, and the document opens for the
+    // ambulatory examination, whose input, started, finds the card recording.
+    [Fact]
+    public void TheAmbulatoryWizardStartsTheRecordOnTheRecordersCard()
+    {
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
+      Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
+      options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Ambulatory);
+      Call(form, "CloseGARLARADocument");
+      program.GetField("TestModeEnabled").SetValue(null, true);
+      bool opened;
+      try
+      {
+        object opening = null;
+        MainWindowJobsTests.WhileShown("WizardDlg", dlg =>
+        {
+          // The devices page lists the recorder once it has been entered and identified it: its check box is taken.
+          object selector = Call(Call(dlg, "CurrentPage"), "PrimaryDevSel");
+          Func<object> item = () => ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
+            .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == "SIM00004" && v.Value.GetState() == DeviceState.OK);
+          WaitFor(() => item() != null);
+          Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
+          var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item());
+          Call(selector, "ClickItem", item(), new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
+          Call(dlg, "buttonFinish_Click", null, EventArgs.Empty);
+        }, () => opening = Call(form, "CreateNewExamination", options));
+        opened = (bool)opening;
+      }
+      finally { program.GetField("TestModeEnabled").SetValue(null, false); }
+
+      Assert.True(opened);
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      Assert.Equal(SessionExaminationMode.AmbulantRecord, session.Parameters.ExamMode);
+      StopInput();
     }
   }
 }
