@@ -50,6 +50,11 @@ namespace Ralvidor.EEG9
 			else
 			{
 				Session review = Program.DeviceController.CaptureSession.CreateReviewSession();
+				// The review's input sources are copies that share the input's matrices: each gets
+				// a matrix of its own, so reading the record's start does not move the window the
+				// input writes and draws from.
+				foreach (DataSource source in review.Input.DataSources)
+					source.DeployMatrixWindow(source.WindowSamples);
 				DocumentFile.root.Sessions.Add(review);
 				DocumentFile.ReconcileBinaries(review, 0);
 				review.ReallocateDataShell();

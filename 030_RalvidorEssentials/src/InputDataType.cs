@@ -4,7 +4,7 @@ namespace Ralvidor.Essentials {
 	/// </summary>
 	public enum InputDataType { DataSignal, ImpedanceSignal,
 
-		// names other parts use
+		// names other parts use (the EEG signal's and the impedance signal's under their other names)
 		Unknown = DataSignal,
 		Eeg = EEG,
 		All = 2,
@@ -14,12 +14,12 @@ namespace Ralvidor.Essentials {
 		DataInt32_24Bit = 6,
 		Device = 7,
 		DeviceData = 8,
-		EEG = 9,
-		EEGSignal = 10,
+		EEG = DataSignal,
+		EEGSignal = DataSignal,
 		EventData = 11,
 		Hardware = 12,
-		IT = 13,
-		Impedance = 14,
+		IT = ImpedanceSignal,
+		Impedance = ImpedanceSignal,
 		Measure = 15,
 		Merged = 16,
 		Montage = 17,

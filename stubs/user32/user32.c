@@ -1,4 +1,4 @@
-/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none and device notifications are never registered; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. A form brought to the front (SetForegroundWindow) is an X11 window here: its top-level window is raised through libX11, loaded as it is first needed; no window is ever minimized (IsIconic), so ShowWindow has nothing to restore. */
+/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none, device notifications are never registered and a message posted to a window (PostMessage) reaches none; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. A form brought to the front (SetForegroundWindow) is an X11 window here: its top-level window is raised through libX11, loaded as it is first needed; no window is ever minimized (IsIconic), so ShowWindow has nothing to restore. */
 #include <stddef.h>
 #include <dlfcn.h>
 
@@ -20,6 +20,16 @@ int ReleaseDC(void *hWnd, void *hDC)
 {
     (void)hWnd;
     return hDC == SCREEN_DC ? 1 : 0;
+}
+
+/* No Win32 window takes a posted message here: the post fails (0), as Windows reports it for a window it does not know. */
+int PostMessage(void *hWnd, unsigned int Msg, unsigned int wParam, unsigned int lParam)
+{
+    (void)hWnd;
+    (void)Msg;
+    (void)wParam;
+    (void)lParam;
+    return 0;
 }
 
 /* No device notifications reach a window here: the registration fails (NULL), as Windows reports a failure. */

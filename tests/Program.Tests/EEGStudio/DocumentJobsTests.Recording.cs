@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Ralvidor.CommonData;
 using Ralvidor.EEG9;
 using Ralvidor.Essentials;
@@ -60,7 +61,10 @@ namespace Program.Tests.EEGStudio
       {
         Controller["REVIEW"].Execute();
         object review = Call(form, "ReviewWindow");
-        Assert.Equal(session.ReviewID, ((Session)Call(review, "GetBoundSession")).ID);
+        var reviewed = (Session)Call(review, "GetBoundSession");
+        Assert.Equal(session.ReviewID, reviewed.ID);
+        // The review reads the record through matrices of its own, not the window the input fills.
+        Assert.NotSame(session.Input.DataSources[0].AccessMatrix(), reviewed.Input.DataSources[0].AccessMatrix());
         Assert.True(Controller["REVIEW"].Checked);
         Assert.True(session.Parameters.Inputing);
         Controller["REVIEW"].Execute();
@@ -86,6 +90,28 @@ namespace Program.Tests.EEGStudio
           offsets = profile.slices.SelectMany(s => s.entries).Select(e => e.Offset).ToList();
         }, () => Controller["CAL"].Execute());
         Assert.NotEmpty(offsets);
+      }
+      finally { StopInput(); }
+    }
+
+    // The job: CAL's gain fit during a recording (EEG input, no test signal) gathers the leads'
+    // data and fits each lead's gain in the dialog's profile.
+    [Fact]
+    public void TheCalibrationsGainFitAdjustsTheLeadsGains()
+    {
+      RecordNewDocument();
+      try
+      {
+        List<float> gains = null;
+        MainWindowJobsTests.WhileShown("CalibrationDlg", dlg =>
+        {
+          Assert.True(((Control)Call(dlg, "splitButtonFitGain")).Enabled);
+          Call(dlg, "splitButtonFitGain_ButtonClick", null, System.EventArgs.Empty);
+          WaitFor(() => Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "AssemblyLine") is object line
+            && Call(line, "StatAccumulatorState").ToString() == "Idle");
+          gains = ((CalibrationProfile)Call(dlg, "profile")).slices.SelectMany(s => s.entries).Select(e => e.Gain).ToList();
+        }, () => Controller["CAL"].Execute());
+        Assert.Contains(gains, g => g != 1f);
       }
       finally { StopInput(); }
     }
