@@ -543,6 +543,8 @@ namespace Ralvidor.EEG9
                             if (dataProcMode == DataValueProcessingMode.special_working_debug_mode_1)
                             {
                                 //первый тестовый режим проходим центральную точку
+                                // (the zero lag, in the middle of the lags: the plot puts its axis there)
+                                SlicePar.ZeroDataIndex = C.DepthResolution / 2;
                                 for (int DataIndex = SlicePar.ZeroDataIndex; DataIndex < C.DepthResolution; DataIndex++)
                                 {
                                     C.Values[DataIndex] = GetOriginalData(dataProcMode, Lnk, fibres, C.EndPointIndex, C.FractionIndex, DataIndex, false);

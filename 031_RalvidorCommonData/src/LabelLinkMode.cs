@@ -1,13 +1,14 @@
 namespace Ralvidor.CommonData
 {
+    /// <summary>A mark's link; NONE, an unlinked mark's, is the default a mark read without one keeps.</summary>
     public enum LabelLinkMode
     {
-        MODE_CHANNEL_SPECIFIC = 0,
+        MODE_CHANNEL_SPECIFIC = 5,
         Interval = 1,
         Start = 2,
         Stop = 3,
         Sync = 4,
-        NONE = 5,
+        NONE = 0,
         Simple = 6,
         Link_UID = 7,
         None = 8,

@@ -278,12 +278,15 @@ namespace Elegant.Ui
         }
 
         /// <summary>
-        /// The least the gallery needs (its items' width often follows its own): a row's height,
-        /// as wide as high; the rest is what its container gives it.
+        /// A drop-down gallery needs a row, as wide as high (the rest is what its container gives it);
+        /// a gallery of its own items, the rows of all its items (MaximumItemsInRowCount a row, else one).
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            return new Size(ItemHeight, ItemHeight);
+            if (DropDown || Items.Count == 0)
+                return new Size(ItemHeight, ItemHeight);
+            int perRow = Math.Max(1, Math.Min(Items.Count, MaximumItemsInRowCount));
+            return new Size(perRow * ItemWidth, (Items.Count + perRow - 1) / perRow * ItemHeight);
         }
 
         /// <summary>Opens or closes a drop-down gallery's popup, unless IsPopupOpenChanging cancels.</summary>

@@ -133,6 +133,27 @@ namespace Program.Tests.Converters
       again.CloseDocument();
     }
 
+    // A fault mended: a label read back from a document with no link kept in the file is no lead's
+    // own label: an EDF import's annotation, saved and reopened, is in its EDF+ export again (it was
+    // taken for a lead's label with no lead, and dropped).
+    [Fact]
+    public void AReopenedImportsAnnotationIsExportedAgain()
+    {
+      GARLARADocument doc;
+      var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      string edf = Path.Combine(dir, "rec.edf"), imported = Path.Combine(dir, "imported.garlara"), again = Path.Combine(dir, "again.edf");
+      Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      var importer = new ImportDataProcessorEDF(edf, imported, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      session = SaveAndReopen(imported, ref doc);
+      Export(new ExportDataProcessorEDFPlus(again, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      Assert.Contains("\u0014flash\u0014", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(again)));
+    }
+
     // An EDF+ whose annotation channel has its own rate (60 bytes a record, beside Fp1's 256 Hz)
     // imports with its annotation as a label at its time in the signal's ticks.
     [Fact]

@@ -231,6 +231,17 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(data["F3-O1"].Max(v => Math.Abs(v)), 0, 0.1);
     }
 
+    // A fault mended: the correlation's plots have their axis at the zero lag, in the middle of the
+    // lags, and show the positive lags right of it (they showed the lowest to the zero lag only).
+    [Fact]
+    public void TheCorrelationPlotsShowTheLagsOnBothSidesOfZero()
+    {
+      object window = Open("CORRELATION");
+      var slice = Call(Call(window, "PlotCon"), "ActiveSlice");
+      var pars = (Ralvidor.Parameters.SliceLayoutBaseParameters)Call(slice, "Pars");
+      Assert.Equal(LinkData(window)["F3"].Length / 2, pars.ZeroDataIndex);
+    }
+
     // The job: the single band group puts the correlation window on one band of its set: in the
     // alpha band O1's correlation still swings at its 10 Hz, F3's no longer at its 6 Hz but at the
     // band's edge (its zero crossings over the 8.2 s of lags: 2 a period).

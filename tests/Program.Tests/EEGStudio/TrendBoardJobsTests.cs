@@ -238,6 +238,22 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: the channel selector's popup shows every lead of a 19-lead record (the
+    // stand-in gallery's preferred size was a row, so the popup kept its least height: 7 leads).
+    [Fact]
+    public void TheChannelSelectorShowsEveryLead()
+    {
+      OpenSines();
+      Controller["TR_SW"].Execute();
+      Controller["TR_REMOVEALL"].Execute();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Controller["TR_CHANNEL"].Execute();
+      var leads = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryView");
+      Assert.Equal(Leads.Length, leads.Items.Count);
+      Assert.Equal(Leads.Length, leads.Controls.Cast<System.Windows.Forms.Control>().Count(c => c.Bottom <= leads.Height));
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // The job: the board's layout kept in the library comes back after the board was reset, and
     // the library's entry removed goes.
     [Fact]
