@@ -144,6 +144,9 @@ namespace Program.Tests.EEGStudio
         Assert.Equal(2.0, Config.Data.MediaPar.SpeedFactor);
         Run("VID_SPEED");
         Assert.Equal(1.0, Config.Data.MediaPar.SpeedFactor);
+        // The step's scroll ends (its playback paused) while the document is open: a test after this
+        // one closes it.
+        WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause");
       });
     }
 
