@@ -178,7 +178,11 @@ namespace Ralvidor.Essentials {
 		NoiseBipolar = 0x810000,
 		NonApplicable = 0x820000,
 		NotAppliedRef = 0x830000,
-		NotUsed = 0x840000,
+		/// <summary>
+		/// No referent used over the leads: they stay against the device's Ref contact (Joined, as
+		/// the WinEEG export names this mode's check and the referent selector shows it on RF).
+		/// </summary>
+		NotUsed = Joined,
 		OD16ch = 0x850000,
 		/// <summary>
 		/// The device's own referent: the leads come as the device recorded them, no referent is

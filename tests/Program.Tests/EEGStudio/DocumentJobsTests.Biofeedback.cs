@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.CommandManagement;
 using Ralvidor.CommonData;
+using Ralvidor.CommonData.GallerySupport;
 using Ralvidor.EEG9;
 using Ralvidor.Essentials;
+using Ralvidor.Hardware;
 using Ralvidor.ObsaNor;
 using Xunit;
 
@@ -42,6 +45,72 @@ namespace Program.Tests.EEGStudio
       finally { timer.Dispose(); }
       Assert.Equal("BiofeedbackPrimary", mode?.ToString());
       Assert.Null(Call(form, "DocumentFile"));
+    }
+
+    // The job (-sim -newb, the simulator chosen): the wizard's input page takes the simulator's
+    // own referent as its referent selector holds it, and Next goes on to the protocols page (the
+    // page showed "?" and refused it: CommuationProfileIncompatibleWithReferent).
+    [Fact]
+    public void TheBiofeedbackWizardsInputPageTakesTheSimulatorsOwnReferent()
+    {
+      Call(form, "CloseGARLARADocument");
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
+      Config.Data.InputDefPar.SetRefMode(0, ReferentOperationMode.ORIGINAL);
+      // As the input module's start has it: the commutation profiles (the referent is checked against the profile).
+      Type program = Studio.GetType("Ralvidor.EEG9.Program");
+      var profiles = (Ralvidor.Parameters.LibraryBase)Call(program, "CommProfileList");
+      bool enabled = profiles.Enabled;
+      profiles.Enabled = true;
+      profiles.BaseLibraryPath = Ralvidor.Parameters.PathParameters.CommutationProfilesPath;
+      profiles.Rescan();
+      object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
+      options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Biofeedback);
+      var pages = new List<string>();
+      // Once the wizard shows, the user's steps run; on a later tick the wizard is left (quit: yes).
+      bool done = false;
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "WizardDlg");
+        if (dlg == null)
+          return;
+        if (done)
+        {
+          dlg.Close();
+          return;
+        }
+        done = true;
+        timer.Stop();
+        try
+        {
+          // The user's choice of the simulators' protocol on the devices page (in the wizard's set).
+          Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
+          object devices = Call(dlg, "CurrentPage");
+          Call(devices, "BeforeEnter");
+          Call(devices, "AfterEnter");
+          object selector = Call(devices, "PrimaryDevSel");
+          Func<object> item = () => ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
+            .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == "SIM00001" && v.Value.GetState() == DeviceState.OK);
+          WaitFor(() => item() != null);
+          Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
+          var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item());
+          Call(selector, "ClickItem", item(), new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
+          for (int i = 0; i < 2; i++)
+          {
+            Call(dlg, "buttonNext_Click", null, EventArgs.Empty);
+            pages.Add(Call(dlg, "CurrentPage").GetType().Name);
+          }
+        }
+        finally { timer.Start(); }
+      };
+      timer.Start();
+      try { MainWindowJobsTests.WhileShown("MBox", box => box.DialogResult = DialogResult.Yes, () => Call(form, "CreateNewExamination", options)); }
+      finally
+      {
+        timer.Dispose();
+        profiles.Enabled = enabled;
+      }
+      Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
     }
 
     // The job: the new document the biofeedback wizard's OK opens (a session in the biofeedback
