@@ -118,7 +118,7 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Shows the session's intervals and the enabled formats, the last used one chosen, its file
-		/// named after the document in the last folder used.
+		/// named after the document in the last folder used (a new document not yet kept in a file names none).
 		/// </summary>
 		public void Setup(Session session, ExportParameters Pars, string DocumentFileName)
 		{
@@ -129,7 +129,8 @@ namespace Ralvidor.EEG9
 			Tree.Populate(session, Pars.IntervalPrefs, IntervalChoiceTreeOptions.Entire | IntervalChoiceTreeOptions.Markers);
 
 			string folder = ((Pars.RecentPath != null) && (Pars.RecentPath.Count > 0)) ? Pars.RecentPath[0] : Path.GetDirectoryName(DocumentFileName);
-			textPath.Text = Path.Combine(folder, Path.GetFileNameWithoutExtension(DocumentFileName));
+			if (DocumentFileName != null)
+				textPath.Text = Path.Combine(folder, Path.GetFileNameWithoutExtension(DocumentFileName));
 			foreach (ExportTypeParametersBase par in formats)
 				listTypes.Items.Add(GetFormatName(par.DataType));
 			listTypes.SelectedIndex = Math.Max(0, formats.IndexOf(Pars.GetActiveExportTypeParameters()));

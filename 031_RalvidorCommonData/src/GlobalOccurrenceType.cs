@@ -95,7 +95,9 @@ namespace Ralvidor.CommonData
         SpecialMarkerLayer2 = 8,
         SpecialMarkerLayer3 = 9,
         Spikes = 10,
-        Stimulus = 11,
+        // The stimulation templates (flash, audio) set their labels so; the occurrences and the plot
+        // view read them as STIMULUS.
+        Stimulus = STIMULUS,
         // The comment and measurement marks: the session's possibilities show them as labels (the
         // labels bit, OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS).
         VirtualNonInfluencing = 0x800 | OCCURRENCE_GLOBAL_TYPE_HYPNOGRAM_LABELS,

@@ -42,5 +42,17 @@ namespace Program.Tests.EEGStudio
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] < 80 && pixels[p * 3 + 1] < 80 && pixels[p * 3 + 2] < 80);
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] > 200 && pixels[p * 3 + 1] > 200 && pixels[p * 3 + 2] > 200);
     }
+
+    // The job: Export on a new document, not yet kept in a file, opens the wizard with no file named.
+    [Fact]
+    public void TheExportWizardOpensOnANewDocument()
+    {
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      string path = null;
+      MainWindowJobsTests.WhileShown("ExportWizardDlg", dlg => path = ((System.Windows.Forms.TextBox)Call(dlg, "textPath")).Text,
+        () => Call(form, "ExportDialog"));
+      Assert.Equal("", path);
+    }
   }
 }

@@ -21,5 +21,20 @@ namespace Program.Tests.EEGStudio
         Assert.True(view.BoundSession.Possibilities.IsOccurenceTypeVisible(occurrence.GlobalType), kind.ToString());
       }
     }
+
+    // The job: a stimulation's label, made of the flash or sound template as the stimulation places
+    // it during a recording, is one the EEG window's plot shows.
+    [Fact]
+    public void StimulationLabelsAreVisibleInTheEEGWindow()
+    {
+      var view = (PlotView)Call(Call(form, "GetActiveDocumentWindow", true), "mview");
+      Call(Studio.GetType("Ralvidor.EEG9.Program"), "InitLibraries");
+      object templates = Call(Studio.GetType("Ralvidor.EEG9.Program"), "OccurrenceTemplateList");
+      foreach (string id in new[] { "flashstim", "audiostim" })
+      {
+        var label = new GraphicOccurrence((OccurrenceTemplate)Call(templates, "GetServiceItem", id, true, true, true, Ralvidor.Parameters.AddItemFlags.None));
+        Assert.True(view.BoundSession.Possibilities.IsOccurenceTypeVisible(label.GlobalType), id);
+      }
+    }
   }
 }
