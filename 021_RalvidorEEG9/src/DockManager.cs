@@ -35,7 +35,11 @@ namespace Ralvidor.EEG9
 				return null;
 			content = DockableForm.Create(type, form);
 			if (content != null)
+			{
+				// The kind's close button hides the panel, kept for reuse (closed, it was disposed).
+				content.HideOnClose = ContentLayoutPolicy.Defaults[type].HideOnClose;
 				contents[type] = content;
+			}
 			return content;
 		}
 
@@ -103,6 +107,9 @@ namespace Ralvidor.EEG9
 				if (!content.IsDisposed)
 				{
 					content.DestroyAllContents();
+					// Out of its pane first: under Mono a closing form's Owner = null drops its parent, the pane
+					// keeps it and, left empty, disposes it again inside its first disposal.
+					content.DockPanel = null;
 					content.Close();
 				}
 			}

@@ -35,6 +35,30 @@ namespace Program.Tests.EEGStudio
       Assert.False((bool)Call(form, "IsContentShowed", navigator));
     }
 
+    // The job: the navigator's close button hides it (its check box goes off), kept for the next
+    // show; the form's closing closes it. Neither ends in an error on the window's thread (the
+    // program's feedback dialog; with no handler, Mono ends the application).
+    [Fact]
+    public void TheNavigatorsCloseButtonHidesItAndTheFormsClosingClosesIt()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["NAVIGATOR"].Execute();
+      var navigator = (WeifenLuo.WinFormsUI.Docking.DockContent)Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "NavigatorWindow"), false);
+      Exception error = null;
+      System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
+      System.Windows.Forms.Application.ThreadException += caught;
+      try
+      {
+        navigator.Pane.CloseActiveContent();
+        Assert.True(!navigator.IsDisposed && navigator.IsHidden && !controller["NAVIGATOR"].Checked);
+        controller["NAVIGATOR"].Execute();
+        Call(Call(form, "DockManager"), "Destroy");
+      }
+      finally { System.Windows.Forms.Application.ThreadException -= caught; }
+      Assert.Null(error);
+      Assert.True(navigator.IsDisposed);
+    }
+
     /// <summary>A gallery's entry of that value clicked: the gallery's command runs with it selected.</summary>
     static void Choose<T>(CommandManager controller, string id, System.Func<T, bool> which)
     {
