@@ -29,6 +29,21 @@ namespace Ralvidor.EEG9
 			Register("CAL", delegate { using (CalibrationDlg dlg = new CalibrationDlg(this)) dlg.ShowDialog(this); },
 				delegate (Command cmd) { cmd.Enabled = Program.DeviceController.IsIdle || IsInputing; });
 			Register("REVIEW", delegate { SwitchReview(); }, delegate (Command cmd) { cmd.Enabled = IsInputing; cmd.Checked = cmd.Enabled && ReviewWindow != null; });
+			Register("AMB_END", delegate { CompleteAmbulatoryExamination(); },
+				delegate (Command cmd) { Session session = GetActiveSession(); cmd.Enabled = session != null && session.Parameters.ExamMode.IsAmbulant(); });
+		}
+
+		/// <summary>
+		/// The Ambulator page's Complete (AMB_END): the record on the recorder's card is switched off
+		/// and the card is read into the patient's file, which this form opens once imported.
+		/// </summary>
+		private void CompleteAmbulatoryExamination()
+		{
+			PatientInformation PatInfo = DocumentFile.GetPatientInformation();
+			DeviceDescription DevDesc = CreateExamManager.GetActiveDeviceDescription();
+			DeviceController.SwitchCardRecordMode(DevDesc, PatInfo, null, null, 0, 0, true, false, false);
+			CreateExamManager.AmbExamCompleteExecute = AmbExaminationCompleteExecute;
+			CreateExamManager.LocateAndConvertFile(PatInfo, CreateExamManager.GetPatientFileName(PatInfo), DevDesc, false);
 		}
 
 		/// <summary>The window of the running input's review session, while it is open.</summary>

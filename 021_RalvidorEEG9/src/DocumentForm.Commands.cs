@@ -21,7 +21,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The commands no handler of the form carries out yet; they stay disabled.</summary>
 		private static readonly string[] PendingCommandIDs =
 		{
-			"AMB_END", "CONCL_AUTODESC", "HELP", "IMP_MON",
+			"CONCL_AUTODESC", "HELP", "IMP_MON",
 		};
 
 		private void RegisterCommands()

@@ -39,6 +39,32 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheAmbulatoryWizardStartsTheRecordOnTheRecordersCard()
     {
+      Session session = StartAmbulatoryExamination();
+      Assert.Equal(SessionExaminationMode.AmbulantRecord, session.Parameters.ExamMode);
+      StopInput();
+    }
+
+    // The job: the Ambulator page's Complete (AMB_END) switches the record on the recorder's card
+    // off and reads the card for the patient's file; the search finds the recorder on no drive, so
+    // the read ends at its message.
+    [Fact]
+    public void CompleteSwitchesTheCardRecordOffAndReadsTheCard()
+    {
+      StartAmbulatoryExamination();
+      string messages = "";
+      MainWindowJobsTests.WhileShown("MBox", box => messages += ((Control)Call(box, "labelDetailsText")).Text, () => Controller["AMB_END"].Execute());
+      var device = (DeviceInput)Call(Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "DeviceList"), "get_Item", 0);
+      InternalStorageState card = device.WaitForStableInternalStatus(false, InternalStorageState.Off | InternalStorageState.On).StorageState;
+      StopInput();
+      Assert.Contains("Import_CannotFindSmartDrive", messages);
+      Assert.Equal(InternalStorageState.Off, card);
+    }
+
+    /// <summary>Runs the ambulatory wizard to its finish on the recorder simulator; the input of the document it opens runs.</summary>
+    Session StartAmbulatoryExamination()
+    {
+      // A fresh recorder: its card (kept by the simulator for the process) records nothing yet.
+      ((System.Collections.IDictionary)typeof(DeviceBase).GetField("simulatedCards", Any).GetValue(null)).Clear();
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
       Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
       Type program = Studio.GetType("Ralvidor.EEG9.Program");
@@ -69,8 +95,7 @@ namespace Program.Tests.EEGStudio
       Assert.True(opened);
       Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
       WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
-      Assert.Equal(SessionExaminationMode.AmbulantRecord, session.Parameters.ExamMode);
-      StopInput();
+      return session;
     }
   }
 }
