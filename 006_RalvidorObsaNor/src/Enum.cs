@@ -50,11 +50,13 @@ namespace Ralvidor.ObsaNor
         /// <summary>
         /// What the user may do with the mouse and keys in a view. Moving the vertical lines (the
         /// markers) stands in all three sets a window gives, as Markers in the standard sets. Editing
-        /// occurrences in a view shows the kinds the standard editable set names.
+        /// occurrences in a view shows the kinds the standard editable set names. The window's detecting
+        /// set (the second) and editing set (the third) carry the kinds of the standard detectable and
+        /// editable sets through ChannelSwitch and DerivationsEdit, so its marks are found under the mouse.
         /// </summary>
         ChannelScaleOffset = 0x4, ScaleGroupSwitch = 0x8, WhellVScaling = 0x10, WhellHScaling = 0x20,
-        TimeProgramming = 0x40, Crosshair = 0x80, DeveloperTools = 0x4000000, ChannelSwitch = 0x8000000,
-        VertSeparatorMove = Markers, Impedances = 0x20000000, DerivationsEdit = 0x40000000,
+        TimeProgramming = 0x40, Crosshair = 0x80, DeveloperTools = 0x4000000, ChannelSwitch = 0x8000000 | StandardDetectableSet,
+        VertSeparatorMove = Markers, Impedances = 0x20000000, DerivationsEdit = 0x40000000 | StandardEditableSet,
         InputBreakOnSelection = 0x80000000,
         OccurrenceCreate = Labels, OccurrenceEdit = StandardEditableSet, MarkersMove = Markers,
         MontageEdit = DerivationsEdit, ProgramModeOn = TimeProgramming, TimeScale = WhellHScaling,

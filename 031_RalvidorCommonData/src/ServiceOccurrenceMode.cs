@@ -5,11 +5,13 @@ namespace Ralvidor.CommonData
         None = 0,
         OccA = 1,
         OccB = 2,
-        SERVICE_OCCURRENCE_MODE_UNKNOWN = 3,
         Source = 4,
         NotAService = None,
         NONE = None,
         Normal = None,
+        // The first commit tests "not a service mark" (a plain label) under these two names too.
+        SERVICE_OCCURRENCE_MODE_UNKNOWN = None,
+        Identity = None,
         ClusteredOutput = 8,
         ClusteredInput = 9,
         Multimedia = 10,
@@ -25,6 +27,5 @@ namespace Ralvidor.CommonData
         Comb = Measure,
         Ticks = 19,
         TrendInhibition = 20,
-        Identity = 21,
     }
 }

@@ -21,5 +21,17 @@ namespace Program.Tests.EEGStudio
         Assert.True(view.BoundSession.Possibilities.IsOccurenceTypeVisible(occurrence.GlobalType), kind.ToString());
       }
     }
+
+    // The job: a plain label laid in the opened document is found under the mouse and can be
+    // edited, so a right click on it offers Rename.
+    [Fact]
+    public void APlainLabelOfTheOpenedDocumentIsFoundUnderTheMouseAndEditable()
+    {
+      var view = (PlotView)Call(Call(form, "GetActiveDocumentWindow", true), "mview");
+      var label = new GraphicOccurrence(GlobalOccurrenceType.Label, 10, 10, IntervalVisibilityState.ShowIndend);
+      view.BoundSession.AddOccurrenceToDepository(label);
+      Assert.True(view.BoundSession.Possibilities.IsOccurenceDetectable(label));
+      Assert.True(view.BoundSession.Possibilities.IsOccurenceEditable(label));
+    }
   }
 }
