@@ -453,7 +453,7 @@ namespace Ralvidor.EEG9.Controls
         IsReadOnly = EditEnabled,
         CommutationGalleryEnabled = CommutationsVisible,
         MontageGalleryEnabled = MontagesVisible,
-        RefExAssignEnabled = ReferentsVisible,
+        RefExAssignEnabled = ReferentsVisible | ReferentsEnabled,
         SpeedGalleryEnabled = SpeedsVisible,
         SamplingFrequencyGalleryEnabled = FrequenciesVisible,
         FreqsEnabled = FrequenciesVisible,

@@ -12,7 +12,7 @@ namespace Ralvidor.Hardware.Common
         /// <summary>The simulators in use, taken from the settings.</summary>
         public static List<SimulatorDescription> SimDescList;
 
-        /// <summary>Simulators of a fresh configuration: an EEG amplifier, a photic and a sound stimulator, and a recorder (a smart EEG version) with a memory card.</summary>
+        /// <summary>Simulators of a fresh configuration: an EEG amplifier, a photic and a sound stimulator, a recorder (a smart EEG version) with a memory card, and a biofeedback amplifier (the smart version in bio mode).</summary>
         public static List<SimulatorDescription> CreateDefaultSimulators()
         {
             return new List<SimulatorDescription>
@@ -21,6 +21,7 @@ namespace Ralvidor.Hardware.Common
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.FLASH, "Photic stimulator simulator", 1, "SIM00002"),
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.AUDIO, "Sound stimulator simulator", 1, "SIM00003"),
                 new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.EEG, "Recorder simulator", 93, "SIM00004"),
+                new SimulatorDescription(VendorID.Ralvidor, HardwareClassID.EEG, "Biofeedback simulator", 97, "SIM00005"),
             };
         }
 

@@ -49,9 +49,13 @@ namespace Program.Tests.EEGStudio
 
     // The job (-sim -newb, the simulator chosen): the wizard's input page takes the simulator's
     // own referent as its referent selector holds it, and Next goes on to the protocols page (the
-    // page showed "?" and refused it: CommuationProfileIncompatibleWithReferent).
-    [Fact]
-    public void TheBiofeedbackWizardsInputPageTakesTheSimulatorsOwnReferent()
+    // page showed "?" and refused it: CommuationProfileIncompatibleWithReferent). The biofeedback
+    // simulator (a smart device in bio mode) takes the page's montage branch, whose referents are
+    // enabled, not visible (its hidden selector wrote no referent and the page refused it too).
+    [Theory]
+    [InlineData("SIM00001")]
+    [InlineData("SIM00005")]
+    public void TheBiofeedbackWizardsInputPageTakesTheSimulatorsOwnReferent(string simulator)
     {
       Call(form, "CloseGARLARADocument");
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
@@ -90,7 +94,7 @@ namespace Program.Tests.EEGStudio
           Call(devices, "AfterEnter");
           object selector = Call(devices, "PrimaryDevSel");
           Func<object> item = () => ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
-            .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == "SIM00001" && v.Value.GetState() == DeviceState.OK);
+            .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == simulator && v.Value.GetState() == DeviceState.OK);
           WaitFor(() => item() != null);
           Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
           var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item());
