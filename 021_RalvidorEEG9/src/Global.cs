@@ -136,7 +136,7 @@ namespace Ralvidor.EEG9
         Companions = 0x02,
         Secondary = 0x04,
         Auxillary = Companions,
-        MainAndAux = Primary | Companions,
+        MainAndAux = Primary | Secondary,
     }
     /// <summary>
     /// Role values are bit flags; Incompatible is zero, so it cannot be tested with a bitwise AND.

@@ -352,6 +352,14 @@ namespace Elegant.Ui
             base.OnLayout(levent);
         }
 
+        /// <summary>The popup's window goes with the gallery.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Popup.Dispose();
+            base.Dispose(disposing);
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);

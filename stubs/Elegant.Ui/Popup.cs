@@ -7,10 +7,11 @@ using System.Windows.Forms;
 namespace Elegant.Ui
 {
     /// <summary>A popup window: holds its Child (or items) and shows them in a borderless window placed against its owner.</summary>
-    public class Popup : Control
+    public class Popup : Control, IMessageFilter
     {
         private Form host;
         private System.Windows.Forms.Control child;
+        private System.Windows.Forms.Control shownOwner;
 
         public event EventHandler Showing;
 
@@ -92,6 +93,7 @@ namespace Elegant.Ui
         {
             if (host != null && !host.IsDisposed && host.Visible)
             {
+                Application.RemoveMessageFilter(this);
                 host.Hide();
                 OnVisibleChanged(EventArgs.Empty);
             }
@@ -133,6 +135,9 @@ namespace Elegant.Ui
                     origin.X += owner.Width;
             }
             host.Location = origin + PlacementOffset;
+            shownOwner = owner;
+            if (!host.Visible)
+                Application.AddMessageFilter(this);
             host.Show();
             // A menu fits the items it shows now (their visibility is set before each show).
             if (this is PopupMenu)
@@ -141,6 +146,22 @@ namespace Elegant.Ui
             Rectangle screen = Screen.FromPoint(host.Location).WorkingArea;
             host.Location = new Point(Math.Max(screen.Left, Math.Min(host.Left, screen.Right - host.Width)), Math.Max(screen.Top, Math.Min(host.Top, screen.Bottom - host.Height)));
             OnVisibleChanged(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A mouse press outside the shown popup and its owner closes it, as the library's popups do
+        /// (the owner's own click opens or closes it).
+        /// </summary>
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            if (m.Msg != 0x201 && m.Msg != 0x204 && m.Msg != 0x207 && m.Msg != 0xA1 && m.Msg != 0xA4)
+                return false;
+            System.Windows.Forms.Control target = FromChildHandle(m.HWnd);
+            for (System.Windows.Forms.Control c = target; c != null; c = c.Parent)
+                if (c == host || c == shownOwner)
+                    return false;
+            Hide();
+            return false;
         }
 
         /// <summary>Set while the popup enters its (hidden) window: it tells VisibleChanged only as it shows or hides.</summary>
@@ -168,6 +189,7 @@ namespace Elegant.Ui
         {
             if (disposing && host != null)
             {
+                Application.RemoveMessageFilter(this);
                 host.Controls.Remove(this);
                 host.Dispose();
                 host = null;

@@ -76,28 +76,7 @@ namespace Program.Tests.EEGStudio
     {
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
       Config.Data.InputDefPar.MainDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
-      // The page lists the devices once it has been entered (its enumeration follows a pass of the
-      // message loop): the check box is taken when the simulator shows.
-      var timer = new System.Windows.Forms.Timer { Interval = 200 };
-      timer.Tick += delegate
-      {
-        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "ApplicationOptionsDlg");
-        if (dlg == null)
-          return;
-        object selector = Call(Call(dlg, "GetPage", PageID.Hardware), "PrimaryDevSel");
-        object item = ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
-          .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == "SIM00001");
-        if (item == null)
-          return;
-        timer.Stop();
-        Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
-        var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item);
-        Call(selector, "ClickItem", item, new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
-        dlg.DialogResult = DialogResult.OK;
-      };
-      timer.Start();
-      try { Call(form, "ShowApplicationOptions", Studio.GetType("Ralvidor.EEG9.HardwareOptionsPageEx"), ApplicationOptionsFlags.Single); }
-      finally { timer.Dispose(); }
+      ChooseOnTheHardwarePage("PrimaryDevSel", "SIM00001");
       Assert.Equal("SIM00001", Config.Data.InputDefPar.MainDevDesc.Single().DriverSerialNumber);
 
       Call(form, "CloseGARLARADocument");
@@ -108,6 +87,55 @@ namespace Program.Tests.EEGStudio
       var scroll = (Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
       ((CommandManager)Call(form, "controller"))["STOP"].Execute();
       WaitFor(() => !scroll.IsAlive);
+    }
+
+    // The fault: the page entered again (the amplifier simulator chosen and kept checked, both lists on the
+    // simulators' vendor and protocol) filled its main list only, so the auxiliary list stayed
+    // empty; now it offers the photic simulator, and its check box taken and OK it is the
+    // auxiliary device.
+    [Fact]
+    public void TheHardwarePageEnteredAgainOffersTheAuxiliarySimulators()
+    {
+      DeviceDescription amplifier = Simulator(HardwareClassID.EEG);
+      amplifier.DependentDevice = true;
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { amplifier };
+      Config.Data.InputDefPar.AuxDevDesc = new List<DeviceDescription>();
+      Config.Data.InputDefPar.MainDeviceDetectMode = Config.Data.InputDefPar.SecondaryDeviceDetectMode = new DeviceDetectBundle(VendorID.Ralvidor, ProtocolClassID.Proto_Simulator);
+      ChooseOnTheHardwarePage("SecondaryDevSel", "SIM00002");
+      Assert.Equal("SIM00002", Config.Data.InputDefPar.AuxDevDesc.Single().DriverSerialNumber);
+    }
+
+    /// <summary>
+    /// The hardware options page opened, the device of that serial number taken by its check box in
+    /// the selector of that name once the page lists it (its enumeration follows a pass of the
+    /// message loop; ten seconds at most), and OK.
+    /// </summary>
+    void ChooseOnTheHardwarePage(string Selector, string SerialNumber)
+    {
+      int ticks = 0;
+      var timer = new System.Windows.Forms.Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "ApplicationOptionsDlg");
+        if (dlg == null)
+          return;
+        object selector = Call(Call(dlg, "GetPage", PageID.Hardware), Selector);
+        object item = ((Elegant.Ui.Gallery)Call(selector, "galleryDevices")).Items.Cast<GalleryValue<IDeviceDescriptionLink>>()
+          .FirstOrDefault(v => ((DeviceDescription)v.Value).DriverSerialNumber == SerialNumber);
+        if (item == null && ++ticks < 50)
+          return;
+        timer.Stop();
+        if (item != null)
+        {
+          Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
+          var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item);
+          Call(selector, "ClickItem", item, new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
+        }
+        dlg.DialogResult = DialogResult.OK;
+      };
+      timer.Start();
+      try { Call(form, "ShowApplicationOptions", Studio.GetType("Ralvidor.EEG9.HardwareOptionsPageEx"), ApplicationOptionsFlags.Single); }
+      finally { timer.Dispose(); }
     }
   }
 }
