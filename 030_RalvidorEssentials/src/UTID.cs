@@ -65,7 +65,7 @@ namespace Ralvidor.Essentials {
 		EEG_EMG = 0x20008,
 		EEG_R = 0x20009,
 		EEG_SBN = 0x2000A,
-		EEG_UID = 0x2000B,
+		EEG_UID = EEG,
 		ELECTRODE = EEG,
 		EMG_UID = 0x2000D,
 		ENG_BIP = 0x2000E,

@@ -62,14 +62,14 @@ namespace Ralvidor.CommonData
                 test.TrackingMode = Mode;
         }
 
-        /// <summary>Drops from every channel of every test the appointments of another mode than Mode.</summary>
+        /// <summary>Drops from every channel of every test the appointments of another mode than Mode (AddAll stays: it holds in every mode).</summary>
         public void RemoveOtherAppointments(ChannelAppointmentMode Mode)
         {
             if (TestList == null)
                 return;
             foreach (BioProtocolTest test in TestList)
                 foreach (BioTestChannelConfig config in test.ChannelConfigList)
-                    config.chapList.RemoveAll(x => x.Mode != Mode);
+                    config.chapList.RemoveAll(x => x.Mode != Mode && x.Mode != ChannelAppointmentMode.AddAll);
         }
 
         /// <summary>

@@ -25,12 +25,13 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// The appointment of that mode (Unknown: the first of any mode); with Create one is added
-        /// when there is none.
+        /// The appointment of that mode (Unknown: the first of any mode), else the AddAll one (every
+        /// channel appointed, whatever the mode); with Create one is added when there is none.
         /// </summary>
         public ChannelAppointment GetChannelAppointment(ChannelAppointmentMode Mode, bool Create)
         {
-            ChannelAppointment appointment = chapList.Find(x => (Mode == ChannelAppointmentMode.Unknown) || (x.Mode == Mode));
+            ChannelAppointment appointment = chapList.Find(x => (Mode == ChannelAppointmentMode.Unknown) || (x.Mode == Mode))
+                ?? chapList.Find(x => x.Mode == ChannelAppointmentMode.AddAll);
             if (appointment == null && Create)
             {
                 appointment = new ChannelAppointment(Mode);

@@ -29,7 +29,8 @@ namespace Program.Tests.CommonData
     }
 
     // The feedback setup keeps, in each test's channels, only the appointments of the mode the
-    // biofeedback settings name.
+    // biofeedback settings name, and the library's every-channel one (AddAll), which answers for
+    // any mode.
     [Fact]
     public void SessionProtocolKeepsOnlyTheConfiguredAppointmentMode()
     {
@@ -37,12 +38,14 @@ namespace Program.Tests.CommonData
       protocol.GetChannelAppointment(0, 0, ChannelAppointmentMode.Classic, true);
       protocol.GetChannelAppointment(0, 0, ChannelAppointmentMode.Bipolar, true);
       protocol.GetChannelAppointment(1, 2, ChannelAppointmentMode.Bipolar, true);
+      protocol.GetChannelAppointment(1, 3, ChannelAppointmentMode.AddAll, true);
 
       protocol.RemoveOtherAppointments(ChannelAppointmentMode.Bipolar);
 
       Assert.Null(protocol.GetChannelAppointment(0, 0, ChannelAppointmentMode.Classic, false));
       Assert.NotNull(protocol.GetChannelAppointment(0, 0, ChannelAppointmentMode.Bipolar, false));
       Assert.NotNull(protocol.GetChannelAppointment(1, 2, ChannelAppointmentMode.Bipolar, false));
+      Assert.Equal(ChannelAppointmentMode.AddAll, protocol.GetChannelAppointment(1, 3, ChannelAppointmentMode.Classic, false).Mode);
     }
   }
 }

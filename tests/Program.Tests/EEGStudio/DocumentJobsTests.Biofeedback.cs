@@ -57,6 +57,47 @@ namespace Program.Tests.EEGStudio
     [InlineData("SIM00005")]
     public void TheBiofeedbackWizardsInputPageTakesTheSimulatorsOwnReferent(string simulator)
     {
+      var pages = new List<string>();
+      StepTheBiofeedbackWizard(simulator, pages, dlg => { });
+      Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
+    }
+
+    // The job (-sim -newb, the biofeedback simulator, the library's protocol "alpha", whose one
+    // appointment appoints every channel): the wizard's OK opens the document on a montage of the
+    // device's leads, and MON draws them (the montage held one REF lead against AMI, and the
+    // monitor's first data ended the program: the view had no data source).
+    [Fact]
+    public void TheBiofeedbackWizardsServiceProtocolMonitorsTheDevicesLeads()
+    {
+      var protocols = (Ralvidor.Parameters.LibraryBase)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BioProtList");
+      bool enabled = protocols.Enabled;
+      protocols.Enabled = true;
+      protocols.BaseLibraryPath = Ralvidor.Parameters.PathParameters.BioProtocolsPath;
+      // As the start has it: the library rescanned and post-processed (an empty one gets "alpha").
+      protocols.Rescan();
+      protocols.PostRescan(Ralvidor.Parameters.LibrarySortMode.UserDefined);
+      Config.Data.ProcCalcPar.BioFeedbackPar.BioProtocolFilename = null;
+      try { StepTheBiofeedbackWizard("SIM00005", new List<string>(), dlg => Call(dlg, "buttonFinish_Click", null, EventArgs.Empty)); }
+      finally { protocols.Enabled = enabled; }
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var controller = (CommandManager)Call(form, "controller");
+      controller["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      var scroll = (System.Threading.Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
+      controller["STOP"].Execute();
+      WaitFor(() => !scroll.IsAlive);
+      Assert.NotEmpty(session.ActiveView.DataSources);
+      // The montage's leads: the device's EEG channels (not its event channel).
+      Assert.Equal(session.Input.Channels.Select(c => c.UID).Where(u => UIDDefaultsEx.GetType(u) == UTID.EEG), session.View.Channels.Select(c => c.UID));
+    }
+
+    /// <summary>
+    /// A new biofeedback examination's wizard, as the user goes through it: on the devices page
+    /// the simulator of that serial number checked, Next twice (the pages reached go to Pages),
+    /// then AtProtocols on the wizard; a wizard still shown is then left (quit: yes).
+    /// </summary>
+    void StepTheBiofeedbackWizard(string simulator, List<string> Pages, Action<Form> AtProtocols)
+    {
       Call(form, "CloseGARLARADocument");
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
       Config.Data.InputDefPar.SetRefMode(0, ReferentOperationMode.ORIGINAL);
@@ -69,21 +110,21 @@ namespace Program.Tests.EEGStudio
       profiles.Rescan();
       object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
       options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Biofeedback);
-      var pages = new List<string>();
-      // Once the wizard shows, the user's steps run; on a later tick the wizard is left (quit: yes).
-      bool done = false;
+      // Once the wizard shows, the user's steps run; on the next tick (its showing over) AtProtocols,
+      // and on a later one a wizard still shown is left (quit: yes).
+      int step = 0;
       var timer = new Timer { Interval = 200 };
       timer.Tick += delegate
       {
         Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "WizardDlg");
         if (dlg == null)
           return;
-        if (done)
-        {
+        if (++step == 2)
+          AtProtocols(dlg);
+        if (step > 2)
           dlg.Close();
+        if (step > 1)
           return;
-        }
-        done = true;
         timer.Stop();
         try
         {
@@ -102,7 +143,7 @@ namespace Program.Tests.EEGStudio
           for (int i = 0; i < 2; i++)
           {
             Call(dlg, "buttonNext_Click", null, EventArgs.Empty);
-            pages.Add(Call(dlg, "CurrentPage").GetType().Name);
+            Pages.Add(Call(dlg, "CurrentPage").GetType().Name);
           }
         }
         finally { timer.Start(); }
@@ -114,7 +155,6 @@ namespace Program.Tests.EEGStudio
         timer.Dispose();
         profiles.Enabled = enabled;
       }
-      Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
     }
 
     // The job: the new document the biofeedback wizard's OK opens (a session in the biofeedback

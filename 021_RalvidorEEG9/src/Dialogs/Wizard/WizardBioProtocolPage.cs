@@ -999,6 +999,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 								case BFBElectrodeMode.SecondaryHeadLocation:
 								case BFBElectrodeMode.SecondaryElectrode: chap.SecondUID = e.SelectedUID; break;
 							}
+							chap.Mode = ActiveAppointmentMode; // a chosen electrode appoints the channel in the page's mode (no longer AddAll)
 							ValidateUIDCombination(chap);
 							if (!FlagIsChanged)
 							{
@@ -1458,8 +1459,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
 		private void UpdateServiceBFBMontage(ChannelAppointment chappointment)
 		{
-			// The service montage is cleared and always ends with exactly one channel. It is also
-			// made the configured input montage and synced.
+			// The service montage is cleared and ends with one channel (every channel of the input for
+			// an AddAll appointment). It is also made the configured input montage and synced.
 			ViewComposite currentService = Program.MontageList.GetServiceItem("bfb",true,true,true);
 			if (currentService != null)
 			{
@@ -1489,6 +1490,13 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						}
 						newChannel.REF_UID = chappointment.SecondUID;
 					}
+					else if (chappointment.Mode == ChannelAppointmentMode.AddAll && ParentDlg.MasterInput != null)
+					{
+						// Every channel of the device is appointed: the channels of the input's default montage.
+						currentService.Channels.AddRange(Program.MontageList.GenerateDeviceDefaultMontage(ParentDlg.MasterInput).Channels);
+						newChannel = null;
+					}
+					if (newChannel != null)
 					newChannel.Name= chappointment.Name;
 				}
 				else
@@ -1502,7 +1510,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
 				currentService.Parameters.Name = Strings.MontagesOptionsPage_ServiceBFBMontage;
 				currentService.Parameters.Thumbnail = "MontageBFB_32";
-				currentService.Channels.Add(newChannel);
+				if (newChannel != null)
+					currentService.Channels.Add(newChannel);
 				currentService.Parameters.Status = Ralvidor.CommonData.LibraryItemStatus.UserItem | Ralvidor.CommonData.LibraryItemStatus.HistoryItem;
 				Config.Data.InputDefPar.MontageFileName = currentService.Parameters.CompactFileName;
 				Program.MontageList.Sync(false, true);
