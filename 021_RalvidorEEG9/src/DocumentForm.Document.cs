@@ -23,9 +23,10 @@ namespace Ralvidor.EEG9
 			Register("VID_MARKER", delegate { MediaMan.SwitchMediaMarkerState(); },
 				delegate (Command cmd) { cmd.Enabled = MediaMan.BoundSession != null; cmd.Checked = cmd.Enabled && MediaMan.BoundSession.Parameters.OverlayMarkerMode != 0; });
 
-			// The media manager follows the session of the document's EEG window while it is open.
+			// The media manager follows the session of the document's EEG window while it is open; its
+			// playback ends before (a scroll ending on the view's thread may end it too, not after).
 			DocumentOpened += delegate { MediaMan.LinkSession(GetOriginalEegWindow(GetActiveSession())); };
-			DocumentClosed += delegate { MediaMan.UnlinkSession(MediaMan.BoundSession); };
+			DocumentClosed += delegate { MediaMan.TerminatePlayback(); MediaMan.UnlinkSession(MediaMan.BoundSession); };
 		}
 
 		/// <summary>The case information: the wizard's pages of the patient, the sessions and the impedances, read from the document.</summary>

@@ -68,19 +68,32 @@ namespace Program.Tests.EEGStudio
     /// </summary>
     internal static void WhileShown(string formType, Action<Form> handler, Action job)
     {
-      var timer = new Timer { Interval = 200 };
-      timer.Tick += delegate
+      // A dialog is handled once its own loop waits for input, not in a DoEvents of its showing (a
+      // wizard's page may still be entering there): a tick asks for the loop's next idle.
+      bool busy = false;
+      EventHandler idle = null;
+      idle = delegate
       {
-        foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-          if (open.Visible && open.GetType().Name == formType && open.DialogResult == DialogResult.None)
-          {
-            try { handler(open); }
-            finally { open.Close(); }
-          }
+        Application.Idle -= idle;
+        if (busy)
+          return;
+        busy = true;
+        try
+        {
+          foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
+            if (open.Visible && open.GetType().Name == formType && open.DialogResult == DialogResult.None)
+            {
+              try { handler(open); }
+              finally { open.Close(); }
+            }
+        }
+        finally { busy = false; }
       };
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate { Application.Idle -= idle; Application.Idle += idle; };
       timer.Start();
       try { job(); }
-      finally { timer.Dispose(); }
+      finally { timer.Dispose(); Application.Idle -= idle; }
     }
 
     // The options command opens the options dialog; every page of its navigation shows there.

@@ -1497,7 +1497,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						newChannel = null;
 					}
 					if (newChannel != null)
-					newChannel.Name= chappointment.Name;
+						newChannel.Name= chappointment.Name;
 				}
 				else
 				{
