@@ -39,7 +39,9 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Sets a mark made from the template in the active session: at its end while it is
-		/// recorded, else at the start of the shown part.
+		/// recorded (at the record's end and the input's, as the view's own marks of the current
+		/// record place are set: a monitored stretch before the record is not in it), else at the
+		/// start of the shown part.
 		/// </summary>
 		public void ProcessOccurrenceTemplate(OccurrenceTemplate template, OccurrenceTemplateSource Source = OccurrenceTemplateSource.Menu, LabelInstallMode InstallMode = LabelInstallMode.Auto)
 		{
@@ -50,9 +52,10 @@ namespace Ralvidor.EEG9
 			if (template.GlobalType == GlobalOccurrenceType.Probe && !ProbeInstallEnabled_External)
 				return;
 
-			DataSource source = session.Input.GetDataRelatedDataSource();
-			long offset = session.Parameters.Inputing ? Math.Max(0, source.TotalExpandedSampleCount - 1) : session.Depository.ExcludeIntervalList.GetExpandedOffset(window.mview.ViewXToTic(window.mview.GetViewX() ?? 0), false);
+			long offset = session.Parameters.Inputing ? session.Parameters.LockedTotalExpandedSampleCountMax + session.Parameters.TotalRecordedConservedSampleCount : session.Depository.ExcludeIntervalList.GetExpandedOffset(window.mview.ViewXToTic(window.mview.GetViewX() ?? 0), false);
 			GraphicOccurrence occurrence = new GraphicOccurrence(template, offset, offset, IntervalVisibilityState.ENABLED_VISIBLE);
+			if (session.Parameters.Inputing)
+				occurrence.ExpandedInputOffset = session.Parameters.FreeConserveSampleStop;
 			session.AddOccurrenceToDepository(occurrence);
 			DoDepositoryStateChanged(DepositoryChangeState.OccurrenceAdded, occurrence.GlobalType, occurrence, 0);
 		}

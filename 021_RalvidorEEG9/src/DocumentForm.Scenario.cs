@@ -59,7 +59,8 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Makes the program the active one (the one the settings name) and the one the scenario
-		/// manager runs; the navigator lists its entries and shows the scenario's groups.
+		/// manager runs; the navigator shows the scenario's groups, then lists its entries (the
+		/// listing lays the groups out: UpdateModeLayout resumes the bar's layout without doing it).
 		/// </summary>
 		public void AdoptScenarioProgram(ScenarioProgram program)
 		{
@@ -71,8 +72,8 @@ namespace Ralvidor.EEG9
 			NavigationBarHostWindow navigator = Navigator;
 			if (navigator != null)
 			{
-				navigator.PopulateScenarioEntryGallery(program);
 				navigator.UpdateModeLayout();
+				navigator.PopulateScenarioEntryGallery(program);
 			}
 			UpdateSelectors(SelectorScope.ScenarioManager);
 		}

@@ -28,10 +28,14 @@ namespace Ralvidor.CommonData
 
         /// <summary>
         /// Shortens Text, ending it with "...", until it is no wider than Width in the control's font.
+        /// Measured on a bitmap's graphics: the control's own would make its window, maybe before it
+        /// has a parent (a gallery measures in its constructor), and Mono keeps such a window under
+        /// its hidden foster window when the control is hidden as its parent is shown.
         /// </summary>
         public static void FitString2(ref string Text, Control control, int Width)
         {
-            using (Graphics g = control.CreateGraphics())
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b))
                 FitString2(ref Text, Width, g, control.Font, StringFormat.GenericDefault);
         }
     }

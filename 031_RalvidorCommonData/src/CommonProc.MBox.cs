@@ -18,18 +18,21 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// Splits a '|'-separated message-box text: main|caption|details|additional, then
-        /// text|description|action triples for up to three command links. Missing fields are "",
-        /// a missing or empty caption null.
+        /// Splits a '|'-separated message-box text: caption|main|additional|details, then
+        /// text|description|action triples for up to three command links. The program's texts
+        /// begin with '|' (no caption of their own); one that does not (a resource stood in by its
+        /// name) has its main text first and its caption second. Missing fields are "", a missing
+        /// or empty caption null.
         /// </summary>
         public static MBoxStrings SplitMBoxString(string Text)
         {
             string[] parts = (Text ?? "").Split('|');
+            int main = parts.Length > 1 && parts[0].Length == 0 ? 1 : 0;
             MBoxStrings result = new MBoxStrings();
-            result.MainStr = parts[0];
-            result.Caption = parts.Length > 1 && parts[1].Length > 0 ? parts[1] : null;
-            result.DetailsStr = parts.Length > 2 ? parts[2] : "";
-            result.AdditionalStr = parts.Length > 3 ? parts[3] : "";
+            result.MainStr = parts[main];
+            result.Caption = parts.Length > 1 && parts[1 - main].Length > 0 ? parts[1 - main] : null;
+            result.AdditionalStr = parts.Length > 2 ? parts[2] : "";
+            result.DetailsStr = parts.Length > 3 ? parts[3] : "";
             result.Commands = new string[3][];
             for (int i = 0; i < 3; i++)
             {

@@ -159,14 +159,18 @@ namespace Elegant.Ui
             }
         }
 
+        /// <summary>
+        /// The item clicked is the selected one by the time the previews run (their handlers read
+        /// the gallery's SelectedItem as the item clicked); a handled preview stops the rest.
+        /// </summary>
         internal void ItemClicked(GalleryItemControl control, MouseEventArgs e)
         {
+            Select(control.GalleryItem, true);
             PreviewMouseEventArgs p = new PreviewMouseEventArgs(control, e);
             PreviewMouseClick?.Invoke(this, p);
             PreviewClick?.Invoke(this, p);
             if (p.Handled)
                 return;
-            Select(control.GalleryItem, true);
             if (DropDown)
                 SetPopupOpen(false);
             ItemClick?.Invoke(this, new GalleryItemClickEventArgs(control.GalleryItem));

@@ -54,18 +54,21 @@ namespace Program.Tests.CommonData
       Assert.Equal("2500", UnitFactorConvert.ShowValue(2500, MeasureUnits.Freq, -1));
     }
 
-    // The job: error texts carry main text, caption, details and up to three command links
-    // (text, description, action token) separated by '|'; missing fields are empty.
+    // The job: error texts carry caption, main text, additional text, details and up to three
+    // command links (text, description, action token) separated by '|', as the program writes them
+    // (beginning with '|': no caption); missing fields are empty; a text not beginning with '|'
+    // (a resource stood in by its name) starts with its main text.
     [Fact]
     public void SplitsMessageBoxTexts()
     {
-      var s = CommonProc.SplitMBoxString("Main|Caption|Details||Open|Opens the options|#HARDWAREOPTIONS");
+      var s = CommonProc.SplitMBoxString("|Main|Additional|Details|Open|Opens the options|#HARDWAREOPTIONS");
       Assert.Equal("Main", s.MainStr);
-      Assert.Equal("Caption", s.Caption);
+      Assert.Null(s.Caption);
+      Assert.Equal("Additional", s.AdditionalStr);
       Assert.Equal("Details", s.DetailsStr);
       Assert.Equal(new[] { "Open", "Opens the options", "#HARDWAREOPTIONS" }, s.Commands[0]);
       Assert.Equal(new[] { "", "", "" }, s.Commands[2]);
-      Assert.Null(CommonProc.SplitMBoxString("Only").Caption);
+      Assert.Equal("Only", CommonProc.SplitMBoxString("Only").MainStr);
     }
 
     // The job: the filter choices of a recording stop below half its sampling rate and at the

@@ -12,13 +12,18 @@ namespace Program.Tests.EEGStudio
 {
   public partial class DocumentJobsTests
   {
-    /// <summary>A new document recording from the amplifier simulator.</summary>
-    Session RecordNewDocument()
+    /// <summary>A new document recording from the amplifier simulator (after a second of monitoring).</summary>
+    Session RecordNewDocument(bool monitorFirst = false)
     {
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
       Call(form, "CloseGARLARADocument");
       Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
       Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      if (monitorFirst)
+      {
+        Controller["MON"].Execute();
+        WaitFor(() => session.Parameters.FreeConserveSampleStop >= 250);
+      }
       Controller["REC"].Execute();
       WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 250);
       return session;

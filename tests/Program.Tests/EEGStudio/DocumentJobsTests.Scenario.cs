@@ -10,8 +10,9 @@ namespace Program.Tests.EEGStudio
   public partial class DocumentJobsTests
   {
     // The job: a scenario program of the library (two probes) picked in the navigator's scenario
-    // gallery, which then lists its entries, its first entry picked, and SCENSTART during a recording:
-    // each entry's probe is placed in the record in its turn; SCENSTOP ends the run.
+    // gallery, which then lists its entries, its first entry picked there, and SCENSTART during a
+    // recording begun after monitoring: each entry's probe is placed in the record, at its place in
+    // the record (the monitored stretch before it is not recorded), in its turn; SCENSTOP ends the run.
     [Fact]
     public void AScenarioRunDuringARecordingPlacesItsProbes()
     {
@@ -21,7 +22,7 @@ namespace Program.Tests.EEGStudio
       program.Entries.Add(new ScenarioProgramEntry { Enabled = true, Duration = 5, Name = "Eyes closed", Template = new OccurrenceTemplate() });
       Call(Studio.GetType("Ralvidor.EEG9.Program"), "InitLibraries");
       ((Ralvidor.Parameters.ScenarioProgramLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "ScenarioProgList")).Add(program);
-      Session session = RecordNewDocument();
+      Session session = RecordNewDocument(monitorFirst: true);
       try
       {
         Controller["NAVIGATOR"].Execute();
@@ -32,13 +33,15 @@ namespace Program.Tests.EEGStudio
           .Single(c => ((GalleryValue<ScenarioProgram>)c.GalleryItem).Value == program);
         typeof(Elegant.Ui.Gallery).GetMethod("ItemClicked", Any).Invoke(programs, new object[] { rest, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0) });
         Assert.Equal(2, ((System.Collections.IList)Call(navigator, "ScenarioEntryGallerySource")).Count);
-        // The entry picked in the navigator's entry gallery: the first.
-        program.CurrentEntry = program.Entries[0];
+        var entries = (Elegant.Ui.Gallery)Call(navigator, "galleryScenarioProgramEntries");
+        typeof(Elegant.Ui.Gallery).GetMethod("ItemClicked", Any).Invoke(entries, new object[] { entries.Controls.OfType<Elegant.Ui.GalleryItemControl>().First(), new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, 0, 0, 0) });
+        Assert.Same(program.Entries[0], program.CurrentEntry);
         Assert.True(Controller["SCENSTART"].Enabled);
         Controller["SCENSTART"].Execute();
         WaitFor(() => session.Depository.Occurrences.OfType<GraphicOccurrence>().Any(o => o.Text == "Eyes closed"));
         Controller["SCENSTOP"].Execute();
         Assert.Single(session.Depository.Occurrences.OfType<GraphicOccurrence>().Where(o => o.Text == "Eyes open"));
+        Assert.All(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => Assert.InRange(o.ExpandedOffset, 0, session.Parameters.TotalRecordedConservedSampleCount));
       }
       finally { StopInput(); }
     }
