@@ -50,6 +50,16 @@ namespace Program.Tests.EEGStudio
 
     public DocumentJobsTests()
     {
+      // Mono's WindowsFormsSynchronizationContext sends through one control, made on the thread that
+      // first installed it; xunit may run this test on another thread, whose loop must take those sends
+      // (the program's threads waited there for ever).
+      FieldInfo sender = typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", Any);
+      if (sender != null && ((Control)sender.GetValue(null))?.InvokeRequired != false)
+      {
+        var control = new Control();
+        control.CreateControl();
+        sender.SetValue(null, control);
+      }
       Directory.CreateDirectory(dir);
       file = Path.Combine(dir, "rec.garlara");
       GARLARADocument doc;

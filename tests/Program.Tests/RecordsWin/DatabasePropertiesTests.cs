@@ -22,13 +22,16 @@ namespace Program.Tests.RecordsWin
                 program.OnWindow<DatabasePropertiesDialog>(d =>
                 {
                     Timer wait = new Timer { Interval = 50 };
+                    int ticks = 0;
                     wait.Tick += (s, e) =>
                     {
-                        // The dialog's layout may still be placing its controls when the handler runs.
+                        // The dialog's layout may still be placing its controls when the handler runs
+                        // (a load that never fills the grid closes it after 20 s, its facts unread).
                         GridControl grid = All(d).OfType<GridControl>().SingleOrDefault();
-                        if (grid == null || grid.DataSource == null) return;
+                        if ((grid == null || grid.DataSource == null) && ++ticks < 400) return;
                         wait.Dispose();
-                        facts = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value.ToString());
+                        if (grid != null && grid.DataSource != null)
+                            facts = grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => r.Cells[1].Value.ToString());
                         d.Close();
                     };
                     wait.Start();
