@@ -40,8 +40,8 @@ namespace Ralvidor.EEG9
 			Register("INPUTSET", delegate { ShowApplicationOptions(typeof(InputOptionsPageEx), ApplicationOptionsFlags.Single); }, null);
 
 			// Scenario programs
-			Register("SCENSTART", delegate { ScenarioMan.Start(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
-			Register("SCENPAUSE", delegate (Command cmd) { ScenarioPauseCommand(cmd.Sender); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
+			Register("SCENSTART", delegate { ScenarioMan.Start(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; cmd.Checked = cmd.Enabled && ScenarioMan.State == ScenarioState.InProgress; });
+			Register("SCENPAUSE", delegate (Command cmd) { ScenarioPauseCommand(cmd.Sender); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; cmd.Checked = cmd.Enabled && ScenarioMan.State == ScenarioState.Pause; });
 			Register("SCENSTOP", delegate { ScenarioStopCommand(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
 
 			// Video windows

@@ -12,7 +12,7 @@ namespace Program.Tests.EEGStudio
     // The job: a scenario program of the library (two probes) picked in the navigator's scenario
     // gallery, which then lists its entries, its first entry picked there, and SCENSTART during a
     // recording begun after monitoring: each entry's probe is placed in the record, at its place in
-    // the record (the monitored stretch before it is not recorded), in its turn; SCENSTOP ends the run.
+    // the record (the monitored stretch before it is not recorded), in its turn, its start button pressed; SCENSTOP ends the run.
     [Fact]
     public void AScenarioRunDuringARecordingPlacesItsProbes()
     {
@@ -38,8 +38,10 @@ namespace Program.Tests.EEGStudio
         Assert.Same(program.Entries[0], program.CurrentEntry);
         Assert.True(Controller["SCENSTART"].Enabled);
         Controller["SCENSTART"].Execute();
+        Assert.True(Controller["SCENSTART"].Checked);
         WaitFor(() => session.Depository.Occurrences.OfType<GraphicOccurrence>().Any(o => o.Text == "Eyes closed"));
         Controller["SCENSTOP"].Execute();
+        Assert.False(Controller["SCENSTART"].Checked);
         Assert.Single(session.Depository.Occurrences.OfType<GraphicOccurrence>().Where(o => o.Text == "Eyes open"));
         Assert.All(session.Depository.Occurrences.OfType<GraphicOccurrence>(), o => Assert.InRange(o.ExpandedOffset, 0, session.Parameters.TotalRecordedConservedSampleCount));
       }
