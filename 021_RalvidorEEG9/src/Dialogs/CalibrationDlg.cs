@@ -1097,6 +1097,7 @@ namespace Ralvidor.EEG9.Dialogs
                 switch(cmd.CommandID)
                 {
                     case ScriptCommandID.EEGInput:
+                    case ScriptCommandID.StartInput:
                         InputEEGStart();
                         UpdateProfileFromDevice();
                         updateButtons = true;
@@ -1121,6 +1122,7 @@ namespace Ralvidor.EEG9.Dialogs
                         break;
                     // **********
                     case ScriptCommandID.Stop:
+                    case ScriptCommandID.StopInput:
                         InputStop();
                         updateTable = true;
                         break;
@@ -1256,6 +1258,12 @@ namespace Ralvidor.EEG9.Dialogs
 
         private void InputEEGStart()
         {
+            // Input is started through the shared "MON" command, as InputStop stops it.
+            Command c = form.controller["MON"];
+            if (c != null)
+            {
+                c.Execute();
+            }
         }
 
         private void InputITStart()

@@ -120,5 +120,23 @@ namespace Program.Tests.EEGStudio
       }
       finally { StopInput(); }
     }
+
+    // The job: the calibration's master script (Start on its main page) on an idle amplifier starts
+    // the input, lets it run and stops it, with no script error.
+    [Fact]
+    public void TheCalibrationsMasterScriptRunsTheInputAndStopsIt()
+    {
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      bool error = false;
+      MainWindowJobsTests.WhileShown("MBox", box => error = true, () =>
+        MainWindowJobsTests.WhileShown("CalibrationDlg", dlg => Call(dlg, "buttonMasterCalibrateScript_Click", null, System.EventArgs.Empty),
+          () => Controller["CAL"].Execute()));
+      Assert.False(error);
+      Assert.True(session.Parameters.FreeConserveSampleStop > 0);
+      Assert.False(Controller["STOP"].Enabled);
+    }
   }
 }
