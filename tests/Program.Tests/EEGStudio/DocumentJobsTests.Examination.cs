@@ -46,13 +46,19 @@ namespace Program.Tests.EEGStudio
 
     // The job: the Ambulator page's Complete (AMB_END) switches the record on the recorder's card
     // off and reads the card for the patient's file; the search finds the recorder on no drive, so
-    // the read ends at its message.
+    // the read ends at its message, whose details (its code) Show details brings into the box.
     [Fact]
     public void CompleteSwitchesTheCardRecordOffAndReadsTheCard()
     {
       StartAmbulatoryExamination();
       string messages = "";
-      MainWindowJobsTests.WhileShown("MBox", box => messages += ((Control)Call(box, "labelDetailsText")).Text, () => Controller["AMB_END"].Execute());
+      MainWindowJobsTests.WhileShown("MBox", box =>
+      {
+        Call(box, "labelShowDetails_MouseClick", null, EventArgs.Empty);
+        var details = (Control)Call(box, "labelDetailsText");
+        if (details.Visible && box.ClientRectangle.Contains(box.RectangleToClient(details.RectangleToScreen(details.ClientRectangle))))
+          messages += details.Text;
+      }, () => Controller["AMB_END"].Execute());
       var device = (DeviceInput)Call(Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "DeviceList"), "get_Item", 0);
       InternalStorageState card = device.WaitForStableInternalStatus(false, InternalStorageState.Off | InternalStorageState.On).StorageState;
       StopInput();
