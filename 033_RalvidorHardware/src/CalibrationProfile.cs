@@ -56,7 +56,7 @@ namespace Ralvidor.Hardware
                 CalEntry entry = slice.entries.Find(e => e.UID == em.UID);
                 if (entry == null || ResetValues)
                 {
-                    entry = new CalEntry { UID = em.UID, Name = em.UID.ToString() };
+                    entry = new CalEntry { UID = em.UID, Name = em.UID.GetUIDString() };
                 }
                 em.CalEntryLink = entry;
                 ordered.Add(entry);

@@ -32,7 +32,8 @@ namespace Ralvidor.EEG9.Dialogs
 
 			Text = Strings.NewCaseInformationDlg_Caption;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
-			StartPosition = FormStartPosition.CenterParent;
+			// Under -newe its owner is the document form not shown yet (no place of its own on the screen).
+			StartPosition = FormStartPosition.CenterScreen;
 			MinimizeBox = MaximizeBox = ShowInTaskbar = false;
 
 			TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8), AutoSize = true };
