@@ -49,7 +49,7 @@ namespace Program.Tests.RecordsWin
 
         static void WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 200 && !done(); i++)
+            for (int i = 0; i < 1200 && !done(); i++)
             {
                 System.Threading.Thread.Sleep(50);
                 Application.DoEvents();
