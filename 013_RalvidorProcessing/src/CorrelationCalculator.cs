@@ -149,8 +149,9 @@ namespace Ralvidor.Processing
 				if (!base.CreateIPPRelatedData(SpecCalcParam.WindowType, SpecCalcParam.DepthExp)) return false;
 
 			// Overrides the density set in InitFFTCoreParameters after the cut bins were computed
-			// from it, so lag measurements use 0.5 points per unit.
-			OverallDataDensityFactor = 0.5;
+			// from it: the lags are the record's samples, so a millisecond holds the rate's
+			// thousandth of a point (0.5 at 500 Hz).
+			OverallDataDensityFactor = session.Parameters.MasterSamplingFrequency / 1000.0;
 
 			for (int i = 0; i < Fibres.ComplexSize; i++)
 				Fibres.SetFibreParameters(i, FibreFractions, FibreResolution, OverallDataDensityFactor, 1000);
@@ -924,7 +925,7 @@ namespace Ralvidor.Processing
 		/// <summary>
 		/// Scales the given fraction of every fibre in place by fCorrectionFactor, then fills
 		/// MsrSet. Positions are lags relative to FibreSplit, divided by the data density. Example:
-		/// index 612, split 512, density 0.5 gives lag 200.
+		/// index 612, split 512, density 0.5 (500 Hz) gives lag 200 ms.
 		/// </summary>
 		private void MeasureData(MeasureSet[] MsrSet, int FibreFraction, float fCorrectionFactor, long Start, long Stop)
 		{

@@ -594,17 +594,21 @@ namespace Ralvidor.Parameters
         Gradient = 6,
         Transparent = 8,
         Disabled = 9,
-        FunctionColoring = 10,
-        AccumulativeMaling = 11,
-        SignedDamBreak = 12,
-        Float1024 = 13,
-        Byte256 = 14,
-        PaletteColor = 15,
         Surface = 16,
         Trace = 17,
-        // Other names of the modes above.
+        /// <summary>Each layer's strip filled between its top and the next layer's (no ribbon button).</summary>
+        LayerGradient = 18,
+        // Other names of the modes above: the plots draw Solid as a flood, Bands in the bands'
+        // colours, Vertical with each column in the colour of its value, Horizontal in one
+        // colour of the scale, Gradient with the scale's colours by height; all but None and
+        // Smart take the gradient scale's palette.
         Flood = Solid,
-        LayerGradient = Gradient,
+        PaletteColor = Bands,
+        Float1024 = Vertical,
+        Byte256 = Horizontal,
+        FunctionColoring = Vertical,
+        AccumulativeMaling = Horizontal,
+        SignedDamBreak = Gradient,
     }
 
     public enum PlotZoomMode
@@ -810,8 +814,9 @@ namespace Ralvidor.Parameters
         Factor = 0,
         UpperAndLower = 1,
         SetByVertStep = 2,
-        AUTO = 3,
-        // Other names of the modes above.
+        // Other names of the modes above (the vertical ruler numbers its ticks for the fitted
+        // factor, AUTO).
+        AUTO = Factor,
         Unit2UnitDiapasone = Factor,
         Interval = UpperAndLower,
         Manual = UpperAndLower,

@@ -77,7 +77,9 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// One column a valid band of the window's band set (the library's standard set while it names
-		/// none, or an empty one); expression bands only with the relations shown.
+		/// none, or an empty one); expression bands only with the relations shown, the set given the
+		/// default relation (its first band over its second) where it has none, as the spectrum panel
+		/// gives it.
 		/// </summary>
 		public override void CreateColumnList()
 		{
@@ -90,6 +92,9 @@ namespace Ralvidor.EEG9
 			if (WindowPar.ActiveBands != null)
 			{
 				bool relations = WindowPar.RelationBandEnabled && WindowPar.RelationBandAvailable;
+				if (relations && WindowPar.ActiveBands.Entries.Exists(b => (b.EnabledState & ColumnEnabledState.IsValid) != 0)
+					&& !WindowPar.ActiveBands.Entries.Exists(b => (b.EnabledState & ColumnEnabledState.IsValid) != 0 && b.ExpressionAssigned))
+					WindowPar.ActiveBands.Entries.Add(BandSet.CreateDefaultExpressionBand());
 				foreach (Band band in WindowPar.ActiveBands.Entries)
 				{
 					if ((band.EnabledState & ColumnEnabledState.IsValid) == 0 || (band.ExpressionAssigned && !relations))
@@ -131,7 +136,11 @@ namespace Ralvidor.EEG9
 			}
 		}
 
-		/// <summary>The plots' slice of the window's chart mode, with a plot of each link, laid out as the scalp's leads are.</summary>
+		/// <summary>
+		/// The plots' slice of the window's chart layout: one plot that takes every link's layer in
+		/// the unified layout, else a plot of each link, one under another in the vertical layout,
+		/// laid out as the scalp's leads are in the others (a line where a link is no lead).
+		/// </summary>
 		public override void CreatePlotArray()
 		{
 			PlotCon.Slice_List.Clear();
@@ -141,15 +150,23 @@ namespace Ralvidor.EEG9
 			slice.Pars.GetSubViewModeParameters<SubViewModePlotParameters>(WindowPar.ProcType, WindowPar.PlotSubViewMode).SetMandatory(WindowPar.ProcType);
 			slice.Pars.ActivateSubViewMode(WindowPar.ProcType, WindowPar.PlotSubViewMode);
 			PlotCon.ActiveSlice = slice;
+			bool unified = WindowPar.PlotSubViewMode.IsUnifiedPlots();
 			foreach (ProcessingLink link in LinkMan.List)
 			{
 				Plot plot = new Plot();
 				plot.Par = slice.Pars;
-				plot.ProcLinkIndex = link.Index;
+				plot.ProcLinkIndex = unified ? -1 : link.Index;
 				slice.AddElement(plot);
+				if (unified)
+					break;
 			}
 			slice.VirtualElementListCount = slice.ElementList.Count;
-			PlotCon.Allocate(slice, (LinkMan.MonopolarLinksCount == LinkMan.List.Count) ? ChartAllocationMode.Grid : ChartAllocationMode.VerticalLine);
+			ChartAllocationMode allocation = (LinkMan.MonopolarLinksCount == LinkMan.List.Count) ? ChartAllocationMode.Grid : ChartAllocationMode.VerticalLine;
+			if (unified)
+				allocation = ChartAllocationMode.Singular;
+			else if (WindowPar.PlotSubViewMode == GlobalSubViewMode.Vertical)
+				allocation = ChartAllocationMode.VerticalLine;
+			PlotCon.Allocate(slice, allocation);
 		}
 
 		public override void ReinitializeMapStructures()
@@ -239,7 +256,9 @@ namespace Ralvidor.EEG9
 				if (chain)
 					mode |= ProcUpdateMode.UPDATE_SETTINGS;
 			}
-			if ((mode & ProcUpdateMode.UPDATE_SETTINGS) != 0)
+			// An appearance's change builds the layered presentation anew: the plots and maps are
+			// transformed again (the plots' interpolation is applied as they transform).
+			if ((mode & (ProcUpdateMode.UPDATE_SETTINGS | ProcUpdateMode.BuildLayeredPresentation)) != 0)
 			{
 				CheckErrors();
 				if (WindowPar.ViewMode.IsCharts())

@@ -194,9 +194,13 @@ namespace Ralvidor.EEG9
 		{
 			Register(ID, delegate
 			{
-				WindowLayoutParameters layout = ((IProcessingDockContent)ActiveProcessingContent).WindowPar;
-				if (SubMode.HasValue)
-					layout.PlotSubViewMode = SubMode.Value;
+				IProcessingDockContent content = (IProcessingDockContent)ActiveProcessingContent;
+				if (SubMode.HasValue && content.WindowPar.PlotSubViewMode != SubMode.Value)
+				{
+					// The plots of the new layout (a plot of each link, or one of them all) are built anew.
+					content.WindowPar.PlotSubViewMode = SubMode.Value;
+					content.Complex_Update(ProcUpdateMode.RECALCULATE_MONTAGE);
+				}
 				SelectProcessingViewMode(Mode);
 			}, delegate (Command cmd)
 			{

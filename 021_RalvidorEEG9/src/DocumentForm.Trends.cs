@@ -144,11 +144,15 @@ namespace Ralvidor.EEG9
 			});
 		}
 
-		/// <summary>The library's service entries, by the service IDs it names (its string constants), made where missing.</summary>
+		/// <summary>
+		/// The library's service entries, by the service IDs it names (its string constants), made
+		/// where missing: those the library builds (an ID it builds none for gives an entry with no
+		/// name, which is left out).
+		/// </summary>
 		private static void AddServiceItems<T>(LibraryBase<T> Library) where T : LibraryItem, new()
 		{
 			foreach (FieldInfo field in Library.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
-				if (field.IsLiteral && field.FieldType == typeof(string))
+				if (field.IsLiteral && field.FieldType == typeof(string) && Library.GenerateServiceItem((string)field.GetValue(null)).Parameters.Name != null)
 					Library.GetServiceItem((string)field.GetValue(null), true, false);
 		}
 

@@ -105,7 +105,8 @@ namespace Ralvidor.Essentials {
 		/// <summary>The service kind (NOREF, events, ground) that GetJointType lets stand beside a lead's emitter.</summary>
 		PatientData = SRV,
 		PolySet = 0x20030,
-		R = 0x20031,
+		/// <summary>The referential (monopolar EEG) leads, which a processing window shows and fits its gain to by default.</summary>
+		R = EEG,
 		REFChannel = REF,
 		RESP = PULSE,
 		RefConstant = 0x20034,

@@ -27,15 +27,21 @@ namespace Ralvidor.CommonData
             get { return Entries != null && Entries.Exists(b => b.ExpressionAssigned); }
         }
 
-        /// <summary>The relation band a spectrum adds when the set has none: the first band over the second.</summary>
+        /// <summary>
+        /// The relation band a spectrum adds when the set has none: the first band over the second,
+        /// enabled in every place (its table and its maps) as the service sets' bands are.
+        /// </summary>
         public static Band CreateDefaultExpressionBand()
         {
-            return new Band
+            Band band = new Band
             {
                 Name = "X00/X01",
                 FullExpressionStr = "X00/X01",
-                EnabledState = ColumnEnabledState.IsValid | ColumnEnabledState.DescriptionEnabled
+                EnabledAttribute = "11111111"
             };
+            band.Validate();
+            band.EnabledState |= ColumnEnabledState.DescriptionEnabled;
+            return band;
         }
 
         /// <summary>Each band takes its state from its places and its range (Band.Validate).</summary>

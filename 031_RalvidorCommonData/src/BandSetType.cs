@@ -11,9 +11,10 @@ namespace Ralvidor.CommonData
         Expression = 2,
         Standard = 4,
         AEEG2 = 8,
-        Channel = 16,
         Report = 32,
         /// <summary>A set offered for biofeedback publishing beside the service set.</summary>
         Advanced = 64,
+        /// <summary>The bands of a lead's values (a processing window's): the numeric sets.</summary>
+        Channel = Numeric,
     }
 }

@@ -11,10 +11,9 @@ namespace Ralvidor.CommonData
         UnifiedMaps = 4,
         DiscretePlots = 5,
         DiscreteMaps = 6,
-        Vertical = 7,
         Table = 9,
-        Histogram = 10,
-        Distribution = 11,
+        /// <summary>The histogram palette's layout (its body sized from the window).</summary>
+        Hystogramm = 10,
         MeasureMaps = 12,
         Ligature = 14,
         // The plot and map layouts below are single bits, so that they can be tested as a set.
@@ -33,10 +32,14 @@ namespace Ralvidor.CommonData
         SensorCount = 0x8000,
         // Other names of the layouts above.
         Unknown = None,
-        Hystogramm = Histogram,
         List = Table,
         Topo = Scalp,
-        // Names the windows' view modes set, for the layouts that the settings' presets name.
+        // Names the windows' view modes (and the ribbon's chart layouts) set, for the layouts that
+        // the plots and the settings' presets read: a plot of each lead laid out as the leads are,
+        // the vertical line of plots, the bands' histograms.
+        Distribution = DiscretePlots,
+        Vertical = PlotsOneLine,
+        Histogram = PlotsHystogammLine,
         Scalp = DiscreteMaps,
         Unified = UnifiedPlots,
         InstantMeasures = MeasureMaps,

@@ -92,8 +92,9 @@ namespace Ralvidor.CommonData
         SecondMaximumAmplitude = 49,
 
         // The quick measure rows: the values at the left and right markers (the first and last
-        // samples between them), their difference, the extremes and range between them, the
-        // largest amplitude from the base line, and the frequency: MeasureCore's counters.
+        // samples between them), their difference, the extremes and range between them, and the
+        // frequency (the panel's last row, which it fills as IntervalAmplitudeAbsOffset):
+        // MeasureCore's counters.
         Left = Kolichestvo,
         Right = Poslednij,
         LeftRight = Dissipaciya,
@@ -107,6 +108,6 @@ namespace Ralvidor.CommonData
         IntervalAmplitudeMin = Min,
         IntervalAmplitudeMax = Max,
         IntervalAmplitudeAbs = PeakToPeak,
-        IntervalAmplitudeAbsOffset = ModulAmplitudy,
+        IntervalAmplitudeAbsOffset = F_WeightedMax,
     }
 }

@@ -1342,7 +1342,7 @@ namespace Ralvidor.EEG9.Managers
             combpar.OverlapMode = OverlapMode.Unoverlapped;
             // The panels read the markers' measures (the measure panel's rows, the map panel's left
             // and right maps): the set carries them beside the configured ones.
-            foreach (MeasureID id in new[] { MeasureID.Left, MeasureID.Right, MeasureID.LeftRight, MeasureID.Min, MeasureID.Max, MeasureID.PeakToPeak, MeasureID.IntervalAmplitudeAbsOffset, MeasureID.F_WeightedMax })
+            foreach (MeasureID id in new[] { MeasureID.Left, MeasureID.Right, MeasureID.LeftRight, MeasureID.Min, MeasureID.Max, MeasureID.PeakToPeak, MeasureID.F_WeightedMax })
                 if (combpar.Set.GetMeasureItemIndex(id) == -1)
                     combpar.Set.items.Add(new MeasureItem(id, true) { UnitsOverride = (id == MeasureID.F_WeightedMax) ? MeasureUnits.Hertz : MeasureUnits.Microvolt });
 
