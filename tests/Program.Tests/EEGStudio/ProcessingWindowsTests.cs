@@ -409,6 +409,64 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(Ralvidor.Parameters.MapStyle.Full, ((Ralvidor.Parameters.SubViewModeTopoParameters)Call(window, "ActiveSubViewModePars")).Style);
     }
 
+    /// <summary>The plots of the window's chart layout.</summary>
+    static System.Collections.Generic.List<object> Plots(object window)
+    {
+      return ((System.Collections.IEnumerable)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ElementList")).Cast<object>().ToList();
+    }
+
+    // The job: each chart layout lays the spectrum window's plots out its way, and the others come
+    // back after it: the unified layout one plot of every lead's layer, the distribution a plot of
+    // each lead laid out as the leads are (in columns), the vertical layout a plot of each lead in
+    // one column.
+    [Fact]
+    public void TheChartLayoutsLayThePlotsOutAndComeBack()
+    {
+      object window = Open("SPECTRUM");
+      foreach (var mode in new[] { Tuple.Create("CHART_UNIF", 1, Leads.Length), Tuple.Create("CHART_DIST", Leads.Length, 1), Tuple.Create("CHART_VERT", Leads.Length, 1) })
+      {
+        Controller.ProcessUpdates();
+        Controller[mode.Item1].Execute();
+        Controller.ProcessUpdates();
+        Assert.True(Controller[mode.Item1].Checked, mode.Item1);
+        Assert.Equal(mode.Item2, Plots(window).Count);
+        Assert.All(Plots(window), p => Assert.Equal(mode.Item3, ((System.Collections.ICollection)Call(p, "Layers")).Count));
+        Assert.Equal(mode.Item1 == "CHART_DIST", Plots(window).Any(p => (int)Call(p, "GridXIndex") > 0));
+      }
+    }
+
+    // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
+    // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
+    // lags read as at 500 Hz put it at 50).
+    [Fact]
+    public void TheCorrelationAxisReadsTheLagsAtTheRecordsRate()
+    {
+      object window = Open("CORRELATION");
+      object cut = ((System.Collections.IList)Call(((System.Collections.IEnumerable)Call(Call(window, "LinkMan"), "List")).Cast<object>().Single(l => (string)Call(l, "Name") == "O1"), "ActiveDataCutList"))[0];
+      double[] values = (double[])Call(cut, "Values");
+      int zero = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ZeroDataIndex;
+      int peak = Enumerable.Range(zero + 5, 50).OrderBy(i => -values[i]).First();
+      Assert.InRange((peak - zero) / (double)Call(cut, "DataDensityFactor"), 96, 104);
+    }
+
+    // The job: the relations (RELAT) on the window's band set, the standard one, which has no ratio
+    // band: it takes its default ratio, its first band over its second (each lead's delta over its
+    // theta); the bands gallery lists the library's sets by their names.
+    [Fact]
+    public void TheRelationsGiveTheStandardSetItsRatio()
+    {
+      object window = Open("SPECTRUM");
+      int bands = BandTable(window)["F3"].Length;
+      SwitchOn("RELAT");
+      var table = BandTable(window);
+      Assert.Equal(bands + 1, table["F3"].Length);
+      Assert.InRange(table["F3"][bands] / (table["F3"][0] / table["F3"][1]), 0.999, 1.001);
+      var gallery = Controller["BANDS"].CommandInstances.Cast<object>().OfType<Elegant.Ui.Gallery>().Single();
+      var names = ((System.Collections.IEnumerable)gallery.DataSource).Cast<object>().Select(i => i.ToString()).ToList();
+      Assert.Contains(Ralvidor.Parameters.BandSetLibrary.BandSet_Std, names);
+      Assert.DoesNotContain(names, n => string.IsNullOrEmpty(n) || n.StartsWith("_"));
+    }
+
     // The job: the tables' appearance: the spectrum window's table takes an average row below its
     // leads' rows when the average is switched on, and drops it again.
     [Fact]
@@ -500,6 +558,7 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(row(Strings.MeasureDlg_AmpMax_Text), 47, 52);
       Assert.InRange(row(Strings.MeasureDlg_AmpMin_Text), -52, -47);
       Assert.InRange(row(Strings.MeasureDlg_Amp_Text), 95, 103);
+      Assert.InRange(row(Strings.MeasureDlg_Freq_Text), 9.5, 10.5);
 
       object maps = Call(panels.Single(c => c.GetType().Name == "TopoForm"), "TopoCon");
       var left = (Array)Call(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>().First(), "Electrode");
