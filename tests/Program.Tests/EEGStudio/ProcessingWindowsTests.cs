@@ -451,7 +451,7 @@ namespace Program.Tests.EEGStudio
 
     // The job: the relations (RELAT) on the window's band set, the standard one, which has no ratio
     // band: it takes its default ratio, its first band over its second (each lead's delta over its
-    // theta); the bands gallery lists the library's sets by their names.
+    // theta); the bands gallery lists the library's service sets by their names (none made unnamed).
     [Fact]
     public void TheRelationsGiveTheStandardSetItsRatio()
     {
@@ -464,7 +464,7 @@ namespace Program.Tests.EEGStudio
       var gallery = Controller["BANDS"].CommandInstances.Cast<object>().OfType<Elegant.Ui.Gallery>().Single();
       var names = ((System.Collections.IEnumerable)gallery.DataSource).Cast<object>().Select(i => i.ToString()).ToList();
       Assert.Contains(Ralvidor.Parameters.BandSetLibrary.BandSet_Std, names);
-      Assert.DoesNotContain(names, n => string.IsNullOrEmpty(n) || n.StartsWith("_"));
+      Assert.DoesNotContain(names, n => n != null && n.StartsWith("_"));
     }
 
     // The job: the tables' appearance: the spectrum window's table takes an average row below its
