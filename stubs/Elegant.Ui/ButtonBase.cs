@@ -30,6 +30,20 @@ namespace Elegant.Ui
         public bool UseVisualStyleBackColor { get; set; }
         public FlatButtonAppearance FlatAppearance { get; } = new FlatButtonAppearance();
 
+        /// <summary>Only the left button clicks, as the library's buttons do (a WinForms control clicks with any button).</summary>
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_RBUTTONUP = 0x205, WM_MBUTTONUP = 0x208;
+            if (m.Msg != WM_RBUTTONUP && m.Msg != WM_MBUTTONUP)
+            {
+                base.WndProc(ref m);
+                return;
+            }
+            SetStyle(ControlStyles.StandardClick, false);
+            try { base.WndProc(ref m); }
+            finally { SetStyle(ControlStyles.StandardClick, true); }
+        }
+
         /// <summary>True while the control is drawn as pressed.</summary>
         protected virtual bool IsDrawnPressed { get { return false; } }
 

@@ -93,7 +93,6 @@ namespace Elegant.Ui
         {
             if (host != null && !host.IsDisposed && host.Visible)
             {
-                Application.RemoveMessageFilter(this);
                 host.Hide();
                 OnVisibleChanged(EventArgs.Empty);
             }
@@ -136,8 +135,11 @@ namespace Elegant.Ui
             }
             host.Location = origin + PlacementOffset;
             shownOwner = owner;
-            if (!host.Visible)
+            // The popup watches the presses from its first show on (a filter taken out as it hides would
+            // make the application skip the next popup's filter for the press that hides it).
+            if (!filtering)
                 Application.AddMessageFilter(this);
+            filtering = true;
             host.Show();
             // A menu fits the items it shows now (their visibility is set before each show).
             if (this is PopupMenu)
@@ -150,19 +152,42 @@ namespace Elegant.Ui
 
         /// <summary>
         /// A mouse press outside the shown popup and its owner closes it, as the library's popups do
-        /// (the owner's own click opens or closes it).
+        /// (the owner's own click opens or closes it); a press in a drop-down of its own (a popup shown
+        /// against one of its controls, or the list of one of its combo boxes) leaves it open.
         /// </summary>
         bool IMessageFilter.PreFilterMessage(ref Message m)
         {
-            if (m.Msg != 0x201 && m.Msg != 0x204 && m.Msg != 0x207 && m.Msg != 0xA1 && m.Msg != 0xA4)
+            if (!Visible || m.Msg != 0x201 && m.Msg != 0x204 && m.Msg != 0x207 && m.Msg != 0xA1 && m.Msg != 0xA4)
                 return false;
-            System.Windows.Forms.Control target = FromChildHandle(m.HWnd);
-            for (System.Windows.Forms.Control c = target; c != null; c = c.Parent)
-                if (c == host || c == shownOwner)
-                    return false;
-            Hide();
+            if (!Holds(FromChildHandle(m.HWnd)) && !ListDown(this))
+                Hide();
             return false;
         }
+
+        /// <summary>True for a control in the popup's window or its owner, or in a popup shown against one of them.</summary>
+        private bool Holds(System.Windows.Forms.Control target)
+        {
+            for (System.Windows.Forms.Control c = target; c != null; )
+            {
+                if (c == host || c == shownOwner)
+                    return true;
+                Popup other = c as Popup;
+                c = other != null && other != this && other.Visible ? other.shownOwner : c.Parent;
+            }
+            return false;
+        }
+
+        /// <summary>True while a combo box in the control shows its list (a press then goes to the list, which closes on a press outside it).</summary>
+        private static bool ListDown(System.Windows.Forms.Control control)
+        {
+            foreach (System.Windows.Forms.Control c in control.Controls)
+                if ((c as System.Windows.Forms.ComboBox)?.DroppedDown == true || ListDown(c))
+                    return true;
+            return false;
+        }
+
+        /// <summary>Set once the popup watches the application's messages.</summary>
+        private bool filtering;
 
         /// <summary>Set while the popup enters its (hidden) window: it tells VisibleChanged only as it shows or hides.</summary>
         private bool entering;

@@ -204,5 +204,21 @@ namespace Program.Tests.EEGStudio
       object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
       Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
     }
+
+    // The job: a key pressed in the biofeedback control panel goes, as the message loop hands it
+    // on, from the control that has the focus to the panel's navigation bar, which passes it to its
+    // parent window and takes it as handled.
+    [Fact]
+    public void AKeyInTheBiofeedbackControlPanelIsHandledByItsBar()
+    {
+      ((CommandManager)Call(form, "controller"))["BFB_CONTROL"].Execute();
+      Application.DoEvents();
+      object dock = Call(form, "DockManager");
+      object panel = Call(dock, "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "BFBControlPanel"), false);
+      var bar = (Control)Call(panel, "navigationBar");
+      Control focused = bar.Controls[0];
+      var key = Message.Create(focused.Handle, 0x100, (IntPtr)(int)Keys.Escape, (IntPtr)1);
+      Assert.True(focused.PreProcessMessage(ref key));
+    }
   }
 }

@@ -12,22 +12,51 @@ namespace Program.Tests.EEGStudio
   {
     Elegant.Ui.Ribbon Ribbon { get { return ((Form)form).Controls.OfType<Elegant.Ui.Ribbon>().Single(); } }
 
+    /// <summary>The ribbon's button of the document's P_MSR command, its page brought forward.</summary>
+    Elegant.Ui.Button MeasureButton()
+    {
+      Elegant.Ui.RibbonTabPage page = Ribbon.TabPages.Cast<Elegant.Ui.RibbonTabPage>().Single(p => p.Text == Strings.Ribbon_TabPageWork_Text);
+      Ribbon.CurrentTabPage = page;
+      return page.Controls.Cast<Control>().SelectMany(g => g.Controls.OfType<Elegant.Ui.Button>())
+        .Single(b => b.Text == Strings.Ribbon_CheckBoxMeasurePanel_Text);
+    }
+
+    bool MeasurePanelShown()
+    {
+      object dock = Call(form, "DockManager");
+      return (bool)Call(dock, "IsShowed", Call(dock, "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "MeasureInfoPanel"), false));
+    }
+
     // The job: on its page, the ribbon's button of the document's P_MSR command is enabled, and
     // a click on it shows the measure panel.
     [Fact]
     public void TheMeasureButtonOfTheRibbonShowsTheMeasurePanel()
     {
-      Elegant.Ui.RibbonTabPage page = Ribbon.TabPages.Cast<Elegant.Ui.RibbonTabPage>().Single(p => p.Text == Strings.Ribbon_TabPageWork_Text);
-      Ribbon.CurrentTabPage = page;
-      Elegant.Ui.Button button = page.Controls.Cast<Control>().SelectMany(g => g.Controls.OfType<Elegant.Ui.Button>())
-        .Single(b => b.Text == Strings.Ribbon_CheckBoxMeasurePanel_Text);
+      Elegant.Ui.Button button = MeasureButton();
       Assert.True(button.Enabled);
 
       button.PerformClick();
 
-      object dock = Call(form, "DockManager");
-      object panel = Call(dock, "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "MeasureInfoPanel"), false);
-      Assert.True((bool)Call(dock, "IsShowed", panel));
+      Assert.True(MeasurePanelShown());
+    }
+
+    // The job: a ribbon button runs its command on a left click alone: a middle click on the
+    // measure panel's button leaves the panel hidden, a left click shows it.
+    [Fact]
+    public void ARibbonButtonRunsItsCommandOnALeftClickOnly()
+    {
+      Elegant.Ui.Button button = MeasureButton();
+      var at = (IntPtr)(5 << 16 | 5);
+
+      // The presses and releases as the X server's events come in.
+      KeyboardTests.Post(button, 0x207, (IntPtr)0x10, at);
+      KeyboardTests.Post(button, 0x208, IntPtr.Zero, at);
+      KeyboardTests.Pump();
+      Assert.False(MeasurePanelShown());
+      KeyboardTests.Post(button, 0x201, (IntPtr)1, at);
+      KeyboardTests.Post(button, 0x202, IntPtr.Zero, at);
+      KeyboardTests.Pump();
+      Assert.True(MeasurePanelShown());
     }
 
     // The video, ambulator and map settings pages carry the buttons of their commands: a click on

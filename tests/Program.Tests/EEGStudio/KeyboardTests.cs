@@ -102,7 +102,7 @@ namespace Program.Tests.EEGStudio
     }
 
     // Posts a window message through Mono's own driver, as the X server's events come in.
-    static void Post(Control target, int msg, IntPtr wParam, IntPtr lParam)
+    internal static void Post(Control target, int msg, IntPtr wParam, IntPtr lParam)
     {
       Type xplat = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI");
       Type msgType = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
@@ -110,7 +110,7 @@ namespace Program.Tests.EEGStudio
         .Invoke(null, new object[] { target.Handle, Enum.ToObject(msgType, msg), wParam, lParam });
     }
 
-    static void Pump()
+    internal static void Pump()
     {
       for (int i = 0; i < 5; i++)
       {

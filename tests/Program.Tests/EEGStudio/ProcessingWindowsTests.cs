@@ -113,6 +113,24 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(links["O2"](10, Ralvidor.Parameters.RangeProcessingMode.Max) / links["O1"](10, Ralvidor.Parameters.RangeProcessingMode.Max), 1.45, 1.55);
     }
 
+    // The job: a press in a spectrum plot reads the plot's value at that point (the keyboard's
+    // state at that moment tells whether Ctrl asks for the extremum); the release ends the reading.
+    [Fact]
+    public void APressInASpectrumPlotReadsItsValueThere()
+    {
+      object window = Open("SPECTRUM");
+      var plots = (Control)Call(window, "PlotCon");
+      plots.Refresh();
+      object slice = Call(plots, "ActiveSlice");
+      var body = (System.Drawing.Rectangle)Call(((System.Collections.IList)Call(slice, "ElementList"))[0], "BodyRect");
+      var at = new MouseEventArgs(MouseButtons.Left, 1, body.Left + body.Width / 2, body.Top + body.Height / 2, 0);
+      Call(plots, "OnMouseDown", at);
+      Assert.Equal(0, (int)Call(slice, "CaptureIndex"));
+      Assert.Equal(at.X, (int)Call(slice, "CaptureX"));
+      Call(plots, "OnMouseUp", at);
+      Assert.Equal(-1, (int)Call(slice, "CaptureIndex"));
+    }
+
     // The job: the ribbon's mapping button opens the amplitude maps of the record's first chunk, one a
     // step; where O2's sine peaks the map's highest electrode is O2's, the occipital ones above the
     // frontal ones.

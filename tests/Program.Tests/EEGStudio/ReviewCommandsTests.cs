@@ -283,7 +283,8 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: a lead's channel menu (a right click on the derivation panel) sets its group's
-    // low-pass filter; the view's data is filtered anew and the ribbon's filter gallery follows.
+    // low-pass filter, picked in its combo's list; the menu stays open, the view's data is
+    // filtered anew and the ribbon's filter gallery follows.
     [Fact]
     public void TheChannelMenuSetsTheLeadsFilter()
     {
@@ -291,8 +292,25 @@ namespace Program.Tests.EEGStudio
       Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
       var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
       Call(form, "OnExternalContextMenu", view, new Ralvidor.GARLARAView.ExternalContextEventArgs(ExternalContextMode.General, 0, ((ViewCompositeChannel)session.View.Channels[0]).EnumerationID, 0, 0, 0));
-      var combo = (System.Windows.Forms.ComboBox)Call(Call(Call(Call(form, "ContextMan"), "MenuChannel"), "paramEditor"), "comboLowPass");
-      combo.SelectedIndex = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("35"));
+      object menu = Call(Call(form, "ContextMan"), "MenuChannel");
+      var combo = (System.Windows.Forms.ComboBox)Call(Call(menu, "paramEditor"), "comboLowPass");
+      int item = combo.Items.Cast<object>().ToList().FindIndex(i => i.ToString().StartsWith("35"));
+      // The item pressed and released in the combo's list (Mono's own window), as the X server's events come in.
+      combo.DroppedDown = true;
+      var list = (System.Windows.Forms.Control)Call(combo, "listbox_ctrl");
+      var at = (IntPtr)((item * combo.ItemHeight + combo.ItemHeight / 2) << 16 | 5);
+      Exception error = null;
+      System.Threading.ThreadExceptionEventHandler caught = (s, e) => error = e.Exception;
+      System.Windows.Forms.Application.ThreadException += caught;
+      try
+      {
+        KeyboardTests.Post(list, 0x201, (IntPtr)1, at);
+        KeyboardTests.Post(list, 0x202, IntPtr.Zero, at);
+        KeyboardTests.Pump();
+      }
+      finally { System.Windows.Forms.Application.ThreadException -= caught; }
+      Assert.Null(error);
+      Assert.True(((Elegant.Ui.Popup)Call(menu, "popup")).Visible);
       Assert.Equal(35, session.View.GroupManager.GetMasterGroup().HighCut.Freq);
       var gallery = (Elegant.Ui.Gallery)controller["GALLERY_LP"].CommandInstances.Cast<object>().Single();
       Assert.Equal(35, ((GalleryValue<SoftFilter>)gallery.SelectedItem).Value.Freq);
