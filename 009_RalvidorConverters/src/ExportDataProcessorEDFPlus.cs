@@ -610,7 +610,7 @@ namespace Ralvidor.Converters
                     if (exportOccurencesList != null)
                         foreach (GraphicOccurrence graphicOccurrence in exportOccurencesList)
                         {
-                            if ((graphicOccurrence.CollapsedOffset >= interval.Start) && ((graphicOccurrence.CollapsedOffset <= interval.Stop)))
+                            if ((graphicOccurrence.CollapsedOffset >= interval.Start) && ((graphicOccurrence.CollapsedOffset < interval.Stop)))
                             {
 
                                 // Event onsets are measured from the start of the whole exported

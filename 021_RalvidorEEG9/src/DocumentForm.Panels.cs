@@ -213,8 +213,9 @@ namespace Ralvidor.EEG9
 			if (session == null)
 				return;
 			// A session whose data sources are not linked to its binaries (a trend session's cloned
-			// input) links them, and takes its length from them, first.
-			if (!session.Input.BinariesReconciled && DocumentFile != null)
+			// input) links them, and takes its length from them, first; a new document's session
+			// before its first input has none.
+			if (!session.Input.BinariesReconciled && session.Input.DataSources != null && DocumentFile != null)
 			{
 				DocumentFile.ReconcileBinaries(session, 0);
 				session.ReallocateDataShell();
@@ -398,12 +399,18 @@ namespace Ralvidor.EEG9
 			SwitchProgramRunningState(Program.DeviceController.StimState == StimulationState.Pause ? StimulationState.On : StimulationState.Pause);
 		}
 
-		/// <summary>The file name of the conclusion: the document's name with the conclusion extension.</summary>
+		/// <summary>
+		/// The file name of the conclusion: the document's name with the conclusion extension; a
+		/// document not yet kept in a file takes a temporary name, as its record does.
+		/// </summary>
 		public string GenerateConclusionFileName()
 		{
-			if (DocumentFile == null || string.IsNullOrEmpty(DocumentFile.DocumentFileName))
+			if (DocumentFile == null)
 				return "";
-			return Path.ChangeExtension(DocumentFile.DocumentFileName, ".docx");
+			string fileName = DocumentFile.DocumentFileName;
+			if (string.IsNullOrEmpty(fileName))
+				fileName = CreateExamManager.GetTemporaryPathGARLARAFileName(".garlara");
+			return string.IsNullOrEmpty(fileName) ? "" : Path.ChangeExtension(fileName, ".docx");
 		}
 
 		public void SelectConclusionTemplate(ConclusionTemplate template)

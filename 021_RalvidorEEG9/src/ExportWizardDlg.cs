@@ -180,7 +180,7 @@ namespace Ralvidor.EEG9
 			checkBoxDCKiller.Checked = (samples != null) && samples.ExtraHighFilterEnabled;
 			buttonAdvanced.Visible = par is ExportTypeParametersVideo;
 
-			// The heart channel of WinHRV: one of the session's channels, or none to let the export find it.
+			// The heart channel of WinHRV: one of the session's channels (none chosen is refused on OK).
 			ExportTypeParametersWinHRV hrv = par as ExportTypeParametersWinHRV;
 			labelChannel.Visible = comboChannel.Visible = hrv != null;
 			comboChannel.Items.Clear();

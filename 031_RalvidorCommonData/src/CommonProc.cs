@@ -12,11 +12,16 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static partial class CommonProc
     {
+        /// <summary>
+        /// The folder with its separator at the end, its '\' separators the system's own, as the
+        /// system's file lists name the folder's files.
+        /// </summary>
         public static string IncludeSeparator(this string path)
         {
             if (string.IsNullOrEmpty(path)) return path;
+            path = path.Replace('\\', Path.DirectorySeparatorChar);
             char last = path[path.Length - 1];
-            if (last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar || last == '\\') return path;
+            if (last == Path.DirectorySeparatorChar || last == Path.AltDirectorySeparatorChar) return path;
             return path + Path.DirectorySeparatorChar;
         }
 

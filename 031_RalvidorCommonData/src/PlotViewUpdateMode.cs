@@ -32,7 +32,6 @@ namespace Ralvidor.CommonData
         PvupChannelScalesLeft = 1UL << 20,
         PvupEpoches = 1UL << 21,
         PvupEpochesSpectr = 1UL << 22,
-        PvupMarkers = 1UL << 23,
         PvupResults = 1UL << 24,
         PvupRhythmsSpectr = 1UL << 25,
         Reassemble = 1UL << 26,
@@ -48,7 +47,6 @@ namespace Ralvidor.CommonData
         Telescope = 1UL << 36,
         Trend = 1UL << 37,
         UpdateBackground = 1UL << 39,
-        UpdateMontage = 1UL << 40,
         UpdateScaleMarkers = 1UL << 42,
         UpdateTextPositionRight = 1UL << 43,
         VirtualBounds = 1UL << 44,
@@ -58,8 +56,12 @@ namespace Ralvidor.CommonData
         UpdateAll = (1UL << 46) - 1,
         // The masks the window's update tests: the parts that rebuild the layout, and those that draw the plot.
         AssembleMask = Reassemble | ReassembleOffsets | Recreate,
-        // The marks changed (one added, edited or removed): their sprites are assembled anew.
+        // The marks changed (one added, edited or removed), or their sprites went with the frame
+        // renderer of an export: their sprites are assembled anew.
         UpdateOccurInUpdate = Reassemble,
+        PvupMarkers = Reassemble,
+        // The montage changed: the layout, its offsets and the marks' sprites are assembled anew.
+        UpdateMontage = Recreate | ReassembleOffsets | Reassemble,
         TypicalMask = All & ~NoDraw,
     }
 }

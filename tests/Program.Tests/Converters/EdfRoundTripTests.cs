@@ -154,6 +154,30 @@ namespace Program.Tests.Converters
       Assert.Contains("\u0014flash\u0014", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(again)));
     }
 
+    // The job: a label on a record's boundary (1 s, the first record's end) is written in the record
+    // it opens alone, and imports back once (the record it ends took it too).
+    [Fact]
+    public void ALabelOnARecordBoundaryImportsOnce()
+    {
+      GARLARADocument doc;
+      var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      var label = new GraphicOccurrence(GlobalOccurrenceType.Stimulus) { Text = "edge", LinkMode = LabelLinkMode.Start };
+      label.CollapsedOffset = label.ExpandedOffset = Rate;
+      session.AddOccurrenceToDepository(label);
+      label.UpdateDisplayedTitle(false, false);
+      string edf = Path.Combine(dir, "rec.edf"), back = Path.Combine(dir, "back.garlara");
+      Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+      var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      Assert.Single(again.GetSession(0).Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "edge" && o.ExpandedOffset == Rate);
+      again.CloseDocument();
+    }
+
     // An EDF+ whose annotation channel has its own rate (60 bytes a record, beside Fp1's 256 Hz)
     // imports with its annotation as a label at its time in the signal's ticks.
     [Fact]

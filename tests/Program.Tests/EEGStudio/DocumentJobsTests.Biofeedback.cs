@@ -204,5 +204,20 @@ namespace Program.Tests.EEGStudio
       object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
       Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
     }
+
+    // The job: the biofeedback report of the wizard's new document, not yet kept in a file (nothing
+    // recorded), past its options dialog, says why it has nothing to report (it returned unsaid).
+    [Fact]
+    public void TheBiofeedbackReportOfANewDocumentSaysWhy()
+    {
+      Call(form, "CloseGARLARADocument");
+      object options = Call(Studio.GetType("Ralvidor.EEG9.Program"), "GetEmptyDefaultOptions", SessionExaminationMode.Biofeedback);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", options, null)));
+      string details = "";
+      MainWindowJobsTests.WhileShown("PublishParamdDlgEx", dlg => dlg.DialogResult = DialogResult.OK,
+        () => MainWindowJobsTests.WhileShown("MBox", box => details += ((Control)Call(box, "labelDetailsText")).Text,
+          () => ((CommandManager)Call(form, "controller"))["BFB_REPORT"].Execute()));
+      Assert.Contains("BFBzeroLengthSession", details);
+    }
   }
 }

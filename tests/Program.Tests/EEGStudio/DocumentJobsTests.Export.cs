@@ -16,7 +16,8 @@ namespace Program.Tests.EEGStudio
     // The job: the opened document exported to DICOM, as the export wizard hands the whole record
     // to the export manager: the EEG window's frame at the record's start, taken through the
     // frame renderer, is written as a DICOM Part 10 file whose pixel data is the frame (the
-    // traces dark on the light page).
+    // traces dark on the light page); the view, back on its screen renderer, draws its labels again
+    // (their sprites went with the frame renderer).
     [Fact]
     public void ExportsTheOpenedDocumentToDicom()
     {
@@ -41,6 +42,8 @@ namespace Program.Tests.EEGStudio
       byte[] pixels = file.Skip(at + 12).Take(length).ToArray();
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] < 80 && pixels[p * 3 + 1] < 80 && pixels[p * 3 + 2] < 80);
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] > 200 && pixels[p * 3 + 1] > 200 && pixels[p * 3 + 2] > 200);
+      var sprites = ((Ralvidor.GARLARAView.PlotView)Call(Window, "mview")).Renderer.SpriteList;
+      Assert.Contains(sprites, s => s.Occurrence_Link != null && s.Occurrence_Link.Text == "flash");
     }
 
     // The job: Export on a new document, not yet kept in a file, opens the wizard with no file named.

@@ -279,7 +279,8 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: a montage added in the montage library, named and taken with OK, is written to the
-    // library's folder, so that the next start finds it.
+    // library's folder and kept there by the next OK, so that the next start finds it (the next
+    // save took its file, named in the folder's '\' form, for an orphan and deleted it).
     [Fact]
     public void AMontageAddedInTheLibraryIsWrittenForTheNextStart()
     {
@@ -291,6 +292,7 @@ namespace Program.Tests.EEGStudio
         ((Control)page.GetType().GetField("textBoxMontageName", All).GetValue(page)).Text = "Mine";
         dlg.DialogResult = DialogResult.OK;
       }, () => Execute("LIBRARIES"));
+      WhileShown("ApplicationOptionsDlg", dlg => dlg.DialogResult = DialogResult.OK, () => Execute("LIBRARIES"));
 
       var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("MontageList", All).GetValue(null);
       var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
