@@ -641,20 +641,8 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		public void SetTrendTimeAperture(TrendTimeAperture Aperture, bool Update)
 		{
-			TimeLineLayoutParameters timeLine = GetTrendLayout().TimeLinePar;
-			timeLine.ActiveAperture = Aperture;
-			EEGWindow window = GetTrendWindow();
-			DashScroller line = (window == null) ? null : window.dashboard.GetSlot(DashboardBuilder.TimeLineSlotName) as DashScroller;
-			ScrollPositionBoundsDual bounds = (line == null) ? null : line.GetPositionBoundsDual();
-			if (bounds != null && Aperture.Mode.IsSweep())
-			{
-				double page = (Aperture.Seconds > 0 && Aperture.Seconds < timeLine.TotalSeconds) ? bounds.Overall * Aperture.Seconds / timeLine.TotalSeconds : bounds.Overall;
-				double begin = Math.Min(bounds.Begin, bounds.Overall - page);
-				bounds.SetParameters_(begin, begin + page);
-			}
-			if (Update)
-				UpdateTrendDashboards();
-			UpdateSelectors(SelectorScope.Chart);
+			GetTrendLayout().TimeLinePar.ActiveAperture = Aperture;
+			RebuildTrendTimeLine(Update);
 		}
 
 		/// <summary>The trends' time line shows the time of day, or the time from the start.</summary>
@@ -662,14 +650,22 @@ namespace Ralvidor.EEG9
 		{
 			TimeLineLayoutParameters timeLine = GetTrendLayout().TimeLinePar;
 			timeLine.AbsoluteTimeMode = !timeLine.AbsoluteTimeMode;
-			// the time texts drawn before are of the other mode: the board is built anew
+			RebuildTrendTimeLine(true);
+		}
+
+		/// <summary>
+		/// The board is built anew with its time line's settings (DashboardBuilder lays the span out
+		/// on the new line): the time texts drawn before are of the others.
+		/// </summary>
+		private void RebuildTrendTimeLine(bool Update)
+		{
 			EEGWindow window = GetTrendWindow();
 			if (window != null)
 			{
 				window.dashboard.Pars.ClearTimePointDrawDataList();
 				RebuildTrendBoard(window);
 			}
-			else
+			else if (Update)
 				UpdateTrendDashboards();
 			UpdateSelectors(SelectorScope.Chart);
 		}

@@ -178,6 +178,9 @@ namespace Ralvidor.EEG9
 		{
 			EEGWindow window = GetTrendWindow();
 			window.dashboard.Pars.AdvancedModeActive = !window.TrendsActive;
+			// the window sizes the board while it is shown (CheckDashboardSize): hidden, it takes no height
+			if (!window.TrendsActive)
+				window.dashboard.UpdateHeight(0, window.Height);
 			RebuildTrendBoard(window);
 		}
 

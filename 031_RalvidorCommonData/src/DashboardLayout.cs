@@ -105,7 +105,11 @@ namespace Ralvidor.CommonData
             return true;
         }
 
-        /// <summary>Takes over the other layout's width, time line and (copies of) its slots; the board stays shown or hidden.</summary>
+        /// <summary>
+        /// Takes over the other layout's width, time line and (copies of) its slots, each under an
+        /// instance number of its own as a slot added gets (the library's layouts number none); the
+        /// board stays shown or hidden.
+        /// </summary>
         public void Implant(DashboardLayout Other)
         {
             if (Other == null) return;
@@ -114,7 +118,10 @@ namespace Ralvidor.CommonData
             TimeLineEnabled = copy.TimeLineEnabled;
             TimeMarksEnabled = copy.TimeMarksEnabled;
             TimeLinePar = copy.TimeLinePar;
-            TrendSlotList = copy.TrendSlotList;
+            TrendSlotList = new List<TrendSlotLayout>();
+            if (copy.TrendSlotList != null)
+                foreach (TrendSlotLayout slot in copy.TrendSlotList)
+                    AddTrendSlotLayout(slot, TrendSlotList.Count);
         }
 
         public object Clone()

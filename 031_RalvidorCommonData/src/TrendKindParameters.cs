@@ -173,11 +173,11 @@ namespace Ralvidor.CommonData
             }
         }
 
-        /// <summary>The commands the kind's trend menu offers: a scale reset where its values stand on a value scale, not a gradient.</summary>
+        /// <summary>The commands the kind's trend menu offers: the scale reset, which fits a trace to its values and a gradient kind (a spectrum) to its bins.</summary>
         [XmlIgnore]
         public TrendCommandAvailability CommandAvail
         {
-            get { return RequiresGradientScaleAdjust ? TrendCommandAvailability.None : TrendCommandAvailability.ResetScale; }
+            get { return TrendCommandAvailability.ResetScale; }
         }
 
         /// <summary>A board shows the kind once: its occurrence is the session's only one.</summary>

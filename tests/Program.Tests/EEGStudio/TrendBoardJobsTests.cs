@@ -99,6 +99,16 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A right click on the trend opens the board's menu; its button of that name.
+    Elegant.Ui.Button RightClick(DashScrollerTrend Trend, string Button)
+    {
+      Rectangle area = Trend.GetInternalArea().Rect;
+      var click = new MouseEventArgs(MouseButtons.Right, 1, area.Left + area.Width / 2, area.Top + area.Height / 2, 0);
+      Call(Board, "OnMouseDown", click);
+      Call(Board, "OnMouseUp", click);
+      return (Elegant.Ui.Button)Call(Call(form, "ContextMan"), Button);
+    }
+
     // The job: a right click on a trend of the board opens the board's menu; its clone adds
     // another trend of the same kind, selected, right after it.
     [Fact]
@@ -106,11 +116,7 @@ namespace Program.Tests.EEGStudio
     {
       OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
-      Rectangle area = Board.TrendSlotList.Single().GetInternalArea().Rect;
-      var click = new MouseEventArgs(MouseButtons.Right, 1, area.Left + area.Width / 2, area.Top + area.Height / 2, 0);
-      Call(Board, "OnMouseDown", click);
-      Call(Board, "OnMouseUp", click);
-      var clone = (Elegant.Ui.Button)Call(Call(form, "ContextMan"), "menuButtonTrendClone");
+      var clone = RightClick(Board.TrendSlotList.Single(), "menuButtonTrendClone");
       Assert.True(clone.Visible && clone.Enabled);
       clone.PerformClick();
 
@@ -120,19 +126,105 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the time line's menu, opened from the ribbon, sets the span the page shows: ten
-    // of the record's twenty seconds spread its trend over twice the board's width.
+    // of the record's twenty seconds spread its trend over twice the board's width, and the time
+    // line's labels with it, as they stand over the trend at every span, the time of day too.
     [Fact]
     public void TheTimeLinesSpanStretchesTheTrends()
     {
       OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
-      DashScrollerTrend trend = Board.TrendSlotList.Single();
-      int whole = trend.GetVirtualArea().Rect.Width;
-      Controller["TR_TIMELINE"].Execute();
-      var menu = (Elegant.Ui.ContextMenu)Call(Call(form, "ContextMan"), "menuDashboardTimeLine");
-      menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, 10).Encode()).PerformClick();
+      // the virtual areas' left and width
+      Func<Rectangle> trend = () => { Rectangle r = Board.TrendSlotList.Single().GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); };
+      Func<Rectangle> line = () => { Rectangle r = ((DashScroller)Board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); };
+      Assert.Equal(trend(), line());
+      int whole = trend().Width;
+      Action<int> span = seconds =>
+      {
+        Controller["TR_TIMELINE"].Execute();
+        var menu = (Elegant.Ui.ContextMenu)Call(Call(form, "ContextMan"), "menuDashboardTimeLine");
+        menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, seconds).Encode()).PerformClick();
+      };
+      span(10);
 
-      Assert.InRange(Board.TrendSlotList.Single().GetVirtualArea().Rect.Width, 2 * whole - 4, 2 * whole + 4);
+      Assert.InRange(trend().Width, 2 * whole - 4, 2 * whole + 4);
+      Assert.Equal(trend(), line());
+      Controller["TR_ABSTIME"].Execute();
+      try
+      {
+        Assert.InRange(trend().Width, 2 * whole - 4, 2 * whole + 4);
+        Assert.Equal(trend(), line());
+      }
+      finally { Controller["TR_ABSTIME"].Execute(); span(0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: each of the library's layouts with trends taken and calculated: every trend shows
+    // the record's values (the amplitude trends the view's first lead, C3's 50 uV sine), fitted to them.
+    [Fact]
+    public void TheLibrarysLayoutsAreTakenAndCalculated()
+    {
+      OpenChangingSines();
+      foreach (string id in new[] { DashboardEnvironmentLibrary.DashboardLayoutStandard, DashboardEnvironmentLibrary.DashboardLayoutExtended })
+      {
+        ClickGallery("TR_LAYOUT", l => ((DashboardConfigParametersBase)l).Parameters.Name == id);
+        CalculateAll();
+        Assert.NotEmpty(Board.TrendSlotList);
+        foreach (DashScrollerTrend trend in Board.TrendSlotList)
+        {
+          var bank = (DataBankTracedElements)((IDataBankAccesible)trend.MainFiller).Bank;
+          double largest = Enumerable.Range(0, bank.DataElementCount).Max(i => Math.Abs(((DataElementSingle)bank.GetDataElement(i)).Value));
+          Assert.InRange(largest, 45, 55);
+          double low = 0, high = 0;
+          trend.Layout.GetDoubleScales(ref low, ref high);
+          Assert.Equal(largest, high, 3);
+        }
+      }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the board's close button hides the board: the window gives it no height.
+    [Fact]
+    public void TheBoardClosedIsHidden()
+    {
+      OpenChangingSines();
+      Assert.True(Board.Height > 0);
+      Controller["TR_CLOSE"].Execute();
+      Assert.Equal(0, Board.Height);
+      Controller["TR_SW"].Execute();
+    }
+
+    // The job: the board's menu exports the data of the trend right-clicked to the text file named
+    // in the save dialog: its title and a line a value.
+    [Fact]
+    public void TheBoardsMenuExportsTheTrendsData()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      DashScrollerTrend spectrum = Board.TrendSlotList.Single();
+      string text = Path.Combine(dir, "spectrum.txt");
+      Assert.Null(Answering(() => RightClick(spectrum, "menuButtonTrendExport").PerformClick(), text));
+
+      string[] lines = File.ReadAllLines(text);
+      Assert.Equal(spectrum.Layout.GetSlotTitle(), lines[0]);
+      Assert.True(lines.Length > ((DataBankTracedElements)((IDataBankAccesible)spectrum.MainFiller).Bank).DataElementCount, string.Join("\n", lines.Take(5)));
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: the board's menu resets a zoomed spectrum's scale, as the ribbon's fit does.
+    [Fact]
+    public void TheBoardsMenuResetsAZoomedSpectrumsScale()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      Func<double> span = () => { double low = 0, high = 0; Board.GetSelectedTrendSlotLayout().GetDoubleScales(ref low, ref high); return high - low; };
+      double whole = span();
+      Controller["TR_SCALE1UP"].Execute();
+      var reset = RightClick(Board.TrendSlotList.Single(), "menuButtonTrendsScaleReset");
+      Assert.True(reset.Enabled);
+      reset.PerformClick();
+      Assert.Equal(whole, span(), 6);
       Controller["TR_REMOVEALL"].Execute();
     }
 

@@ -236,6 +236,12 @@ namespace Ralvidor.GARLARAView.Dashboard {
             if (Pars.Layout == null)
                 return;
 
+            // The trends' begin face holds the select button and, right of it, the ruler; their end
+            // face the info area where the layout shows one.
+            int SelectWidth = Pars.GetScaledPixels(40);
+            int BeginFaceLength = SelectWidth + Pars.GetScaledPixels(55);
+            int InfoWidth = Pars.GetScaledPixels(80);
+
             DashScrollerTimeLine TimeLine = null;
             if (Pars.Layout.TimeLineEnabled) {
                 TimeLine = new DashScrollerTimeLine(board);
@@ -248,6 +254,12 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 TimeLine.FixedWideness = Pars.GetScaledPixels(24);
                 TimeLine.AddFiller(new FillerBackground());
                 TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
+                // Its labels stand over the trends: the same faces, and the span it scrolls them by
+                // stretches it as it stretches them.
+                TimeLine.FaceBeginArea.Length = BeginFaceLength;
+                if (Pars.Layout.InfoAreaEnabled)
+                    TimeLine.FaceEndArea.Length = InfoWidth;
+                TimeLine.SetVirtualControl(TimeLine);
                 board.AddChildToHost(TimeLine);
             }
 
@@ -279,11 +291,8 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 TrendSlot.AddStandardFillers(Scaling, FillerRenderScope.Both);
                 TrendSlot.AddFiller(CreateMainFiller(Layout, Scaling), true);
                 TrendSlot.AddRuler(Scaling);
-                // The begin face holds the select button and, right of it, the ruler.
-                int SelectWidth = Pars.GetScaledPixels(40);
-                TrendSlot.FaceBeginArea.Length = SelectWidth + Pars.GetScaledPixels(55);
+                TrendSlot.FaceBeginArea.Length = BeginFaceLength;
                 if (Pars.Layout.InfoAreaEnabled && Layout.StatusBarEnabled) {
-                    int InfoWidth = Pars.GetScaledPixels(80);
                     TrendSlot.AddInfoSlot(TrendSlot.GenerateInfoSlot(InfoWidth), Layout, InfoWidth);
                 }
                 AddSelectButton(TrendSlot, SelectWidth);
@@ -294,6 +303,13 @@ namespace Ralvidor.GARLARAView.Dashboard {
 
                 board.AddChildToHost(TrendSlot);
                 board.TrendSlotList.Add(TrendSlot);
+            }
+            // A new time line shows the layout's span of seconds on the page from the record's
+            // start: that share of the record (the whole of it for 0).
+            TrendTimeAperture Aperture = Pars.Layout.TimeLinePar.ActiveAperture;
+            if (TimeLine != null && Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds) {
+                ScrollPositionBoundsDual Bounds = TimeLine.GetPositionBoundsDual();
+                Bounds.SetParameters_(0, Bounds.Overall * Aperture.Seconds / Pars.Layout.TimeLinePar.TotalSeconds);
             }
         }
 

@@ -1673,10 +1673,18 @@ namespace Ralvidor.GARLARAView.Dashboard
 		#region PublishTo_...
 		/// <summary>
 		/// A picture form publishes the board's picture: into the RTF file where there is one,
-		/// else as the dump's bitmap. Text publishes each trend's values.
+		/// else as the dump's bitmap. Text publishes each trend's values; a text file of its own
+		/// (the trend menu's export) the values of the trend the menu was opened on.
 		/// </summary>
 		PublishDataFormat PublishTo_(PublishDump Dump, PublishDataFormat DataFormat)
 		{
+			if (Dump.Target == PublishTarget.ExternalSingle)
+			{
+				Dump.AddText(GetTextPresentation(Dump, TrendRequestMode.Single));
+				if (!Dump.HasText)
+					Dump.ErrorCode = PublishErrorCode.NoData;
+				return PublishDataFormat.CF_TEXT;
+			}
 			switch (DataFormat)
 			{
 				case PublishDataFormat.WinForms_GDI:
