@@ -34,13 +34,14 @@ namespace Ralvidor.GARLARAView.Dashboard
                     // with factor 4 gives 150, starting at Begin.
                     double NewRangeOverall = Position.Overall / ((DashboardConfigParametersBase)Board.Pars).Layout.TimeLinePar.VirtualFactor;
 
-                    // A factor below 1 (a record shorter than the page) widens the range past
-                    // the record, as the trends it scrolls take less than the page; the line's
-                    // own area stretches with its range, as theirs do.
+                    // A factor below 1 would widen the range, so it is capped at the overall
+                    // length.
+                    if (NewRangeOverall > Position.Overall)
+                        NewRangeOverall = Position.Overall;
+
                     double NewBegin = Position.Begin;
                     double NewEnd = Position.Begin + NewRangeOverall;
-                    Position.SetParameters_(NewBegin, false, NewEnd, false);
-                    RecalculateVirtualArea();
+                    Position.SetParameters_(NewBegin, false, NewEnd, true);
                 }
             }
 
