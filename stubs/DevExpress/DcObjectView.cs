@@ -18,10 +18,10 @@ namespace DevExpress.ExpressApp.DC
         readonly Type entity;
         DcObjectView(ICustomTypeDescriptor parent, object obj) : base(parent) { this.obj = obj; entity = DcRuntime.EntityOf(obj.GetType()); }
 
-        /// <summary>The object, whose properties (as any reader asks them of TypeDescriptor) are now these.</summary>
+        /// <summary>The object (persistent, or a non-persistent domain component such as the logon's parameters), whose properties (as any reader asks them of TypeDescriptor) are now these.</summary>
         public static object For(object obj)
         {
-            if (obj is IXPSimpleObject) lock (described) if (!described.TryGetValue(obj, out _)) { described.Add(obj, obj); TypeDescriptor.AddProvider(new Provider(TypeDescriptor.GetProvider(obj)), obj); }
+            if (obj is IXPSimpleObject || obj != null && obj.GetType().IsDefined(typeof(DomainComponentAttribute), false)) lock (described) if (!described.TryGetValue(obj, out _)) { described.Add(obj, obj); TypeDescriptor.AddProvider(new Provider(TypeDescriptor.GetProvider(obj)), obj); }
             return obj;
         }
 
@@ -105,7 +105,7 @@ namespace DevExpress.ExpressApp.DC
             }
         }
 
-        /// <summary>An object's text: the value of its class's default property (else of its Name), a type's name.</summary>
+        /// <summary>An object's text: the value of its class's default property (else of its Name, else of its first property whose name holds "Name", as XAF finds a default member), a type's name.</summary>
         public static string Text(object value)
         {
             if (value == null) return "";
@@ -113,7 +113,8 @@ namespace DevExpress.ExpressApp.DC
             Type type = DcRuntime.EntityOf(value.GetType()) ?? value.GetType();
             XafDefaultPropertyAttribute xaf = (XafDefaultPropertyAttribute)Attribute.GetCustomAttribute(type, typeof(XafDefaultPropertyAttribute));
             DefaultPropertyAttribute plain = (DefaultPropertyAttribute)Attribute.GetCustomAttribute(type, typeof(DefaultPropertyAttribute));
-            string name = xaf != null ? xaf.Name : plain != null ? plain.Name : ObjectValue.FindProperty(type, "Name") != null ? "Name" : null;
+            string name = xaf != null ? xaf.Name : plain != null ? plain.Name : ObjectValue.FindProperty(type, "Name") != null ? "Name"
+                : type.GetProperties().Select(p => p.Name).FirstOrDefault(n => n.Contains("Name"));
             return Convert.ToString(name == null ? value : ObjectValue.Get(value, name));
         }
     }

@@ -49,7 +49,9 @@ namespace DevExpress.ExpressApp.Win.Templates
                 // An item of a closed toolbar follows nothing.
                 if (item.Owner != null && item.Owner.IsDisposed) return;
                 View view = frame.View;
-                item.Available = action.Active && view != null && Targets(action, view) && (choice == null || choice.Items.Any(i => i.Active));
+                bool available = action.Active && view != null && Targets(action, view) && (choice == null || choice.Items.Any(i => i.Active));
+                // Mono lays out again only the toolbar of an item shown before: one that comes up places itself by a new layout.
+                if (available != item.Available) { item.Available = available; if (item.Owner != null) item.Owner.PerformLayout(); }
                 item.Enabled = action.Enabled && view != null && SelectionFits(action, view);
             };
             action.Active.ResultValueChanged += (s, e) => sync();

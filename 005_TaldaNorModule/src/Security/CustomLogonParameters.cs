@@ -4,6 +4,7 @@ using DevExpress.ExpressApp.Xpo;
 using DevExpress.Xpo;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp.DC;
+using DevExpress.Persistent.Base;
 using TaldaNor.Module.BusinessObjects;
 
 namespace TaldaNor.Module.Security {
@@ -15,6 +16,7 @@ namespace TaldaNor.Module.Security {
         [Browsable(false)]
         public IObjectSpace ObjectSpace { get; set; }
 
+        [DataSourceProperty("AvailableUsers")]
         public Employee Employee { get; set; }
 
         [PasswordPropertyText(true)]

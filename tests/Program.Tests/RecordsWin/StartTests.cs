@@ -124,6 +124,44 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>The logon form lists the active users by name; the one chosen there logs on with its password.</summary>
+        [Fact]
+        public void UserChosenAtLogonFromTheListIsLoggedOn()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                FirstStart(program, main => { });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                {
+                    os.FindObject<Employee>(DevExpress.Data.Filtering.CriteriaOperator.Parse("UserName = 'Doctor'")).SetPassword("doctor");
+                    Employee nurse = os.CreateObject<Employee>();
+                    nurse.UserName = "Nurse";
+                    nurse.SetPassword("nurse");
+                    os.CommitChanges();
+                }
+                program.Application.Dispose();
+                List<string> users = null;
+                string user = null;
+                program.OnWindow<CustomPopupForm>(f =>
+                {
+                    object logon = f.Frame.View.CurrentObject;
+                    System.ComponentModel.PropertyDescriptor employee = System.ComponentModel.TypeDescriptor.GetProperties(logon)["Employee"];
+                    users = WorkspaceTests.Choices(employee);
+                    WorkspaceTests.Choose(logon, employee, "Nurse");
+                    ((TaldaNor.Module.Security.CustomLogonParameters)logon).Password = "nurse";
+                    f.Accept();
+                });
+                program.OnWindow<MainFormTemplate>(f =>
+                {
+                    user = SecuritySystem.CurrentUserName;
+                    f.Close();
+                });
+                program.Start();
+                Assert.Equal(new[] { "Administrator", "Doctor", "Nurse" }, users.OrderBy(u => u));
+                Assert.Equal("Nurse", user);
+            }
+        }
+
         [Fact]
         public void ClosingTheMainWindowAsksBeforeTheProgramExits()
         {

@@ -123,12 +123,18 @@ namespace Program.Tests.RecordsWin
             Assert.True(action.Enabled);
             action.DoExecute(action.Items.First(i => softType == null ? (Guid)i.Data != Guid.Empty : new Guid(i.Id) == new Guid(softType)));
             IExamination examination = (IExamination)Item(main, "wsExaminations").View.CurrentObject;
+            WhileBusy(examination);
+            return examination;
+        }
+
+        /// <summary>Until the plug-in's program has ended with the examination.</summary>
+        static void WhileBusy(IExamination examination)
+        {
             for (int i = 0; i < 100 && (bool)examination.ExaminationSoftType.DynModule.DoVerb(VerboseCommand.IsDataSourceBusy, null); i++)
             {
                 Thread.Sleep(100);
                 System.Windows.Forms.Application.DoEvents();
             }
-            return examination;
         }
 
         /// <summary>
@@ -156,6 +162,35 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal(new[] { "-mdbs", "-exam=" + ((DCBaseObject)examination).Oid, "-new" }, args.Take(3));
                 using (IObjectSpace os = program.Application.CreateObjectSpace())
                     Assert.Equal(ExaminationStatus.Successfully, os.GetObject(examination).Status);
+            }
+        }
+
+        /// <summary>
+        /// The workspace's examination toolbar shows Open examination for the selected examination
+        /// in a place of its own, and its item starts the plug-in's program on the examination.
+        /// </summary>
+        [Fact]
+        public void WorkspaceToolbarOpensTheSelectedExamination()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool shown = false;
+                Guid oid = Guid.Empty;
+                StartTests.FirstStart(program, main =>
+                {
+                    IExamination examination = NewExamination(main);
+                    oid = ((DCBaseObject)examination).Oid;
+                    File.WriteAllText(examination.ExaminationFile.RealFileName, "recorded");
+                    File.Delete(Path.Combine(run.Dir, "EEGStudio.commandline"));
+                    SingleChoiceAction open = (SingleChoiceAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.OpenExaminationActionId];
+                    ToolStripItem item = ToolbarItem(main, open);
+                    shown = item.Available && item.Owner.Items.Cast<ToolStripItem>().All(i => i == item || !i.Available || !i.Bounds.IntersectsWith(item.Bounds));
+                    open.DoExecute(open.Items.Single());
+                    WhileBusy(examination);
+                });
+                Assert.True(shown);
+                Assert.Contains("-exam=" + oid, run.WaitForStart("EEGStudio.exe"));
             }
         }
 
@@ -232,6 +267,26 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>The next file dialog takes this file and its button (Open, Save).</summary>
+        static void OnFileDialog(RecordsProgram program, string file, string button)
+        {
+            // Mono's file dialogs start on the desktop and stop with a message box where that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            program.OnWindow<Form>(dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+            });
+        }
+
+        /// <summary>The file attached (Download files) in the attachments of an examination's window, as they list it.</summary>
+        static FileSystemStoreObject Attach(RecordsProgram program, ListPropertyEditor files, string source)
+        {
+            OnFileDialog(program, source, "Open");
+            ((SimpleAction)files.Frame.GetController<FileAttachmentViewController>().Actions["DownloadFiles"]).DoExecute();
+            return ViewControls.Objects(files.ListView).Cast<FileSystemStoreObject>().Single(a => a.FileName == Path.GetFileName(source));
+        }
+
         /// <summary>
         /// A file chosen in the attachments of an examination's window is copied into the
         /// examination's attachments folder and listed there.
@@ -244,28 +299,72 @@ namespace Program.Tests.RecordsWin
             {
                 string source = Path.Combine(run.Dir, "referral.txt");
                 File.WriteAllText(source, "referral");
-                // Mono's open-file dialog starts on the desktop and stops with a message box where that folder is missing.
-                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-                List<FileSystemStoreObject> attachments = null;
+                FileSystemStoreObject attached = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        attached = Attach(program, (ListPropertyEditor)((DetailView)f.Frame.View).FindItem("Attachments"), source);
+                        f.Close();
+                    });
+                    ((SimpleAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
+                });
+                Assert.Equal("referral", File.ReadAllText(attached.RealFileName));
+            }
+        }
+
+        /// <summary>An examination's attachment is saved out of the database (Upload files) into the file chosen.</summary>
+        [Fact]
+        public void AttachmentIsUploadedIntoTheFileChosen()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string source = Path.Combine(run.Dir, "referral.txt"), target = Path.Combine(run.Dir, "saved.txt");
+                File.WriteAllText(source, "referral");
                 StartTests.FirstStart(program, main =>
                 {
                     NewExamination(main);
                     program.OnWindow<DetailViewFormTemplate>(f =>
                     {
                         ListPropertyEditor files = (ListPropertyEditor)((DetailView)f.Frame.View).FindItem("Attachments");
-                        program.OnWindow<Form>(dialog =>
-                        {
-                            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = source;
-                            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
-                        });
-                        ((SimpleAction)files.Frame.GetController<FileAttachmentViewController>().Actions["DownloadFiles"]).DoExecute();
-                        attachments = ViewControls.Objects(files.ListView).Cast<FileSystemStoreObject>().ToList();
+                        Attach(program, files, source);
+                        DataGridView grid = (DataGridView)files.ListView.Editor.Control;
+                        grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((FileSystemStoreObject)r.Tag).FileName == "referral.txt").Cells[0];
+                        OnFileDialog(program, target, "Save");
+                        ((SimpleAction)files.Frame.GetController<FileAttachmentViewController>().Actions["UploadFiles"]).DoExecute();
                         f.Close();
                     });
                     ((SimpleAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
                 });
-                FileSystemStoreObject attached = attachments.Single(a => a.FileName == "referral.txt");
-                Assert.Equal("referral", File.ReadAllText(attached.RealFileName));
+                Assert.Equal(new[] { "ApplicationExitConfirmation" }, program.Messages);
+                Assert.Equal("referral", File.ReadAllText(target));
+            }
+        }
+
+        /// <summary>A patient's identity card type is chosen in the patient's window among the types, listed by their names.</summary>
+        [Fact]
+        public void IdentityCardTypeIsChosenByItsName()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<string> types = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        object shown = f.Frame.View.CurrentObject;
+                        System.ComponentModel.PropertyDescriptor type = System.ComponentModel.TypeDescriptor.GetProperties(shown)["IdentityCardType"];
+                        types = Choices(type);
+                        Choose(shown, type, "Passport");
+                        f.Frame.GetController<DetailViewController>().SaveAndCloseAction.DoExecute();
+                    });
+                    ((SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionEditPatientId]).DoExecute();
+                });
+                Assert.Equal(new[] { "Birth certificate", "Passport" }, types.OrderBy(t => t));
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Equal("Passport", os.GetObjects<IPatient>().Single().IdentityCardType.DocumentName);
             }
         }
 
@@ -350,12 +449,12 @@ namespace Program.Tests.RecordsWin
             }
         }
 
-        static List<string> Choices(System.ComponentModel.PropertyDescriptor property)
+        internal static List<string> Choices(System.ComponentModel.PropertyDescriptor property)
         {
             return property.Converter.GetStandardValues().Cast<object>().Select(property.Converter.ConvertToString).ToList();
         }
 
-        static void Choose(object owner, System.ComponentModel.PropertyDescriptor property, string text)
+        internal static void Choose(object owner, System.ComponentModel.PropertyDescriptor property, string text)
         {
             property.SetValue(owner, property.Converter.ConvertFromString(text));
         }
