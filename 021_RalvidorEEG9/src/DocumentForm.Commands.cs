@@ -32,7 +32,7 @@ namespace Ralvidor.EEG9
 			Register("FLASHPAUSE", delegate { SwitchProgramRunningState(StimulationState.Pause); }, null);
 			Register("FLASHPLUS", delegate { SetFlashStimulationFrequency(FactorSetMode.Inc, 0); }, null);
 			Register("FLASHMINUS", delegate { SetFlashStimulationFrequency(FactorSetMode.Dec, 0); }, null);
-			Register("AUDIOSTART", delegate { SelectAudioStimProgram(null, StimulationState.TryReverse); }, null);
+			Register("AUDIOSTART", delegate { SelectAudioStimProgram(null, StimulationState.TryReverse); }, delegate (Command cmd) { cmd.Enabled = AudioStimulationEnabled_External; });
 			Register("AUDIOSTOP", delegate { SwitchProgramRunningState(StimulationState.Off); }, null);
 			Register("AUDIOPAUSE", delegate { SwitchProgramRunningState(StimulationState.Pause); }, null);
 			Register("AUDIOPLUS", delegate { SetAudioStimulationPeriod(FactorSetMode.Inc, 0); }, null);

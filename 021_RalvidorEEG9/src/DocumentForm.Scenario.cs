@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using Ralvidor.CommonData;
+using Ralvidor.Essentials;
 using Ralvidor.Parameters;
 
 namespace Ralvidor.EEG9
@@ -122,10 +123,16 @@ namespace Ralvidor.EEG9
 
 		#region Stimulation
 
-		/// <summary>Flash stimulation can be chosen: no scenario leads the examination.</summary>
+		/// <summary>Flash stimulation can be chosen: the auxiliary device is the photic stimulator and no scenario leads the examination.</summary>
 		public bool FlashStimulationEnabled_External
 		{
-			get { return !ScenarioManagerEnabled; }
+			get { return !ScenarioManagerEnabled && Config.Data.InputDefPar.GetSelectedAuxHardwareClassID(HardwareClassID.UndefinedHardware) == HardwareClassID.ILSFlashLS; }
+		}
+
+		/// <summary>Sound stimulation can be chosen: the auxiliary device is the sound stimulator.</summary>
+		public bool AudioStimulationEnabled_External
+		{
+			get { return Config.Data.InputDefPar.GetSelectedAuxHardwareClassID(HardwareClassID.UndefinedHardware) == HardwareClassID.ILSAudioAudioLS; }
 		}
 
 		/// <summary>Selects the flash program (or, with null, keeps the active one) and runs it as State asks.</summary>

@@ -65,6 +65,20 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // The job: the stimulation's start commands run only for their auxiliary device, as its keys start
+    // them: FLASHSTART for the photic stimulator, AUDIOSTART for the sound one.
+    [Fact]
+    public void EachStimulationStartsOnlyForItsAuxiliaryDevice()
+    {
+      foreach (HardwareClassID aux in new[] { HardwareClassID.FLASH, HardwareClassID.AUDIO })
+      {
+        Config.Data.InputDefPar.AuxDevDesc = new List<DeviceDescription> { Simulator(aux) };
+        Call(form, "UpdateCommands");
+        Assert.Equal(aux == HardwareClassID.FLASH, Controller["FLASHSTART"].Enabled);
+        Assert.Equal(aux == HardwareClassID.AUDIO, Controller["AUDIOSTART"].Enabled);
+      }
+    }
+
     /// <summary>A click on the item of the ribbon's gallery (in its popup or in itself) over the form's list of that name.</summary>
     void ClickGalleryItem(string Source, System.Func<object, bool> Item)
     {
