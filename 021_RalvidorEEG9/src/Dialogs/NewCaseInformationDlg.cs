@@ -38,8 +38,9 @@ namespace Ralvidor.EEG9.Dialogs
 
 			TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8), AutoSize = true };
 			AddRow(table, Strings.NewCaseInformationDlg_Name, textBoxName, Strings.NewCaseInformationDlg_Name_Tip);
-			AddRow(table, null, pickerBirthDate, Strings.NewCaseInformationDlg_DOB_Tip);
-			AddRow(table, null, textBoxGender, Strings.NewCaseInformationDlg_Gender_Tip);
+			// The date of birth and the gender have no caption of their own among the dialog's texts: their tips name them.
+			AddRow(table, Strings.NewCaseInformationDlg_DOB_Tip, pickerBirthDate, Strings.NewCaseInformationDlg_DOB_Tip);
+			AddRow(table, Strings.NewCaseInformationDlg_Gender_Tip, textBoxGender, Strings.NewCaseInformationDlg_Gender_Tip);
 			AddRow(table, Strings.NewCaseInformationDlg_CommentBanner, textBoxComment, Strings.NewCaseInformationDlg_Comment_Tip);
 			checkBoxVideo.Text = Strings.NewCaseInformationDlg_CheckBoxVideo_Text;
 			AddRow(table, Strings.NewCaseInformationDlg_separatorParameters, checkBoxVideo, Strings.NewCaseInformationDlg_CheckBoxVideo_Tip);

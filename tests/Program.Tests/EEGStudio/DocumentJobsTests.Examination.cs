@@ -15,7 +15,8 @@ namespace Program.Tests.EEGStudio
   public partial class DocumentJobsTests
   {
     // The job: the create-document command asks CreateExamManager for the new examination's
-    // patient; answered, a new document opens for that patient; cancelled, none opens.
+    // patient, each field under its caption; answered, a new document opens for that patient, each
+    // field stored as its own; cancelled, none opens.
     [Fact]
     public void TheCreateDocumentCommandAsksForThePatientOfTheNewExamination()
     {
@@ -23,13 +24,28 @@ namespace Program.Tests.EEGStudio
       MainWindowJobsTests.WhileShown("NewCaseInformationDlg", dlg => { }, () => Controller["CREATEDOC"].Execute());
       Assert.Null(Call(form, "DocumentFile"));
 
+      var captions = new List<string>();
       MainWindowJobsTests.WhileShown("NewCaseInformationDlg", dlg =>
       {
+        foreach (string field in new[] { "textBoxName", "pickerBirthDate", "textBoxGender", "textBoxComment" })
+        {
+          var box = (Control)Call(dlg, field);
+          // Its caption is the cell before it, in the row's first column.
+          captions.Add(box.Parent.Controls[box.Parent.Controls.GetChildIndex(box) - 1].Text);
+        }
         ((TextBox)Call(dlg, "textBoxName")).Text = "Ann Smith";
+        ((DateTimePicker)Call(dlg, "pickerBirthDate")).Value = new DateTime(1980, 5, 17);
+        ((TextBox)Call(dlg, "textBoxGender")).Text = "F";
+        ((TextBox)Call(dlg, "textBoxComment")).Text = "P-0001";
         dlg.DialogResult = DialogResult.OK;
       }, () => Controller["CREATEDOC"].Execute());
+      Assert.Equal(new[] { "NewCaseInformationDlg_Name", "NewCaseInformationDlg_DOB_Tip", "NewCaseInformationDlg_Gender_Tip", "NewCaseInformationDlg_CommentBanner" }, captions);
       var document = (GARLARADocument)Call(form, "DocumentFile");
-      Assert.Equal("Ann Smith", document.GetPatientInformation().GetValue(PatInfoID.Name));
+      PatientInformation patient = document.GetPatientInformation();
+      Assert.Equal("Ann Smith", patient.GetValue(PatInfoID.Name));
+      Assert.Equal(new DateTime(1980, 5, 17), patient.GetBirthDate_DateTime());
+      Assert.Equal("F", patient.GetValue(PatInfoID.Sex));
+      Assert.Equal("P-0001", patient.GetValue(PatInfoID.Comment));
       Assert.Single(document.root.Sessions);
     }
 
