@@ -58,7 +58,10 @@ namespace Ralvidor.EEG9
 							segment.RecState = SegmentRecordState.Temporary;
 					MediaProcessor.ValidateMediaSegmentFiles(session, true, true);
 				}
-				MediaMan.UpdateTracks(true, true);
+				// The tracks' intervals take their collapsed offsets with the session's, as after a cut.
+				MediaMan.UpdateTracks(false, true);
+				if (MediaMan.BoundSession != null)
+					MediaMan.BoundSession.RecalculateOffsets();
 			};
 		}
 

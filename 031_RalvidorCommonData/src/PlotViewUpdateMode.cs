@@ -3,7 +3,7 @@ using System;
 namespace Ralvidor.CommonData
 {
     /// <summary>
-    /// Parts of a plot view that an update recalculates or redraws; All and the other wide names hold every part.
+    /// Parts of a plot view that an update recalculates or redraws; Everything and UpdateAll hold every part, All every part but the cycle's reset.
     /// </summary>
     [Flags]
     public enum PlotViewUpdateMode : ulong
@@ -53,7 +53,9 @@ namespace Ralvidor.CommonData
         UpdateTextPositionRight = 1UL << 43,
         VirtualBounds = 1UL << 44,
         ZoomBounds = 1UL << 45,
-        All = (1UL << 46) - 1,
+        // All leaves the view where it stands (the media's step and marker set the view, then update All);
+        // Everything and UpdateAll reset its cycle at the view's tick too.
+        All = ((1UL << 46) - 1) & ~CycleReset,
         Everything = (1UL << 46) - 1,
         UpdateAll = (1UL << 46) - 1,
         // The masks the window's update tests: the parts that rebuild the layout, and those that draw the plot.

@@ -150,6 +150,36 @@ namespace Program.Tests.EEGStudio
       });
     }
 
+    // The job: paused inside the track, StepForward and StepBackward move the frame (the media's clock)
+    // and the view 40 ms (10 samples at 250 Hz) either way.
+    [Fact]
+    public void AStepMovesTheFrameAndTheView40MsEitherWay()
+    {
+      InStudioFolder(delegate
+      {
+        // The track from 0.4 s: the first commit finds no interval before a track's first sample.
+        AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 3), SegmentRecordState.Stopped, 100);
+        Run("VID_WND1");
+        // A short screen, so that the view can follow the steps.
+        for (int i = 0; i < 3; i++)
+          Run("SPEEDINC");
+        // Into the track.
+        Run("VID_STEPF");
+        MediaPlaybackStatus status = VideoSession.Parameters.PlaybackStatus;
+        object clock = Call(MediaMan, "TimeController");
+        long at = status.CurrentMediaCollapsedOffset;
+        foreach (int step in new[] { 1, 1, -1 })
+        {
+          long ms = (long)Call(clock, "StraightMilliseconds");
+          Run(step > 0 ? "VID_STEPF" : "VID_STEPB");
+          at += 10 * step;
+          Assert.Equal(at, status.CurrentMediaCollapsedOffset);
+          Assert.Equal(ms + 40 * step, (long)Call(clock, "StraightMilliseconds"));
+          Assert.Equal(at, VideoSession.Parameters.ViewTick);
+        }
+      });
+    }
+
     // The job: cut to the markers, the track keeps the video between them (from the key frame before
     // the left one) in a file of its own; the document keeps the cut track.
     [Fact]
