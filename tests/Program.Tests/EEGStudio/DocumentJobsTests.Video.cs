@@ -134,7 +134,9 @@ namespace Program.Tests.EEGStudio
         Bitmap after = Shot(view);
         Assert.Contains(Enumerable.Range(0, after.Width / 4), x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
 
-        // The time controller's thread stops at its next turn.
+        // The playback's pause ends (its scroll's switch waits for this thread), and the time controller's
+        // thread stops at its next turn.
+        WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause");
         Thread.Sleep(300);
         long at = VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset;
         Run("VID_STEPF");
