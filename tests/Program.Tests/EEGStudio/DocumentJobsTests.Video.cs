@@ -134,7 +134,9 @@ namespace Program.Tests.EEGStudio
         Bitmap after = Shot(view);
         Assert.Contains(Enumerable.Range(0, after.Width / 4), x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
 
-        // The time controller's thread stops at its next turn.
+        // The playback's pause ends (its scroll's switch waits for this thread), and the time controller's
+        // thread stops at its next turn.
+        WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause");
         Thread.Sleep(300);
         long at = VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset;
         Run("VID_STEPF");
@@ -147,6 +149,36 @@ namespace Program.Tests.EEGStudio
         // The step's scroll ends (its playback paused) while the document is open: a test after this
         // one closes it.
         WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause");
+      });
+    }
+
+    // The job: paused inside the track, StepForward and StepBackward move the frame (the media's clock)
+    // and the view 40 ms (10 samples at 250 Hz) either way.
+    [Fact]
+    public void AStepMovesTheFrameAndTheView40MsEitherWay()
+    {
+      InStudioFolder(delegate
+      {
+        // The track from 0.4 s: the first commit finds no interval before a track's first sample.
+        AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 3), SegmentRecordState.Stopped, 100);
+        Run("VID_WND1");
+        // A short screen, so that the view can follow the steps.
+        for (int i = 0; i < 3; i++)
+          Run("SPEEDINC");
+        // Into the track.
+        Run("VID_STEPF");
+        MediaPlaybackStatus status = VideoSession.Parameters.PlaybackStatus;
+        object clock = Call(MediaMan, "TimeController");
+        long at = status.CurrentMediaCollapsedOffset;
+        foreach (int step in new[] { 1, 1, -1 })
+        {
+          long ms = (long)Call(clock, "StraightMilliseconds");
+          Run(step > 0 ? "VID_STEPF" : "VID_STEPB");
+          at += 10 * step;
+          Assert.Equal(at, status.CurrentMediaCollapsedOffset);
+          Assert.Equal(ms + 40 * step, (long)Call(clock, "StraightMilliseconds"));
+          Assert.Equal(at, VideoSession.Parameters.ViewTick);
+        }
       });
     }
 
