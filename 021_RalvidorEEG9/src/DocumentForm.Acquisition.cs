@@ -178,6 +178,16 @@ namespace Ralvidor.EEG9
 					ErrorManager.ProcessError(null, EEG9ErrorCode.InputEEG_ChannelsAbsent, null, MBoxButtons.OK, ExtentionButtons.StandardMask);
 					return false;
 				}
+				// The engagement gives each device's source the rate it indexes filters by; the
+				// input runs at the configured rate as its device takes it, which the device
+				// controller reads back from that source as it starts.
+				foreach (DeviceDescription device in devices)
+				{
+					Resource_MultiChannel resource = device.Resource as Resource_MultiChannel;
+					DataSource source = resource != null ? input.GetDataSource(DataSource.ConstructID(resource.DeviceIndex)) : null;
+					if (source != null)
+						source.SamplingFrequency = (int)resource.ValidateSamplingFrequency(Config.Data.InputDefPar.SamplingFrequency, device.ProtocolClass, SamplingFrequencyMode.InputControl, Program.TestModeEnabled);
+				}
 				session.Input = input;
 				session.View = Program.MontageList.GetAppropriateMontage(input, input.Commutation, resMan.GetMainMasterEngagedResource(), Config.Data.InputDefPar, true, true).Clone() as ViewComposite;
 				session.Parameters.InputAllowed = true;

@@ -990,9 +990,9 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         ConnectionsAndElectrodes = 0x02,
         ElectrodeHighlight = 0x04,
         DynamicLines = 0x08,
-        /// <summary>The top layer, clear but for the edit highlights drawn on it.</summary>
-        TopInvisibleOverlay = 0x10,
-        EditHighlight = TopInvisibleOverlay
+        /// <summary>The top layer of a head's list, clear but for the highlights drawn on it (an impedance head's values, an edit's marks).</summary>
+        TopInvisibleOverlay = ElectrodeHighlight,
+        EditHighlight = ElectrodeHighlight
     }
 
     public enum HeadSelectMode : byte

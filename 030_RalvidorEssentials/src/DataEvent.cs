@@ -48,6 +48,8 @@ namespace Ralvidor.Essentials
         EventSyncGroup = EventEnternalSync | DriverSync1,
         Everything = 0xFFFFFFFF,
         Marking = 1 << 8,
+        /// <summary>A recorded sample: the bit the assembly line stamps on the event channel while it records (0x2000 while it does not).</summary>
+        RecordingSession = 1 << 12,
         AcceptedAsInvalid = 0x00010000,
         AckMissed = 0x00020000,
         AckReady = 0x00030000,
@@ -76,7 +78,6 @@ namespace Ralvidor.Essentials
         Pulse_heart = 0x010A0000,
         Pulse_noise = 0x010B0000,
         REMARK = 0x010C0000,
-        RecordingSession = 0x010D0000,
         Request_BG_EEG = 0x010E0000,
         Request_print = 0x010F0000,
         Respiratory = 0x02000000,

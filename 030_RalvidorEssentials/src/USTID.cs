@@ -46,7 +46,8 @@ namespace Ralvidor.Essentials {
 		BlockFrom = 0x40000,
 		DEVICE_COMMUT = 0x80000,
 		DEVICE_COMMUT_CH = 0x200000,
-		DEVICE_EXTERNAL_EEG = 0x400000,
+		/// <summary>The EEG subtypes, which the head picture projects from their sphere position.</summary>
+		DEVICE_EXTERNAL_EEG = EEGMask,
 		DEVICE_NAME = 0x800000,
 		DEVICE_PARAM_CDAC = 0x40000000,
 		DEVICE_PARAM_DAD = 0x80000000,
@@ -79,12 +80,14 @@ namespace Ralvidor.Essentials {
 		custom = 0x2000002A,
 		eAux = 0x2000002B,
 		eBio = 0x2000002C,
-		exIsBION = 0x2000002D,
-		exIsElectrode = 0x2000002E,
-		exIsExActive = 0x2000002F,
-		exIsLogicN = 0x20000030,
-		exIsOldTwoChannelRefNotation = 0x20000031,
-		exIsRefNotation = 0x20000032,
+		// The impedance head's extra states: each is the subtype bits of the UIDs it names, as
+		// the electrode space's subtype filter keeps a UID whose subtype bits all lie in it.
+		exIsBION = BIOBase | BIOSup,
+		exIsElectrode = EEGMask,
+		exIsExActive = GND,
+		exIsLogicN = DigitalBase,
+		exIsOldTwoChannelRefNotation = Ears,
+		exIsRefNotation = Average,
 		user = 0x20000033,
 	};
 

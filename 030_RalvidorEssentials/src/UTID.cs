@@ -52,7 +52,8 @@ namespace Ralvidor.Essentials {
 		DATA_NEG = 0x4000000,
 		DC = 0x8000000,
 		DEVICE = 0x10000000,
-		DEVICE_EXTERNAL = 0x20000000,
+		/// <summary>The electrodes the head picture places by their sphere position: the scalp's (EEG).</summary>
+		DEVICE_EXTERNAL = EEG,
 		DEVICE_INTERNAL = 0x40000000,
 		DEVICE_MANUAL = 0x80000000,
 		DEVICE_TOP = 0x20001,
@@ -118,7 +119,8 @@ namespace Ralvidor.Essentials {
 		STB = 0x2003B,
 		STIM = 0x2003C,
 		STIMULUS = 0x2003D,
-		Scalp = 0x2003E,
+		/// <summary>The electrodes on the scalp: the EEG kind.</summary>
+		Scalp = EEG,
 		Sem = EVENT,
 		Service = SRV,
 		SourceLayer = 0x20041,

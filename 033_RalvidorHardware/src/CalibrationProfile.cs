@@ -82,19 +82,25 @@ namespace Ralvidor.Hardware
             return null;
         }
 
-        /// <summary>Offsets that bring each channel's mean (electrodes grounded) to zero.</summary>
+        /// <summary>
+        /// Offsets that bring each channel's mean (electrodes grounded) to zero: the statistics
+        /// hold the samples as they come, before the offset is taken from them.
+        /// </summary>
         public void AdjustOffset(Resource_MultiChannel Resource)
         {
-            ForEachMeasured(Resource, (e, m) => e.Offset -= m.Mean);
+            ForEachMeasured(Resource, (e, m) => e.Offset = m.Mean);
         }
 
-        /// <summary>Gains that give each channel the sine amplitude Target (peak).</summary>
+        /// <summary>
+        /// Gains that make each channel read the calibration sine as Target (uV, peak to peak; the
+        /// gain script's sine of 1 mV): the statistics hold the samples before the gain.
+        /// </summary>
         public void AdjustGain(Resource_MultiChannel Resource, float Target)
         {
             ForEachMeasured(Resource, (e, m) =>
             {
-                float amplitude = m.StandardDeviation * (float)Math.Sqrt(2);
-                if (amplitude > 0) e.Gain *= Target / amplitude;
+                float amplitude = m.Spread * Resource.Interface_GetUnitsPerSample(e.UID);
+                if (amplitude > 0) e.Gain = Target / amplitude;
             });
         }
 
@@ -108,15 +114,15 @@ namespace Ralvidor.Hardware
             });
         }
 
-        /// <summary>The test signal's correction that makes the channels' mean amplitude Target.</summary>
+        /// <summary>The test signal's correction that makes the channels' mean test signal Target (uV, peak to peak).</summary>
         public void AdjustTestSignalCorrection(Resource_MultiChannel Resource, float Target)
         {
             double sum = 0;
             int n = 0;
-            ForEachMeasured(Resource, (e, m) => { sum += m.StandardDeviation * Math.Sqrt(2); n++; });
+            ForEachMeasured(Resource, (e, m) => { sum += m.Spread * Resource.Interface_GetUnitsPerSample(e.UID); n++; });
             if (n > 0 && sum > 0)
             {
-                Parameters.TestSignalGainCorrection *= (float)(Target / (sum / n));
+                Parameters.TestSignalGainCorrection = (float)(Target / (sum / n));
             }
         }
 

@@ -202,9 +202,23 @@ namespace Ralvidor.Hardware
             return serialMatch && versionMatch;
         }
 
+        /// <summary>
+        /// The profile becomes the amplifier's calibration: copied into the calibration its
+        /// descriptions share (a clone shares it, as the device controller opens the configured
+        /// device through a clone), with the resource's emitters linked to its entries.
+        /// </summary>
         public void AdoptCalibration(CalibrationProfile Profile)
         {
-            Calibration = Profile != null ? (CalibrationProfile)Profile.Clone() : null;
+            if (Profile == null || Calibration == null)
+            {
+                Calibration = Profile != null ? (CalibrationProfile)Profile.Clone() : null;
+                return;
+            }
+            CalibrationProfile copy = (CalibrationProfile)Profile.Clone();
+            Calibration.Parameters = copy.Parameters;
+            Calibration.slices = copy.slices;
+            Calibration.ActiveSliceIndex = copy.ActiveSliceIndex;
+            Calibration.Organize(Resource as Resource_MultiChannel, false, false);
         }
 
         public string GetNameDescription()

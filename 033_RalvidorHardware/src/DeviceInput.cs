@@ -49,6 +49,11 @@ namespace Ralvidor.Hardware
                 return false;
             }
             resource.PopulateEmitterFactory(true, resource.DataType);
+            // Each emitter takes its entry of the device's calibration.
+            if (ActiveDeviceDescription.Calibration != null)
+            {
+                ActiveDeviceDescription.Calibration.Organize(resource, false, false);
+            }
             resource.InputHardwareChannelCountExternal = resource.EmitterFactory.EmitterCount;
             if (resource.ImpedanceArray == null)
             {

@@ -68,6 +68,66 @@ namespace Program.Tests.EEGStudio
       doc.CloseDocument();
     }
 
+    // The job: a recording's file says the rate its input ran at, the configured one as the
+    // simulator takes it: its data source as its time info; a label placed on the trace while it
+    // records lies in the record.
+    [Fact]
+    public void ARecordingsFileSaysTheRateItsInputRanAt()
+    {
+      Config.Data.InputDefPar.SamplingFrequency = 250;
+      Session session = RecordNewDocument();
+      double running;
+      try
+      {
+        var devices = (List<DeviceInput>)Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "DeviceList");
+        running = ((Resource_MultiChannel)devices.Single().ActiveDeviceDescription.Resource).EmitterFactory.SamplingFrequency;
+        var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
+        // A little after the record's start, which the scrolling view shows right of its origin.
+        var at = new System.Drawing.Point((int)-view.GetViewX().Value + 20, view.Height / 3);
+        Cursor.Position = view.PointToScreen(at);
+        Call(form, "OnExternalContextMenu", view, new Ralvidor.GARLARAView.ExternalContextEventArgs(Ralvidor.CommonData.ExternalContextMode.General, -1, 0, 0, at.X, at.Y));
+        ((Elegant.Ui.Button)Call(Call(form, "ContextMan"), "buttonCreateCommentLabel")).PerformClick();
+        Control editor = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
+          .Single(c => c.GetType().Name == "LabelTextEditor");
+        var box = (TextBox)Call(editor, "textBox");
+        box.Text = "while recording";
+        Call(editor, "TextBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
+      }
+      finally { StopInput(); }
+      string saved = ((GARLARADocument)Call(form, "DocumentFile")).DocumentFileName;
+      Call(form, "CloseGARLARADocument");
+      GARLARADocument doc = Reopen(saved);
+      Session reopened = doc.GetSession(0);
+      doc.CloseDocument();
+
+      Assert.Equal(250, running);
+      Assert.Equal(250, reopened.Input.DataSources.Single().SamplingFrequency);
+      Assert.Equal(250, reopened.Depository.TimeInfo.SamplingFrequency);
+      var label = reopened.Depository.Occurrences.OfType<Ralvidor.ObsaNor.Depository.GraphicOccurrence>().Single(o => o.Text == "while recording");
+      Assert.InRange(label.ExpandedOffset, 0, reopened.Input.DataSources.Single().TotalExpandedSampleCount);
+    }
+
+    // The job: a document closed while it monitors asks first; confirmed, its input stops while
+    // the document's file is open, and no header is written into the working folder.
+    [Fact]
+    public void ADocumentClosedWhileMonitoringStopsItsInputBeforeItsFileCloses()
+    {
+      string stray = System.IO.Path.Combine(Environment.CurrentDirectory, GARLARADocument.RootFileName);
+      System.IO.File.Delete(stray);
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      Controller["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+
+      MainWindowJobsTests.WhileShown("MBox", box => box.DialogResult = DialogResult.Yes, () => Call(form, "CloseGARLARADocument"));
+
+      Assert.Null(Call(form, "DocumentFile"));
+      Assert.False(session.Parameters.Inputing);
+      Assert.False(System.IO.File.Exists(stray));
+    }
+
     // The job: on the hardware options page, with the simulators' vendor and protocol current, the
     // device list offers the amplifier simulator; its check box taken and OK pressed, it is the
     // main device, and a new document monitors it.

@@ -100,25 +100,39 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: CAL's gain fit during a recording (EEG input, no test signal) gathers the leads'
-    // data and fits each lead's gain in the dialog's profile.
+    // data and fits each lead's gain in the dialog's profile: the simulator's 50 uV sine (100 uV
+    // peak to peak) is a tenth of the gain script's 1 mV, so each gain is 10 (shown as 0.100). OK
+    // applies the profile to the amplifier, which keeps it after STOP for its next input.
     [Fact]
     public void TheCalibrationsGainFitAdjustsTheLeadsGains()
     {
       RecordNewDocument();
+      List<float> gains = null;
       try
       {
-        List<float> gains = null;
         MainWindowJobsTests.WhileShown("CalibrationDlg", dlg =>
         {
           Assert.True(((Control)Call(dlg, "splitButtonFitGain")).Enabled);
           Call(dlg, "splitButtonFitGain_ButtonClick", null, System.EventArgs.Empty);
           WaitFor(() => Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "AssemblyLine") is object line
             && Call(line, "StatAccumulatorState").ToString() == "Idle");
-          gains = ((CalibrationProfile)Call(dlg, "profile")).slices.SelectMany(s => s.entries).Select(e => e.Gain).ToList();
+          gains = ((CalibrationProfile)Call(dlg, "profile")).slices.SelectMany(s => s.entries).Where(e => e.UID != UID.EVENT).Select(e => e.Gain).ToList();
+          Call(dlg, "buttonOK_Click", null, System.EventArgs.Empty);
         }, () => Controller["CAL"].Execute());
-        Assert.Contains(gains, g => g != 1f);
       }
       finally { StopInput(); }
+      Assert.All(gains, g => Assert.InRange(g, 9.9f, 10.1f));
+
+      Controller["MON"].Execute();
+      List<float> kept = null;
+      try
+      {
+        MainWindowJobsTests.WhileShown("CalibrationDlg", dlg =>
+          kept = ((CalibrationProfile)Call(dlg, "profile")).slices.SelectMany(s => s.entries).Where(e => e.UID != UID.EVENT).Select(e => e.Gain).ToList(),
+          () => Controller["CAL"].Execute());
+      }
+      finally { StopInput(); }
+      Assert.Equal(gains, kept);
     }
 
     // The job: the calibration's master script (Start on its main page) on an idle amplifier starts
