@@ -280,11 +280,12 @@ namespace Ralvidor.EEG9
 			if (DocumentFile == null)
 				return;
 
-			// The windows let it go first: an EEG window asks before it stops a running input,
-			// whose last data and headers go into the document's file while it is still open.
-			foreach (DocumentWindow window in GetDocumentWindows())
-				if (!window.CloseAllowed())
-					return;
+			// A running input stops first, as its EEG window asks before it stops it: its last data
+			// and headers go into the document's file while it is still open.
+			if (IsInputing)
+				foreach (DocumentWindow window in GetDocumentWindows())
+					if (!window.CloseAllowed())
+						return;
 
 			// The changes (labels, montage, view) stay with a named, writable file as it closes.
 			if (!DocumentFile.IsReadOnly && !string.IsNullOrEmpty(DocumentFile.DocumentFileName))

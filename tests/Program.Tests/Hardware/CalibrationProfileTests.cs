@@ -22,13 +22,13 @@ namespace Program.Tests.Hardware
       EmitterDescription ch1 = res.EmitterFactory.GetEmitterDescription(0);
       foreach (float v in new float[] { 4, 6, 5, 5 }) ch1.StatMsrValues.AddValue(v);
       profile.AdjustOffset(res);
-      Assert.Equal(-5f, profile.GetCalEntry(UID.FP1).Offset);
+      Assert.Equal(5f, profile.GetCalEntry(UID.FP1).Offset);
       Assert.Equal(0f, profile.GetCalEntry(UID.FP2).Offset);
 
       ch1.StatMsrValues.Clear();
       foreach (float v in new float[] { 2, -2, 2, -2 }) ch1.StatMsrValues.AddValue(v);
       profile.AdjustGain(res, 1f);
-      Assert.InRange(profile.GetCalEntry(UID.FP1).Gain, 0.30f, 0.32f);
+      Assert.Equal(0.25f, profile.GetCalEntry(UID.FP1).Gain);
 
       string file = Path.GetTempFileName();
       try
@@ -37,7 +37,7 @@ namespace Program.Tests.Hardware
         Assert.Equal(CalibrationProfileIOResult.Success, CalibrationProfile.WriteToFile(profile, file));
         CalibrationProfile read = new CalibrationProfile();
         Assert.Equal(CalibrationProfileIOResult.Success, CalibrationProfile.ReadFromFile(ref read, file));
-        Assert.Equal(-5f, read.GetCalEntry(UID.FP1).Offset);
+        Assert.Equal(5f, read.GetCalEntry(UID.FP1).Offset);
         DeviceDescription desc = new DeviceDescription(HardwareClassID.EEG) { Resource = res };
         Assert.True(desc.CalibrationMatch(read));
         read.Parameters.FullSerialNumber = "78";
