@@ -280,6 +280,13 @@ namespace Ralvidor.EEG9
 			if (DocumentFile == null)
 				return;
 
+			// A running input stops first, as its EEG window asks before it stops it: its last data
+			// and headers go into the document's file while it is still open.
+			if (IsInputing)
+				foreach (DocumentWindow window in GetDocumentWindows())
+					if (!window.CloseAllowed())
+						return;
+
 			// The changes (labels, montage, view) stay with a named, writable file as it closes.
 			if (!DocumentFile.IsReadOnly && !string.IsNullOrEmpty(DocumentFile.DocumentFileName))
 				DocumentFile.SaveDocument();
