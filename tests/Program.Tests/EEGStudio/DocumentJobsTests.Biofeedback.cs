@@ -34,7 +34,7 @@ namespace Program.Tests.EEGStudio
       timer.Tick += delegate
       {
         Form wizard = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "WizardDlg");
-        if (wizard != null && ++ticks == 5)
+        if (wizard != null && !Showing(wizard) && ++ticks == 5)
         {
           mode = Call(wizard, "GlobalMode");
           wizard.Close();
@@ -92,6 +92,16 @@ namespace Program.Tests.EEGStudio
     }
 
     /// <summary>
+    /// Whether the wizard's showing still runs: its Shown handler enters the first page, whose
+    /// AfterEnter runs the messages (a timer's ticks too) before it reads the wizard's settings; a
+    /// step or a close there took the pages from under it (their wizard gone: NullReferenceException).
+    /// </summary>
+    static bool Showing(Form wizard)
+    {
+      return new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().Name == "OnShown" && f.GetMethod().DeclaringType == wizard.GetType());
+    }
+
+    /// <summary>
     /// A new biofeedback examination's wizard, as the user goes through it: on the devices page
     /// the simulator of that serial number checked, Next twice (the pages reached go to Pages),
     /// then AtProtocols on the wizard; a wizard still shown is then left (quit: yes).
@@ -110,14 +120,14 @@ namespace Program.Tests.EEGStudio
       profiles.Rescan();
       object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
       options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Biofeedback);
-      // Once the wizard shows, the user's steps run; on the next tick (its showing over) AtProtocols,
-      // and on a later one a wizard still shown is left (quit: yes).
+      // Once the wizard has shown, the user's steps run; on the next tick AtProtocols, and on a later
+      // one a wizard still shown is left (quit: yes).
       int step = 0;
       var timer = new Timer { Interval = 200 };
       timer.Tick += delegate
       {
         Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "WizardDlg");
-        if (dlg == null)
+        if (dlg == null || Showing(dlg))
           return;
         if (++step == 2)
           AtProtocols(dlg);

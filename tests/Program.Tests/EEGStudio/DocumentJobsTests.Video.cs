@@ -134,8 +134,10 @@ namespace Program.Tests.EEGStudio
         Bitmap after = Shot(view);
         Assert.Contains(Enumerable.Range(0, after.Width / 4), x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
 
-        // The time controller's thread stops at its next turn.
-        Thread.Sleep(300);
+        // The playback's pause ends (the view's scroll, which ended it, waits for this thread to switch
+        // itself off before the time controller pauses), and the time controller's thread stops at its
+        // next turn: the position stands.
+        WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause" && (bool)Call(Call(MediaMan, "TimeController"), "Paused"));
         long at = VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset;
         Run("VID_STEPF");
         // A step is 40 ms (10 samples at 250 Hz), to the frame there.

@@ -69,6 +69,10 @@ namespace Program.Tests.EEGStudio
       Assert.True(Config.Initialize(false, false), Config.InitException?.ToString());
       // Without accelerated renderers here the settings take GDI+ at once (no failure to tell).
       Config.Data.PlotPar.AcceleratedRendererEnabled = false;
+      // A new examination's file goes to the settings' data folder, by default the machine's (the
+      // source configuration's, under /usr/share here): the test's own, so that no test makes the
+      // machine's folder, whose presence the next tests' configs then copy from.
+      Config.Data.PathPar.CustomDataPath = dir;
       Type program = Studio.GetType("Ralvidor.EEG9.Program");
       object manager = Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.DocumentFormManager"), Any, null,
         new object[] { new Ralvidor.EEG9.InstanceCoordinator.MainInvisibleForm() }, null);
