@@ -35,6 +35,10 @@ namespace Program.Tests.RecordsWin
             // The program's thread posts to its windows as a WinForms thread does (the runner's own
             // context would run the program's continuations on other threads).
             System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            // What an earlier test left in this thread's queue runs now: a quit (Application.Exit posts
+            // one) ended the program's first modal loop at once (the databases dialog closed unseen,
+            // the program started with no database).
+            System.Windows.Forms.Application.DoEvents();
             Directory.CreateDirectory(Folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
             Config.Data = null;
