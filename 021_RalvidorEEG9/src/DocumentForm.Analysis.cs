@@ -54,6 +54,8 @@ namespace Ralvidor.EEG9
 			if (manager.ResultErrorCode == EEG9ErrorCode.OK)
 			{
 				session.Depository.ReplaceClusteredOccurrence(calculator.ResultOccurrence, true);
+				// The view lays the spikes out anew (their clusters' offsets and its sprites), as for the detected artifacts.
+				window.ComplexUpdate(PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble, DashboardUpdateMode.UpdateAll);
 				UpdateTremblingDataWindow(window, true, true);
 			}
 			else if (manager.ResultErrorCode != EEG9ErrorCode.Cancelled)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 
@@ -121,18 +122,21 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Removes the active session's marks of that type: those at the left marker (AtLeftMarker), those
-		/// over the markers' interval (false), or all of them (null).
+		/// over the markers' interval (false), or all of them (null). Each mark removed is told as deleted
+		/// (the event list drops its rows).
 		/// </summary>
 		private void RemoveMarks(GlobalOccurrenceType Type, bool? AtLeftMarker)
 		{
 			Session session = GetActiveSession();
 			OccurrenceTail markers = (AtLeftMarker == null) ? null : session.Depository.MarkersOccurrence.Tail;
+			List<Occurrence> marks = session.Depository.Occurrences.Where(o => o.GlobalType == Type && o.Status != OccurrenceStatus.Deleted).ToList();
 			if (markers == null)
 				session.Depository.RemoveManyOccurrences(Type);
 			else
 				session.Depository.RemoveManyOccurrences(Type, markers.ExpandedOffsetStart, AtLeftMarker.Value ? markers.ExpandedOffsetStart + 1 : markers.ExpandedOffsetStop);
 			GetOriginalEegWindow(session).ComplexUpdate(PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble, DashboardUpdateMode.UpdateAll);
-			DoDepositoryStateChanged(DepositoryChangeState.OccurrenceGlobalCountChange, Type, null, 0);
+			foreach (Occurrence mark in marks.Where(o => o.Status == OccurrenceStatus.Deleted))
+				DoDepositoryStateChanged(DepositoryChangeState.OccurrenceDeleted, Type, mark, 0);
 		}
 
 		/// <summary>The markers' interval becomes an epoch of the active session (the epoch template's look, the epoch type), shown.</summary>

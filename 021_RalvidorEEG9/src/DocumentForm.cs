@@ -265,7 +265,10 @@ namespace Ralvidor.EEG9
 				else
 				{
 					DocumentForm form = Program.FormManager.GetDocumentForm(DocumentFormReturnType.Document, DocumentFormReturnType.New, dialog.FileName, documentOptions, true);
-					if ((form != null) && (form.DocumentFile == null))
+					// No new form past the forms' limit (SystemParameters.FormsMaxCount).
+					if (form == null)
+						ErrorManager.ProcessError(EEG9ErrorCode.COMMON_OPENLIMITREACHED);
+					else if (form.DocumentFile == null)
 						form.OpenDocument(dialog.FileName, documentOptions, true);
 				}
 			}
@@ -333,6 +336,9 @@ namespace Ralvidor.EEG9
 			EEGWindow window = new EEGWindow(this, session.ID);
 			window.CreateContents();
 			window.Show(dockPanel, DockState.Document);
+			// Drawn now: in a form already shown its docking resizes it once, and a renderer falling back
+			// there (with its message) leaves that update undone.
+			window.ComplexUpdate(PlotViewUpdateMode.All, DashboardUpdateMode.All, DerivationsUpdateMode.All);
 		}
 
 		public List<DocumentWindow> GetDocumentWindows()

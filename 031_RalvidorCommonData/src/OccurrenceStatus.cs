@@ -20,7 +20,8 @@ namespace Ralvidor.CommonData
         Ghost = 14,
         Selected = 15,
         Monoselected = 16,
-        Active = 17,
+        // The normal state as the plot view's highlights and the occurrence trends read it.
+        Active = Normal,
         Total = 18,
         ActiveTail = 19,
         OS_UpToDate = 20,
@@ -29,7 +30,8 @@ namespace Ralvidor.CommonData
         INITIAL = 23,
         UNKNOWN = 24,
         ItemOK = 25,
-        Hadden = 26,
+        // A removed mark, as the event list leaves it out.
+        Hadden = Deleted,
         StatusInvalid = 27,
         LabelExpanded = 28,
         Success = 29,

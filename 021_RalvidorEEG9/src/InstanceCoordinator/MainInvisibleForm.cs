@@ -17,6 +17,10 @@ namespace Ralvidor.EEG9.InstanceCoordinator
 			FormBorderStyle = FormBorderStyle.None;
 			StartPosition = FormStartPosition.Manual;
 			Size = new System.Drawing.Size(1, 1);
+			// At the screen's centre: a box it owns while no document form is shown (an error of the
+			// command line's file) centres there, on the screen (Mono keeps no dialog on the screen).
+			System.Drawing.Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+			Location = new System.Drawing.Point(screen.X + screen.Width / 2, screen.Y + screen.Height / 2);
 			// Shown and hidden once as it is made, before a document form is there to lose the focus
 			// to it: Mono's message loop fires the forms' timers only once its main form has loaded.
 			base.SetVisibleCore(true);

@@ -38,7 +38,8 @@ namespace Program.Tests.EEGStudio
 
     // The job: the spike detection runs over the whole record of the opened document and leaves
     // its spikes in the session as its spike occurrence: the sharp wave's peak, and nothing on the
-    // record's slow ramps.
+    // record's slow ramps. The view marks it: the spikes are among the tails it draws, laid out at
+    // the peak, in the state its highlights are drawn in.
     [Fact]
     public void SpikeDetectionMarksTheSharpWaveOfTheOpenedRecord()
     {
@@ -48,7 +49,11 @@ namespace Program.Tests.EEGStudio
       Assert.True(Controller["SPIKESDET"].Enabled);
       Controller["SPIKESDET"].Execute();
       GraphicOccurrence spikes = session.Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.GlobalType == GlobalOccurrenceType.Spikes);
-      Assert.Equal(810, spikes.Tail.Clusters.Items.Single().ExpandedOffsetStart);
+      TailCluster spike = spikes.Tail.Clusters.Items.Single();
+      Assert.Equal(810, spike.ExpandedOffsetStart);
+      Assert.Contains(((System.Collections.IEnumerable)Call(Call(Window, "mview"), "TailDrawList")).Cast<object>(), sprite => Call(sprite, "Occurrence_Link") == spikes);
+      Assert.Equal(810, spike.CollapsedOffsetStart);
+      Assert.Equal(OccurrenceStatus.Active, spikes.Status);
     }
 
     // The job: the measure modes of the EEG window. In the interval and comb measures a click on

@@ -16,6 +16,63 @@ namespace Program.Tests.EEGStudio
   {
     CommandManager Controller { get { return (CommandManager)Call(form, "controller"); } }
 
+    // The job: a document opened into the form already shown (its own closed) is drawn at once: the
+    // settings' accelerated renderer fails as its window docks (the message told), and the view,
+    // fallen back to GDI+, draws the record's traces with no resize.
+    [Fact]
+    public void ADocumentOpenedIntoTheShownFormIsDrawnAtOnce()
+    {
+      Call(form, "CloseGARLARADocument");
+      Ralvidor.EEG9.Config.Data.PlotPar.AcceleratedRendererEnabled = true;
+      try { MainWindowJobsTests.WhileShown("MBox", box => { }, () => Assert.True((bool)Call(form, "OpenDocument", file, null, false))); }
+      finally { Ralvidor.EEG9.Config.Data.PlotPar.AcceleratedRendererEnabled = false; }
+      var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
+      System.Drawing.Bitmap shot = view.Renderer.GetBitmap(new System.Drawing.Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
+      Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.R + p.G + p.B < 60));
+    }
+
+    // The job: past the forms' limit (four shown, each with its document) the open command's file
+    // opens no fifth form: the open-limit message tells it.
+    [Fact]
+    public void AFifthDocumentBringsTheOpenLimitMessage()
+    {
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      var forms = new System.Collections.Generic.List<object>();
+      try
+      {
+        for (int i = 1; i < Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount; i++)
+        {
+          string copy = System.IO.Path.Combine(dir, "rec" + i + ".garlara");
+          GARLARADocument doc;
+          Converters.EdfRoundTripTests.MakeDocument(copy, out doc);
+          doc.CloseDocument();
+          object other = Call(manager, "GetDocumentForm", Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "New"), Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "Any"), null, null, true);
+          forms.Add(other);
+          Assert.True((bool)Call(other, "OpenDocument", copy, null, false));
+        }
+        string fifth = System.IO.Path.Combine(dir, "fifth.garlara");
+        GARLARADocument five;
+        Converters.EdfRoundTripTests.MakeDocument(fifth, out five);
+        five.CloseDocument();
+        string told = null;
+        Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+        all = c => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(all(k)));
+        MainWindowJobsTests.WhileShown("MBox", box => told = string.Join("|", all(box).Select(c => c.Text)), () =>
+          MainWindowJobsTests.WhileShown("DialogForm", dialog =>
+          {
+            all(dialog).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Text == "").Text = fifth;
+            all(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+          }, () => Controller["OPENDOC"].Execute()));
+        Assert.Contains(Strings.ErrorMsg_Common_OpenFormLimit, told);
+        Assert.Equal(Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount, (int)Call(manager, "VisibleForUserFormsCount"));
+      }
+      finally
+      {
+        foreach (object other in forms)
+          Call(other, "CloseGARLARADocument");
+      }
+    }
+
     // The job: the case information shows the wizard's information pages, the session's page
     // filled from the opened document (its sampling rate among the rows).
     [Fact]

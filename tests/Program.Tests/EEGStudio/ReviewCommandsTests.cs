@@ -358,6 +358,37 @@ namespace Program.Tests.EEGStudio
       Assert.Null(session.Parameters.FirSpec);
     }
 
+    // The job: an artifact and an epoch marked between the markers and a label of the labels gallery
+    // are listed in the event list; removed (the artifacts' and epochs' removal between the markers,
+    // the label's Remove), they leave it, and the list shown again lists none of them.
+    [Fact]
+    public void RemovedMarksLeaveTheEventList()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      controller["EVENTWND"].Execute();
+      object events = Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "EventsWindow"), false);
+      Func<string> rows = () => string.Join(" ", ((System.Collections.IEnumerable)Call(Call(events, "eventSet"), "RawSet")).Cast<object>().Select(e => Call(e, "EventType")).OrderBy(t => t.ToString()));
+      controller["MARKERL"].Execute();
+      controller["MARKERR"].Execute();
+      controller["ARTMARK"].Execute();
+      controller["EPOCHMARK"].Execute();
+      var template = new OccurrenceTemplate { GlobalType = GlobalOccurrenceType.Label, Text = "eyes closed" };
+      template.Parameters.Name = "eyes closed";
+      Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "OccurrenceTemplateList"), "Add", template);
+      Call(form, "PopulateSelectors", SelectorScope.Occurrences);
+      Choose<OccurrenceTemplate>(controller, "GALLERY_LABELS", t => t == template);
+      Assert.Equal("Artifact BeginEpoch EndEpoch Label", rows());
+
+      controller["ART_REMOVESEL"].Execute();
+      controller["EPOCH_REMOVESEL"].Execute();
+      Call(form, "RemoveClusterOrWholeOccurrence", Window, session.Depository.Occurrences.Single(o => o.GlobalType == GlobalOccurrenceType.Label));
+      Assert.Equal("", rows());
+      controller["EVENTWND"].Execute();
+      controller["EVENTWND"].Execute();
+      Assert.Equal("", rows());
+    }
+
     // The job: the event list's check box shows the event list docked in the form, and hides it.
     [Fact]
     public void TheEventListCheckBoxShowsTheEventList()

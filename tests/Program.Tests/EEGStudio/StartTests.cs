@@ -87,6 +87,27 @@ namespace Program.Tests.EEGStudio
         public IntPtr l0, l1, l2, l3, l4;
       }
 
+      [DllImport(X11)] static extern int XGetGeometry(IntPtr display, IntPtr window, out IntPtr root, out int x, out int y, out uint width, out uint height, out uint border, out uint depth);
+
+      /// <summary>Where the window stands on the screen once it shows (empty when it does not).</summary>
+      public static System.Drawing.Rectangle Bounds(string caption, Process process, int seconds = 60)
+      {
+        IntPtr display = XOpenDisplay(null);
+        try
+        {
+          for (int i = 0; i < seconds * 10 && !process.HasExited; i++, System.Threading.Thread.Sleep(100))
+          {
+            IntPtr found = Find(display, caption), root;
+            int x, y;
+            uint width, height, border, depth;
+            if (found != IntPtr.Zero && XGetGeometry(display, found, out root, out x, out y, out width, out height, out border, out depth) != 0)
+              return new System.Drawing.Rectangle(x, y, (int)width, (int)height);
+          }
+          return System.Drawing.Rectangle.Empty;
+        }
+        finally { XCloseDisplay(display); }
+      }
+
       static IntPtr Find(IntPtr display, string caption)
       {
         IntPtr root, parent, children;
@@ -188,6 +209,23 @@ namespace Program.Tests.EEGStudio
         ShowsTheDocumentWindowAndEnds("\"" + Path.Combine(dir, "rec.edf") + "\"", "*");
       }
       finally { Directory.Delete(dir, true); }
+    }
+
+    // The job: a missing file named on the command line is told in its box (the import's error),
+    // which stands on the screen though no document form is shown yet; closed, the main window
+    // shows without a document.
+    [Fact]
+    public void AMissingFileOfTheCommandLineIsToldOnTheScreen()
+    {
+      using (var studio = new Studio("\"" + Path.Combine(Path.GetTempPath(), "missing-" + Guid.NewGuid().ToString("N") + ".edf") + "\""))
+      {
+        System.Drawing.Rectangle box = Windows.Bounds("DocumentForm_Caption", studio.Process);
+        Assert.True(System.Windows.Forms.Screen.PrimaryScreen.Bounds.Contains(box), box + " " + studio.Said);
+        Assert.True(Windows.Close("DocumentForm_Caption", studio.Process), studio.Said);
+        Assert.True(Windows.Close("FirstRunWizard_Title", studio.Process), studio.Said);
+        Assert.True(Windows.Close(MainCaption, studio.Process), studio.Said);
+        Assert.True(studio.Process.WaitForExit(60000), studio.Said);
+      }
     }
 
     // -newe starts a new examination through the document form's own creation path, which first
