@@ -336,9 +336,9 @@ namespace Ralvidor.EEG9
 			EEGWindow window = new EEGWindow(this, session.ID);
 			window.CreateContents();
 			window.Show(dockPanel, DockState.Document);
-			// Drawn now: in a form already shown its docking resizes it once, and a renderer falling back
-			// there (with its message) leaves that update undone.
-			window.ComplexUpdate(PlotViewUpdateMode.All, DashboardUpdateMode.All, DerivationsUpdateMode.All);
+			// Its resize's update again: in a form already shown its docking resizes it once, and a renderer
+			// falling back there (with its message) leaves that update undone, the view undrawn.
+			window.mview.ComplexResize();
 		}
 
 		public List<DocumentWindow> GetDocumentWindows()
