@@ -265,7 +265,10 @@ namespace Ralvidor.EEG9
 				else
 				{
 					DocumentForm form = Program.FormManager.GetDocumentForm(DocumentFormReturnType.Document, DocumentFormReturnType.New, dialog.FileName, documentOptions, true);
-					if ((form != null) && (form.DocumentFile == null))
+					// No new form past the forms' limit (SystemParameters.FormsMaxCount).
+					if (form == null)
+						ErrorManager.ProcessError(EEG9ErrorCode.COMMON_OPENLIMITREACHED);
+					else if (form.DocumentFile == null)
 						form.OpenDocument(dialog.FileName, documentOptions, true);
 				}
 			}
@@ -340,6 +343,9 @@ namespace Ralvidor.EEG9
 			EEGWindow window = new EEGWindow(this, session.ID);
 			window.CreateContents();
 			window.Show(dockPanel, DockState.Document);
+			// Its resize's update again: in a form already shown its docking resizes it once, and a renderer
+			// falling back there (with its message) leaves that update undone, the view undrawn.
+			window.mview.ComplexResize();
 		}
 
 		public List<DocumentWindow> GetDocumentWindows()
