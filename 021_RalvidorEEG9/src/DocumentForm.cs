@@ -290,6 +290,12 @@ namespace Ralvidor.EEG9
 					if (!window.CloseAllowed())
 						return;
 
+			// The media's playback ends while the windows are there: a pause that the view's scroll began
+			// on its own thread waits for this one to switch the scroll off in the EEG window.
+			TerminateMediaPlayback();
+			while (MediaMan != null && MediaMan.PlaybackState == MediaPlaybackState.SwitchToPause)
+				Application.DoEvents();
+
 			// The changes (labels, montage, view) stay with a named, writable file as it closes.
 			if (!DocumentFile.IsReadOnly && !string.IsNullOrEmpty(DocumentFile.DocumentFileName))
 				DocumentFile.SaveDocument();

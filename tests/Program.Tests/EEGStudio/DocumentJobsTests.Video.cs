@@ -130,9 +130,12 @@ namespace Program.Tests.EEGStudio
         // The view scrolls with the video until its screen reaches the record's end, and the playback stops there.
         WaitFor(() => !(bool)Call(MediaMan, "Playing"));
         Assert.InRange(VideoSession.Parameters.PlaybackStatus.CurrentMediaExpandedOffset, 100, Converters.EdfRoundTripTests.Ticks);
-        // The screen shows the scrolled view.
-        Bitmap after = Shot(view);
-        Assert.Contains(Enumerable.Range(0, after.Width / 4), x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
+        // The screen shows the scrolled view (once drawn: under load the view's last frame comes later).
+        WaitFor(delegate
+        {
+          Bitmap after = Shot(view);
+          return Enumerable.Range(0, after.Width / 4).Any(x => Enumerable.Range(0, after.Height / 4).Any(y => before.GetPixel(x * 4, y * 4) != after.GetPixel(x * 4, y * 4)));
+        });
 
         // The playback's pause ends (the view's scroll, which ended it, waits for this thread to switch
         // itself off before the time controller pauses), and the time controller's thread stops at its
@@ -149,6 +152,26 @@ namespace Program.Tests.EEGStudio
         // The step's scroll ends (its playback paused) while the document is open: a test after this
         // one closes it.
         WaitFor(() => Call(MediaMan, "PlaybackState").ToString() == "Pause");
+      });
+    }
+
+    // The job: a document closed as its playback reaches the track's end closes (the view's scroll,
+    // ending on its own thread, pauses the playback through the EEG window, which is still there).
+    [Fact]
+    public void ADocumentClosedAsItsPlaybackEndsCloses()
+    {
+      InStudioFolder(delegate
+      {
+        AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 3));
+        Run("VID_WND1");
+        for (int i = 0; i < 3; i++)
+          Run("SPEEDINC");
+        Run("VID_PLAY");
+        WaitFor(() => !(bool)Call(MediaMan, "Playing"));
+        Call(form, "CloseGARLARADocument");
+        Application.DoEvents();
+        Assert.Null(Call(form, "DocumentFile"));
+        Assert.Equal("Pause", Call(MediaMan, "PlaybackState").ToString());
       });
     }
 
