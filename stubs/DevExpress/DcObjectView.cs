@@ -1,4 +1,4 @@
-// Stand-in part of the XAF detail view: what a property grid shows of a persistent object (a domain-component object: the properties of its interfaces), with a look-up editor for each reference property.
+// Stand-in part of the XAF detail view: what a property grid shows of a persistent object (a domain-component object: the properties of its interfaces), with a look-up editor for each reference property and a nested view of each aggregated domain-component object.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -10,7 +10,7 @@ using DevExpress.Xpo;
 
 namespace DevExpress.ExpressApp.DC
 {
-    /// <summary>A persistent object as a property grid sees it: its browsable properties (a domain-component object's: those of its interface and the interfaces that one extends), a reference to another persistent object or a type chosen from a look-up.</summary>
+    /// <summary>A persistent object as a property grid sees it: its browsable properties (a domain-component object's: those of its interface and the interfaces that one extends), a reference to another persistent object or a type chosen from a look-up, an aggregated domain-component object by its own properties.</summary>
     public class DcObjectView : CustomTypeDescriptor
     {
         static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, object> described = new System.Runtime.CompilerServices.ConditionalWeakTable<object, object>();
@@ -41,7 +41,8 @@ namespace DevExpress.ExpressApp.DC
             PropertyDescriptor[] properties = entity == null ? base.GetProperties().Cast<PropertyDescriptor>().ToArray()
                 : new[] { entity }.Concat(entity.GetInterfaces()).SelectMany(i => TypeDescriptor.GetProperties(i).Cast<PropertyDescriptor>()).ToArray();
             return new PropertyDescriptorCollection(properties.Where(p => p.IsBrowsable)
-                .Select(p => !p.IsReadOnly && (typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false) || p.PropertyType == typeof(Type)) ? new LookupProperty(p, obj) : p).ToArray());
+                .Select(p => IsPart(p) ? TypeDescriptor.CreateProperty(p.ComponentType, p, new TypeConverterAttribute(typeof(AggregatedConverter)))
+                    : !p.IsReadOnly && (typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false) || p.PropertyType == typeof(Type)) ? new LookupProperty(p, obj) : p).ToArray());
         }
         public override object GetPropertyOwner(PropertyDescriptor pd) { return obj; }
 
@@ -102,6 +103,22 @@ namespace DevExpress.ExpressApp.DC
             public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
             {
                 return destinationType == typeof(string) ? Text(value) : base.ConvertTo(context, culture, value, destinationType);
+            }
+        }
+
+        /// <summary>Whether the property holds an aggregated domain-component object, a part of its owner (no look-up: XAF shows it in a nested detail view).</summary>
+        public static bool IsPart(PropertyDescriptor p) { return p.Attributes[typeof(AggregatedAttribute)] != null && p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false); }
+
+        /// <summary>An aggregated object's text: the values of its own properties (an examination's notes: their text).</summary>
+        public static string PartText(object value) { return value == null ? "" : string.Join("; ", TypeDescriptor.GetProperties(For(value)).Cast<PropertyDescriptor>().Select(p => Convert.ToString(p.GetValue(value)))); }
+
+        /// <summary>An aggregated object: its own properties, edited in place, under its text.</summary>
+        class AggregatedConverter : ExpandableObjectConverter
+        {
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes) { return TypeDescriptor.GetProperties(For(value)); }
+            public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            {
+                return destinationType == typeof(string) ? PartText(value) : base.ConvertTo(context, culture, value, destinationType);
             }
         }
 

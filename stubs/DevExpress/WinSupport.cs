@@ -418,11 +418,13 @@ namespace DevExpress.ExpressApp.Win.Templates
         {
             ListView list = (ListView)item.Frame.View;
             WinApplication application = (WinApplication)item.Frame.Application;
+            // The list's grid first: it chooses the list's first object, which the detail view then shows.
+            Control grid = Framed(item.Frame, Create(list));
             DetailView detail = application.CreateDetailView(list.ObjectSpace, detailViewId, false, list.CurrentObject);
             Frame frame = new NestedFrame(application, TemplateContext.NestedFrame, item, application.CreateControllers(typeof(ViewController)));
             frame.SetView(detail);
             SplitContainer split = new SplitContainer { Orientation = Orientation.Horizontal, Dock = DockStyle.Fill };
-            split.Panel1.Controls.Add(Framed(item.Frame, Create(list)));
+            split.Panel1.Controls.Add(grid);
             split.Panel2.Controls.Add(Create(detail));
             Action read = () => { foreach (DevExpress.ExpressApp.Win.Editors.StringPropertyEditor editor in detail.GetItems<DevExpress.ExpressApp.Win.Editors.StringPropertyEditor>()) editor.ReadValue(); };
             list.CurrentObjectChanged += (s, e) =>
@@ -460,13 +462,13 @@ namespace DevExpress.ExpressApp.Win.Templates
             DataGridView grid = editor.Grid;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             grid.MultiSelect = false;
-            // Values and references (shown by their text).
+            // Values and references (shown by their text; an aggregated object by its properties' values).
             List<System.ComponentModel.PropertyDescriptor> columns = System.ComponentModel.TypeDescriptor.GetProperties(list.ObjectTypeInfoType).Cast<System.ComponentModel.PropertyDescriptor>()
                 .Where(p => p.IsBrowsable && (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string) || p.PropertyType == typeof(DateTime)
                     || typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DevExpress.ExpressApp.DC.DomainComponentAttribute), false))).ToList();
             foreach (System.ComponentModel.PropertyDescriptor p in columns)
                 grid.Columns.Add(p.Name, p.DisplayName);
-            Func<System.ComponentModel.PropertyDescriptor, object, object> cell = (p, o) => { object v = p.GetValue(o); return v is IXPSimpleObject ? DevExpress.ExpressApp.DC.DcObjectView.Text(v) : v; };
+            Func<System.ComponentModel.PropertyDescriptor, object, object> cell = (p, o) => { object v = p.GetValue(o); return !(v is IXPSimpleObject) ? v : DevExpress.ExpressApp.DC.DcObjectView.IsPart(p) ? DevExpress.ExpressApp.DC.DcObjectView.PartText(v) : DevExpress.ExpressApp.DC.DcObjectView.Text(v); };
             bool filling = false;
             Action fill = () =>
             {
