@@ -29,7 +29,11 @@ namespace Ralvidor.CommonData
         Common = 0x80000,
         UserDefined = 0x100000,
         PlugInDetectableAttribute = 0x200000,
-        InInitialization = 0x400000,
+        /// <summary>
+        /// A plug-in description new, imported or left on the options' Plugins page, edited in place:
+        /// to be written by the next Sync, as Modified.
+        /// </summary>
+        InInitialization = Modified,
         None = UnChanged,
     }
 }

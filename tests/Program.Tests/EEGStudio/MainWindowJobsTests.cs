@@ -299,5 +299,30 @@ namespace Program.Tests.EEGStudio
       reopened.Rescan();
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
+
+    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
+    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
+    // which the library's save did not write).
+    [Fact]
+    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    {
+      var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("PlugInDescriptionList", All).GetValue(null);
+      File.WriteAllText(Path.Combine(library.BaseLibraryPath, "viewer.xml"), "<PlugInDescription Version=\"100\" Active=\"true\" ExecutableStr=\"/usr/bin/true\" CommandLineStr=\"%EDF\"><Parameters Name=\"Viewer\" Rating=\"1\" /></PlugInDescription>");
+      T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage");
+        Assert.Equal("Viewer", ((Control)page.GetType().GetField("textBoxPluginName", All).GetValue(page)).Text);
+        ((Control)page.GetType().GetField("textBoxPath", All).GetValue(page)).Text = "";
+        ((Elegant.Ui.CheckBox)page.GetType().GetField("checkBoxIsActive", All).GetValue(page)).Checked = false;
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("DATATRANSFER"));
+
+      var reopened = new Ralvidor.Parameters.PlugInDescriptionLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Ralvidor.CommonData.PlugInDescription viewer = reopened.Single(d => d.Parameters.Name == "Viewer");
+      Assert.Equal("", viewer.ExecutableStr);
+      Assert.False(viewer.Active);
+    }
   }
 }
