@@ -10,13 +10,21 @@ namespace Elegant.Ui
 
         public MaskedTextBox()
         {
-            box.TextChanged += (s, e) => { if (base.Text != box.Text) base.Text = box.Text; };
+            box.TextChanged += (s, e) => { if (base.Text != Text) base.Text = Text; };
             Editor = box;
         }
 
+        /// <summary>
+        /// What was typed and the mask's literals, without its prompts (Mono's box gives its display
+        /// text, prompts and all, while it updates it).
+        /// </summary>
         public override string Text
         {
-            get { return box.Text; }
+            get
+            {
+                System.ComponentModel.MaskedTextProvider provider = box.MaskedTextProvider;
+                return (provider == null) ? box.Text : provider.ToString(false, true);
+            }
             set { box.Text = value; base.Text = value; }
         }
 

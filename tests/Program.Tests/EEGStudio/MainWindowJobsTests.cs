@@ -182,6 +182,31 @@ namespace Program.Tests.EEGStudio
       Assert.Equal("_Not configured", status);
     }
 
+    // The job: a code typed short ("ABCD") in the licence page's activation dialog leaves Activate
+    // disabled and takes no code to send (the code box gave its prompts too, 20 characters).
+    [Fact]
+    public void AShortActivationCodeLeavesActivateDisabledAndSendsNothing()
+    {
+      bool enabled = true;
+      object pars = null;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        WhileShown("ActivationDialog", activation =>
+        {
+          // Typed as the keys come, into the code box's editor.
+          Control editor = ((Control)activation.GetType().GetField("textBoxLicenseCode", All).GetValue(activation)).Controls[0];
+          foreach (char key in "ABCD")
+            editor.GetType().GetMethod("OnKeyPress", All).Invoke(editor, new object[] { new KeyPressEventArgs(key) });
+          enabled = ((Control)activation.GetType().GetField("buttonActivate", All).GetValue(activation)).Enabled;
+        }, () => page.GetType().GetMethod("buttonActivateByCode_Click", All).Invoke(page, new object[] { null, EventArgs.Empty }));
+        pars = page.GetType().GetField("activationParams", All).GetValue(page);
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("LICENSE"));
+      Assert.False(enabled);
+      Assert.Equal("", pars.GetType().GetField("Code").GetValue(pars));
+    }
+
     // The first-run wizard's steps open the options dialog on their page; a step whose page is
     // applied (OK) counts as configured.
     [Fact]
