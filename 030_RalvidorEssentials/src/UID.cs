@@ -114,19 +114,6 @@ namespace Ralvidor.Essentials {
 		OZ = 0x94,
 		PG1 = 0x95,
 		PG2 = 0x96,
-		// Other names of Fp1, Fp2 and NOREF, kept here, where they leave the names the runtime gives
-		// these values (Fp1, Fp2, NOREF: it picks one of a value's names by the order of them all).
-		/// <summary>
-		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
-		/// their input channels up under these names): the same electrodes.
-		/// </summary>
-		Fp1_Avg2 = FP1,
-		Fp2_Avg2 = FP2,
-		/// <summary>
-		/// A WinEEG view lead's referent, which its file does not determine: the lead stands on its
-		/// own, with no referent (NOREF), and its name gets no referent's.
-		/// </summary>
-		VIRTUAL_NONDETERMINED = NOREF,
 		NZ = 0x97,
 		FT7 = 0x98,
 		FC3 = 0x99,
@@ -644,6 +631,24 @@ namespace Ralvidor.Essentials {
 		UID_ELECTRODE_T8 = T4,
 		UID_NONE = NOP,
 		UID_TP10 = TP10,
+		// Other names of Fp1, Fp2 and NOREF, kept here, where they leave the names the runtime gives
+		// these values (Fp1, Fp2, NOREF: it picks one of a value's names by the order of them all).
+		/// <summary>
+		/// A lead on its own, with no referent (NOREF, an EDF import's leads): the EDF+ export writes
+		/// no referent after its name.
+		/// </summary>
+		UID_Lead_First = NOREF,
+		/// <summary>
+		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
+		/// their input channels up under these names): the same electrodes.
+		/// </summary>
+		Fp1_Avg2 = FP1,
+		Fp2_Avg2 = FP2,
+		/// <summary>
+		/// A WinEEG view lead's referent, which its file does not determine: the lead stands on its
+		/// own, with no referent (NOREF), and its name gets no referent's.
+		/// </summary>
+		VIRTUAL_NONDETERMINED = NOREF,
 		UID_TP9 = TP9,
 		UINVALID = INVALID,
 		UNDEFINED = RF,
@@ -1052,7 +1057,6 @@ namespace Ralvidor.Essentials {
 		UID_Lead_Aux1 = 79,
 		UID_Lead_Aux2 = 85,
 		UID_Lead_Aux3 = 86,
-		UID_Lead_First = 87,
 		UID_Lead_Stim = 88,
 		UID_Reference = 89,
 		UID_Reference_Average = 90,

@@ -19,7 +19,8 @@ namespace Program.Tests.EEGStudio
   {
     // The job: an opened document exported as the application menu's Export command does it (the
     // config's EDF parameters, the whole record as the interval tree's Entire item makes it, through
-    // ExportManager and its process manager) gives an EDF+ file that 009's import reads back.
+    // ExportManager and its process manager) gives an EDF+ file that 009's import reads back, its
+    // leads (an EDF import's, with no referent) under their names (they were "C3--", "C4--").
     [Fact]
     public void ExportsTheOpenedDocumentToEdfPlus()
     {
@@ -49,6 +50,7 @@ namespace Program.Tests.EEGStudio
         var read = again.GetSession(0);
         Assert.NotNull(read.Input.GetChannel(UID.C3));
         Assert.NotNull(read.Input.GetChannel(UID.C4));
+        Assert.Equal(new[] { "C3", "C4" }, new[] { read.Input.GetChannel(UID.C3).Name, read.Input.GetChannel(UID.C4).Name });
         Assert.Equal(Converters.EdfRoundTripTests.Ticks, read.Input.GetDataSource(read.Input.GetChannel(UID.C3).DataSourceID).TotalExpandedSampleCount);
         again.CloseDocument();
       }
