@@ -182,6 +182,31 @@ namespace Program.Tests.EEGStudio
       Assert.Equal("_Not configured", status);
     }
 
+    // The job: a code typed short ("ABCD") in the licence page's activation dialog leaves Activate
+    // disabled and takes no code to send (the code box gave its prompts too, 20 characters).
+    [Fact]
+    public void AShortActivationCodeLeavesActivateDisabledAndSendsNothing()
+    {
+      bool enabled = true;
+      object pars = null;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        WhileShown("ActivationDialog", activation =>
+        {
+          // Typed as the keys come, into the code box's editor.
+          Control editor = ((Control)activation.GetType().GetField("textBoxLicenseCode", All).GetValue(activation)).Controls[0];
+          foreach (char key in "ABCD")
+            editor.GetType().GetMethod("OnKeyPress", All).Invoke(editor, new object[] { new KeyPressEventArgs(key) });
+          enabled = ((Control)activation.GetType().GetField("buttonActivate", All).GetValue(activation)).Enabled;
+        }, () => page.GetType().GetMethod("buttonActivateByCode_Click", All).Invoke(page, new object[] { null, EventArgs.Empty }));
+        pars = page.GetType().GetField("activationParams", All).GetValue(page);
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("LICENSE"));
+      Assert.False(enabled);
+      Assert.Equal("", pars.GetType().GetField("Code").GetValue(pars));
+    }
+
     // The first-run wizard's steps open the options dialog on their page; a step whose page is
     // applied (OK) counts as configured.
     [Fact]
@@ -298,6 +323,31 @@ namespace Program.Tests.EEGStudio
       var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
+    }
+
+    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
+    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
+    // which the library's save did not write).
+    [Fact]
+    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    {
+      var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("PlugInDescriptionList", All).GetValue(null);
+      File.WriteAllText(Path.Combine(library.BaseLibraryPath, "viewer.xml"), "<PlugInDescription Version=\"100\" Active=\"true\" ExecutableStr=\"/usr/bin/true\" CommandLineStr=\"%EDF\"><Parameters Name=\"Viewer\" Rating=\"1\" /></PlugInDescription>");
+      T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage");
+        Assert.Equal("Viewer", ((Control)page.GetType().GetField("textBoxPluginName", All).GetValue(page)).Text);
+        ((Control)page.GetType().GetField("textBoxPath", All).GetValue(page)).Text = "";
+        ((Elegant.Ui.CheckBox)page.GetType().GetField("checkBoxIsActive", All).GetValue(page)).Checked = false;
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("DATATRANSFER"));
+
+      var reopened = new Ralvidor.Parameters.PlugInDescriptionLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Ralvidor.CommonData.PlugInDescription viewer = reopened.Single(d => d.Parameters.Name == "Viewer");
+      Assert.Equal("", viewer.ExecutableStr);
+      Assert.False(viewer.Active);
     }
   }
 }
