@@ -36,8 +36,9 @@ namespace Ralvidor.EEG9
 			Register("COPYTO", delegate { CopyProcessingWindowToFile(); },
 				delegate (Command cmd) { cmd.Enabled = ActiveProcessingContent != null; });
 
-			// The active processing window's view modes: charts (in each chart layout), maps, ligature maps
-			RegisterViewMode("CHARTS", GlobalProcessingViewMode.Plot, null, p => p.ChartMode_Available);
+			// The active processing window's view modes: charts (in the window's opening layout, and in
+			// each chart layout), maps, ligature maps
+			RegisterViewMode("CHARTS", GlobalProcessingViewMode.Plot, GlobalSubViewMode.Automatical, p => p.ChartMode_Available);
 			RegisterViewMode("CHART_DIST", GlobalProcessingViewMode.Plot, GlobalSubViewMode.Distribution, p => p.ChartModeDistrAvailable);
 			RegisterViewMode("CHART_VERT", GlobalProcessingViewMode.Plot, GlobalSubViewMode.Vertical, p => p.ChartModeVertAvailable);
 			RegisterViewMode("CHART_UNIF", GlobalProcessingViewMode.Plot, GlobalSubViewMode.Unified, p => p.ChartModeUnifiedAvailable);

@@ -453,6 +453,25 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // A fault mended: CHARTS brings back the window's opening layout, a plot of each lead laid out as
+    // the leads are, after another chart layout (it kept the last one).
+    [Fact]
+    public void ChartsBringsBackTheOpeningLayout()
+    {
+      object window = Open("SPECTRUM");
+      var layout = (Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar");
+      GlobalSubViewMode opening = layout.PlotSubViewMode;
+      foreach (string id in new[] { "CHART_UNIF", "CHARTS" })
+      {
+        Controller.ProcessUpdates();
+        Controller[id].Execute();
+      }
+      Controller.ProcessUpdates();
+      Assert.True(Controller["CHARTS"].Checked);
+      Assert.Equal(opening, layout.PlotSubViewMode);
+      Assert.Equal(Leads.Length, Plots(window).Count);
+    }
+
     // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
     // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
     // lags read as at 500 Hz put it at 50).
