@@ -712,7 +712,8 @@ namespace Ralvidor.Parameters
         Background = 256,
         RightBottom = 512,
         AroundArrows = 1024,
-        Full = 2048,
+        /// <summary>The whole slider: its background and its border.</summary>
+        Full = Background | OuterRectangle,
         Back = Background,
         BackBorder = OuterRectangle,
         BackDoubled = 8,

@@ -71,12 +71,12 @@ namespace Ralvidor.EEG9
 			UpdateCommands();
 		}
 
-		/// <summary>The active processing window shows its results in that view mode.</summary>
+		/// <summary>The active processing window shows its results in that view mode, its scroll bars over its new layout.</summary>
 		private void SelectProcessingViewMode(GlobalProcessingViewMode Mode)
 		{
 			IProcessingDockContent content = ActiveProcessingContent as IProcessingDockContent;
 			content.WindowPar.ViewMode = Mode;
-			content.Complex_Update(ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.UPDATE_SETTINGS | ProcUpdateMode.REDRAW_CONTENTS);
+			content.Complex_Update(ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.UPDATE_SETTINGS | ProcUpdateMode.REDRAW_CONTENTS | ProcUpdateMode.AdjustScrollBars);
 			UpdateCommands();
 		}
 

@@ -52,7 +52,8 @@ namespace Ralvidor.CommonData
         /// <summary>The parts a trend slot's fillers draw: their background and the main filler.</summary>
         RedrawFillers = FillersBackground | MainFiller,
         ReinitialiseCurves = 1UL << 39,
-        RenderAligner = 1UL << 40,
+        /// <summary>An aligner board (a processing window's scroll bar) drawn whole: its slots' outer parts, which take their insides along.</summary>
+        RenderAligner = External,
         RenderMaster = 1UL << 41,
         RenderSuperMaster = 1UL << 42,
         /// <summary>The filler redraws a scroller's fillers take: full, occurrence related, their background and main filler.</summary>

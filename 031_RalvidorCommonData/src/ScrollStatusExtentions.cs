@@ -5,11 +5,15 @@ namespace Ralvidor.CommonData
     /// </summary>
     public static class ScrollStatusExtentions
     {
-        /// <summary>The scroll is still moving (dragged, scrolling), not begun, ended or only repainted.</summary>
+        /// <summary>
+        /// The scroll moves the bounds (dragged, scrolling, or a jump by a page, to a point or by the
+        /// wheel, which a dashboard tells as its repaint), not begun or ended.
+        /// </summary>
         public static bool InProgress(this ScrollStatus Status)
         {
             switch (Status)
             {
+                case ScrollStatus.Repaint:
                 case ScrollStatus.Dragged:
                 case ScrollStatus.Mouse:
                 case ScrollStatus.MovingPageSlowly:

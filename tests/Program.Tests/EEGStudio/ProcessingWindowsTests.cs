@@ -472,6 +472,34 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(Leads.Length, Plots(window).Count);
     }
 
+    // A fault mended: the distribution's plots, larger than the window, are each reached with the
+    // window's scroll bar: it spans the distribution, draws its slider, the slider dragged to its end
+    // brings the last row of plots into the window, and a press above it goes back a page (the bar
+    // drew nothing and took no press).
+    [Fact]
+    public void TheDistributionsPlotsAreReachedWithTheScrollBar()
+    {
+      object window = Open("SPECTRUM");
+      Controller.ProcessUpdates();
+      Controller["CHART_DIST"].Execute();
+      var plots = (Control)Call(window, "PlotCon");
+      var bar = (Control)Call(window, "DashboardScrollBarV");
+      Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaHeight"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Overall);
+      object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "VSCR" });
+      var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
+      var at = new System.Drawing.Point(slider.Left + slider.Width / 2, slider.Top + slider.Height / 2);
+      var picture = (System.Drawing.Bitmap)Call(bar, "bitmapAreaShadow");
+      Assert.NotEqual(picture.GetPixel(at.X, (slider.Bottom + bar.Height) / 2), picture.GetPixel(at.X, at.Y));
+      foreach (var step in new[] { Tuple.Create("OnMouseMove", at.Y), Tuple.Create("OnMouseDown", at.Y), Tuple.Create("OnMouseMove", bar.Height), Tuple.Create("OnMouseUp", bar.Height) })
+        Call(bar, step.Item1, new MouseEventArgs(MouseButtons.Left, 1, at.X, step.Item2, 0));
+      Assert.InRange(Plots(window).Max(p => ((System.Drawing.Rectangle)Call(p, "BodyRect")).Bottom), plots.Height / 2, plots.Height);
+      object slice = Call(plots, "ActiveSlice");
+      int last = (int)Call(slice, "ScrollAreaTop");
+      Call(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+      Call(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+      Assert.InRange((int)Call(slice, "ScrollAreaTop"), 0, last - 1);
+    }
+
     // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
     // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
     // lags read as at 500 Hz put it at 50).

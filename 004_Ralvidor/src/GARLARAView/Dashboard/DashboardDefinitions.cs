@@ -190,9 +190,10 @@ namespace Ralvidor.GARLARAView.Dashboard
     LeftMouseButton,
     RightMouseButton,
     Mouse,
-    ActiveSlot,
-    VICINITY,
-    absolute
+    VICINITY = 4,
+    absolute,
+    /// <summary>A scroller's own parts (its slider, the track before and after it) under the left button.</summary>
+    ActiveSlot = LeftMouseButton
   }
 
   public enum FillerDataDrawMode
