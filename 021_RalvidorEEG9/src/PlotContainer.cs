@@ -942,6 +942,14 @@ namespace Ralvidor.EEG9
 			}
 			#endregion
 
+			// The vertical ruler counts from the private area's top, as the plots' data do (its
+			// numbers stood the title's band above it higher than the values drawn).
+			if (SubPars.VRulerRect != Rectangle.Empty)
+			{
+				SubPars.VRulerRect.Height -= CommonProc.FloorDown(SubPars.PrivateRect.Top) - SubPars.VRulerRect.Y;
+				SubPars.VRulerRect.Y = CommonProc.FloorDown(SubPars.PrivateRect.Top);
+			}
+
 			// Для "отзынки" смены размера график замораживаем внутренние размеры графика
 			float HeightCov = SubPars.ElementSizeBase.Height - (float)Top - (float)Bottom;
 

@@ -500,6 +500,19 @@ namespace Program.Tests.EEGStudio
       Assert.InRange((int)Call(slice, "ScrollAreaTop"), 0, last - 1);
     }
 
+    // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
+    // stood a title's band higher): a value read off the ruler is the value drawn there.
+    [Fact]
+    public void TheRulersZeroStandsAtTheDatasZero()
+    {
+      object window = Open("CORRELATION");
+      object plot = Plots(window)[0];
+      var sub = (Ralvidor.Parameters.SubViewModePlotParameters)((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double axis = ((Ralvidor.Parameters.IndividualParametersPlot)sub.ActiveIndPars).AxisHorizontalY;
+      double zero = (double)Call(((System.Collections.IList)Call(plot, "Layers"))[0], "fZeroYLevel");
+      Assert.Equal(((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Top + (int)Math.Floor(zero), ((System.Drawing.Rectangle)Call(plot, "BodyRect")).Top + sub.VRulerRect.Top + (int)Math.Floor(axis));
+    }
+
     // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
     // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
     // lags read as at 500 Hz put it at 50).
