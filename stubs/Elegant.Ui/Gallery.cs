@@ -7,12 +7,17 @@ using System.Windows.Forms;
 
 namespace Elegant.Ui
 {
-    /// <summary>A gallery: its items (its own or its data source's) shown as item controls in rows; a click selects one.</summary>
+    /// <summary>
+    /// A gallery: its items (its own or its data source's) shown as item controls in rows; a click
+    /// selects one. Rows more than it shows are reached by a scroll bar along its right side (the
+    /// real ribbon's gallery has scroll buttons there), or the wheel.
+    /// </summary>
     public class Gallery : Control
     {
         private object dataSource;
         private object selectedItem;
         private int firstRow;
+        private readonly System.Windows.Forms.VScrollBar scroll = new System.Windows.Forms.VScrollBar { Visible = false };
 
         public event EventHandler<GallerySelectedItemChangedEventArgs> SelectedItemChanged;
         public event EventHandler<GalleryItemClickEventArgs> ItemClick;
@@ -29,6 +34,8 @@ namespace Elegant.Ui
             Items = new GalleryItemCollection(this);
             Popup = new PopupMenu();
             SetStyle(ControlStyles.Selectable, true);
+            scroll.Scroll += delegate (object sender, ScrollEventArgs e) { ScrollRows(e.NewValue - firstRow); };
+            Controls.Add(scroll);
         }
 
         public GalleryItemCollection Items { get; }
@@ -241,7 +248,7 @@ namespace Elegant.Ui
         {
             get
             {
-                int n = Math.Max(1, Width / Math.Max(1, ItemWidth));
+                int n = Math.Max(1, (Width - (Overflow ? scroll.Width : 0)) / Math.Max(1, ItemWidth));
                 return MaximumItemsInRowCount > 0 ? Math.Min(n, MaximumItemsInRowCount) : n;
             }
         }
@@ -249,6 +256,12 @@ namespace Elegant.Ui
         private int VisibleRows
         {
             get { return Math.Max(1, Height / Math.Max(1, ItemHeight)); }
+        }
+
+        /// <summary>More items than the rows shown hold: the scroll bar takes its place at the right.</summary>
+        private bool Overflow
+        {
+            get { return !DropDown && Items.Count > VisibleRows * Math.Max(1, Width / Math.Max(1, ItemWidth)); }
         }
 
         /// <summary>
@@ -278,6 +291,7 @@ namespace Elegant.Ui
             {
                 host.Controls.Add(new GalleryItemControl(this, item));
             }
+            Controls.Add(scroll);
             PerformLayout();
         }
 
@@ -343,10 +357,15 @@ namespace Elegant.Ui
 
         protected override void OnLayout(LayoutEventArgs levent)
         {
-            int perRow = PerRow, rows = VisibleRows, w = Math.Min(ItemWidth, Math.Max(1, Width));
+            scroll.Visible = Overflow;
+            int perRow = PerRow, rows = VisibleRows, width = Width - (Overflow ? scroll.Width : 0), w = Math.Min(ItemWidth, Math.Max(1, width));
             if (perRow == 1)
-                w = Width;
-            for (int i = 0; i < Controls.Count; i++)
+                w = width;
+            scroll.SetBounds(width, 0, scroll.Width, Height);
+            scroll.Maximum = Math.Max(0, (Items.Count + perRow - 1) / perRow - 1);
+            scroll.LargeChange = rows;
+            scroll.Value = Math.Min(firstRow, scroll.Maximum);
+            for (int i = 0; i < Controls.Count - 1; i++)
             {
                 int row = i / perRow - firstRow;
                 System.Windows.Forms.Control c = Controls[i];
@@ -367,8 +386,14 @@ namespace Elegant.Ui
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
+            ScrollRows(-Math.Sign(e.Delta));
+        }
+
+        /// <summary>The rows shown moved by that many, within the items' rows.</summary>
+        internal void ScrollRows(int rows)
+        {
             int maxFirst = Math.Max(0, (Items.Count + PerRow - 1) / PerRow - VisibleRows);
-            firstRow = Math.Max(0, Math.Min(maxFirst, firstRow - Math.Sign(e.Delta)));
+            firstRow = Math.Max(0, Math.Min(maxFirst, firstRow + rows));
             PerformLayout();
         }
     }

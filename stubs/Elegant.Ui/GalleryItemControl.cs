@@ -46,6 +46,13 @@ namespace Elegant.Ui
                 base.OnMouseDoubleClick(e);
         }
 
+        /// <summary>The wheel, which Mono gives the focused control (an item clicked), scrolls the gallery's rows.</summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            Gallery.ScrollRows(-Math.Sign(e.Delta));
+        }
+
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);

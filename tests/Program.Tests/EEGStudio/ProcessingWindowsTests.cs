@@ -513,6 +513,24 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Top + (int)Math.Floor(zero), ((System.Drawing.Rectangle)Call(plot, "BodyRect")).Top + sub.VRulerRect.Top + (int)Math.Floor(axis));
     }
 
+    // A fault mended: the bands gallery holds more sets than its rows show: its scroll bar brings the
+    // last, the standard set, into the gallery, and a click picks it (only the first three were shown).
+    [Fact]
+    public void TheBandsGalleryReachesItsLastSet()
+    {
+      object window = Open("SPECTRUM");
+      ((Ralvidor.Parameters.BandSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BandSetList")).GetServiceItem(Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz, true);
+      Choose("BANDS", Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz);
+      Controller.ProcessUpdates();
+      var gallery = Controller["BANDS"].CommandInstances.Cast<object>().OfType<Elegant.Ui.Gallery>().Single();
+      var scroll = gallery.Controls.OfType<VScrollBar>().Single();
+      typeof(ScrollBar).GetMethod("OnScroll", Any).Invoke(scroll, new object[] { new ScrollEventArgs(ScrollEventType.Last, scroll.Maximum - scroll.LargeChange + 1) });
+      var standard = gallery.Controls.OfType<Elegant.Ui.GalleryItemControl>().Single(c => c.GalleryItem.ToString() == Ralvidor.Parameters.BandSetLibrary.BandSet_Std);
+      Assert.InRange(standard.Top, 0, gallery.Height - standard.Height);
+      Call(standard, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+      Assert.Equal(4, ((System.Collections.ICollection)Call(Call(window, "ColumnMan"), "List")).Count);
+    }
+
     // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
     // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
     // lags read as at 500 Hz put it at 50).

@@ -342,7 +342,7 @@ namespace Program.Tests.EEGStudio
       Controller["TR_CHANNEL"].Execute();
       var leads = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryView");
       Assert.Equal(Leads.Length, leads.Items.Count);
-      Assert.Equal(Leads.Length, leads.Controls.Cast<System.Windows.Forms.Control>().Count(c => c.Bottom <= leads.Height));
+      Assert.Equal(Leads.Length, leads.Controls.OfType<Elegant.Ui.GalleryItemControl>().Count(c => c.Bottom <= leads.Height));
       Controller["TR_REMOVEALL"].Execute();
     }
 
