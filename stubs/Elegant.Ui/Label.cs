@@ -19,6 +19,20 @@ namespace Elegant.Ui
         public Image DefaultSmallImage { get; set; }
         public int ImageToTextSpace { get; set; } = 3;
 
+        /// <summary>
+        /// The size its text takes, wrapped at the width proposed (less its image, which stands
+        /// before it): what an auto-sized label grows to, and what the measure panels' message strip
+        /// takes its height from.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Image img = DefaultSmallImage ?? SmallImages.Normal ?? LargeImages.Normal;
+            int imageWidth = img == null ? 0 : img.Width + ImageToTextSpace;
+            int width = proposedSize.Width > imageWidth ? proposedSize.Width - imageWidth : int.MaxValue;
+            Size text = TextRenderer.MeasureText(DisplayText, Font, new Size(width, int.MaxValue), TextFormatFlags.WordBreak);
+            return new Size(text.Width + imageWidth, System.Math.Max(text.Height, img == null ? 0 : img.Height));
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             Rectangle r = ClientRectangle;

@@ -36,5 +36,18 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(resizes, 0, 10);
       Assert.Equal(list.LastHeight, list.Height);
     }
+
+    // A fault mended: a panel shown before a selection tells its state in a strip of its text's
+    // height below its contents (the strip took the whole panel, and the contents, laid out to no
+    // height, stayed blank under Mono after the first selection until the panel was resized).
+    [Fact]
+    public void APanelsStateStripLeavesItsContentsTheirPlace()
+    {
+      Controller["P_SPECTRUM"].Execute();
+      var panel = ((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().OfType<Control>().Single(c => c.GetType().Name == "SpectrumForm");
+      var strip = (Control)Call(panel, "ErrorControl");
+      Assert.True(strip.Visible);
+      Assert.True(((Control)Call(panel, "PlotCon")).Height > strip.Height, strip.Height + " px of " + panel.Height);
+    }
   }
 }
