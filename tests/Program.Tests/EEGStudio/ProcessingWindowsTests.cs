@@ -453,6 +453,84 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // A fault mended: CHARTS brings back the window's opening layout, a plot of each lead laid out as
+    // the leads are, after another chart layout (it kept the last one).
+    [Fact]
+    public void ChartsBringsBackTheOpeningLayout()
+    {
+      object window = Open("SPECTRUM");
+      var layout = (Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar");
+      GlobalSubViewMode opening = layout.PlotSubViewMode;
+      foreach (string id in new[] { "CHART_UNIF", "CHARTS" })
+      {
+        Controller.ProcessUpdates();
+        Controller[id].Execute();
+      }
+      Controller.ProcessUpdates();
+      Assert.True(Controller["CHARTS"].Checked);
+      Assert.Equal(opening, layout.PlotSubViewMode);
+      Assert.Equal(Leads.Length, Plots(window).Count);
+    }
+
+    // A fault mended: the distribution's plots, larger than the window, are each reached with the
+    // window's scroll bar: it spans the distribution, draws its slider, the slider dragged to its end
+    // brings the last row of plots into the window, and a press above it goes back a page (the bar
+    // drew nothing and took no press).
+    [Fact]
+    public void TheDistributionsPlotsAreReachedWithTheScrollBar()
+    {
+      object window = Open("SPECTRUM");
+      Controller.ProcessUpdates();
+      Controller["CHART_DIST"].Execute();
+      var plots = (Control)Call(window, "PlotCon");
+      var bar = (Control)Call(window, "DashboardScrollBarV");
+      Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaHeight"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Overall);
+      object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "VSCR" });
+      var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
+      var at = new System.Drawing.Point(slider.Left + slider.Width / 2, slider.Top + slider.Height / 2);
+      var picture = (System.Drawing.Bitmap)Call(bar, "bitmapAreaShadow");
+      Assert.NotEqual(picture.GetPixel(at.X, (slider.Bottom + bar.Height) / 2), picture.GetPixel(at.X, at.Y));
+      foreach (var step in new[] { Tuple.Create("OnMouseMove", at.Y), Tuple.Create("OnMouseDown", at.Y), Tuple.Create("OnMouseMove", bar.Height), Tuple.Create("OnMouseUp", bar.Height) })
+        Call(bar, step.Item1, new MouseEventArgs(MouseButtons.Left, 1, at.X, step.Item2, 0));
+      Assert.InRange(Plots(window).Max(p => ((System.Drawing.Rectangle)Call(p, "BodyRect")).Bottom), plots.Height / 2, plots.Height);
+      object slice = Call(plots, "ActiveSlice");
+      int last = (int)Call(slice, "ScrollAreaTop");
+      Call(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+      Call(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+      Assert.InRange((int)Call(slice, "ScrollAreaTop"), 0, last - 1);
+    }
+
+    // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
+    // stood a title's band higher): a value read off the ruler is the value drawn there.
+    [Fact]
+    public void TheRulersZeroStandsAtTheDatasZero()
+    {
+      object window = Open("CORRELATION");
+      object plot = Plots(window)[0];
+      var sub = (Ralvidor.Parameters.SubViewModePlotParameters)((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double axis = ((Ralvidor.Parameters.IndividualParametersPlot)sub.ActiveIndPars).AxisHorizontalY;
+      double zero = (double)Call(((System.Collections.IList)Call(plot, "Layers"))[0], "fZeroYLevel");
+      Assert.Equal(((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Top + (int)Math.Floor(zero), ((System.Drawing.Rectangle)Call(plot, "BodyRect")).Top + sub.VRulerRect.Top + (int)Math.Floor(axis));
+    }
+
+    // A fault mended: the bands gallery holds more sets than its rows show: its scroll bar brings the
+    // last, the standard set, into the gallery, and a click picks it (only the first three were shown).
+    [Fact]
+    public void TheBandsGalleryReachesItsLastSet()
+    {
+      object window = Open("SPECTRUM");
+      ((Ralvidor.Parameters.BandSetLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BandSetList")).GetServiceItem(Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz, true);
+      Choose("BANDS", Ralvidor.Parameters.BandSetLibrary.BandSet_1Hz);
+      Controller.ProcessUpdates();
+      var gallery = Controller["BANDS"].CommandInstances.Cast<object>().OfType<Elegant.Ui.Gallery>().Single();
+      var scroll = gallery.Controls.OfType<VScrollBar>().Single();
+      typeof(ScrollBar).GetMethod("OnScroll", Any).Invoke(scroll, new object[] { new ScrollEventArgs(ScrollEventType.Last, scroll.Maximum - scroll.LargeChange + 1) });
+      var standard = gallery.Controls.OfType<Elegant.Ui.GalleryItemControl>().Single(c => c.GalleryItem.ToString() == Ralvidor.Parameters.BandSetLibrary.BandSet_Std);
+      Assert.InRange(standard.Top, 0, gallery.Height - standard.Height);
+      Call(standard, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+      Assert.Equal(4, ((System.Collections.ICollection)Call(Call(window, "ColumnMan"), "List")).Count);
+    }
+
     // The job: the correlation's plots read the lags in milliseconds at the record's rate: O1's
     // 10 Hz sine correlates with itself again a period, 100 ms, after the zero lag (its 250 Hz
     // lags read as at 500 Hz put it at 50).
