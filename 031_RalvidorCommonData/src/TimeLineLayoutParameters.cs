@@ -77,10 +77,13 @@ namespace Ralvidor.CommonData
             SetTotalSeconds(TotalSeconds, false);
         }
 
-        /// <summary>Sets the recorded span; a forced set may also shrink it.</summary>
+        /// <summary>
+        /// Sets the recorded span: a record's own length; a growing total (input running) only
+        /// grows, unless forced.
+        /// </summary>
         public void SetTotalSeconds(double Seconds, bool Forced)
         {
-            if (Forced || Seconds > TotalSeconds) TotalSeconds = Seconds;
+            if (Forced || !VariableTotalSamplesMode || Seconds > TotalSeconds) TotalSeconds = Seconds;
         }
 
         public object Clone()

@@ -18,15 +18,15 @@ namespace Program.Tests.EEGStudio
   {
     DashboardTrendsCompound Board { get { return (DashboardTrendsCompound)Call(Window, "dashboard"); } }
 
-    // The form shows, in place of the fixture's record, one of known sines: C3 at 6 Hz for its
-    // first half, at 16 Hz after; its trend board shown from the ribbon, empty.
-    void OpenChangingSines()
+    // The form shows, in place of the fixture's record, one of known sines (20 s unless given):
+    // C3 at 6 Hz for its first half, at 16 Hz after; its trend board shown from the ribbon, empty.
+    void OpenChangingSines(int Seconds = SinesSeconds)
     {
       Call(form, "CloseGARLARADocument");
       string sines = Path.Combine(dir, "changing.garlara");
       GARLARADocument doc;
-      Converters.EdfRoundTripTests.MakeDocument(sines, out doc, null, SinesSeconds * SinesRate,
-        (t, line) => (short)(line == 0 ? 500 * Math.Sin(2 * Math.PI * (t < SinesSeconds * SinesRate / 2 ? 6 : 16) * t / SinesRate) : 0));
+      Converters.EdfRoundTripTests.MakeDocument(sines, out doc, null, Seconds * SinesRate,
+        (t, line) => (short)(line == 0 ? 500 * Math.Sin(2 * Math.PI * (t < Seconds * SinesRate / 2 ? 6 : 16) * t / SinesRate) : 0));
       doc.CloseDocument();
       Assert.True((bool)Call(form, "OpenDocument", sines, null, false));
       Controller["TR_SW"].Execute();
@@ -125,6 +125,19 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // The span of that mode and seconds chosen in the time line's menu, opened from the ribbon.
+    void ChooseSpan(TrendTimeApertureMode Mode, double Seconds)
+    {
+      Controller["TR_TIMELINE"].Execute();
+      var menu = (Elegant.Ui.ContextMenu)Call(Call(form, "ContextMan"), "menuDashboardTimeLine");
+      menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(Mode, Seconds).Encode()).PerformClick();
+    }
+
+    // The left and width of the virtual area of the board's trend and of its time line: the
+    // line's labels stand over the trend's values where the two are the same.
+    Rectangle TrendArea() { Rectangle r = Board.TrendSlotList.Single().GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); }
+    Rectangle LineArea() { Rectangle r = ((DashScroller)Board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); }
+
     // The job: the time line's menu, opened from the ribbon, sets the span the page shows: ten
     // of the record's twenty seconds spread its trend over twice the board's width, and the time
     // line's labels with it, as they stand over the trend at every span, the time of day too.
@@ -133,28 +146,79 @@ namespace Program.Tests.EEGStudio
     {
       OpenChangingSines();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
-      // the virtual areas' left and width
-      Func<Rectangle> trend = () => { Rectangle r = Board.TrendSlotList.Single().GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); };
-      Func<Rectangle> line = () => { Rectangle r = ((DashScroller)Board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetVirtualArea().Rect; return new Rectangle(r.X, 0, r.Width, 0); };
-      Assert.Equal(trend(), line());
-      int whole = trend().Width;
-      Action<int> span = seconds =>
-      {
-        Controller["TR_TIMELINE"].Execute();
-        var menu = (Elegant.Ui.ContextMenu)Call(Call(form, "ContextMan"), "menuDashboardTimeLine");
-        menu.Items.OfType<Elegant.Ui.ToggleButton>().Single(b => (string)b.Tag == new TrendTimeAperture(TrendTimeApertureMode.DiscreteToPage, seconds).Encode()).PerformClick();
-      };
-      span(10);
+      Assert.Equal(TrendArea(), LineArea());
+      int whole = TrendArea().Width;
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
 
-      Assert.InRange(trend().Width, 2 * whole - 4, 2 * whole + 4);
-      Assert.Equal(trend(), line());
+      Assert.InRange(TrendArea().Width, 2 * whole - 4, 2 * whole + 4);
+      Assert.Equal(TrendArea(), LineArea());
       Controller["TR_ABSTIME"].Execute();
       try
       {
-        Assert.InRange(trend().Width, 2 * whole - 4, 2 * whole + 4);
-        Assert.Equal(trend(), line());
+        Assert.InRange(TrendArea().Width, 2 * whole - 4, 2 * whole + 4);
+        Assert.Equal(TrendArea(), LineArea());
       }
-      finally { Controller["TR_ABSTIME"].Execute(); span(0); }
+      finally { Controller["TR_ABSTIME"].Execute(); ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // A fault mended: at a span a centimetre (10 s/cm, 6 cm/h) a record shorter than the page fills
+    // it, as the time line keeps its range to the record: its labels spread over the page while
+    // the trend took the record's centimetres (75 px of 20 s at 10 s/cm).
+    [Fact]
+    public void ARecordShorterThanThePageFillsItAtASpanACentimetre()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      int page = TrendArea().Width;
+      try
+      {
+        foreach (var span in new[] { Tuple.Create(TrendTimeApertureMode.Sweep, 10.0), Tuple.Create(TrendTimeApertureMode.CmPerHour, 600.0) })
+        {
+          ChooseSpan(span.Item1, span.Item2);
+          Assert.Equal(page, TrendArea().Width);
+          Assert.Equal(TrendArea(), LineArea());
+        }
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // A fault mended: a span a centimetre chosen first on a record longer than the page (600 s at
+    // 10 s/cm, 60 cm) stretches the time line's labels as the trend (they read the whole record
+    // over the page, the former span's, until the board was laid out again).
+    [Fact]
+    public void TheFirstChoiceOfASpanACentimetreStretchesTheTimeLine()
+    {
+      OpenChangingSines(600);
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      int page = TrendArea().Width;
+      try
+      {
+        ChooseSpan(TrendTimeApertureMode.Sweep, 10);
+        Assert.True(TrendArea().Width > 2 * page, TrendArea() + " over " + page);
+        Assert.Equal(TrendArea(), LineArea());
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // A fault mended: a record opened after a longer one spans its own length on the board (the
+    // time line's total only grew: ten seconds on the page of 20 s after a 600-s record spread
+    // the trend over sixty pages).
+    [Fact]
+    public void ARecordOpenedAfterALongerOneSpansItsOwnLength()
+    {
+      OpenChangingSines(600);
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      int page = TrendArea().Width;
+      try
+      {
+        ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+        Assert.InRange(TrendArea().Width, 2 * page - 4, 2 * page + 4);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
       Controller["TR_REMOVEALL"].Execute();
     }
 

@@ -42,6 +42,10 @@ namespace Ralvidor.GARLARAView.Dashboard
                     double NewBegin = Position.Begin;
                     double NewEnd = Position.Begin + NewRangeOverall;
                     Position.SetParameters_(NewBegin, false, NewEnd, true);
+                    // The line is stretched by its own range, as the trends it scrolls are by the
+                    // factor: its area is laid out again over the narrowed range (the layout laid
+                    // it out over the former one, before the trends measured the factor).
+                    RecalculateVirtualArea();
                 }
             }
 

@@ -204,7 +204,9 @@ namespace Ralvidor.GARLARAView.Dashboard
                     length = Board.Pars.Layout.TimeLinePar.GetVirtualAreaLength();
                     double areaLength = InternalArea.Length - EdgeBeginLength - EdgeEndLength;
                     Board.Pars.Layout.TimeLinePar.UpdateVirtualAreaFactor(length, areaLength);
-                    VirtualArea.Length = Ralvidor.CommonData.CommonProc.FloorDown(length);
+                    // A span shorter than the area (a record shorter than the page) fills it, as
+                    // the time line caps its range at the record: its labels stand over the values.
+                    VirtualArea.Length = Ralvidor.CommonData.CommonProc.FloorDown(System.Math.Max(length, areaLength));
                 }
                 // The offset is the virtual length scaled by Begin/Overall. Example: a length of
                 // 6000 with Begin 250 of Overall 1000 gives 1500.
