@@ -349,8 +349,10 @@ namespace Ralvidor.EEG9
 			EEGWindow window = new EEGWindow(this, session.ID);
 			window.CreateContents();
 			window.Show(dockPanel, DockState.Document);
-			// Its resize's update again: in a form already shown its docking resizes it once, and a renderer
-			// falling back there (with its message) leaves that update undone, the view undrawn.
+			// In a form already shown its docking resizes it once, and a renderer falling back there (with its
+			// message) leaves that update undone: the view is laid out as for a restored renderer (its compound,
+			// the marks' sprites, the derivations' rows), then its resize's update at the size the rows leave.
+			window.ComplexUpdate(PlotViewUpdateMode.Recreate | PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble);
 			window.mview.ComplexResize();
 		}
 

@@ -18,10 +18,13 @@ namespace Program.Tests.EEGStudio
 
     // The job: a document opened into the form already shown (its own closed) is drawn at once: the
     // settings' accelerated renderer fails as its window docks (the message told), and the view,
-    // fallen back to GDI+, draws the record's traces with no resize.
+    // fallen back to GDI+, draws the record's traces and its marks (the epoch kept with it) with no resize.
     [Fact]
     public void ADocumentOpenedIntoTheShownFormIsDrawnAtOnce()
     {
+      Controller["MARKERL"].Execute();
+      Controller["MARKERR"].Execute();
+      Controller["EPOCHMARK"].Execute();
       Call(form, "CloseGARLARADocument");
       Ralvidor.EEG9.Config.Data.PlotPar.AcceleratedRendererEnabled = true;
       try { MainWindowJobsTests.WhileShown("MBox", box => { }, () => Assert.True((bool)Call(form, "OpenDocument", file, null, false))); }
@@ -29,6 +32,7 @@ namespace Program.Tests.EEGStudio
       var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
       System.Drawing.Bitmap shot = view.Renderer.GetBitmap(new System.Drawing.Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
       Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.R + p.G + p.B < 60));
+      Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.G > p.R + 20 && p.G > p.B + 60));
     }
 
     // The job: past the forms' limit (four shown, each with its document) the open command's file
