@@ -42,7 +42,7 @@ namespace Ralvidor.EEG9
 			// Scenario programs
 			Register("SCENSTART", delegate { ScenarioMan.Start(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; cmd.Checked = cmd.Enabled && ScenarioMan.State == ScenarioState.InProgress; });
 			Register("SCENPAUSE", delegate (Command cmd) { ScenarioPauseCommand(cmd.Sender); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; cmd.Checked = cmd.Enabled && ScenarioMan.State == ScenarioState.Pause; });
-			Register("SCENSTOP", delegate { ScenarioStopCommand(); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
+			Register("SCENSTOP", delegate { ScenarioStopCommand(false); }, delegate (Command cmd) { cmd.Enabled = ScenarioManagerEnabled; });
 
 			// Video windows
 			Register("VID_WND1", delegate { MediaMan.SwitchMediaWindowState(0); }, null);

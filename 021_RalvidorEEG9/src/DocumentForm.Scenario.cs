@@ -79,10 +79,16 @@ namespace Ralvidor.EEG9
 			UpdateSelectors(SelectorScope.ScenarioManager);
 		}
 
-		public void ScenarioStopCommand()
+		/// <summary>
+		/// Stops the scenario; at its end, its question (stop the data input?) answered Yes, the input
+		/// too, as STOP stops it (the record kept). SCENSTOP stops the scenario only.
+		/// </summary>
+		public void ScenarioStopCommand(bool InputToo = true)
 		{
 			ScenarioMan.Stop();
 			UpdateSelectors(SelectorScope.ScenarioManager);
+			if (InputToo && IsInputing)
+				SwitchInputState(false, false, true);
 		}
 
 		public void ScenarioPauseCommand(object sender)

@@ -47,5 +47,44 @@ namespace Program.Tests.EEGStudio
       }
       finally { StopInput(); }
     }
+
+    // The job: a scenario run during a recording asks at its end whether to stop the data input;
+    // Yes stops it as STOP does (the view's input thread ends, STOP is off), the record kept.
+    [Fact]
+    public void YesAtAScenariosEndStopsTheInput()
+    {
+      var program = new ScenarioProgram();
+      program.Parameters.Name = "Rest";
+      program.Entries.Add(new ScenarioProgramEntry { Enabled = true, Duration = 1, Name = "Eyes open", Template = new OccurrenceTemplate() });
+      program.CurrentEntry = program.Entries[0];
+      Session session = RecordNewDocument();
+      try
+      {
+        var scroll = (System.Threading.Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
+        Call(form, "AdoptScenarioProgram", program);
+        // The question comes in a pass of the test's message loop (no idle there): a tick answers it.
+        var answer = new System.Windows.Forms.Timer { Interval = 200 };
+        answer.Tick += delegate
+        {
+          foreach (var box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible && f.GetType().Name == "MBox").ToList())
+            box.DialogResult = System.Windows.Forms.DialogResult.Yes;
+        };
+        answer.Start();
+        try
+        {
+          Controller["SCENSTART"].Execute();
+          WaitFor(() => !scroll.IsAlive);
+        }
+        finally { answer.Dispose(); }
+        Assert.False(session.Parameters.Inputing);
+        Assert.False(Controller["STOP"].Enabled);
+        Assert.InRange(session.Parameters.TotalRecordedTranslatedSampleCount, 250, long.MaxValue);
+      }
+      finally
+      {
+        if (session.Parameters.Inputing)
+          StopInput();
+      }
+    }
   }
 }
