@@ -214,7 +214,8 @@ namespace Ralvidor.EEG9
 		{
 			window.RebuildEntireDashboard(false);
 			window.SaveDashboardParameters(true);
-			window.ComplexUpdate(PlotViewUpdateMode.None, DashboardUpdateMode.RegenerateEntirely, DerivationsUpdateMode.All | DerivationsUpdateMode.Populate);
+			// The board's height leaves the view its own: the traces are laid out with the names (as ComplexResize does).
+			window.ComplexUpdate(PlotViewUpdateMode.LeadScales, DashboardUpdateMode.RegenerateEntirely, DerivationsUpdateMode.All | DerivationsUpdateMode.Populate);
 			UpdateCommands();
 		}
 

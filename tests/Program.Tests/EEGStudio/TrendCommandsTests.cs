@@ -42,5 +42,35 @@ namespace Program.Tests.EEGStudio
       Assert.Null(board.GetSlot(DashboardBuilder.TimeLineSlotName));
       Assert.True(board.TrendSlotList.Single().GetInternalArea().Rect.Top < top);
     }
+
+    // The job: TR_WIDEUP makes the selected trend taller, the board with it, and the view above it
+    // lays its traces out with the leads' names at once: the layout a resize gives it moves none. Two
+    // steps: a 20 px step that crosses the renderer's 64 px working size renews the renderer, which
+    // lays everything out anew; the other stays within it.
+    [Fact]
+    public void TheHeightUpCommandLaysTheTracesOutWithTheNames()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
+      controller["TR_SW"].Execute();
+      Call(Studio.GetType("Ralvidor.EEG9.Managers.TrendProcessingManager"), "AddTrend", form,
+        new TrendDescription { Kind = new TrendKind(TrendBaseDataType.Spectrum) }, TrendRequestMode.All);
+      // The rows the traces darken in a column of the record (3 s of the 10 s page).
+      Func<int[]> traces = () =>
+      {
+        System.Drawing.Bitmap shot = view.Renderer.GetBitmap(new System.Drawing.Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
+        return Enumerable.Range(0, shot.Height).Where(y => { var p = shot.GetPixel(shot.Width / 10, y); return p.R + p.G + p.B < 60; }).ToArray();
+      };
+      for (int step = 0; step < 2; step++)
+      {
+        int height = view.Height;
+        controller["TR_WIDEUP"].Execute();
+        Assert.True(view.Height < height);
+        int[] drawn = traces();
+        Assert.NotEmpty(drawn);
+        view.ComplexResize();
+        Assert.Equal(traces(), drawn);
+      }
+    }
   }
 }
