@@ -239,8 +239,9 @@ namespace Ralvidor.EEG9
 				CreateTopoArray();
 				ReinitializeMapStructures();
 				RestructureTable();
+				// The plots built anew stand from their area's start: the scroll bars with them.
 				if (chain)
-					mode |= ProcUpdateMode.UPDATE_DATA;
+					mode |= ProcUpdateMode.UPDATE_DATA | ProcUpdateMode.AdjustScrollBars;
 			}
 			if ((mode & ProcUpdateMode.UPDATE_DATA) != 0)
 			{

@@ -475,7 +475,7 @@ namespace Program.Tests.EEGStudio
     // A fault mended: the distribution's plots, larger than the window, are each reached with the
     // window's scroll bar: it spans the distribution, draws its slider, the slider dragged to its end
     // brings the last row of plots into the window, and a press above it goes back a page (the bar
-    // drew nothing and took no press).
+    // drew nothing and took no press); a calculation anew takes the bar back with the plots.
     [Fact]
     public void TheDistributionsPlotsAreReachedWithTheScrollBar()
     {
@@ -498,6 +498,9 @@ namespace Program.Tests.EEGStudio
       Call(bar, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
       Call(bar, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
       Assert.InRange((int)Call(slice, "ScrollAreaTop"), 0, last - 1);
+      // Calculated anew, the plots stand from their area's start again, and the bar with them.
+      Controller["RECALC"].Execute();
+      Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaTop"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Begin);
     }
 
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
