@@ -200,6 +200,9 @@ namespace Ralvidor.EEG9
 
 			controller.CaptureEegWindow = window;
 			session.Parameters.Inputing = true;
+			// The devices' conserved samples count from 0 in each input; the view translates what
+			// lies between these marks, so a former input's must not stand.
+			session.Parameters.FreeConserveSampleStart = session.Parameters.FreeConserveSampleStop = 0;
 			session.ReallocateDataShell();
 			AdoptMontage(session, false, true, true);
 

@@ -37,6 +37,25 @@ namespace Program.Tests.EEGStudio
       WaitFor(() => !scroll.IsAlive);
     }
 
+    // The job: REC again on the same document after STOP records on into its session at once:
+    // its record grows while the new input is still shorter than the former one (which the view
+    // waited out, still, before it took the new input's samples).
+    [Fact]
+    public void RecAfterStopRecordsOnAtOnce()
+    {
+      Session session = RecordNewDocument();
+      WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 2500);
+      StopInput();
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try
+      {
+        WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= recorded + 250);
+        Assert.True(session.Parameters.FreeConserveSampleStop < recorded);
+      }
+      finally { StopInput(); }
+    }
+
     // The job: TEST switches the amplifier's test signal on while it records (the simulator's
     // square on each lead) and off again.
     [Fact]
