@@ -776,7 +776,12 @@ namespace DevExpress.ExpressApp.Xpo
             Session.CommitChanges();
             OnCommitted();
         }
-        public override void Rollback() { Session.DropChanges(); }
+        /// <summary>The changes are dropped, the changed objects read again from the store; then the views are told.</summary>
+        public override void Rollback()
+        {
+            Session.DropChanges();
+            base.Refresh();
+        }
         /// <summary>The object's values read again from the store.</summary>
         public override object ReloadObject(object obj)
         {

@@ -392,6 +392,8 @@ namespace DevExpress.ExpressApp.Win.Templates
                 PropertyGrid properties = new PropertyGrid { SelectedObject = DevExpress.ExpressApp.DC.DcObjectView.For(view.CurrentObject) };
                 // A value set may change others (a method clears its program): all are read again.
                 properties.PropertyValueChanged += (s, e) => properties.Refresh();
+                // Values read again from the store (Cancel) show too.
+                if (view.ObjectSpace != null) view.ObjectSpace.Reloaded += (s, e) => { if (!properties.IsDisposed) properties.Refresh(); };
                 control = properties;
                 DetailView detail = view as DetailView;
                 if (detail != null && detail.GetItems<ListPropertyEditor>().Any())

@@ -209,11 +209,14 @@ namespace DevExpress.Xpo
             foreach (XPBaseObject o in saved) { o.dirty = false; o.CallOnSaved(); }
         }
 
+        /// <summary>The new objects and deletions are dropped; the changed objects take the store's values again (those it no longer holds are dropped).</summary>
         public void DropChanges()
         {
+            foreach (XPBaseObject o in deleted) o.isDeleted = false;
             newObjects.Clear();
             deleted.Clear();
-            loaded.Clear();
+            foreach (KeyValuePair<string, XPBaseObject> entry in loaded.ToList())
+                if (entry.Value.dirty && !Reload(entry.Value)) loaded.Remove(entry.Key);
         }
 
         public bool IsModified { get { return newObjects.Count > 0 || deleted.Count > 0 || loaded.Values.Any(o => o.dirty); } }

@@ -314,6 +314,36 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>Cancel in an examination's window takes it back to the stored values; an edit made after it is saved.</summary>
+        [Fact]
+        public void EditAfterCancelInAnExaminationsWindowIsSaved()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                object oid = null;
+                string cancelled = "";
+                StartTests.FirstStart(program, main =>
+                {
+                    oid = ((DCBaseObject)NewExamination(main)).Oid;
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        IExamination examination = (IExamination)f.Frame.View.CurrentObject;
+                        DetailViewController detail = f.Frame.GetController<DetailViewController>();
+                        examination.Diagnosis = "Abnormal";
+                        detail.CancelAction.DoExecute();
+                        cancelled = examination.Diagnosis;
+                        examination.Diagnosis = "Normal EEG";
+                        detail.SaveAndCloseAction.DoExecute();
+                    });
+                    ((SimpleAction)Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
+                });
+                Assert.Null(cancelled);
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Equal("Normal EEG", ((IExamination)os.GetObjectByKey(typeof(IExamination), oid)).Diagnosis);
+            }
+        }
+
         /// <summary>An examination's attachment is saved out of the database (Upload files) into the file chosen.</summary>
         [Fact]
         public void AttachmentIsUploadedIntoTheFileChosen()
