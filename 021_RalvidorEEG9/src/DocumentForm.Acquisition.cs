@@ -203,6 +203,11 @@ namespace Ralvidor.EEG9
 			// The devices' conserved samples count from 0 in each input; the view translates what
 			// lies between these marks, so a former input's must not stand.
 			session.Parameters.FreeConserveSampleStart = session.Parameters.FreeConserveSampleStop = 0;
+			// The assembly line writes the record from each source's scan mark on; the new input's
+			// samples follow the recorded length, which a former input's mark (past what it
+			// monitored) overshoots.
+			foreach (DataSource source in session.Input.DataSources)
+				source.RecordEventScanStart = source.TotalExpandedSampleCount;
 			session.ReallocateDataShell();
 			AdoptMontage(session, false, true, true);
 

@@ -56,6 +56,23 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // The job: MON, REC, STOP, then MON and REC again keep every recorded sample of both inputs in
+    // the document's file (the second record lost its first samples, as many as the first MON ran).
+    [Fact]
+    public void RecAfterStopKeepsEverySampleWhenTheFormerInputMonitoredFirst()
+    {
+      Session session = RecordNewDocument(monitorFirst: true);
+      StopInput();
+      DataSource source = session.Input.DataSources[0];
+      long recorded = source.TotalExpandedSampleCount;
+      Assert.Equal(session.Parameters.TotalRecordedConservedSampleCount, recorded);
+      Controller["MON"].Execute();
+      Controller["REC"].Execute();
+      try { WaitFor(() => session.Parameters.TotalRecordedConservedSampleCount >= 1000); }
+      finally { StopInput(); }
+      Assert.Equal(recorded + session.Parameters.TotalRecordedConservedSampleCount, source.TotalExpandedSampleCount);
+    }
+
     // The job: TEST switches the amplifier's test signal on while it records (the simulator's
     // square on each lead) and off again.
     [Fact]
