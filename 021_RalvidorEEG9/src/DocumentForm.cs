@@ -195,9 +195,20 @@ namespace Ralvidor.EEG9
 				FileName = converter.DestinationFileName;
 			}
 
+			// A file that does not open (missing, not a package) is told as an import's error is, and
+			// the form stays empty.
 			GARLARADocument document = new GARLARADocument();
-			if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))
+			try
+			{
+				if (!document.OpenDocument(FileName, documentOptions.IsAutoReconstructRoot))
+					return false;
+			}
+			catch (Exception ex)
+			{
+				document.CloseDocumentDirect();
+				ErrorManager.ProcessError(ex);
 				return false;
+			}
 
 			// Each session's data sources link to their binaries before its views read them; their
 			// buffers hold what the screen shows (its width sets them as they are made).
@@ -264,7 +275,9 @@ namespace Ralvidor.EEG9
 					OpenDocument(dialog.FileName, documentOptions, true);
 				else
 				{
-					DocumentForm form = Program.FormManager.GetDocumentForm(DocumentFormReturnType.Document, DocumentFormReturnType.New, dialog.FileName, documentOptions, true);
+					// The form that holds the file already, else an empty one, else a new one.
+					DocumentForm form = Program.FormManager.GetDocumentForm(DocumentFormReturnType.Document, DocumentFormReturnType.Null, dialog.FileName, documentOptions, true)
+						?? Program.FormManager.GetDocumentForm(DocumentFormReturnType.Empty, DocumentFormReturnType.New, null, documentOptions, true);
 					// No new form past the forms' limit (SystemParameters.FormsMaxCount).
 					if (form == null)
 						ErrorManager.ProcessError(EEG9ErrorCode.COMMON_OPENLIMITREACHED);
@@ -308,6 +321,7 @@ namespace Ralvidor.EEG9
 
 			DocumentFile = null;
 			ContentsCreated = false;
+			UpdateEventWindow();
 			UpdateCaption();
 			UpdateCommands();
 			if (DocumentClosed != null)
@@ -332,10 +346,22 @@ namespace Ralvidor.EEG9
 			for (int i = 0; (session = DocumentFile.GetSession(i)) != null; i++)
 				ShowSessionWindow(session);
 			ContentsCreated = true;
+			UpdateEventWindow();
 			UpdateCaption();
 			UpdateCommands();
 			if (DocumentOpened != null)
 				DocumentOpened(this, EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The event list, when made, takes the rows of the document the form holds now (of its active
+		/// EEG window), or none with no document.
+		/// </summary>
+		private void UpdateEventWindow()
+		{
+			EventWindow events = DockManager.GetContent(ContentType.EventsWindow, false) as EventWindow;
+			if ((events != null) && events.InternalControlsCreated)
+				events.UpdateState((DocumentFile == null) ? null : GetActiveDocumentWindow(true) as EEGWindow);
 		}
 
 		/// <summary>An EEG window of the session, among the document windows.</summary>

@@ -35,6 +35,46 @@ namespace Program.Tests.EEGStudio
       Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.G > p.R + 20 && p.G > p.B + 60));
     }
 
+    /// <summary>
+    /// New forms beside this one up to the forms' limit, each opened with a document of its own, added
+    /// to forms as they are made.
+    /// </summary>
+    void FillTheForms(System.Collections.Generic.List<object> forms)
+    {
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      for (int i = 1; i < Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount; i++)
+      {
+        object other = Call(manager, "GetDocumentForm", Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "New"), Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "Any"), null, null, true);
+        forms.Add(other);
+        Assert.True((bool)Call(other, "OpenDocument", NewDocument("rec" + i + ".garlara"), null, false));
+      }
+    }
+
+    /// <summary>A new document file of the test's record, in the test's folder.</summary>
+    string NewDocument(string name)
+    {
+      string path = System.IO.Path.Combine(dir, name);
+      GARLARADocument doc;
+      Converters.EdfRoundTripTests.MakeDocument(path, out doc);
+      doc.CloseDocument();
+      return path;
+    }
+
+    /// <summary>The open command of this form, its dialog given the file; what the message boxes told.</summary>
+    string OpenThroughTheDialog(string path)
+    {
+      string told = "";
+      Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+      all = c => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(all(k)));
+      MainWindowJobsTests.WhileShown("MBox", box => told += string.Join("|", all(box).Select(c => c.Text)), () =>
+        MainWindowJobsTests.WhileShown("DialogForm", dialog =>
+        {
+          all(dialog).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Text == "").Text = path;
+          all(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+        }, () => Controller["OPENDOC"].Execute()));
+      return told;
+    }
+
     // The job: past the forms' limit (four shown, each with its document) the open command's file
     // opens no fifth form: the open-limit message tells it.
     [Fact]
@@ -44,30 +84,50 @@ namespace Program.Tests.EEGStudio
       var forms = new System.Collections.Generic.List<object>();
       try
       {
-        for (int i = 1; i < Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount; i++)
-        {
-          string copy = System.IO.Path.Combine(dir, "rec" + i + ".garlara");
-          GARLARADocument doc;
-          Converters.EdfRoundTripTests.MakeDocument(copy, out doc);
-          doc.CloseDocument();
-          object other = Call(manager, "GetDocumentForm", Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "New"), Enum.Parse(Studio.GetType("Ralvidor.EEG9.DocumentFormReturnType"), "Any"), null, null, true);
-          forms.Add(other);
-          Assert.True((bool)Call(other, "OpenDocument", copy, null, false));
-        }
-        string fifth = System.IO.Path.Combine(dir, "fifth.garlara");
-        GARLARADocument five;
-        Converters.EdfRoundTripTests.MakeDocument(fifth, out five);
-        five.CloseDocument();
-        string told = null;
-        Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
-        all = c => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(all(k)));
-        MainWindowJobsTests.WhileShown("MBox", box => told = string.Join("|", all(box).Select(c => c.Text)), () =>
-          MainWindowJobsTests.WhileShown("DialogForm", dialog =>
-          {
-            all(dialog).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Text == "").Text = fifth;
-            all(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
-          }, () => Controller["OPENDOC"].Execute()));
-        Assert.Contains(Strings.ErrorMsg_Common_OpenFormLimit, told);
+        FillTheForms(forms);
+        Assert.Contains(Strings.ErrorMsg_Common_OpenFormLimit, OpenThroughTheDialog(NewDocument("fifth.garlara")));
+        Assert.Equal(Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount, (int)Call(manager, "VisibleForUserFormsCount"));
+      }
+      finally
+      {
+        foreach (object other in forms)
+          Call(other, "CloseGARLARADocument");
+      }
+    }
+
+    // The job: a document file that does not open (here not a package) is told in the error box, its
+    // code under the details, and the form stays empty: the program goes on.
+    [Fact]
+    public void ADocumentThatDoesNotOpenIsToldAndTheFormStaysEmpty()
+    {
+      Call(form, "CloseGARLARADocument");
+      string broken = System.IO.Path.Combine(dir, "Broken doc.garlara");
+      System.IO.File.WriteAllText(broken, "not a package");
+      string told = null;
+      bool opened = true;
+      MainWindowJobsTests.WhileShown("MBox", box => told = ((Control)Call(box, "labelDetailsText")).Text,
+        () => opened = (bool)Call(form, "OpenDocument", broken, null, false));
+      Assert.False(opened);
+      Assert.Contains("2000:0023", told);
+      Assert.Null(Call(form, "DocumentFile"));
+    }
+
+    // The job: with four forms shown, one of them emptied by its Close Document, the open command of a
+    // form holding a document opens the file in the empty form (no open-limit message).
+    [Fact]
+    public void OpenBesideAnEmptyFormFillsIt()
+    {
+      object manager = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager");
+      // As the program's start does: the modules the opened file's recents are told to.
+      QuadInstanceApplication.InitApplicationModuleDescriptions((Ralvidor.EEG9.InstanceCoordinator.ApplicationModuleType)Call(Studio.GetType("Ralvidor.EEG9.Program"), "Module_Type"));
+      var forms = new System.Collections.Generic.List<object>();
+      try
+      {
+        FillTheForms(forms);
+        Call(forms[0], "CloseGARLARADocument");
+        string fifth = NewDocument("fifth.garlara");
+        Assert.DoesNotContain(Strings.ErrorMsg_Common_OpenFormLimit, OpenThroughTheDialog(fifth));
+        Assert.Equal(fifth, ((GARLARADocument)Call(forms[0], "DocumentFile")).DocumentFileName);
         Assert.Equal(Ralvidor.EEG9.Config.Data.SysPar.FormsMaxCount, (int)Call(manager, "VisibleForUserFormsCount"));
       }
       finally

@@ -407,6 +407,32 @@ namespace Program.Tests.EEGStudio
       Assert.Equal("", rows());
     }
 
+    // The job: a document opened into the form after Close Document fills the shown event list with its
+    // own rows: none for a document with no marks after one with an epoch, the epoch's when it opens again.
+    [Fact]
+    public void TheEventListFollowsTheDocumentOpenedIntoTheForm()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["EVENTWND"].Execute();
+      object events = Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "EventsWindow"), false);
+      Func<string> rows = () => string.Join(" ", ((System.Collections.IEnumerable)Call(Call(events, "eventSet"), "RawSet")).Cast<object>()
+        .Where(e => ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0).Depository.Occurrences.Contains((Occurrence)Call(e, "Occurrence")))
+        .Select(e => Call(e, "EventType")).OrderBy(t => t.ToString()));
+      Func<int> count = () => ((System.Collections.IEnumerable)Call(Call(events, "eventSet"), "RawSet")).Cast<object>().Count();
+      controller["MARKERL"].Execute();
+      controller["MARKERR"].Execute();
+      controller["EPOCHMARK"].Execute();
+      Assert.Equal("BeginEpoch EndEpoch", rows());
+
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "OpenDocument", NewDocument("other.garlara"), null, false));
+      Assert.Equal(0, count());
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "OpenDocument", file, null, false));
+      Assert.Equal("BeginEpoch EndEpoch", rows());
+      Assert.Equal(2, count());
+    }
+
     // The job: the event list's check box shows the event list docked in the form, and hides it.
     [Fact]
     public void TheEventListCheckBoxShowsTheEventList()
