@@ -317,8 +317,13 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		public bool ShowApplicationOptions(Type PageType, ApplicationOptionsFlags Flags)
 		{
-			if (applicationOptionsDlg == null || applicationOptionsDlg.IsDisposed)
-				applicationOptionsDlg = new ApplicationOptionsDlg();
+			// A dialog of its own for each opening: its navigation shows the pages that the active
+			// document calls for as it is made, and Mono makes a shown dialog's handles anew at its
+			// next showing, where a page that its former session ended (the montage page's head)
+			// took its grid's leads again before its entry.
+			if (applicationOptionsDlg != null && !applicationOptionsDlg.Visible)
+				applicationOptionsDlg.Dispose();
+			applicationOptionsDlg = new ApplicationOptionsDlg();
 
 			ApplOptSessionSharedData data = new ApplOptSessionSharedData();
 			data.conf = Config.Data;
@@ -336,6 +341,8 @@ namespace Ralvidor.EEG9
 			data.PairSetLib = Program.PairSetList;
 			if (!applicationOptionsDlg.Setup(data, Flags))
 				return false;
+			// The pages that the settings' input set calls for (the constructor has no settings yet).
+			applicationOptionsDlg.InitPageButtons(false);
 			applicationOptionsDlg.OKAction = delegate (ApplOptSessionSharedData d) { ApplyApplicationOptions(d); };
 			applicationOptionsDlg.ApplyAction = ApplyApplicationOptions;
 

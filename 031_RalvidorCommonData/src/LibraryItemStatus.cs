@@ -8,6 +8,11 @@ namespace Ralvidor.CommonData
     {
         UnChanged = 0,
         Modified = 0x1,
+        /// <summary>
+        /// A montage or pair set taken from its page's grid (its leads or pairs edited): to be written
+        /// by the next Sync, as Modified (declared here, Mono still prints the value as Modified).
+        /// </summary>
+        HasBeenEdited = Modified,
         New = 0x2,
         OrderService = 0x4,
         Normal = 0x8,
@@ -24,7 +29,6 @@ namespace Ralvidor.CommonData
         Default = 0x4000,
         Updated = 0x8000,
         AppearanceChanged = 0x10000,
-        HasBeenEdited = 0x20000,
         OK = 0x40000,
         Common = 0x80000,
         UserDefined = 0x100000,

@@ -320,6 +320,24 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // The fault: the options opened first with no document kept that opening's pages for the run, so a
+    // new examination with video had no Video page and VID_OPTIONS opened nothing; each opening now
+    // shows the pages of its document.
+    [Fact]
+    public void VideoOptionsOpenInAnExaminationAfterTheOptionsOpenedWithNoDocument()
+    {
+      Call(form, "CloseGARLARADocument");
+      bool video = true;
+      MainWindowJobsTests.WhileShown("ApplicationOptionsDlg", dlg => { video = ((Control)Call(dlg, "toggleButtonVideo")).Visible; dlg.DialogResult = DialogResult.Cancel; },
+        () => Run("OPTIONS"));
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new OpenDocumentOptions { MethodID = ExaminationMethodId.EEGStudio }));
+      string page = null;
+      MainWindowJobsTests.WhileShown("ApplicationOptionsDlg", dlg => { page = Call(dlg, "CurrentPageID").ToString(); dlg.DialogResult = DialogResult.Cancel; },
+        () => Run("VID_OPTIONS"));
+      Assert.False(video);
+      Assert.Equal("Video", page);
+    }
+
     // The job: with the camera as the first video's, monitoring on the device simulator shows it in the
     // first video window: its capture connects as far as the licence's VIDEO feature, which no dongle
     // unlocks, and the window tells so.

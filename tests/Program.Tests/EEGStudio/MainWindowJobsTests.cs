@@ -325,6 +325,68 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
 
+    /// <summary>A montage of one lead, C4 against C3, in the montage library (written to its folder).</summary>
+    static MontageLibrary LibraryWithAMontageOfLeads()
+    {
+      var montage = new Ralvidor.ObsaNor.ViewComposite();
+      montage.Channels.Add(new Ralvidor.ObsaNor.ViewCompositeChannel(Ralvidor.Essentials.UID.C4, Ralvidor.Essentials.UID.C3, null));
+      montage.Parameters.Name = "C4-C3";
+      var library = (MontageLibrary)T("Program").GetField("MontageList", All).GetValue(null);
+      library.Add(montage);
+      library.Sync(false, true);
+      return library;
+    }
+
+    static Control OnPage(object page, string field)
+    {
+      return (Control)page.GetType().GetField(field, All).GetValue(page);
+    }
+
+    // The fault: the options opened again after the Montages page had shown a montage's leads ended the
+    // program (Mono made the kept dialog's handles anew, and the grid took its leads again for a head
+    // that its former session had ended); each opening shows the leads, as often as asked.
+    [Fact]
+    public void TheMontageLibraryOpensAgainOnAMontageOfLeads()
+    {
+      LibraryWithAMontageOfLeads();
+      var rows = new List<int>();
+      for (int i = 0; i < 3; i++)
+        WhileShown("ApplicationOptionsDlg", dlg =>
+        {
+          object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+          rows.Add(((DataGridView)OnPage(page, "dgvLeads")).Rows.Count);
+          dlg.DialogResult = DialogResult.OK;
+        }, () => Execute("LIBRARIES"));
+      Assert.Equal(new[] { 1, 1, 1 }, rows);
+    }
+
+    // The job: the Montages page shows the library's list, a montage's leads and its head in their
+    // columns, within the page (Mono's table left them a few pixels wide, the head past the page's
+    // edge), and a lead added there is in the montage OK writes (an edited montage was not written).
+    [Fact]
+    public void TheMontagesPageShowsItsColumnsAndALeadAddedThereIsWritten()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      var widths = new List<int>();
+      int right = 0, pageWidth = 0;
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        foreach (string field in new[] { "galleryMontages", "dgvLeads", "panelHeadControl" })
+          widths.Add(OnPage(page, field).Width);
+        right = OnPage(page, "panelHeadControl").Right;
+        pageWidth = ((Control)page).ClientSize.Width;
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddLead")).PerformClick();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+
+      Assert.All(widths, width => Assert.InRange(width, 150, 1000));
+      Assert.InRange(right, 0, pageWidth);
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Equal(2, reopened.Single(m => m.Parameters.Name == "C4-C3").Channels.Count);
+    }
+
     // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
     // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
     // which the library's save did not write).
