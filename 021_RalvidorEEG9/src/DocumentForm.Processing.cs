@@ -129,7 +129,8 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Opens a processing window of that type on the active window's session and calculates it
-		/// over the intervals (the markers' selection, else the whole record, when none are given).
+		/// over the intervals (the markers' selection, else the whole record, when none are given);
+		/// null when that calculation failed.
 		/// </summary>
 		internal ProcessingWindow OpenProcessingWindow(ProcessingType Type, List<Occurrence> Intervals)
 		{
@@ -154,7 +155,12 @@ namespace Ralvidor.EEG9
 			window.CreateContents();
 			window.UpdateWindowCaption();
 			window.Show(dockPanel, DockState.Document);
-			RecalculateProcessingWindow(window);
+			if (!RecalculateProcessingWindow(window))
+			{
+				// A window whose first calculation fails (its error told) has nothing to show: it closes.
+				window.Close();
+				return null;
+			}
 			return window;
 		}
 
@@ -169,12 +175,13 @@ namespace Ralvidor.EEG9
 			}
 		}
 
-		/// <summary>The processing window calculates its result anew and builds its data and display from it.</summary>
-		private void RecalculateProcessingWindow(ProcessingWindow window)
+		/// <summary>The processing window calculates its result anew and builds its data and display from it; false when the calculation failed.</summary>
+		private bool RecalculateProcessingWindow(ProcessingWindow window)
 		{
-			window.Recalculate(RecalculateMode.Standard, window.ProcessManLink.ChunkIndex);
+			bool calculated = window.Recalculate(RecalculateMode.Standard, window.ProcessManLink.ChunkIndex);
 			window.Complex_Update(ProcUpdateMode.GLOBAL_VALUE_PROCESSING_MODE | ProcUpdateMode.END_PROCESSING_START_CALCULATION, false);
 			UpdateCommands();
+			return calculated;
 		}
 
 		/// <summary>The compute wizard: a processing type and the intervals to calculate it over, then its window.</summary>

@@ -133,7 +133,7 @@ namespace Ralvidor.EEG9
 			AddButton(controller["CHUNK_PREV"], Strings.Ribbon_ButtonPrevChunk_Tip);
 			AddButton(controller["CHUNK_NEXT"], Strings.Ribbon_ButtonNextChunk_Tip);
 			AddButton(controller["CHUNK_LAST"], Strings.Ribbon_ButtonNextLongChunk_Tip);
-			Elegant.Ui.Label chunkNumber = AddControl(new Elegant.Ui.Label(), null, "");
+			Elegant.Ui.Label chunkNumber = AddControl(new Elegant.Ui.Label { AutoSize = false }, null, "");
 			Register("CHUNK_NUMBER", null, delegate (Command cmd)
 			{
 				chunkNumber.Text = (ActiveChunking == null) ? "" : ActiveChunking.GetDescription();

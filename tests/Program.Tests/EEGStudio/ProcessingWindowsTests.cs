@@ -351,6 +351,34 @@ namespace Program.Tests.EEGStudio
       Assert.True(Links(window)["O1"](10, Ralvidor.Parameters.RangeProcessingMode.Max) > 100 * Links(window)["O1"](6, Ralvidor.Parameters.RangeProcessingMode.Max));
     }
 
+    // A fault mended: a processing window whose first calculation fails (the coherence over a 5 s
+    // selection, too short for its intervals) tells the error and closes (it stayed, unpainted).
+    [Fact]
+    public void AProcessingWindowWhoseCalculationFailsCloses()
+    {
+      ShowPanelsAtASelectionOnO1();
+      Controller.ProcessUpdates();
+      string messages = Answering(delegate { Controller["COHERENCE"].Execute(); });
+      Assert.Contains("COH_CAPACITY_OF_INTERVALS_IS_NOT_ENOUGH", messages);
+      Application.DoEvents();
+      Assert.DoesNotContain(((System.Collections.IEnumerable)Call(form, "GetDocumentWindows")).Cast<object>(), w => w.GetType().Name == "CoherenceWindow");
+    }
+
+    // A fault mended: a processing window's info line reads whole, its type and view mode and the
+    // interval processed (its labels kept their designer's 9 and 18 px: "P" and "S").
+    [Fact]
+    public void TheInfoLineOfAProcessingWindowReadsWhole()
+    {
+      object window = Open("SPECTRUM");
+      Application.DoEvents();
+      foreach (string name in new[] { "labelProcInfo", "labelTime" })
+      {
+        var label = (Control)Call(window, name);
+        Assert.Contains(name == "labelTime" ? Strings.Processing_ProcessedInterval : ": ", label.Text);
+        Assert.True(label.Width >= TextRenderer.MeasureText(label.Text, label.Font).Width, name + ": " + label.Width + " px for " + label.Text);
+      }
+    }
+
     // The job: COPYTO publishes the active processing window into the RTF file named in the save
     // dialog, with its publishing options: the spectrum window's title and its picture.
     [Fact]
