@@ -27,7 +27,6 @@ namespace Ralvidor.Essentials {
 		Channel = EEG,
 		Electrode = ELECTRODE,
 		Event = EVENT,
-		Poly = POLY,
 		Stimulus = STIMULUS,
 		AD_EVENTBLOCK = 1,
 		Accelerometer = 2,
@@ -39,7 +38,6 @@ namespace Ralvidor.Essentials {
 		/// <summary>The bio (polygraphic) kind, as WinHRV's export selects its channel by.</summary>
 		BIOGRAPHY = BIO,
 		BfbElectrode = 8192,
-		Bipolar = 16384,
 		CHANNEL = 32768,
 		CNT_UID = 0x40000,
 		Caption = 0x80000,
@@ -55,6 +53,8 @@ namespace Ralvidor.Essentials {
 		/// <summary>The electrodes the head picture places by their sphere position: the scalp's (EEG).</summary>
 		DEVICE_EXTERNAL = EEG,
 		DEVICE_INTERNAL = 0x40000000,
+		/// <summary>The polygraphic leads' kind (Poly1..Poly8 are the BIO UIDs), as the exports select their leads by.</summary>
+		Poly = BIO,
 		DEVICE_MANUAL = 0x80000000,
 		DEVICE_TOP = 0x20001,
 		DUMMY = 0x20002,
@@ -71,6 +71,8 @@ namespace Ralvidor.Essentials {
 		EMG_UID = 0x2000D,
 		ENG_BIP = 0x2000E,
 		EVENT = 0x2000F,
+		/// <summary>The polygraphic (BIO) leads' kind, whose joint GetJointType marks as it does a bipolar lead's.</summary>
+		Bipolar = BIO,
 		EYE = 0x20010,
 		ElectrodeGround = 0x20011,
 		ElectrodeLogical = 0x20012,
@@ -79,6 +81,8 @@ namespace Ralvidor.Essentials {
 		FP1 = EEG,
 		Freereference = 0x20015,
 		GND = 0x20016,
+		/// <summary>The polygraphic leads' kind, as the WinEEG export selects its leads by.</summary>
+		PolySet = BIO,
 		ID_ED_EEG_REFERENTIAL_CHANNEL = EEG,
 		IND = 0x20018,
 		INDIVIDUALREF = 0x20019,
@@ -105,7 +109,6 @@ namespace Ralvidor.Essentials {
 		PSG = 0x2002E,
 		/// <summary>The service kind (NOREF, events, ground) that GetJointType lets stand beside a lead's emitter.</summary>
 		PatientData = SRV,
-		PolySet = 0x20030,
 		/// <summary>The referential (monopolar EEG) leads, which a processing window shows and fits its gain to by default.</summary>
 		R = EEG,
 		REFChannel = REF,
@@ -147,12 +150,13 @@ namespace Ralvidor.Essentials {
 		_16_LINKED = 0x20053,
 		_32_ICA_POLY = 0x20054,
 		_MasterMontageSourceSignal = 0x20055,
-		emg = 0x20056,
 		emg_hi = 0x20057,
 		ied_dr = 0x20058,
 		ncBLACK = 0x20059,
 		utid_Electrode = 0x2005A,
 		utid_Reference = 0x2005B,
+		/// <summary>The polygraphic (BIO) leads' kind, whose samples the view's transcoder calibrates as it does the EEG's.</summary>
+		emg = BIO,
 		Telemetry = 0x2005C,
 	};
 

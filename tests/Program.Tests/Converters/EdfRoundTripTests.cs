@@ -202,6 +202,22 @@ namespace Program.Tests.Converters
       again.CloseDocument();
     }
 
+    // Imports an EDF file into a document and opens it with its views, as the EEG window does.
+    static Session ImportWithViews(string edf, string target, out GARLARADocument doc)
+    {
+      var importer = new ImportDataProcessorEDF(edf, target, null, EDFImportMode.Raw, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(target, false));
+      var session = doc.GetSession(0);
+      doc.ReconcileBinaries(session, 0);
+      session.ReallocateDataShell();
+      session.CreateActiveViews(false);
+      return session;
+    }
+
     // The job: an EDF+ of the frontal leads (Fp1, Fp2) imports with both leads shown in the
     // document's view, as the EEG window builds it.
     [Fact]
@@ -212,20 +228,48 @@ namespace Program.Tests.Converters
       string edf = Path.Combine(dir, "rec.edf");
       Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
       doc.CloseDocument();
-      string back = Path.Combine(dir, "back.garlara");
-      var importer = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
-      Assert.True(importer.InitializeFileProcessing());
-      importer.ProcessDataInterval();
-      importer.FinalizeFileProcessing();
-
-      var again = new GARLARADocument();
-      Assert.True(again.OpenDocument(back, false));
-      var read = again.GetSession(0);
-      again.ReconcileBinaries(read, 0);
-      read.ReallocateDataShell();
-      read.CreateActiveViews(false);
+      GARLARADocument again;
+      var read = ImportWithViews(edf, Path.Combine(dir, "back.garlara"), out again);
       Assert.Equal(new[] { (int)UID.Fp1, (int)UID.Fp2 }, read.ActiveView.Channels.Cast<ViewCompositeChannel>().Where(c => c.PositionIndex >= 0).Select(c => (int)c.UID));
       again.CloseDocument();
+    }
+
+    // The job: an EDF's polygraphic leads (Poly1, Poly5 beside scalp leads) are leads the view draws
+    // and exports: the BrainLoc export, which takes the view's EEG and polygraphic leads, writes each
+    // with its samples (10 Hz sines of 100, 200, 300 and 400 uV) after the view's filters.
+    [Fact]
+    public void AnEdfsPolyLeadsAreDrawnAndExported()
+    {
+      string[] labels = { "EEG C3", "EEG C4", "Poly1", "Poly5" };
+      Func<int, int, short> sample = (t, lead) => (short)Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate));
+      var edf = new System.Text.StringBuilder();
+      Func<object, int, string> field = (v, w) => v.ToString().PadRight(w);
+      edf.Append(field(0, 8)).Append(field("X", 160)).Append(field("01.01.20", 8)).Append(field("10.00.00", 8))
+        .Append(field(256 * (labels.Length + 1), 8)).Append(field("", 44)).Append(field(Ticks / Rate, 8)).Append(field(1, 8)).Append(field(labels.Length, 4));
+      foreach (var column in new[] { Tuple.Create("", 16), Tuple.Create("", 80), Tuple.Create("uV", 8), Tuple.Create("-3276.8", 8), Tuple.Create("3276.7", 8),
+        Tuple.Create("-32768", 8), Tuple.Create("32767", 8), Tuple.Create("", 80), Tuple.Create(Rate.ToString(), 8), Tuple.Create("", 32) })
+        foreach (string label in labels)
+          edf.Append(field(column.Item2 == 16 ? label : column.Item1, column.Item2));
+      var bytes = new List<byte>(System.Text.Encoding.ASCII.GetBytes(edf.ToString()));
+      for (int record = 0; record < Ticks / Rate; record++)
+        for (int lead = 0; lead < labels.Length; lead++)
+          for (int t = record * Rate; t < (record + 1) * Rate; t++)
+            bytes.AddRange(BitConverter.GetBytes(sample(t, lead)));
+      string file = Path.Combine(dir, "poly.edf"), back = Path.Combine(dir, "poly.garlara"), brl = Path.Combine(dir, "poly.brl");
+      File.WriteAllBytes(file, bytes.ToArray());
+      GARLARADocument doc;
+      var read = ImportWithViews(file, back, out doc);
+      Export(new ExportDataProcessorBrainLoc(brl, read, new ExportTypeParametersBrainLoc(), doc), read);
+      doc.CloseDocument();
+
+      byte[] written = File.ReadAllBytes(brl);
+      int frames = Ticks, start = written.Length - frames * labels.Length * 4;
+      Assert.Contains("Poly5", System.Text.Encoding.ASCII.GetString(written, 0, start));
+      for (int lead = 0; lead < labels.Length; lead++)
+      {
+        float peak = Enumerable.Range(Rate, frames - Rate).Max(t => Math.Abs(BitConverter.ToSingle(written, start + (t * labels.Length + lead) * 4)));
+        Assert.InRange(peak, 90 * (lead + 1), 110 * (lead + 1));
+      }
     }
   }
 }
