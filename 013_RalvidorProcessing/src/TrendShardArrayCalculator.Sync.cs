@@ -8,8 +8,9 @@ namespace Ralvidor.Processing
     {
         /// <summary>
         /// A slot that this run did not recalculate keeps its results: its bank from the old
-        /// set (matched by kind and slot instance) is taken into the new set with its tracer,
-        /// so that the new set replaces the old one whole.
+        /// set (the one the board shows it, of its kind and leads: slots of one kind and lead
+        /// share a bank, which keeps the instance of the last slot set up) is taken into the new
+        /// set with its tracer, so that the new set replaces the old one whole.
         /// </summary>
         private void SyncBanks(TrendArrayCalcParameters arrayPars)
         {
@@ -21,16 +22,14 @@ namespace Ralvidor.Processing
                 if (trendSlot.Kind == null || trendSlot.RequiresRecalculation)
                     continue;
 
-                foreach (DataBankGeneric oldBank in Old_Banks)
-                {
-                    if (!oldBank.CompliesInstanceID(trendSlot.Kind, trendSlot.InstanceID) || HoldsBank(oldBank))
-                        continue;
+                DataBankGeneric oldBank = Old_Banks.GetCompatibleDataBank(trendSlot, true) as DataBankGeneric;
+                if (oldBank == null || HoldsBank(oldBank))
+                    continue;
 
-                    Banks.AddValueBank(oldBank);
-                    DataBankTracedElements tracedBank = oldBank as DataBankTracedElements;
-                    if (tracedBank != null)
-                        SyncTracer(tracedBank, Old_Banks);
-                }
+                Banks.AddValueBank(oldBank);
+                DataBankTracedElements tracedBank = oldBank as DataBankTracedElements;
+                if (tracedBank != null)
+                    SyncTracer(tracedBank, Old_Banks);
             }
         }
 

@@ -252,7 +252,14 @@ namespace Ralvidor.Processing
 					return GetUniqueTracer(kind);
 			}
 
-			// The dashboard's kinds (Shredder2, DC, Chaser...) are grouped the same way, the key the
+			// The chaser keeps a value only where it changes, so each of its trends (amplitude...) has
+			// times of its own: its bank takes a tracer of its own, as the custom arrays do.
+			if (kind.ShardBaseDataType==TrendBaseDataType.Chaser)
+			{
+				return GetUniqueTracer(kind);
+			}
+
+			// The dashboard's other kinds (Shredder2, DC...) are grouped the same way, the key the
 			// biofeedback manager looks the tracer of its kind up by.
 			return ((int)kind.BaseType+kind.Modification);
 		

@@ -100,6 +100,40 @@ namespace Program.Tests.Processing
       Assert.Equal((int)TrendBaseDataType.Shredder2, bank.TracerGroupID);
       Assert.Equal(ticks * 5 / Rate, bank.DataElementCount);
     }
+    // The job: amplitude trends keep each its own lead's values at their own times, as a trend's
+    // export lists them: a line a change of the lead's square wave (O1's every 32 ticks, O2's
+    // every 80). A clone of O1's trend, calculated by itself, takes the trend's bank; moved to O2
+    // and calculated by itself, it takes a bank of its own, and the first trend keeps O1's.
+    [Fact]
+    public void AmplitudeTrendsExportTheirOwnLeadsValuesAtTheirTimes()
+    {
+      int ticks = Rate * 4;
+      int[] half = { 32, 80 };
+      var session = MakeSession(ticks, (t, l) => l == 2 ? 0 : (l + 1) * 100 * ((t / half[l]) % 2 == 0 ? 1 : -1), UID.O1, UID.O2, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.Amplitude);
+      Func<int, TrendSlotLayout> slot = id => new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, InstanceID = id, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot(1) }, ConfigPars = new DashboardConfigParameters() };
+      Func<DataBankArray, DataBankArray> run = old =>
+      {
+        var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+        trends.CreateTrendCalculationStructure(session.View, old, old == null);
+        return Run(trends, ticks).Banks;
+      };
+      DataBankArray banks = run(null);
+      parameters.TrendSlotList[0].RequiresRecalculation = false;
+      parameters.TrendSlotList.Add(slot(2));
+      banks = run(banks);
+      parameters.TrendSlotList[1].ActivePrimaryUID = UID.O2;
+      banks = run(banks);
+      for (int l = 0; l < 2; l++)
+      {
+        var bank = (DataBankTracedElements)banks.GetCompatibleDataBank(parameters.TrendSlotList[l], true);
+        string[] lines = bank.GetExportText(session).ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        Assert.Equal((ticks + half[l] - 1) / half[l], lines.Length);
+        for (int i = 0; i < lines.Length; i++)
+          Assert.Equal(session.GetAbsoluteDateTime_ExportDefault(i * half[l]).ToDetailedTimeString(true) + "\t" + (l + 1) * 100 * (i % 2 == 0 ? 1 : -1), lines[i]);
+      }
+    }
     // A run that recalculates some slots keeps the banks of the others from the run before, with
     // the tracer they were traced by, so that its bank set can replace the old one whole.
     [Fact]
