@@ -32,11 +32,36 @@ namespace Elegant.Ui
                 menu.Hide();
         }
 
+        private bool spacePressed;
+
+        /// <summary>Enter clicks the focused button as it is pressed, as a WinForms form's focused button does.</summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Enter && Focused)
+            {
+                PerformClick();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (e.KeyCode == Keys.Space)
+                spacePressed = true;
+        }
+
+        /// <summary>Space clicks as it is released after its press on the button: a release alone (of a key
+        /// pressed in a window that closed at the press) clicks nothing.</summary>
         protected override void OnKeyUp(KeyEventArgs e)
         {
             base.OnKeyUp(e);
-            if (e.KeyCode == Keys.Space || e.KeyCode == Keys.Enter)
+            if (e.KeyCode == Keys.Space && spacePressed)
+            {
+                spacePressed = false;
                 PerformClick();
+            }
         }
     }
 }

@@ -137,6 +137,45 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // The job: an EDF chosen in the open command's dialog by Return is imported into the emptied form:
+    // the dialog closes as the key is pressed, and its release, which reaches the focused control of
+    // the import's progress window shown by then, cancels nothing.
+    [Fact]
+    public void ReturnInTheOpenDialogImportsTheEdf()
+    {
+      QuadInstanceApplication.InitApplicationModuleDescriptions((Ralvidor.EEG9.InstanceCoordinator.ApplicationModuleType)Call(Studio.GetType("Ralvidor.EEG9.Program"), "Module_Type"));
+      Call(form, "CloseGARLARADocument");
+      string edf = System.IO.Path.Combine(dir, "return.edf");
+      WriteEdf(edf, 300);
+      Func<Control, System.Collections.Generic.IEnumerable<Control>> all = null;
+      all = c => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(all(k)));
+      bool released = false;
+      EventHandler release = delegate
+      {
+        Form progress = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "ProgressFormEx");
+        if (progress == null || released)
+          return;
+        released = true;
+        Control focused = progress.ActiveControl ?? progress;
+        Call(focused, "WndProc", Message.Create(focused.Handle, 0x101, (IntPtr)(int)Keys.Return, (IntPtr)1));
+      };
+      Application.Idle += release;
+      try
+      {
+        MainWindowJobsTests.WhileShown("DialogForm", dialog =>
+        {
+          var name = all(dialog).OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown && c.Text == "");
+          name.Text = edf;
+          Control box = all(name).FirstOrDefault(c => c is TextBoxBase) ?? name;
+          var press = Message.Create(box.Handle, 0x100, (IntPtr)(int)Keys.Return, (IntPtr)1);
+          Assert.True(box.PreProcessMessage(ref press));
+        }, () => Controller["OPENDOC"].Execute());
+      }
+      finally { Application.Idle -= release; }
+      Assert.True(released);
+      Assert.NotNull(Call(form, "DocumentFile"));
+    }
+
     // The job: the case information shows the wizard's information pages, the session's page
     // filled from the opened document (its sampling rate among the rows).
     [Fact]

@@ -35,13 +35,13 @@ namespace Program.Tests.EEGStudio
     }
 
     /// <summary>An EDF file of the leads' sines, 0.1 uV a unit, one record a second.</summary>
-    internal static void WriteEdf(string file)
+    internal static void WriteEdf(string file, int seconds = SinesSeconds)
     {
       var header = new StringBuilder();
       Func<string, int, string> pad = (s, w) => s.PadRight(w);
       int n = Leads.Length;
       header.Append(pad("0", 8)).Append(pad("X X X X", 80)).Append(pad("Startdate 01-JAN-2020 X X X", 80)).Append("01.01.2000.00.00")
-        .Append(pad((256 * (n + 1)).ToString(), 8)).Append(pad("", 44)).Append(pad(SinesSeconds.ToString(), 8)).Append(pad("1", 8)).Append(pad(n.ToString(), 4));
+        .Append(pad((256 * (n + 1)).ToString(), 8)).Append(pad("", 44)).Append(pad(seconds.ToString(), 8)).Append(pad("1", 8)).Append(pad(n.ToString(), 4));
       foreach (var field in new[] { Tuple.Create("", 16), Tuple.Create("AgAgCl", 80), Tuple.Create("uV", 8), Tuple.Create("-3276.8", 8), Tuple.Create("3276.7", 8),
         Tuple.Create("-32768", 8), Tuple.Create("32767", 8), Tuple.Create("", 80), Tuple.Create(SinesRate.ToString(), 8), Tuple.Create("", 32) })
         foreach (string lead in Leads)
@@ -49,7 +49,7 @@ namespace Program.Tests.EEGStudio
       using (var writer = new BinaryWriter(File.Create(file)))
       {
         writer.Write(Encoding.ASCII.GetBytes(header.ToString()));
-        for (int second = 0; second < SinesSeconds; second++)
+        for (int second = 0; second < seconds; second++)
           foreach (string lead in Leads)
             for (int i = 0; i < SinesRate; i++)
               writer.Write((short)Math.Round(10 * Sine(lead).Item2 * Math.Sin(2 * Math.PI * Sine(lead).Item1 * (second + (double)i / SinesRate))));
