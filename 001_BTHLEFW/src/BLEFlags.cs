@@ -51,8 +51,8 @@ namespace BTHLEFW
         // print everything except success results
         Verbose = Event|Stages|Errors|FunctionCalls,
         Functions = FunctionCalls,
-        Error = Errors,
         Async = Stages,
+        Error = Errors,
         DeviceOperationSuccess = Success,
         // Print the steps of one area of the device
         Module = 0x0020,

@@ -7,9 +7,9 @@ namespace Ralvidor.ObsaNor
         PolseOxy = 0x2,
         BiofeedbackControl = 0x10,
         Measures = 0x100,
+        FFT = Spectrum,
         Spectrum = 0x200,
         Topos = 0x400,
-        FFT = Spectrum,
         CommonMeasures = Measures,
         Mapping = Topos,
     }
@@ -21,6 +21,7 @@ namespace Ralvidor.ObsaNor
         Impedance   = 0x02,
         DispMsrValues = 0x04,
         ImpedanceAvailability = 0x08,
+        ElectrodesType = ElectrodeType,
         BodyPos     = 0x10,
         Pulse       = 0x20,
         Saturation  = 0x40, 
@@ -42,7 +43,6 @@ namespace Ralvidor.ObsaNor
         Noise = 0x100000,
         ImpedanceRestrictions = 0x200000,
         BodyPosition = BodyPos,
-        ElectrodesType = ElectrodeType
     }
 
     public enum InfoValueDisplayMode : uint
@@ -69,6 +69,8 @@ namespace Ralvidor.ObsaNor
     {
         Unknown = 0x00,
         Reset = 0x01,
+        // SetValue's answer when the value really changed.
+        TrueChanged = Modified,
         Modified = 0x02,
         Unchanged = 0x10,
         Invalid = 0x20,
@@ -77,14 +79,13 @@ namespace Ralvidor.ObsaNor
         /// PendingFlags covers the low four bits (Reset, Modified); the higher bits are end states.
         /// </summary>
         PendingFlags = 0x0F,
-        // SetValue's answer when the value really changed.
-        TrueChanged = Modified
     }
 
     public enum ChannelInfoValueType : byte
     {
         None = 0,
-        InputMode = 0x01, BrowseMode = 0x02, BothModes = InputMode | BrowseMode,
+        InputMode = 0x01, BrowseMode = 0x02,        Impedance = BothModes,
+ BothModes = InputMode | BrowseMode,
         /// <summary>
         /// PrimaryValue is 0, so it cannot be tested by itself; check that the SecondaryValue bit
         /// is clear instead.
@@ -92,7 +93,6 @@ namespace Ralvidor.ObsaNor
         PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue,
         AnyMode = BothModes | SecondaryValue,
         // The impedance of a panel channel, shown in both modes.
-        Impedance = BothModes,
         // Values the input line sets: a sensor's own value, and the impedance of the hardware referent.
         Sensor = InputMode,
         HardwareImpedance = 0x40,

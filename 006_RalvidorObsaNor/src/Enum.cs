@@ -7,16 +7,16 @@ namespace Ralvidor.ObsaNor
 {
     public enum DataReadMode
     {
+        Begin = DrawDetectDirection,
         /// <summary>
         /// The only mode that reads the data twice.
         /// </summary>
-        DrawDetectDirection, // two passes: recording modification detect + drawing
+        DrawDetectDirection = 0, // two passes: recording modification detect + drawing
         DrawForwardDirection, // single pass: drawing from beginning to end
         DrawBackwardDirection, // single pass: drawing from end to beginning
         ProcessForwardDirection, // single pass: process from beginning to end
         Idle, // no reading
         // Names the plot view uses: a repaint from the start, a scroll forward or back, a read for processing.
-        Begin = DrawDetectDirection,
         End = DrawForwardDirection,
         Reverse = DrawBackwardDirection,
         Filtered = ProcessForwardDirection
@@ -41,10 +41,10 @@ namespace Ralvidor.ObsaNor
         Epoches = 0x800, Markers = 0x1000, FilterZone = 0x2000,
         Errors = 0x4000, ExtEvents = 0x8000, ArtSwitchers = 0x10000,
         MeasureLabels = 0x20000, Media = 0x40000, HRVPeaks = 0x80000,
+        SideScrolling = SideScroll,
         Spikes = 0x100000, SleepStages = 0x200000, AmpTracking = 0x400000,
         Info = 0x800000,
         SideScroll = 0x2000000,
-        SideScrolling = SideScroll,
         SynthesisFeatureObject = 0x1000000,
 
         /// <summary>

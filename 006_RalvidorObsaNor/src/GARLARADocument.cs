@@ -1793,21 +1793,21 @@ namespace Ralvidor.ObsaNor
 
         public enum WriteToBinaryError
         {
-            OK,
             AllOk = OK,
             None = OK,
-            Unknown,
+            NoError = OK,
+            OK = 0,
+            eNoError = OK,
+            WroteNormally = OK,
+            Success = OK,
+            Unknown = 1,
             NoData,
             NoBinaryLink,
             Fail,
             IOError,
             Error,
             NoDiskSpace,
-            NoError = OK,
             DiskSpaceUp = NoDiskSpace,
-            eNoError = OK,
-            WroteNormally = OK,
-            Success = OK
         }
 
         public WriteToBinaryError WriteToBinaryEx(DataSource InputDataSource, long StartTick, long TickCount, bool InitialWrite)

@@ -9,31 +9,25 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Перечень состояний индикации ручной детекции событий. Against suppressed state. Repeal suppressed state.</summary>
 	public enum ProcessingSecureState
 	{
+		/// <summary>The input still changes, so there is nothing to process yet.</summary>
+		IsNotReadyToProcess = Free,
 		/// <summary>
 		/// Free is 1, not 0, so a zero value matches none of these states.
 		/// </summary>
 		Free = 1,
+		InputChange = Free,
+		Immitator = Supressed,
 		Supressed = 1 << 4,
-		Fixed = 1 << 5,
-		Transparent = 1 << 6,
-		/// <summary>Recording stopped: memory ran out.</summary>
-		StoppedWithOutOfMemory = 1 << 7,
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
 		Raw = Fixed,
 		Processed = Fixed,
 		/// <summary>Data made from a file that was not recorded here (the SmartEEG import): finished as well.</summary>
 		GoodVirtual = Fixed,
-		/// <summary>The input still changes, so there is nothing to process yet.</summary>
-		IsNotReadyToProcess = Free,
 		// Names the program's input and montage pages use.
-		Provided = 1 << 8,
-		RecordingProvided = 1 << 9,
-		InputChange = Free,
-		MakeCommutation = Transparent,
 		Checksum = Fixed,
-		Immitator = Supressed,
 		RawInput = Fixed,
 		InputSuccessfullyFinished = Fixed,
+		Fixed = 1 << 5,
 		Direct = Fixed,
 		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
 		Border = Fixed,
@@ -43,6 +37,12 @@ namespace Ralvidor.ObsaNor
 		HasSetupValues = Fixed,
 		/// <summary>The input is secured from further change (the trend manager relinks on it).</summary>
 		Protected = Fixed,
+		Transparent = 1 << 6,
+		/// <summary>Recording stopped: memory ran out.</summary>
+		StoppedWithOutOfMemory = 1 << 7,
+		Provided = 1 << 8,
+		MakeCommutation = Transparent,
+		RecordingProvided = 1 << 9,
 	}
 	/// <summary>Перечень режимов учета мариков времени. </summary>
 	public enum TimeAnalyseMode : byte
@@ -62,11 +62,11 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Перечень режимов обращения к ячейке памяти листа регистрации результата.</summary>
 	public enum ResultStorageRecordMode
 	{
+		None = DoNothing,
 		DoNothing = 0,
 		SwitchOff = 1 << 0,
 		MakeMirroringReady = 1 << 4,
 		MakeMirroringNotAvailable = 1 << 5,
-		None = DoNothing,
 		Mirror = MakeMirroringReady,
 		NoMirror = MakeMirroringNotAvailable,
 	}
@@ -111,6 +111,7 @@ namespace Ralvidor.ObsaNor
 		RecSwitched = 1 << 7,
 		External = 1 << 9,
 		Stop = 1 << 14,
+		Recording = Recorded,
 		Filtered = 1 << 15,
 		ECG_PECG = 1 << 16,
 		ECGQRS = 1 << 17,
@@ -118,7 +119,6 @@ namespace Ralvidor.ObsaNor
 		TIMEMARK = 1 << 19,
 		BLOCKINS = 1 << 20,
 		SPECHEVENT = 1 << 21,
-		Recording = Recorded,
 		NotRecording = NotRecorded,
 		/// <summary>
 		/// Any sets all 32 bits, so masking with it keeps every flag, including unnamed ones.
@@ -128,6 +128,7 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Коды завершения доступа к файлу.</summary>
 	public enum GARLARAExceptionCode : uint
 	{
+		Success = OK,
 		OK = 0x0,
 		/// <summary>
 		/// Every code shares the 0x20000000 prefix, and only OK is zero, so any nonzero value is a
@@ -152,6 +153,7 @@ namespace Ralvidor.ObsaNor
 		/// 0x2000001a lies among the signature and size codes, not the I/O range.
 		/// </summary>
 		File_NoSessions = 0x2000001a,
+		File_ReadRootRestorationFailed = File_PackageRootReadFail,
 		File_ReadUnauthorizedAccess = 0x20000026,
 		File_ReadAccessDenied = 0x20000027,
 		File_CreateUnauthorizedAccess = 0x20000028,
@@ -160,27 +162,30 @@ namespace Ralvidor.ObsaNor
 		File_ReadOutOfMemory = 0x2000003b,
 		File_WriteOutOfMemory = 0x2000003c,
 		File_ReadFileNotFound = File_FileMissing,
-		File_ReadFormatSignatureWrong = File_SignatureFail,
 		File_ReadVersionObsolete = File_VersionTooOldFail,
 		File_ReadVersionIncompatible = File_VersionTooNewFail,
-		File_ReadRootRestorationFailed = File_PackageRootReadFail,
 		User_DataFileNameNotSet = 0x20000050,
 		File_ReadCannotRestoreAutoSave = 0x20000051,
-		Success = OK,
+		File_ReadFormatSignatureWrong = File_SignatureFail,
 	}
 	/// <summary>Перечень возможных интерпретаций функциональной использования исследуемой сессии в процессе обработки данных, записанных при проведении обследования АД пациента.</summary>
 	public enum SessionExaminationMode : uint
 	{
+		None = Standard,
+		New = Standard,
+		UserDefined = Standard,
 		/// <summary>
 		/// Standard is 0, so it is written as "no mode bits set", not tested with a bitwise AND.
 		/// </summary>
 		Standard = 0, // It is a starting point of test procedure of a recorded data, when there are not neither ambulant nor BFB recording mode
 		// Unify detect flag
 		Unknown = 1 << 24, // Данные не модифицируются, т.е. все детектированные маркеры времени не меняются
+		Ambulant = AmbulantRecordOn,
 
 		// Ambulant initial recorded mode
 		AmbulantRecordOn=1<<8,
 		AmbulantRecordOff=1<<9,
+		Dialog = 1 << 20,
 		AmbulantDetect = 1 << 11,
 		/// <summary>
 		/// AmbulantMask 0xf00 covers bits 8-11, so masking picks out the ambulant field alone.
@@ -188,6 +193,7 @@ namespace Ralvidor.ObsaNor
 		AmbulantMask=0xf00,
 		// BFB initial recorded mode
 		BFBPrimary = 1 << 12,
+		PSGClinical = PSGStandard,
 		BFBSecondary = 1 << 13,
 		BFBDetect = 1 << 15,
 		/// <summary>
@@ -197,40 +203,35 @@ namespace Ralvidor.ObsaNor
 		// PSG initial recorded mode
 		PSGStandard = 1 << 16,
 		PSGDetect = 1 << 19,
+		Interactive = 1 << 21,
 		/// <summary>
 		/// PSGMask 0xf0000 covers bits 16-19, and Unknown at bit 24 lies outside all three masks.
 		/// </summary>
 		PSGMask=0xf0000,
-		None = Standard,
 		// How a session is examined
-		Dialog = 1 << 20,
-		Interactive = 1 << 21,
 		// The apnoe test: a recording during which no event clusters are kept.
-		ApnoeTest = 1 << 22,
 		// Names the plot view's watermark uses.
 		AmbulantRec = AmbulantRecordOn,
-		AmbulantEmg = AmbulantRecordOff,
 		// Names the program's exam modes use.
-		New = Standard,
-		UserDefined = Standard,
-		Ambulant = AmbulantRecordOn,
 		Ambulatory = AmbulantRecordOn,
 		AmbulantRecord = AmbulantRecordOn,
 		AmbulantMonitoring = AmbulantRecordOff,
-		AmbulantBiofeedback = AmbulantRecordOn | BFBPrimary,
 		AMB_ON = AmbulantRecordOn,
 		AMB_OFF = AmbulantRecordOff,
-		AMB_UNDEFINED = AmbulantDetect,
 		Biofeedback = BFBPrimary,
 		BiofeedbackOneChannel = BFBPrimary,
+		BioPassive = BFBSecondary,
+		AmbulantEmg = AmbulantRecordOff,
+		AMB_UNDEFINED = AmbulantDetect,
+		AmbulantBiofeedback = AmbulantRecordOn | BFBPrimary,
 		BiofeedbackExisting = BFBSecondary,
 		BioActive = BFBPrimary,
-		BioPassive = BFBSecondary,
+		ApnoeTest = 1 << 22,
 		ModFullSet = BFBDetect,
-		PSGClinical = PSGStandard,
 	}
 	public enum NumericShowMode
 	{
+		NumericNamingOnly = Enabled,
 		Enabled = 1,
 		Disabled = 2,
 		/// <summary>
@@ -241,7 +242,6 @@ namespace Ralvidor.ObsaNor
 		ForcedDisabled = ForcedMask | Disabled,
 		ForcedMask = 1 << 4,
 		// Names the commutation settings use.
-		NumericNamingOnly = Enabled,
 		NoNumericNaming = Disabled,
 		OnTheHeadANDNumericNaming = 1 << 5 | Enabled,
 		NumericNamingANDOnTheHead = 1 << 6 | Enabled,
@@ -270,14 +270,14 @@ namespace Ralvidor.ObsaNor
 		/// Bit 2 is skipped, so Simulation is 8 and BandFilter is 16.
 		/// </summary>
 		Monitoring = 1 << 0,
+		OddFrame = CardRecordError,
 		CardRecordError = 1 << 1,
+		Odd = Simulation,
 		Simulation = 1 << 3,
 		BandFilter = 1 << 4,
 		/// <summary>No watermark is drawn.</summary>
 		Suppressed = 1 << 5,
 		// Names the plot view uses when it draws the watermark over the record's cells.
 		ForEachRecord = Monitoring,
-		Odd = Simulation,
-		OddFrame = CardRecordError,
 	}
 }

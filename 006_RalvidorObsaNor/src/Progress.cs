@@ -8,8 +8,9 @@ namespace Ralvidor.ObsaNor
 {
     public enum DataBankErrorCode
     {
-        OK = 0,
         None = OK,
+        OK = 0,
+        NoError = OK,
         /// <summary>
         /// This error appears when program can not load "garlara.data.filter.dll"
         /// </summary>
@@ -74,7 +75,6 @@ namespace Ralvidor.ObsaNor
         TooShortNonArtifactedInterval = 13,
         TooShortInterval = 14,
         // Codes the trend shards set when a trend can not be worked out.
-        NoError = OK,
         ShredderCreate = 15,
         IPPFailure = 16,
         IPPResourceFailure = 17,

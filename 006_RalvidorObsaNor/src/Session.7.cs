@@ -910,6 +910,8 @@ namespace Ralvidor.ObsaNor {
 
         #region Other info/history data
         public enum TimeRetrieveCalculationMode : byte {
+        	NotORT = None,
+        	TimeOffsetExpanded = Linear,
         	None = 0x0,
         	/// <summary>
         	/// Linear has the same value as None, and Nodes_ the same as Default, so these pairs
@@ -917,7 +919,9 @@ namespace Ralvidor.ObsaNor {
         	/// </summary>
         	Linear = 0x0,
         	Default = 0x10,
+        	UseDeviceTimeDefault = Default,
         	Nodes_ = 0x10,
+        	WholeTimeWithAverage = NodesEx,
         	NodesEx = 0x20,
         	/// <summary>
         	/// The mask keeps the upper four bits, which hold the nodes mode.
@@ -925,33 +929,29 @@ namespace Ralvidor.ObsaNor {
         	NodesMask = 0xF0,
         	/// <summary>The calculation method bits; any of them needs time information.</summary>
         	CalculationMethodMask = NodesMask,
-        	UseDeviceTimeDefault = Default,
         	// Names the plot view and the dashboard use: device time (nodes) or linear time.
         	Physical = Default,
         	Auto = Default,
-        	WholeTimeWithAverage = NodesEx,
-        	NotORT = None,
         	LocalMode = None,
         	// Names the event list, media and LSL code use: device (real) time, or linear time from the offset.
         	Human = Default,
         	AlwaysReal = Default,
-        	TimeOffsetExpanded = Linear
         }
         public enum TimeRetrieveTicksMode : byte {
-        	Auto = 0x0,
-        	View = 0x1,
-        	Input = 0x2,
         	Default = Auto,
         	Relative = Auto,
+        	Auto = 0x0,
         	EntranceTicksOnly = View,
         	ForceNormalize = View,
         	// Recorded (collapsed) offsets are view ticks, live (expanded input) offsets input ticks.
         	Collapsed = View,
+        	View = 0x1,
         	Record = View,
         	Start = View,
         	Expanded = Input,
         	// Offsets without the conserved (paused) ticks are view ticks, with them input ticks.
         	NonConserved = View,
+        	Input = 0x2,
         	Conserved = Input
         }
         #endregion

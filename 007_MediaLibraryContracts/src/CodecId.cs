@@ -3,6 +3,7 @@ namespace MediaLibraryContracts
     public enum CodecId
     {
         NONE = 0,
+        CODEC_ID_H264 = H264,
         /// <summary>
         /// Values after MJPEG count upward from 1, so inserting a member renumbers all later
         /// codecs.
@@ -21,6 +22,5 @@ namespace MediaLibraryContracts
         CODEC_ID_G729,
         UNKNOWN = -1,
         MP4 = MPEG4,
-        CODEC_ID_H264 = H264,
     }
 }

@@ -83,6 +83,7 @@ namespace MediaLibraryContracts
 
     RtspSession_CommonError      = 0x1000_3000,
     RtspSession_RtpError         = 0x1000_3001,
+    RtpcastReceiveTimeout        = RtspSession_SocketTimeout,
     RtspSession_SocketTimeout    = 0x1000_3002,
     RtspSession_SocketError      = 0x1000_3003,
     RtspSession_UnstableNetwork  = 0x1000_3003, // UDP
@@ -91,7 +92,6 @@ namespace MediaLibraryContracts
     MediaSource_DecoderError     = 0x1000_4001,
 
     RtpcastFatal                 = RtspSession_CommonError,
-    RtpcastReceiveTimeout        = RtspSession_SocketTimeout,
     RtpcastSocketError           = RtspSession_SocketError,
     DecoderFatal                 = MediaSource_DecoderError,
   }
@@ -105,68 +105,68 @@ namespace MediaLibraryContracts
   {
     None = 0,
 
+    ErrorOccured          = ErrorMask,
+
     // must дублировать коды ошибок
     ErrorMask = 0x1000_0000,
+    RecordError           = Err_FileWriter_Common,
 
     Err_FileWriter_Common                = 0x1000_2000,
     Err_FileWriter_ErrorWhileWritePacket = 0x1000_2001,
 
     Err_RtspSession_Common = 0x1000_3000,
+    DeviceError           = Err_RtspSession_Common,
     Err_RtspSession_RtpError = 0x1000_3001,
     Err_RtspSession_SocketTimeout = 0x1000_3002,
     Err_RtspSession_SocketError = 0x1000_3003,
+    EventMediaSourceError = Err_MediaSource_Common,
 
     Err_MediaSource_Common = 0x1000_4000,
+    DecoderFatal          = Err_MediaSource_DecoderError,
     Err_MediaSource_DecoderError = 0x1000_4001,
 
     Err_MediaViewer_Common = 0x1000_5000,
-
-    ErrorOccured          = ErrorMask,
     Error                 = Err_MediaViewer_Common,
     ErrorTool             = Err_MediaViewer_Common,
     EventMediaViewerError = Err_MediaViewer_Common,
-    EventMediaSourceError = Err_MediaSource_Common,
-    DecoderFatal          = Err_MediaSource_DecoderError,
-    DeviceError           = Err_RtspSession_Common,
-    RecordError           = Err_FileWriter_Common,
 
     // general info
     EventMask = 0x2000_0000,
 
     CaptureDevice_Common      = 0x2000_1000,
+
+    DeviceConnected    = CaptureDevice_Connect,
     CaptureDevice_Connect     = 0x2000_1001,
+    DeviceDisconected  = CaptureDevice_Disconnect,
     CaptureDevice_Disconnect  = 0x2000_1002,
+    DeviceReadyToPlay  = CaptureDevice_Setup,
     CaptureDevice_Setup       = 0x2000_1003,
+    DevicePlaying      = CaptureDevice_Play,
     CaptureDevice_Play        = 0x2000_1004,
     CaptureDevice_Pause       = 0x2000_1005,
     CaptureDevice_Stop        = 0x2000_1006,
-    CaptureDevice_RecordOn    = 0x2000_1007,
-    CaptureDevice_RecordOff   = 0x2000_1008,
-    CaptureDevice_Fail        = 0x2000_1009,
-
-    DeviceConnected    = CaptureDevice_Connect,
-    DeviceDisconected  = CaptureDevice_Disconnect,
-    DeviceReadyToPlay  = CaptureDevice_Setup,
-    DevicePlaying      = CaptureDevice_Play,
     DeviceStoped       = CaptureDevice_Stop,
-    DeviceFatal        = CaptureDevice_Fail,
+    CaptureDevice_RecordOn    = 0x2000_1007,
     RecordStarted      = CaptureDevice_RecordOn,
+    CaptureDevice_RecordOff   = 0x2000_1008,
     RecordStoped       = CaptureDevice_RecordOff,
+    CaptureDevice_Fail        = 0x2000_1009,
+    DeviceFatal        = CaptureDevice_Fail,
 
     FileWriter_Common         = 0x2000_2000, 
     FileWriter_FileOpen       = 0x2000_2001,
     FileWriter_WriteHeader    = 0x2000_2002,
+
+    RecordFirstSample            = FileWriter_FirstTs,
     FileWriter_FirstTs        = 0x2000_2003,
     FileWriter_LastTs         = 0x2000_2004,
     FileWriter_WriteTrailer   = 0x2000_2005,
+    RecordingSegmentClosingReady = FileWriter_FileClose,
     FileWriter_FileClose      = 0x2000_2006,
+    RecordingSegmentOpening      = FileWriter_NewFile,
     FileWriter_NewFile        = 0x2000_2007,
     FileWriter_UpdateSegments = 0x2000_2008,
     FileWriter_ErrorOccured   = 0x2000_2009,
-
-    RecordFirstSample            = FileWriter_FirstTs,
-    RecordingSegmentOpening      = FileWriter_NewFile,
-    RecordingSegmentClosingReady = FileWriter_FileClose,
 
     RtspSession_Common   = 0x2000_3000,
     RtspSession_Ready    = 0x2000_3001,

@@ -1,18 +1,6 @@
 namespace Ralvidor.Processing
 {
     public enum CombineChannelProcessingMode : byte {
-		Nothing = 0,
-		MeasuresAll = 2,
-		/// <summary>
-		/// Single is the All bit shifted down; masks select each group's bits.
-		/// </summary>
-		MeasureSingle = MeasuresAll >> 1,
-		MeasureMask = 15,
-		SpectrumAll = MeasuresAll << 4,
-		SpectrumSingle = SpectrumAll >> 1,
-		SpectrumMask = SpectrumAll | SpectrumSingle,
-		TopoAll = SpectrumAll << 2,
-		TopoMask = TopoAll,
 		/// <summary>
 		/// The instant measure manager's names of the same bits: measures of the selected channel
 		/// (aligned to the marks while recording), measures and spectra of all channels over the
@@ -21,9 +9,21 @@ namespace Ralvidor.Processing
 		/// topography), and the topography of the working interval.
 		/// </summary>
 		Unknown = Nothing,
+		Nothing = 0,
+		MeasuresAll = 2,
 		AlignToMarks = MeasureSingle,
-		ConsiderWorkingIntervalButMsrs = MeasuresAll | SpectrumAll,
+		/// <summary>
+		/// Single is the All bit shifted down; masks select each group's bits.
+		/// </summary>
+		MeasureSingle = MeasuresAll >> 1,
+		MeasureMask = 15,
+		SpectrumAll = MeasuresAll << 4,
 		SelectedChannelOnly = SpectrumSingle,
+		SpectrumSingle = SpectrumAll >> 1,
+		SpectrumMask = SpectrumAll | SpectrumSingle,
+		TopoAll = SpectrumAll << 2,
+		TopoMask = TopoAll,
+		ConsiderWorkingIntervalButMsrs = MeasuresAll | SpectrumAll,
 		AvailableChannelsOnly = SpectrumAll | TopoAll,
 		ConsiderWorkingInterval = TopoAll,
 	}

@@ -5,8 +5,12 @@ namespace Ralvidor.Processing
     /// </summary>
     public enum GlobalTrendCalculatorMode 
     {
-        View,
-        Input,
+        None = View,
+        Standard = View,
+        View = 0,
+        BrowseMode = View,
+        InputMode = Input,
+        Input = 1,
         InputInit,
         /// <summary>A run over a part of the record that replaces its stored results.</summary>
         LocalRun,
@@ -15,10 +19,6 @@ namespace Ralvidor.Processing
         /// <summary>Calculation catching up a gap, bounded by the run's last tick.</summary>
         CyclediffRecovery,
         // The callers' names: browsing a record runs the standard calculation, no global mode.
-        None = View,
-        Standard = View,
-        BrowseMode = View,
-        InputMode = Input,
         InputModeInit = InputInit,
     }
 }

@@ -31,7 +31,9 @@ namespace Ralvidor.Parameters
     public enum AddItemFlags : uint
     {
         None = 0,
+        Normalize = GenerateFileNameEnabled,
         GenerateFileNameEnabled = 1,
+        CheckUniqueName = CheckDuplicateNameEnabled,
         CheckDuplicateNameEnabled = 2,
         SortEnabled = 4,
         All = 15,
@@ -57,8 +59,6 @@ namespace Ralvidor.Parameters
         AffectCurrentDefault = 0x100000,
         _lib_item_userpresenter = 0x200000,
         // names the montage page asks for a service item with
-        Normalize = GenerateFileNameEnabled,
-        CheckUniqueName = CheckDuplicateNameEnabled,
         Add = AddIfNotFound,
         Load = 0x400000,
     }
@@ -80,13 +80,13 @@ namespace Ralvidor.Parameters
     public enum ChannelPanelPrintMode
     {
         None = 0,
+        Standalone = Standard,
+        SideBySide = Standard,
         Standard = 1,
+        Overlayed = Overlay,
         Overlay = 2,
         InPrintPreview = 3,
         // Other names of the modes above.
-        Standalone = Standard,
-        SideBySide = Standard,
-        Overlayed = Overlay,
         /// <summary>Over the traces, so its texts get a white backing.</summary>
         FillAndFrame = Overlay,
     }
@@ -104,90 +104,90 @@ namespace Ralvidor.Parameters
 
     public enum ChartLayersMode
     {
+        Single = Discrete,
         Discrete = 0,
+        Dynamic = Histogramm,
         Histogramm = 1,
+        Steady = Time,
         Time = 2,
         TimeTrace = 3,
         // Other names of the modes above.
-        Single = Discrete,
-        Dynamic = Histogramm,
-        Steady = Time,
         Trace = TimeTrace,
     }
 
     public enum ChartProportionMode
     {
+        // Other names of the modes above.
+        None = Default,
         Default = 0,
+        Wide = VerticalyExtended,
         VerticalyExtended = 0x1000,
+        Fat = HorizontalyExtended,
         HorizontalyExtended = 0x2000,
         Auto = 0x8000,
         /// <summary>The body sized from the window (histogram palette).</summary>
         Palette = 0x4000,
-        // Other names of the modes above.
-        None = Default,
-        Wide = VerticalyExtended,
-        Fat = HorizontalyExtended,
     }
 
     public enum ColorAppearancePrintMode
     {
+        GrayScale = Gray,
         Gray = 0,
+        FullColor = Color,
         Color = 1,
+        ColorWithTransparent = ColorWithClearBackground,
         ColorWithClearBackground = 2,
         PastelColors = 3,
-        GrayScale = Gray,
-        FullColor = Color,
-        ColorWithTransparent = ColorWithClearBackground,
     }
 
     public enum CorrelationCalculationMode
     {
-        FFT = 0,
-        Convolution = 1,
         PowerSpectrum = FFT,
         fft = FFT,
         CCM_FFT = FFT,
+        FFT = 0,
         fir = Convolution,
+        Convolution = 1,
         CCM_CONCURRENT = Convolution,
     }
 
     public enum DashboardCloneOptions : byte
     {
+        /// <summary>The calculation parameters stay shared with the original.</summary>
+        Minimal = DisableCloneCalculationParameters,
+        DisableCloneCalculationParameters = 1,
         /// <summary>
         /// All is 255 and includes DisableCloneCalculationParameters, so All disables cloning of
         /// calculation parameters as well.
         /// </summary>
         All = 255,
-        DisableCloneCalculationParameters = 1,
         /// <summary>Only the trends' visibility is taken over.</summary>
         TrendsVisibility = 2,
-        /// <summary>The calculation parameters stay shared with the original.</summary>
-        Minimal = DisableCloneCalculationParameters,
     }
 
     public enum DashboardMode : uint
     {
         None = 0,
-        DataPlot = 3,
-        Telescope = 4,
-        SimpleVertical = 10,
-        SimpleHorizontal = 11,
-        AreaScrollV = SimpleVertical,
-        AreaScrollH = SimpleHorizontal,
-        TelescopicScroll = Telescope,
         TrendSimple = DataPlot,
+        DataPlot = 3,
+        TelescopicScroll = Telescope,
+        Telescope = 4,
+        AreaScrollV = SimpleVertical,
+        AlignerVertical = AreaScrollV,
+        SimpleVertical = 10,
+        AreaScrollH = SimpleHorizontal,
+        SimpleHorizontal = 11,
         Clever = TrendSimple,
         STATIC = TrendSimple,
         AlignerHorizontal = AreaScrollH,
-        AlignerVertical = AreaScrollV,
     }
 
     public enum DataPlotElementFontType
     {
         General = 0,
         Seconds = 1,
-        PulseOxy = 2,
         PulseOxymetryFontIndex = PulseOxy,
+        PulseOxy = 2,
         // Kinds past the style's font list fall back to the general font (GetElementFont).
         Term = 3,
         Annotation = 4,
@@ -196,85 +196,85 @@ namespace Ralvidor.Parameters
 
     public enum DataPlotElementType
     {
+        WorkingArea = Back,
         Back = 0,
+        Background = Back,
         TopArea = 1,
         BottomArea = 2,
+        FooterArea = BottomArea,
+        FooterBackground = BottomArea,
         LabelDefaultBack = 3,
+        SleepStageText = LabelDefaultText,
         LabelDefaultText = 4,
+        GridLines = TimeGrid,
         TimeGrid = 5,
         GainLines = 6,
+        Baseline = ZeroLines,
         ZeroLines = 7,
+        SecondsMark = Seconds,
         Seconds = 8,
         WaveHighlight = 9,
+        WaveDetector = WaveHighlight,
         DataEeg = 10,
+        Waveforms = DataEeg,
         DataPoly = 11,
+        OtherWaveforms = DataPoly,
+        SingleSelected = Active,
         Active = 12,
+        SelectedWaveforms = Active,
         Drag = 13,
         Overlay = 14,
+        SuperimposedData = Overlay,
         StimFlash = 15,
+        FlashStimuli = StimFlash,
         StimAudio = 16,
+        AudioStimuli = StimAudio,
+        RecordMark = Rec,
         Rec = 17,
+        RecordLine = Rec,
         Epoch = 18,
+        EpisodeFill = Epoch,
+        Epochs = Epoch,
         Artifact = 19,
+        Artifacts = Artifact,
         Marker = 20,
+        TagCluster = Marker,
+        Markers = Marker,
         WaterMark = 21,
+        GraphicsWatermark = WaterMark,
         MediaTrack1 = 22,
+        PrimaryMediaTrack = MediaTrack1,
+        SecondaryMediaTrack = MediaTrack2,
         MediaTrack2 = 23,
         AudioTrack = 24,
         Spikes = 25,
-        UserEvent1 = 26,
-        UserEvent2 = 27,
-        UserEvent3 = 28,
-        UserEvent4 = 29,
-        UserEvent5 = 30,
-        UserEvent6 = 31,
-        UserEvent7 = 32,
-        UserEvent8 = 33,
-        EventVideo = 34,
-        EventAudio = 35,
-        EventSync = 36,
-        // Other names of the elements above.
-        WorkingArea = Back,
-        FooterArea = BottomArea,
-        FooterBackground = BottomArea,
-        SecondsMark = Seconds,
-        RecordMark = Rec,
+        Spindle = Spikes,
         DataEvents = UserEvent1,
+        UserEvent1 = 26,
         EventIsDefault = UserEvent1,
+        UserTruncEvent = UserEvent1,
+        UserEvent2 = 27,
         EventBeforeRaceSpike = UserEvent2,
+        UserEvent3 = 28,
         EventAfterRaceSpike = UserEvent3,
+        UserEvent4 = 29,
         EventAcceptByInvalidation = UserEvent4,
         EventOcular = UserEvent5,
+        UserEvent5 = 30,
         EventMyographic = UserEvent6,
+        UserEvent6 = 31,
+        UserEvent7 = 32,
         EventCardiographic = UserEvent7,
+        UserEvent8 = 33,
         EventRespiratory = UserEvent8,
-        SingleSelected = Active,
-        EpisodeFill = Epoch,
-        TagCluster = Marker,
-        WaveDetector = WaveHighlight,
-        SleepStageText = LabelDefaultText,
-        Spindle = Spikes,
-        Baseline = ZeroLines,
+        EventVideo = 34,
+        // Other names of the elements above.
         Video = EventVideo,
-        UserTruncEvent = UserEvent1,
-        GraphicsWatermark = WaterMark,
-        Background = Back,
-        Waveforms = DataEeg,
-        OtherWaveforms = DataPoly,
-        SelectedWaveforms = Active,
-        SuperimposedData = Overlay,
-        GridLines = TimeGrid,
-        Markers = Marker,
-        FlashStimuli = StimFlash,
-        AudioStimuli = StimAudio,
-        RecordLine = Rec,
-        Artifacts = Artifact,
-        Epochs = Epoch,
         PatternEventVideo = EventVideo,
+        EventAudio = 35,
         PatternEventAudio = EventAudio,
+        EventSync = 36,
         EvenSync = EventSync,
-        PrimaryMediaTrack = MediaTrack1,
-        SecondaryMediaTrack = MediaTrack2,
         /// <summary>
         /// Total is the element count (37) and must stay last and equal to the number of elements
         /// when entries are added.
@@ -284,10 +284,28 @@ namespace Ralvidor.Parameters
 
     public enum GlobalValueProcessingMode : uint
     {
+        // Other names of the modes above.
+        NORMAL = None,
         None = 0,
+        // The link data's own values (a spectrum's power); their square roots, the amplitudes
+        // (ProcessingLinkManager.PopulateData: power_in_amplitudes).
+        amplitudes = Power,
+        AlternatePower = Power,
         Power = 1,
+        amplitudes_in_power = Amp,
+        AlternateAmplitude = Amp,
         Amp = 2,
+        amplitudes_in_sqrt_units = SqrtAmp,
+        AlternateSqrtAmplitude = SqrtAmp,
         SqrtAmp = 3,
+        special_working_debug_mode_1 = 4,
+        special_working_debug_mode_2 = 5,
+        Absolute = AbsolutePower,
+        AbsolutePower = 6,
+        RelativePower = 7,
+        Pure = 8,
+        ZPhase = 9,
+        Env = 10,
         /// <summary>
         /// The low 4 bits select the Power/Amp/SqrtAmp mode; IndZeroCross and IndExtremum are
         /// separate flag bits above them.
@@ -295,24 +313,6 @@ namespace Ralvidor.Parameters
         PoweAmpMask = 15,
         IndZeroCross = 0x1000,
         IndExtremum = 0x2000,
-        special_working_debug_mode_1 = 4,
-        special_working_debug_mode_2 = 5,
-        AbsolutePower = 6,
-        RelativePower = 7,
-        Pure = 8,
-        ZPhase = 9,
-        Env = 10,
-        // Other names of the modes above.
-        NORMAL = None,
-        // The link data's own values (a spectrum's power); their square roots, the amplitudes
-        // (ProcessingLinkManager.PopulateData: power_in_amplitudes).
-        amplitudes = Power,
-        AlternatePower = Power,
-        amplitudes_in_power = Amp,
-        AlternateAmplitude = Amp,
-        amplitudes_in_sqrt_units = SqrtAmp,
-        AlternateSqrtAmplitude = SqrtAmp,
-        Absolute = AbsolutePower,
     }
 
     /// <summary>
@@ -322,19 +322,19 @@ namespace Ralvidor.Parameters
     public enum ICAMethod : uint
     {
         Symmetric = 1,
+        METHOD_CUBE = FastICACube,
         FastICACube = 0x100,
+        METHOD_GAUSS = FastICAGauss,
         FastICAGauss = 0x200,
+        METHOD_TANH = FastICATanh,
+        /// <summary>The solver passes' names: Bell and Sejnowski's tanh contrast, and kurtosis (the cube).</summary>
+        B = FastICATanh,
         FastICATanh = 0x300,
         FastICACubeSymm = 0x101,
         FastICAGaussSymm = 0x201,
         FastICATanhSymm = 0x301,
         JADE = 0x1000,
         InfoMax = 0x100000,
-        METHOD_CUBE = FastICACube,
-        METHOD_GAUSS = FastICAGauss,
-        METHOD_TANH = FastICATanh,
-        /// <summary>The solver passes' names: Bell and Sejnowski's tanh contrast, and kurtosis (the cube).</summary>
-        B = FastICATanh,
         K = FastICACube,
     }
 
@@ -357,20 +357,22 @@ namespace Ralvidor.Parameters
 
     public enum InfoDataPrintMode
     {
-        TopAndBottom = 0,
-        LeftAndRight = 1,
         // Other names: Linear bands at the top and bottom, Blocks as strips at the left and right.
         Top = TopAndBottom,
         TopBottom = TopAndBottom,
         Linear = TopAndBottom,
+        TopAndBottom = 0,
         Left = LeftAndRight,
+        LeftAndRight = 1,
         LeftRight = LeftAndRight,
         Blocks = LeftAndRight,
     }
 
     public enum InputParametersSetType : uint
     {
+        Current = Default,
         Default = 0,
+        Ambulatory = Default,
         Scenario = 0x10000,
         AmbulatoryNew = 0x20000,
         AmbulatoryMonitor = 0x40000,
@@ -382,10 +384,8 @@ namespace Ralvidor.Parameters
         Unknown = 0xFFFFFFFF,
         // Other names of the sets above; None is no set active.
         None = Unknown,
-        Current = Default,
         // The set the ambulatory wizard fills, which the new ambulatory examination takes: the
         // active one (nothing activates AmbulatoryNew).
-        Ambulatory = Default,
         Biofeedback_Primary = BiofeedbackPrimary,
         // sets of the setups the option pages test for (game, acquisition, PSG)
         BCI = 0x1000000,
@@ -412,16 +412,16 @@ namespace Ralvidor.Parameters
         HardGainEEG = 11,
         HardGainPoly = 12,
         HardGainRef = 13,
+        ShortCircuit = Shorting,
         Shorting = 14,
         Speed = 15,
+        t_LowCut = Filters,
         Filters = 16,
         Sens = 17,
         // names the input controls use
         t_Sens = Sens,
-        t_LowCut = Filters,
         Commutation = CommutationProfile,
         Referent = RefMode,
-        ShortCircuit = Shorting,
     }
 
     public enum LayoutType
@@ -447,25 +447,25 @@ namespace Ralvidor.Parameters
 
     public enum LineWidthPrintMode
     {
+        Thin2 = Thin,
         Thin = 0,
+        Thin1 = Normal,
         Normal = 1,
+        Thick1 = Wide,
         Wide = 2,
         ExtraWide = 3,
         // Names the print path uses: line widths of one half, one, one and a half and two times the 300 dpi width.
-        Thin2 = Thin,
-        Thin1 = Normal,
-        Thick1 = Wide,
         Thick2 = ExtraWide,
     }
 
     public enum MapStyle
     {
+        Compact = Simple,
         Simple = 0,
+        Full = Simple,
         FramedHead = 1,
         Brain = 2,
         // Other names of the styles above.
-        Compact = Simple,
-        Full = Simple,
         Classic = FramedHead,
         IsoLines = FramedHead,
         Decorated = Brain,
@@ -509,33 +509,33 @@ namespace Ralvidor.Parameters
     public enum MouseWheelModeAction
     {
         Gain = 0,
+        Speed = Scroll,
         Scroll = 1,
         Select = 2,
         Seconds = 3,
         // The names the wheel handler uses: a page scroll, and the time scale's harmonic zoom.
-        Speed = Scroll,
         Zoom = Seconds,
     }
 
     public enum NavigationBarPageType : uint
     {
+        Undefined = None,
         None = 0,
         ScenarioMode = 1,
         ScenarioControls = 2,
         ScenarioEntries = 4,
         Timer = 16,
+        PhotoStimulation = FlashStimulation,
         FlashStimulation = 32,
+        ControlOperations = InputControls,
         InputControls = 128,
         Probes = 256,
         Labels = 512,
         Video = 4096,
         All = 0xFFFFFFFF,
         // Other names the navigator's groups use.
-        Undefined = None,
         ScenarioOperations = ScenarioControls,
         ScenarioProgramEntries = ScenarioEntries,
-        ControlOperations = InputControls,
-        PhotoStimulation = FlashStimulation,
     }
 
     public enum NavigationBarTimerMode : uint
@@ -549,13 +549,13 @@ namespace Ralvidor.Parameters
     {
         Local = 0,
         Global = 1,
+        USER = Custom,
         Custom = 2,
+        Off = None,
         None = 3,
         Disabled = 4,
         PaletteSuperNormalized = 5,
         // Other names of the modes above.
-        USER = Custom,
-        Off = None,
         Overall = Global,
     }
 
@@ -573,6 +573,7 @@ namespace Ralvidor.Parameters
         Default = 0,
         Positive = 1,
         Negative = 2,
+        Balanced = Both,
         Both = 3,
         Zero = 4,
         AbsValue = 5,
@@ -580,35 +581,34 @@ namespace Ralvidor.Parameters
         Left = Positive,
         Right = Negative,
         PositiveSignData = Positive,
-        Balanced = Both,
     }
 
     public enum PlotFillMode
     {
         None = 0,
         Solid = 1,
-        Bands = 2,
-        Vertical = 3,
-        Horizontal = 4,
-        Smart = 5,
-        Gradient = 6,
-        Transparent = 8,
-        Disabled = 9,
-        Surface = 16,
-        Trace = 17,
-        /// <summary>Each layer's strip filled between its top and the next layer's (no ribbon button).</summary>
-        LayerGradient = 18,
         // Other names of the modes above: the plots draw Solid as a flood, Bands in the bands'
         // colours, Vertical with each column in the colour of its value, Horizontal in one
         // colour of the scale, Gradient with the scale's colours by height; all but None and
         // Smart take the gradient scale's palette.
         Flood = Solid,
         PaletteColor = Bands,
+        Bands = 2,
         Float1024 = Vertical,
-        Byte256 = Horizontal,
+        Vertical = 3,
         FunctionColoring = Vertical,
+        Byte256 = Horizontal,
+        Horizontal = 4,
         AccumulativeMaling = Horizontal,
+        Smart = 5,
+        Gradient = 6,
         SignedDamBreak = Gradient,
+        Transparent = 8,
+        Disabled = 9,
+        Surface = 16,
+        Trace = 17,
+        /// <summary>Each layer's strip filled between its top and the next layer's (no ribbon button).</summary>
+        LayerGradient = 18,
     }
 
     public enum PlotZoomMode
@@ -621,18 +621,21 @@ namespace Ralvidor.Parameters
 
     public enum ProcessingType : byte
     {
+        Undefined = None,
         None = 0,
+        Unknown = None,
+        Spectral = Spectrum,
+        Pair = 11,
         Spectrum = 1,
         Indices = 2,
         Mapping = 3,
         Measurement = 4,
         Coherence = 5,
         Correlation = 6,
-        ERP = 7,
         ERQ = 8,
         Window_10s = 9,
         Video = 10,
-        Pair = 11,
+        ERP = 7,
         CSD = 12,
         /// <summary>
         /// InstantMeasuresMask (16) is the bit shared by all InstantMeasures values: 17, 19 and 31
@@ -642,14 +645,9 @@ namespace Ralvidor.Parameters
         InstantMeasuresMaps = 19,
         InstantMeasuresBFB = 31,
         InstantMeasuresMask = 16,
-        // Other names of the types above.
-        Undefined = None,
-        Unknown = None,
-        Spectral = Spectrum,
-        Indice = Indices,
-        Maps = Mapping,
-        Topo = Mapping,
         Measure = Measurement,
+        // Other names of the types above.
+        Topo = Mapping,
         MEASUREMENTS = Measurement,
         Window = Window_10s,
         // Further kinds; kept clear of the InstantMeasuresMask bit.
@@ -664,40 +662,42 @@ namespace Ralvidor.Parameters
         Prospect = 40,
         PairwiseCoherence = 41,
         Artifacts = 42,
+        Indice = Indices,
         Ambient = 43,
         Summation = 44,
         SummationChannelwise = 45,
         SummationSliscewise = 46,
         CoherencyTable = 47,
+        Maps = Mapping,
     }
 
     public enum RangeProcessingMode : uint
     {
         None = 0,
+        Summa = Sum,
         Sum = 1,
         Max = 2,
         Min = 4,
         Peak = 8,
+        ArithmeticMean = Average,
         Average = 16,
+        CountIntegral = Count,
         Count = 4096,
         /// <summary>Each column normalised by itself, over its own range (measurement tables).</summary>
         OWN_NORMALIZATION_AND_INDEPENDENT_RANGES = 0x10000,
-        Summa = Sum,
         Amplitude = Peak,
-        ArithmeticMean = Average,
-        CountIntegral = Count,
     }
 
     public enum RulerMode
     {
         None = 0,
-        Every = 1,
-        SideOnly = 2,
-        Proportion = 3,
         // Other names of the modes above: rulers on every element, or on the side ones only.
         Normal = Every,
         Values = Every,
+        Every = 1,
         Inverse = SideOnly,
+        SideOnly = 2,
+        Proportion = 3,
     }
 
     public enum ScrollSliderDrawMode : short
@@ -710,12 +710,12 @@ namespace Ralvidor.Parameters
         ResizeArrows = 32,
         AccentedTopBottom = 128,
         Background = 256,
+        BackBorder = OuterRectangle,
         RightBottom = 512,
         AroundArrows = 1024,
         /// <summary>The whole slider: its background and its border.</summary>
         Full = Background | OuterRectangle,
         Back = Background,
-        BackBorder = OuterRectangle,
         BackDoubled = 8,
         InternalLines = 64,
         Shadows = 4096,
@@ -725,21 +725,22 @@ namespace Ralvidor.Parameters
 
     public enum SectionLayoutMode
     {
+        Hide = None,
         None = 0,
+        Disabled = None,
+        Nominal = None,
         Top = 1,
         Bottom = 2,
         Left = 3,
         Right = 4,
         // Other names: a section shown (at the top) or not; a scale shown (at the right) or not.
-        Hide = None,
-        Disabled = None,
         Display = Top,
         Uniform = Right,
-        Nominal = None,
     }
 
     public enum SleepStageID
     {
+        Undefined = Unmarked,
         Unmarked = -1,
         Wake = 1,
         REM = 2,
@@ -752,12 +753,11 @@ namespace Ralvidor.Parameters
         Unscoreable = 18,
         Indetermined = 19,
         Unsure = 20,
-        Undefined = Unmarked,
-        NR = NREM,
         UN = Unscoreable,
         R1 = 7,
         R2 = 8,
         R3 = 9,
+        NR = NREM,
     }
 
     public enum StandardPathID
@@ -812,13 +812,13 @@ namespace Ralvidor.Parameters
 
     public enum VerticalUnitsControlMode
     {
+        AUTO = Factor,
         Factor = 0,
+        Unit2UnitDiapasone = Factor,
         UpperAndLower = 1,
         SetByVertStep = 2,
         // Other names of the modes above (the vertical ruler numbers its ticks for the fitted
         // factor, AUTO).
-        AUTO = Factor,
-        Unit2UnitDiapasone = Factor,
         Interval = UpperAndLower,
         Manual = UpperAndLower,
     }

@@ -538,11 +538,11 @@ namespace Ralvidor.Parameters
 
         public enum LSLDataTransferMode
         {
-            Processed,
-            Raw,
-            RawNormalized,
             MontageSignals = Processed,
+            Processed = 0,
             ViewDataTransfer = Processed,
+            Raw = 1,
+            RawNormalized,
             CalibratedRawSignals = Raw,
             CompositesTransferNormalized = RawNormalized
         }

@@ -21,7 +21,8 @@ namespace Ralvidor.Parameters
 		TimeDlg,
 		PlayListAudio,
 		PlayListPictures,
-		ImpedanceWizardDlg,
+		ImpedanceWizard = ImpedanceWizardDlg,
+		ImpedanceWizardDlg = 9,
 		InfoWizardDlg,
 		AmbulatoryWizardDlg,
 		BiofeedbackWizardDlg,
@@ -32,8 +33,9 @@ namespace Ralvidor.Parameters
 		BFB_GameSettingsDlg,
 		BFB_VideoSettingsDlg,
 		BFB_RestSettingsDlg,
+		BioWizard = BiofeedbackWizardDlg,
 
-		DocForm,
+		DocForm = 19,
 		AppOptionsDlg,
 		ControlPanelOptions,
 		Processing,
@@ -45,11 +47,9 @@ namespace Ralvidor.Parameters
 		DlgBioFeedbackSettings,
 		// Other names of the windows above.
 		BiofeedbackScenarioEditForm = BiofeedbackScenarioDlg,
-		PublishDlg = PublishParamDlg,
-		ImpedanceWizard = ImpedanceWizardDlg,
 		AmbulatoryWizard = AmbulatoryWizardDlg,
-		BioWizard = BiofeedbackWizardDlg,
 		DlgBioFeedbackRestSettings = BFB_RestSettingsDlg,
 		Print = PrintDlg,
+		PublishDlg = PublishParamDlg,
 	}
 }

@@ -76,10 +76,10 @@ namespace Ralvidor.EEG9
     #region Document Descriptors
     public enum FilterGraphControlMode
     {
-        Amp,
         /// <summary>The amplitude (transfer) characteristic.</summary>
         Transfer = Amp,
-        Imp,
+        Amp = 0,
+        Imp = 1,
     }
     public enum AddressDialogOptions
     {
@@ -129,15 +129,15 @@ namespace Ralvidor.EEG9
     }
     public enum PrintResult
     {
+        // Names a page printer answers with: the last page done, or more pages to come.
+        FinalPage = Complete,
+        MorePages = MorePagesRequired,
         Unknown = 0x00,    // There was a problem initializing the PrintDocument and the callback 
         // was not called
         Complete,           // The Send operation finished successfully.  
         MorePagesRequired,  // The Send operation succeeded, but PrintDocument has more pages. The
         // application should return TRUE and call StartDoc
         Cancelled,          // The print operation was cancelled.
-        // Names a page printer answers with: the last page done, or more pages to come.
-        FinalPage = Complete,
-        MorePages = MorePagesRequired
     }
     internal enum LicenseMode
     {

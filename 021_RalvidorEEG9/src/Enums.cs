@@ -9,44 +9,22 @@ namespace Ralvidor.EEG9
     /// </summary>
     public enum ProgressOptions : int
     {
+        NoCancel = None,
+        CancelDisabled = None,
+        NotShowTimeEstimation = None,
+        NotShowPercentage = None,
         /// <summary>
         /// None and VisualProgressDisabled are both 0, so "no options" and "progress bar off"
         /// cannot be told apart.
         /// </summary>
         None = 0x0,
         VisualProgressDisabled = 0x0,
-        VisualProgressEnabled = 0x1,
-        /// <summary>
-        /// Enabled (1) and Undetermined (2) are values inside the 0xF mask, not flags; compare (x
-        /// &amp; VisualProgressEnabledMask) with them rather than testing single bits.
-        /// </summary>
-        VisualProgressUndetermined = 0x2,
-        /// <summary>
-        /// Covers bits 0-3 only, so VisualProgressAuto (0x100) and the higher flags are unaffected
-        /// by masking.
-        /// </summary>
-        VisualProgressEnabledMask = 0xF,
-        VisualProgressAuto = 0x100,
-        PercentsEnabled = 0x1000,
-        StagesEnabled = 0x2000,
-        CancelConfirmationEnabled = 0x8000,
-        CancelEnabled = 0x10000,
-        SlowModeEnabled = 0x20000,
-        PassedTimeEnabled = 0x40000,
-        EstimatedTimeEnabled = 0x80000,
-        HourGlass = 0x1000000,
-        Foreground = 0x10000000,
-        HourGlassEnabled = HourGlass,
-        /// <summary>
-        /// The kinds of visual progress (the bits under VisualProgressEnabledMask).
-        /// </summary>
-        ProgressKinds = VisualProgressEnabledMask,
-        TaskOptions_CancelMode_Button = CancelEnabled,
+        StageSetNone = None,
         TaskOptions_ProgressPanel_Progressbar = VisualProgressEnabled,
-        TaskOptions_ProgressPanel_ExtraPreprocessor = 0x200000,
         // The names the callers use for the options above.
         Visualize = VisualProgressEnabled,
         ShowProgressBar = VisualProgressEnabled,
+        VisualProgressEnabled = 0x1,
         ProgressMeter = VisualProgressEnabled,
         ShowProgressMeter = VisualProgressEnabled,
         ShowProgressForm = VisualProgressEnabled,
@@ -58,11 +36,50 @@ namespace Ralvidor.EEG9
         MarqueeProgressBarStyle = VisualProgressUndetermined,
         IndeterminateStyle = VisualProgressUndetermined,
         ShowAnimation = VisualProgressUndetermined,
-        NoCancel = None,
-        CancelDisabled = None,
-        NotShowTimeEstimation = None,
-        NotShowPercentage = None,
-        StageSetNone = None,
+        /// <summary>
+        /// Enabled (1) and Undetermined (2) are values inside the 0xF mask, not flags; compare (x
+        /// &amp; VisualProgressEnabledMask) with them rather than testing single bits.
+        /// </summary>
+        VisualProgressUndetermined = 0x2,
+        /// <summary>
+        /// Covers bits 0-3 only, so VisualProgressAuto (0x100) and the higher flags are unaffected
+        /// by masking.
+        /// </summary>
+        VisualProgressEnabledMask = 0xF,
+        /// <summary>
+        /// The kinds of visual progress (the bits under VisualProgressEnabledMask).
+        /// </summary>
+        ProgressKinds = VisualProgressEnabledMask,
+        // Options that the progress windows here do not read.
+        AllowPause = 0x10,
+        FromStart = 0x20,
+        ColorAuto = 0x40,
+        ShowTaskBar = 0x80,
+        TaskBarProgressIconVisible = ShowTaskBar,
+        VisualProgressAuto = 0x100,
+        Minimizable = 0x200,
+        ShowCloseButton = AllowClosing,
+        AllowClosing = 0x400,
+        AutoClosingOn = 0x800,
+        PercentVisible = PercentsEnabled,
+        StatusPercent = PercentsEnabled,
+        PercentsEnabled = 0x1000,
+        EnabledNumberProgress = PercentsEnabled,
+        ProgressComplete = PercentsEnabled,
+        StagesEnabled = 0x2000,
+        WriteMax = StagesEnabled,
+        WriteStage = StagesEnabled,
+        ProgressStepping = StagesEnabled,
+        SubCaption = 0x4000,
+        StatusText = SubCaption,
+        ProgressMessaging = SubCaption,
+        MessageVisible = SubCaption,
+        ShowMessageArea = SubCaption,
+        ShowCaption = SubCaption,
+        TextInformationVisualProgressEnabled = SubCaption,
+        CancelConfirmationEnabled = 0x8000,
+        ConfirmProcessBreak = CancelConfirmationEnabled,
+        TaskOptions_CancelMode_Button = CancelEnabled,
         /// <summary>
         /// The camera's connect and scan windows (with Marquee_Style): no percentages, and the Cancel
         /// button that ends their task, so the window may close.
@@ -82,47 +99,30 @@ namespace Ralvidor.EEG9
         UseBreakButton = CancelEnabled,
         VisualBreakable = CancelEnabled,
         WindowSuppressButton = CancelEnabled,
+        CancelEnabled = 0x10000,
         ProgressCancelling = CancelEnabled,
-        ConfirmProcessBreak = CancelConfirmationEnabled,
-        PercentVisible = PercentsEnabled,
-        StatusPercent = PercentsEnabled,
-        EnabledNumberProgress = PercentsEnabled,
-        ProgressComplete = PercentsEnabled,
-        WriteMax = StagesEnabled,
-        WriteStage = StagesEnabled,
-        ProgressStepping = StagesEnabled,
-        ShowTimeLeft = EstimatedTimeEnabled,
-        ProgressRemaining = EstimatedTimeEnabled,
+        SlowModeEnabled = 0x20000,
+        PassedTimeEnabled = 0x40000,
         ShowOperationElapsedTime = PassedTimeEnabled,
+        ShowTimeLeft = EstimatedTimeEnabled,
+        EstimatedTimeEnabled = 0x80000,
+        ProgressRemaining = EstimatedTimeEnabled,
+        _pm_activate_all = VisualProgressEnabled | PercentsEnabled | CancelEnabled | PassedTimeEnabled | EstimatedTimeEnabled,
+        TaskOptions_ProgressPanel_ExtraPreprocessor = 0x200000,
+        LocalResourcesDisabled = 0x400000,
+        AccompanyingResourcesDisabled = 0x800000,
+        HourGlass = 0x1000000,
+        HourGlassEnabled = HourGlass,
+        WizardModeEnabled = 0x2000000,
+        ManualControl = 0x4000000,
         StayOnTop = Foreground,
         AlwaysOnTop = Foreground,
+        Foreground = 0x10000000,
         TopMostWindow = Foreground,
         ModeModal = Foreground,
         ModalWindow = Foreground,
         ShowDialog = Foreground,
         Alert = Foreground,
-        _pm_activate_all = VisualProgressEnabled | PercentsEnabled | CancelEnabled | PassedTimeEnabled | EstimatedTimeEnabled,
-        // Options that the progress windows here do not read.
-        AllowPause = 0x10,
-        FromStart = 0x20,
-        ColorAuto = 0x40,
-        ShowTaskBar = 0x80,
-        TaskBarProgressIconVisible = ShowTaskBar,
-        Minimizable = 0x200,
-        AllowClosing = 0x400,
-        ShowCloseButton = AllowClosing,
-        AutoClosingOn = 0x800,
-        SubCaption = 0x4000,
-        StatusText = SubCaption,
-        MessageVisible = SubCaption,
-        ShowMessageArea = SubCaption,
-        ShowCaption = SubCaption,
-        ProgressMessaging = SubCaption,
-        TextInformationVisualProgressEnabled = SubCaption,
-        LocalResourcesDisabled = 0x400000,
-        AccompanyingResourcesDisabled = 0x800000,
-        WizardModeEnabled = 0x2000000,
-        ManualControl = 0x4000000
     }
 
     public enum ProgressReport
@@ -159,6 +159,9 @@ namespace Ralvidor.EEG9
     /// </summary>
     public enum RecordingStage : short
     {
+
+        /// <summary>Recording not set up yet: nothing to wait for.</summary>
+        NotInit = Unknown,
         /// <summary>
         /// Settled states sit in bits 4-5 and the waiting states in bits 9-14, so a stage can be
         /// classed as waiting or settled with one mask.
@@ -171,9 +174,6 @@ namespace Ralvidor.EEG9
         WaitingInterruptingEventEnter = 0x1000,
         WaitingNotRecordingEventEnter = 0x2000,
         WaitingNotRecordingEventExit = 0x4000,
-
-        /// <summary>Recording not set up yet: nothing to wait for.</summary>
-        NotInit = Unknown,
         /// <summary>Settled out of recording.</summary>
         NotInRecordRelatedState = NotRecording
     }
@@ -193,15 +193,15 @@ namespace Ralvidor.EEG9
 
     public enum RulerUnitsMode
     {
+        Cm = cm,
         cm = 0,
         Inch,
-        Cm = cm
     }
 
     internal enum ScenarioState
     {
-        None = 0,
         Idle = None,
+        None = 0,
         InProgress,
         Pause,
         Stop,
@@ -290,18 +290,18 @@ namespace Ralvidor.EEG9
         COMPLEXCategory = MainSectionVisible,
         AuxSectionVisible = 0x400,
         CanUseAux = AuxSectionVisible,
-        MatrixSectionVisible = 0x800,
         MatrixSectionEnabled = MatrixSectionVisible,
+        MatrixSectionVisible = 0x800,
         ViewSectionKeepEmpty = 0x1000,
         MainSectionKeepEmpty = 0x2000,
         AuxSectionKeepEmpty = 0x4000,
         MatrixSectionKeepEmpty = 0x8000,
-        ComplexForceExpanded = 0x10000,
         Complex19_Blank = ComplexForceExpanded,
+        ComplexForceExpanded = 0x10000,
         MainIsAux = 0x20000,
         AuxInUndetermined = 0x40000,
-        PhysicalName = 0x1000000,
         MainInPhysicalName = PhysicalName,
+        PhysicalName = 0x1000000,
         LogicalName = 0x2000000
     }
 
@@ -371,6 +371,7 @@ namespace Ralvidor.EEG9.Application_Options.LibraryInterface
 {
     internal enum ActionControlElement
     {
+        EXPORT = EXPORT_ITEMS,
         CHANGE_ICON = 0,
         CHANGE_NAME,
         CHANGE_SHORTCUT,
@@ -384,15 +385,14 @@ namespace Ralvidor.EEG9.Application_Options.LibraryInterface
         IMPORT_ITEMS,
         SAVE_ITEM,
         // names the option pages use for the actions above
-        ADD = ADD_ITEM,
         COPY = CREATE_ITEM_COPY,
         IMPORT = IMPORT_ITEMS,
-        EXPORT = EXPORT_ITEMS,
         MOVEUP = MOVE_ITEM_UP,
         MOVEDOWN = MOVE_ITEM_DOWN,
         DELETE = REMOVE_ITEM,
         RENAME_ITEM = CHANGE_NAME,
-        SET_NAME = CHANGE_NAME
+        SET_NAME = CHANGE_NAME,
+        ADD = ADD_ITEM,
     }
 }
 
@@ -424,6 +424,7 @@ namespace Ralvidor.EEG9.Controls
     public enum InputControlOptions
     {
         None = 0x0,
+        ShortingCheckBoxEnabled = ShortingVisible,
         EditEnabled = 0x1,
         CommutationsVisible = 0x10,
         MontagesVisible = 0x20,
@@ -436,48 +437,47 @@ namespace Ralvidor.EEG9.Controls
         CommutationsEditVisible = 0x1000,
         MontageEditVisible = 0x2000,
         CommutationsEditEnabled = 0x4000,
+        CommutationGalleryShowBiosOnly = 0x8,
+        NotchInterfaceMode = 0x40000,
         MontageEditEnabled = 0x8000,
         ReducedSmartCommutations = 0x10000000,
+        NoManualMode = 0x10000,
         SensVisible = 0x100000,
         LowPassVisible = 0x200000,
-        HighPassVisible = 0x400000,
-        NotchVisible = 0x800000,
-        ReferentsEnabled = 0x2,
         ReferentsEditVisible = 0x4,
-        CommutationGalleryShowBiosOnly = 0x8,
-        NoManualMode = 0x10000,
-        MontageApplyEnabled = 0x20000,
-        NotchInterfaceMode = 0x40000,
-        // names the controls read the flags above by
-        EditButtonEnabled = EditEnabled,
+        HighPassVisible = 0x400000,
         IsReadOnly = EditEnabled,
-        CommutationGalleryEnabled = CommutationsVisible,
-        MontageGalleryEnabled = MontagesVisible,
-        RefExAssignEnabled = ReferentsVisible | ReferentsEnabled,
-        SpeedGalleryEnabled = SpeedsVisible,
-        SamplingFrequencyGalleryEnabled = FrequenciesVisible,
-        FreqsEnabled = FrequenciesVisible,
-        HardGainEEGGalleryEnabled = GainEEGVisible,
-        HardGainPolyGalleryEnabled = GainPolyVisible,
-        GainsEnabled = GainEEGVisible | GainPolyVisible,
-        ShortingCheckBoxEnabled = ShortingVisible,
-        CommutationEditButtonVisible = CommutationsEditVisible,
+        MontageApplyEnabled = 0x20000,
+        NotchVisible = 0x800000,
         MontageEditButtonVisible = MontageEditVisible,
-        CommutationEditButtonEnabled = CommutationsEditEnabled,
-        MontageEditButtonEnabled = MontageEditEnabled,
-        SensEnabled = SensVisible,
-        needSensitivity = SensVisible,
-        LowPassEnabled = LowPassVisible,
-        needLowerPass = LowPassVisible,
-        HighPassEnabled = HighPassVisible,
+        EditButtonEnabled = EditEnabled,
+        ReferentsEnabled = 0x2,
+        CommutationEditButtonVisible = CommutationsEditVisible,
+        // names the controls read the flags above by
+        CommutationGalleryEnabled = CommutationsVisible,
+        RefExAssignEnabled = ReferentsVisible | ReferentsEnabled,
         needHighPass = HighPassVisible,
-        NotchEnabled = NotchVisible,
+        HardGainEEGGalleryEnabled = GainEEGVisible,
+        GainsEnabled = GainEEGVisible | GainPolyVisible,
+        needLowerPass = LowPassVisible,
+        ChannelSettingsDefault = SensVisible | LowPassVisible | HighPassVisible | NotchVisible,
+        SpeedGalleryEnabled = SpeedsVisible,
+        HighPassEnabled = HighPassVisible,
+        HardGainPolyGalleryEnabled = GainPolyVisible,
+        needSensitivity = SensVisible,
+        SamplingFrequencyGalleryEnabled = FrequenciesVisible,
+        LowPassEnabled = LowPassVisible,
+        FreqsEnabled = FrequenciesVisible,
+        SensEnabled = SensVisible,
         needNorchFilter = NotchVisible,
         // option sets: the input settings page shows the default set, and outside its
         // single-page mode also the montage and editing parts (Default)
         InputConfigOptionsDefault = CommutationsVisible | ReferentsVisible | SpeedsVisible | GainEEGVisible | GainPolyVisible | ShortingVisible,
         Default = MontagesVisible | CommutationsEditVisible | MontageEditVisible | CommutationsEditEnabled | MontageEditEnabled,
-        ChannelSettingsDefault = SensVisible | LowPassVisible | HighPassVisible | NotchVisible
+        NotchEnabled = NotchVisible,
+        MontageGalleryEnabled = MontagesVisible,
+        MontageEditButtonEnabled = MontageEditEnabled,
+        CommutationEditButtonEnabled = CommutationsEditEnabled,
     }
 
     /// <summary>
@@ -486,17 +486,17 @@ namespace Ralvidor.EEG9.Controls
     /// </summary>
     public enum IntervalChoiceTreeOptions
     {
-        ProbesEnabled = 0x1,
         Probes = ProbesEnabled,
+        ProbesEnabled = 0x1,
         EpochesEnabled = 0x2,
         Epoches = EpochesEnabled,
         EntireEnabled = 0x4,
         Entire = EntireEnabled,
         MarkersEnabled = 0x8,
-        Markers = MarkersEnabled,
         ScreenEnabled = 0x10,
         Screen = ScreenEnabled,
         AllEnabled = 0xFF,
+        Markers = MarkersEnabled,
         /// <summary>Lists of probes and epochs to pick from.</summary>
         ShowListSelectionOptions = ProbesEnabled | EpochesEnabled,
         /// <summary>The spans that need no list: the whole record and the screen.</summary>
@@ -595,8 +595,8 @@ namespace Ralvidor.EEG9.GridEditor
     /// </summary>
     public enum SelectRowsWithElectrodeMode // bit flags
     {
-        None = 0x0,
         Nothing = None,
+        None = 0x0,
         IncludingPrimary = 0x1,
         IncludingSecondary = 0x2,
         PrimaryOrSecondary = 0x4,
@@ -662,27 +662,27 @@ namespace Ralvidor.EEG9.GridEditor
     /// </summary>
     public enum GridEditMode : uint
     {
-        Nothing = 0x0,
         None = Nothing,
         Ignored = Nothing,
+        Nothing = 0x0,
         NoEdition = Nothing,
         AddEnabled = 0x1,
         RemoveEnabled = 0x2,
+        AllowUsed = CellUsing,
         MoveEnabled = 0x4,
         CellUsing = 0x1000,
-        AllowUsed = CellUsing,
         UsageWriteable = CellUsing,
         CheckboxActive = CellUsing,
         EnableDisableGroups = CellUsing,
         CellName = 0x2000,
         AllowNames = CellName,
-        CellOther = 0x4000,
         AllowGroups = CellOther,
         ChangeColor = CellOther,
         Data = CellOther,
-        CellConnections = 0x8000,
+        CellOther = 0x4000,
         AllowPassive = CellConnections,
         Connections = CellConnections,
+        CellConnections = 0x8000,
         /// <summary>Electrodes may be picked and joined on the head picture.</summary>
         Head = 0x10000,
         All = 0xFFFFFFFF
@@ -739,6 +739,7 @@ namespace Ralvidor.EEG9.BioFeedback
     {
         All = 0xFF,
         Gauge = 0x1,
+        LocalTimer = Time,
         Time = 0x2,
         EdgeADBParams = 0x4,
         EdgeControlButtons = 0x8,
@@ -746,7 +747,6 @@ namespace Ralvidor.EEG9.BioFeedback
         ControlButtons = 0x20,
         Error = 0x40,
         ALL = All,
-        LocalTimer = Time,
         Formulae = Formula,
         ErrorControl = Error
     }
@@ -886,6 +886,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 {
     public enum ConnectionCapMode
     {
+        /// <summary>No cap drawn; Arrow marks the end of a lead whose electrode has a problem.</summary>
+        Nothing = None,
         None = 0x00,
         Valid = 0x01,
         Invalid = 0x02,
@@ -893,8 +895,6 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         Service = 0x04,
         Excluded = 0x05,
         Disabled = 0x06,
-        /// <summary>No cap drawn; Arrow marks the end of a lead whose electrode has a problem.</summary>
-        Nothing = None,
         Arrow = 0x07
     }
 
@@ -1172,10 +1172,10 @@ namespace Ralvidor.EEG9.Dialogs
 
     public enum InfoPanelContentState
     {
-        Blank,
+        Off = Blank,
+        Blank = 0,
         Input,
         View,
-        Off = Blank
     }
 
     internal enum ScriptError

@@ -65,10 +65,10 @@ namespace Ralvidor.EEG9
     }
     public enum ContainerProcessMode
     {
-        Draw,
-        Measure,
         Paint = Draw,
+        Draw = 0,
         Full = Draw,
+        Measure = 1,
     }
     public enum ContentDockMode
     {
@@ -104,29 +104,29 @@ namespace Ralvidor.EEG9
         ConclusionWindow = 4,
         ProcessingWindow = 5,
         TrendWindow = 6,
+        StampTable = EventsWindow,
         EventsWindow = 7, 
+        NavigationWindow = NavigatorWindow,
         NavigatorWindow = 8,
+        VideoWindow_Patient = MediaWindow1,
         MediaWindow1 = 9,
+        VideoWindow_Experimentor = MediaWindow2,
         MediaWindow2 = 10,
+        QuickMeasureWindow = MeasureInfoPanel,
         MeasureInfoPanel = 11,
+        BodyPosWindow = BodyPosInfoPanel,
         BodyPosInfoPanel = 12,
+        PulseOxyWindow = PulseOxyInfoPanel,
         PulseOxyInfoPanel = 13,
+        SpectrumWindow = SpectrumInfoPanel,
         SpectrumInfoPanel = 14,
+        TopoWindow = TopoInfoPanel,
         TopoInfoPanel = 15,
         ToolWindow = 16,
         BFBControlPanel = 17,
+        BioFeedbackControlWindow = BFBControlPanel,
         BFBPresentationPanel = 18,
         // The names the layout policies use for the windows above.
-        StampTable = EventsWindow,
-        NavigationWindow = NavigatorWindow,
-        VideoWindow_Patient = MediaWindow1,
-        VideoWindow_Experimentor = MediaWindow2,
-        QuickMeasureWindow = MeasureInfoPanel,
-        BodyPosWindow = BodyPosInfoPanel,
-        PulseOxyWindow = PulseOxyInfoPanel,
-        SpectrumWindow = SpectrumInfoPanel,
-        TopoWindow = TopoInfoPanel,
-        BioFeedbackControlWindow = BFBControlPanel,
         BioFeedbackPresentationWindow = BFBPresentationPanel
     }
     public enum HardwareType : byte
@@ -241,9 +241,9 @@ namespace Ralvidor.EEG9
     }
     public enum ElectrodeOutLetMode
     {
-        Valid,
         /// <summary>No outlet state given: the electrode is drawn as a valid one.</summary>
         None = Valid,
+        Valid = 0,
         Normal = Valid,
         Unregistered,
         Invalid,
@@ -273,22 +273,22 @@ namespace Ralvidor.EEG9
     public enum HardwareIdentifyMode
     {
         Off = 0,
+        CurrentCompatibleOnly = BundleCategory,
         BundleCategory = 1,
+        ALL = AllPossible,
         AllPossible = 2,
+        FORCED = Checked,
 
         /// <summary>
         /// Values up to 2 are modes; 0x08 and above are flags that may be combined with them.
         /// </summary>
         Checked = 0x08,
-        PrimaryBundle = 0x10,
-        SecondaryBundle = 0x20,
         // names the detector and the hardware page use
-        ALL = AllPossible,
         PRIMARY = PrimaryBundle,
         SECONDARY = SecondaryBundle,
-        FORCED = Checked,
-        CurrentCompatibleOnly = BundleCategory,
         AllPrimaryCompatible = PrimaryBundle,
+        PrimaryBundle = 0x10,
+        SecondaryBundle = 0x20,
         UsedAlways = 0x40,
     }
     public enum MediaCommandsUpdateOptions : uint

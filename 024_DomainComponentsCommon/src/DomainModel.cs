@@ -69,7 +69,7 @@ namespace DomainComponents.Common
     #endregion
 
     #region Person
-    public enum Gender { None, Unknown = None, Undefine = None, Male, Female, Мужской = Male, Женский = Female }
+    public enum Gender { Unknown = None, None = 0, Undefine = None, Male, Female, Мужской = Male, Женский = Female }
     public enum MartialStatus { None, Single, Married, Divorced, Widowed }
 
     /// <summary>

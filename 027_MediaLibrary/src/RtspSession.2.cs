@@ -25,8 +25,8 @@ namespace MediaLibrary {
     }
 
     enum RtspState {
-        None = 0,
         Init = None,
+        None = 0,
         Ready = 1,
         Playing = 2,
         Paused = 3,

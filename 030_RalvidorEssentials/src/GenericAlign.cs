@@ -2,13 +2,13 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Free is 9, so it sits outside the 0 to 3 range of the other values.
 	/// </summary>
-	public enum GenericAlign { None = 0, Left = 1, Right = 2, Special = 3, Free = 9,
-
+	public enum GenericAlign {
 		// names other parts use
 		Default = None,
 		NA = None,
-		Unknown = None,
+ None = 0,		Unknown = None,
 		gaNone = None,
+ Left = 1, Right = 2, Special = 3, Free = 9,
 		Absent = 10,
 		ActiveDevice = 11,
 		Any = 12,

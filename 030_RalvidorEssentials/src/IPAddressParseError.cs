@@ -2,11 +2,11 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// OK is zero; every nonzero value names the reason that parsing failed.
 	/// </summary>
-	public enum IPAddressParseError { OK = 0, Incomplete = 1, PartNotDefined = 2, PartOutOfRange = 3, PartInvalidCharacter = 4,
-
+	public enum IPAddressParseError {
 		// names other parts use
 		NoError = OK,
 		Success = OK,
+ OK = 0, Incomplete = 1, PartNotDefined = 2, PartOutOfRange = 3, PartInvalidCharacter = 4,
 		InvalidCharacterError = 5,
 		InvalidValueError = 6,
 		LengthError = 7,

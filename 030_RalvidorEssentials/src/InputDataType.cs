@@ -2,11 +2,13 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// DataSignal is zero and the default.
 	/// </summary>
-	public enum InputDataType { DataSignal, ImpedanceSignal,
-
+	public enum InputDataType {
 		// names other parts use (the EEG signal's and the impedance signal's under their other names)
 		Unknown = DataSignal,
 		Eeg = EEG,
+ DataSignal = 0,		EEG = DataSignal,
+		EEGSignal = DataSignal,
+ ImpedanceSignal = 1,
 		All = 2,
 		Any = 3,
 		Auto = 4,
@@ -14,8 +16,6 @@ namespace Ralvidor.Essentials {
 		DataInt32_24Bit = 6,
 		Device = 7,
 		DeviceData = 8,
-		EEG = DataSignal,
-		EEGSignal = DataSignal,
 		EventData = 11,
 		Hardware = 12,
 		IT = ImpedanceSignal,

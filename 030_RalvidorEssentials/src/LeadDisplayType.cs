@@ -2,13 +2,13 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// DataMask covers the low four bits; Event is a separate high flag.
 	/// </summary>
-	public enum LeadDisplayType { None = 0, Wave = 1, Numeric = 2, DataMask = 15, Event = 0x00010000,
-
+	public enum LeadDisplayType {
 		// names other parts use
 		DT_NONE = None,
 		NotDefined = None,
-		Undefined = None,
+ None = 0,		Undefined = None,
 		notset = None,
+ Wave = 1, Numeric = 2, DataMask = 15, Event = 0x00010000,
 		Analyzed = 4,
 		Anamorph = 8,
 		Any = 16,
@@ -28,9 +28,9 @@ namespace Ralvidor.Essentials {
 		// The plot view draws the leads whose type shares a bit with the mask Regular (Any marks
 		// a mask) and draws a Wave lead as a trace: a plain lead (SNGL) is a Wave.
 		Regular = Any | Wave,
-		SNGL = Wave,
 		UND = 0x200000,
 		WaveTraceExternal = 0x400000,
+		SNGL = Wave,
 	};
 
 }

@@ -5,16 +5,16 @@ namespace Ralvidor.Essentials
     /// </summary>
     public enum MapErrorCode
     {
+        NoError = OK,
         OK = 0,
+        None = OK,
+        Success = OK,
         NotEnoughPoints = 1,
         InvalidParameters = 2,
         ElectrodesTight = 3,
         ElectrodesCoincide = 4,
         PolynomError = 5,
         Unfinished = 6,
-        NoError = OK,
-        None = OK,
-        Success = OK,
         CalculationError = 7,
         CoincidePoints = 8,
         ControlFrameFailure = 9,

@@ -3,7 +3,14 @@ namespace Ralvidor.Essentials {
 	/// Values after Default count up from 2; Trigger is fixed at 99.
 	/// </summary>
 	public enum MeasureUnits {
+		NONE = None,
+		UNDEFINED = None,
+		UNKNOWN = None,
+		Undefined = None,
+		Uninitialized = None,
 		None = 0,
+		Unknown = None,
+		Unrecognized = None,
 		Default = 1,
 		V,
 		Ohm,
@@ -32,21 +39,14 @@ namespace Ralvidor.Essentials {
 
 		// names other parts use
 		BPM = bpm,
-		NONE = None,
 		SECONDS = Seconds,
-		UNDEFINED = None,
-		UNKNOWN = None,
-		Undefined = None,
-		Uninitialized = None,
-		Unknown = None,
-		Unrecognized = None,
-		percent = Percent,
 		Microvolt = MicroVolt,
 		Percents = PERCENTS,
 		perc = Perc,
 		uV = UV,
 		uv = UV,
 		ADC = 25,
+		percent = Percent,
 		Amplitude_μV = 26,
 		CA = 27,
 		CentimetrsOnUnitScale = 28,

@@ -6,6 +6,7 @@ namespace Ralvidor.Essentials {
 	/// Режим функционирования аппаратной части
 	/// </summary>
 	public enum PowerSupplyMode: UInt32 {
+		None = Disabled,
 		/// <summary>
 		/// The high 16 bits carry the condition and the low byte the percentage when RealPercent is
 		/// set.
@@ -39,21 +40,20 @@ namespace Ralvidor.Essentials {
 		// names other parts use
 		Ac = WiredAC,
 		BatteryCondition_Critical = BatteryCritical,
-		BatteryCondition_High = BatteryHigh,
 		BatteryCondition_Low = BatteryLow,
+		BatteryCondition_High = BatteryHigh,
 		BatteryCondition_Med = BatteryMed,
 		BatteryCondition_Used = BatteryUsed,
 		BatteryMid = BatteryMed,
-		BatteryUnknown = Unknown,
 		Low = BatteryLow,
-		None = Disabled,
 		Off = NoPower,
 		UndefinedSupply = NotDetected,
-		UsbDevice = WiredUSB,
+		BatteryUnknown = Unknown,
 		WiredSupply_AC = WiredAC,
 		WiredSupply_USB = WiredUSB,
 		Battery = 1,
 		Charging = 2,
+		UsbDevice = WiredUSB,
 		DischargedBattery = 4,
 		Fail = 8,
 		Wireless = 16,

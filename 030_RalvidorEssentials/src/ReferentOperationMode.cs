@@ -6,10 +6,35 @@ namespace Ralvidor.Essentials {
 	/// Режим работы с опорным контактом
 	/// </summary>
 	public enum ReferentOperationMode : UInt32 {
+		Not_used = NotUsed,
+		/// <summary>
+		/// A fresh configuration's referent: no referent crossed over the leads, so the device's own (ORIGINAL).
+		/// </summary>
+		CrossUnused = ORIGINAL,
+		/// <summary>
+		/// No referent used over the leads: they stay against the device's Ref contact (Joined, as
+		/// the WinEEG export names this mode's check and the referent selector shows it on RF).
+		/// </summary>
+		NotUsed = Joined,
+		/// <summary>
+		/// The device's own referent: the leads come as the device recorded them, no referent is
+		/// used over them (NotUsed, as the WinEEG export writes them).
+		/// </summary>
+		ORIGINAL = NotUsed,
 		/// <summary>
 		/// Общий провод подключается к Ref контакту
 		/// </summary>
 		Joined = 0x00000000,
+		/// <summary>
+		/// An MDFF recording's leads as they were recorded, their referent already in them: the
+		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
+		/// </summary>
+		REF_MODE_NEW_RECORDING = NotUsed,
+		/// <summary>
+		/// An imported recording's leads as they were recorded, their referent already in them: the
+		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
+		/// </summary>
+		RawInput = NotUsed,
 		/// <summary>
 		/// Отсоединен совсем
 		/// </summary>
@@ -71,15 +96,15 @@ namespace Ralvidor.Essentials {
 		/// all match ProcessingModeMask.
 		/// </summary>
 		Automatic = 0x80000000,
+
+		// names other parts use
+		None = Invalid,
 		Invalid = 0xfffa0000,
 		Unregular = 0xfffb0000,
 		Unused = 0xfffc0000,
 		Undetermined = 0xfffd0000,
 		Unassigned = 0xfffe0000,
 		ProcessingModeMask = 0xffff0000,
-
-		// names other parts use
-		None = Invalid,
 		NotSet = Invalid,
 		UNDEFINED = Invalid,
 		Undefined = Invalid,
@@ -89,7 +114,6 @@ namespace Ralvidor.Essentials {
 		/// </summary>
 		Participant = Invalid,
 		Monopolar = MonoPolar,
-		Not_used = NotUsed,
 		Ref = REF,
 		A1 = 0x300000,
 		A1A2_AA = 0x310000,
@@ -122,10 +146,6 @@ namespace Ralvidor.Essentials {
 		CalcErrorArrayIndex = 0x4C0000,
 		Commutation = 0x4D0000,
 		ConventionalRef = 0x4E0000,
-		/// <summary>
-		/// A fresh configuration's referent: no referent crossed over the leads, so the device's own (ORIGINAL).
-		/// </summary>
-		CrossUnused = ORIGINAL,
 		Cz = 0x500000,
 		DRL = 0x510000,
 		DUET_BIEG = 0x520000,
@@ -178,17 +198,7 @@ namespace Ralvidor.Essentials {
 		NoiseBipolar = 0x810000,
 		NonApplicable = 0x820000,
 		NotAppliedRef = 0x830000,
-		/// <summary>
-		/// No referent used over the leads: they stay against the device's Ref contact (Joined, as
-		/// the WinEEG export names this mode's check and the referent selector shows it on RF).
-		/// </summary>
-		NotUsed = Joined,
 		OD16ch = 0x850000,
-		/// <summary>
-		/// The device's own referent: the leads come as the device recorded them, no referent is
-		/// used over them (NotUsed, as the WinEEG export writes them).
-		/// </summary>
-		ORIGINAL = NotUsed,
 		ORIGINAL_CC = 0x870000,
 		/// <summary>
 		/// A bit of its own, tested alone ((mode & OVERRIDE_BION) != 0), with the referent's UID in the low bits
@@ -208,12 +218,6 @@ namespace Ralvidor.Essentials {
 		PhysAuto = 0x930000,
 		REF = 0x940000,
 		REF_MODE_NEW_EXTENDED_RECORDING = 0x950000,
-		REF_MODE_NEW_RECORDING = 0x960000,
-		/// <summary>
-		/// An imported recording's leads as they were recorded, their referent already in them: the
-		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
-		/// </summary>
-		RawInput = NotUsed,
 		RefSym_Ref1 = 0x980000,
 		RefSym_Ref2 = 0x990000,
 		RefSym_Ref3 = 0x9A0000,
@@ -229,10 +233,6 @@ namespace Ralvidor.Essentials {
 		TransferredBack = 0xA40000,
 		TransferredBackFrom12 = 0xA50000,
 		TransferredForward = 0xA60000,
-		/// <summary>
-		/// The low bits in which a custom electrode's mode carries its UID (GetUID): the UID variable.
-		/// </summary>
-		UID = CustomElectrodeUID_Mask,
 		UndefinedRef = 0xA80000,
 		Unregistered = 0xA90000,
 		UnusedRef = 0xAA0000,
@@ -241,6 +241,10 @@ namespace Ralvidor.Essentials {
 		ms = 0xAD0000,
 		/// <summary>The common referent with its polarity inverted (the montage page names the A2 channel's empty item after it).</summary>
 		CommonInverted = 0xAE0000,
+		/// <summary>
+		/// The low bits in which a custom electrode's mode carries its UID (GetUID): the UID variable.
+		/// </summary>
+		UID = CustomElectrodeUID_Mask,
 	};
 
 }

@@ -3,15 +3,15 @@ namespace Ralvidor.Essentials {
 	/// All is 0x000f and does not include Forced 0x0010.
 	/// </summary>
 	public enum ReferentOverrideFlags {
+
+		// names other parts use
+		_None = None,
 		None = 0x0000,
 		StandaloneEnabled = 0x0001,
 		HistoryEnabled = 0x0002,
 		Any = 0x0004,
 		Forced = 0x0010,
 		All = 0x000f,
-
-		// names other parts use
-		_None = None,
 		ApplyDefault = 8,
 		ApplyDeviceOptions = 32,
 		BinaryToDefault = 64,

@@ -7,13 +7,13 @@ namespace Ralvidor.Essentials {
 	/// </summary>
 	public enum StimMode
 {
+
+	// names other parts use
+	Default = Off,
 	Off = 0,
 	Periodic = 1,
 	Double = 2,
 	Single = 3,
-
-	// names other parts use
-	Default = Off,
 	RiseTone = 4,
 	SimpleLR = 5,
 	}

@@ -4,15 +4,15 @@ namespace Ralvidor.Essentials {
 	/// </summary>
 	public enum StimPattern
 {
+
+	// names other parts use
+	Default = None,
 	None = 0,
 	First = 1,
 	Second = 2,
 	Third = 3,
 	Fourth = 4,
 	Full = 0x7fffffff,
-
-	// names other parts use
-	Default = None,
 	Random = 5,
 	}
 

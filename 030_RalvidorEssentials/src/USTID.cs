@@ -80,12 +80,12 @@ namespace Ralvidor.Essentials {
 		custom = 0x2000002A,
 		eAux = 0x2000002B,
 		eBio = 0x2000002C,
+		exIsLogicN = DigitalBase,
 		// The impedance head's extra states: each is the subtype bits of the UIDs it names, as
 		// the electrode space's subtype filter keeps a UID whose subtype bits all lie in it.
 		exIsBION = BIOBase | BIOSup,
 		exIsElectrode = EEGMask,
 		exIsExActive = GND,
-		exIsLogicN = DigitalBase,
 		exIsOldTwoChannelRefNotation = Ears,
 		exIsRefNotation = Average,
 		user = 0x20000033,

@@ -2,22 +2,22 @@ namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Backed by a byte; Windows is 99.
 	/// </summary>
-	public enum VendorID : byte { Unknown = 0, Ralvidor = 1, BrainMaster = 2, MKS = 3, Goodwin = 4, Elratro = 5, Farmed = 6, Shimmer = 7, Calibri = 8, RalvidorRD = 9, Windows = 99,
-
+	public enum VendorID : byte {
 		// names other parts use
 		ANY = Unknown,
-		BrainmasterUSA = BrainMaster,
-		ElratroMedical = Elratro,
 		None = Unknown,
-		RALVIDOR = Ralvidor,
 		RALVIDOR_UNKNOWN = Unknown,
+		Undefined = Unknown,
+ Unknown = 0, Ralvidor = 1, BrainMaster = 2, MKS = 3, Goodwin = 4,		BrainmasterUSA = BrainMaster,
+ Elratro = 5, Farmed = 6, Shimmer = 7, Calibri = 8, RalvidorRD = 9, Windows = 99,
+		ElratroMedical = Elratro,
+		RALVIDOR = Ralvidor,
 		Brainquiet = 100,
 		RalvidorEU = Brainquiet,
 		RalvidorEu = Brainquiet,
 		RalvidorMedica = Ralvidor,
 		RalvidorMks = MKS,
 		Ralvidor_Any = Ralvidor,
-		Undefined = Unknown,
 		VendorID_Ralvidor = Ralvidor,
 		CC_BIOSENSE = 10,
 		CONTEC = 11,

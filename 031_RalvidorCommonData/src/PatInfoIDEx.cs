@@ -7,6 +7,7 @@ namespace Ralvidor.CommonData
         DiseaseHistoryText = 0x0102,
         DeviceID = 0x0104,
         ExaminationSamplingFrequency = 0x010f,
+ StudyCode = ExaminationID,
         ExaminationID = 0x0201,
         _ExaminationState = 0x0202,
         _ExaminationDescription = 0x0203,
@@ -29,8 +30,7 @@ namespace Ralvidor.CommonData
         /// <summary>The place of the examination, written into the EDF+ recording field.</summary>
         PatInfoEx_CustomLocalization = 0x1011,
         // Other names of the fields.
-        PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid, StudyCode = ExaminationID,
-        ExaminationMethodId = 0x1021,
+        PatInfoEx_LastName = PatInfoID.Surname, PatientBirthDateFormat = BirthDateFormat, StudyGUID = Guid,        ExaminationMethodId = 0x1021,
         dx32Epoch = 0x1022,
         ExaminationUID = Guid,
         Institution = Organization,

@@ -30,19 +30,19 @@ namespace Ralvidor.GARLARAView
     OccurrenceGlobalCountChange = 0x40000000,
     OccurrenceGlobalStateChange = 0x80000000,
     OccurrenceGlobalWindowSwitch = 0x01000000,  // switching from one window to another
-    OccurrenceMovedPosponed = 0x02000000,
     /// <summary>
     /// The global changes (high byte): a view rebuilds its whole set for them.
     /// </summary>
     DuplicateState = 0xFF000000,
     SessionIsOpenned = OccurrenceGlobalInit,
     SessionClosed = OccurrenceGlobalClose,
+    OccurrenceMovedPosponed = 0x02000000,
+    OccurrenceDeleted = OccurrenceRemoved,
     OccurrenceMoved = OccurrenceChangedOffset,
     OccurrenceChanged = 0x00000004,
     OccurrenceEdited = OccurrenceChanged,
     OccurrenceUpdated = 0x00000008,
     OccurrenceSelected = 0x00000100,
-    OccurrenceDeleted = OccurrenceRemoved,
     OccurrenceAboutToRemove = 0x00040000,
     ContentChanged = 0x00080000,
     DataChanged = 0x00100000
@@ -113,10 +113,10 @@ namespace Ralvidor.GARLARAView
   public enum HighlightMode
   {
     None,
-    HighlightStart,
+    LeadID = HighlightStart,
+    HighlightStart = 1,
     HighlightStop,
     // The lead's band starts the highlighted span, the group's band ends it.
-    LeadID = HighlightStart,
     Group = HighlightStop
   }
 
@@ -140,14 +140,14 @@ namespace Ralvidor.GARLARAView
     DrawGapArtifacts   = 0x00000200,
     ZeroBased   = 0x00001000,
     ValuesShaded            = 0x00002000,
+    /// <summary>The time line's texts, which a time line of values (ValuesMandatory) shows.</summary>
+    TimeText                = ValuesMandatory,
 
     Trend                   = 0x01000000,
     MasterScroll            = 0x02000000,
     TimeLine                = 0x04000000,
     // Layout choices of the time line and the trend slots' scales.
     PRECISED_LAYOUT         = 0x00000004,
-    /// <summary>The time line's texts, which a time line of values (ValuesMandatory) shows.</summary>
-    TimeText                = ValuesMandatory,
     ValuesUseMajorColor     = 0x00000400,
     ShowAll                 = 0x00000800,
     ShowRidges              = 0x00004000,
@@ -174,6 +174,7 @@ namespace Ralvidor.GARLARAView
     TailLeftRightEdgesMask  = TailEdgeLeft | TailEdgeRight,
     TailTopBottoEdgesMask   = TailEdgeTop | TailEdgeBottom,
     TailWholeEdgesMask      = TailEdgeLeft | TailEdgeRight | TailEdgeTop | TailEdgeBottom,
+    TayilBodyDetectMask     = TailBody,
     TailBody                = 0x00000010,
     ClusterEdgeLeft         = 0x00000020,
     ClusterEdgeRight        = 0x00000040,
@@ -201,7 +202,6 @@ namespace Ralvidor.GARLARAView
     LabelTopSwitcher        = 0x10000000,
     OccurrenceCloseButton   = 0x20000000,
     TailEdgeMask            = TailWholeEdgesMask,
-    TayilBodyDetectMask     = TailBody,
     Custom                  = TailBody | ClusterBody,
     DetectableMask          = TailWholeEdgesMask | TailBody | ClusterEdgeMask | ClusterBody | LabelMask | OccurrenceCloseButton
   }

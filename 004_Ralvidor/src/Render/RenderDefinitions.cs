@@ -38,16 +38,16 @@ namespace Ralvidor.Render
 
   public enum RendererState
   {
-    OK,
     Ready = OK,
     Normal = OK,
-    Unknown,
+    OK = 0,
+    Good = OK,
+    Unknown = 1,
     Lost,
     NotReset,
     WorkingAreaInvalid,
     Null,
     // Names the EEG window uses: working, lost (to be reset), gone.
-    Good = OK,
     Suffering = Lost,
     Overdead = Null
   }

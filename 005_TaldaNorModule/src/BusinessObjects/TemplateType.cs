@@ -19,24 +19,24 @@ namespace TaldaNor.Module.BusinessObjects
     /// </summary>
     public enum TemplateType
     {
-           None = -1,
+			ConclusionPreset = Conclusion,
+			ConclusionTitle = Conclusion,
+			Конклюзия = Conclusion,
     		[ImageName("Conclusion")]
 			Conclusion = 0,
+			CONCLUSION_RESOLUTION = Conclusion,
+			WordTemplate = Conclusion,
+           None = -1,
+			DiaryPreset = PatientDiary,
 			[ImageName("BOReport2")]
 		    PatientDiary =1,
 			[ImageName("BOReport3")]
 		    Custom = 2,
 			[ImageName("Conclusion")]
 			BFBTemplate = 3,
-			ConclusionPreset = Conclusion,
-			DiaryPreset = PatientDiary,
 			PatientsDiary = PatientDiary,
 			PatientsDairy = PatientDiary,
 			BfbTemplate = BFBTemplate,
-			ConclusionTitle = Conclusion,
-			Конклюзия = Conclusion,
-			CONCLUSION_RESOLUTION = Conclusion,
-			WordTemplate = Conclusion,
 			DIARY_RESOLUTION = PatientDiary,
 			ActiveExamDiary = PatientDiary
     }

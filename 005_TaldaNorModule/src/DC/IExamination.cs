@@ -22,6 +22,8 @@ namespace TaldaNor.Module.DC
 	/// </summary>
 	public enum ExaminationStatus
 	{
+        Added = Registered,
+        Created = Registered,
         Registered = 0,
         InProgress = 1,
         Paused = 3,
@@ -40,14 +42,12 @@ namespace TaldaNor.Module.DC
         AnalysisPlanned = 16,
         Downloaded = 17,
         ErrorLoading = 18,
-        Added = Registered,
-        Created = Registered,
-        Recording = InProgress,
         InputSuspended = Paused,
-        Successfully = Completed,
-        ClosedWithNoData = Dropped,
         Badly = Corrupted,
-        Ambulatory = RecordOnCard
+        Ambulatory = RecordOnCard,
+        Recording = InProgress,
+        ClosedWithNoData = Dropped,
+        Successfully = Completed,
 	}
 
 	[DomainComponent]

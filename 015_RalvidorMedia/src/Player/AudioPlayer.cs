@@ -10,35 +10,38 @@ namespace Ralvidor.Media.Player
 	{
 		Selected = 0,
 
+		// The names the EEGStudio player controls use for the same states.
+		Ready = Opened,
+		Loaded = Opened,
+
 		Opened = 1,
+		FileLoaded = Opened,
 
 		Playing = 2,
 
 		Paused = 3,
 
 		Stopped = 4,
+		FileClosed = Closed,
 
 		Closed = 5,
+		Unloaded = Closed,
+		Empty = Closed,
 
 		Ended = 6,
 
 		Error = 7,
-
-		// The names the EEGStudio player controls use for the same states.
-		Ready = Opened,
-		Loaded = Opened,
-		FileLoaded = Opened,
 		FilePlaying = Playing,
 		FileStopped = Stopped,
-		FileClosed = Closed,
-		Unloaded = Closed,
-		Empty = Closed,
 		PlayedResult = Ended,
 	}
 
 
 	public enum PositionChangedMode
 	{
+
+		// The names the EEGStudio player controls use.
+		Percent = Update,
 
 		Update = 0,
 
@@ -49,9 +52,6 @@ namespace Ralvidor.Media.Player
 		ToEnd,
 
 		MediaOpened,
-
-		// The names the EEGStudio player controls use.
-		Percent = Update,
 		Stopped = ToZero,
 		FileEnded = ToEnd,
 	}
@@ -122,44 +122,44 @@ namespace Ralvidor.Media.Player
 
 	public enum MediaFileErrorCode
 	{
+
+		// The names the EEGStudio media code uses for the same codes.
+		ErrorNone = OK,
+		File_OK = OK,
+		Ok = OK,
 		OK = 0,
+		Uninitialized = NoPlayer,
 		NoPlayer = 1,		// player not initialized
+		File_Not_Open = Unknown_,
+		NotCheckedYet = Unknown_,
 		Unknown_ = 2,
+		Unexpected = Unknown_,
 		Selecting = 3,		// transient error: FileSelect in progress
 		Opening = 4,		// transient error: Open in progress
 		FileDoesNotExist = 5,
+		FileDoesNotExists = FileDoesNotExist,
+		MediaListDoesNotExists = FileDoesNotExist,
+		FileNotFound = FileDoesNotExist,
+		ErrorFileNotFound = FileDoesNotExist,
 		FileListEmpty = 6,   // FileList is empty
+		MediaListEmpty = FileListEmpty,
+		ErrorEmptyFilePlayList = FileListEmpty,
+		MediaListLoadError = FileLoadError,
 		FileLoadError = 7,   // could not load a file
+		MediaPlayerError = FileLoadError,
+		UnknownFormat = FileLoadError,
+		FileNotSelected = NotSelected,
+		MediaListNotSelected = NotSelected,
 		NotSelected = 8,     // Source file was not selected
+		FileNameIsNull = NotSelected,
 		NothingSelected = 9, // Cannot select a file because FileSource was not specified
+		ErrorMissingFilePlayList = NothingSelected,
 		FileListIdEmpty = 10, // the play list named is not in the library
 		FileEmpty = 11,       // the file has no content
 		Paused = 12,          // state notices, not errors
 		Stopped = 13,
 		Ended = 14,
 		ErrorKindOfMediaNotSupported = 15,
-
-		// The names the EEGStudio media code uses for the same codes.
-		ErrorNone = OK,
-		File_OK = OK,
-		Ok = OK,
-		Uninitialized = NoPlayer,
-		File_Not_Open = Unknown_,
-		NotCheckedYet = Unknown_,
-		Unexpected = Unknown_,
-		FileDoesNotExists = FileDoesNotExist,
-		MediaListDoesNotExists = FileDoesNotExist,
-		FileNotFound = FileDoesNotExist,
-		ErrorFileNotFound = FileDoesNotExist,
-		MediaListEmpty = FileListEmpty,
-		ErrorEmptyFilePlayList = FileListEmpty,
-		MediaListLoadError = FileLoadError,
-		MediaPlayerError = FileLoadError,
-		UnknownFormat = FileLoadError,
-		FileNotSelected = NotSelected,
-		MediaListNotSelected = NotSelected,
-		FileNameIsNull = NotSelected,
-		ErrorMissingFilePlayList = NothingSelected,
 	}
 
 

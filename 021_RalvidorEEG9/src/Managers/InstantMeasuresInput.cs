@@ -10,9 +10,9 @@ namespace Ralvidor.EEG9.Managers {
     /// touching others.
     /// </summary>
     public enum StateSwitchMode {
-        On,
+        Start = On,
+        On = 0,
         Off,
         Unchanged,
-        Start = On
     }
 }

@@ -7,6 +7,8 @@ namespace Ralvidor.EEG9.Managers {
     /// Bit flags, so one value can carry several failures; OK is zero, meaning no bit is set.
     /// </summary>
     public enum InstantMeasureState : uint {
+        NoError = OK,
+        Success = OK,
         OK = 0x00000000,
         NoSession = 0x00000001,
         NoData = 0x00000002,
@@ -42,6 +44,7 @@ namespace Ralvidor.EEG9.Managers {
         ChannelIndex_Absent = 0x00010000,
         Channel_Absent = 0x00020000,
         ChannelValid_Absent = 0x00040000,
+        NotEnoughElectrodesAvailable = MapNotEnough,
         /// <summary>
         /// Refiltered (0x00100000) lies outside this mask, so channel checks ignore it.
         /// </summary>
@@ -57,6 +60,7 @@ namespace Ralvidor.EEG9.Managers {
         /// </summary>
         MapMask = MapCalcError | MapParamError | MapNotEnough | MapElectrodesTight | MapElectrodesCoincide,
         SpectrumIntervalShort = 0x20000000,
+        BufferCorrupted = NoData,
         /// <summary>
         /// Low byte: OK through Restricted.
         /// </summary>
@@ -66,15 +70,11 @@ namespace Ralvidor.EEG9.Managers {
         /// </summary>
         Unknown = 0xFFFFFFFF,
         // Names the managers and windows use for the states above.
-        NoError = OK,
-        Success = OK,
         BufferProcessingError = CalculateError,
-        BufferCorrupted = NoData,
         ChannelWrong_MarkToMeh = 0x00080000,
         LeftRightExcessMask = MarkersSwallowed | MarkersCoincide,
         CalculatedMapError = MapCalcError,
         PaletteMapError = MapParamError,
-        NotEnoughElectrodesAvailable = MapNotEnough,
         AdjacentElectrodesSwap = MapElectrodesTight,
         CoincideElectrodes = MapElectrodesCoincide,
         IntervalTooShort = SpectrumIntervalShort,

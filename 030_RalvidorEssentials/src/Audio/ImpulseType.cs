@@ -3,10 +3,10 @@ namespace Ralvidor.Essentials.Audio {
 	/// None is -1; Delta is 6 and Wave is 9.
 	/// </summary>
 	public enum ImpulseType { None = -1, Silence = 0, Sin, Square, Triangle, Saw, Delta = 6, Wave = 9,
+		BGSound = 10,
 
 		// names other parts use
 		Unknown = Silence,
-		BGSound = 10,
 		Gausse = 11,
 		Metandr_Impulse = 12,
 		Sinus = 13,
@@ -15,8 +15,8 @@ namespace Ralvidor.Essentials.Audio {
 		// the shapes under the names the sound page offers them by
 		Metandr_Sine = Sin,
 		Metandr_Rectangle = Square,
-		Metandr_Saw = Saw,
 		Metandr_Triangle = Triangle,
+		Metandr_Saw = Saw,
 	};
 
 }

@@ -5,13 +5,13 @@ namespace Ralvidor.Essentials.Smart
     /// </summary>
     public enum ElectrodeHardwareFlags : byte
     {
-        Unknown = 0xFF,
-        Standard = 0x00,
-        DrySupportedAndOff = 0x01,
-        DrySupportedAndOn = 0x02,
 
         // names other parts use
         None = Standard,
+        Standard = 0x00,
+        Unknown = 0xFF,
+        DrySupportedAndOff = 0x01,
+        DrySupportedAndOn = 0x02,
         Active = 3,
         Configured = 4,
         Dry = 5,

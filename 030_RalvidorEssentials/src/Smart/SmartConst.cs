@@ -381,6 +381,7 @@ namespace Ralvidor.Essentials.Smart
 			PACK_EVENT					= 0x07,		// Пакет с событием
 			PACK_SIGNALSBTEX			= 0x08,		// пакет с сигналами, 32 канала
 			PACK_RESERVED				= 0x09,		// Зарезервированный пакет
+			SignalGain300UV				= PACK_SIGNALS_24,
 			PACK_SIGNALS_24				= 0x0A,		// 11-битовый пакет с сигналами, 24 канала
 			PACK_SIGNALS_32				= 0x0B,		// 11-битовый пакет с сигналами, 32 канала
 			PACK_SIGNALS_8				= 0x0C,		
@@ -406,14 +407,13 @@ namespace Ralvidor.Essentials.Smart
 			// names of the recording importer: the signal packets by gain and rate
 			SignalHiGain16UV			= PACK_SIGNALS,
 			SignalHiGain16UV_48			= PACK_SIGNALS_2,
-			SignalGain300UV				= PACK_SIGNALS_24,
 			SignalGain150UV				= PACK_SIGNALS_32,
-			SignalGain300UV_48			= PACK_SIGNALS_24x2,
-			SignalGain150UV_48			= PACK_SIGNALS_32x2,
 			SignalOptimized64			= PACK_SIGNALS_64,
 			SignalOptimized64_24		= PACK_SIGNALS_64x2,
 			SignalOptimized64_12		= PACK_SIGNALS_64x8,
+			SignalGain150UV_48			= PACK_SIGNALS_32x2,
 			SignalChannels8				= PACK_SIGNALS_8,
+			SignalGain300UV_48			= PACK_SIGNALS_24x2,
 			SignalChannels16			= PACK_SIGNALS_16
 		}; // PacketType
 

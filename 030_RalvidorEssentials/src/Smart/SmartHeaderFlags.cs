@@ -14,16 +14,16 @@ namespace Ralvidor.Essentials.Smart
         /// <summary>Standard mode = 0| CapMode = 1</summary>
         CapMode = 0x0001,
 
+        // names other parts use
+        DC = WinEEG_MCS,
+
         /// <summary>WinEEG Montage was MCS</summary>
         WinEEG_MCS = 0x0100,
+        Waveguard = WinEEG_Waveguard,
 
         /// <summary>WinEEG Montage was 10-10 (Waveguard in WinEEG or not)</summary>
         WinEEG_Waveguard = 0x0200,
-
-        // names other parts use
-        DC = WinEEG_MCS,
         OneHundredTwoElectrodeMode = 4,
         VerifyImpedance = 8,
-        Waveguard = WinEEG_Waveguard,
     }
 }

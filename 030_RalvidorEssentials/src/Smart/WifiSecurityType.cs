@@ -7,6 +7,7 @@ namespace Ralvidor.Essentials.Smart
         UNKNOWN = 0,
         /// <summary>No password</summary>
         OPEN = 1,
+        SharedKey = WEP,
         /// <summary>WEP security</summary>
         WEP = 2,
         /// <summary>WPA1 security</summary>
@@ -17,7 +18,6 @@ namespace Ralvidor.Essentials.Smart
         WPA2 = 5,
         // the names the Wi-Fi settings dialog offers them by
         OpenSystem = OPEN,
-        SharedKey = WEP,
         WPA = WPA1_WPA2,
     }
 

@@ -2,7 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
+using System.Linq;
 using System.Text;
+using Ralvidor.CommonData;
+using Ralvidor.Converters;
+using Ralvidor.Converters.EDF;
 using Ralvidor.Converters.Import;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
@@ -20,7 +24,7 @@ namespace Program.Tests.Converters
 
     const int Rate = 500, Ticks = 1000;
 
-    static short Sample(int t, int channel) { return (short)((channel == 0 ? 3 : -7) * (t % 100)); }
+    internal static short Sample(int t, int channel) { return (short)((channel == 0 ? 3 : -7) * (t % 100)); }
 
     // A double as the 10-byte extended real of the file.
     static void Extended(BinaryWriter w, double value)
@@ -32,46 +36,51 @@ namespace Program.Tests.Converters
       w.Write((short)(exponent | (value < 0 ? 0x8000 : 0)));
     }
 
-    // An MDFF 7 file: an input chunk with Fp1 and Fp2 (500 Hz, 2 bytes a sample), a montage of
-    // both against A1, then a data chunk of one fragment holding both channels tick by tick.
-    internal static string MakeMdff(string dir)
+    // An MDFF 7 file: an input chunk with Fp1 and Fp2 (or the leads given: their UIDs and names;
+    // 500 Hz, 2 bytes a sample), a montage of each against A1, then a data chunk of one fragment
+    // holding the channels tick by tick.
+    internal static string MakeMdff(string dir, UID[] uids = null, string[] names = null)
     {
+      uids = uids ?? new[] { UID.FP1, UID.FP2 };
+      names = names ?? new[] { "Fp1", "Fp2" };
+      int n = uids.Length;
       var m = new MemoryStream();
       var w = new BinaryWriter(m);
       w.Write(Encoding.ASCII.GetBytes("MDFFEEG ")); w.Write((short)1); w.Write((short)107); w.Write((short)3);
-      w.Write(Encoding.ASCII.GetBytes("INPT")); w.Write(12 + 4 + 8 + 2 * 98); w.Write((short)0); w.Write((short)0);
+      w.Write(Encoding.ASCII.GetBytes("INPT")); w.Write(12 + 4 + 8 + n * 98); w.Write((short)0); w.Write((short)0);
       w.Write(0);
-      w.Write(8 + 2 * 98); w.Write(2);
-      for (short ch = 0; ch < 2; ch++)
+      w.Write(8 + n * 98); w.Write(n);
+      for (short ch = 0; ch < n; ch++)
       {
-        w.Write((short)98); w.Write((byte)3); w.Write((short)(0x80 + ch)); w.Write(ch);
-        w.Write(Encoding.ASCII.GetBytes(ch == 0 ? "Fp1\0" : "Fp2\0")); w.Write(0);
+        w.Write((short)98); w.Write((byte)3); w.Write((short)uids[ch]); w.Write(ch);
+        w.Write(Encoding.ASCII.GetBytes(names[ch].PadRight(4, '\0'))); w.Write(0);
         w.Write(Rate); w.Write((byte)2); w.Write((byte)0);
         Extended(w, 70); Extended(w, 0.5); Extended(w, 50); Extended(w, 0.25);
         w.Write((byte)0); w.Write(new byte[30]);
         w.Write((short)90); w.Write((short)45); w.Write((short)1);
       }
-      // The montage: no input block of its own, then Fp1-A1 and Fp2-A1 as EEG view channels.
-      w.Write(Encoding.ASCII.GetBytes("MNTG")); w.Write(344); w.Write((short)0); w.Write((short)0);
-      w.Write(0); w.Write((short)(344 - 16)); w.Write(0);
+      // The montage: no input block of its own, then each lead against A1 as EEG view channels.
+      int montage = 30 + 82 + n * 116;
+      w.Write(Encoding.ASCII.GetBytes("MNTG")); w.Write(montage); w.Write((short)0); w.Write((short)0);
+      w.Write(0); w.Write((short)(montage - 16)); w.Write(0);
       w.Write(8); w.Write(0);
-      w.Write(82 + 2 * 116); w.Write(2); w.Write((short)8); w.Write(0); w.Write(30); w.Write(new byte[64]);
-      for (short ch = 0; ch < 2; ch++)
+      w.Write(82 + n * 116); w.Write(n); w.Write((short)8); w.Write(0); w.Write(30); w.Write(new byte[64]);
+      for (short ch = 0; ch < n; ch++)
       {
-        w.Write((short)116); w.Write((byte)3); w.Write((short)(0x80 + ch));
-        var name = new byte[32]; Encoding.ASCII.GetBytes(ch == 0 ? "Fp1-A1" : "Fp2-A1").CopyTo(name, 0); w.Write(name);
+        w.Write((short)116); w.Write((byte)3); w.Write((short)uids[ch]);
+        var name = new byte[32]; Encoding.ASCII.GetBytes(names[ch] + "-A1").CopyTo(name, 0); w.Write(name);
         w.Write((byte)1); w.Write((short)5); w.Write(0); w.Write(0x08080808);
         Extended(w, 0.5); Extended(w, 70); Extended(w, 0.5); Extended(w, 50);
         w.Write((byte)0); w.Write((short)0x0a); w.Write((byte)0); w.Write(0L); w.Write(new byte[16]);
       }
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * 2 * 2); w.Write((short)1); w.Write((short)0);
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * n * 2); w.Write((short)1); w.Write((short)0);
       w.Write(0);
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * 2 * 2); w.Write(0); w.Write(Ticks); w.Write((short)2);
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * n * 2); w.Write(0); w.Write(Ticks); w.Write((short)n);
       w.Write(new byte[26]);
       foreach (short part in new short[] { 2020, 1, 2, 3, 4, 5, 0 }) w.Write(part);
       w.Write((short)2); w.Write((short)Rate); w.Write(new byte[14]);
       for (int t = 0; t < Ticks; t++)
-        for (int ch = 0; ch < 2; ch++)
+        for (int ch = 0; ch < n; ch++)
           w.Write(Sample(t, ch));
       string file = Path.Combine(dir, "rec.mdf");
       File.WriteAllBytes(file, m.ToArray());
@@ -113,6 +122,37 @@ namespace Program.Tests.Converters
         Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2));
       }
       doc.CloseDocument();
+    }
+
+    // The job: an MDFF recording's leads take the names the first commit's UIDs give them (Cz,
+    // Pz, Fpz, FCz as CZ, PZ, FPZ, FCZ; Fp1 as the code reads it), and its EDF+ export reads
+    // back with every lead.
+    [Fact]
+    public void MdffLeadsKeepTheirNamesThroughEdfPlus()
+    {
+      var uids = new[] { UID.FP1, UID.CZ, UID.PZ, UID.FPZ, UID.FCZ };
+      string target = Path.Combine(dir, "rec.garlara"), edf = Path.Combine(dir, "rec.edf"), back = Path.Combine(dir, "back.garlara");
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir, uids, new[] { "Fp1", "Cz", "Pz", "Fpz", "FCz" }), target, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      var doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(target, false));
+      var session = EdfRoundTripTests.SaveAndReopen(target, ref doc);
+      Assert.Equal(new[] { "Fp1", "CZ", "PZ", "FPZ", "FCZ" }, uids.Select(u => session.Input.GetChannel(u).Name));
+      EdfRoundTripTests.Export(new ExportDataProcessorEDFPlus(edf, session, new ExportTypeParametersEDF { RawDataModeEnabled = true }, doc), session);
+      doc.CloseDocument();
+
+      var edfImporter = new ImportDataProcessorEDF(edf, back, null, EDFImportMode.Raw, null);
+      Assert.True(edfImporter.InitializeFileProcessing());
+      edfImporter.ProcessDataInterval();
+      edfImporter.FinalizeFileProcessing();
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(back, false));
+      var read = again.GetSession(0);
+      Assert.Equal(uids.Length, read.Input.Channels.Count);
+      Assert.All(uids, u => Assert.NotNull(read.Input.GetChannel(u)));
+      again.CloseDocument();
     }
 
     [Import("MDFF2GARLARAConverter")]

@@ -144,10 +144,18 @@ namespace Program.Tests.Converters
       session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
       Assert.True(session.CreateActiveViews());
 
-      string eeg = Path.Combine(dir, "rec.eeg");
+      float[] values = ExportedAndReadBack(doc, session, UID.C3);
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+        Assert.InRange(values[t], EdfRoundTripTests.Sample(t, 0) * 0.1f - 0.6f, EdfRoundTripTests.Sample(t, 0) * 0.1f + 0.6f);
+    }
+
+    // The document's view exported to WinEEG and imported back: its leads valid, and the lead's
+    // values (microvolts) over the exported ticks.
+    float[] ExportedAndReadBack(GARLARADocument doc, Session session, UID uid)
+    {
+      string eeg = Path.Combine(dir, "rec.eeg"), back = Path.Combine(dir, "back.garlara");
       EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
       doc.CloseDocument();
-      string back = Path.Combine(dir, "back.garlara");
       var importer = new ImportDataProcessorEEG(eeg, back, new ImportTypeParametersBase(ForeignDataFileType.CloudRawEEG));
       Assert.True(importer.InitializeFileProcessing());
       importer.ProcessDataInterval();
@@ -158,8 +166,8 @@ namespace Program.Tests.Converters
       Assert.True(again.OpenDocument(back, false));
       var read = again.GetSession(0);
       AssertLeadsValid(again, read);
-      var c3 = read.Input.GetChannel(UID.C3);
-      var source = read.Input.GetDataSource(c3.DataSourceID);
+      var lead = read.Input.GetChannel(uid);
+      var source = read.Input.GetDataSource(lead.DataSourceID);
       Assert.Equal(EdfRoundTripTests.Ticks, source.TotalExpandedSampleCount);
       again.ReconcileBinaries(read, 0);
       var bytes = new byte[EdfRoundTripTests.Ticks * source.Lines * source.BytesPerSample];
@@ -168,11 +176,32 @@ namespace Program.Tests.Converters
       source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
       source.BinaryLink.Close();
       again.CloseDocument();
-      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+      var values = new float[EdfRoundTripTests.Ticks];
+      for (int t = 0; t < values.Length; t++)
       {
-        int step = source.BytesPerSample == 2 ? BitConverter.ToInt16(bytes, (t * source.Lines + c3.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * source.Lines + c3.DataIndex) * 4);
-        Assert.InRange(step * c3.UnitsPerSample * (c3.CalGain != 0 ? c3.CalGain : 1), EdfRoundTripTests.Sample(t, 0) * 0.1f - 0.6f, EdfRoundTripTests.Sample(t, 0) * 0.1f + 0.6f);
+        int step = source.BytesPerSample == 2 ? BitConverter.ToInt16(bytes, (t * source.Lines + lead.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * source.Lines + lead.DataIndex) * 4);
+        values[t] = step * lead.UnitsPerSample * (lead.CalGain != 0 ? lead.CalGain : 1);
       }
+      return values;
+    }
+
+    // The job: a document imported from MDFF (its leads in the MDFF import's recording mode)
+    // exported to WinEEG from the view imports back with its leads and samples.
+    [Fact]
+    public void ExportsAnMdffImportToWinEeg()
+    {
+      string imported = Path.Combine(dir, "imported.garlara");
+      var mdff = new ImportDataProcessorMDFF(MdffImportTests.MakeMdff(dir), imported, null);
+      Assert.True(mdff.InitializeFileProcessing());
+      mdff.ProcessDataInterval();
+      mdff.FinalizeFileProcessing();
+      var doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(imported, false));
+      var session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
+      Assert.True(session.CreateActiveViews());
+      float[] values = ExportedAndReadBack(doc, session, UID.FP2);
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+        Assert.InRange(values[t], MdffImportTests.Sample(t, 1) * 0.25f - 0.3f, MdffImportTests.Sample(t, 1) * 0.25f + 0.3f);
     }
   }
 }

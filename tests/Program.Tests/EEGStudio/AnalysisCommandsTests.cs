@@ -37,7 +37,7 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: the spike detection runs over the whole record of the opened document and leaves
-    // its spikes in the session as its spike occurrence: the sharp wave's peak, and nothing on the
+    // its spikes in the session as its spike occurrence, labelled Spikes: the sharp wave's peak, and nothing on the
     // record's slow ramps. The view marks it: the spikes are among the tails it draws, laid out at
     // the peak, in the state its highlights are drawn in.
     [Fact]
@@ -49,6 +49,7 @@ namespace Program.Tests.EEGStudio
       Assert.True(Controller["SPIKESDET"].Enabled);
       Controller["SPIKESDET"].Execute();
       GraphicOccurrence spikes = session.Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.GlobalType == GlobalOccurrenceType.Spikes);
+      Assert.Equal("Spikes", spikes.Text);
       TailCluster spike = spikes.Tail.Clusters.Items.Single();
       Assert.Equal(810, spike.ExpandedOffsetStart);
       Assert.Contains(((System.Collections.IEnumerable)Call(Call(Window, "mview"), "TailDrawList")).Cast<object>(), sprite => Call(sprite, "Occurrence_Link") == spikes);

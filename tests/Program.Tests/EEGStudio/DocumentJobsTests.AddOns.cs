@@ -81,6 +81,7 @@ namespace Program.Tests.EEGStudio
       // The raw input, as the Plugins page's LSL mode chooses it (the view sends only a montage with the event channel).
       Config.Data.SysPar.LSLTransferMode = Ralvidor.Parameters.SystemParameters.LSLDataTransferMode.Raw;
       controller["LSL_SEND"].Execute();
+      string described = null;
       try
       {
         Assert.True(controller["LSL_SEND"].Checked);
@@ -88,6 +89,7 @@ namespace Program.Tests.EEGStudio
         var info = (LSL_Wrapper.StreamInfo)Call(lsl, "myStreamInfo");
         Assert.Equal(session.Input.Channels.Count, info.channel_count());
         Assert.Equal(session.Parameters.MasterSamplingFrequency, info.nominal_srate());
+        described = info.as_xml();
         // The input's samples reach the sender, which takes them from the queue.
         object sent = Call(transfer, "myTransferSession");
         long first = (long)Call(sent, "LastTickIndex");
@@ -106,6 +108,9 @@ namespace Program.Tests.EEGStudio
       WaitFor(() => log.Text.Contains("Closed..."));
       Assert.Equal("---", ((Label)Call(listener, "valLabel")).Text);
       listener.Close();
+      // Each EEG lead goes as the type the first commit names EEG leads by.
+      Assert.All(System.Xml.Linq.XElement.Parse(described).Descendants("channel").Where(c => ((string)c.Element("name")).StartsWith("F")),
+        c => Assert.Equal("EEG", (string)c.Element("type")));
     }
 
     // The job: the add-on buttons open the pulse oximetry and body position panels; for the

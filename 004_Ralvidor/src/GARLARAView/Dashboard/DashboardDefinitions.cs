@@ -32,24 +32,24 @@ namespace Ralvidor.GARLARAView.Dashboard
     None,
     ScrollToBegin,
     ScrollToEnd,
-    ScrollStop,
-    DerModeSelect,
+    Stop = ScrollStop,
+    ScrollStop = 3,
+    DerPanelModeMenu = DerModeSelect,
+    DerModeSelect = 4,
     UnitLeft,
-    UnitRight,
-    UnitSelect,
-    Recalculate,
-    Update,
-    OccurrenceLeft,
-    OccurrenceRight,
     // The names the document window gives the buttons' actions.
     PlayBackwards = UnitLeft,
+    UnitRight = 6,
     PlayForwards = UnitRight,
     Start = UnitRight,
-    Stop = ScrollStop,
+    UnitSelect = 7,
     ScrollModeMenu = UnitSelect,
-    DerPanelModeMenu = DerModeSelect,
+    Recalculate = 8,
+    Summation = Recalculate,
     UpdateAll = Update,
-    Summation = Recalculate
+    Update = 9,
+    OccurrenceLeft,
+    OccurrenceRight,
   }
 
   public enum DashButtonStyle
@@ -132,9 +132,9 @@ namespace Ralvidor.GARLARAView.Dashboard
     MarginEnd                = 0x00200000,
     MarginHighlight          = 0x00400000,
     MarginShadow             = 0x00800000,
+    MarginAny                = MarginFeatureMask,
     MarginFeatureMask        = 0x00F00000,
     Margin                   = MarginBegin | MarginEnd,
-    MarginAny                = MarginFeatureMask,
     IsTypeMask               = 0x10F307FF,
     WholeArea                = 0x10000000,
     ExternalAreaFeatureMask  = 0xFFFF0000
@@ -144,15 +144,15 @@ namespace Ralvidor.GARLARAView.Dashboard
   {
     None           = 0x00,
     Single         = 0x01,
+    SunkenHorisontal = SunkenLength,
+    Internal         = SunkenLength,
     SunkenLength   = 0x10,
+    SunkenVertical   = SunkenWideness,
     SunkenWideness = 0x20,
     /// <summary>
     /// SunkenBoth is SunkenLength and SunkenWideness combined.
     /// </summary>
     SunkenBoth     = 0x30,
-    SunkenHorisontal = SunkenLength,
-    SunkenVertical   = SunkenWideness,
-    Internal         = SunkenLength,
     External         = SunkenWideness
   }
 
@@ -333,10 +333,10 @@ namespace Ralvidor.GARLARAView.Dashboard
     FLAG_3              = 0x00000008,
     FLAG_10             = 0x00000400,
     FLAG_15             = 0x00008000,
-    ValuesAlignRight    = ValueAlignRight,
     AlignCenterVertical = 0x1000000UL,
     AlignLeft           = 0x2000000UL,
     AlignRight          = 0x4000000UL,
+    ValuesAlignRight    = ValueAlignRight,
     AutoRangeH          = 0x8000000UL,
     BODY_POS            = 0x10000000UL,
     BODY_POS_GRIDLINES  = 0x20000000UL,

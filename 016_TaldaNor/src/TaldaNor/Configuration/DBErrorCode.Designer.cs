@@ -2,6 +2,8 @@ using DevExpress.ExpressApp.Utils;
 
 namespace TaldaNor.Configuration {
     public enum DBErrorCode {
+
+        None = OK,
         OK = 0x00000000,
 
         FileNotFound = 0x00000001,
@@ -14,8 +16,6 @@ namespace TaldaNor.Configuration {
         VersionMismatch = 0x00000080,
         NewDatabase = 0x00000100,
         UnknownError = 0x00000400,
-
-        None = OK,
         DatabaseFileNotFound = FileNotFound,
         DatabaseNotTaldaNor = InvalidDbFormat,
         UnableToOpenDatabase = InvalidFileFormat,

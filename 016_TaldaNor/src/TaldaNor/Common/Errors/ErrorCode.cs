@@ -6,6 +6,8 @@ namespace TaldaNor.Common.Errors {
     /// </summary>
     public enum ErrorCode : uint {
 
+        Success = OK,
+
         OK = 0,
 
         Common_Mask = 0x10000000,
@@ -35,14 +37,12 @@ namespace TaldaNor.Common.Errors {
         ErrorGettingUpdater,
 
         Null = 0xFFFFFFFF,
-
-        Success = OK,
-        YouDontHavePermittionForConclusion = DocumentServer_CurrentUserCanNotWorkWithConclusion,
         TooMuchLogonAttempts = Application_LogonAttemptsAmountedToLimit,
         UserCancelledException = Application_DatabaseUpdateCanceled,
         DatabaseUpdatingException = Application_DatabaseUpdateFailed,
         BaseCreationException = Application_DatabaseCreateFailed,
         BaseExtractException = Application_UnrecognizedDatabaseFormat,
-        OtherBaseExtractException = Application_DatabaseUnknownError
+        OtherBaseExtractException = Application_DatabaseUnknownError,
+        YouDontHavePermittionForConclusion = DocumentServer_CurrentUserCanNotWorkWithConclusion,
     }
 }

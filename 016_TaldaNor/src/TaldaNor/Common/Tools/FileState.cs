@@ -6,9 +6,9 @@ namespace TaldaNor.Common.Tools
         /// None is 0, so it is the value of an unset FileState.
         /// </summary>
         None,
-        Open,
+        Locked = Open,
+        Open = 1,
         Close,
         NotFound,
-        Locked = Open
     }
 }
