@@ -40,7 +40,7 @@ namespace Ralvidor.EEG9
 
 		/// <summary>
 		/// Finds the spikes of the active session's whole record with the settings' spike detection
-		/// and puts them in the session as its spike occurrence, in place of the last one.
+		/// and puts them in the session as its spike occurrence, in place of the last one (none found: no spike occurrence).
 		/// </summary>
 		private void DetectSpikes()
 		{
@@ -53,6 +53,11 @@ namespace Ralvidor.EEG9
 				ProgressOptions.ImmediateDisplayWindow | ProgressOptions.ConfirmProcessBreak | ProgressOptions.VisualBreakable | ProgressOptions.PercentVisible | ProgressOptions.VisualProgressAuto);
 			if (manager.ResultErrorCode == EEG9ErrorCode.OK)
 			{
+				// No spike found: the spike occurrence, its clusters cleared for the detection, is deleted as the
+				// depository deletes one whose last cluster is removed (it kept the interval it was made with, 0 to
+				// 1000 ticks, and the exports wrote it as a Spikes label there).
+				if (calculator.ResultOccurrence.Tail.Clusters.Items.Count == 0)
+					calculator.ResultOccurrence.Status = OccurrenceStatus.Deleted;
 				session.Depository.ReplaceClusteredOccurrence(calculator.ResultOccurrence, true);
 				// The view lays the spikes out anew (their clusters' offsets and its sprites), as for the detected artifacts.
 				window.ComplexUpdate(PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble, DashboardUpdateMode.UpdateAll);

@@ -57,6 +57,25 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(OccurrenceStatus.Active, spikes.Status);
     }
 
+    // The job: a spike detection that finds no spike (the opened record's slow ramps) leaves no spikes
+    // label: the EDF+ export of the record holds its stimulus alone (it held "Spikes" at 0 s for 4 s, the
+    // interval the empty spike occurrence was made with).
+    [Fact]
+    public void ASpikeDetectionThatFindsNoSpikeLeavesNoSpikesLabelToExport()
+    {
+      Controller.ProcessUpdates();
+      Controller["SPIKESDET"].Execute();
+      var doc = (GARLARADocument)Call(form, "DocumentFile");
+      Session session = doc.GetSession(0);
+      var par = Ralvidor.EEG9.Config.Data.ExportPar.GetParameters(ForeignDataFileType.EDF, true);
+      par.FullFileName = System.IO.Path.Combine(dir, "out", "rec.edf");
+      var wholeRecord = new GraphicOccurrence(GlobalOccurrenceType.WholeRecord, 0, session.Parameters.TotalExpandedSampleCountMax, IntervalVisibilityState.Active | IntervalVisibilityState.Visible);
+      Assert.True(Ralvidor.EEG9.ExportManager.StartExport(doc, session, par, new List<Occurrence> { wholeRecord }, ExternalApplicationMode.None), "export");
+      string annotations = System.Text.Encoding.ASCII.GetString(System.IO.File.ReadAllBytes(par.FullFileName));
+      Assert.Contains("+1.2\u0014flash\u0014", annotations);
+      Assert.DoesNotContain("Spikes", annotations);
+    }
+
     // The job: the measure modes of the EEG window. In the interval and comb measures a click on
     // the trace places the mode's measure there; the scan mode takes the plain cursor back.
     [Fact]
