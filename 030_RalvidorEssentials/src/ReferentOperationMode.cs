@@ -31,6 +31,12 @@ namespace Ralvidor.Essentials {
 		/// </summary>
 		REF_MODE_NEW_RECORDING = NotUsed,
 		/// <summary>
+		/// An extended MDFF recording's leads (the file holds the extended mode's channel, its montage
+		/// may take the AA referents) as they were recorded: the referent is not used (NotUsed, as
+		/// REF_MODE_NEW_RECORDING).
+		/// </summary>
+		REF_MODE_NEW_EXTENDED_RECORDING = NotUsed,
+		/// <summary>
 		/// An imported recording's leads as they were recorded, their referent already in them: the
 		/// referent is not used (NotUsed, as the WinEEG export writes such leads with an empty AA).
 		/// </summary>
@@ -87,10 +93,6 @@ namespace Ralvidor.Essentials {
 		/// </summary>
 		CustomElectrode_BIO1N = 0x0100028b,
 		CustomElectrode_BIO2N = 0x0100028c,
-		/// <summary>
-        /// Переменная UID
-        /// </summary>
-		CustomElectrodeUID_Mask = 0x000ffff,
 		/// <summary>
 		/// Automatic uses the top bit alone; the values from 0xfffa0000 up are reserved states that
 		/// all match ProcessingModeMask.
@@ -217,7 +219,6 @@ namespace Ralvidor.Essentials {
 		OtherChannelProcessed = 0x920000,
 		PhysAuto = 0x930000,
 		REF = 0x940000,
-		REF_MODE_NEW_EXTENDED_RECORDING = 0x950000,
 		RefSym_Ref1 = 0x980000,
 		RefSym_Ref2 = 0x990000,
 		RefSym_Ref3 = 0x9A0000,
@@ -245,6 +246,12 @@ namespace Ralvidor.Essentials {
 		/// The low bits in which a custom electrode's mode carries its UID (GetUID): the UID variable.
 		/// </summary>
 		UID = CustomElectrodeUID_Mask,
+		// Last, after its alias UID: so Mono prints this name for the value (it prints the name its
+		// binary search over all names in value order lands on).
+		/// <summary>
+        /// Переменная UID
+        /// </summary>
+		CustomElectrodeUID_Mask = 0x000ffff,
 	};
 
 }

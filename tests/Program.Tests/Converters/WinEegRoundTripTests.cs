@@ -185,13 +185,16 @@ namespace Program.Tests.Converters
       return values;
     }
 
-    // The job: a document imported from MDFF (its leads in the MDFF import's recording mode)
-    // exported to WinEEG from the view imports back with its leads and samples.
-    [Fact]
-    public void ExportsAnMdffImportToWinEeg()
+    // The job: a document imported from MDFF (its leads in the MDFF import's recording mode, or in
+    // its extended recording mode for a file of the extended format, which holds the extended mode's
+    // channel) exported to WinEEG from the view imports back with its leads and samples.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ExportsAnMdffImportToWinEeg(bool extended)
     {
       string imported = Path.Combine(dir, "imported.garlara");
-      var mdff = new ImportDataProcessorMDFF(MdffImportTests.MakeMdff(dir), imported, null);
+      var mdff = new ImportDataProcessorMDFF(extended ? MdffImportTests.MakeMdff(dir, new[] { UID.FP1, UID.FP2, UID.EXTENDED_MODE_CODE }, new[] { "Fp1", "Fp2", "Ext" }) : MdffImportTests.MakeMdff(dir), imported, null);
       Assert.True(mdff.InitializeFileProcessing());
       mdff.ProcessDataInterval();
       mdff.FinalizeFileProcessing();
