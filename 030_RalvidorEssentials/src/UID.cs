@@ -718,10 +718,20 @@ namespace Ralvidor.Essentials {
 		__OUT8 = 597,
 
 		// names other parts use
-		CHARACTA = CHR,
+		/// <summary>
+		/// The UID below the heart kind's (PULSE: CHR, SAT): an EDF import's heart and respiration
+		/// leads take the next free UID above it.
+		/// </summary>
+		N500HZ = 0x027f,
 		CHR = 0x0280,
-		SATURATION = SAT,
+		CHARACTA = CHR,
 		SAT = 0x0281,
+		SATURATION = SAT,
+		/// <summary>
+		/// The UID an EDF import gives its third heart or respiration lead (the next free one above
+		/// CHR and SAT, the heart kind's two): of no kind, it is kept in the input and not drawn.
+		/// </summary>
+		HEART3 = 0x0282,
 		BION_FIRST = BIO0N,
 
 		/// <summary>
@@ -918,17 +928,16 @@ namespace Ralvidor.Essentials {
 		COMPLEX126 = 0x033a,
 		COMPLEX127 = 0x033b,
 		COMPLEX_LAST = COMPLEX128,
-		COMPLEX128 = 0x033c,
 		/// <summary>
 		/// LAST is the same value as COMPLEX128, 0x33c.
 		/// </summary>
 		LAST = 0x033c,
 		Complex128 = COMPLEX128,
+		COMPLEX128 = 0x033c,
 		MS_SYNC = 829,
 		marker = Marker,
 		Marker = 830,
 		MarkerGraphics = 831,
-		N500HZ = 832,
 		NL = 833,
 		NMAX = 834,
 		NMIN = 835,
@@ -969,10 +978,10 @@ namespace Ralvidor.Essentials {
 		Polygraphic = 870,
 		PulseOxy = 871,
 		RAW = 872,
-		REF1 = 873,
 		Ref01 = REF1,
-		REF2 = 874,
+		REF1 = 873,
 		Ref02 = REF2,
+		REF2 = 874,
 		REF2L = 875,
 		REFA = 876,
 		REFDefault = 877,
@@ -999,8 +1008,8 @@ namespace Ralvidor.Essentials {
 		REF_WeightedAveragedRef = 898,
 		REMI = 899,
 		RESBOXSYNC_PRERES = 900,
-		Resp = RESP,
 		RESP = 901,
+		Resp = RESP,
 		ROC = 902,
 		ROC_B = 903,
 		ROW_OD1 = 904,
@@ -1059,7 +1068,6 @@ namespace Ralvidor.Essentials {
 		TimeCorrectionAsset = 958,
 		UAV1E = 959,
 		UAV2E = 960,
-		UD = 961,
 		UID_CH_AUTO = 962,
 		UID_CH_SHMB = 963,
 		UID_ELECTRODE_C3 = 964,
@@ -1087,6 +1095,8 @@ namespace Ralvidor.Essentials {
 		VOID15 = 0x3d9,
 		VOIDN = 0x3da,
 		EMPTY = NOP,
+		/// <summary>An undefined UID, as the EDF import finds none for a lead's name (NOP).</summary>
+		UD = NOP,
 
 		NOP = 0x03de,
 		Empty = NOP,

@@ -234,13 +234,9 @@ namespace Program.Tests.Converters
       again.CloseDocument();
     }
 
-    // The job: an EDF's polygraphic leads (Poly1, Poly5 beside scalp leads) are leads the view draws
-    // and exports: the BrainLoc export, which takes the view's EEG and polygraphic leads, writes each
-    // with its samples (10 Hz sines of 100, 200, 300 and 400 uV) after the view's filters.
-    [Fact]
-    public void AnEdfsPolyLeadsAreDrawnAndExported()
+    // Writes an EDF of the given leads, each a 10 Hz sine of 100 uV times its place (1, 2, ...).
+    static void WriteEdf(string file, string[] labels)
     {
-      string[] labels = { "EEG C3", "EEG C4", "Poly1", "Poly5" };
       Func<int, int, short> sample = (t, lead) => (short)Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate));
       var edf = new System.Text.StringBuilder();
       Func<object, int, string> field = (v, w) => v.ToString().PadRight(w);
@@ -255,8 +251,18 @@ namespace Program.Tests.Converters
         for (int lead = 0; lead < labels.Length; lead++)
           for (int t = record * Rate; t < (record + 1) * Rate; t++)
             bytes.AddRange(BitConverter.GetBytes(sample(t, lead)));
-      string file = Path.Combine(dir, "poly.edf"), back = Path.Combine(dir, "poly.garlara"), brl = Path.Combine(dir, "poly.brl");
       File.WriteAllBytes(file, bytes.ToArray());
+    }
+
+    // The job: an EDF's polygraphic leads (Poly1, Poly5 beside scalp leads) are leads the view draws
+    // and exports: the BrainLoc export, which takes the view's EEG and polygraphic leads, writes each
+    // with its samples (10 Hz sines of 100, 200, 300 and 400 uV) after the view's filters.
+    [Fact]
+    public void AnEdfsPolyLeadsAreDrawnAndExported()
+    {
+      string[] labels = { "EEG C3", "EEG C4", "Poly1", "Poly5" };
+      string file = Path.Combine(dir, "poly.edf"), back = Path.Combine(dir, "poly.garlara"), brl = Path.Combine(dir, "poly.brl");
+      WriteEdf(file, labels);
       GARLARADocument doc;
       var read = ImportWithViews(file, back, out doc);
       Export(new ExportDataProcessorBrainLoc(brl, read, new ExportTypeParametersBrainLoc(), doc), read);
@@ -269,6 +275,39 @@ namespace Program.Tests.Converters
       {
         float peak = Enumerable.Range(Rate, frames - Rate).Max(t => Math.Abs(BitConverter.ToSingle(written, start + (t * labels.Length + lead) * 4)));
         Assert.InRange(peak, 90 * (lead + 1), 110 * (lead + 1));
+      }
+    }
+
+    // The job: an EDF's heart and respiration leads (labelled ECG, EKG, Resp) and its leads of names
+    // no UID has (EOG LOC, EMG Chin) are leads the view draws and exports: the EDF+ export, which
+    // takes the view's EEG and heart leads, writes the first two heart leads as ECG (the third stays
+    // in the input) and the others as EEG, each with its sine (10 Hz, 100 uV times its place).
+    [Fact]
+    public void AnEdfsHeartAndOtherLeadsAreDrawnAndExported()
+    {
+      string[] labels = { "EEG C3", "ECG", "Resp Chest", "EKG", "EOG LOC", "EMG Chin" };
+      string file = Path.Combine(dir, "kinds.edf"), back = Path.Combine(dir, "kinds.garlara"), edfPlus = Path.Combine(dir, "kinds+.edf");
+      WriteEdf(file, labels);
+      GARLARADocument doc;
+      var read = ImportWithViews(file, back, out doc);
+      Export(new ExportDataProcessorEDFPlus(edfPlus, read, new ExportTypeParametersEDF(), doc), read);
+      doc.CloseDocument();
+
+      byte[] written = File.ReadAllBytes(edfPlus);
+      Func<int, int, string> text = (offset, width) => System.Text.Encoding.ASCII.GetString(written, offset, width).Trim();
+      int signals = int.Parse(text(252, 4)), header = 256 * (signals + 1);
+      string[] names = { "EEG C3", "ECG Ecg", "ECG Chest", "EEG Loc", "EEG Chin", "EDF Annotations" };
+      int[] places = { 1, 2, 3, 5, 6 };
+      Assert.Equal(names, Enumerable.Range(0, signals).Select(i => text(256 + 16 * i, 16)));
+      int[] counts = Enumerable.Range(0, signals).Select(i => int.Parse(text(256 + 216 * signals + 8 * i, 8))).ToArray();
+      for (int lead = 0; lead < places.Length; lead++)
+      {
+        double scale = double.Parse(text(256 + 112 * signals + 8 * lead, 8), System.Globalization.CultureInfo.InvariantCulture) / 32767;
+        double peak = 0;
+        for (int record = header + counts.Sum() * 2; record < written.Length; record += counts.Sum() * 2)
+          for (int t = 0; t < counts[lead]; t++)
+            peak = Math.Max(peak, Math.Abs(BitConverter.ToInt16(written, record + (counts.Take(lead).Sum() + t) * 2) * scale));
+        Assert.InRange(peak, 90 * places[lead], 110 * places[lead]);
       }
     }
   }
