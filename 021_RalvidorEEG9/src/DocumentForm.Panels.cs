@@ -30,7 +30,7 @@ namespace Ralvidor.EEG9
 		{
 			if (PanelType == InfoPanelType.None)
 				return;
-			bool measures = Forced || MeasuresIncluded || (PanelType & (InfoPanelType.Measure | InfoPanelType.Spectrum | InfoPanelType.Marker | InfoPanelType.MarkersObsolete)) != 0;
+			bool measures = Forced || MeasuresIncluded || (PanelType & (InfoPanelType.Measure | InfoPanelType.Spectrum | InfoPanelType.Mip | InfoPanelType.Marker | InfoPanelType.MarkersObsolete)) != 0;
 			if (measures)
 				RecalculateInstantMeasures(Forced);
 			foreach (DockableForm content in DockManager.Contents)

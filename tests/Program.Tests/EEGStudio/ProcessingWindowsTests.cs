@@ -686,7 +686,23 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(row(Strings.MeasureDlg_AmpMin_Text), -52, -47);
       Assert.InRange(row(Strings.MeasureDlg_Amp_Text), 95, 103);
       Assert.InRange(row(Strings.MeasureDlg_Freq_Text), 9.5, 10.5);
+      AssertTheLeftMapPeaksAtO2(panels);
+    }
 
+    // The job: the map panel shown after the selection was made maps the values at its left marker
+    // at once (its showing asks the form to update the map panel, InfoPanelType.Mip).
+    [Fact]
+    public void TheMapPanelShownAfterASelectionMapsIt()
+    {
+      ShowPanelsAtASelectionOnO1();
+      Controller["P_MAPS"].Execute();
+      Application.DoEvents();
+      AssertTheLeftMapPeaksAtO2(((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().ToList());
+    }
+
+    /// <summary>The map panel's left map: O2's electrode the highest, 1.5 times O1's, over all the leads.</summary>
+    static void AssertTheLeftMapPeaksAtO2(System.Collections.Generic.List<object> panels)
+    {
       object maps = Call(panels.Single(c => c.GetType().Name == "TopoForm"), "TopoCon");
       var left = (Array)Call(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>().First(), "Electrode");
       Func<object, double> value = link => (double)Call(left.GetValue((int)Call(link, "ElectrodeIndex")), "Value");
