@@ -576,7 +576,9 @@ namespace Ralvidor.Converters
             foreach (InputCompositeChannel channel in session.Input.Channels)
             {
                 UTID utid = UIDDefaultsEx.GetType(channel.UID);
-                if ((utid == UTID.Eeg) || (utid == UTID.PolySet))
+                // A complex (X) lead, an EDF import's lead of a name no UID has, is left out as
+                // the heart kind is: its code (256 plus its offset) reads back as another lead.
+                if (((utid == UTID.Eeg) || (utid == UTID.PolySet)) && !channel.UID.IsComplex())
                     EmitterChannels.Add(channel.Clone() as InputCompositeChannel);
 
                 if (utid == UTID.Service)
@@ -605,6 +607,7 @@ namespace Ralvidor.Converters
             HasEventChannel = ExportImportService.HasEventChannel(session, out InputEventChannel);
 
             Leads = ExportImportService.GetPolyAndEegChannel(session);
+            Leads.RemoveAll(lead => lead.UID.IsComplex() || lead.REF_UID.IsComplex());
             int leadsChannelsCount;
             Leads = ExportImportService.LimitChannels(Leads, listofUIDs, CheckLimitsEnabled, false, rCHN, out leadsChannelsCount);
 

@@ -203,7 +203,7 @@ namespace Program.Tests.Converters
     }
 
     // Imports an EDF file into a document and opens it with its views, as the EEG window does.
-    static Session ImportWithViews(string edf, string target, out GARLARADocument doc)
+    internal static Session ImportWithViews(string edf, string target, out GARLARADocument doc)
     {
       var importer = new ImportDataProcessorEDF(edf, target, null, EDFImportMode.Raw, null);
       Assert.True(importer.InitializeFileProcessing());
@@ -235,7 +235,7 @@ namespace Program.Tests.Converters
     }
 
     // Writes an EDF of the given leads, each a 10 Hz sine of 100 uV times its place (1, 2, ...).
-    static void WriteEdf(string file, string[] labels)
+    internal static void WriteEdf(string file, string[] labels)
     {
       Func<int, int, short> sample = (t, lead) => (short)Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate));
       var edf = new System.Text.StringBuilder();

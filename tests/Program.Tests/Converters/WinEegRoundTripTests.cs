@@ -149,6 +149,21 @@ namespace Program.Tests.Converters
         Assert.InRange(values[t], EdfRoundTripTests.Sample(t, 0) * 0.1f - 0.6f, EdfRoundTripTests.Sample(t, 0) * 0.1f + 0.6f);
     }
 
+    // The job: an EDF's leads of names no UID has (EOG LOC, EMG Chin, a lead labelled plain Resp:
+    // X-kind leads) are left out of its WinEEG export, as the heart kind is: the code the writer
+    // gives their UIDs (256 plus their offset) reads back as other leads (the referent, Fp1). The
+    // file reads back with its scalp leads alone, all drawn, each with its own sine.
+    [Fact]
+    public void AnEdfsLeadsOfUnknownNamesAreLeftOutOfWinEeg()
+    {
+      string edf = Path.Combine(dir, "kinds.edf");
+      EdfRoundTripTests.WriteEdf(edf, new[] { "EEG Fp1", "EEG Fp2", "EOG LOC", "EMG Chin", "Resp" });
+      GARLARADocument doc;
+      var session = EdfRoundTripTests.ImportWithViews(edf, Path.Combine(dir, "kinds.garlara"), out doc);
+      float[] values = ExportedAndReadBack(doc, session, UID.Fp2);
+      Assert.InRange(values.Max(), 199, 201);
+    }
+
     // The document's view exported to WinEEG and imported back: its leads valid, and the lead's
     // values (microvolts) over the exported ticks.
     float[] ExportedAndReadBack(GARLARADocument doc, Session session, UID uid)
