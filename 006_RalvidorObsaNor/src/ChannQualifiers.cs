@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.ObsaNor
 {
     public enum LinkedContentType : short
@@ -7,7 +9,7 @@ namespace Ralvidor.ObsaNor
         PolseOxy = 0x2,
         BiofeedbackControl = 0x10,
         Measures = 0x100,
-        FFT = Spectrum,
+        [XmlIgnore] FFT = Spectrum,
         Spectrum = 0x200,
         Topos = 0x400,
         CommonMeasures = Measures,
@@ -21,7 +23,7 @@ namespace Ralvidor.ObsaNor
         Impedance   = 0x02,
         DispMsrValues = 0x04,
         ImpedanceAvailability = 0x08,
-        ElectrodesType = ElectrodeType,
+        [XmlIgnore] ElectrodesType = ElectrodeType,
         BodyPos     = 0x10,
         Pulse       = 0x20,
         Saturation  = 0x40, 
@@ -70,7 +72,7 @@ namespace Ralvidor.ObsaNor
         Unknown = 0x00,
         Reset = 0x01,
         // SetValue's answer when the value really changed.
-        TrueChanged = Modified,
+        [XmlIgnore] TrueChanged = Modified,
         Modified = 0x02,
         Unchanged = 0x10,
         Invalid = 0x20,
@@ -84,7 +86,7 @@ namespace Ralvidor.ObsaNor
     public enum ChannelInfoValueType : byte
     {
         None = 0,
-        InputMode = 0x01, BrowseMode = 0x02,        Impedance = BothModes,
+        InputMode = 0x01, BrowseMode = 0x02,        [XmlIgnore] Impedance = BothModes,
  BothModes = InputMode | BrowseMode,
         /// <summary>
         /// PrimaryValue is 0, so it cannot be tested by itself; check that the SecondaryValue bit

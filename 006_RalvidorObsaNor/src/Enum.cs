@@ -2,12 +2,13 @@ using System.Linq;
 
 
 using Ralvidor.CommonData;
+using System.Xml.Serialization;
 
 namespace Ralvidor.ObsaNor
 {
     public enum DataReadMode
     {
-        Begin = DrawDetectDirection,
+        [XmlIgnore] Begin = DrawDetectDirection,
         /// <summary>
         /// The only mode that reads the data twice.
         /// </summary>
@@ -41,7 +42,7 @@ namespace Ralvidor.ObsaNor
         Epoches = 0x800, Markers = 0x1000, FilterZone = 0x2000,
         Errors = 0x4000, ExtEvents = 0x8000, ArtSwitchers = 0x10000,
         MeasureLabels = 0x20000, Media = 0x40000, HRVPeaks = 0x80000,
-        SideScrolling = SideScroll,
+        [XmlIgnore] SideScrolling = SideScroll,
         Spikes = 0x100000, SleepStages = 0x200000, AmpTracking = 0x400000,
         Info = 0x800000,
         SideScroll = 0x2000000,
@@ -58,7 +59,7 @@ namespace Ralvidor.ObsaNor
         TimeProgramming = 0x40, Crosshair = 0x80, DeveloperTools = 0x4000000, ChannelSwitch = 0x8000000 | StandardDetectableSet,
         VertSeparatorMove = Markers, Impedances = 0x20000000, DerivationsEdit = 0x40000000 | StandardEditableSet,
         InputBreakOnSelection = 0x80000000,
-        OccurrenceCreate = Labels, OccurrenceEdit = StandardEditableSet, MarkersMove = Markers,
+        OccurrenceCreate = Labels, [XmlIgnore] OccurrenceEdit = StandardEditableSet, MarkersMove = Markers,
         MontageEdit = DerivationsEdit, ProgramModeOn = TimeProgramming, TimeScale = WhellHScaling,
 
         

@@ -24,6 +24,7 @@ using System.Threading;
 using Ralvidor.ObsaNor;
 
 using Ralvidor.ObsaNor.Properties;
+using System.Xml.Serialization;
 
 namespace Ralvidor.ObsaNor
 {
@@ -1793,9 +1794,9 @@ namespace Ralvidor.ObsaNor
 
         public enum WriteToBinaryError
         {
-            AllOk = OK,
-            None = OK,
-            NoError = OK,
+            [XmlIgnore] AllOk = OK,
+            [XmlIgnore] None = OK,
+            [XmlIgnore] NoError = OK,
             OK = 0,
             eNoError = OK,
             WroteNormally = OK,

@@ -1,5 +1,6 @@
 using Ralvidor.Essentials;
 using Ralvidor.Win32API;
+using System.Xml.Serialization;
 
 namespace Ralvidor.ObsaNor
 {
@@ -7,7 +8,7 @@ namespace Ralvidor.ObsaNor
 	public enum MatrixDataType
 	{
 		none=0,
-		SHORT=shorts,
+		[XmlIgnore] SHORT=shorts,
 		/// <summary>
 		/// The values are not sequential flags, so compare with equality only.
 		/// </summary>

@@ -3,6 +3,7 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Win32API;
+using System.Xml.Serialization;
 
 namespace Ralvidor.ObsaNor
 {
@@ -10,23 +11,23 @@ namespace Ralvidor.ObsaNor
 	public enum ProcessingSecureState
 	{
 		/// <summary>The input still changes, so there is nothing to process yet.</summary>
-		IsNotReadyToProcess = Free,
+		[XmlIgnore] IsNotReadyToProcess = Free,
 		/// <summary>
 		/// Free is 1, not 0, so a zero value matches none of these states.
 		/// </summary>
 		Free = 1,
 		InputChange = Free,
-		Immitator = Supressed,
+		[XmlIgnore] Immitator = Supressed,
 		Supressed = 1 << 4,
 		/// <summary>Imported data as recorded, or already processed: either way a finished recording.</summary>
-		Raw = Fixed,
-		Processed = Fixed,
+		[XmlIgnore] Raw = Fixed,
+		[XmlIgnore] Processed = Fixed,
 		/// <summary>Data made from a file that was not recorded here (the SmartEEG import): finished as well.</summary>
-		GoodVirtual = Fixed,
+		[XmlIgnore] GoodVirtual = Fixed,
 		// Names the program's input and montage pages use.
-		Checksum = Fixed,
-		RawInput = Fixed,
-		InputSuccessfullyFinished = Fixed,
+		[XmlIgnore] Checksum = Fixed,
+		[XmlIgnore] RawInput = Fixed,
+		[XmlIgnore] InputSuccessfullyFinished = Fixed,
 		Fixed = 1 << 5,
 		Direct = Fixed,
 		/// <summary>An imported recording whose length the file only states: finished as well.</summary>
@@ -62,7 +63,7 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Перечень режимов обращения к ячейке памяти листа регистрации результата.</summary>
 	public enum ResultStorageRecordMode
 	{
-		None = DoNothing,
+		[XmlIgnore] None = DoNothing,
 		DoNothing = 0,
 		SwitchOff = 1 << 0,
 		MakeMirroringReady = 1 << 4,
@@ -128,7 +129,7 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Коды завершения доступа к файлу.</summary>
 	public enum GARLARAExceptionCode : uint
 	{
-		Success = OK,
+		[XmlIgnore] Success = OK,
 		OK = 0x0,
 		/// <summary>
 		/// Every code shares the 0x20000000 prefix, and only OK is zero, so any nonzero value is a
@@ -171,16 +172,16 @@ namespace Ralvidor.ObsaNor
 	/// <summary>Перечень возможных интерпретаций функциональной использования исследуемой сессии в процессе обработки данных, записанных при проведении обследования АД пациента.</summary>
 	public enum SessionExaminationMode : uint
 	{
-		None = Standard,
-		New = Standard,
-		UserDefined = Standard,
+		[XmlIgnore] None = Standard,
+		[XmlIgnore] New = Standard,
+		[XmlIgnore] UserDefined = Standard,
 		/// <summary>
 		/// Standard is 0, so it is written as "no mode bits set", not tested with a bitwise AND.
 		/// </summary>
 		Standard = 0, // It is a starting point of test procedure of a recorded data, when there are not neither ambulant nor BFB recording mode
 		// Unify detect flag
 		Unknown = 1 << 24, // Данные не модифицируются, т.е. все детектированные маркеры времени не меняются
-		Ambulant = AmbulantRecordOn,
+		[XmlIgnore] Ambulant = AmbulantRecordOn,
 
 		// Ambulant initial recorded mode
 		AmbulantRecordOn=1<<8,
@@ -193,7 +194,7 @@ namespace Ralvidor.ObsaNor
 		AmbulantMask=0xf00,
 		// BFB initial recorded mode
 		BFBPrimary = 1 << 12,
-		PSGClinical = PSGStandard,
+		[XmlIgnore] PSGClinical = PSGStandard,
 		BFBSecondary = 1 << 13,
 		BFBDetect = 1 << 15,
 		/// <summary>
@@ -231,7 +232,7 @@ namespace Ralvidor.ObsaNor
 	}
 	public enum NumericShowMode
 	{
-		NumericNamingOnly = Enabled,
+		[XmlIgnore] NumericNamingOnly = Enabled,
 		Enabled = 1,
 		Disabled = 2,
 		/// <summary>
@@ -270,9 +271,9 @@ namespace Ralvidor.ObsaNor
 		/// Bit 2 is skipped, so Simulation is 8 and BandFilter is 16.
 		/// </summary>
 		Monitoring = 1 << 0,
-		OddFrame = CardRecordError,
+		[XmlIgnore] OddFrame = CardRecordError,
 		CardRecordError = 1 << 1,
-		Odd = Simulation,
+		[XmlIgnore] Odd = Simulation,
 		Simulation = 1 << 3,
 		BandFilter = 1 << 4,
 		/// <summary>No watermark is drawn.</summary>

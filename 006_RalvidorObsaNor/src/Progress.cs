@@ -2,13 +2,14 @@ using System;
 using System.Collections.Generic;
 
 using Ralvidor.Essentials;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.ObsaNor
 {
     public enum DataBankErrorCode
     {
-        None = OK,
+        [XmlIgnore] None = OK,
         OK = 0,
         NoError = OK,
         /// <summary>

@@ -910,18 +910,20 @@ namespace Ralvidor.ObsaNor {
 
         #region Other info/history data
         public enum TimeRetrieveCalculationMode : byte {
-        	NotORT = None,
-        	TimeOffsetExpanded = Linear,
+        	[XmlIgnore] NotORT = None,
+        	[XmlIgnore] TimeOffsetExpanded = Linear,
+        	[XmlIgnore] LocalMode = None,
         	None = 0x0,
         	/// <summary>
         	/// Linear has the same value as None, and Nodes_ the same as Default, so these pairs
         	/// cannot be told apart.
         	/// </summary>
         	Linear = 0x0,
+        	[XmlIgnore] UseDeviceTimeDefault = Default,
+        	[XmlIgnore] Physical = Default,
         	Default = 0x10,
-        	UseDeviceTimeDefault = Default,
         	Nodes_ = 0x10,
-        	WholeTimeWithAverage = NodesEx,
+        	[XmlIgnore] WholeTimeWithAverage = NodesEx,
         	NodesEx = 0x20,
         	/// <summary>
         	/// The mask keeps the upper four bits, which hold the nodes mode.
@@ -929,26 +931,24 @@ namespace Ralvidor.ObsaNor {
         	NodesMask = 0xF0,
         	/// <summary>The calculation method bits; any of them needs time information.</summary>
         	CalculationMethodMask = NodesMask,
-        	// Names the plot view and the dashboard use: device time (nodes) or linear time.
-        	Physical = Default,
+        	// Names the plot view and the dashboard use (Physical, LocalMode above): device time (nodes) or linear time.
         	Auto = Default,
-        	LocalMode = None,
         	// Names the event list, media and LSL code use: device (real) time, or linear time from the offset.
         	Human = Default,
         	AlwaysReal = Default,
         }
         public enum TimeRetrieveTicksMode : byte {
-        	Default = Auto,
-        	Relative = Auto,
+        	[XmlIgnore] Default = Auto,
+        	[XmlIgnore] Relative = Auto,
         	Auto = 0x0,
-        	EntranceTicksOnly = View,
-        	ForceNormalize = View,
+        	[XmlIgnore] EntranceTicksOnly = View,
+        	[XmlIgnore] ForceNormalize = View,
         	// Recorded (collapsed) offsets are view ticks, live (expanded input) offsets input ticks.
-        	Collapsed = View,
+        	[XmlIgnore] Collapsed = View,
         	View = 0x1,
         	Record = View,
         	Start = View,
-        	Expanded = Input,
+        	[XmlIgnore] Expanded = Input,
         	// Offsets without the conserved (paused) ticks are view ticks, with them input ticks.
         	NonConserved = View,
         	Input = 0x2,

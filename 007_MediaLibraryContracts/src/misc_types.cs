@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace MediaLibraryContracts
 {
@@ -83,8 +84,9 @@ namespace MediaLibraryContracts
 
     RtspSession_CommonError      = 0x1000_3000,
     RtspSession_RtpError         = 0x1000_3001,
-    RtpcastReceiveTimeout        = RtspSession_SocketTimeout,
+    [XmlIgnore] RtpcastReceiveTimeout        = RtspSession_SocketTimeout,
     RtspSession_SocketTimeout    = 0x1000_3002,
+    [XmlIgnore] RtpcastSocketError           = RtspSession_SocketError,
     RtspSession_SocketError      = 0x1000_3003,
     RtspSession_UnstableNetwork  = 0x1000_3003, // UDP
 
@@ -92,7 +94,6 @@ namespace MediaLibraryContracts
     MediaSource_DecoderError     = 0x1000_4001,
 
     RtpcastFatal                 = RtspSession_CommonError,
-    RtpcastSocketError           = RtspSession_SocketError,
     DecoderFatal                 = MediaSource_DecoderError,
   }
 
@@ -105,11 +106,11 @@ namespace MediaLibraryContracts
   {
     None = 0,
 
-    ErrorOccured          = ErrorMask,
+    [XmlIgnore] ErrorOccured          = ErrorMask,
 
     // must дублировать коды ошибок
     ErrorMask = 0x1000_0000,
-    RecordError           = Err_FileWriter_Common,
+    [XmlIgnore] RecordError           = Err_FileWriter_Common,
 
     Err_FileWriter_Common                = 0x1000_2000,
     Err_FileWriter_ErrorWhileWritePacket = 0x1000_2001,
@@ -119,10 +120,10 @@ namespace MediaLibraryContracts
     Err_RtspSession_RtpError = 0x1000_3001,
     Err_RtspSession_SocketTimeout = 0x1000_3002,
     Err_RtspSession_SocketError = 0x1000_3003,
-    EventMediaSourceError = Err_MediaSource_Common,
+    [XmlIgnore] EventMediaSourceError = Err_MediaSource_Common,
 
     Err_MediaSource_Common = 0x1000_4000,
-    DecoderFatal          = Err_MediaSource_DecoderError,
+    [XmlIgnore] DecoderFatal          = Err_MediaSource_DecoderError,
     Err_MediaSource_DecoderError = 0x1000_4001,
 
     Err_MediaViewer_Common = 0x1000_5000,
@@ -135,13 +136,13 @@ namespace MediaLibraryContracts
 
     CaptureDevice_Common      = 0x2000_1000,
 
-    DeviceConnected    = CaptureDevice_Connect,
+    [XmlIgnore] DeviceConnected    = CaptureDevice_Connect,
     CaptureDevice_Connect     = 0x2000_1001,
-    DeviceDisconected  = CaptureDevice_Disconnect,
+    [XmlIgnore] DeviceDisconected  = CaptureDevice_Disconnect,
     CaptureDevice_Disconnect  = 0x2000_1002,
-    DeviceReadyToPlay  = CaptureDevice_Setup,
+    [XmlIgnore] DeviceReadyToPlay  = CaptureDevice_Setup,
     CaptureDevice_Setup       = 0x2000_1003,
-    DevicePlaying      = CaptureDevice_Play,
+    [XmlIgnore] DevicePlaying      = CaptureDevice_Play,
     CaptureDevice_Play        = 0x2000_1004,
     CaptureDevice_Pause       = 0x2000_1005,
     CaptureDevice_Stop        = 0x2000_1006,
@@ -157,13 +158,13 @@ namespace MediaLibraryContracts
     FileWriter_FileOpen       = 0x2000_2001,
     FileWriter_WriteHeader    = 0x2000_2002,
 
-    RecordFirstSample            = FileWriter_FirstTs,
+    [XmlIgnore] RecordFirstSample            = FileWriter_FirstTs,
     FileWriter_FirstTs        = 0x2000_2003,
     FileWriter_LastTs         = 0x2000_2004,
     FileWriter_WriteTrailer   = 0x2000_2005,
-    RecordingSegmentClosingReady = FileWriter_FileClose,
+    [XmlIgnore] RecordingSegmentClosingReady = FileWriter_FileClose,
     FileWriter_FileClose      = 0x2000_2006,
-    RecordingSegmentOpening      = FileWriter_NewFile,
+    [XmlIgnore] RecordingSegmentOpening      = FileWriter_NewFile,
     FileWriter_NewFile        = 0x2000_2007,
     FileWriter_UpdateSegments = 0x2000_2008,
     FileWriter_ErrorOccured   = 0x2000_2009,

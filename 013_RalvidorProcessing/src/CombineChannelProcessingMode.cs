@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Processing
 {
     public enum CombineChannelProcessingMode : byte {
@@ -8,17 +10,17 @@ namespace Ralvidor.Processing
 		/// the selected channel or of the available ones (the maps' channels: with their
 		/// topography), and the topography of the working interval.
 		/// </summary>
-		Unknown = Nothing,
+		[XmlIgnore] Unknown = Nothing,
 		Nothing = 0,
 		MeasuresAll = 2,
-		AlignToMarks = MeasureSingle,
+		[XmlIgnore] AlignToMarks = MeasureSingle,
 		/// <summary>
 		/// Single is the All bit shifted down; masks select each group's bits.
 		/// </summary>
 		MeasureSingle = MeasuresAll >> 1,
 		MeasureMask = 15,
 		SpectrumAll = MeasuresAll << 4,
-		SelectedChannelOnly = SpectrumSingle,
+		[XmlIgnore] SelectedChannelOnly = SpectrumSingle,
 		SpectrumSingle = SpectrumAll >> 1,
 		SpectrumMask = SpectrumAll | SpectrumSingle,
 		TopoAll = SpectrumAll << 2,

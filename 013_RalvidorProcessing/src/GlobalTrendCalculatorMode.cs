@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Processing
 {
     /// <summary>
@@ -5,11 +7,11 @@ namespace Ralvidor.Processing
     /// </summary>
     public enum GlobalTrendCalculatorMode 
     {
-        None = View,
-        Standard = View,
+        [XmlIgnore] None = View,
+        [XmlIgnore] Standard = View,
         View = 0,
         BrowseMode = View,
-        InputMode = Input,
+        [XmlIgnore] InputMode = Input,
         Input = 1,
         InputInit,
         /// <summary>A run over a part of the record that replaces its stored results.</summary>

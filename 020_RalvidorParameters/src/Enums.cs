@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Ralvidor.Parameters
 {
@@ -31,9 +32,9 @@ namespace Ralvidor.Parameters
     public enum AddItemFlags : uint
     {
         None = 0,
-        Normalize = GenerateFileNameEnabled,
+        [XmlIgnore] Normalize = GenerateFileNameEnabled,
         GenerateFileNameEnabled = 1,
-        CheckUniqueName = CheckDuplicateNameEnabled,
+        [XmlIgnore] CheckUniqueName = CheckDuplicateNameEnabled,
         CheckDuplicateNameEnabled = 2,
         SortEnabled = 4,
         All = 15,
@@ -80,10 +81,10 @@ namespace Ralvidor.Parameters
     public enum ChannelPanelPrintMode
     {
         None = 0,
-        Standalone = Standard,
-        SideBySide = Standard,
+        [XmlIgnore] Standalone = Standard,
+        [XmlIgnore] SideBySide = Standard,
         Standard = 1,
-        Overlayed = Overlay,
+        [XmlIgnore] Overlayed = Overlay,
         Overlay = 2,
         InPrintPreview = 3,
         // Other names of the modes above.
@@ -104,11 +105,11 @@ namespace Ralvidor.Parameters
 
     public enum ChartLayersMode
     {
-        Single = Discrete,
+        [XmlIgnore] Single = Discrete,
         Discrete = 0,
-        Dynamic = Histogramm,
+        [XmlIgnore] Dynamic = Histogramm,
         Histogramm = 1,
-        Steady = Time,
+        [XmlIgnore] Steady = Time,
         Time = 2,
         TimeTrace = 3,
         // Other names of the modes above.
@@ -118,11 +119,11 @@ namespace Ralvidor.Parameters
     public enum ChartProportionMode
     {
         // Other names of the modes above.
-        None = Default,
+        [XmlIgnore] None = Default,
         Default = 0,
-        Wide = VerticalyExtended,
+        [XmlIgnore] Wide = VerticalyExtended,
         VerticalyExtended = 0x1000,
-        Fat = HorizontalyExtended,
+        [XmlIgnore] Fat = HorizontalyExtended,
         HorizontalyExtended = 0x2000,
         Auto = 0x8000,
         /// <summary>The body sized from the window (histogram palette).</summary>
@@ -131,22 +132,22 @@ namespace Ralvidor.Parameters
 
     public enum ColorAppearancePrintMode
     {
-        GrayScale = Gray,
+        [XmlIgnore] GrayScale = Gray,
         Gray = 0,
-        FullColor = Color,
+        [XmlIgnore] FullColor = Color,
         Color = 1,
-        ColorWithTransparent = ColorWithClearBackground,
+        [XmlIgnore] ColorWithTransparent = ColorWithClearBackground,
         ColorWithClearBackground = 2,
         PastelColors = 3,
     }
 
     public enum CorrelationCalculationMode
     {
-        PowerSpectrum = FFT,
-        fft = FFT,
-        CCM_FFT = FFT,
+        [XmlIgnore] PowerSpectrum = FFT,
+        [XmlIgnore] fft = FFT,
+        [XmlIgnore] CCM_FFT = FFT,
         FFT = 0,
-        fir = Convolution,
+        [XmlIgnore] fir = Convolution,
         Convolution = 1,
         CCM_CONCURRENT = Convolution,
     }
@@ -154,7 +155,7 @@ namespace Ralvidor.Parameters
     public enum DashboardCloneOptions : byte
     {
         /// <summary>The calculation parameters stay shared with the original.</summary>
-        Minimal = DisableCloneCalculationParameters,
+        [XmlIgnore] Minimal = DisableCloneCalculationParameters,
         DisableCloneCalculationParameters = 1,
         /// <summary>
         /// All is 255 and includes DisableCloneCalculationParameters, so All disables cloning of
@@ -168,14 +169,14 @@ namespace Ralvidor.Parameters
     public enum DashboardMode : uint
     {
         None = 0,
-        TrendSimple = DataPlot,
+        [XmlIgnore] TrendSimple = DataPlot,
         DataPlot = 3,
-        TelescopicScroll = Telescope,
+        [XmlIgnore] TelescopicScroll = Telescope,
         Telescope = 4,
-        AreaScrollV = SimpleVertical,
-        AlignerVertical = AreaScrollV,
+        [XmlIgnore] AreaScrollV = SimpleVertical,
+        [XmlIgnore] AlignerVertical = AreaScrollV,
         SimpleVertical = 10,
-        AreaScrollH = SimpleHorizontal,
+        [XmlIgnore] AreaScrollH = SimpleHorizontal,
         SimpleHorizontal = 11,
         Clever = TrendSimple,
         STATIC = TrendSimple,
@@ -186,7 +187,7 @@ namespace Ralvidor.Parameters
     {
         General = 0,
         Seconds = 1,
-        PulseOxymetryFontIndex = PulseOxy,
+        [XmlIgnore] PulseOxymetryFontIndex = PulseOxy,
         PulseOxy = 2,
         // Kinds past the style's font list fall back to the general font (GetElementFont).
         Term = 3,
@@ -196,7 +197,7 @@ namespace Ralvidor.Parameters
 
     public enum DataPlotElementType
     {
-        WorkingArea = Back,
+        [XmlIgnore] WorkingArea = Back,
         Back = 0,
         Background = Back,
         TopArea = 1,
@@ -204,14 +205,14 @@ namespace Ralvidor.Parameters
         FooterArea = BottomArea,
         FooterBackground = BottomArea,
         LabelDefaultBack = 3,
-        SleepStageText = LabelDefaultText,
+        [XmlIgnore] SleepStageText = LabelDefaultText,
         LabelDefaultText = 4,
-        GridLines = TimeGrid,
+        [XmlIgnore] GridLines = TimeGrid,
         TimeGrid = 5,
         GainLines = 6,
-        Baseline = ZeroLines,
+        [XmlIgnore] Baseline = ZeroLines,
         ZeroLines = 7,
-        SecondsMark = Seconds,
+        [XmlIgnore] SecondsMark = Seconds,
         Seconds = 8,
         WaveHighlight = 9,
         WaveDetector = WaveHighlight,
@@ -219,7 +220,7 @@ namespace Ralvidor.Parameters
         Waveforms = DataEeg,
         DataPoly = 11,
         OtherWaveforms = DataPoly,
-        SingleSelected = Active,
+        [XmlIgnore] SingleSelected = Active,
         Active = 12,
         SelectedWaveforms = Active,
         Drag = 13,
@@ -229,7 +230,7 @@ namespace Ralvidor.Parameters
         FlashStimuli = StimFlash,
         StimAudio = 16,
         AudioStimuli = StimAudio,
-        RecordMark = Rec,
+        [XmlIgnore] RecordMark = Rec,
         Rec = 17,
         RecordLine = Rec,
         Epoch = 18,
@@ -244,12 +245,12 @@ namespace Ralvidor.Parameters
         GraphicsWatermark = WaterMark,
         MediaTrack1 = 22,
         PrimaryMediaTrack = MediaTrack1,
-        SecondaryMediaTrack = MediaTrack2,
+        [XmlIgnore] SecondaryMediaTrack = MediaTrack2,
         MediaTrack2 = 23,
         AudioTrack = 24,
         Spikes = 25,
         Spindle = Spikes,
-        DataEvents = UserEvent1,
+        [XmlIgnore] DataEvents = UserEvent1,
         UserEvent1 = 26,
         EventIsDefault = UserEvent1,
         UserTruncEvent = UserEvent1,
@@ -259,9 +260,9 @@ namespace Ralvidor.Parameters
         EventAfterRaceSpike = UserEvent3,
         UserEvent4 = 29,
         EventAcceptByInvalidation = UserEvent4,
-        EventOcular = UserEvent5,
+        [XmlIgnore] EventOcular = UserEvent5,
         UserEvent5 = 30,
-        EventMyographic = UserEvent6,
+        [XmlIgnore] EventMyographic = UserEvent6,
         UserEvent6 = 31,
         UserEvent7 = 32,
         EventCardiographic = UserEvent7,
@@ -285,18 +286,18 @@ namespace Ralvidor.Parameters
     public enum GlobalValueProcessingMode : uint
     {
         // Other names of the modes above.
-        NORMAL = None,
+        [XmlIgnore] NORMAL = None,
         None = 0,
         // The link data's own values (a spectrum's power); their square roots, the amplitudes
         // (ProcessingLinkManager.PopulateData: power_in_amplitudes).
-        amplitudes = Power,
-        AlternatePower = Power,
+        [XmlIgnore] amplitudes = Power,
+        [XmlIgnore] AlternatePower = Power,
         Power = 1,
-        amplitudes_in_power = Amp,
-        AlternateAmplitude = Amp,
+        [XmlIgnore] amplitudes_in_power = Amp,
+        [XmlIgnore] AlternateAmplitude = Amp,
         Amp = 2,
-        amplitudes_in_sqrt_units = SqrtAmp,
-        AlternateSqrtAmplitude = SqrtAmp,
+        [XmlIgnore] amplitudes_in_sqrt_units = SqrtAmp,
+        [XmlIgnore] AlternateSqrtAmplitude = SqrtAmp,
         SqrtAmp = 3,
         special_working_debug_mode_1 = 4,
         special_working_debug_mode_2 = 5,
@@ -322,13 +323,13 @@ namespace Ralvidor.Parameters
     public enum ICAMethod : uint
     {
         Symmetric = 1,
-        METHOD_CUBE = FastICACube,
+        [XmlIgnore] METHOD_CUBE = FastICACube,
         FastICACube = 0x100,
-        METHOD_GAUSS = FastICAGauss,
+        [XmlIgnore] METHOD_GAUSS = FastICAGauss,
         FastICAGauss = 0x200,
-        METHOD_TANH = FastICATanh,
+        [XmlIgnore] METHOD_TANH = FastICATanh,
         /// <summary>The solver passes' names: Bell and Sejnowski's tanh contrast, and kurtosis (the cube).</summary>
-        B = FastICATanh,
+        [XmlIgnore] B = FastICATanh,
         FastICATanh = 0x300,
         FastICACubeSymm = 0x101,
         FastICAGaussSymm = 0x201,
@@ -358,11 +359,11 @@ namespace Ralvidor.Parameters
     public enum InfoDataPrintMode
     {
         // Other names: Linear bands at the top and bottom, Blocks as strips at the left and right.
-        Top = TopAndBottom,
-        TopBottom = TopAndBottom,
-        Linear = TopAndBottom,
+        [XmlIgnore] Top = TopAndBottom,
+        [XmlIgnore] TopBottom = TopAndBottom,
+        [XmlIgnore] Linear = TopAndBottom,
         TopAndBottom = 0,
-        Left = LeftAndRight,
+        [XmlIgnore] Left = LeftAndRight,
         LeftAndRight = 1,
         LeftRight = LeftAndRight,
         Blocks = LeftAndRight,
@@ -370,7 +371,7 @@ namespace Ralvidor.Parameters
 
     public enum InputParametersSetType : uint
     {
-        Current = Default,
+        [XmlIgnore] Current = Default,
         Default = 0,
         Ambulatory = Default,
         Scenario = 0x10000,
@@ -412,10 +413,10 @@ namespace Ralvidor.Parameters
         HardGainEEG = 11,
         HardGainPoly = 12,
         HardGainRef = 13,
-        ShortCircuit = Shorting,
+        [XmlIgnore] ShortCircuit = Shorting,
         Shorting = 14,
         Speed = 15,
-        t_LowCut = Filters,
+        [XmlIgnore] t_LowCut = Filters,
         Filters = 16,
         Sens = 17,
         // names the input controls use
@@ -447,11 +448,11 @@ namespace Ralvidor.Parameters
 
     public enum LineWidthPrintMode
     {
-        Thin2 = Thin,
+        [XmlIgnore] Thin2 = Thin,
         Thin = 0,
-        Thin1 = Normal,
+        [XmlIgnore] Thin1 = Normal,
         Normal = 1,
-        Thick1 = Wide,
+        [XmlIgnore] Thick1 = Wide,
         Wide = 2,
         ExtraWide = 3,
         // Names the print path uses: line widths of one half, one, one and a half and two times the 300 dpi width.
@@ -460,7 +461,7 @@ namespace Ralvidor.Parameters
 
     public enum MapStyle
     {
-        Compact = Simple,
+        [XmlIgnore] Compact = Simple,
         Simple = 0,
         Full = Simple,
         FramedHead = 1,
@@ -509,7 +510,7 @@ namespace Ralvidor.Parameters
     public enum MouseWheelModeAction
     {
         Gain = 0,
-        Speed = Scroll,
+        [XmlIgnore] Speed = Scroll,
         Scroll = 1,
         Select = 2,
         Seconds = 3,
@@ -519,15 +520,15 @@ namespace Ralvidor.Parameters
 
     public enum NavigationBarPageType : uint
     {
-        Undefined = None,
+        [XmlIgnore] Undefined = None,
         None = 0,
         ScenarioMode = 1,
         ScenarioControls = 2,
         ScenarioEntries = 4,
         Timer = 16,
-        PhotoStimulation = FlashStimulation,
+        [XmlIgnore] PhotoStimulation = FlashStimulation,
         FlashStimulation = 32,
-        ControlOperations = InputControls,
+        [XmlIgnore] ControlOperations = InputControls,
         InputControls = 128,
         Probes = 256,
         Labels = 512,
@@ -549,9 +550,9 @@ namespace Ralvidor.Parameters
     {
         Local = 0,
         Global = 1,
-        USER = Custom,
+        [XmlIgnore] USER = Custom,
         Custom = 2,
-        Off = None,
+        [XmlIgnore] Off = None,
         None = 3,
         Disabled = 4,
         PaletteSuperNormalized = 5,
@@ -573,7 +574,7 @@ namespace Ralvidor.Parameters
         Default = 0,
         Positive = 1,
         Negative = 2,
-        Balanced = Both,
+        [XmlIgnore] Balanced = Both,
         Both = 3,
         Zero = 4,
         AbsValue = 5,
@@ -592,12 +593,12 @@ namespace Ralvidor.Parameters
         // colour of the scale, Gradient with the scale's colours by height; all but None and
         // Smart take the gradient scale's palette.
         Flood = Solid,
-        PaletteColor = Bands,
+        [XmlIgnore] PaletteColor = Bands,
         Bands = 2,
-        Float1024 = Vertical,
+        [XmlIgnore] Float1024 = Vertical,
         Vertical = 3,
         FunctionColoring = Vertical,
-        Byte256 = Horizontal,
+        [XmlIgnore] Byte256 = Horizontal,
         Horizontal = 4,
         AccumulativeMaling = Horizontal,
         Smart = 5,
@@ -621,10 +622,10 @@ namespace Ralvidor.Parameters
 
     public enum ProcessingType : byte
     {
-        Undefined = None,
+        [XmlIgnore] Undefined = None,
         None = 0,
         Unknown = None,
-        Spectral = Spectrum,
+        [XmlIgnore] Spectral = Spectrum,
         Pair = 11,
         Spectrum = 1,
         Indices = 2,
@@ -674,14 +675,14 @@ namespace Ralvidor.Parameters
     public enum RangeProcessingMode : uint
     {
         None = 0,
-        Summa = Sum,
+        [XmlIgnore] Summa = Sum,
         Sum = 1,
         Max = 2,
         Min = 4,
         Peak = 8,
-        ArithmeticMean = Average,
+        [XmlIgnore] ArithmeticMean = Average,
         Average = 16,
-        CountIntegral = Count,
+        [XmlIgnore] CountIntegral = Count,
         Count = 4096,
         /// <summary>Each column normalised by itself, over its own range (measurement tables).</summary>
         OWN_NORMALIZATION_AND_INDEPENDENT_RANGES = 0x10000,
@@ -692,10 +693,10 @@ namespace Ralvidor.Parameters
     {
         None = 0,
         // Other names of the modes above: rulers on every element, or on the side ones only.
-        Normal = Every,
-        Values = Every,
+        [XmlIgnore] Normal = Every,
+        [XmlIgnore] Values = Every,
         Every = 1,
-        Inverse = SideOnly,
+        [XmlIgnore] Inverse = SideOnly,
         SideOnly = 2,
         Proportion = 3,
     }
@@ -725,7 +726,7 @@ namespace Ralvidor.Parameters
 
     public enum SectionLayoutMode
     {
-        Hide = None,
+        [XmlIgnore] Hide = None,
         None = 0,
         Disabled = None,
         Nominal = None,
@@ -740,7 +741,7 @@ namespace Ralvidor.Parameters
 
     public enum SleepStageID
     {
-        Undefined = Unmarked,
+        [XmlIgnore] Undefined = Unmarked,
         Unmarked = -1,
         Wake = 1,
         REM = 2,
@@ -812,7 +813,7 @@ namespace Ralvidor.Parameters
 
     public enum VerticalUnitsControlMode
     {
-        AUTO = Factor,
+        [XmlIgnore] AUTO = Factor,
         Factor = 0,
         Unit2UnitDiapasone = Factor,
         UpperAndLower = 1,

@@ -538,7 +538,7 @@ namespace Ralvidor.Parameters
 
         public enum LSLDataTransferMode
         {
-            MontageSignals = Processed,
+            [XmlIgnore] MontageSignals = Processed,
             Processed = 0,
             ViewDataTransfer = Processed,
             Raw = 1,

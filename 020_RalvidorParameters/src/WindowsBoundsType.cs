@@ -1,5 +1,6 @@
 using Ralvidor.Essentials;
 using Ralvidor.CommonData;
+using System.Xml.Serialization;
 
 namespace Ralvidor.Parameters
 {
@@ -21,7 +22,7 @@ namespace Ralvidor.Parameters
 		TimeDlg,
 		PlayListAudio,
 		PlayListPictures,
-		ImpedanceWizard = ImpedanceWizardDlg,
+		[XmlIgnore] ImpedanceWizard = ImpedanceWizardDlg,
 		ImpedanceWizardDlg = 9,
 		InfoWizardDlg,
 		AmbulatoryWizardDlg,

@@ -22,6 +22,7 @@ using Elegant.Ui;
 
 using MediaLibraryContracts;
 using Ralvidor.SharedTypes;
+using System.Xml.Serialization;
 #endregion
 
 namespace Ralvidor.EEG9
@@ -77,7 +78,7 @@ namespace Ralvidor.EEG9
     public enum FilterGraphControlMode
     {
         /// <summary>The amplitude (transfer) characteristic.</summary>
-        Transfer = Amp,
+        [XmlIgnore] Transfer = Amp,
         Amp = 0,
         Imp = 1,
     }
@@ -130,8 +131,8 @@ namespace Ralvidor.EEG9
     public enum PrintResult
     {
         // Names a page printer answers with: the last page done, or more pages to come.
-        FinalPage = Complete,
-        MorePages = MorePagesRequired,
+        [XmlIgnore] FinalPage = Complete,
+        [XmlIgnore] MorePages = MorePagesRequired,
         Unknown = 0x00,    // There was a problem initializing the PrintDocument and the callback 
         // was not called
         Complete,           // The Send operation finished successfully.  

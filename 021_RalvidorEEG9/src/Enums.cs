@@ -9,33 +9,33 @@ namespace Ralvidor.EEG9
     /// </summary>
     public enum ProgressOptions : int
     {
-        NoCancel = None,
-        CancelDisabled = None,
-        NotShowTimeEstimation = None,
-        NotShowPercentage = None,
+        [XmlIgnore] NoCancel = None,
+        [XmlIgnore] CancelDisabled = None,
+        [XmlIgnore] NotShowTimeEstimation = None,
         /// <summary>
         /// None and VisualProgressDisabled are both 0, so "no options" and "progress bar off"
         /// cannot be told apart.
         /// </summary>
         None = 0x0,
         VisualProgressDisabled = 0x0,
+        NotShowPercentage = None,
         StageSetNone = None,
-        TaskOptions_ProgressPanel_Progressbar = VisualProgressEnabled,
+        [XmlIgnore] TaskOptions_ProgressPanel_Progressbar = VisualProgressEnabled,
         // The names the callers use for the options above.
-        Visualize = VisualProgressEnabled,
-        ShowProgressBar = VisualProgressEnabled,
+        [XmlIgnore] Visualize = VisualProgressEnabled,
+        [XmlIgnore] ShowProgressBar = VisualProgressEnabled,
         VisualProgressEnabled = 0x1,
         ProgressMeter = VisualProgressEnabled,
         ShowProgressMeter = VisualProgressEnabled,
         ShowProgressForm = VisualProgressEnabled,
         ImmediateDisplayWindow = VisualProgressEnabled,
         ProgressAdvancing = VisualProgressEnabled,
-        Marquee = VisualProgressUndetermined,
-        MarqueeProgress = VisualProgressUndetermined,
-        Marquee_Style = VisualProgressUndetermined,
-        MarqueeProgressBarStyle = VisualProgressUndetermined,
-        IndeterminateStyle = VisualProgressUndetermined,
-        ShowAnimation = VisualProgressUndetermined,
+        [XmlIgnore] Marquee = VisualProgressUndetermined,
+        [XmlIgnore] MarqueeProgress = VisualProgressUndetermined,
+        [XmlIgnore] Marquee_Style = VisualProgressUndetermined,
+        [XmlIgnore] MarqueeProgressBarStyle = VisualProgressUndetermined,
+        [XmlIgnore] IndeterminateStyle = VisualProgressUndetermined,
+        [XmlIgnore] ShowAnimation = VisualProgressUndetermined,
         /// <summary>
         /// Enabled (1) and Undetermined (2) are values inside the 0xF mask, not flags; compare (x
         /// &amp; VisualProgressEnabledMask) with them rather than testing single bits.
@@ -61,8 +61,8 @@ namespace Ralvidor.EEG9
         ShowCloseButton = AllowClosing,
         AllowClosing = 0x400,
         AutoClosingOn = 0x800,
-        PercentVisible = PercentsEnabled,
-        StatusPercent = PercentsEnabled,
+        [XmlIgnore] PercentVisible = PercentsEnabled,
+        [XmlIgnore] StatusPercent = PercentsEnabled,
         PercentsEnabled = 0x1000,
         EnabledNumberProgress = PercentsEnabled,
         ProgressComplete = PercentsEnabled,
@@ -79,32 +79,32 @@ namespace Ralvidor.EEG9
         TextInformationVisualProgressEnabled = SubCaption,
         CancelConfirmationEnabled = 0x8000,
         ConfirmProcessBreak = CancelConfirmationEnabled,
-        TaskOptions_CancelMode_Button = CancelEnabled,
+        [XmlIgnore] TaskOptions_CancelMode_Button = CancelEnabled,
         /// <summary>
         /// The camera's connect and scan windows (with Marquee_Style): no percentages, and the Cancel
         /// button that ends their task, so the window may close.
         /// </summary>
-        NoPercentage_Mode = CancelEnabled,
-        CancelButton = CancelEnabled,
-        Cancelable = CancelEnabled,
-        Cancellable = CancelEnabled,
-        AllowCancel = CancelEnabled,
-        UserCancel = CancelEnabled,
-        UseFixedCancel = CancelEnabled,
-        CancellationButton = CancelEnabled,
-        CancelButtonVisible = CancelEnabled,
-        ShowCancelButton = CancelEnabled,
-        ShowButtonCancel = CancelEnabled,
-        EnabledCancelButton = CancelEnabled,
-        UseBreakButton = CancelEnabled,
-        VisualBreakable = CancelEnabled,
-        WindowSuppressButton = CancelEnabled,
+        [XmlIgnore] NoPercentage_Mode = CancelEnabled,
+        [XmlIgnore] CancelButton = CancelEnabled,
+        [XmlIgnore] Cancelable = CancelEnabled,
+        [XmlIgnore] Cancellable = CancelEnabled,
+        [XmlIgnore] AllowCancel = CancelEnabled,
+        [XmlIgnore] UserCancel = CancelEnabled,
+        [XmlIgnore] UseFixedCancel = CancelEnabled,
+        [XmlIgnore] CancellationButton = CancelEnabled,
+        [XmlIgnore] CancelButtonVisible = CancelEnabled,
+        [XmlIgnore] ShowCancelButton = CancelEnabled,
+        [XmlIgnore] ShowButtonCancel = CancelEnabled,
+        [XmlIgnore] EnabledCancelButton = CancelEnabled,
+        [XmlIgnore] UseBreakButton = CancelEnabled,
+        [XmlIgnore] VisualBreakable = CancelEnabled,
+        [XmlIgnore] WindowSuppressButton = CancelEnabled,
         CancelEnabled = 0x10000,
         ProgressCancelling = CancelEnabled,
         SlowModeEnabled = 0x20000,
         PassedTimeEnabled = 0x40000,
         ShowOperationElapsedTime = PassedTimeEnabled,
-        ShowTimeLeft = EstimatedTimeEnabled,
+        [XmlIgnore] ShowTimeLeft = EstimatedTimeEnabled,
         EstimatedTimeEnabled = 0x80000,
         ProgressRemaining = EstimatedTimeEnabled,
         _pm_activate_all = VisualProgressEnabled | PercentsEnabled | CancelEnabled | PassedTimeEnabled | EstimatedTimeEnabled,
@@ -115,8 +115,8 @@ namespace Ralvidor.EEG9
         HourGlassEnabled = HourGlass,
         WizardModeEnabled = 0x2000000,
         ManualControl = 0x4000000,
-        StayOnTop = Foreground,
-        AlwaysOnTop = Foreground,
+        [XmlIgnore] StayOnTop = Foreground,
+        [XmlIgnore] AlwaysOnTop = Foreground,
         Foreground = 0x10000000,
         TopMostWindow = Foreground,
         ModeModal = Foreground,
@@ -161,7 +161,7 @@ namespace Ralvidor.EEG9
     {
 
         /// <summary>Recording not set up yet: nothing to wait for.</summary>
-        NotInit = Unknown,
+        [XmlIgnore] NotInit = Unknown,
         /// <summary>
         /// Settled states sit in bits 4-5 and the waiting states in bits 9-14, so a stage can be
         /// classed as waiting or settled with one mask.
@@ -193,7 +193,7 @@ namespace Ralvidor.EEG9
 
     public enum RulerUnitsMode
     {
-        Cm = cm,
+        [XmlIgnore] Cm = cm,
         cm = 0,
         Inch,
     }
@@ -290,17 +290,17 @@ namespace Ralvidor.EEG9
         COMPLEXCategory = MainSectionVisible,
         AuxSectionVisible = 0x400,
         CanUseAux = AuxSectionVisible,
-        MatrixSectionEnabled = MatrixSectionVisible,
+        [XmlIgnore] MatrixSectionEnabled = MatrixSectionVisible,
         MatrixSectionVisible = 0x800,
         ViewSectionKeepEmpty = 0x1000,
         MainSectionKeepEmpty = 0x2000,
         AuxSectionKeepEmpty = 0x4000,
         MatrixSectionKeepEmpty = 0x8000,
-        Complex19_Blank = ComplexForceExpanded,
+        [XmlIgnore] Complex19_Blank = ComplexForceExpanded,
         ComplexForceExpanded = 0x10000,
         MainIsAux = 0x20000,
         AuxInUndetermined = 0x40000,
-        MainInPhysicalName = PhysicalName,
+        [XmlIgnore] MainInPhysicalName = PhysicalName,
         PhysicalName = 0x1000000,
         LogicalName = 0x2000000
     }
@@ -424,7 +424,7 @@ namespace Ralvidor.EEG9.Controls
     public enum InputControlOptions
     {
         None = 0x0,
-        ShortingCheckBoxEnabled = ShortingVisible,
+        [XmlIgnore] ShortingCheckBoxEnabled = ShortingVisible,
         EditEnabled = 0x1,
         CommutationsVisible = 0x10,
         MontagesVisible = 0x20,
@@ -486,7 +486,7 @@ namespace Ralvidor.EEG9.Controls
     /// </summary>
     public enum IntervalChoiceTreeOptions
     {
-        Probes = ProbesEnabled,
+        [XmlIgnore] Probes = ProbesEnabled,
         ProbesEnabled = 0x1,
         EpochesEnabled = 0x2,
         Epoches = EpochesEnabled,
@@ -595,7 +595,7 @@ namespace Ralvidor.EEG9.GridEditor
     /// </summary>
     public enum SelectRowsWithElectrodeMode // bit flags
     {
-        Nothing = None,
+        [XmlIgnore] Nothing = None,
         None = 0x0,
         IncludingPrimary = 0x1,
         IncludingSecondary = 0x2,
@@ -662,13 +662,13 @@ namespace Ralvidor.EEG9.GridEditor
     /// </summary>
     public enum GridEditMode : uint
     {
-        None = Nothing,
-        Ignored = Nothing,
+        [XmlIgnore] None = Nothing,
+        [XmlIgnore] Ignored = Nothing,
         Nothing = 0x0,
         NoEdition = Nothing,
         AddEnabled = 0x1,
         RemoveEnabled = 0x2,
-        AllowUsed = CellUsing,
+        [XmlIgnore] AllowUsed = CellUsing,
         MoveEnabled = 0x4,
         CellUsing = 0x1000,
         UsageWriteable = CellUsing,
@@ -676,12 +676,12 @@ namespace Ralvidor.EEG9.GridEditor
         EnableDisableGroups = CellUsing,
         CellName = 0x2000,
         AllowNames = CellName,
-        AllowGroups = CellOther,
-        ChangeColor = CellOther,
-        Data = CellOther,
+        [XmlIgnore] AllowGroups = CellOther,
+        [XmlIgnore] ChangeColor = CellOther,
+        [XmlIgnore] Data = CellOther,
         CellOther = 0x4000,
-        AllowPassive = CellConnections,
-        Connections = CellConnections,
+        [XmlIgnore] AllowPassive = CellConnections,
+        [XmlIgnore] Connections = CellConnections,
         CellConnections = 0x8000,
         /// <summary>Electrodes may be picked and joined on the head picture.</summary>
         Head = 0x10000,
@@ -739,7 +739,7 @@ namespace Ralvidor.EEG9.BioFeedback
     {
         All = 0xFF,
         Gauge = 0x1,
-        LocalTimer = Time,
+        [XmlIgnore] LocalTimer = Time,
         Time = 0x2,
         EdgeADBParams = 0x4,
         EdgeControlButtons = 0x8,
@@ -887,7 +887,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
     public enum ConnectionCapMode
     {
         /// <summary>No cap drawn; Arrow marks the end of a lead whose electrode has a problem.</summary>
-        Nothing = None,
+        [XmlIgnore] Nothing = None,
         None = 0x00,
         Valid = 0x01,
         Invalid = 0x02,
@@ -1172,7 +1172,7 @@ namespace Ralvidor.EEG9.Dialogs
 
     public enum InfoPanelContentState
     {
-        Off = Blank,
+        [XmlIgnore] Off = Blank,
         Blank = 0,
         Input,
         View,

@@ -14,6 +14,7 @@ using MediaLibraryContracts;
 using Ralvidor;
 using Ralvidor.Essentials;
 using Ralvidor.Parameters;
+using System.Xml.Serialization;
 
 namespace Ralvidor.EEG9
 {
@@ -65,7 +66,7 @@ namespace Ralvidor.EEG9
     }
     public enum ContainerProcessMode
     {
-        Paint = Draw,
+        [XmlIgnore] Paint = Draw,
         Draw = 0,
         Full = Draw,
         Measure = 1,
@@ -104,23 +105,23 @@ namespace Ralvidor.EEG9
         ConclusionWindow = 4,
         ProcessingWindow = 5,
         TrendWindow = 6,
-        StampTable = EventsWindow,
+        [XmlIgnore] StampTable = EventsWindow,
         EventsWindow = 7, 
-        NavigationWindow = NavigatorWindow,
+        [XmlIgnore] NavigationWindow = NavigatorWindow,
         NavigatorWindow = 8,
-        VideoWindow_Patient = MediaWindow1,
+        [XmlIgnore] VideoWindow_Patient = MediaWindow1,
         MediaWindow1 = 9,
-        VideoWindow_Experimentor = MediaWindow2,
+        [XmlIgnore] VideoWindow_Experimentor = MediaWindow2,
         MediaWindow2 = 10,
-        QuickMeasureWindow = MeasureInfoPanel,
+        [XmlIgnore] QuickMeasureWindow = MeasureInfoPanel,
         MeasureInfoPanel = 11,
-        BodyPosWindow = BodyPosInfoPanel,
+        [XmlIgnore] BodyPosWindow = BodyPosInfoPanel,
         BodyPosInfoPanel = 12,
-        PulseOxyWindow = PulseOxyInfoPanel,
+        [XmlIgnore] PulseOxyWindow = PulseOxyInfoPanel,
         PulseOxyInfoPanel = 13,
-        SpectrumWindow = SpectrumInfoPanel,
+        [XmlIgnore] SpectrumWindow = SpectrumInfoPanel,
         SpectrumInfoPanel = 14,
-        TopoWindow = TopoInfoPanel,
+        [XmlIgnore] TopoWindow = TopoInfoPanel,
         TopoInfoPanel = 15,
         ToolWindow = 16,
         BFBControlPanel = 17,
@@ -242,7 +243,7 @@ namespace Ralvidor.EEG9
     public enum ElectrodeOutLetMode
     {
         /// <summary>No outlet state given: the electrode is drawn as a valid one.</summary>
-        None = Valid,
+        [XmlIgnore] None = Valid,
         Valid = 0,
         Normal = Valid,
         Unregistered,
@@ -273,20 +274,20 @@ namespace Ralvidor.EEG9
     public enum HardwareIdentifyMode
     {
         Off = 0,
-        CurrentCompatibleOnly = BundleCategory,
+        [XmlIgnore] CurrentCompatibleOnly = BundleCategory,
         BundleCategory = 1,
-        ALL = AllPossible,
+        [XmlIgnore] ALL = AllPossible,
         AllPossible = 2,
-        FORCED = Checked,
+        [XmlIgnore] FORCED = Checked,
 
         /// <summary>
         /// Values up to 2 are modes; 0x08 and above are flags that may be combined with them.
         /// </summary>
         Checked = 0x08,
         // names the detector and the hardware page use
-        PRIMARY = PrimaryBundle,
-        SECONDARY = SecondaryBundle,
-        AllPrimaryCompatible = PrimaryBundle,
+        [XmlIgnore] PRIMARY = PrimaryBundle,
+        [XmlIgnore] SECONDARY = SecondaryBundle,
+        [XmlIgnore] AllPrimaryCompatible = PrimaryBundle,
         PrimaryBundle = 0x10,
         SecondaryBundle = 0x20,
         UsedAlways = 0x40,

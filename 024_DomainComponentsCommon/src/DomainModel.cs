@@ -7,6 +7,7 @@ using DevExpress.Persistent.Base;
 using DevExpress.Persistent.Validation;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
+using System.Xml.Serialization;
 
 namespace DomainComponents.Common
 {
@@ -69,7 +70,7 @@ namespace DomainComponents.Common
     #endregion
 
     #region Person
-    public enum Gender { Unknown = None, None = 0, Undefine = None, Male, Female, Мужской = Male, Женский = Female }
+    public enum Gender { [XmlIgnore] Unknown = None, None = 0, Undefine = None, Male, Female, Мужской = Male, Женский = Female }
     public enum MartialStatus { None, Single, Married, Divorced, Widowed }
 
     /// <summary>

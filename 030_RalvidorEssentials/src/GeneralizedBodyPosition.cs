@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.Essentials {
@@ -7,8 +8,8 @@ namespace Ralvidor.Essentials {
 	/// </summary>
 	public enum GeneralizedBodyPosition : UInt32 {
 		// names other parts use
-		NONE = NotAvailable,
-		None = NotAvailable,
+		[XmlIgnore] NONE = NotAvailable,
+		[XmlIgnore] None = NotAvailable,
  NotAvailable = 0x00000000,		UNDEFINED = NotAvailable,
  HeadUp = 0x00000001, HeadDown = 0x00000002, HeadLeft = 0x00000004, HeadRight = 0x00000008, UndeterminedHead = 0x00010000, ChestUp = 0x00000100, ChestDown = 0x00000200, ChestLeft = 0x00000400,  ChestRight = 0x00000800, UndeterminedChest = 0x00020000, Undetermined = 0xffff0000,
 		Abdominal = 16,

@@ -1,11 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Free is 9, so it sits outside the 0 to 3 range of the other values.
 	/// </summary>
 	public enum GenericAlign {
 		// names other parts use
-		Default = None,
-		NA = None,
+		[XmlIgnore] Default = None,
+		[XmlIgnore] NA = None,
  None = 0,		Unknown = None,
 		gaNone = None,
  Left = 1, Right = 2, Special = 3, Free = 9,

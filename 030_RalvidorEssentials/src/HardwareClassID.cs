@@ -1,9 +1,11 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// INVALID and ANY share zero; FLASH and AUDIO both contain the ANY_STIMULATOR bit 0x10000000.
 	/// </summary>
-	public enum HardwareClassID {		None = INVALID,
-		GenSharedComponents = POLY,
+	public enum HardwareClassID {		[XmlIgnore] None = INVALID,
+		[XmlIgnore] GenSharedComponents = POLY,
  INVALID = 0, ANY = 0, EEG = 0x00000001, BIOFB = 0x00000002,		BFB = BIOFB,
  PULSE = 0x00000040, POLY = 0x80, SEMIMASTER_DEVICE_MASK = 0x000000F0, EMITTER_MASK = 0xFF,
 		// names other parts use

@@ -1,11 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// DataSignal is zero and the default.
 	/// </summary>
 	public enum InputDataType {
 		// names other parts use (the EEG signal's and the impedance signal's under their other names)
-		Unknown = DataSignal,
-		Eeg = EEG,
+		[XmlIgnore] Unknown = DataSignal,
+		[XmlIgnore] Eeg = EEG,
  DataSignal = 0,		EEG = DataSignal,
 		EEGSignal = DataSignal,
  ImpedanceSignal = 1,

@@ -1,11 +1,13 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// DataMask covers the low four bits; Event is a separate high flag.
 	/// </summary>
 	public enum LeadDisplayType {
 		// names other parts use
-		DT_NONE = None,
-		NotDefined = None,
+		[XmlIgnore] DT_NONE = None,
+		[XmlIgnore] NotDefined = None,
  None = 0,		Undefined = None,
 		notset = None,
  Wave = 1, Numeric = 2, DataMask = 15, Event = 0x00010000,

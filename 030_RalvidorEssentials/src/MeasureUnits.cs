@@ -1,13 +1,15 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Values after Default count up from 2; Trigger is fixed at 99.
 	/// </summary>
 	public enum MeasureUnits {
-		NONE = None,
-		UNDEFINED = None,
-		UNKNOWN = None,
-		Undefined = None,
-		Uninitialized = None,
+		[XmlIgnore] NONE = None,
+		[XmlIgnore] UNDEFINED = None,
+		[XmlIgnore] UNKNOWN = None,
+		[XmlIgnore] Undefined = None,
+		[XmlIgnore] Uninitialized = None,
 		None = 0,
 		Unknown = None,
 		Unrecognized = None,

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.Essentials {
@@ -6,7 +7,7 @@ namespace Ralvidor.Essentials {
 	/// Режим функционирования аппаратной части
 	/// </summary>
 	public enum PowerSupplyMode: UInt32 {
-		None = Disabled,
+		[XmlIgnore] None = Disabled,
 		/// <summary>
 		/// The high 16 bits carry the condition and the low byte the percentage when RealPercent is
 		/// set.

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.Essentials {
@@ -6,21 +7,21 @@ namespace Ralvidor.Essentials {
 	/// Режим работы с опорным контактом
 	/// </summary>
 	public enum ReferentOperationMode : UInt32 {
-		Not_used = NotUsed,
+		[XmlIgnore] Not_used = NotUsed,
 		/// <summary>
 		/// A fresh configuration's referent: no referent crossed over the leads, so the device's own (ORIGINAL).
 		/// </summary>
-		CrossUnused = ORIGINAL,
+		[XmlIgnore] CrossUnused = ORIGINAL,
 		/// <summary>
 		/// No referent used over the leads: they stay against the device's Ref contact (Joined, as
 		/// the WinEEG export names this mode's check and the referent selector shows it on RF).
 		/// </summary>
-		NotUsed = Joined,
+		[XmlIgnore] NotUsed = Joined,
 		/// <summary>
 		/// The device's own referent: the leads come as the device recorded them, no referent is
 		/// used over them (NotUsed, as the WinEEG export writes them).
 		/// </summary>
-		ORIGINAL = NotUsed,
+		[XmlIgnore] ORIGINAL = NotUsed,
 		/// <summary>
 		/// Общий провод подключается к Ref контакту
 		/// </summary>
@@ -100,7 +101,7 @@ namespace Ralvidor.Essentials {
 		Automatic = 0x80000000,
 
 		// names other parts use
-		None = Invalid,
+		[XmlIgnore] None = Invalid,
 		Invalid = 0xfffa0000,
 		Unregular = 0xfffb0000,
 		Unused = 0xfffc0000,
@@ -245,7 +246,7 @@ namespace Ralvidor.Essentials {
 		/// <summary>
 		/// The low bits in which a custom electrode's mode carries its UID (GetUID): the UID variable.
 		/// </summary>
-		UID = CustomElectrodeUID_Mask,
+		[XmlIgnore] UID = CustomElectrodeUID_Mask,
 		// Last, after its alias UID: so Mono prints this name for the value (it prints the name its
 		// binary search over all names in value order lands on).
 		/// <summary>

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// All is 0x000f and does not include Forced 0x0010.
@@ -5,7 +7,7 @@ namespace Ralvidor.Essentials {
 	public enum ReferentOverrideFlags {
 
 		// names other parts use
-		_None = None,
+		[XmlIgnore] _None = None,
 		None = 0x0000,
 		StandaloneEnabled = 0x0001,
 		HistoryEnabled = 0x0002,

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.Essentials {
@@ -9,7 +10,7 @@ namespace Ralvidor.Essentials {
 {
 
 	// names other parts use
-	Default = Off,
+	[XmlIgnore] Default = Off,
 	Off = 0,
 	Periodic = 1,
 	Double = 2,

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Full is Int32.MaxValue.
@@ -6,7 +8,7 @@ namespace Ralvidor.Essentials {
 {
 
 	// names other parts use
-	Default = None,
+	[XmlIgnore] Default = None,
 	None = 0,
 	First = 1,
 	Second = 2,

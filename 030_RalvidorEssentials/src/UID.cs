@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 
 namespace Ralvidor.Essentials {
@@ -9,30 +10,33 @@ namespace Ralvidor.Essentials {
 	public enum UID {
 		// The names stand in the order of their values: of a value's names the runtime prints the one
 		// where its binary search over them lands, so a new name goes beside its value where the
-		// first commit's name (Fp1, Fp2 for FP1, FP2, as the code reads them) still prints.
-		REF = RF,
-		Ref = RF,
-		UNDEFINED = RF,
-		UNKNOWN = RF,
-		Undefined = RF,
-		Unknown = RF,
-		_Default = RF,
+		// first commit's name (Fp1, Fp2 for FP1, FP2, as the code reads them) still prints; the names
+		// standing before it are [XmlIgnore] (X5 and LAST too, the first commit's other names of X4's and
+		// COMPLEX128's values, which it never wrote), as the XmlSerializer writes the first it knows of a
+		// value's names: so a saved document and a montage carry the first commit's names (FP1, FP2 too).
+		[XmlIgnore] REF = RF,
+		[XmlIgnore] Ref = RF,
+		[XmlIgnore] UNDEFINED = RF,
+		[XmlIgnore] UNKNOWN = RF,
+		[XmlIgnore] Undefined = RF,
+		[XmlIgnore] Unknown = RF,
+		[XmlIgnore] _Default = RF,
 		/// <summary>
 		/// Groups sit in fixed ranges: AD from 0x14, X from 0x3c, N from 0x46, scalp sites from
 		/// 0x80, BIO from 0x1f4, BIO..N from 0x28a, COMPLEX from 0x2bc, VOID from 0x3ca.
 		/// </summary>
 		RF = 0x00,
-		Av = AV,
-		REF_AVERAGE = AV,
-		refAv = AV,
+		[XmlIgnore] Av = AV,
+		[XmlIgnore] REF_AVERAGE = AV,
+		[XmlIgnore] refAv = AV,
 		AV = 0x001,
-		AvL = AVL,
+		[XmlIgnore] AvL = AVL,
 		AVL = 0x002,
 		refAvL = AVL,
 		AVR = 0x003,
 		AvR = AVR,
 		refAvR = AVR,
-		AvW = AVW,
+		[XmlIgnore] AvW = AVW,
 		AVW = 0x004,
 		refAvW = AVW,
 		UID_ELECTRODE_FT9 = 5,
@@ -40,7 +44,7 @@ namespace Ralvidor.Essentials {
 		N_REF = 0x007,
 		UID_ELECTRODE_Fp2 = 8,
 		UID_ELECTRODE_Fz = 9,
-		ElectrodeA1 = A1,
+		[XmlIgnore] ElectrodeA1 = A1,
 		A1 = 0x000a,
 		M1 = A1,
 		REF_A1 = A1,
@@ -51,7 +55,7 @@ namespace Ralvidor.Essentials {
 		M2 = A2,
 		REF_A2 = A2,
 		UID_A2 = A2,
-		AA = AARF,
+		[XmlIgnore] AA = AARF,
 		AARF = 0x000c,
 		REF_AA = AARF,
 		UID_ELECTRODE_O1 = 13,
@@ -70,7 +74,7 @@ namespace Ralvidor.Essentials {
 		AD5 = 0x0019,
 		AD6 = 0x001a,
 		AD7 = 0x001b,
-		Ad8 = AD8,
+		[XmlIgnore] Ad8 = AD8,
 		AD8 = 0x001c,
 		AD9 = 0x001d,
 		AD10 = 0x001e,
@@ -107,18 +111,19 @@ namespace Ralvidor.Essentials {
 		X1 = 0x003d,
 		X2 = 0x003e,
 		X3 = 0x003f,
-		X4 = 0x0040,
 		/// <summary>
 		/// X5 has the same value as X4, 0x40, and no name has 0x41.
 		/// </summary>
+		[XmlIgnore]
 		X5 = 0x0040,
+		X4 = 0x0040,
 		UID_Lead_A1A2 = 65,
 		X6 = 0x0042,
 		X7 = 0x0043,
 		X8 = 0x0044,
 		UID_Lead_A2 = 69,
-		GND = N,
-		Ground = N,
+		[XmlIgnore] GND = N,
+		[XmlIgnore] Ground = N,
 		/// <summary>
 		/// N and N0 share 0x46.
 		/// </summary>
@@ -133,14 +138,14 @@ namespace Ralvidor.Essentials {
 		N7 = 0x004d,
 		N8 = 0x004e,
 		UID_Lead_Aux1 = 79,
-		Event = EVENT,
-		EventChannel = EVENT,
+		[XmlIgnore] Event = EVENT,
+		[XmlIgnore] EventChannel = EVENT,
 		EVENT = 0x0050,
 		Events = EVENT,
 		SynchroroEvents = EVENT,
-		InfoValue = INFO,
+		[XmlIgnore] InfoValue = INFO,
 		INFO = 0x0051,
-		DiffAA = AADIFF,
+		[XmlIgnore] DiffAA = AADIFF,
 		AADIFF = 0x0052,
 		/// <summary>
 		/// A1_ACT and A2_ACT get 0x53 and 0x54 by counting on from AADIFF.
@@ -187,7 +192,7 @@ namespace Ralvidor.Essentials {
 		_991__main = 125,
 		_GraphicsChannel = 126,
 		_Gui_TriLead = 127,
-		Fp1 = FP1,
+		[XmlIgnore] Fp1 = FP1,
 
 		FP1 = 0x0080,
 		EEG1 = FP1,
@@ -196,28 +201,28 @@ namespace Ralvidor.Essentials {
 		/// their input channels up under these names): the same electrodes.
 		/// </summary>
 		Fp1_Avg2 = FP1,
-		Fp2 = FP2,
+		[XmlIgnore] Fp2 = FP2,
 		FP2 = 0x81,
 		Fp2_Avg2 = FP2,
 		F7 = 0x82,
 		F3 = 0x83,
-		Fz = FZ,
+		[XmlIgnore] Fz = FZ,
 		FZ = 0x84,
 		F4 = 0x85,
 		F8 = 0x86,
-		T7 = T3,
+		[XmlIgnore] T7 = T3,
 		T3 = 0x87,
 		UID_ELECTRODE_T7 = T3,
 		C3 = 0x88,
-		Cz = CZ,
-		ElectrodeCZ = CZ,
-		UID_ELECTRODE_Cz = CZ,
+		[XmlIgnore] Cz = CZ,
+		[XmlIgnore] ElectrodeCZ = CZ,
+		[XmlIgnore] UID_ELECTRODE_Cz = CZ,
 		CZ = 0x89,
 		C4 = 0x8a,
-		T8 = T4,
-		UID_ELECTRODE_T8 = T4,
+		[XmlIgnore] T8 = T4,
+		[XmlIgnore] UID_ELECTRODE_T8 = T4,
 		T4 = 0x8b,
-		UID_ELECTRODE_P7 = T5,
+		[XmlIgnore] UID_ELECTRODE_P7 = T5,
 		T5 = 0x8c,
 		P3 = 0x8d,
 		PZ = 0x8e,
@@ -227,14 +232,14 @@ namespace Ralvidor.Essentials {
 		UID_ELECTRODE_P8 = T6,
 		O1 = 0x91,
 		O2 = 0x92,
-		FPz = FPZ,
-		Fpz = FPZ,
+		[XmlIgnore] FPz = FPZ,
+		[XmlIgnore] Fpz = FPZ,
 		FPZ = 0x93,
-		Oz = OZ,
+		[XmlIgnore] Oz = OZ,
 		OZ = 0x94,
-		Pg1 = PG1,
+		[XmlIgnore] Pg1 = PG1,
 		PG1 = 0x95,
-		Pg2 = PG2,
+		[XmlIgnore] Pg2 = PG2,
 		PG2 = 0x96,
 		NZ = 0x97,
 		FT7 = 0x98,
@@ -283,7 +288,7 @@ namespace Ralvidor.Essentials {
 		PO5 = 0xC0,
 		PO3 = 0xC1,
 		PO1 = 0xC2,
-		POz = POZ,
+		[XmlIgnore] POz = POZ,
 		POZ = 0xC3,
 		PO2 = 0xC4,
 		PO4 = 0xC5,
@@ -353,7 +358,7 @@ namespace Ralvidor.Essentials {
 		FT10 = 0x0105,
 		T9 = 0x0106,
 		T10 = 0x0107,
-		UID_TP9 = TP9,
+		[XmlIgnore] UID_TP9 = TP9,
 		TP9 = 0x0108,
 		TP10 = 0x0109,
 		UID_TP10 = TP10,
@@ -609,19 +614,19 @@ namespace Ralvidor.Essentials {
 		BIO2 = 0x01f6,
 		Bio2 = BIO2,
 		Poly2 = BIO2,
-		Bio3 = BIO3,
+		[XmlIgnore] Bio3 = BIO3,
 		BIO3 = 0x01f7,
 		Poly3 = BIO3,
-		Bio4 = BIO4,
-		Poly4 = BIO4,
+		[XmlIgnore] Bio4 = BIO4,
+		[XmlIgnore] Poly4 = BIO4,
 		BIO4 = 0x01f8,
-		Bio5 = BIO5,
+		[XmlIgnore] Bio5 = BIO5,
 		BIO5 = 0x01f9,
 		Poly5 = BIO5,
 		BIO6 = 0x01fa,
 		Bio6 = BIO6,
 		Poly6 = BIO6,
-		Bio7 = BIO7,
+		[XmlIgnore] Bio7 = BIO7,
 		BIO7 = 0x01fb,
 		Poly7 = BIO7,
 		BIO8 = 0x01fc,
@@ -687,7 +692,7 @@ namespace Ralvidor.Essentials {
 		BIO66 = 0x0236,
 		BIO67 = 0x0237,
 		BIO68 = 0x0238,
-		BIO_LAST = BIO69,
+		[XmlIgnore] BIO_LAST = BIO69,
 		BIO69 = 0x0239,
 		_INVALIDEEG = 570,
 		_LeadsRegistrator = 571,
@@ -732,7 +737,7 @@ namespace Ralvidor.Essentials {
 		/// CHR and SAT, the heart kind's two): of no kind, it is kept in the input and not drawn.
 		/// </summary>
 		HEART3 = 0x0282,
-		BION_FIRST = BIO0N,
+		[XmlIgnore] BION_FIRST = BIO0N,
 
 		/// <summary>
 		/// BIOkN is 0x28a + k, for example BIO2N = 0x28c.
@@ -784,16 +789,16 @@ namespace Ralvidor.Essentials {
 		BIO44N = 0x02b6,
 		BIO45N = 0x02b7,
 		BIO46N = 0x02b8,
-		BION_LAST = BIO47N,
+		[XmlIgnore] BION_LAST = BIO47N,
 		BIO47N = 0x02b9,
-		SCALP_COMPLEX_FIRST = COMPLEX0,
+		[XmlIgnore] SCALP_COMPLEX_FIRST = COMPLEX0,
 
 
 		/// <summary>
 		/// COMPLEXk is 0x2bc + k, for example COMPLEX128 = 0x33c.
 		/// </summary>
 		COMPLEX0 = 0x02bc,
-		Complex001 = COMPLEX1,
+		[XmlIgnore] Complex001 = COMPLEX1,
 		COMPLEX1 = 0x02bd,
 		COMPLEX2 = 0x02be,
 		COMPLEX3 = 0x02bf,
@@ -859,9 +864,9 @@ namespace Ralvidor.Essentials {
 		COMPLEX61 = 0x02f9,
 		COMPLEX62 = 0x02fa,
 		COMPLEX63 = 0x02fb,
-		Complex064 = COMPLEX64,
+		[XmlIgnore] Complex064 = COMPLEX64,
 		COMPLEX64 = 0x02fc,
-		Complex065 = COMPLEX65,
+		[XmlIgnore] Complex065 = COMPLEX65,
 		COMPLEX65 = 0x02fd,
 		COMPLEX66 = 0x02fe,
 		COMPLEX67 = 0x02ff,
@@ -927,12 +932,13 @@ namespace Ralvidor.Essentials {
 		COMPLEX125 = 0x0339,
 		COMPLEX126 = 0x033a,
 		COMPLEX127 = 0x033b,
-		COMPLEX_LAST = COMPLEX128,
+		[XmlIgnore] COMPLEX_LAST = COMPLEX128,
 		/// <summary>
 		/// LAST is the same value as COMPLEX128, 0x33c.
 		/// </summary>
+		[XmlIgnore]
 		LAST = 0x033c,
-		Complex128 = COMPLEX128,
+		[XmlIgnore] Complex128 = COMPLEX128,
 		COMPLEX128 = 0x033c,
 		MS_SYNC = 829,
 		marker = Marker,
@@ -1094,9 +1100,9 @@ namespace Ralvidor.Essentials {
 		VOID14 = 0x3d8,
 		VOID15 = 0x3d9,
 		VOIDN = 0x3da,
-		EMPTY = NOP,
+		[XmlIgnore] EMPTY = NOP,
 		/// <summary>An undefined UID, as the EDF import finds none for a lead's name (NOP).</summary>
-		UD = NOP,
+		[XmlIgnore] UD = NOP,
 
 		NOP = 0x03de,
 		Empty = NOP,
@@ -1109,7 +1115,7 @@ namespace Ralvidor.Essentials {
 		/// A lead on its own, with no referent (NOREF, an EDF import's leads): the EDF+ export writes
 		/// no referent after its name.
 		/// </summary>
-		UID_Lead_First = NOREF,
+		[XmlIgnore] UID_Lead_First = NOREF,
 		NOREF = 0x03df,
 		/// <summary>
 		/// A WinEEG view lead's referent, which its file does not determine: the lead stands on its

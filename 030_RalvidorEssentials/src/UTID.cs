@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// EMI 0x0ffff covers all the low bits, EEG through AD.
@@ -5,38 +7,39 @@ namespace Ralvidor.Essentials {
 	public enum UTID : uint {
 		// The names stand in the order of their values: of a value's names the runtime prints the one
 		// where its binary search over them lands, so a new name goes beside its value where the
-		// first commit's name still prints.
-		Undefined = NOP,
+		// first commit's name still prints; the names standing before it are [XmlIgnore], as the
+		// XmlSerializer writes the first it knows of a value's names, so that it writes the first commit's.
+		[XmlIgnore] Undefined = NOP,
 		NOP = 0,
 		AD_EVENTBLOCK = 1,
 		Accelerometer = 2,
 		Amplifier = 4,
 		Aux = 8,
-		EEG_UID = EEG,
-		eeg = EEG,
-		Eeg = EEG,
+		[XmlIgnore] EEG_UID = EEG,
+		[XmlIgnore] eeg = EEG,
+		[XmlIgnore] Eeg = EEG,
 		/// <summary>The EEG channels, whose electrodes lie on the scalp (the processing links' monopolar leads).</summary>
-		Channel = EEG,
-		Electrode = ELECTRODE,
+		[XmlIgnore] Channel = EEG,
+		[XmlIgnore] Electrode = ELECTRODE,
 		/// <summary>The electrodes the head picture places by their sphere position: the scalp's (EEG).</summary>
-		DEVICE_EXTERNAL = EEG,
-		ELECTRODE = EEG,
+		[XmlIgnore] DEVICE_EXTERNAL = EEG,
+		[XmlIgnore] ELECTRODE = EEG,
 		// The calculators select EEG channels by FP1 and the pulse-gated event channels by Sem.
-		FP1 = EEG,
+		[XmlIgnore] FP1 = EEG,
 		/// <summary>The electrodes on the scalp: the EEG kind.</summary>
-		Scalp = EEG,
-		ID_ED_EEG_REFERENTIAL_CHANNEL = EEG,
+		[XmlIgnore] Scalp = EEG,
+		[XmlIgnore] ID_ED_EEG_REFERENTIAL_CHANNEL = EEG,
 		EEG=0x10,
 		/// <summary>The referential (monopolar EEG) leads, which a processing window shows and fits its gain to by default.</summary>
 		R = EEG,
 		IV_RP_CHANNEL = EEG,
 		UTID_Channel_EEG = EEG,
 		VOLTAGE = EEG,
-		Bio = BIO,
+		[XmlIgnore] Bio = BIO,
 		/// <summary>The bio (polygraphic) kind, as WinHRV's export selects its channel by.</summary>
-		BIOGRAPHY = BIO,
-		IV_IR_CHANNEL = BIO,
-		VOLCOV = BIO,
+		[XmlIgnore] BIOGRAPHY = BIO,
+		[XmlIgnore] IV_IR_CHANNEL = BIO,
+		[XmlIgnore] VOLCOV = BIO,
 		BIO=0x20,
 		/// <summary>The polygraphic leads' kind (Poly1..Poly8 are the BIO UIDs), as the exports select their leads by.</summary>
 		Poly = BIO,
@@ -46,10 +49,10 @@ namespace Ralvidor.Essentials {
 		PolySet = BIO,
 		/// <summary>The polygraphic (BIO) leads' kind, whose samples the view's transcoder calibrates as it does the EEG's.</summary>
 		emg = BIO,
-		Extra = EXTRA,
+		[XmlIgnore] Extra = EXTRA,
 		EXTRA=0x40,
 		Auxiliary = 128,
-		_256_PULSE = PULSE,
+		[XmlIgnore] _256_PULSE = PULSE,
 		PULSE=0x100,
 		/// <summary>The heart kind (CHR, SAT: an EDF import's heart and respiration leads), whose lead on its own GetJointType marks as valid.</summary>
 		Digital = PULSE,
@@ -58,7 +61,7 @@ namespace Ralvidor.Essentials {
 		RESP = PULSE,
 		UTID_Channel_Heart = PULSE,
 		/// <summary>The kind that carries the device's event lines: a mask, as the composites test it.</summary>
-		T_EVENT = AD,
+		[XmlIgnore] T_EVENT = AD,
 		AD=0x200,
 		Average = 1024,
 		AverageElectrode = 2048,
@@ -69,8 +72,8 @@ namespace Ralvidor.Essentials {
 		/// <summary>The service kind (NOREF, events, ground) that GetJointType lets stand beside a lead's emitter.</summary>
 		PatientData = SRV,
 		Service = SRV,
-		_131072_REF = REF,
-		Ref = REF,
+		[XmlIgnore] _131072_REF = REF,
+		[XmlIgnore] Ref = REF,
 		REF=0x20000,
 		REFChannel = REF,
 		Referent = REF,

@@ -1,13 +1,15 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials {
 	/// <summary>
 	/// Backed by a byte; Windows is 99.
 	/// </summary>
 	public enum VendorID : byte {
 		// names other parts use
-		ANY = Unknown,
-		None = Unknown,
-		RALVIDOR_UNKNOWN = Unknown,
-		Undefined = Unknown,
+		[XmlIgnore] ANY = Unknown,
+		[XmlIgnore] None = Unknown,
+		[XmlIgnore] RALVIDOR_UNKNOWN = Unknown,
+		[XmlIgnore] Undefined = Unknown,
  Unknown = 0, Ralvidor = 1, BrainMaster = 2, MKS = 3, Goodwin = 4,		BrainmasterUSA = BrainMaster,
  Elratro = 5, Farmed = 6, Shimmer = 7, Calibri = 8, RalvidorRD = 9, Windows = 99,
 		ElratroMedical = Elratro,

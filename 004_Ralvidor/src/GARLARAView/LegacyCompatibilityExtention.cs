@@ -6,6 +6,7 @@ using System.Drawing.Imaging;
 using Ralvidor.GARLARAView;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
+using System.Xml.Serialization;
 
 namespace Ralvidor.GARLARAView
 {
@@ -113,7 +114,7 @@ namespace Ralvidor.GARLARAView
   public enum HighlightMode
   {
     None,
-    LeadID = HighlightStart,
+    [XmlIgnore] LeadID = HighlightStart,
     HighlightStart = 1,
     HighlightStop,
     // The lead's band starts the highlighted span, the group's band ends it.

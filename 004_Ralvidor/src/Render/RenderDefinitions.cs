@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Render
 {
   /// <summary>
@@ -38,8 +40,8 @@ namespace Ralvidor.Render
 
   public enum RendererState
   {
-    Ready = OK,
-    Normal = OK,
+    [XmlIgnore] Ready = OK,
+    [XmlIgnore] Normal = OK,
     OK = 0,
     Good = OK,
     Unknown = 1,

@@ -10,6 +10,7 @@ using DevExpress.ExpressApp.Editors;
 using DevExpress.Persistent.Base;
 using DevExpress.Persistent.BaseImpl;
 using DevExpress.ExpressApp.Model;
+using System.Xml.Serialization;
 
 
 namespace TaldaNor.Module.BusinessObjects
@@ -19,15 +20,15 @@ namespace TaldaNor.Module.BusinessObjects
     /// </summary>
     public enum TemplateType
     {
-			ConclusionPreset = Conclusion,
-			ConclusionTitle = Conclusion,
-			Конклюзия = Conclusion,
+			[XmlIgnore] ConclusionPreset = Conclusion,
+			[XmlIgnore] ConclusionTitle = Conclusion,
+			[XmlIgnore] Конклюзия = Conclusion,
     		[ImageName("Conclusion")]
 			Conclusion = 0,
 			CONCLUSION_RESOLUTION = Conclusion,
 			WordTemplate = Conclusion,
            None = -1,
-			DiaryPreset = PatientDiary,
+			[XmlIgnore] DiaryPreset = PatientDiary,
 			[ImageName("BOReport2")]
 		    PatientDiary =1,
 			[ImageName("BOReport3")]

@@ -11,6 +11,7 @@ using DevExpress.Xpo;
 using TaldaNor.Module.Controllers;
 using TaldaNor.FileSystemData.BusinessObjects;
 using TaldaNor.Module.BusinessObjects;
+using System.Xml.Serialization;
 using DC=TaldaNor.Module.DC;
 
 
@@ -22,8 +23,8 @@ namespace TaldaNor.Module.DC
 	/// </summary>
 	public enum ExaminationStatus
 	{
-        Added = Registered,
-        Created = Registered,
+        [XmlIgnore] Added = Registered,
+        [XmlIgnore] Created = Registered,
         Registered = 0,
         InProgress = 1,
         Paused = 3,

@@ -2,6 +2,7 @@ using NAudio.Wave;
 using System;
 using System.Diagnostics;
 using System.Threading;
+using System.Xml.Serialization;
 
 namespace Ralvidor.Media.Player
 {
@@ -11,8 +12,8 @@ namespace Ralvidor.Media.Player
 		Selected = 0,
 
 		// The names the EEGStudio player controls use for the same states.
-		Ready = Opened,
-		Loaded = Opened,
+		[XmlIgnore] Ready = Opened,
+		[XmlIgnore] Loaded = Opened,
 
 		Opened = 1,
 		FileLoaded = Opened,
@@ -22,7 +23,7 @@ namespace Ralvidor.Media.Player
 		Paused = 3,
 
 		Stopped = 4,
-		FileClosed = Closed,
+		[XmlIgnore] FileClosed = Closed,
 
 		Closed = 5,
 		Unloaded = Closed,
@@ -41,7 +42,7 @@ namespace Ralvidor.Media.Player
 	{
 
 		// The names the EEGStudio player controls use.
-		Percent = Update,
+		[XmlIgnore] Percent = Update,
 
 		Update = 0,
 
@@ -124,14 +125,14 @@ namespace Ralvidor.Media.Player
 	{
 
 		// The names the EEGStudio media code uses for the same codes.
-		ErrorNone = OK,
-		File_OK = OK,
-		Ok = OK,
+		[XmlIgnore] ErrorNone = OK,
+		[XmlIgnore] File_OK = OK,
+		[XmlIgnore] Ok = OK,
 		OK = 0,
-		Uninitialized = NoPlayer,
+		[XmlIgnore] Uninitialized = NoPlayer,
 		NoPlayer = 1,		// player not initialized
-		File_Not_Open = Unknown_,
-		NotCheckedYet = Unknown_,
+		[XmlIgnore] File_Not_Open = Unknown_,
+		[XmlIgnore] NotCheckedYet = Unknown_,
 		Unknown_ = 2,
 		Unexpected = Unknown_,
 		Selecting = 3,		// transient error: FileSelect in progress
@@ -144,12 +145,12 @@ namespace Ralvidor.Media.Player
 		FileListEmpty = 6,   // FileList is empty
 		MediaListEmpty = FileListEmpty,
 		ErrorEmptyFilePlayList = FileListEmpty,
-		MediaListLoadError = FileLoadError,
+		[XmlIgnore] MediaListLoadError = FileLoadError,
 		FileLoadError = 7,   // could not load a file
 		MediaPlayerError = FileLoadError,
 		UnknownFormat = FileLoadError,
-		FileNotSelected = NotSelected,
-		MediaListNotSelected = NotSelected,
+		[XmlIgnore] FileNotSelected = NotSelected,
+		[XmlIgnore] MediaListNotSelected = NotSelected,
 		NotSelected = 8,     // Source file was not selected
 		FileNameIsNull = NotSelected,
 		NothingSelected = 9, // Cannot select a file because FileSource was not specified

@@ -1,6 +1,7 @@
 using System.Timers;
 
 using Ralvidor.CommonData;
+using System.Xml.Serialization;
 
 namespace Ralvidor.EEG9.Managers {
     public delegate void InstantMeasuresInputEventHandler(object sender, InstantMeasuresInputEventArgsEx e);
@@ -10,7 +11,7 @@ namespace Ralvidor.EEG9.Managers {
     /// touching others.
     /// </summary>
     public enum StateSwitchMode {
-        Start = On,
+        [XmlIgnore] Start = On,
         On = 0,
         Off,
         Unchanged,

@@ -1,14 +1,15 @@
 using System.Runtime;
 
 using Ralvidor.Parameters;
+using System.Xml.Serialization;
 
 namespace Ralvidor.EEG9.Managers {
     /// <summary>
     /// Bit flags, so one value can carry several failures; OK is zero, meaning no bit is set.
     /// </summary>
     public enum InstantMeasureState : uint {
-        NoError = OK,
-        Success = OK,
+        [XmlIgnore] NoError = OK,
+        [XmlIgnore] Success = OK,
         OK = 0x00000000,
         NoSession = 0x00000001,
         NoData = 0x00000002,
@@ -44,7 +45,7 @@ namespace Ralvidor.EEG9.Managers {
         ChannelIndex_Absent = 0x00010000,
         Channel_Absent = 0x00020000,
         ChannelValid_Absent = 0x00040000,
-        NotEnoughElectrodesAvailable = MapNotEnough,
+        [XmlIgnore] NotEnoughElectrodesAvailable = MapNotEnough,
         /// <summary>
         /// Refiltered (0x00100000) lies outside this mask, so channel checks ignore it.
         /// </summary>

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials.Smart
 {
     /// <summary>
@@ -7,7 +9,7 @@ namespace Ralvidor.Essentials.Smart
     {
 
         // names other parts use
-        None = Standard,
+        [XmlIgnore] None = Standard,
         Standard = 0x00,
         Unknown = 0xFF,
         DrySupportedAndOff = 0x01,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 
 namespace Ralvidor.Essentials.Smart
 {
@@ -381,7 +382,7 @@ namespace Ralvidor.Essentials.Smart
 			PACK_EVENT					= 0x07,		// Пакет с событием
 			PACK_SIGNALSBTEX			= 0x08,		// пакет с сигналами, 32 канала
 			PACK_RESERVED				= 0x09,		// Зарезервированный пакет
-			SignalGain300UV				= PACK_SIGNALS_24,
+			[XmlIgnore] SignalGain300UV				= PACK_SIGNALS_24,
 			PACK_SIGNALS_24				= 0x0A,		// 11-битовый пакет с сигналами, 24 канала
 			PACK_SIGNALS_32				= 0x0B,		// 11-битовый пакет с сигналами, 32 канала
 			PACK_SIGNALS_8				= 0x0C,		

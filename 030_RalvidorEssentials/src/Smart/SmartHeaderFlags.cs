@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Ralvidor.Essentials.Smart
 {
@@ -15,11 +16,11 @@ namespace Ralvidor.Essentials.Smart
         CapMode = 0x0001,
 
         // names other parts use
-        DC = WinEEG_MCS,
+        [XmlIgnore] DC = WinEEG_MCS,
 
         /// <summary>WinEEG Montage was MCS</summary>
         WinEEG_MCS = 0x0100,
-        Waveguard = WinEEG_Waveguard,
+        [XmlIgnore] Waveguard = WinEEG_Waveguard,
 
         /// <summary>WinEEG Montage was 10-10 (Waveguard in WinEEG or not)</summary>
         WinEEG_Waveguard = 0x0200,

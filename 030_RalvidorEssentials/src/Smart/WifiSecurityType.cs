@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace Ralvidor.Essentials.Smart
 {
     /// <summary>Wi-Fi security type</summary>
@@ -7,7 +9,7 @@ namespace Ralvidor.Essentials.Smart
         UNKNOWN = 0,
         /// <summary>No password</summary>
         OPEN = 1,
-        SharedKey = WEP,
+        [XmlIgnore] SharedKey = WEP,
         /// <summary>WEP security</summary>
         WEP = 2,
         /// <summary>WPA1 security</summary>

@@ -310,5 +310,38 @@ namespace Program.Tests.Converters
         Assert.InRange(peak, 90 * places[lead], 110 * places[lead]);
       }
     }
+
+    // The job: a document's header carries the first commit's names of its leads' UIDs, as the first
+    // commit's enums read them (the XmlSerializer writes the first name it knows of a value, and the
+    // added names standing before them, so that Mono prints the first commit's, wrote ElectrodeA1, T7, Cz,
+    // UID_Lead_First); each value prints and is written under that name, the first commit's lead kinds too
+    // (a value given to an added name that meets one of them shows here).
+    [Fact]
+    public void ADocumentsHeaderCarriesTheFirstCommitsNames()
+    {
+      string file = Path.Combine(dir, "names.edf"), back = Path.Combine(dir, "names.garlara");
+      WriteEdf(file, new[] { "EEG Fp1", "EEG T3", "EEG Cz", "EEG A1", "ECG" });
+      GARLARADocument doc;
+      ImportWithViews(file, back, out doc);
+      doc.SaveDocument();
+      doc.CloseDocument();
+      string header;
+      using (var package = new System.IO.Compression.ZipArchive(File.OpenRead(back)))
+      using (var reader = new StreamReader(package.GetEntry(GARLARADocument.RootFileName).Open()))
+        header = reader.ReadToEnd();
+      foreach (string written in new[] { "UID=\"FP1\"", "UID=\"T3\"", "UID=\"CZ\"", "UID=\"A1\"", "UID=\"CHR\"", "RUID=\"NOREF\"" })
+        Assert.Contains(" " + written + " ", header);
+      Func<Type, string, string> printedAndWritten = (type, name) =>
+      {
+        object value = Enum.Parse(type, name);
+        var xml = new StringWriter();
+        new System.Xml.Serialization.XmlSerializer(type).Serialize(xml, value);
+        return value + " " + System.Xml.Linq.XElement.Parse(xml.ToString()).Value;
+      };
+      foreach (string name in new[] { "A1", "NOREF", "NOP", "T3", "T5", "CZ", "X4", "RF" })
+        Assert.Equal(name + " " + name, printedAndWritten(typeof(UID), name));
+      foreach (string name in new[] { "NOP", "EEG", "BIO", "EXTRA", "PULSE", "AD", "SRV", "REF", "EMI", "ANY" })
+        Assert.Equal(name + " " + name, printedAndWritten(typeof(UTID), name));
+    }
   }
 }

@@ -1,6 +1,7 @@
 using System;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
+using System.Xml.Serialization;
 
 namespace Ralvidor.GARLARAView.Dashboard
 {
@@ -32,9 +33,9 @@ namespace Ralvidor.GARLARAView.Dashboard
     None,
     ScrollToBegin,
     ScrollToEnd,
-    Stop = ScrollStop,
+    [XmlIgnore] Stop = ScrollStop,
     ScrollStop = 3,
-    DerPanelModeMenu = DerModeSelect,
+    [XmlIgnore] DerPanelModeMenu = DerModeSelect,
     DerModeSelect = 4,
     UnitLeft,
     // The names the document window gives the buttons' actions.
@@ -46,7 +47,7 @@ namespace Ralvidor.GARLARAView.Dashboard
     ScrollModeMenu = UnitSelect,
     Recalculate = 8,
     Summation = Recalculate,
-    UpdateAll = Update,
+    [XmlIgnore] UpdateAll = Update,
     Update = 9,
     OccurrenceLeft,
     OccurrenceRight,
@@ -132,7 +133,7 @@ namespace Ralvidor.GARLARAView.Dashboard
     MarginEnd                = 0x00200000,
     MarginHighlight          = 0x00400000,
     MarginShadow             = 0x00800000,
-    MarginAny                = MarginFeatureMask,
+    [XmlIgnore] MarginAny                = MarginFeatureMask,
     MarginFeatureMask        = 0x00F00000,
     Margin                   = MarginBegin | MarginEnd,
     IsTypeMask               = 0x10F307FF,
@@ -144,10 +145,10 @@ namespace Ralvidor.GARLARAView.Dashboard
   {
     None           = 0x00,
     Single         = 0x01,
-    SunkenHorisontal = SunkenLength,
-    Internal         = SunkenLength,
+    [XmlIgnore] SunkenHorisontal = SunkenLength,
+    [XmlIgnore] Internal         = SunkenLength,
     SunkenLength   = 0x10,
-    SunkenVertical   = SunkenWideness,
+    [XmlIgnore] SunkenVertical   = SunkenWideness,
     SunkenWideness = 0x20,
     /// <summary>
     /// SunkenBoth is SunkenLength and SunkenWideness combined.

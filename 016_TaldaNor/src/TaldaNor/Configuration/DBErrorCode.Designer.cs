@@ -1,9 +1,10 @@
 using DevExpress.ExpressApp.Utils;
+using System.Xml.Serialization;
 
 namespace TaldaNor.Configuration {
     public enum DBErrorCode {
 
-        None = OK,
+        [XmlIgnore] None = OK,
         OK = 0x00000000,
 
         FileNotFound = 0x00000001,

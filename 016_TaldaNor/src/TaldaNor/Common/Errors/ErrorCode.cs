@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace TaldaNor.Common.Errors {
     /// <summary>
     /// Each group starts at its _Mask value and later members count up from it, so
@@ -6,7 +8,7 @@ namespace TaldaNor.Common.Errors {
     /// </summary>
     public enum ErrorCode : uint {
 
-        Success = OK,
+        [XmlIgnore] Success = OK,
 
         OK = 0,
 

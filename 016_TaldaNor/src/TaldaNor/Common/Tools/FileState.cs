@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace TaldaNor.Common.Tools
 {
     public enum FileState
@@ -6,7 +8,7 @@ namespace TaldaNor.Common.Tools
         /// None is 0, so it is the value of an unset FileState.
         /// </summary>
         None,
-        Locked = Open,
+        [XmlIgnore] Locked = Open,
         Open = 1,
         Close,
         NotFound,
