@@ -109,22 +109,26 @@ namespace Program.Tests.EEGStudio
       return doc;
     }
 
+    /// <summary>A comment label placed from the view's menu (a right click on its trace), its text typed in its editor with Return.</summary>
+    void PlaceLabel(PlotView view, string text)
+    {
+      var at = new Point(20, view.Height / 3);
+      Cursor.Position = view.PointToScreen(at);
+      Call(form, "OnExternalContextMenu", view, new ExternalContextEventArgs(ExternalContextMode.General, -1, 0, 0, at.X, at.Y));
+      ((Elegant.Ui.Button)Call(Call(form, "ContextMan"), "buttonCreateCommentLabel")).PerformClick();
+      Control editor = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
+        .Single(c => c.GetType().Name == "LabelTextEditor");
+      var box = (TextBox)Call(editor, "textBox");
+      box.Text = text;
+      Call(editor, "TextBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
+    }
+
     // The job: a right click on the trace opens the view's menu; its comment label is placed at
     // that point, its text typed in the editor that opens; closing the document keeps it in the file.
     [Fact]
     public void ALabelPlacedOnTheTraceIsSavedWithTheDocument()
     {
-      var view = (PlotView)Call(Window, "mview");
-      var at = new Point(20, view.Height / 3);
-      Cursor.Position = view.PointToScreen(at);
-      Call(form, "OnExternalContextMenu", view, new ExternalContextEventArgs(ExternalContextMode.General, -1, 0, 0, at.X, at.Y));
-      ((Elegant.Ui.Button)Call(Call(form, "ContextMan"), "buttonCreateCommentLabel")).PerformClick();
-
-      Control editor = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.Cast<Control>()).SelectMany(c => c.Controls.Cast<Control>())
-        .Single(c => c.GetType().Name == "LabelTextEditor");
-      var box = (TextBox)Call(editor, "textBox");
-      box.Text = "note";
-      Call(editor, "TextBox_KeyDown", box, new KeyEventArgs(Keys.Enter));
+      PlaceLabel((PlotView)Call(Window, "mview"), "note");
       Call(form, "CloseGARLARADocument");
 
       GARLARADocument doc = Reopen(file);

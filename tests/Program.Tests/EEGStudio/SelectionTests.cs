@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor.Depository;
@@ -19,6 +20,20 @@ namespace Program.Tests.EEGStudio
       double perTick = view.TicToViewXFloating(1000) / 1000;
       Assert.InRange(selection.CollapsedOffsetStart, (long)(48 / perTick), (long)(52 / perTick));
       Assert.InRange(selection.CollapsedOffsetStop, (long)(148 / perTick), (long)(152 / perTick));
+    }
+
+    // The job: after a label placed from the view's menu, a quick drag along the top selects (Mono
+    // gave the drag's end as a move before the press, which left the drag's own move there unseen:
+    // the selection kept one edge and ARTMARK marked nothing).
+    [Fact]
+    public void AQuickDragAfterALabelPlacedFromTheMenuSelects()
+    {
+      var view = (PlotView)Call(Window, "mview");
+      PlaceLabel(view, "Lab X");
+      foreach (var step in new[] { "OnMouseMove:150:None", "OnMouseDown:50:Left", "OnMouseMove:150:Left", "OnMouseUp:150:Left" })
+        typeof(PlotView).GetMethod(step.Split(':')[0], Any).Invoke(view, new object[] { new MouseEventArgs((MouseButtons)Enum.Parse(typeof(MouseButtons), step.Split(':')[2]), 1, int.Parse(step.Split(':')[1]), 1, 0) });
+      OccurrenceTail selection = view.BoundSession.Depository.MarkersOccurrence.Tail;
+      Assert.InRange(view.TicToViewXFloating(selection.CollapsedOffsetStop - selection.CollapsedOffsetStart), 98, 102);
     }
   }
 }
