@@ -19,8 +19,11 @@ namespace Ralvidor.EEG9.GridEditor
 
         public override void InitializeEditingControl(int rowIndex, object initialFormattedValue, DataGridViewCellStyle dataGridViewCellStyle)
         {
-            base.InitializeEditingControl(rowIndex, initialFormattedValue, dataGridViewCellStyle);
+            // Mono's text-box cell, this cell's base, puts its own text box in the grid's editing
+            // control (the numeric editor disposed): the cell sets up the grid's numeric editor itself,
+            // joined to the grid before its value is set (Mono joins it after this call).
             NumericEditingControl ctl = DataGridView.EditingControl as NumericEditingControl;
+            ((IDataGridViewEditingControl)ctl).EditingControlDataGridView = DataGridView;
             DataGridViewNumericColumn col = OwningColumn as DataGridViewNumericColumn;
             if (col != null)
             {

@@ -342,6 +342,15 @@ namespace Program.Tests.EEGStudio
       return (Control)page.GetType().GetField(field, All).GetValue(page);
     }
 
+    /// <summary>The options dialog's page of the given type, shown as its button shows it.</summary>
+    static object ShowPage(Form dlg, string type)
+    {
+      object id = dlg.GetType().GetMethod("PageTypeToPageID", All).Invoke(null, new object[] { T(type) });
+      dlg.GetType().GetMethod("SwitchPage").Invoke(dlg, new object[] { id, true, false });
+      Application.DoEvents();
+      return dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { id });
+    }
+
     // The fault: the options opened again after the Montages page had shown a montage's leads ended the
     // program (Mono made the kept dialog's handles anew, and the grid took its leads again for a head
     // that its former session had ended); each opening shows the leads, as often as asked.
@@ -410,6 +419,30 @@ namespace Program.Tests.EEGStudio
       Ralvidor.CommonData.PlugInDescription viewer = reopened.Single(d => d.Parameters.Name == "Viewer");
       Assert.Equal("", viewer.ExecutableStr);
       Assert.False(viewer.Active);
+    }
+
+    // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
+    // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
+    // editor in the grid, so the numeric cell's was null).
+    [Fact]
+    public void ABandsFrequencyIsTypedIntoItsCellAndKept()
+    {
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ShowPage(dlg, "BandRangesOptionsPage");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddBandSet")).PerformClick();
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddRange")).PerformClick();
+        var grid = (DataGridView)OnPage(page, "dgvBandranges");
+        int from = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "RangeFrom").Index;
+        grid.CurrentCell = grid[from, 0];
+        object editor = page.GetType().GetField("BandEditor", All).GetValue(page);
+        editor.GetType().GetMethod("OnGridCellClick", All).Invoke(editor, new object[] { grid, new DataGridViewCellEventArgs(from, 0) });
+        ((NumericUpDown)grid.EditingControl).Value = 8;
+        grid.EndEdit();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("OPTIONS"));
+      var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
+      Assert.Contains(sets, set => set.Entries.Any(band => band.From == 8));
     }
   }
 }
