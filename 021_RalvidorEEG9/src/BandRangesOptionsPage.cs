@@ -58,6 +58,7 @@ namespace Ralvidor.EEG9
                                       ) : base(AppOptDlg, true)
         {
             InitializeComponent();
+            FitSpanningControls(separatorBandrangesList, flowLayoutPaneltemProperties, separatorBands, separatorErrors, listBoxErrors);
             SetupEditor();
             SetupLibraryInterface(remap, remove);
             ProcessControls(this);

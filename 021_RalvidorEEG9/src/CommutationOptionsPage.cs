@@ -94,6 +94,8 @@ namespace Ralvidor.EEG9
             ShortCutRemoveDelegate<CommutationProfile> remove = null) : base(AppOptDlg, true)
         {
             InitializeComponent();
+            FitSpanningControls(separatorCommultationsList, flowLayoutPanelNameIcon, labelDeviceConfig);
+            flowLayoutPanelNameIcon.Dock = DockStyle.Fill;
 
             SetupHeadController();
 

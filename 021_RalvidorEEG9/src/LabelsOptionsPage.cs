@@ -95,6 +95,7 @@ namespace Ralvidor.EEG9 {
         /// <param name="remove">Callback to remove shortcut.</param>
         internal LabelsOptionsPage(ApplicationOptionsDlg AppOptDlg, ShortсutRemapDelegate<OccurrenceTemplate> remap = null, ShortCutRemoveDelegate<OccurrenceTemplate> remove = null) : base(AppOptDlg, false) {
             InitializeComponent();
+            FitSpanningControls(separatorProbes, separatorLabels);
 
             AddColorBoxes();
             

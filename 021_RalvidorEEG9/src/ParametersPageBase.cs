@@ -63,6 +63,20 @@ namespace Ralvidor.EEG9
             }
         }
 
+        /// <summary>
+        /// Mono's table sizes its auto-size columns before its percent columns, so a control that
+        /// spans both gave the auto-size column its whole width (the page's grids and fields kept a
+        /// few pixels or stood past its edge): the spanning controls take the width of their cells.
+        /// </summary>
+        protected static void FitSpanningControls(params Control[] spanning)
+        {
+            foreach (Control control in spanning)
+            {
+                control.AutoSize = false;
+                control.Width = 0;
+            }
+        }
+
         protected virtual Size GetMinScrollSize()
         {
             return new Size(500, 500);

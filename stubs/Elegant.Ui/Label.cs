@@ -19,7 +19,9 @@ namespace Elegant.Ui
         public ContentAlignment TextAlignment { get; set; } = ContentAlignment.MiddleLeft;
         public ControlImageSet SmallImages { get; } = new ControlImageSet();
         public ControlImageSet LargeImages { get; } = new ControlImageSet();
-        public Image DefaultSmallImage { get; set; }
+        /// <summary>The image drawn before its text: the one set, else its designer's normal small image.</summary>
+        public Image DefaultSmallImage { get { return defaultSmallImage ?? SmallImages.Normal; } set { defaultSmallImage = value; } }
+        Image defaultSmallImage;
         public int ImageToTextSpace { get; set; } = 3;
 
         /// <summary>
@@ -29,7 +31,7 @@ namespace Elegant.Ui
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            Image img = DefaultSmallImage ?? SmallImages.Normal ?? LargeImages.Normal;
+            Image img = DefaultSmallImage ?? LargeImages.Normal;
             int imageWidth = img == null ? 0 : img.Width + ImageToTextSpace;
             int width = proposedSize.Width > imageWidth + Padding.Horizontal ? proposedSize.Width - imageWidth - Padding.Horizontal : int.MaxValue;
             Size text = TextRenderer.MeasureText(DisplayText, Font, new Size(width, int.MaxValue), TextFormatFlags.WordBreak);
@@ -39,13 +41,14 @@ namespace Elegant.Ui
         protected override void OnPaint(PaintEventArgs e)
         {
             Rectangle r = Rectangle.FromLTRB(Padding.Left, Padding.Top, Width - Padding.Right, Height - Padding.Bottom);
-            Image img = DefaultSmallImage ?? SmallImages.Normal ?? LargeImages.Normal;
+            Image img = DefaultSmallImage ?? LargeImages.Normal;
             if (img != null)
             {
                 e.Graphics.DrawImage(img, new Rectangle(r.Left, r.Top + (r.Height - img.Height) / 2, img.Width, img.Height));
                 r = Rectangle.FromLTRB(r.Left + img.Width + ImageToTextSpace, r.Top, r.Right, r.Bottom);
             }
-            TextRenderer.DrawText(e.Graphics, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, TextFlags.Of(TextAlignment) | TextFormatFlags.WordBreak);
+            // Drawn with no padding, in the width the first commit's SizingAndSpacing measures a label's text.
+            TextRenderer.DrawText(e.Graphics, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, TextFlags.Of(TextAlignment) | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
             base.OnPaint(e);
         }
     }

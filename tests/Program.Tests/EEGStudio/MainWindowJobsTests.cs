@@ -421,6 +421,32 @@ namespace Program.Tests.EEGStudio
       Assert.False(viewer.Active);
     }
 
+    // The job: the Commutations, band ranges and Labels pages show their grids, lists and fields in
+    // their columns, within the page (Mono's table gave an auto-size column the width of the
+    // controls spanning it: the electrode and band grids were 80-115 px, the right-hand fields and
+    // the head's caption past the page's edge).
+    [Fact]
+    public void TheCommutationsBandsAndLabelsPagesShowTheirColumnsWithinThePage()
+    {
+      var widths = new List<int>();
+      var within = new List<bool>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        foreach (string fields in new[] { "CommutationOptionsPage galleryCommutations dgvElectrodes HeadCaption", "BandRangesOptionsPage galleryBandranges dgvBandranges", "LabelsOptionsPage galleryProbes galleryLabels flowPanelLabelControls" })
+        {
+          object page = ShowPage(dlg, fields.Split(' ')[0]);
+          foreach (string field in fields.Split(' ').Skip(1))
+          {
+            widths.Add(OnPage(page, field).Width);
+            within.Add(((Control)page).RectangleToScreen(((Control)page).ClientRectangle).Contains(OnPage(page, field).RectangleToScreen(OnPage(page, field).ClientRectangle)));
+          }
+        }
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.All(widths, width => Assert.InRange(width, 120, 1000));
+      Assert.DoesNotContain(false, within);
+    }
+
     // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
     // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
     // editor in the grid, so the numeric cell's was null).
