@@ -396,29 +396,60 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(2, reopened.Single(m => m.Parameters.Name == "C4-C3").Channels.Count);
     }
 
-    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
-    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
-    // which the library's save did not write).
-    [Fact]
-    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    /// <summary>
+    /// The Plugins page (the data transfer command's) handed to the handler with a plug-in in the
+    /// library, "Viewer" of /usr/bin/true; then OK.
+    /// </summary>
+    Ralvidor.Parameters.LibraryBase OnThePluginsPageWithAViewer(Action<object> handler)
     {
       var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("PlugInDescriptionList", All).GetValue(null);
       File.WriteAllText(Path.Combine(library.BaseLibraryPath, "viewer.xml"), "<PlugInDescription Version=\"100\" Active=\"true\" ExecutableStr=\"/usr/bin/true\" CommandLineStr=\"%EDF\"><Parameters Name=\"Viewer\" Rating=\"1\" /></PlugInDescription>");
       T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
       WhileShown("ApplicationOptionsDlg", dlg =>
       {
-        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage");
-        Assert.Equal("Viewer", ((Control)page.GetType().GetField("textBoxPluginName", All).GetValue(page)).Text);
-        ((Control)page.GetType().GetField("textBoxPath", All).GetValue(page)).Text = "";
-        ((Elegant.Ui.CheckBox)page.GetType().GetField("checkBoxIsActive", All).GetValue(page)).Checked = false;
+        handler(((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage"));
         dlg.DialogResult = DialogResult.OK;
       }, () => Execute("DATATRANSFER"));
+      return library;
+    }
+
+    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
+    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
+    // which the library's save did not write).
+    [Fact]
+    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    {
+      var library = OnThePluginsPageWithAViewer(page =>
+      {
+        Assert.Equal("Viewer", OnPage(page, "textBoxPluginName").Text);
+        OnPage(page, "textBoxPath").Text = "";
+        ((Elegant.Ui.CheckBox)OnPage(page, "checkBoxIsActive")).Checked = false;
+      });
 
       var reopened = new Ralvidor.Parameters.PlugInDescriptionLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Ralvidor.CommonData.PlugInDescription viewer = reopened.Single(d => d.Parameters.Name == "Viewer");
       Assert.Equal("", viewer.ExecutableStr);
       Assert.False(viewer.Active);
+    }
+
+    // The job: the plug-in's program path and its browse button stand within the Plugins page (the
+    // key name of the path's label and Mono's table pushed them past the page's edge).
+    [Fact]
+    public void ThePluginsPathBoxAndItsBrowseButtonStandWithinThePage()
+    {
+      var shown = new List<bool>();
+      OnThePluginsPageWithAViewer(page =>
+      {
+        var inPage = ((Control)page).RectangleToScreen(((Control)page).ClientRectangle);
+        var inFlow = OnPage(page, "flowLayoutPanel1").RectangleToScreen(OnPage(page, "flowLayoutPanel1").ClientRectangle);
+        foreach (string field in new[] { "textBoxPath", "buttonEditPath" })
+        {
+          var at = OnPage(page, field).RectangleToScreen(OnPage(page, field).ClientRectangle);
+          shown.Add(at.Width > 20 && inPage.Contains(at) && inFlow.Contains(at));
+        }
+      });
+      Assert.Equal(new[] { true, true }, shown);
     }
 
     // The job: the Commutations, band ranges and Labels pages show their grids, lists and fields in
