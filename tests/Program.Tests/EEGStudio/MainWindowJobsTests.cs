@@ -342,6 +342,15 @@ namespace Program.Tests.EEGStudio
       return (Control)page.GetType().GetField(field, All).GetValue(page);
     }
 
+    /// <summary>The options dialog's page of the given type, shown as its button shows it.</summary>
+    static object ShowPage(Form dlg, string type)
+    {
+      object id = dlg.GetType().GetMethod("PageTypeToPageID", All).Invoke(null, new object[] { T(type) });
+      dlg.GetType().GetMethod("SwitchPage").Invoke(dlg, new object[] { id, true, false });
+      Application.DoEvents();
+      return dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { id });
+    }
+
     // The fault: the options opened again after the Montages page had shown a montage's leads ended the
     // program (Mono made the kept dialog's handles anew, and the grid took its leads again for a head
     // that its former session had ended); each opening shows the leads, as often as asked.
@@ -387,29 +396,110 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(2, reopened.Single(m => m.Parameters.Name == "C4-C3").Channels.Count);
     }
 
-    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
-    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
-    // which the library's save did not write).
-    [Fact]
-    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    /// <summary>
+    /// The Plugins page (the data transfer command's) handed to the handler with a plug-in in the
+    /// library, "Viewer" of /usr/bin/true; then OK.
+    /// </summary>
+    Ralvidor.Parameters.LibraryBase OnThePluginsPageWithAViewer(Action<object> handler)
     {
       var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("PlugInDescriptionList", All).GetValue(null);
       File.WriteAllText(Path.Combine(library.BaseLibraryPath, "viewer.xml"), "<PlugInDescription Version=\"100\" Active=\"true\" ExecutableStr=\"/usr/bin/true\" CommandLineStr=\"%EDF\"><Parameters Name=\"Viewer\" Rating=\"1\" /></PlugInDescription>");
       T("Program").GetMethod("RescanAllLibraries").Invoke(null, null);
       WhileShown("ApplicationOptionsDlg", dlg =>
       {
-        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage");
-        Assert.Equal("Viewer", ((Control)page.GetType().GetField("textBoxPluginName", All).GetValue(page)).Text);
-        ((Control)page.GetType().GetField("textBoxPath", All).GetValue(page)).Text = "";
-        ((Elegant.Ui.CheckBox)page.GetType().GetField("checkBoxIsActive", All).GetValue(page)).Checked = false;
+        handler(((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "PluginOptionsPage"));
         dlg.DialogResult = DialogResult.OK;
       }, () => Execute("DATATRANSFER"));
+      return library;
+    }
+
+    // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
+    // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
+    // which the library's save did not write).
+    [Fact]
+    public void APluginsPathAndActiveEditedOnThePluginsPageAreWrittenForTheNextStart()
+    {
+      var library = OnThePluginsPageWithAViewer(page =>
+      {
+        Assert.Equal("Viewer", OnPage(page, "textBoxPluginName").Text);
+        OnPage(page, "textBoxPath").Text = "";
+        ((Elegant.Ui.CheckBox)OnPage(page, "checkBoxIsActive")).Checked = false;
+      });
 
       var reopened = new Ralvidor.Parameters.PlugInDescriptionLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Ralvidor.CommonData.PlugInDescription viewer = reopened.Single(d => d.Parameters.Name == "Viewer");
       Assert.Equal("", viewer.ExecutableStr);
       Assert.False(viewer.Active);
+    }
+
+    // The job: the plug-in's program path and its browse button stand within the Plugins page (the
+    // key name of the path's label and Mono's table pushed them past the page's edge).
+    [Fact]
+    public void ThePluginsPathBoxAndItsBrowseButtonStandWithinThePage()
+    {
+      var shown = new List<bool>();
+      OnThePluginsPageWithAViewer(page =>
+      {
+        var inPage = ((Control)page).RectangleToScreen(((Control)page).ClientRectangle);
+        var inFlow = OnPage(page, "flowLayoutPanel1").RectangleToScreen(OnPage(page, "flowLayoutPanel1").ClientRectangle);
+        foreach (string field in new[] { "textBoxPath", "buttonEditPath" })
+        {
+          var at = OnPage(page, field).RectangleToScreen(OnPage(page, field).ClientRectangle);
+          shown.Add(at.Width > 20 && inPage.Contains(at) && inFlow.Contains(at));
+        }
+      });
+      Assert.Equal(new[] { true, true }, shown);
+    }
+
+    // The job: the Commutations, band ranges and Labels pages show their grids, lists and fields in
+    // their columns, within the page (Mono's table gave an auto-size column the width of the
+    // controls spanning it: the electrode and band grids were 80-115 px, the right-hand fields and
+    // the head's caption past the page's edge).
+    [Fact]
+    public void TheCommutationsBandsAndLabelsPagesShowTheirColumnsWithinThePage()
+    {
+      var widths = new List<int>();
+      var within = new List<bool>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        foreach (string fields in new[] { "CommutationOptionsPage galleryCommutations dgvElectrodes HeadCaption", "BandRangesOptionsPage galleryBandranges dgvBandranges", "LabelsOptionsPage galleryProbes galleryLabels flowPanelLabelControls" })
+        {
+          object page = ShowPage(dlg, fields.Split(' ')[0]);
+          foreach (string field in fields.Split(' ').Skip(1))
+          {
+            widths.Add(OnPage(page, field).Width);
+            within.Add(((Control)page).RectangleToScreen(((Control)page).ClientRectangle).Contains(OnPage(page, field).RectangleToScreen(OnPage(page, field).ClientRectangle)));
+          }
+        }
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.All(widths, width => Assert.InRange(width, 120, 1000));
+      Assert.DoesNotContain(false, within);
+    }
+
+    // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
+    // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
+    // editor in the grid, so the numeric cell's was null).
+    [Fact]
+    public void ABandsFrequencyIsTypedIntoItsCellAndKept()
+    {
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ShowPage(dlg, "BandRangesOptionsPage");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddBandSet")).PerformClick();
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddRange")).PerformClick();
+        var grid = (DataGridView)OnPage(page, "dgvBandranges");
+        int from = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "RangeFrom").Index;
+        grid.CurrentCell = grid[from, 0];
+        object editor = page.GetType().GetField("BandEditor", All).GetValue(page);
+        editor.GetType().GetMethod("OnGridCellClick", All).Invoke(editor, new object[] { grid, new DataGridViewCellEventArgs(from, 0) });
+        ((NumericUpDown)grid.EditingControl).Value = 8;
+        grid.EndEdit();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("OPTIONS"));
+      var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
+      Assert.Contains(sets, set => set.Entries.Any(band => band.From == 8));
     }
   }
 }
