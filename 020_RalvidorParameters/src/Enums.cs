@@ -663,8 +663,9 @@ namespace Ralvidor.Parameters
         PairwiseCoherence = 41,
         Artifacts = 42,
         Indice = Indices,
-        Ambient = 43,
-        Summation = 44,
+        // The kinds of the maps' error check that have ligature maps (and pairs).
+        Ambient = Correlation,
+        Summation = Coherence,
         SummationChannelwise = 45,
         SummationSliscewise = 46,
         CoherencyTable = 47,

@@ -172,9 +172,10 @@ namespace Ralvidor.EEG9
 		public override void ReinitializeMapStructures()
 		{
 			TopoCon.ReinitializeInterpolationMapStructure(true);
+			TopoCon.ReinitializeLigatureMapStructure();
 		}
 
-		/// <summary>A map of each band shown on maps.</summary>
+		/// <summary>A map of each band shown on maps: interpolated, or of ligatures in the ligature maps' slice.</summary>
 		public override void CreateTopoArray()
 		{
 			foreach (TopoProcessContainerSlice slice in TopoCon.Slice_List)
@@ -185,7 +186,7 @@ namespace Ralvidor.EEG9
 				{
 					if ((column.EnabledState & ColumnEnabledState.MAP) == 0)
 						continue;
-					TopoInterpolation topo = new TopoInterpolation();
+					TopoBase topo = (slice.Pars.ViewMode == GlobalProcessingViewMode.Ligature) ? (TopoBase)new TopoLigature() : new TopoInterpolation();
 					topo.ColumnIndex = column.Index;
 					topo.Par = slice.Pars;
 					slice.AddElement(topo);

@@ -325,15 +325,23 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(0, table["F3"][1]);
     }
 
-    // The job: the coherence window's ligature maps (LIGAS): the window shows its maps container in
-    // that mode.
+    // The job: the ligature maps (LIGAS) of the coherence and correlation windows: with each lead by
+    // itself they tell that they have no ligatures (they drew interpolated maps with no mask and ended
+    // the program); on a pair set they draw a ligature map of each band.
     [Fact]
-    public void TheLigatureModeShowsTheCoherenceWindowsMaps()
+    public void TheLigatureModeTellsLeadsAloneAndMapsThePairs()
     {
-      object window = Open("COHERENCE");
+      AddPairSet("front-back", Ralvidor.Essentials.UID.F3, Ralvidor.Essentials.UID.F4);
+      object window = Open("CORRELATION");
       SwitchOn("LIGAS");
-      Assert.Equal(GlobalProcessingViewMode.Ligature, ((Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar")).ViewMode);
-      Assert.True(((Control)Call(window, "TopoCon")).Visible);
+      var maps = (Control)Call(window, "TopoCon");
+      Assert.True(maps.Visible);
+      Call(maps, "Render", Call(maps, "ActiveSlice"), 0);
+      Assert.Equal(Ralvidor.Essentials.EEG9ErrorCode.Err_Proc_Absent_Ligas, Call(Call(maps, "ActiveSlice"), "ErrorCode"));
+      Choose("PAIRS", "front-back");
+      Call(maps, "Render", Call(maps, "ActiveSlice"), 0);
+      Assert.Equal(Ralvidor.Essentials.EEG9ErrorCode.None, Call(Call(maps, "ActiveSlice"), "ErrorCode"));
+      Assert.All(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>(), m => Assert.Equal("TopoLigature", m.GetType().Name));
     }
 
     // The job: Recalculate calculates the window anew with the settings as they are now: a spectrum
