@@ -73,6 +73,12 @@ namespace Ralvidor.EEG9
 			// Activated, the form gives its active document the focus, so that its window takes the keys
 			// (as the dock panel's focus manager does on Windows; it leaves that out under Mono).
 			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; (ActiveDocumentWindow as DockContent)?.Focus(); };
+			// A window the document pane shows (its tab clicked, or the one left when another closes) is
+			// the active one: the ribbon takes its states.
+			dockPanel.ContentAdded += delegate (object sender, DockContentEventArgs e)
+			{
+				e.Content.DockHandler.Form.VisibleChanged += delegate { if (e.Content == ActiveDocumentWindow) UpdateCommands(); };
+			};
 		}
 
 		#region State

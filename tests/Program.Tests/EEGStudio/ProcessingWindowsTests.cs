@@ -344,6 +344,22 @@ namespace Program.Tests.EEGStudio
       Assert.All(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>(), m => Assert.Equal("TopoLigature", m.GetType().Name));
     }
 
+    // A fault mended: a click on a processing window's tab sets the ribbon for that window (it kept the
+    // former one's states): CHARTS on the spectrum window's tab, none on the measure window's.
+    [Fact]
+    public void TheRibbonFollowsTheProcessingTabClicked()
+    {
+      var spectrum = (WeifenLuo.WinFormsUI.Docking.DockContent)Open("SPECTRUM");
+      Controller["MEASURE"].Execute();
+      var measure = (WeifenLuo.WinFormsUI.Docking.DockContent)Call(form, "ActiveProcessingContent");
+      foreach (var tab in new[] { Tuple.Create(spectrum, true), Tuple.Create(measure, false) })
+      {
+        // The tab strip's press makes its window the pane's active content.
+        tab.Item1.DockHandler.Pane.ActiveContent = tab.Item1;
+        Assert.Equal(tab.Item2, Controller["CHARTS"].Enabled);
+      }
+    }
+
     // The job: Recalculate calculates the window anew with the settings as they are now: a spectrum
     // window whose settings' epoch is doubled has twice the bins.
     [Fact]
