@@ -1707,6 +1707,10 @@ namespace Ralvidor.EEG9
                 {
                     this.DashboardScrollBarH.Pars.AlignerMargin = OldAlignerAllowed;
                     RebuildHorizontalDashboard();
+                    // The bar built anew is laid out over the window's bounds, as a new bar is at
+                    // its first rendering: else its scroller stays disabled, with no slider.
+                    this.DashboardScrollBarH.SetMasterBounds(this.GetScrollBoundsDual(true));
+                    this.DashboardScrollBarH.Rearrange();
                 }
                 this.panelScrollBarHorizontal.Visible = HorizontalVisible;
             }

@@ -555,6 +555,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaTop"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Begin);
     }
 
+    // A fault mended: after a table view the distribution's horizontal bar still scrolls: a press
+    // right of its slider brings the plots a page to the left (the bar, built anew as the table hid
+    // it, was laid out before it had bounds: no slider, no press taken until a resize).
+    [Fact]
+    public void TheHorizontalBarScrollsAfterATableView()
+    {
+      object window = Open("SPECTRUM");
+      foreach (string id in new[] { "CHART_DIST", "TABLES", "CHART_DIST" })
+      {
+        Controller.ProcessUpdates();
+        Controller[id].Execute();
+      }
+      var bar = (Control)Call(window, "DashboardScrollBarH");
+      object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "HSCR" });
+      var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
+      var press = new MouseEventArgs(MouseButtons.Left, 1, slider.Right + 5, slider.Top + slider.Height / 2, 0);
+      Call(bar, "OnMouseDown", press);
+      Call(bar, "OnMouseUp", press);
+      Assert.True((int)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ScrollAreaLeft") > 0);
+    }
+
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
     // stood a title's band higher): a value read off the ruler is the value drawn there.
     [Fact]
