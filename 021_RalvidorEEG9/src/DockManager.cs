@@ -71,7 +71,7 @@ namespace Ralvidor.EEG9
 				content.CreateInternalControls();
 				content.TuneView();
 				if (content is NavigationBarHostWindow)
-					form.PopulateSelectors(SelectorScope.Occurrences | SelectorScope.Stimulation | SelectorScope.ScenarioManager);
+					form.PopulateSelectors(SelectorScope.Occurrences | SelectorScope.Stimulation | SelectorScope.ScenarioManager | SelectorScope.TimerFeatures);
 			}
 			content.Show(DockPanel, GetStartupDockState(type));
 			content.UpdateContents();

@@ -221,6 +221,9 @@ namespace Ralvidor.EEG9
 
 		private readonly Stopwatch manualTimer = new Stopwatch();
 
+		/// <summary>Ticks while the manual timer runs: the navigator's timer counts.</summary>
+		private System.Windows.Forms.Timer manualTimerTick;
+
 		public bool ManualTimer_Running
 		{
 			get { return manualTimer.IsRunning; }
@@ -229,19 +232,51 @@ namespace Ralvidor.EEG9
 		public void ManualTimerStart()
 		{
 			manualTimer.Start();
+			if (manualTimerTick == null)
+			{
+				manualTimerTick = new System.Windows.Forms.Timer();
+				manualTimerTick.Interval = 500;
+				manualTimerTick.Tick += delegate { UpdateTimerFeatures(); };
+				FormClosed += delegate { manualTimerTick.Dispose(); };
+			}
+			manualTimerTick.Start();
 			UpdateSelectors(SelectorScope.TimerFeatures);
 		}
 
+		/// <summary>Stops the timer at zero, as the navigator shows it after its Stop.</summary>
 		public void ManualTimerStop()
 		{
-			manualTimer.Stop();
+			manualTimer.Reset();
+			manualTimerTick?.Stop();
 			UpdateSelectors(SelectorScope.TimerFeatures);
 		}
 
+		/// <summary>Sets the timer back to zero; a running one goes on counting from there.</summary>
 		public void ManualTimerReset()
 		{
-			manualTimer.Reset();
+			if (manualTimer.IsRunning)
+				manualTimer.Restart();
+			else
+				manualTimer.Reset();
 			UpdateSelectors(SelectorScope.TimerFeatures);
+		}
+
+		/// <summary>
+		/// The navigator's timer group set from the active session's timers, which it reads: the
+		/// manual timer's count, the probe timer (which nothing counts here) at zero.
+		/// </summary>
+		private void UpdateTimerFeatures()
+		{
+			ObsaNor.Session session = GetActiveSession();
+			if (session != null)
+			{
+				session.Parameters.ManualTimer = CommonProc.ShowTimeOffset(Math.Floor(manualTimer.Elapsed.TotalSeconds), ShowTimeOptions.OnlyAssigned, ShowTimeMode.Short);
+				if (session.Parameters.LocalTimer == null)
+					session.Parameters.LocalTimer = CommonProc.ShowTimeOffset(0, ShowTimeOptions.OnlyAssigned, ShowTimeMode.Short);
+			}
+			NavigationBarHostWindow navigator = Navigator;
+			if (navigator != null)
+				navigator.UpdateTimerFeatures(session);
 		}
 
 		#endregion

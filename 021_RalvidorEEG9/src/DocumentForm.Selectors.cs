@@ -93,6 +93,9 @@ namespace Ralvidor.EEG9
 			NavigationBarHostWindow navigator = DockManager.GetContent(ContentType.NavigatorWindow, false) as NavigationBarHostWindow;
 			if (navigator != null)
 				navigator.UpdateSelectors(Scope, GetActiveDocumentWindow(true));
+			// The navigator's own update takes no timer: its timer group is set from the session's timers.
+			if ((Scope & SelectorScope.TimerFeatures) != 0)
+				UpdateTimerFeatures();
 			UpdateCommands();
 		}
 

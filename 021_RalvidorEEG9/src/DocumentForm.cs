@@ -65,6 +65,8 @@ namespace Ralvidor.EEG9
 			CreateDocumentPages();
 			ResumeLayout();
 			CreateManagers();
+			// The navigator's timer works while recording: its group follows the input and the recording.
+			DeviceControllerStateChanged += delegate { UpdateTimerFeatures(); };
 
 			ExternalAppManager = ExternalApplicationManager.Create(this, documentOptions.ExternalAppMode);
 			Shown += delegate { IsShown = true; };

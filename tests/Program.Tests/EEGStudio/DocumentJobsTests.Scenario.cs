@@ -48,6 +48,30 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // A fault mended: the navigator's manual timer, started during a recording, counts while it runs
+    // (it read 00:00 for ever) and Stop stops it at zero, Start enabled again.
+    [Fact]
+    public void TheNavigatorsTimerCountsWhileItRuns()
+    {
+      RecordNewDocument();
+      try
+      {
+        Controller["NAVIGATOR"].Execute();
+        object navigator = Call(form, "Navigator");
+        var start = (Elegant.Ui.ToggleButton)Call(navigator, "toggleButtonTimerStart");
+        var label = (System.Windows.Forms.Control)Call(navigator, "labelManualTimer");
+        Assert.True(start.Enabled);
+        Call(navigator, "toggleButtonTimerStart_Click", start, System.EventArgs.Empty);
+        var stop = (Elegant.Ui.Button)Call(navigator, "buttonTimerStop");
+        Assert.True(stop.Enabled && !start.Enabled);
+        WaitFor(() => label.Text == "00:02");
+        Call(navigator, "buttonTimerStop_Click", stop, System.EventArgs.Empty);
+        Assert.Equal("00:00", label.Text);
+        Assert.True(start.Enabled && !stop.Enabled);
+      }
+      finally { StopInput(); }
+    }
+
     // The job: a scenario run during a recording asks at its end whether to stop the data input;
     // Yes stops it as STOP does (the view's input thread ends, STOP is off), the record kept.
     [Fact]
