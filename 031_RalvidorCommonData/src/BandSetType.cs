@@ -11,7 +11,8 @@ namespace Ralvidor.CommonData
         Expression = 2,
         Standard = 4,
         AEEG2 = 8,
-        Report = 32,
+        /// <summary>The sets the band ranges page lists (the library's numeric and expression sets).</summary>
+        Report = Numeric | Expression,
         /// <summary>A set offered for biofeedback publishing beside the service set.</summary>
         Advanced = 64,
         /// <summary>The bands of a lead's values (a processing window's): the numeric sets.</summary>

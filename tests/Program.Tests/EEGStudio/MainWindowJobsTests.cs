@@ -480,7 +480,8 @@ namespace Program.Tests.EEGStudio
 
     // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
     // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
-    // editor in the grid, so the numeric cell's was null).
+    // editor in the grid, so the numeric cell's was null), and the options opened again list the set
+    // with its band (the page lists the Report sets, a flag no set carried).
     [Fact]
     public void ABandsFrequencyIsTypedIntoItsCellAndKept()
     {
@@ -500,6 +501,14 @@ namespace Program.Tests.EEGStudio
       }, () => Execute("OPTIONS"));
       var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
       Assert.Contains(sets, set => set.Entries.Any(band => band.From == 8));
+      var listed = new List<Ralvidor.CommonData.BandSet>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object list = ((Elegant.Ui.Gallery)OnPage(ShowPage(dlg, "BandRangesOptionsPage"), "galleryBandranges")).DataSource;
+        listed.AddRange(((IEnumerable<Ralvidor.CommonData.GallerySupport.GalleryValue<Ralvidor.CommonData.BandSet>>)list).Select(item => item.Value));
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.Contains(listed, set => set.Entries.Any(band => band.From == 8));
     }
   }
 }
