@@ -19,8 +19,28 @@ namespace Ralvidor.CommonData
         [XmlAttribute]
         public double To;
 
+        /// <summary>
+        /// The places of EnabledState as the file keeps them: character N is '1' where bit N is set
+        /// (eight places: "11111111" a band shown in every place, as the library's bands).
+        /// </summary>
         [XmlAttribute]
-        public string EnabledAttribute;
+        public string EnabledAttribute
+        {
+            get
+            {
+                char[] places = new char[8];
+                for (int bit = 0; bit < places.Length; bit++)
+                    places[bit] = ((int)EnabledState & (1 << bit)) != 0 ? '1' : '0';
+                return new string(places);
+            }
+            set
+            {
+                EnabledState = ColumnEnabledState.NONE;
+                for (int bit = 0; value != null && bit < value.Length && bit < 32; bit++)
+                    if (value[bit] == '1')
+                        EnabledState |= (ColumnEnabledState)(1 << bit);
+            }
+        }
 
         [XmlAttribute]
         public string FullExpressionStr;
@@ -60,18 +80,13 @@ namespace Ralvidor.CommonData
         }
 
         /// <summary>
-        /// Sets EnabledState from the band's places (bit N where character N of EnabledAttribute is
-        /// '1') and marks it VALIDATED when its value can be had: an expression, or a range whose
-        /// From is below its To.
+        /// Marks the band VALIDATED when it is used somewhere and its value can be had: an
+        /// expression, or a range whose From is below its To.
         /// </summary>
         public void Validate()
         {
-            EnabledState = ColumnEnabledState.NONE;
-            for (int bit = 0; EnabledAttribute != null && bit < EnabledAttribute.Length && bit < 32; bit++)
-                if (EnabledAttribute[bit] == '1')
-                    EnabledState |= (ColumnEnabledState)(1 << bit);
             EnabledState &= ~ColumnEnabledState.VALIDATED;
-            if (ExpressionAssigned || From < To)
+            if (EnabledState != ColumnEnabledState.NONE && (ExpressionAssigned || From < To))
                 EnabledState |= ColumnEnabledState.VALIDATED;
         }
 

@@ -46,7 +46,7 @@ namespace Ralvidor.CommonData
                 band.From = item.RangeFrom;
                 band.To = item.RangeTo;
                 band.Color = (ColorStorage)item.Color.Clone();
-                band.EnabledState = ColumnEnabledState.DescriptionEnabled | ColumnEnabledState.IsValid;
+                band.EnabledState = ColumnEnabledState.Used | ColumnEnabledState.DescriptionEnabled;
                 Bands.Entries.Add(band);
             }
         }

@@ -9,7 +9,8 @@ namespace Ralvidor.CommonData
         NONE = 0,
         Enable = 1 << 0,
         Enabled = Enable,
-        Used = Enable,
+        // A band used (the band grid's tick): in every place, as the library's bands ("11111111").
+        Used = 0xFF,
         EnabledChecked = 1 << 1,
         MAP = 1 << 3,
         NUMERIC = 1 << 4,

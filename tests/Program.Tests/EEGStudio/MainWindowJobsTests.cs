@@ -481,7 +481,8 @@ namespace Program.Tests.EEGStudio
     // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
     // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
     // editor in the grid, so the numeric cell's was null), and the options opened again list the set
-    // with its band (the page lists the Report sets, a flag no set carried).
+    // with its band (the page lists the Report sets, a flag no set carried), written with its tick
+    // for the next start (the grid's state was kept in no attribute of the file).
     [Fact]
     public void ABandsFrequencyIsTypedIntoItsCellAndKept()
     {
@@ -509,6 +510,10 @@ namespace Program.Tests.EEGStudio
         dlg.DialogResult = DialogResult.Cancel;
       }, () => Execute("OPTIONS"));
       Assert.Contains(listed, set => set.Entries.Any(band => band.From == 8));
+      var library = (Ralvidor.Parameters.BandSetLibrary)sets;
+      var reopened = new Ralvidor.Parameters.BandSetLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Contains(reopened, set => !set.IsService && set.Entries.Any(band => band.From == 8 && (band.EnabledState & Ralvidor.CommonData.ColumnEnabledState.Enable) != 0));
     }
   }
 }
