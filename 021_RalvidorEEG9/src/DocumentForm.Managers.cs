@@ -61,10 +61,21 @@ namespace Ralvidor.EEG9
 			DockManager.Destroy();
 		}
 
-		/// <summary>Tells the form's listeners that the device controller changed its state.</summary>
+		/// <summary>
+		/// Tells the form's listeners that the device controller changed its state: the media, the
+		/// trends of the window the input goes to (their live calculation and time line), the event's.
+		/// </summary>
 		public void OnDeviceControllerStateChanged(bool InputStateChanged, bool RecordStateChanged)
 		{
 			MediaMan.DeviceControllerStateChanged(InputStateChanged, RecordStateChanged);
+			EEGWindow window = GetOriginalEegWindow(Program.DeviceController.CaptureSession);
+			if (window != null)
+			{
+				TrendMan.DeviceControllerStateChanged(window, InputStateChanged, RecordStateChanged);
+				// the time line it resets is laid out anew on the board shown: its picture is kept until the board is built again
+				if (InputStateChanged && window.TrendsActive)
+					RebuildTrendBoard(window);
+			}
 			if (DeviceControllerStateChanged != null)
 				DeviceControllerStateChanged(InputStateChanged, RecordStateChanged);
 			UpdateCommands();

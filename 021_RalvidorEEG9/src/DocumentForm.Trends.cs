@@ -185,6 +185,8 @@ namespace Ralvidor.EEG9
 			// the window sizes the board while it is shown (CheckDashboardSize): hidden, it takes no height
 			if (!window.TrendsActive)
 				window.dashboard.UpdateHeight(0, window.Height);
+			// while the input runs, the live calculation starts with the board shown and stops with it hidden
+			TrendMan.CheckInstantTrendManagementState(window);
 			RebuildTrendBoard(window);
 		}
 

@@ -451,5 +451,42 @@ namespace Program.Tests.EEGStudio
       finally { session.Parameters.Inputing = false; }
       Controller["TR_REMOVEALL"].Execute();
     }
+
+    // The time line's picture as the board shows it.
+    int[] TimeLinePicture()
+    {
+      Bitmap picture = null;
+      Board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+      Rectangle r = ((DashScroller)Board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetInternalArea().Rect;
+      return Enumerable.Range(r.Left, r.Width).SelectMany(x => Enumerable.Range(r.Top, r.Height).Select(y => picture.GetPixel(x, y).ToArgb())).ToArray();
+    }
+
+    // The job: calculate-all on the board during the input keeps the program up, as the first
+    // commit's live calculation has it behind the licence's banner (the board shown during REC, and
+    // before the next REC); after REC, STOP, REC, STOP the time line spans the whole record, as the
+    // board built anew shows it (it kept the picture of its first showing).
+    [Fact]
+    public void CalculateAllDuringTheInputKeepsUpAndTheTimeLineSpansTheRecord()
+    {
+      Session session = RecordNewDocument();
+      Controller["TR_SW"].Execute();
+      Controller["TR_REMOVEALL"].Execute();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      try { CalculateAll(); }
+      finally { StopInput(); }
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try
+      {
+        CalculateAll();
+        WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 4 * recorded);
+      }
+      finally { StopInput(); }
+      int[] shown = TimeLinePicture();
+      Controller["TR_SW"].Execute();
+      Controller["TR_SW"].Execute();
+      Assert.Equal(TimeLinePicture(), shown);
+      Controller["TR_REMOVEALL"].Execute();
+    }
   }
 }
