@@ -162,6 +162,24 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: with the time line hidden (TR_TIME) a span picked in its menu applies to the
+    // trends (they kept the whole record until the time line was shown again).
+    [Fact]
+    public void ASpanPickedWithTheTimeLineHiddenStretchesTheTrends()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Controller["TR_TIME"].Execute();
+      int whole = TrendArea().Width;
+      try
+      {
+        ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+        Assert.InRange(TrendArea().Width, 2 * whole - 4, 2 * whole + 4);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); Controller["TR_TIME"].Execute(); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // A fault mended: at a span a centimetre (10 s/cm, 6 cm/h) a record shorter than the page fills
     // it, as the time line keeps its range to the record: its labels spread over the page while
     // the trend took the record's centimetres (75 px of 20 s at 10 s/cm).

@@ -223,11 +223,11 @@ namespace Ralvidor.GARLARAView.Dashboard {
         }
 
         /// <summary>
-        /// Lays out a trend board from Pars.Layout: the time line on top where the layout enables
-        /// it, then one slot a trend in the layout's order. Each trend slot takes its kind's
+        /// Lays out a trend board from Pars.Layout: the time line on top (hidden where the layout
+        /// disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
         /// parameters, bands, scales and colours, the standard fillers and its kind's main filler, a value ruler,
         /// an info area where the layout shows one, its select button and, for kinds that are
-        /// calculated, the hidden recalculate button. The time line scrolls the trend slots.
+        /// calculated, the hidden recalculate button. The time line, shown or not, scrolls the trend slots.
         /// </summary>
         private static void RebuildTrendBoard(DashboardTrendsCompound board, Ralvidor.Parameters.DashboardConfigParameters Pars) {
             if (board == null)
@@ -242,26 +242,25 @@ namespace Ralvidor.GARLARAView.Dashboard {
             int BeginFaceLength = SelectWidth + Pars.GetScaledPixels(55);
             int InfoWidth = Pars.GetScaledPixels(80);
 
-            DashScrollerTimeLine TimeLine = null;
-            if (Pars.Layout.TimeLineEnabled) {
-                TimeLine = new DashScrollerTimeLine(board);
-                TimeLine.Name = TimeLineSlotName;
-                TimeLine.Orientation = DashSlotOrientation.Horizontal;
-                TimeLine.AlignMode = DashSlotArrangementAlignMode.Top;
-                TimeLine.AlignArea = SlotAlignArea.WholeArea;
-                TimeLine.SliderMode = Pars.SliderDrawMode;
-                TimeLine.BorderThickness = Pars.BorderThickness;
-                TimeLine.FixedWideness = Pars.GetScaledPixels(24);
-                TimeLine.AddFiller(new FillerBackground());
-                TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
-                // Its labels stand over the trends: the same faces, and the span it scrolls them by
-                // stretches it as it stretches them.
-                TimeLine.FaceBeginArea.Length = BeginFaceLength;
-                if (Pars.Layout.InfoAreaEnabled)
-                    TimeLine.FaceEndArea.Length = InfoWidth;
-                TimeLine.SetVirtualControl(TimeLine);
-                board.AddChildToHost(TimeLine);
-            }
+            DashScrollerTimeLine TimeLine = new DashScrollerTimeLine(board);
+            TimeLine.Name = TimeLineSlotName;
+            TimeLine.Orientation = DashSlotOrientation.Horizontal;
+            TimeLine.AlignMode = DashSlotArrangementAlignMode.Top;
+            TimeLine.AlignArea = SlotAlignArea.WholeArea;
+            TimeLine.SliderMode = Pars.SliderDrawMode;
+            TimeLine.BorderThickness = Pars.BorderThickness;
+            TimeLine.FixedWideness = Pars.GetScaledPixels(24);
+            TimeLine.AddFiller(new FillerBackground());
+            TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
+            // Its labels stand over the trends: the same faces, and the span it scrolls them by
+            // stretches it as it stretches them.
+            TimeLine.FaceBeginArea.Length = BeginFaceLength;
+            if (Pars.Layout.InfoAreaEnabled)
+                TimeLine.FaceEndArea.Length = InfoWidth;
+            TimeLine.SetVirtualControl(TimeLine);
+            // hidden, it takes no room and still sets the span the trends show
+            TimeLine.Visible = Pars.Layout.TimeLineEnabled;
+            board.AddChildToHost(TimeLine);
 
             if (Pars.Layout.TrendSlotList == null)
                 return;
@@ -298,8 +297,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 AddSelectButton(TrendSlot, SelectWidth);
                 if (Layout.KindPars.RecalculateAvailable)
                     AddRecalculateButton(board, TrendSlot);
-                if (TimeLine != null)
-                    TrendSlot.SetVirtualControl(TimeLine);
+                TrendSlot.SetVirtualControl(TimeLine);
 
                 board.AddChildToHost(TrendSlot);
                 board.TrendSlotList.Add(TrendSlot);
@@ -307,7 +305,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
             // A new time line shows the layout's span of seconds on the page from the record's
             // start: that share of the record (the whole of it for 0).
             TrendTimeAperture Aperture = Pars.Layout.TimeLinePar.ActiveAperture;
-            if (TimeLine != null && Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds) {
+            if (Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds) {
                 ScrollPositionBoundsDual Bounds = TimeLine.GetPositionBoundsDual();
                 Bounds.SetParameters_(0, Bounds.Overall * Aperture.Seconds / Pars.Layout.TimeLinePar.TotalSeconds);
             }
