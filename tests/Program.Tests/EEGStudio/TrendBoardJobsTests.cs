@@ -162,6 +162,24 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: with the time line hidden (TR_TIME) a span picked in its menu applies to the
+    // trends (they kept the whole record until the time line was shown again).
+    [Fact]
+    public void ASpanPickedWithTheTimeLineHiddenStretchesTheTrends()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Controller["TR_TIME"].Execute();
+      int whole = TrendArea().Width;
+      try
+      {
+        ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+        Assert.InRange(TrendArea().Width, 2 * whole - 4, 2 * whole + 4);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); Controller["TR_TIME"].Execute(); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // A fault mended: at a span a centimetre (10 s/cm, 6 cm/h) a record shorter than the page fills
     // it, as the time line keeps its range to the record: its labels spread over the page while
     // the trend took the record's centimetres (75 px of 20 s at 10 s/cm).
@@ -449,6 +467,43 @@ namespace Program.Tests.EEGStudio
         Assert.Equal("Trends_Banner_Restricted", Board.GetErrorString(Board.TrendSlotList.Single().Layout));
       }
       finally { session.Parameters.Inputing = false; }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The time line's picture as the board shows it.
+    int[] TimeLinePicture()
+    {
+      Bitmap picture = null;
+      Board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+      Rectangle r = ((DashScroller)Board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetInternalArea().Rect;
+      return Enumerable.Range(r.Left, r.Width).SelectMany(x => Enumerable.Range(r.Top, r.Height).Select(y => picture.GetPixel(x, y).ToArgb())).ToArray();
+    }
+
+    // The job: calculate-all on the board during the input keeps the program up, as the first
+    // commit's live calculation has it behind the licence's banner (the board shown during REC, and
+    // before the next REC); after REC, STOP, REC, STOP the time line spans the whole record, as the
+    // board built anew shows it (it kept the picture of its first showing).
+    [Fact]
+    public void CalculateAllDuringTheInputKeepsUpAndTheTimeLineSpansTheRecord()
+    {
+      Session session = RecordNewDocument();
+      Controller["TR_SW"].Execute();
+      Controller["TR_REMOVEALL"].Execute();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      try { CalculateAll(); }
+      finally { StopInput(); }
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try
+      {
+        CalculateAll();
+        WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 4 * recorded);
+      }
+      finally { StopInput(); }
+      int[] shown = TimeLinePicture();
+      Controller["TR_SW"].Execute();
+      Controller["TR_SW"].Execute();
+      Assert.Equal(TimeLinePicture(), shown);
       Controller["TR_REMOVEALL"].Execute();
     }
   }
