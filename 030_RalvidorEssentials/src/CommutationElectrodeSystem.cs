@@ -18,7 +18,10 @@ namespace Ralvidor.Essentials
 
         // names other parts use
         Default = None,
-        Comm_21 = 4,
+        /// <summary>A commutation's default system (21 electrodes): its EEG subtypes are the 10-20
+        /// base group and the others of the full system, as the Montages and Commutations pages'
+        /// electrode spaces and the joint types read them.</summary>
+        Comm_21 = Base_10_5,
         Monopolar = 8,
         UCS100_4_4 = 16,
         Unipolar = 32,

@@ -40,9 +40,7 @@ namespace Ralvidor.Essentials {
 		AB = 512,
 		ATDUMMY = 1024,
 		ATDUMMY_LOGIC_N = 2048,
-		All = 16384,
 		Auxiliary = 32768,
-		AuxiliaryAllowed = 0x20000,
 		BlockFrom = 0x40000,
 		DEVICE_COMMUT = 0x80000,
 		DEVICE_COMMUT_CH = 0x200000,
@@ -55,11 +53,8 @@ namespace Ralvidor.Essentials {
 		DEVICE_PARAM_STATE = 0x20000012,
 		DraggableElectrode = 0x20000013,
 		ECG = 0x20000014,
-		ENG_ALL_BIO = 0x20000015,
-		ENG_BIP_BFB = 0x20000016,
 		ENG_BIP_C = 0x20000017,
 		ENG_BIP_Mnt = 0x20000018,
-		EYE_ALL = 0x20000019,
 		/// <summary>The subtypes of electrodes on the scalp's inner or outer sphere.</summary>
 		Electrode = EEGSphereInner | EEGSphereOuter,
 		Electroencephalogram = 0x2000001B,
@@ -69,17 +64,10 @@ namespace Ralvidor.Essentials {
 		Light32ChannelsExt = 0x2000001F,
 		Logic = 0x20000020,
 		Pulse = 0x20000021,
-		REF_ALL = 0x20000022,
-		RawMode = 0x20000023,
 		RefL = 0x20000024,
 		RefR = 0x20000025,
 		Reference = 0x20000026,
-		Selective = 0x20000027,
-		ValidForCommute = 0x20000028,
-		_ElectrodeSpace_ = 0x20000029,
 		custom = 0x2000002A,
-		eAux = 0x2000002B,
-		eBio = 0x2000002C,
 		exIsLogicN = DigitalBase,
 		// The impedance head's extra states: each is the subtype bits of the UIDs it names, as
 		// the electrode space's subtype filter keeps a UID whose subtype bits all lie in it.
@@ -89,6 +77,32 @@ namespace Ralvidor.Essentials {
 		exIsOldTwoChannelRefNotation = Ears,
 		exIsRefNotation = Average,
 		user = 0x20000033,
+		// The pages' electrode-space filters: each takes the subtypes of the UIDs it names, placed last
+		// in this order so that Mono's sort of the names still prints each first-commit value's name.
+		/// <summary>The polygraphic electrodes beside the commutation's EEG.</summary>
+		_ElectrodeSpace_ = BIOBase | BIOSup,
+		/// <summary>The referents: average and ears.</summary>
+		REF_ALL = Average | Ears | EarsEx,
+		/// <summary>The polygraphic electrodes of a biofeedback bipolar lead.</summary>
+		ENG_BIP_BFB = BIOBase | BIOSup,
+		/// <summary>The referents a commutation takes: average and ears.</summary>
+		ValidForCommute = Average | Ears | EarsEx,
+		/// <summary>The Montages page's polygraphic electrodes.</summary>
+		eBio = BIOBase | BIOSup,
+		/// <summary>The auxiliary electrodes a commutation may hold: the referents.</summary>
+		AuxiliaryAllowed = Average | Ears | EarsEx,
+		/// <summary>The scalp electrodes a trend's lead is chosen from.</summary>
+		Selective = EEGMask,
+		/// <summary>Every subtype the UIDs carry, as the protocol page narrows it.</summary>
+		All = EEGMask | BIOBase | BIOSup | PulseBase | DigitalBase | Average | Ears | GND | EarsEx,
+		/// <summary>The polygraphic inputs raw data carries.</summary>
+		RawMode = BIOBase | BIOSup,
+		/// <summary>The polygraphic subtypes, which the protocol page takes out before it puts back its bipolar ones.</summary>
+		ENG_ALL_BIO = BIOBase | BIOSup,
+		/// <summary>The Montages page's auxiliary electrodes: the ears.</summary>
+		eAux = Ears | EarsEx,
+		/// <summary>The eye (scalp) electrodes.</summary>
+		EYE_ALL = EEGMask,
 	};
 
 

@@ -27,6 +27,13 @@ namespace Ralvidor.Essentials {
 		Scalp = EEG,
 		ID_ED_EEG_REFERENTIAL_CHANNEL = EEG,
 		EEG=0x10,
+		// The scalp kind as the pages' filters and kinds name it: the Montages page's math (complex)
+		// electrodes, the trend selector's electrodes on ground, the protocol page's eye electrodes
+		// and the UID selector's linked (EEG) leads.
+		MathElectrode = EEG,
+		ElectrodeGround = EEG,
+		EYE = EEG,
+		_16_LINKED = EEG,
 		/// <summary>The referential (monopolar EEG) leads, which a processing window shows and fits its gain to by default.</summary>
 		R = EEG,
 		IV_RP_CHANNEL = EEG,
@@ -38,6 +45,14 @@ namespace Ralvidor.Essentials {
 		IV_IR_CHANNEL = BIO,
 		VOLCOV = BIO,
 		BIO=0x20,
+		// The polygraphic kind as the pages' filters and kinds name it: the Montages page's
+		// biofeedback electrodes, the trend selector's logical electrodes, the protocol page's
+		// bipolar ones and the UID selector's POLY category.
+		BfbElectrode = BIO,
+		MathBfbElectrode = BIO,
+		ElectrodeLogical = BIO,
+		ENG_BIP = BIO,
+		_32_ICA_POLY = BIO,
 		/// <summary>The polygraphic leads' kind (Poly1..Poly8 are the BIO UIDs), as the exports select their leads by.</summary>
 		Poly = BIO,
 		/// <summary>The polygraphic (BIO) leads' kind, whose joint GetJointType marks as it does a bipolar lead's.</summary>
@@ -61,8 +76,6 @@ namespace Ralvidor.Essentials {
 		T_EVENT = AD,
 		AD=0x200,
 		Average = 1024,
-		AverageElectrode = 2048,
-		BfbElectrode = 8192,
 		CHANNEL = 32768,
 		EMI=0x0ffff,
 		SRV=0x10000,
@@ -72,6 +85,8 @@ namespace Ralvidor.Essentials {
 		_131072_REF = REF,
 		Ref = REF,
 		REF=0x20000,
+		/// <summary>The referents (average, ears) as the Montages page's filter and its items name them.</summary>
+		AverageElectrode = REF,
 		REFChannel = REF,
 		Referent = REF,
 		DEVICE_TOP = 0x20001,
@@ -84,13 +99,9 @@ namespace Ralvidor.Essentials {
 		EEG_R = 0x20009,
 		EEG_SBN = 0x2000A,
 		EMG_UID = 0x2000D,
-		ENG_BIP = 0x2000E,
 		EVENT = 0x2000F,
 		Event = EVENT,
 		Sem = EVENT,
-		EYE = 0x20010,
-		ElectrodeGround = 0x20011,
-		ElectrodeLogical = 0x20012,
 		Electroencephalogram = 0x20013,
 		Freereference = 0x20015,
 		GND = 0x20016,
@@ -108,13 +119,17 @@ namespace Ralvidor.Essentials {
 		Logic = 0x20025,
 		LogicN = 0x20026,
 		MarkAddonType = 0x20027,
-		MathBfbElectrode = 0x20028,
-		MathElectrode = 0x20029,
 		Numeral = 0x2002A,
 		Object = 0x2002B,
 		PDS_UID = 0x2002C,
 		POLY = 0x2002D,
 		PSG = 0x2002E,
+		/// <summary>The electrodes a commutation connects, which the Commutations page's head, the trend
+		/// selector and the wizard's input page show: scalp, polygraphic and referents.</summary>
+		ConnectedElectrodes = EEG | BIO | REF,
+		_MasterMontageSourceSignal = ConnectedElectrodes,
+		/// <summary>The device's electrodes, which the wizard's input page shows (its referent's name).</summary>
+		DEVICE = ConnectedElectrodes,
 		RefConstant = 0x20034,
 		RefOperational = 0x20035,
 		Reference = 0x20036,
@@ -137,9 +152,6 @@ namespace Ralvidor.Essentials {
 		UTID_Lead = 0x2004E,
 		Unknown1 = 0x2004F,
 		Virtual = 0x20052,
-		_16_LINKED = 0x20053,
-		_32_ICA_POLY = 0x20054,
-		_MasterMontageSourceSignal = 0x20055,
 		ied_dr = 0x20058,
 		ncBLACK = 0x20059,
 		utid_Electrode = 0x2005A,
@@ -152,12 +164,10 @@ namespace Ralvidor.Essentials {
 		Comment = 0x100000,
 		ComplexBranch = 0x200000,
 		ComplexElement = 0x400000,
-		ConnectedElectrodes = 0x800000,
 		CustomElectrode = 0x1000000,
 		DATA_BIPOLARNONEEG = 0x2000000,
 		DATA_NEG = 0x4000000,
 		DC = 0x8000000,
-		DEVICE = 0x10000000,
 		DEVICE_INTERNAL = 0x40000000,
 		DEVICE_MANUAL = 0x80000000,
 		ANY=0xffffffff,

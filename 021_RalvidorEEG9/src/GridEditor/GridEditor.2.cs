@@ -477,9 +477,10 @@ namespace Ralvidor.EEG9.GridEditor
 
             switch (ColType)
             {
-                case GridEditorColumnType.Using:
                 case GridEditorColumnType.Enabled:
-                case GridEditorColumnType.Active:
+                // The formula grid's Active column is its items' Using flag: a check box; the Active
+                // column of the lead and electrode grids is the primary electrode's name (below).
+                case GridEditorColumnType.Active when typeof(T).GetProperty(DataPropertyName)?.PropertyType == typeof(bool):
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject("TableHeaderVisible_16") as Image;
@@ -524,6 +525,8 @@ namespace Ralvidor.EEG9.GridEditor
 
                 case GridEditorColumnType.NumberInLine:
                 case GridEditorColumnType.NumberInGroup:
+                case GridEditorColumnType.Active:
+                case GridEditorColumnType.Passive:
                     {
                         ImageColumnHeaderCell HeadCell = null;
 

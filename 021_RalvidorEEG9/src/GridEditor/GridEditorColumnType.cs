@@ -7,7 +7,6 @@ namespace Ralvidor.EEG9
     public enum GridEditorColumnType
     {
         None = 0,
-        Active,
         Amp,
         AreaName,
         BridgeFlags,
@@ -17,8 +16,6 @@ namespace Ralvidor.EEG9
         Color1,
         Color2,
         ColumnNone,
-        ColumnPrimaryUID,
-        ColumnSecondaryUID,
         Comment,
         DispValGain,
         DispVslGain,
@@ -27,7 +24,6 @@ namespace Ralvidor.EEG9
         ElementColor,
         ElementColorInt,
         ElementsColor,
-        Enabled,
         FileName,
         FlashMode,
         FlashPattern,
@@ -40,9 +36,7 @@ namespace Ralvidor.EEG9
         GroundSrcRef,
         GroundSrcResultant,
         Group,
-        GroupColor,
         GroupID,
-        Groups,
         High,
         HighHz,
         Hint,
@@ -62,7 +56,6 @@ namespace Ralvidor.EEG9
         Name,
         NumberInGroup,
         NumberInLine,
-        Passive,
         Path,
         Phi,
         PhysicalInputUID,
@@ -98,7 +91,6 @@ namespace Ralvidor.EEG9
         TopoSide,
         Total,
         Unknown,
-        UsedIn,
         Using,
         ValuePack,
         Values,
@@ -112,5 +104,16 @@ namespace Ralvidor.EEG9
         ColUsing = Using,
         ColName = Name,
         ColValue = ValuePack,
+        // The kinds of the first commit's grids that share a column kind (its name code): the
+        // check of the lead, electrode and other grids (Enabled, whose click toggles it), the
+        // electrodes of a lead (the primary and secondary UID's names) and its group.
+        Enabled = Using,
+        UsedIn = Using,
+        Active = PrimaryUIDName,
+        ColumnPrimaryUID = PrimaryUIDName,
+        Passive = SecondaryUIDName,
+        ColumnSecondaryUID = SecondaryUIDName,
+        Groups = Group,
+        GroupColor = Group,
     }
 }

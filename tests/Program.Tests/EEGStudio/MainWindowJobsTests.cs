@@ -387,6 +387,30 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(2, reopened.Single(m => m.Parameters.Name == "C4-C3").Channels.Count);
     }
 
+    // The job: the Montages page's lead grid shows a lead's electrodes in its Active and Passive
+    // columns, named from the page's electrode space (its Active column was a check box, it had no
+    // Passive column, and the space held no 10-20 electrode: the lead's name read "?").
+    [Fact]
+    public void TheLeadGridShowsALeadsElectrodesInItsColumns()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      var cells = new List<string>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+        DataGridViewRow row = ((DataGridView)OnPage(page, "dgvLeads")).Rows.Cast<DataGridViewRow>().Single();
+        foreach (string kind in new[] { "Active", "Passive", "Name" })
+        {
+          var column = (DataGridViewColumn)leads.GetType().GetMethod("GetColumn").Invoke(leads, new[] { Enum.Parse(T("GridEditorColumnType"), kind) });
+          cells.Add(column == null ? null : row.Cells[column.Index].FormattedValue.ToString());
+        }
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      Assert.Equal(new[] { "C4", "C3", "C4-C3" }, cells);
+    }
+
     // The job: a plug-in kept in the library, its program path emptied and Active unticked on the
     // Plugins page, is written so by OK for the next start (the page leaves it InInitialization,
     // which the library's save did not write).

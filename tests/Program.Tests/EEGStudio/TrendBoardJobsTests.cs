@@ -394,8 +394,8 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
-    // A fault mended: the channel selector's popup shows every lead of a 19-lead record (the
-    // stand-in gallery's preferred size was a row, so the popup kept its least height: 7 leads).
+    // A fault mended: the channel selector's popup shows every lead of a 19-lead record, in a list
+    // as tall as the electrode grid beside it (the stand-in gallery's preferred size was a row).
     [Fact]
     public void TheChannelSelectorShowsEveryLead()
     {
@@ -404,9 +404,10 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
       AddLibraryTrend(TrendBaseDataType.SPECTRA);
       Controller["TR_CHANNEL"].Execute();
-      var leads = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryView");
+      object selector = Call(Call(form, "TrendMan"), "UIDSelectorMenu");
+      var leads = (Elegant.Ui.Gallery)Call(selector, "galleryView");
       Assert.Equal(Leads.Length, leads.Items.Count);
-      Assert.Equal(Leads.Length, leads.Controls.OfType<Elegant.Ui.GalleryItemControl>().Count(c => c.Bottom <= leads.Height));
+      Assert.Equal(((Control)Call(selector, "galleryEEG")).Height, leads.Height);
       Controller["TR_REMOVEALL"].Execute();
     }
 
