@@ -203,7 +203,7 @@ namespace Program.Tests.Converters
     }
 
     // Imports an EDF file into a document and opens it with its views, as the EEG window does.
-    static Session ImportWithViews(string edf, string target, out GARLARADocument doc)
+    internal static Session ImportWithViews(string edf, string target, out GARLARADocument doc)
     {
       var importer = new ImportDataProcessorEDF(edf, target, null, EDFImportMode.Raw, null);
       Assert.True(importer.InitializeFileProcessing());
@@ -235,7 +235,7 @@ namespace Program.Tests.Converters
     }
 
     // Writes an EDF of the given leads, each a 10 Hz sine of 100 uV times its place (1, 2, ...).
-    static void WriteEdf(string file, string[] labels)
+    internal static void WriteEdf(string file, string[] labels)
     {
       Func<int, int, short> sample = (t, lead) => (short)Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate));
       var edf = new System.Text.StringBuilder();
@@ -309,6 +309,39 @@ namespace Program.Tests.Converters
             peak = Math.Max(peak, Math.Abs(BitConverter.ToInt16(written, record + (counts.Take(lead).Sum() + t) * 2) * scale));
         Assert.InRange(peak, 90 * places[lead], 110 * places[lead]);
       }
+    }
+
+    // The job: a document's header carries the first commit's names of its leads' UIDs, as the first
+    // commit's enums read them (the XmlSerializer writes the first name it knows of a value, and the
+    // added names standing before them, so that Mono prints the first commit's, wrote ElectrodeA1, T7, Cz,
+    // UID_Lead_First); each value prints and is written under that name, the first commit's lead kinds too
+    // (a value given to an added name that meets one of them shows here).
+    [Fact]
+    public void ADocumentsHeaderCarriesTheFirstCommitsNames()
+    {
+      string file = Path.Combine(dir, "names.edf"), back = Path.Combine(dir, "names.garlara");
+      WriteEdf(file, new[] { "EEG Fp1", "EEG T3", "EEG Cz", "EEG A1", "ECG" });
+      GARLARADocument doc;
+      ImportWithViews(file, back, out doc);
+      doc.SaveDocument();
+      doc.CloseDocument();
+      string header;
+      using (var package = new System.IO.Compression.ZipArchive(File.OpenRead(back)))
+      using (var reader = new StreamReader(package.GetEntry(GARLARADocument.RootFileName).Open()))
+        header = reader.ReadToEnd();
+      foreach (string written in new[] { "UID=\"FP1\"", "UID=\"T3\"", "UID=\"CZ\"", "UID=\"A1\"", "UID=\"CHR\"", "RUID=\"NOREF\"" })
+        Assert.Contains(" " + written + " ", header);
+      Func<Type, string, string> printedAndWritten = (type, name) =>
+      {
+        object value = Enum.Parse(type, name);
+        var xml = new StringWriter();
+        new System.Xml.Serialization.XmlSerializer(type).Serialize(xml, value);
+        return value + " " + System.Xml.Linq.XElement.Parse(xml.ToString()).Value;
+      };
+      foreach (string name in new[] { "A1", "NOREF", "NOP", "T3", "T5", "CZ", "X4", "RF" })
+        Assert.Equal(name + " " + name, printedAndWritten(typeof(UID), name));
+      foreach (string name in new[] { "NOP", "EEG", "BIO", "EXTRA", "PULSE", "AD", "SRV", "REF", "EMI", "ANY" })
+        Assert.Equal(name + " " + name, printedAndWritten(typeof(UTID), name));
     }
   }
 }

@@ -325,15 +325,39 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(0, table["F3"][1]);
     }
 
-    // The job: the coherence window's ligature maps (LIGAS): the window shows its maps container in
-    // that mode.
+    // The job: the ligature maps (LIGAS) of the coherence and correlation windows: with each lead by
+    // itself they tell that they have no ligatures (they drew interpolated maps with no mask and ended
+    // the program); on a pair set they draw a ligature map of each band.
     [Fact]
-    public void TheLigatureModeShowsTheCoherenceWindowsMaps()
+    public void TheLigatureModeTellsLeadsAloneAndMapsThePairs()
     {
-      object window = Open("COHERENCE");
+      AddPairSet("front-back", Ralvidor.Essentials.UID.F3, Ralvidor.Essentials.UID.F4);
+      object window = Open("CORRELATION");
       SwitchOn("LIGAS");
-      Assert.Equal(GlobalProcessingViewMode.Ligature, ((Ralvidor.Parameters.WindowLayoutParameters)Call(window, "WindowPar")).ViewMode);
-      Assert.True(((Control)Call(window, "TopoCon")).Visible);
+      var maps = (Control)Call(window, "TopoCon");
+      Assert.True(maps.Visible);
+      Call(maps, "Render", Call(maps, "ActiveSlice"), 0);
+      Assert.Equal(Ralvidor.Essentials.EEG9ErrorCode.Err_Proc_Absent_Ligas, Call(Call(maps, "ActiveSlice"), "ErrorCode"));
+      Choose("PAIRS", "front-back");
+      Call(maps, "Render", Call(maps, "ActiveSlice"), 0);
+      Assert.Equal(Ralvidor.Essentials.EEG9ErrorCode.None, Call(Call(maps, "ActiveSlice"), "ErrorCode"));
+      Assert.All(((System.Collections.IEnumerable)Call(Call(maps, "ActiveSlice"), "ElementList")).Cast<object>(), m => Assert.Equal("TopoLigature", m.GetType().Name));
+    }
+
+    // A fault mended: a click on a processing window's tab sets the ribbon for that window (it kept the
+    // former one's states): CHARTS on the spectrum window's tab, none on the measure window's.
+    [Fact]
+    public void TheRibbonFollowsTheProcessingTabClicked()
+    {
+      var spectrum = (WeifenLuo.WinFormsUI.Docking.DockContent)Open("SPECTRUM");
+      Controller["MEASURE"].Execute();
+      var measure = (WeifenLuo.WinFormsUI.Docking.DockContent)Call(form, "ActiveProcessingContent");
+      foreach (var tab in new[] { Tuple.Create(spectrum, true), Tuple.Create(measure, false) })
+      {
+        // The tab strip's press makes its window the pane's active content.
+        tab.Item1.DockHandler.Pane.ActiveContent = tab.Item1;
+        Assert.Equal(tab.Item2, Controller["CHARTS"].Enabled);
+      }
     }
 
     // The job: Recalculate calculates the window anew with the settings as they are now: a spectrum
@@ -529,6 +553,27 @@ namespace Program.Tests.EEGStudio
       // Calculated anew, the plots stand from their area's start again, and the bar with them.
       Controller["RECALC"].Execute();
       Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaTop"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Begin);
+    }
+
+    // A fault mended: after a table view the distribution's horizontal bar still scrolls: a press
+    // right of its slider brings the plots a page to the left (the bar, built anew as the table hid
+    // it, was laid out before it had bounds: no slider, no press taken until a resize).
+    [Fact]
+    public void TheHorizontalBarScrollsAfterATableView()
+    {
+      object window = Open("SPECTRUM");
+      foreach (string id in new[] { "CHART_DIST", "TABLES", "CHART_DIST" })
+      {
+        Controller.ProcessUpdates();
+        Controller[id].Execute();
+      }
+      var bar = (Control)Call(window, "DashboardScrollBarH");
+      object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "HSCR" });
+      var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
+      var press = new MouseEventArgs(MouseButtons.Left, 1, slider.Right + 5, slider.Top + slider.Height / 2, 0);
+      Call(bar, "OnMouseDown", press);
+      Call(bar, "OnMouseUp", press);
+      Assert.True((int)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ScrollAreaLeft") > 0);
     }
 
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
