@@ -275,21 +275,24 @@ namespace Ralvidor.EEG9
     public enum UIDSelectorOptions : uint
     {
         None = 0x0,
+        // A primary's selector lists every electrode it allows in its aux section, the scalp's too
+        // (the lead grid's lead mode differs from its referent mode in this bit only).
+        [XmlIgnore] DescriptionAsPhysical = PrimaryMode,
         PrimaryMode = 0x1,
-        DescriptionAsPhysical = 0x2,
-        AverageAvailable = 0x4,
-        AverageUnavailable = 0x8,
         EarsAsPrimary = 0x10,
         AutoAvailable = 0x20,
         AddAllowed_AUTO = AutoAvailable,
         ViewSectionVisible = 0x100,
         ViewSectionEnabled = ViewSectionVisible,
+        [XmlIgnore] CanUseMain = MainSectionVisible,
+        [XmlIgnore] EEGCategory = MainSectionVisible,
         MainSectionVisible = 0x200,
-        CanUseMain = MainSectionVisible,
-        EEGCategory = MainSectionVisible,
         COMPLEXCategory = MainSectionVisible,
+        [XmlIgnore] CanUseAux = AuxSectionVisible,
+        // The protocol page's selectors name no section but these two: they show the aux section.
+        [XmlIgnore] AverageAvailable = AuxSectionVisible,
         AuxSectionVisible = 0x400,
-        CanUseAux = AuxSectionVisible,
+        AverageUnavailable = AuxSectionVisible,
         [XmlIgnore] MatrixSectionEnabled = MatrixSectionVisible,
         MatrixSectionVisible = 0x800,
         ViewSectionKeepEmpty = 0x1000,

@@ -47,15 +47,15 @@ namespace Ralvidor.Essentials {
 		[XmlIgnore] BIOGRAPHY = BIO,
 		[XmlIgnore] IV_IR_CHANNEL = BIO,
 		[XmlIgnore] VOLCOV = BIO,
-		BIO=0x20,
 		// The polygraphic kind as the pages' filters and kinds name it: the Montages page's
 		// biofeedback electrodes, the trend selector's logical electrodes, the protocol page's
 		// bipolar ones and the UID selector's POLY category.
-		BfbElectrode = BIO,
-		MathBfbElectrode = BIO,
-		ElectrodeLogical = BIO,
-		ENG_BIP = BIO,
-		_32_ICA_POLY = BIO,
+		[XmlIgnore] BfbElectrode = BIO,
+		[XmlIgnore] MathBfbElectrode = BIO,
+		[XmlIgnore] ElectrodeLogical = BIO,
+		[XmlIgnore] ENG_BIP = BIO,
+		[XmlIgnore] _32_ICA_POLY = BIO,
+		BIO=0x20,
 		/// <summary>The polygraphic leads' kind (Poly1..Poly8 are the BIO UIDs), as the exports select their leads by.</summary>
 		Poly = BIO,
 		/// <summary>The polygraphic (BIO) leads' kind, whose joint GetJointType marks as it does a bipolar lead's.</summary>
@@ -67,30 +67,30 @@ namespace Ralvidor.Essentials {
 		[XmlIgnore] Extra = EXTRA,
 		EXTRA=0x40,
 		Auxiliary = 128,
-		[XmlIgnore] _256_PULSE = PULSE,
 		PULSE=0x100,
+		_256_PULSE = PULSE,
 		/// <summary>The heart kind (CHR, SAT: an EDF import's heart and respiration leads), whose lead on its own GetJointType marks as valid.</summary>
 		Digital = PULSE,
 		/// <summary>The heart kind, whose samples the view's transcoder calibrates as it does the EEG's.</summary>
 		emg_hi = PULSE,
 		RESP = PULSE,
 		UTID_Channel_Heart = PULSE,
-		/// <summary>The kind that carries the device's event lines: a mask, as the composites test it.</summary>
-		[XmlIgnore] T_EVENT = AD,
 		AD=0x200,
+		/// <summary>The kind that carries the device's event lines: a mask, as the composites test it.</summary>
+		T_EVENT = AD,
 		Average = 1024,
 		CHANNEL = 32768,
 		EMI=0x0ffff,
-		SRV=0x10000,
 		/// <summary>The service kind (NOREF, events, ground) that GetJointType lets stand beside a lead's emitter.</summary>
-		PatientData = SRV,
-		Service = SRV,
+		[XmlIgnore] PatientData = SRV,
+		[XmlIgnore] Service = SRV,
+		SRV=0x10000,
 		[XmlIgnore] _131072_REF = REF,
 		[XmlIgnore] Ref = REF,
-		REF=0x20000,
 		/// <summary>The referents (average, ears) as the Montages page's filter and its items name them.</summary>
-		AverageElectrode = REF,
-		REFChannel = REF,
+		[XmlIgnore] AverageElectrode = REF,
+		[XmlIgnore] REFChannel = REF,
+		REF=0x20000,
 		Referent = REF,
 		DEVICE_TOP = 0x20001,
 		DUMMY = 0x20002,
@@ -141,8 +141,8 @@ namespace Ralvidor.Essentials {
 		SINGLEREF = 0x2003A,
 		STB = 0x2003B,
 		STIM = 0x2003C,
+		[XmlIgnore] STIMULUS = 0x2003D,
 		Stimulus = STIMULUS,
-		STIMULUS = 0x2003D,
 		UTID_Channel_Stim = STIMULUS,
 		SourceLayer = 0x20041,
 		Switch = 0x20042,

@@ -554,7 +554,9 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.Width = 20;
                         Col.HeaderText = ColType.ToString();
                         Col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                        Col.ReadOnly = false;
+                        // A lead's electrodes are chosen in the selector its cell opens: Mono's grid
+                        // begins an edit of their names on a second click of the current cell.
+                        Col.ReadOnly = ColType == GridEditorColumnType.Active || ColType == GridEditorColumnType.Passive;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
                         Col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;

@@ -69,16 +69,7 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheBiofeedbackWizardsServiceProtocolMonitorsTheDevicesLeads()
     {
-      var protocols = (Ralvidor.Parameters.LibraryBase)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BioProtList");
-      bool enabled = protocols.Enabled;
-      protocols.Enabled = true;
-      protocols.BaseLibraryPath = Ralvidor.Parameters.PathParameters.BioProtocolsPath;
-      // As the start has it: the library rescanned and post-processed (an empty one gets "alpha").
-      protocols.Rescan();
-      protocols.PostRescan(Ralvidor.Parameters.LibrarySortMode.UserDefined);
-      Config.Data.ProcCalcPar.BioFeedbackPar.BioProtocolFilename = null;
-      try { StepTheBiofeedbackWizard("SIM00005", new List<string>(), dlg => Call(dlg, "buttonFinish_Click", null, EventArgs.Empty)); }
-      finally { protocols.Enabled = enabled; }
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00005", dlg => Call(dlg, "buttonFinish_Click", null, EventArgs.Empty));
       Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
       var controller = (CommandManager)Call(form, "controller");
       controller["MON"].Execute();
@@ -89,6 +80,41 @@ namespace Program.Tests.EEGStudio
       Assert.NotEmpty(session.ActiveView.DataSources);
       // The montage's leads: the device's EEG channels (not its event channel).
       Assert.Equal(session.Input.Channels.Select(c => c.UID).Where(u => UIDDefaultsEx.GetType(u) == UTID.EEG), session.View.Channels.Select(c => c.UID));
+    }
+
+    // The job (-sim -newb, the EEG simulator, a copy of the service protocol): the derivation's
+    // electrode popup lists the device's electrodes (it listed none: the page judged them against
+    // UID.MANUAL, a UID of no kind, and its options named no section the selector shows).
+    [Fact]
+    public void TheProtocolsElectrodePopupListsTheDevicesElectrodes()
+    {
+      var listed = new List<string>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+        var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+        listed.AddRange(electrodes.Items.Cast<GalleryValue<Ralvidor.EEG9.Controls.ChannelConfigSelectionEx>>().Select(v => v.UserValue));
+      });
+      Assert.Contains("C3", listed);
+    }
+
+    /// <summary>
+    /// StepTheBiofeedbackWizard with the library's protocols as the start has them: rescanned and
+    /// post-processed (an empty library gets the service protocol "alpha"), none chosen before.
+    /// </summary>
+    void StepTheBiofeedbackWizardOnTheServiceProtocol(string simulator, Action<Form> AtProtocols)
+    {
+      var protocols = (Ralvidor.Parameters.LibraryBase)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BioProtList");
+      bool enabled = protocols.Enabled;
+      protocols.Enabled = true;
+      protocols.BaseLibraryPath = Ralvidor.Parameters.PathParameters.BioProtocolsPath;
+      protocols.Rescan();
+      protocols.PostRescan(Ralvidor.Parameters.LibrarySortMode.UserDefined);
+      Config.Data.ProcCalcPar.BioFeedbackPar.BioProtocolFilename = null;
+      try { StepTheBiofeedbackWizard(simulator, new List<string>(), AtProtocols); }
+      finally { protocols.Enabled = enabled; }
     }
 
     /// <summary>
