@@ -477,9 +477,10 @@ namespace Ralvidor.EEG9.GridEditor
 
             switch (ColType)
             {
-                case GridEditorColumnType.Using:
                 case GridEditorColumnType.Enabled:
-                case GridEditorColumnType.Active:
+                // The formula grid's Active column is its items' Using flag: a check box; the Active
+                // column of the lead and electrode grids is the primary electrode's name (below).
+                case GridEditorColumnType.Active when typeof(T).GetProperty(DataPropertyName)?.PropertyType == typeof(bool):
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject("TableHeaderVisible_16") as Image;
@@ -524,6 +525,8 @@ namespace Ralvidor.EEG9.GridEditor
 
                 case GridEditorColumnType.NumberInLine:
                 case GridEditorColumnType.NumberInGroup:
+                case GridEditorColumnType.Active:
+                case GridEditorColumnType.Passive:
                     {
                         ImageColumnHeaderCell HeadCell = null;
 
@@ -551,7 +554,9 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.Width = 20;
                         Col.HeaderText = ColType.ToString();
                         Col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-                        Col.ReadOnly = false;
+                        // A lead's electrodes are chosen in the selector its cell opens: Mono's grid
+                        // begins an edit of their names on a second click of the current cell.
+                        Col.ReadOnly = ColType == GridEditorColumnType.Active || ColType == GridEditorColumnType.Passive;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
                         Col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
