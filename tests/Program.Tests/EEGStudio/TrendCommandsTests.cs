@@ -39,7 +39,7 @@ namespace Program.Tests.EEGStudio
       Assert.True(board.Pars.Layout.TimeLinePar.AbsoluteTimeMode);
       int top = slot.GetInternalArea().Rect.Top;
       controller["TR_TIME"].Execute();
-      Assert.Null(board.GetSlot(DashboardBuilder.TimeLineSlotName));
+      Assert.False(board.GetSlot(DashboardBuilder.TimeLineSlotName).Visible);
       Assert.True(board.TrendSlotList.Single().GetInternalArea().Rect.Top < top);
     }
 
