@@ -5,11 +5,14 @@ namespace Ralvidor.CommonData
     /// <summary>
     /// The time apertures offered by the trend time line, each mode under its heading (negative
     /// seconds): seconds on the page (0: the whole record), seconds a centimetre, and the AEEG
-    /// scales (30, 15 and 6 cm an hour).
+    /// scales (30, 15 and 6 cm an hour); or those the config names.
     /// </summary>
     public static class TimeApertureList
     {
-        public static List<TrendTimeAperture> Items = Create(
+        /// <summary>The config's apertures: its reading adds them to the list held here.</summary>
+        public static List<TrendTimeAperture> Items = new List<TrendTimeAperture>();
+
+        private static readonly List<TrendTimeAperture> BuiltIn = Create(
             TrendTimeApertureMode.DiscreteToPage, -1, 0, 10, 30, 60, 600, 1800, 3600, 7200, 18000, 36000,
             TrendTimeApertureMode.Sweep, -1, 10, 30, 60, 600,
             TrendTimeApertureMode.CmPerHour, -1, 120, 240, 600);
@@ -30,7 +33,7 @@ namespace Ralvidor.CommonData
 
         public static List<TrendTimeAperture> GetList()
         {
-            return Items;
+            return Items.Count > 0 ? Items : BuiltIn;
         }
     }
 }

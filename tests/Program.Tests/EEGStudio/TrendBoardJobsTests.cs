@@ -180,6 +180,24 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: after a start that read the config the last one kept, the time line's menu
+    // lists each span once (the config's spans were read in after the built-in ones).
+    [Fact]
+    public void TheTimeLinesMenuListsEachSpanOnceAfterARestart()
+    {
+      Ralvidor.EEG9.Config.Data.Save();
+      Assert.True(Ralvidor.EEG9.Config.Initialize(false, false), Ralvidor.EEG9.Config.InitException?.ToString());
+      object again = Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "FormManager"), "CreateInitialForm");
+      try
+      {
+        var menu = (Elegant.Ui.ContextMenu)Call(Call(again, "ContextMan"), "menuDashboardTimeLine");
+        var spans = menu.Items.OfType<Elegant.Ui.ToggleButton>().Select(b => b.Tag).Where(t => t != null).ToList();
+        Assert.NotEmpty(spans);
+        Assert.Equal(spans.Distinct(), spans);
+      }
+      finally { Call(again, "DestroyManagers"); ((Form)again).Dispose(); }
+    }
+
     // A fault mended: at a span a centimetre (10 s/cm, 6 cm/h) a record shorter than the page fills
     // it, as the time line keeps its range to the record: its labels spread over the page while
     // the trend took the record's centimetres (75 px of 20 s at 10 s/cm).
