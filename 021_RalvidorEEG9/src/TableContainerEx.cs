@@ -678,16 +678,20 @@ namespace Ralvidor.EEG9
 
 
         /// <summary>
-        /// The error text is painted only when ErrorCode is not OK. Since background painting is
-        /// turned off, nothing else fills the panel behind it.
+        /// The panel's back is painted where its grid does not cover it (the grid hidden: an error,
+        /// or no column to show, as the measure window's with no measure shown), the error text
+        /// only when ErrorCode is not OK. Since background painting is turned off, nothing else
+        /// fills the panel behind it.
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            if (ErrorCode != EEG9ErrorCode._OK)
+            if (ErrorCode != EEG9ErrorCode._OK || !table.Visible)
             {
                 using (SolidBrush BackBrush = new SolidBrush(this.BackColor))
                 {
                     e.Graphics.FillRectangle(BackBrush, e.ClipRectangle);
+                    if (ErrorCode == EEG9ErrorCode._OK)
+                        return;
 
                     StringBuilder box = new StringBuilder();
                     box.Append(Strings.ErrorMsg_Proc_Absent_Table_Title);

@@ -679,6 +679,18 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(at("C3"), 18, 21);
     }
 
+    // A fault mended: the measure window with no measure shown (a fresh configuration's) paints its
+    // table's empty face (it painted nothing: the window shown before it, the spectrum's plots, stayed).
+    [Fact]
+    public void TheMeasureWindowWithNoMeasureShowsItsEmptyTable()
+    {
+      var table = (Control)Call(Open("MEASURE"), "TableCon");
+      Assert.False(((Control)Call(table, "table")).Visible);
+      var picture = new System.Drawing.Bitmap(table.Width, table.Height);
+      table.DrawToBitmap(picture, new System.Drawing.Rectangle(System.Drawing.Point.Empty, picture.Size));
+      Assert.Equal(table.BackColor.ToArgb(), picture.GetPixel(picture.Width / 2, picture.Height / 2).ToArgb());
+    }
+
     /// <summary>
     /// The sines opened, the panels shown by their commands, O1 the active lead and a 5 s selection
     /// (1.04 s to 6.04 s) laid over the trace as a drag lays it; the panels of that kind.
