@@ -155,6 +155,8 @@ namespace Ralvidor.EEG9.GridEditor
             switch (Column)
             {
                 case GridEditorColumnType.Enabled:
+                // The formula grid's Active check box (AddColumn).
+                case GridEditorColumnType.Active when Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn:
                     DoValueChanged(Column, e.RowIndex, null);
                     break;
 
@@ -486,7 +488,10 @@ namespace Ralvidor.EEG9.GridEditor
                         HeadCell.HeaderImage = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject("TableHeaderVisible_16") as Image;
 
                         // The Enabled column has a fixed scaled width and an image header. Its
-                        // check box toggles are reported through OnGridCellContentClick.
+                        // check box toggles are reported through OnGridCellContentClick, whose
+                        // ApplyValue toggles the row's flag; the cell is read-only, as Mono's check
+                        // box cell toggles its own value on a click also in a grid edited
+                        // programmatically (written back as the edit ended, toggled once more).
                         Col = new DataGridViewCheckBoxColumn();
                         Col.HeaderCell = HeadCell;
                         Col.FillWeight = Weight;
@@ -494,7 +499,7 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.MinimumWidth = SizingAndSpacing.ScaledPixels(20);
                         Col.MinimumWidth = SizingAndSpacing.ScaledPixels(20);
                         Col.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-                        Col.ReadOnly = false;
+                        Col.ReadOnly = true;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                         Col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;

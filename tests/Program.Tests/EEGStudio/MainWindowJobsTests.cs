@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -535,6 +536,22 @@ namespace Program.Tests.EEGStudio
       Assert.DoesNotContain(false, within);
     }
 
+    /// <summary>
+    /// The band ranges page with a new set of a new band: the page and its bands' grid handed to the
+    /// handler; then OK.
+    /// </summary>
+    void OnANewBand(Action<object, DataGridView> handler)
+    {
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ShowPage(dlg, "BandRangesOptionsPage");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddBandSet")).PerformClick();
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddRange")).PerformClick();
+        handler(page, (DataGridView)OnPage(page, "dgvBandranges"));
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("OPTIONS"));
+    }
+
     // The job: a band's frequency is typed into its cell and kept (Options, band ranges: a new set,
     // a new band, a click on its first cell ended the program: Mono's text-box cell put its own
     // editor in the grid, so the numeric cell's was null), and the options opened again list the set
@@ -543,20 +560,15 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void ABandsFrequencyIsTypedIntoItsCellAndKept()
     {
-      WhileShown("ApplicationOptionsDlg", dlg =>
+      OnANewBand((page, grid) =>
       {
-        object page = ShowPage(dlg, "BandRangesOptionsPage");
-        ((Elegant.Ui.Button)OnPage(page, "buttonAddBandSet")).PerformClick();
-        ((Elegant.Ui.Button)OnPage(page, "buttonAddRange")).PerformClick();
-        var grid = (DataGridView)OnPage(page, "dgvBandranges");
         int from = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "RangeFrom").Index;
         grid.CurrentCell = grid[from, 0];
         object editor = page.GetType().GetField("BandEditor", All).GetValue(page);
         editor.GetType().GetMethod("OnGridCellClick", All).Invoke(editor, new object[] { grid, new DataGridViewCellEventArgs(from, 0) });
         ((NumericUpDown)grid.EditingControl).Value = 8;
         grid.EndEdit();
-        dlg.DialogResult = DialogResult.OK;
-      }, () => Execute("OPTIONS"));
+      });
       var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
       Assert.Contains(sets, set => set.Entries.Any(band => band.From == 8));
       var listed = new List<Ralvidor.CommonData.BandSet>();
@@ -571,6 +583,22 @@ namespace Program.Tests.EEGStudio
       var reopened = new Ralvidor.Parameters.BandSetLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Assert.Contains(reopened, set => !set.IsService && set.Entries.Any(band => band.From == 8 && (band.EnabledState & Ralvidor.CommonData.ColumnEnabledState.Enable) != 0));
+    }
+
+    // The job: a band unticked by a click on its check box on the band ranges page is kept unticked by
+    // OK (Mono's check box cell toggled its own value too, and wrote it back as OK ended the edit,
+    // after the band grid had toggled the band: the band was ticked again and written so).
+    [Fact]
+    public void ABandUntickedOnTheBandRangesPageIsKeptUnticked()
+    {
+      OnANewBand((page, grid) =>
+      {
+        grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Using").Index, 0];
+        Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+        typeof(DataGridView).GetMethod("OnMouseClick", All).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+      });
+      var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
+      Assert.Equal(Ralvidor.CommonData.ColumnEnabledState.Unused, sets.Single(set => !set.IsService).Entries.Single().EnabledState);
     }
   }
 }
