@@ -198,6 +198,18 @@ namespace Elegant.Ui
                 base.OnVisibleChanged(e);
         }
 
+        /// <summary>
+        /// A child that sizes itself (AutoSize) gives the popup the size it lays itself out at, as the
+        /// library's popups fit their content: not its designer's size, which WinForms keeps as the least
+        /// size of a control that only grows (GrowOnly, a user control's default).
+        /// </summary>
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            if (child != null && child.AutoSize)
+                Size = child.Size = child.PreferredSize;
+            base.OnLayout(e);
+        }
+
         private static bool IsScreenPlacement(PopupPlacementMode mode)
         {
             return mode == PopupPlacementMode.Absolute || mode == PopupPlacementMode.AbsolutePoint || mode == PopupPlacementMode.ScreenLeft;

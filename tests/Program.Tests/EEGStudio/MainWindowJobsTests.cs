@@ -421,20 +421,18 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "C4", "C3", "C4-C3" }, cells);
     }
 
-    // The job: a new lead's electrode is chosen on the Montages page's grid, the device simulator chosen:
-    // its Active cell's selector lists the device's electrodes, and the one chosen there takes the
-    // referent of the device's referent mode (the selector listed none: a new lead started as A1-A1,
-    // the page judged electrodes against A1, and the scalp's stood in a section lead mode hides).
-    [Fact]
-    public void ANewLeadsElectrodeIsChosenOnTheLeadGrid()
+    /// <summary>
+    /// The device simulator chosen, the Montages page's new lead's Active cell double-clicked (its
+    /// electrode selector opened): the lead grid's editor, the lead's row and the grid's column of a
+    /// kind handed to the handler; then OK.
+    /// </summary>
+    void OnANewLeadsElectrodeSelector(Action<object, DataGridViewRow, Func<string, DataGridViewColumn>> handler)
     {
       Config.Data.InputDefPar.MainDevDesc = new List<Ralvidor.Hardware.DeviceDescription> { DeviceDetector.EnumerateHardwareLaunch(Ralvidor.Essentials.VendorID.Ralvidor,
         Ralvidor.Essentials.ProtocolClassID.Proto_Simulator, Ralvidor.Essentials.EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar)
         .First(d => d.HardwareClass == Ralvidor.Essentials.HardwareClassID.EEG) };
       MontageLibrary library = LibraryWithAMontageOfLeads();
       library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
-      var listed = new List<string>();
-      var cells = new List<string>();
       WhileShown("ApplicationOptionsDlg", dlg =>
       {
         object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
@@ -443,15 +441,48 @@ namespace Program.Tests.EEGStudio
         ((Elegant.Ui.Button)OnPage(page, "buttonAddLead")).PerformClick();
         DataGridViewRow row = ((DataGridView)OnPage(page, "dgvLeads")).Rows.Cast<DataGridViewRow>().Single(r => r.Cells[column("Active").Index].FormattedValue.ToString() == "?");
         leads.GetType().GetMethod("OnGridCellDoubleClick", All).Invoke(leads, new object[] { null, new DataGridViewCellEventArgs(column("Active").Index, row.Index) });
+        handler(leads, row, column);
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+    }
+
+    // The job: a new lead's electrode is chosen on the Montages page's grid, the device simulator chosen:
+    // its Active cell's selector lists the device's electrodes, and the one chosen there takes the
+    // referent of the device's referent mode (the selector listed none: a new lead started as A1-A1,
+    // the page judged electrodes against A1, and the scalp's stood in a section lead mode hides).
+    [Fact]
+    public void ANewLeadsElectrodeIsChosenOnTheLeadGrid()
+    {
+      var listed = new List<string>();
+      var cells = new List<string>();
+      OnANewLeadsElectrodeSelector((leads, row, column) =>
+      {
         object selector = leads.GetType().BaseType.GetField("UIDSelectorMenu", All).GetValue(null);
         var aux = (Elegant.Ui.Gallery)selector.GetType().GetField("galleryAux", All).GetValue(selector);
         listed.AddRange(aux.Items.Cast<object>().Select(i => i.GetType().GetProperty("UserValue").GetValue(i).ToString()));
         aux.SelectedItem = aux.Items.Cast<object>().First(i => i.GetType().GetProperty("UserValue").GetValue(i).ToString() == "C3");
         cells.AddRange(new[] { "Active", "Passive" }.Select(kind => row.Cells[column(kind).Index].FormattedValue.ToString()));
-        dlg.DialogResult = DialogResult.OK;
-      }, () => Execute("LIBRARIES"));
+      });
       Assert.Contains("Fp1", listed);
       Assert.Equal(new[] { "C3", "REF" }, cells);
+    }
+
+    // The job: a lead's electrode selector opens under its Active cell at the size it lays its
+    // electrodes out at (the popup kept the selector's designer size, which Mono's layout keeps as the
+    // least size of a control that only grows: it opened as wide as the screen, at its left edge).
+    [Fact]
+    public void ALeadsElectrodeSelectorOpensUnderItsCellAtTheSizeItLaysOut()
+    {
+      Rectangle cell = Rectangle.Empty, shown = Rectangle.Empty;
+      Size laidOut = Size.Empty;
+      OnANewLeadsElectrodeSelector((leads, row, column) =>
+      {
+        var selector = (Control)leads.GetType().BaseType.GetField("UIDSelectorMenu", All).GetValue(null);
+        cell = row.DataGridView.RectangleToScreen(row.DataGridView.GetCellDisplayRectangle(column("Active").Index, row.Index, false));
+        shown = selector.FindForm().Bounds;
+        laidOut = selector.PreferredSize;
+      });
+      Assert.Equal(new Rectangle(cell.Left, cell.Bottom, laidOut.Width, laidOut.Height), shown);
     }
 
     /// <summary>
