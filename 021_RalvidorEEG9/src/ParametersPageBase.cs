@@ -68,7 +68,7 @@ namespace Ralvidor.EEG9
         /// spans both gave the auto-size column its whole width (the page's grids and fields kept a
         /// few pixels or stood past its edge): the spanning controls take the width of their cells.
         /// </summary>
-        protected static void FitSpanningControls(params Control[] spanning)
+        internal static void FitSpanningControls(params Control[] spanning)
         {
             foreach (Control control in spanning)
             {

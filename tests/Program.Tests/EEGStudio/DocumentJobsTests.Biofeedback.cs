@@ -100,6 +100,25 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("C3", listed);
     }
 
+    // The job (-sim -newb, the EEG simulator): the protocols page shows its protocol list, the
+    // formula's grid and view and the derivation's fields side by side within the page (Mono's table
+    // gave its button columns the width of the separators and the name panel spanning them: the list
+    // lay under its buttons, the grid under the formula's buttons, the view past the page's edge).
+    [Fact]
+    public void TheProtocolsPageShowsItsColumnsWithinThePage()
+    {
+      var bounds = new List<System.Drawing.Rectangle>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        foreach (string field in "tableLayoutMain galleryProtocols flowLayoutPanelGalleryButtons dgvFormulaItems flowLayoutPanelFormulaButtons formmulaView flowLayoutPanelChannels".Split(' '))
+          bounds.Add(((Control)Call(page, field)).RectangleToScreen(((Control)Call(page, field)).ClientRectangle));
+      });
+      Assert.All(bounds.Skip(1), field => Assert.True(bounds[0].Contains(field), field + " within " + bounds[0]));
+      for (int i = 2; i < 6; i++)
+        Assert.True(bounds[i].Left >= bounds[i - 1].Right, bounds[i] + " right of " + bounds[i - 1]);
+    }
+
     /// <summary>
     /// StepTheBiofeedbackWizard with the library's protocols as the start has them: rescanned and
     /// post-processed (an empty library gets the service protocol "alpha"), none chosen before.

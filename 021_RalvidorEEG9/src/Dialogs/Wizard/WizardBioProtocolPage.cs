@@ -63,6 +63,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 		public WizardBioProtocolPage( WizardPageParameters Pars ):base( Pars)
 		{
 			InitializeComponent();
+			ParametersPageBase.FitSpanningControls(separatorParameters, separatorFormulaConfig, flowLayoutPaneltemProperties);
+			flowLayoutPaneltemProperties.Dock = DockStyle.Fill;
 
 			//--- Change Line color for some labels
 			dropDownDeviceUID.ForeColor = System.Drawing.Color.Red;
