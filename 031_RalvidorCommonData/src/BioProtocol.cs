@@ -91,5 +91,13 @@ namespace Ralvidor.CommonData
             if ((rules & ItemCompareRules.Name) > 0 && Parameters.Name != other.Parameters.Name) return false;
             return true;
         }
+
+        /// <summary>A copy with its own tests.</summary>
+        public override object Clone()
+        {
+            BioProtocol result = (BioProtocol)base.Clone();
+            if (TestList != null) result.TestList = TestList.ConvertAll(x => (BioProtocolTest)x.Clone());
+            return result;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// A test of a biofeedback protocol: its channels and its formula.
     /// </summary>
     [Serializable]
-    public class BioProtocolTest
+    public class BioProtocolTest : ICloneable
     {
         [XmlElement("Channel")]
         public List<BioTestChannelConfig> ChannelConfigList = new List<BioTestChannelConfig>();
@@ -46,6 +46,15 @@ namespace Ralvidor.CommonData
             if (ChannelConfigList.Count == 0 && Create)
                 ChannelConfigList.Add(new BioTestChannelConfig(0));
             return (ChannelConfigList.Count > 0) ? ChannelConfigList[0] : null;
+        }
+
+        /// <summary>A copy with its own channels and formula.</summary>
+        public object Clone()
+        {
+            BioProtocolTest result = (BioProtocolTest)MemberwiseClone();
+            result.ChannelConfigList = ChannelConfigList.ConvertAll(x => (BioTestChannelConfig)x.Clone());
+            if (Formula != null) result.Formula = (BioTestFormula)Formula.Clone();
+            return result;
         }
     }
 }

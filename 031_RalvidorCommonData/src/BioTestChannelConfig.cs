@@ -8,7 +8,7 @@ namespace Ralvidor.CommonData
     /// A channel of a biofeedback test, numbered ChID, and how its signals are chosen.
     /// </summary>
     [Serializable]
-    public class BioTestChannelConfig
+    public class BioTestChannelConfig : ICloneable
     {
         [XmlAttribute]
         public int ChID;
@@ -38,6 +38,14 @@ namespace Ralvidor.CommonData
                 chapList.Add(appointment);
             }
             return appointment;
+        }
+
+        /// <summary>A copy with its own appointments.</summary>
+        public object Clone()
+        {
+            BioTestChannelConfig result = (BioTestChannelConfig)MemberwiseClone();
+            result.chapList = chapList.ConvertAll(x => (ChannelAppointment)x.Clone());
+            return result;
         }
 
         public BioTestChannelConfig()

@@ -100,6 +100,31 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("C3", listed);
     }
 
+    // The job (-sim -newb, the EEG simulator): an electrode chosen for a copy of the service protocol
+    // leaves the original as it was (a protocol's clone, the library's copy and the session's, shared
+    // its tests, their derivations and formulas with the original).
+    [Fact]
+    public void AnElectrodeChosenForAProtocolsCopyLeavesTheOriginal()
+    {
+      var shown = new List<string>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        var protocols = (Elegant.Ui.Gallery)Call(page, "galleryProtocols");
+        object original = protocols.SelectedItem;
+        Action primary = () => shown.Add(((Control)Call(page, "dropDownPrimaryUID")).Text);
+        primary();
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+        var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+        electrodes.SelectedItem = electrodes.Items.Cast<GalleryValue>().Single(v => v.UserValue == "F4");
+        primary();
+        protocols.SelectedItem = original;
+        primary();
+      });
+      Assert.Equal(new[] { shown[0], "F4", shown[0] }, shown);
+    }
+
     // The job (-sim -newb, the EEG simulator): the protocols page shows its protocol list, the
     // formula's grid and view and the derivation's fields side by side within the page (Mono's table
     // gave its button columns the width of the separators and the name panel spanning them: the list
