@@ -74,10 +74,13 @@ namespace Ralvidor.EEG9
 			{
 				LockGrid(true);
 				var l = new GridEditorBindingSource<ElectrodeGridObject>(this);
-				if (p.Electrodes != null)
+				// A commutation keeps only its electrodes that differ from their defaults: the rows are the
+				// device's inputs, the full commutation's electrodes (the shown one's where it names them).
+				List<Electrode> rows = FullCommutation != null ? FullCommutation.Electrodes : p.Electrodes;
+				if (rows != null)
 				{
 					int[] numbers = new int[16];
-					foreach (Electrode e in p.Electrodes)
+					foreach (Electrode e in rows)
 					{
 						ElectrodeGridObject o = ToObject(e);
 						int device = Math.Max(0, Math.Min(numbers.Length - 1, e.DeviceIndex));
@@ -100,7 +103,9 @@ namespace Ralvidor.EEG9
 		private ElectrodeGridObject ToObject(Electrode e)
 		{
 			ElectrodeGridObject o = new ElectrodeGridObject();
-			o.DefaultElectrode = (Electrode)e.Clone();
+			// The row shows the name and position an electrode kept without them takes (their defaults).
+			e = o.DefaultElectrode = (Electrode)e.Clone();
+			e.ValidateParameters();
 			o.Using = e.State == ElectrodeState.Enabled;
 			o.PrimaryUID = e.PhysicalUID;
 			o.SecondaryUID = e.LogicalUID;
@@ -122,7 +127,7 @@ namespace Ralvidor.EEG9
 				return;
 			}
 			Item.Parameters.Status = LibraryItemStatus.Modified;
-			List<Electrode> electrodes = new List<Electrode>();
+			p.Electrodes = new List<Electrode>();
 			for (int i = 0; i < bindingSource.Count; i++)
 			{
 				ElectrodeGridObject o = bindingSource.List[i] as ElectrodeGridObject;
@@ -149,9 +154,8 @@ namespace Ralvidor.EEG9
 				{
 					e.Coords = null;
 				}
-				electrodes.Add(e);
+				p.IncorporateElectrode(e, e.StandardPhysicalName);
 			}
-			p.Electrodes = electrodes;
 			p.Settings = (CommutationProfileSettings)Settings.Clone();
 			p.GroupManager = GroupMan != null ? (ElectrodeGroupManager)GroupMan.Clone() : new ElectrodeGroupManager();
 		}

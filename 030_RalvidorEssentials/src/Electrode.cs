@@ -105,19 +105,24 @@ namespace Ralvidor.Essentials
         }
 
         /// <summary>
-        /// The first electrode shown as uid. When there is none, CreateDefault gives a new
-        /// electrode with the defaults of uid, otherwise null.
+        /// The first electrode shown as uid; ValidateParameters fills its empty name and missing
+        /// position (a commutation keeps neither where they are the defaults). When there is none,
+        /// ValidateParameters gives a new electrode with the defaults of uid, otherwise null.
         /// </summary>
-        public static Electrode GetElectrodeInstanceForLogical(List<Electrode> Electrodes, UID uid, bool CreateDefault)
+        public static Electrode GetElectrodeInstanceForLogical(List<Electrode> Electrodes, UID uid, bool ValidateParameters)
         {
             if (Electrodes != null)
             {
                 foreach (Electrode el in Electrodes)
                 {
-                    if (el != null && el.LogicalUID == uid) return el;
+                    if (el != null && el.LogicalUID == uid)
+                    {
+                        if (ValidateParameters) el.ValidateParameters();
+                        return el;
+                    }
                 }
             }
-            return CreateDefault ? new Electrode(uid) : null;
+            return ValidateParameters ? new Electrode(uid) : null;
         }
 
         /// <summary>

@@ -421,6 +421,14 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "C4", "C3", "C4-C3" }, cells);
     }
 
+    /// <summary>The device simulator chosen on the Devices page (Ralvidor, InterfaceName_Virtual, its row ticked).</summary>
+    static void ChooseTheDeviceSimulator()
+    {
+      Config.Data.InputDefPar.MainDevDesc = new List<Ralvidor.Hardware.DeviceDescription> { DeviceDetector.EnumerateHardwareLaunch(Ralvidor.Essentials.VendorID.Ralvidor,
+        Ralvidor.Essentials.ProtocolClassID.Proto_Simulator, Ralvidor.Essentials.EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar)
+        .First(d => d.HardwareClass == Ralvidor.Essentials.HardwareClassID.EEG) };
+    }
+
     /// <summary>
     /// The device simulator chosen, the Montages page's new lead's Active cell double-clicked (its
     /// electrode selector opened): the lead grid's editor, the lead's row and the grid's column of a
@@ -428,9 +436,7 @@ namespace Program.Tests.EEGStudio
     /// </summary>
     void OnANewLeadsElectrodeSelector(Action<object, DataGridViewRow, Func<string, DataGridViewColumn>> handler)
     {
-      Config.Data.InputDefPar.MainDevDesc = new List<Ralvidor.Hardware.DeviceDescription> { DeviceDetector.EnumerateHardwareLaunch(Ralvidor.Essentials.VendorID.Ralvidor,
-        Ralvidor.Essentials.ProtocolClassID.Proto_Simulator, Ralvidor.Essentials.EnumOptions.RefreshUserAttach, HardwareType.Primary, Config.Data.SysPar)
-        .First(d => d.HardwareClass == Ralvidor.Essentials.HardwareClassID.EEG) };
+      ChooseTheDeviceSimulator();
       MontageLibrary library = LibraryWithAMontageOfLeads();
       library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
       WhileShown("ApplicationOptionsDlg", dlg =>
@@ -565,6 +571,34 @@ namespace Program.Tests.EEGStudio
       }, () => Execute("OPTIONS"));
       Assert.All(widths, width => Assert.InRange(width, 120, 1000));
       Assert.DoesNotContain(false, within);
+    }
+
+    // The job: the Commutations page lists a commutation's electrodes, the device's inputs, and one renamed there
+    // is written (a commutation keeps only the electrodes that differ from their defaults, and the grid listed
+    // those alone: none for the default commutation or a new one).
+    [Fact]
+    public void TheCommutationsPageListsTheDevicesElectrodesAndOneRenamedThereIsWritten()
+    {
+      ChooseTheDeviceSimulator();
+      var names = new List<string>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ShowPage(dlg, "CommutationOptionsPage");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddCommutation")).PerformClick();
+        var grid = (DataGridView)OnPage(page, "dgvElectrodes");
+        int name = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").Index;
+        names.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[name].FormattedValue.ToString()));
+        grid.CurrentCell = grid[name, names.IndexOf("C3")];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = "Xa";
+        grid.EndEdit();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("OPTIONS"));
+      Assert.Contains("Fp1", names);
+      var library = (CommutationProfileLibrary)T("Program").GetField("CommProfileList", All).GetValue(null);
+      var reopened = new CommutationProfileLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Contains(reopened, profile => profile.Electrodes?.Any(e => e.LogicalUID == Ralvidor.Essentials.UID.C3 && e.Name == "Xa") == true);
     }
 
     /// <summary>
