@@ -140,6 +140,10 @@ namespace Elegant.Ui
             if (!filtering)
                 Application.AddMessageFilter(this);
             filtering = true;
+            // Mono's modal loop disables the window of each form made before a dialog opens, behind its
+            // Enabled (still true): a popup made before the dialog shown now takes its clicks again.
+            host.Enabled = false;
+            host.Enabled = true;
             host.Show();
             // A menu fits the items it shows now (their visibility is set before each show).
             if (this is PopupMenu)

@@ -491,6 +491,25 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new Rectangle(cell.Left, cell.Bottom, laidOut.Width, laidOut.Height), shown);
     }
 
+    // The job: a lead's electrode selector takes its clicks when the options are opened again (its popup is made
+    // as it first opens, and Mono's modal loop disables the window of each form made before a dialog opens: from
+    // the options' second opening on, a click chose no electrode).
+    [Fact]
+    public void ALeadsElectrodeSelectorTakesItsClicksWhenTheOptionsAreOpenedAgain()
+    {
+      MethodInfo isEnabled = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("IsEnabled", All);
+      var enabled = new List<bool>();
+      for (int i = 0; i < 2; i++)
+        OnANewLeadsElectrodeSelector((leads, row, column) =>
+        {
+          object selector = leads.GetType().BaseType.GetField("UIDSelectorMenu", All).GetValue(null);
+          enabled.Add((bool)isEnabled.Invoke(null, new object[] { ((Control)selector).FindForm().Handle }));
+          var aux = (Elegant.Ui.Gallery)selector.GetType().GetField("galleryAux", All).GetValue(selector);
+          aux.SelectedItem = aux.Items.Cast<object>().First(item => item.GetType().GetProperty("UserValue").GetValue(item).ToString() == "C3");
+        });
+      Assert.Equal(new[] { true, true }, enabled);
+    }
+
     /// <summary>
     /// The Plugins page (the data transfer command's) handed to the handler with a plug-in in the
     /// library, "Viewer" of /usr/bin/true; then OK.
