@@ -372,7 +372,8 @@ namespace Program.Tests.EEGStudio
 
     // The job: the Montages page shows the library's list, a montage's leads and its head in their
     // columns, within the page (Mono's table left them a few pixels wide, the head past the page's
-    // edge), and a lead added there is in the montage OK writes (an edited montage was not written).
+    // edge; the options' page list, as wide as its key names, left the list and the grid 160 px),
+    // and a lead added there is in the montage OK writes (an edited montage was not written).
     [Fact]
     public void TheMontagesPageShowsItsColumnsAndALeadAddedThereIsWritten()
     {
@@ -390,7 +391,7 @@ namespace Program.Tests.EEGStudio
         dlg.DialogResult = DialogResult.OK;
       }, () => Execute("LIBRARIES"));
 
-      Assert.All(widths, width => Assert.InRange(width, 150, 1000));
+      Assert.All(widths, width => Assert.InRange(width, 200, 1000));
       Assert.InRange(right, 0, pageWidth);
       var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
@@ -569,7 +570,8 @@ namespace Program.Tests.EEGStudio
     // The job: the Commutations, band ranges and Labels pages show their grids, lists and fields in
     // their columns, within the page (Mono's table gave an auto-size column the width of the
     // controls spanning it: the electrode and band grids were 80-115 px, the right-hand fields and
-    // the head's caption past the page's edge).
+    // the head's caption past the page's edge; the page list, as wide as its key names, left the
+    // electrode grid 179 px, its columns cut).
     [Fact]
     public void TheCommutationsBandsAndLabelsPagesShowTheirColumnsWithinThePage()
     {
@@ -588,7 +590,7 @@ namespace Program.Tests.EEGStudio
         }
         dlg.DialogResult = DialogResult.Cancel;
       }, () => Execute("OPTIONS"));
-      Assert.All(widths, width => Assert.InRange(width, 120, 1000));
+      Assert.All(widths, width => Assert.InRange(width, 180, 1000));
       Assert.DoesNotContain(false, within);
     }
 
