@@ -166,7 +166,7 @@ namespace Program.Tests.Converters
 
     // The document's view exported to WinEEG and imported back: its leads valid, and the lead's
     // values (microvolts) over the exported ticks.
-    float[] ExportedAndReadBack(GARLARADocument doc, Session session, UID uid)
+    float[] ExportedAndReadBack(GARLARADocument doc, Session session, UID uid, Action<Session> check = null)
     {
       string eeg = Path.Combine(dir, "rec.eeg"), back = Path.Combine(dir, "back.garlara");
       EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
@@ -181,6 +181,8 @@ namespace Program.Tests.Converters
       Assert.True(again.OpenDocument(back, false));
       var read = again.GetSession(0);
       AssertLeadsValid(again, read);
+      if (check != null)
+        check(read);
       var lead = read.Input.GetChannel(uid);
       var source = read.Input.GetDataSource(lead.DataSourceID);
       Assert.Equal(EdfRoundTripTests.Ticks, source.TotalExpandedSampleCount);
@@ -200,6 +202,38 @@ namespace Program.Tests.Converters
       return values;
     }
 
+    // Imports an MDFF file into a document and opens it with its views.
+    Session ImportMdff(string file, out GARLARADocument doc)
+    {
+      string imported = Path.Combine(dir, "imported.garlara");
+      var mdff = new ImportDataProcessorMDFF(file, imported, null);
+      Assert.True(mdff.InitializeFileProcessing());
+      mdff.ProcessDataInterval();
+      mdff.FinalizeFileProcessing();
+      doc = new GARLARADocument();
+      Assert.True(doc.OpenDocument(imported, false));
+      var session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
+      Assert.True(session.CreateActiveViews());
+      return session;
+    }
+
+    // The job: a WinEEG file's leads read back under their names and the UIDs the README gives:
+    // the first commit's export codes and import tables disagree by themselves, so an MDFF's FPZ
+    // reads back as OZ and its FCZ as TP7, an EDF's Poly1 (BIO1) as BIO2; a 10-20 lead keeps its own.
+    [Fact]
+    public void AWinEegFilesLeadsReadBackUnderTheUidsTheReadmeGives()
+    {
+      Func<Session, string[], UID[]> uids = (read, names) => names.Select(name => read.Input.Channels.Cast<InputCompositeChannel>().Single(c => c.Name == name).UID).ToArray();
+      string edf = Path.Combine(dir, "poly.edf");
+      GARLARADocument doc;
+      var session = ImportMdff(MdffImportTests.MakeMdff(dir, new[] { UID.CZ, UID.FPZ, UID.FCZ }, new[] { "CZ", "FPZ", "FCZ" }), out doc);
+      ExportedAndReadBack(doc, session, UID.CZ, read => Assert.Equal(new[] { UID.CZ, UID.OZ, UID.TP7 }, uids(read, new[] { "CZ", "FPZ", "FCZ" })));
+
+      EdfRoundTripTests.WriteEdf(edf, new[] { "EEG C3", "Poly1" });
+      session = EdfRoundTripTests.ImportWithViews(edf, Path.Combine(dir, "poly.garlara"), out doc);
+      ExportedAndReadBack(doc, session, UID.C3, read => Assert.Equal(new[] { UID.C3, UID.BIO2 }, uids(read, new[] { "C3", "Poly1" })));
+    }
+
     // The job: a document imported from MDFF (its leads in the MDFF import's recording mode, or in
     // its extended recording mode for a file of the extended format, which holds the extended mode's
     // channel) exported to WinEEG from the view imports back with its leads and samples.
@@ -208,15 +242,8 @@ namespace Program.Tests.Converters
     [InlineData(true)]
     public void ExportsAnMdffImportToWinEeg(bool extended)
     {
-      string imported = Path.Combine(dir, "imported.garlara");
-      var mdff = new ImportDataProcessorMDFF(extended ? MdffImportTests.MakeMdff(dir, new[] { UID.FP1, UID.FP2, UID.EXTENDED_MODE_CODE }, new[] { "Fp1", "Fp2", "Ext" }) : MdffImportTests.MakeMdff(dir), imported, null);
-      Assert.True(mdff.InitializeFileProcessing());
-      mdff.ProcessDataInterval();
-      mdff.FinalizeFileProcessing();
-      var doc = new GARLARADocument();
-      Assert.True(doc.OpenDocument(imported, false));
-      var session = EdfRoundTripTests.SaveAndReopen(imported, ref doc);
-      Assert.True(session.CreateActiveViews());
+      GARLARADocument doc;
+      var session = ImportMdff(extended ? MdffImportTests.MakeMdff(dir, new[] { UID.FP1, UID.FP2, UID.EXTENDED_MODE_CODE }, new[] { "Fp1", "Fp2", "Ext" }) : MdffImportTests.MakeMdff(dir), out doc);
       float[] values = ExportedAndReadBack(doc, session, UID.FP2);
       for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
         Assert.InRange(values[t], MdffImportTests.Sample(t, 1) * 0.25f - 0.3f, MdffImportTests.Sample(t, 1) * 0.25f + 0.3f);
