@@ -82,7 +82,7 @@ namespace Windows.Devices.Bluetooth
                 if (device.Disposed(this))
                     return new GattDeviceServicesResult(GattCommunicationStatus.Unreachable, null);
                 SetStatus(BluetoothConnectionStatus.Connected);
-                return new GattDeviceServicesResult(GattCommunicationStatus.Success, device.Services.Where(which).ToList());
+                return new GattDeviceServicesResult(GattCommunicationStatus.Success, device.Services.Where(which).Select(s => s.For(this)).ToList());
             });
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Windows.Devices.Bluetooth.GenericAttributeProfile: the services and characteristics of a stand-in device.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Windows.Devices.Bluetooth;
 using Windows.Foundation;
@@ -144,6 +145,14 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
             Session = new GattSession();
         }
 
+        /// <summary>
+        /// The service as one connection sees it: its characteristics are that connection's.
+        /// </summary>
+        internal GattDeviceService For(BluetoothLEDevice connection)
+        {
+            return new GattDeviceService(Uuid, characteristics.Select(c => new GattCharacteristic(c, connection)).ToArray());
+        }
+
         public Guid Uuid { get; private set; }
         public GattSession Session { get; private set; }
         public GattSharingMode SharingMode { get; private set; }
@@ -177,10 +186,13 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
     /// <summary>
     /// A characteristic holding a value: read gives it, write replaces it, and while notifications
     /// or indications are on, the device sends it every 50 ms with a running sample number in
-    /// its first four bytes.
+    /// its first four bytes. Each connection has its own, sharing the device's value; a released
+    /// connection's characteristics reach the device and its handlers no more.
     /// </summary>
     public sealed class GattCharacteristic
     {
+        private readonly GattCharacteristic own;
+        private readonly BluetoothLEDevice connection;
         private byte[] value;
         private Timer notifier;
         private int sample;
@@ -191,6 +203,15 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
             UserDescription = userDescription;
             CharacteristicProperties = properties;
             this.value = value;
+            own = this;
+        }
+
+        internal GattCharacteristic(GattCharacteristic own, BluetoothLEDevice connection)
+            : this(own.Uuid, own.UserDescription, own.CharacteristicProperties, null)
+        {
+            this.own = own;
+            this.connection = connection;
+            Device = own.Device;
         }
 
         internal StandInDevice Device { get; set; }
@@ -242,12 +263,12 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
         private byte[] Value
         {
-            get { lock (this) return (byte[])value.Clone(); }
+            get { lock (own) return (byte[])own.value.Clone(); }
         }
 
         private GattCommunicationStatus Check(GattCharacteristicProperties needed)
         {
-            if (!Device.Connected)
+            if (Device.Disposed(connection))
                 return GattCommunicationStatus.Unreachable;
             return (CharacteristicProperties & needed) == needed ? GattCommunicationStatus.Success : GattCommunicationStatus.ProtocolError;
         }
@@ -256,8 +277,8 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
         {
             GattCommunicationStatus status = Check(writeOption == GattWriteOption.WriteWithResponse ? GattCharacteristicProperties.Write : GattCharacteristicProperties.WriteWithoutResponse);
             if (status == GattCommunicationStatus.Success)
-                lock (this)
-                    value = ((Storage.Streams.Buffer)buffer).ToArray();
+                lock (own)
+                    own.value = ((Storage.Streams.Buffer)buffer).ToArray();
             return status;
         }
 
@@ -270,6 +291,11 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
 
         private void SendSample()
         {
+            if (Device.Disposed(connection))
+            {
+                StopNotifying();
+                return;
+            }
             byte[] bytes = Value;
             byte[] number = BitConverter.GetBytes(Interlocked.Increment(ref sample));
             Array.Copy(number, bytes, Math.Min(number.Length, bytes.Length));
@@ -283,7 +309,7 @@ namespace Windows.Devices.Bluetooth.GenericAttributeProfile
             }
         }
 
-        internal void StopNotifying()
+        private void StopNotifying()
         {
             Timer timer = notifier;
             notifier = null;

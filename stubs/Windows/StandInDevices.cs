@@ -28,7 +28,6 @@ namespace Windows
 
     internal class StandInDevice
     {
-        private readonly List<BluetoothLEDevice> connections = new List<BluetoothLEDevice>();
         private readonly HashSet<BluetoothLEDevice> released = new HashSet<BluetoothLEDevice>();
 
         public StandInDevice(ulong address, string name, int signalStrength, params GattDeviceService[] services)
@@ -59,37 +58,18 @@ namespace Windows
         }
 
         /// <summary>
-        /// True while a BluetoothLEDevice that asked for services is not disposed.
+        /// True for a disposed BluetoothLEDevice: its connection is released.
         /// </summary>
-        public bool Connected
-        {
-            get { lock (connections) return connections.Count > 0; }
-        }
-
         public bool Disposed(BluetoothLEDevice connection)
         {
-            lock (connections)
-            {
-                if (released.Contains(connection))
-                    return true;
-                if (!connections.Contains(connection))
-                    connections.Add(connection);
-                return false;
-            }
+            lock (released)
+                return released.Contains(connection);
         }
 
         public void Release(BluetoothLEDevice connection)
         {
-            lock (connections)
-            {
-                connections.Remove(connection);
+            lock (released)
                 released.Add(connection);
-                if (connections.Count > 0)
-                    return;
-            }
-            foreach (GattDeviceService service in Services)
-                foreach (GattCharacteristic characteristic in service.GetCharacteristicsAsync().AsTask().Result.Characteristics)
-                    characteristic.StopNotifying();
         }
     }
 }

@@ -82,6 +82,23 @@ namespace Program.Tests.BTHLEFW
       Assert.Equal(BLEErrorState.NotConnected, device.ErrorState);
     }
 
+    // The first commit's harness disconnects while its unsubscribes are still on their way.
+    [Fact]
+    public void ASubscriptionAfterAnotherConnectionsDisconnectIsNotified()
+    {
+      for (int run = 0; run < 3; run++)
+      {
+        BLEDEV.Run_();
+        var device = new BLEDevice(new BLEDeviceDescription(0x086BD70B7B60));
+        int changes = 0;
+        Assert.True(device.Connect((s, e) => Interlocked.Increment(ref changes)));
+        device.Subscribe(PPG, 557, Sync);
+        WaitFor(() => changes >= 2);
+        device.Disconnect(true, Sync);
+        Assert.True(changes >= 2, "run " + run + ": " + changes + " notifications");
+      }
+    }
+
     [Fact]
     public void ConnectFailsForADeviceOutOfRange()
     {
