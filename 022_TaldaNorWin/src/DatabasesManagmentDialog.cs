@@ -7,19 +7,22 @@ using TaldaNor.Configuration;
 namespace TaldaNor.Win {
 	/// <summary>
 	/// Chooses the database to work with from the list of databases, or adds a new one by name and
-	/// file. OK makes the chosen one active and the program's database file.
+	/// file (offered after the name). OK makes the chosen one active and the program's database file.
 	/// </summary>
 	public class DatabasesManagmentDialog : Form {
 		private readonly WindowsFormsApplication application;
 		private readonly ListBox databasesList = new ListBox { Dock = DockStyle.Fill, DisplayMember = "Name" };
-		private readonly TextBox nameBox = new TextBox { Dock = DockStyle.Top, Text = "TaldaNor" };
+		private readonly TextBox nameBox = new TextBox { Dock = DockStyle.Top };
 		private readonly TextBox fileBox = new TextBox { Dock = DockStyle.Top };
 
 		public DatabasesManagmentDialog(WindowsFormsApplication application) {
 			this.application = application;
 			Text = "Databases";
 			Size = new System.Drawing.Size(500, 350);
-			fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", "TaldaNor.mdb");
+			// A database keeps its files in the FileData folder beside its file: each name is offered
+			// a file of its own in a folder of its own.
+			nameBox.TextChanged += (s, e) => fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", nameBox.Text, nameBox.Text + ".mdb");
+			nameBox.Text = "TaldaNor";
 			Button add = new Button { Text = "Add", Dock = DockStyle.Top };
 			add.Click += (s, e) => AddDatabase(nameBox.Text, fileBox.Text);
 			Button properties = new Button { Text = "Properties" };

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
+using TaldaNor.Configuration;
+using TaldaNor.FileSystemData.BusinessObjects;
 using TaldaNor.Win;
 using Xunit;
 
@@ -44,6 +46,25 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal("1", facts["PatientsCount"]);
                 Assert.Equal("0", facts["ExaminationsCount"]);
                 Assert.Equal("City Clinic", facts["Organization"]);
+            }
+        }
+
+        /// <summary>A database keeps its files beside its file: two added in the dialog by their names keep them apart.</summary>
+        [Fact]
+        public void DatabasesAddedInTheDialogKeepTheirFilesApart()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            using (DatabasesManagmentDialog dialog = new DatabasesManagmentDialog(null))
+            {
+                dialog.Show();
+                TextBox name = All(dialog).OfType<TextBox>().Single(t => t.Text == "TaldaNor");
+                Button add = All(dialog).OfType<Button>().Single(b => b.Text == "Add");
+                name.Text = "Clinic2";
+                add.PerformClick();
+                name.Text = "TaldaNor";
+                add.PerformClick();
+                List<string> files = Config.Data.DatabasesList.Databases.Select(d => FileSystemStoreConfig.GetFileData(d.FileName)).ToList();
+                Assert.Equal(2, files.Distinct().Count());
             }
         }
     }
