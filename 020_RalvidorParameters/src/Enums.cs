@@ -35,6 +35,7 @@ namespace Ralvidor.Parameters
         [XmlIgnore] Normalize = GenerateFileNameEnabled,
         GenerateFileNameEnabled = 1,
         [XmlIgnore] CheckUniqueName = CheckDuplicateNameEnabled,
+        [XmlIgnore] AffectCurrentDefault = CheckDuplicateNameEnabled,
         CheckDuplicateNameEnabled = 2,
         SortEnabled = 4,
         All = 15,
@@ -55,13 +56,15 @@ namespace Ralvidor.Parameters
         AddVitalOnly = 0x8000,
         AddImmediately = 0x10000,
         AddToFavoriteOrService = 0x20000,
-        AffectImpActive = 0x40000,
-        AffectCurrService = 0x80000,
-        AffectCurrentDefault = 0x100000,
         _lib_item_userpresenter = 0x200000,
         // names the montage page asks for a service item with
         Add = AddIfNotFound,
         Load = 0x400000,
+        // how a library page adds an item's copy: with a file name of its own, sorted, and with a
+        // unique name (AffectCurrentDefault) unless it copies the "current" item, whose name no
+        // other item has; their places keep Mono's ToString on the first names
+        [XmlIgnore] AffectImpActive = GenerateFileNameEnabled,
+        [XmlIgnore] AffectCurrService = SortEnabled,
     }
 
     public enum ChannelInfoPrintMode : byte

@@ -792,8 +792,8 @@ namespace Ralvidor.EEG9
       newItem.Parameters.CompactFileName = "";
       bool existsCurrentServiceItem = true;
       // When a service item with the "current" service ID is copied, the search below checks
-      // whether another non-"current" item already has the same name; the default-item flag is
-      // added only when such an item exists or when the copied item is not that service item.
+      // whether another non-"current" item already has the same name; the copy's name is made
+      // unique only when such an item exists or when the copied item is not that service item.
       if (newItem.IsService && newItem.Parameters.ServiceID == "current")
       {
         existsCurrentServiceItem = false;

@@ -70,13 +70,7 @@ namespace Program.Tests.EEGStudio
     public void TheBiofeedbackWizardsServiceProtocolMonitorsTheDevicesLeads()
     {
       StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00005", dlg => Call(dlg, "buttonFinish_Click", null, EventArgs.Empty));
-      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
-      var controller = (CommandManager)Call(form, "controller");
-      controller["MON"].Execute();
-      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
-      var scroll = (System.Threading.Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
-      controller["STOP"].Execute();
-      WaitFor(() => !scroll.IsAlive);
+      Session session = MonitorTheWizardsDocument();
       Assert.NotEmpty(session.ActiveView.DataSources);
       // The montage's leads: the device's EEG channels (not its event channel).
       Assert.Equal(session.Input.Channels.Select(c => c.UID).Where(u => UIDDefaultsEx.GetType(u) == UTID.EEG), session.View.Channels.Select(c => c.UID));
@@ -125,6 +119,25 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { shown[0], "F4", shown[0] }, shown);
     }
 
+    // The job (-sim -newb, the EEG simulator): a copy of the service protocol given F4 is the one
+    // the wizard's OK checks and MON draws (the copy was added with no file
+    // name, so the wizard took the original, whose REF-REF it refused).
+    [Fact]
+    public void TheWizardTakesTheProtocolsCopy()
+    {
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+        var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+        electrodes.SelectedItem = electrodes.Items.Cast<GalleryValue>().Single(v => v.UserValue == "F4");
+        Call(dlg, "buttonFinish_Click", null, EventArgs.Empty);
+      });
+      Session session = MonitorTheWizardsDocument();
+      Assert.Equal(new[] { "F4" }, session.View.Channels.Select(c => c.UID.ToString()));
+    }
+
     // The job (-sim -newb, the EEG simulator): the protocols page shows its protocol list, the
     // formula's grid and view and the derivation's fields side by side within the page (Mono's table
     // gave its button columns the width of the separators and the name panel spanning them: the list
@@ -142,6 +155,19 @@ namespace Program.Tests.EEGStudio
       Assert.All(bounds.Skip(1), field => Assert.True(bounds[0].Contains(field), field + " within " + bounds[0]));
       for (int i = 2; i < 6; i++)
         Assert.True(bounds[i].Left >= bounds[i - 1].Right, bounds[i] + " right of " + bounds[i - 1]);
+    }
+
+    /// <summary>MON on the document the wizard's OK opened, until it has data, then STOP; its session.</summary>
+    Session MonitorTheWizardsDocument()
+    {
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      var controller = (CommandManager)Call(form, "controller");
+      controller["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      var scroll = (System.Threading.Thread)Call(Call(Call(Window, "mview"), "ScrollProcess"), "thread");
+      controller["STOP"].Execute();
+      WaitFor(() => !scroll.IsAlive);
+      return session;
     }
 
     /// <summary>
