@@ -126,6 +126,7 @@ namespace Ralvidor.Hardware
             }
         }
 
+        /// <summary>Adjusts the entry of each channel measured whose correction is on (the table's "on" column).</summary>
         private void ForEachMeasured(Resource_MultiChannel Resource, Action<CalEntry, EmitterMeasureValueSet> adjust)
         {
             if (Resource == null)
@@ -134,7 +135,7 @@ namespace Ralvidor.Hardware
             }
             foreach (EmitterDescription em in Resource.EmitterFactory)
             {
-                if (em.CalEntryLink != null && em.StatMsrValues.Count > 0)
+                if (em.CalEntryLink != null && em.CalEntryLink.CorrectionEnabled && em.StatMsrValues.Count > 0)
                 {
                     adjust(em.CalEntryLink, em.StatMsrValues);
                 }

@@ -137,7 +137,8 @@ namespace Program.Tests.EEGStudio
 
     // The job: CAL's gain fit during a recording (EEG input, no test signal) gathers the leads'
     // data and fits each lead's gain in the dialog's profile: the simulator's 50 uV sine (100 uV
-    // peak to peak) is a tenth of the gain script's 1 mV, so each gain is 10 (shown as 0.100). OK
+    // peak to peak) is a tenth of the gain script's 1 mV, so each gain is 10 (shown as 0.100), but
+    // a lead unticked in the fine-tuning page's table keeps its gain (Fp2 was fitted too). OK
     // applies the profile to the amplifier, which keeps it after STOP for its next input.
     [Fact]
     public void TheCalibrationsGainFitAdjustsTheLeadsGains()
@@ -149,6 +150,9 @@ namespace Program.Tests.EEGStudio
         MainWindowJobsTests.WhileShown("CalibrationDlg", dlg =>
         {
           Assert.True(((Control)Call(dlg, "splitButtonFitGain")).Enabled);
+          ((Elegant.Ui.Ribbon)Call(dlg, "ribbonCalibration")).CurrentTabPage = (Elegant.Ui.RibbonTabPage)Call(dlg, "ribbonTabPageCal");
+          var table = (DataGridView)Call(Call(dlg, "table"), "datagrid");
+          Call(Call(dlg, "table"), "OnDataGridCellContentClick", table, new DataGridViewCellEventArgs(table.Columns["check"].Index, 1));
           Call(dlg, "splitButtonFitGain_ButtonClick", null, System.EventArgs.Empty);
           WaitFor(() => Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "AssemblyLine") is object line
             && Call(line, "StatAccumulatorState").ToString() == "Idle");
@@ -157,7 +161,8 @@ namespace Program.Tests.EEGStudio
         }, () => Controller["CAL"].Execute());
       }
       finally { StopInput(); }
-      Assert.All(gains, g => Assert.InRange(g, 9.9f, 10.1f));
+      Assert.Equal(1f, gains[1]);
+      Assert.All(gains.Where((g, i) => i != 1), g => Assert.InRange(g, 9.9f, 10.1f));
 
       Controller["MON"].Execute();
       List<float> kept = null;
