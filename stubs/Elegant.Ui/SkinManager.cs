@@ -22,7 +22,8 @@ namespace Elegant.Ui
             foreach (string name in new[] { "ToggleButton.SmallImage", "ToggleButton.LargeImage", "Button.SmallImage", "Button.LargeImage" })
                 Add(name, s => new PaintInformation { BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Control } });
             // A check box's own states (CheckBoxState) draw their check glyph as a texture, the way
-            // a skin's check glyphs come; any other state keeps the plain colour.
+            // a skin's check glyphs come; any other state keeps the plain colour. The tick stands in
+            // the states the callers draw a checked box by (see Ticked).
             Add("CheckBox.SmallImage", s => new CheckBoxPaintInformation
             {
                 BackgroundGlyph = new Glyph { BackgroundColor = SystemColors.Window },
@@ -31,11 +32,19 @@ namespace Elegant.Ui
             });
         }
 
+        /// <summary>
+        /// The states whose check glyph holds the tick. The callers read a skin's check glyphs as a
+        /// box's four looks, unchecked, checked, unchecked and checked under the mouse: the derivation
+        /// panel's selector as Normal, Pressed, Hovered and PressedHovered, IntervalTreeView as the
+        /// images 0 to 3 its list takes from UncheckedNormal, UncheckedDisabled, CheckedNormal and
+        /// CheckedDisabled (its nodes draw image 1 checked, 3 checked under the mouse).
+        /// </summary>
+        private static readonly CheckBoxState[] Ticked = { CheckBoxState.Pressed, CheckBoxState.PressedHovered, CheckBoxState.UncheckedDisabled, CheckBoxState.CheckedDisabled };
+
         /// <summary>A 13-pixel check box in that state, drawn as the system draws one.</summary>
         private static Bitmap CheckBoxTexture(CheckBoxState state)
         {
-            string name = state.ToString();
-            ButtonState look = (name.StartsWith("Checked") ? ButtonState.Checked : ButtonState.Normal) | (name.EndsWith("Disabled") ? ButtonState.Inactive : ButtonState.Normal);
+            ButtonState look = System.Array.IndexOf(Ticked, state) >= 0 ? ButtonState.Checked : ButtonState.Normal;
             Bitmap texture = new Bitmap(13, 13);
             using (Graphics g = Graphics.FromImage(texture))
                 ControlPaint.DrawCheckBox(g, 0, 0, 13, 13, look);

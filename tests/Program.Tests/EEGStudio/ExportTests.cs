@@ -62,8 +62,9 @@ namespace Program.Tests.EEGStudio
     }
 
     // The export command's wizard: the session's whole record and its markers' selection are
-    // offered; EDF+ and the selection (the first 2 s) chosen and the file named, OK hands
-    // ExportManager the format's parameters and that interval, and the EDF+ file holds it alone.
+    // offered; EDF+ and the selection (the first 2 s) chosen (its tick drawn: dark pixels left of its
+    // label, which it lacks unchecked) and the file named, OK hands ExportManager the format's
+    // parameters and that interval, and the EDF+ file holds it alone.
     [Fact]
     public void TheExportWizardExportsTheChosenFormatOverTheChosenInterval()
     {
@@ -84,6 +85,7 @@ namespace Program.Tests.EEGStudio
         session.RecalculateOffsets();
         string edf = Path.Combine(home, "out", "rec.edf");
 
+        var tick = new List<int>();
         using (var wizard = (Form)Activator.CreateInstance(typeof(Config).Assembly.GetType("Ralvidor.EEG9.ExportWizardDlg"), true))
         {
           wizard.GetType().GetMethod("Setup").Invoke(wizard, new object[] { session, Config.Data.ExportPar, doc.DocumentFileName });
@@ -92,11 +94,23 @@ namespace Program.Tests.EEGStudio
             var formats = (List<ExportTypeParametersBase>)get(dlg, "formats");
             ((ListBox)get(dlg, "listTypes")).SelectedIndex = formats.FindIndex(f => f.DataType == ForeignDataFileType.EDF);
             var tree = (TreeView)get(dlg, "Tree");
-            tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => get(n.Tag, "ItemType").ToString() == "Markers").Checked = true;
+            var markers = tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => get(n.Tag, "ItemType").ToString() == "Markers");
+            tree.ExpandAll();
+            foreach (bool chosen in new[] { false, true })
+            {
+              markers.Checked = chosen;
+              using (var picture = new System.Drawing.Bitmap(tree.Width, tree.Height))
+              {
+                tree.DrawToBitmap(picture, new System.Drawing.Rectangle(System.Drawing.Point.Empty, picture.Size));
+                tick.Add(Enumerable.Range(0, markers.Bounds.Left).Sum(x => Enumerable.Range(markers.Bounds.Top, markers.Bounds.Height).Count(y => picture.GetPixel(x, y).GetBrightness() < 0.2f)));
+              }
+            }
             ((TextBox)get(dlg, "textPath")).Text = edf;
             dlg.DialogResult = DialogResult.OK;
           }, () => wizard.ShowDialog());
           Assert.Equal(DialogResult.OK, wizard.DialogResult);
+          Assert.Equal(0, tick[0]);
+          Assert.True(tick[1] > 0, "no tick drawn");
           var par = (ExportTypeParametersBase)get(wizard, "Params");
           Assert.Equal(ForeignDataFileType.EDF, par.DataType);
           Assert.True(ExportManager.StartExport(doc, session, par, (List<Occurrence>)wizard.GetType().GetMethod("GetOccurrenceList").Invoke(wizard, null), ExternalApplicationMode.None), "export");
