@@ -67,7 +67,7 @@ namespace Ralvidor.EEG9
 				return;
 			if (session.Depository.Occurrences.Remove(occurrence))
 			{
-				session.Depository.ClearSortedLists();
+				session.RecalculateOffsets();
 				DoDepositoryStateChanged(DepositoryChangeState.OccurrenceRemoved, occurrence.GlobalType, occurrence, 0);
 			}
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Ralvidor.GARLARAView;
 using Ralvidor.ObsaNor.Depository;
@@ -34,6 +35,26 @@ namespace Program.Tests.EEGStudio
         typeof(PlotView).GetMethod(step.Split(':')[0], Any).Invoke(view, new object[] { new MouseEventArgs((MouseButtons)Enum.Parse(typeof(MouseButtons), step.Split(':')[2]), 1, int.Parse(step.Split(':')[1]), 1, 0) });
       OccurrenceTail selection = view.BoundSession.Depository.MarkersOccurrence.Tail;
       Assert.InRange(view.TicToViewXFloating(selection.CollapsedOffsetStop - selection.CollapsedOffsetStart), 98, 102);
+    }
+
+    // The job: after a label is removed from the view's menu while markers are set, a drag along the
+    // top selects and ARTMARK marks it (the removal cleared the depository's markers, and nothing found them again).
+    [Fact]
+    public void ADragAfterALabelRemovedSelectsAndMarks()
+    {
+      var view = (PlotView)Call(Window, "mview");
+      var controller = (Ralvidor.CommandManagement.CommandManager)Call(form, "controller");
+      PlaceLabel(view, "Lab X");
+      Action<int, int> drag = (from, to) => { foreach (var step in new[] { "OnMouseDown:" + from, "OnMouseMove:" + to, "OnMouseUp:" + to })
+        typeof(PlotView).GetMethod(step.Split(':')[0], Any).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, int.Parse(step.Split(':')[1]), 1, 0) }); };
+      drag(50, 100);
+      Call(form, "RemoveClusterOrWholeOccurrence", Window, view.BoundSession.Depository.Occurrences.OfType<GraphicOccurrence>().Single(o => o.Text == "Lab X"));
+      drag(150, 250);
+      Call(form, "UpdateCommands");
+      Assert.True(controller["ARTMARK"].Enabled);
+      controller["ARTMARK"].Execute();
+      Occurrence artifact = view.BoundSession.Depository.Occurrences.Single(o => o.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Artifact);
+      Assert.InRange(view.TicToViewXFloating(artifact.Tail.CollapsedOffsetStop - artifact.Tail.CollapsedOffsetStart), 98, 102);
     }
   }
 }
