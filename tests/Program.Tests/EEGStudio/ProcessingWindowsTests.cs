@@ -131,6 +131,25 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(-1, (int)Call(slice, "CaptureIndex"));
     }
 
+    // The job: a press on a lead's peak in the amplitude spectrum reads the peak's value, at a frequency the
+    // horizontal ruler's shift low (3 px, 0.75 Hz here: the first commit measures it from the ruler's shift).
+    [Fact]
+    public void APressOnASpectrumPeakReadsThePeaksValue()
+    {
+      object window = Open("SPECTRUM");
+      Controller["VAMP"].Execute();
+      var plots = (Control)Call(window, "PlotCon");
+      plots.Refresh();
+      object plot = ((System.Collections.IList)Call(Call(plots, "ActiveSlice"), "ElementList"))[0];
+      var up = (double[])Call(((System.Collections.IList)Call(plot, "Layers"))[0], "UpValue");
+      int peak = Array.IndexOf(up, up.Max());
+      var at = new MouseEventArgs(MouseButtons.Left, 1, ((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Left + peak, ((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Top + 10, 0);
+      Call(plots, "OnMouseDown", at);
+      Assert.Equal(up.Max(), (double)Call(plot, "ChasedVerticalValue"));
+      Assert.InRange((double)Call(plot, "ChasedHorizontalValue"), Sine((string)Call(plot, "Title")).Item1 - 1, Sine((string)Call(plot, "Title")).Item1);
+      Call(plots, "OnMouseUp", at);
+    }
+
     // The job: the ribbon's mapping button opens the amplitude maps of the record's first chunk, one a
     // step; where O2's sine peaks the map's highest electrode is O2's, the occipital ones above the
     // frontal ones.
