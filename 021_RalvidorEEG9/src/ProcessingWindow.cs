@@ -1707,10 +1707,10 @@ namespace Ralvidor.EEG9
                 {
                     this.DashboardScrollBarH.Pars.AlignerMargin = OldAlignerAllowed;
                     RebuildHorizontalDashboard();
-                    // The bar built anew is laid out over the window's bounds, as a new bar is at
-                    // its first rendering: else its scroller stays disabled, with no slider.
-                    this.DashboardScrollBarH.SetMasterBounds(this.GetScrollBoundsDual(true));
-                    this.DashboardScrollBarH.Rearrange();
+                    // The bar built anew is laid out at its next rendering, over the bounds the
+                    // measured view gives it, as a new bar is at its first: else its scroller
+                    // stays disabled, with no slider.
+                    this.DashboardScrollBarH.DestroyShadow();
                 }
                 this.panelScrollBarHorizontal.Visible = HorizontalVisible;
             }

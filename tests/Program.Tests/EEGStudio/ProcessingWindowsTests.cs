@@ -555,18 +555,16 @@ namespace Program.Tests.EEGStudio
       Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaTop"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Begin);
     }
 
-    // A fault mended: after a table view the distribution's horizontal bar still scrolls: a press
-    // right of its slider brings the plots a page to the left (the bar, built anew as the table hid
-    // it, was laid out before it had bounds: no slider, no press taken until a resize).
+    // A fault mended: after a map view and a table view the distribution's horizontal bar still
+    // scrolls: a press right of its slider brings the plots a page to the left (the bar, built anew as
+    // the table hid it, was laid out before it had bounds, then over those read before the plots were
+    // measured, after a map view of no width: no slider, no press taken until a resize).
     [Fact]
     public void TheHorizontalBarScrollsAfterATableView()
     {
       object window = Open("SPECTRUM");
-      foreach (string id in new[] { "CHART_DIST", "TABLES", "CHART_DIST" })
-      {
-        Controller.ProcessUpdates();
-        Controller[id].Execute();
-      }
+      foreach (string id in new[] { "MAPS", "TABLES", "CHART_DIST" })
+        SwitchOn(id);
       var bar = (Control)Call(window, "DashboardScrollBarH");
       object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "HSCR" });
       var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
