@@ -25,6 +25,9 @@ namespace Ralvidor.EEG9
 		{
 		}
 
+		/// <summary>Data calculated anew that the charts have not yet fitted their scale to.</summary>
+		private bool ChartsFitOwed;
+
 		/// <summary>The calculator of the window's kind over the session, with the settings' parameters.</summary>
 		protected virtual CalculatorBase CreateCalculator(Session session)
 		{
@@ -275,9 +278,12 @@ namespace Ralvidor.EEG9
 			{
 				UpdateInfoPanel();
 				ComplexUpdateRedraw(mode);
-				// New charts' data fill their plots' height, once their plots are measured.
-				if (chain && WindowPar.ViewMode.IsCharts())
+				// New charts' data fill their plots' height, once their plots are measured: data
+				// calculated in another view (its units chosen in the table) as the charts come back.
+				ChartsFitOwed |= chain;
+				if (ChartsFitOwed && WindowPar.ViewMode.IsCharts())
 				{
+					ChartsFitOwed = false;
 					PlotCon.FitVerticalScale(null);
 					ComplexUpdateRedraw(mode);
 				}

@@ -574,6 +574,21 @@ namespace Program.Tests.EEGStudio
       Assert.True((int)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ScrollAreaLeft") > 0);
     }
 
+    // A fault mended: CHARTS after amplitudes chosen in the table view draws the plots on the
+    // amplitudes' scale, the one the units' button gives in the charts (they kept the power's, the
+    // curves flat along their axis).
+    [Fact]
+    public void ChartsAfterATableViewTakeTheirUnitsScale()
+    {
+      object window = Open("SPECTRUM");
+      foreach (string id in new[] { "TABLES", "VAMP", "CHARTS" })
+        SwitchOn(id);
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      Controller["VAMP"].Execute();
+      Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
+    }
+
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
     // stood a title's band higher): a value read off the ruler is the value drawn there.
     [Fact]
