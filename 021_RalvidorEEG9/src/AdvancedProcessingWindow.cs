@@ -236,7 +236,13 @@ namespace Ralvidor.EEG9
 			if ((mode & ProcUpdateMode.RECALCULATE_MONTAGE) != 0)
 			{
 				if (PlotCon != null)
+				{
 					CreatePlotArray();
+					// A layout whose plots were never measured takes its scale once they are too: its
+					// first fit, ValidateGains' in Measure, comes before Measure tells the plots
+					// their data's sign (a correlation's balanced data took twice the gain).
+					ChartsFitOwed |= PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.PrivateRect.IsEmpty;
+				}
 				if (ProcessMan.Processor is FibreCalculator)
 					LinkMan.PopulateData(((FibreCalculator)ProcessMan.Processor).Fibres, WindowPar, ((PlotProcessContainerSlice)PlotCon.ActiveSlice).Pars);
 				CreateColumnList();

@@ -589,6 +589,21 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
     }
 
+    // A fault mended: the correlation's distribution layout, first chosen in a window, is drawn on
+    // the scale a middle click fits once the plots are measured: its ±1 within the plots (its
+    // first fit, made before the plots knew their data round zero, took twice the gain).
+    [Fact]
+    public void TheCorrelationsFirstDistributionTakesItsFittedScale()
+    {
+      object window = Open("CORRELATION");
+      SwitchOn("CHART_DIST");
+      var plots = (Control)Call(window, "PlotCon");
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(plots, "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      Call(plots, "OnMouseDown", new MouseEventArgs(MouseButtons.Middle, 1, 0, 0, 0));
+      Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
+    }
+
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
     // stood a title's band higher): a value read off the ruler is the value drawn there.
     [Fact]
