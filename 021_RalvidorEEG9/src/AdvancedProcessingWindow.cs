@@ -25,6 +25,9 @@ namespace Ralvidor.EEG9
 		{
 		}
 
+		/// <summary>Data calculated anew that the charts have not yet fitted their scale to.</summary>
+		private bool ChartsFitOwed;
+
 		/// <summary>The calculator of the window's kind over the session, with the settings' parameters.</summary>
 		protected virtual CalculatorBase CreateCalculator(Session session)
 		{
@@ -233,7 +236,13 @@ namespace Ralvidor.EEG9
 			if ((mode & ProcUpdateMode.RECALCULATE_MONTAGE) != 0)
 			{
 				if (PlotCon != null)
+				{
 					CreatePlotArray();
+					// A layout whose plots were never measured takes its scale once they are too: its
+					// first fit, ValidateGains' in Measure, comes before Measure tells the plots
+					// their data's sign (a correlation's balanced data took twice the gain).
+					ChartsFitOwed |= PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.PrivateRect.IsEmpty;
+				}
 				if (ProcessMan.Processor is FibreCalculator)
 					LinkMan.PopulateData(((FibreCalculator)ProcessMan.Processor).Fibres, WindowPar, ((PlotProcessContainerSlice)PlotCon.ActiveSlice).Pars);
 				CreateColumnList();
@@ -275,9 +284,12 @@ namespace Ralvidor.EEG9
 			{
 				UpdateInfoPanel();
 				ComplexUpdateRedraw(mode);
-				// New charts' data fill their plots' height, once their plots are measured.
-				if (chain && WindowPar.ViewMode.IsCharts())
+				// New charts' data fill their plots' height, once their plots are measured: data
+				// calculated in another view (its units chosen in the table) as the charts come back.
+				ChartsFitOwed |= chain;
+				if (ChartsFitOwed && WindowPar.ViewMode.IsCharts())
 				{
+					ChartsFitOwed = false;
 					PlotCon.FitVerticalScale(null);
 					ComplexUpdateRedraw(mode);
 				}

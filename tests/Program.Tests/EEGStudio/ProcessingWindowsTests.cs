@@ -574,18 +574,16 @@ namespace Program.Tests.EEGStudio
       Assert.Equal((int)Call(Call(plots, "ActiveSlice"), "ScrollAreaTop"), (int)((Ralvidor.CommonData.ScrollPositionBoundsDual)Call(bar, "GetMasterPositionBoundsDual")).Begin);
     }
 
-    // A fault mended: after a table view the distribution's horizontal bar still scrolls: a press
-    // right of its slider brings the plots a page to the left (the bar, built anew as the table hid
-    // it, was laid out before it had bounds: no slider, no press taken until a resize).
+    // A fault mended: after a map view and a table view the distribution's horizontal bar still
+    // scrolls: a press right of its slider brings the plots a page to the left (the bar, built anew as
+    // the table hid it, was laid out before it had bounds, then over those read before the plots were
+    // measured, after a map view of no width: no slider, no press taken until a resize).
     [Fact]
     public void TheHorizontalBarScrollsAfterATableView()
     {
       object window = Open("SPECTRUM");
-      foreach (string id in new[] { "CHART_DIST", "TABLES", "CHART_DIST" })
-      {
-        Controller.ProcessUpdates();
-        Controller[id].Execute();
-      }
+      foreach (string id in new[] { "MAPS", "TABLES", "CHART_DIST" })
+        SwitchOn(id);
       var bar = (Control)Call(window, "DashboardScrollBarH");
       object scroller = bar.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(bar, new object[] { "HSCR" });
       var slider = (System.Drawing.Rectangle)Call(scroller, "SliderExternalRect");
@@ -593,6 +591,36 @@ namespace Program.Tests.EEGStudio
       Call(bar, "OnMouseDown", press);
       Call(bar, "OnMouseUp", press);
       Assert.True((int)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ScrollAreaLeft") > 0);
+    }
+
+    // A fault mended: CHARTS after amplitudes chosen in the table view draws the plots on the
+    // amplitudes' scale, the one the units' button gives in the charts (they kept the power's, the
+    // curves flat along their axis).
+    [Fact]
+    public void ChartsAfterATableViewTakeTheirUnitsScale()
+    {
+      object window = Open("SPECTRUM");
+      foreach (string id in new[] { "TABLES", "VAMP", "CHARTS" })
+        SwitchOn(id);
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      Controller["VAMP"].Execute();
+      Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
+    }
+
+    // A fault mended: the correlation's distribution layout, first chosen in a window, is drawn on
+    // the scale a middle click fits once the plots are measured: its ±1 within the plots (its
+    // first fit, made before the plots knew their data round zero, took twice the gain).
+    [Fact]
+    public void TheCorrelationsFirstDistributionTakesItsFittedScale()
+    {
+      object window = Open("CORRELATION");
+      SwitchOn("CHART_DIST");
+      var plots = (Control)Call(window, "PlotCon");
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(plots, "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      Call(plots, "OnMouseDown", new MouseEventArgs(MouseButtons.Middle, 1, 0, 0, 0));
+      Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
     }
 
     // A fault mended: the vertical ruler's zero stands where the plots draw their data's zero (it
