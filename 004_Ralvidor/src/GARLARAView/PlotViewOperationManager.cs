@@ -2827,6 +2827,9 @@ namespace Ralvidor.GARLARAView
         }
         Tail.ExpandedOffsetStart = Excluded.GetExpandedOffset(Tail.CollapsedOffsetStart, false);
         Tail.ExpandedOffsetStop = Excluded.GetExpandedOffset(Tail.CollapsedOffsetStop, false);
+        // The caption is laid out at the occurrence's own offset, which follows its tail's start.
+        OccurrenceCapture.ExpandedOffset = Tail.ExpandedOffsetStart;
+        OccurrenceCapture.CollapsedOffset = Tail.CollapsedOffsetStart;
         UpdateObjectLeft(ObjCapture, Tail.CollapsedOffsetStart);
         BoundPlot.Render(0, 0, true);
       }

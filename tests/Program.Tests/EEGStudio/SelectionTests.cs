@@ -56,5 +56,17 @@ namespace Program.Tests.EEGStudio
       Occurrence artifact = view.BoundSession.Depository.Occurrences.Single(o => o.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Artifact);
       Assert.InRange(view.TicToViewXFloating(artifact.Tail.CollapsedOffsetStop - artifact.Tail.CollapsedOffsetStart), 98, 102);
     }
+
+    // The job: the selection's caption (MARKERS) stands at its start, also after a second drag
+    // elsewhere (it stayed where the markers' own offset was last recalculated).
+    [Fact]
+    public void TheSelectionsCaptionStandsAtItsStart()
+    {
+      var view = (PlotView)Call(Window, "mview");
+      foreach (var step in new[] { "OnMouseDown:50", "OnMouseMove:150", "OnMouseUp:150", "OnMouseDown:300", "OnMouseMove:400", "OnMouseUp:400" })
+        typeof(PlotView).GetMethod(step.Split(':')[0], Any).Invoke(view, new object[] { new MouseEventArgs(MouseButtons.Left, 1, int.Parse(step.Split(':')[1]), 1, 0) });
+      double start = view.TicToViewXFloating(view.BoundSession.Depository.MarkersOccurrence.Tail.CollapsedOffsetStart);
+      Assert.InRange(view.ObjMarkers.Resource.Left, start - 1, start + 1);
+    }
   }
 }
