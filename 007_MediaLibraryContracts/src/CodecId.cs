@@ -1,26 +1,34 @@
+using System.Xml.Serialization;
+
 namespace MediaLibraryContracts
 {
     public enum CodecId
     {
-        NONE = 0,
-        CODEC_ID_H264 = H264,
+        [XmlIgnore] NONE = None,
+        None = 0,
         /// <summary>
-        /// Values after MJPEG count upward from 1, so inserting a member renumbers all later
+        /// Values after Mjpeg count upward from 1, so inserting a member renumbers all later
         /// codecs.
         /// </summary>
-        MJPEG = 1,
-        MPEG4,
+        Mjpeg = 1,
+        MJPEG = Mjpeg,
+        Mpeg4,
+        MPEG4 = Mpeg4,
+        MP4 = Mpeg4,
         H264,
+        CODEC_ID_H264 = H264,
         MuLaw,
-        PCM_ALAW,
-        AAC,
+        ALaw,
+        PCM_ALAW = ALaw,
+        [XmlIgnore] AAC = Aac,
+        Aac = 6,
         G711,
         G726,
         VndOnvifMetadata,
         Raw,
-        H265,
+        [XmlIgnore] H265 = Hevc,
+        Hevc = 11,
         CODEC_ID_G729,
         UNKNOWN = -1,
-        MP4 = MPEG4,
     }
 }

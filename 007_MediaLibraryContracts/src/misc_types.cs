@@ -44,13 +44,18 @@ namespace MediaLibraryContracts
   public enum PixelFmt
   {
     None,
-    YUV420P,
-    BGR24,
-    RGB24,
-    BGRA,
-    RGBA,
+    Yuv420P,
+    Bgr24,
+    Rgb24,
+    Bgra32,
+    Rgba32,
     YUV422P,
     YUVA420P,
+    YUV420P = Yuv420P,
+    BGR24 = Bgr24,
+    RGB24 = Rgb24,
+    BGRA = Bgra32,
+    RGBA = Rgba32,
     ARGB32 = BGRA,
     RGB32 = BGRA,
     BGR32 = RGBA
@@ -58,14 +63,20 @@ namespace MediaLibraryContracts
 
   public enum SampleFmt
   {
-    NONE,
-    U8,
-    S16,
-    S32,
-    FLT,
-    DBL,
+    [XmlIgnore] NONE = None,
+    None = 0,
+    [XmlIgnore] U8 = Unsigned8Bit,
+    Unsigned8Bit = 1,
+    [XmlIgnore] S16 = Signed16Bit,
+    [XmlIgnore] AV_SAMPLE_FMT_S16 = Signed16Bit,
+    Signed16Bit = 2,
+    [XmlIgnore] S32 = Signed32Bit,
+    Signed32Bit = 3,
+    Float,
+    FLT = Float,
+    Double,
+    DBL = Double,
     AV_SAMPLE_FMT_U8 = U8,
-    AV_SAMPLE_FMT_S16 = S16,
     AV_SAMPLE_FMT_S32 = S32,
     AV_SAMPLE_FMT_FLT = FLT
   }
@@ -190,7 +201,8 @@ namespace MediaLibraryContracts
   /// </summary>
   public enum MediaProcessorCommand
   {
-    Validate = 0, // mkv integrity check
+    [XmlIgnore] Validate = MkValidate,
+    MkValidate = 0, // mkv integrity check
     MkvMerge   = 1, 
   }
 }

@@ -699,7 +699,8 @@ namespace Ralvidor.EEG9.InstanceCoordinator
         Entire = 0x0U,
         Process = 0x1U,
         Input = 0x2U,
-        Viewer = 0x3U
+        View = 0x3U,
+        Viewer = View
     }
 }
 
@@ -1145,7 +1146,8 @@ namespace Ralvidor.EEG9.Dialogs
 {
     public enum SplashMode
     {
-        Starting,
+        Creating,
+        Starting = Creating,
         Showing,
         Hiding,
         Closed

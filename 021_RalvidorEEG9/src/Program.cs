@@ -46,7 +46,7 @@ namespace Ralvidor.EEG9
 
 		public static bool IsViewModule
 		{
-			get { return Module_Type == ApplicationModuleType.Viewer; }
+			get { return Module_Type == ApplicationModuleType.View; }
 		}
 
 		public static bool IsProtected

@@ -10,7 +10,7 @@ namespace FFmpegWrapper
         {
             /// <summary>
             /// Masks for testing a code: 0x0100 marks errors and 0x0200 marks events, so (code
-            /// &amp; ERROR_MSK) != 0 picks out WARN, ERROR, ERR_NOSPC and ERR_FATAL.
+            /// &amp; ERROR_MSK) != 0 picks out WARN, ERROR, ERR_NOSPC and FATAL.
             /// </summary>
             ERROR_MSK = 0x0100,
             EVENT_MSK = 0x0200,
@@ -20,15 +20,19 @@ namespace FFmpegWrapper
             ERROR = 0x0102,
             WARN = 0x0101,
             ERR_NOSPC = 0x0104,
-            ERR_FATAL = 0x0108,
+            FATAL = 0x0108,
+            ERR_FATAL = FATAL,
 
             //Event code
             DROP_PKT = 0x01 | EVENT_MSK,
-            EV_SEG_OPENING = 0x02 | EVENT_MSK,
-            EV_SEG_CLOSING = 0x04 | EVENT_MSK,
-            EV_SEG_FIRSTTS = 0x08 | EVENT_MSK,
+            NEW_SEG = 0x02 | EVENT_MSK,
+            EV_SEG_OPENING = NEW_SEG,
+            CLOSE_SEG = 0x04 | EVENT_MSK,
+            EV_SEG_CLOSING = CLOSE_SEG,
+            FIRST_TS = 0x08 | EVENT_MSK,
+            EV_SEG_FIRSTTS = FIRST_TS,
             /// <summary>
-            /// 0x0A shares bit 0x02 with EV_SEG_OPENING, so test LAST_TS by equality, not by bitmask.
+            /// 0x0A shares bit 0x02 with NEW_SEG, so test LAST_TS by equality, not by bitmask.
             /// </summary>
             LAST_TS = 0x0A | EVENT_MSK
         };

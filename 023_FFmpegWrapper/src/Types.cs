@@ -1,14 +1,16 @@
 using System;
+using System.Xml.Serialization;
 
 namespace FFmpegWrapper
 {
 
 public enum AudioCodecType
 {
-  NONE = 0,
+  None = 0,
+  NONE = None,
   G711 = 1,
   G721 = 2,
-  AUDIO_AAC = AAC,
+  [XmlIgnore] AUDIO_AAC = AAC,
   AAC = 3,
   G711_ALAW = 4,
   G711_ULAW = 5,
@@ -39,12 +41,14 @@ public enum AudioSampleFormat
 
 public enum VideoCodecType
 {
-  NONE = 0,
-  MJPEG = 1,
+  [XmlIgnore] NONE = None,
+  None = 0,
+  [XmlIgnore] MJPEG = JPEG,
+  JPEG = 1,
+  [XmlIgnore] MP4V_ES = MPEG4,
   MPEG4 = 2,
   H264 = 3,
   RAW = 4,
-  MP4V_ES = MPEG4,
 }
 
 /// <summary>

@@ -61,5 +61,33 @@ namespace Program.Tests.Media
       Assert.Equal("v=0\n", reply.Body);
       Assert.Throws<FormatException>(() => RtspResponse.Parse("HTTP/1.1 200 OK\r\n\r\n"));
     }
+
+    // The first commit's names of the media codes (and of the module, splash and built-in object kinds)
+    // print and are written under that name; the names the other files use stand beside them as aliases.
+    [Fact]
+    public void FirstCommitsEnumNamesPrintAndAreWritten()
+    {
+      var firstNames = new System.Collections.Generic.Dictionary<Type, string>
+      {
+        { typeof(CodecId), "None Mjpeg Mpeg4 H264 ALaw Aac Hevc" },
+        { typeof(PixelFmt), "Yuv420P Bgr24 Rgb24 Bgra32 Rgba32" },
+        { typeof(SampleFmt), "None Unsigned8Bit Signed16Bit Signed32Bit Float Double" },
+        { typeof(MediaProcessorCommand), "MkValidate" },
+        { typeof(AudioCodecType), "None AAC" },
+        { typeof(VideoCodecType), "None JPEG MPEG4" },
+        { typeof(FFMuxer.EventCode), "FATAL NEW_SEG CLOSE_SEG FIRST_TS" },
+        { typeof(Ralvidor.EEG9.InstanceCoordinator.ApplicationModuleType), "View" },
+        { typeof(Ralvidor.EEG9.Dialogs.SplashMode), "Creating" },
+        { typeof(TaldaNor.Configuration.BuilInType), "IdentifyCard" },
+      };
+      foreach (var pair in firstNames)
+        foreach (string name in pair.Value.Split(' '))
+        {
+          object value = Enum.Parse(pair.Key, name);
+          var xml = new StringWriter();
+          new System.Xml.Serialization.XmlSerializer(pair.Key).Serialize(xml, value);
+          Assert.Equal(name + " " + name, value + " " + System.Xml.Linq.XElement.Parse(xml.ToString()).Value);
+        }
+    }
   }
 }
