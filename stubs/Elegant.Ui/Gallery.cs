@@ -162,7 +162,11 @@ namespace Elegant.Ui
             else
             {
                 e.PaintStandardBackground();
-                e.PaintStandardContent(ItemImage(e.Item), ItemText(e.Item));
+                // Content and text: the item's content (a colour's swatch) is its handler's.
+                if (ItemDrawMode == GalleryItemDrawMode.ContentAndText && DrawItem != null)
+                    OnDrawItem(e);
+                else
+                    e.PaintStandardContent(ItemImage(e.Item), ItemText(e.Item));
             }
         }
 

@@ -634,7 +634,9 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.FillWeight = Weight;
                         Col.Width = SizingAndSpacing.ScaledPixels(20);
                         Col.MinimumWidth = SizingAndSpacing.ScaledPixels(20);
-                        Col.ReadOnly = false;
+                        // A colour is chosen in the selector its cell opens: Mono's grid begins an
+                        // edit of its text on a second click of the current cell.
+                        Col.ReadOnly = true;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                         Col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;

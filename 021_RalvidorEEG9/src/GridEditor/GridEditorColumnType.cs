@@ -21,9 +21,7 @@ namespace Ralvidor.EEG9
         DispVslGain,
         DstUid,
         Duration,
-        ElementColor,
         ElementColorInt,
-        ElementsColor,
         FileName,
         FlashMode,
         FlashPattern,
@@ -115,5 +113,8 @@ namespace Ralvidor.EEG9
         ColumnSecondaryUID = SecondaryUIDName,
         Groups = Group,
         GroupColor = Group,
+        // The colour of a row of the band and element grids (the grid's colour column).
+        ElementColor = Color1,
+        ElementsColor = Color1,
     }
 }

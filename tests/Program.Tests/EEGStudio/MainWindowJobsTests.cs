@@ -671,6 +671,25 @@ namespace Program.Tests.EEGStudio
       Assert.Contains(reopened, set => !set.IsService && set.Entries.Any(band => band.From == 8 && (band.EnabledState & Ralvidor.CommonData.ColumnEnabledState.Enable) != 0));
     }
 
+    // The job: a band's colour is chosen in its cell on the band ranges page and written (the grid had no
+    // colour column, its kind unknown to AddColumn: every band was written blue).
+    [Fact]
+    public void ABandsColourIsChosenInItsGridAndWritten()
+    {
+      OnANewBand((page, grid) =>
+      {
+        int colour = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "ElementColor").Index;
+        object editor = page.GetType().GetField("BandEditor", All).GetValue(page);
+        editor.GetType().GetMethod("OnGridCellDoubleClick", All).Invoke(editor, new object[] { grid, new DataGridViewCellEventArgs(colour, 0) });
+        object selector = editor.GetType().BaseType.GetField("colorSel", All).GetValue(null);
+        selector.GetType().GetMethod("Select", All, null, new[] { typeof(Color) }, null).Invoke(selector, new object[] { Color.Red });
+      });
+      var library = (Ralvidor.Parameters.BandSetLibrary)T("Program").GetField("BandSetList", All).GetValue(null);
+      var reopened = new Ralvidor.Parameters.BandSetLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Equal(Color.Red.ToArgb(), reopened.Single(set => !set.IsService).Entries.Single().Color.ToColor().ToArgb());
+    }
+
     // The job: a band unticked by a click on its check box on the band ranges page is kept unticked by
     // OK (Mono's check box cell toggled its own value too, and wrote it back as OK ended the edit,
     // after the band grid had toggled the band: the band was ticked again and written so).
