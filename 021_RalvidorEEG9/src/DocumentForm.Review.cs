@@ -191,11 +191,7 @@ namespace Ralvidor.EEG9
 				foreach (SpeedCode code in SpeedCodeExtentions.GetValuesList(Config.Data.SysPar.GetActiveSpeedModeInterface(permissions), permissions))
 					SpeedGallerySource.Add(new GalleryValue<SpeedCode>(code, CommonProc.ShowSpeed(code), code.IsSweep() ? Strings.Ribbon_gallerySpeed_TimeSweep_Text : Strings.Ribbon_gallerySpeed_TimeFactor_Text));
 			});
-			MontageGallerySource.Populate(() =>
-			{
-				foreach (ViewComposite montage in Program.MontageList)
-					MontageGallerySource.Add(new GalleryValue<ViewComposite>(montage, montage.Parameters.Name));
-			});
+			PopulateMontageGallery();
 			FilterContainer filters = ResourceManager.UpdateFilterContainer(session);
 			PopulateFilterGallery(HighPassGallerySource, filters.HighPassList, f => f.ShowHighPass(true, false));
 			PopulateFilterGallery(LowPassGallerySource, filters.LowPassList, f => f.ShowLowPass(true));
@@ -207,6 +203,16 @@ namespace Ralvidor.EEG9
 					FirGallerySource.Add(new GalleryValue<FirSpecification>(fir, fir.Parameters.Name));
 			});
 			UpdateCommands();
+		}
+
+		/// <summary>The library's montages.</summary>
+		private void PopulateMontageGallery()
+		{
+			MontageGallerySource.Populate(() =>
+			{
+				foreach (ViewComposite montage in Program.MontageList)
+					MontageGallerySource.Add(new GalleryValue<ViewComposite>(montage, montage.Parameters.Name));
+			});
 		}
 
 		private static void PopulateFilterGallery(BindingList<GalleryValue<SoftFilter>> source, List<SoftFilter> filters, Func<SoftFilter, string> text)

@@ -70,6 +70,8 @@ namespace Ralvidor.EEG9
 				PopulatePlugInGallery();
 			if ((Scope & SelectorScope.Chart) != 0)
 				PopulateTrendGalleries();
+			if ((Scope & SelectorScope.MontageLibrary) != 0)
+				PopulateMontageGallery();
 			UpdateSelectors(Scope);
 		}
 

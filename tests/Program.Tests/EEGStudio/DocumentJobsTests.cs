@@ -138,6 +138,21 @@ namespace Program.Tests.EEGStudio
     }
 
 
+    // The job: a montage made on the options' Montages page is in the Home page's montage gallery after OK
+    // (the form filled the gallery as a document opened, and refreshed the marks' galleries only).
+    [Fact]
+    public void AMontageMadeInTheOptionsIsInTheMontageGalleryAfterOk()
+    {
+      MainWindowJobsTests.WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)Call(dlg, "Pages")).Cast<object>().Single(p => p.GetType().Name == "MontagesOptionsPage");
+        ((Elegant.Ui.Button)Call(Call(page, "li"), "ButtonAdd")).PerformClick();
+        ((Control)Call(page, "textBoxMontageName")).Text = "Mine";
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Controller["LIBRARIES"].Execute());
+      Assert.Contains("Mine", ((System.Collections.IEnumerable)Call(form, "MontageGallerySource")).Cast<Ralvidor.CommonData.GallerySupport.GalleryValue<ViewComposite>>().Select(m => m.Value.Parameters.Name));
+    }
+
     // The job: a montage of the library, called by its key, shows the document's view in its
     // derivations (here C4 against C3); the document keeps it as it closes.
     [Fact]
