@@ -145,9 +145,13 @@ namespace Elegant.Ui
             host.Enabled = false;
             host.Enabled = true;
             host.Show();
-            // A menu fits the items it shows now (their visibility is set before each show).
+            // A menu fits the items it shows now (their visibility is set before each show), laid out
+            // as shown: in its hidden window it laid out none (an item made since had no width).
             if (this is PopupMenu)
+            {
+                PerformLayout();
                 host.ClientSize = Size = PreferredSize;
+            }
             // The popup stays on the screen: moved up and left where it would run past its edges.
             Rectangle screen = Screen.FromPoint(host.Location).WorkingArea;
             host.Location = new Point(Math.Max(screen.Left, Math.Min(host.Left, screen.Right - host.Width)), Math.Max(screen.Top, Math.Min(host.Top, screen.Bottom - host.Height)));

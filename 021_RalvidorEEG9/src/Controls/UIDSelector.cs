@@ -722,6 +722,7 @@ namespace Ralvidor.EEG9.Controls
             this.BaseChannelWidth = SizingAndSpacing.ScaledPixels(50);
             this.BaseChannelHeight = SizingAndSpacing.ScaledPixels(22);
             SizingAndSpacing.SetLabelWidth(this.labelDefault, false);
+            SizingAndSpacing.SetButtonBaseWidth(this.buttonNone, false);
         }
 
         // занесение в основные элементы текущих параметров

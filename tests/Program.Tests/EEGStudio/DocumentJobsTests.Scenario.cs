@@ -48,6 +48,25 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // The job: the navigator's scenario-mode list shows whole at each opening (a popup's window kept from
+    // its first opening lays out no item it holds while hidden: the list refilled since stood 40 px wide).
+    [Fact]
+    public void TheNavigatorsScenarioModeListShowsWholeAtEachOpening()
+    {
+      Controller["NAVIGATOR"].Execute();
+      object navigator = Call(form, "Navigator");
+      var modes = (Elegant.Ui.Gallery)Call(navigator, "galleryScenarioProgram");
+      var widths = new System.Collections.Generic.List<int>();
+      for (int i = 0; i < 2; i++)
+      {
+        Call(navigator, "PopulateScenarioModes");
+        Call(modes, "SetPopupOpen", true);
+        widths.Add(modes.Popup.Controls.OfType<Elegant.Ui.GalleryItemControl>().Min(c => c.Width));
+        Call(modes, "SetPopupOpen", false);
+      }
+      Assert.All(widths, width => Assert.InRange(width, modes.Width, int.MaxValue));
+    }
+
     // A fault mended: the navigator's manual timer, started during a recording, counts while it runs
     // (it read 00:00 for ever) and Stop stops it at zero, Start enabled again.
     [Fact]
