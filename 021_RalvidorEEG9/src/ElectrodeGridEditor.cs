@@ -45,8 +45,8 @@ namespace Ralvidor.EEG9
 			AddColumn(GridEditorColumnType.Active, "PrimaryUIDName", 25, true, "TableHeaderActive_16");
 			AddColumn(GridEditorColumnType.Passive, "SecondaryUIDName", 25, true, "TableHeaderPassive_16");
 			AddColumn(GridEditorColumnType.Name, "Name", 35, true, null);
-			AddColumn(GridEditorColumnType.Theta, "Theta", 15, true, null);
-			AddColumn(GridEditorColumnType.Phi, "Phi", 15, true, null);
+			AddColumn(GridEditorColumnType.Theta, "Theta", 20, true, null);
+			AddColumn(GridEditorColumnType.Phi, "Phi", 20, true, null);
 			AddColumn(GridEditorColumnType.Groups, "GroupID", 15, true, null);
 		}
 

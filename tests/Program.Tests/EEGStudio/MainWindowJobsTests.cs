@@ -594,32 +594,57 @@ namespace Program.Tests.EEGStudio
       Assert.DoesNotContain(false, within);
     }
 
+    /// <summary>
+    /// The device simulator chosen, the Commutations page with a new commutation: its electrode grid handed to
+    /// the handler; then OK.
+    /// </summary>
+    void OnANewCommutation(Action<DataGridView> handler)
+    {
+      ChooseTheDeviceSimulator();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ShowPage(dlg, "CommutationOptionsPage");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddCommutation")).PerformClick();
+        handler((DataGridView)OnPage(page, "dgvElectrodes"));
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("OPTIONS"));
+    }
+
     // The job: the Commutations page lists a commutation's electrodes, the device's inputs, and one renamed there
     // is written (a commutation keeps only the electrodes that differ from their defaults, and the grid listed
     // those alone: none for the default commutation or a new one).
     [Fact]
     public void TheCommutationsPageListsTheDevicesElectrodesAndOneRenamedThereIsWritten()
     {
-      ChooseTheDeviceSimulator();
       var names = new List<string>();
-      WhileShown("ApplicationOptionsDlg", dlg =>
+      OnANewCommutation(grid =>
       {
-        object page = ShowPage(dlg, "CommutationOptionsPage");
-        ((Elegant.Ui.Button)OnPage(page, "buttonAddCommutation")).PerformClick();
-        var grid = (DataGridView)OnPage(page, "dgvElectrodes");
         int name = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").Index;
         names.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[name].FormattedValue.ToString()));
         grid.CurrentCell = grid[name, names.IndexOf("C3")];
         grid.BeginEdit(true);
         grid.EditingControl.Text = "Xa";
         grid.EndEdit();
-        dlg.DialogResult = DialogResult.OK;
-      }, () => Execute("OPTIONS"));
+      });
       Assert.Contains("Fp1", names);
       var library = (CommutationProfileLibrary)T("Program").GetField("CommProfileList", All).GetValue(null);
       var reopened = new CommutationProfileLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Assert.Contains(reopened, profile => profile.Electrodes?.Any(e => e.LogicalUID == Ralvidor.Essentials.UID.C3 && e.Name == "Xa") == true);
+    }
+
+    // The job: the Commutations page's grid shows its electrodes' three-digit angles whole (Theta and Phi, of
+    // the least weights, stood 27 px wide in the page's 253 px grid: "1…").
+    [Fact]
+    public void TheCommutationsGridShowsItsAnglesWhole()
+    {
+      var cut = new List<string>();
+      OnANewCommutation(grid =>
+      {
+        foreach (DataGridViewColumn angle in grid.Columns.Cast<DataGridViewColumn>().Where(c => c.DataPropertyName == "Theta" || c.DataPropertyName == "Phi"))
+          cut.AddRange(grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[angle.Index].FormattedValue.ToString()).Where(text => TextRenderer.MeasureText(text, grid.Font).Width > angle.Width));
+      });
+      Assert.Empty(cut);
     }
 
     /// <summary>
