@@ -22,7 +22,7 @@ namespace Ralvidor.CommonData
 
         public int OverallSize { get { return UIDs == null ? 0 : UIDs.Count; } }
 
-        /// <summary>Deploys the matrix on the contacts, each weighed 1.</summary>
+        /// <summary>Deploys the matrix on the contacts, each weighed 1000, the full weight the transcoder divides by.</summary>
         public void DeployMatrixArray(List<UID> RegisteredUIDList)
         {
             if (RegisteredUIDList == null)
@@ -34,7 +34,7 @@ namespace Ralvidor.CommonData
             UIDs = new List<UID>(RegisteredUIDList);
             int n = UIDs.Count;
             w = new int[Simple ? n : n * n];
-            for (int i = 0; i < w.Length; i++) w[i] = 1;
+            for (int i = 0; i < w.Length; i++) w[i] = 1000;
         }
 
         public int GetIndex(UID uid)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.Converters;
+using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
 using Xunit;
 
@@ -41,6 +42,31 @@ namespace Program.Tests.Converters
         Assert.Equal(EdfRoundTripTests.Sample(t, 0) * 0.1f, float.Parse(cells[0]), 3);
         Assert.Equal(EdfRoundTripTests.Sample(t, 1) * 0.1f, float.Parse(cells[1]), 3);
         Assert.Equal(t == 300, lines[1 + t].Contains("flash"));
+      }
+    }
+
+    // The job: a text export of the view writes a montage against the weighted average (AVW) as each
+    // lead less the leads' average (the view's transcoding admitted no average referent, deployed no
+    // matrix for one and weighed each lead 1 where it divides by 1000: the leads as recorded).
+    [Fact]
+    public void ExportsAMontageAgainstTheAverageAsEachLeadLessTheAverage()
+    {
+      GARLARADocument doc;
+      var session = EdfRoundTripTests.MakeDocument(Path.Combine(dir, "rec.garlara"), out doc, null, EdfRoundTripTests.Ticks, (t, line) => (short)(line == 0 ? t % 200 * 5 : 0));
+      var montage = new ViewComposite();
+      montage.Channels.Add(new ViewCompositeChannel(UID.C3, UID.AVW, null));
+      montage.Channels.Add(new ViewCompositeChannel(UID.C4, UID.AVW, null));
+      session.View = montage;
+      session.ReallocateDataShell();
+      string file = Path.Combine(dir, "avw.txt");
+      EdfRoundTripTests.Export(new ExportDataProcessorText(file, session, new ExportTypeParametersText { RawDataModeEnabled = false, HeaderEnabled = false }, doc), session);
+      doc.CloseDocument();
+      var lines = File.ReadAllLines(file);
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+      {
+        var cells = lines[1 + t].Split('\t');
+        Assert.Equal(t % 200 * 0.25f, float.Parse(cells[0]), 3);
+        Assert.Equal(-(t % 200) * 0.25f, float.Parse(cells[1]), 3);
       }
     }
 
