@@ -62,7 +62,9 @@ namespace Ralvidor.EEG9
 				return;
 			if (IsShowed(content))
 			{
-				content.Hide_();
+				// Hidden as its close button hides it, its controls kept for the next show (Hide_ drops
+				// them, and a panel makes its controls only once).
+				content.Hide();
 				return;
 			}
 			if (!content.InternalControlsCreated)

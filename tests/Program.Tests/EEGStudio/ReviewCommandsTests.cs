@@ -59,6 +59,20 @@ namespace Program.Tests.EEGStudio
       Assert.True(navigator.IsDisposed);
     }
 
+    // The job: the navigator hidden by its check box and shown again shows its groups (it stood empty:
+    // hiding dropped its controls, which a panel makes once).
+    [Fact]
+    public void TheNavigatorShownAgainShowsItsGroups()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      controller["NAVIGATOR"].Execute();
+      controller["NAVIGATOR"].Execute();
+      controller["NAVIGATOR"].Execute();
+      var navigator = (System.Windows.Forms.Form)Call(Call(form, "DockManager"), "GetContent", Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "NavigatorWindow"), false);
+      Assert.True((bool)Call(form, "IsContentShowed", navigator));
+      Assert.Contains(Call(navigator, "navigationBar"), navigator.Controls.Cast<object>());
+    }
+
     /// <summary>A gallery's entry of that value clicked: the gallery's command runs with it selected.</summary>
     static void Choose<T>(CommandManager controller, string id, System.Func<T, bool> which)
     {
