@@ -622,7 +622,6 @@ namespace Ralvidor.EEG9.GridEditor
 
                 case GridEditorColumnType.ElementsColor:
                 case GridEditorColumnType.ElementColorInt:
-                case GridEditorColumnType.Color:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage =
@@ -1167,7 +1166,6 @@ namespace Ralvidor.EEG9.GridEditor
                     case GridEditorColumnType.ElementsColor:
                     case GridEditorColumnType.ElementColorInt:
                     case GridEditorColumnType.IsFormulaColor:
-                    case GridEditorColumnType.Color:
                     case GridEditorColumnType.Role:
                         {
                             e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.Background);

@@ -12,7 +12,6 @@ namespace Ralvidor.EEG9
         BridgeFlags,
         ChannelID,
         Check,
-        Color,
         Color1,
         Color2,
         ColumnNone,
@@ -113,8 +112,10 @@ namespace Ralvidor.EEG9
         ColumnSecondaryUID = SecondaryUIDName,
         Groups = Group,
         GroupColor = Group,
-        // The colour of a row of the band and element grids (the grid's colour column).
+        // The colour of a grid's row (the band, element, lead, threshold and formula grids' colour
+        // column): one kind, whose name code (COLR1) the grid reads back.
         ElementColor = Color1,
         ElementsColor = Color1,
+        Color = Color1,
     }
 }

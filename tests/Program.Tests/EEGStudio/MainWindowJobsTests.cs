@@ -422,6 +422,28 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "C4", "C3", "C4-C3" }, cells);
     }
 
+    // The job: a lead's colour is chosen in its cell on the Montages page's grid and written (the grid's
+    // colour kind, Color, had no name code: no colour column, its cell "…" opened no colours).
+    [Fact]
+    public void ALeadsColourIsChosenInTheLeadGridAndWritten()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+        var column = (DataGridViewColumn)leads.GetType().GetMethod("GetColumn").Invoke(leads, new[] { Enum.Parse(T("GridEditorColumnType"), "Color") });
+        leads.GetType().GetMethod("OnGridCellDoubleClick", All).Invoke(leads, new object[] { null, new DataGridViewCellEventArgs(column.Index, 0) });
+        object selector = leads.GetType().BaseType.BaseType.GetField("colorSel", All).GetValue(null);
+        selector.GetType().GetMethod("Select", All, null, new[] { typeof(Color) }, null).Invoke(selector, new object[] { Color.Red });
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Equal(Color.Red.ToArgb(), Ralvidor.CommonData.GraphicUtility.IntToColor(((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).Color).ToArgb());
+    }
+
     /// <summary>The device simulator chosen on the Devices page (Ralvidor, InterfaceName_Virtual, its row ticked).</summary>
     static void ChooseTheDeviceSimulator()
     {
