@@ -186,18 +186,16 @@ namespace Ralvidor.Essentials {
 		_82__mREF = 121,
 		_83__mREF = 122,
 		_84__mREF = 123,
-		_990__mISEG = 124,
-		_991__main = 125,
 		_GraphicsChannel = 126,
 		_Gui_TriLead = 127,
 		FP1 = 0x0080,
-		Fp1 = FP1,
 		EEG1 = FP1,
 		/// <summary>
 		/// Fp1 and Fp2 as a montage's active electrodes (the active view maps them so and looks
 		/// their input channels up under these names): the same electrodes.
 		/// </summary>
 		Fp1_Avg2 = FP1,
+		Fp1 = FP1,
 		FP2 = 0x81,
 		Fp2 = FP2,
 		Fp2_Avg2 = FP2,
@@ -207,13 +205,13 @@ namespace Ralvidor.Essentials {
 		Fz = FZ,
 		F4 = 0x85,
 		F8 = 0x86,
+		[XmlIgnore] T7 = T3,
+		[XmlIgnore] UID_ELECTRODE_T7 = T3,
 		T3 = 0x87,
-		T7 = T3,
-		UID_ELECTRODE_T7 = T3,
 		C3 = 0x88,
+		[XmlIgnore] Cz = CZ,
+		[XmlIgnore] ElectrodeCZ = CZ,
 		CZ = 0x89,
-		Cz = CZ,
-		ElectrodeCZ = CZ,
 		UID_ELECTRODE_Cz = CZ,
 		C4 = 0x8a,
 		[XmlIgnore] T8 = T4,
@@ -603,27 +601,27 @@ namespace Ralvidor.Essentials {
 		/// </summary>
 		BIO0 = 0x01f4,
 		[XmlIgnore] Bio1 = BIO1,
+		BIO1 = 0x01f5,
 		[XmlIgnore] ECG = BIO1,
 		[XmlIgnore] Poly1 = BIO1,
-		BIO1 = 0x01f5,
 		[XmlIgnore] Bio2 = BIO2,
 		BIO2 = 0x01f6,
 		Poly2 = BIO2,
+		[XmlIgnore] Bio3 = BIO3,
+		[XmlIgnore] Poly3 = BIO3,
 		BIO3 = 0x01f7,
-		Bio3 = BIO3,
-		Poly3 = BIO3,
 		[XmlIgnore] Bio4 = BIO4,
 		BIO4 = 0x01f8,
 		Poly4 = BIO4,
+		BIO5 = 0x01f9,
 		[XmlIgnore] Bio5 = BIO5,
 		[XmlIgnore] Poly5 = BIO5,
-		BIO5 = 0x01f9,
 		[XmlIgnore] Bio6 = BIO6,
 		BIO6 = 0x01fa,
 		Poly6 = BIO6,
+		[XmlIgnore] Bio7 = BIO7,
+		[XmlIgnore] Poly7 = BIO7,
 		BIO7 = 0x01fb,
-		Bio7 = BIO7,
-		Poly7 = BIO7,
 		[XmlIgnore] Bio8 = BIO8,
 		BIO8 = 0x01fc,
 		Poly8 = BIO8,
@@ -924,12 +922,12 @@ namespace Ralvidor.Essentials {
 		COMPLEX125 = 0x0339,
 		COMPLEX126 = 0x033a,
 		COMPLEX127 = 0x033b,
+		COMPLEX128 = 0x033c,
 		[XmlIgnore] COMPLEX_LAST = COMPLEX128,
 		/// <summary>
 		/// LAST is the same value as COMPLEX128, 0x33c.
 		/// </summary>
 		[XmlIgnore] LAST = 0x033c,
-		COMPLEX128 = 0x033c,
 		Complex128 = COMPLEX128,
 		MS_SYNC = 829,
 		[XmlIgnore] Marker = 830,
@@ -948,8 +946,8 @@ namespace Ralvidor.Essentials {
 		// GetJointType judges an electrode against in its check mode: the Montages page's refM1, the
 		// protocol page's MANUAL.
 		[XmlIgnore] ActiveViewGroup = NoEEG,
-		[XmlIgnore] refM1 = NoEEG,
 		NoEEG = 842,
+		[XmlIgnore] refM1 = NoEEG,
 		MANUAL = NoEEG,
 		NoIsSoundGraphics = 843,
 		Non = 844,
@@ -981,8 +979,8 @@ namespace Ralvidor.Essentials {
 		Polygraphic = 870,
 		PulseOxy = 871,
 		RAW = 872,
+		[XmlIgnore] REF1 = 873,
 		Ref01 = REF1,
-		REF1 = 873,
 		Ref02 = REF2,
 		REF2 = 874,
 		REF2L = 875,
@@ -1101,8 +1099,10 @@ namespace Ralvidor.Essentials {
 		/// <summary>An undefined UID, as the EDF import finds none for a lead's name (NOP).</summary>
 		[XmlIgnore] UD = NOP,
 
+		[XmlIgnore] Empty = NOP,
+		/// <summary>Any referent (a trend's lead of any referent) and a selector's filler, which is not chosen.</summary>
+		[XmlIgnore] _990__mISEG = NOP,
 		NOP = 0x03de,
-		Empty = NOP,
 		NONE = NOP,
 		NoUID = NOP,
 		None = NOP,
@@ -1113,6 +1113,8 @@ namespace Ralvidor.Essentials {
 		/// no referent after its name.
 		/// </summary>
 		[XmlIgnore] UID_Lead_First = NOREF,
+		/// <summary>The main referent: the lead as recorded, with no referent of its own (NOREF).</summary>
+		[XmlIgnore] _991__main = NOREF,
 		NOREF = 0x03df,
 		/// <summary>
 		/// A WinEEG view lead's referent, which its file does not determine: the lead stands on its

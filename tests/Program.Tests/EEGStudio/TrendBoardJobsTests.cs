@@ -430,6 +430,27 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // The job: a lead picked on the channel selector's electrode grid (its electrode with the main
+    // referent, the record's leads' NOREF) is the trend's, calculated on it (C3's sine, after C4);
+    // a filler cell of the grid is not chosen.
+    [Fact]
+    public void TheChannelSelectorsElectrodeGridSetsTheTrendsLead()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Controller["TR_CHANNEL"].Execute();
+      var grid = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryEEG");
+      Action<Ralvidor.Essentials.UID> pick = uid => grid.SelectedItem = grid.Items.Cast<GalleryValue>().First(v => (Ralvidor.Essentials.UID)Call(v.GetValue(), "uid") == uid);
+      pick(Ralvidor.Essentials.UID.NOP);
+      Assert.Equal(Ralvidor.Essentials.UID.C3, Board.TrendSlotList.Single().Layout.ActivePrimaryUID);
+      pick(Ralvidor.Essentials.UID.C4);
+      Assert.Equal(Ralvidor.Essentials.UID.C4, Board.TrendSlotList.Single().Layout.ActivePrimaryUID);
+      pick(Ralvidor.Essentials.UID.C3);
+      CalculateAll();
+      Assert.True(Values(Board.TrendSlotList.Single(), 0.2).Max() > 10);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // A fault mended: the channel selector's popup shows every lead of a 19-lead record, in a list
     // as tall as the electrode grid beside it (the stand-in gallery's preferred size was a row).
     [Fact]
