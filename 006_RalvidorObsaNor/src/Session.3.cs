@@ -1068,7 +1068,7 @@ namespace Ralvidor.ObsaNor
         }
         public DateTime GetAbsoluteDateTime_ExportDefault(long Offset)
         {
-            return GetAbsoluteDateTime(null, Offset, TimeRetrieveCalculationMode.UseDeviceTimeDefault, TimeRetrieveTicksMode.Input, false);
+            return GetAbsoluteDateTime(null, Offset, TimeRetrieveCalculationMode.UseDeviceTimeDefault, TimeRetrieveTicksMode.Default, false);
         }
     }
 }

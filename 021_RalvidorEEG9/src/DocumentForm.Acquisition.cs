@@ -197,6 +197,9 @@ namespace Ralvidor.EEG9
 				DocumentFile.ReconcileBinaries(session, 0);
 				session.Input.State = ProcessingSecureState.Provided;
 			}
+			else if (session.Input.State == ProcessingSecureState.Fixed)
+				// the input goes on with the session's record: it keeps the record's start time
+				session.Input.State = ProcessingSecureState.RecordingProvided;
 
 			controller.CaptureEegWindow = window;
 			session.Parameters.Inputing = true;
@@ -252,11 +255,18 @@ namespace Ralvidor.EEG9
 			session.SharedParameters.SetRecording(false);
 			controller.ShutDown();
 			session.Parameters.Inputing = false;
+			// the live trends' session shares the input and marks it live (Autonomous): the record is read back
+			// as recorded, and the mark stays for the next input, whose windows the live trends keep
+			bool live = session.Input.Autonomous;
+			session.Input.Autonomous = false;
+			if (session.Input.State == ProcessingSecureState.RecordingProvided)
+				session.Input.State = ProcessingSecureState.Fixed;
 			session.PostProcessInputTimeOccurrences();
 			if (session.Input.State == ProcessingSecureState.Fixed)
 				DocumentFile.ReconcileBinaries(session, 0);
 			session.ReallocateDataShell();
 			AdoptMontage(session, true, true, true);
+			session.Input.Autonomous = live;
 			controller.ProcessHALError();
 		}
 

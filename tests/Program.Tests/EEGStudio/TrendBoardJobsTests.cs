@@ -546,5 +546,33 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(TimeLinePicture(), shown);
       Controller["TR_REMOVEALL"].Execute();
     }
+
+    // The job: after MON, REC, STOP, REC, STOP with the board shown, the time line spans the record
+    // (not the monitored part) and the export's stamps are the samples' own times of day: from the
+    // first REC's start, none past the last STOP.
+    [Fact]
+    public void AfterMonAndTwoRecsTheTimeLineAndTheExportCarryTheRecordsTimes()
+    {
+      Session session = RecordNewDocument(monitorFirst: true);
+      Controller["TR_SW"].Execute();
+      ClickGallery("TR_LAYOUT", l => ((DashboardConfigParametersBase)l).Parameters.Name == DashboardEnvironmentLibrary.DashboardLayoutStandard);
+      DateTime recStart = session.Info.LocalRecStartDateTime;
+      try { CalculateAll(); }
+      finally { StopInput(); }
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try { WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= recorded + 500); }
+      finally { StopInput(); }
+      DateTime stopped = DateTime.Now;
+      CalculateAll();
+      Assert.Equal(session.Parameters.TicksToSeconds(session.Parameters.TotalRecordedTranslatedSampleCount),
+        ((DashboardConfigParametersBase)Board.Pars).Layout.TimeLinePar.TotalSeconds, 2);
+      string text = Path.Combine(dir, "record.txt");
+      Assert.Null(Answering(() => RightClick(Board.TrendSlotList.First(), "menuButtonTrendExport").PerformClick(), text));
+      string[] stamps = File.ReadAllLines(text).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t')[0]).ToArray();
+      Assert.Equal(Ralvidor.Essentials.DateTimeExtentions.ToDetailedTimeString(recStart, true), stamps.First());
+      Assert.True(DateTime.Parse(stamps.Last()) < stopped, stamps.Last());
+      Controller["TR_REMOVEALL"].Execute();
+    }
   }
 }
