@@ -430,6 +430,27 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // The job: a lead picked on the channel selector's electrode grid (its electrode with the main
+    // referent, the record's leads' NOREF) is the trend's, calculated on it (C3's sine, after C4);
+    // a filler cell of the grid is not chosen.
+    [Fact]
+    public void TheChannelSelectorsElectrodeGridSetsTheTrendsLead()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      Controller["TR_CHANNEL"].Execute();
+      var grid = (Elegant.Ui.Gallery)Call(Call(Call(form, "TrendMan"), "UIDSelectorMenu"), "galleryEEG");
+      Action<Ralvidor.Essentials.UID> pick = uid => grid.SelectedItem = grid.Items.Cast<GalleryValue>().First(v => (Ralvidor.Essentials.UID)Call(v.GetValue(), "uid") == uid);
+      pick(Ralvidor.Essentials.UID.NOP);
+      Assert.Equal(Ralvidor.Essentials.UID.C3, Board.TrendSlotList.Single().Layout.ActivePrimaryUID);
+      pick(Ralvidor.Essentials.UID.C4);
+      Assert.Equal(Ralvidor.Essentials.UID.C4, Board.TrendSlotList.Single().Layout.ActivePrimaryUID);
+      pick(Ralvidor.Essentials.UID.C3);
+      CalculateAll();
+      Assert.True(Values(Board.TrendSlotList.Single(), 0.2).Max() > 10);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // A fault mended: the channel selector's popup shows every lead of a 19-lead record, in a list
     // as tall as the electrode grid beside it (the stand-in gallery's preferred size was a row).
     [Fact]
@@ -523,6 +544,34 @@ namespace Program.Tests.EEGStudio
       Controller["TR_SW"].Execute();
       Controller["TR_SW"].Execute();
       Assert.Equal(TimeLinePicture(), shown);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // The job: after MON, REC, STOP, REC, STOP with the board shown, the time line spans the record
+    // (not the monitored part) and the export's stamps are the samples' own times of day: from the
+    // first REC's start, none past the last STOP.
+    [Fact]
+    public void AfterMonAndTwoRecsTheTimeLineAndTheExportCarryTheRecordsTimes()
+    {
+      Session session = RecordNewDocument(monitorFirst: true);
+      Controller["TR_SW"].Execute();
+      ClickGallery("TR_LAYOUT", l => ((DashboardConfigParametersBase)l).Parameters.Name == DashboardEnvironmentLibrary.DashboardLayoutStandard);
+      DateTime recStart = session.Info.LocalRecStartDateTime;
+      try { CalculateAll(); }
+      finally { StopInput(); }
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try { WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= recorded + 500); }
+      finally { StopInput(); }
+      DateTime stopped = DateTime.Now;
+      CalculateAll();
+      Assert.Equal(session.Parameters.TicksToSeconds(session.Parameters.TotalRecordedTranslatedSampleCount),
+        ((DashboardConfigParametersBase)Board.Pars).Layout.TimeLinePar.TotalSeconds, 2);
+      string text = Path.Combine(dir, "record.txt");
+      Assert.Null(Answering(() => RightClick(Board.TrendSlotList.First(), "menuButtonTrendExport").PerformClick(), text));
+      string[] stamps = File.ReadAllLines(text).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t')[0]).ToArray();
+      Assert.Equal(Ralvidor.Essentials.DateTimeExtentions.ToDetailedTimeString(recStart, true), stamps.First());
+      Assert.True(DateTime.Parse(stamps.Last()) < stopped, stamps.Last());
       Controller["TR_REMOVEALL"].Execute();
     }
   }
