@@ -606,8 +606,6 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.RangeFrom:
                 case GridEditorColumnType.RangeTo:
                 case GridEditorColumnType.ValuePack:
-                case GridEditorColumnType.Left:
-                case GridEditorColumnType.Right:
                     Col = new DataGridViewNumericColumn();
                     Col.HeaderCell = new DataGridViewColumnHeaderCell();
                     Col.FillWeight = Weight;

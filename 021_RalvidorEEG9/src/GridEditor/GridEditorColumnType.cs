@@ -41,7 +41,6 @@ namespace Ralvidor.EEG9
         IDHex,
         IsFormulaColor,
         ItemName,
-        Left,
         Letter,
         LineColor,
         LineWideness,
@@ -69,7 +68,6 @@ namespace Ralvidor.EEG9
         RefMode,
         Referent,
         RepIt,
-        Right,
         Role,
         RowState,
         SecondaryShape,
@@ -117,5 +115,9 @@ namespace Ralvidor.EEG9
         ElementColor = Color1,
         ElementsColor = Color1,
         Color = Color1,
+        // The formula grid's band edges (its items' RangeFrom and RangeTo): the range kinds, whose
+        // name codes (RNGFR, RNGTO) the grid reads back.
+        Left = RangeFrom,
+        Right = RangeTo,
     }
 }

@@ -157,6 +157,20 @@ namespace Program.Tests.EEGStudio
         Assert.True(bounds[i].Left >= bounds[i - 1].Right, bounds[i] + " right of " + bounds[i - 1]);
     }
 
+    // The job (-sim -newb, the EEG simulator): the formula grid's band edges are headed by their
+    // resource texts (their kinds, Left and Right, had no name code: "!Column_____").
+    [Fact]
+    public void TheFormulaGridsBandEdgesAreHeadedByTheirTexts()
+    {
+      var headers = new List<string>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        var grid = (DataGridView)Call(Call(dlg, "CurrentPage"), "dgvFormulaItems");
+        headers.AddRange(grid.Columns.Cast<DataGridViewColumn>().Where(c => c.DataPropertyName.StartsWith("Range")).Select(c => c.HeaderText));
+      });
+      Assert.Equal(new[] { "BioProtocolDlg_Grid_ColMin", "BioProtocolDlg_Grid_ColMax" }, headers);
+    }
+
     /// <summary>MON on the document the wizard's OK opened, until it has data, then STOP; its session.</summary>
     Session MonitorTheWizardsDocument()
     {
