@@ -50,6 +50,27 @@ namespace Ralvidor.EEG9
 			AddColumn(GridEditorColumnType.Groups, "GroupID", 15, true, null);
 		}
 
+		/// <summary>The columns' texts and tips, as the page's Localize asks (the name's header; the others' are pictures).</summary>
+		public override void Localize()
+		{
+			foreach (DataGridViewColumn col in Grid.Columns)
+			{
+				switch (GridEditorBase.ColumnNameToColumnType(col.Name))
+				{
+					case GridEditorColumnType.UsedIn: col.ToolTipText = Strings.CommutationsOptionsPage_GridUsing_Tip; break;
+					case GridEditorColumnType.Active: col.ToolTipText = Strings.CommutationsOptionsPage_GridPhysicalElectrode_Tip; break;
+					case GridEditorColumnType.Passive: col.ToolTipText = Strings.CommutationsOptionsPage_GridLogicalElectrode_Tip; break;
+					case GridEditorColumnType.Name:
+						col.HeaderText = Strings.CommutationsOptionsPage_GridName_Text;
+						col.ToolTipText = Strings.CommutationsOptionsPage_GridName_Tip;
+						break;
+					case GridEditorColumnType.Theta: col.ToolTipText = Strings.CommutationsOptionsPage_GridCoordTheta_Tip; break;
+					case GridEditorColumnType.Phi: col.ToolTipText = Strings.CommutationsOptionsPage_GridCoordPhi_Tip; break;
+					case GridEditorColumnType.Groups: col.ToolTipText = Strings.CommutationsOptionsPage_GridGroup_Tip; break;
+				}
+			}
+		}
+
 		public void Load(CommutationProfile Full, CommutationProfile Current, GridEditMode EditMode)
 		{
 			FullCommutation = Full;

@@ -669,6 +669,16 @@ namespace Program.Tests.EEGStudio
       Assert.Empty(cut);
     }
 
+    // The job: the Commutations page's grid heads its names' column with its text (the page's Localize
+    // asked the electrode grid for its texts, which it had none of: "!ColumnNAME_").
+    [Fact]
+    public void TheCommutationsGridHeadsItsNamesWithTheirText()
+    {
+      string header = null;
+      OnANewCommutation(grid => header = grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").HeaderText);
+      Assert.Equal("CommutationsOptionsPage_GridName_Text", header);
+    }
+
     /// <summary>
     /// The band ranges page with a new set of a new band: the page and its bands' grid handed to the
     /// handler; then OK.
