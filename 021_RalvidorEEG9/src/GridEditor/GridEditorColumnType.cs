@@ -21,7 +21,6 @@ namespace Ralvidor.EEG9
         DstUid,
         Duration,
         ElementColorInt,
-        FileName,
         FlashMode,
         FlashPattern,
         FlashPower,
@@ -119,5 +118,8 @@ namespace Ralvidor.EEG9
         // name codes (RNGFR, RNGTO) the grid reads back.
         Left = RangeFrom,
         Right = RangeTo,
+        // The playlist grid's file names (its items' Name): the name kind, whose name code (NAME_)
+        // the grid reads back.
+        FileName = Name,
     }
 }

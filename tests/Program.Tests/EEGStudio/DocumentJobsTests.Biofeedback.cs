@@ -171,6 +171,18 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "BioProtocolDlg_Grid_ColMin", "BioProtocolDlg_Grid_ColMax" }, headers);
     }
 
+    // The job: a presenter's playlist dialog heads its files' names with their text (the grid's file name
+    // kind, FileName, had no name code and no column was made: the grid held its check boxes alone).
+    [Fact]
+    public void ThePlaylistGridHeadsItsFilesNames()
+    {
+      var headers = new List<string>();
+      var dlg = (Form)Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.Dialogs.PlayList.PlayListDlgEx", true), Any, null, new object[] { false }, null);
+      MainWindowJobsTests.WhileShown("PlayListDlgEx", shown => headers.AddRange(shown.Controls.Find("dgvPlaylist", true).Cast<DataGridView>().Single().Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText)),
+        () => { Call(dlg, "Setup", Ralvidor.CommonData.PlayList.PlayListType.Picture, false, true); dlg.ShowDialog(); });
+      Assert.Contains("PlaylistDlg_Grid_ColFileName", headers);
+    }
+
     /// <summary>MON on the document the wizard's OK opened, until it has data, then STOP; its session.</summary>
     Session MonitorTheWizardsDocument()
     {
