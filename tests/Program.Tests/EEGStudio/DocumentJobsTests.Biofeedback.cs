@@ -120,8 +120,9 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job (-sim -newb, the EEG simulator): a copy of the service protocol given F4 is the one
-    // the wizard's OK checks and MON draws (the copy was added with no file
-    // name, so the wizard took the original, whose REF-REF it refused).
+    // the wizard's OK checks and MON draws, with the simulator's signal (the copy was added with no file
+    // name, so the wizard took the original, whose REF-REF it refused; F4's referent, AMI, was a
+    // UID of no kind, so the lead had no input and was drawn flat).
     [Fact]
     public void TheWizardTakesTheProtocolsCopy()
     {
@@ -136,6 +137,7 @@ namespace Program.Tests.EEGStudio
       });
       Session session = MonitorTheWizardsDocument();
       Assert.Equal(new[] { "F4" }, session.View.Channels.Select(c => c.UID.ToString()));
+      Assert.Contains(((CyclicDataMatrix<float>)session.ActiveView.DataSources[0].AccessMatrix()).data, v => v != 0);
     }
 
     // The job (-sim -newb, the EEG simulator): the protocols page shows its protocol list, the
