@@ -570,7 +570,8 @@ namespace Program.Tests.EEGStudio
       string text = Path.Combine(dir, "record.txt");
       Assert.Null(Answering(() => RightClick(Board.TrendSlotList.First(), "menuButtonTrendExport").PerformClick(), text));
       string[] stamps = File.ReadAllLines(text).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t')[0]).ToArray();
-      Assert.Equal(Ralvidor.Essentials.DateTimeExtentions.ToDetailedTimeString(recStart, true), stamps.First());
+      // the first sample's time of day, which the input's first time node gives a few ms after the REC's start
+      Assert.InRange((DateTime.Parse(stamps.First()) - recStart).TotalMilliseconds, -50, 50);
       Assert.True(DateTime.Parse(stamps.Last()) < stopped, stamps.Last());
       Controller["TR_REMOVEALL"].Execute();
     }
