@@ -159,10 +159,6 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.Active when Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn:
                     DoValueChanged(Column, e.RowIndex, null);
                     break;
-
-                case GridEditorColumnType.IsFormulaColor:
-                    DoValueChanged(Column, e.RowIndex, null);
-                    break;
             }
         }
 
@@ -666,6 +662,7 @@ namespace Ralvidor.EEG9.GridEditor
                 case GridEditorColumnType.FlashMode:
                 case GridEditorColumnType.FlashPower:
                 case GridEditorColumnType.FlashPattern:
+                case GridEditorColumnType.LineWideness:
 
                 case GridEditorColumnType.Wide:
                     {
@@ -725,7 +722,6 @@ namespace Ralvidor.EEG9.GridEditor
                         break;
                     }
                 case GridEditorColumnType.IsFormulaColor:
-                case GridEditorColumnType.Role:
                     {
                         ImageColumnHeaderCell HeadCell = new ImageColumnHeaderCell();
                         HeadCell.HeaderImage =
@@ -737,7 +733,9 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.Width = 35;
                         Col.MinimumWidth = 35;
                         Col.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
-                        Col.ReadOnly = false;
+                        // A click toggles the formula item's role (FormulaGridEditor.OnGridCellClick):
+                        // Mono's grid began an edit of its text on a click of the current cell.
+                        Col.ReadOnly = true;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                         Col.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -1164,7 +1162,6 @@ namespace Ralvidor.EEG9.GridEditor
                     case GridEditorColumnType.ElementsColor:
                     case GridEditorColumnType.ElementColorInt:
                     case GridEditorColumnType.IsFormulaColor:
-                    case GridEditorColumnType.Role:
                         {
                             e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.Background);
                             if ((e.PaintParts & DataGridViewPaintParts.ContentForeground) == DataGridViewPaintParts.ContentForeground)

@@ -18,13 +18,11 @@ namespace Ralvidor.EEG9
         Comment,
         DispValGain,
         DispVslGain,
-        DstUid,
         Duration,
         ElementColorInt,
         FlashMode,
         FlashPattern,
         FlashPower,
-        FormulaItemRole,
         Frequency,
         GlyphColor,
         GlyphLetter,
@@ -42,8 +40,6 @@ namespace Ralvidor.EEG9
         ItemName,
         Letter,
         LineColor,
-        LineWideness,
-        LineWidness,
         Low,
         LowHz,
         MaxLevel,
@@ -67,7 +63,6 @@ namespace Ralvidor.EEG9
         RefMode,
         Referent,
         RepIt,
-        Role,
         RowState,
         SecondaryShape,
         SecondaryUIDName,
@@ -75,7 +70,6 @@ namespace Ralvidor.EEG9
         Selected,
         Selection,
         Sign,
-        SrcUid,
         StimMode,
         StimPattern,
         StimPower,
@@ -94,10 +88,18 @@ namespace Ralvidor.EEG9
         X2,
         Y1,
         Y2,
+        // The threshold grid's line width (its rows' LineWidenessFactor, its widths' list linked as
+        // LineWideness and Ramp by the spectrum and correlation pages): one kind, whose name code
+        // (LINEW) the grid reads back. It and the aliases added with it (the formula grid's role,
+        // the pair grid's electrodes) stand where Mono's search of the values keeps each name's print.
+        LineWidness = Ramp,
         // The value table's names of its columns: the check, the lead's name, its values.
         ColUsing = Using,
         ColName = Name,
         ColValue = ValuePack,
+        // The formula grid's role (its items' Role, the column AddColumn makes for IsFormulaColor):
+        // one kind, whose name code (FROLE) the grid reads back.
+        FormulaItemRole = IsFormulaColor,
         // The kinds of the first commit's grids that share a column kind (its name code): the
         // check of the lead, electrode and other grids (Enabled, whose click toggles it), the
         // electrodes of a lead (the primary and secondary UID's names) and its group.
@@ -114,12 +116,19 @@ namespace Ralvidor.EEG9
         ElementColor = Color1,
         ElementsColor = Color1,
         Color = Color1,
+        // The pair grid's electrodes, first and second: the UID grids' primary and secondary names.
+        SrcUid = PrimaryUIDName,
+        DstUid = SecondaryUIDName,
         // The formula grid's band edges (its items' RangeFrom and RangeTo): the range kinds, whose
         // name codes (RNGFR, RNGTO) the grid reads back.
         Left = RangeFrom,
         Right = RangeTo,
+        // The threshold grid's line width (LineWidness above).
+        LineWideness = Ramp,
         // The playlist grid's file names (its items' Name): the name kind, whose name code (NAME_)
         // the grid reads back.
         FileName = Name,
+        // The formula grid's role (FormulaItemRole above).
+        Role = IsFormulaColor,
     }
 }

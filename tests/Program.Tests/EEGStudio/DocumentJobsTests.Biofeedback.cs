@@ -171,6 +171,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "BioProtocolDlg_Grid_ColMin", "BioProtocolDlg_Grid_ColMax" }, headers);
     }
 
+    // The job (-sim -newb, the EEG simulator): a click on a formula item's role in a copy's formula grid
+    // toggles it (the role's kind, Role, had no name code: read back as Unknown, its column showed the
+    // role's number, "0", and took no click).
+    [Fact]
+    public void AClickOnAFormulaItemsRoleTogglesIt()
+    {
+      var formula = new BioTestFormula();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        var grid = (DataGridView)Call(page, "dgvFormulaItems");
+        System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Role").Index, 0, false);
+        var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+        foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+          typeof(DataGridView).GetMethod(step, Any).Invoke(grid, new object[] { click });
+        Call(Call(page, "FormulaEditor"), "Extract", formula, 0);
+      });
+      Assert.Equal(FormulaItemRole.Positive, formula.Items.Single().Role);
+    }
+
     // The job: a presenter's playlist dialog heads its files' names with their text (the grid's file name
     // kind, FileName, had no name code and no column was made: the grid held its check boxes alone).
     [Fact]

@@ -162,6 +162,54 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "Conclustions", "Pairs" }, shown);
     }
 
+    /// <summary>
+    /// A page of the Process module that the options dialog's CreatePage never makes (spectrum,
+    /// correlation, pairs), made in the dialog and entered as its GetPage and SwitchPage enter a page; its grid.
+    /// </summary>
+    static DataGridView GridOfAPageMadeIn(Form dlg, string type, string grid)
+    {
+      ConstructorInfo made = T(type).GetConstructors(All).Single();
+      object page = made.Invoke(new object[] { dlg }.Concat(made.GetParameters().Skip(1).Select(p => p.DefaultValue)).ToArray());
+      page.GetType().GetMethod("SessionStarted", All).Invoke(page, new[] { dlg.GetType().GetField("AppSharedData", All).GetValue(dlg) });
+      foreach (string step in new[] { "TuneView", "InitializePage" })
+        page.GetType().GetMethod(step).Invoke(page, null);
+      return (DataGridView)OnPage(page, grid);
+    }
+
+    // The job (the spectrum and correlation pages, which nothing makes): the threshold grid has its line
+    // width column, headed by its text, its widths listed (its kind, LineWidness, had no name code and
+    // AddColumn no case: no column was made, and the pages' lists, linked as LineWideness and Ramp, had none).
+    [Fact]
+    public void TheThresholdGridsListTheirLineWidths()
+    {
+      var columns = new List<string>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        foreach (string type in new[] { "SpectrumOptionsPage", "CorrelationOptionsPage" })
+        {
+          var width = (DataGridViewComboBoxColumn)GridOfAPageMadeIn(dlg, type, "dgvThresholds").Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "LineWidenessFactor");
+          columns.Add(width.HeaderText + " " + ((System.Collections.IList)width.DataSource).Count);
+        }
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.Equal(new[] { "CorrelationOptionsPage_Grid_LineStyle_Text 3", "CorrelationOptionsPage_Grid_LineStyle_Text 3" }, columns);
+    }
+
+    // The job (the pairs page, which nothing makes): the pair grid has its electrodes' columns, headed by
+    // their texts (their kinds, SrcUid and DstUid, had no name code and AddColumn no case: the grid held
+    // its check boxes alone).
+    [Fact]
+    public void ThePairGridHeadsItsElectrodes()
+    {
+      var headers = new List<string>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        headers.AddRange(GridOfAPageMadeIn(dlg, "PairsOptionsPage", "dgvPairs").Columns.Cast<DataGridViewColumn>().Where(c => c.DataPropertyName.EndsWith("UIDName")).Select(c => c.HeaderText));
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS"));
+      Assert.Equal(new[] { "PairsOptionsPage_Grid_Chanel1_Text", "PairsOptionsPage_Grid_Chanel2_Text" }, headers);
+    }
+
     // The job: the licence command's page shows the key file's activation steps; its Register opens
     // the registration dialog, which the licence server (never reached here) refuses: it closes
     // with Cancel and the step stays not configured.

@@ -348,6 +348,10 @@ namespace Ralvidor.EEG9.Dialogs.Wizard {
                 if (GetCellEditState(colType, e.RowIndex) == CellEditState.Enabled) {
                     EnterEditMode(colType, e.RowIndex);
                 }
+            } else if (colType == GridEditorColumnType.Role) {
+                // A click on the role's image toggles it (ApplyValue): Mono's text cell takes a
+                // content click over its text's width from the left edge only.
+                DoValueChanged(colType, e.RowIndex, null);
             }
         }
 
