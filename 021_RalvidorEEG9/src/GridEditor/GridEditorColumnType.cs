@@ -44,7 +44,7 @@ namespace Ralvidor.EEG9
         LowHz,
         MaxLevel,
         MinLevel,
-        Name,
+        FileName,
         NumberInGroup,
         NumberInLine,
         Path,
@@ -65,7 +65,7 @@ namespace Ralvidor.EEG9
         RepIt,
         RowState,
         SecondaryShape,
-        SecondaryUIDName,
+        ColumnSecondaryUID,
         SecondaryUIDText,
         Selected,
         Selection,
@@ -108,7 +108,7 @@ namespace Ralvidor.EEG9
         Active = PrimaryUIDName,
         ColumnPrimaryUID = PrimaryUIDName,
         Passive = SecondaryUIDName,
-        ColumnSecondaryUID = SecondaryUIDName,
+        SecondaryUIDName = ColumnSecondaryUID,
         Groups = Group,
         GroupColor = Group,
         // The colour of a grid's row (the band, element, lead, threshold and formula grids' colour
@@ -125,9 +125,9 @@ namespace Ralvidor.EEG9
         Right = RangeTo,
         // The threshold grid's line width (LineWidness above).
         LineWideness = Ramp,
-        // The playlist grid's file names (its items' Name): the name kind, whose name code (NAME_)
-        // the grid reads back.
-        FileName = Name,
+        // The name kind (NAME_), the playlist grid's file names (its items' Name) too; Name and
+        // SecondaryUIDName stand where Mono prints them, as CheckResetSort reads the sorted property.
+        Name = FileName,
         // The formula grid's role (FormulaItemRole above).
         Role = IsFormulaColor,
     }

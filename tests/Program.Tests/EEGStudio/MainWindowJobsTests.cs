@@ -492,6 +492,31 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(Color.Red.ToArgb(), Ralvidor.CommonData.GraphicUtility.IntToColor(((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).Color).ToArgb());
     }
 
+    // The rule: a lead grid sorted by a column keeps no sort once that column is edited, so the edited
+    // row stays under the user (CheckResetSort compares the sorted property with the kind's printed
+    // name; the name and passive kinds printed FileName and ColumnSecondaryUID).
+    [Fact]
+    public void ALeadGridSortedByAColumnEditedThereKeepsNoSort()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      var sorts = new List<string>();
+      foreach (string kind in new[] { "Name", "Passive" })
+        WhileShown("ApplicationOptionsDlg", dlg =>
+        {
+          object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+          object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+          var grid = (DataGridView)OnPage(page, "dgvLeads");
+          string property = kind == "Name" ? "Name" : "SecondaryUIDName";
+          leads.GetType().GetMethod("SetSortColumn").Invoke(leads, new object[] { grid.DataSource, property, false });
+          sorts.Add((string)leads.GetType().GetMethod("GetSortColumn").Invoke(leads, null));
+          leads.GetType().GetMethod("ApplyValue", All).Invoke(leads, new object[] { Enum.Parse(T("GridEditorColumnType"), kind), 0, kind == "Name" ? (object)"C4-C3 edited" : Ralvidor.Essentials.UID.CZ });
+          sorts.Add((string)leads.GetType().GetMethod("GetSortColumn").Invoke(leads, null));
+          dlg.DialogResult = DialogResult.Cancel;
+        }, () => Execute("LIBRARIES"));
+      Assert.Equal(new[] { "Name", null, "SecondaryUIDName", null }, sorts);
+    }
+
     /// <summary>The device simulator chosen on the Devices page (Ralvidor, InterfaceName_Virtual, its row ticked).</summary>
     static void ChooseTheDeviceSimulator()
     {
