@@ -11,6 +11,7 @@ namespace Elegant.Ui
     public class Control : System.Windows.Forms.Control, ISupportInitialize
     {
         private ScreenTipData screenTip = new ScreenTipData();
+        private bool useVisualThemeForForeground = true;
 
         public Control()
         {
@@ -25,7 +26,19 @@ namespace Elegant.Ui
         public string DescriptionText { get; set; }
         public bool UseMnemonic { get; set; } = true;
         public bool UseVisualThemeForBackground { get; set; } = true;
-        public bool UseVisualThemeForForeground { get; set; } = true;
+        /// <summary>Whether the theme gives the text colour: its own ForeColor stands aside, the container's shows, as if none were set.</summary>
+        public bool UseVisualThemeForForeground
+        {
+            get { return useVisualThemeForForeground; }
+            set { useVisualThemeForForeground = value; Invalidate(true); }
+        }
+
+        public override Color ForeColor
+        {
+            get { return !UseVisualThemeForForeground ? base.ForeColor : Parent != null ? Parent.ForeColor : DefaultForeColor; }
+            set { base.ForeColor = value; }
+        }
+
         public InformativenessLevelName InformativenessMinimumLevel { get; set; }
         public InformativenessLevelName InformativenessMaximumLevel { get; set; }
         public InformativenessLevelName InformativenessFixedLevel { get; set; }

@@ -119,6 +119,33 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { shown[0], "F4", shown[0] }, shown);
     }
 
+    // The job (-sim -newb, the EEG simulator): a copy of the service protocol shows its primary
+    // electrode in red while the page lists its errors (REF-REF), and not once F4 ends them (the page
+    // gives it back the theme's colour, UseVisualThemeForForeground, which the stand-in ignored: it stayed red).
+    [Fact]
+    public void AProtocolsElectrodeShowsInRedOnlyWhileInError()
+    {
+      var red = new List<bool>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        var primary = (Control)Call(page, "dropDownPrimaryUID");
+        Action shown = () =>
+        {
+          var picture = new System.Drawing.Bitmap(primary.Width, primary.Height);
+          primary.DrawToBitmap(picture, new System.Drawing.Rectangle(System.Drawing.Point.Empty, picture.Size));
+          red.Add(Enumerable.Range(0, picture.Width * picture.Height).Select(i => picture.GetPixel(i % picture.Width, i / picture.Width)).Any(c => c.R > 200 && c.G < 80 && c.B < 80));
+        };
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        shown();
+        Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+        var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+        electrodes.SelectedItem = electrodes.Items.Cast<GalleryValue>().Single(v => v.UserValue == "F4");
+        shown();
+      });
+      Assert.Equal(new[] { true, false }, red);
+    }
+
     // The job (-sim -newb, the EEG simulator): a copy of the service protocol given F4 is the one
     // the wizard's OK checks and MON draws, with the simulator's signal (the copy was added with no file
     // name, so the wizard took the original, whose REF-REF it refused; F4's referent, AMI, was a
