@@ -218,6 +218,10 @@ namespace Ralvidor.EEG9
 			if (!session.Input.BinariesReconciled && session.Input.DataSources != null && DocumentFile != null)
 			{
 				DocumentFile.ReconcileBinaries(session, 0);
+				// the live trends' session shares the running input and marks it live (Autonomous), which resizes its windows:
+				// the sessions shown over that input are laid out anew first, so that their views' transcoders read the new windows
+				foreach (Session shared in GetDocumentWindows().OfType<EEGWindow>().Select(w => w.GetBoundSession()).Where(s => s != null && s != session && s.Input == session.Input).Distinct())
+					shared.ReallocateDataShell();
 				session.ReallocateDataShell();
 				session.Input.BinariesReconciled = true;
 			}

@@ -575,5 +575,32 @@ namespace Program.Tests.EEGStudio
       Assert.True(DateTime.Parse(stamps.Last()) < stopped, stamps.Last());
       Controller["TR_REMOVEALL"].Execute();
     }
+
+    // A fault mended: the board's live trends first started in a REC after a STOP (the board hidden
+    // in the first REC, shown and calculated before the next) leave the view drawing the new samples
+    // (they marked the shared input live and resized its windows under the view's transcoder, which
+    // read the former window: a flat line, and past its end an IndexOutOfRangeException).
+    [Fact]
+    public void LiveTrendsFirstStartedInARecAfterAStopLeaveTheViewDrawing()
+    {
+      Session session = RecordNewDocument();
+      StopInput();
+      Controller["TR_SW"].Execute();
+      Controller["TR_REMOVEALL"].Execute();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      CalculateAll();
+      long recorded = session.Parameters.TotalRecordedTranslatedSampleCount;
+      Controller["REC"].Execute();
+      try
+      {
+        WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= recorded + 750);
+        var view = (CyclicDataMatrix<float>)session.ActiveView.DataSources[0].AccessMatrix();
+        long stop = session.Input.DataSources[0].TotalExpandedSampleCount;
+        float[] last = Enumerable.Range(1, 500).Select(i => view.data[(stop - i) % view.Cols * view.Rows]).ToArray();
+        Assert.True(last.Max() - last.Min() > 50, string.Join(" ", last.Take(10)));
+      }
+      finally { StopInput(); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
   }
 }
