@@ -32,5 +32,17 @@ namespace Ralvidor.Render
 		{
 			return false;
 		}
+
+		/// <summary>
+		/// The frame from the back buffer's margin, as the frame renderer's copy takes it: the plot lies
+		/// past the derivation panel drawn over the frame's left (BackAreaSafetyShift).
+		/// </summary>
+		public override Bitmap GetBitmap(Rectangle SourceRect)
+		{
+			Rectangle back = BackArea;
+			BackArea.X = SourceRect.Left + 10;
+			try { return base.GetBitmap(SourceRect); }
+			finally { BackArea = back; }
+		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Program.Tests.EEGStudio
   public partial class DocumentJobsTests
   {
     // The job: the opened document exported to DICOM, as the export wizard hands the whole record
-    // to the export manager: the EEG window's frame at the record's start, taken through the
+    // to the export manager: the EEG window's frame from the record's start, taken through the
     // frame renderer, is written as a DICOM Part 10 file whose pixel data is the frame (the
     // traces dark on the light page); the view, back on its screen renderer, draws its labels again
     // (their sprites went with the frame renderer).
@@ -42,7 +42,14 @@ namespace Program.Tests.EEGStudio
       byte[] pixels = file.Skip(at + 12).Take(length).ToArray();
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] < 80 && pixels[p * 3 + 1] < 80 && pixels[p * 3 + 2] < 80);
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] > 200 && pixels[p * 3 + 1] > 200 && pixels[p * 3 + 2] > 200);
-      var sprites = ((Ralvidor.GARLARAView.PlotView)Call(Window, "mview")).Renderer.SpriteList;
+      // The record from its start: the trace runs from the derivation panel's edge (on the bottom row, the
+      // first column past the panel's colour) for the record's length at the frame's scale (the screen's page over its width).
+      var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
+      double span = view.TicToViewX(Converters.EdfRoundTripTests.Ticks) * 320.0 / view.Renderer.ViewArea.Width;
+      int edge = Enumerable.Range(0, 320).First(x => pixels[(199 * 320 + x) * 3] != pixels[199 * 320 * 3]);
+      int end = Enumerable.Range(0, 320).Last(x => Enumerable.Range(0, 200).Any(y => pixels[(y * 320 + x) * 3] < 80));
+      Assert.InRange(end - edge, span - 3, span + 3);
+      var sprites = view.Renderer.SpriteList;
       Assert.Contains(sprites, s => s.Occurrence_Link != null && s.Occurrence_Link.Text == "flash");
     }
 
