@@ -79,7 +79,7 @@ namespace DevExpress.Xpo
             return o == null ? null : o.GetKey();
         }
 
-        /// <summary>Reads an object's values again from the store; false when the store no longer holds it.</summary>
+        /// <summary>Reads an object's values again from the store, as loaded (its OnLoaded runs); false when the store no longer holds it.</summary>
         internal bool Reload(XPBaseObject obj)
         {
             DataStore.Record record = Store.Find(obj.GetType(), GetKeyValue(obj));
@@ -88,6 +88,7 @@ namespace DevExpress.Xpo
             try { record.Fill(obj, this); }
             finally { obj.isLoading = false; }
             obj.dirty = false;
+            obj.CallOnLoaded();
             return true;
         }
 

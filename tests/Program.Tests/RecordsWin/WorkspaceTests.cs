@@ -398,6 +398,27 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>A patient renamed in the patient's window is listed in the workspace under the new name.</summary>
+        [Fact]
+        public void PatientRenamedInItsWindowIsListedUnderTheNewName()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string listed = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ((IPatient)f.Frame.View.CurrentObject).LastName = "Renamed";
+                        f.Frame.GetController<DetailViewController>().SaveAndCloseAction.DoExecute();
+                    });
+                    ((SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionEditPatientId]).DoExecute();
+                    listed = StartTests.Listed(main, "wsPatients").Cast<IPatient>().Single().FullName;
+                });
+                Assert.Equal("Renamed Patient", listed);
+            }
+        }
+
         /// <summary>
         /// The workspace's examination list shows the chosen patient's examinations: a new patient
         /// (saved from its window, then listed) has none, the first one has its examination again.
