@@ -454,7 +454,8 @@ namespace DevExpress.ExpressApp.Win.Templates
         /// <summary>
         /// A list view's objects in its grid editor's grid, read again whenever its collection reloads; the chosen
         /// row is the view's current object (kept over a reload while it is listed), a double click
-        /// processes it as the list's default action.
+        /// processes it as the list's default action. Over it the find panel, shown where the view's
+        /// controllers keep it visible (OptionsFind.AlwaysVisible): its text keeps the rows that show it in a cell.
         /// </summary>
         static Control Grid(ListView list)
         {
@@ -472,6 +473,7 @@ namespace DevExpress.ExpressApp.Win.Templates
                 grid.Columns.Add(p.Name, p.DisplayName);
             Func<System.ComponentModel.PropertyDescriptor, object, object> cell = (p, o) => { object v = p.GetValue(o); return !(v is IXPSimpleObject) ? v : DevExpress.ExpressApp.DC.DcObjectView.IsPart(p) ? DevExpress.ExpressApp.DC.DcObjectView.PartText(v) : DevExpress.ExpressApp.DC.DcObjectView.Text(v); };
             bool filling = false;
+            TextBox find = new TextBox { Dock = DockStyle.Top, Visible = false };
             Action fill = () =>
             {
                 filling = true;
@@ -479,7 +481,9 @@ namespace DevExpress.ExpressApp.Win.Templates
                 DataGridViewRow current = null;
                 foreach (object o in Objects(list))
                 {
-                    DataGridViewRow row = grid.Rows[grid.Rows.Add(columns.Select(p => cell(p, o)).ToArray())];
+                    object[] values = columns.Select(p => cell(p, o)).ToArray();
+                    if (find.Text.Length > 0 && !values.Any(v => Convert.ToString(v).IndexOf(find.Text, StringComparison.CurrentCultureIgnoreCase) >= 0)) continue;
+                    DataGridViewRow row = grid.Rows[grid.Rows.Add(values)];
                     row.Tag = o;
                     if (o == list.CurrentObject) current = row;
                 }
@@ -498,7 +502,13 @@ namespace DevExpress.ExpressApp.Win.Templates
                 DevExpress.ExpressApp.SystemModule.ListViewProcessCurrentObjectController process = list.Frame == null ? null : list.Frame.GetController<DevExpress.ExpressApp.SystemModule.ListViewProcessCurrentObjectController>();
                 if (e.RowIndex >= 0 && process != null) ActionsToolbar.Run(process.ProcessCurrentObjectAction.DoExecute, null);
             };
-            return grid;
+            list.ControlsCreated += (s, e) => find.Visible = editor.GridView.OptionsFind.AlwaysVisible;
+            find.TextChanged += (s, e) => { editor.GridView.FindFilterText = find.Text; fill(); };
+            grid.Dock = DockStyle.Fill;
+            Panel panel = new Panel();
+            panel.Controls.Add(grid);
+            panel.Controls.Add(find);
+            return panel;
         }
 
         /// <summary>The objects of a list view's type that meet every criterion of its collection source.</summary>

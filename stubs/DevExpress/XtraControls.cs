@@ -505,7 +505,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public DetailOptions OptionsDetail { get; } = new DetailOptions();
         public FindOptions OptionsFind { get; } = new FindOptions();
         public class FindOptions { public bool AlwaysVisible { get; set; } public int FindDelay { get; set; } public DevExpress.XtraEditors.FindMode FindMode { get; set; } }
-        /// <summary>The find panel's text (the rows are not filtered by it here).</summary>
+        /// <summary>The find panel's text (the list's grid keeps the rows that show it).</summary>
         public string FindFilterText { get; set; }
         public event DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler FocusedRowChanged;
         int lastFocused = int.MinValue;

@@ -419,6 +419,30 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>The workspace's patients are searched in the find panel over their list: it keeps the rows that show its text.</summary>
+        [Fact]
+        public void PatientsAreSearchedInTheFindPanelOverTheirList()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool shown = false;
+                int ofNobody = -1, ofSample = -1;
+                StartTests.FirstStart(program, main =>
+                {
+                    DevExpress.ExpressApp.View patients = Item(main, "wsPatients").View;
+                    TextBox find = ((DevExpress.ExpressApp.Win.Editors.GridListEditor)((DevExpress.ExpressApp.ListView)patients).Editor).Grid.Parent.Controls.OfType<TextBox>().Single();
+                    shown = find.Visible;
+                    find.Text = "nobody";
+                    ofNobody = Shown(patients).Count;
+                    find.Text = "SAMPLE";
+                    ofSample = Shown(patients).Count;
+                });
+                Assert.True(shown);
+                Assert.Equal(0, ofNobody);
+                Assert.Equal(1, ofSample);
+            }
+        }
+
         /// <summary>
         /// The workspace's examination list shows the chosen patient's examinations: a new patient
         /// (saved from its window, then listed) has none, the first one has its examination again.
