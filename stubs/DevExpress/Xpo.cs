@@ -151,6 +151,12 @@ namespace DevExpress.Xpo
             XPBaseObject result = Materialize(r);
             return deleted.Contains(result) ? null : result;
         }
+        /// <summary>The object a stored reference names, also while it is deleted here and not yet committed (an aggregated part read then still finds its owner).</summary>
+        internal object Referenced(DataStore.RefKey r)
+        {
+            DataStore.Record record = Store.Find(r.Type, r.Key);
+            return record == null ? GetObjectByKey(r.Type, r.Key) : Materialize(record);
+        }
         /// <summary>The same object as read by this session.</summary>
         public T GetObject<T>(T obj)
         {

@@ -42,7 +42,7 @@ namespace DevExpress.Xpo
                     object value = v.Value;
                     RefKey r = value as RefKey;
                     if (r != null)
-                        value = session.GetObjectByKey(r.Type, r.Key);
+                        value = session.Referenced(r);
                     try { ObjectValue.Set(obj, v.Key, value); }
                     catch (Exception) { }
                 }

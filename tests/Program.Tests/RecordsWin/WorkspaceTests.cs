@@ -419,6 +419,23 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>A patient deleted from the workspace takes its examinations with it.</summary>
+        [Fact]
+        public void PatientDeletedFromTheWorkspaceTakesItsExaminations()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    ToolbarItem(main, Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionDeletePatientId]).PerformClick();
+                });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Empty(os.GetObjects<IExamination>());
+            }
+        }
+
         /// <summary>The workspace's patients are searched in the find panel over their list: it keeps the rows that show its text.</summary>
         [Fact]
         public void PatientsAreSearchedInTheFindPanelOverTheirList()
