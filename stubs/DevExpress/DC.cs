@@ -22,6 +22,8 @@ namespace DevExpress.ExpressApp.DC
 
         public Guid Oid { get; internal set; }
         internal override void InitKey() { Oid = Guid.NewGuid(); }
+        /// <summary>The domain logic's state goes with the old instance (a patient's busy examinations are counted anew).</summary>
+        internal override void Unload() { logicInstances.Clear(); }
         internal override object GetKey() { return Oid; }
 
         Type Entity { get { return DcRuntime.EntityOf(GetType()); } }

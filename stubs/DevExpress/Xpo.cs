@@ -79,11 +79,12 @@ namespace DevExpress.Xpo
             return o == null ? null : o.GetKey();
         }
 
-        /// <summary>Reads an object's values again from the store, as loaded (its OnLoaded runs); false when the store no longer holds it.</summary>
+        /// <summary>Reads an object's values again from the store, as loaded afresh (its OnLoaded runs); false when the store no longer holds it.</summary>
         internal bool Reload(XPBaseObject obj)
         {
             DataStore.Record record = Store.Find(obj.GetType(), GetKeyValue(obj));
             if (record == null) return false;
+            obj.Unload();
             obj.isLoading = true;
             try { record.Fill(obj, this); }
             finally { obj.isLoading = false; }
@@ -294,6 +295,8 @@ namespace DevExpress.Xpo
         public event ObjectChangeEventHandler Changed;
 
         internal virtual void InitKey() { }
+        /// <summary>Before the object is read again: it is loaded afresh, as XPO's reload makes a new instance.</summary>
+        internal virtual void Unload() { }
         internal virtual object GetKey()
         {
             PropertyInfo key = DataStore.KeyProperty(GetType());

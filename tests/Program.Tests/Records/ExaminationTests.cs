@@ -58,5 +58,35 @@ namespace Program.Tests.Records
                     Assert.Empty(os.GetObjects<IExamination>());
             }
         }
+
+        /// <summary>A patient read again once its examination is no longer busy is no longer busy either (it may be deleted).</summary>
+        [Fact]
+        public void PatientReadAgainAfterItsExaminationEndsIsNotBusy()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.LogonAutomatically();
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IExamination examination = os.CreateObject<IExamination>();
+                    examination.Patient = os.CreateObject<IPatient>();
+                    examination.Patient.LastName = "Busy";
+                    examination.IsBusy = true;
+                    os.CommitChanges();
+                }
+                using (IObjectSpace workspace = app.CreateObjectSpace())
+                {
+                    IPatient patient = workspace.FindObject<IPatient>(CriteriaOperator.Parse("[LastName] = ?", "Busy"));
+                    Assert.True(patient.HasIsBusyExaminations);
+                    using (IObjectSpace os = app.CreateObjectSpace())
+                    {
+                        os.GetObjects<IExamination>().Single().IsBusy = false;
+                        os.CommitChanges();
+                    }
+                    workspace.Refresh();
+                    Assert.False(patient.HasIsBusyExaminations);
+                }
+            }
+        }
     }
 }
