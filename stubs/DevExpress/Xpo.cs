@@ -286,11 +286,12 @@ namespace DevExpress.Xpo
             finally { session.IsObjectsLoading = wasLoading; }
         }
 
-        public Session Session { get; private set; }
-        public XPClassInfo ClassInfo { get { return XPDictionary.Instance.GetClassInfo(GetType()); } }
-        public object This { get { return this; } }
-        public bool IsLoading { get { return isLoading; } }
-        public bool IsDeleted { get { return isDeleted; } }
+        // XPO's own members, which no view shows.
+        [Browsable(false)] public Session Session { get; private set; }
+        [Browsable(false)] public XPClassInfo ClassInfo { get { return XPDictionary.Instance.GetClassInfo(GetType()); } }
+        [Browsable(false)] public object This { get { return this; } }
+        [Browsable(false)] public bool IsLoading { get { return isLoading; } }
+        [Browsable(false)] public bool IsDeleted { get { return isDeleted; } }
         public event PropertyChangedEventHandler PropertyChanged;
         public event ObjectChangeEventHandler Changed;
 

@@ -59,5 +59,27 @@ namespace Program.Tests.RecordsWin
                 }
             }
         }
+
+        /// <summary>The templates are listed with their own columns, none of the persistence layer's.</summary>
+        [Fact]
+        public void TemplatesAreListedWithTheirOwnColumns()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string[] columns = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        columns = ((DataGridView)((DevExpress.ExpressApp.ListView)f.Frame.View).Editor.Control).Columns.Cast<DataGridViewColumn>().Select(c => c.Name).ToArray();
+                        f.Close();
+                    });
+                    ShowViewParameters svp = new ShowViewParameters { CreatedView = program.Application.CreateListView(program.Application.CreateObjectSpace(), typeof(TemplateFile), true), TargetWindow = TargetWindow.NewModalWindow };
+                    program.Application.ShowViewStrategy.ShowView(svp, new ShowViewSource(null, null));
+                });
+                Assert.Contains("Name", columns);
+                Assert.Empty(columns.Intersect(new[] { "IsLoading", "IsDeleted" }));
+            }
+        }
     }
 }
