@@ -79,15 +79,17 @@ namespace DevExpress.Xpo
             return o == null ? null : o.GetKey();
         }
 
-        /// <summary>Reads an object's values again from the store; false when the store no longer holds it.</summary>
+        /// <summary>Reads an object's values again from the store, as loaded afresh (its OnLoaded runs); false when the store no longer holds it.</summary>
         internal bool Reload(XPBaseObject obj)
         {
             DataStore.Record record = Store.Find(obj.GetType(), GetKeyValue(obj));
             if (record == null) return false;
+            obj.Unload();
             obj.isLoading = true;
             try { record.Fill(obj, this); }
             finally { obj.isLoading = false; }
             obj.dirty = false;
+            obj.CallOnLoaded();
             return true;
         }
 
@@ -149,6 +151,12 @@ namespace DevExpress.Xpo
             if (r == null) return null;
             XPBaseObject result = Materialize(r);
             return deleted.Contains(result) ? null : result;
+        }
+        /// <summary>The object a stored reference names, also while it is deleted here and not yet committed (an aggregated part read then still finds its owner).</summary>
+        internal object Referenced(DataStore.RefKey r)
+        {
+            DataStore.Record record = Store.Find(r.Type, r.Key);
+            return record == null ? GetObjectByKey(r.Type, r.Key) : Materialize(record);
         }
         /// <summary>The same object as read by this session.</summary>
         public T GetObject<T>(T obj)
@@ -278,15 +286,18 @@ namespace DevExpress.Xpo
             finally { session.IsObjectsLoading = wasLoading; }
         }
 
-        public Session Session { get; private set; }
-        public XPClassInfo ClassInfo { get { return XPDictionary.Instance.GetClassInfo(GetType()); } }
-        public object This { get { return this; } }
-        public bool IsLoading { get { return isLoading; } }
-        public bool IsDeleted { get { return isDeleted; } }
+        // XPO's own members, which no view shows.
+        [Browsable(false)] public Session Session { get; private set; }
+        [Browsable(false)] public XPClassInfo ClassInfo { get { return XPDictionary.Instance.GetClassInfo(GetType()); } }
+        [Browsable(false)] public object This { get { return this; } }
+        [Browsable(false)] public bool IsLoading { get { return isLoading; } }
+        [Browsable(false)] public bool IsDeleted { get { return isDeleted; } }
         public event PropertyChangedEventHandler PropertyChanged;
         public event ObjectChangeEventHandler Changed;
 
         internal virtual void InitKey() { }
+        /// <summary>Before the object is read again: it is loaded afresh, as XPO's reload makes a new instance.</summary>
+        internal virtual void Unload() { }
         internal virtual object GetKey()
         {
             PropertyInfo key = DataStore.KeyProperty(GetType());

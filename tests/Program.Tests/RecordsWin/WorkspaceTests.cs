@@ -398,6 +398,68 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>A patient renamed in the patient's window is listed in the workspace under the new name.</summary>
+        [Fact]
+        public void PatientRenamedInItsWindowIsListedUnderTheNewName()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                string listed = null;
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        ((IPatient)f.Frame.View.CurrentObject).LastName = "Renamed";
+                        f.Frame.GetController<DetailViewController>().SaveAndCloseAction.DoExecute();
+                    });
+                    ((SimpleAction)Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionEditPatientId]).DoExecute();
+                    listed = StartTests.Listed(main, "wsPatients").Cast<IPatient>().Single().FullName;
+                });
+                Assert.Equal("Renamed Patient", listed);
+            }
+        }
+
+        /// <summary>A patient deleted from the workspace takes its examinations with it.</summary>
+        [Fact]
+        public void PatientDeletedFromTheWorkspaceTakesItsExaminations()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main =>
+                {
+                    NewExamination(main);
+                    ToolbarItem(main, Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionDeletePatientId]).PerformClick();
+                });
+                using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    Assert.Empty(os.GetObjects<IExamination>());
+            }
+        }
+
+        /// <summary>The workspace's patients are searched in the find panel over their list: it keeps the rows that show its text.</summary>
+        [Fact]
+        public void PatientsAreSearchedInTheFindPanelOverTheirList()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                bool shown = false;
+                int ofNobody = -1, ofSample = -1;
+                StartTests.FirstStart(program, main =>
+                {
+                    DevExpress.ExpressApp.View patients = Item(main, "wsPatients").View;
+                    TextBox find = ((DevExpress.ExpressApp.Win.Editors.GridListEditor)((DevExpress.ExpressApp.ListView)patients).Editor).Grid.Parent.Controls.OfType<TextBox>().Single();
+                    shown = find.Visible;
+                    find.Text = "nobody";
+                    ofNobody = Shown(patients).Count;
+                    find.Text = "SAMPLE";
+                    ofSample = Shown(patients).Count;
+                });
+                Assert.True(shown);
+                Assert.Equal(0, ofNobody);
+                Assert.Equal(1, ofSample);
+            }
+        }
+
         /// <summary>
         /// The workspace's examination list shows the chosen patient's examinations: a new patient
         /// (saved from its window, then listed) has none, the first one has its examination again.
