@@ -4,8 +4,9 @@ namespace Ralvidor.Processing
 {
     public enum CombineChannelProcessingMode : byte {
 		/// <summary>
-		/// The instant measure manager's names of the same bits: measures of the selected channel
-		/// (aligned to the marks while recording), measures and spectra of all channels over the
+		/// The instant measure manager's names of the same bits: while recording, measures of all
+		/// channels (the maps' values) and the spectrum of the selected one (the spectrum panel's, the
+		/// biofeedback's), aligned to the marks; measures and spectra of all channels over the
 		/// working interval in review (the manager's only mode for its spectrum there), spectra of
 		/// the selected channel or of the available ones (the maps' channels: with their
 		/// topography), and the topography of the working interval.
@@ -13,7 +14,7 @@ namespace Ralvidor.Processing
 		[XmlIgnore] Unknown = Nothing,
 		Nothing = 0,
 		MeasuresAll = 2,
-		[XmlIgnore] AlignToMarks = MeasureSingle,
+		[XmlIgnore] AlignToMarks = MeasuresAll | SpectrumSingle,
 		/// <summary>
 		/// Single is the All bit shifted down; masks select each group's bits.
 		/// </summary>

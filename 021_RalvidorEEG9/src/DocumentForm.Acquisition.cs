@@ -222,6 +222,9 @@ namespace Ralvidor.EEG9
 				return false;
 			}
 			controller.AssemblyLine.ConserveEnabled = true;
+			// the instant measures (the panels, the live trends) follow the input from its first samples
+			InstantMan.Reset(session);
+			controller.AssemblyLine.EventTranslatedData += InstantMan.OnEventTranslatedData;
 			session.SharedParameters.SetRecording(Record);
 			window.FirePerformViewOperation(ViewOperationEx.TerminateScroll | ViewOperationEx.ScrollAbilityFull);
 			return true;
@@ -250,6 +253,7 @@ namespace Ralvidor.EEG9
 			EEGWindow window = controller.CaptureEegWindow;
 			Session session = controller.CaptureSession;
 			window.FirePerformViewOperation(ViewOperationEx.TerminateScroll);
+			controller.AssemblyLine.EventTranslatedData -= InstantMan.OnEventTranslatedData;
 			controller.SwitchConveyorState(0);
 			controller.AssemblyLine.CompleteDataProcessing();
 			session.SharedParameters.SetRecording(false);

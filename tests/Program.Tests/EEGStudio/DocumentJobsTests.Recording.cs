@@ -73,6 +73,24 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(recorded + session.Parameters.TotalRecordedConservedSampleCount, source.TotalExpandedSampleCount);
     }
 
+    // The job: the spectrum panel shown while the input runs follows it: the active lead's spectrum
+    // (the simulator's 10 Hz sine) peaks at 10 Hz.
+    [Fact]
+    public void TheSpectrumPanelFollowsTheInput()
+    {
+      Session session = RecordNewDocument();
+      try
+      {
+        session.Parameters.ActiveLeadPositionIndex = 0;
+        Call(form, "SwitchContentState", System.Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "SpectrumInfoPanel"));
+        object panel = ((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().Single(c => c.GetType().Name == "SpectrumForm");
+        System.Func<double, double> band = f => (double)Call(Call(panel, "BoundProcLink"), "GetRangeValue", 0, f - 1, f + 1, Ralvidor.Parameters.RangeProcessingMode.Max);
+        WaitFor(() => Call(panel, "BoundProcLink") != null && band(10) > 0);
+        Assert.All(new double[] { 3, 6, 14, 20, 30 }, f => Assert.True(band(f) < band(10) / 4, f + " Hz: " + band(f) + " against " + band(10)));
+      }
+      finally { StopInput(); }
+    }
+
     // The job: TEST switches the amplifier's test signal on while it records (the simulator's
     // square on each lead) and off again.
     [Fact]
