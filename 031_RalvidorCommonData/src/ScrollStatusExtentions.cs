@@ -13,11 +13,7 @@ namespace Ralvidor.CommonData
         {
             switch (Status)
             {
-                case ScrollStatus.Repaint:
                 case ScrollStatus.Dragged:
-                case ScrollStatus.Mouse:
-                case ScrollStatus.MovingPageSlowly:
-                case ScrollStatus.Scroll:
                 case ScrollStatus.Scrolling:
                 case ScrollStatus.ThumbDragged:
                     return true;

@@ -198,6 +198,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(SpeedCode.x2, session.Parameters.SpeedCode);
     }
 
+    // A fault mended: the EEG window's board holds the view's scroll bar; a press right of its slider
+    // shows the record's next page, a drag of the slider to the bar's end its last (the board held no
+    // bar, and the view rendered no status the board tells, so a record longer than a page showed its first alone).
+    [Fact]
+    public void TheViewsScrollBarPagesThroughTheRecord()
+    {
+      OpenSines();
+      var board = (System.Windows.Forms.Control)Call(Window, "dashboard");
+      object bar = board.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(board, new object[] { "MASTERSCROLL" });
+      var slider = (System.Drawing.Rectangle)Call(bar, "SliderExternalRect");
+      Session session = (Session)Call(Window, "GetBoundSession");
+      Action<string, int> mouse = (step, x) => Call(board, step, new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, x, slider.Top + slider.Height / 2, 0));
+      foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+        mouse(step, slider.Right + 5);
+      Assert.InRange(session.Parameters.ViewTick, 9.5 * SinesRate, 10.5 * SinesRate);
+      slider = (System.Drawing.Rectangle)Call(bar, "SliderExternalRect");
+      foreach (var step in new[] { Tuple.Create("OnMouseMove", slider.Left + 5), Tuple.Create("OnMouseDown", slider.Left + 5), Tuple.Create("OnMouseMove", board.Width), Tuple.Create("OnMouseUp", board.Width) })
+        mouse(step.Item1, step.Item2);
+      Assert.InRange(session.Parameters.ViewTick, (SinesSeconds - 10.5) * SinesRate, (SinesSeconds - 9.5) * SinesRate);
+    }
+
     // The job: the chunks group has the active processing window calculate its interval in chunks
     // of the chosen length, the first, next and last of them in turn, and tells their number.
     [Fact]

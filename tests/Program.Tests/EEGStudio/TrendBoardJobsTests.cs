@@ -282,14 +282,14 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
-    // The job: the board's close button hides the board: the window gives it no height.
+    // The job: the board's close button hides the board: the window gives it the height of the view's scroll bar alone.
     [Fact]
     public void TheBoardClosedIsHidden()
     {
       OpenChangingSines();
-      Assert.True(Board.Height > 0);
+      Assert.True(Board.Height > Board.Pars.MasterWideness);
       Controller["TR_CLOSE"].Execute();
-      Assert.Equal(0, Board.Height);
+      Assert.Equal(Board.Pars.MasterWideness, Board.Height);
       Controller["TR_SW"].Execute();
     }
 

@@ -233,7 +233,24 @@ namespace Ralvidor.GARLARAView.Dashboard {
             if (board == null)
                 return;
             board.TrendSlotList = new System.Collections.Generic.List<DashScrollerTrend>();
-            if (Pars.Layout == null)
+
+            // On top the master scroller, the bar the view is scrolled by (the window takes its
+            // status changes); with the trends hidden it is all the board holds, the board its height.
+            DashScroller Master = new DashScroller(board);
+            Master.Name = MasterSlotName;
+            Master.GlobalType = SlotGlobalType.ScrollMaster;
+            Master.Orientation = DashSlotOrientation.Horizontal;
+            Master.AlignMode = DashSlotArrangementAlignMode.Top;
+            Master.AlignArea = SlotAlignArea.WholeArea;
+            Master.SliderMode = Pars.SliderDrawMode;
+            Master.BorderThickness = Pars.BorderThickness;
+            Master.FixedWideness = Pars.MasterWideness;
+            foreach (SlotGlobalType Type in new[] { SlotGlobalType.ButtonBegin, SlotGlobalType.ButtonEnd })
+                Master.AddChild(Master.GenerateDefaultButton(Type, 0));
+            Master.FaceEndArea.Length = Master.Children[0].FixedWideness;
+            board.AddChildToHost(Master);
+            board.HostSlot.AutoSizeMode = Pars.AdvancedModeActive ? DashSlotAutoSizeMode.None : DashSlotAutoSizeMode.Height;
+            if (Pars.Layout == null || !Pars.AdvancedModeActive)
                 return;
 
             // The trends' begin face holds the select button and, right of it, the ruler; their end
