@@ -58,9 +58,11 @@ namespace Ralvidor.CommonData
         RenderSuperMaster = 1UL << 42,
         /// <summary>The filler redraws a scroller's fillers take: full, occurrence related, their background and main filler.</summary>
         Scope = FullRedraw | OccurrenceRelatedFullRedraw | RedrawFillers,
-        Scroller = 1UL << 44,
+        /// <summary>The board's scrollers redrawn at their bounds (the plot view moved): the board drawn whole, as the sliders stand in its slots.</summary>
+        Scroller = External,
         SeekFirstClinicallyRelevant = 1UL << 45,
-        Slider = 1UL << 46,
+        /// <summary>A scroller's slider redrawn where its bounds put it: its inside, where the slider stands.</summary>
+        Slider = Internal,
         SliderOnly = 1UL << 47,
         TextList = 1UL << 48,
         TimeOffset = 1UL << 49,

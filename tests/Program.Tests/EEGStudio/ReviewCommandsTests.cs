@@ -219,6 +219,30 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(session.Parameters.ViewTick, (SinesSeconds - 10.5) * SinesRate, (SinesSeconds - 9.5) * SinesRate);
     }
 
+    // A fault mended: the view moved by a command (the markers found on the record's first page, the
+    // view on its second) draws the bar's slider where the view stands (the board took the view's
+    // Scroller update as drawing nothing: its slider stayed at the second page until the mouse passed over it).
+    [Fact]
+    public void TheScrollBarFollowsTheViewToTheMarkers()
+    {
+      OpenSines();
+      var controller = (CommandManager)Call(form, "controller");
+      controller["MARKERL"].Execute();
+      controller["MARKERR"].Execute();
+      var board = (System.Windows.Forms.Control)Call(Window, "dashboard");
+      object bar = board.GetType().GetMethod("GetSlot", new[] { typeof(string) }).Invoke(board, new object[] { "MASTERSCROLL" });
+      var slider = (System.Drawing.Rectangle)Call(bar, "SliderExternalRect");
+      var press = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, slider.Right + 5, slider.Top + slider.Height / 2, 0);
+      Func<System.Drawing.Color> drawn = () => ((System.Drawing.Bitmap)Call(board, "bitmapAreaShadow")).GetPixel(slider.Left + slider.Width / 2, press.Y);
+      System.Drawing.Color drawnSlider = drawn();
+      foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+        Call(board, step, press);
+      Assert.NotEqual(drawnSlider, drawn());
+      controller["MARKERFIND"].Execute();
+      Assert.Equal(0, ((Session)Call(Window, "GetBoundSession")).Parameters.ViewTick);
+      Assert.Equal(drawnSlider, drawn());
+    }
+
     // The job: the chunks group has the active processing window calculate its interval in chunks
     // of the chosen length, the first, next and last of them in turn, and tells their number.
     [Fact]
