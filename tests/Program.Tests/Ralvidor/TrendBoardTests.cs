@@ -25,8 +25,8 @@ namespace Program.Tests.Dashboard
       return new TrendSlotLayout(new TrendKind(Type)) { InstanceID = InstanceID, Wideness = Wideness, ChannelConfigMode = TrendChannelConfigurationMode.NoChannels };
     }
 
-    // A trend board built from its layout stacks the time line and one slot a trend, in the
-    // layout's order and at the layout's heights. Linked to a session, the slot whose kind has a
+    // A trend board shown (its layout in advanced mode) built from its layout stacks, under the
+    // view's scroll bar, the time line and one slot a trend, in the layout's order and at the layout's heights. Linked to a session, the slot whose kind has a
     // value bank in the session takes it; the other shows the no-data banner, drawn through GDI+
     // into the board's picture.
     [Fact]
@@ -40,7 +40,7 @@ namespace Program.Tests.Dashboard
       session.Banks.AddValueBank(bank);
 
       var pars = new DashboardConfigParameters(DashboardMode.TrendSimple);
-      pars.Layout = new DashboardLayout();
+      pars.Layout = new DashboardLayout { AdvancedModeEnabled = true };
       pars.Layout.InfoAreaEnabled = false;
       pars.Layout.TrendSlotList = new List<TrendSlotLayout> { Slot(TrendBaseDataType.RND, 1, 60), Slot(TrendBaseDataType.CTA, 2, 40) };
       var board = new DashboardTrendsCompound(session, new DataPlotParameters(), new InputDefaultParameters(), pars);
@@ -84,7 +84,7 @@ namespace Program.Tests.Dashboard
     public void TrendBoardPublishesItsPictureIntoTheReport()
     {
       var pars = new DashboardConfigParameters(DashboardMode.TrendSimple);
-      pars.Layout = new DashboardLayout();
+      pars.Layout = new DashboardLayout { AdvancedModeEnabled = true };
       pars.Layout.TrendSlotList = new List<TrendSlotLayout> { Slot(TrendBaseDataType.CTA, 1, 50) };
       var doc = NewDocument();
       var board = new DashboardTrendsCompound(doc.GetSession(doc.AddDefaultSession()), new DataPlotParameters(), new InputDefaultParameters(), pars);
