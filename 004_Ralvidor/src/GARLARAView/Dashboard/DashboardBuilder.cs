@@ -223,8 +223,8 @@ namespace Ralvidor.GARLARAView.Dashboard {
         }
 
         /// <summary>
-        /// Lays out a trend board from Pars.Layout: the time line on top (hidden where the layout
-        /// disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
+        /// Lays out a trend board from Pars.Layout: the view's scroll bar on top (alone while the trends
+        /// are hidden), the time line (hidden where the layout disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
         /// parameters, bands, scales and colours, the standard fillers and its kind's main filler, a value ruler,
         /// an info area where the layout shows one, its select button and, for kinds that are
         /// calculated, the hidden recalculate button. The time line, shown or not, scrolls the trend slots.
