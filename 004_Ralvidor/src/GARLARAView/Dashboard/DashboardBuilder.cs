@@ -223,8 +223,8 @@ namespace Ralvidor.GARLARAView.Dashboard {
         }
 
         /// <summary>
-        /// Lays out a trend board from Pars.Layout: the time line on top (hidden where the layout
-        /// disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
+        /// Lays out a trend board from Pars.Layout: the view's scroll bar on top (alone while the trends
+        /// are hidden), the time line (hidden where the layout disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
         /// parameters, bands, scales and colours, the standard fillers and its kind's main filler, a value ruler,
         /// an info area where the layout shows one, its select button and, for kinds that are
         /// calculated, the hidden recalculate button. The time line, shown or not, scrolls the trend slots.
@@ -233,7 +233,24 @@ namespace Ralvidor.GARLARAView.Dashboard {
             if (board == null)
                 return;
             board.TrendSlotList = new System.Collections.Generic.List<DashScrollerTrend>();
-            if (Pars.Layout == null)
+
+            // On top the master scroller, the bar the view is scrolled by (the window takes its
+            // status changes); with the trends hidden it is all the board holds, the board its height.
+            DashScroller Master = new DashScroller(board);
+            Master.Name = MasterSlotName;
+            Master.GlobalType = SlotGlobalType.ScrollMaster;
+            Master.Orientation = DashSlotOrientation.Horizontal;
+            Master.AlignMode = DashSlotArrangementAlignMode.Top;
+            Master.AlignArea = SlotAlignArea.WholeArea;
+            Master.SliderMode = Pars.SliderDrawMode;
+            Master.BorderThickness = Pars.BorderThickness;
+            Master.FixedWideness = Pars.MasterWideness;
+            foreach (SlotGlobalType Type in new[] { SlotGlobalType.ButtonBegin, SlotGlobalType.ButtonEnd })
+                Master.AddChild(Master.GenerateDefaultButton(Type, 0));
+            Master.FaceEndArea.Length = Master.Children[0].FixedWideness;
+            board.AddChildToHost(Master);
+            board.HostSlot.AutoSizeMode = Pars.AdvancedModeActive ? DashSlotAutoSizeMode.None : DashSlotAutoSizeMode.Height;
+            if (Pars.Layout == null || !Pars.AdvancedModeActive)
                 return;
 
             // The trends' begin face holds the select button and, right of it, the ruler; their end
