@@ -793,6 +793,24 @@ namespace Program.Tests.EEGStudio
       AssertTheLeftMapPeaksAtO2(panels);
     }
 
+    // A fault mended: the measure panel shown at a selection before a lead was chosen measures the
+    // lead a click on its name then chooses (it kept the set it had measured with no lead: 0 at the
+    // markers, no extremes, until a new selection).
+    [Fact]
+    public void TheMeasurePanelMeasuresTheLeadChosenAfterItWasShown()
+    {
+      ShowPanelsAtASelectionOnO1();
+      ((Session)Call(Window, "GetBoundSession")).Parameters.ActiveLeadPositionIndex = -1;
+      Controller["P_MSR"].Execute();
+      Application.DoEvents();
+      Call(((PlotView)Call(Window, "mview")).OperationMan, "PerformViewOperation", ViewOperationEx.SelectSoloTemporaryDrag, Array.IndexOf(Leads, "O2"), 0, null, true);
+      Application.DoEvents();
+      object panel = ((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().Single(c => c.GetType().Name == "QuickMeasureForm");
+      string text = (string)Call(Call(Call(panel, "msrControl"), "ListControl"), "GetTextPresentation");
+      string max = text.Split('\n').Single(l => l.StartsWith(Strings.MeasureDlg_AmpMax_Text + " ")).Split(' ')[1];
+      Assert.InRange(double.Parse(max, System.Globalization.CultureInfo.CurrentCulture), 72, 78);
+    }
+
     // The job: the map panel shown after the selection was made maps the values at its left marker
     // at once (its showing asks the form to update the map panel, InfoPanelType.Mip).
     [Fact]
