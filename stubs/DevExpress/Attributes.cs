@@ -85,7 +85,11 @@ namespace DevExpress.ExpressApp.ConditionalAppearance
         public string Criteria { get; set; }
         public string Context { get; set; }
         public string TargetItems { get; set; }
-        public bool Enabled { get; set; }
+        bool? enabled;
+        /// <summary>Whether the items are enabled while the criteria is met (a rule that does not set it leaves them as they are).</summary>
+        public bool Enabled { get { return enabled ?? true; } set { enabled = value; } }
+        /// <summary>The rule disables its items while its criteria is met.</summary>
+        public bool Disables { get { return enabled == false; } }
         public bool Visible { get; set; }
         public string BackColor { get; set; }
         public string FontColor { get; set; }

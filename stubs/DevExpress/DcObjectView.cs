@@ -1,4 +1,4 @@
-// Stand-in part of the XAF detail view: what a property grid shows of a persistent object (a domain-component object: the properties of its interfaces), with a look-up editor for each reference property and a nested view of each aggregated domain-component object.
+// Stand-in part of the XAF detail view: what a property grid shows of a persistent object (a domain-component object: the properties of its interfaces), with a look-up editor for each reference property and a nested view of each aggregated domain-component object; the properties its appearance rules disable while it meets their criteria are read-only.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -40,9 +40,18 @@ namespace DevExpress.ExpressApp.DC
         {
             PropertyDescriptor[] properties = entity == null ? base.GetProperties().Cast<PropertyDescriptor>().ToArray()
                 : new[] { entity }.Concat(entity.GetInterfaces()).SelectMany(i => TypeDescriptor.GetProperties(i).Cast<PropertyDescriptor>()).ToArray();
+            string[] disabled = Disabled(obj, "");
             return new PropertyDescriptorCollection(properties.Where(p => p.IsBrowsable)
-                .Select(p => IsPart(p) ? TypeDescriptor.CreateProperty(p.ComponentType, p, new TypeConverterAttribute(typeof(AggregatedConverter)))
-                    : !p.IsReadOnly && (typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false) || p.PropertyType == typeof(Type)) ? new LookupProperty(p, obj) : p).ToArray());
+                .Select(p => IsPart(p) ? TypeDescriptor.CreateProperty(p.ComponentType, p, new TypeConverterAttribute(typeof(AggregatedConverter)), new ReadOnlyAttribute(disabled.Contains(p.Name)))
+                    : !p.IsReadOnly && (typeof(IXPSimpleObject).IsAssignableFrom(p.PropertyType) || p.PropertyType.IsDefined(typeof(DomainComponentAttribute), false) || p.PropertyType == typeof(Type)) ? new LookupProperty(p, obj, disabled.Contains(p.Name))
+                    : disabled.Contains(p.Name) ? TypeDescriptor.CreateProperty(p.ComponentType, p, ReadOnlyAttribute.Yes) : p).ToArray());
+        }
+
+        /// <summary>The properties (under the path's prefix: "ExaminationNotes.") that the object's rules disable in its detail view while it meets their criteria.</summary>
+        static string[] Disabled(object owner, string prefix)
+        {
+            return DevExpress.ExpressApp.ConditionalAppearance.AppearanceController.DisabledItems(owner, "ViewItem", "DetailView", null)
+                .Where(i => i.StartsWith(prefix, StringComparison.Ordinal)).Select(i => i.Substring(prefix.Length)).ToArray();
         }
         public override object GetPropertyOwner(PropertyDescriptor pd) { return obj; }
 
@@ -51,9 +60,10 @@ namespace DevExpress.ExpressApp.DC
         {
             readonly PropertyDescriptor inner;
             readonly object owner;
-            public LookupProperty(PropertyDescriptor inner, object owner) : base(inner) { this.inner = inner; this.owner = owner; }
+            readonly bool readOnly;
+            public LookupProperty(PropertyDescriptor inner, object owner, bool readOnly) : base(inner) { this.inner = inner; this.owner = owner; this.readOnly = readOnly; }
             public override Type ComponentType { get { return inner.ComponentType; } }
-            public override bool IsReadOnly { get { return false; } }
+            public override bool IsReadOnly { get { return readOnly; } }
             public override Type PropertyType { get { return inner.PropertyType; } }
             public override bool CanResetValue(object component) { return false; }
             public override object GetValue(object component) { return inner.GetValue(component); }
@@ -115,7 +125,13 @@ namespace DevExpress.ExpressApp.DC
         /// <summary>An aggregated object: its own properties, edited in place, under its text.</summary>
         class AggregatedConverter : ExpandableObjectConverter
         {
-            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes) { return TypeDescriptor.GetProperties(For(value)); }
+            public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
+            {
+                // Its owner's rules may disable its properties by their path.
+                string[] disabled = context == null || context.Instance == null || context.PropertyDescriptor == null ? new string[0] : Disabled(context.Instance, context.PropertyDescriptor.Name + ".");
+                return new PropertyDescriptorCollection(TypeDescriptor.GetProperties(For(value)).Cast<PropertyDescriptor>()
+                    .Select(p => disabled.Contains(p.Name) ? TypeDescriptor.CreateProperty(p.ComponentType, p, ReadOnlyAttribute.Yes) : p).ToArray());
+            }
             public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
             {
                 return destinationType == typeof(string) ? PartText(value) : base.ConvertTo(context, culture, value, destinationType);

@@ -318,15 +318,68 @@ namespace DevExpress.ExpressApp.ConditionalAppearance
         public IAppearanceFormat AppearanceObject { get; private set; }
     }
 
-    /// <summary>Lets handlers change an item's look for the objects it shows.</summary>
+    /// <summary>
+    /// Lets handlers change an item's look for the objects it shows. The rules of the selected
+    /// objects' class that disable actions are applied to the frame's actions (an action is
+    /// disabled while a selected object meets such a rule's criteria), as the selection changes
+    /// and the view's objects are read again; those that disable view items make a detail view's
+    /// properties read-only (DcObjectView); other looks are values only.
+    /// </summary>
     public class AppearanceController : ViewController
     {
+        const string Key = "ConditionalAppearance";
         public event EventHandler<ApplyAppearanceEventArgs> CustomApplyAppearance;
         public IAppearanceFormat Apply(string itemName, params object[] contextObjects)
         {
             ApplyAppearanceEventArgs args = new ApplyAppearanceEventArgs(itemName, contextObjects, new AppearanceObject());
             if (CustomApplyAppearance != null) CustomApplyAppearance(this, args);
             return args.AppearanceObject;
+        }
+
+        protected override void OnActivated()
+        {
+            base.OnActivated();
+            View.CurrentObjectChanged += ApplyRules;
+            if (View is ListView) ((ListView)View).CollectionSource.CollectionReloaded += ApplyRules;
+            if (ObjectSpace != null) { ObjectSpace.Reloaded += ApplyRules; ObjectSpace.Committed += ApplyRules; ObjectSpace.ObjectChanged += ApplyRules; }
+            ApplyRules(this, EventArgs.Empty);
+        }
+
+        protected override void OnDeactivated()
+        {
+            View.CurrentObjectChanged -= ApplyRules;
+            if (View is ListView) ((ListView)View).CollectionSource.CollectionReloaded -= ApplyRules;
+            if (ObjectSpace != null) { ObjectSpace.Reloaded -= ApplyRules; ObjectSpace.Committed -= ApplyRules; ObjectSpace.ObjectChanged -= ApplyRules; }
+            base.OnDeactivated();
+        }
+
+        void ApplyRules(object sender, EventArgs e)
+        {
+            if (View == null || Frame == null) return;
+            string context = View is DetailView ? "DetailView" : View is ListView ? "ListView" : null;
+            HashSet<string> disabled = new HashSet<string>(View.SelectedObjects.Cast<object>().SelectMany(o => DisabledItems(o, "Action", context, View.Id)));
+            foreach (DevExpress.ExpressApp.Actions.ActionBase action in Frame.Controllers.SelectMany(c => c.Actions).ToList())
+                if (disabled.Contains(action.Id)) action.Enabled[Key] = false;
+                else if (action.Enabled.Contains(Key)) action.Enabled.RemoveItem(Key);
+        }
+
+        /// <summary>The items (actions, or view items: the object's properties) that the rules of the object's class (a domain component's interfaces) disable in the view's context while the object meets their criteria.</summary>
+        public static IEnumerable<string> DisabledItems(object obj, string itemType, string context, string viewId)
+        {
+            if (obj == null) return new string[0];
+            Type entity = DevExpress.ExpressApp.DC.DcRuntime.EntityOf(obj.GetType());
+            Type[] types = entity == null ? new[] { obj.GetType() } : new[] { entity }.Concat(entity.GetInterfaces()).ToArray();
+            return types.SelectMany(t => Attribute.GetCustomAttributes(t, typeof(AppearanceAttribute)).Cast<AppearanceAttribute>())
+                .Where(a => a.Disables && (a.AppearanceItemType ?? "ViewItem") == itemType
+                    && (string.IsNullOrEmpty(a.Context) || a.Context.Split(';').Select(c => c.Trim()).Any(c => c == "Any" || c == context || c == viewId)) && Fits(a, obj))
+                .SelectMany(a => a.TargetItems.Split(',').Select(i => i.Trim()).Where(i => i.Length > 0)).ToList();
+        }
+
+        /// <summary>The object meets the rule's criteria (none: always); a criteria naming a member the object lacks is not met.</summary>
+        static bool Fits(AppearanceAttribute rule, object obj)
+        {
+            try { return DevExpress.Data.Filtering.CriteriaEvaluator.Fit(DevExpress.Data.Filtering.CriteriaOperator.Parse(rule.Criteria), obj); }
+            catch (InvalidOperationException) { return false; }
         }
     }
 }

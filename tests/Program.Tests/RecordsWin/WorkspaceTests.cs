@@ -436,6 +436,46 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>
+        /// While its program runs, an examination can't be deleted, opened or exported, nor its fields
+        /// edited in its window, and its patient can't be deleted; once the program has ended, the patient can.
+        /// </summary>
+        [Fact]
+        public void BusyExaminationAndItsPatientAreKeptUntilItsProgramEnds()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                List<bool> whileBusy = null;
+                bool diagnosisReadOnly = false, deletableAfter = false;
+                StartTests.FirstStart(program, main =>
+                {
+                    IExamination examination = NewExamination(main);
+                    File.WriteAllText(examination.ExaminationFile.RealFileName, "recorded");
+                    Guid oid = ((DCBaseObject)examination).Oid;
+                    IModuleExchange module = program.Application.Modules.OfType<TaldaNor.Module.Win.WindowsFormsModule>().Single();
+                    ActionList actions = Item(main, "wsExaminations").GetController<ExaminationViewController>().Actions;
+                    ToolStripItem deletePatient = ToolbarItem(main, Item(main, "wsPatients").GetController<PatientViewController>().Actions[PatientViewController.ActionDeletePatientId]);
+                    module.ProcessMessage(oid, "ProcessStarted", null);
+                    System.Windows.Forms.Application.DoEvents();
+                    whileBusy = new[] { ExaminationViewController.ActionDeleteExaminationId, ExaminationViewController.OpenExaminationActionId, ExaminationViewController.ExportExaminationAction }
+                        .Select(id => ToolbarItem(main, actions[id]).Enabled).Concat(new[] { deletePatient.Enabled }).ToList();
+                    program.OnWindow<DetailViewFormTemplate>(f =>
+                    {
+                        diagnosisReadOnly = System.ComponentModel.TypeDescriptor.GetProperties(f.Frame.View.CurrentObject)["Diagnosis"].IsReadOnly;
+                        f.Close();
+                    });
+                    ((SimpleAction)actions[ExaminationViewController.ActionEditExaminationId]).DoExecute();
+                    module.ProcessMessage(oid, "ProcessExited", null);
+                    System.Windows.Forms.Application.DoEvents();
+                    deletableAfter = deletePatient.Enabled;
+                });
+                Assert.Equal(new[] { false, false, false, false }, whileBusy);
+                Assert.True(diagnosisReadOnly);
+                Assert.True(deletableAfter);
+            }
+        }
+
         /// <summary>The workspace's patients are searched in the find panel over their list: it keeps the rows that show its text.</summary>
         [Fact]
         public void PatientsAreSearchedInTheFindPanelOverTheirList()
