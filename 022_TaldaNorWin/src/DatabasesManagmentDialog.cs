@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.ExpressApp.Win;
 using TaldaNor.Configuration;
 
 namespace TaldaNor.Win {
@@ -48,8 +49,19 @@ namespace TaldaNor.Win {
 
 		/// <summary>
 		/// Adds a database to the list and selects it; the file is created when the program connects.
+		/// A blank name, a listed name and a file in a listed database's folder (whose FileData it
+		/// would share) are refused with a message: null.
 		/// </summary>
 		public DatabasesListItem AddDatabase(string name, string fileName) {
+			string folder = Path.GetDirectoryName(Path.GetFullPath(fileName));
+			DatabasesListItem other = Config.Data.DatabasesList.Databases.FirstOrDefault(d => string.Equals(Path.GetDirectoryName(Path.GetFullPath(d.FileName)), folder, StringComparison.OrdinalIgnoreCase));
+			string refusal = string.IsNullOrWhiteSpace(name) ? "Enter the database's name."
+				: Config.Data.DatabasesList.Databases.Any(d => string.Equals(d.Name, name.Trim(), StringComparison.OrdinalIgnoreCase)) ? "A database named \"" + name.Trim() + "\" is listed already."
+				: other != null ? "The folder " + folder + " holds the database \"" + other.Name + "\" and its files: choose a folder of its own." : null;
+			if (refusal != null) {
+				WinApplication.Messaging.Show(refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return null;
+			}
 			DatabasesListItem item = new DatabasesListItem { Name = name, FileName = Path.GetFullPath(fileName) };
 			Config.Data.DatabasesList.Databases.Add(item);
 			databasesList.Items.Add(item);

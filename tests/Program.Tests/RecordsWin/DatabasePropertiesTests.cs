@@ -49,6 +49,21 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>Adds in the dialog, shown, by its Add button each name with the file offered (or, after a '|', the file given under the databases' folder).</summary>
+        static void Add(DatabasesManagmentDialog dialog, params string[] entries)
+        {
+            dialog.Show();
+            TextBox name = All(dialog).OfType<TextBox>().Single(t => t.Text == "TaldaNor");
+            TextBox file = All(dialog).OfType<TextBox>().Single(t => t != name);
+            string databases = System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(file.Text));
+            foreach (string[] entry in entries.Select(e => e.Split('|')))
+            {
+                name.Text = entry[0];
+                if (entry.Length > 1) file.Text = System.IO.Path.Combine(databases, entry[1]);
+                All(dialog).OfType<Button>().Single(b => b.Text == "Add").PerformClick();
+            }
+        }
+
         /// <summary>A database keeps its files beside its file: two added in the dialog by their names keep them apart.</summary>
         [Fact]
         public void DatabasesAddedInTheDialogKeepTheirFilesApart()
@@ -56,15 +71,22 @@ namespace Program.Tests.RecordsWin
             using (RecordsProgram program = new RecordsProgram())
             using (DatabasesManagmentDialog dialog = new DatabasesManagmentDialog(null))
             {
-                dialog.Show();
-                TextBox name = All(dialog).OfType<TextBox>().Single(t => t.Text == "TaldaNor");
-                Button add = All(dialog).OfType<Button>().Single(b => b.Text == "Add");
-                name.Text = "Clinic2";
-                add.PerformClick();
-                name.Text = "TaldaNor";
-                add.PerformClick();
+                Add(dialog, "Clinic2", "TaldaNor");
                 List<string> files = Config.Data.DatabasesList.Databases.Select(d => FileSystemStoreConfig.GetFileData(d.FileName)).ToList();
                 Assert.Equal(2, files.Distinct().Count());
+            }
+        }
+
+        /// <summary>The dialog refuses a blank name, a listed name and a file in a listed database's folder, each with a message.</summary>
+        [Fact]
+        public void DatabasesDialogRefusesABlankOrListedNameAndAnotherDatabasesFolder()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            using (DatabasesManagmentDialog dialog = new DatabasesManagmentDialog(null))
+            {
+                Add(dialog, "Clinic2", "Clinic2", " ", "Clinic4|Clinic2/Clinic4.mdb");
+                Assert.Equal(new[] { "Clinic2" }, Config.Data.DatabasesList.Databases.Select(d => d.Name));
+                Assert.Equal(3, program.Messages.Count);
             }
         }
     }

@@ -190,7 +190,7 @@ namespace Program.Tests.RecordsWin
         {
             using (RecordsProgram program = new RecordsProgram())
             {
-                string second = Path.Combine(program.Folder, "Databases", "Second.mdb");
+                string second = Path.Combine(program.Folder, "Databases", "Second", "Second.mdb");
                 string caption = null;
                 FirstStart(program, main =>
                 {
