@@ -25,13 +25,19 @@ namespace Ralvidor.EEG9
 		{
 		}
 
-		/// <summary>Data calculated anew that the charts have not yet fitted their scale to.</summary>
-		private bool ChartsFitOwed;
+		/// <summary>The chart layouts (each its own gains) fitted, measured, to the data last calculated.</summary>
+		private readonly HashSet<SubViewModeBaseParameters> ChartsFitted = new HashSet<SubViewModeBaseParameters>();
 
 		/// <summary>The calculator of the window's kind over the session, with the settings' parameters.</summary>
 		protected virtual CalculatorBase CreateCalculator(Session session)
 		{
 			return null;
+		}
+
+		/// <summary>A run calculates the current chunk alone, else every chunk, the current one shown.</summary>
+		protected virtual bool ChunkIsolated
+		{
+			get { return true; }
 		}
 
 		/// <summary>How the links read the calculator's fibres: as they are, unless the window's kind says otherwise.</summary>
@@ -52,7 +58,7 @@ namespace Ralvidor.EEG9
 		protected override bool RecalculateCurrentIntervalList(RecalculateMode RecalcMode)
 		{
 			Session session = GetBoundSession();
-			InitializeChunking(0, true);
+			InitializeChunking(0, ChunkIsolated);
 			ProcessMan.Title = GetWindowCaption();
 			return ProcessMan.Launch(CreateCalculator(session), session, IntervalMode.COMMON_LIST_EVENTS_SIMPLIFIED_LONG_BASELINE, GetProgressOptions(RecalcMode), null);
 		}
@@ -236,13 +242,7 @@ namespace Ralvidor.EEG9
 			if ((mode & ProcUpdateMode.RECALCULATE_MONTAGE) != 0)
 			{
 				if (PlotCon != null)
-				{
 					CreatePlotArray();
-					// A layout whose plots were never measured takes its scale once they are too: its
-					// first fit, ValidateGains' in Measure, comes before Measure tells the plots
-					// their data's sign (a correlation's balanced data took twice the gain).
-					ChartsFitOwed |= PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.PrivateRect.IsEmpty;
-				}
 				if (ProcessMan.Processor is FibreCalculator)
 					LinkMan.PopulateData(((FibreCalculator)ProcessMan.Processor).Fibres, WindowPar, ((PlotProcessContainerSlice)PlotCon.ActiveSlice).Pars);
 				CreateColumnList();
@@ -284,12 +284,15 @@ namespace Ralvidor.EEG9
 			{
 				UpdateInfoPanel();
 				ComplexUpdateRedraw(mode);
-				// New charts' data fill their plots' height, once their plots are measured: data
-				// calculated in another view (its units chosen in the table) as the charts come back.
-				ChartsFitOwed |= chain;
-				if (ChartsFitOwed && WindowPar.ViewMode.IsCharts())
+				// New data fill each chart layout's plots' height as the layout is next drawn, its plots
+				// measured (the first fit, ValidateGains' in Measure, comes before Measure tells the
+				// plots their data's sign): data calculated in another view or layout (its units
+				// chosen there), and after a restart, whose gains read back 0, not "never set".
+				if (chain)
+					ChartsFitted.Clear();
+				if (WindowPar.ViewMode.IsCharts() && !PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.PrivateRect.IsEmpty
+					&& ChartsFitted.Add(PlotCon.ActiveSlice.Pars.ActiveSubViewModePars))
 				{
-					ChartsFitOwed = false;
 					PlotCon.FitVerticalScale(null);
 					ComplexUpdateRedraw(mode);
 				}

@@ -268,12 +268,12 @@ namespace Ralvidor.EEG9
 			});
 		}
 
-		/// <summary>The active processing window calculates that chunk of its interval.</summary>
+		/// <summary>The active processing window calculates that chunk of its interval and shows it.</summary>
 		private void RecalculateChunk(int Index)
 		{
 			ProcessingWindow window = (ProcessingWindow)ActiveProcessingContent;
-			window.Recalculate(RecalculateMode.Standard, Index);
-			UpdateCommands();
+			window.ProcessManLink.ChunkIndex = Index;
+			RecalculateProcessingWindow(window);
 		}
 
 		/// <summary>The active processing window calculates its interval in chunks of that length (0: at once), from the first.</summary>

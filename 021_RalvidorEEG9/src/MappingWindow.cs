@@ -46,6 +46,15 @@ namespace Ralvidor.EEG9 {
       }
 
       /// <summary>
+      /// The interval chunk by chunk, a segment a chunk, as the mapping's parameters name it (its
+      /// chunking on, its one length, 1 s): the calculator keeps the maps of one segment.
+      /// </summary>
+      protected override bool RecalculateCurrentIntervalList(RecalculateMode RecalcMode) {
+         InitializeChunking(WindowPar.ChunkingAvailable ? 1 : 0, true);
+         return base.RecalculateCurrentIntervalList(RecalcMode);
+      }
+
+      /// <summary>
       /// A column (a map) for each step sampled, titled by its time from the chunk's start; the
       /// calculator's wrappers are the links, in its order.
       /// </summary>

@@ -163,8 +163,33 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(200, maps.Count);
       var peak = maps.OrderBy(m => -m[names.IndexOf("O2")]).First();
       Assert.Equal("O2", names[peak.IndexOf(peak.Max())]);
-      Assert.InRange(peak[names.IndexOf("O2")], 74, 76);
+      Assert.InRange(peak[names.IndexOf("O2")], 74, 77); // the view's filters settling at the record's start
       Assert.True(peak[names.IndexOf("O1")] > peak[names.IndexOf("F7")]);
+    }
+
+    // A fault mended: the mapping window over 8 s maps the whole interval, a segment of 200 samples
+    // a chunk, the next chunk's maps after the first's (it kept the last segment's maps alone, no chunk).
+    [Fact]
+    public void TheMappingWindowMapsItsWholeIntervalChunkByChunk()
+    {
+      OpenSines();
+      var session = (Session)Call(Window, "GetBoundSession");
+      var selection = new GraphicOccurrence(GlobalOccurrenceType.Markers) { Tail = new OccurrenceTail(0, 8 * SinesRate) };
+      selection.Tail.CollapsedOffsetStop = 8 * SinesRate;
+      selection.Tail.IntervalState = (int)(IntervalMode.Legal | IntervalMode.Occurrence);
+      session.AddOccurrenceToDepository(selection);
+      session.RecalculateOffsets();
+      Controller.ProcessUpdates();
+      Controller["MAPPING"].Execute();
+      object window = Call(form, "ActiveProcessingContent");
+      Assert.Equal(10, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).TotalChunkCount);
+      Func<double[]> first = () => ((Array)Call(((System.Collections.IList)Call(Call(window, "ColumnMan"), "List"))[0], "Data")).Cast<object>().Select(v => (double)Call(v, "Value")).ToArray();
+      double[] start = first();
+      Controller.ProcessUpdates();
+      Assert.True(Controller["CHUNK_NEXT"].Enabled);
+      Controller["CHUNK_NEXT"].Execute();
+      Assert.Equal(1, ((IntervalChunking)Call(Call(window, "ProcessMan"), "Chunking")).ChunkIndex);
+      Assert.NotEqual(start, first());
     }
 
     // The job: the indices window counts, for each lead, how much of the record its zero crossings
@@ -266,6 +291,21 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "F3-F4", "F3-O1" }, data.Keys);
       Assert.InRange(data["F3-F4"][data["F3-F4"].Length / 2], 0.99, 1.01);
       Assert.InRange(data["F3-O1"].Max(v => Math.Abs(v)), 0, 0.1);
+    }
+
+    // A fault mended: the correlation's table holds what its calculator measures of each lead's
+    // correlation, its strongest extremum's lag and absolute value: F3's at the zero lag, 1 (it held
+    // each band's Hz read as lags some 4 s before the zero lag).
+    [Fact]
+    public void TheCorrelationTableHoldsEachLeadsStrongestExtremum()
+    {
+      object window = Open("CORRELATION");
+      var columns = ((System.Collections.IEnumerable)Call(Call(window, "ColumnMan"), "List")).Cast<object>().ToList();
+      Assert.Equal(new[] { "StrongExtremumPosition", "StrongExtremumAbsoluteValue" }, columns.Select(c => (string)Call(c, "Title")));
+      int f3 = ((System.Collections.IEnumerable)Call(Call(window, "LinkMan"), "List")).Cast<object>().ToList().FindIndex(l => (string)Call(l, "Name") == "F3");
+      Func<int, double> at = c => (double)Call(((Array)Call(columns[c], "Data")).GetValue(f3), "Value");
+      Assert.Equal(0, at(0), 3);
+      Assert.InRange(at(1), 0.99, 1.01);
     }
 
     // A fault mended: the correlation's plots have their axis at the zero lag, in the middle of the
@@ -593,18 +633,39 @@ namespace Program.Tests.EEGStudio
       Assert.True((int)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "ScrollAreaLeft") > 0);
     }
 
-    // A fault mended: CHARTS after amplitudes chosen in the table view draws the plots on the
-    // amplitudes' scale, the one the units' button gives in the charts (they kept the power's, the
-    // curves flat along their axis).
-    [Fact]
-    public void ChartsAfterATableViewTakeTheirUnitsScale()
+    // A fault mended: CHARTS after amplitudes chosen in the table view, or in another chart layout,
+    // draws the plots on the amplitudes' scale, the one the units' button gives in the charts (they
+    // kept the power's, the curves flat along their axis: one fit a window, used up by the layout
+    // where the units were chosen).
+    [Theory]
+    [InlineData("TABLES")]
+    [InlineData("CHART_DIST")]
+    public void ChartsAfterATableViewTakeTheirUnitsScale(string view)
     {
       object window = Open("SPECTRUM");
-      foreach (string id in new[] { "TABLES", "VAMP", "CHARTS" })
+      foreach (string id in new[] { view, "VAMP", "CHARTS" })
         SwitchOn(id);
       var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
       double gain = sub.ActiveIndPars.GainFactor;
       Controller["VAMP"].Execute();
+      Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
+    }
+
+    // A fault mended: after a restart, percent chosen in the histogram leaves CHARTS, shown before
+    // it, on the percents' scale (the config keeps no gain: read back 0, clamped to 1E-06, no curve).
+    [Fact]
+    public void AfterARestartPercentLeavesTheChartsOnTheirScale()
+    {
+      Open("SPECTRUM");
+      Ralvidor.EEG9.Config.Data.Save();
+      Assert.True(Ralvidor.EEG9.Config.Initialize(false, false), Ralvidor.EEG9.Config.InitException?.ToString());
+      Controller["SPECTRUM"].Execute();
+      object window = Call(form, "ActiveProcessingContent");
+      foreach (string id in new[] { "CHARTS", "CHART_HYST", "VNORM", "CHARTS" })
+        SwitchOn(id);
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      Controller["RECALC"].Execute();
       Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
     }
 
