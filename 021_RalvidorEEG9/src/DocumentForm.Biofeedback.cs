@@ -16,7 +16,7 @@ namespace Ralvidor.EEG9
 			Register("BFB_CONTROL", delegate { SwitchContentState(ContentType.BFBControlPanel); },
 				delegate (Command cmd) { DocumentOpen(cmd); cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BFBControlPanel, false)); });
 			Register("BFB_PRESENTATION", delegate { BFBMan.SwitchPresentationWindowState(0); },
-				delegate (Command cmd) { DocumentOpen(cmd); cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BFBPresentationPanel, false)); });
+				delegate (Command cmd) { cmd.Enabled = BFBMan.BoundSession != null; cmd.Checked = IsContentShowed(DockManager.GetContent(ContentType.BFBPresentationPanel, false)); });
 			Register("BFB_REPORT", delegate { CreateBiofeedbackReport(); }, DocumentOpen);
 
 			DocumentOpened += delegate

@@ -21,7 +21,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The commands no handler of the form carries out yet; they stay disabled.</summary>
 		private static readonly string[] PendingCommandIDs =
 		{
-			"CONCL_AUTODESC", "HELP", "IMP_MON",
+			"CONCL_AUTODESC", "HELP",
 		};
 
 		private void RegisterCommands()

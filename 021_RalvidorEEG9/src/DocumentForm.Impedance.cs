@@ -1,6 +1,7 @@
 using Ralvidor.CommandManagement;
 using Ralvidor.EEG9.Dialogs.Wizard;
 using Ralvidor.EEG9.Managers;
+using Ralvidor.ObsaNor;
 
 namespace Ralvidor.EEG9
 {
@@ -13,6 +14,9 @@ namespace Ralvidor.EEG9
 		partial void RegisterImpedanceCommands()
 		{
 			Register("IMP", delegate { ShowImpedance(); },
+				delegate (Command cmd) { cmd.Enabled = IsInputing; });
+			// The test mode's Shift+R: the device's impedance state during the input.
+			Register("IMP_MON", delegate { Session session = Program.DeviceController.CaptureSession; DeviceController.SwitchImpRecord(DocumentFile.GetPatientInformation(), session.Input.Commutation, session.View, 1, 0, true); },
 				delegate (Command cmd) { cmd.Enabled = IsInputing; });
 		}
 

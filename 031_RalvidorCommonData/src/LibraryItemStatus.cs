@@ -13,6 +13,12 @@ namespace Ralvidor.CommonData
         /// by the next Sync, as Modified (declared here, Mono still prints the value as Modified).
         /// </summary>
         HasBeenEdited = Modified,
+        /// <summary>
+        /// A biofeedback protocol or its service montage taken from the wizard's protocols page
+        /// (with HistoryItem): to be written by the next Sync, as Modified.
+        /// </summary>
+        UserItem = Modified,
+        HistoryItem = Modified,
         New = 0x2,
         OrderService = 0x4,
         Normal = 0x8,
@@ -24,8 +30,6 @@ namespace Ralvidor.CommonData
         Internal = 0x200,
         LiftCommit = 0x400,
         ExtractingFromGrid = 0x800,
-        UserItem = 0x1000,
-        HistoryItem = 0x2000,
         Default = 0x4000,
         Updated = 0x8000,
         AppearanceChanged = 0x10000,

@@ -114,12 +114,7 @@ namespace Program.Tests.EEGStudio
     {
       string stray = System.IO.Path.Combine(Environment.CurrentDirectory, GARLARADocument.RootFileName);
       System.IO.File.Delete(stray);
-      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
-      Call(form, "CloseGARLARADocument");
-      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
-      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
-      Controller["MON"].Execute();
-      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      Session session = MonitorNewDocument();
 
       MainWindowJobsTests.WhileShown("MBox", box => box.DialogResult = DialogResult.Yes, () => Call(form, "CloseGARLARADocument"));
 

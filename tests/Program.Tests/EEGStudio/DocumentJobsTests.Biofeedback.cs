@@ -167,6 +167,44 @@ namespace Program.Tests.EEGStudio
       Assert.Contains(((CyclicDataMatrix<float>)session.ActiveView.DataSources[0].AccessMatrix()).data, v => v != 0);
     }
 
+    // The job (-sim -newb, the EEG simulator): a saved copy of the service protocol given O1 on the
+    // protocols page is written with OK and read so after a restart (the page marks it UserItem |
+    // HistoryItem, two bits of their own that the library's Sync did not write: its file kept F4).
+    [Fact]
+    public void AProtocolEditedOnTheProtocolsPageIsWritten()
+    {
+      BioProtocol copy = null;
+      Action<Form, string> finishWith = (dlg, lead) =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+        var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+        electrodes.SelectedItem = electrodes.Items.Cast<GalleryValue>().Single(v => v.UserValue == lead);
+        Call(dlg, "buttonFinish_Click", null, EventArgs.Empty);
+      };
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        copy = (BioProtocol)Call(Call(page, "li"), "CurrentItem");
+        finishWith(dlg, "F4");
+      });
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        var protocols = (Elegant.Ui.Gallery)Call(Call(dlg, "CurrentPage"), "galleryProtocols");
+        protocols.SelectedItem = protocols.Items.Cast<GalleryValue<BioProtocol>>().Single(v => v.Value.Parameters.CompactFileName == copy.Parameters.CompactFileName);
+        finishWith(dlg, "O1");
+      });
+      // As the next start reads it: the library rescanned from its folder.
+      var library = (Ralvidor.Parameters.LibraryBase)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BioProtList");
+      bool enabled = library.Enabled;
+      library.Enabled = true;
+      library.Rescan();
+      library.Enabled = enabled;
+      var read = (BioProtocol)Call(library, "GetLibraryItem_ByFileName", copy.Parameters.CompactFileName, false);
+      Assert.Equal(UID.O1, read.GetChannelAppointment(0, -1, ChannelAppointmentMode.Bipolar, false).FirstUID);
+    }
+
     // The job (-sim -newb, the EEG simulator): the protocols page shows its protocol list, the
     // formula's grid and view and the derivation's fields side by side within the page (Mono's table
     // gave its button columns the width of the separators and the name panel spanning them: the list
@@ -385,6 +423,16 @@ namespace Program.Tests.EEGStudio
       Assert.True((bool)Call(dock, "IsShowed", presentation));
       object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
       Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
+    }
+
+    // The job: a document not of a biofeedback examination (an EDF record's) offers no presentation
+    // panel, as the first commit's control panel offers its commands for a biofeedback session only
+    // (the panel's scenario settings, on there, ended the program: their form reads the manager's session).
+    [Fact]
+    public void AnotherDocumentOffersNoPresentationPanel()
+    {
+      Call(form, "UpdateCommands");
+      Assert.False(((CommandManager)Call(form, "controller"))["BFB_PRESENTATION"].Enabled);
     }
 
     // The job: a key pressed in the biofeedback control panel goes, as the message loop hands it

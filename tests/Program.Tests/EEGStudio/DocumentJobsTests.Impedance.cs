@@ -19,6 +19,18 @@ namespace Program.Tests.EEGStudio
       return System.Math.Abs(drawn.R - scale.R) + System.Math.Abs(drawn.G - scale.G) + System.Math.Abs(drawn.B - scale.B) < 64;
     }
 
+    /// <summary>A new document monitoring the device simulator, its first second shown.</summary>
+    Session MonitorNewDocument()
+    {
+      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      Controller["MON"].Execute();
+      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      return session;
+    }
+
     // The job: while a new document monitors the device simulator, the impedance command shows
     // the wizard's stand-alone impedance page, its scale the library's impedance threshold scale,
     // over the device's measured impedances of the montage's leads, each lead on the head in the
@@ -26,13 +38,8 @@ namespace Program.Tests.EEGStudio
     [Fact]
     public void TheImpedanceCommandShowsTheMonitoredLeadsImpedances()
     {
-      Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.EEG) };
       Config.Data.InputDefPar.SetRefMode(0, ReferentOperationMode.ORIGINAL);
-      Call(form, "CloseGARLARADocument");
-      Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", new object[] { null }));
-      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
-      Controller["MON"].Execute();
-      WaitFor(() => session.Parameters.FreeConserveSampleStop > 250);
+      Session session = MonitorNewDocument();
 
       string scale = null;
       List<ImpedanceElement> shown = null;
@@ -73,6 +80,21 @@ namespace Program.Tests.EEGStudio
         shown.Select(e => e.LogicalUID).OrderBy(u => u));
       Assert.Equal(shown.Select(e => e.LogicalUID).OrderBy(u => u), onHead.OrderBy(u => u));
       Assert.All(colours.Zip(expected, Near), Assert.True);
+    }
+
+    // The job (-test): during MON the test mode's Shift+R command (IMP_MON) is on and runs the
+    // device's impedance switch, DeviceController.SwitchImpRecord (it stood a pending command, off).
+    [Fact]
+    public void TheInputImpedanceCommandRunsDuringMonitoring()
+    {
+      MonitorNewDocument();
+      try
+      {
+        Call(form, "UpdateCommands");
+        Assert.True(Controller["IMP_MON"].Enabled);
+        Controller["IMP_MON"].Execute();
+      }
+      finally { StopInput(); }
     }
   }
 }
