@@ -31,7 +31,8 @@ namespace Ralvidor.Essentials
         AMB_READ_COMPLETE = 5,
         AMB_TOUCHES_VOLUME_BOUNDARIES = 6,
         ANALYZER_STARTUP_LOCK_BY_OTHER_INSTANCE_BY_DOC_FORM_REQUEST = 7,
-        API_UnsavedChanges = 8,
+        /// <summary>The options dialog's unsaved changes: the alert ErrorManager words as COMMON_REALTIMEOPTIONS.</summary>
+        API_UnsavedChanges = COMMON_REALTIMEOPTIONS,
         ART_RECALC_ERROR = 9,
         AUTODESC_RESULT_CANCEL = 10,
         AUTODESC_RESULT_FILE = 11,

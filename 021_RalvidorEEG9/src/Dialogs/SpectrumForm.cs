@@ -344,17 +344,21 @@ namespace Ralvidor.EEG9.Dialogs
             if (PlotCon == null)
                 return;
 
-            if (Entire)
+            // A gain equal to one of these exact values triggers an automatic vertical fit;
+            // any other gain counts as user-set and is kept. A fit that found no data leaves such
+            // a gain, so a light redraw of a plot not yet fitted is a full one: the first spectrum
+            // drawn (the live panel's, whose state turned OK before its lead had one) is fitted.
+            bool FitRequired = false;
+            if (PlotCon.ActiveSlice.Pars.ActiveSubViewModePars != null && PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.ActiveIndPars != null)
             {
-                // A gain equal to one of these exact values triggers an automatic vertical fit;
-                // any other gain counts as user-set and is kept.
-                if (PlotCon.ActiveSlice.Pars.ActiveSubViewModePars != null && PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.ActiveIndPars != null)
-                {
-                    double ActualGain = PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.ActiveIndPars.GainFactor;
+                double ActualGain = PlotCon.ActiveSlice.Pars.ActiveSubViewModePars.ActiveIndPars.GainFactor;
+                FitRequired = ActualGain == 0.000001 || ActualGain == 1 || ActualGain == 0.1;
+            }
 
-                    if (ActualGain == 0.000001 || ActualGain == 1 || ActualGain == 0.1)
-                        PlotCon.FitVerticalScale(null);
-                }
+            if (Entire || FitRequired)
+            {
+                if (FitRequired)
+                    PlotCon.FitVerticalScale(null);
                                 
                 // Gains are validated before measuring, and measuring must come before rendering
                 // the slice.

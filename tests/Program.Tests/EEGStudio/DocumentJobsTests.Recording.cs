@@ -91,6 +91,31 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // A fault mended: the spectrum panel shown while the input runs, before a lead was chosen, draws
+    // the lead then chosen on a fitting scale (its one fit ran as its state turned OK, before the
+    // lead's spectrum existed, and left the plot 0..60 under the simulator's 10 Hz peak).
+    [Fact]
+    public void TheSpectrumPanelFitsTheFirstSpectrumOfALeadChosenAfterItWasShown()
+    {
+      Session session = RecordNewDocument();
+      try
+      {
+        WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 1500);
+        session.Parameters.ActiveLeadPositionIndex = -1;
+        Call(form, "SwitchContentState", System.Enum.Parse(Studio.GetType("Ralvidor.EEG9.ContentType"), "SpectrumInfoPanel"));
+        Application.DoEvents();
+        Call(Call(Call(Window, "mview"), "OperationMan"), "PerformViewOperation", ViewOperationEx.SelectSoloTemporaryDrag, 5, 0, null, true);
+        object panel = ((System.Collections.IEnumerable)Call(Call(form, "DockManager"), "Contents")).Cast<object>().Single(c => c.GetType().Name == "SpectrumForm");
+        WaitFor(() => Call(panel, "BoundProcLink") != null);
+        for (int i = 0; i < 50; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+        var pars = (Ralvidor.Parameters.SubViewModeBaseParameters)Call(panel, "GetActiveSubViewModePars");
+        double drawn = pars.ActiveIndPars.GainFactor;
+        Call(Call(panel, "PlotCon"), "FitVerticalScale", new object[] { null });
+        Assert.InRange(drawn / pars.ActiveIndPars.GainFactor, 0.9, 1.1);
+      }
+      finally { StopInput(); }
+    }
+
     // The job: TEST switches the amplifier's test signal on while it records (the simulator's
     // square on each lead) and off again.
     [Fact]

@@ -126,6 +126,38 @@ namespace Program.Tests.EEGStudio
       Assert.True(shown > 20, shown.ToString());
     }
 
+    // A fault mended: the options' Cancel after an edit asks, listing the pages changed: Close keeps
+    // the dialog, the alert's link drops the changes and closes it (it showed an unknown error whose
+    // one button, Close, kept the dialog, so OK was the only way out).
+    [Fact]
+    public void CancelAfterAnEditAsksCloseKeepsTheDialogAndTheLinkDropsTheChanges()
+    {
+      bool beep = Config.Data.SysPar.InputErrorBeepEnabled, kept = false;
+      int asked = 0;
+      Func<Control, IEnumerable<Control>> all = null;
+      all = c => c.Controls.Cast<Control>().SelectMany(x => all(x).Concat(new[] { x }));
+      WhileShown("MBox", box =>
+      {
+        if (++asked == 1)
+          box.DialogResult = DialogResult.Cancel;
+        else
+        {
+          Control link = all(box).Single(c => c.GetType().Name == "WideButton");
+          link.GetType().GetMethod("PerformClick").Invoke(link, null);
+        }
+      }, () => WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = ((System.Collections.IEnumerable)dlg.GetType().GetField("Pages", All).GetValue(dlg)).Cast<object>().Single(p => p.GetType().Name == "GeneralOptionsPage");
+        ((CheckBox)page.GetType().GetField("checkBoxBeepOnError", All).GetValue(page)).Checked = !beep;
+        dlg.DialogResult = DialogResult.Cancel;
+        kept = dlg.Visible;
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS")));
+      Assert.True(kept);
+      Assert.Equal(2, asked);
+      Assert.Equal(beep, Config.Data.SysPar.InputErrorBeepEnabled);
+    }
+
     // The job: in the Process module (the program's module type, which the code fixes at Input: set
     // here as that module's build would have it) its libraries are on, and the options dialog shows
     // its own pages, the conclusion templates and the pairs, in its navigation.

@@ -241,6 +241,15 @@ namespace Program.Tests.Processing
       return sab / Math.Sqrt(saa * sbb);
     }
 
+    // A fault mended: the selected channel's spectrum mode prints its first commit's name again (it
+    // printed its alias SelectedChannelOnly since AlignToMarks, the measures of all channels and
+    // that spectrum, stood between them in Mono's search of the names in value order).
+    [Fact]
+    public void TheSelectedChannelsSpectrumModePrintsItsName()
+    {
+      Assert.Equal("SpectrumSingle", CombineChannelProcessingMode.SpectrumSingle.ToString());
+    }
+
     // The job: the combined calculation the instant measures run with the mode their manager
     // builds (measures and spectra of all channels) gives both the measures and the spectrum.
     [Fact]
