@@ -385,8 +385,9 @@ namespace Ralvidor.EEG9
 			window.Show(dockPanel, DockState.Document);
 			// In a form already shown its docking resizes it once, and a renderer falling back there (with its
 			// message) leaves that update undone: the view is laid out as for a restored renderer (its compound,
-			// the marks' sprites, the derivations' rows), then its resize's update at the size the rows leave.
-			window.ComplexUpdate(PlotViewUpdateMode.Recreate | PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble);
+			// the marks' sprites, the derivations' rows, the board drawn whole), then its resize's update at the
+			// size the rows leave.
+			window.ComplexUpdate(PlotViewUpdateMode.Recreate | PlotViewUpdateMode.ReassembleOffsets | PlotViewUpdateMode.Reassemble, DashboardUpdateMode.Full);
 			window.mview.ComplexResize();
 		}
 

@@ -18,7 +18,8 @@ namespace Program.Tests.EEGStudio
 
     // The job: a document opened into the form already shown (its own closed) is drawn at once: the
     // settings' accelerated renderer fails as its window docks (the message told), and the view,
-    // fallen back to GDI+, draws the record's traces and its marks (the epoch kept with it) with no resize.
+    // fallen back to GDI+, draws the record's traces and its marks (the epoch kept with it) with no resize,
+    // and the board under it its scroll bar.
     [Fact]
     public void ADocumentOpenedIntoTheShownFormIsDrawnAtOnce()
     {
@@ -33,6 +34,9 @@ namespace Program.Tests.EEGStudio
       System.Drawing.Bitmap shot = view.Renderer.GetBitmap(new System.Drawing.Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
       Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.R + p.G + p.B < 60));
       Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(0, shot.Height).Select(y => shot.GetPixel(x, y)).Any(p => p.G > p.R + 20 && p.G > p.B + 60));
+      var board = (Control)Call(Window, "dashboard");
+      var bar = (System.Drawing.Bitmap)Call(board, "bitmapAreaShadow");
+      Assert.NotEqual(((System.Drawing.Color)Call(board, "GlobalBackColor")).ToArgb(), bar.GetPixel(board.Width / 2, board.Height / 2).ToArgb());
     }
 
     /// <summary>
