@@ -38,11 +38,18 @@ namespace Ralvidor.EEG9.Media
 			TotalTime = session.Parameters.TicksToSeconds(Params.Intervals.Sum(i => i.Stop - i.Start));
 		}
 
+		/// <summary>The frame at the record's Seconds (as the DICOM export asks for its interval's start).</summary>
+		public bool GetVideoFrame(double Seconds, out VideoFrame Frame)
+		{
+			Frame = new VideoFrame(Compose(session.Parameters.SecondsToTicks(Seconds), Seconds), Seconds);
+			return true;
+		}
+
 		/// <summary>
 		/// The frame at Seconds from the start of the first interval, its time the record's there (as the
 		/// video tracks' segments are timed); false past the last one.
 		/// </summary>
-		public bool GetVideoFrame(double Seconds, out VideoFrame Frame)
+		protected bool GetIntervalFrame(double Seconds, out VideoFrame Frame)
 		{
 			Frame = null;
 			long tick = session.Parameters.SecondsToTicks(Seconds);

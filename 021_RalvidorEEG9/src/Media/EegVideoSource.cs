@@ -29,7 +29,7 @@ namespace Ralvidor.EEG9.Media
 		public bool GetVideoFrame(double timestamp, ref VideoFrame videoFrame)
 		{
 			VideoFrame frame;
-			if (!GetVideoFrame(timestamp, out frame))
+			if (!GetIntervalFrame(timestamp, out frame))
 				return false;
 			videoFrame = frame;
 			return true;

@@ -219,7 +219,8 @@ namespace Program.Tests.Converters
 
     // The job: a WinEEG file's leads read back under their names and the UIDs the README gives:
     // the first commit's export codes and import tables disagree by themselves, so an MDFF's FPZ
-    // reads back as OZ and its FCZ as TP7, an EDF's Poly1 (BIO1) as BIO2; a 10-20 lead keeps its own.
+    // reads back as OZ and its FCZ as TP7, an EDF's Poly1 (BIO1) as BIO2, its T9 (code 21) as NZ, drawn
+    // with T9's samples; a 10-20 lead keeps its own.
     [Fact]
     public void AWinEegFilesLeadsReadBackUnderTheUidsTheReadmeGives()
     {
@@ -229,9 +230,25 @@ namespace Program.Tests.Converters
       var session = ImportMdff(MdffImportTests.MakeMdff(dir, new[] { UID.CZ, UID.FPZ, UID.FCZ }, new[] { "CZ", "FPZ", "FCZ" }), out doc);
       ExportedAndReadBack(doc, session, UID.CZ, read => Assert.Equal(new[] { UID.CZ, UID.OZ, UID.TP7 }, uids(read, new[] { "CZ", "FPZ", "FCZ" })));
 
-      EdfRoundTripTests.WriteEdf(edf, new[] { "EEG C3", "Poly1" });
+      EdfRoundTripTests.WriteEdf(edf, new[] { "EEG C3", "Poly1", "EEG T9" });
       session = EdfRoundTripTests.ImportWithViews(edf, Path.Combine(dir, "poly.garlara"), out doc);
-      ExportedAndReadBack(doc, session, UID.C3, read => Assert.Equal(new[] { UID.C3, UID.BIO2 }, uids(read, new[] { "C3", "Poly1" })));
+      float[] t9 = ExportedAndReadBack(doc, session, UID.NZ, read => Assert.Equal(new[] { UID.C3, UID.BIO2, UID.NZ }, uids(read, new[] { "C3", "Poly1", "T9" })));
+      Assert.InRange(t9.Max(), 299, 301);
+    }
+
+    // The job: an MDFF's BIO leads (the import gives a lead that is not an electrode the referent
+    // REF_LOGN, the lead on its own) are drawn with their samples: the view's text export writes them.
+    [Fact]
+    public void AnMdffsBioLeadsAreDrawnWithTheirSamples()
+    {
+      GARLARADocument doc;
+      var session = ImportMdff(MdffImportTests.MakeMdff(dir, new[] { UID.FP1, UID.BIO1 }, new[] { "Fp1", "BIO1" }), out doc);
+      string txt = Path.Combine(dir, "rec.txt");
+      EdfRoundTripTests.Export(new ExportDataProcessorText(txt, session, new ExportTypeParametersText { RawDataModeEnabled = false, HeaderEnabled = false }, doc), session);
+      doc.CloseDocument();
+      var lines = File.ReadAllLines(txt);
+      for (int t = 0; t < EdfRoundTripTests.Ticks; t++)
+        Assert.Equal(MdffImportTests.Sample(t, 1) * 0.25f, float.Parse(lines[1 + t].Split('\t')[1]), 3);
     }
 
     // The job: a document imported from MDFF (its leads in the MDFF import's recording mode, or in

@@ -17,9 +17,12 @@ namespace Program.Tests.EEGStudio
     // to the export manager: the EEG window's frame from the record's start, taken through the
     // frame renderer, is written as a DICOM Part 10 file whose pixel data is the frame (the
     // traces dark on the light page); the view, back on its screen renderer, draws its labels again
-    // (their sprites went with the frame renderer).
-    [Fact]
-    public void ExportsTheOpenedDocumentToDicom()
+    // (their sprites went with the frame renderer). A markers' selection's frame starts at its start
+    // (one past half the record was read as a time within the selection: no file was written).
+    [Theory]
+    [InlineData(0)]
+    [InlineData(450)]
+    public void ExportsTheOpenedDocumentToDicom(int start)
     {
       var doc = (GARLARADocument)Call(form, "DocumentFile");
       var session = (Session)Call(Window, "GetBoundSession");
@@ -29,6 +32,13 @@ namespace Program.Tests.EEGStudio
       par.FullFileName = Path.Combine(dir, "out", "rec.dcm");
       var wholeRecord = new GraphicOccurrence(GlobalOccurrenceType.WholeRecord, 0, session.Parameters.TotalExpandedSampleCountMax,
         IntervalVisibilityState.Active | IntervalVisibilityState.Visible);
+      if (start > 0)
+      {
+        wholeRecord = new GraphicOccurrence(GlobalOccurrenceType.Markers) { Tail = new OccurrenceTail(start, 700) };
+        wholeRecord.Tail.CollapsedOffsetStop = 700;
+        wholeRecord.Tail.IntervalState = (int)(IntervalMode.Legal | IntervalMode.Occurrence);
+        session.AddOccurrenceToDepository(wholeRecord);
+      }
       string messages = "";
       MainWindowJobsTests.WhileShown("MBox", box => messages += ((System.Windows.Forms.Control)Call(box, "labelDetailsText")).Text,
         () => Assert.True(ExportManager.StartExport(doc, session, par, new List<Occurrence> { wholeRecord }, ExternalApplicationMode.None), "export"));
@@ -42,10 +52,10 @@ namespace Program.Tests.EEGStudio
       byte[] pixels = file.Skip(at + 12).Take(length).ToArray();
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] < 80 && pixels[p * 3 + 1] < 80 && pixels[p * 3 + 2] < 80);
       Assert.Contains(Enumerable.Range(0, length / 3), p => pixels[p * 3] > 200 && pixels[p * 3 + 1] > 200 && pixels[p * 3 + 2] > 200);
-      // The record from its start: the trace runs from the derivation panel's edge (on the bottom row, the
-      // first column past the panel's colour) for the record's length at the frame's scale (the screen's page over its width).
+      // The record from the interval's start: the trace runs from the derivation panel's edge (on the bottom row, the
+      // first column past the panel's colour) for the rest of the record at the frame's scale (the screen's page over its width).
       var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
-      double span = view.TicToViewX(Converters.EdfRoundTripTests.Ticks) * 320.0 / view.Renderer.ViewArea.Width;
+      double span = view.TicToViewX(Converters.EdfRoundTripTests.Ticks - start) * 320.0 / view.Renderer.ViewArea.Width;
       int edge = Enumerable.Range(0, 320).First(x => pixels[(199 * 320 + x) * 3] != pixels[199 * 320 * 3]);
       int end = Enumerable.Range(0, 320).Last(x => Enumerable.Range(0, 200).Any(y => pixels[(y * 320 + x) * 3] < 80));
       Assert.InRange(end - edge, span - 3, span + 3);
