@@ -883,7 +883,12 @@ namespace Ralvidor.EEG9.GridEditor
             {
                 if (sr.EndsWith(ColType_.ToString()))
                 {
-                    ResetSort(true);
+                    // Mono's grid reset during the commit of an edit moved on to a row of the former
+                    // list (Return ended the program): the sort is dropped once the edit has ended.
+                    if (Grid.IsCurrentCellInEditMode)
+                        Grid.BeginInvoke((Action)(() => ResetSort(true)));
+                    else
+                        ResetSort(true);
                 }
             }
         }

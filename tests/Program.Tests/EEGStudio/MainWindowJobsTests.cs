@@ -517,6 +517,33 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "Name", null, "SecondaryUIDName", null }, sorts);
     }
 
+    // The fault: Return ending an edit of a lead's name in the lead grid sorted by names ended the
+    // program (the edit's commit reset the sorted list under Mono's move to the next row); the
+    // sort is dropped.
+    [Fact]
+    public void ReturnEndingAnEditInALeadGridSortedByThatColumnDropsTheSort()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      string sort = "";
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+        var grid = (DataGridView)OnPage(page, "dgvLeads");
+        ((Elegant.Ui.Button)OnPage(page, "buttonAddLead")).PerformClick();
+        leads.GetType().GetMethod("SetSortColumn").Invoke(leads, new object[] { grid.DataSource, "Name", false });
+        grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").Index, 0];
+        grid.BeginEdit(true);
+        grid.EditingControl.Text = "Z";
+        typeof(DataGridView).GetMethod("ProcessEnterKey", All).Invoke(grid, new object[] { Keys.Enter });
+        Application.DoEvents();
+        sort = (string)leads.GetType().GetMethod("GetSortColumn").Invoke(leads, null);
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      Assert.Null(sort);
+    }
+
     /// <summary>The device simulator chosen on the Devices page (Ralvidor, InterfaceName_Virtual, its row ticked).</summary>
     static void ChooseTheDeviceSimulator()
     {
@@ -799,6 +826,30 @@ namespace Program.Tests.EEGStudio
       var reopened = new Ralvidor.Parameters.BandSetLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Assert.Contains(reopened, set => !set.IsService && set.Entries.Any(band => band.From == 8 && (band.EnabledState & Ralvidor.CommonData.ColumnEnabledState.Enable) != 0));
+    }
+
+    // The job: the band ranges page shows its set's name, shortcut and icon fields with its band's
+    // errors listed and with none (the fields' panel, spanning the hidden list's rows, kept no height).
+    [Fact]
+    public void TheBandRangesPageShowsItsSetsFieldsWithAndWithoutErrors()
+    {
+      var shown = new List<bool>();
+      OnANewBand((page, grid) =>
+      {
+        foreach (string kind in new[] { "RangeTo", "Name" })
+        {
+          grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == kind).Index, 0];
+          grid.BeginEdit(true);
+          grid.EditingControl.Text = kind == "Name" ? "Alpha" : "13";
+          grid.EndEdit();
+          Application.DoEvents();
+          shown.Add(OnPage(page, "listBoxErrors").Visible);
+          Rectangle fields = OnPage(page, "flowLayoutPaneltemProperties").RectangleToScreen(OnPage(page, "flowLayoutPaneltemProperties").ClientRectangle);
+          foreach (string field in new[] { "textBoxBandName", "textBoxBandShortcut", "galleryBandIcon" })
+            shown.Add(Rectangle.Intersect(fields, OnPage(page, field).RectangleToScreen(OnPage(page, field).ClientRectangle)).Height >= 20);
+        }
+      });
+      Assert.Equal(new[] { true, true, true, true, false, true, true, true }, shown);
     }
 
     // The job: a band's colour is chosen in its cell on the band ranges page and written (the grid had no
