@@ -722,7 +722,11 @@ namespace Ralvidor.EEG9.Controls
             this.BaseChannelWidth = SizingAndSpacing.ScaledPixels(50);
             this.BaseChannelHeight = SizingAndSpacing.ScaledPixels(22);
             SizingAndSpacing.SetLabelWidth(this.labelDefault, false);
-            SizingAndSpacing.SetButtonBaseWidth(this.buttonNone, false);
+            // Measured on a graphics of its own: the button's (SetButtonBaseWidth) made its window, hidden
+            // behind a lead's list, outside the popup under Mono, so the no-channel entry stood blank.
+            using (Bitmap bitmap = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bitmap))
+                SizingAndSpacing.SetButtonWidth(this.buttonNone, g);
         }
 
         // занесение в основные элементы текущих параметров

@@ -633,6 +633,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { true, true }, enabled);
     }
 
+    // The job: a scalp lead's Passive cell shows its selector's no-channel entry in its popup after the lead's
+    // electrode list has opened (the entry's width was measured on a window of its own, made outside the
+    // popup while the list hid it: the popup stood blank, the entry at the screen's corner).
+    [Fact]
+    public void APassiveSelectorShowsItsNoChannelEntryAfterALeadsListOpened()
+    {
+      Rectangle popup = Rectangle.Empty, entry = Rectangle.Empty;
+      OnANewLeadsElectrodeSelector((leads, row, column) =>
+      {
+        var selector = (Control)leads.GetType().BaseType.GetField("UIDSelectorMenu", All).GetValue(null);
+        var aux = (Elegant.Ui.Gallery)selector.GetType().GetField("galleryAux", All).GetValue(selector);
+        aux.SelectedItem = aux.Items.Cast<object>().First(item => item.GetType().GetProperty("UserValue").GetValue(item).ToString() == "C3");
+        ((Elegant.Ui.Popup)selector.GetType().GetField("HostPopup", All).GetValue(selector)).Hide();
+        leads.GetType().GetMethod("OnGridCellDoubleClick", All).Invoke(leads, new object[] { null, new DataGridViewCellEventArgs(column("Passive").Index, row.Index) });
+        Control none = selector.Controls.Find("buttonNone", true).Single();
+        popup = selector.FindForm().Bounds;
+        entry = none.RectangleToScreen(none.ClientRectangle);
+      });
+      Assert.True(popup.Contains(entry), popup + " holds no " + entry);
+    }
+
     /// <summary>
     /// The Plugins page (the data transfer command's) handed to the handler with a plug-in in the
     /// library, "Viewer" of /usr/bin/true; then OK.
