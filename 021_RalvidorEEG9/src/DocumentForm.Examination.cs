@@ -23,7 +23,9 @@ namespace Ralvidor.EEG9
 			switch (Options.MethodID)
 			{
 				case ExaminationMethodId.Ambulatory:
-					mode = NewExamInterfaceMode.AmbulatoryNew;
+					// A patient whose record was started on a recorder (its dx32Epoch) opens that
+					// examination again.
+					mode = string.IsNullOrEmpty(PatInfo.GetValue(PatInfoIDEx.dx32Epoch)) ? NewExamInterfaceMode.AmbulatoryNew : NewExamInterfaceMode.AmbulatoryOpen;
 					break;
 				case ExaminationMethodId.Biofeedback:
 					mode = NewExamInterfaceMode.BiofeedbackPrimary;
@@ -34,7 +36,16 @@ namespace Ralvidor.EEG9
 					break;
 			}
 
-			switch (CreateExamManager.Launch(mode, PatInfo, Options, this))
+			CreateExamManagerResult result = CreateExamManager.Launch(mode, PatInfo, Options, this);
+			// The wizard's finish started the record on the recorder (Options.DeviceIDStr): the
+			// patient keeps it, in the patient's file too.
+			if (result == CreateExamManagerResult.OpenAmbulatoryTemporary && Options.DeviceIDStr != null)
+			{
+				PatInfo.SetValue(PatInfoIDEx.dx32Epoch, Options.DeviceIDStr);
+				if (!string.IsNullOrEmpty(Options.PatientDataFileName))
+					PatientDataDictionary.Write(Options.PatientDataFileName, PatInfo);
+			}
+			switch (result)
 			{
 				case CreateExamManagerResult.OpenNew:
 				case CreateExamManagerResult.OpenAmbulatoryTemporary:

@@ -126,7 +126,10 @@ namespace Ralvidor.Hardware
             DriverName = NullIfEmpty(p[6]);
             DriverSerialNumber = NullIfEmpty(p[7]);
             AdapterSerialNumber = NullIfEmpty(p[8]);
-            Resource = new Resource_Base((VendorID)int.Parse(p[3], CultureInfo.InvariantCulture), int.Parse(p[4], CultureInfo.InvariantCulture), NullIfEmpty(p[5]));
+            // An amplifier's resource is an EEG one, as the settings keep it (ResourceEEG).
+            VendorID vendor = (VendorID)int.Parse(p[3], CultureInfo.InvariantCulture);
+            int version = int.Parse(p[4], CultureInfo.InvariantCulture);
+            Resource = HardwareClass == HardwareClassID.EEG ? new Resource_EEG(vendor, version, NullIfEmpty(p[5])) : new Resource_Base(vendor, version, NullIfEmpty(p[5]));
         }
 
         private static string NullIfEmpty(string s)

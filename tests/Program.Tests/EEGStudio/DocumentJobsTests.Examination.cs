@@ -82,8 +82,34 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(InternalStorageState.Off, card);
     }
 
+    // The job (-sim -newa -pat=P, closed, then -newa -pat=P again): the record's start on the
+    // recorder gives the patient's file its recorder (dx32Epoch), and the ambulatory method for that
+    // patient opens that examination again (Launch's AmbulatoryOpen, OpenExistingAmbulatory) on that
+    // recorder, with no wizard.
+    [Fact]
+    public void TheAmbulatoryExaminationOfARecordStartedOnTheRecorderOpensAgain()
+    {
+      string patient = System.IO.Path.GetTempFileName();
+      PatientDataDictionary.Write(patient, new PatientInformation());
+      StartAmbulatoryExamination(patient);
+      StopInput();
+      Call(form, "CloseGARLARADocument");
+      object options = Call(Studio.GetType("Ralvidor.EEG9.Program"), "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
+      options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Ambulatory);
+      options.GetType().GetProperty("PatientDataFileName").SetValue(options, patient);
+      bool wizard = false;
+      MainWindowJobsTests.WhileShown("WizardDlg", dlg => wizard = true, () =>
+        MainWindowJobsTests.WhileShown("MBox", box => box.DialogResult = DialogResult.Yes, () => Call(form, "CreateNewExamination", options)));
+      var document = (GARLARADocument)Call(form, "DocumentFile");
+      Assert.False(wizard);
+      Assert.True(document.GetSession(0).Parameters.ExamMode.IsAmbulant());
+      Assert.Equal("SIM00004", new DeviceDescription(document.GetPatientInformation().GetValue(PatInfoIDEx.dx32Epoch)).DriverSerialNumber);
+      // The input's device is that recorder, an amplifier whose channels the input engages.
+      Assert.IsAssignableFrom<Resource_MultiChannel>(Config.Data.InputDefPar.MainDevDesc.Single().Resource);
+    }
+
     /// <summary>Runs the ambulatory wizard to its finish on the recorder simulator; the input of the document it opens runs.</summary>
-    Session StartAmbulatoryExamination()
+    Session StartAmbulatoryExamination(string patient = null)
     {
       // A fresh recorder: its card (kept by the simulator for the process) records nothing yet.
       ((System.Collections.IDictionary)typeof(DeviceBase).GetField("simulatedCards", Any).GetValue(null)).Clear();
@@ -92,6 +118,7 @@ namespace Program.Tests.EEGStudio
       Type program = Studio.GetType("Ralvidor.EEG9.Program");
       object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
       options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Ambulatory);
+      options.GetType().GetProperty("PatientDataFileName").SetValue(options, patient);
       Call(form, "CloseGARLARADocument");
       program.GetField("TestModeEnabled").SetValue(null, true);
       bool opened;
