@@ -126,10 +126,12 @@ namespace Ralvidor.Hardware
             DriverName = NullIfEmpty(p[6]);
             DriverSerialNumber = NullIfEmpty(p[7]);
             AdapterSerialNumber = NullIfEmpty(p[8]);
-            // An amplifier's resource is an EEG one, as the settings keep it (ResourceEEG).
+            // An amplifier's resource is an EEG one, as the settings keep it (ResourceEEG); a
+            // simulator's device takes the simulator's own (its leads and its referent).
             VendorID vendor = (VendorID)int.Parse(p[3], CultureInfo.InvariantCulture);
             int version = int.Parse(p[4], CultureInfo.InvariantCulture);
-            Resource = HardwareClass == HardwareClassID.EEG ? new Resource_EEG(vendor, version, NullIfEmpty(p[5])) : new Resource_Base(vendor, version, NullIfEmpty(p[5]));
+            Resource = ProtocolClass == ProtocolClassID.SIM ? Common.SimEnumerator.CreateDeviceDescription(new SimulatorDescription(vendor, HardwareClass, DriverName, version, NullIfEmpty(p[5]))).Resource
+                : HardwareClass == HardwareClassID.EEG ? new Resource_EEG(vendor, version, NullIfEmpty(p[5])) : new Resource_Base(vendor, version, NullIfEmpty(p[5]));
         }
 
         private static string NullIfEmpty(string s)

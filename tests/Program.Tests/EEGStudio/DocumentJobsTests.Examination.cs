@@ -85,7 +85,7 @@ namespace Program.Tests.EEGStudio
     // The job (-sim -newa -pat=P, closed, then -newa -pat=P again): the record's start on the
     // recorder gives the patient's file its recorder (dx32Epoch), and the ambulatory method for that
     // patient opens that examination again (Launch's AmbulatoryOpen, OpenExistingAmbulatory) on that
-    // recorder, with no wizard.
+    // recorder, with no wizard; its Monitor runs (the recorder read back offers its referent).
     [Fact]
     public void TheAmbulatoryExaminationOfARecordStartedOnTheRecorderOpensAgain()
     {
@@ -106,6 +106,9 @@ namespace Program.Tests.EEGStudio
       Assert.Equal("SIM00004", new DeviceDescription(document.GetPatientInformation().GetValue(PatInfoIDEx.dx32Epoch)).DriverSerialNumber);
       // The input's device is that recorder, an amplifier whose channels the input engages.
       Assert.IsAssignableFrom<Resource_MultiChannel>(Config.Data.InputDefPar.MainDevDesc.Single().Resource);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => Controller["MON"].Execute());
+      WaitFor(() => document.GetSession(0).Parameters.FreeConserveSampleStop > 250);
+      StopInput();
     }
 
     /// <summary>Runs the ambulatory wizard to its finish on the recorder simulator; the input of the document it opens runs.</summary>
