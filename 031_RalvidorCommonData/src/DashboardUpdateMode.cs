@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Ralvidor.CommonData
 {
@@ -12,7 +13,9 @@ namespace Ralvidor.CommonData
         NONE = Empty,
         None = Empty,
         AdjustMaster = 1UL << 0,
-        BarContent = 1UL << 2,
+        /// <summary>The bars' contents (a resize's update, with TextList and ObjectStates): their fillers drawn anew, as DynamicRefresh.</summary>
+        [XmlIgnore]
+        BarContent = DynamicRefresh,
         ButtonStates = 1UL << 3,
         Complete = 1UL << 4,
         Credit = 1UL << 5,
@@ -40,12 +43,14 @@ namespace Ralvidor.CommonData
         Force = 1UL << 24,
         FullRedraw = 1UL << 26,
         Internal = 1UL << 27,
+        /// <summary>The objects' states: the slots' insides, where buttons and sliders show them (declared here, where Mono prints the value as Slider still).</summary>
+        [XmlIgnore]
+        ObjectStates = Internal,
         InternalLast = 1UL << 28,
         Layout = 1UL << 29,
         MainFiller = 1UL << 30,
         MainProgramCaptionUpdate = 1UL << 31,
         MarksPlotArea = 1UL << 32,
-        ObjectStates = 1UL << 33,
         OccurrenceRelatedFullRedraw = 1UL << 34,
         PartialFull = 1UL << 35,
         Rebuild = 1UL << 36,
@@ -64,7 +69,9 @@ namespace Ralvidor.CommonData
         /// <summary>A scroller's slider redrawn where its bounds put it: its inside, where the slider stands.</summary>
         Slider = Internal,
         SliderOnly = 1UL << 47,
-        TextList = 1UL << 48,
+        /// <summary>The text lists: the slots' outer parts, where the info sections and rulers write them.</summary>
+        [XmlIgnore]
+        TextList = External,
         TimeOffset = 1UL << 49,
         Unchanged = 1UL << 50,
         UpdateActiveTrend = 1UL << 51,

@@ -43,6 +43,21 @@ namespace Program.Tests.EEGStudio
       Assert.True(board.TrendSlotList.Single().GetInternalArea().Rect.Top < top);
     }
 
+    // A fault mended: a resize of the window draws the board under the traces at once, the time
+    // line's labels with it (the resize's text lists, bars' contents and objects' states were bits no
+    // slot drew: the board laid out anew at its size stayed blank until its next update).
+    [Fact]
+    public void AResizedWindowDrawsTheBoardAtOnce()
+    {
+      var controller = (CommandManager)Call(form, "controller");
+      var board = (DashboardTrendsCompound)Call(Window, "dashboard");
+      controller["TR_SW"].Execute();
+      ((System.Windows.Forms.Form)form).Width -= 100;
+      var line = ((DashScrollerWithFillers)board.GetSlot(DashboardBuilder.TimeLineSlotName)).GetInternalArea().Rect;
+      var shadow = (System.Drawing.Bitmap)Call(board, "bitmapAreaShadow");
+      Assert.Contains(Enumerable.Range(0, line.Width * line.Height), i => { var p = shadow.GetPixel(line.Left + i % line.Width, line.Top + i / line.Width); return p.R + p.G + p.B < 200; });
+    }
+
     // The job: TR_WIDEUP makes the selected trend taller, the board with it, and the view above it
     // lays its traces out with the leads' names at once: the layout a resize gives it moves none. Two
     // steps: a 20 px step that crosses the renderer's 64 px working size renews the renderer, which
