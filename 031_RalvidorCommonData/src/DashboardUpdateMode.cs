@@ -68,7 +68,7 @@ namespace Ralvidor.CommonData
         SeekFirstClinicallyRelevant = 1UL << 45,
         /// <summary>A scroller's slider redrawn where its bounds put it: its inside, where the slider stands.</summary>
         Slider = Internal,
-        SliderOnly = 1UL << 47,
+        SliderOnly = 1UL << 25,
         /// <summary>The text lists: the slots' outer parts, where the info sections and rulers write them.</summary>
         [XmlIgnore]
         TextList = External,

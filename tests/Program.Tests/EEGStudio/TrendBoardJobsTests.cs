@@ -162,6 +162,21 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: at a span shorter than the record the time line draws its slider, the page
+    // of the record it shows (DashboardUpdateMode.SliderOnly had a bit past the int the slot tests).
+    [Fact]
+    public void TheTimeLineDrawsItsSliderAtASpanShorterThanTheRecord()
+    {
+      OpenChangingSines();
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+      try
+      {
+        var slider = (Rectangle)Call(Board.GetSlot(DashboardBuilder.TimeLineSlotName), "SliderExternalRect");
+        Assert.NotEqual(Color.White.ToArgb(), ((Bitmap)Call(Board, "bitmapAreaShadow")).GetPixel(slider.Left + slider.Width / 2, slider.Top + slider.Height / 2).ToArgb());
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+    }
+
     // A fault mended: with the time line hidden (TR_TIME) a span picked in its menu applies to the
     // trends (they kept the whole record until the time line was shown again).
     [Fact]
