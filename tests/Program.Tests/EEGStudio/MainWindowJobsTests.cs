@@ -406,6 +406,39 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
 
+    // The job: each library page's icon list offers icons, and the one chosen for a new montage is
+    // written as its icon (the resources held no image under the pages' icon patterns: empty lists).
+    [Fact]
+    public void EachLibraryPagesIconListOffersIconsAndTheChosenOneIsWritten()
+    {
+      var counts = new List<string>();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        foreach (string type in new[] { "BandRangesOptionsPage", "CommutationOptionsPage", "FlashProgramOptionsPage", "LabelsOptionsPage", "PluginOptionsPage", "MontagesOptionsPage" })
+        {
+          object page = ShowPage(dlg, type);
+          foreach (object li in page.GetType().GetFields(All).Where(f => f.FieldType.Name.StartsWith("LibraryInterface")).Select(f => f.GetValue(page)))
+          {
+            var icons = (Elegant.Ui.Gallery)li.GetType().GetProperty("GalleryIcon").GetValue(li);
+            counts.Add(type + " " + ((System.Collections.IList)icons.DataSource).Count);
+            if (type == "MontagesOptionsPage")
+            {
+              ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+              ((Control)OnPage(page, "textBoxMontageName")).Text = "Mine";
+              icons.SelectedItem = ((System.Collections.IList)icons.DataSource)[0];
+            }
+          }
+        }
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+
+      Assert.True(counts.Count == 7 && !counts.Any(c => c.EndsWith(" 0")), string.Join(", ", counts));
+      var library = (Ralvidor.Parameters.LibraryBase)T("Program").GetField("MontageList", All).GetValue(null);
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Equal("Montage00_32", reopened.Single(m => m.Parameters.Name == "Mine").Parameters.Thumbnail);
+    }
+
     /// <summary>A montage of one lead, C4 against C3, in the montage library (written to its folder).</summary>
     static MontageLibrary LibraryWithAMontageOfLeads()
     {
