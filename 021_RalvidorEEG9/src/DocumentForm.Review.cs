@@ -125,10 +125,10 @@ namespace Ralvidor.EEG9
 			AddButton(controller["WND_SPLIT"], Strings.Ribbon_ButtonSplitDocForms_Text);
 			AddControl(new Elegant.Ui.ToggleButton(), controller["WND_SYNC"], Strings.Ribbon_ButtonSynchronousScrolling_Text);
 
-			// The chunks of the active processing window: their length (none: the whole interval at once), the chunk shown and its number
+			// The chunks of the active processing window: their length (none: the whole interval at once) where its chunking lets it be switched, the chunk shown and its number
 			AddPage(Strings.Ribbon_TabPageProcessingModes_Text, null, Strings.Ribbon_GroupChunks_Text, new string[] { });
 			AddGallery("GALLERY_CHUNKS", Strings.Ribbon_GalleryChunks_Tip, ChunkGallerySource, SetChunkLength,
-				() => ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeList.Seconds, () => ActiveProcessingContent is ProcessingWindow && ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking != null);
+				() => ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeList.Seconds, () => ActiveProcessingContent is ProcessingWindow && ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking != null && ((ProcessingWindow)ActiveProcessingContent).ProcessManLink.Chunking.ModeSwitchEnabled);
 			AddButton(controller["CHUNK_FIRST"], Strings.Ribbon_ButtonFirstChunk_Tip);
 			AddButton(controller["CHUNK_PREV"], Strings.Ribbon_ButtonPrevChunk_Tip);
 			AddButton(controller["CHUNK_NEXT"], Strings.Ribbon_ButtonNextChunk_Tip);

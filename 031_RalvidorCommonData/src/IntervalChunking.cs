@@ -8,7 +8,8 @@ namespace Ralvidor.CommonData
     {
         public ChunkingModeList ModeList = new ChunkingModeList();
         public bool NavigationEnabled;
-        public bool ModeSwitchEnabled;
+        /// <summary>The chunk length may be switched (a processor that allows none clears it).</summary>
+        public bool ModeSwitchEnabled = true;
         /// <summary>Text the chunk navigator shows, e.g. the length of a chunk.</summary>
         public string BannerText;
         /// <summary>When set, a run processes only the current chunk.</summary>

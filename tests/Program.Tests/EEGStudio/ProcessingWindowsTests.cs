@@ -192,6 +192,16 @@ namespace Program.Tests.EEGStudio
       Assert.NotEqual(start, first());
     }
 
+    // A fault mended: the mapping window's chunks are a segment each, so the chunk gallery (whose Off
+    // mapped the segments at once, the last one's maps kept) is off for it.
+    [Fact]
+    public void TheMappingWindowOffersNoChunkLength()
+    {
+      Open("MAPPING");
+      Controller.ProcessUpdates();
+      Assert.False(Controller["GALLERY_CHUNKS"].Enabled);
+    }
+
     // The job: the indices window counts, for each lead, how much of the record its zero crossings
     // (ZERO) or its extrema (LOC_EXTR) put at each frequency: all of each lead's at its sine's.
     [Fact]
