@@ -80,7 +80,7 @@ namespace Ralvidor.EEG9
 			// The board's layouts: one of the library taken, the board's own kept in it or removed
 			Register("TR_LAYOUT", delegate (Command cmd) { GalleryValue<DashboardConfigParametersBase> value = ((Gallery)cmd.Sender).SelectedItem as GalleryValue<DashboardConfigParametersBase>; if (value != null) { Program.DashboardsList.ActiveItem = value.Value; TakeTrendLayout(value.Value); } }, BoardShown);
 			Register("TR_DASHSAVE", delegate { SaveTrendLayout(); }, BoardShown);
-			Register("TR_DASHREMOVE", delegate { Program.DashboardsList.Remove((DashboardConfigParametersBase)Program.DashboardsList.ActiveItem); PopulateSelectors(SelectorScope.Chart); },
+			Register("TR_DASHREMOVE", delegate { Program.DashboardsList.Remove((DashboardConfigParametersBase)Program.DashboardsList.ActiveItem); Program.DashboardsList.Sync(false, true); PopulateSelectors(SelectorScope.Chart); },
 				delegate (Command cmd) { BoardShown(cmd); cmd.Enabled = cmd.Enabled && Program.DashboardsList.ActiveItem != null && !Program.DashboardsList.ActiveItem.IsService; });
 			Register("TR_RESET", delegate { TakeTrendLayout(Program.DashboardsList.GenerateServiceItem(DashboardEnvironmentLibrary.DashboardLayoutEmpty)); }, BoardShown);
 			Register("TR_CLOSE", delegate { SwitchTrendBoard(); }, BoardShown);
@@ -229,7 +229,7 @@ namespace Ralvidor.EEG9
 			RebuildTrendBoard(window);
 		}
 
-		/// <summary>The board's layout is kept in the library under a new name, and becomes its active entry.</summary>
+		/// <summary>The board's layout is kept in the library (and its folder) under a new name, and becomes its active entry.</summary>
 		private void SaveTrendLayout()
 		{
 			DashboardConfigParametersBase item = new DashboardConfigParametersBase();
@@ -237,6 +237,7 @@ namespace Ralvidor.EEG9
 			item.Parameters.Name = string.Format("{0} {1}", Strings.Ribbon_Trends_LayoutCustom, Program.DashboardsList.Count + 1);
 			Program.DashboardsList.Add(item);
 			Program.DashboardsList.ActiveItem = item;
+			Program.DashboardsList.Sync(false, true);
 			PopulateSelectors(SelectorScope.Chart);
 		}
 

@@ -503,6 +503,24 @@ namespace Program.Tests.EEGStudio
       Controller["TR_REMOVEALL"].Execute();
     }
 
+    // A fault mended: a layout kept in the library, and one removed, are so in its folder at once, as
+    // a restart reads it (they stayed in memory, written by the options' OK only).
+    [Fact]
+    public void ABoardLayoutKeptOrRemovedIsSoInTheLibrarysFolder()
+    {
+      OpenChangingSines();
+      // The libraries as the program's start has them: enabled, then given their folders.
+      Call(Studio.GetType("Ralvidor.EEG9.Program"), "InitLibraries");
+      Ralvidor.EEG9.Config.Data.InitializeAlways();
+      var library = (DashboardEnvironmentLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "DashboardsList");
+      Controller["TR_DASHSAVE"].Execute();
+      string name = library.ActiveItem.Parameters.Name;
+      Func<bool> kept = () => Directory.GetFiles(library.BaseLibraryPath).Any(f => File.ReadAllText(f).Contains(name));
+      Assert.True(kept());
+      Controller["TR_DASHREMOVE"].Execute();
+      Assert.False(kept());
+    }
+
     // The TRENDS licence gate: while a record is being made in the input module with no key, a
     // trend is restricted and its slot shows the banner saying so; reviewed, it is not.
     [Fact]
