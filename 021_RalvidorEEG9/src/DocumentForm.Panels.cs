@@ -329,20 +329,22 @@ namespace Ralvidor.EEG9
 				applicationOptionsDlg.Dispose();
 			applicationOptionsDlg = new ApplicationOptionsDlg();
 
+			// The session works on copies of the settings and the libraries: OK and Apply take them
+			// as the program's (ApplyApplicationOptions), Cancel leaves the program's own.
 			ApplOptSessionSharedData data = new ApplOptSessionSharedData();
-			data.conf = Config.Data;
-			data.ResMan = new ResourceManager(null, Config.Data.InputDefPar, Program.CommProfileList, false);
+			data.conf = Config.Data.Clone() as Config;
+			data.CommutationsLib = Program.CommProfileList.Clone() as CommutationProfileLibrary;
+			data.ResMan = new ResourceManager(null, data.conf.InputDefPar, data.CommutationsLib, false);
 			data.UserShortcuts = (Program.KeyManager.SCManager != null) ? Program.KeyManager.SCManager.ExportUserShortcuts() : null;
-			data.AudioStimLib = Program.AudioStimProgList;
-			data.ConclusionTemplateLib = Program.ConclusionTemplateList;
-			data.PlugInLib = Program.PlugInDescriptionList;
-			data.BandSetLib = Program.BandSetList;
-			data.FirsLib = Program.FirSpecificationList;
-			data.OccurrenceTemplateLib = Program.OccurrenceTemplateList;
-			data.FlashStimLib = Program.FlashStimProgList;
-			data.MontageLib = Program.MontageList;
-			data.CommutationsLib = Program.CommProfileList;
-			data.PairSetLib = Program.PairSetList;
+			data.AudioStimLib = Program.AudioStimProgList.Clone() as AudioStimProgLibrary;
+			data.ConclusionTemplateLib = Program.ConclusionTemplateList.Clone() as ConclusionTemplateLibrary;
+			data.PlugInLib = Program.PlugInDescriptionList.Clone() as PlugInDescriptionLibrary;
+			data.BandSetLib = Program.BandSetList.Clone() as BandSetLibrary;
+			data.FirsLib = Program.FirSpecificationList.Clone() as FirSpecificationLibrary;
+			data.OccurrenceTemplateLib = Program.OccurrenceTemplateList.Clone() as OccurrenceTemplateLibrary;
+			data.FlashStimLib = Program.FlashStimProgList.Clone() as FlashStimProgLibrary;
+			data.MontageLib = Program.MontageList.Clone() as MontageLibrary;
+			data.PairSetLib = Program.PairSetList.Clone() as PairSetLibrary;
 			if (!applicationOptionsDlg.Setup(data, Flags))
 				return false;
 			// The pages that the settings' input set calls for (the constructor has no settings yet).
@@ -362,9 +364,21 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		private bool ApplyApplicationOptions(ApplOptSessionSharedData data)
 		{
+			// The program takes copies, so the session's further edits stay its own until taken.
+			Config.UpdateConfig(data.conf.Clone() as Config);
+			Program.AudioStimProgList = data.AudioStimLib.Clone() as AudioStimProgLibrary;
+			Program.ConclusionTemplateList = data.ConclusionTemplateLib.Clone() as ConclusionTemplateLibrary;
+			Program.PlugInDescriptionList = data.PlugInLib.Clone() as PlugInDescriptionLibrary;
+			Program.BandSetList = data.BandSetLib.Clone() as BandSetLibrary;
+			Program.FirSpecificationList = data.FirsLib.Clone() as FirSpecificationLibrary;
+			Program.OccurrenceTemplateList = data.OccurrenceTemplateLib.Clone() as OccurrenceTemplateLibrary;
+			Program.FlashStimProgList = data.FlashStimLib.Clone() as FlashStimProgLibrary;
+			Program.MontageList = data.MontageLib.Clone() as MontageLibrary;
+			Program.CommProfileList = data.CommutationsLib.Clone() as CommutationProfileLibrary;
+			Program.PairSetList = data.PairSetLib.Clone() as PairSetLibrary;
 			Program.SyncAllLibraries(false, true);
 			Program.UpdateUserShortCuts();
-			data.conf.Save();
+			Config.Data.Save();
 			return true;
 		}
 

@@ -35,17 +35,16 @@ namespace Ralvidor.EEG9
 
 			AddText(Strings.FirstRunWizard_labelCaption_Text, true);
 			AddText(Strings.FirstRunWizard_labelCaptionDescription_Text, false);
-			SystemParameters sys = Config.Data.SysPar;
 			AddStep(Strings.FirstRunWizard_labelDeviceCaption_Text, Strings.FirstRunWizard_labelDeviceDescription_Text, Strings.FirstRunWizard_buttonShowDeviceOptions_Text, typeof(HardwareOptionsPageEx),
-				delegate { return Config.Data.InputDefPar.MainDevDesc != null && Config.Data.InputDefPar.MainDevDesc.Count > 0; }, delegate { sys.FirstRunWizardDeviceConfigured = true; }, true);
+				delegate { return Config.Data.InputDefPar.MainDevDesc != null && Config.Data.InputDefPar.MainDevDesc.Count > 0; }, delegate { Config.Data.SysPar.FirstRunWizardDeviceConfigured = true; }, true);
 			AddStep(Strings.FirstRunWizard_labelInputCaption_Text, Strings.FirstRunWizard_labelInputDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(InputOptionsPageEx),
-				delegate { return sys.FirstRunWizardInputConfigured; }, delegate { sys.FirstRunWizardInputConfigured = true; }, false);
+				delegate { return Config.Data.SysPar.FirstRunWizardInputConfigured; }, delegate { Config.Data.SysPar.FirstRunWizardInputConfigured = true; }, false);
 			AddStep(Strings.FirstRunWizard_labelViewCaption_Text, Strings.FirstRunWizard_labelViewDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ViewOptionsPage),
-				delegate { return sys.FirstRunWizardViewConfigured; }, delegate { sys.FirstRunWizardViewConfigured = true; }, false);
+				delegate { return Config.Data.SysPar.FirstRunWizardViewConfigured; }, delegate { Config.Data.SysPar.FirstRunWizardViewConfigured = true; }, false);
 			AddStep(Strings.FirstRunWizard_labelERPCaption_Text, Strings.FirstRunWizard_labelERPDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(ERPOptionsPage),
-				delegate { return sys.FirstRunWizardERPConfigured; }, delegate { sys.FirstRunWizardERPConfigured = true; }, false);
+				delegate { return Config.Data.SysPar.FirstRunWizardERPConfigured; }, delegate { Config.Data.SysPar.FirstRunWizardERPConfigured = true; }, false);
 			AddStep(Strings.FirstRunWizard_labelLicenseCaption_Text, Strings.FirstRunWizard_labelLicenseDescription_Text, Strings.FirstRunWizard_buttonShowOptions_Tune_Text, typeof(LicenseKeyOptionsPageEx),
-				delegate { return sys.FirstRunWizardLicenseConfigured; }, delegate { sys.FirstRunWizardLicenseConfigured = true; }, false);
+				delegate { return Config.Data.SysPar.FirstRunWizardLicenseConfigured; }, delegate { Config.Data.SysPar.FirstRunWizardLicenseConfigured = true; }, false);
 
 			checkBoxDontShowAgain.Text = Strings.FirstRunWizard_checkBoxDontShowAgain_Text;
 			checkBoxDontShowAgain.AutoSize = true;

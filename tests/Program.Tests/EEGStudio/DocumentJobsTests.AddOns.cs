@@ -29,7 +29,6 @@ namespace Program.Tests.EEGStudio
       File.WriteAllText(description, "<PlugInDescription Version=\"100\" Active=\"true\" ExecutableStr=\"" + script + "\" CommandLineStr=\"%GARLARA\">" +
         "<Parameters Name=\"Echo\"><ShortCut><keyCode>122</keyCode><shift>false</shift><ctrl>false</ctrl><alt>false</alt></ShortCut></Parameters></PlugInDescription>");
       Type program = Studio.GetType("Ralvidor.EEG9.Program");
-      var library = (System.Collections.Generic.IEnumerable<PlugInDescription>)Call(program, "PlugInDescriptionList");
 
       // The page's load button, past its file dialog: the description is read into the library
       // and becomes the page's current item, whose program is then chosen.
@@ -44,6 +43,8 @@ namespace Program.Tests.EEGStudio
         ((Elegant.Ui.CheckBox)Call(page, "checkBoxIsActive")).Checked = true;
         dlg.DialogResult = DialogResult.OK;
       }, () => Call(form, "ShowApplicationOptions", Studio.GetType("Ralvidor.EEG9.PluginOptionsPage"), ApplicationOptionsFlags.Single));
+      // OK took the session's copy of the library as the program's.
+      var library = (System.Collections.Generic.IEnumerable<PlugInDescription>)Call(program, "PlugInDescriptionList");
       PlugInDescription plugin = library.Single(p => p.Parameters.Name == "Echo");
       try
       {

@@ -158,6 +158,34 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(beep, Config.Data.SysPar.InputErrorBeepEnabled);
     }
 
+    // The job: the options' Cancel (the alert's link) drops the edits of pages left before it, a
+    // General tick and a montage added (the session worked on the program's own config and
+    // libraries, so a page's edits, kept in them as it was left, stayed).
+    [Fact]
+    public void CancelDropsTheEditsOfPagesLeftBeforeIt()
+    {
+      bool beep = Config.Data.SysPar.InputErrorBeepEnabled;
+      Func<MontageLibrary> montages = () => (MontageLibrary)T("Program").GetField("MontageList", All).GetValue(null);
+      int count = montages().Count;
+      Func<Control, IEnumerable<Control>> all = null;
+      all = c => c.Controls.Cast<Control>().SelectMany(x => all(x).Concat(new[] { x }));
+      WhileShown("MBox", box =>
+      {
+        Control link = all(box).Single(c => c.GetType().Name == "WideButton");
+        link.GetType().GetMethod("PerformClick").Invoke(link, null);
+      }, () => WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        ((CheckBox)OnPage(ShowPage(dlg, "GeneralOptionsPage"), "checkBoxBeepOnError")).Checked = !beep;
+        object page = ShowPage(dlg, "MontagesOptionsPage");
+        object li = page.GetType().GetField("li", All).GetValue(page);
+        ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+        ShowPage(dlg, "ViewOptionsPage");
+        dlg.DialogResult = DialogResult.Cancel;
+      }, () => Execute("OPTIONS")));
+      Assert.Equal(beep, Config.Data.SysPar.InputErrorBeepEnabled);
+      Assert.Equal(count, montages().Count);
+    }
+
     // The job: in the Process module (the program's module type, which the code fixes at Input: set
     // here as that module's build would have it) its libraries are on, and the options dialog shows
     // its own pages, the conclusion templates and the pairs, in its navigation.
@@ -294,8 +322,7 @@ namespace Program.Tests.EEGStudio
     public void TheFirstRunWizardsStepsOpenTheirPagesAndApplyingOneConfiguresIt()
     {
       var pages = new List<string>();
-      Ralvidor.Parameters.SystemParameters sys = Config.Data.SysPar;
-      sys.FirstRunWizardViewConfigured = false;
+      Config.Data.SysPar.FirstRunWizardViewConfigured = false;
       // As the start makes it: its form is the active one, the form just shown.
       Form wizard = (Form)Activator.CreateInstance(T("FirstRunWizard"), true);
       object manager = T("Program").GetProperty("FormManager", All).GetValue(null);
@@ -310,7 +337,7 @@ namespace Program.Tests.EEGStudio
       wizard.Close();
       // The ERP step opens nothing: the dialog keeps its ERP page hidden.
       Assert.Equal(new[] { "Hardware", "Input", "View", "License" }, pages);
-      Assert.True(sys.FirstRunWizardViewConfigured);
+      Assert.True(Config.Data.SysPar.FirstRunWizardViewConfigured);
     }
 
     // The update check asks the update host of its settings (here a listener on this machine) for
