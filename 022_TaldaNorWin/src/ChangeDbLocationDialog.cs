@@ -1,6 +1,7 @@
 using System.IO;
 using System.Windows.Forms;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.Win;
 
 namespace TaldaNor.Win
 {
@@ -37,6 +38,14 @@ namespace TaldaNor.Win
 		{
 			if (DialogResult == DialogResult.OK)
 			{
+				// The database's file goes into the folder, which may not hold another listed database's.
+				string refusal = DatabasesManagmentDialog.FolderRefusal(Path.Combine(pathBox.Text, Path.GetFileName(parameters.DatabaseInfo.FileName)), parameters.DatabaseInfo);
+				if (refusal != null)
+				{
+					WinApplication.Messaging.Show(refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					e.Cancel = true;
+					return;
+				}
 				parameters.NewPath = pathBox.Text;
 				parameters.DeleteOldFiles = deleteOldFilesBox.Checked;
 			}

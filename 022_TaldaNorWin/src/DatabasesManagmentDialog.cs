@@ -22,7 +22,7 @@ namespace TaldaNor.Win {
 			Size = new System.Drawing.Size(500, 350);
 			// A database keeps its files in the FileData folder beside its file: each name is offered
 			// a file of its own in a folder of its own.
-			nameBox.TextChanged += (s, e) => fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", nameBox.Text, nameBox.Text + ".mdb");
+			nameBox.TextChanged += (s, e) => fileBox.Text = Path.Combine(Config.ConfigDirectory, "Databases", nameBox.Text.Trim(), nameBox.Text.Trim() + ".mdb");
 			nameBox.Text = "TaldaNor";
 			Button add = new Button { Text = "Add", Dock = DockStyle.Top };
 			add.Click += (s, e) => AddDatabase(nameBox.Text, fileBox.Text);
@@ -49,24 +49,33 @@ namespace TaldaNor.Win {
 
 		/// <summary>
 		/// Adds a database to the list and selects it; the file is created when the program connects.
-		/// A blank name, a listed name and a file in a listed database's folder (whose FileData it
-		/// would share) are refused with a message: null.
+		/// A blank name, a listed name, a blank file and a file in a listed database's folder (whose
+		/// FileData it would share) are refused with a message: null.
 		/// </summary>
 		public DatabasesListItem AddDatabase(string name, string fileName) {
-			string folder = Path.GetDirectoryName(Path.GetFullPath(fileName));
-			DatabasesListItem other = Config.Data.DatabasesList.Databases.FirstOrDefault(d => string.Equals(Path.GetDirectoryName(Path.GetFullPath(d.FileName)), folder, StringComparison.OrdinalIgnoreCase));
 			string refusal = string.IsNullOrWhiteSpace(name) ? "Enter the database's name."
 				: Config.Data.DatabasesList.Databases.Any(d => string.Equals(d.Name, name.Trim(), StringComparison.OrdinalIgnoreCase)) ? "A database named \"" + name.Trim() + "\" is listed already."
-				: other != null ? "The folder " + folder + " holds the database \"" + other.Name + "\" and its files: choose a folder of its own." : null;
+				: string.IsNullOrWhiteSpace(fileName) ? "Enter the database's file."
+				: FolderRefusal(fileName, null);
 			if (refusal != null) {
 				WinApplication.Messaging.Show(refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return null;
 			}
-			DatabasesListItem item = new DatabasesListItem { Name = name, FileName = Path.GetFullPath(fileName) };
+			DatabasesListItem item = new DatabasesListItem { Name = name.Trim(), FileName = Path.GetFullPath(fileName) };
 			Config.Data.DatabasesList.Databases.Add(item);
 			databasesList.Items.Add(item);
 			databasesList.SelectedItem = item;
 			return item;
+		}
+
+		/// <summary>
+		/// The refusal of a file in the folder of a listed database other than the given one (whose
+		/// FileData it would share); null for a folder of its own.
+		/// </summary>
+		internal static string FolderRefusal(string fileName, DatabasesListItem database) {
+			string folder = Path.GetDirectoryName(Path.GetFullPath(fileName));
+			DatabasesListItem other = Config.Data.DatabasesList.Databases.FirstOrDefault(d => d != database && string.Equals(Path.GetDirectoryName(Path.GetFullPath(d.FileName)), folder, StringComparison.OrdinalIgnoreCase));
+			return other != null ? "The folder " + folder + " holds the database \"" + other.Name + "\" and its files: choose a folder of its own." : null;
 		}
 
 		/// <summary>

@@ -49,7 +49,7 @@ namespace Program.Tests.RecordsWin
             }
         }
 
-        /// <summary>Adds in the dialog, shown, by its Add button each name with the file offered (or, after a '|', the file given under the databases' folder).</summary>
+        /// <summary>Adds in the dialog, shown, by its Add button each name with the file offered (or, after a '|', the file given under the databases' folder, or none).</summary>
         static void Add(DatabasesManagmentDialog dialog, params string[] entries)
         {
             dialog.Show();
@@ -59,7 +59,7 @@ namespace Program.Tests.RecordsWin
             foreach (string[] entry in entries.Select(e => e.Split('|')))
             {
                 name.Text = entry[0];
-                if (entry.Length > 1) file.Text = System.IO.Path.Combine(databases, entry[1]);
+                if (entry.Length > 1) file.Text = entry[1] == "" ? "" : System.IO.Path.Combine(databases, entry[1]);
                 All(dialog).OfType<Button>().Single(b => b.Text == "Add").PerformClick();
             }
         }
@@ -87,6 +87,56 @@ namespace Program.Tests.RecordsWin
                 Add(dialog, "Clinic2", "Clinic2", " ", "Clinic4|Clinic2/Clinic4.mdb");
                 Assert.Equal(new[] { "Clinic2" }, Config.Data.DatabasesList.Databases.Select(d => d.Name));
                 Assert.Equal(3, program.Messages.Count);
+            }
+        }
+
+        /// <summary>An emptied file box is refused with a message; a name with a space after it is listed once, as checked.</summary>
+        [Fact]
+        public void DatabasesDialogRefusesAnEmptyFileAndListsANameOnce()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            using (DatabasesManagmentDialog dialog = new DatabasesManagmentDialog(null))
+            {
+                Add(dialog, "Clinic5|", "Clinic5 ", "Clinic5");
+                Assert.Equal(new[] { "Clinic5" }, Config.Data.DatabasesList.Databases.Select(d => d.Name));
+                Assert.Equal(2, program.Messages.Count);
+            }
+        }
+
+        /// <summary>The change of location refuses, with a message (its dialog kept open, nothing moved), the folder of another listed database.</summary>
+        [Fact]
+        public void ChangeOfLocationRefusesAnotherDatabasesFolder()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main => { });
+                string other = System.IO.Path.Combine(program.Folder, "Databases", "Clinic2");
+                System.IO.Directory.CreateDirectory(other);
+                program.OnWindow<DatabasePropertiesDialog>(d =>
+                {
+                    Timer wait = new Timer { Interval = 50 };
+                    int ticks = 0;
+                    wait.Tick += (s, e) =>
+                    {
+                        Control move = All(d).Single(c => c.Name == "ChangeLocationButton");
+                        if (!move.Enabled && ++ticks < 400) return;
+                        wait.Dispose();
+                        ((Button)move).PerformClick();
+                        d.Close();
+                    };
+                    wait.Start();
+                });
+                program.OnWindow<ChangeDbLocationDialog>(c =>
+                {
+                    c.NewPath = other;
+                    All(c).OfType<Button>().Single().PerformClick();
+                    c.BeginInvoke((System.Action)(() => c.DialogResult = DialogResult.Cancel));
+                });
+                Config.Data.DatabasesList.Databases.Add(new DatabasesListItem { Name = "Clinic2", FileName = System.IO.Path.Combine(other, "Clinic2.mdb") });
+                using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
+                    databases.ShowProperties();
+                Assert.StartsWith("The folder", program.Messages.Last());
+                Assert.Empty(System.IO.Directory.GetFiles(other));
             }
         }
     }
