@@ -6,7 +6,8 @@ namespace TaldaNor.Module.Win.Editors
 {
     /// <summary>
     /// A window with a title, a message, a description and a progress bar (running without end for
-    /// -1), and a Cancel button.
+    /// -1), and a Cancel button. Its callers set them from their work's threads too: they are passed
+    /// to the window's own thread.
     /// </summary>
     public class ProgressForm : Form, IProgressForm
     {
@@ -32,24 +33,28 @@ namespace TaldaNor.Module.Win.Editors
         public string Title
         {
             get { return Text; }
-            set { Text = value; }
+            set { OnOwnThread(() => Text = value); }
         }
 
         public string Message
         {
             get { return messageLabel.Text; }
-            set { messageLabel.Text = value; }
+            set { OnOwnThread(() => messageLabel.Text = value); }
         }
 
         public string Description
         {
             get { return descriptionLabel.Text; }
-            set { descriptionLabel.Text = value; }
+            set { OnOwnThread(() => descriptionLabel.Text = value); }
         }
 
         public void ProgressChanged(int value)
         {
-            if (value < 0)
+            if (InvokeRequired)
+            {
+                Invoke((Action<int>)ProgressChanged, value);
+            }
+            else if (value < 0)
             {
                 progressBar.Style = ProgressBarStyle.Marquee;
             }
@@ -57,6 +62,18 @@ namespace TaldaNor.Module.Win.Editors
             {
                 progressBar.Style = ProgressBarStyle.Blocks;
                 progressBar.Value = Math.Min(value, 100);
+            }
+        }
+
+        private void OnOwnThread(Action set)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(set);
+            }
+            else
+            {
+                set();
             }
         }
 

@@ -139,5 +139,22 @@ namespace Program.Tests.RecordsWin
                 Assert.Empty(System.IO.Directory.GetFiles(other));
             }
         }
+
+        /// <summary>The progress window takes a text from another thread (the copy's timer) on its own thread.</summary>
+        [Fact]
+        public void ProgressWindowSetsItsDescriptionOnItsOwnThread()
+        {
+            using (TaldaNor.Module.Win.Editors.ProgressForm progress = new TaldaNor.Module.Win.Editors.ProgressForm())
+            {
+                progress.Show();
+                System.Threading.Thread setOn = null;
+                foreach (Control c in All(progress)) c.TextChanged += (s, e) => setOn = System.Threading.Thread.CurrentThread;
+                System.Threading.Tasks.Task set = System.Threading.Tasks.Task.Run(() => progress.Description = "1 MB of 2 MB");
+                while (!set.IsCompleted) Application.DoEvents();
+                set.Wait();
+                Assert.Equal("1 MB of 2 MB", progress.Description);
+                Assert.Same(System.Threading.Thread.CurrentThread, setOn);
+            }
+        }
     }
 }
