@@ -340,15 +340,18 @@ namespace DevExpress.ExpressApp.Updating
 
 namespace DevExpress.ExpressApp.Utils
 {
-    /// <summary>Texts of the application model by group and name; the name itself where none is given.</summary>
+    /// <summary>Texts of the application model by group and name (those set, then the model files' Localization node); the name itself where none is given.</summary>
     public static class CaptionHelper
     {
         static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
         public static void SetLocalizedText(string group, string name, string text) { texts[group + "/" + name] = text; }
+        static Dictionary<string, string> modelTexts;
         public static string GetLocalizedText(string group, string name)
         {
             string text;
-            return texts.TryGetValue(group + "/" + name, out text) ? text : name;
+            if (texts.TryGetValue(group + "/" + name, out text)) return text;
+            if (modelTexts == null) modelTexts = DevExpress.ExpressApp.ApplicationModel.LocalizedTexts();
+            return modelTexts.TryGetValue(group + "/" + name, out text) ? text : name;
         }
         public static string GetLocalizedText(string group, string name, params object[] args) { return string.Format(GetLocalizedText(group, name), args); }
         public static string GetClassCaption(string className)

@@ -117,6 +117,14 @@ namespace DevExpress.ExpressApp
         }
         /// <summary>The views the model files describe.</summary>
         public static IEnumerable<XElement> Views { get { return Roots.Elements("Views").Elements(); } }
+        /// <summary>The texts of the model's Localization node, by group/name.</summary>
+        public static Dictionary<string, string> LocalizedTexts()
+        {
+            var texts = new Dictionary<string, string>();
+            foreach (var i in Roots.Elements("Localization").Elements("LocalizationGroup").Elements("LocalizationItem"))
+                texts[(string)i.Parent.Attribute("Name") + "/" + (string)i.Attribute("Name")] = (string)i.Attribute("Value");
+            return texts;
+        }
         public static string StartupViewId
         {
             get { return Roots.Elements("NavigationItems").Select(n => (string)n.Attribute("StartupNavigationItem")).FirstOrDefault(s => s != null); }

@@ -140,7 +140,7 @@ namespace Program.Tests.RecordsWin
             }
         }
 
-        /// <summary>The progress window takes a text from another thread (the copy's timer) on its own thread.</summary>
+        /// <summary>The progress window takes the copy's text (its model mask) from another thread (the copy's timer) on its own thread.</summary>
         [Fact]
         public void ProgressWindowSetsItsDescriptionOnItsOwnThread()
         {
@@ -149,10 +149,11 @@ namespace Program.Tests.RecordsWin
                 progress.Show();
                 System.Threading.Thread setOn = null;
                 foreach (Control c in All(progress)) c.TextChanged += (s, e) => setOn = System.Threading.Thread.CurrentThread;
-                System.Threading.Tasks.Task set = System.Threading.Tasks.Task.Run(() => progress.Description = "1 MB of 2 MB");
+                System.Threading.Tasks.Task set = System.Threading.Tasks.Task.Run(() => progress.Description =
+                    string.Format(DevExpress.ExpressApp.Utils.CaptionHelper.GetLocalizedText("DatabaseTransferController", "TotalCopiedMask_0_1"), "1 MB", "2 MB"));
                 while (!set.IsCompleted) Application.DoEvents();
                 set.Wait();
-                Assert.Equal("1 MB of 2 MB", progress.Description);
+                Assert.Equal("Copied 1 MB of 2 MB", progress.Description);
                 Assert.Same(System.Threading.Thread.CurrentThread, setOn);
             }
         }
