@@ -177,6 +177,36 @@ namespace Program.Tests.EEGStudio
       finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
     }
 
+    // A fault mended: at a span shorter than the record the board's scroller (VCON) brings the
+    // trends and the time line over them to the rest of it: a press beside its slider pages on,
+    // the wheel over the board back (no scroller was built; the time line takes no drag).
+    [Fact]
+    public void TheBoardsScrollerBringsTheTrendsToTheRestOfTheRecord()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+      try
+      {
+        DashSlot trend = Board.TrendSlotList.Single(), line = Board.GetSlot(DashboardBuilder.TimeLineSlotName);
+        int page = TrendArea().Width / 2;
+        Rectangle bar = ((DashScroller)Board.GetSlot(DashboardBuilder.ContainerVirtualControllerName)).GetInternalArea().Rect;
+        var press = new MouseEventArgs(MouseButtons.Left, 1, bar.Right - 2, bar.Top + bar.Height / 2, 0);
+        foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+          Call(Board, step, press);
+        Assert.InRange(trend.ContentsVirtualOffset, page - 2, page + 2);
+        Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
+        // the wheel over the board, no trend selected (a selected one takes it)
+        Board.ProcessSelection(Board.GetSelectedTrendSlotLayout(), true, true);
+        Board.AreaHovered = true;
+        Assert.True((bool)Call(Window, "DashBoardProcessesWheel", 120, false, false));
+        Assert.InRange(trend.ContentsVirtualOffset, 1, page - 2);
+        Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
     // A fault mended: with the time line hidden (TR_TIME) a span picked in its menu applies to the
     // trends (they kept the whole record until the time line was shown again).
     [Fact]

@@ -26,7 +26,7 @@ namespace Program.Tests.Dashboard
     }
 
     // A trend board shown (its layout in advanced mode) built from its layout stacks, under the
-    // view's scroll bar, the time line and one slot a trend, in the layout's order and at the layout's heights. Linked to a session, the slot whose kind has a
+    // view's scroll bar, the time line, the board's scroller and one slot a trend, in the layout's order and at the layout's heights. Linked to a session, the slot whose kind has a
     // value bank in the session takes it; the other shows the no-data banner, drawn through GDI+
     // into the board's picture.
     [Fact]
@@ -45,7 +45,7 @@ namespace Program.Tests.Dashboard
       pars.Layout.TrendSlotList = new List<TrendSlotLayout> { Slot(TrendBaseDataType.RND, 1, 60), Slot(TrendBaseDataType.CTA, 2, 40) };
       var board = new DashboardTrendsCompound(session, new DataPlotParameters(), new InputDefaultParameters(), pars);
       board.GetResourceString_ = s => s;
-      board.Size = new Size(400, 160);
+      board.Size = new Size(400, 180);
 
       DashboardBuilder.Rebuild(board);
       board.LinkDataToTrends(false);

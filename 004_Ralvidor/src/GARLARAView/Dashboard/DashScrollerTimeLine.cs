@@ -46,6 +46,9 @@ namespace Ralvidor.GARLARAView.Dashboard
                     // factor: its area is laid out again over the narrowed range (the layout laid
                     // it out over the former one, before the trends measured the factor).
                     RecalculateVirtualArea();
+                    // The board's scroller it shares them with scrolls by the narrowed page at once
+                    // (the layout found the page whole).
+                    VirtualController.ScrollInternalEnabled = VirtualController.Enabled = VirtualController.GetScrollPossible();
                 }
             }
 

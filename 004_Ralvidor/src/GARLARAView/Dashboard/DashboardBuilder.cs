@@ -227,7 +227,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
         /// are hidden), the time line (hidden where the layout disables it), then one slot a trend in the layout's order. Each trend slot takes its kind's
         /// parameters, bands, scales and colours, the standard fillers and its kind's main filler, a value ruler,
         /// an info area where the layout shows one, its select button and, for kinds that are
-        /// calculated, the hidden recalculate button. The time line, shown or not, scrolls the trend slots.
+        /// calculated, the hidden recalculate button. The board's scroller under the time line scrolls it and the trend slots.
         /// </summary>
         private static void RebuildTrendBoard(DashboardTrendsCompound board, Ralvidor.Parameters.DashboardConfigParameters Pars) {
             if (board == null)
@@ -236,15 +236,8 @@ namespace Ralvidor.GARLARAView.Dashboard {
 
             // On top the master scroller, the bar the view is scrolled by (the window takes its
             // status changes); with the trends hidden it is all the board holds, the board its height.
-            DashScroller Master = new DashScroller(board);
-            Master.Name = MasterSlotName;
+            DashScroller Master = StackScroller(new DashScroller(board), MasterSlotName, Pars.MasterWideness, Pars);
             Master.GlobalType = SlotGlobalType.ScrollMaster;
-            Master.Orientation = DashSlotOrientation.Horizontal;
-            Master.AlignMode = DashSlotArrangementAlignMode.Top;
-            Master.AlignArea = SlotAlignArea.WholeArea;
-            Master.SliderMode = Pars.SliderDrawMode;
-            Master.BorderThickness = Pars.BorderThickness;
-            Master.FixedWideness = Pars.MasterWideness;
             foreach (SlotGlobalType Type in new[] { SlotGlobalType.ButtonBegin, SlotGlobalType.ButtonEnd })
                 Master.AddChild(Master.GenerateDefaultButton(Type, 0));
             Master.FaceEndArea.Length = Master.Children[0].FixedWideness;
@@ -259,25 +252,27 @@ namespace Ralvidor.GARLARAView.Dashboard {
             int BeginFaceLength = SelectWidth + Pars.GetScaledPixels(55);
             int InfoWidth = Pars.GetScaledPixels(80);
 
-            DashScrollerTimeLine TimeLine = new DashScrollerTimeLine(board);
-            TimeLine.Name = TimeLineSlotName;
-            TimeLine.Orientation = DashSlotOrientation.Horizontal;
-            TimeLine.AlignMode = DashSlotArrangementAlignMode.Top;
-            TimeLine.AlignArea = SlotAlignArea.WholeArea;
-            TimeLine.SliderMode = Pars.SliderDrawMode;
-            TimeLine.BorderThickness = Pars.BorderThickness;
-            TimeLine.FixedWideness = Pars.GetScaledPixels(24);
+            DashScrollerTimeLine TimeLine = StackScroller(new DashScrollerTimeLine(board), TimeLineSlotName, Pars.GetScaledPixels(24), Pars);
             TimeLine.AddFiller(new FillerBackground());
             TimeLine.AddFiller(new FillerTimeLine(null, TimeLineLayoutMode.TimeLine | TimeLineLayoutMode.ValuesMandatory | TimeLineLayoutMode.ValuesAlignCenter), true);
-            // Its labels stand over the trends: the same faces, and the span it scrolls them by
-            // stretches it as it stretches them.
+            // Its labels stand over the trends: the same faces, and the span the board's scroller
+            // shows stretches it as it stretches them.
             TimeLine.FaceBeginArea.Length = BeginFaceLength;
             if (Pars.Layout.InfoAreaEnabled)
                 TimeLine.FaceEndArea.Length = InfoWidth;
-            TimeLine.SetVirtualControl(TimeLine);
-            // hidden, it takes no room and still sets the span the trends show
+            // hidden, it takes no room
             TimeLine.Visible = Pars.Layout.TimeLineEnabled;
             board.AddChildToHost(TimeLine);
+
+            // Under it the board's scroller over the record (VCON), its page the span shown: it
+            // scrolls the time line and the trends, the wheel over the board with it. The line
+            // shares its bounds, where it draws its page and narrows it to a span a centimetre.
+            DashScroller Controller = StackScroller(new DashScroller(board), ContainerVirtualControllerName, Pars.MasterWideness, Pars);
+            Controller.FaceBeginArea.Length = BeginFaceLength;
+            Controller.FaceEndArea.Length = TimeLine.FaceEndArea.Length;
+            board.AddChildToHost(Controller);
+            TimeLine.SetVirtualControl(Controller);
+            TimeLine.SetMasterScrollBounds(Controller.GetPositionBoundsDual());
 
             if (Pars.Layout.TrendSlotList == null)
                 return;
@@ -294,14 +289,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 Pars.PrepareColors(Layout);
                 board.SetIntialChannel(Layout);
 
-                DashScrollerTrend TrendSlot = new DashScrollerTrend(board, Layout);
-                TrendSlot.Name = "TREND" + Layout.InstanceID;
-                TrendSlot.Orientation = DashSlotOrientation.Horizontal;
-                TrendSlot.AlignMode = DashSlotArrangementAlignMode.Top;
-                TrendSlot.AlignArea = SlotAlignArea.WholeArea;
-                TrendSlot.SliderMode = Pars.SliderDrawMode;
-                TrendSlot.BorderThickness = Pars.BorderThickness;
-                TrendSlot.FixedWideness = Pars.GetScaledPixels(Layout.Wideness);
+                DashScrollerTrend TrendSlot = StackScroller(new DashScrollerTrend(board, Layout), "TREND" + Layout.InstanceID, Pars.GetScaledPixels(Layout.Wideness), Pars);
 
                 DashScaling Scaling = new DashScaling(RulerMargin);
                 TrendSlot.AddStandardFillers(Scaling, FillerRenderScope.Both);
@@ -314,7 +302,7 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 AddSelectButton(TrendSlot, SelectWidth);
                 if (Layout.KindPars.RecalculateAvailable)
                     AddRecalculateButton(board, TrendSlot);
-                TrendSlot.SetVirtualControl(TimeLine);
+                TrendSlot.SetVirtualControl(Controller);
 
                 board.AddChildToHost(TrendSlot);
                 board.TrendSlotList.Add(TrendSlot);
@@ -323,9 +311,21 @@ namespace Ralvidor.GARLARAView.Dashboard {
             // start: that share of the record (the whole of it for 0).
             TrendTimeAperture Aperture = Pars.Layout.TimeLinePar.ActiveAperture;
             if (Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds) {
-                ScrollPositionBoundsDual Bounds = TimeLine.GetPositionBoundsDual();
+                ScrollPositionBoundsDual Bounds = Controller.GetPositionBoundsDual();
                 Bounds.SetParameters_(0, Bounds.Overall * Aperture.Seconds / Pars.Layout.TimeLinePar.TotalSeconds);
             }
+        }
+
+        /// <summary>A scroller of the trend board, stacked from its top across its width at the wideness given.</summary>
+        private static T StackScroller<T>(T Scroller, string Name, int Wideness, Ralvidor.Parameters.DashboardConfigParameters Pars) where T : DashScroller {
+            Scroller.Name = Name;
+            Scroller.Orientation = DashSlotOrientation.Horizontal;
+            Scroller.AlignMode = DashSlotArrangementAlignMode.Top;
+            Scroller.AlignArea = SlotAlignArea.WholeArea;
+            Scroller.SliderMode = Pars.SliderDrawMode;
+            Scroller.BorderThickness = Pars.BorderThickness;
+            Scroller.FixedWideness = Wideness;
+            return Scroller;
         }
 
         /// <summary>
