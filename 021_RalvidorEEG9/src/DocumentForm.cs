@@ -229,6 +229,9 @@ namespace Ralvidor.EEG9
 				session.ReallocateDataShell();
 				session.Input.BinariesReconciled = true;
 			}
+			// A biofeedback examination gone on from the file (the wizard's secondary session) goes on in its first session.
+			if (documentOptions.ExamMode.IsBiofeedback())
+				document.GetSession(0).Parameters.ExamMode = documentOptions.ExamMode;
 
 			DocumentFile = document;
 			CreateDocumentWindows();

@@ -20,8 +20,13 @@ namespace Ralvidor.Hardware
         public Resource_EEG(VendorID Vendor, int Version, string SerialNumber)
             : base(Vendor, Version, SerialNumber)
         {
-            // A Smart amplifier's inputs are its chips' eight contacts each, as its masks count them.
-            if (SmartConst.IsSmartVersion(Version))
+            // A simulator's amplifier (as a record's device is read back) has the simulator's leads
+            // and referent; a Smart amplifier's inputs are its chips' eight contacts each, as its
+            // masks count them.
+            SimulatorDescription sim = Common.SimEnumerator.FindAmplifier(Version, SerialNumber);
+            if (sim != null)
+                Common.SimEnumerator.Equip(this, sim);
+            else if (SmartConst.IsSmartVersion(Version))
             {
                 int count = new ElectrodeBitArray().GetByteCount(Version) * 8;
                 for (int i = 0; i < count; i++) SupportedUIDs.Add((UID)((int)UID.FP1 + i));

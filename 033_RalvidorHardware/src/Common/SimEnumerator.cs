@@ -26,16 +26,15 @@ namespace Ralvidor.Hardware.Common
         }
 
         /// <summary>
-        /// The device a simulator stands for: an amplifier with the 19 leads of the 10-20 system
-        /// and the event channel, at 250 or 500 Hz, its leads against its own referent, an
-        /// internal test signal and a stimulator port; or a photic or sound stimulator for that
-        /// port. An amplifier of a smart version is a recorder: it is driven by commands and keeps
-        /// a recording on its memory card.
+        /// The device a simulator stands for: an amplifier (see Equip), or a photic or sound
+        /// stimulator for its port. An amplifier of a smart version is a recorder, driven by
+        /// commands; the smart version in bio mode uploads, as a biofeedback device.
         /// </summary>
         public static DeviceDescription CreateDeviceDescription(SimulatorDescription Sim)
         {
             bool recorder = Ralvidor.Essentials.Smart.SmartConst.IsSmartVersion(Sim.Version);
-            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, recorder ? ProtocolMode.Command : ProtocolMode.Standard);
+            ProtocolMode mode = Ralvidor.Essentials.Smart.SmartConst.IsSmartInBioMode(Sim.Version) ? ProtocolMode.Upload : recorder ? ProtocolMode.Command : ProtocolMode.Standard;
+            DeviceDescription description = new DeviceDescription(Sim.HardwareClass, ProtocolClassID.SIM, mode);
             description.Vendor = Sim.Vendor;
             description.DriverName = Sim.DisplayedName;
             description.DriverSerialNumber = Sim.SerialNumber;
@@ -49,8 +48,25 @@ namespace Ralvidor.Hardware.Common
                 description.Resource = stimulator;
                 return description;
             }
-            Resource_EEG resource = new Resource_EEG(Sim.Vendor, Sim.Version, Sim.SerialNumber);
-            resource.SupportedUIDs.Clear();
+            Resource_EEG resource = new Resource_EEG { Vendor = Sim.Vendor, Version = Sim.Version, SerialNumber = Sim.SerialNumber };
+            Equip(resource, Sim);
+            description.Resource = resource;
+            return description;
+        }
+
+        /// <summary>The amplifier simulator in use of that version and serial number, or null.</summary>
+        public static SimulatorDescription FindAmplifier(int Version, string SerialNumber)
+        {
+            return (SimDescList ?? CreateDefaultSimulators()).Find(s => s.HardwareClass == HardwareClassID.EEG && s.Version == Version && s.SerialNumber == SerialNumber);
+        }
+
+        /// <summary>
+        /// An amplifier simulator's resource: the 19 leads of the 10-20 system and the event
+        /// channel, at 250 or 500 Hz, its leads against its own referent, an internal test signal
+        /// and a stimulator port; a recorder keeps a recording on its memory card.
+        /// </summary>
+        public static void Equip(Resource_EEG resource, SimulatorDescription Sim)
+        {
             for (UID uid = UID.FP1; uid <= UID.O2; uid++)
             {
                 resource.SupportedUIDs.Add(uid);
@@ -61,9 +77,7 @@ namespace Ralvidor.Hardware.Common
             resource.UnitsPerSample = 0.1f;
             resource.TestSignalSupport = TestSignalSupportMode.Internal;
             resource.AuxiliarySupport = AuxiliarySupportHardware.Stimulator;
-            resource.StorageSupported = recorder;
-            description.Resource = resource;
-            return description;
+            resource.StorageSupported = Ralvidor.Essentials.Smart.SmartConst.IsSmartVersion(Sim.Version);
         }
     }
 }

@@ -271,6 +271,42 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("PlaylistDlg_Grid_ColFileName", headers);
     }
 
+    // The job (-sim -newb, MON and REC, then -newb FILE with its record): the biofeedback wizard goes
+    // on from the record's first session on its simulator, into a biofeedback session at the licence
+    // gate (the biofeedback simulator was on no devices page: its template admits an uploading device,
+    // the simulator took commands; the EEG simulator read back from the file had no referent, "?";
+    // the file opened as no biofeedback session).
+    [Theory]
+    [InlineData("SIM00001")]
+    [InlineData("SIM00005")]
+    public void TheBiofeedbackWizardGoesOnFromARecordsFirstSession(string simulator)
+    {
+      QuadInstanceApplication.InitApplicationModuleDescriptions((Ralvidor.EEG9.InstanceCoordinator.ApplicationModuleType)Call(Studio.GetType("Ralvidor.EEG9.Program"), "Module_Type"));
+      StepTheBiofeedbackWizardOnTheServiceProtocol(simulator, dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        // On the EEG simulator the service protocol's REF-REF is refused: a copy of it given F4.
+        if (simulator == "SIM00001")
+        {
+          ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+          Call(page, "dropDownPrimaryUID_IsPopupOpenChanging", null, new Elegant.Ui.IsPopupOpenChangingEventArgs(true));
+          var electrodes = (Elegant.Ui.Gallery)Call(Call(page, "UIDSelectorMenu"), "galleryAux");
+          electrodes.SelectedItem = electrodes.Items.Cast<GalleryValue>().Single(v => v.UserValue == "F4");
+        }
+        Call(dlg, "buttonFinish_Click", null, EventArgs.Empty);
+      });
+      var document = (GARLARADocument)Call(form, "DocumentFile");
+      Controller["REC"].Execute();
+      WaitFor(() => document.GetSession(0).Parameters.TotalRecordedTranslatedSampleCount >= 250);
+      StopInput();
+      string file = document.DocumentFileName;
+      var pages = new List<string>();
+      StepTheBiofeedbackWizard(simulator, pages, dlg => Call(dlg, "buttonFinish_Click", null, EventArgs.Empty), file);
+      Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
+      Assert.Equal(file, ((GARLARADocument)Call(form, "DocumentFile")).DocumentFileName);
+      Assert.NotNull(Call(Call(form, "BFBMan"), "BoundSession"));
+    }
+
     /// <summary>MON on the document the wizard's OK opened, until it has data, then STOP; its session.</summary>
     Session MonitorTheWizardsDocument()
     {
@@ -312,11 +348,12 @@ namespace Program.Tests.EEGStudio
     }
 
     /// <summary>
-    /// A new biofeedback examination's wizard, as the user goes through it: on the devices page
+    /// A new biofeedback examination's wizard, as the user goes through it (going on from File's
+    /// first session when given, as the program's start has the input set): on the devices page
     /// the simulator of that serial number checked, Next twice (the pages reached go to Pages),
     /// then AtProtocols on the wizard; a wizard still shown is then left (quit: yes).
     /// </summary>
-    void StepTheBiofeedbackWizard(string simulator, List<string> Pages, Action<Form> AtProtocols)
+    void StepTheBiofeedbackWizard(string simulator, List<string> Pages, Action<Form> AtProtocols, string File = null)
     {
       Call(form, "CloseGARLARADocument");
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
@@ -330,6 +367,11 @@ namespace Program.Tests.EEGStudio
       profiles.Rescan();
       object options = Call(program, "GetEmptyDefaultOptions", SessionExaminationMode.Interactive);
       options.GetType().GetProperty("MethodID").SetValue(options, ExaminationMethodId.Biofeedback);
+      if (File != null)
+      {
+        options.GetType().GetField("RecentOpenFileName").SetValue(options, File);
+        Config.Data.InputDefPar.ActivateParametersSet(Ralvidor.Parameters.InputParametersSetType.Default);
+      }
       // Once the wizard has shown, the user's steps run; on the next tick AtProtocols, and on a later
       // one a wizard still shown is left (quit: yes).
       int step = 0;
