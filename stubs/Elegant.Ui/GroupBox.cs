@@ -17,7 +17,8 @@ namespace Elegant.Ui
             int y = Font.Height / 2;
             e.Graphics.DrawRectangle(SystemPens.ControlDark, 0, y, Width - 1, Height - y - 1);
             Size s = TextRenderer.MeasureText(DisplayText ?? "", Font);
-            e.Graphics.FillRectangle(new SolidBrush(BackColor), 6, 0, s.Width, s.Height);
+            using (SolidBrush back = new SolidBrush(BackColor))
+                e.Graphics.FillRectangle(back, 6, 0, s.Width, s.Height);
             TextRenderer.DrawText(e.Graphics, DisplayText, Font, new Point(6, 0), ForeColor);
         }
     }

@@ -23,7 +23,8 @@ namespace Elegant.Ui
                 int y = Orientation == SeparatorOrientation.BottomBorder ? Height - 1 : Height / 2;
                 e.Graphics.DrawLine(SystemPens.ControlDark, 0, y, Width, y);
                 if (!string.IsNullOrEmpty(DisplayText) && Height > Font.Height)
-                    TextRenderer.DrawText(e.Graphics, DisplayText, new Font(Font, FontStyle.Bold), ClientRectangle, ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+                    using (Font bold = new Font(Font, FontStyle.Bold))
+                        TextRenderer.DrawText(e.Graphics, DisplayText, bold, ClientRectangle, ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
             }
             base.OnPaint(e);
         }
