@@ -23,7 +23,7 @@ namespace Ralvidor.EEG9
 	/// dock panel that holds the document windows, one EEG window per session of the document.
 	/// DocumentFormManager creates, shows, hides and reuses these forms.
 	/// </summary>
-	internal partial class DocumentForm : System.Windows.Forms.Form
+	internal partial class DocumentForm : System.Windows.Forms.Form, IMessageFilter
 	{
 		private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
 
@@ -75,12 +75,27 @@ namespace Ralvidor.EEG9
 			// Activated, the form gives its active document the focus, so that its window takes the keys
 			// (as the dock panel's focus manager does on Windows; it leaves that out under Mono).
 			Activated += delegate { Program.FormManager.ActiveDocumentForm = this; (ActiveDocumentWindow as DockContent)?.Focus(); };
+			// The wheel over the EEG window goes to the key manager, as a docked form hands it on: Mono gives
+			// it to the focused control (none, a ribbon button, a closed menu's item), not the window.
+			Application.AddMessageFilter(this);
+			Disposed += delegate { Application.RemoveMessageFilter(this); };
 			// A window the document pane shows (its tab clicked, or the one left when another closes) is
 			// the active one: the ribbon takes its states.
 			dockPanel.ContentAdded += delegate (object sender, DockContentEventArgs e)
 			{
 				e.Content.DockHandler.Form.VisibleChanged += delegate { if (e.Content == ActiveDocumentWindow) UpdateCommands(); };
 			};
+		}
+
+		/// <summary>A wheel turn over the active EEG window, not given to a shown window of another form, is the window's.</summary>
+		bool IMessageFilter.PreFilterMessage(ref Message m)
+		{
+			if (m.Msg != Win32API.Win32.WM_MOUSEWHEEL)
+				return false;
+			EEGWindow window = ActiveDocumentWindow as EEGWindow;
+			Form target = FromChildHandle(m.HWnd)?.TopLevelControl as Form;
+			return window != null && window.Visible && (target == null || target == this || !target.Visible)
+				&& window.RectangleToScreen(window.ClientRectangle).Contains(MousePosition) && KeyboardManager.TryToProcessKeyboardOrWheelMessage(this, m);
 		}
 
 		#region State

@@ -179,7 +179,8 @@ namespace Program.Tests.EEGStudio
 
     // A fault mended: at a span shorter than the record the board's scroller (VCON) brings the
     // trends and the time line over them to the rest of it: a press beside its slider pages on,
-    // the wheel over the board back (no scroller was built; the time line takes no drag).
+    // the wheel over the board back (no scroller was built; the time line takes no drag; the form
+    // handed no key manager the wheel).
     [Fact]
     public void TheBoardsScrollerBringsTheTrendsToTheRestOfTheRecord()
     {
@@ -196,10 +197,13 @@ namespace Program.Tests.EEGStudio
           Call(Board, step, press);
         Assert.InRange(trend.ContentsVirtualOffset, page - 2, page + 2);
         Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
-        // the wheel over the board, no trend selected (a selected one takes it)
+        // the wheel over the board, no trend selected (a selected one takes it), given as Mono gives
+        // it to the focused control: a ribbon button clicked (it went up the ribbon to the form)
         Board.ProcessSelection(Board.GetSelectedTrendSlotLayout(), true, true);
         Board.AreaHovered = true;
-        Assert.True((bool)Call(Window, "DashBoardProcessesWheel", 120, false, false));
+        Cursor.Position = Board.PointToScreen(new Point(Board.Width / 2, Board.Height - 5));
+        KeyboardTests.Post(MeasureButton(), 0x20A, (IntPtr)(120 << 16), IntPtr.Zero);
+        KeyboardTests.Pump();
         Assert.InRange(trend.ContentsVirtualOffset, 1, page - 2);
         Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
       }
