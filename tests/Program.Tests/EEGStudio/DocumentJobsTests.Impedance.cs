@@ -82,6 +82,22 @@ namespace Program.Tests.EEGStudio
       Assert.All(colours.Zip(expected, Near), Assert.True);
     }
 
+    // The job: on an opened record the input's commands are off (their buttons grey), and their keys
+    // do nothing either: Insert, through the program's key manager, does not run MON (which started
+    // the input into the record, and hung there).
+    [Fact]
+    public void AnInputKeyDoesNothingOnAnOpenedRecord()
+    {
+      object keys = Call(Studio.GetType("Ralvidor.EEG9.Program"), "KeyManager");
+      Call(keys, "Initialize");
+      Call(form, "UpdateCommands");
+      Assert.False(Controller["MON"].Enabled);
+      bool ran = false;
+      Controller["MON"].OnExecute = delegate { ran = true; };
+      Call(keys, "ProcessMessageForForm", System.Windows.Forms.Message.Create(((System.Windows.Forms.Control)Window).Handle, 0x100, (System.IntPtr)0x2D, System.IntPtr.Zero), form);
+      Assert.False(ran);
+    }
+
     // The job (-test): during MON the test mode's Shift+R command (IMP_MON) is on and runs the
     // device's impedance switch, DeviceController.SwitchImpRecord (it stood a pending command, off).
     [Fact]

@@ -3,7 +3,7 @@ namespace Ralvidor.CommandManagement
     /// <summary>
     /// One command of a form, known by its ID, bound to any number of controls (its instances).
     /// Enabled and Checked are passed on to every instance through the executor of its control
-    /// type; a click on an instance, or Execute, runs the command's handler.
+    /// type; a click on an instance, or Execute, runs the command's handler while it is enabled.
     /// </summary>
     public class Command
     {
@@ -58,8 +58,14 @@ namespace Ralvidor.CommandManagement
             Execute(null);
         }
 
+        /// <summary>
+        /// Runs the handler when the command is on, as its buttons show it: a command that is off
+        /// (run by its key) does nothing, as its disabled button.
+        /// </summary>
         public void Execute(object sender)
         {
+            if (!Enabled)
+                return;
             Sender = sender;
             try
             {
