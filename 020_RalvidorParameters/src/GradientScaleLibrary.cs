@@ -85,12 +85,17 @@ namespace Ralvidor.Parameters
         /// Makes Scale the library's scale named by CompactFileName. When that file is missing
         /// and Substitute is set, the first scale of the type (else the first for any use, Auto)
         /// takes its place, and both refs change. True when the scale or the name changed.
+        /// The impedance takes impedance scales only (the impedance control offers no other): its
+        /// substitute is the threshold scale, made here when the library has none yet.
         /// </summary>
         public bool CheckScale(ref GradientScale Scale, ref string CompactFileName, bool Substitute, GradientScaleTypeFlag TypeFlag, GradientDeployMode DeployMode, double ThresholdValue = 0)
         {
+            bool impedance = TypeFlag == GradientScaleTypeFlag.Impedance;
             GradientScale found = GetLibraryItem_ByFileName(CompactFileName, false);
+            if (found != null && impedance && (found.TypeFlags & TypeFlag) == 0)
+                found = null;
             if (found == null && Substitute)
-                found = GetAnyItem(TypeFlag) ?? GetAnyItem(GradientScaleTypeFlag.Auto);
+                found = GetAnyItem(TypeFlag) ?? (impedance ? GetServiceItem("thresholdex", true, true, true) : GetAnyItem(GradientScaleTypeFlag.Auto));
             if (found == null)
                 return false;
             bool changed = !ReferenceEquals(found, Scale) || found.Parameters.CompactFileName != CompactFileName;

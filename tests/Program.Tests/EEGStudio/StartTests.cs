@@ -282,6 +282,35 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(exam, options().GetType().GetProperty("ExternalGUID").GetValue(options()));
     }
 
+    // The start's check of the input's impedance scale, in a new settings folder and again at the
+    // next start (a restart, its Input.xml as the first left it): the impedance takes the library's
+    // threshold scale, the one its control offers, not the general-use scale made at the first start.
+    [Fact]
+    public void TheImpedanceKeepsTheThresholdScaleAfterARestart()
+    {
+      string home = Path.Combine(Path.GetTempPath(), "eegscale-" + Guid.NewGuid().ToString("N"));
+      Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+      try
+      {
+        // The libraries, the config, then the libraries rescanned and checked, as each start takes them.
+        Type program = typeof(Config).Assembly.GetType("Ralvidor.EEG9.Program");
+        for (int start = 0; start < 2; start++)
+        {
+          program.GetMethod("InitLibraries", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
+          Assert.True(Config.Initialize(false, true), Config.InitException?.ToString());
+          program.GetMethod("RescanAllLibraries").Invoke(null, null);
+        }
+        object scales = program.GetField("GradientScaleList", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        var scale = (Ralvidor.CommonData.GradientScale)scales.GetType().GetMethod("GetLibraryItem_ByFileName").Invoke(scales, new object[] { Config.Data.InputDefPar.ImpedanceScaleCompactFileName, false });
+        Assert.Equal("thresholdex", scale?.Parameters.ServiceID);
+      }
+      finally
+      {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+        try { Directory.Delete(home, true); } catch (IOException) { }
+      }
+    }
+
     // The start's licence check with no key (no activation code, no dongle), as Main's handler runs
     // it after Config.Initialize: the key scan finds none, the protector settles without a scan,
     // and every restricted feature stays locked.
