@@ -211,6 +211,9 @@ namespace Ralvidor.EEG9
 			// monitored) overshoots.
 			foreach (DataSource source in session.Input.DataSources)
 				source.RecordEventScanStart = source.TotalExpandedSampleCount;
+			// The assembly line finds each channel's samples by its physical electrode, which the
+			// file does not keep: a record opened again takes them from its commutation.
+			session.Input.UpdatePhysicalElectrodes();
 			session.ReallocateDataShell();
 			AdoptMontage(session, false, true, true);
 

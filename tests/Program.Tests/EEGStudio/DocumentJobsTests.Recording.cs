@@ -73,6 +73,31 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(recorded + session.Parameters.TotalRecordedConservedSampleCount, source.TotalExpandedSampleCount);
     }
 
+    // The job: MON on a recorded document opened again draws the input's samples after the record
+    // (the leads were flat: the file keeps no physical electrode, by which the assembly line reads the device).
+    [Fact]
+    public void MonOnAReopenedRecordDrawsTheInput()
+    {
+      RecordNewDocument();
+      StopInput();
+      string saved = ((GARLARADocument)Call(form, "DocumentFile")).DocumentFileName;
+      Call(form, "CloseGARLARADocument");
+      Assert.True((bool)Call(form, "OpenDocument", saved, null, false));
+      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      DataSource source = session.Input.DataSources[0];
+      long recorded = source.TotalExpandedSampleCount;
+      Controller["MON"].Execute();
+      try
+      {
+        WaitFor(() => source.TotalExpandedSampleCount >= recorded + 750);
+        var view = (CyclicDataMatrix<float>)session.ActiveView.DataSources[0].AccessMatrix();
+        long stop = source.TotalExpandedSampleCount;
+        float[] last = Enumerable.Range(1, 500).Select(i => view.data[(stop - i) % view.Cols * view.Rows]).ToArray();
+        Assert.True(last.Max() - last.Min() > 50, string.Join(" ", last.Take(10)));
+      }
+      finally { StopInput(); }
+    }
+
     // The job: the spectrum panel shown while the input runs follows it: the active lead's spectrum
     // (the simulator's 10 Hz sine) peaks at 10 Hz.
     [Fact]
