@@ -466,7 +466,7 @@ namespace Program.Tests.EEGStudio
       Assert.Equal("Montage00_32", reopened.Single(m => m.Parameters.Name == "Mine").Parameters.Thumbnail);
     }
 
-    /// <summary>A montage of one lead, C4 against C3, in the montage library (written to its folder).</summary>
+    /// <summary>A montage of one lead, C4 against C3, in the montage library (written to its folder), asked for as the page's montage.</summary>
     static MontageLibrary LibraryWithAMontageOfLeads()
     {
       var montage = new Ralvidor.ObsaNor.ViewComposite();
@@ -475,6 +475,7 @@ namespace Program.Tests.EEGStudio
       var library = (MontageLibrary)T("Program").GetField("MontageList", All).GetValue(null);
       library.Add(montage);
       library.Sync(false, true);
+      library.ActiveItem = montage;
       return library;
     }
 
