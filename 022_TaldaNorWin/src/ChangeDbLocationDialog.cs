@@ -38,8 +38,9 @@ namespace TaldaNor.Win
 		{
 			if (DialogResult == DialogResult.OK)
 			{
-				// The database's file goes into the folder, which may not hold another listed database's.
-				string refusal = DatabasesManagmentDialog.FolderRefusal(Path.Combine(pathBox.Text, Path.GetFileName(parameters.DatabaseInfo.FileName)), parameters.DatabaseInfo);
+				// The database's file goes into the folder, which is not blank and may not hold another listed database's.
+				string refusal = string.IsNullOrWhiteSpace(pathBox.Text) ? "Enter the database's folder."
+					: DatabasesManagmentDialog.FolderRefusal(Path.Combine(pathBox.Text, Path.GetFileName(parameters.DatabaseInfo.FileName)), parameters.DatabaseInfo);
 				if (refusal != null)
 				{
 					WinApplication.Messaging.Show(refusal, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);

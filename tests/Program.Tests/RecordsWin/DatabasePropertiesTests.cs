@@ -103,6 +103,33 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>Properties of the active database › change location, to the folder given, OK (a refused folder keeps the dialog, which is then cancelled).</summary>
+        static void ChangeLocation(RecordsProgram program, string folder)
+        {
+            program.OnWindow<DatabasePropertiesDialog>(d =>
+            {
+                Timer wait = new Timer { Interval = 50 };
+                int ticks = 0;
+                wait.Tick += (s, e) =>
+                {
+                    Control move = All(d).Single(c => c.Name == "ChangeLocationButton");
+                    if (!move.Enabled && ++ticks < 400) return;
+                    wait.Dispose();
+                    ((Button)move).PerformClick();
+                    d.Close();
+                };
+                wait.Start();
+            });
+            program.OnWindow<ChangeDbLocationDialog>(c =>
+            {
+                c.NewPath = folder;
+                All(c).OfType<Button>().Single().PerformClick();
+                c.BeginInvoke((System.Action)(() => c.DialogResult = DialogResult.Cancel));
+            });
+            using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
+                databases.ShowProperties();
+        }
+
         /// <summary>The change of location refuses, with a message (its dialog kept open, nothing moved), the folder of another listed database.</summary>
         [Fact]
         public void ChangeOfLocationRefusesAnotherDatabasesFolder()
@@ -112,31 +139,23 @@ namespace Program.Tests.RecordsWin
                 StartTests.FirstStart(program, main => { });
                 string other = System.IO.Path.Combine(program.Folder, "Databases", "Clinic2");
                 System.IO.Directory.CreateDirectory(other);
-                program.OnWindow<DatabasePropertiesDialog>(d =>
-                {
-                    Timer wait = new Timer { Interval = 50 };
-                    int ticks = 0;
-                    wait.Tick += (s, e) =>
-                    {
-                        Control move = All(d).Single(c => c.Name == "ChangeLocationButton");
-                        if (!move.Enabled && ++ticks < 400) return;
-                        wait.Dispose();
-                        ((Button)move).PerformClick();
-                        d.Close();
-                    };
-                    wait.Start();
-                });
-                program.OnWindow<ChangeDbLocationDialog>(c =>
-                {
-                    c.NewPath = other;
-                    All(c).OfType<Button>().Single().PerformClick();
-                    c.BeginInvoke((System.Action)(() => c.DialogResult = DialogResult.Cancel));
-                });
                 Config.Data.DatabasesList.Databases.Add(new DatabasesListItem { Name = "Clinic2", FileName = System.IO.Path.Combine(other, "Clinic2.mdb") });
-                using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
-                    databases.ShowProperties();
+                ChangeLocation(program, other);
                 Assert.StartsWith("The folder", program.Messages.Last());
                 Assert.Empty(System.IO.Directory.GetFiles(other));
+            }
+        }
+
+        /// <summary>The change of location refuses an emptied folder box with a message (its dialog kept open, the database where it was).</summary>
+        [Fact]
+        public void ChangeOfLocationRefusesABlankFolder()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main => { });
+                ChangeLocation(program, "");
+                Assert.Equal("Enter the database's folder.", program.Messages.Last());
+                Assert.Equal(program.DatabaseFile, Config.Data.DatabasesList.Databases.Single().FileName);
             }
         }
 
