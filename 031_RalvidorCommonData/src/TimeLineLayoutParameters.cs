@@ -43,6 +43,10 @@ namespace Ralvidor.CommonData
         [XmlIgnore]
         public double VirtualFactor = 1;
 
+        /// <summary>The page of the record the board's scroller shows, kept across the board's rebuilds; a copy starts at the record's start.</summary>
+        [XmlIgnore]
+        public ScrollPositionBoundsDual PageBounds;
+
         /// <summary>Pixels the whole span takes at the aperture's seconds a centimetre.</summary>
         public double GetVirtualAreaLength()
         {
@@ -90,6 +94,7 @@ namespace Ralvidor.CommonData
         {
             TimeLineLayoutParameters result = (TimeLineLayoutParameters)MemberwiseClone();
             if (ActiveAperture != null) result.ActiveAperture = new TrendTimeAperture(ActiveAperture.Mode, ActiveAperture.Seconds);
+            result.PageBounds = null;
             return result;
         }
     }

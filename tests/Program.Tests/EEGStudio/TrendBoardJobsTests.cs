@@ -177,6 +177,15 @@ namespace Program.Tests.EEGStudio
       finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
     }
 
+    // A press beside the slider of the board's scroller (VCON), at its end: the page on.
+    void PageTheBoardOn()
+    {
+      Rectangle bar = ((DashScroller)Board.GetSlot(DashboardBuilder.ContainerVirtualControllerName)).GetInternalArea().Rect;
+      var press = new MouseEventArgs(MouseButtons.Left, 1, bar.Right - 2, bar.Top + bar.Height / 2, 0);
+      foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
+        Call(Board, step, press);
+    }
+
     // A fault mended: at a span shorter than the record the board's scroller (VCON) brings the
     // trends and the time line over them to the rest of it: a press beside its slider pages on,
     // the wheel over the board back (no scroller was built; the time line takes no drag; the form
@@ -191,10 +200,7 @@ namespace Program.Tests.EEGStudio
       {
         DashSlot trend = Board.TrendSlotList.Single(), line = Board.GetSlot(DashboardBuilder.TimeLineSlotName);
         int page = TrendArea().Width / 2;
-        Rectangle bar = ((DashScroller)Board.GetSlot(DashboardBuilder.ContainerVirtualControllerName)).GetInternalArea().Rect;
-        var press = new MouseEventArgs(MouseButtons.Left, 1, bar.Right - 2, bar.Top + bar.Height / 2, 0);
-        foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp" })
-          Call(Board, step, press);
+        PageTheBoardOn();
         Assert.InRange(trend.ContentsVirtualOffset, page - 2, page + 2);
         Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
         // the wheel over the board, no trend selected (a selected one takes it), given as Mono gives
@@ -206,6 +212,31 @@ namespace Program.Tests.EEGStudio
         KeyboardTests.Pump();
         Assert.InRange(trend.ContentsVirtualOffset, 1, page - 2);
         Assert.Equal(trend.ContentsVirtualOffset, line.ContentsVirtualOffset);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // A fault mended: the board keeps its place across a rebuild: at a minute on the page of a
+    // 10-minute record, paged on, the time line hidden and shown again and the trend made taller
+    // leave the trends and the line where they were (each rebuild put them at the record's start).
+    [Fact]
+    public void TheBoardKeepsItsPlaceAcrossARebuild()
+    {
+      OpenChangingSines(600);
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 60);
+      try
+      {
+        PageTheBoardOn();
+        int place = Board.TrendSlotList.Single().ContentsVirtualOffset;
+        Assert.True(place > 0);
+        foreach (string command in new[] { "TR_TIME", "TR_TIME", "TR_WIDEUP" })
+        {
+          Controller[command].Execute();
+          Assert.Equal(place, Board.TrendSlotList.Single().ContentsVirtualOffset);
+        }
+        Assert.Equal(place, Board.GetSlot(DashboardBuilder.TimeLineSlotName).ContentsVirtualOffset);
       }
       finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); }
       Controller["TR_REMOVEALL"].Execute();
@@ -534,6 +565,30 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(TrendBaseDataType.SPECTRA, Board.TrendSlotList.Single().Layout.Kind.BaseType);
       Controller["TR_DASHREMOVE"].Execute();
       Assert.DoesNotContain(saved, library);
+      Controller["TR_REMOVEALL"].Execute();
+    }
+
+    // A fault mended: a layout kept in the library and taken back shows its span of the record shown:
+    // ten seconds on the page of a 600-s record, kept on a 20-s one (the span took the layout's own
+    // record, half of the one shown; read from its file, of no record, it showed the whole of it).
+    [Fact]
+    public void ABoardLayoutTakenBackShowsItsSpanOfTheRecordShown()
+    {
+      OpenChangingSines();
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 10);
+      Controller["TR_DASHSAVE"].Execute();
+      var saved = ((DashboardEnvironmentLibrary)Call(Studio.GetType("Ralvidor.EEG9.Program"), "DashboardsList")).ActiveItem;
+      OpenChangingSines(600);
+      AddLibraryTrend(TrendBaseDataType.SPECTRA);
+      ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0);
+      int page = TrendArea().Width;
+      try
+      {
+        ClickGallery("TR_LAYOUT", l => l == saved);
+        Assert.InRange(TrendArea().Width, 60 * page - 60, 60 * page + 60);
+      }
+      finally { ChooseSpan(TrendTimeApertureMode.DiscreteToPage, 0); Controller["TR_DASHREMOVE"].Execute(); }
       Controller["TR_REMOVEALL"].Execute();
     }
 

@@ -271,7 +271,9 @@ namespace Ralvidor.GARLARAView.Dashboard {
             Controller.FaceBeginArea.Length = BeginFaceLength;
             Controller.FaceEndArea.Length = TimeLine.FaceEndArea.Length;
             board.AddChildToHost(Controller);
+            Controller.SetVirtualBounds(Pars.Layout.TimeLinePar.PageBounds);
             TimeLine.SetVirtualControl(Controller);
+            Pars.Layout.TimeLinePar.PageBounds = Controller.GetPositionBoundsDual();
             TimeLine.SetMasterScrollBounds(Controller.GetPositionBoundsDual());
 
             if (Pars.Layout.TrendSlotList == null)
@@ -307,13 +309,16 @@ namespace Ralvidor.GARLARAView.Dashboard {
                 board.AddChildToHost(TrendSlot);
                 board.TrendSlotList.Add(TrendSlot);
             }
-            // A new time line shows the layout's span of seconds on the page from the record's
-            // start: that share of the record (the whole of it for 0).
+            // A new time line shows the layout's span of seconds on the page: that share of the record
+            // shown (the whole of it for 0), where the board's scroller stood before.
+            board.UpdateTimeParameters(false);
             TrendTimeAperture Aperture = Pars.Layout.TimeLinePar.ActiveAperture;
-            if (Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds) {
-                ScrollPositionBoundsDual Bounds = Controller.GetPositionBoundsDual();
-                Bounds.SetParameters_(0, Bounds.Overall * Aperture.Seconds / Pars.Layout.TimeLinePar.TotalSeconds);
-            }
+            ScrollPositionBoundsDual Bounds = Controller.GetPositionBoundsDual();
+            double Page = Aperture.Mode.IsFactor() ? Bounds.Page : Bounds.Overall;
+            if (Aperture.Mode.IsSweep() && Aperture.Seconds > 0 && Aperture.Seconds < Pars.Layout.TimeLinePar.TotalSeconds)
+                Page = Bounds.Overall * Aperture.Seconds / Pars.Layout.TimeLinePar.TotalSeconds;
+            double Begin = Math.Max(0, Math.Min(Bounds.Begin, Bounds.Overall - Page));
+            Bounds.SetParameters_(Begin, Begin + Page);
         }
 
         /// <summary>A scroller of the trend board, stacked from its top across its width at the wideness given.</summary>
