@@ -62,6 +62,19 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
     }
 
+    // The job (-sim -newb, the simulator checked, then the wizard's settings button and the options'
+    // OK): Next goes on from the devices page with its device (the page, entered again from the
+    // settings without its device scan, listed the kept device as not reachable, ComError, while its
+    // details still said OK, and Next refused it: WizardDlg_Msg_DevSelect_StatusFail).
+    [Fact]
+    public void TheWizardsDevicesPageGoesOnWithItsDeviceAfterTheSettings()
+    {
+      var pages = new List<string>();
+      StepTheBiofeedbackWizard("SIM00001", pages, dlg => { }, null, dlg => MainWindowJobsTests.WhileShown("ApplicationOptionsDlg",
+        options => options.DialogResult = DialogResult.OK, () => Call(dlg, "buttonOptions_Click", null, EventArgs.Empty)));
+      Assert.Equal(new[] { "WizardInputParametersPage", "WizardBioProtocolPage" }, pages);
+    }
+
     // The job (-sim -newb, the biofeedback simulator, the library's protocol "alpha", whose one
     // appointment appoints every channel): the wizard's OK opens the document on a montage of the
     // device's leads, and MON draws them (the montage held one REF lead against AMI, and the
@@ -350,10 +363,11 @@ namespace Program.Tests.EEGStudio
     /// <summary>
     /// A new biofeedback examination's wizard, as the user goes through it (going on from File's
     /// first session when given, as the program's start has the input set): on the devices page
-    /// the simulator of that serial number checked, Next twice (the pages reached go to Pages),
-    /// then AtProtocols on the wizard; a wizard still shown is then left (quit: yes).
+    /// the simulator of that serial number checked, AtDevices on the wizard when given, Next twice
+    /// (the pages reached go to Pages), then AtProtocols on the wizard; a wizard still shown is then
+    /// left (quit: yes).
     /// </summary>
-    void StepTheBiofeedbackWizard(string simulator, List<string> Pages, Action<Form> AtProtocols, string File = null)
+    void StepTheBiofeedbackWizard(string simulator, List<string> Pages, Action<Form> AtProtocols, string File = null, Action<Form> AtDevices = null)
     {
       Call(form, "CloseGARLARADocument");
       Config.Data.InputDefPar.MainDevDesc = new List<DeviceDescription>();
@@ -402,6 +416,7 @@ namespace Program.Tests.EEGStudio
           Type area = Studio.GetType("Ralvidor.EEG9.DeviceSelector").GetNestedType("DeviceItemAreaType", Any);
           var box = (System.Drawing.Rectangle)Call(selector, "GetDeviceItemArea", Enum.Parse(area, "LeadCheckBox"), item());
           Call(selector, "ClickItem", item(), new System.Drawing.Point(box.X + box.Width / 2, box.Y + box.Height / 2), false);
+          AtDevices?.Invoke(dlg);
           for (int i = 0; i < 2; i++)
           {
             Call(dlg, "buttonNext_Click", null, EventArgs.Empty);

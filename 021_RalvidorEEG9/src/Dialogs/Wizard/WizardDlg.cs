@@ -1283,7 +1283,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			if (CurrentPage != null)
 			{
 				// Page edits are pushed into the settings first, so the options dialog sees them.
-				// BeforeEnter reloads the page afterwards.
+				// The page is entered again afterwards, BeforeEnter and AfterEnter as a page switch
+				// does (the devices page's BeforeEnter lists the kept devices unidentified).
 				CurrentPage.TransferSettingFromControls();
 
 				Type pagetype = typeof(GeneralOptionsPage);
@@ -1306,6 +1307,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 					}
 
 					CurrentPage.BeforeEnter();
+					CurrentPage.AfterEnter();
 				}
 			}
 		}
