@@ -16,8 +16,9 @@ namespace Ralvidor.CommonData
         public long SafeBoundTickStart;
         /// <summary>...to here (exclusive).</summary>
         public long SafeBoundTickStop;
-        public long ObserveTickOrigin;
-        public long ObserveTickCount;
+        /// <summary>Ticks the view draws, from here, and how many; -1 while it observes none.</summary>
+        public long ObserveTickOrigin = -1;
+        public long ObserveTickCount = -1;
 
         /// <summary>Sets the size and drops what the matrix held.</summary>
         public virtual void SetDimensions(int rows, long cols)

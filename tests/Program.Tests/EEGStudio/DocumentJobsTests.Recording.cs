@@ -74,23 +74,43 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: MON on a recorded document opened again draws the input's samples after the record
-    // (the leads were flat: the file keeps no physical electrode, by which the assembly line reads the device).
-    [Fact]
-    public void MonOnAReopenedRecordDrawsTheInput()
+    // (the leads were flat: the file keeps no physical electrode, by which the assembly line reads the device);
+    // so on a record longer than the input's window (one and a half times the view's span: 3,000 samples
+    // at the speed x1), where each read of the view, for each sample it drew, took the record's start
+    // (flat leads, the window not answering).
+    [Theory]
+    [InlineData(250, SpeedCode.x10)]
+    [InlineData(4000, SpeedCode.x1)]
+    public void MonOnAReopenedRecordDrawsTheInput(int samples, SpeedCode speed)
     {
-      RecordNewDocument();
+      Session session = RecordNewDocument();
+      WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= samples);
       StopInput();
       string saved = ((GARLARADocument)Call(form, "DocumentFile")).DocumentFileName;
       Call(form, "CloseGARLARADocument");
       Assert.True((bool)Call(form, "OpenDocument", saved, null, false));
-      Session session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
+      while (session.Parameters.SpeedCode != speed)
+        Controller["SPEEDINC"].Execute();
       DataSource source = session.Input.DataSources[0];
       long recorded = source.TotalExpandedSampleCount;
       Controller["MON"].Execute();
       try
       {
+        // each read of the view takes a window that holds the tick it draws
+        DataSource shown = session.ActiveView.DataSources[0];
+        ReadViewDataMethod read = shown.ReadViewData;
+        var missed = new List<long>();
+        shown.ReadViewData = (ds, tick, mode) =>
+        {
+          bool done = read(ds, tick, mode);
+          if (done && tick - session.Parameters.ProcessViewTick >= ds.WindowSamples)
+            missed.Add(tick);
+          return done;
+        };
         WaitFor(() => source.TotalExpandedSampleCount >= recorded + 750);
-        var view = (CyclicDataMatrix<float>)session.ActiveView.DataSources[0].AccessMatrix();
+        Assert.Empty(missed);
+        var view = (CyclicDataMatrix<float>)shown.AccessMatrix();
         long stop = source.TotalExpandedSampleCount;
         float[] last = Enumerable.Range(1, 500).Select(i => view.data[(stop - i) % view.Cols * view.Rows]).ToArray();
         Assert.True(last.Max() - last.Min() > 50, string.Join(" ", last.Take(10)));
