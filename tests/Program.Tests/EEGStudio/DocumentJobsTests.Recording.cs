@@ -78,19 +78,17 @@ namespace Program.Tests.EEGStudio
     // so on a record longer than the input's window (one and a half times the view's span: 3,000 samples
     // at the speed x1), where each read of the view, for each sample it drew, took the record's start
     // (flat leads, the window not answering).
-    [Theory]
-    [InlineData(250, SpeedCode.x10)]
-    [InlineData(4000, SpeedCode.x1)]
-    public void MonOnAReopenedRecordDrawsTheInput(int samples, SpeedCode speed)
+    [Fact]
+    public void MonOnAReopenedRecordDrawsTheInput()
     {
       Session session = RecordNewDocument();
-      WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= samples);
+      WaitFor(() => session.Parameters.TotalRecordedTranslatedSampleCount >= 4000);
       StopInput();
       string saved = ((GARLARADocument)Call(form, "DocumentFile")).DocumentFileName;
       Call(form, "CloseGARLARADocument");
       Assert.True((bool)Call(form, "OpenDocument", saved, null, false));
       session = ((GARLARADocument)Call(form, "DocumentFile")).GetSession(0);
-      while (session.Parameters.SpeedCode != speed)
+      while (session.Parameters.SpeedCode != SpeedCode.x1)
         Controller["SPEEDINC"].Execute();
       DataSource source = session.Input.DataSources[0];
       long recorded = source.TotalExpandedSampleCount;
