@@ -37,7 +37,10 @@ namespace Program.Tests.Lidgren
     [Fact]
     public void LauncherOnLocalhostGetsSettingsAndDataAndCallsAnRpc()
     {
-      // The calls are those of EEGStudio's ZukorSupport.
+      // The calls are those of EEGStudio's ZukorSupport. The server writes the process's console into its
+      // log, and its finalizer hands the console a writer that flushes no line: the test runner's console
+      // is given back, as its log names each test that finished.
+      TextWriter console = Console.Out;
       AlnoTia.Create(SelreroGlobals.SystemID.HeartRateNotNeeded, "EEGStudio");
       AlnoTia server = AlnoTia.Instance;
       server.OnClientConnected += () => server.SetTrainigInfo(SelreroGlobals.SourceID.Source1, SelreroGlobals.TrueWhen.ParameterIsAboveEdge, SelreroGlobals.TrainingType.BiofeedbackFeedback, 0, 0);
@@ -90,7 +93,9 @@ namespace Program.Tests.Lidgren
       finally
       {
         client.Shutdown("bye");
+        GC.SuppressFinalize(server);
         AlnoTia.Destroy();
+        Console.SetOut(console);
       }
     }
   }
