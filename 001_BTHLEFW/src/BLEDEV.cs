@@ -48,6 +48,7 @@ namespace BTHLEFW
    public static class BLEDEV
    {
       static BluetoothLEDevice bluetoothLeDevice;
+      static GattDeviceService openService;
 
       /// <summary>
       /// Repeats the connect-and-list cycle forever with a 5 second pause, so it never returns.
@@ -123,34 +124,41 @@ namespace BTHLEFW
       }
 
       /// <summary>
-      /// Runs LaunchCore on a new thread and joins it, but LaunchCore is async void, so Join
-      /// returns at its first await, not when it finishes.
+      /// Runs LaunchCore on a new thread and joins it. LaunchCore is async void, so Join returns at
+      /// its first await; the next cycle waits on LogFileSemaphore2, which LaunchCore releases when
+      /// it finishes.
       /// </summary>
       static void Launch()
       {
          Thread thread = new Thread(() => { LaunchCore(); });
+         LogFileSemaphore2.Wait();
          thread.Start();
          thread.Join();
       }
 
       /// <summary>
-      /// If FromBluetoothAddressAsync throws, the exception is only logged and bluetoothLeDevice
-      /// keeps its previous value, which may be null.
+      /// If FromBluetoothAddressAsync throws, the exception is logged and the cycle ends.
       /// </summary>
       private static async void LaunchCore()
       {
+         try
+         {
          try
          {
             ulong BluetoothAddress = 0x086BD70B7B60;
 
             Debug.WriteLine("Reconnect");
 
+            if (openService != null) openService.Dispose();
+            openService = null;
+            if (bluetoothLeDevice != null) bluetoothLeDevice.Dispose();
             bluetoothLeDevice = await BluetoothLEDevice.FromBluetoothAddressAsync(BluetoothAddress);
 
          }
          catch (Exception e)
          {
             System.Diagnostics.Debug.WriteLine(e);
+            return;
          }
 
          Debug.WriteLine("Success");
@@ -163,9 +171,10 @@ namespace BTHLEFW
          {
             System.Diagnostics.Debug.WriteLine("CONN STATUS " + bluetoothLeDevice.ConnectionStatus);
 
-            // The call is not awaited, so Status is read right away; services are listed only if
-            // the operation has already completed.
+            // The call is not awaited; Status is polled until the operation finishes, and services
+            // are listed only if it completed.
             var result = bluetoothLeDevice.GetGattServicesAsync();
+            while (result.Status == AsyncStatus.Started) Thread.Sleep(100);
 
             System.Diagnostics.Debug.WriteLine("GEt GATT SERVICVES STATUS " + result.Status);
 
@@ -179,9 +188,10 @@ namespace BTHLEFW
 
                   try
                   {
-                     // Same non-awaited pattern: characteristics are listed only if the operation
-                     // has already completed.
+                     // Same non-awaited pattern: Status is polled, and characteristics are listed
+                     // only if the operation completed.
                      var chars = service.GetCharacteristicsAsync();
+                     while (chars.Status == AsyncStatus.Started) Thread.Sleep(100);
                      System.Diagnostics.Debug.WriteLine(" chars requies result " + chars.Status.ToString());
 
 
@@ -243,6 +253,8 @@ namespace BTHLEFW
                      service1 = service;
                      break;
                   }
+                  foreach (var other in services1.Services) if (other != service1) other.Dispose();
+                  openService = service1;
                }
                else System.Diagnostics.Debug.WriteLine("No SERVices ");
 
@@ -339,6 +351,11 @@ namespace BTHLEFW
                ch1.ProtectionLevel = GattProtectionLevel.Plain;
 
             }
+         }
+         }
+         finally
+         {
+            LogFileSemaphore2.Release();
          }
       }
 
