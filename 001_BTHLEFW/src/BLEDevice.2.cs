@@ -368,7 +368,7 @@ namespace BTHLEFW
          }
          else if (characteristic.CharacteristicProperties.HasFlag(GattCharacteristicProperties.WriteWithoutResponse))
          {
-            cccdValue = GattClientCharacteristicConfigurationDescriptorValue.Notify;
+            cccdValue = GattClientCharacteristicConfigurationDescriptorValue.None;
          }
 
          return cccdValue;
