@@ -44,6 +44,7 @@ namespace BTHLEFW
 
         private List<ServiceDescription> GATTServiceList_ { get; set; } = null;
         private Dictionary<int, GattCharacteristic> _subscribedCharList = null;
+        private readonly object _subscribedLock = new object();
 
         private event CharacteristicValueChangedEventHandler characteristicChanged = null;
 
@@ -194,6 +195,7 @@ namespace BTHLEFW
                     // this async method, so the connect thread stays busy until enumeration ends.
                     if (CreateServiceList(op, Cached) == false)
                     {
+                        if (EventCompleted != null) EventCompleted.Set();
                         return; //ErrorState is set in subprogram
                     }
                     
@@ -218,7 +220,7 @@ namespace BTHLEFW
             }
 
             // This is reached on every path except an early return. A failing CreateServiceList
-            // returns before it, so Connect then waits out its full timeout.
+            // sets the event itself before returning early.
             if (EventCompleted != null) EventCompleted.Set();
         }
 
@@ -439,10 +441,8 @@ namespace BTHLEFW
                                         }
                                         return false;
                                     }// GetCharacteristicsAsync Error Status
-                                    // The service object is disposed here while its description
-                                    // stays in the list. Characteristic lookups later use objects
-                                    // from a disposed service.
-                                    service.Dispose();
+                                    // The service object stays open while its description is in
+                                    // the list. DestroyServiceList disposes it later.
 
                                 }//foreach (GattDeviceService service in serv_results.Services) 
                             }
@@ -546,7 +546,16 @@ namespace BTHLEFW
             }
 
             op.SetInProgress();
-            result = await Char.ReadValueAsync();
+            try
+            {
+                result = await Char.ReadValueAsync();
+            }
+            catch (Exception e)
+            {
+                op.ErrorState = BLEErrorState.ReadUnknownError;
+                if ((DebugLevel & BLEDeviceDebugLevel.Error) > 0) Debug.WriteLine("BLEDevice.readCharacteristic() Exception " + e.ToString());
+                return;
+            }
             if (result != null)
             {
                 if ((DebugLevel & BLEDeviceDebugLevel.Functions) > 0) Debug.WriteLine("BLEDevice.readCharacteristic() result " + result.Status.ToString());
@@ -662,6 +671,7 @@ namespace BTHLEFW
             // synchronous flags (separate thread plus join). Data must be at least as long as the
             // value.
             Read(CharUUID, op, Flags);
+            if (Flags.InSeparateThread() && Flags.ThreadJoin() && GetCharacteristicFromList(CharUUID) != null) WaitForComplete(op);
             if (op.ByteBuffer != null) op.ByteBuffer.CopyTo(Data, 0);
         } //Read()
 
@@ -990,14 +1000,17 @@ namespace BTHLEFW
                 if (WriteDescg == GattCommunicationStatus.Success)
                 {
                     if ((DebugLevel & BLEDeviceDebugLevel.Async) > 0) Debug.WriteLine("BLEDevice.unsubscribeCharacteristic() WriteDescriptorAsync() Succ");
-                    if (_subscribedCharList != null)
+                    lock (_subscribedLock)
                     {
-                        // FirstOrDefault returns a default pair with a null Value when there is no
-                        // match, and the equality check then skips Remove.
-                        KeyValuePair<int, GattCharacteristic> kv = _subscribedCharList.FirstOrDefault(x => x.Value == Char);
-                        if (kv.Value == Char)
+                        if (_subscribedCharList != null)
                         {
-                            _subscribedCharList.Remove(kv.Key);
+                            // FirstOrDefault returns a default pair with a null Value when there is no
+                            // match, and the equality check then skips Remove.
+                            KeyValuePair<int, GattCharacteristic> kv = _subscribedCharList.FirstOrDefault(x => x.Value == Char);
+                            if (kv.Value == Char)
+                            {
+                                _subscribedCharList.Remove(kv.Key);
+                            }
                         }
                     }
                     // The handler is removed only after the device accepted the write. On failure
@@ -1073,14 +1086,17 @@ namespace BTHLEFW
         public void UnsubscribeAll(OperationFlags Flags)
         {
             if ((DebugLevel & BLEDeviceDebugLevel.Functions) > 0) Debug.WriteLine("BLEDevice.UnsubscribeAll()");
-            if (_subscribedCharList == null) return;
             // The characteristics are copied into a list first because _unsubscribeCharascteristic
             // removes entries from _subscribedCharList while the loop runs.
             List<GattCharacteristic> CharsList = new List<GattCharacteristic>();
 
-            foreach (var pair in _subscribedCharList)
+            lock (_subscribedLock)
             {
-                CharsList.Add(pair.Value);
+                if (_subscribedCharList == null) return;
+                foreach (var pair in _subscribedCharList)
+                {
+                    CharsList.Add(pair.Value);
+                }
             }
 
             // One op is shared by every characteristic, so it holds only the state from the last
@@ -1108,8 +1124,14 @@ namespace BTHLEFW
 
             // The dictionary is cleared here without waiting for the async unsubscribes, so their
             // own Remove calls find no entry or a null list.
-            _subscribedCharList.Clear();
-            _subscribedCharList = null;
+            lock (_subscribedLock)
+            {
+                if (_subscribedCharList != null)
+                {
+                    _subscribedCharList.Clear();
+                    _subscribedCharList = null;
+                }
+            }
             if ((DebugLevel & BLEDeviceDebugLevel.DeviceOperationSuccess) > 0) Debug.WriteLine("BLEDevice.unsubscribeCharacteristic() UnsubscribeAll Success");
         }
         //-----------------------------------------------------
@@ -1124,9 +1146,15 @@ namespace BTHLEFW
         //---------------------------------------------------------------
         private void OnValueChanged(GattCharacteristic sender, GattValueChangedEventArgs args)
         {
-            // First throws if the sender has no entry. Notifications that arrive after the
-            // dictionary is cleared or nulled will throw here.
-            var temp = _subscribedCharList.First(a => a.Value == sender);
+            // Notifications whose sender has no entry, or that arrive after the dictionary is
+            // cleared or nulled, are ignored.
+            KeyValuePair<int, GattCharacteristic> temp;
+            lock (_subscribedLock)
+            {
+                if (_subscribedCharList == null) return;
+                temp = _subscribedCharList.FirstOrDefault(a => a.Value == sender);
+            }
+            if (temp.Value != sender) return;
 
             IBuffer bufValue = args.CharacteristicValue;
             DateTimeOffset timeSpan = args.Timestamp;
