@@ -4,7 +4,7 @@ namespace BTHLEFW
 {
    /// <summary>
    /// Wraps one watcher chosen by scan mode. AdvertismentWatcher leaves watcher null, and then
-   /// ScanStart, ScanStop and ScanDispose throw NullReferenceException.
+   /// ScanStart and ScanStop return false and ScanDispose does nothing.
    /// </summary>
    public class BLEDiscovery
    {
@@ -78,7 +78,7 @@ namespace BTHLEFW
 
       public bool ScanStart()
       {
-            if (watcher.Scanning == false) return watcher.ScanStart();
+            if (watcher != null && watcher.Scanning == false) return watcher.ScanStart();
          return false;
         
       }
@@ -86,7 +86,7 @@ namespace BTHLEFW
 
       public bool ScanStop()
       {
-         if (watcher.Scanning == true) return watcher.ScanStop();
+         if (watcher != null && watcher.Scanning == true) return watcher.ScanStop();
          return false;
 
       }
@@ -97,7 +97,7 @@ namespace BTHLEFW
       /// </summary>
       public void ScanDispose()
       {
-         if (watcher.Scanning == false)
+         if (watcher != null && watcher.Scanning == false)
             watcher.ScanDispose();
 
       }
