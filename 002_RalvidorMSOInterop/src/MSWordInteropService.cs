@@ -2,6 +2,7 @@ namespace Ralvidor.MSOInterop
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Globalization;
 	using System.Reflection;
 	using System.IO;
 	using System.Linq;
@@ -110,7 +111,7 @@ namespace Ralvidor.MSOInterop
                     // The template is added as a new document, which is then saved as RTF under
                     // FileName. Merging happens after the save, and DoReplaceMailMergeField saves
                     // again only if something changed.
-                    document = word.Documents.Add(TemplateFileName, true);
+                    document = word.Documents.Add(TemplateFileName);
                     if (document != null)
                     {
                         DocumentSaveAs(FileName, document, Word.WdSaveFormat.wdFormatRTF);
@@ -234,7 +235,7 @@ namespace Ralvidor.MSOInterop
 				if(document.ActiveWindow.ActivePane.View.Type == Word.WdViewType.wdPrintView)
 				{
 					document.ActiveWindow.ActivePane.View.SeekView = Word.WdSeekView.wdSeekMainDocument;
-					foreach(Word.MailMergeField field in mailMerge.Fields)
+					foreach(Word.MailMergeField field in mailMerge.Fields.Cast<Word.MailMergeField>().ToList())
 						ProcessMailMergeField(dictionary, field, word);
 				}
 			}
@@ -323,7 +324,7 @@ namespace Ralvidor.MSOInterop
 				Word.HeaderFooter headerFooter = word.Selection.HeaderFooter;
 				if(headerFooter != null)
 				{
-					foreach(Word.Field field in headerFooter.Range.Fields)
+					foreach(Word.Field field in headerFooter.Range.Fields.Cast<Word.Field>().ToList())
 						ProcessWordField(dictionary, field, word);
 				}
 			}
@@ -879,7 +880,7 @@ namespace Ralvidor.MSOInterop
                             }
                             else if(property.PropertyType == typeof(DateTime))
                             {
-                                value  = ((DateTime)property.GetValue(MergeObject, null)).ToString("dd/MM/yyyy");
+                                value  = ((DateTime)property.GetValue(MergeObject, null)).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                             }
 							// When two properties share a merge code, the first one reflected is
 							// kept.
