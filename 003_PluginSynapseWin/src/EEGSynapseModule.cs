@@ -219,6 +219,7 @@ namespace Plugin.Synapse.Win
         private void BeginProcess(Guid examContext, string executeFile, string examFile, string additionalParam)
         {
             Process m_process = null;
+            bool started = false;
             try
             {
                 // setup process
@@ -259,23 +260,43 @@ namespace Plugin.Synapse.Win
                     }
                 }
                 m_process.Start();
+                started = true;
 
                 moduleExchange.ProcessMessage(examContext, "ProcessStarted", null);
 
                 // A context that is opened twice is recorded once, so FileOpened goes out once per
                 // context while ProcessStarted goes out on every launch.
-                if (!eegSynapseContexts.Contains(examContext))
+                bool isNewContext;
+                lock (eegSynapseContexts)
                 {
-                    // 记录未关闭的检查
-                    eegSynapseContexts.Add(examContext);
+                    isNewContext = !eegSynapseContexts.Contains(examContext);
+                    if (isNewContext)
+                    {
+                        // 记录未关闭的检查
+                        eegSynapseContexts.Add(examContext);
+                    }
+                }
+                if (isNewContext)
+                {
                     moduleExchange.ProcessMessage(examContext, "FileOpened", null);
                 }
             }
             catch (Exception)
             {
+                if (!started && eegSysnapseProcess == m_process)
+                {
+                    eegSysnapseProcess = null;
+                }
                 // Any failure while setting up or starting the process, or while messaging the
                 // host, is reported under this one message and the inner exception is dropped.
                 throw new Exception(Path.GetFileNameWithoutExtension(executeFile) + " running error!");
+            }
+            finally
+            {
+                if (m_process != null && m_process != eegSysnapseProcess)
+                {
+                    m_process.Dispose();
+                }
             }
         }
 
@@ -286,22 +307,33 @@ namespace Plugin.Synapse.Win
         private void EndProcess()
         {
             // process closed
-            foreach (var context in eegSynapseContexts)
+            List<Guid> closedContexts;
+            lock (eegSynapseContexts)
             {
-                moduleExchange.ProcessMessage(context, "FileClosed", null);
+                closedContexts = new List<Guid>(eegSynapseContexts);
+                eegSynapseContexts.Clear();
+                // Clearing the process reference lets the next launch choose a process to watch again.
+                eegSysnapseProcess = null;
             }
-            eegSynapseContexts.Clear();
-            // Clearing the process reference lets the next launch choose a process to watch again.
-            eegSysnapseProcess = null;
+            IModuleExchange exchange = moduleExchange;
+            if (exchange != null)
+            {
+                foreach (var context in closedContexts)
+                {
+                    exchange.ProcessMessage(context, "FileClosed", null);
+                }
+            }
         }
 
         private bool CheckEEGSynapseConfigPath()
         {
             bool status = false;
-            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path");
-            if (registryKey != null && registryKey.GetValueNames().Contains("MainEegPath"))
+            using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path"))
             {
-                status = true;
+                if (registryKey != null && registryKey.GetValueNames().Contains("MainEegPath"))
+                {
+                    status = true;
+                }
             }
             return status;
         }
@@ -313,13 +345,15 @@ namespace Plugin.Synapse.Win
         private string GetEEGSynapseFullFilename(string value = "MainEegPath")
         {
             string fullfname = string.Empty;
-            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path");
-            if (registryKey != null && registryKey.GetValueNames().Contains(value))
+            using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path"))
             {
-                string path = registryKey.GetValue(value).ToString();
-                if (!String.IsNullOrEmpty(path))
+                if (registryKey != null && registryKey.GetValueNames().Contains(value))
                 {
-                    fullfname = Path.Combine(path, "eeg.exe");
+                    string path = registryKey.GetValue(value).ToString();
+                    if (!String.IsNullOrEmpty(path))
+                    {
+                        fullfname = Path.Combine(path, "eeg.exe");
+                    }
                 }
             }
             return fullfname;
@@ -328,10 +362,12 @@ namespace Plugin.Synapse.Win
         private string GetConfigPath()
         {
             string fullfname = string.Empty;
-            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path");
-            if (registryKey != null && registryKey.GetValueNames().Contains("MainEegPath"))
+            using (RegistryKey registryKey = Registry.CurrentUser.OpenSubKey("Software\\Ralvidor\\Path"))
             {
-                fullfname = registryKey.GetValue("MainEegPath").ToString();
+                if (registryKey != null && registryKey.GetValueNames().Contains("MainEegPath"))
+                {
+                    fullfname = registryKey.GetValue("MainEegPath").ToString();
+                }
             }
             return fullfname;
         }
@@ -415,7 +451,7 @@ namespace Plugin.Synapse.Win
             {
                 // Only the existence of the semaphore matters, so read rights are enough, and
                 // every failure, including a missing name, counts as not found.
-                Semaphore.OpenExisting(sName, SemaphoreRights.ReadPermissions);
+                Semaphore.OpenExisting(sName, SemaphoreRights.ReadPermissions).Close();
                 result = true;
             }
             catch (WaitHandleCannotBeOpenedException)
