@@ -463,10 +463,12 @@ namespace Plugin.Synapse.Win
         {
             string result = string.Empty;
 
-            var rk = Registry.CurrentUser.OpenSubKey(SoftwareRalvidorPath);
-            if (rk != null)
-                if (rk.GetValueNames().Contains(MdbsConclusionsRegKey))
-                    result = rk.GetValue(MdbsConclusionsRegKey).ToString();
+            using (var rk = Registry.CurrentUser.OpenSubKey(SoftwareRalvidorPath))
+            {
+                if (rk != null)
+                    if (rk.GetValueNames().Contains(MdbsConclusionsRegKey))
+                        result = rk.GetValue(MdbsConclusionsRegKey).ToString();
+            }
 
             return result;
         }
