@@ -137,6 +137,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                     }
                 }
             }
+            headerFormat.Dispose();
+            subHeaderFormat.Dispose();
         }
 
         public override DashSlotCursorMode GetCursorMode(DashSlotFeature feature)
