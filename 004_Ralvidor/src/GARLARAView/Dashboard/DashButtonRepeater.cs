@@ -43,8 +43,8 @@ namespace Ralvidor.GARLARAView.Dashboard
             else if (((byte)GlobalType & 0x10) > 0 &&
                 ParentSlot.GlobalType.IsScroller())
             {
-                // A press replaces any previous timer reference without stopping it, so a down
-                // with no matching up leaves the old timer ticking.
+                // A press stops any previous timer before starting a new one, so a down
+                // with no matching up does not leave the old timer ticking.
                 CreateTimer();
                 return true;
             }
@@ -78,6 +78,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         /// </summary>
         void CreateTimer()
         {
+            DestroyTimer();
             ScrollTimer = new windows::Timer();
             ScrollTimer.Enabled = false;
             ScrollTimer.Tick += new EventHandler(OnScrollTimerTick);
