@@ -76,6 +76,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             if (!Enabled)
                 C = Color.LightGray;
             int HeaderHeight = -1;
+            using (sf)
             using (Font font = new Font(FontName, (float)FontSize, FontStyle.Bold))
             {
                 // "|" in the text is a line break, so "A|B" draws on two lines.
