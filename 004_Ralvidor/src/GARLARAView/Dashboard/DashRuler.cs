@@ -246,6 +246,8 @@ namespace Ralvidor.GARLARAView.Dashboard
 							}
 						}
 						
+						drawFormat.Dispose();
+						
 					}
 				}
             }
