@@ -56,7 +56,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             Out.RulerAttributes = ScaleDrawAttributes.AutoRangeH | ScaleDrawAttributes.BarHorizontal | ScaleDrawAttributes.SingleRuler | ScaleDrawAttributes.SharedRulerYProhibit;
             Out.GridAttributes = ScaleDrawAttributes.FLAG_3;
 
-            return Scale;
+            return Out;
         }
         /// <summary>
         /// Only the first entry's mode is shown. The hash code tells instances apart in debug
