@@ -173,8 +173,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                         if (dNewLength >= int.MaxValue - InternalArea.Length - nEdgeLength1 - nEdgeLength2)
                         {
                             vpos.Begin = 0.0;
-                            dEndValue = vpos.Page;
-                            vpos.End = dEndValue * 2;
+                            dEndValue = vpos.Overall / 2;
+                            vpos.End = dEndValue;
                         }
                         else
                         {
