@@ -260,6 +260,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             SF.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap;
 
             Rectangle Rect = StatusArea.Rect;
+            using (SF)
             using (Font F = new Font(FontName, FontSize))
             {
                 SizeF TextSize;
