@@ -371,7 +371,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 				{
 					foreach (Filler filler in partialScopeFillers)
 					{
-						if ((filler.RenderScope & FillerRenderScope.Partial) != 0)
+						if ((filler.RenderScope & FillerRenderScope.Partial) != 0 || filler == mainFiller)
 						{
 							if ((filler.RenderScope & (FillerRenderScope.Input | FillerRenderScope.Browse)) > 0)
 							{
@@ -653,7 +653,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 							if (bitmapNestedShadow != null)
 							{
-								ImageAttributes imgAttr = new ImageAttributes();
+								using (ImageAttributes imgAttr = new ImageAttributes())
 
 								g.DrawImage (bitmapNestedShadow, BitmapSliderRect, BitmapShadowRect, GraphicsUnit.Pixel);
 							}
