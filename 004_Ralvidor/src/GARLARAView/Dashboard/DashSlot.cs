@@ -296,7 +296,10 @@ namespace Ralvidor.GARLARAView.Dashboard
 		{
 			if (ParentSlot != null)
 			{
-				Rectangle myarea = this.ParentSlot.GetArea(this.AlignArea, true).Rect;
+				DashArea alignarea = this.ParentSlot.GetArea(this.AlignArea, true);
+				if (alignarea == null)
+					return Rectangle.Empty;
+				Rectangle myarea = alignarea.Rect;
 				Rectangle parentarea = ParentSlot.GetParentIntersection();
 				myarea.Intersect(parentarea);
 				if (myarea.Height == 0 || myarea.Width == 0)
@@ -417,19 +420,21 @@ namespace Ralvidor.GARLARAView.Dashboard
 					break;
 			}
 			// Gives Empty when x lies so far left that the slot would start outside the free area.
-			if (freeArea.Rect.Right + x < freeArea.Rect.Left)
+			if (freeArea.Rect.Left + x < freeArea.Rect.Left)
 				return Rectangle.Empty;
 			return new Rectangle(freeArea.Rect.Left + x, freeArea.Rect.Top + y, width, height);
 		}		
 		
 		/// <summary>
-		/// An empty WholeRect keeps the current whole area, but the margins are still built from
-		/// the WholeRect passed in.
+		/// An empty WholeRect keeps the current whole area, and the margins are built from that
+		/// kept area.
 		/// </summary>
 		internal virtual void RecalculatePhysicalAreas(Rectangle WholeRect)
 		{
 			if (WholeRect != Rectangle.Empty)
 				WholeArea.Rect = WholeRect;
+			else
+				WholeRect = WholeArea.Rect;
 			MarginBeginRect = Rectangle.Empty;
 			MarginEndRect = Rectangle.Empty;
 			MarginHighlightRect = Rectangle.Empty;
