@@ -77,7 +77,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 				// 20 gives 25.
 				fac = depth * 100 / rect.Height;
 				using (var pen = new Pen(Color.FromArgb(unchecked((int)GraphicUtility.GetDissolveColor(c1, c2, fac, false)))))
-					g.DrawLine(pen, rect.Right - depth, rect.Bottom, rect.Bottom - depth, rect.Right);
+					g.DrawLine(pen, rect.Right - depth, rect.Bottom, rect.Right, rect.Bottom - depth);
 			}
 		}
 
