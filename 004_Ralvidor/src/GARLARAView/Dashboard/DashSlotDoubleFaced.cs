@@ -52,6 +52,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         internal override void RecalculatePhysicalAreas(Rectangle WholeRect)
         {
             base.RecalculatePhysicalAreas(WholeRect);
+            WholeRect = WholeArea.Rect;
              // Both faces are cleared first. A face whose length is zero or less ends with an
              // empty rectangle, which later hit tests and drawing pass over.
              FaceBeginArea.Rect = Rectangle.Empty;
@@ -118,7 +119,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                     InternalArea.Length, InternalArea.Wideness);
                 if (StatusBarWideness > 0)
                     StatusArea.Rect = new Rectangle(WholeArea.Rect.Left + MarginBeginLength + FaceBeginArea.Length,
-                                                    WholeArea.Rect.Top + InternalArea.Wideness + MarginHighlightWideness + InnerBorderThicknessWidePlus, InternalLengthWhole, StatusBarWideness);
+                                                    WholeArea.Rect.Top + InternalArea.Wideness + MarginHighlightWideness + InnerBorderThicknessLongPlus, InternalLengthWhole, StatusBarWideness);
             }
             else
             {
@@ -199,6 +200,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                 using (SolidBrush B1 = new SolidBrush(SectionColor))
                 {
                     g.DrawString(StatusText, F, B1, Rect, SF);
+                    SF.Dispose();
                 }
             } 
         }
