@@ -152,6 +152,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                     section.Enabled = Enabled;
                     section.Draw(g, r, sf);    
                 }
+                sf.Dispose();
             }
 
         }   // Конец DrawSections
