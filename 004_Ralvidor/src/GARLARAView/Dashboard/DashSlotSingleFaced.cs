@@ -37,9 +37,11 @@ namespace Ralvidor.GARLARAView.Dashboard
 		internal override void RecalculatePhysicalAreas(System.Drawing.Rectangle WholeRect)
 		{
 			base.RecalculatePhysicalAreas(WholeRect);
+			WholeRect = WholeArea.Rect;
 			// Cleared first so a zero-length face leaves no stale rectangle from an earlier
 			// layout.
 			FaceArea.Rect = System.Drawing.Rectangle.Empty;
+			FaceArea.Length = WholeLength - MarginBeginLength - MarginEndLength;
 			if (FaceArea.Length < 0)
 				FaceArea.Length = 0;
 			int hideSize = WholeWideness - MarginHighlightWideness - MarginShadowWideness;
