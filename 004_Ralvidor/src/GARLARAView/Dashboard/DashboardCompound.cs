@@ -725,7 +725,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 
                             if (!intersectRect.IsEmpty)
                             {
-                                g.Clip = new Region(intersectRect);
+                                g.SetClip(intersectRect);
                                 slotinternal.DrawInternalElements(g, ref Mode);
                             }
                         }
@@ -733,7 +733,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 
                 // external elements
                 if (Clipping)
-                    g.Clip = new Region(entireRect);
+                    g.SetClip(entireRect);
                 else
                     g.ResetClip();
 
@@ -858,7 +858,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                         GlyphCon.CreateBaseContents(1);
 
                     string regularFontFamily = SystemFonts.MessageBoxFont.Name;
-                    StringFormat sf = new StringFormat();
+                    StringFormat sf = null;
 
                     if (MasterPlot != null)
                     {
@@ -1310,7 +1310,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                         Control parentControl = Parent;
                         if (parentControl != null)
                         {
-                            Point screenParentTopLeft = parentControl.PointToScreen(new Point(parentControl.Left, parentControl.Top));
+                            Point screenParentTopLeft = parentControl.PointToScreen(Point.Empty);
 
                             // Drag height direction depends on anchor.
                             // Increase height as mouse moves up relative to its original position (detected in MouseDown).
@@ -1531,7 +1531,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                 if (e.Button == MouseButtons.Right )
                     if (activeslot.ActiveFeature == DashSlotFeature.WholeArea || activeslot.ActiveFeature == DashSlotFeature.InternalArea)
                     {
-                        if (!BoundSession.IsComponents)
+                        if (BoundSession != null && !BoundSession.IsComponents)
                             FireDashboardChanged(DashBoardChangeType.ContextMenu , activeslot, e.X, e.Y);
                     }
 
