@@ -1137,11 +1137,11 @@ namespace Ralvidor.GARLARAView.Dashboard
 			if (tlink == null) return;
 
 			DashScrollerTrend trendSlot = GetTrendSlot(tlink.Layout.InstanceID);
+			if (trendSlot == null) return;
 
 			TimeLineLayoutMode timeLineIntervMode = TimeLineLayoutMode.ValuesMandatory;
 			FillerTimeLine timeFiller = null;
-			// This loop dereferences trendSlot before the null check below. A link whose slot is
-			// not found throws here.
+			// A link whose slot is not found returns above, before this loop.
 			foreach (Filler filler in trendSlot.Fillers)
 			{
 				timeFiller = filler as FillerTimeLine;
