@@ -187,7 +187,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 			Pen p2 = new Pen(Color.Aqua, 1f);
 			Rectangle DrawRect = InternalRect;
 			// The debug frame is drawn over the virtual rectangle moved back by the scroll offset
-			// along the slot's axis; the pens here are never disposed.
+			// along the slot's axis; the pens here are disposed once the frame is drawn.
 			if (Slot.Orientation == DashSlotOrientation.Horizontal) {
 				DrawRect = new Rectangle(VirtualRect.Left - ContentsVirtualOffset, VirtualRect.Top, VirtualRect.Width, VirtualRect.Height);
 			} else {
@@ -202,6 +202,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 			g.DrawLine(p, DrawRect.Left, DrawRect.Top, DrawRect.Left + DrawRect.Width - 1, DrawRect.Top + DrawRect.Height - 1);
 			g.DrawLine(p1, DrawRect.Left, DrawRect.Top + DrawRect.Height -1, DrawRect.Left + DrawRect.Width - 1, DrawRect.Top);
 			g.DrawLine(p2, DrawRect.Left, DrawRect.Top + DrawRect.Height/2, DrawRect.Left + DrawRect.Width - 1, DrawRect.Top + DrawRect.Height / 2);
+			p.Dispose();
+			p1.Dispose();
+			p2.Dispose();
 		}
 
 		protected virtual void FillSection(Graphics g, 
