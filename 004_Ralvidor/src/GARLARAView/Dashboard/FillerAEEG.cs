@@ -147,8 +147,9 @@ namespace Ralvidor.GARLARAView.Dashboard
                             double Data1 = array.ActiveValues[0];
                             double Data2 = array.ActiveValues[1];
 
-                            int Y1 = CommonProc.FloorDown(ValueToY(ZeroY, Data2, TH, BH, ScaleMax));
-                            int Y2 = CommonProc.FloorDown(ValueToY(ZeroY, Data1, TH, BH, ScaleMax));
+                            double High = LogScaleEnabled ? (ScaleMax != 0 ? 1 / ScaleMax : 1) : ScaleMax;
+                            int Y1 = CommonProc.FloorDown(ValueToY(ZeroY, Data2, TH, BH, High));
+                            int Y2 = CommonProc.FloorDown(ValueToY(ZeroY, Data1, TH, BH, High));
                             DrawVerticalBarDouble(g, Color, x, y, Y1, Y2);
 
                         }
