@@ -37,7 +37,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                         int y = InternalRect.Top + 5;
                         // The 1.25 factor leaves a margin from the right edge of about a quarter
                         // of the text width.
-                        int x = (int)(InternalRect.Width - measuredSize.Width * 1.25);
+                        int x = (int)(InternalRect.Right - measuredSize.Width * 1.25);
                         g.DrawString(Desc, descFont, descBrush, new Point(x, y));
                     }
                 }
