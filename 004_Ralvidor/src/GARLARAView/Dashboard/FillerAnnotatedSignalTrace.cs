@@ -91,6 +91,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 					stringFormat.Trimming = StringTrimming.None;
 					stringFormat.FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip;
 
+					using (stringFormat)
 					using (SolidBrush brush = new SolidBrush(GetLineColor(0)))
 					{
 						for (int i = FirstTraceIndex; i < tracer.DataElementCount; ++i)
