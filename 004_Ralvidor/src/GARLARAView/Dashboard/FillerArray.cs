@@ -33,7 +33,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         }
 
         /// <summary>
-        /// Always returns false. The children's results are ignored.
+        /// Returns true when any child reports that it needs an update.
         /// </summary>
         public override bool UpdatePartialStartIndex()
         {
@@ -42,7 +42,7 @@ namespace Ralvidor.GARLARAView.Dashboard
             {
                 foreach (Filler Fil in Fillerlist)
                 {
-                    Fil.UpdatePartialStartIndex();
+                    NeedUpdate |= Fil.UpdatePartialStartIndex();
                 }
             }
 
