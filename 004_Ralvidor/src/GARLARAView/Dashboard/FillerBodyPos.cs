@@ -31,11 +31,11 @@ namespace Ralvidor.GARLARAView.Dashboard
             // Slots 0..5 hold the six postures and slot 6 the UNDEFINED fallback; the remaining
             // slots are never filled.
             GradIndex = new int[10];
+            for (int c = 0; c < GradIndex.Length; c++)
+                GradIndex[c] = CONST.INVALID; // Reset all preset indexes.
+
             if (GradList != null) // This is null in LITE.
                 {
-                for (int c = 0; c < GradIndex.Length; c++)
-                    GradIndex[c] = CONST.INVALID; // Reset all preset indexes.
-
                 // If a posture appears more than once in GradList, the last entry wins.
                 for (int c = 0; c < GradList.Count; c++)
                     {
@@ -169,7 +169,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                         }
                     else
                         {
-                        EndOffset = cluster.ExpandedOffsetStart;
+                        bool PartiallyInside = false;
+                        EndOffset = Slot.Board.BoundSession.Depository.ExcludeIntervalList.GetLeftEdgeCollapsedOffset(cluster.ExpandedOffsetStart, ref PartiallyInside);
                         iXStart = CollapsedOffsetToX(EndOffset);
                         iXEnd = TotalX;
                         DrawSingleCluster(g, iXStart, iXEnd, Top, Bottom, col, cluster, DrawMode);
