@@ -75,9 +75,10 @@ namespace Ralvidor.GARLARAView.Dashboard
 				int index = StartTraceIndex > 0 ? StartTraceIndex - 1 : 0;
 				for (; index < ExtraElementCount; ++index)
 				{
-					x = CollapsedOffsetToX(tracer.DataElementList[index].CollapsedOffset) + halfPointStep;
+					x = CollapsedOffsetToX(tracer.DataElementList[index].CollapsedOffset);
 					if (x <= Int32.MinValue)
 						break;
+					x += halfPointStep;
 
 					if (x > RightEdge)
 					{
