@@ -69,7 +69,14 @@ namespace Ralvidor.GARLARAView.Dashboard
 
             string Str = "BASE DATABANK FILLER";
             // Drawn at the graphics origin, not relative to the panel rectangle.
-            g.DrawString(Str, new Font("Arial", 14.0f), new SolidBrush(Color.Black), 0, 0, StrFmt);
+            using (Font StrFont = new Font("Arial", 14.0f))
+            using (SolidBrush StrBrush = new SolidBrush(Color.Black))
+                g.DrawString(Str, StrFont, StrBrush, 0, 0, StrFmt);
+
+            StrFmt.Dispose();
+            BluePen.Dispose();
+            RedPen.Dispose();
+            BluePen2.Dispose();
             }
         }
     }
