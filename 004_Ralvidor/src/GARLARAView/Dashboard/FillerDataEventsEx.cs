@@ -264,6 +264,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                 {
                     GraphicOccurrence GrOcc = GrOccList[i];
                     DataEventGraduation G = GetGraduation((DataEvent)GrOcc.ID);
+                    if (G == null)
+                        continue;
                     // The occurrence's back colour is overwritten with the lane colour each time
                     // this runs.
                     GrOcc.BackColor = G.Color;
