@@ -75,8 +75,8 @@ namespace Ralvidor.GARLARAView.Dashboard
 					if (x <= Int32.MinValue)
 						break;
 
-					// With RightEdge at 0, any point right of x = 0 counts as past the edge, so at
-					// most one point past the start is drawn.
+					// Any point right of RightEdge counts as past the edge, so at
+					// most one point past the edge is drawn.
 					if (x > RightEdge)
 					{
 						if (index == StartTraceIndex)
@@ -128,9 +128,9 @@ namespace Ralvidor.GARLARAView.Dashboard
 			if (DrawBank.DataElementCount == 0)
 				return;
 
-			// Both edges are fixed at 0 here instead of being read from the slot.
-			int LeftEdge = 0;
-			int RightEdge = 0;
+			// Both edges are taken from the drawing area.
+			int LeftEdge = VirtualRect.Left;
+			int RightEdge = VirtualRect.Right;
 
 			int ZeroY = GetCorrectedZeroY();
 			DrawTracedMultiLine(g, trendSlot, DrawBank, tracer, StartTraceIndex, ZeroY, LeftEdge, RightEdge, 0, Partial);
