@@ -71,7 +71,7 @@ namespace Ralvidor.GARLARAView.Dashboard
          {
             return 0;
          }
-         float value = float.MinValue;
+         float value = float.NegativeInfinity;
          foreach(IV_UID iu in iuList)
          {
             if(iu.Index >= 0 && iu.Index < elem.ActiveValues.Length)
@@ -184,7 +184,7 @@ namespace Ralvidor.GARLARAView.Dashboard
          try
          {
 #region prepare lock bits
-            bmpd = b.LockBits(new Rectangle(0, 0, 1, 1), ImageLockMode.ReadWrite, b.PixelFormat);
+            bmpd = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadWrite, b.PixelFormat);
             unsafe
             {
                uint* pb = (uint*)(void*)bmpd.Scan0;
@@ -400,7 +400,9 @@ namespace Ralvidor.GARLARAView.Dashboard
                            uint dotColor=GetValueColor(rgbValue,palette,PaletteIndexMax);
                            // The overline flag is set when the value is at or above the layout's
                            // edge value.
-                           DoDrawVerticalSection(xi1_old,xi1,dotColor,(rgbValue >= edgeValue));
+                           int dx1 = Math.Min(Math.Max(xi1_old, 0), DisplayWidth - 1);
+                           int dx2 = Math.Min(xi1, DisplayWidth);
+                           DoDrawVerticalSection(dx1,dx2,dotColor,(rgbValue >= edgeValue));
 #endregion
                         }
                         xi1_old = xi1;//^
