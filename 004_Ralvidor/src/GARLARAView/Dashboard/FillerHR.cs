@@ -133,6 +133,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 		void SetupNormalization()
 		{
 			var trendSlot = this.Slot as DashScrollerTrend;
+			if ( trendSlot == null ) return;
 			var layout = trendSlot.Layout;
 			var adj = layout.Adj_GradientScale;
 			// Without a gradient adjuster there is nothing to normalize, so the previous stats are
@@ -246,6 +247,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 						if ( npos > tstc ) npos = tstc;
 
 						var df = (double)(npos - pos);
+						if ( df == 0 ) continue;
 						var v = (double)coeff / df;
 						// The integer rate is cached on the cluster so the current value readout
 						// can use it without recomputing.
@@ -254,7 +256,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 					}
 				}
 
-				var bpmcount = Occ.Tail.Clusters.Items.Count;
+				var bpmcount = Occ.Tail.Clusters != null ? Occ.Tail.Clusters.Items.Count : 0;
 				var avgbpm = (double)0;
 				var maxcount = (int)0;
 				double maxv = 0;
@@ -557,6 +559,8 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 			}
 
+			asbpath.Dispose();
+
 			var strokeColor = trendSlot.Layout.KindPars.ForeColor;
 
 
@@ -689,7 +693,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 		{
 			var ret = new StringBuilder();
 			var dt = this.Slot as DashScrollerTrend;
-			if ( dt != null )
+			if ( dt != null && this.TargetOccurrence != null && this.TargetOccurrence.Tail != null && this.TargetOccurrence.Tail.Clusters != null )
 			{
 				var ses = dt.Board.BoundSession;
 				for ( int i = 0; i < this.TargetOccurrence.Tail.Clusters.Items.Count - 1; i++ )
