@@ -175,6 +175,8 @@ namespace Ralvidor.GARLARAView.Dashboard {
                                     TailOffsetStop = FreeConserveSampleStop;
                                 }
                                 drawmode = foDesc.DrawMode;
+                            } else {
+                                continue;
                             }
                         }
                         if (TailOffsetStart <= TotalSamples) {
