@@ -658,10 +658,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 				try
 				{
-					// Only a 1x1 rectangle is locked, yet Scan0 is used as the origin of the whole
-					// bitmap and rows are addressed by Stride times row; the writes below rely on
-					// that layout.
-					bmLocked = bitmapForDraw.LockBits(new Rectangle(0, 0, 1, 1), ImageLockMode.ReadWrite, bitmapForDraw.PixelFormat);
+					bmLocked = bitmapForDraw.LockBits(new Rectangle(0, 0, bmWidthUp, bmHeightUp), ImageLockMode.ReadWrite, bitmapForDraw.PixelFormat);
 					uint* pWbm = (uint*)bmLocked.Scan0;
 					
 
@@ -730,6 +727,7 @@ namespace Ralvidor.GARLARAView.Dashboard
 									}
 									else
 									{
+										Xn = FinalX;
 										go = true;
 									}
 								
@@ -745,12 +743,22 @@ namespace Ralvidor.GARLARAView.Dashboard
 
 							if (Xn >= 0)
 							{
-								// Once the column start lies beyond the bitmap width, no later
+								// Once the column start reaches the bitmap width, no later
 								// column can be visible, so drawing stops; the lock is released in
 								// finally.
-								if (PrevX > bmWidthUp)
+								if (PrevX >= bmWidthUp)
 								{
 									return;
+								}
+
+								if (PrevX < LeftEdge)
+								{
+									PrevX = LeftEdge;
+								}
+
+								if (Xn > bmWidthUp)
+								{
+									Xn = bmWidthUp;
 								}
 							
 								bool DataExists = false;
