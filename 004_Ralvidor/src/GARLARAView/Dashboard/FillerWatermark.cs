@@ -55,6 +55,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                   g.DrawString(Text, f, sb2, rect, sf);
                }
             }
+            sf.Dispose();
 #endregion
          }
        }
