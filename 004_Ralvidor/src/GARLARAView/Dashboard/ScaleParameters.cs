@@ -762,7 +762,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                                     DegStep_ = EegConst.ValueRulerStretch[i_];
                                 }
 
-                                if (mainStep_)
+                                if (mainStep_ && DegValue_ >= LowValue)
                                 {
                                     g.DrawLine(P_White, HardTickLeft, k_, HardTickRight, k_);
                                     if (ValuesDrawing)
@@ -771,7 +771,7 @@ namespace Ralvidor.GARLARAView.Dashboard
                                         g.DrawString(DegValue_.ToString(), font, B_Black, LR, TextStringFormat);
                                     }
                                 }
-                                else if (drawIntermediateTicks)
+                                else if (drawIntermediateTicks && DegValue_ >= LowValue)
                                 {
                                     g.DrawLine(P_WhiteLight, HardTickLeft, k_, HardTickRight, k_);
                                 }
@@ -856,8 +856,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                             {
                                 int indent = 8;
                                 // Fills an 8 px band at the right edge, between the two level
-                                // lines. The height is negative if Y1 is above Y2.
-                                Rectangle rectLevel = new Rectangle(HardTickRight - indent, pos2 + 1, indent, pos1 - pos2);
+                                // lines, whichever of them is higher on screen.
+                                Rectangle rectLevel = new Rectangle(HardTickRight - indent, Math.Min(pos1, pos2) + 1, indent, Math.Abs(pos1 - pos2));
                                 g.FillRectangle(levelBrush, rectLevel);
                             }
                         }
