@@ -188,6 +188,8 @@ namespace Ralvidor.GARLARAView
 		public void DestroyControlContents()
 		{
 			ReverseTimer.Tick -= OnReverseTimerTick;
+			ReverseTimer.Stop();
+			ReverseTimer.Dispose();
 			this.BoundPlot = null;
 			this.ElementList = null;
 			this.ReverseTimer = null;
@@ -1407,6 +1409,8 @@ namespace Ralvidor.GARLARAView
 				sf.Trimming = StringTrimming.None;
 				sf.FormatFlags = StringFormatFlags.NoWrap;
 			}
+			try
+			{
 
 			Rectangle GlyphRect = new Rectangle(elem.Rect.Left, 
 																					(int)(seq.ButtonRect.Top + ((seq.ButtonRect.Height - this.InfoAreaFontSize.Height)/2.0f)), 
@@ -1587,7 +1591,7 @@ namespace Ralvidor.GARLARAView
 										// so it ends at the button's middle line, and the second
 										// starts 2 px below that line.
 										GlyphRect = new Rectangle(GlyphRect.Left,
-																		BackArea.Top + (int)(seq.ButtonRect.Top + (seq.ButtonRect.Height / 2.0f - this.InfoAreaFontSize.Height)),
+																		(int)(seq.ButtonRect.Top + (seq.ButtonRect.Height / 2.0f - this.InfoAreaFontSize.Height)),
 																		GlyphRect.Width,
 																		GlyphRect.Height);
 									}
@@ -1625,6 +1629,11 @@ namespace Ralvidor.GARLARAView
 						}
 					}
 				}
+			}
+			}
+			finally
+			{
+				sf.Dispose();
 			}
 		}
 
@@ -2940,16 +2949,16 @@ namespace Ralvidor.GARLARAView
 					{
 						Generation = ((ObsaNor.CompositeChannel)this.HighlightedSequence.CompositeChannelLink).EnumerationID;
 
-						MenuLocation = this.PointToScreen(new Point(this.Left, (int)CommonProc.FloorDown(this.HighlightedSequence.EnclosingTop)));
+						MenuLocation = this.PointToScreen(new Point(0, (int)CommonProc.FloorDown(this.HighlightedSequence.EnclosingTop)));
 					}
 					else
 					{
-						MenuLocation = this.PointToScreen(new Point(this.Left, e.Y));
+						MenuLocation = this.PointToScreen(new Point(0, e.Y));
 					}
 				}
 				else
 				{
-					MenuLocation = this.PointToScreen(new Point(this.Left, e.Y));
+					MenuLocation = this.PointToScreen(new Point(0, e.Y));
 				}
 
 				// The menu opens at the panel's right edge, level with the channel top or the
