@@ -130,6 +130,7 @@ namespace Ralvidor.GARLARAView
                 FirstSamplePositionAsLong = CommonProc.FloorDown(FirstSamplePositionAsDouble);
             }
 
+            using (sf)
             using (Font font = new Font(FontName, FontSize))
             {
                 // Label widths are measured with the same font and format used for drawing, so
@@ -241,6 +242,8 @@ namespace Ralvidor.GARLARAView
                 // If the bounds are unchanged, the work is skipped unless Forced is set.
                 if (LastBoundsBegin == pb.Begin && LastBoundsEnd == pb.End && !Forced)
                     return CurrentValueRecalculateResult.NothingChanged;
+                LastBoundsBegin = pb.Begin;
+                LastBoundsEnd = pb.End;
                 // During input the range always starts at zero and spans one page; otherwise both
                 // ends are converted through the depository probes.
                 bool InputRunning = Slot.Board.BoundSession.Parameters.Inputing;
