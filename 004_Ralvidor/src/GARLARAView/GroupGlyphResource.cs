@@ -353,6 +353,8 @@ namespace Ralvidor.GARLARAView
                         }
                     }
 
+                    s.Dispose();
+
                     g.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
                     g.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
 
@@ -476,6 +478,9 @@ namespace Ralvidor.GARLARAView
                 // blurs when zoomed in. DrawImageUnscaled always draws at 96 DPI.
                 b.SetResolution(96, 96); // Без этого при увеличении зума, картинка (Bitmap) размывается!
                 g.DrawImageUnscaled(b, x, y);
+
+                ElectrodeGroupGlyphLink link = GetGroupGlyphLink(GroupID);
+                if (link == null || !ReferenceEquals(b, link.Glyph)) b.Dispose();
             }
         }
     }
