@@ -70,8 +70,8 @@ namespace Ralvidor.GARLARAView
         }
 
         /// <summary>
-        /// Set once bitmaps are built; deploying again replaces bmpstates without disposing the old
-        /// bitmaps.
+        /// Set once bitmaps are built; deploying again disposes the old bitmaps and replaces
+        /// bmpstates.
         /// </summary>
         public bool Deployed = false;
 

@@ -323,6 +323,14 @@ namespace Ralvidor.GARLARAView
             ControlSkin TargetSkin;
             if (SkinManager.TryGetSkin(gl.GlyphName, out TargetSkin))
             {
+                if (gl.bmpstates != null)
+                {
+                    foreach (Bitmap oldBmp in gl.bmpstates.Values)
+                    {
+                        if (oldBmp != null)
+                            oldBmp.Dispose();
+                    }
+                }
                 gl.bmpstates = new Dictionary<GlyphState, Bitmap>();
                 foreach (GlyphState state in states)
                 {
