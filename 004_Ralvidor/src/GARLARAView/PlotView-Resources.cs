@@ -77,6 +77,9 @@ namespace Ralvidor.GARLARAView
                             }
                         }
                         int gr = Renderer.AddGraphicResource(bp, true);
+                        format.Dispose();
+                        bp.Dispose();
+                        bp = null;
 
                         entry.SpriteIndex = gr;
                         Renderer.GetServiceGraphicResource(gr).Transparent = true;                   
