@@ -295,7 +295,7 @@ namespace Ralvidor.GARLARAView
 				// "Standard" gap beetween main data and events. We should connect them to prevent zero columns.
 				if (nc > 0)
 				{
-					vpage_left0 -= seq.Race.TimeStretch * nc;
+					vpage_left0 += seq.Race.TimeStretch * nc;
 					n1 += nc;
 				}
 
@@ -303,13 +303,16 @@ namespace Ralvidor.GARLARAView
 				int datidx = (int)(n1 % matrix.Cols) * matrix.Rows;
 				for (long n = n1; n > n2; n--)
 				{
-					if (n < matrix.SafeBoundTickStart || n >= matrix.SafeBoundTickStop)
-						matrix.ReadNewData(n, ReadModeGuide);
+					if (!Compound.SessionLink.Input.Autonomous)
+					{
+						if (n < matrix.SafeBoundTickStart || n >= matrix.SafeBoundTickStop)
+							matrix.ReadNewData(n, ReadModeGuide);
+					}
 					int x1n = Renderer.BackArea.Left + CommonProc.FloorDown(vpage_left0);
 					int x2n = Renderer.BackArea.Left + CommonProc.FloorDown(vpage_left0 + seq.Race.TimeStretch) + 1;
 					var Event = matrix.data[datidx + (int)seq.CompositeChannelLink.DataIndex];
 					if ((Event & (int)EventMask) != 0)
-						DrawEventCell_(Event, x1n, x2n, bottom_y, 0);
+						DrawEventCell_(Event, x1n, x2n, bottom_y, y1);
 					datidx -= matrix.Rows;
 					if (datidx < 0) datidx += size;
 					vpage_left0 -= seq.Race.TimeStretch;
@@ -692,7 +695,8 @@ namespace Ralvidor.GARLARAView
 			if (Renderer.PlatformType == RendererType.Print)
 			{
 				Renderer.ReleaseGraphicContext(0);
-				Renderer.GraphicsOverride.Clip = new Region(Renderer.BackArea);
+				using (var clip = new Region(Renderer.BackArea))
+					Renderer.GraphicsOverride.Clip = clip;
 			}
 
 			List<Render.Sprite> dlist = null;
