@@ -934,6 +934,7 @@ namespace Ralvidor.GARLARAView
 
                     this.OptimizedPolylineLocal = false;
                     DrawSequence(SS, Color);    // в точках: SS.Race.RenderTicStart и SS.Race.RenderTicCount
+                    SS.Race.SmartX_Reserved = OldX;
 
 
                     // рисуем маркеры узлов детектора
@@ -944,8 +945,7 @@ namespace Ralvidor.GARLARAView
 
 
                     // The node markers need the float sample matrix; for other data types only the
-                    // wave trace is drawn and SmartX_Reserved is not put back, because of the
-                    // early return.
+                    // wave trace is drawn.
                     if (SS.Race.DataSourceLink.DataType != MatrixDataType.Float)
                     {
                         return;
@@ -968,7 +968,7 @@ namespace Ralvidor.GARLARAView
 
                     // 1. querying SmartX
                     Double SmartX;
-                    SmartX = SS.Race.SmartX_Reserved;
+                    SmartX = X;
 
                     // 2. querying Races
                     Int64 TickStart;
