@@ -72,7 +72,8 @@ namespace Ralvidor.GARLARAView
                     // GraphicsOverride and is recaptured afterwards. The clip is narrowed to
                     // BackArea for the label and reset before the capture.
                     this.Renderer.ReleaseGraphicContext(0);
-                    this.Renderer.GraphicsOverride.Clip = new System.Drawing.Region(this.Renderer.BackArea);
+                    using (var clip = new System.Drawing.Region(this.Renderer.BackArea))
+                        this.Renderer.GraphicsOverride.Clip = clip;
                     SizeF TextSize = Renderer.GraphicsOverride.MeasureString(Gain, FontObject);
                     Rectangle TextArea = new Rectangle(
                         ScaleMark.Right - (int)TextSize.Width - ScaleMark.Width / 5,
@@ -269,6 +270,13 @@ namespace Ralvidor.GARLARAView
                 }
                 catch (Exception ex)
                 {
+                    try
+                    {
+                        DestroyRenderer();
+                    }
+                    catch
+                    {
+                    }
                     Renderer = null;
                     if (GenerateException)
                     {
