@@ -481,7 +481,7 @@ namespace Ralvidor.GARLARAView
 				// source of that composite.
 				foreach (AdvancedViewComposite viewComposite in Compound.SessionLink._activeView)
 				{
-                    if (viewComposite == null) return;
+                    if (viewComposite == null) continue;
                     
                     ViewCompound PlotorView = new ViewCompound();
                     Compound.View_List.Add(PlotorView);
