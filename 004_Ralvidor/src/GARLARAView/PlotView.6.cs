@@ -802,6 +802,10 @@ namespace Ralvidor.GARLARAView
                         }
                         // Fresh events are made for every worker; a stopped worker's events are
                         // never reused.
+                        if (EventBreak != null)
+                            EventBreak.Dispose();
+                        if (EventStopped != null)
+                            EventStopped.Dispose();
                         EventBreak = new ManualResetEvent(false);
                         EventStopped = new ManualResetEvent(false);
                         ScrollProcess = new ThreadSupportProcess(this, EventBreak, EventStopped, RealTimeModeEnabled, SpeedBoost);
