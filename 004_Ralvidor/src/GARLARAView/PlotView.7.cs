@@ -142,9 +142,9 @@ namespace Ralvidor.GARLARAView
 					OccRect = OperationMan.ObjCaptureForEdit.Resource.Rect;
 				}
 				// A non-positive X and Y means no real pointer position was supplied. The menu is
-				// then placed from the captured object's rectangle, which requires
-				// ObjCaptureForEdit to be non-null here.
-				if (X <= 0 && Y <= 0)
+				// then placed from the captured object's rectangle when ObjCaptureForEdit is
+				// non-null; otherwise the given X and Y are used.
+				if (X <= 0 && Y <= 0 && OperationMan.ObjCaptureForEdit != null)
 				{
 					if (OperationMan.ObjCaptureForEdit.Occurrence_Link.GlobalType == Ralvidor.CommonData.GlobalOccurrenceType.Marker)
 					{
