@@ -233,7 +233,7 @@ namespace Ralvidor.GARLARAView {
             int viewX1 = GetViewX().Value;
             bool viewX1OverLeft = false;
             int viewX2 = viewX1 + Renderer.ViewArea.Width;
-            if (viewX2 < this.FirstBackX + this.PageX) { viewX1OverLeft = true; }
+            if (viewX1 < this.FirstBackX + this.PageX) { viewX1OverLeft = true; }
             bool viewX2OverRight = false;
             if (viewX2 < this.LastBackX + this.PageX) { viewX2OverRight = true; }
             // Exact moves each edge back by a view width on its own; the loose test moves both
@@ -492,7 +492,8 @@ namespace Ralvidor.GARLARAView {
                                         // context first; it is captured again after, and the clip
                                         // is reset so later drawing is not limited to BackArea.
                                         Renderer.ReleaseGraphicContext(0);
-                                        Renderer.GraphicsOverride.Clip = new System.Drawing.Region(Renderer.BackArea);
+                                        using (var clip = new System.Drawing.Region(Renderer.BackArea))
+                                            Renderer.GraphicsOverride.Clip = clip;
 #pragma warning disable CA1416 // Validate platform compatibility
                                         var arrowbody = new System.Drawing.Drawing2D.GraphicsPath();
                                         arrowbody.AddPolygon(new Point[] {
@@ -509,6 +510,7 @@ namespace Ralvidor.GARLARAView {
                                                 sleepstagesecondarystamp, basebrush, Renderer.BackArea.Left + displaybegin, BottomY - size.Height, stampfont.StringFormat);
                                         }
                                         basebrush.Dispose();
+                                        arrowbody.Dispose();
                                         Renderer.GraphicsOverride.ResetClip();
 #pragma warning restore CA1416 // Validate platform compatibility
                                         Renderer.CaptureGraphicContext(0);
