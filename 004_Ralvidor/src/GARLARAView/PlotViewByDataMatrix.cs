@@ -327,7 +327,8 @@ namespace Ralvidor.GARLARAView
 					{
 						X1 = Renderer.BackArea.Left + RawX1;
 						X2 = Renderer.BackArea.Left + RawX2;
-						Renderer.Fill(X1, X0, X2, Y1);
+						if (DrawTapeStrip)
+							Renderer.Fill(X1, X0, X2, Y1);
 						if (DrawTapeStrip)
 							Renderer.Fill(X1, Y0, X2, Y0 + Height);
 						// Labels appear only where the real time is a multiple of NumberScale.
@@ -349,7 +350,7 @@ namespace Ralvidor.GARLARAView
 									// again afterwards, and the clip keeps the text inside
 									// BackArea.
 									Renderer.ReleaseGraphicContext();
-									Renderer.GraphicsOverride.Clip = new Region(Renderer.BackArea);
+									Renderer.GraphicsOverride.SetClip(Renderer.BackArea);
 									using (SolidBrush SB = new SolidBrush(GraphicUtility.IntToColor(PlotPar.Style.Element[8].Col.ToUint(), true)))
 									{
 										Renderer.GraphicsOverride.DrawString(s1, Stamp.FontObject, SB,
@@ -636,7 +637,7 @@ namespace Ralvidor.GARLARAView
 								{
 									// The last point is carried into slot 0 so the next batch
 									// connects to this one without a gap.
-									pnt[0].x = pnt[ptr - 1].x - 1;
+									pnt[0].x = pnt[ptr - 1].x - (PlotPar.DoubleLineWidth && Renderer.PlatformType != RendererType.WindowsGDIplus ? 1 : 0);
 									pnt[0].y = pnt[ptr - 1].y;
 								}
 								ptr = 1;
@@ -685,7 +686,7 @@ namespace Ralvidor.GARLARAView
 								}
 								if (ptr>1)
 								{
-									pnt[0].x = pnt[ptr - 1].x - 1;
+									pnt[0].x = pnt[ptr - 1].x - (PlotPar.DoubleLineWidth && Renderer.PlatformType != RendererType.WindowsGDIplus ? 1 : 0);
 									pnt[0].y = pnt[ptr - 1].y;
 								}
 								ptr = 1;
@@ -713,7 +714,7 @@ namespace Ralvidor.GARLARAView
 				long x1c = seq.Race.RenderTicOffset - ttick0;
 				if (x1c > 0)
 				{
-					XCoord -= seq.Race.TimeStretch * x1c;
+					XCoord += seq.Race.TimeStretch * x1c;
 					ttick0 += x1c;
 				}
 				int IntBufPtr = (int)((ttick0 % MToDisplay.Cols) * MToDisplay.Rows);
@@ -732,6 +733,21 @@ namespace Ralvidor.GARLARAView
 					if (IntBufPtr < 0) IntBufPtr += AC;
 					ptr++;
 					XCoord -= seq.Race.TimeStretch;
+					if (ptr > pnt.Length - 5)
+					{
+						Renderer.PolyLine(pnt, ptr);
+						if (PlotPar.DoubleLineWidth && Renderer.PlatformType != RendererType.WindowsGDIplus)
+						{
+							for (int i = 0; i < ptr; i++)
+							{
+								pnt[i].x++;
+							}
+							Renderer.PolyLine(pnt, ptr);
+							pnt[ptr - 1].x--;
+						}
+						pnt[0] = pnt[ptr - 1];
+						ptr = 1;
+					}
 				}
 				Renderer.PolyLine(pnt, ptr);
 				if (PlotPar.DoubleLineWidth && Renderer.PlatformType != RendererType.WindowsGDIplus)
@@ -764,7 +780,7 @@ namespace Ralvidor.GARLARAView
 			if (Renderer.PlatformType == RendererType.WindowsGDIplus)
 			{
 				Renderer.ReleaseGraphicContext();
-				Renderer.GraphicsOverride.Clip = new Region(Renderer.BackArea);
+				Renderer.GraphicsOverride.SetClip(Renderer.BackArea);
 				using (SolidBrush SB = new SolidBrush(GraphicUtility.IntToColor(color, true)))
 				{
 					Renderer.GraphicsOverride.DrawString(Text, Stamp.FontObject, SB,
