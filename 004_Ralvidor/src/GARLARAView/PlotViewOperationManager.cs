@@ -1022,7 +1022,7 @@ namespace Ralvidor.GARLARAView
             TargetEdgeTicStamp = (ViewPosX + BoundPlot.Renderer.ViewArea.Width / 2) / BoundPlot.Compound.PrimaryDataView.ScaleRace.TimeStretch;
             // Truncates the centre tick to a multiple of the grid. Example: tick 1234 with a
             // 100-sample grid gives 1200.
-            TargetEdgeTicStamp = CommonProc.FloorDown(TargetEdgeTicStamp / TimeCodeOutputFrequency * TimeCodeOutputFrequency);
+            TargetEdgeTicStamp = CommonProc.FloorDown(TargetEdgeTicStamp / TimeCodeOutputFrequency) * TimeCodeOutputFrequency;
             break;
         }
 
@@ -1039,7 +1039,7 @@ namespace Ralvidor.GARLARAView
             NewOrigin = CommonProc.FloorDown(TargetEdgeTicStamp * BoundPlot.Compound.PrimaryDataView.ScaleRace.TimeStretch);
             break;
           case 1:
-            NewOrigin = (int)(BoundPlot.ViewXMax);
+            NewOrigin = CommonProc.FloorDown(TargetEdgeTicStamp * BoundPlot.Compound.PrimaryDataView.ScaleRace.TimeStretch) - BoundPlot.Renderer.ViewArea.Width;
             break;
           case 2:
             NewOrigin = CommonProc.FloorDown(TargetEdgeTicStamp * BoundPlot.Compound.PrimaryDataView.ScaleRace.TimeStretch) - BoundPlot.Renderer.ViewArea.Width / 2;
