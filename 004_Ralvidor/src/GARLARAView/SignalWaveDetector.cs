@@ -354,7 +354,7 @@ namespace Ralvidor.GARLARAView
                     else
                     {
                         bConformed = false;
-                        break;
+                        return bConformed;
                     }
                 }
 
