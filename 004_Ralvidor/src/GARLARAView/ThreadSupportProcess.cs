@@ -238,7 +238,7 @@ namespace Ralvidor.GARLARAView
 
 		long OffsetToStopWatchTicks(long Offset)
 		{
-			return (long)(Offset * SamplingFrequency / Stopwatch.Frequency);
+			return (long)((double)Offset * Stopwatch.Frequency / SamplingFrequency);
 		}
 
 		// #####################################################
