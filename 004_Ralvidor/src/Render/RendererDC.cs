@@ -115,7 +115,7 @@ namespace Ralvidor.Render
 				}
 				finally
 				{
-					Win32.DeleteDC(hDC);
+					Win32.ReleaseDC(LocalParameters.Owner.Handle, hDC);
 				}
 			}
 
@@ -213,6 +213,7 @@ namespace Ralvidor.Render
 				// later GDI calls get a zero handle.
 				_back_hDC = CreateDDBitmap(BackBufferWidth, BackBufferHeight, ref hBitmap);
 				_back_hBitmap = hBitmap;
+				PenMode = ColorCombinationMode.Unknown;
 
 				BackBufferArea = new Rectangle(0, 0, BackBufferWidth, BackBufferHeight);
 			}
