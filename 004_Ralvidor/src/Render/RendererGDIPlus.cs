@@ -169,7 +169,8 @@ namespace Ralvidor.Render
 		{
 			if (Captured && ClipArea != Rectangle.Empty)
 			{
-				CurrentGraphics.Clip = new Region(ClipArea);
+				using (Region region = new Region(ClipArea))
+					CurrentGraphics.Clip = region;
 			}
 		}
 
@@ -178,7 +179,8 @@ namespace Ralvidor.Render
 			if (Captured && ClipArea != Rectangle.Empty)
 			{
 				// A new Region() is infinite, which removes clipping.
-				CurrentGraphics.Clip = new Region();
+				using (Region region = new Region())
+					CurrentGraphics.Clip = region;
 			}
 		}
 
@@ -331,6 +333,8 @@ namespace Ralvidor.Render
 				}
 
 				CurrentGraphics.DrawPath(CurrentPen, p1);
+
+				p1.Dispose();
 			}
 		}
 
