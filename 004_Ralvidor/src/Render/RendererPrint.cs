@@ -44,11 +44,11 @@ namespace Ralvidor.Render
 			double DpiY = (double)_Parameters.MonitorCorrectedDpiY;
 
 			// 96 DPI is scale 1; a 600 DPI printer gives 6.25. A zero or negative resolution
-			// leaves the factor at or below zero.
+			// falls back to scale 1.
 			_Parameters.ScaleFactor = (float)(DpiX / 96.0f);
 
 			if (_Parameters.ScaleFactor <= 0)
-				_Parameters.ScaleFactor = (float)(DpiX / 96.0f);
+				_Parameters.ScaleFactor = 1.0f;
 
 		}
 
