@@ -97,9 +97,9 @@ namespace Ralvidor.Render {
 			//
 			XNA.BlendState AntialiasedBlendState=new  XNA.BlendState();
 			AntialiasedBlendState.ColorWriteChannels=XNA.ColorWriteChannels.All;
-			// The colour blend weights source by its alpha and destination by inverse destination
+			// The colour blend weights source by its alpha and destination by inverse source
 			// alpha.
-			AntialiasedBlendState.ColorDestinationBlend=XNA.Blend.InverseDestinationAlpha;
+			AntialiasedBlendState.ColorDestinationBlend=XNA.Blend.InverseSourceAlpha;
 			AntialiasedBlendState.ColorSourceBlend=XNA.Blend.SourceAlpha;
 			AntialiasedBlendState.ColorBlendFunction=XNA.BlendFunction.Add;
 			AntialiasedBlendState.AlphaBlendFunction=XNA.BlendFunction.ReverseSubtract;
@@ -284,7 +284,8 @@ namespace Ralvidor.Render {
 					GraphicResourceXNA resource=res as GraphicResourceXNA;
 					if(resource!=null) {
 						if(resource.texture!=null) {
-							// The texture reference is dropped without Dispose being called.
+							// The texture is disposed and its reference dropped.
+							resource.texture.Dispose();
 							resource.texture=null;
 							}
 						}
@@ -616,9 +617,9 @@ namespace Ralvidor.Render {
 		/// <returns></returns>
 		public static XNA.Texture2D BitmapToTexture2D(XNAGame.Graphics.GraphicsDevice device,System.Drawing.Bitmap bitmap) {
 			XNA.Texture2D texture=new XNA.Texture2D(device,bitmap.Width,bitmap.Height,false,XNA.SurfaceFormat.Color);
-			BitmapData bd=bitmap.LockBits(new Rectangle(0,0,bitmap.Width,bitmap.Height),System.Drawing.Imaging.ImageLockMode.ReadOnly,bitmap.PixelFormat);
+			BitmapData bd=bitmap.LockBits(new Rectangle(0,0,bitmap.Width,bitmap.Height),System.Drawing.Imaging.ImageLockMode.ReadOnly,PixelFormat.Format32bppArgb);
 			// The raw bytes, stride padding included, are copied as they are and then loaded into
-			// a Color texture; the bitmap's pixel format is not converted.
+			// a Color texture; the bitmap is read as 32-bit ARGB.
 			byte[] bytes=new byte[bd.Height*bd.Stride];
 			System.Runtime.InteropServices.Marshal.Copy(bd.Scan0,bytes,0,bytes.Length);
 			texture.SetData<byte>(bytes);
@@ -636,20 +637,20 @@ namespace Ralvidor.Render {
 		/// <returns></returns>
 		public unsafe Bitmap Texture2DToBitmap(XNA.Texture2D tex,Rectangle SourceRect) {
 			Bitmap bmp=new Bitmap(SourceRect.Width,SourceRect.Height);
-			BitmapData bd=bmp.LockBits(new Rectangle(0,0,bmp.Width,bmp.Height),ImageLockMode.ReadOnly,bmp.PixelFormat);
+			BitmapData bd=bmp.LockBits(new Rectangle(0,0,bmp.Width,bmp.Height),ImageLockMode.WriteOnly,bmp.PixelFormat);
 			uint[] imgData=new uint[tex.Width*tex.Height];
 			tex.GetData<uint>(imgData);
 			//
-			int sx_start=0;
+			int sx_start=SourceRect.X;
 			//
 			uint* pu=(uint*)bd.Scan0.ToPointer();
 			// The stride is in bytes and is divided by 4 to count 32-bit pixels.
 			int stride=bd.Stride/4;
 			int cntx=SourceRect.Width;
 			// The copied area is capped at the texture size; bitmap pixels past it stay unset.
-			if(cntx>tex.Width)	cntx=tex.Width;
+			if(cntx>tex.Width-sx_start)	cntx=tex.Width-sx_start;
 			int cnty=SourceRect.Height;
-			if(cnty>tex.Height)	cnty=tex.Height;
+			if(cnty>tex.Height-SourceRect.Y)	cnty=tex.Height-SourceRect.Y;
 			//
 			int sy;
 			int sx;
@@ -658,9 +659,8 @@ namespace Ralvidor.Render {
 			for(sy=0;sy<cnty;sy++) {
 				index_j=stride*sy;
 				sx=0;
-				// Each source row starts at tex.Width*sy, so rows are always read from the
-				// texture's left edge.
-				index_i=tex.Width*sy+sx_start;
+				// Each source row starts at the requested rectangle's origin in the texture.
+				index_i=tex.Width*(sy+SourceRect.Y)+sx_start;
 				for(sx=0;sx<cntx;sx++)
 					*(pu+sx+index_j)=RendererBase.SwapRB(imgData[index_i++]);
 				}
