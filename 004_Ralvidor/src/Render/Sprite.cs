@@ -10,8 +10,9 @@ namespace Ralvidor.Render {
 	/// </summary>
 	public class SpriteComparer:System.Collections.Generic.IComparer<Sprite> {
 		int System.Collections.Generic.IComparer<Sprite>.Compare(Sprite ro1,Sprite ro2) {
-			// Any null sprite compares as less.
-			if(ro1==null || ro2==null)	return -1;
+			// A null sprite compares as less than any non-null sprite.
+			if(ro1==null)	return ro2==null ? 0 : -1;
+			if(ro2==null)	return 1;
 			// Sprites order by expanded offset, then by absolute time; if either has no occurrence
 			// they compare as equal.
 			if(ro1.Occurrence_Link!=null && ro2.Occurrence_Link!=null) {
