@@ -96,7 +96,7 @@ namespace TaldaNor.Module.BusinessObjects
             }
         }
         /// <summary>
-        /// Every persistent property that can hold this file is set to null on each referencing
+        /// Every persistent property that holds this file is set to null on each referencing
         /// object, so none is left pointing at a deleted file.
         /// </summary>
         protected override void OnDeleting()
@@ -107,7 +107,7 @@ namespace TaldaNor.Module.BusinessObjects
             {
                 foreach (XPMemberInfo property in Session.GetClassInfo(obj).PersistentProperties)
                 {
-                    if (property.MemberType.IsAssignableFrom(GetType()))
+                    if (property.MemberType.IsAssignableFrom(GetType()) && ReferenceEquals(property.GetValue(obj), this))
                     {
                         property.SetValue(obj, null);
                     }
