@@ -213,11 +213,13 @@ namespace TaldaNor.Module.BusinessObjects
             string result = numerator.ExpressionRegexCode;
             Regex rg = new Regex(@"<number[^>]*>");
             Match m = rg.Match(numerator.ExpressionRegexCode);
-            result = result.Replace(m.Value, "(?" + m.Value);
+            if (m.Success)
+                result = result.Replace(m.Value, "(?" + m.Value);
 
             rg = new Regex(@"</number>");
             m = rg.Match(numerator.ExpressionRegexCode);
-            result = result.Replace(m.Value, @")");
+            if (m.Success)
+                result = result.Replace(m.Value, @")");
             return result;
         }
     }
