@@ -21,8 +21,8 @@ namespace TaldaNor.Module.BusinessObjects
     [DefaultClassOptions]
     [VisibleInReports]
     [ImageName("BO_Employee")]
-    [Appearance("DisableEmployeeFields", TargetItems = "UserName, IsActive,Roles", Enabled = false, Criteria = "allowToDelete=false")]
-    [Appearance("DisableEmployeeActions", AppearanceItemType = "Action", TargetItems = "Delete", Enabled = false, Criteria = "allowToDelete = false")]
+    [Appearance("DisableEmployeeFields", TargetItems = "UserName, IsActive,Roles", Enabled = false, Criteria = "AllowToDelete=false")]
+    [Appearance("DisableEmployeeActions", AppearanceItemType = "Action", TargetItems = "Delete", Enabled = false, Criteria = "AllowToDelete = false")]
     [Appearance("ActiveColoredInListView", AppearanceItemType = "ViewItem", TargetItems = "*", Criteria = "IsActive = false", Context = "ListView",
         FontStyle = FontStyle.Strikeout, FontColor = "Gray")]
     [CreatableItem(false)]
@@ -57,7 +57,7 @@ namespace TaldaNor.Module.BusinessObjects
         public string Spetialization 
         {
             get { return specialization; }
-            set { SetPropertyValue<string>("Specialization", ref specialization, value); }
+            set { SetPropertyValue<string>("Spetialization", ref specialization, value); }
         }
 
         [Browsable(false)]
