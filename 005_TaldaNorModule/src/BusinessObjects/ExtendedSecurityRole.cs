@@ -27,10 +27,10 @@ namespace TaldaNor.Module.BusinessObjects {
 	[DefaultClassOptions]
 	[CreatableItem(false)]
 
-	[Appearance("DisableExtendedSecurityRoleFields", TargetItems = "CanEditModel, IsAdministrative, Name", Criteria = "allowToDelete=false", Enabled = false)]
+	[Appearance("DisableExtendedSecurityRoleFields", TargetItems = "CanEditModel, IsAdministrative, Name", Criteria = "AllowToDelete=false", Enabled = false)]
 	[Appearance("AlwaysDisableExtendedSecurityRoleCollections", TargetItems = "Users, ParentRoles, ChildRoles", Enabled = false)]
-	[Appearance("DisableExtendedSecurityRoleCollections", TargetItems = "TypePermissions", Criteria = "allowToDelete=false", Enabled = false)]
-	[Appearance("DisableExtendedSecurityRoleFieldsActions", TargetItems = "Delete", AppearanceItemType = "Action", Criteria = "allowToDelete = false", Enabled = false)]
+	[Appearance("DisableExtendedSecurityRoleCollections", TargetItems = "TypePermissions", Criteria = "AllowToDelete=false", Enabled = false)]
+	[Appearance("DisableExtendedSecurityRoleFieldsActions", TargetItems = "Delete", AppearanceItemType = "Action", Criteria = "AllowToDelete = false", Enabled = false)]
 
 	public class ExtendedSecurityRole : SecuritySystemRole
 	{
