@@ -55,10 +55,10 @@ namespace TaldaNor.Module.BusinessObjects
 			get { return method; }
 			set
 			{
-				// Every assignment to Method clears SoftType because the allowed soft types depend
+				// Changing Method outside of loading clears SoftType because the allowed soft types depend
 				// on the method, so set Method before SoftType.
-				SetPropertyValue("Method", ref method, value);
-				SoftType = null;
+				if (SetPropertyValue("Method", ref method, value) && !IsLoading)
+					SoftType = null;
 			}
 		}
 
