@@ -20,9 +20,9 @@ namespace TaldaNor.Module.Controllers {
             InitializeComponent();
             RegisterActions(components);
             TargetObjectType = typeof(CustomReportData);
-            // The target view type is DetailView, but the filter in OnActivated applies only to a
-            // ListView, so it runs only if the controller is also activated for a list view.
-            TargetViewType = ViewType.DetailView;
+            // The target view type is ListView, matching the filter in OnActivated, which applies
+            // only to a ListView.
+            TargetViewType = ViewType.ListView;
             // Target required Views (via the TargetXXX properties) and create their Actions.
         }
         protected override void OnActivated() {
