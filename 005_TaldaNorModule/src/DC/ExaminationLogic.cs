@@ -129,9 +129,13 @@ namespace TaldaNor.Module.DC
                         examination = objectSpace.GetObjectByKey<IExamination>(examinationId);
                         if (examination != null)
                         {
-                            // A key already in stateDict means this process opened the examination
-                            // itself, so IsBusy is not set again.
-                            if (!stateDict.ContainsKey(examinationId)) examination.IsBusy = true;
+                            // A key already in stateDict means the examination is already tracked,
+                            // so it is not added again. The other process's marker file is kept as is.
+                            if (!stateDict.ContainsKey(examinationId))
+                            {
+                                stateDict.Add(examinationId, f.FullName);
+                                if (examination.Patient != null) examination.Patient.UpdateState(examinationId, true);
+                            }
                         }
                         else
                         {
@@ -151,8 +155,8 @@ namespace TaldaNor.Module.DC
         }
 
         /// <summary>
-        /// Process-wide set of examination Oids opened by this process. Only the keys are used; the
-        /// values are always null.
+        /// Process-wide set of busy examination Oids. The value is null for ids opened by this
+        /// process and the marker file path for ids found busy through another process's marker.
         /// </summary>
         static Dictionary<Guid, object> stateDict = new Dictionary<Guid, object>();
 
