@@ -118,6 +118,7 @@ namespace TaldaNor.Module.DC
 
             // hasIsBusyExams is set only here, from the busy state at load time. Later UpdateState
             // calls show only after a reload.
+            hasIsBusyExams = false;
             if (busyPatientsDict.Count > 0)
             {
                 Guid patientOID = (patient as DCBaseObject).Oid;
