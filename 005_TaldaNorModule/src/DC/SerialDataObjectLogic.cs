@@ -155,7 +155,7 @@ namespace TaldaNor.Module.DC
                     else
                     {
                         // ...иначе просто получаем номер
-                        SerialDataObject.Number.ToString(); // Regexp not found
+                        SerialDataObject.RegCode = SerialDataObject.Number.ToString(); // Regexp not found
                     }
                 }
 
