@@ -16,7 +16,7 @@ namespace TaldaNor.Module.Reports {
     /// <summary>
     /// Disables Delete and the report designer for reports whose AllowToEdit is false.
     /// </summary>
-    [AppearanceAttribute("DisableCustomReportDataEditActions", AppearanceItemType = "Action", TargetItems = "Delete, ShowReportDesigner", Enabled = false, Criteria = "allowToEdit = false")]
+    [AppearanceAttribute("DisableCustomReportDataEditActions", AppearanceItemType = "Action", TargetItems = "Delete, ShowReportDesigner", Enabled = false, Criteria = "AllowToEdit = false")]
     public class CustomReportData : ReportData {
         public CustomReportData(Session session) : base(session) { }
         string builtInIdentifier = string.Empty;
