@@ -112,6 +112,7 @@ namespace TaldaNor.Module.Security {
             // Resets the parameters first so that a previous selection cannot cause an automatic
             // logon.
             logonParameters.Reset();
+            AskLogonParameters = true;
             IList<Employee> employees = os.GetObjects<Employee>(CriteriaOperator.Parse("[IsActive]"));
             if (employees != null)
             {
