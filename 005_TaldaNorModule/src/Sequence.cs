@@ -60,12 +60,15 @@ namespace TaldaNor.Module
             Guard.ArgumentNotNull(provider, "provider");
             // Creating an object space makes the provider build its data layer.
             if (provider.DataLayer == null)
-                provider.CreateObjectSpace();
+                provider.CreateObjectSpace().Dispose();
             // A thread-safe layer is not shared; the generator gets its own layer on the same
             // connection, with AutoCreateOption.None so it never alters the schema.
             if (provider.DataLayer is ThreadSafeDataLayer)
             {
+                IDisposable previousDataLayer = SequenceGenerator.DefaultDataLayer as IDisposable;
                 SequenceGenerator.DefaultDataLayer = XpoDefault.GetDataLayer(Application.Connection == null ? Application.ConnectionString : Application.Connection.ConnectionString, DevExpress.Xpo.DB.AutoCreateOption.None);
+                if (previousDataLayer != null && !object.ReferenceEquals(previousDataLayer, provider.DataLayer))
+                    previousDataLayer.Dispose();
             }
             else
             {
