@@ -465,7 +465,7 @@ namespace Ralvidor.ObsaNor
         }
         public SegmentedDataBuilder(SegmentedReaderEx SReader, DataSource ds) : base(SReader, ds)
         {
-            matrix = ((CyclicDataMatrix<T>)ds.AccessMatrix());
+            matrix = ((CyclicDataMatrix<T>)this.ds.AccessMatrix());
         }
         /// <summary>
         /// Copies ticks [startTic, stopTic) into segment_data and returns how many were copied. A
