@@ -107,7 +107,7 @@ namespace Ralvidor.ObsaNor
         /// </summary>
         public override bool Read(byte[] buffer, long Count, long Offset, long Align, ref long Processed)
         {
-            Uri partUriDictionary = PackUriHelper.CreatePartUri(new Uri(BaseFileName, UriKind.Relative));
+            Uri partUriDictionary = PackUriHelper.CreatePartUri(new Uri(Path.GetFileName(BaseFileName), UriKind.Relative));
 
             PackagePart part = null;
             if (package.PartExists(partUriDictionary))
@@ -128,9 +128,12 @@ namespace Ralvidor.ObsaNor
                     try
                     {
                         bufferedStream.Seek(Offset, SeekOrigin.Begin);
-                        // The number of bytes actually read is not checked, so a short part leaves
-                        // the rest of the buffer unchanged.
-                        bufferedStream.Read(buffer, 0, (int)Count);
+                        // Reads until Count bytes arrive or the part ends; a short part leaves
+                        // the rest of the buffer zeroed.
+                        int total = 0, n;
+                        while (total < Count && (n = bufferedStream.Read(buffer, total, (int)Count - total)) > 0)
+                            total += n;
+                        Array.Clear(buffer, total, (int)Count - total);
                         ok = true;
                     }
                     catch (FileFormatException)
@@ -172,8 +175,8 @@ namespace Ralvidor.ObsaNor
             bool Append = false;
 
             Stream fileStream = null;
-            // Only relative names are stored in the package. A rooted path writes nothing yet
-            // still returns true.
+            // Only relative names are stored in the package. A rooted path writes nothing and
+            // returns false.
             if (Path.GetPathRoot(BaseFileName) == "")
             {
                 if (package == null)
@@ -200,6 +203,8 @@ namespace Ralvidor.ObsaNor
 
                 }
             }
+            else
+                return false;
 
             if (fileStream != null)
             {
