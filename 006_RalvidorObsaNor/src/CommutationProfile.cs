@@ -374,7 +374,7 @@ namespace Ralvidor.ObsaNor
 		public bool Compare(CommutationProfile p, ItemCompareRules rules)
 		{
 			CompareListDimentionsResult compareListDimentionsResult = CommonProc.CompareListDimentions(Electrodes, p.Electrodes);
-			if (compareListDimentionsResult == CompareListDimentionsResult.FirstNullSecondNotEmpty || compareListDimentionsResult == CompareListDimentionsResult.BothNotNullButSizeDifferent)
+			if (compareListDimentionsResult == CompareListDimentionsResult.FirstNullSecondNotEmpty || compareListDimentionsResult == CompareListDimentionsResult.BothNotNullButSizeDifferent || (p.Electrodes == null && Electrodes != null && Electrodes.Count > 0))
 			{
 				return false;
 			}
