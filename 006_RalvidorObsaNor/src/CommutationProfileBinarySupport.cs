@@ -133,13 +133,13 @@ namespace Ralvidor.ObsaNor
 				// e.g. 45.5 becomes 4550.
 				if (electrodeInstanceForPhysical.Coords.Theta >= 0.0 && electrodeInstanceForPhysical.Coords.Theta < 360.0)
 				{
-					num5 = (ushort)(electrodeInstanceForPhysical.Coords.Theta * 100.0);
+					num5 = (ushort)System.Math.Round(electrodeInstanceForPhysical.Coords.Theta * 100.0);
 				}
 				ByteProcess.SetUshort(array, CoordOffset + num4 * 4, num5);
 				ushort num6 = 0;
 				if (electrodeInstanceForPhysical.Coords.Phi >= 0.0 && electrodeInstanceForPhysical.Coords.Phi < 360.0)
 				{
-					num6 = (ushort)(electrodeInstanceForPhysical.Coords.Phi * 100.0);
+					num6 = (ushort)System.Math.Round(electrodeInstanceForPhysical.Coords.Phi * 100.0);
 				}
 				ByteProcess.SetUshort(array, CoordOffset + num4 * 4 + 2, num6);
 				num4++;
@@ -167,7 +167,7 @@ namespace Ralvidor.ObsaNor
 			ChannelCount = ByteProcess.GetUshort(result, 4);
 			// Size check uses the channel count from the header, so a truncated or padded buffer
 			// is rejected before any per-channel read.
-			if (FullSize != storedSize)
+			if (FullSize != storedSize || result.Length < FullSize)
 			{
 				return null;
 			}
