@@ -18,7 +18,7 @@ namespace Ralvidor.ObsaNor
         {
             int Delta = 0;
             int StopCol = this.CyclicIndex(StopSample, this.Cols);
-            if (StopCol < this.Cols - this.MaxDelta)
+            if (StopCol > this.Cols - this.MaxDelta)
             {
                 Delta = StopCol + this.MaxDelta - this.Cols;
                 return Delta;
