@@ -30,6 +30,8 @@ namespace Ralvidor.ObsaNor
             this.source_row = -1;
             this.start_column = start_column % source_matrix.Cols;
             this.end_column = end_column % source_matrix.Cols;
+            if (end_column > start_column && this.end_column == this.start_column)
+                this.end_column = this.start_column + source_matrix.Cols;
             this.source_matrix = source_matrix;
             this.source_row = row;
 
