@@ -217,9 +217,9 @@ namespace Ralvidor.ObsaNor
             strb.Append("BANK " + Kind.ToString());
             strb.Append(" [" + this.GetHashCode().ToString("X8") + "]");
 
-            if (ProcessWrappersList != null)
+            if (ProcessWrappersList != null && ProcessWrappersList.Count > 0)
             {
-                // Only the first wrapper is shown; an empty list would fail here.
+                // Only the first wrapper is shown; an empty list shows none.
                 strb.Append(" >" + ProcessWrappersList[0].ToString());
             }
 
@@ -552,8 +552,8 @@ namespace Ralvidor.ObsaNor
                             {
                                 //The last index is limited to the spectrum length
                                 //to avoid running out of the array at high sampling frequencies.
-                                if (Last > fft_result.Values.Length - 1)
-                                    Last = fft_result.Values.Length - 1;
+                                if (Last > fft_result.Values.Length)
+                                    Last = fft_result.Values.Length;
                                     //We use valid values in count expression "unite band" - no matter how
                                     //should take into account some predicate
                                     //by Choice Parser.
@@ -765,7 +765,7 @@ namespace Ralvidor.ObsaNor
         public static string ConstructID(int Index)
         {
             // Builds IDs such as "D0A" for index 10, with two hex digits. ExtractDeviceIndex
-            // parses those digits as decimal, so it reads indices above 9 differently.
+            // parses those digits as hex as well.
             return "D" + Index.ToString("X2");
         }
 
@@ -794,7 +794,7 @@ namespace Ralvidor.ObsaNor
         {
             int result = 0;
             // A failed parse leaves 0, so a malformed ID reads as device 0.
-            int.TryParse(ID.Substring(1, 2), out result);
+            int.TryParse(ID.Substring(1, 2), System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out result);
             return result;
         }
         #endregion Utility Functions
@@ -1285,7 +1285,7 @@ namespace Ralvidor.ObsaNor
             sb.Append(" ID:" + this.ID);
             sb.Append(" LINES: " + this.Lines.ToString() + "x" + this.WindowSamples.ToString()
                 + " " + this.SamplingFrequency.ToString());
-            DataMatrixBase m = this.AccessMatrix();
+            DataMatrixBase m = this.abstract_cyclic_matrix;
             if (m != null)
             {
                 sb.Append(" MATRIX TICKS: " + m.TickStart.ToString() + "-" + m.TickStop.ToString());
