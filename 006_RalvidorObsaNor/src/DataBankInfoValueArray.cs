@@ -154,7 +154,7 @@ namespace Ralvidor.ObsaNor
         private int GetUIDIndex(UID uid)
         {
             var iuid = (int)uid;
-            if (iuid >= 0 && iuid < uidIndices.Length)
+            if (uidIndices != null && iuid >= 0 && iuid < uidIndices.Length)
                 return uidIndices[iuid];
             return -1;
         }
