@@ -509,7 +509,7 @@ namespace Ralvidor.ObsaNor.Depository
 					if ((_sampleStop > ExpandedOffsetStart) && (_curr.ExpandedOffset < ExpandedOffsetStop))
 					{
 						bool _partial = true;
-						if ((_sampleStop > ExpandedOffsetStart) && (_curr.ExpandedOffset < ExpandedOffsetStop))
+						if ((_curr.ExpandedOffset >= ExpandedOffsetStart) && (_sampleStop <= ExpandedOffsetStop))
 							_partial = false;
 						if (IncludePartial || (!_partial))
 						{
@@ -868,11 +868,15 @@ namespace Ralvidor.ObsaNor.Depository
 					{
 						_outOfExclude = true;
 						if (_userColState_Inter)
+						{
 							Occ.Tail.IntervalState &= ~(0x1);
-						Occ.Tail.IntervalState |= (0x1 << 16);
+							Occ.Tail.IntervalState |= (0x1 << 16);
+						}
 						if (_userColState_Intra)
+						{
 							Occ.Tail.IntervalState &= ~(0x2);
-						Occ.Tail.IntervalState |= (0x2 << 16);
+							Occ.Tail.IntervalState |= (0x2 << 16);
+						}
 						Occ.CollapsedOffset = Occ.Tail.CollapsedOffsetStart;
 					}
 					else
@@ -1677,14 +1681,17 @@ namespace Ralvidor.ObsaNor.Depository
 		{
 			if (MediaInfo == null)
 				return null;
-			// Unlike the other segment accessors, this one reads the list without taking
+			// Like the other segment accessors, this one reads the list under
 			// MediaSegmentLocker.
-			if ((MediaInfo.Segments != null) && (MediaInfo.Segments.Count > 0))
+			lock (MediaSegmentLocker)
 			{
-				for (int i = MediaInfo.Segments.Count - 1; i >= 0; i--)
+				if ((MediaInfo.Segments != null) && (MediaInfo.Segments.Count > 0))
 				{
-					if (MediaInfo.Segments[i].TrackID == TrackID)
-						return MediaInfo.Segments[i];
+					for (int i = MediaInfo.Segments.Count - 1; i >= 0; i--)
+					{
+						if (MediaInfo.Segments[i].TrackID == TrackID)
+							return MediaInfo.Segments[i];
+					}
 				}
 			}
 			return null;
@@ -1863,7 +1870,6 @@ namespace Ralvidor.ObsaNor.Depository
 				if (_curr.GlobalType == CD.GlobalOccurrenceType.FilterZone)
 				{
 					_curr.Status = ZoneOccurrenceStatus;
-					break;
 				}
 		}
 
@@ -2160,7 +2166,7 @@ namespace Ralvidor.ObsaNor.Depository
 							else
 								_kill = true;
 
-							if (_curr.Tail.IsCollapsed())
+							if (_kill && _curr.Tail.IsCollapsed())
 								_has = true;
 						}
 						if (!_kill)
