@@ -206,8 +206,8 @@ namespace Ralvidor.ObsaNor.Depository
         {
             if (occ.Tail != null)
             {
-                // The new cluster always gets ID 1, whatever the occurrence holds.
-                var cluster = new TailCluster(1);
+                // The new cluster gets the list's default ID, whatever the occurrence holds.
+                var cluster = new TailCluster(DefaultClusterID);
                 cluster.ExpandedOffsetStart = occ.Tail.ExpandedOffsetStart;
                 cluster.ExpandedOffsetStop = occ.Tail.ExpandedOffsetStop;
                 cluster.CollapsedOffsetStart = occ.Tail.CollapsedOffsetStart;
@@ -265,6 +265,7 @@ namespace Ralvidor.ObsaNor.Depository
                             break;
                         list_to_remove.Add(xtail1);
                         cluster.ExpandedOffsetStop = xtail1.ExpandedOffsetStop;
+                        cluster.ExpandedInputOffsetStop = xtail1.ExpandedInputOffsetStop;
                         break;
                     }
                 }
@@ -278,7 +279,8 @@ namespace Ralvidor.ObsaNor.Depository
 
                 // (2) [T----[C---]---T]   трансформировать C
                 else if (xtail1.ExpandedOffsetStart <= cluster.ExpandedOffsetStart
-                    && xtail1.ExpandedOffsetStop > cluster.ExpandedOffsetStart)
+                    && xtail1.ExpandedOffsetStop > cluster.ExpandedOffsetStart
+                    && xtail1.ExpandedOffsetStop <= cluster.ExpandedOffsetStop)
                 {
                     if (xtail1.ID == cluster.ID)
                     {
@@ -294,7 +296,8 @@ namespace Ralvidor.ObsaNor.Depository
 
                 // (3) T------C---[T----]---C     трансформировать T
                 else if (xtail1.ExpandedOffsetStart < cluster.ExpandedOffsetStop
-                    && xtail1.ExpandedOffsetStop >= cluster.ExpandedOffsetStop)
+                    && xtail1.ExpandedOffsetStop >= cluster.ExpandedOffsetStop
+                    && xtail1.ExpandedOffsetStart >= cluster.ExpandedOffsetStart)
                 {
                     if (xtail1.ID == cluster.ID)
                     {
