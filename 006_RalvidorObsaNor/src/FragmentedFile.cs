@@ -433,12 +433,25 @@ namespace Ralvidor.ObsaNor
 
                 try
                 {
-                    // The return value of Read is ignored, so Processed counts the requested
-                    // bytes, not the bytes actually delivered.
-                    int ReadCount = OwnerPart.stream.Read(Buffer, (int)ProcessedLocal, (int)PieceProcessed);
+                    // Read may deliver fewer bytes than requested, so it is repeated until the
+                    // piece is filled or the stream ends.
+                    int ReadCount = 0;
+                    while (ReadCount < PieceProcessed)
+                    {
+                        int n = OwnerPart.stream.Read(Buffer, (int)ProcessedLocal + ReadCount, (int)PieceProcessed - ReadCount);
+                        if (n <= 0)
+                            break;
+                        ReadCount += n;
+                    }
+                    if (ReadCount < PieceProcessed)
+                    {
+                        PieceProcessed = ReadCount;
+                        EOF_Count = true;
+                    }
                 }
                 catch (FileFormatException)
                 {
+                    return false;
                 }
 
                 Processed += PieceProcessed;
