@@ -718,6 +718,17 @@ namespace Ralvidor.ObsaNor
 
             bool result = CloseDocument_(0, resultFlushEnabled);
 
+            if (!result)
+            {
+                try
+                {
+                    this.filepackage.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }
+
             // The field is cleared even when closing failed, so the document is always treated as
             // closed afterwards.
             this.filepackage = null;
@@ -818,6 +829,10 @@ namespace Ralvidor.ObsaNor
                 }
                 this.filepackage = DestinationPackage;
                 this.documentFileName = dest_filename;
+            }
+            else
+            {
+                DestinationPackage.Close();
             }
         }
 
@@ -1113,22 +1128,25 @@ namespace Ralvidor.ObsaNor
         {
             //Signature and version verification
 
-            this.root = (GARLARARoot)this.ReadHeader(typeof(GARLARARoot), RootFileName, Filepackage, true);
+            Exception headerError = null;
+            this.root = this.ReadRootHeader(RootFileName, ref headerError);
 
             if (this.root == null)
             {
-                // A null here means the part is missing. A part that exists but is unreadable
-                // throws from ReadHeader instead of falling through to the backup.
-                this.root = (GARLARARoot)this.ReadHeader(typeof(GARLARARoot), RootBakFileName, Filepackage, true);
+                // A null here means the part is missing or unreadable, so the backup copy and then
+                // the reserved copy are tried next.
+                this.root = this.ReadRootHeader(RootBakFileName, ref headerError);
                 if (this.root == null)
                 {
-                    this.root = (GARLARARoot)this.ReadHeader(typeof(GARLARARoot), RootReservedFileName, Filepackage, true);
+                    this.root = this.ReadRootHeader(RootReservedFileName, ref headerError);
                     if (this.root == null)
                     {
 
                         if (GuessRootParametersEnabled)
                             this.root = this.DetectRootParameters();
 
+                        if (this.root == null && headerError != null)
+                            throw headerError;
                         if (this.root == null)
                             CommonProc.RaiseEncodedException((uint)GARLARAExceptionCode.File_ReadRootRestorationFailed, null);
                     }
@@ -1138,6 +1156,22 @@ namespace Ralvidor.ObsaNor
             // The evoked-potential header is optional. A missing part leaves ERProot null, and
             // ValidateERPRoot can fill it in later.
             this.ERProot = (ERPRoot)this.ReadHeader(typeof(ERPRoot), ERPRootFileName, Filepackage, false);
+        }
+
+        private GARLARARoot ReadRootHeader(string filename, ref Exception firstError)
+        {
+            try
+            {
+                return (GARLARARoot)this.ReadHeader(typeof(GARLARARoot), filename, Filepackage, true);
+            }
+            catch (EncodedException ex)
+            {
+                if (ex.Code != (uint)GARLARAExceptionCode.File_ReadRootRestorationFailed)
+                    throw;
+                if (firstError == null)
+                    firstError = ex;
+                return null;
+            }
         }
 
         object ReadHeader(Type RootObjectType, string filename, Package package, bool ValidateHeader)
@@ -1343,13 +1377,14 @@ namespace Ralvidor.ObsaNor
         }
 
         /// <summary>
-        /// Returns true whenever the outer try completes. Errors opening the stream, serializing or
-        /// flushing are each swallowed by their own catch, so true does not prove the header was
-        /// written.
+        /// Returns true only when the header was serialized and flushed without error. Errors
+        /// opening the stream, serializing or flushing are each caught by their own catch and make
+        /// the result false.
         /// </summary>
         public static bool WriteHeaderObject(object rootobject, Type RootObjectType, string filename, Package package, bool ThrowException, string filename_bak = null)
         {
             bool result = false;
+            bool failed = false;
             Stream stream = null;
             try
             {
@@ -1388,7 +1423,7 @@ namespace Ralvidor.ObsaNor
                 }
 
                 // PostSerialize is called after Serialize even when serialization failed, because
-                // that failure is swallowed.
+                // that failure is caught here.
                 RootObject RootObject0 = rootobject as RootObject;
                 if (RootObject0 != null)
                 {
@@ -1401,6 +1436,7 @@ namespace Ralvidor.ObsaNor
                 }
                 catch
                 {
+                    failed = true;
                     
                 }
 
@@ -1418,10 +1454,11 @@ namespace Ralvidor.ObsaNor
                 }
                 catch
                 {
+                    failed = true;
                     
                 }
 
-                result = true;
+                result = !failed;
             }
             catch (Exception ex)
             {
@@ -1864,10 +1901,10 @@ namespace Ralvidor.ObsaNor
 
                     if (BinaryWriteMode && HeadersWriteRequested)
                     {
-                        this.WriteAllHeaders(this.filepackage, HeadersWriteRequestedBackUpEnabled);
-                        // The request flag is cleared only after the write, so a request arriving
-                        // during the write may be lost.
+                        // The request flag is cleared before the write, so a request arriving
+                        // during the write is kept for the next block.
                         HeadersWriteRequested = false;
+                        this.WriteAllHeaders(this.filepackage, HeadersWriteRequestedBackUpEnabled);
                     }
 
                     if (InitialWrite)
@@ -2032,8 +2069,8 @@ namespace Ralvidor.ObsaNor
 
         /// <summary>
         /// Writes each non-null report section into its own part. CreatePart throws if the part
-        /// already exists. All errors are swallowed, so a second call writes nothing and reports no
-        /// failure.
+        /// already exists. Errors are passed on to the caller, so a second call fails and reports
+        /// the failure.
         /// </summary>
         public void AddErpReport(ReportCollector report, EPSignalInfo epSignalInfo, string testAdapted,
             string exception = null)
@@ -2128,6 +2165,7 @@ namespace Ralvidor.ObsaNor
             }
             catch
             {
+                throw;
             }
         }
 
