@@ -33,7 +33,7 @@ namespace Ralvidor.ObsaNor
         /// <returns></returns>
         public bool ReadNewData(long Tick, DataReadMode Mode)
         {
-            if(HostDataSource.ReadViewData != null)
+            if(HostDataSource != null && HostDataSource.ReadViewData != null)
             {
                 if (HostDataSource.ReadViewData(HostDataSource, Tick, Mode))
                     return true;
