@@ -310,8 +310,8 @@ namespace Ralvidor.ObsaNor
     }
 
     /// <summary>
-    /// DeviceIndex -1 matches any device. On a miss the scan uses the ID built from DeviceIndex, so
-    /// -1 is passed to ConstructID as a real device number.
+    /// DeviceIndex -1 matches any device. On a miss the scan uses the ID built from DeviceIndex, or
+    /// matches any source when DeviceIndex is -1.
     /// </summary>
     private int GetFirstChannelIndexFast(UID uid, int DeviceIndex)
     {
@@ -333,7 +333,7 @@ namespace Ralvidor.ObsaNor
           }
         }
       }
-      String DataSourceID=DataSource.ConstructID(DeviceIndex);
+      String DataSourceID = DeviceIndex == -1 ? null : DataSource.ConstructID(DeviceIndex);
 
       return GetFirstChannelIndex(uid, DataSourceID);
     }
