@@ -187,9 +187,9 @@ namespace Ralvidor.ObsaNor
             }
             catch (Exception E)
             {
-                // The failure message is built but never reported, so save errors are silently
-                // swallowed.
+                // The failure message is passed on to the caller with the original exception.
                 string Message = "MediaInformation. Save As " + fileName + "/n" + E.ToString();
+                throw new IOException(Message, E);
             }
         }
         #endregion
