@@ -99,11 +99,11 @@ namespace Ralvidor.ObsaNor
         [XmlElement(ElementName = "Open")]               public string __OpenDateTime { get { return XmlConvert.ToString(OpenDateTime, XmlDateTimeSerializationMode.RoundtripKind); } set { DateTimeOffset res = new DateTimeOffset(); if (DateTimeOffset.TryParse(value, out res)) OpenDateTime = res.DateTime; } }
 
         /// <summary>
-        /// Has a setter and no getter, so the serializer can read "Start" but never writes it. One
+        /// Its getter returns null, so the serializer can read "Start" but never writes it. One
         /// stored value fills all four start fields through SetStartDateTime, and unparsable text
         /// sets them all to DateTime.MinValue.
         /// </summary>
-        [XmlElement(ElementName = "Start")]              public string __StartDateTime { set { DateTime start = DateTime.MinValue; DateTimeOffset res = new DateTimeOffset(); if (DateTimeOffset.TryParse(value, out res)) start = res.DateTime; SetStartDateTime(start); } }
+        [XmlElement(ElementName = "Start")]              public string __StartDateTime { get { return null; } set { DateTime start = DateTime.MinValue; DateTimeOffset res = new DateTimeOffset(); if (DateTimeOffset.TryParse(value, out res)) start = res.DateTime; SetStartDateTime(start); } }
         /// <summary>
         /// The chained assignment gives the global and local, record and input start times one and
         /// the same value.
