@@ -2,6 +2,7 @@ namespace Ralvidor.ObsaNor
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Xml.Serialization;
     using Ralvidor.CommonData;
@@ -286,9 +287,9 @@ namespace Ralvidor.ObsaNor
 
             patdata.SetValue(PatInfoID.FName,    "TEST_PATIENT_NAME");
             patdata.SetValue(PatInfoID.Sex,      "TEST_PATIENT_GENDER");
-            // Culture-dependent ToString. The result may not match the dd.MM.yyyy format declared
+            // Written in the invariant culture so it matches the dd.MM.yyyy format declared
             // on the next line.
-            patdata.SetValue(PatInfoID.BirthDate, new DateTime(1950, 01, 01).ToString());
+            patdata.SetValue(PatInfoID.BirthDate, new DateTime(1950, 01, 01).ToString("dd.MM.yyyy", CultureInfo.InvariantCulture));
             patdata.SetValue(PatInfoIDEx.BirthDateFormat, @"dd.MM.yyyy");
 
             patdata.SetValue(PatInfoIDEx.Organization, "TEST_ORGANIZATION");            
