@@ -163,7 +163,7 @@ namespace Ralvidor.ObsaNor
                     Console.WriteLine("Stop is EXCEED total stop. its last segment");
                 }
                 lastSegment = true;
-                if (!variableLengthLastEnabled)
+                if (!variableLengthLastEnabled || subIntervalTickStart >= intervalTickStop)
                 {
                     return null;
                 }
