@@ -122,9 +122,9 @@ public partial class Session
 						}
 						else
 						{
-							// With no exclusion list the read position is reset to zero on every
-							// pass, not advanced.
-							origSampleCounter = 0;
+							// With no exclusion list the read position follows the visible
+							// samples read so far.
+							origSampleCounter = remStart + totalRead;
 							nextInterval = -1;
 						}
 
@@ -863,14 +863,9 @@ public partial class Session
 				{
 					if (primary_inputChannel.DeviceIndex == 0)
 					{
-						// In this branch WarningInsubstantialREF is set unless the matching error
+						// In this branch WarningInsubstantialREF is set unless either error
 						// bit is already present.
-						if ((output & LeadJointType.ErrorBusyElectrode) == 0)
-						{
-							output |= LeadJointType.WarningInsubstantialREF;
-						}
-
-						if ((output & LeadJointType.ErrorSlaveElectrode) == 0)
+						if ((output & (LeadJointType.ErrorBusyElectrode | LeadJointType.ErrorSlaveElectrode)) == 0)
 						{
 							output |= LeadJointType.WarningInsubstantialREF;
 						}
