@@ -183,6 +183,7 @@ namespace Ralvidor.ObsaNor
                 {
                     foreach (DataSource source in SourceInput.DataSources)
                     {
+                        w = w.Clone() as ViewCompositeChannel;
                         allow = AddLead(destview, w, SourceInput, source.ID, DisplayNonEEGEnabled);
                     }
                 }
@@ -726,13 +727,16 @@ namespace Ralvidor.ObsaNor
             long TargetTic = OriginalTic;
             // ProcessLock is a shared flag polled every millisecond, not a real lock. Every path
             // that sets it must clear it in a finally block, or all later readers wait forever.
-            while (SharedParameters.ProcessLock == true)
+            lock (SharedParameters)
             {
-                Thread.Sleep(1);
+                while (SharedParameters.ProcessLock == true)
+                {
+                    Thread.Sleep(1);
+                }
+                SharedParameters.ProcessLock = true;
             }
             try
             {
-                SharedParameters.ProcessLock = true;
 
                 DataMatrixBase matrix = viewdatasource.AccessMatrix();
                 int Direction = 0;
