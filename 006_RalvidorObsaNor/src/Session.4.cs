@@ -375,8 +375,15 @@ namespace Ralvidor.ObsaNor
         {
             // Busy-waits on the shared flag so only one reprocessing pass runs at a time; the flag
             // is cleared in finally, so an exception in filtering or view processing never leaves
-            // it set. The check and the set are separate steps, not one atomic operation.
-            while (SharedParameters.ProcessLock) { System.Threading.Thread.Sleep(1); }
+            // it set. The check and the set are done together under a lock.
+            while (true)
+            {
+                lock (SharedParameters)
+                {
+                    if (!SharedParameters.ProcessLock) { SharedParameters.ProcessLock = true; break; }
+                }
+                System.Threading.Thread.Sleep(1);
+            }
             try
             {
                 SharedParameters.ProcessLock = true;
