@@ -441,7 +441,7 @@ namespace Ralvidor.ObsaNor
 
 			Parameters.MultiThreadingEnabled = true;
 
-			if (Parameters.MultiThreadingEnabled)
+			if (Parameters.MultiThreadingEnabled && ProcessMode == (int)DataProcessMode.Play)
 			{
 				if (ProcessMode == (int)DataProcessMode.Play)
 				{
