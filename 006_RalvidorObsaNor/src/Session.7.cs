@@ -434,8 +434,8 @@ namespace Ralvidor.ObsaNor {
         }
         
         public ProcessTickInterval GetProcessIntervalForTime(long MSStart, long MSStop, bool UpdateOffsets = true) {
-            var ExpandedTickStart = Parameters.SecondsToTicks(MSStart * 1000d);
-            var ExpandedTickStop = Parameters.SecondsToTicks(MSStop * 1000d);
+            var ExpandedTickStart = Parameters.SecondsToTicks(MSStart / 1000d);
+            var ExpandedTickStop = Parameters.SecondsToTicks(MSStop / 1000d);
             
             var ptitem = new ProcessTickInterval(this);
             ptitem.SetExpandedOffsets(ExpandedTickStart, ExpandedTickStop, UpdateOffsets);
