@@ -162,9 +162,9 @@ namespace Ralvidor.ObsaNor
                 return _internal_items.GetEnumerator();
             }
 
-            // Returns null rather than an empty enumerator, so a foreach over a list that was
-            // never created throws.
-            return null;
+            // Returns an empty enumerator, so a foreach over a list that was never created does
+            // nothing.
+            return Enumerable.Empty<T>().GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
@@ -174,7 +174,7 @@ namespace Ralvidor.ObsaNor
                 return _internal_items.GetEnumerator();
             }
 
-            return null;
+            return Enumerable.Empty<T>().GetEnumerator();
         }
 
         #region Calculation Functions
@@ -191,8 +191,8 @@ namespace Ralvidor.ObsaNor
             {
                 // Linear interpolation in integer arithmetic. For example, tick 150 between nodes
                 // at 100 and 200 with times 1000 and 3000 gives 50*2000/100+1000 = 2000. The
-                // product can overflow for large DateTime tick spans.
-                return (Tick - Ticks1) * (TimeTicks2 - TimeTicks1) / ticksDif + TimeTicks1;
+                // product is formed in decimal so large DateTime tick spans do not overflow.
+                return (long)((decimal)(Tick - Ticks1) * (TimeTicks2 - TimeTicks1) / ticksDif) + TimeTicks1;
             }
         }
 
@@ -269,7 +269,7 @@ namespace Ralvidor.ObsaNor
             return Result;
         }
 
-        private int GetItemIndex_ForTicks(int Ticks)
+        private int GetItemIndex_ForTicks(long Ticks)
         {
             int Result = -1;
 
@@ -294,9 +294,9 @@ namespace Ralvidor.ObsaNor
 
         public DateTime GetAbsoluteTime_ForInputOffset(long Input_Ticks)
         {
-            // The value is cast to int before the search, so input positions above int.MaxValue
-            // wrap and select the wrong node.
-            int Index_left = GetItemIndex_ForInputTicks((int)Input_Ticks);
+            // The value is searched as a long, so input positions above int.MaxValue select the
+            // right node.
+            int Index_left = GetItemIndex_ForInputTicks(Input_Ticks);
             TimeNode Node_left = null;
             // The left node is the bracketing node at or before the position. A node whose
             // absolute time is MinValue has no established time and is ignored.
@@ -309,7 +309,7 @@ namespace Ralvidor.ObsaNor
                 }
             }
             TimeNode Node_right = null;
-            if (Index_left + 1 >= 0 && Index_left + 1 < _internal_items.Count)
+            if (Index_left + 1 >= 0 && Index_left + 1 < Count)
             {
                 Node_right = _internal_items[Index_left + 1] as TimeNode;
                 if (Node_right.GetTime(kind) == DateTime.MinValue)
@@ -375,9 +375,8 @@ namespace Ralvidor.ObsaNor
 
         public DateTime GetAbsoluteTime_ForRecOffset(long RecTicks)
         {
-            // Same lookup as the input-position version, but keyed on RecTicks, with the same int
-            // truncation.
-            int Index_left = GetItemIndex_ForTicks((int)RecTicks);
+            // Same lookup as the input-position version, but keyed on RecTicks.
+            int Index_left = GetItemIndex_ForTicks(RecTicks);
             TimeNode Node_left = null;
             if (Index_left >= 0 && Index_left < _internal_items.Count)
             {
@@ -388,7 +387,7 @@ namespace Ralvidor.ObsaNor
                 }
             }
             TimeNode Node_right = null;
-            if (Index_left + 1 >= 0 && Index_left + 1 < _internal_items.Count)
+            if (Index_left + 1 >= 0 && Index_left + 1 < Count)
             {
                 Node_right = _internal_items[Index_left + 1] as TimeNode;
                 if (Node_right.GetTime(kind) == DateTime.MinValue)
@@ -450,8 +449,7 @@ namespace Ralvidor.ObsaNor
 
         public long GetOffset_ForRecTicks(DateTime TargetTime)
         {
-            // The search is by CorrectedTime, but the interpolation below uses GetTime(Absolute)
-            // of the same nodes.
+            // The search and the interpolation below both use CorrectedTime of the same nodes.
             int Index_left = GetItemIndex_ForCorrectedTime(TargetTime);
             TimeNode Node_left = null;
             if (Index_left >= 0 && Index_left < _internal_items.Count)
@@ -463,7 +461,7 @@ namespace Ralvidor.ObsaNor
                 }
             }
             TimeNode Node_right = null;
-            if (Index_left + 1 >= 0 && Index_left + 1 < _internal_items.Count)
+            if (Index_left + 1 >= 0 && Index_left + 1 < Count)
             {
                 Node_right = _internal_items[Index_left + 1] as TimeNode;
                 if (Node_right.GetTime(kind) == DateTime.MinValue)
@@ -496,7 +494,7 @@ namespace Ralvidor.ObsaNor
             }
             else
             {
-                return GetOffset(TargetTime.Ticks, Node_left.RecTicks, Node_right.RecTicks, Node_left.GetTime(kind).Ticks, Node_right.GetTime(kind).Ticks);
+                return GetOffset(TargetTime.Ticks, Node_left.RecTicks, Node_right.RecTicks, Node_left.CorrectedTime.Ticks, Node_right.CorrectedTime.Ticks);
             }
         }
 
@@ -513,7 +511,7 @@ namespace Ralvidor.ObsaNor
                 }
             }
             TimeNode Node_right = null;
-            if (Index_left + 1 >= 0 && Index_left + 1 < _internal_items.Count)
+            if (Index_left + 1 >= 0 && Index_left + 1 < Count)
             {
                 Node_right = _internal_items[Index_left + 1] as TimeNode;
                 if (Node_right.GetTime(kind) == DateTime.MinValue)
@@ -542,7 +540,7 @@ namespace Ralvidor.ObsaNor
             }
             else
             {
-                return GetOffset(TargetTime.Ticks, Node_left.InputTicks, Node_right.InputTicks, Node_left.GetTime(kind).Ticks, Node_right.GetTime(kind).Ticks);
+                return GetOffset(TargetTime.Ticks, Node_left.InputTicks, Node_right.InputTicks, Node_left.CorrectedTime.Ticks, Node_right.CorrectedTime.Ticks);
             }
         }
         #region ICloneable Members
@@ -568,7 +566,7 @@ namespace Ralvidor.ObsaNor
         }
         #endregion
         /// <summary>
-        /// Every conversion reads the absolute time of the nodes.
+        /// Every conversion checks the absolute time of the nodes.
         /// </summary>
         private const TimeKind kind = TimeKind.Absolute;
     }
