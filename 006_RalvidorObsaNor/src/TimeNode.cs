@@ -41,7 +41,7 @@ namespace Ralvidor.ObsaNor
         /// <summary>
         /// Абсолютное время (UTC) установки отметки.
         /// </summary>
-        [XmlAttribute(AttributeName = "Timer")] public string __ExactTime { get { return XmlConvert.ToString(ExactTime, XmlDateTimeSerializationMode.RoundtripKind); } set { DateTimeOffset res = new DateTimeOffset(); if (DateTimeOffset.TryParse(value, out res)) ExactTime = res.DateTime; } }
+        [XmlAttribute(AttributeName = "Timer")] public string __ExactTime { get { return XmlConvert.ToString(ExactTime, XmlDateTimeSerializationMode.RoundtripKind); } set { DateTimeOffset res = new DateTimeOffset(); if (DateTimeOffset.TryParse(value, out res)) ExactTime = value.EndsWith("Z") ? DateTime.SpecifyKind(res.DateTime, DateTimeKind.Utc) : res.DateTime; } }
         /// <summary>
         /// Корректные время (Локальное) установки отметки.
         /// </summary>
