@@ -23,7 +23,7 @@ namespace Ralvidor.Converters.EDF
         public static List<EDFChannel> ToList(string s, int ns)
         {
             int field = 0;
-            channels = new List<EDFChannel>();
+            List<EDFChannel> channels = new List<EDFChannel>();
             EDFChannel edfChannel;
             System.Globalization.CultureInfo cc = System.Globalization.CultureInfo.InvariantCulture;
             int[] c = new Int32[fields.Length];
