@@ -40,7 +40,8 @@ namespace Ralvidor.Converters.Export.Services
             if (!string.IsNullOrEmpty(destDir))
             {
                 if (!System.IO.Directory.Exists(destDir)) yield break;
-                WindowsIdentity iden = WindowsIdentity.GetCurrent();
+                using (WindowsIdentity iden = WindowsIdentity.GetCurrent())
+                {
                 WindowsPrincipal principal = new WindowsPrincipal(iden);
                 // Rules are fetched as SIDs so they can be tested against the current user's
                 // groups; inherited rules are included.
@@ -52,13 +53,17 @@ namespace Ralvidor.Converters.Export.Services
                         yield return rule;
 
                 }
+                }
             }
         }
 
         public static bool VerifyIsAdmin()
         {
-            var id = new WindowsPrincipal(WindowsIdentity.GetCurrent());
-            return id.IsInRole(WindowsBuiltInRole.Administrator);
+            using (WindowsIdentity iden = WindowsIdentity.GetCurrent())
+            {
+                var id = new WindowsPrincipal(iden);
+                return id.IsInRole(WindowsBuiltInRole.Administrator);
+            }
         }
         /// <summary>
         /// Функция добавляет возможность объекту GUI загружать иконки.
@@ -72,9 +77,9 @@ namespace Ralvidor.Converters.Export.Services
                 System.IO.DirectoryInfo directory = new System.IO.DirectoryInfo(_folder);
 
                 DirectorySecurity directorySecurity = directory.GetAccessControl();
-                // The rule granted is ReadData only, inherited by subfolders and files. Every
+                // The rule granted is Write, inherited by subfolders and files. Every
                 // failure is swallowed, so the caller gets no error.
-                directorySecurity.AddAccessRule(new FileSystemAccessRule(currentUser.Name, System.Security.AccessControl.FileSystemRights.ReadData, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, PropagationFlags.None, System.Security.AccessControl.AccessControlType.Allow));
+                directorySecurity.AddAccessRule(new FileSystemAccessRule(currentUser.Name, System.Security.AccessControl.FileSystemRights.Write, System.Security.AccessControl.InheritanceFlags.ContainerInherit | System.Security.AccessControl.InheritanceFlags.ObjectInherit, PropagationFlags.None, System.Security.AccessControl.AccessControlType.Allow));
                 directory.SetAccessControl(directorySecurity);
 
             }
