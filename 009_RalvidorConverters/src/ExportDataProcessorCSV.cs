@@ -74,11 +74,11 @@ namespace Ralvidor.Converters
             {
                 return "";
             }
-            // Embedded quote characters are not doubled, so only the divider triggers quoting.
-            if (s.Contains(Divider))
+            // Embedded quote characters are doubled; the divider, quotes and line breaks trigger quoting.
+            if (s.Contains(Divider) || s.Contains('"') || s.Contains('\n') || s.Contains('\r'))
             {
                 // The culture argument has no placeholder and does not affect the output.
-                return string.Format("\"{0}\"", s, CultureInfo.InvariantCulture);
+                return string.Format("\"{0}\"", s.Replace("\"", "\"\""), CultureInfo.InvariantCulture);
             }
             return (s);
         }
