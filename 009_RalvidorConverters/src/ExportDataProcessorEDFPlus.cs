@@ -207,7 +207,7 @@ namespace Ralvidor.Converters
             {
                 // Only the first letter is kept, then mapped from Latin or Cyrillic M/F onto EDF's
                 // M, F or X.
-                if (gender.Length > 1) gender = gender.Substring(0, 1).ToUpper();
+                gender = gender.Substring(0, 1).ToUpper();
                 if ((gender == "м") || (gender == "M") || (gender == "М")) gender = "M";
                 else if ((gender == "ж") || (gender == "Ж") || (gender == "F")) gender = "F";
                 else gender = "X";
@@ -373,7 +373,7 @@ namespace Ralvidor.Converters
                         dHighCutValue = lg.HighCut.Freq;
                         dNotchValue = lg.Notch.Freq;
 
-                        strFilterParameters = "HP:" + dLowCutValue.ToString() + "Hz LP:" + dHighCutValue.ToString() + "Hz NF:" + dNotchValue.ToString() + "Hz";
+                        strFilterParameters = "HP:" + dLowCutValue.ToString(CultureInfo.InvariantCulture) + "Hz LP:" + dHighCutValue.ToString(CultureInfo.InvariantCulture) + "Hz NF:" + dNotchValue.ToString(CultureInfo.InvariantCulture) + "Hz";
                     }
                     else
                     {
@@ -522,6 +522,7 @@ namespace Ralvidor.Converters
             foreach (Wrapper wrapper in ProcessWrappersList)
             {
                 UTID uidType = UIDDefaultsEx.GetType(wrapper.channel_.UID);
+                Array.Clear(target_data.data_byte, 0, block_size);
                 var bd = wrapper.GetDataBox();
                 if (bd != null)
                 {
@@ -584,11 +585,12 @@ namespace Ralvidor.Converters
                         }
                     }
                     // Channels are written in ProcessWrappersList order, so the order must match
-                    // the header's channel descriptions. A wrapper with no data box writes nothing
-                    // for this block, and the record then comes out shorter than the header
+                    // the header's channel descriptions. A wrapper with no data box writes a
+                    // block of zeros, so the record keeps the size the header
                     // declares.
                     stream.Write(target_data.data_byte, 0, block_size);
                 }
+                else stream.Write(target_data.data_byte, 0, block_size);
             }
 
             if (AnnotationsEnabled)
