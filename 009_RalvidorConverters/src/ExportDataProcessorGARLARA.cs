@@ -342,7 +342,8 @@ namespace Ralvidor.Converters
                 else
                     MediaRequired = false;
             }
-            else
+
+            if (!MediaRequired)
             {
                 mediafilelist = null;
             }
@@ -488,7 +489,7 @@ namespace Ralvidor.Converters
             if (session.ViewOriginal != null)
                 tgtsession.ViewOriginal = session.ViewOriginal.Clone() as ViewComposite;
             else
-                tgtsession.ViewOriginal = session.View.Clone() as ViewComposite;
+                tgtsession.ViewOriginal = (session.View != null) ? session.View.Clone() as ViewComposite : null;
 
             tgtsession.Depository = CloneSourceDepository(KeepOccurrencesAsIs, KeepSpacialFilter, KeepMediaInfo, KeepTimeNodes);
 
@@ -777,7 +778,7 @@ namespace Ralvidor.Converters
 
                                     for (int k = 0; k < SegmentExpandedLength; k += 250)
                                     {
-                                        for (int q = 0; q < 250; q++)
+                                        for (int q = 0; (q < 250) && (k + q < SegmentExpandedLength); q++)
                                         {
                                             int iData = iBuilder.segment_data[channel][k + q];
                                             dataBox.union.data_int[(tgtOffset + q) * lines + channel] = iData;
@@ -1179,8 +1180,8 @@ namespace Ralvidor.Converters
                 FileInfo[] files = _di.GetFiles();
                 foreach (FileInfo _fileInfo in files)
                 {
-                    if ((_fileInfo.Attributes != FileAttributes.Hidden)
-                            && (_fileInfo.Attributes != FileAttributes.System)
+                    if (((_fileInfo.Attributes & FileAttributes.Hidden) == 0)
+                            && ((_fileInfo.Attributes & FileAttributes.System) == 0)
                             )
                     {
                         if ((_fileInfo.Extension == @".mkv")
@@ -1196,8 +1197,8 @@ namespace Ralvidor.Converters
 
                 foreach (DirectoryInfo _directoryInfo in directories)
                 {
-                    if ((_directoryInfo.Attributes != FileAttributes.Hidden)
-                            && (_directoryInfo.Attributes != FileAttributes.System)
+                    if (((_directoryInfo.Attributes & FileAttributes.Hidden) == 0)
+                            && ((_directoryInfo.Attributes & FileAttributes.System) == 0)
                             )
                     {
                         PopulateMediaFilesList(_directoryInfo.FullName, filelist);
