@@ -182,7 +182,8 @@ namespace Ralvidor.Converters
 		/// </summary>
 		public override bool PostProcessData()
 		{
-			fs.Dispose();
+			if (fs != null)
+				fs.Dispose();
 
 			// The tools form a chain and run in order. TalElCM01 turns the electrode names into
 			// the .xyz coordinates, LORETAoperator1 turns the .xyz into the .tm matrix, and
