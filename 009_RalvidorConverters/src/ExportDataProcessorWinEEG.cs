@@ -129,10 +129,10 @@ namespace Ralvidor.Converters
             if (datasource != null && StimSegmentLength > datasource.WindowSamples)
                 StimSegmentLength = datasource.WindowSamples;
 
-            // The division is done on longs before the cast, so the result is already truncated.
-            // For example 150000 ticks with 60000 per segment gives 2 extra sub-processings, while
-            // the stimulus loop in CreateHeader actually runs 3 windows.
-            int s_count = CommonProc.FloorDown((double)((EndTick - StartTick) / StimSegmentLength));
+            // The stimulus loop in CreateHeader runs one window per started segment, so the count
+            // is rounded up. For example 150000 ticks with 60000 per segment gives 3 extra
+            // sub-processings, matching the 3 windows the loop runs.
+            int s_count = (int)Math.Ceiling((double)(EndTick - StartTick) / StimSegmentLength);
 
             SubProcessingsCount += s_count;
             AdvanceMode = ProgressAdvanceMode.OnIlterationEnd;
@@ -631,6 +631,10 @@ namespace Ralvidor.Converters
             EEGFileStartDateTime = ExportImportService.GetStartDate(session, StartTick);
             MainInputDataSource = session.Input.GetDataRelatedDataSource();
 
+            // Emitters that get no channel record are dropped, so the record count and the
+            // sample frames agree with RawChannelCount.
+            EmitterChannels.RemoveAll(emitter => emitter.DataSourceID != MainInputDataSource.ID || ExportImportService.GetInputChannelFlag(emitter.UID) == -1);
+
             // One is added for the event channel, which is always appended after the emitters,
             // even when the session has no event channel.
             RawChannelCount = EmitterChannels.Count + 1;
@@ -730,9 +734,10 @@ namespace Ralvidor.Converters
 
             if (WinEEGFile.EEGStims != null)
                 foreach (EEGStim stim in WinEEGFile.EEGStims) BinarySerializer.WriteStruct(stream, stim);
-            // The extension block is written here even in compatibility mode, where DataOffset
-            // does not leave room for it.
-            BinarySerializer.WriteStruct(stream, WinEEGFile.HeaderExtentions);
+            // The extension block is written only outside compatibility mode, since there
+            // DataOffset does not leave room for it.
+            if (CompabilityModeEnabled == false)
+                BinarySerializer.WriteStruct(stream, WinEEGFile.HeaderExtentions);
 
             return true;
         }
@@ -997,7 +1002,7 @@ namespace Ralvidor.Converters
                 WinEEGFile.Header.StimulatorsOffset = WinEEGFile.Header.LabelsInfoOffset + WinEEGFile.Header.LabelsCount * 32;
             }
 
-            int nextOffset = WinEEGFile.Header.StimulatorsOffset;
+            int nextOffset = WinEEGFile.Header.StimulatorsOffset + WinEEGFile.Header.StimulatorsCount * 8;
 
             // Compatibility output has no header extension, so sample data starts right after the
             // stimuli.
@@ -1309,9 +1314,8 @@ namespace Ralvidor.Converters
                 probe_name = " ";
             if (string.IsNullOrEmpty(probe_name))
                 probe_name = "-";
-            // The stored length is never below 25, and the name buffer holds 25 characters. The
-            // result is always exactly 25 unless the name is longer than that.
-            probe.NameLength = (short)Math.Max(probe_name.Length, ProbeLengthMax);
+            // The name buffer holds 25 characters, and the stored length is always exactly 25.
+            probe.NameLength = (short)Math.Min(Math.Max(probe_name.Length, ProbeLengthMax), ProbeLengthMax);
 
             FixedBuffers.WriteCPPString(probe.Name, probe_name + " " + ProbeOccurence.AbsoluteDateTime.ToString("HH:mm:ss"), ProbeLengthMax, null);
 
@@ -1436,8 +1440,10 @@ namespace Ralvidor.Converters
         {
             if (Document.ERProot.Tests.Count == 0)
                 return;
-            // First throws if no test has this occurrence's name.
-            ERPTest = Document.ERProot.Tests.First(test => test.Name == _eRPOccurence.Name);
+            // An occurrence whose test is no longer in the document is skipped.
+            ERPTest = Document.ERProot.Tests.FirstOrDefault(test => test.Name == _eRPOccurence.Name);
+            if (ERPTest == null)
+                return;
             // Trials lying exactly on the start tick are excluded by the strict comparison.
             ERPTrials = session.Depository.Occurrences.OfType<ERPTrialOccurrence>()
                 .Where(trial => trial.TestName == ERPTest.Name &&
