@@ -45,7 +45,8 @@ namespace Ralvidor.Converters.Import
 
 		public bool InitializeFileProcessing()
 		{
-			CreateDestinationGARLARAFile();
+			if (CreateDestinationGARLARAFile() == false)
+				return false;
 
 			return OpenSourceFile();
 		}
@@ -299,7 +300,11 @@ namespace Ralvidor.Converters.Import
 			ErrorCode = 0;
 
 			if (InitializeFileProcessing() == false)
+			{
+				if (TargetGARLARADoc != null)
+					FinalizeFileProcessing();
 				return;
+			}
 
 			if (PreProcessData(false))
 				PostProcessData();
