@@ -711,7 +711,12 @@ namespace Ralvidor.Converters.Import
             {
                 // Reads one whole data record; its size is the sum of all channels' samples times
                 // 2 bytes.
-                sourcestream.Read(blockdata.data_byte, 0, blockdata.data_byte.Length);
+                int got = 0, n;
+                while (got < blockdata.data_byte.Length &&
+                    (n = sourcestream.Read(blockdata.data_byte, got, blockdata.data_byte.Length - got)) > 0)
+                    got += n;
+                if (got < blockdata.data_byte.Length)
+                    break;
                 bool b1 = true;
                 try
                 {
@@ -728,11 +733,11 @@ namespace Ralvidor.Converters.Import
                 }
                 // WriteData(false) advances every uniform by one block and flushes those whose
                 // buffer is full.
-                WriteData(false);
+                if (!WriteData(false))
+                    return false;
             }
             // Flushes the partly filled buffers left after the last block or a cancel.
-            WriteData(true);
-            return true;
+            return WriteData(true);
         }
 
         bool WriteData(bool Forced)
@@ -753,14 +758,18 @@ namespace Ralvidor.Converters.Import
                     if ((actualSize == u.OutData.data_byte.Length) || Forced)
                     {
                         u.OutDataTicksOffset = 0;
-                        if (u.dataSource != null && TargetGARLARADoc != null)
+                        // An empty buffer (a forced flush right after a full step) has nothing to write.
+                        if (u.dataSource != null && TargetGARLARADoc != null && actualSize > 0)
                         {
                             int count = u.OutData.data_byte.Length;
                             if (actualSize < count)
                                 count = actualSize;  // forsed
                             GARLARADocument.WriteToBinaryError err = TargetGARLARADoc.WriteToBinary(u.dataSource, u.OutData.data_byte, count);
                             if (err != GARLARADocument.WriteToBinaryError.AllOk)
+                            {
+                                this.ErrorCode = EEG9ErrorCode.WriteToFileError;
                                 rslt = false;
+                            }
                         }
                         forceResult = true;
                     }
@@ -816,10 +825,10 @@ namespace Ralvidor.Converters.Import
                                         int pos2 = j * ds.Lines + ix2;
                                         int wpos2 = u.OutDataTicksOffset * ds.Lines;
 
-                                        // Both bounds checks compare the position within the block
-                                        // against OutDataTicksCount, which is a tick count, not a
-                                        // count of samples across all lines.
-                                        if ((pos2 >= 0) && pos2 < u.OutDataTicksCount)
+                                        // Both bounds checks compare the write position against
+                                        // OutDataTicksCount times the line count, the number of
+                                        // samples the buffer holds across all lines.
+                                        if ((pos2 >= 0) && wpos2 + pos2 < u.OutDataTicksCount * ds.Lines)
                                         {
                                             // The 16-bit event word is stored as its unsigned
                                             // value, so a negative short becomes 32768..65535 and
@@ -842,7 +851,7 @@ namespace Ralvidor.Converters.Import
                                         int pos = j * ds.Lines + ix;
                                         int wpos = u.OutDataTicksOffset * ds.Lines;
 
-                                        if ((pos >= 0) && pos < u.OutDataTicksCount)
+                                        if ((pos >= 0) && wpos + pos < u.OutDataTicksCount * ds.Lines)
                                         {
                                             u.OutData.data_float[wpos + pos] = physicalValue;
                                         }
