@@ -1359,9 +1359,8 @@ namespace Ralvidor.Converters.Import
 
 		public static void ReverseEarsByteBlock(ref byte[] iBlockBinaryData, int iEarsDataIndex, int iDecodeStep, int iChannelsCount)
 		{
-			// An index of 0 and the -1 "not found" value both skip the pass. This means a channel
-			// at data index 0 is never processed here.
-			if (iEarsDataIndex > 0)
+			// The -1 "not found" value skips the pass.
+			if (iEarsDataIndex >= 0)
 			{
 				for (int j = 0; j < iBlockBinaryData.Length; j++)
 				{
