@@ -140,6 +140,10 @@ namespace Ralvidor.Converters.Import {
                         // and 3072 per block, every window is full.
                         WindowLength = (j + GlobalBlockLength) <= TransferredCount ? GlobalBlockLength : (int)(TransferredCount - j);
                         if (!TransferDataBlock(FileName, WindowLength, j) || Cancelled) {
+                            if (!Cancelled) {
+                                ErrorCode = EEG9ErrorCode.WriteToFileError;
+                                return false;
+                            }
                             break;
                         }
                         FireProgressMeterCommand(ProgressMeterCommand.Incrementation);
@@ -237,8 +241,9 @@ namespace Ralvidor.Converters.Import {
                 }
             }
 
-            // Without a target document, the converted block is discarded and reported as success.
-            return TargetGARLARADoc == null || TargetGARLARADoc.WriteToBinary(this.dataSource, WriteData.data_byte, WriteData.data_byte.Length) == GARLARADocument.WriteToBinaryError.None;
+            // Without a target document, the converted block is discarded and reported as success;
+            // a block that completed no datagram has nothing to write.
+            return TargetGARLARADoc == null || WriteData.data_byte.Length == 0 || TargetGARLARADoc.WriteToBinary(this.dataSource, WriteData.data_byte, WriteData.data_byte.Length) == GARLARADocument.WriteToBinaryError.None;
         }
 
         DataSource dataSource;
