@@ -675,7 +675,7 @@ namespace Ralvidor.Converters.Import
             if (PacketCount > 0 && session.Info.GlobalRecStartDateTime != DateTime.MinValue)
             {
                 // calculate stop date-time precisely to the end of last packet
-                int packmssec = CommonProc.FloorDown(PacketCount * SmartFile.Resolution * 1000 / SmartFile.SamplingFrequency);
+                int packmssec = CommonProc.FloorDown((int)((long)PacketCount * SmartFile.Resolution * 1000 / SmartFile.SamplingFrequency));
                 session.Info.StopDateTime = session.Info.GlobalRecStartDateTime.AddMilliseconds(packmssec);
             }
 
@@ -1670,12 +1670,12 @@ namespace Ralvidor.Converters.Import
                 {
                     GlobalRefMode = mode;
                     GlobalRefBitArray = refbitArray;
+                }
 
-                    if (refbitArray.Valid && GlobalRefMode == ReferentOperationMode.None)
-                    {
-                        Warning_ReferentUnknownCount++; // to calculate even unstable varitions
-                        return;
-                    }
+                if (refbitArray.Valid && GlobalRefMode == ReferentOperationMode.None)
+                {
+                    Warning_ReferentUnknownCount++; // to calculate even unstable varitions
+                    return;
                 }
             }
             else // check if global referent mode still the same
