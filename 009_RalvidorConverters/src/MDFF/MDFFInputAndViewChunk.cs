@@ -547,7 +547,7 @@ namespace Ralvidor.Converters.MDFF
                     //1 - 50 Hz; 
                     if (d4 == 1 || d4 == 50) vC.Notch = 50;
                     //2 - 60 Hz.
-                    if (d4 == 60) vC.Notch = 60;
+                    if (d4 == 2 || d4 == 60) vC.Notch = 60;
 
                     ffile.ViewChannels.Add(vC);
                 }
