@@ -170,7 +170,15 @@ namespace Ralvidor.Converters.MDFF
 
             byte[] buff = new byte[this.Size];
             this.stream.Position = this.Position;
-            this.stream.Read(buff, 0, buff.Length);
+            int read = 0;
+            while (read < buff.Length)
+            {
+                int n = this.stream.Read(buff, read, buff.Length - read);
+                if (n <= 0) break;
+                read += n;
+            }
+            if (read < buff.Length) Array.Resize(ref buff, read);
+            if (buff.Length < hs + 4) return true;
 
             int pos = hs; // Chunk header
 
