@@ -372,7 +372,13 @@ namespace Ralvidor.Converters.MDFF
             byte[] bData = new byte[this.Size];
             // Reading starts after the header, and the buffer is sized from this.Size.
             this.stream.Position = this.Position + fileheaderSize;
-            this.stream.Read(bData, 0, bData.Length);
+            // The buffer reaches the header's size past the chunk's end, so only the bytes
+            // before that must be there.
+            int total = 0, n;
+            while (total < bData.Length && (n = this.stream.Read(bData, total, bData.Length - total)) > 0)
+                total += n;
+            if (total < bData.Length - fileheaderSize)
+                throw new System.IO.EndOfStreamException("Patient data chunk is truncated.");
 
             // For this layout SizeOf gives 1066, the end of the last field. A chunk whose Size is
             // not 1066 plus the header size is rejected.
