@@ -166,10 +166,8 @@ namespace Ralvidor.Converters.Smart
                 if (probedMasterGains[i] != this.GainValuesMaster[i])
                 {
                     float gFactor = (float)(SmartConst.GainCodeToFactor(this.GainValuesMaster[i]) / SmartConst.GainCodeToFactor(probedMasterGains[i]));
-                    // The ratio is divided by 10, so an unchanged-looking factor of 1.0 from the
-                    // division becomes 0.1; channels equal to the reference keep exactly 1.0
-                    // instead.
-                    this.gaincorrection[i] = gFactor / 10f;
+                    // The ratio is used as is; channels equal to the reference keep exactly 1.0.
+                    this.gaincorrection[i] = gFactor;
                 }
             }
             
