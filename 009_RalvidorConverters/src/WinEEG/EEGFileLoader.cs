@@ -137,7 +137,14 @@ namespace Ralvidor.Converters.WinEEG
       var startPos = fileStream.Position;
       fileStream.Seek(position, SeekOrigin.Begin);
       var buf = new byte[dataCount];
-      fileStream.Read(buf, 0, dataCount);
+      var total = 0;
+      while (total < dataCount)
+      {
+        var n = fileStream.Read(buf, total, dataCount - total);
+        if (n <= 0) break;
+        total += n;
+      }
+      if (total < dataCount) Array.Resize(ref buf, total);
       fileStream.Seek(startPos, SeekOrigin.Begin);
       return buf;
     }
