@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Drawing;
+using System.Globalization;
 using Ralvidor.Essentials;
 
 namespace Ralvidor.Converters.WinEEG
@@ -1305,11 +1306,9 @@ namespace Ralvidor.Converters.WinEEG
                 if (sps.Length == 2)
                 {
                     strLowCut = sps[1];
-                    // The decimal point is replaced with a comma before Double.TryParse, which
-                    // uses the current culture. The parse therefore succeeds only where the
-                    // current culture uses a comma as its decimal separator, and under other
-                    // cultures the method returns double.MinValue.
-                    if (Double.TryParse(strLowCut.Replace('.', ','), out dLowCut))
+                    // The table text uses a decimal point, so it is parsed with the invariant
+                    // culture regardless of the current culture.
+                    if (Double.TryParse(strLowCut, NumberStyles.Float, CultureInfo.InvariantCulture, out dLowCut))
                         return dLowCut;
                 }
             }
@@ -1338,9 +1337,8 @@ namespace Ralvidor.Converters.WinEEG
             double minDifference = Int32.MaxValue;
             for (int iIndex = 0; iIndex < LowCutType.Length; iIndex++)
             {
-                // Same culture-dependent comma parse as GetLowCutValue: under a culture with a '.'
-                // separator nothing parses, and the method returns 0.
-                if (Double.TryParse(LowCutType[iIndex].Substring(LowCutType[iIndex].IndexOf("(") + 1).Replace('.', ','), out cutValue) && Math.Abs(cutValue - iLowCutValue) < minDifference)
+                // Same invariant-culture parse as GetLowCutValue.
+                if (Double.TryParse(LowCutType[iIndex].Substring(LowCutType[iIndex].IndexOf("(") + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out cutValue) && Math.Abs(cutValue - iLowCutValue) < minDifference)
                 {
                     iLowCutIndex = iIndex;
                     minDifference = Math.Abs(cutValue - iLowCutValue);
