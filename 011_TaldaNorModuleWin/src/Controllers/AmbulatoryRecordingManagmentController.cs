@@ -111,9 +111,11 @@ namespace TaldaNor.Module.Win.Controllers
             {
                 if (AmbulatoryModeEnabled)
                 {
-                    var ambulatoryManagerForm = new AmbulatoryRecordingsManager(Application, smartBciModule)
-                                                    {StartPosition = System.Windows.Forms.FormStartPosition.CenterParent};
-                    ambulatoryManagerForm.ShowDialog();
+                    using (var ambulatoryManagerForm = new AmbulatoryRecordingsManager(Application, smartBciModule)
+                                                    {StartPosition = System.Windows.Forms.FormStartPosition.CenterParent})
+                    {
+                        ambulatoryManagerForm.ShowDialog();
+                    }
                     result = true;
                 }
             }
