@@ -258,7 +258,7 @@ namespace TaldaNor.Module.Win.Controllers
             if (conclusionFile != null)
             {
                 string fileName = conclusionFile.RealFileName;
-                if (File.Exists(fileName))
+                if (!string.IsNullOrEmpty(fileName))
                 {
                     try
                     {
@@ -276,7 +276,10 @@ namespace TaldaNor.Module.Win.Controllers
                                 return;
                             }
                         }
-                        DocumentManager.OpenFile(fileName, "");
+                        if (File.Exists(fileName))
+                        {
+                            DocumentManager.OpenFile(fileName, "");
+                        }
                     }
                     catch (Exception exc)
                     {
