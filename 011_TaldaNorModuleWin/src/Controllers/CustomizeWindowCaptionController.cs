@@ -84,11 +84,13 @@ namespace TaldaNor.Module.Win.Controllers
 
             // A new object space is created on every caption refresh, so the organization name is
             // read fresh rather than from a view's cached objects.
-            IObjectSpace objSpace = Application.CreateObjectSpace(typeof(IOrganization));
-            IOrganization org = OrganizationLogic.GetInstance(objSpace);
-            if (org != null)
+            using (IObjectSpace objSpace = Application.CreateObjectSpace(typeof(IOrganization)))
             {
-                orgName = org.OrganizationName;
+                IOrganization org = OrganizationLogic.GetInstance(objSpace);
+                if (org != null)
+                {
+                    orgName = org.OrganizationName;
+                }
             }
             // An empty or missing organization name still overwrites the first part with an empty
             // string.
