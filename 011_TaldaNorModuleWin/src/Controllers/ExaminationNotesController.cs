@@ -124,7 +124,9 @@ namespace TaldaNor.Module.Win.Controllers
                     svp.Controllers.Add(dc);
                     // Once the dialog's object space commits, the underlying view reloads so it
                     // shows the saved notes.
-                    os.Committed += (o, a) => View.ObjectSpace.Refresh();
+                    EventHandler committed = (o, a) => View.ObjectSpace.Refresh();
+                    os.Committed += committed;
+                    svp.CreatedView.Closed += (o, a) => os.Committed -= committed;
                     Application.ShowViewStrategy.ShowView(svp, new ShowViewSource(null, null));
                 }
             }
