@@ -73,6 +73,10 @@ namespace TaldaNor.Module.Win.Controllers
         {
             syncContext.Post((state) => 
             {
+                if (View == null)
+                {
+                    return;
+                }
                 if (obj != null)
                 {
                     IObjectSpace os = View.ObjectSpace;
