@@ -1243,6 +1243,7 @@ namespace TaldaNor.Module.Win.Controllers
             
             long viewProgramsSize = 0;
             RegistryKey dataStudioKey = Registry.LocalMachine.OpenSubKey(@"Software\Ralvidor\Path");
+            using (dataStudioKey)
             if (dataStudioKey != null)
             {
                 // Lists the files of a directory and all its subdirectories recursively, for
@@ -1772,6 +1773,7 @@ namespace TaldaNor.Module.Win.Controllers
                 };
                 
                 progress.ShowDialog();
+                progress.Dispose();
 
                 // On cancel or failure the partly written output folder is deleted. A plain
                 // cancellation is silent; any other error is shown to the user. When an error is
