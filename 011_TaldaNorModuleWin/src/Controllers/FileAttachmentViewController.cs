@@ -142,6 +142,7 @@ namespace TaldaNor.Module.Win.Controllers
                 if (propertyCollectionSource.MasterObject != null)
                 { // при первом входе на вкладку, контроллер уже настроен на MasterObject
                     UpdateMasterObject(propertyCollectionSource.MasterObject);
+                    openExaminationActionItems = ExaminationViewController.CreateOpenExaminationActionItems(masterExamination);
                 }
             }
             View.CurrentObjectChanged += View_CurrentObjectChanged;
@@ -193,6 +194,7 @@ namespace TaldaNor.Module.Win.Controllers
                 gridView = gView;
                 // Подписываемся на события кастомайзера
                 gridView.CustomRowCellEdit += gridView_CustomRowCellEdit;
+                gridView.RowCellStyle += gridView_RowCellStyle;
             }
 
             // В момент временного каталогов загружаем данные по типам их расширениям 
@@ -225,7 +227,7 @@ namespace TaldaNor.Module.Win.Controllers
                         var items = pluginInfo.Items;
                         if (items != null)
                         {
-                            var openItem = items.FirstOrDefault(i => ((ExecuteCommand)i.Data).HasFlag(ExecuteCommand.Open));
+                            var openItem = items.FirstOrDefault(i => i.Data != null && ((ExecuteCommand)i.Data).HasFlag(ExecuteCommand.Open));
                             if (openItem == null)
                                 openItem = items.FirstOrDefault();
 
@@ -319,9 +321,9 @@ namespace TaldaNor.Module.Win.Controllers
                     if (disabled) // неактивный компонент
                         repItem.Tag = "Disabled"; // маркируем текст ячейки.курсивом
 
-                    // Dictionary.Add throws on a duplicate key, so two soft types with the same
-                    // extension would break Init.
-                    repositoryItemsDict.Add(key, repItem);
+                    // The indexer is used so that two soft types with the same extension do not
+                    // break Init; the last one registered for a key is kept.
+                    repositoryItemsDict[key] = repItem;
                 }
             }
 
@@ -380,10 +382,10 @@ namespace TaldaNor.Module.Win.Controllers
             {
                 if (e.Column.FieldName == VisibleName)
                 {
-                    string disabled = e.CellValue.ToString();
-                    if (disabled != null)
+                    var o = gridView.GetRow(e.RowHandle) as IAttachmentItem;
+                    if (o != null)
                     {
-                        RepositoryItem repItem = GetRepositoryItem(disabled);
+                        RepositoryItem repItem = GetRepositoryItem(o.ItemKey);
                         if (repItem != null)
                         {
                             var tag = repItem.Tag;
@@ -405,6 +407,7 @@ namespace TaldaNor.Module.Win.Controllers
                 if (this.gridView != null)
                 { 
                     gridView.CustomRowCellEdit -= gridView_CustomRowCellEdit;
+                    gridView.RowCellStyle -= gridView_RowCellStyle;
                 }
 
                 if (this.repositoryItemsDict != null)
@@ -466,8 +469,8 @@ namespace TaldaNor.Module.Win.Controllers
         }
 
         /// <summary>
-        /// The examination open-items are rebuilt only when the master changes. On first activation
-        /// openExaminationActionItems stays as set in the constructor.
+        /// The examination open-items are built on activation and rebuilt whenever the master
+        /// changes.
         /// </summary>
         private void OnMasterObjectChanged(object sender, EventArgs e)
         {
@@ -495,6 +498,8 @@ namespace TaldaNor.Module.Win.Controllers
             }
 
             View.CurrentObjectChanged -= View_CurrentObjectChanged;
+
+            Frame.GetController<ListViewProcessCurrentObjectController>().CustomProcessSelectedItem -= FileAttachmentViewController_CustomProcessSelectedItem;
 
             if (cellCustomizer != null)
             {
@@ -1072,14 +1077,24 @@ namespace TaldaNor.Module.Win.Controllers
                 // finished when its status is checked.
                 progress.ShowDialog();
 
-                // On cancel or failure the partly written destination file is removed. Any error
-                // while deleting it is ignored, so the original error still gets reported.
+                // On cancel or failure the partly written destination file and the temporary media
+                // folder are removed. Any error while deleting them is ignored, so the original
+                // error still gets reported.
                 if (uploadTask.IsCanceled || uploadTask.IsFaulted)
                 {
                     // delete destination file
                     try
                     {
                         if (File.Exists(fileName)) File.Delete(fileName);
+                    }
+                    catch (Exception)
+                    {
+                    }
+
+                    // delete temporary folder
+                    try
+                    {
+                        if (Directory.Exists(tmpDir)) Directory.Delete(tmpDir, true);
                     }
                     catch (Exception)
                     {
