@@ -219,11 +219,11 @@ namespace TaldaNor.Module.Win.Controllers.Import
 								var patientInfo = new PatientInfo();
 								if(String.IsNullOrEmpty(rawFullName) == false)
 								{
-									// Only spaces are trimmed, and Split(' ') keeps empty entries,
-									// so "Ivanov  Ivan" with two spaces yields three parts and
-									// puts an empty string in FirstName.
+									// Only spaces are trimmed, and empty entries from repeated
+									// spaces are dropped, so "Ivanov  Ivan" with two spaces
+									// yields two parts.
 									var _FullName = rawFullName.TrimStart(' ').TrimEnd(' ');
-									var names = _FullName.Split(' ');
+									var names = _FullName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 									if(names != null)
 									{
 										// Three parts are read as last, first and middle name; two
@@ -269,6 +269,8 @@ namespace TaldaNor.Module.Win.Controllers.Import
 								file.MediaSegments = new List<string>();
 								file.Sessions = new List<SessionObj>();
 								file.Status = FileObjStatus.InProgress;
+								if (ProcessingMode == FilesProcessingMode.Default)
+									currentPatient = defaultPatient;
 
 								// A fresh GUID file name in a shared temp folder keeps concurrent
 								// or repeated conversions from overwriting each other.
@@ -283,7 +285,15 @@ namespace TaldaNor.Module.Win.Controllers.Import
 								_task.Start();
 								// Blocking here is acceptable because this code already runs on a
 								// background task; the UI continuation is scheduled separately.
-								_task.Wait();
+								try
+								{
+									_task.Wait();
+								}
+								catch (AggregateException)
+								{
+									cancellationToken.ThrowIfCancellationRequested();
+									throw;
+								}
 
 								// A canceled or faulted task leaves result at 0, which would count
 								// as success; the cancellation check below covers the canceled
@@ -361,7 +371,10 @@ namespace TaldaNor.Module.Win.Controllers.Import
 							}
 							catch (Exception) { }
 						}
-						CurrentFileIndex++;
+						finally
+						{
+							CurrentFileIndex++;
+						}
 					}
 				},
 				cancellationToken);
@@ -684,8 +697,8 @@ namespace TaldaNor.Module.Win.Controllers.Import
 			}
 		}
 		/// <summary>
-		/// An attachment failure is reported and its record removed without rethrowing, so the
-		/// examination itself still counts as imported.
+		/// An attachment failure is reported and its record removed; only cancellation is rethrown,
+		/// so otherwise the examination itself still counts as imported.
 		/// </summary>
 		private void CopyAttachment(IExamination examination, string conclusionFileName, CancellationToken cancelToken, IWizardProgress progress)
 		{
@@ -706,12 +719,14 @@ namespace TaldaNor.Module.Win.Controllers.Import
 				objectSpace.CommitChanges();
 				CopyFile(conclusionFileName, attach.RealFileName, cancelToken, progress);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				wizardForm.ShowError(CaptionHelper.GetLocalizedText(LocalizationGroupId, "ImportWizard_ErrorText_FileProcessingError"), "");
 				// attach may still be null if the failure happened before CreateObject.
 				objectSpace.Delete(attach);
 				objectSpace.CommitChanges();
+				if (ex is OperationCanceledException)
+					throw;
 				return;
 			}
 		}
@@ -1116,9 +1131,9 @@ namespace TaldaNor.Module.Win.Controllers.Import
 				        var FileHeader = GetFileHeader(DynamicModule, currentFileObj.InitialFile);
 				        if (FileHeader == null)
 				        {
-					        // A missing header is marked NotValidPatData here, whereas ImportAll
-					        // marks the same case HeaderCorrupted.
-					        currentFileObj.Status = FileObjStatus.NotValidPatData;
+					        // A missing header is marked HeaderCorrupted, as ImportAll marks the
+					        // same case.
+					        currentFileObj.Status = FileObjStatus.HeaderCorrupted;
 					        return false;
 				        }
 				        result = currentFileObj.Setup(FileHeader);
@@ -1134,7 +1149,7 @@ namespace TaldaNor.Module.Win.Controllers.Import
 					if(String.IsNullOrEmpty(rawFullName) == false)
 					{
 						var _FullName = rawFullName.TrimStart(' ').TrimEnd(' ');
-						var names = _FullName.Split(' ');
+						var names = _FullName.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 						if(names != null)
 						{
 							if(names.Length == 3)
