@@ -195,7 +195,7 @@ namespace TaldaNor.Module.Win.Controllers.Import {
                 resultHeader = (CaptionHelper.GetLocalizedText("ImportWizardForm","Error_Caption")) + Environment.NewLine;
                 result = CaptionHelper.GetLocalizedText("ImportFileObj","ReportText_CorruptedOrNotSupported");
             }
-            else if(this.Status == FileObjStatus.Register || this.Status == FileObjStatus.None) {
+            else if(this.Status == FileObjStatus.Register || this.Status == FileObjStatus.None || this.Status == FileObjStatus.InProgress) {
                 result = CaptionHelper.GetLocalizedText("ImportFileObj","ReportText_InProgress");
             }
             string fileCaption = CaptionHelper.GetLocalizedText("Captions", "File");
