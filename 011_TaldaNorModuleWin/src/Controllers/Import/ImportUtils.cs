@@ -130,8 +130,8 @@ namespace TaldaNor.Module.Win.Controllers.Import {
             try {
                 // The query is deferred, so this try/catch never sees its errors; they surface
                 // when the caller enumerates, and null is returned only when element is null.
-                result = from e in element.Nodes().Cast<XElement>()
-                         where e.Attribute("ID").Value == id
+                result = from e in element.Elements()
+                         where (string)e.Attribute("ID") == id
                          select e.Attribute("Value").Value.Trim();
 
             }
@@ -151,8 +151,8 @@ namespace TaldaNor.Module.Win.Controllers.Import {
             try {
                 // Every error leads to an empty string, so callers cannot tell a missing ID from a
                 // malformed header.
-                result = (from e in element.Nodes().Cast<XElement>()
-                          where e.Attribute("ID").Value == id
+                result = (from e in element.Elements()
+                          where (string)e.Attribute("ID") == id
                           select e.Attribute("Value").Value).FirstOrDefault();
                 if(result != null)
                     result = result.Trim();
@@ -172,8 +172,8 @@ namespace TaldaNor.Module.Win.Controllers.Import {
         public static string GetValueByIDCode(XElement element, string code){
             string result = string.Empty;
             try {
-                result = (from e in element.Nodes().Cast<XElement>()
-                          where e.Attribute("Code").Value == code
+                result = (from e in element.Elements()
+                          where (string)e.Attribute("Code") == code
                           select e.Attribute("Value").Value).FirstOrDefault();
                 if(result != null)
                     result = result.Trim();
