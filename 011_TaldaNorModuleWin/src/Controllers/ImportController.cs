@@ -164,7 +164,7 @@ namespace TaldaNor.Module.Win.Controllers
                             {
                                 string templatePath = dialog.FileName;
                                 // The copy overwrites an existing file at the chosen path. Copy
-                                // failures are logged without any message to the user.
+                                // failures are logged and reported to the user.
                                 File.Copy(path, templatePath, true);
                                 if (File.Exists(templatePath))
                                 {
@@ -174,6 +174,7 @@ namespace TaldaNor.Module.Win.Controllers
                             catch (Exception ex)
                             {
                                 Tracer.LogError(ex);
+                                XtraMessageBox.Show(ex.Message, Application.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
                     }
