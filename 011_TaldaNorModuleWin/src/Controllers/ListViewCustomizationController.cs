@@ -60,9 +60,11 @@ namespace TaldaNor.Module.Win.Controllers {
                         // a filter clears the highlight.
                         if(fi != ColumnFilterInfo.Empty) {
                             Font oldFont = column.AppearanceHeader.Font;
-                            // A new Font is made on each filter change, keeping the column's
-                            // family and size and setting only bold.
-                            column.AppearanceHeader.Font = new Font(oldFont.Name, oldFont.Size, FontStyle.Bold);
+                            // A new Font is made only when the header is not already bold, keeping
+                            // the column's family and size and setting only bold.
+                            if(!oldFont.Bold) {
+                                column.AppearanceHeader.Font = new Font(oldFont.Name, oldFont.Size, FontStyle.Bold);
+                            }
                             column.AppearanceHeader.ForeColor = Color.Red;
                         }
                         else {
