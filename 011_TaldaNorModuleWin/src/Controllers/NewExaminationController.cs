@@ -131,7 +131,9 @@ namespace TaldaNor.Module.Win.Controllers
 
             // The list is rebuilt on every selection change from a fresh object space. The whole
             // Items collection is cleared first, so the menu reflects only the current selection.
-            var methods = Application.CreateObjectSpace().GetObjects<MethodsAndPrograms>();
+            using (var methodsSpace = Application.CreateObjectSpace())
+            {
+            var methods = methodsSpace.GetObjects<MethodsAndPrograms>();
             if (methods == null)
                 return;
 
@@ -150,7 +152,7 @@ namespace TaldaNor.Module.Win.Controllers
                             var method = m.Method;
                             // When isActive is false, this method's entry is built exactly as
                             // RefreshAction builds it, as a single item with no sub-items.
-                            if (method.Code == 262145 && isActive != false)
+                            if (method != null && method.Code == 262145 && isActive != false)
                             {
                                 var mi = infos.FirstOrDefault(i => i.Data.HasFlag(ExecuteCommand.InitModuleInstance));
                                 var ci = new ChoiceActionItem()
@@ -197,6 +199,7 @@ namespace TaldaNor.Module.Win.Controllers
                         }
                     }
                 }
+            }
             }
         }
 
@@ -336,6 +339,8 @@ namespace TaldaNor.Module.Win.Controllers
                 var patOid = View.Tag;
 
                 var os = Application.CreateObjectSpace();
+                try
+                {
                 var softType = os.FindObject<ExaminationSoftType>(CriteriaOperator.Parse("[ExaminationSoftTypeId] = ?", methodId));
                 if (softType == null)
                 {
@@ -491,6 +496,11 @@ namespace TaldaNor.Module.Win.Controllers
                 // view's object space before being made current.
                 View.CurrentObject = View.ObjectSpace.GetObject<IExamination>(exam);
                 sw.Stop();
+                }
+                finally
+                {
+                    os.Dispose();
+                }
             }
             catch (Exception ex)
             {
