@@ -137,9 +137,9 @@ namespace TaldaNor.Module.Win.Controllers
             
             newExaminationController.EnableActions("HasPatient", _id != null);            
 
-            // With no patient, the parameter is null, so the criterion compares Oid with null and
+            // With no patient, a criterion that is never true is used, so
             // the exam list shows no rows.
-            FilterExaminationListView(CriteriaOperator.Parse("[Patient.Oid] = ?", _id));
+            FilterExaminationListView(_id != null ? CriteriaOperator.Parse("[Patient.Oid] = ?", _id) : CriteriaOperator.Parse("1 = 0"));
         }
 
         private void FilterExaminationListView(CriteriaOperator criteria)
