@@ -65,6 +65,15 @@ namespace TaldaNor.Module.Win.Controllers
         protected override void OnDeactivated()
         {
             this.ObjectSpace.Committing -= ObjectSpace_Committing;
+            FileObjectDetailController controller = Frame.GetController<FileObjectDetailController>();
+            if (controller != null)
+            {
+                ActionBase action = controller.Actions["OpenFileLocation"];
+                if (action != null)
+                {
+                    action.Active.RemoveItem("CreateNewContext");
+                }
+            }
             base.OnDeactivated();
         }
 
@@ -212,9 +221,13 @@ namespace TaldaNor.Module.Win.Controllers
                 }
             }
             }
+            catch (ValidationException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
-                // Every failure, including the validation exception above, is rethrown wrapped as
+                // Every other failure is rethrown wrapped as
                 // a UserFriendlyException.
                 throw new UserFriendlyException(ex);
             }
