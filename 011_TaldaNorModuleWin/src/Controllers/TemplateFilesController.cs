@@ -229,14 +229,15 @@ namespace TaldaNor.Module.Win.Controllers
 
         protected override void OnDeactivated()
         {
+            Frame.GetController<ListViewProcessCurrentObjectController>().CustomProcessSelectedItem -= TemplateFilesController_CustomProcessSelectedItem;
             base.OnDeactivated();
         }
 
         private void TemplateFilesController_CustomProcessSelectedItem(object sender, CustomProcessListViewSelectedItemEventArgs e)
         {
-            // Handled is set before any checks, so a double-click never falls back to the default
-            // detail view, even in a lookup window or when Open is inactive or disabled.
-            e.Handled = true;
+            // Handled is set outside lookup windows before any other checks, so there a double-click
+            // never falls back to the default detail view, even when Open is inactive or disabled.
+            e.Handled = Frame.Context != TemplateContext.LookupWindow;
             try
             {
                 // Skipped in lookup windows, where a double-click selects a row. Also skipped when
