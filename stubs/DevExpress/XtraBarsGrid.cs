@@ -178,6 +178,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
     {
         public GridHitTest HitTest { get; set; }
         public int RowHandle { get; set; }
+        public bool InRow { get { return HitTest == GridHitTest.Row || HitTest == GridHitTest.RowCell || HitTest == GridHitTest.RowIndicator || HitTest == GridHitTest.RowDetail; } }
     }
 
     public class GridCellInfo

@@ -432,6 +432,25 @@ namespace DevExpress.XtraGrid
                 base.DataSource = value;
             }
         }
+        /// <summary>A right click asks the view for its menu at the spot hit (a row, a column header) and shows the menu it is given.</summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            DevExpress.XtraGrid.Views.Grid.GridView view = mainView as DevExpress.XtraGrid.Views.Grid.GridView;
+            if (e.Button != MouseButtons.Right || view == null) return;
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo info = new DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitInfo
+            {
+                HitTest = hit.Type == DataGridViewHitTestType.Cell ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.RowCell : hit.Type == DataGridViewHitTestType.RowHeader ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.RowIndicator
+                    : hit.Type == DataGridViewHitTestType.ColumnHeader ? DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.Column : DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.None,
+                RowHandle = hit.RowIndex >= 0 ? hit.RowIndex : int.MinValue,
+            };
+            DevExpress.XtraGrid.Views.Grid.GridViewMenu menu = info.InRow ? new DevExpress.XtraGrid.Views.Grid.GridViewMenu(DevExpress.XtraGrid.Views.Grid.GridMenuType.Row)
+                : info.HitTest == DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.Column ? new DevExpress.XtraGrid.Views.Grid.GridViewMenu(DevExpress.XtraGrid.Views.Grid.GridMenuType.Column) : null;
+            DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs args = new DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs(menu, info, e.Location);
+            view.OnPopupMenuShowing(args);
+            if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0) args.Menu.Show(null, this, e.Location);
+        }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }
@@ -586,7 +605,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         public ViewOptions OptionsView { get; } = new ViewOptions();
         public bool LoadingPanelVisible { get; private set; }
         /// <summary>The current row's index; int.MinValue (the invalid handle) when there is none.</summary>
-        public int FocusedRowHandle { get { return GridControl == null || GridControl.CurrentRow == null ? int.MinValue : GridControl.CurrentRow.Index; } }
+        public int FocusedRowHandle
+        {
+            get { return GridControl == null || GridControl.CurrentRow == null ? int.MinValue : GridControl.CurrentRow.Index; }
+            set { if (GridControl != null && value >= 0 && value < GridControl.Rows.Count) GridControl.CurrentCell = GridControl.Rows[value].Cells.Cast<DataGridViewCell>().FirstOrDefault(c => c.Visible); }
+        }
         public event CustomRowCellEditEventHandler CustomRowCellEdit;
         public void ShowLoadingPanel() { LoadingPanelVisible = true; }
         public void HideLoadingPanel() { LoadingPanelVisible = false; }

@@ -901,7 +901,13 @@ namespace TaldaNor.Module.Win.Editors
             {
                 if (cancelOperationTokenSrc != null)
                 {
-                    cancelOperationTokenSrc.Cancel();
+                    try
+                    {
+                        cancelOperationTokenSrc.Cancel();
+                    }
+                    catch (ObjectDisposedException)
+                    {
+                    }
                 }
             };
 
@@ -1409,6 +1415,11 @@ namespace TaldaNor.Module.Win.Editors
                                             errorStatus = "[Ignore]";
                                             errorOccurred = false;
                                         }
+                                        else if (ex is OperationCanceledException || (ex is AggregateException && ex.InnerException is OperationCanceledException))
+                                        {
+                                            errorStatus = "[Skip]";
+                                            errorOccurred = false;
+                                        }
 
                                         if (errorOccurred)
                                         {
@@ -1796,9 +1807,10 @@ namespace TaldaNor.Module.Win.Editors
 
         private void exminationGridView_PopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
         {
-            // The menu opens only over column headers or the group panel, not over data rows.
-            if (e.HitInfo.HitTest == DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.Column || e.HitInfo.HitTest == DevExpress.XtraGrid.Views.Grid.ViewInfo.GridHitTest.GroupPanel)
+            // The menu opens only over data rows, for the row under the pointer.
+            if (e.HitInfo.InRow)
             { 
+                exminationGridView.FocusedRowHandle = e.HitInfo.RowHandle;
                 examinationPopupMenu.Show(barManager1, this, e.Point);
             }
         }
@@ -1988,7 +2000,7 @@ namespace TaldaNor.Module.Win.Editors
                                             var stDescr = list.Where(s => s.Drive.Name == di.Name); 
                                             if (stDescr != null && stDescr.Count() > 0)
                                             {
-                                                var newDevicesList = list.Except(stDescr);
+                                                var newDevicesList = list.Except(stDescr).ToList();
                                                 // Invoke runs the list update on the form's thread
                                                 // and blocks until it is done.
                                                 Invoke(new Action(
