@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
@@ -39,13 +41,18 @@ namespace TaldaNor.Module.Win.Editors
         public Color BorderColor { get; set; }
 
         /// <summary>
+        /// Border style, colour and colour usage of each editor before its border was changed
+        /// </summary>
+        private readonly Dictionary<BaseEdit, Tuple<BorderStyles, Color, bool>> _originalBorders = new Dictionary<BaseEdit, Tuple<BorderStyles, Color, bool>>();
+
+        /// <summary>
         /// On the fly error set
         /// </summary>
 
         protected override void SetErrorInfo(Control control, string errorText, ErrorType errorType)
         {
             // The border is changed before the base call, so it follows the new text: a null or
-            // empty message restores the default border; any other text, whatever its ErrorType,
+            // empty message restores the editor's original border; any other text, whatever its ErrorType,
             // draws the configured border.
             SetWarningBorder(control, !string.IsNullOrEmpty(errorText));
             base.SetErrorInfo(control, errorText, errorType);
@@ -62,12 +69,23 @@ namespace TaldaNor.Module.Win.Editors
             if (ce != null)
             {
                 // setting border style and colors (also Appearance color when border is not visible)
-                BorderStyles bs = SetBorder ? BorderStyle : BorderStyles.Default;
-                // Clearing resets both the style to Default and the colour to Transparent, so the
+                Tuple<BorderStyles, Color, bool> orig;
+                if (SetBorder)
+                {
+                    if (!_originalBorders.ContainsKey(ce))
+                        _originalBorders[ce] = Tuple.Create(ce.Properties.BorderStyle, ce.Properties.Appearance.BorderColor, ce.Properties.Appearance.Options.UseBorderColor);
+                    ce.Properties.BorderStyle = BorderStyle;
+                    ce.Properties.Appearance.BorderColor = BorderColor;
+                }
+                // Clearing restores the style and colour the editor had before, so the
                 // editor falls back to its normal border.
-                Color c = SetBorder ? BorderColor : Color.Transparent;
-                ce.Properties.BorderStyle = bs;
-                ce.Properties.Appearance.BorderColor = c;
+                else if (_originalBorders.TryGetValue(ce, out orig))
+                {
+                    ce.Properties.BorderStyle = orig.Item1;
+                    ce.Properties.Appearance.BorderColor = orig.Item2;
+                    ce.Properties.Appearance.Options.UseBorderColor = orig.Item3;
+                    _originalBorders.Remove(ce);
+                }
             }
         }
     }
