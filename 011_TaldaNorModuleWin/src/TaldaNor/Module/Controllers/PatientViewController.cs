@@ -430,16 +430,19 @@ namespace TaldaNor.Module.Controllers
                 svp.CreatedView = Application.CreateDetailView(osp, localObject);
                 // After each commit in the editor, the workspace examinations view is refreshed so
                 // it shows the saved patient data.
-                osp.Committed += (o, a) => 
-                {
-                    RefreshExaminationsView();
-                };
+                osp.Committed -= DetailObjectSpace_Committed;
+                osp.Committed += DetailObjectSpace_Committed;
             }
             catch (Exception ex)
             {
                 // Wrap any exception into a UserFriendlyException to display a user-friendly error message
                 throw new UserFriendlyException(ex);
             }
+        }
+
+        private void DetailObjectSpace_Committed(object sender, EventArgs e)
+        {
+            RefreshExaminationsView();
         }
 
         private void RefreshExaminationsView()
@@ -527,21 +530,22 @@ namespace TaldaNor.Module.Controllers
                                 string exportFileBaseName = "Список_сотрудников";
                                 string exportFileName = exportFileBaseName + exportFileExt;
 
-                                SaveFileDialog saver = new SaveFileDialog
+                                using (SaveFileDialog saver = new SaveFileDialog
                                 {
                                     Filter = "Excel Files |*.xls;*.xlsx|All Files (*.*)|*.*",
                                     DefaultExt = exportFileExt,
                                     FileName = exportFileName
-                                };
-
-                                DialogResult result = saver.ShowDialog();
-                                if (result == DialogResult.OK)
+                                })
                                 {
-                                    Cursor.Current = Cursors.WaitCursor;
-                                    string excelfile = saver.FileName;
-                                    // The template path, sheet caption and sheet name are passed
-                                    // to the export along with the chosen file.
-                                    ExcelHelper.ExportData(excelfile, dt, orgTemplateFullPath, sheetCaption, patientsSheetName, true);
+                                    DialogResult result = saver.ShowDialog();
+                                    if (result == DialogResult.OK)
+                                    {
+                                        Cursor.Current = Cursors.WaitCursor;
+                                        string excelfile = saver.FileName;
+                                        // The template path, sheet caption and sheet name are passed
+                                        // to the export along with the chosen file.
+                                        ExcelHelper.ExportData(excelfile, dt, orgTemplateFullPath, sheetCaption, patientsSheetName, true);
+                                    }
                                 }
                             }
                             else
