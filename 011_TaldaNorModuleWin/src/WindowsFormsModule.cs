@@ -191,6 +191,9 @@ namespace TaldaNor.Module.Win {
 					var groups = needReviewExams.GroupBy(e => e.ExaminationSoftType.ExaminationSoftTypeId).OrderBy(g => g.Key);
 					foreach(var group in groups) {
 						var module = dynamicModuleManager.GetModuleByAssociationID(group.Key);
+						if(module == null) {
+							continue;
+						}
 						var files = new Dictionary<Guid, string>();
 						foreach(var exam in group) {
 							files.Add((exam as DCBaseObject).Oid, exam.ExaminationFile.RealFileName);
@@ -267,11 +270,14 @@ namespace TaldaNor.Module.Win {
 							// Each Guid adds an Oid equality to an OR chain that starts as null.
 							// CriteriaOperator.Or skips null operands, so three Guids give Oid=a
 							// OR Oid=b OR Oid=c. An empty list leaves the filter null, and
-							// GetObjects with a null filter returns every examination.
+							// then no examination is finalized.
 							var uids = (IEnumerable<Guid>)param[0];
 							var filter = default(CriteriaOperator);
 							foreach(var uid in uids) {
 								filter = CriteriaOperator.Or(filter, new BinaryOperator("Oid", uid));
+							}
+							if(ReferenceEquals(filter, null)) {
+								break;
 							}
 							var exams = objectSpace.GetObjects<IExamination>(filter);
 							var objs = exams as IEnumerable<IExamination>;
@@ -310,6 +316,9 @@ namespace TaldaNor.Module.Win {
 							var filter = default(CriteriaOperator);
 							foreach(var uid in uids) {
 								filter = CriteriaOperator.Or(filter, new BinaryOperator("Oid", uid));
+							}
+							if(ReferenceEquals(filter, null)) {
+								break;
 							}
 							var exams = objectSpace.GetObjects<IExamination>(filter);
 							var objs = exams as IEnumerable<IExamination>;
@@ -601,8 +610,10 @@ namespace TaldaNor.Module.Win {
 		/// </summary>
 		void Nostrum.XDynamicModule.IModuleExchange.TransferData(Guid context, string contentType, Stream dataStream) {
 			UnitOfWork uow = null;
+			IObjectSpace objectSpace = null;
 			try {
-				uow = new UnitOfWork((this.Application.CreateObjectSpace() as XPObjectSpace).Session.DataLayer);
+				objectSpace = this.Application.CreateObjectSpace();
+				uow = new UnitOfWork((objectSpace as XPObjectSpace).Session.DataLayer);
 				var obj = uow.GetObjectByKey<IExamination>(context);
 				if(obj == null) {
 					Tracing.Tracer.LogError("TransferData({0}, {1}, {2}) Examination [id={0}] is not found in the database", context, contentType, "dataStream");
@@ -627,6 +638,9 @@ namespace TaldaNor.Module.Win {
 			finally {
 				if(uow != null) {
 					uow.Dispose();
+				}
+				if(objectSpace != null) {
+					objectSpace.Dispose();
 				}
 			}
 			OnViewUpdate();
