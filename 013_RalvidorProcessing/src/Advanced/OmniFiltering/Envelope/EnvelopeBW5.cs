@@ -200,7 +200,7 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
             Int32 ind = 0;
             
             // Only Data[0] is filtered per call, one sample per call. The index is not wrapped
-            // when used below, so the buffers bound the total number of calls.
+            // when used below; at the end of the buffers the latest history moves to the start.
             Int32 X_id = XDataIndex % XData.Length;
             XData[X_id] = Data[0];
 
@@ -224,6 +224,12 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
             }
 
             XDataIndex++;
+            if (XDataIndex >= XData.Length)
+            {
+                Array.Copy(XData, XData.Length - 11, XData, 0, 11);
+                Array.Copy(YData, YData.Length - 11, YData, 0, 11);
+                XDataIndex = 11;
+            }
 
             Data[0] = Yarr[ind];
         }
