@@ -79,7 +79,7 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
             }
             else if (window == BLACKMAN_HARRIS)
             {   // Blackman-Harris - http://en.wikipedia.org/wiki/Window_function
-                return 0.35875 + 0.948829 * System.Math.Cos(a) + 0.814128 * System.Math.Cos(2 * a) - 0.91168 * System.Math.Cos(3 * a);
+                return 0.35875 - 0.48829 * System.Math.Cos(a) + 0.14128 * System.Math.Cos(2 * a) - 0.01168 * System.Math.Cos(3 * a);
             }
             else if (window == BLACKMAN_NUTTAL)
             {   // Blackman-Nuttal - http://en.wikipedia.org/wiki/Window_function
@@ -183,7 +183,7 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
 
                 for (Int32 i = 0; i < N; i++)
                 {
-                    Int32 ind2 = (DelDataIndex - N + i - 1) % DelData.Length;
+                    Int32 ind2 = (DelDataIndex - N + i) % DelData.Length;
                     // Before N samples have arrived the negative indices are skipped, so early
                     // outputs use a partial sum and ramp up.
                     if (ind2 >= 0)
