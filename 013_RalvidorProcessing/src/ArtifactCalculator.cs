@@ -264,7 +264,7 @@ namespace Ralvidor.Processing
 			// комбинированный движок
 			foreach (ArtifactDetectionMethod method in this.Methods)
 			{
-				if (method.Active)
+				if (method != null && method.Active)
 				{
 					List<TickInterval> partialArtList;
 
@@ -467,7 +467,7 @@ namespace Ralvidor.Processing
 						if (this.CompleteIntervalList != null)
 						{
 							// Both lists are sorted, so the search for a containing old interval
-							// resumes after the last match; a new interval counts as not new only
+							// resumes at the last match; a new interval counts as not new only
 							// when one old interval fully contains it.
 							int startJ = 0;
 							for (int i = 0; i < this.CompleteIntervalList.Count; i++)
@@ -481,7 +481,7 @@ namespace Ralvidor.Processing
 									if (newInterval.Start >= oldInterval.Start &&
 										newInterval.Stop <= oldInterval.Stop)
 									{
-										startJ = j + 1;
+										startJ = j;
 										found = true;
 										break;
 									}
