@@ -120,8 +120,10 @@ namespace Ralvidor.Processing
 				CreateSegmentList(IntervalList, session.Depository.ArtifactList);
 				if (!CheckSegmentList()) return false;
 			}
-			// Segment count is the divisor for spectrum averaging in PostProcessData.
+			// Segment count drives progress; full-length segments are the divisor for spectrum
+			// averaging in PostProcessData.
 			WindowsCount = (int)SegmentCount;
+			FullSegmentsCount = 0;
 
 			if (CombineChannelProcessingModeExtentions.SpectrumInvolved(ChannelMode))
 			{
@@ -198,6 +200,7 @@ namespace Ralvidor.Processing
 			}
 		}
 		float[] segment_im_Extra = null;
+		private int FullSegmentsCount = 0;
 
 		protected override unsafe bool ProcessSegment(TickInterval interval)
 		{
@@ -206,6 +209,7 @@ namespace Ralvidor.Processing
 
 			// move to additional segment (simply overwrite it still, increase later):
 			sreader.ClearAdditionalSegments();
+			if (interval.Length == this.SegmentLength) FullSegmentsCount++;
 
 			for (int idx = 0; idx < ProcessWrappersList.Count; idx++)
 			{
@@ -240,7 +244,7 @@ namespace Ralvidor.Processing
 							{
 								segment[k] = 0;
 							}
-							i += tick_spread;
+							i += tick_spread - 1;
 						}
 					}
 				}
@@ -321,9 +325,9 @@ namespace Ralvidor.Processing
 			if (CombineChannelProcessingModeExtentions.SpectrumInvolved(ChannelMode))
 			{
 				// Turns the power sum into a mean one-sided density: 4 / (WindowSum² ·
-				// WindowsCount). If no segment had full length, WindowsCount may still be nonzero,
-				// but the sums stay zero and are skipped.
-				float WindowFactor = (float)(4.0 / (WindowSum * WindowSum * WindowsCount));
+				// FullSegmentsCount). If no segment had full length, the sums stay zero and are
+				// skipped.
+				float WindowFactor = (float)(4.0 / (WindowSum * WindowSum * FullSegmentsCount));
 				int DepthHalf = Depth >> 1;
 
 				int LengthHalf;
