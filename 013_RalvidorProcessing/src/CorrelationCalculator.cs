@@ -666,7 +666,8 @@ namespace Ralvidor.Processing
 
 		/// <summary>
 		/// Adds one segment's correlation, divided by SCorr, into the fibre. A zero SCorr (all-zero
-		/// signal) skips the segment entirely, yet it still counts in the later averaging divisor.
+		/// signal) adds nothing, only clearing fraction 1 at a chunk's first segment, yet it still
+		/// counts in the later averaging divisor.
 		/// </summary>
 		private void StoreInFibres(Fibre fibre, float[] sourcedata, float SCorr, bool Straight)
 		{
@@ -734,6 +735,12 @@ namespace Ralvidor.Processing
 						}
 					}
 				}
+			}
+			else if (MsrDataCut != null && AccumulatedSegmentIndex == 0)
+			{
+				// Первый сегмент фрагмента без энергии очищает накопительный раздел
+				for (int i = 0; i < fibre.Length; i++)
+					fibre.Fractions[1].Data[i] = 0f;
 			}
 		}
 
