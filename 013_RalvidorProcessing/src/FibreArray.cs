@@ -191,7 +191,7 @@ namespace Ralvidor.Processing
             get
             {
                 // Out-of-range reads return null, while the setter throws instead.
-                if (LinearIndex >= 0 && LinearIndex < _fibre.Length)
+                if (_fibre != null && LinearIndex >= 0 && LinearIndex < _fibre.Length)
                     return _fibre[LinearIndex];
                 else
                     return null;
@@ -228,7 +228,7 @@ namespace Ralvidor.Processing
             if(_fibre!=null)
                 return _fibre.GetEnumerator();
             else
-                return null;
+                return new Fibre[0].GetEnumerator();
         }
     }
 }
