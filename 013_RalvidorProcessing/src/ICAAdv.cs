@@ -633,7 +633,7 @@ namespace Ralvidor.Processing
 
 				if (Cancelled)
 				{
-					break;
+					return ICA_SolveResult.Cancelled;
 				}
 			}
 			ResultW = Result;
