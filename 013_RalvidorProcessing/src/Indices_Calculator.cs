@@ -558,9 +558,9 @@ namespace Ralvidor.Processing
                             case 2: add = 2 / 4f; break;
                             case 3: add = 3 / 4f; break;
 
-                            case -1: add = -3 / 4f; break;
+                            case -1: add = -1 / 4f; break;
                             case -2: add = -2 / 4f; break;
-                            case -3: add = -1 / 4f; break;
+                            case -3: add = -3 / 4f; break;
                         }
                         dindex = dindex + add;
 
