@@ -31,6 +31,17 @@ namespace Program.Tests.BTHLEFW
       return discovery.GetDetectedDevices().Single();
     }
 
+    // The advertisement mode has no watcher: it scans nothing.
+    [Fact]
+    public void AdvertisementModeDoesNotScan()
+    {
+      var discovery = new BLEDiscovery(BLEScanMode.AdvertismentWatcher);
+      Assert.False(discovery.ScanStart());
+      Assert.False(discovery.ScanStop());
+      discovery.ScanDispose();
+      Assert.Equal(BLEErrorState.DiscoveryNoWatcher, discovery.ErrorState);
+    }
+
     [Fact]
     public void ScansConnectsReadsWritesAndSubscribes()
     {
@@ -44,6 +55,13 @@ namespace Program.Tests.BTHLEFW
       Assert.True(device.Connect((s, e) => { lock (changes) changes.Add(e); }));
       Assert.True(device.Online);
 
+      // A read into an array has filled it when it returns, each time the value is polled.
+      for (int i = 0; i < 20; i++)
+      {
+        var data = new byte[6];
+        device.Read(new Guid("00002a25-0000-1000-8000-00805f9b34fb"), data, Sync);
+        Assert.Equal("000001", System.Text.Encoding.ASCII.GetString(data));
+      }
       var serial = new TransmitOperation(1);
       device.Read((ushort)0x2A25, serial, Sync);
       Assert.Equal("000001", serial.GetStringResult());
