@@ -40,6 +40,30 @@ namespace Program.Tests.Plugins
       }
     }
 
+    // A program that does not start is not taken for a running one, and the next start is watched
+    // to its end.
+    [Fact]
+    public void AFailedStartIsNotTakenForARunningProgram()
+    {
+      using (var run = new PluginRun("eeg.exe"))
+      {
+        string eeg = Path.Combine(run.Dir, "eeg.exe");
+        byte[] program = File.ReadAllBytes(eeg);
+        File.WriteAllText(eeg, "not a program");
+        run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "MainEegPath", run.Dir);
+        IDynamicModule module = new EEGSynapseModule();
+        module.Plug(run);
+        Guid exam = Guid.NewGuid();
+
+        Assert.Throws<Exception>(() => module.Execute(ExecuteCommand.LoadFile, exam, "a.mef"));
+        Assert.False((bool)module.DoVerb(VerboseCommand.ProcessIsRunning));
+
+        File.WriteAllBytes(eeg, program);
+        module.Execute(ExecuteCommand.LoadFile, exam, "a.mef");
+        Assert.Equal(new[] { "ProcessStarted", "FileOpened", "FileClosed" }, run.WaitForMessage("FileClosed").Select(m => m.Item2));
+      }
+    }
+
     // Without eeg.exe the plug-in offers no command and refuses to start one.
     [Fact]
     public void MissingProgramIsReportedAndNothingStarts()
