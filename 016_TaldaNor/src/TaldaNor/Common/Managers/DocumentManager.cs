@@ -171,10 +171,9 @@ namespace TaldaNor.Common.Managers
                         Microsoft.Office.Interop.Word.Document doc = null;
                         try
                         {
-                            // The second argument is NewTemplate; the template is opened as the
-                            // base of a new unsaved document, which gets its real name only
-                            // through the SaveAs below.
-                            doc = Word.Documents.Add(templateFile, true);
+                            // The template is opened as the base of a new unsaved document, which
+                            // gets its real name only through the SaveAs below.
+                            doc = Word.Documents.Add(templateFile);
 
                             if (doc != null)
                             {
@@ -308,10 +307,9 @@ namespace TaldaNor.Common.Managers
             {
                 if (document.ActiveWindow.ActivePane.View.Type == WdViewType.wdPrintView)
                 {
-                    // Fields are edited while the collection is being walked. A field that is
-                    // replaced or deleted drops out of the live collection, so the walk can skip a
-                    // field that directly follows one that was changed.
-                    foreach (MailMergeField field in mailMerge.Fields)
+                    // The fields are listed before they are edited, so a field that is replaced
+                    // or deleted does not make the walk skip the one after it.
+                    foreach (MailMergeField field in mailMerge.Fields.Cast<MailMergeField>().ToList())
                     {
                         ProcessMailMergeField(dictionary, field, word);
                     }
@@ -430,7 +428,7 @@ namespace TaldaNor.Common.Managers
                 HeaderFooter hf = word.Selection.HeaderFooter;
                 if (hf != null)
                 {
-                    foreach (Word.Field field in hf.Range.Fields)
+                    foreach (Word.Field field in hf.Range.Fields.Cast<Word.Field>().ToList())
                     {
                         ProcessWordField(dictionary, field, word);
                     }
