@@ -34,5 +34,18 @@ namespace Program.Tests.ObsaNor
       Assert.Equal(OccurrenceStatus.Deleted, artifact.Status);
       Assert.NotEqual(OccurrenceStatus.Deleted, late.Status);
     }
+
+    // The job: an interval marked inside a clustered event's wider cluster of the same ID leaves
+    // that cluster whole.
+    [Fact]
+    public void AClusterMarkedInsideAWiderOneKeepsIt()
+    {
+      var clusters = new TailClusterList(1);
+      clusters.IntegrateItem(new TailCluster(1, 100, 500), 0, true);
+      clusters.IntegrateItem(new TailCluster(1, 200, 300), 0, true);
+      var kept = Assert.Single(clusters.Items);
+      Assert.Equal(100, kept.ExpandedOffsetStart);
+      Assert.Equal(500, kept.ExpandedOffsetStop);
+    }
   }
 }

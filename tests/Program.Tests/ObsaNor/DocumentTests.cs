@@ -72,6 +72,31 @@ namespace Program.Tests.ObsaNor
       again.CloseDocument();
     }
 
+    // The job: a document whose main header was left damaged opens from its header's backup copy.
+    [Fact]
+    public void OpensFromTheHeadersBackupWhenTheMainHeaderIsDamaged()
+    {
+      string file = Path.Combine(dir, "damaged.garlara");
+      var doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var patient = new PatientInformation();
+      patient.SetValue(PatInfoID.Name, "Ivanov Ivan");
+      doc.SetPatientInformation(patient);
+      doc.AddDefaultSession();
+      doc.SaveDocument();
+      doc.SaveDocument();
+      Assert.True(doc.CloseDocument());
+
+      using (var package = System.IO.Packaging.Package.Open(file, FileMode.Open))
+      using (var header = package.GetPart(new Uri("/_header.xml", UriKind.Relative)).GetStream(FileMode.Create))
+        header.Write(new byte[] { (byte)'<', (byte)'G' }, 0, 2);
+
+      var again = new GARLARADocument();
+      Assert.True(again.OpenDocument(file, false));
+      Assert.Equal("Ivanov Ivan", again.GetPatInfoFieldValue(PatInfoID.Name));
+      again.CloseDocument();
+    }
+
     // Opening a missing file and saving a document that has no file name fail with their codes.
     [Fact]
     public void ReportsMissingFileAndName()
