@@ -35,6 +35,11 @@ namespace Program.Tests.ObsaNor
       Near(T0.AddSeconds(3.1), list.GetAbsoluteTime_ForInputOffset(1500));
       Assert.Equal(500, list.GetOffset_ForInputTicks(T0.AddSeconds(1.05)));
       Assert.Equal(1500, list.GetOffset_ForInputTicks(T0.AddSeconds(3.1)));
+
+      // Nodes a day apart (an ambulatory record): the time between them is interpolated too.
+      var day = Nodes(new TimeNode(TimeNodeFlags.Key, 0, 0, T0, T0),
+        new TimeNode(TimeNodeFlags.Key, 43200000, 43200000, T0.AddHours(24), T0.AddHours(24)));
+      Near(T0.AddHours(12), day.GetAbsoluteTime_ForInputOffset(21600000));
     }
 
     // A node still waiting for its established time does not anchor the interpolation; with no
