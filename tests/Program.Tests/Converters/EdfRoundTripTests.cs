@@ -234,24 +234,55 @@ namespace Program.Tests.Converters
       again.CloseDocument();
     }
 
-    // Writes an EDF of the given leads, each a 10 Hz sine of 100 uV times its place (1, 2, ...).
-    internal static void WriteEdf(string file, string[] labels)
+    // Writes an EDF of the given leads, each a 10 Hz sine of 100 uV times its place (1, 2, ...), in
+    // records of the given seconds.
+    internal static void WriteEdf(string file, string[] labels, int seconds = 1)
     {
+      int records = Ticks / Rate, length = Rate * seconds;
       Func<int, int, short> sample = (t, lead) => (short)Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate));
       var edf = new System.Text.StringBuilder();
       Func<object, int, string> field = (v, w) => v.ToString().PadRight(w);
       edf.Append(field(0, 8)).Append(field("X", 160)).Append(field("01.01.20", 8)).Append(field("10.00.00", 8))
-        .Append(field(256 * (labels.Length + 1), 8)).Append(field("", 44)).Append(field(Ticks / Rate, 8)).Append(field(1, 8)).Append(field(labels.Length, 4));
+        .Append(field(256 * (labels.Length + 1), 8)).Append(field("", 44)).Append(field(records, 8)).Append(field(seconds, 8)).Append(field(labels.Length, 4));
       foreach (var column in new[] { Tuple.Create("", 16), Tuple.Create("", 80), Tuple.Create("uV", 8), Tuple.Create("-3276.8", 8), Tuple.Create("3276.7", 8),
-        Tuple.Create("-32768", 8), Tuple.Create("32767", 8), Tuple.Create("", 80), Tuple.Create(Rate.ToString(), 8), Tuple.Create("", 32) })
+        Tuple.Create("-32768", 8), Tuple.Create("32767", 8), Tuple.Create("", 80), Tuple.Create(length.ToString(), 8), Tuple.Create("", 32) })
         foreach (string label in labels)
           edf.Append(field(column.Item2 == 16 ? label : column.Item1, column.Item2));
       var bytes = new List<byte>(System.Text.Encoding.ASCII.GetBytes(edf.ToString()));
-      for (int record = 0; record < Ticks / Rate; record++)
+      for (int record = 0; record < records; record++)
         for (int lead = 0; lead < labels.Length; lead++)
-          for (int t = record * Rate; t < (record + 1) * Rate; t++)
+          for (int t = record * length; t < (record + 1) * length; t++)
             bytes.AddRange(BitConverter.GetBytes(sample(t, lead)));
       File.WriteAllBytes(file, bytes.ToArray());
+    }
+
+    // A fault mended: an EDF of long records (30 s, of which the importer's buffer holds four) and
+    // more leads than that imports every sample of each record (past its first two thirds they were
+    // dropped, read as 0).
+    [Fact]
+    public void AnEdfOfLongRecordsImportsEverySample()
+    {
+      UID[] uids = { UID.C3, UID.C4, UID.P3, UID.P4, UID.O1, UID.O2 };
+      string file = Path.Combine(dir, "long.edf"), back = Path.Combine(dir, "long.garlara");
+      WriteEdf(file, uids.Select(u => "EEG " + u).ToArray(), 30);
+      GARLARADocument doc;
+      var read = ImportWithViews(file, back, out doc);
+      var source = read.Input.GetDataSource(read.Input.GetChannel(UID.C3).DataSourceID);
+      int ticks = 3 * 30 * Rate;
+      Assert.Equal(ticks, source.TotalExpandedSampleCount);
+      var bytes = new byte[ticks * source.Lines * 4];
+      long done = 0;
+      source.BinaryLink.Open();
+      source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
+      source.BinaryLink.Close();
+      doc.CloseDocument();
+      Func<int, int, double> uv = (t, lead) => Math.Round(1000 * (lead + 1) * Math.Sin(2 * Math.PI * 10 * t / Rate)) * 0.1;
+      for (int lead = 0; lead < uids.Length; lead++)
+      {
+        int index = read.Input.GetChannel(uids[lead]).DataIndex;
+        for (int t = 0; t < ticks; t++)
+          Assert.InRange(BitConverter.ToSingle(bytes, (t * source.Lines + index) * 4), uv(t, lead) - 0.05, uv(t, lead) + 0.05);
+      }
     }
 
     // The job: an EDF's polygraphic leads (Poly1, Poly5 beside scalp leads) are leads the view draws
