@@ -82,12 +82,14 @@ namespace Program.Tests.Converters
 
     // The job: the recording exported to WinEEG as EEGStudio's export manager runs it (the export
     // wizard's settings, raw data off: WinEEG takes the input all the same) imports back with the
-    // same channels, rate and samples (16-bit, the same steps of 0.1 uV) and the label at its time.
+    // same channels, rate and samples (16-bit, the same steps of 0.1 uV), the label at its time and
+    // the view's low cut (0.53 Hz, read from the file's filter table under any culture: it was 0).
     [Fact]
     public void ExportsAndImportsWinEeg()
     {
       GARLARADocument doc;
       var session = MakeDocument(Path.Combine(dir, "rec.garlara"), out doc);
+      session.ActiveView.GroupManager.GetMasterGroup().LowCut = new SoftFilter(0.53);
       string eeg = Path.Combine(dir, "rec.eeg");
       EdfRoundTripTests.Export(new ExportDataProcessorWinEEG(eeg, session, new ExportTypeParametersWinEEG(), doc), session);
       doc.CloseDocument();
@@ -105,6 +107,8 @@ namespace Program.Tests.Converters
       AssertLeadsValid(again, read);
       var label = Assert.Single(read.Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "eyes open");
       Assert.Equal(300, label.ExpandedOffset);
+      foreach (ViewCompositeChannel lead in read.View.Channels)
+        Assert.Equal(0.53, read.View.GroupManager.GetGroup(lead.GroupID, true).LowCut.Freq);
       var c3 = read.Input.GetChannel(UID.C3);
       var c4 = read.Input.GetChannel(UID.C4);
       var source = read.Input.GetDataSource(c3.DataSourceID);
