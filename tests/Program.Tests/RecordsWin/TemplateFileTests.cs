@@ -40,7 +40,7 @@ namespace Program.Tests.RecordsWin
                         });
                         ((CheckEdit)view.FindItem("SelectExistTemplateFileCheckEdit").Control).Checked = true;
                         // Choosing an existing file but naming none: the save is refused.
-                        refused = Assert.Throws<UserFriendlyException>(() => f.Frame.GetController<DetailViewController>().SaveAction.DoExecute()).InnerException;
+                        refused = Assert.Throws<DevExpress.Persistent.Validation.ValidationException>(() => f.Frame.GetController<DetailViewController>().SaveAction.DoExecute());
                         ((ButtonEdit)view.FindItem("FilePropertyButtonEdit").Control).PerformClick(null);
                         f.Frame.GetController<DetailViewController>().SaveAction.DoExecute();
                         oid = os.GetKeyValue(template);
