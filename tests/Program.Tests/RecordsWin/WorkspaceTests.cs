@@ -267,6 +267,48 @@ namespace Program.Tests.RecordsWin
             }
         }
 
+        /// <summary>
+        /// A right click on a recording's row opens that recording's menu: its Delete deletes that
+        /// recording's file, not the one of the row that had the focus.
+        /// </summary>
+        [Fact]
+        public void RecordingsMenuDeletesTheRecordingRightClicked()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Ralvidor.SharedImpl.dll"), Path.Combine(run.Dir, "Ralvidor.SharedImpl.dll"));
+                string[] files = { Path.Combine(program.Folder, "first.EEG"), Path.Combine(program.Folder, "second.EEG") };
+                foreach (string file in files) File.WriteAllText(file, "recorded");
+                StartTests.FirstStart(program, main =>
+                {
+                    program.OnWindow<AmbulatoryRecordingsManager>(f =>
+                    {
+                        const BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+                        Type manager = typeof(AmbulatoryRecordingsManager), recording = manager.GetNestedType("RecordingInfo", BindingFlags.NonPublic), storage = manager.GetNestedType("StorageDescription", BindingFlags.NonPublic);
+                        // A recorder's card with the two recordings, listed as a scan lists it.
+                        System.Collections.IList recordings = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(recording));
+                        System.Collections.IList cards = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(storage));
+                        foreach (string file in files) recordings.Add(recording.GetMethod("Create").Invoke(null, new object[] { new FileInfo(file), null }));
+                        cards.Add(Activator.CreateInstance(storage));
+                        storage.GetProperty("RecorgingInfos").SetValue(cards[0], recordings);
+                        storage.GetProperty("Drive").SetValue(cards[0], new DriveInfo(Path.GetPathRoot(program.Folder)));
+                        manager.GetMethod("UpdateDeviceEdit", own).Invoke(f, new object[] { cards });
+                        DevExpress.XtraGrid.GridControl grid = (DevExpress.XtraGrid.GridControl)manager.GetField("examinationsGridControl", own).GetValue(f);
+                        // The first row has the focus; the second is right-clicked and its menu's Delete taken.
+                        grid.CurrentCell = grid.Rows[0].Cells[0];
+                        System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, 1, false);
+                        typeof(Control).GetMethod("OnMouseUp", own).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0) });
+                        program.Answers.Enqueue(DialogResult.Yes);
+                        ((DevExpress.Utils.Menu.DXMenuItem)manager.GetField("deleteMenuItem", own).GetValue(f)).PerformClick();
+                        f.Close();
+                    });
+                    ((SimpleAction)main.Frame.GetController<AmbulatoryRecordingManagmentController>().Actions["AmbulatoryRecordingsManagmentMainMenu_ActionId"]).DoExecute();
+                });
+                Assert.Equal(new[] { true, false }, files.Select(File.Exists));
+            }
+        }
+
         /// <summary>The next file dialog takes this file and its button (Open, Save).</summary>
         static void OnFileDialog(RecordsProgram program, string file, string button)
         {
@@ -473,6 +515,46 @@ namespace Program.Tests.RecordsWin
                 Assert.Equal(new[] { false, false, false, false }, whileBusy);
                 Assert.True(diagnosisReadOnly);
                 Assert.True(deletableAfter);
+            }
+        }
+
+        /// <summary>
+        /// A plug-in's message that its program ended, or that its files went back to work, for an
+        /// empty list of examinations changes no examination.
+        /// </summary>
+        [Fact]
+        public void MessageForAnEmptyListOfExaminationsChangesNone()
+        {
+            using (PluginRun run = StudioProgram())
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                var states = new List<Tuple<ExaminationStatus, bool>>();
+                StartTests.FirstStart(program, main =>
+                {
+                    IExamination examination = NewExamination(main);
+                    File.WriteAllText(examination.ExaminationFile.RealFileName, "recorded");
+                    Guid oid = ((DCBaseObject)examination).Oid;
+                    IModuleExchange module = program.Application.Modules.OfType<TaldaNor.Module.Win.WindowsFormsModule>().Single();
+                    Func<Tuple<ExaminationStatus, bool>> state = () =>
+                    {
+                        using (IObjectSpace os = program.Application.CreateObjectSpace())
+                        {
+                            IExamination stored = os.GetObjectByKey<IExamination>(oid);
+                            return Tuple.Create(stored.Status, stored.IsBusy);
+                        }
+                    };
+                    using (IObjectSpace os = program.Application.CreateObjectSpace())
+                    {
+                        os.GetObjectByKey<IExamination>(oid).Status = ExaminationStatus.Added;
+                        os.CommitChanges();
+                    }
+                    module.ProcessMessage(Guid.Empty, "FileIsBackToWork", new object[] { new Guid[0] });
+                    states.Add(state());
+                    module.ProcessMessage(oid, "ProcessStarted", null);
+                    module.ProcessMessage(Guid.Empty, "ProcessExited", new object[] { new Guid[0] });
+                    states.Add(state());
+                });
+                Assert.Equal(new[] { Tuple.Create(ExaminationStatus.Added, false), Tuple.Create(ExaminationStatus.Busy, true) }, states);
             }
         }
 
