@@ -139,10 +139,10 @@ namespace TaldaNor.Module.Win.Controllers.Import {
                 // called on null.
                 string name = ImportUtils.GetValueByID(header,"Name");
 
-                // Splits on single spaces: "Ivanov Ivan Ivanovich" gives last, first, middle;
-                // "Ivanov Ivan" gives last, first; anything else, including double spaces that
-                // give empty parts, puts the whole string in LastName.
-                string[] arr = name.Split(' ');
+                // Splits on spaces, repeated spaces giving no empty parts: "Ivanov Ivan Ivanovich"
+                // gives last, first, middle; "Ivanov Ivan" gives last, first; anything else puts
+                // the whole string in LastName.
+                string[] arr = name.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 if(arr.Length == 3) {
                     this.FirstName = arr[1];
                     this.LastName = arr[0];
