@@ -123,9 +123,8 @@ namespace TaldaNor.Module.Controllers
                         string sfnln = obj.ToString();
                         string str2 = sfnln.TrimStart(new char[] { ' ' });
                         sfnln = str2.TrimEnd(new char[] { ' ' });
-                        // Double spaces produce empty parts, which then land in first or middle
-                        // name.
-                        string[] parts = sfnln.Split(new char[] { ' ' });
+                        // Repeated spaces produce no empty parts.
+                        string[] parts = sfnln.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                         if (parts != null)
                         {
                             if (parts.Length > 2)
