@@ -95,7 +95,7 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
                 {
                     // The same ring buffer convolution as the other FIR envelopes: the newest
                     // sample meets H[N-1], and missing history counts as zero.
-                    Int32 ind2 = (DelDataIndex - N + i - 1) % DelData.Length;
+                    Int32 ind2 = (DelDataIndex - N + i) % DelData.Length;
                     if (ind2 >= 0)
                     {
                         Double Del = DelData[ind2];
