@@ -41,7 +41,7 @@ namespace Ralvidor.Processing.Advanced.OmniFiltering.Envelope
 
                 for (Int32 i = 0; i < N; i++)
                 {
-                    Int32 ind2 = (DelDataIndex - N + i - 1) % DelData.Length;
+                    Int32 ind2 = (DelDataIndex - N + i) % DelData.Length;
                     if (ind2 >= 0)
                     {
                         Double Del = DelData[ind2];
