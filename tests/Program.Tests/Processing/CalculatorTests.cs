@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
 using Ralvidor.ObsaNor;
@@ -266,6 +267,23 @@ namespace Program.Tests.Processing
       int peak = 0;
       for (int i = 1; i < power.Length; i++) if (power[i] > power[peak]) peak = i;
       Assert.Equal(10.0, peak / combine.OverallDataDensityFactor, 0);
+    }
+
+    // The job: the combined run blanks each sample over its edge with its spread, also a spike
+    // one spread after another, and averages the spectrum over its whole segments only, so a
+    // short last segment leaves the power as it is.
+    [Fact]
+    public void CombineBlanksEachArtifactAndAveragesWholeSegments()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks + Rate / 2, (t, l) => l == 0 ? 100 * Math.Sin(2 * Math.PI * 10 * t / Rate) : l == 1 && (t == 300 || t == 350) ? 2000 : 0, UID.O1, UID.O2, UID.Oz);
+      var parameters = new CombineCalcParameters { Set = new MeasureSet() };
+      parameters.Set.items.Add(new MeasureItem(MeasureID.F_MAX, true));
+      var mode = CombineChannelProcessingMode.ConsiderWorkingIntervalButMsrs | CombineChannelProcessingMode.AvailableChannelsOnly;
+      var blanked = Run(new CombineCalculator(session, null, parameters, mode, 500), ticks);
+      Assert.Equal(0, blanked.ActiveMsrSet[1].GetMeasureItem(MeasureID.F_MAX).Value, 0);
+      Func<int, float> peak = n => Run(new CombineCalculator(session, null, parameters, mode, 0), n).Fibres[0].Fractions[0].Data.Max();
+      Assert.Equal(1, peak(ticks + Rate / 2) / peak(ticks), 3);
     }
   }
 }

@@ -66,5 +66,26 @@ namespace Program.Tests.Processing
       double mean = 2 * 50 / Math.PI;
       for (int i = 8000; i < 10000; i++) Assert.InRange(data[i], mean - 0.5, mean + 0.5);
     }
+
+    // The job: the BW5 aEEG band-pass (25 Hz, 10 Hz wide), fed a sample a call as the aEEG trend
+    // feeds it, goes on past its 2,000,000-sample history: a steady 25 Hz tone keeps its steady
+    // output across the wrap.
+    [Fact]
+    public void Bw5EnvelopeGoesOnPastItsHistory()
+    {
+      var aeeg = new OmniFilteringAEEG();
+      var env = new EnvelopeSpecification { Mode = EnvelopeMode.AEEG_BW5, FreqBase = 0.05, FreqCut = 0.02 };
+      Assert.True(aeeg.CreateAllFilters(Fs, null, env));
+      double[] y = new double[2000100], one = new double[1], history = new double[aeeg.GetEnvelopeHistoryLength()];
+      for (int n = 0; n < y.Length; n++)
+      {
+        one[0] = Math.Sin(2 * Math.PI * n / 40);
+        aeeg.Envelope.ProcessData(one, history, 0, 1);
+        y[n] = one[0];
+      }
+      aeeg.DestroyAllFilters();
+      Assert.InRange(y.Skip(y.Length - 40).Max(), 0.5, 1.5);
+      for (int n = y.Length - 200; n < y.Length; n++) Assert.InRange(y[n] - y[n - 40], -0.01, 0.01);
+    }
   }
 }

@@ -50,5 +50,22 @@ namespace Program.Tests.Processing
       Assert.All(best, r => Assert.True(r > 0.99, r.ToString()));
       Assert.NotEqual(Math.Abs(Correlation(components[0], sine)) > 0.99, Math.Abs(Correlation(components[1], sine)) > 0.99);
     }
+
+    // The job: ICA cancelled while it estimates the components says so (the calculator then
+    // reports the cancel), not OK with partial matrices.
+    [Fact]
+    public void IcaCancelledWhileSolvingSaysSo()
+    {
+      const int N = 2000;
+      var ica = new ICAAdv { RandomSeed = 5 };
+      ica.CreateSourceMatrixes(2, N);
+      for (int ch = 0; ch < 2; ch++)
+        ica.SetXData(ch, Enumerable.Range(0, N).Select(n => Math.Sin(2 * Math.PI * 7 * n / 500.0) + ((n / 37) % 2 == ch ? 1.0 : -1.0)).ToArray(), 0, N);
+      Assert.True(ica.NormalizeAndFilter());
+      Assert.True(ica.CreateWhitenedData());
+      ica.MethodList = new List<ICAMethodDescription> { new ICAMethodDescription(ICAMethod.METHOD_CUBE, 200) };
+      ica.ProgressMeterFunction = (command, value, text) => ica.Cancelled = true;
+      Assert.Equal(ICA_SolveResult.Cancelled, ica.Solve());
+    }
   }
 }
