@@ -2,9 +2,11 @@ using System.IO;
 using System.Linq;
 using DevExpress.Data.Filtering;
 using DevExpress.ExpressApp;
+using DevExpress.ExpressApp.ConditionalAppearance;
 using DomainComponents.Common;
 using TaldaNor.Module.BusinessObjects;
 using TaldaNor.Module.DC;
+using TaldaNor.Module.Reports;
 using Xunit;
 
 namespace Program.Tests.Records
@@ -35,6 +37,26 @@ namespace Program.Tests.Records
                     Assert.Equal(3, os.GetObjects<TemplateFile>().Count);
                     Assert.Equal("BaseSequence", os.GetObjects<DBNumerator>().Single().Name);
                 }
+            }
+        }
+
+        // The job: the built-in administrator, its role and a report kept from editing show their
+        // protected fields and Delete (the report's designer too) disabled.
+        [Fact]
+        public void BuiltInObjectsShowTheirProtectedItemsDisabled()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            using (IObjectSpace os = app.CreateObjectSpace())
+            {
+                Employee admin = os.FindObject<Employee>(CriteriaOperator.Parse("UserName = 'Administrator'"));
+                Assert.Equal(new[] { "UserName", "IsActive", "Roles" }, AppearanceController.DisabledItems(admin, "ViewItem", "DetailView", null));
+                Assert.Equal(new[] { "Delete" }, AppearanceController.DisabledItems(admin, "Action", "DetailView", null));
+                ExtendedSecurityRole role = os.FindObject<ExtendedSecurityRole>(CriteriaOperator.Parse("BuiltInIdentifier = 'Administrator'"));
+                Assert.Contains("Name", AppearanceController.DisabledItems(role, "ViewItem", "DetailView", null));
+                Assert.Equal(new[] { "Delete" }, AppearanceController.DisabledItems(role, "Action", "DetailView", null));
+                CustomReportData report = os.CreateObject<CustomReportData>();
+                report.AllowToEdit = false;
+                Assert.Equal(new[] { "Delete", "ShowReportDesigner" }, AppearanceController.DisabledItems(report, "Action", "ListView", null));
             }
         }
 
