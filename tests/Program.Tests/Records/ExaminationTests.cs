@@ -88,5 +88,39 @@ namespace Program.Tests.Records
                 }
             }
         }
+
+        /// <summary>
+        /// A marker another run left makes its examination busy at the start, as that run wrote it;
+        /// cleared here, the examination is free and the marker gone.
+        /// </summary>
+        [Fact]
+        public void MarkerOfAnotherRunIsFoundAsItIsAndGoesWithTheBusyState()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.LogonAutomatically();
+                System.Guid id;
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    IExamination examination = os.CreateObject<IExamination>();
+                    examination.Patient = os.CreateObject<IPatient>();
+                    os.CommitChanges();
+                    id = ((DCBaseObject)examination).Oid;
+                }
+                string marker = Path.Combine(ExaminationLogic.OpenedExaminationsDirectory, id.ToString());
+                Directory.CreateDirectory(ExaminationLogic.OpenedExaminationsDirectory);
+                string[] written = { "rec.garlara", System.Guid.Empty.ToString(), "Doctor" };
+                File.WriteAllLines(marker, written);
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    ExaminationLogic.UpdateState(os);
+                    IExamination examination = os.GetObjectByKey<IExamination>(id);
+                    Assert.True(examination.IsBusy);
+                    Assert.Equal(written, File.ReadAllLines(marker));
+                    examination.IsBusy = false;
+                }
+                Assert.False(File.Exists(marker));
+            }
+        }
     }
 }
