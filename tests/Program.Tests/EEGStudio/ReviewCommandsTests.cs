@@ -243,6 +243,27 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(drawnSlider, drawn());
     }
 
+    // A fault mended: a press held on the arrow at the bar's end scrolls the view on, and its
+    // release stops it, also after a press whose release was lost (that press's repeat went on
+    // ticking unreachable, the view running on to the record's end).
+    [Fact]
+    public void TheScrollBarsArrowStopsAtItsReleaseAfterALostOne()
+    {
+      OpenChangingSines(600);
+      var bar = (Ralvidor.GARLARAView.Dashboard.DashScroller)Board.GetSlot(Ralvidor.GARLARAView.Dashboard.DashboardBuilder.MasterSlotName);
+      var arrow = bar.Children.Single(s => s.GlobalType == Ralvidor.GARLARAView.Dashboard.SlotGlobalType.ButtonEnd);
+      var area = (System.Drawing.Rectangle)Call(Call(arrow, "WholeArea"), "Rect");
+      var press = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, area.Left + area.Width / 2, area.Top + area.Height / 2, 0);
+      foreach (string step in new[] { "OnMouseMove", "OnMouseDown", "OnMouseDown" })
+        Call(Board, step, press);
+      KeyboardTests.Pump();
+      Call(Board, "OnMouseUp", press);
+      double released = bar.GetPositionBoundsDual().Begin;
+      Assert.True(released > 0);
+      KeyboardTests.Pump();
+      Assert.Equal(released, bar.GetPositionBoundsDual().Begin);
+    }
+
     // The job: the chunks group has the active processing window calculate its interval in chunks
     // of the chosen length, the first, next and last of them in turn, and tells their number.
     [Fact]
