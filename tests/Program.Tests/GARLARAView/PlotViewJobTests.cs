@@ -105,13 +105,14 @@ namespace Program.Tests.GARLARAView
       return view.Renderer.GetBitmap(new Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
     }
 
-    // Columns whose tick lies ten samples or more off C3's steps show the deflection of theirs.
-    void AssertTraceFollowsSamples(Bitmap bmp, int deflection)
+    // Columns whose tick lies ten samples or more off C3's steps show the deflection of theirs;
+    // the bitmap's first column stands at the view's left edge, or at the pixel given.
+    void AssertTraceFollowsSamples(Bitmap bmp, int deflection, int? origin = null)
     {
       int checkedColumns = 0;
       for (int x = 3; x < 230; x++)
       {
-        long tick = view.ViewXToTic(view.GetViewX().Value + x);
+        long tick = view.ViewXToTic((origin ?? view.GetViewX().Value) + x);
         if (tick % 100 < 10 || tick % 100 > 90 || x % 40 == 0) continue;
         Assert.Equal(Sample((int)tick, 0) != 0 ? deflection : 0, Deflection(bmp, x));
         checkedColumns++;
@@ -212,6 +213,31 @@ namespace Program.Tests.GARLARAView
       Assert.Equal(SpeedCode.x1, view.BoundSession.Parameters.SpeedCode);
       view.Render(0, 0, true);
       Assert.Equal(2 * perTick, view.TicToViewXFloating(1000) / 1000, 6);
+    }
+
+    // Scrolling backward, as a press held at the view's left edge does, draws each strip it
+    // uncovers from its ticks' samples: after 20 steps of 16 pixels from tick 2400 the strips,
+    // at the back buffer's right end (the page turned back by its width), show the trace the
+    // samples put there.
+    [Fact]
+    public void ABackwardScrollDrawsTheSamplesOfTheStripsItUncovers()
+    {
+      Show();
+      view.OnPerformViewOperation(this, new ViewOperationEventArgs(ViewOperationEx.Navigation_WholeIntervalValid, 0, 2400, true));
+      int step;
+      using (Bitmap bmp = Shot())
+        step = Deflection(bmp, (int)view.TicToViewX(2550) - view.GetViewX().Value);
+      Assert.True(step > 10);
+      view.PixelScroll_Step = 16;
+      for (int i = 0; i < 20; i++)
+        view.Render(-1, 0, true);
+      int width = view.Renderer.BackArea.Width, height = view.Renderer.ViewArea.Height;
+      // the strips' first column whose trace stands on the zero line, which the check reads there
+      int left = width - 20 * 16 + 8;
+      for (long t; (t = view.ViewXToTic(view.PageX.Value + left + 2) % 200) < 20 || t > 80; ) left++;
+      using (Bitmap page = view.Renderer.GetBitmap(new Rectangle(0, 0, width, height)))
+      using (Bitmap bmp = page.Clone(new Rectangle(left, 0, width - left, height), page.PixelFormat))
+        AssertTraceFollowsSamples(bmp, step, view.PageX.Value + left);
     }
 
     // A left-button drag along the view's top strip from x=50 to x=150 lays the markers, the
