@@ -190,7 +190,8 @@ namespace Program.Tests.GARLARAView
     // The operations the EEG window hands the view (PlotView.OnPerformViewOperation): the
     // processing window's jump to a tick puts that tick at the view's left edge, a scroll by
     // ticks moves it on by those ticks, and the speed operation sets the speed code, so a tick
-    // then takes twice the pixels at x1 as at x2.
+    // then takes twice the pixels at x1 as at x2; it keeps the tick at the view's right edge in
+    // its place (align mode 1), or the centre's, snapped to 0.2 s (50 ticks; mode 2, the default).
     [Fact]
     public void ViewOperationsScrollByTicksAndChangeTheSpeed()
     {
@@ -213,6 +214,16 @@ namespace Program.Tests.GARLARAView
       Assert.Equal(SpeedCode.x1, view.BoundSession.Parameters.SpeedCode);
       view.Render(0, 0, true);
       Assert.Equal(2 * perTick, view.TicToViewXFloating(1000) / 1000, 6);
+
+      int width = view.Renderer.ViewArea.Width;
+      view.PlotPar.SpeedAlignMode = 1;
+      long right = (long)((view.GetViewX().Value + width) / (2 * perTick));
+      perform(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)SpeedCode.x2, 0);
+      Assert.InRange(view.GetViewX().Value, right * perTick - width - 1, right * perTick - width + 1);
+      view.PlotPar.SpeedAlignMode = 2;
+      long centre = (long)((view.GetViewX().Value + width / 2) / perTick) / 50 * 50;
+      perform(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)SpeedCode.x1, 0);
+      Assert.InRange(view.GetViewX().Value, centre * 2 * perTick - width / 2 - 1, centre * 2 * perTick - width / 2 + 1);
     }
 
     // Scrolling backward, as a press held at the view's left edge does, draws each strip it
