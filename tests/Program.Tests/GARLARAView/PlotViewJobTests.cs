@@ -105,13 +105,14 @@ namespace Program.Tests.GARLARAView
       return view.Renderer.GetBitmap(new Rectangle(0, 0, view.Renderer.ViewArea.Width, view.Renderer.ViewArea.Height));
     }
 
-    // Columns whose tick lies ten samples or more off C3's steps show the deflection of theirs.
-    void AssertTraceFollowsSamples(Bitmap bmp, int deflection)
+    // Columns whose tick lies ten samples or more off C3's steps show the deflection of theirs;
+    // the bitmap's first column stands at the view's left edge, or at the pixel given.
+    void AssertTraceFollowsSamples(Bitmap bmp, int deflection, int? origin = null)
     {
       int checkedColumns = 0;
       for (int x = 3; x < 230; x++)
       {
-        long tick = view.ViewXToTic(view.GetViewX().Value + x);
+        long tick = view.ViewXToTic((origin ?? view.GetViewX().Value) + x);
         if (tick % 100 < 10 || tick % 100 > 90 || x % 40 == 0) continue;
         Assert.Equal(Sample((int)tick, 0) != 0 ? deflection : 0, Deflection(bmp, x));
         checkedColumns++;
@@ -189,7 +190,8 @@ namespace Program.Tests.GARLARAView
     // The operations the EEG window hands the view (PlotView.OnPerformViewOperation): the
     // processing window's jump to a tick puts that tick at the view's left edge, a scroll by
     // ticks moves it on by those ticks, and the speed operation sets the speed code, so a tick
-    // then takes twice the pixels at x1 as at x2.
+    // then takes twice the pixels at x1 as at x2; it keeps the tick at the view's right edge in
+    // its place (align mode 1), or the centre's, snapped to 0.2 s (50 ticks; mode 2, the default).
     [Fact]
     public void ViewOperationsScrollByTicksAndChangeTheSpeed()
     {
@@ -212,6 +214,41 @@ namespace Program.Tests.GARLARAView
       Assert.Equal(SpeedCode.x1, view.BoundSession.Parameters.SpeedCode);
       view.Render(0, 0, true);
       Assert.Equal(2 * perTick, view.TicToViewXFloating(1000) / 1000, 6);
+
+      int width = view.Renderer.ViewArea.Width;
+      view.PlotPar.SpeedAlignMode = 1;
+      long right = (long)((view.GetViewX().Value + width) / (2 * perTick));
+      perform(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)SpeedCode.x2, 0);
+      Assert.InRange(view.GetViewX().Value, right * perTick - width - 1, right * perTick - width + 1);
+      view.PlotPar.SpeedAlignMode = 2;
+      long centre = (long)((view.GetViewX().Value + width / 2) / perTick) / 50 * 50;
+      perform(ViewOperationEx.DISPLAYS | ViewOperationEx.SCHOTS_SPEEDROUND, (long)SpeedCode.x1, 0);
+      Assert.InRange(view.GetViewX().Value, centre * 2 * perTick - width / 2 - 1, centre * 2 * perTick - width / 2 + 1);
+    }
+
+    // Scrolling backward, as a press held at the view's left edge does, draws each strip it
+    // uncovers from its ticks' samples: after 20 steps of 16 pixels from tick 2400 the strips,
+    // at the back buffer's right end (the page turned back by its width), show the trace the
+    // samples put there.
+    [Fact]
+    public void ABackwardScrollDrawsTheSamplesOfTheStripsItUncovers()
+    {
+      Show();
+      view.OnPerformViewOperation(this, new ViewOperationEventArgs(ViewOperationEx.Navigation_WholeIntervalValid, 0, 2400, true));
+      int step;
+      using (Bitmap bmp = Shot())
+        step = Deflection(bmp, (int)view.TicToViewX(2550) - view.GetViewX().Value);
+      Assert.True(step > 10);
+      view.PixelScroll_Step = 16;
+      for (int i = 0; i < 20; i++)
+        view.Render(-1, 0, true);
+      int width = view.Renderer.BackArea.Width, height = view.Renderer.ViewArea.Height;
+      // the strips' first column whose trace stands on the zero line, which the check reads there
+      int left = width - 20 * 16 + 8;
+      for (long t; (t = view.ViewXToTic(view.PageX.Value + left + 2) % 200) < 20 || t > 80; ) left++;
+      using (Bitmap page = view.Renderer.GetBitmap(new Rectangle(0, 0, width, height)))
+      using (Bitmap bmp = page.Clone(new Rectangle(left, 0, width - left, height), page.PixelFormat))
+        AssertTraceFollowsSamples(bmp, step, view.PageX.Value + left);
     }
 
     // A left-button drag along the view's top strip from x=50 to x=150 lays the markers, the
