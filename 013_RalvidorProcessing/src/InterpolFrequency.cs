@@ -439,7 +439,7 @@ namespace Ralvidor.Processing
 
                 // Pairs that would reach before the first stored value give negative remainders
                 // and are skipped.
-                if (A1 >= 0 && A2 >= 0)
+                if (A1 >= 0 && A2 >= 0 && A2 != DelayLinePointer % delayline.Length)
                 {
                     double dif = (delayline[A2] - delayline[A1]) * 100;
 
