@@ -162,8 +162,8 @@ namespace Ralvidor.Processing
 
             this.m_nNodeIndexNmb = NodeIndex(ref this.m_lpNodeIndex, ref this.m_lpNodeTDCoord, m_nSize);
             this.m_lpNodeCoef = new double[m_nNodeIndexNmb * m_nChannelNmb];
-            // Loops over nSize*nSize entries, but the array holds m_nNodeIndexNmb*m_nChannelNmb.
-            for (int Ndx = 0; Ndx < m_nSize * m_nSize; Ndx++)
+            // Loops over all m_nNodeIndexNmb*m_nChannelNmb entries of the array.
+            for (int Ndx = 0; Ndx < m_nNodeIndexNmb * m_nChannelNmb; Ndx++)
             {
                 this.m_lpNodeCoef[Ndx] = 0.0;
             }
