@@ -78,7 +78,7 @@ namespace Ralvidor.Processing
                             ddd[j] = avgDev;
                         }
                     }
-                    i += rejectPreAreaWidth;
+                    i += rejectPreAreaWidth - 1;
                 }
             }
 
