@@ -139,9 +139,8 @@ namespace Ralvidor.Processing
             int len_ = 0;
             for (int n = 0; n < len; n++)
             {
-                // Input is read from Data starting at index 0, while output is written starting at
-                // StartTic.
-                dout[n] = Data[n];
+                // Input is read from Data starting at StartTic, where output is also written.
+                dout[n] = Data[StartTic + n];
             }
             len_ = (int)StartTic;
 
