@@ -159,7 +159,7 @@ namespace Ralvidor.Processing
             {
                 // Segments that fail to read are skipped, and processing goes on with the rest.
                 if (!sreader.ReadSegment(interval, DataReloadMode.Forced)) continue;
-                ProcessSegment(interval);
+                if (!ProcessSegment(interval)) return;
             }
 
             // complete
