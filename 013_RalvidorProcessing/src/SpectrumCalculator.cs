@@ -324,8 +324,10 @@ namespace Ralvidor.Processing
                 }
                 else
                 {
-                    win = null;
-                    WindowSum = 0;
+                    // Without a window the samples are used as they are, the same as a rectangle.
+                    win = new Single[Depth];
+                    for (int i = 0; i < Depth; i++) win[i] = 1.0f;
+                    WindowSum = Depth;
                 }
             }
             catch (OutOfMemoryException)
