@@ -455,9 +455,13 @@ namespace Ralvidor.Processing
 							int Step=SourceSamplingFrequency/TargetSamplingFrequency;
 
 							// Decimation keeps every Step-th sample without prior low-pass
-							// filtering; a remainder is dropped, e.g. 7 samples with Step 2 give
-							// 3.
+							// filtering; a remainder is dropped unless no sample would be left,
+							// e.g. 7 samples with Step 2 give 3.
 							TargetBankLength=FirBankLength/Step;
+							if (TargetBankLength==0 && FirBankLength>0)
+							{
+								TargetBankLength=1;
+							}
 							
 							FirProcessingBank=new double[TargetBankLength];
 							int j=0;
@@ -486,8 +490,8 @@ namespace Ralvidor.Processing
 								this.flt.ProcessDataFIR(FirProcessingBank,ChDetect.firdelayline,0,TargetBankLength);
 								this.flt.Envelope.ProcessData(FirProcessingBank,ChDetect.envhistory,0,TargetBankLength);
 
-								double max=FirProcessingBank[0];
-								double min=FirProcessingBank[0];
+								double max=Math.Max(FirProcessingBank[0],0);
+								double min=Math.Max(FirProcessingBank[0],0);
 
 								List<double> bankSorted=new List<double>();
 
@@ -496,8 +500,7 @@ namespace Ralvidor.Processing
 									double x=FirProcessingBank[i];
 
 									// Negative envelope values are clamped to zero before the min
-									// and max. min and max start from the raw first sample, so a
-									// negative first sample still becomes the minimum.
+									// and max. min and max start from the clamped first sample.
 									if (x<0)
 									{
 										x=0;
@@ -529,6 +532,9 @@ namespace Ralvidor.Processing
 							}
 							catch (Exception)
 							{
+								// A failed lane is marked, and left out of the bank's values below.
+								wr.rdata[0]=float.NaN;
+								wr.rdata[1]=float.NaN;
 							}
 						}
 						else
@@ -598,7 +604,7 @@ namespace Ralvidor.Processing
 											{
 												ShredderLane lane=this.shredder.GetLane(wr.ProcessorIndex);
 
-												if (lane!=null)
+												if (lane!=null && !float.IsNaN(lane.rdata[0]))
 												{
 													for (int j=0;j<this.ResultDataPortionLength;j++)
 													{
