@@ -85,13 +85,13 @@ namespace Ralvidor.Processing
 				UID uid, UID ruid, bool ClearOccurrenceEnabled
 			)
 			{
-				// The buffer is only built when DelayLineLength is positive, but ProcessSegment
-				// calls it with no null check. Its length is 25 samples whatever the configured
-				// value.
+				// The buffer is only built when DelayLineLength is positive; otherwise
+				// ProcessSegment uses the absolute sample value without smoothing. Its length is
+				// the configured value.
 				if(Pars.DelayLineLength > 0)
 				{
 					statsBuffer = new ShardStatsDelayBuffer(
-						25,
+						Pars.DelayLineLength,
 						false
 					);
 				}
@@ -329,11 +329,8 @@ namespace Ralvidor.Processing
 					{
 						foreach(AmpTrack chaser in chasers.Tracks)
 						{
-							// These lines overwrite the configured thresholds on every segment: a
-							// mean below 10 is Lower, above 20 is Upper, and anything else is
-							// Medium. For example, a mean of 15 is Medium.
-							chaser.Pars.LowerMax = 10.0;
-							chaser.Pars.UpperMin = 20.0;
+							// A mean below LowerMax is Lower, above UpperMin is Upper, and
+							// anything else is Medium.
 
                             for (int i = 0; i < Len; i++)
 							{
@@ -347,9 +344,11 @@ namespace Ralvidor.Processing
 
 									float value = data[i];
 
-									double StatValue = chaser.statsBuffer.GetMeanValue(
-										Math.Abs(value)
-									);
+									double StatValue = chaser.statsBuffer != null
+										? chaser.statsBuffer.GetMeanValue(
+											Math.Abs(value)
+										)
+										: Math.Abs(value);
 
 									if(chaser.Level == TrackLevel.Undetermined)
 									{
