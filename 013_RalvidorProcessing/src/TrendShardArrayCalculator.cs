@@ -431,11 +431,11 @@ namespace Ralvidor.Processing
                                 }
                             }
 
-                            if (wrapper.RequiresRealInputChannel)
+                            if (wrapper.RequiresRealInputChannel && session.ActiveView != null)
                             {
                                 // Input channels match on primary UID and device index and ignore
-                                // the reference. This loop does not check session.ActiveView for
-                                // null the way the view branch does.
+                                // the reference. Like the view branch, this loop runs only when
+                                // session.ActiveView is present.
                                 foreach (ViewCompositeChannel channel in session.ActiveView.Channels)
                                 {
                                     if (channel.UID == wrapper.PrimaryUID && channel.DeviceIndex == wrapper.DeviceIndex && session.ActiveView.GetDataSource(channel.DataSourceID) != null)
