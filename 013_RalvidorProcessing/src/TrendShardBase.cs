@@ -54,7 +54,7 @@ namespace Ralvidor.Processing
 
 		protected DataBankGeneric GetExistingDataBank(TrendSlotLayout SlotLayout,List<Wrapper> wrapperList)
 		{
-			return GetExistingDataBank(SlotLayout.Kind,SlotLayout.ChannelConfigMode,wrapperList,null,true);
+			return GetExistingDataBank(SlotLayout.Kind,SlotLayout.ChannelConfigMode,wrapperList,SlotLayout.MatrixCompactFileName,true);
 		}
 
 		protected DataBankGeneric GetExistingDataBank(TrendSlotLayout SlotLayout,int InstanceID)
