@@ -237,14 +237,14 @@ namespace Ralvidor.Processing
 				{
 					double meanValue = StageSum / StageTickCount;
 					curStage.AverageValue = meanValue;
-					// StageSum is only cleared when a stage matched, while the tick count is
-					// always cleared, so values from an unmatched stage carry over into the next
-					// sum.
-					StageSum = 0.0;
 				}
 
+				// Both the sum and the tick count are cleared whenever a stage ends, matched or
+				// not, so values from an unmatched stage do not carry over into the next sum.
+				StageSum = 0.0;
 				StageTickCount = 0;
-				BiofeedbackStage nextStage = TrendCalc.session.BFBParameters.GetNextStage(offset);
+				BiofeedbackParametersData bpd = TrendCalc.session.BFBParameters;
+				BiofeedbackStage nextStage = bpd != null ? bpd.GetNextStage(offset) : null;
 				if(nextStage != null)
 				{
 					TargetStopOffset = nextStage.NextProbeOffset; 
