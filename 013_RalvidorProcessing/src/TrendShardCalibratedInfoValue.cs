@@ -37,6 +37,7 @@ namespace Ralvidor.Processing
 		protected override bool PreProcessData()
         {
             ElemList = new List<InfoChannelElement>();
+			wrappersData.Clear();
 
 			ResetCalibration();
 
@@ -138,8 +139,10 @@ namespace Ralvidor.Processing
 									foreach (WrapperSegmentData wrapperSegData in wrappersData)
 									{
 										Wrapper wrapper = wrapperSegData.wrapper;
-										// SegmentData can be null here when a builder is missing,
-										// unlike the later pass, which checks for it.
+										// SegmentData can be null here when a builder is missing;
+										// such wrappers are skipped, as in the later pass.
+										if (wrapperSegData.SegmentData == null)
+											continue;
 										int v = wrapperSegData.SegmentData[j];
 
 										if (v != 0)
