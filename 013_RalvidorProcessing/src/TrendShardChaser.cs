@@ -166,9 +166,9 @@ namespace Ralvidor.Processing
                                             bool changed = !CommonProc.AlmostEqual(data[i], recent, this.SignalChangeSensitivity);
                                             // Despite its name, zero is true when the sample may
                                             // be recorded. Under FixOnlyLeadingSequence an exact
-                                            // zero is never recorded.
+                                            // zero is not recorded before a non-zero value has been.
                                             bool zero = true;
-                                            if ((data[i] == 0) && (this.ZeroValueMode == ZeroValueMode.FixOnlyLeadingSequence))
+                                            if ((data[i] == 0) && (recent == 0) && (this.ZeroValueMode == ZeroValueMode.FixOnlyLeadingSequence))
                                             {
                                                 zero = false;
                                             }
