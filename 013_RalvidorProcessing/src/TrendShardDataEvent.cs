@@ -352,8 +352,8 @@ namespace Ralvidor.Processing
 
 
         /// <summary>
-        /// Moves the stop of the newest cluster to the chaser's current offset. This stop is not
-        /// mapped through the exclude list, unlike the start in AddCluster.
+        /// Moves the stop of the newest cluster to the chaser's current offset. When not inputing,
+        /// this stop is mapped through the exclude list, like the start in AddCluster.
         /// </summary>
         private void ExtendClusters(ChaserParametersDataEvent chaser)
         {
@@ -364,8 +364,11 @@ namespace Ralvidor.Processing
 
             if (cluster != null)
             {
-                cluster.ExpandedOffsetStop = chaser.OffsetStart;
-                cluster.ExpandedInputOffsetStop = chaser.OffsetStart;
+                long ExcludedOffsetStop = chaser.OffsetStart;
+                if (!TrendCalc.session.Parameters.Inputing)
+                    ExcludedOffsetStop = TrendCalc.session.Depository.ExcludeIntervalList.GetExpandedOffset(ExcludedOffsetStop, false);
+                cluster.ExpandedOffsetStop = ExcludedOffsetStop;
+                cluster.ExpandedInputOffsetStop = ExcludedOffsetStop;
             }
             chaser.Occ.Tail.Clusters.UpdatePartialStartIndex();
         }
