@@ -257,8 +257,13 @@ namespace Ralvidor.Processing
                 }
                 else
                 {
-                    win = null;
-                    WindowSum = 0;
+                    // Without a window the samples are used as they are, the same as a rectangle.
+                    win = new float[Depth];
+                    for (int i = 0; i < Depth; i++)
+                    {
+                        win[i] = 1.0f;
+                    }
+                    WindowSum = Depth;
                 }
             }
             catch (OutOfMemoryException)
