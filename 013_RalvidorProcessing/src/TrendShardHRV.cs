@@ -183,7 +183,7 @@ namespace Ralvidor.Processing
                 // the sample loop in ProcessShredderPortions has no buffers to read.
                 if (FirHistoryLength != 0)
                 {
-					chdetParams.CreateDelayLine(TrendCalc.SamplingFrequency, LowHistoryLength, DataSourceIndex, flt.RDetect);
+					chdetParams.CreateDelayLine(TrendCalc.SamplingFrequency, FirHistoryLength, LowHistoryLength, flt.RDetect);
                 }
                 ChDetectList.Add(chdetParams);
 
