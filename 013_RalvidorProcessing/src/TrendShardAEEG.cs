@@ -525,7 +525,7 @@ namespace Ralvidor.Processing
 								bankSorted.Sort();
 
 								// The lane holds this channel's min and max; the channel values
-								// are summed into the bank elements below.
+								// are averaged into the bank elements below.
 								wr.rdata[0]=(float)min;
 								wr.rdata[1]=(float)max;
 
@@ -616,14 +616,13 @@ namespace Ralvidor.Processing
 											}
 										}
 
-										// Values are summed over the valid channels, not averaged;
-										// with no valid channel the element keeps its initial
-										// values.
+										// Values are averaged over the valid channels; with no
+										// valid channel the element keeps its initial values.
 										if (CumulativeChannelCount>0)
 										{
 											for (int j=0;j<element.Values.Length;j++)
 											{
-												element.Values[j]=cumulativeData[j];
+												element.Values[j]=cumulativeData[j]/CumulativeChannelCount;
 											}
 										}
 									}

@@ -422,17 +422,17 @@ namespace Ralvidor.Processing
                                     } // foreach
 
 
-                                    // These are plain sums across active channels, not divided by
-                                    // the count. With no active channel the element keeps its
+                                    // These are averages across active channels. With no active
+                                    // channel the element keeps its
                                     // default values but is still added.
                                     if (activeWrappersCount > 0)
                                     {
-                                        de.Values[0] = avgSumr;
-                                        de.Values[1] = avgSumo;
-                                        de.Values[2] = avgSumd;
-                                        de.Values[3] = avgSuma;
-                                        de.Values[4] = avgSumtp;
-                                        de.Values[5] = avgSumtn;
+                                        de.Values[0] = avgSumr / activeWrappersCount;
+                                        de.Values[1] = avgSumo / activeWrappersCount;
+                                        de.Values[2] = avgSumd / activeWrappersCount;
+                                        de.Values[3] = avgSuma / activeWrappersCount;
+                                        de.Values[4] = avgSumtp / activeWrappersCount;
+                                        de.Values[5] = avgSumtn / activeWrappersCount;
 
                                     }
 
