@@ -133,6 +133,7 @@ namespace Ralvidor.Media
                     wavePlayer.Play();
             }
 
+            MediaSource.FrameReceived -= MediaSource_FrameReceived;
             MediaSource.FrameReceived += MediaSource_FrameReceived;
         }
 

@@ -71,6 +71,7 @@ namespace MediaLibrary
 			Renderer.Play();
 			// Frames are handled only between Start and Stop, which subscribes and unsubscribes
 			// the handler.
+			MediaSource.FrameReceived -= MediaSource_FrameReceived;
 			MediaSource.FrameReceived += MediaSource_FrameReceived;
 		}
 
