@@ -119,16 +119,16 @@ namespace Ralvidor.Media.Onvif
             public void AddFactory(string name, ChannelFactory factory)
             {
                 logger.Trace("AddFactory " + name);
-                // After Close or Abort, a factory added late is aborted at once, so none stays
-                // open outside the manager.
-                if (closed)
-                {
-                    factory.Abort();
-                    return;
-                }
-
                 lock (syncObj)
                 {
+                    // After Close or Abort, a factory added late is aborted at once, so none stays
+                    // open outside the manager.
+                    if (closed)
+                    {
+                        factory.Abort();
+                        return;
+                    }
+
                     if (!factories.ContainsKey(name))
                     {
                         factories.Add(name, factory);
@@ -291,7 +291,11 @@ namespace Ralvidor.Media.Onvif
                 }
             });
 
-            // Each connect starts with a fresh manager; the previous one is not closed here.
+            // Each connect starts with a fresh manager; the previous one is closed first.
+            if (factoryManager != null)
+            {
+                factoryManager.Close();
+            }
             factoryManager = new ChannelFactoryManager(this);
 
             OnvifSessionError result = OnvifSessionError.Ok;
@@ -526,7 +530,7 @@ namespace Ralvidor.Media.Onvif
 
             // Cancelling aborts only the channel in use at that moment; between calls client is
             // null and ThrowIfCancellationRequested ends the work.
-            cancellationToken.Register(() =>
+            var registration = cancellationToken.Register(() =>
             {
                 if (client != null)
                 {
@@ -574,14 +578,14 @@ namespace Ralvidor.Media.Onvif
                 var imagingFactory = factoryManager.GetFactory<ImagingPort>();
                 if (imagingFactory != null)
                 {
-                    var imagingClient = imagingFactory.CreateChannel();
-                    client = (IClientChannel)imagingClient;
-
                     // Imaging settings are read only when the profile has a video source, since
                     // the source token identifies the imager.
                     var videoSourceConfiguration = CurrentProfile.VideoSourceConfiguration;
                     if (videoSourceConfiguration != null)
                     {
+                        var imagingClient = imagingFactory.CreateChannel();
+                        client = (IClientChannel)imagingClient;
+
                         string videoSourceToken = videoSourceConfiguration.SourceToken;
 
                         try
@@ -608,6 +612,10 @@ namespace Ralvidor.Media.Onvif
                 // no half-filled session stays behind.
                 StopMediaSession();
                 throw;
+            }
+            finally
+            {
+                registration.Dispose();
             }
         }
 
