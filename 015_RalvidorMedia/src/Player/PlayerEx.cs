@@ -11,6 +11,7 @@ namespace Ralvidor.Media.Player
     {
         private System.Timers.Timer timer;
         double lastCurrentMilliseconds;
+        float selectedVolume = 1;
 
         public PlayerEx()
         {
@@ -42,7 +43,7 @@ namespace Ralvidor.Media.Player
 
             if (State == PlayerState.Selected)
             {
-                Volume = 1;
+                Volume = selectedVolume;
 
                 // Total length is passed as -1, position tracking is always on and looping always
                 // off when opening a selected file.
@@ -68,6 +69,7 @@ namespace Ralvidor.Media.Player
 
             FileName = fileName;
             this.PreTotalMilliseconds = PreTotalMilliseconds;
+            selectedVolume = Volume;
             // Stored progress is reset for every new selection.
             PreCurrentProgress = 0;
 
@@ -170,7 +172,7 @@ namespace Ralvidor.Media.Player
         /// <param name="Async">true, if event fired immediately, false if something is to be done first, and then event is fired</param>
         protected void FirePositionChanged(PositionChangedMode Mode, bool Async = true)
         {
-            FirePositionChanged(Mode, 0, Async);
+            FirePositionChanged(Mode, CurrentMilliseconds, Async);
         }
         /// <summary>
         /// Fire player position changed event, which may be synchronized or not
