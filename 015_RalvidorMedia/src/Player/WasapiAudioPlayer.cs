@@ -225,9 +225,8 @@ namespace Ralvidor.Media.Player
 								{
 									byte* dest = null;
 									float noisenum;
-									// Walks the whole buffer as 32-bit float samples, not only the
-									// part just read.
-									for (int i = 0; i < buffer.Length; i += 4)
+									// Walks the part just read as 32-bit float samples.
+									for (int i = offset + readed; i + 4 <= offset + readed + readedStep; i += 4)
 									{
 										dest = pbuf + i;
 
@@ -258,13 +257,13 @@ namespace Ralvidor.Media.Player
 								float phase1 = 0.5f;
 								// Derived from the stream byte position, so the tone phase keeps
 								// going across reads.
-								float celine = sourceStream.Position + readed;
+								double celine = sourceStream.Position - offset;
 
 								fixed (byte* pbuf = &buffer[0])
 								{
 									byte* dest = null, dest2 = null;
 
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										// RSpread 0 means not yet chosen; after that a new pitch
 										// is rarely picked, at 100000-byte marks and then with a
@@ -290,7 +289,7 @@ namespace Ralvidor.Media.Player
 
 										// Two sines at a 0.913 ratio are summed into a beating
 										// tone of peak about 1.54.
-										float celine_f = (celine + i) * 0.25f * RSpread;
+										double celine_f = (celine + i) * 0.25f * RSpread;
 										phase1 = (float)(System.Math.Sin((double)celine_f) * 1 + System.Math.Sin((double)(celine_f*0.913)) * 0.54);
 
 
@@ -338,7 +337,7 @@ namespace Ralvidor.Media.Player
 									// Higher strength makes clicks more frequent: ef_factor 1
 									// gives 1 in 5 frames, 0 gives 1 in 2000.
 									int rndfactor = (int)((1 - ef_factor) * ((float)maxrnd - minrnd) + minrnd);
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										dest = pbuf + i;
 										src_l = *((float*)dest);
@@ -376,13 +375,13 @@ namespace Ralvidor.Media.Player
 							unsafe
 							{
 								float phase1 = 0.5f;
-								float celine = sourceStream.Position + readed;
+								double celine = sourceStream.Position - offset;
 
 								fixed (byte* pbuf = &buffer[0])
 								{
 									byte* dest = null, dest2 = null;
 
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										dest = pbuf + i;
 										src_l = *((float*)dest);
@@ -422,7 +421,7 @@ namespace Ralvidor.Media.Player
 								fixed (byte* pbuf = &buffer[0])
 								{
 									byte* dest = null, dest2 = null;
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										dest = pbuf + i;
 										src_l = *((float*)dest);
@@ -465,7 +464,7 @@ namespace Ralvidor.Media.Player
 									byte* dest = null, dest2 = null;
 									float df;
 
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										dest = pbuf + i;
 										src_l = *((float*)dest);
@@ -515,7 +514,7 @@ namespace Ralvidor.Media.Player
 								{
 									byte* dest = null, dest2 = null;
 
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 										dest = pbuf + i;
 										src_l = *((float*)dest);
@@ -553,7 +552,7 @@ namespace Ralvidor.Media.Player
 									byte* dest = null, dest2 = null;
 									float df;
 
-									for (int i = 0; i < buffer.Length; i += 8)
+									for (int i = offset + readed; i + 8 <= offset + readed + readedStep; i += 8)
 									{
 
 										dest = pbuf + i;
