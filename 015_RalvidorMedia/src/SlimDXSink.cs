@@ -444,6 +444,7 @@ namespace Ralvidor.Media
                 }
 
                 object syncRoot = new Object();
+                bool disposed;
 
                 /// <summary>
                 /// This runs on the source's frame thread. syncRoot serialises the copy against
@@ -457,6 +458,9 @@ namespace Ralvidor.Media
 
                     lock (syncRoot)
                     {
+                        if (disposed)
+                            return;
+
                         var nsize = Height;
 
                         // The buffer is only ever grown. A source stride larger than the current
@@ -481,6 +485,7 @@ namespace Ralvidor.Media
                 {
                     lock (syncRoot)
                     {
+                        disposed = true;
                         if (Data != IntPtr.Zero)
                         {
                             Marshal.FreeHGlobal(Data);
@@ -551,10 +556,10 @@ namespace Ralvidor.Media
 
                         if (NoSignal)
                         {
-                            // DelayTimer's total elapsed time is added on every call rather than
-                            // the time since the last call, so the sum grows faster than wall time
-                            // the more often this is polled.
+                            // Only the time since the last call is added, so the sum follows wall
+                            // time however often this is polled.
                             NoSignalClock += DelayTimer.ElapsedMilliseconds;
+                            DelayTimer.Restart();
 
                             if (NoSignalClock > NoSignalDelay)
                             {
@@ -638,9 +643,9 @@ namespace Ralvidor.Media
                         else
                             fps = value;
 
-                        // At fps 0 this divides by 0.0, giving infinity, and the int cast of that
-                        // value is unspecified.
-                        renderTimeout = (int)(1000.0 / fps);
+                        // At fps 0 the timeout is left at its maximum and the render loop stops
+                        // drawing while vsync is off.
+                        renderTimeout = fps > 0 ? (int)(1000.0 / fps) : int.MaxValue;
                     }
                 }
             }
@@ -735,7 +740,8 @@ namespace Ralvidor.Media
                             TogglingFullScreen = false;
                         }
 
-                        Draw(true);
+                        if (VSyncEnabled || fps > 0)
+                            Draw(true);
 
                         // With vsync, DwmFlush paces the loop to the compositor when DWM
                         // composition is on. Without composition the loop relies on Present's
@@ -965,12 +971,17 @@ namespace Ralvidor.Media
                 
                 // A frame is copied only after the render thread has consumed the previous one.
                 // Frames that arrive meanwhile are dropped, although they still count as signal.
+                var buffer = imageBuffer;
+                var counter = perfCounter;
+                if (buffer == null || counter == null)
+                    return;
+
                 if (updateSurface == false)
                 {
-                    imageBuffer.AddData(Ptr, Linesize);
+                    buffer.AddData(Ptr, Linesize);
                     updateSurface = true;
 
-                    perfCounter.UpdateSignalStats();
+                    counter.UpdateSignalStats();
                 }
             }
 
@@ -1163,6 +1174,7 @@ namespace Ralvidor.Media
                 if (restart)
                 {
                     ReInitDevice();
+                    updateSurface = true;
                     logger.Warn("BackBuffer: {0}x{1}", presentParams.BackBufferWidth, presentParams.BackBufferHeight);
                 }
             }
@@ -1482,12 +1494,11 @@ namespace Ralvidor.Media
                 if (x < 0.0) x = 0;
                 if (y < 0.0) y = 0;
 
-                // On overflow past the right or bottom edge the old coordinate is kept rather than
-                // clamped to the edge, so a large drag can stop short of the border.
+                // On overflow past the right or bottom edge the coordinate is clamped to the edge.
                 if (x + viewRectangle.Width > Width)
-                    x = viewRectangle.X;
+                    x = Math.Max(0f, Width - viewRectangle.Width);
                 if (y + viewRectangle.Height > Height)
-                    y = viewRectangle.Y;
+                    y = Math.Max(0f, Height - viewRectangle.Height);
 
                 viewRectangle = new RectangleF(x, y, viewRectangle.Width, viewRectangle.Height);
             }
@@ -1646,7 +1657,28 @@ namespace Ralvidor.Media
                 int nsourceOffset = imageBuffer.Stride;
                 int textureOffset = dataRect.Pitch - nsourceOffset;
 
-                if (Upsidedown != 0)
+                if (imageBuffer.BitsPerPixel == 24)
+                {
+                    // 24-bit rows are widened to the texture's 4 bytes per pixel (B, G, R, X in
+                    // memory); RGB24 rows hold R, G, B, so red and blue swap places.
+                    int red = imageBuffer.Fmt == PixelFmt.RGB24 ? 0 : 2;
+                    var srcRow = new byte[imageBuffer.Width * 3];
+                    var dstRow = new byte[imageBuffer.Width * 4];
+                    for (var height = 0; height < imageBuffer.Height; height++)
+                    {
+                        Marshal.Copy(imageBuffer.Data + height * imageBuffer.Stride, srcRow, 0, srcRow.Length);
+                        for (var i = 0; i < imageBuffer.Width; i++)
+                        {
+                            dstRow[i * 4] = srcRow[i * 3 + 2 - red];
+                            dstRow[i * 4 + 1] = srcRow[i * 3 + 1];
+                            dstRow[i * 4 + 2] = srcRow[i * 3 + red];
+                            dstRow[i * 4 + 3] = 255;
+                        }
+                        dataRect.Data.Write(dstRow, 0, dstRow.Length);
+                        dataRect.Data.Position = dataRect.Data.Position + dataRect.Pitch - dstRow.Length;
+                    }
+                }
+                else if (Upsidedown != 0)
                 {
                     //просто переворачиаем картинку вверх ногами...
                     for (var height = imageBuffer.Height; height > 0; height--)
