@@ -13,6 +13,8 @@ namespace Ralvidor.Media
 
         private volatile bool quit;
 
+        private volatile int generation;
+
         private AutoResetEvent syncEvent = new AutoResetEvent(false);
 
         /// <summary>
@@ -23,13 +25,17 @@ namespace Ralvidor.Media
         public TestVideoSource(System.Drawing.Bitmap b)
         {
             // Copies the caller's bitmap, so the caller may dispose or change its own afterwards.
-            bmp = new System.Drawing.Bitmap(b);
+            bmp.Dispose();
+            bmp = new System.Drawing.Bitmap(b.Width, b.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+            {
+                g.DrawImage(b, 0, 0, b.Width, b.Height);
+            }
 
             Context = new VideoContext();
             Context.Width = bmp.Width;
             Context.Height = bmp.Height;
-            // BGR24 matches Format24bppRgb only while the copied bitmap keeps that format; a
-            // bitmap of another pixel format would be described wrongly.
+            // BGR24 matches the copy's Format24bppRgb, whatever the caller's bitmap format.
             Context.Format = PixelFmt.BGR24;
         }
 
@@ -41,9 +47,12 @@ namespace Ralvidor.Media
             System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(System.Drawing.Color.Red);
 
             quit = false;
+            int gen = ++generation;
             Task task = new Task(() =>
             {
-                while (!quit)
+                try
+                {
+                while (!quit && gen == generation)
                 {
                     // Each frame draws on a fresh clone so the time text never builds up on the
                     // source bitmap.
@@ -91,8 +100,14 @@ namespace Ralvidor.Media
                     // Sends about one frame per second; Stop sets the event so the wait ends early
                     // instead of lasting the full second.
                     syncEvent.WaitOne(1000);
-                    if (quit)
+                    if (quit || gen != generation)
                         break;
+                }
+                }
+                finally
+                {
+                    font.Dispose();
+                    brush.Dispose();
                 }
             });
 
@@ -103,16 +118,17 @@ namespace Ralvidor.Media
         {
             // Because the event is auto-reset, a Set made while a frame is being drawn stays
             // pending and ends the next wait at once.
-            syncEvent.Set();
-
             quit = true;
+
+            syncEvent.Set();
         }
         
         private void OnFrameReceived(MediaFrame frame)
         {
-            if (FrameReceived != null)
+            EventHandler<MediaFrameEventArgs> handler = FrameReceived;
+            if (handler != null)
             {
-                FrameReceived(this, new MediaFrameEventArgs(frame));
+                handler(this, new MediaFrameEventArgs(frame));
             }
         }
     }
