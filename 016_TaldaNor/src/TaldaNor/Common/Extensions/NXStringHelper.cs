@@ -25,9 +25,9 @@ namespace TaldaNor.Common.Extensions
         public static bool FindArgumentValue<T>(string source, out T result)
         {
             result = default(T);
-            // Takes the first run of digits, dots and commas; conversion uses the current culture,
-            // so which separator is decimal depends on it.
-            var reg = new Regex(@"[\d.,]+");
+            // Takes the first run of digits, dots and commas that contains a digit; conversion uses
+            // the current culture, so which separator is decimal depends on it.
+            var reg = new Regex(@"[\d.,]*\d[\d.,]*");
             var math = reg.Match(source);
             if (math.Success)
             {
@@ -154,7 +154,7 @@ namespace TaldaNor.Common.Extensions
             regeX = new Regex(@"\{[^\}]*\}");
             foreach (Match match in regeX.Matches(extension))
             {
-                resultString = resultString.Replace(match.Value, SpInlineFormat(source, match.Value));
+                resultString = resultString.Replace(match.Value, SpInlineFormat(source, "(" + match.Value + ")"));
             }
        
             return resultString;
