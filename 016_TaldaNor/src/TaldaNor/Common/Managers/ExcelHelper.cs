@@ -26,6 +26,7 @@ namespace TaldaNor.Common.Managers {
 
             try {
                 myExcel = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                myExcel.Quit(); Marshal.FinalReleaseComObject(myExcel); myExcel = null;
                 myExcel = DocumentManager.GetExcelApplication("");
                 // With alerts off, SaveAs overwrites an existing target file without prompting.
                 myExcel.DisplayAlerts = false;
@@ -67,7 +68,7 @@ namespace TaldaNor.Common.Managers {
 
                                         try {
                                             rngBody = myListObject.DataBodyRange;
-                                            rngBodyCols = rngBody.Columns;
+                                            rngBodyCols = rngBody != null ? rngBody.Columns : null;
 
                                             int dataRowCount = 0;
                                             // Rows are written only when the DataTable has exactly
@@ -151,10 +152,10 @@ namespace TaldaNor.Common.Managers {
 
                         // Place file format.
                         Microsoft.Office.Interop.Excel.XlFileFormat fileFormat = Microsoft.Office.Interop.Excel.XlFileFormat.xlOpenXMLWorkbook;
-                        // Only an exact lowercase ".xls" selects the 97-2003 format. Any other
-                        // extension, including ".XLS", is saved as Open XML.
+                        // Only ".xls", in any letter case, selects the 97-2003 format. Any other
+                        // extension is saved as Open XML.
                         string fileExt = Path.GetExtension(targetFileName);
-                        if (fileExt == ".xls")
+                        if (String.Equals(fileExt, ".xls", StringComparison.OrdinalIgnoreCase))
                             fileFormat = Microsoft.Office.Interop.Excel.XlFileFormat.xlExcel8;
 
                         // Save modifications
@@ -284,7 +285,8 @@ namespace TaldaNor.Common.Managers {
                                         Microsoft.Office.Interop.Excel.Range cell = null;
                                         try {
                                             cell = rngCells[firstRow, columnIndex];
-                                            string caption = cell.Value;
+                                            Object captionValue = cell.Value;
+                                            string caption = captionValue != null ? captionValue.ToString() : null;
 
                                             // Check for empty caption
                                             if (caption != null) {
@@ -333,10 +335,10 @@ namespace TaldaNor.Common.Managers {
                                                     cell = rngCells2[firstRow, columnIndex];
 
                                                     if (cell != null) {
-                                                        // Excel column n always maps to DataColumn n-1.
-                                                        // Cells beyond the number of columns added are
+                                                        // Excel column n maps to the DataColumn named "n".
+                                                        // Cells in columns with no added DataColumn are
                                                         // dropped.
-                                                        int dtColumnIndex = columnIndex - 1;
+                                                        int dtColumnIndex = dt.Columns.IndexOf(columnIndex.ToString());
 
                                                         if (dtColumnIndex >= 0 && dtColumnIndex < dt.Columns.Count) {
                                                             Object o = cell.Value;
@@ -417,7 +419,7 @@ namespace TaldaNor.Common.Managers {
 
                                             // Detect empty row.
                                             bool emptydr = true;
-                                            for (int i = 0; i < rngColumns2.Count; i++) {
+                                            for (int i = 0; i < dt.Columns.Count; i++) {
                                                 emptydr &= dr.IsNull(i);
                                             }
 
