@@ -306,7 +306,10 @@ namespace ObreRen
         {
             if (_sourceNames != null && (int)source < _sourceNames.Count)
             {
-                _sourceNames[source] = name;
+                lock (_sourceNames)
+                {
+                    _sourceNames[source] = name;
+                }
 
                 Log(string.Format("Set Source Name {0} - {1}", source, name));
 
@@ -365,14 +368,17 @@ namespace ObreRen
                 //Source Names
                 message.Write((int)SelreroGlobals.FeedbackMessageType.SourceNames);            
             
-                //Write out the number of sources
-                message.Write(_sourceNames.Count);
-
-                //Write out each name
-                foreach (var kvp in _sourceNames)
+                lock (_sourceNames)
                 {
-                    message.Write(kvp.Value);
-                }            
+                    //Write out the number of sources
+                    message.Write(_sourceNames.Count);
+
+                    //Write out each name
+                    foreach (var kvp in _sourceNames)
+                    {
+                        message.Write(kvp.Value);
+                    }
+                }
 
                 _server.SendMessage(message, _server.Connections, NetDeliveryMethod.ReliableOrdered, 0);
 
@@ -382,13 +388,14 @@ namespace ObreRen
 
         private void Log(string entry)
         {
-            _logCount += (DateTime.UtcNow.Ticks - _logPreviousTime) / TimeSpan.TicksPerSecond;
+            long elapsedSeconds = (DateTime.UtcNow.Ticks - _logPreviousTime) / TimeSpan.TicksPerSecond;
+            _logCount += elapsedSeconds;
 
             entry = string.Format("{0} - {1}", new TimeSpan(0, 0, (int)_logCount), entry);
 
             Console.WriteLine(entry);
 
-            _logPreviousTime = DateTime.UtcNow.Ticks;
+            _logPreviousTime += elapsedSeconds * TimeSpan.TicksPerSecond;
 
             if (OnLogEntry != null)
                 OnLogEntry(entry);
