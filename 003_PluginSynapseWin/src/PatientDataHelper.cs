@@ -664,9 +664,13 @@ namespace Plugin.Synapse.Win
                 sw.WriteLine("");
                 sw.WriteLine(string.Format("{0:HH:mm:ss}", patientData.TimeStart)); //Начало регистрации - Время
                 sw.WriteLine(string.Format("{0:dd.MM.yyyy}", patientData.TimeStart)); //Начало регистрации - Дата
-                // Age is the difference of calendar years only, so someone born in December 2000
-                // is written as 24 from January 2024 onward.
-                sw.WriteLine(DateTime.Now.Year - patientData.DOB.Year); //Возраст
+                // Age is counted in whole years up to the examination date, one less when the
+                // birthday has not yet come by then.
+                int age = patientData.TimeStart.Year - patientData.DOB.Year;
+                if (patientData.TimeStart.Month < patientData.DOB.Month ||
+                    (patientData.TimeStart.Month == patientData.DOB.Month && patientData.TimeStart.Day < patientData.DOB.Day))
+                    age--;
+                sw.WriteLine(age); //Возраст
                 sw.WriteLine(""); // Диагноз
 
                 sw.WriteLine(""); //Имя протокола диалога

@@ -318,9 +318,14 @@ namespace Plugin.WinEEG.Win
                 streamWriter.WriteLine(@"");//reserved2
                 streamWriter.WriteLine(string.Format(@"{0:dd.MM.yyyy}", patientData.TimeStart));
                 streamWriter.WriteLine(string.Format(@"{0:HH:mm:ss}", patientData.TimeStart));
-                // Age is the difference in calendar years only. For example, born December 2000
-                // and written in January 2024 gives 24, although the birthday has not yet come.
-                streamWriter.WriteLine(DateTime.Now.Year - patientData.DOB.Year);//age
+                // Age is counted in whole years up to the examination date, one less when the
+                // birthday has not yet come by then.
+                DateTime examDay = patientData.TimeStart;
+                int ageYears = examDay.Year - patientData.DOB.Year;
+                if (examDay.Month < patientData.DOB.Month ||
+                    (examDay.Month == patientData.DOB.Month && examDay.Day < patientData.DOB.Day))
+                    ageYears--;
+                streamWriter.WriteLine(ageYears);//age
 
                 streamWriter.WriteLine(@"");//диагнозText
                 streamWriter.WriteLine(@"");//primDiagnoza
