@@ -120,9 +120,12 @@ namespace Plugin.WinEEG.Win
                     return PatientDataExtractor.GetPatientInfo(Convert.ToString(arguments[0]));
                 case VerboseCommand.IsAnyAppInstanceValid:
                     // True while any started instance has not yet raised Exited. Entries are
-                    // removed only in EndProcess.
-                    if (this.processUnits.Count != 0)
-                        return true;
+                    // removed in EndProcess, or at once when Start fails.
+                    lock (this.processUnits)
+                    {
+                        if (this.processUnits.Count != 0)
+                            return true;
+                    }
                     return false;
                 case VerboseCommand.Execute:
                     // The dictionary is returned unchanged. A null or non-dictionary argument
@@ -223,10 +226,20 @@ namespace Plugin.WinEEG.Win
                 unit.Process = process;
                 unit.Contexts = examContext;
 
-                // The unit is added before Start, so if Start throws it stays in the list and
-                // never gets an exit event.
-                this.processUnits.Add(unit);
-                process.Start();
+                // The unit is added before Start and taken out again if Start throws, since it
+                // would never get an exit event.
+                lock (this.processUnits)
+                    this.processUnits.Add(unit);
+                try
+                {
+                    process.Start();
+                }
+                catch
+                {
+                    lock (this.processUnits)
+                        this.processUnits.Remove(unit);
+                    throw;
+                }
 
                 // ProcessStarted and FileOpened are both sent only after Start returns without
                 // throwing.
@@ -235,7 +248,7 @@ namespace Plugin.WinEEG.Win
             }
             catch (Exception ex1)
             {
-                throw new Exception(process.ProcessName + @" Error!");
+                throw new Exception(Path.GetFileNameWithoutExtension(executeFile) + @" Error!", ex1);
             }
         }
 
@@ -247,7 +260,8 @@ namespace Plugin.WinEEG.Win
                 // below run off the thread that added the unit, and rely on moduleExchange not
                 // having been cleared by Unplug.
                 this.moduleExchange.ProcessMessage(unit.Contexts, @"FileClosed", (object[])null);
-                this.processUnits.Remove(unit);
+                lock (this.processUnits)
+                    this.processUnits.Remove(unit);
                 unit.Process = null;
             }
         }
