@@ -11,7 +11,7 @@ namespace Ralvidor.Parameters
     public class AppearanceParametersTables : AppearanceParametersBase
     {
         [XmlAttribute(AttributeName="Show_Description")]
-        public int ShowDescription;
+        public int ShowDescription = 1;
         [XmlAttribute(AttributeName="Show_Max")]
         public int HighlightMaximum = 1;
         [XmlAttribute(AttributeName="Show_Min")]
