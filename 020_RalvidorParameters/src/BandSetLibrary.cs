@@ -219,6 +219,7 @@ namespace Ralvidor.Parameters
                         result.Entries.Add(b);
                     }
                     break;
+                case BandSet_BFBDefaulExpression:
                 case BandSet_DefaultExpression:
                     result.SetType = BandSetType.Expression;
                     result.Parameters.Name = ServiceID;
