@@ -307,9 +307,9 @@ namespace Ralvidor.Parameters
                 SetDefaultTrackingParams();
             }
 
-            // Zero or negative lengths become 10 seconds and anything above 300 is capped at 300.
+            // Lengths below 10 seconds become 10 seconds and anything above 300 is capped at 300.
             // For example, 0 becomes 10, 600 becomes 300, and 120 is kept as it is.
-            if (this.CalibrationArrayLength_TotalSeconds <= 0)
+            if (this.CalibrationArrayLength_TotalSeconds < 10)
             {
                 this.CalibrationArrayLength_TotalSeconds = 10;
             }
