@@ -41,9 +41,15 @@ namespace Ralvidor.Parameters
 		}
 		public override object Clone()
 		{
-			// Only EdgeList_old is deep copied; EdgeList still refers to the same object as the
-			// original.
+			// EdgeList_old and EdgeList are both deep copied, so the clone shares no edge
+			// objects with the original.
 			CalcParametersAdvanced R = (CalcParametersAdvanced)base.Clone();
+			if (EdgeList != null)
+			{
+				R.EdgeList = new EdgeSet();
+				foreach (EdgeParameters E in EdgeList)
+					R.EdgeList.Add((EdgeParameters)E.Clone());
+			}
 			if (EdgeList_old != null)
 			{
 				R.EdgeList_old = new List<EdgeParameters>();
