@@ -180,8 +180,8 @@ namespace Ralvidor.Parameters
 
                                 var _operator = new ConclusionTemplateOperator(_oc, _action);
                                 // An #s, #S or #o before the first #c or #C leaves _entry null
-                                // here, and the Add throws.
-                                _entry.Operators.Add(_operator);
+                                // here, and the operator is skipped.
+                                if (_entry != null) _entry.Operators.Add(_operator);
                             }
                         }
                     }
