@@ -570,21 +570,21 @@ namespace Ralvidor.Parameters
                             case GlobalSubViewMode.DiscretePlots:
                                 {
                                     ZoomPar.SetParameters(5.0, 4.0, 1.0, 6.0);
-                                    HorizontalScaleFactor = 2.0;
+                                    HorizontalScaleFactor = 0.05;
                                     break;
                                 }
                             case GlobalSubViewMode.UnifiedPlots:
                                 {
                                     ZoomPar.SetParameters(3.0, 4.0, 1.0, 6.0);
-                                    HorizontalScaleFactor = 2.0;
+                                    HorizontalScaleFactor = 0.05;
                                     break;
                                 }
                             default:
                                 {
                                     ZoomPar.SetParameters(2.0, 4.0, 1.0, 6.0);
-                                    // In Correlation, modes other than discrete and unified plots
-                                    // get 0.05, which lies inside the narrowed correlation range
-                                    // [0.01, 1]. The 2.0 used by the other branches is outside
+                                    // In Correlation, every plot mode
+                                    // gets 0.05, which lies inside the narrowed correlation range
+                                    // [0.01, 1]. The 2.0 used by the other processing types is outside
                                     // that range.
                                     HorizontalScaleFactor = 0.05;
                                     break;
