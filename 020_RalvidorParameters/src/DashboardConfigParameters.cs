@@ -372,7 +372,7 @@ namespace Ralvidor.Parameters
 		if (SlotLayout.ChannelConfigMode == TrendChannelConfigurationMode.Matrix)
 		{
 			SetupMatrix(SlotLayout);
-			if (SlotLayout.AvMatrix == null)
+			if (SlotLayout.AvMatrix == null && this.MatrixList != null)
 			{
 				AverageMatrix mtx = null;
 				if (!string.IsNullOrEmpty(SlotLayout.MatrixCompactFileName))
