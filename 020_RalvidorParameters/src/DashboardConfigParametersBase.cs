@@ -68,7 +68,7 @@ namespace Ralvidor.Parameters
             if (TrendKindParList != null)
                 for (int i = 0; i < TrendKindParList.Count; i++)
                 {
-                    if (TrendKindParList[i].Kind.BaseType == KindDataType)
+                    if (ReferenceEquals(TrendKindParList[i], nl))
                     {
                         // The stored entry is a clone with a freshly built Kind, so the caller's
                         // object and its Kind are never shared with the list.
