@@ -73,6 +73,8 @@ namespace Ralvidor.Parameters
 
             foreach (var par in ParamList) if (par.DataType == DataType) return par;
 
+            if (!CreateIfAbsent) return null;
+
             var paramNew = CreateDefaultParameters(DataType);
 
             if (paramNew != null)
@@ -116,7 +118,7 @@ namespace Ralvidor.Parameters
             int oldPos = RecentPath.FindIndex(
                               delegate (string x)
                               {
-                                  return x.ToLower() == s_; // s_ закэшируется при поиске
+                                  return x.Trim().ToLower() == s_; // s_ закэшируется при поиске
                               }
                              );
 
