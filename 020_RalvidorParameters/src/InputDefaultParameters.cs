@@ -945,6 +945,12 @@ namespace Ralvidor.Parameters
             this._ActiveSetType = Sample._ActiveSetType;
             this.AutoStartInput = Sample.AutoStartInput;
             this.TargetRecordSeconds = Sample.TargetRecordSeconds;
+            this.HardwareShortCircuitControlActive = Sample.HardwareShortCircuitControlActive;
+            this.ImpedanceProbingAlternateActive = Sample.ImpedanceProbingAlternateActive;
+            this.DataCompressionActive = Sample.DataCompressionActive;
+            this.ShowOnlyCompatibleSecondaryHardware = Sample.ShowOnlyCompatibleSecondaryHardware;
+            this.IdentifyOnSelect = Sample.IdentifyOnSelect;
+            this.HardwareGainControlActive = Sample.HardwareGainControlActive;
             if (Sample.ParamSet != null)
             {
                 this.ParamSet = new List<InputDefaultParametersSet>();
