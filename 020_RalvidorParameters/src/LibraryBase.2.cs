@@ -627,7 +627,7 @@ namespace Ralvidor.Parameters
 						// A null ElementReadError means the file read cleanly at the current
 						// version. Files at version 0 and unreadable files are never deleted here,
 						// and only clean service items are removed.
-						if (ElementReadError == null)
+						if ((ElementReadError == null) && (item != null))
 						{
 							if (item.IsService == true)
 							{
@@ -787,8 +787,8 @@ namespace Ralvidor.Parameters
 						item.Parameters.Status = LibraryItemStatus.UnChanged;
 
 						// Status is set to UnChanged before the write is attempted. If the write
-						// throws, the exception is swallowed and the item is not retried on the
-						// next Sync unless something marks it Modified again.
+						// throws, the exception is swallowed and the item is marked Modified again,
+						// so the next Sync retries it.
 						try
 						{
 							using (var stream = new SafeFileStream(BadFileName, FileMode.Create, FileAccess.Write, false))
@@ -798,6 +798,7 @@ namespace Ralvidor.Parameters
 						}
 						catch (Exception)
 						{
+							item.Parameters.Status = LibraryItemStatus.Modified;
 						}
 					}
 				}
@@ -1770,7 +1771,7 @@ namespace Ralvidor.Parameters
 
 			////
 			//// Move favourite presets downwards
-			if (item1.Parameters.UseCounter < (item2.Parameters.UseCounter + minimalDiff))
+			if ((item1.Parameters.UseCounter + minimalDiff) < item2.Parameters.UseCounter)
 			{
 				return 1;
 			}
