@@ -54,11 +54,10 @@ namespace Ralvidor.Parameters
 		{
 			if(TrendPar != null)
 			{
-				// Trend parameters share the same BioFeedbackPar instance instead of a copy. Even
-				// a null TrendPar is dereferenced on the next line.
+				// Trend parameters share the same BioFeedbackPar instance instead of a copy.
 				TrendPar.BioFeedPars = this.BioFeedbackPar;
+				TrendPar.PublishMode = PublishMode;
 			}
-			TrendPar.PublishMode = PublishMode;
 			return TrendPar;
 		}
 
@@ -171,7 +170,7 @@ namespace Ralvidor.Parameters
 		/// <summary>
 		/// Each calculation block is cloned without a null check, so Validate must have run first
 		/// to fill them. IntervalPrefs may be null and stays null in the copy. ProcessingTypeList
-		/// is shared with the source by MemberwiseClone.
+		/// and its entries are copied for the clone.
 		/// </summary>
 		public object Clone()
 		{
@@ -192,6 +191,11 @@ namespace Ralvidor.Parameters
 			ret.TrendPar = (TrendArrayCalcParameters)this.TrendPar.Clone();
 
 			ret.BioFeedbackPar = (BioFeedbackCalcParameters)this.BioFeedbackPar.Clone();
+
+			if (this.ProcessingTypeList != null)
+			{
+				ret.ProcessingTypeList = this.ProcessingTypeList.ConvertAll(p => new ProcessingTypeValue(p.ProcType) { UseCount = p.UseCount });
+			}
 
 			if(this.IntervalPrefs != null)
 			{
