@@ -20,7 +20,7 @@ namespace Ralvidor.Parameters
 
     /// <summary>
     /// Finds the first entry whose SubViewMode matches. If that entry is not of type T, the cast
-    /// gives null and a new T is appended, so the list can then hold two entries for the same mode.
+    /// gives null and the entry is replaced by a new T with defaults.
     /// A missing entry is created with defaults and added to the list.
     /// </summary>
     public T GetSubViewModeParameters<T>(ProcessingType ProcType, GlobalSubViewMode SubViewMode)
@@ -43,7 +43,11 @@ namespace Ralvidor.Parameters
         tRes = new T();
         tRes.SetSubViewMode(SubViewMode);
         tRes.SetDefaults(ProcType);
-        SubViewModeParsList.Add(tRes);
+        int idx = SubViewModeParsList.FindIndex(q => q.SubViewMode == SubViewMode);
+        if (idx >= 0)
+          SubViewModeParsList[idx] = tRes;
+        else
+          SubViewModeParsList.Add(tRes);
       }
       return tRes;
     }
