@@ -240,6 +240,9 @@ namespace Ralvidor.Parameters
         SubViewModePars.IndividualParList = new List<IndividualParametersBase>();
         foreach (IndividualParametersBase o in IndividualParList)
           SubViewModePars.IndividualParList.Add(o.Clone() as IndividualParametersBase);
+        Int32 activeIdx = IndividualParList.FindIndex(p => ReferenceEquals(p, ActiveIndPars));
+        if (activeIdx >= 0)
+          SubViewModePars.SetActiveIndPars(SubViewModePars.IndividualParList[activeIdx]);
       }
       else
         SubViewModePars.IndividualParList = null;
