@@ -193,8 +193,13 @@ namespace Ralvidor.Parameters
                         item.Parameters.Thumbnail = "Trend_00_32";
                         break;
                     }
-                // BIOFEEDBACKTOTAL is returned by GetServiceID but has no case here, so it falls
-                // through to the no-default path described above.
+                case BIOFEEDBACKTOTAL:
+                    {
+                        item.Kind = TrendBaseDataType.BIOFEEDBACKTOTAL;
+                        item.Parameters.Name = "BioFBTotal";
+                        item.Parameters.Thumbnail = "Trend_20_32";
+                        break;
+                    }
                 case BIOFEEDBACK:
                     {
                         item.Kind = TrendBaseDataType.BIOFEEDBACK;
