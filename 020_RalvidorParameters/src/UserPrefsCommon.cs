@@ -271,8 +271,8 @@ namespace Ralvidor.Parameters
     #region ICloneable Members
     public object Clone()
     {
-      // The memberwise clone shares references. Margins and IntervalPrefs are copied again below,
-      // but PatInfoIDCodeList and localmargins stay shared with the original.
+      // The memberwise clone shares references. Margins, IntervalPrefs and PatInfoIDCodeList are
+      // copied again below, but localmargins stays shared with the original.
       PrintParameters ClonedObject = (PrintParameters)this.MemberwiseClone();
       if (this.Margins != null)
       {
@@ -294,6 +294,9 @@ namespace Ralvidor.Parameters
         ClonedObject.IntervalPrefs = this.IntervalPrefs.Clone() as IntervalPreferences;
       else
         ClonedObject.IntervalPrefs = null;
+
+      if (this.PatInfoIDCodeList != null)
+        ClonedObject.PatInfoIDCodeList = new List<int>(this.PatInfoIDCodeList);
 
       return ClonedObject;
     }
