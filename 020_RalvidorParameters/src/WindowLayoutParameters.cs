@@ -184,14 +184,13 @@ namespace Ralvidor.Parameters
 		public bool	ShowMoreEnabled 
 		{
 
-			get { return ( _ShowMoreEnabled ); }
+			get { return ( ShowMoreAvailable ? _ShowMoreEnabled : false ); }
 			set
 			{
-				// The value is stored as given only while ShowMoreAvailable is true; otherwise it
-				// is forced to false. ShowMoreAvailable starts false and is set only by
-				// SetMandatory, so a value assigned before SetMandatory runs, as during XML
-				// loading, is stored as false.
-				_ShowMoreEnabled = ShowMoreAvailable ? value : false;
+				// The value is stored as given and read back as false while ShowMoreAvailable is
+				// false. ShowMoreAvailable is set only by SetMandatory, so a value assigned
+				// before SetMandatory runs, as during XML loading, is kept for later.
+				_ShowMoreEnabled = value;
 			}
 		}
 
@@ -250,8 +249,8 @@ namespace Ralvidor.Parameters
 			get { return ( _AsymmetryPossible ); }
 			set
 			{
-				// Same gate as ShowMoreEnabled: AsymmetryAvailable comes from SetMandatory, so a
-				// true value assigned before that call is stored as false.
+				// AsymmetryAvailable comes from SetMandatory, so a true value assigned before that
+				// call is stored as false.
 				_AsymmetryPossible = AsymmetryAvailable ? value : false;
 			}
 		}
@@ -353,8 +352,9 @@ namespace Ralvidor.Parameters
 				TopoSubViewMode		   = GlobalSubViewMode.Scalp;
 				RangeMode			   = RangeProcessingMode.None;
 				PairsAvailableMode	   = 0;
-				// Measurement gets its measure list here, and this goes through the same append
-				// path as SetMandatory when the list is null.
+				// Measurement gets its measure list here, replacing any earlier list, through the
+				// same append path as SetMandatory when the list is null.
+				MeasureIDList = null;
 				SetDefaultMeasureIDList();
 				break;
 
