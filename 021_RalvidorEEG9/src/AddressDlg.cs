@@ -173,6 +173,10 @@ namespace Ralvidor.EEG9
 		private void OKButton_Click(object sender, EventArgs e)
 		{
 			this.SaveParameters();
+			if (this.error != IPAddressParseError.NoError)
+			{
+				return;
+			}
 			base.DialogResult = DialogResult.OK;
 			base.Close();
 		}
@@ -189,12 +193,14 @@ namespace Ralvidor.EEG9
 				}
 				break;
 			case IPAddressParseError.InvalidCharacterError:
+			case IPAddressParseError.PartInvalidCharacter:
 				value = Strings.AddressDlg_Error_InvalidChar;
 				break;
 			case IPAddressParseError.NoNumbersError:
 				value = Strings.AddressDlg_Error_PartNotDefined;
 				break;
 			case IPAddressParseError.InvalidValueError:
+			case IPAddressParseError.PartOutOfRange:
 				value = string.Format("{0} {1}", Strings.AddressDlg_Error_PartNotDefined, "[0...255]");
 				break;
 			case IPAddressParseError.NoError:
