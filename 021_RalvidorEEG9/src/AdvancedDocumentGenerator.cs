@@ -286,9 +286,9 @@ namespace Ralvidor.EEG9
                     Input.IncorporateChannel(k);
                 }
                 
-                // The second lookup uses A1 again. The UID used for the channel is then set to A2
-                // on the next line, so the A2 channel depends on whether A1 is supported.
-                _el = Ralvidor.Essentials.Electrode.GetElectrodeInstanceForLogical(Input.Commutation.Electrodes, Electrode, true);
+                // The second lookup uses A2. The UID used for the channel is also set to A2 on the
+                // next line, so the A2 channel depends on whether A2 is supported.
+                _el = Ralvidor.Essentials.Electrode.GetElectrodeInstanceForLogical(Input.Commutation.Electrodes, UID.A2, true);
                 if (conlist.Contains(_el.PhysicalUID))
                 {
                     var FullElectrodeUID = _el.LogicalUID; FullElectrodeUID = UID.A2;
@@ -683,6 +683,7 @@ namespace Ralvidor.EEG9
                             // This branch writes only to an int matrix. With a 2-byte device the
                             // cast returns null and the writes below would fail.
                             var matrix_int = datasource.AccessMatrix() as CyclicDataMatrix<int>;
+                            var matrix_short = datasource.AccessMatrix() as CyclicDataMatrix<short>;
 
                             fore.Generate((int)akt_nature_window_count);
                             for (var i = 0; i < datasource.Lines; i++)
@@ -812,11 +813,11 @@ namespace Ralvidor.EEG9
                                                 matrix_int.data[(j) * datasource.Lines + i] = (int)dat[j];
                                             }
                                         }
-                                        if (matrix_int != null)
+                                        if (matrix_short != null)
                                         {
                                             for (var j = 0; j < akt_nature_window_count; ++j)
                                             {
-                                                matrix_int.data[(j) * datasource.Lines + i] = (short)dat[j];
+                                                matrix_short.data[(j) * datasource.Lines + i] = (short)dat[j];
                                             }
                                         }
                                     }
