@@ -184,6 +184,8 @@ namespace Ralvidor.EEG9
 				var t = GetPageButton(CurrentPageID);
 				if (t.Enabled == false)
 				{
+					Protector.Instance.EnabledChanged -= 
+						EnabledFeaturesChanged;
 					return DialogResult.None;
 				}
 			}
@@ -1233,6 +1235,7 @@ namespace Ralvidor.EEG9
 						MaxWidth=StringW;
 					}
 				}
+				format.Dispose();
 
 				StringS = MaxWidth;
 				// 16 scaled pixels leave room for the button padding and image beside the text.
