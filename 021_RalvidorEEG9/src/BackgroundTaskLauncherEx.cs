@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Runtime.Remoting.Messaging;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -54,6 +55,7 @@ namespace Ralvidor.EEG9
         // task state
         private bool taskCompleted = false;
         private bool TaskCancelled = false;
+        private Exception TaskException = null;
         // switching variables
 
         private volatile object CommandStackLocker = new object();
@@ -154,6 +156,7 @@ namespace Ralvidor.EEG9
             ProgressActive = false;
             TaskCancelled = false;
             taskCompleted = false;
+            TaskException = null;
 
 
             // prepare time variables        
@@ -201,6 +204,14 @@ namespace Ralvidor.EEG9
         /// </summary>
         private void TaskCompleteCallbackMethod( IAsyncResult iar ) // new AsyncCallback delegate
         {
+            try
+            {
+                ((BackgroundTask)((AsyncResult)iar).AsyncDelegate).EndInvoke(iar);
+            }
+            catch (Exception ex)
+            {
+                TaskException = ex;
+            }
             taskCompleted = true;
  
             // storing procedure in queue
@@ -242,6 +253,13 @@ namespace Ralvidor.EEG9
             // Only resets the wait cursor that BeginTask switched on, because the same flag
             // controls both.
             if( HourGlassEnabled ) Application.UseWaitCursor = false; // process will come back fro waiting state
+
+            if (TaskException != null)
+            {
+                Exception ex = TaskException;
+                TaskException = null;
+                throw ex;
+            }
         } // public void EndTask
         
         /// <summary>
@@ -289,6 +307,7 @@ namespace Ralvidor.EEG9
                 // only receives the commands.
                 if (ap != null)
                 {
+                    context = SynchronizationContext.Current;
                     progressControl.InitializeEx(Title, Options, ProgressReportCallBack);
                     // Show dialog sunchronously
                     progressControl.ShowProgress();
@@ -589,11 +608,14 @@ namespace Ralvidor.EEG9
                 {
                     // Without a visual display the commands run directly on the calling thread and
                     // only update the shared static values.
-                    while (CommandStack.Empty == false)
+                    lock (CommandStackLocker)
                     {
-                        ProgressMeterCommandStackItem CommandItem = CommandStack.RetrieveCommand();
-                        CurrentCommand = CommandItem.Command;   
-                        ExplicitExecuteCommand(CommandItem.Command, CommandItem.Value, CommandItem.Text);
+                        while (CommandStack.Empty == false)
+                        {
+                            ProgressMeterCommandStackItem CommandItem = CommandStack.RetrieveCommand();
+                            CurrentCommand = CommandItem.Command;   
+                            ExplicitExecuteCommand(CommandItem.Command, CommandItem.Value, CommandItem.Text);
+                        }
                     }
                 } // else
             }
@@ -641,6 +663,7 @@ namespace Ralvidor.EEG9
             if (TimeStopWatch != null)
             {
                 TimeStopWatch.Restart();
+                LastElapsedMilliseconds = 0;
             }           
         }
         /// <summary>
