@@ -391,7 +391,7 @@ namespace Ralvidor.EEG9
             // Layout is recalculated only when at least one of these parts needs it.
             if (UpdateHighlights || UpdatePicture || UpdateJoints)
             {
-                UpdateLayout(UpdatePicture, UpdateJoints, UpdateHighlights);
+                UpdateLayout(UpdateJoints, UpdatePicture, UpdateHighlights);
             }
             if (Invalidate)
             {

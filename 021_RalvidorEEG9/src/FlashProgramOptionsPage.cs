@@ -521,7 +521,7 @@ namespace Ralvidor.EEG9
 
             // Обновим графический отклик на изменение
             if (UpdateP || UpdateH || UpdateJ)
-                UpdateLayout(UpdateH, UpdateP, UpdateJ);
+                UpdateLayout(UpdateJ, UpdateP, UpdateH);
 
             // Вызываем DataGridView invalidate для обновления значений картинок в случае их изменения
             if (UpdateInvalidate)
