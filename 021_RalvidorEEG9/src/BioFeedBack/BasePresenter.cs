@@ -86,6 +86,7 @@ namespace Ralvidor.EEG9.BioFeedback
         public virtual void Close()
         {
             if (State == BioFeedbackPresenterState.Closed) return;
+            if (State == BioFeedbackPresenterState.Started) PresentationStop();
 
             DestroyControl();
             BFBControl = null;
