@@ -165,6 +165,7 @@ namespace Ralvidor.EEG9.BioFeedBack
                     // Reset leaves the stopwatch stopped, so the first tick after a resume adds 0
                     // ms and time spent paused is never counted.
                     stopwatch.Reset();
+                    timerStopped = true;
                     timer.Stop();
                 }
                 else
@@ -181,6 +182,7 @@ namespace Ralvidor.EEG9.BioFeedBack
                         if (bfbMan != null) { bfbMan.SwitchPresentationState(FeedbackСontrolMode.Scenario, StateSwitchMode.Unchanged, StateSwitchMode.Unchanged, false, false); }
                     }
                     stopwatch.Reset();
+                    timerStopped = false;
                     timer.Start();
                 }
             }
