@@ -137,6 +137,8 @@ namespace Ralvidor.EEG9.BioFeedback
 						// Link requires a window handle, so the holder must exist before this
 						// call; it also passes the callback used to report runtime errors.
 						link_error = exercise_.Link(holder.Handle, ExerciseCallBackFunc, null, resource_path, flags);
+						if (link_error != 0)
+							SetGameError(GameExerciseErrorCode.GameExerciseLinkException, link_error.ToString());
 						SendScene(_presenterstageType);
 					}
 					catch(Exception ex)
