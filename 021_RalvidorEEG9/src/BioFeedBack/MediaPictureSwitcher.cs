@@ -174,6 +174,7 @@ namespace Ralvidor.EEG9.BioFeedback
             }
 
             bool stageCondInvolvedChange = false;
+            bool stageChanged = (newStageCondition != StageCondition);
             if (newStageCondition != StageCondition)
             {
                 if (newStageCondition == PresenterStageCondition.Off || StageCondition == PresenterStageCondition.Off)
@@ -189,12 +190,17 @@ namespace Ralvidor.EEG9.BioFeedback
                 StageCondition = newStageCondition;
             }
 
-            // Init runs on every call while the stage is Valid, so each call loads the current
-            // picture and moves on to the next one.
+            // Init runs on every call while the stage is Valid; a picture is loaded and the index
+            // moved on only after a reset, a stage change or a new file list.
             if (StageCondition == PresenterStageCondition.Valid || stageCondInvolvedChange)
             {
                 bool AutoplayEnabled = (StageCondition == PresenterStageCondition.Valid);
-                Init(AutoplayEnabled, Reset);
+                List<String> previousList = CurrentMediaFileList;
+                Init(false, Reset);
+                if (AutoplayEnabled && (Reset || stageChanged || previousList != CurrentMediaFileList))
+                {
+                    RebuildBitmap(true);
+                }
             }
 
             CheckFactor(this.Factor);
