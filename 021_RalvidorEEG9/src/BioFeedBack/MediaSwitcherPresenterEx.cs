@@ -99,9 +99,9 @@ namespace Ralvidor.EEG9.BioFeedback
             // Если показ образов отдыха реализован в своем презентере.
             PresenterParametersMediaSwitcher pars = 
                 Description.PresenterParameters as PresenterParametersMediaSwitcher;
-            // pars is not null-checked before use, so this path needs
-            // Description.PresenterParameters to be a PresenterParametersMediaSwitcher.
-            if ((stageType == FeedbackProcessStageType.Relax) && pars.SupportsRest)
+            // pars is null when Description.PresenterParameters is not a
+            // PresenterParametersMediaSwitcher, and then neither stage below is supported.
+            if ((stageType == FeedbackProcessStageType.Relax) && (pars != null) && pars.SupportsRest)
             {
                 // и если картинки разрешены (для специального случая)
                 var restPresenter = docForm.BFBMan.RestPresenter;
@@ -111,7 +111,7 @@ namespace Ralvidor.EEG9.BioFeedback
             }
 
             // Заголовок
-            if ((stageType == FeedbackProcessStageType.Title) && (pars.SupportsTitle))
+            if ((stageType == FeedbackProcessStageType.Title) && (pars != null) && (pars.SupportsTitle))
             {
 				return true;
 			}
