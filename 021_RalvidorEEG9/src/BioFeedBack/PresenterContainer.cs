@@ -214,6 +214,7 @@ namespace Ralvidor.EEG9.BioFeedback
 					SizeF TextSize = SizeF.Empty;
 					// The text is measured on the shadow bitmap, so CheckShadowSize must run
 					// before this; a null shadow throws here, outside the try.
+					using (SF)
 					using (var g = Graphics.FromImage(shadow))
 					{
 						// NoWrap with a 1000 pixel layout width keeps the upper-case text on one
@@ -804,7 +805,7 @@ namespace Ralvidor.EEG9.BioFeedback
 			bool NeedRender = false;
 			// An update renders only when a value moves more than 0.01 from the last rendered one;
 			// smaller steps are stored but not drawn.
-			if (this.FeedbackValue != FeedbackValueOld)
+			if (FeedbackValueOld != FeedbackValue)
 			{
 				if (!CommonProc.AlmostEqual(FeedbackValueOld, FeedbackValue, 0.01f))
 				{
