@@ -98,7 +98,7 @@ namespace Ralvidor.EEG9.BioFeedback
 				Description.ValidateParameters();
 			}
 		
-			var mediaSwitcherPrams = this.Description.PresenterParameters as PresenterParametersCommon;
+			var mediaSwitcherPrams = this.Description?.PresenterParameters as PresenterParametersCommon;
 			if (mediaSwitcherPrams != null)
 			{
 
