@@ -85,6 +85,8 @@ namespace Ralvidor.EEG9.BioFeedback
 
         private void SetParameters()
         {
+            volumeFrom = 0;
+            fadeFrom = 0;
             VolumeTo = Pars.VolumeTo;
             VolumeFrom = Pars.VolumeFrom_fixed;
             FadeTo = Pars.FadeTo;
