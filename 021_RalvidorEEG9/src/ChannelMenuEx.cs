@@ -309,8 +309,8 @@ namespace Ralvidor.EEG9
                 // The magnitude is used because UnitsPerSample can be negative.
                 UPS = (ic.UnitsPerSample > 0) ? ic.UnitsPerSample : (-ic.UnitsPerSample);
                 // Worked number: 16 bits at 0.5 units per sample gives 65536 * 0.5 = 32768 units.
-                // The shift is an int, so BitsPerSample of 32 or more wraps around.
-                InputGate = (1 << ic.BitsPerSample) * UPS;
+                // The power of two is computed in double, so BitsPerSample of 32 or more does not wrap around.
+                InputGate = (float)(Math.Pow(2, ic.BitsPerSample) * UPS);
                 Units = ic.Units;
 
 				groupID = current_ViewChannel.GroupID;
@@ -398,8 +398,8 @@ namespace Ralvidor.EEG9
                 // shifted by 700 widens them to -700..700 so its current offset stays reachable.
                 double maxOffset = lgdGainFactor * 10;
 
-                if (current_ViewChannel != null && current_ViewChannel.GShift > maxOffset)
-                    maxOffset = current_ViewChannel.GShift;
+                if (current_ViewChannel != null && Math.Abs(current_ViewChannel.GShift) > maxOffset)
+                    maxOffset = Math.Abs(current_ViewChannel.GShift);
 
 
                 // UpdatingControls must be set before the bounds change, because narrowing Minimum
