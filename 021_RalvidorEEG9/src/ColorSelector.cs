@@ -354,7 +354,7 @@ namespace Ralvidor.EEG9 {
 			this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 50F));
 			this.tableLayoutPanel1.Controls.Add(this.buttonMoreColor, 0, 3);
 			this.tableLayoutPanel1.Controls.Add(this.separator1, 0, 1);
-			this.tableLayoutPanel1.Controls.Add(this.buttonAuxColor, 0, 3);
+			this.tableLayoutPanel1.Controls.Add(this.buttonAuxColor, 0, 2);
 			this.tableLayoutPanel1.Location = new System.Drawing.Point(16, 4);
 			this.tableLayoutPanel1.Margin = new System.Windows.Forms.Padding(4);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
