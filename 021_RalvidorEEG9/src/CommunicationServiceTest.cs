@@ -53,7 +53,7 @@ namespace Ralvidor.EEG9
             byte[] buffer = new byte[1024];
 
             int nRead = 0;
-            int nTotalSize = 0;
+            long nTotalSize = 0;
             do
             {
                 nRead = br.Read(buffer, 0, buffer.Length);
