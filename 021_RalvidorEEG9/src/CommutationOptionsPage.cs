@@ -259,7 +259,7 @@ namespace Ralvidor.EEG9
                     {
                         switch (neededchcount)
                         {
-                            case 120: profileServiceName = "smart6_x_d"; break;
+                            case 12: profileServiceName = "smart6_x_d"; break;
                             case 24: profileServiceName = "smart24_x_d"; break;
                             case 32: profileServiceName = "smart32_x_d"; break;
                             case 64: profileServiceName = "smart64_x_d"; break;
@@ -1823,6 +1823,11 @@ namespace Ralvidor.EEG9
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && SettingsDlg != null)
+            {
+                SettingsDlg.Dispose();
+                SettingsDlg = null;
             }
             base.Dispose(disposing);
         }
