@@ -540,13 +540,13 @@ namespace Ralvidor.EEG9
                     p.Codes.SetDualCode(CommutationProfileCode.SMART24);
 
                     p.Electrodes = new List<Electrode>();
-                    // 21 consecutive UIDs from EOG_HORZ_R map onto MEGQEsignal3 through
-                    // MEGQEsignal23, and the five lines below then continue the numbering with
+                    // 21 consecutive UIDs from EOG_HORZ_R map onto MEGQEsignal1 through
+                    // MEGQEsignal21, and the five lines below then continue the numbering with
                     // signals 22 to 26.
                     for (int i = 0; i < 21; i++)
                     {
                         var ecgs = (UID)(UID.EOG_HORZ_R + i);
-                        var dle = (UID)(UID.MEGQEsignal3 + i);                        
+                        var dle = (UID)(UID.MEGQEsignal1 + i);                        
                         p.Electrodes.Add(new Electrode(dle, ecgs, 1, null, ElectrodeState.NotForbidden, null));
                     }
 
@@ -938,9 +938,9 @@ namespace Ralvidor.EEG9
 
             // Если текущий файл не совместим, пробуем найти более подходящий файл
             var p1 = this.GetDefaultProfile(masterresources, true, true);
-            // GetDefaultProfile can return null when the library is disabled; that case is not
-            // handled here.
-            if (p1.CompatibleWith(masterresources))
+            // GetDefaultProfile can return null when the library is disabled; the search then
+            // goes on below.
+            if (p1 != null && p1.CompatibleWith(masterresources))
             {
                 InputDefPars.CommutationProfileFileName = p1.Parameters.CompactFileName;
                 return p1;
