@@ -358,20 +358,32 @@ namespace Ralvidor.EEG9
             {
                 /* Список видеоадаптеров */
                 string query1 = "SELECT * FROM Win32_VideoController";
-                ManagementObjectSearcher search1 = new ManagementObjectSearcher(query1);
-                foreach (ManagementObject mo in search1.Get())
+                using (ManagementObjectSearcher search1 = new ManagementObjectSearcher(query1))
+                using (ManagementObjectCollection col1 = search1.Get())
                 {
-                    result += mo["Name"].ToString();
-                    result += "   ";
+                    foreach (ManagementObject mo in col1)
+                    {
+                        using (mo)
+                        {
+                            result += mo["Name"].ToString();
+                            result += "   ";
+                        }
+                    }
                 }
                 result += Environment.NewLine;
                 /* Видеомониторы */
                 string query2 = "SELECT * FROM Win32_DesktopMonitor";
-                ManagementObjectSearcher search2 = new ManagementObjectSearcher(query2);
-                foreach (ManagementObject mo in search2.Get())
+                using (ManagementObjectSearcher search2 = new ManagementObjectSearcher(query2))
+                using (ManagementObjectCollection col2 = search2.Get())
                 {
-                    result += mo["Name"].ToString();
-                    result += "   ";
+                    foreach (ManagementObject mo in col2)
+                    {
+                        using (mo)
+                        {
+                            result += mo["Name"].ToString();
+                            result += "   ";
+                        }
+                    }
                 }
             }
             catch (Exception)
@@ -433,8 +445,9 @@ namespace Ralvidor.EEG9
                     try
                     {
                         string stmt = "Select * From Win32_Processor";
-                        ManagementObjectSearcher srch = new ManagementObjectSearcher(stmt);
-                        ManagementObjectCollection queryCollection = srch.Get();
+                        using (ManagementObjectSearcher srch = new ManagementObjectSearcher(stmt))
+                        using (ManagementObjectCollection queryCollection = srch.Get())
+                        {
                         ProcessorInfoStruct[] cpus = new ProcessorInfoStruct[queryCollection.Count];
                         int i = 0;
                         foreach (ManagementObject mObj in queryCollection)
@@ -480,6 +493,7 @@ namespace Ralvidor.EEG9
                             i++;
                         }
                         return cpus;
+                        }
                     }
                     catch (Exception)
                     {
