@@ -270,10 +270,9 @@ namespace Ralvidor.EEG9
 
             foreach (var file in dir.GetFiles())
             {
-                // The attributes are compared with equality, so only files marked Hidden alone or
-                // System alone are skipped. A file carrying other flags as well, such as Archive,
-                // is still collected.
-                if (file.Attributes == System.IO.FileAttributes.Hidden || file.Attributes == System.IO.FileAttributes.System)
+                // Files carrying the Hidden or System flag are skipped, whatever other flags they
+                // have.
+                if ((file.Attributes & (FileAttributes.Hidden | FileAttributes.System)) != 0)
                     continue;
                 
                 if (ConfigFileValid(file.Name))
@@ -281,7 +280,7 @@ namespace Ralvidor.EEG9
             }
 
             foreach (var subdir in dir.GetDirectories())
-                if (subdir.Attributes != FileAttributes.Hidden && subdir.Attributes != FileAttributes.System)
+                if ((subdir.Attributes & FileAttributes.Hidden) == 0 && (subdir.Attributes & FileAttributes.System) == 0)
                     PopulateConfigurationFilesList(Level + 1, subdir.FullName, filelist, LibFolderList);
         }
 
@@ -916,7 +915,7 @@ namespace Ralvidor.EEG9
             {
                 // Save failures are logged and not rethrown, so neither Save nor BackupConfigs
                 // reports a failed write to the caller.
-                string info = "CONFIG. Save As " + filename + "/n" + e.ToString();
+                string info = "CONFIG. Save As " + filename + "\n" + e.ToString();
                 logger.Error(info);
             }
         }
@@ -1394,21 +1393,21 @@ namespace Ralvidor.EEG9
             // Writes to the current user's hive, so no elevation is needed. The view module never
             // touches the registry.
             RegistryKey hks = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software", true);
-            hks.CreateSubKey("Ralvidor");
+            hks.CreateSubKey("Ralvidor")?.Close();
 
             if (hks != null) 
             { 
                 RegistryKey hksi = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Ralvidor", true); 
                 if (hksi != null) 
                 { 
-                    hksi.CreateSubKey("Path"); 
+                    hksi.CreateSubKey("Path")?.Close(); 
                     hksi.Close(); 
                 }
                 hks.Close();
             }
 
 
-            RegistryKey hkm = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Ralvidor\Path", true);
+            using (RegistryKey hkm = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Ralvidor\Path", true))
             if (hkm != null)
             {
                 hkm.SetValue("Eeg9MainPath", Application.StartupPath);
@@ -1424,7 +1423,7 @@ namespace Ralvidor.EEG9
             }
 
             RegistryKey hka = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Ralvidor", true);
-            hka.CreateSubKey("EEG9");
+            hka.CreateSubKey("EEG9")?.Close();
 
             if (hka != null)
                 hka.Close();
