@@ -1000,6 +1000,10 @@ namespace Ralvidor.EEG9
                 return null;
             }
             Resource_Base chDev = DevDesc.Resource;
+            if (chDev == null)
+            {
+                return null;
+            }
 
             // Only the low byte of the power mode is read. When bit 0x80 is set, the remaining
             // seven bits are shown as a percentage. For example, 0xCB gives 0xCB & ~0x80 = 75,
