@@ -52,6 +52,7 @@ namespace Ralvidor.EEG9.Controls
             int outsideHeight = this.Height;
             int insideWidth = b.Width;
             int insideHeight = b.Height;
+            b.Dispose();
 
             int squareDim = (int)16;
             // The Color gallery dropdown code needs to know if it's going to display in a Ribbon, or in a floating Context Bar (a la text formatting)
@@ -74,7 +75,7 @@ namespace Ralvidor.EEG9.Controls
             Rectangle r = new Rectangle(left, top, insideWidth, insideHeight);
             if (this.Enabled)
             {
-                using (SolidBrush brush = new SolidBrush(activeColor))
+                using (SolidBrush brush = new SolidBrush(ActiveColor))
                 {
                     g.FillRectangle(brush, r);
                 }
