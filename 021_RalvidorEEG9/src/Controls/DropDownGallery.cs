@@ -42,7 +42,7 @@ namespace Ralvidor.EEG9.Controls
                         // give 110 px. The width also leaves 10 px beyond the item width.
                         int h = ItemHeight * Items.Count + ItemHeight / 2;
                         int w = Math.Max(Width, ItemWidth + 10);
-                        Size = new System.Drawing.Size(w, h);
+                        base.Size = new System.Drawing.Size(w, h);
                     }
                 }
             }
@@ -97,7 +97,7 @@ namespace Ralvidor.EEG9.Controls
                 if ((l == GalleryInformativenessLevel.IconAndText) || (l == GalleryInformativenessLevel.IconAndSmallText))
                 {
                     // Ribbon group galleries get a fixed item width of 60 scaled pixels.
-                    ItemWidth = SizingAndSpacing.ScaledPixels(60);
+                    base.ItemWidth = SizingAndSpacing.ScaledPixels(60);
                 }
             }
             else if (Informativeness is GalleryInformativeness)
@@ -108,7 +108,7 @@ namespace Ralvidor.EEG9.Controls
                     int mh = ItemHeight * Items.Count;
                     int w = (ClientSize.Height > mh) ? (ClientSize.Width - SizingAndSpacing.ScaledPixels(2))
                         : (ClientSize.Width - SizingAndSpacing.ScaledPixels(20));
-                    ItemWidth = (w > 0) ? w : ClientSize.Width;
+                    base.ItemWidth = (w > 0) ? w : ClientSize.Width;
                 }
             }
         }
