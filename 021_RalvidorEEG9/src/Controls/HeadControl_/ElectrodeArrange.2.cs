@@ -238,9 +238,9 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 
 				// A row is full once adding this electrode's horizontal step would reach the
 				// available width; the electrode then opens a new row. A single electrode wider
-				// than Width still lands alone on a row, since the check happens only after the
-				// first line exists.
-				if( ( Line.IncreasingWidth + Xdist ) >= Width )
+				// than Width still lands alone on a row, since a row that is still empty always
+				// takes the electrode.
+				if( Line.LocalCount > 0 && ( Line.IncreasingWidth + Xdist ) >= Width )
 				{
 					Lines.Add( new ArrangeLine() );
 					Line = Lines[ Lines.Count - 1 ];
@@ -550,9 +550,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 			mainLayout = null;
 			centerLayout = null;
 
-			// Runs after mainLayout is set to null, so ToString is called on null and throws
-			// whenever debug messages are on.
-			if( DebugMode ) Debug.WriteLine( "*** BEGIN DeployLayoutRects  MainRect=" + MainLayoutRect.ToString() );
+			// Runs after mainLayout is set to null, so the main rect prints as empty here.
+			if( DebugMode ) Debug.WriteLine( "*** BEGIN DeployLayoutRects  MainRect=" + MainLayoutRect );
 			foreach( ElectrodeArrangeSection section in Arrange.Sections )
 			{
 				float XfactorM = 1;
