@@ -348,7 +348,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             using (Graphics g = Graphics.FromImage(Bmp))
             {
                 // связано с тем, как нарисуется имя
-                var sf = GetElectodeNameStringFormat();
+                using (var sf = GetElectodeNameStringFormat())
+                {
                 ElectrodeNameMode nameMode = ElectrodeNameMode.LogicalOnly;
                 // Only ImpMode honours the selected name mode; otherwise the logical name is
                 // always used.
@@ -356,6 +357,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     nameMode = ResMan.ActiveElectrodeNameMode;
                 Initialize(g, Bmp.Width, sf,
                            currentUIDItems, referKit, mainResouce, nameMode);
+                }
             }
         }
 
@@ -367,6 +369,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             Resource_MultiChannel mainresource, ElectrodeNameMode nameMode)
         {
             // Подсчитать, сколько чего.
+            ComplexIntegrated = false;
             foreach (UIDItem item in uiditems)
             {
                 // Pure EEG presence is found in a separate pass first, because the BIO counting
@@ -1131,10 +1134,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                 case ElectrodeArrangeSectionType.ComplexValidL2: ValidComplexL2Count++; break;
                 case ElectrodeArrangeSectionType.ComplexValidR2: ValidComplexR2Count++; break;
 
-                case ElectrodeArrangeSectionType.ComplexInvalidL1: ValidComplexL1Count++; break;
-                case ElectrodeArrangeSectionType.ComplexInvalidR1: ValidComplexR1Count++; break;
-                case ElectrodeArrangeSectionType.ComplexInvalidL2: ValidComplexL2Count++; break;
-                case ElectrodeArrangeSectionType.ComplexInvalidR2: ValidComplexR2Count++; break;
+                case ElectrodeArrangeSectionType.ComplexInvalidL1: InvalidComplexL1Count++; break;
+                case ElectrodeArrangeSectionType.ComplexInvalidR1: InvalidComplexR1Count++; break;
+                case ElectrodeArrangeSectionType.ComplexInvalidL2: InvalidComplexL2Count++; break;
+                case ElectrodeArrangeSectionType.ComplexInvalidR2: InvalidComplexR2Count++; break;
             }
         }
 

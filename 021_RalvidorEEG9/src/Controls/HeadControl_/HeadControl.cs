@@ -1140,7 +1140,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             // IncreasingWidth.
             ClearVisibleUIDItems();
             ElectrodeLayout.Arrange.Reset();
-            StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat();
+            using (StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat())
             if (uiditems != null)
             {
                 foreach (UIDItem uiditem in uiditems)
@@ -2014,11 +2014,13 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                 using (Graphics g = Graphics.FromImage(b))
                 {
                     g.CompositingMode = CompositingMode.SourceOver;
-                    StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat();
+                    using (StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat())
+                    {
                     sf.Trimming = StringTrimming.None;
                     foreach (UIDItem item in uiditems)
                     {
                         DrawElectrodeLair(g, sf, item);
+                    }
                     }
                 }
             }
@@ -2921,7 +2923,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             g.TextRenderingHint = TextRenderingHint.AntiAlias;
             string status = Text;
 
-            StringFormat sf = new StringFormat();
+            using (StringFormat sf = new StringFormat())
+            {
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
             sf.FormatFlags = StringFormatFlags.NoFontFallback;
@@ -2944,6 +2947,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                         g.DrawRectangle(p2, rr);
                     }
                 }
+            }
             }
         }
 
