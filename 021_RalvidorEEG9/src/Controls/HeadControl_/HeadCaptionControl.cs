@@ -240,9 +240,9 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             }
 
             Image Img = commutation.GetThumbnail(LibraryItemThumbnailSizeMode.Exact);
-            // Both branches clone the image, so the overlay drawn below never alters the profile's
-            // cached thumbnail or the shared resource.
-            Image IImg = (Img == null) ? ((Image)Resources.Transparent1x1.Clone()) : (Image)Img.Clone();
+            // The thumbnail is cloned and each read of a resource gives a new copy, so the overlay
+            // drawn below never alters the profile's cached thumbnail or the shared resource.
+            Image IImg = (Img == null) ? ((Image)Resources.Transparent1x1) : (Image)Img.Clone();
 
             if (IImg != null)
             {
@@ -251,12 +251,14 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     int height = 16;
                     // When impedance is disabled, the restriction sign is drawn onto the copy at
                     // offset (0, 16).
-                    GraphicUtility.CombineImages((Bitmap)IImg, (Image)Resources.Sign_ImpRestricted, new Point(0, height));
+                    using (Image sign = Resources.Sign_ImpRestricted)
+                        GraphicUtility.CombineImages((Bitmap)IImg, sign, new Point(0, height));
                 }
                 (IImg as Bitmap).SetResolution(96, 96);
                 // The resolution is set to 96 DPI so that DrawImageUnscaled draws at the bitmap's
                 // pixel size.
                 e.Graphics.DrawImageUnscaled(IImg, 0, 0);
+                IImg.Dispose();
             }
         }
 
