@@ -67,8 +67,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             {
                 InteractionLevel = HeadInteractionLevel.Service;
             }
-
-            if ((EditMode & GridEditMode.Head) > 0)
+            else if ((EditMode & GridEditMode.Head) > 0)
             {
                 InteractionLevel = HeadInteractionLevel.Full;
             }
@@ -724,11 +723,11 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                         // the head picture.
                         HeadRCorrected = fHeadRadiusCorrect * (rect.Width / 2);
                     }
-                    if (rect.pHeight == 1)
+                    if (rect != null && rect.pHeight == 1)
                     {
                         ElectrodeLayout.Arrange.SetStandardElectrodeSize(rect.Height);
                     }
-                    else if (rect.pWidth == 1)
+                    else if (rect != null && rect.pWidth == 1)
                     {
                         ElectrodeLayout.Arrange.SetStandardElectrodeSize(rect.Width);
                     }
@@ -1656,6 +1655,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     if (ElectrodeLayout.Arrange.PureEEGDetected)
                 {
                     HeadElectrodeLayoutRect rect = ElectrodeLayout.GetLayoutRect(section.SectionType);
+                    if (rect == null)
+                    {
+                        return false;
+                    }
 
                     float rectWidth = rect.pWidth;
                     float xPos_EKG2i = 0.02f;
@@ -2566,6 +2569,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                                 }
                                 if (ActiveMode == HeadActiveMode.Electrodes)
                                 {
+                                    if (item0 != null)
+                                    {
+                                        item0.Tag = (int)pcconn.ActiveCapMode;
+                                    }
                                     if (item1 != null)
                                     {
                                         // Tag carries the cap mode into the cap loop below. Every
@@ -3319,8 +3326,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                                 size.Width;
 
                             addWidth = section.GetXDistForFlexible(item, section.NameMode);
+                            line.IncreasingWidth += addWidth;
                         }
-                        line.IncreasingWidth += addWidth;
 
                     }
                     else if(section.NameMode == NameAlignMode.Lower)
@@ -3332,8 +3339,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 
                             item.Coords.X = centerX + line.IncreasingWidth + 
                                  addWidth/2;
+                            line.IncreasingWidth += addWidth;
                         }
-                        line.IncreasingWidth += addWidth;
 
                     }
                 }
@@ -3538,7 +3545,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     }
                 }
             }
-            GraphicsPath drawPath = new GraphicsPath();
+            using (GraphicsPath drawPath = new GraphicsPath())
             using (Pen p = new Pen(Color.LightGray))
             {
 
