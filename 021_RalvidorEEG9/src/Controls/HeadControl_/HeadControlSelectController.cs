@@ -341,7 +341,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                 var types = new[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)(PathPointType.Line | PathPointType.CloseSubpath) };
                 path = new GraphicsPath(pts, types);
             }
-            return path.IsVisible(pt);
+            using (path)
+                return path.IsVisible(pt);
         }
 
         private void NotifyOnElectrodeSelection(UIDItem uidItem, bool DoubleClick)
