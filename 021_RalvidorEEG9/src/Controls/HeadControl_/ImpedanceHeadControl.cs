@@ -709,11 +709,12 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
         /// </summary>
         public bool RenderAsync()
         {
-            if (context != null)
+            SynchronizationContext ctx = this.context;
+            if (ctx != null)
             {
                 // Redraws are marshalled to the context's thread instead of running on the update
                 // thread.
-                this.context.Post(x => this.RedrawColorLayer(), null);
+                ctx.Post(x => this.RedrawColorLayer(), null);
                 return true;
             }
             return false;
