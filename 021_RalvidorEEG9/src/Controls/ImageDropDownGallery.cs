@@ -213,7 +213,7 @@ namespace Ralvidor.EEG9.Controls
                                                         
                             // The offset scales the width again; at 150% a 32 px image gives 48
                             // plus the left padding.
-                            var items2 = SizingAndSpacing.ScaledPixels(text_x);
+                            var items2 = im != null ? SizingAndSpacing.ScaledPixels(text_x) : text_x;
 
                             text_offset = items2 + ItemContentPadding.Left;
 
@@ -412,12 +412,12 @@ namespace Ralvidor.EEG9.Controls
         /// </summary>
         void DrawText (Graphics g, Rectangle Rect, String Text, Color color,int TextOffsetX, TextImageRelation textImageRelation, bool AutoFit)
         {
-            using (Brush brush = new SolidBrush (color)) {
-                StringFormat str_fmt = new StringFormat{
+            using (Brush brush = new SolidBrush (color))
+                using (StringFormat str_fmt = new StringFormat{
                     Alignment = StringAlignment.Near,
                     LineAlignment = StringAlignment.Center,
                     FormatFlags = StringFormatFlags.NoWrap| StringFormatFlags.LineLimit | StringFormatFlags.NoClip
-                };
+                }) {
                 if (AutoFit)
                     str_fmt.Trimming = StringTrimming.EllipsisCharacter;
 
@@ -506,9 +506,9 @@ namespace Ralvidor.EEG9.Controls
             }
             else if (textImageRelation == TextImageRelation.ImageAboveText) {
                 // A 16 px image above text is enlarged to 32 px.
-                if (size == 16)
+                if (size1 == 16)
                 {
-                    size = 32;
+                    size = SizingAndSpacing.ScaledPixels(32);
                 }
                 X = Rect.Left + (Rect.Width - size) / 2;
                 Y = Rect.Top + ItemContentPadding.Top;
