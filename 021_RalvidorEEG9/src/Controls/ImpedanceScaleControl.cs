@@ -827,11 +827,11 @@ namespace Ralvidor.EEG9.Controls
         {
             if (bmpRuler != null)
             {
-                // The offset of 4 px to the right and 8 px down places the ruler next to the
-                // drop-down. The 8 matches TopScaleMargin, so tick 0 lines up with the drawn
-                // scale.
-                int xRuler = galleryScale.Left + galleryScale.Width + 4;
-                int yRuler = galleryScale.Top + 8;
+                // The offset of 4 px to the right and 8 px down (at 100% scaling) places the ruler
+                // next to the drop-down. The 8 matches TopScaleMargin, so tick 0 lines up with the
+                // drawn scale.
+                int xRuler = galleryScale.Left + galleryScale.Width + SizingAndSpacing.ScaledPixels(RulerMargin);
+                int yRuler = galleryScale.Top + SizingAndSpacing.ScaledPixels(TopScaleMargin);
 
                 e.Graphics.DrawImage(bmpRuler, xRuler, yRuler);
             }
