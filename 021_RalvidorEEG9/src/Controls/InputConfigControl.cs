@@ -164,11 +164,12 @@ namespace Ralvidor.EEG9.Controls
             this.ResMan = ResMan;
             this.MontageLib = MontageLib;
             this.SysPar = SysPar;
+            this.ExtAppMode = ExtAppMode;
 
             this.options = options;
 
             MasterResources = ResMan.GetMasterResourcesFromDeviceDescriptions(DeviceDescriptionEngageMode.Selected);
-            bool MasterResourceExists = (MasterResources != null);
+            bool MasterResourceExists = (MasterResources != null && MasterResources.Count > 0);
             // Editing needs both the option flag and at least one selected master resource.
             // Without resources every gallery stays read-only.
             bool EditEnabled = ((options & InputControlOptions.EditButtonEnabled) > 0) && MasterResourceExists;
