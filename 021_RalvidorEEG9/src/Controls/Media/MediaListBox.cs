@@ -46,7 +46,7 @@ namespace Ralvidor.EEG9.Controls.Media
 						Rectangle rc = this.GetItemRectangle(hotIndex);
 						this.Invalidate(rc);
 					}
-					if (this.prevHotIndex >= 0)
+					if (this.prevHotIndex >= 0 && this.prevHotIndex < this.Items.Count)
 					{
 						Rectangle rc = this.GetItemRectangle(prevHotIndex);
 						this.Invalidate(rc);
