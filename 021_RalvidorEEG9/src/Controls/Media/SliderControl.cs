@@ -122,11 +122,13 @@ namespace Ralvidor.EEG9.Controls.Media
 				return direction;
 			}
 
-			// _rect is recomputed only in the constructor and OnResize, so a new Direction takes
-			// effect at the next resize.
+			// _rect is recomputed here as well as in the constructor and OnResize, so a new
+			// Direction takes effect at once.
 			set
 			{
 				direction = value;
+				UpdateRect();
+				this.Invalidate();
 			}
 		}
 
@@ -194,7 +196,7 @@ namespace Ralvidor.EEG9.Controls.Media
 			// This is the same ratio as OnPaint without its clamp, so 20 on 0..100 gives 0.2.
 			// Equal MinValue and MaxValue divide by zero in float and give Infinity or NaN rather
 			// than an exception.
-			return (float)_value / (float)(MaxValue - MinValue);
+			return (float)(_value - MinValue) / (float)(MaxValue - MinValue);
 		}
 
 		public bool HidePointer
@@ -233,7 +235,7 @@ namespace Ralvidor.EEG9.Controls.Media
 		{
 			// Fraction of the track to fill, clamped to [0, 1] so the fill never runs past the
 			// track.
-			double pos = (double)this.Value / (double)(MaxValue - MinValue);
+			double pos = (double)(this.Value - MinValue) / (double)(MaxValue - MinValue);
 
 			if (pos > 1)
 				pos = 1;
@@ -422,14 +424,14 @@ namespace Ralvidor.EEG9.Controls.Media
 				// Points outside the track give ratios outside [0, 1], and the Value setter clamps
 				// them.
 				double ratio = (double)(location.X - _rect.X) / (double)_rect.Width;
-				this.Value = (int)(ratio * (MaxValue - MinValue));
+				this.Value = MinValue + (int)(ratio * (MaxValue - MinValue));
 			}
 			else if (Direction == SlideDirection.BottomToTop)
 			{
 				double ratio = (double)(location.Y - _rect.Y) / (double)_rect.Height;
 
 				// Inverted so that the top of the track maps to MaxValue.
-				this.Value = (int)((1.0 - ratio) * (MaxValue - MinValue));
+				this.Value = MinValue + (int)((1.0 - ratio) * (MaxValue - MinValue));
 			}
 		}
 
