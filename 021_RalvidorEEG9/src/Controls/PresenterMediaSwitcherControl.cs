@@ -1558,7 +1558,7 @@ namespace Ralvidor.EEG9.Controls
 			{
 				UpdatingControls = true;
 				audioModesSource.Populate(()=> {
-					if ((Pars.Flags & PresenterSettingsFlags.AudioCanBeOff) == 0)
+					if ((Pars.Flags & PresenterSettingsFlags.AudioCanBeOff) > 0)
 					{
 						AddPlayModeSelect(audioModesSource, PresenterPlayListCustomizationMode.NoData, Strings.Biofeedback_SettingsDlg_SoundOff);
 					}
