@@ -24,9 +24,9 @@ namespace Ralvidor.EEG9.Controls.TableSupport
 			}
 			set
 			{
-				// Any template that is not exactly a CheckBoxCell is rejected, so every cell of
+				// Any template that is not a CheckBoxCell (or derived from it) is rejected, so every cell of
 				// this column can be cast to CheckBoxCell.
-				if ((value != null) && !value.GetType().IsAssignableFrom(typeof(CheckBoxCell)))
+				if ((value != null) && !typeof(CheckBoxCell).IsAssignableFrom(value.GetType()))
 					throw new System.InvalidCastException("Must be a CheckBoxCell");
 
 				base.CellTemplate = value;
