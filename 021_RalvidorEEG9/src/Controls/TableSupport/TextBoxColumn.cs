@@ -15,9 +15,9 @@ namespace Ralvidor.EEG9.Controls.TableSupport
             }
             set
             {
-                // Any template that is not exactly a TextBoxCell is rejected, so cells in this
+                // Any template that is not a TextBoxCell (or derived from it) is rejected, so cells in this
                 // column always start editing on double-click.
-                if ((value != null) && !value.GetType().IsAssignableFrom(typeof(TextBoxCell))) 
+                if ((value != null) && !typeof(TextBoxCell).IsAssignableFrom(value.GetType())) 
                     throw new InvalidCastException("Must be a TextBoxCell");
                 
                 base.CellTemplate = value;
