@@ -128,7 +128,10 @@ namespace Ralvidor.EEG9.Controls
                             FormatFlags = StringFormatFlags.NoWrap | StringFormatFlags.NoClip,
                             Trimming = StringTrimming.EllipsisCharacter
                         };
-                        e.Graphics.DrawString(str, e.TextFont, br, e.ContentBounds, sf);
+                        using (sf)
+                        {
+                            e.Graphics.DrawString(str, e.TextFont, br, e.ContentBounds, sf);
+                        }
                     }
                 }
             }
