@@ -70,6 +70,8 @@ namespace Ralvidor.EEG9.Controls
             ControlSkin skin = null;
             int width = Width;
             int height = Height;
+            if (HoveredTextureBmp != null) HoveredTextureBmp.Dispose();
+            if (PressedTextureBmp != null) PressedTextureBmp.Dispose();
             HoveredTextureBmp = new Bitmap(width, height);
             PressedTextureBmp = new Bitmap(width, height);
             if (Elegant.Ui.SkinManager.TryGetSkin("ToggleButton.LargeImage", out skin))
