@@ -875,7 +875,7 @@ namespace Ralvidor.EEG9.Controls
                         }
                         // The widest item text, scaled by 1.5 and rounded up, becomes the item
                         // width. Example: a 40.2 px string gives 61.
-                        if (size_.Width > w)
+                        if (CommonProc.CeilUp((double)(size_.Width * 1.5f)) > w)
                             w = CommonProc.CeilUp((double)(size_.Width * 1.5f));
                     }
                     if (existing != null && existing.Count > 0 && gallery.ItemCategories != null && gallery.ItemCategories.Count > 0)
