@@ -213,8 +213,8 @@ namespace Ralvidor.EEG9.Controls
 				return false;
 			}
 
-			// This runs before the tLink null check, and PrepareElectrodeSpace reads tLink.Layout,
-			// so a null tLink fails there rather than returning false.
+			// This runs before the tLink null check; PrepareElectrodeSpace treats a null tLink as a
+			// non-event trend.
 			UpdateResourceManager(session, tLink);
 
 			// The active view is cloned, so later changes to the session's view do not alter the
@@ -414,7 +414,7 @@ namespace Ralvidor.EEG9.Controls
 
 			// Event trends engage the input without a commutation profile; other kinds engage raw
 			// data and may get profiles back through the refs.
-			if (tLink.Layout.Kind.BaseType == TrendBaseParameterType.DataTypeEvents)
+			if (tLink?.Layout.Kind.BaseType == TrendBaseParameterType.DataTypeEvents)
 			{
 				MasterInput = ResMan.EngageInputImp(false);
 			}
