@@ -66,7 +66,8 @@ namespace Ralvidor.EEG9.Controls
         /// </summary>
         private SizeF GetButtonSizeF(String[] text)
         {
-            StringFormat stringFormat = new StringFormat();
+            using (StringFormat stringFormat = new StringFormat())
+            {
             stringFormat.Alignment = StringAlignment.Center;
             stringFormat.LineAlignment = StringAlignment.Near;
             stringFormat.Trimming = StringTrimming.EllipsisWord;
@@ -101,16 +102,21 @@ namespace Ralvidor.EEG9.Controls
             // With only a headline the height is the headline plus 20 scaled pixels, and the width
             // of 0 goes unused.
             if(innerText == "")
+            {
+                g.Dispose();
                 return new SizeF(0, textMeasured.Height + SizingAndSpacing.ScaledPixels(20));
+            }
             else
             {
                 //InnerText text is SmallFont
                 SizeF innerTextMeasured = g.MeasureString(innerText, SmallFont, maxSizef, stringFormat);
+                g.Dispose();
                 textMeasured.Height += innerTextMeasured.Height;
                 // Adds the top, gap and bottom margins, matching the layout that OnPaint draws.
                 textMeasured.Height += SizingAndSpacing.ScaledPixels(TOP_MARGIN + INTER_MARGIN + BOTTOM_MARGIN);
 
                 return textMeasured;
+            }
             }
         }
 
@@ -196,6 +202,7 @@ namespace Ralvidor.EEG9.Controls
                     
                 }
             }
+            stringFormat.Dispose();
         }
 
         /// <summary>
@@ -219,6 +226,11 @@ namespace Ralvidor.EEG9.Controls
             MainTextAlternate = GetAlternateMainText(Milliseconds);
             ElapsedTicks = 0;
             TargetTicks = Milliseconds;
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+            }
             timer = new Timer();
             timer.Enabled = false;
             // The timer ticks every 250 ms, so remaining time is shown at that resolution.
