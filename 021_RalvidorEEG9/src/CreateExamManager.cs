@@ -120,10 +120,9 @@ namespace Ralvidor.EEG9
 						case ExaminationMethodId.EEG_Competition:
 						default:
 						{
-							// Options is used here before the null check two lines below, so the
-							// assignment is reached only with non-null options.
-							Options.MethodID = dlg.ResultMethodID;
-							PatInfo.SetValue(PatInfoIDEx.ExaminationMethodId, (( int )Options.MethodID ).ToString());
+							// The chosen method is given to Options only when options were passed.
+							if ( Options != null ) Options.MethodID = dlg.ResultMethodID;
+							PatInfo.SetValue(PatInfoIDEx.ExaminationMethodId, (( int )dlg.ResultMethodID ).ToString());
 							// The method ID written to the patient above keeps the chosen kind
 							// while Options is forced back to plain EEG.
 							if ( Options != null ) Options.MethodID = ExaminationMethodId.EEG; // этот хардкод нужен, если мы делаем импорт данных из дополнительных файлов - форматов. Форматом будет определяться метод исследвания, переопределяя нашествие нажатия кнопки FA
@@ -132,14 +131,14 @@ namespace Ralvidor.EEG9
 
 						case ExaminationMethodId.EEG_Biography:
 						case ExaminationMethodId.EEG_BirthDataMapping:
-						Options.MethodID = dlg.ResultMethodID;
-						PatInfo.SetValue(PatInfoIDEx.ExaminationMethodId, (( int )Options.MethodID).ToString());
+						if ( Options != null ) Options.MethodID = dlg.ResultMethodID;
+						PatInfo.SetValue(PatInfoIDEx.ExaminationMethodId, (( int )dlg.ResultMethodID).ToString());
 						return CreateExamManagerResult.OpenNew;
 
 						case ExaminationMethodId.Polysomnography:
 						{
-							Options.MethodID = dlg.ResultMethodID;
-							PatInfo.SetValue( PatInfoIDEx.ExaminationMethodId, (( int )Options.MethodID).ToString() );
+							if ( Options != null ) Options.MethodID = dlg.ResultMethodID;
+							PatInfo.SetValue( PatInfoIDEx.ExaminationMethodId, (( int )dlg.ResultMethodID).ToString() );
 							return CreateExamManagerResult.OpenNew;
 						}
 
@@ -491,10 +490,9 @@ namespace Ralvidor.EEG9
 			{
 				foreach( var tfi in fi )
 				{
-					// Compared with != to the whole attribute value, so only items whose
-					// attributes are exactly Hidden or exactly System are excluded; a hidden
-					// read-only file is still taken.
-					if( tfi.Attributes != FileAttributes.Hidden && tfi.Attributes != FileAttributes.System &&
+					// Items carrying the Hidden or System flag are excluded, whatever other
+					// attributes they have.
+					if( ( tfi.Attributes & ( FileAttributes.Hidden | FileAttributes.System ) ) == 0 &&
 							tfi.Extension.ToLower() == TargetExtention)
 					{
 						filelist.Add( tfi );
@@ -513,7 +511,7 @@ namespace Ralvidor.EEG9
 			{
 				foreach( var tdi in di )
 				{
-					if( tdi.Attributes != FileAttributes.Hidden && tdi.Attributes != FileAttributes.System )
+					if( ( tdi.Attributes & ( FileAttributes.Hidden | FileAttributes.System ) ) == 0 )
 					{
 						PopulateFileList( tdi.FullName, TargetExtention, filelist );
 					}
@@ -656,17 +654,16 @@ namespace Ralvidor.EEG9
 				{
 					var inputProfile = Program.CommProfileList.GetLibraryItem_ByFileName( ResMan.InputDefPar.CommutationProfileFileName, false );
 
-					// The profile is used here before the null check below, so a missing
-					// commutation profile fails at this line.
-					var impedanceEnabled = inputProfile.GetImpedanceEnabled();
+					// A missing commutation profile leaves the profile-driven options off.
+					var impedanceEnabled = inputProfile != null && inputProfile.GetImpedanceEnabled();
 					
-					var accelerometerEnabled = inputProfile.GetAccelerometerEnabled() && devMan.IsAccelerometerPossible;
+					var accelerometerEnabled = inputProfile != null && inputProfile.GetAccelerometerEnabled() && devMan.IsAccelerometerPossible;
 
 					var eventsEnabled = false;
 					var reogrammEnabled = false;
 					var widerEnabled = false;
 					var impulseEnbled = false;
-					var polysomnographyEnabled = inputProfile.GetPolyToEEGModeEnabled();
+					var polysomnographyEnabled = inputProfile != null && inputProfile.GetPolyToEEGModeEnabled();
 					
 					List<Electrode> electrodeList = null;
 
@@ -1407,7 +1404,7 @@ namespace Ralvidor.EEG9
 			DirectoryInfo[] directories = directory.GetDirectories();
 			foreach (DirectoryInfo di in directories)
 			{
-				if (di.Attributes != FileAttributes.Hidden && di.Attributes != FileAttributes.System)
+				if ((di.Attributes & (FileAttributes.Hidden | FileAttributes.System)) == 0)
 				{
 					var diff = (curr - di.CreationTime);
 					// Days counts whole days, so a backup is removed only once it is at least
