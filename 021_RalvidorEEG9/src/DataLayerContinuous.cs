@@ -152,6 +152,7 @@ namespace Ralvidor.EEG9
                 if (IndPars.ContourMode == 2)
                     g.SmoothingMode = sm;
             }
+            path.Dispose();
         }
 
         /// <summary>
