@@ -206,7 +206,7 @@ namespace Ralvidor.EEG9
             PlotFillMode FillMode = IndPars.FillMode;
             // With neither fill nor outline nothing would be visible, so a plain fill is forced.
             if (FillMode == PlotFillMode.None && DrawContourFlag == false) FillMode = PlotFillMode.Flood;
-            if (SlicePar.BandPalette == null) FillMode = PlotFillMode.Flood;
+            if (FillMode == PlotFillMode.PaletteColor && SlicePar.BandPalette == null) FillMode = PlotFillMode.Flood;
             // Palette modes need the 1024-entry float palette built before any pixel index is
             // looked up.
             if (IndPars.IsPaletteRequired(FillMode))
@@ -271,7 +271,7 @@ namespace Ralvidor.EEG9
                 {
                     // Pixels are written straight into the parent's shadow bitmap, so it must be
                     // unlocked before any other GDI+ use of it.
-                    BitmapData PrivateShadowBmpData = ParentPrivateShadowBmpReference.LockBits(new Rectangle(0, 0, 5, 5),
+                    BitmapData PrivateShadowBmpData = ParentPrivateShadowBmpReference.LockBits(new Rectangle(0, 0, ParentPrivateShadowBmpReference.Width, ParentPrivateShadowBmpReference.Height),
                         ImageLockMode.ReadWrite, ParentPrivateShadowBmpReference.PixelFormat);
                     for (int i = 0; i < Length; i++)
                     {
@@ -561,7 +561,7 @@ namespace Ralvidor.EEG9
             DataLayerDiscrete FromLayer, DataLayerDiscrete ToLayer, IndividualParametersPlot IndPars)
         {
             Rectangle rect = GetSafeScanRect(0, CheckRect.Width, Y1, Y2, CheckRect);
-            BitmapData PrivateShadowBmpData = ParentPrivateShadowBmpReference.LockBits(new Rectangle(0, 0, 5, 5),
+            BitmapData PrivateShadowBmpData = ParentPrivateShadowBmpReference.LockBits(new Rectangle(0, 0, ParentPrivateShadowBmpReference.Width, ParentPrivateShadowBmpReference.Height),
                         ImageLockMode.ReadWrite, ParentPrivateShadowBmpReference.PixelFormat);
             double TargetHeight = (Y2 - Y1);
             uint* Scan0 = (uint*)PrivateShadowBmpData.Scan0;
