@@ -148,7 +148,10 @@ namespace Ralvidor.EEG9
                                 // Starts one pixel below the zero line so the negative column does
                                 // not cover the zero pixel row.
                                 g.FillRectangle(brush, Left, Y1 + 1, w, h);
-                                g.DrawLine(new Pen(Color.Blue), Left, Y1, Left, ZeroYLevelInt - TopHeightInt);
+                                using (Pen bluePen = new Pen(Color.Blue))
+                                {
+                                    g.DrawLine(bluePen, Left, Y1, Left, ZeroYLevelInt - TopHeightInt);
+                                }
                             }
                             if (HalfShaker)
                             {
