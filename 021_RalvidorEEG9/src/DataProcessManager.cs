@@ -627,13 +627,14 @@ namespace Ralvidor.EEG9
             {
                 sb.AppendFormat("{0}", CommonProc.ShowTimeOffset(src_secLength, TimeShowOptions, ShowTimeMode.Seconds, true, false));
                 // Picks the plural form from the last digit: 1 uses the first form, 2 to 4 the
-                // second, anything else the third. For example 21 uses the first form and 5 the
-                // third.
+                // second, anything else the third; 11 to 14 (by the last two digits) use the third.
+                // For example 21 uses the first form, 5 and 12 the third.
                 int k = IntervalList.Count % 10;
+                int k100 = IntervalList.Count % 100;
                 string prop = "";
-                if (k == 1)
+                if (k == 1 && k100 != 11)
                     prop = Strings.Processing_ProcessInterval1;
-                else if (k == 2 || k == 3 || k == 4)
+                else if ((k == 2 || k == 3 || k == 4) && (k100 < 12 || k100 > 14))
                     prop = Strings.Processing_ProcessInterval2;
                 else
                     prop = Strings.Processing_ProcessInterval3;
