@@ -366,7 +366,18 @@ namespace Ralvidor.EEG9
             }
             finally
             {
-                if (channel != null) ((IClientChannel)channel).Close();
+                if (channel != null)
+                {
+                    try
+                    {
+                        ((IClientChannel)channel).Close();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        logger.Debug(closeEx);
+                        ((IClientChannel)channel).Abort();
+                    }
+                }
             }
 
             return res;
@@ -605,7 +616,15 @@ namespace Ralvidor.EEG9
         {
             logger.Debug("Database process exited");
             UnlinkFromProcess();
-            CloseAllDocuments();
+            Form uiForm = InstanceCoordinator.CoordinatedInstanceApplication.MainForm;
+            if (uiForm != null && uiForm.InvokeRequired)
+            {
+                uiForm.BeginInvoke(new Action(CloseAllDocuments));
+            }
+            else
+            {
+                CloseAllDocuments();
+            }
         }
 
         public static void UnlinkFromProcess()
