@@ -59,7 +59,7 @@ namespace Ralvidor.EEG9
                 MessageBox.Show(@"Direct MathLab export is not longer supported. Use LSL function.");
 
             // The sending thread starts only when SwitchState has marked the server ready.
-            if (isServerReady)
+            if (isServerReady && Transmitter != null)
             {
                 isServerStarted = true;
 
