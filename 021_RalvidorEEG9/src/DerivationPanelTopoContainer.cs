@@ -314,7 +314,7 @@ namespace Ralvidor.EEG9
         // cover map pixels.
         RectangleF fillRect1 = new RectangleF(aa.BodyRect.Left - 1.7f, aa.BodyRect.Top - 1.7f,
           aa.BodyRect.Width + 2 + 0.4f, aa.BodyRect.Height + 2 + 0.4f);
-        g.DrawEllipse(new Pen(Color.Black), fillRect1);
+        g.DrawEllipse(Pens.Black, fillRect1);
         g.SmoothingMode = sm;
 
         // Electrodes are drawn only when the calculator finished without error, since their
