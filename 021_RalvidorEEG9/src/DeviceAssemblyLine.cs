@@ -569,6 +569,8 @@ namespace Ralvidor.EEG9
                         }
                         else
                         {
+                            this.LeftHardwareButtonPressed = false;
+                            this.RightHardwareButtonPressed = false;
                             if (this.ExternalEventProcessing)
                             {
                                 long sampleOffset = BoundSession.Parameters.LockedTotalExpandedSampleCountMax + dataSource.RecordedTickCount;
@@ -650,18 +652,25 @@ namespace Ralvidor.EEG9
             DateTime devTime = DateTime.MinValue;
             DateTime termTime = DateTime.MinValue;
 
-            foreach (DeviceInput device in Program.DeviceController.DeviceList)
+            lock (this.ConserveKeeper)
             {
-                Resource_MultiChannel resource = device.ActiveDeviceDescription.Resource as Resource_MultiChannel;
-
-                if (resource.DeviceIndex == 0)
+                if (this.ConserveDataSource == null)
                 {
-                    int nticks = resource.DataBuffer.TicksTotalReady;
-                    devTime = resource.deviceCurrentTime;
-                    double msPeriod = 1000.0 * (double)nticks / (double)resource.EmitterFactory.SamplingFrequency;
-                    termTime = devTime.AddMilliseconds(-msPeriod);
+                    return;
                 }
-                this.TransferRawData(device, ConserveTicks, Recording);
+                foreach (DeviceInput device in Program.DeviceController.DeviceList)
+                {
+                    Resource_MultiChannel resource = device.ActiveDeviceDescription.Resource as Resource_MultiChannel;
+
+                    if (resource.DeviceIndex == 0)
+                    {
+                        int nticks = resource.DataBuffer.TicksTotalReady;
+                        devTime = resource.deviceCurrentTime;
+                        double msPeriod = 1000.0 * (double)nticks / (double)resource.EmitterFactory.SamplingFrequency;
+                        termTime = devTime.AddMilliseconds(-msPeriod);
+                    }
+                    this.TransferRawData(device, ConserveTicks, Recording);
+                }
             }
 
             long Offset = 0;
@@ -671,6 +680,10 @@ namespace Ralvidor.EEG9
             // CheckEventChannel use the pre-advance offsets.
             lock (this.ConserveKeeper)
             {
+                if (this.ConserveDataSource == null)
+                {
+                    return;
+                }
                 foreach (DeviceInput device in Program.DeviceController.DeviceList)
                 {
                     Resource_MultiChannel resource = device.ActiveDeviceDescription.Resource as Resource_MultiChannel;
