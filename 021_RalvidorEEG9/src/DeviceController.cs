@@ -530,19 +530,21 @@ namespace Ralvidor.EEG9
                     return;
                 }
                 // Advances to the next enabled entry, wrapping only for looped programs; a looped
-                // program with no enabled entry never leaves this loop.
+                // program with no enabled entry stops after one full pass.
+                int scannedEntries = 0;
                 do
                 {
                     this.StimProgramEntryIndex++;
                     if (this.StimProgramEntryIndex >= this.RunningStimProgram.Entries.Count)
                     {
-                        if (!this.RunningStimProgram.Loop)
+                        if (!this.RunningStimProgram.Loop || scannedEntries >= this.RunningStimProgram.Entries.Count)
                         {
                             _stimState = StimulationState.Off;
                             break;
                         }
                         this.StimProgramEntryIndex = 0;
                     }
+                    scannedEntries++;
                 }
                 while (!this.RunningStimProgram.Entries[this.StimProgramEntryIndex].Enabled);
                 if (_stimState == StimulationState.NextEntry)
@@ -951,7 +953,7 @@ namespace Ralvidor.EEG9
             {
                 if (Play)
                 {
-                    (auxDevice.ActiveDeviceDescription.Resource as Ralvidor.Hardware.Resource_Audio).PlaySync = Async;
+                    (auxDevice.ActiveDeviceDescription.Resource as Ralvidor.Hardware.Resource_Audio).PlaySync = !Async;
                     auxDevice.Play(0);
                 }
             }
@@ -1585,7 +1587,7 @@ namespace Ralvidor.EEG9
                         commutation = Program.CommProfileList.GetValidProfile(masterResources, Config.Data.InputDefPar, true);
                     }
                 }
-                bool impedanceEnabled = commutation.GetImpedanceEnabled();
+                bool impedanceEnabled = commutation != null && commutation.GetImpedanceEnabled();
                 int samplingFrequency = 125;
                 bool accelerometerEnabled = true;
                 bool extraSensorEnabled = false;
@@ -1866,11 +1868,11 @@ namespace Ralvidor.EEG9
                         else
                         {
                             infoValueFlags = 1 | (impedanceEnabled ? 2 : 0);
-                            accelerometerEnabled = commutation.GetAccelerometerEnabled();
+                            accelerometerEnabled = commutation != null && commutation.GetAccelerometerEnabled();
                             extraSensorEnabled = false;
                             extensionEnabled = false;
                             photoEnabled = false;
-                            polyToEEGEnabled = commutation.GetPolyToEEGModeEnabled();
+                            polyToEEGEnabled = commutation != null && commutation.GetPolyToEEGModeEnabled();
                             statusEnabled = true;
                         }
                         resource.EmitterFactory.SetElectrodeList((commutation != null) ? commutation.Electrodes : null);
@@ -2575,6 +2577,7 @@ namespace Ralvidor.EEG9
                             }
                             else
                             {
+                                this.SyncCurrentErrorTick = System.Environment.TickCount;
                                 if (resource.DataType == InputDataType.EEGSignal)
                                 {
                                     this.FireTimeBreak(DeviceController.TimeBreakMode.TickMiss, resource.DeviceIndex);
@@ -3153,7 +3156,7 @@ namespace Ralvidor.EEG9
         private EEG9ErrorCode TryToGetCalibration_FromCalFile(string CalFileName, Ralvidor.Hardware.DeviceDescription Desc)
         {
             Ralvidor.Hardware.Resource_MultiChannel resource = Desc.Resource as Ralvidor.Hardware.Resource_MultiChannel;
-            EEG9ErrorCode result = EEG9ErrorCode.NoError;
+            EEG9ErrorCode result = EEG9ErrorCode.CalibrationNotFound;
             if (Desc.Calibration == null)
             {
                 Desc.Calibration = new Ralvidor.Hardware.CalibrationProfile();
@@ -3433,7 +3436,7 @@ namespace Ralvidor.EEG9
                 if (status.StorageState == Ralvidor.Hardware.InternalStorageState.On)
                 {
                     // Forced start turns an already-running card recording off first, then falls
-                    // through to a fresh start with the status read before.
+                    // through to a fresh start.
                     if (ForcedOn)
                     {
                         device.SwitchInternalRecordStateOff();
@@ -3445,7 +3448,7 @@ namespace Ralvidor.EEG9
                         result = Ralvidor.Hardware.SwitchRecordResult.CardAlreadyOn;
                     }
                 }
-                if (status.StorageState == Ralvidor.Hardware.InternalStorageState.Off)
+                if (status.StorageState == Ralvidor.Hardware.InternalStorageState.Off || ForcedOn)
                 {
                     int samplingFrequency = (int)resource.ValidateSamplingFrequency(Config.Data.InputDefPar.SamplingFrequency, device.ActiveDeviceDescription.ProtocolClass, Ralvidor.Hardware.SamplingFrequencyMode.Supported, Program.TestModeEnabled);
                     DeviceController.SmartHeaderSettings settings = DeviceController.GetSmartHeaderMode(device.ActiveDeviceDescription.Resource.Version, samplingFrequency);
