@@ -189,9 +189,9 @@ namespace Ralvidor.EEG9
         {
             List<DeviceDescription> protocolDescriptions = new List<DeviceDescription>();
             bool isShortDetection = Flags.HasFlag(EnumerateFlags.ShortDetect);
-            // Long-detection protocols are enumerated only on a short-detect request. Every other
+            // Long-detection protocols are not enumerated on a short-detect request. Every other
             // protocol is always enumerated.
-            bool doEnumerate = isShortDetection;
+            bool doEnumerate = !isShortDetection;
             if (!protocolClassID.IsLongDetection())
             {
                 doEnumerate = true;
@@ -1085,9 +1085,9 @@ namespace Ralvidor.EEG9
                     }
                 }
             }
-            // The result is always false, even after a photo stimulator description was added to
-            // AuxDevDesc; callers cannot learn from the return value whether the list changed.
-            return false;
+            // The result is true only when a photo stimulator description was added to
+            // AuxDevDesc, so callers can learn from the return value whether the list changed.
+            return bRetVal;
         }
 
 
