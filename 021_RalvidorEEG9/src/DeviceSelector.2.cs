@@ -581,9 +581,10 @@ namespace Ralvidor.EEG9 {
 							// plain path adds e.Bounds offsets; both centre vertically by rounding
 							// up half the free height. For example, a 40 px row with a 32 px image
 							// gives a top of 4.
-							int left = CommonProc.CeilUp((e.Bounds.Height - sizethumb) / 2.0);
-							int top = SizingAndSpacing.ScaledPixels(4);
+							int left = SizingAndSpacing.ScaledPixels(4);
+							int top = CommonProc.CeilUp((e.Bounds.Height - sizethumb) / 2.0);
 							gc.DrawImage(cached, new Rectangle(left, top, sizethumb, sizethumb), 0, 0, cached.Width, cached.Height, GraphicsUnit.Pixel, ia);
+							ia.Dispose();
 						} else {
 							gc.DrawImage(cached,
 								new Rectangle(
@@ -616,6 +617,7 @@ namespace Ralvidor.EEG9 {
 					}
 				}
 				g.DrawImageUnscaled(temp, drawarea);
+				temp.Dispose();
 
 				if (item.CheckBoxFlags != 0) {
 					Action<DeviceItemAreaType> drawcheckbox = itemtype => {
@@ -689,6 +691,7 @@ namespace Ralvidor.EEG9 {
 				StringFormat sf = new StringFormat();
 				sf.LineAlignment = StringAlignment.Center;
 				g.DrawString(text, e.TextFont, br, drawarea, sf);
+				sf.Dispose();
 			}
 		}
 
