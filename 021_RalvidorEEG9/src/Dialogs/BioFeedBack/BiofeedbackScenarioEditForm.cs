@@ -212,6 +212,11 @@ namespace Ralvidor.EEG9.Dialogs.BioFeedBack
                         {
                             fname = internalProg.GetFullFileName(".xml");
                         }
+                        else
+                        {
+                            // A scenario saved before in this dialog keeps the file it wrote.
+                            fname = tmp.SourceFileName;
+                        }
                             
                         // Rating is rewritten from the gallery position on every save. This is how
                         // Up/Down moves persist, since UpdateGallerySource orders by Rating the
@@ -226,9 +231,10 @@ namespace Ralvidor.EEG9.Dialogs.BioFeedBack
                         // with the same name therefore still write to separate files.
                         if (string.IsNullOrEmpty(fname))
                         {
-                            string newFileName = progName + "_" + tmp.Id.ToString("N") + ".xml";
+                            string newFileName = string.Join("_", progName.Split(Path.GetInvalidFileNameChars())) + "_" + tmp.Id.ToString("N") + ".xml";
 
                             fname = Path.Combine(PathParameters.ScenarioProgsPath, newFileName);
+                            tmp.SourceFileName = fname;
                         }
 
                         // serialize system scenario 
@@ -258,9 +264,9 @@ namespace Ralvidor.EEG9.Dialogs.BioFeedBack
                 foreach (BFBScenarioTemplate template in toDelete)
                 {
                     ScenarioProgram pgm = template.LinkedProg;
-                    if (template.IsDeleted && pgm != null)
+                    if (template.IsDeleted)
                     {
-                        string fool_file_name = pgm.GetFullFileName(".xml");
+                        string fool_file_name = pgm != null ? pgm.GetFullFileName(".xml") : template.SourceFileName;
                         if (File.Exists(fool_file_name))
                         {
                             File.Delete(fool_file_name);
@@ -397,12 +403,14 @@ namespace Ralvidor.EEG9.Dialogs.BioFeedBack
         }
 
         /// <summary>
-        /// Rebuilds the whole gallery from TemplateLabrary sorted by Rating. Positions changed with
-        /// Up/Down exist only in TemplatesGallerySource, so calling this again before a save brings
-        /// back the old order.
+        /// Rebuilds the whole gallery from TemplateLabrary sorted by Rating. Ratings are first taken
+        /// from the current gallery order, so positions changed with Up/Down are kept.
         /// </summary>
         private void UpdateGallerySource()
         {
+            for (int i = 0; i < TemplatesGallerySource.Count; i++)
+                TemplatesGallerySource[i].Value.Rating = i;
+
             TemplatesGallerySource.Clear();
 
             var src = TemplateLabrary.OrderBy(t => t.Rating);
@@ -704,6 +712,7 @@ namespace Ralvidor.EEG9.Dialogs.BioFeedBack
                 }
             }
 
+            UpdateTemplateIndex(gVal);
             UpdateControls(currentTemplateItem);
         }
 
