@@ -154,10 +154,10 @@ namespace Ralvidor.EEG9.Dialogs
                     this.textBoxResponse.Visible = false ;
 
                     // The Tag values drive the switch in buttonCalManualAdjust_Click.
-                    this.buttonCalHighInc.Tag = 1 ;
-                    this.buttonCalHighDec.Tag = 2 ;
-                    this.buttonCalLowInc.Tag = 3 ;
-                    this.buttonCalLowDec.Tag = 4 ;
+                    this.buttonCalHighInc.Tag = 2 ;
+                    this.buttonCalHighDec.Tag = 1 ;
+                    this.buttonCalLowInc.Tag = 4 ;
+                    this.buttonCalLowDec.Tag = 3 ;
                     
                     this.InitializeScenarioGalleries() ;
                     this.PopulateScenarioModes() ;
@@ -197,11 +197,15 @@ namespace Ralvidor.EEG9.Dialogs
         {
             ParentDocForm.DeviceControllerStateChanged -= this.ParentDocForm_DeviceControllerStateChanged;
 
+            var contents = this.Controls.Cast<System.Windows.Forms.Control>().ToArray() ;
             this.Controls.Clear() ;
 
             DestroyGaugeControl() ;
             DestroyFormulaView() ;
             DestroyPlayer() ;
+
+            // The detached controls are released too, else their handles stay until finalization.
+            foreach ( var c in contents ) c.Dispose() ;
 
             base.DestroyAllContents();
         }
@@ -2339,6 +2343,7 @@ namespace Ralvidor.EEG9.Dialogs
                     _contentPath.CloseAllFigures();
                     
                     e.Graphics.DrawPath( pen, _contentPath );
+                    pen.Dispose() ;
 
                     float p = percent / 100.0f ;
 
