@@ -612,6 +612,7 @@ namespace Ralvidor.EEG9.Dialogs
        
         protected override void OnResize(EventArgs e)
         {
+            base.OnResize(e);
             Redraw();
         }
 
