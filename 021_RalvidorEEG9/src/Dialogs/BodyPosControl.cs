@@ -173,29 +173,48 @@ namespace Ralvidor.EEG9.Dialogs
 								int  pw, ph;	   // picture width and height
 								int  px, py;	   // picture x and y
 
-								// The longer side of the picture fills the drawing area and the
-								// other side keeps the aspect ratio. A height-only fit could
-								// overflow the width for wide pictures.
+								// The longer side of the picture fills the drawing area, unless
+								// the other side would then overflow it, and the other side keeps
+								// the aspect ratio. A height-only fit could overflow the width for
+								// wide pictures.
 								if(psize.Height < psize.Width)
 								{
 									pw = drawingarea.Width;	// picture width
 									ph = (int)(psize.Height * pw / psize.Width);	
 									if(ph <= 0)
+									{
+										g.Dispose();
+										bmp.Dispose();
 										return;
-									px = drawingarea.Left;	// picture x
+									}
+									if(ph > drawingarea.Height)
+									{
+										ph = drawingarea.Height;
+										pw = (int)(psize.Width * ph / psize.Height);
+									}
+									px = drawingarea.Left + (drawingarea.Width - pw)/2;	// picture x
 									// Wide pictures sit with their bottom edge two thirds of the
 									// way down the drawing area, not centered. For example, with a
 									// 300x300 area and a picture scaled to 300x100, py = 20 + 200
 									// - 100 = 120.
-									py = drawingarea.Top + (int)(2.0*drawingarea.Height/3 - ph); // picture y
+									py = drawingarea.Top + Math.Max(0, (int)(2.0*drawingarea.Height/3 - ph)); // picture y
 								}
 								else
 								{
 									ph = drawingarea.Height;
 									pw = (int)(psize.Width * ph / psize.Height);
 									if(pw <= 0)
+									{
+										g.Dispose();
+										bmp.Dispose();
 										return;
+									}
 									
+									if(pw > drawingarea.Width)
+									{
+										pw = drawingarea.Width;
+										ph = (int)(psize.Height * pw / psize.Width);
+									}
 									py = drawingarea.Top;	// picture y
 									px = drawingarea.Left + (int)((drawingarea.Width - pw)/2);	// picture x
 								}
@@ -219,14 +238,16 @@ namespace Ralvidor.EEG9.Dialogs
 							using(var  brush = new SolidBrush(bgcolor))
 							{
 								g.FillRectangle(brush, this.ClientRectangle);
-								// The banner text comes from this control's Text property, not
-								// from the local banner string.
-								if(this.Text != null)
+								// The banner text is the local banner string, or this control's
+								// Text property when there is none.
+								if(txt1 == null)
+									txt1 = this.Text;
+								if(txt1 != null)
 									using(var  txtbrush = new SolidBrush(Color.White))
 									using(var  font = new Font("Segoe UI", 12, FontStyle.Regular))
 									{
-										SizeF  size = g.MeasureString(this.Text, font);
-										g.DrawString(this.Text, font, txtbrush, (this.ClientRectangle.Width - size.Width)/2, (this.ClientRectangle.Height - size.Height)/2);
+										SizeF  size = g.MeasureString(txt1, font);
+										g.DrawString(txt1, font, txtbrush, (this.ClientRectangle.Width - size.Width)/2, (this.ClientRectangle.Height - size.Height)/2);
 									}
 							}
 						}//else
