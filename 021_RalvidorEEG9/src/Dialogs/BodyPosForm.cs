@@ -63,6 +63,7 @@ namespace Ralvidor.EEG9.Dialogs
 			if(this.BodyControl != null)
 			{
 				this.BodyControl.Destroy();
+				this.BodyControl.Dispose();
 				this.BodyControl = null;
 			}
 		}
