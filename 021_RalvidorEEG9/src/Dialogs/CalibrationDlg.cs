@@ -873,6 +873,7 @@ namespace Ralvidor.EEG9.Dialogs
 
         private void toggleButtonRec_PressedChanged(object sender, EventArgs e)
         {
+            if (UpdatingControls) return;
             RecordSwitch();
             UpdateButtons();
         }
@@ -1349,6 +1350,10 @@ namespace Ralvidor.EEG9.Dialogs
             // With no profile there is nothing to write.
             if (profile == null) return;
             CalibrationProfileIOResult res = CalibrationProfile.WriteToFile(this.profile, filename);
+            if (res != CalibrationProfileIOResult.Success)
+            {
+                MessageBox.Show(res.ToString());
+            }
         }
         
         private void    SaveToFileDlg(string filename=null)
@@ -1410,7 +1415,7 @@ namespace Ralvidor.EEG9.Dialogs
                                         }
                                         else
                                         {
-                                            MessageBox.Show("buffer decode FAIL " + res.ToString());
+                                            if (ShowMessage) MessageBox.Show("buffer decode FAIL " + res.ToString());
                                         }
                                     }
                                 }
@@ -1436,7 +1441,7 @@ namespace Ralvidor.EEG9.Dialogs
                                             Thread.Sleep(500);
                                             if (!device.WriteMemory(buf))
                                             {
-                                                MessageBox.Show("Memory write fail " + res.ToString());
+                                                if (ShowMessage) MessageBox.Show("Memory write fail " + device.HALError.Code.ToString());
                                             }
                                             Thread.Sleep(500);
                                         }
@@ -1449,7 +1454,7 @@ namespace Ralvidor.EEG9.Dialogs
                                     }
                                     else
                                     {
-                                        MessageBox.Show("buffer encode FAIL " + res.ToString());
+                                        if (ShowMessage) MessageBox.Show("buffer encode FAIL " + res.ToString());
                                     }
                                 }
                                 // ************
@@ -1460,7 +1465,7 @@ namespace Ralvidor.EEG9.Dialogs
                         }
                         else
                         {
-                            MessageBox.Show("Memory operations are not supported");
+                            if (ShowMessage) MessageBox.Show("Memory operations are not supported");
                         }
                     }
                     device.Close();
@@ -1538,7 +1543,7 @@ namespace Ralvidor.EEG9.Dialogs
                         }
                         if (ResetITGain)
                         {
-                            e.ITGain = e1.ITGain;
+                            e.ITGain = defaultProfile != null ? 1.0f / e1.ITGain : e1.ITGain;
                         }
                     }
                 }
