@@ -245,6 +245,7 @@ namespace Ralvidor.EEG9.Dialogs
             {
                 if (Parts != null)
                 {
+                    sf.Dispose();
                     sf = new StringFormat();
                     sf.FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap;
                     sf.Alignment = StringAlignment.Near;
@@ -300,12 +301,9 @@ namespace Ralvidor.EEG9.Dialogs
                             using (Font font = new Font(FontName, BaseFontSize))
                             {
 
-                                if (!(HighSection.Measure(g, font, sf, w)))
-                                {
-                                    continue;
-                                }
+                                bool HighFits = HighSection.Measure(g, font, sf, w);
 
-                                if (!(LowSection.Measure(g, font, sf, w)))
+                                if (!(LowSection.Measure(g, font, sf, w)) || !HighFits)
                                 {
                                     continue;
                                 }
@@ -393,6 +391,11 @@ namespace Ralvidor.EEG9.Dialogs
 
                         SizeF sz;
 
+                        HighSection.x = HighSection.startx;
+                        HighSection.PartDrawed = false;
+                        LowSection.x = LowSection.startx;
+                        LowSection.PartDrawed = false;
+
 
 
 
@@ -475,6 +478,7 @@ namespace Ralvidor.EEG9.Dialogs
                             string s = Strings.BioProtocolDlg_Formula_NotAssigned;
                             g.DrawString(s, font, sb, this.ClientRectangle, sf);
                         }
+                        sf.Dispose();
                     }
 
 
@@ -526,6 +530,10 @@ namespace Ralvidor.EEG9.Dialogs
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                DestroyShadow();
             }
             base.Dispose(disposing);
         }
