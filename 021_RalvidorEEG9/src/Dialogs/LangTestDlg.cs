@@ -111,7 +111,7 @@ namespace Ralvidor.EEG9.Dialogs
            // Both flags are true, so a missing resource set is created and parent cultures are
            // tried. The list therefore holds every key even when the English culture has no
            // resources of its own.
-           var enRS = rm.GetResourceSet( System.Globalization.CultureInfo.CreateSpecificCulture( "en-UK" ), true , true ) ;
+           var enRS = rm.GetResourceSet( System.Globalization.CultureInfo.CreateSpecificCulture( "en-GB" ), true , true ) ;
 
            foreach ( System.Collections.DictionaryEntry entry in enRS )
                {
@@ -141,14 +141,13 @@ namespace Ralvidor.EEG9.Dialogs
            endChars.Add ( "{1}" ) ;
            endChars.Add ( "|{1}" ) ;
            endChars.Add ( "||{1}" ) ;
-           // Rows are matched by index, so this relies on the English and current-culture resource
-           // sets listing their keys in the same order. Each key is checked against the
-           // translation at the same position.
+           // Each key is checked against its translation in the current UI culture, looked up
+           // by key, with the resource manager's usual fallback to parent cultures.
            for ( int i = 0 ; i<en.Count ; i++ )
                {
                var eng = en [ i ] ;
-               var txt = text [ i ] ;
                var key = keys [ i ] ;
+               var txt = rm.GetString ( key , System.Globalization.CultureInfo.CurrentUICulture ) ;
                if ( eng.Contains ( "|" ) )
                   {
                   // The split keeps empty segments. For example, "A||{0}" gives three parts, "A",
@@ -222,11 +221,11 @@ namespace Ralvidor.EEG9.Dialogs
                   // Index 3 is the fourth segment. For example, "A|B|C|#cmd" splits into four
                   // parts, and "#cmd" must be the same in both languages and start with '#'. With
                   // three parts or fewer nothing is checked.
-                  if ( engParts.Length > 3 )
+                  if ( engParts.Length > 3 && trnParts.Length > 3 )
                       {
                       var eng1 = engParts [ 3 ].Trim ( ) ;
-                      // The translation has at least as many segments as the English only when the
-                      // miscount check above passed. Otherwise this indexing can throw.
+                      // A translation with fewer segments is already reported by the miscount
+                      // check above.
                       var text1 = trnParts [ 3 ].Trim ( ) ;
                       if ( eng1 == text1 )
                           {
