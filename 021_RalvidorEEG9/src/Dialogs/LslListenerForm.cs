@@ -107,6 +107,7 @@ namespace Ralvidor.EEG9.Dialogs
 			}
 
 
+			prevCmd = -1;
 			lslListener = new LSL_Listener();
 			System.Threading.Tasks.Task stask = lslListener.StartAsync(lslParams, dataHandler, eventHandler);
 
