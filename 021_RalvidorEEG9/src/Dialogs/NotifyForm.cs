@@ -72,7 +72,8 @@ namespace Ralvidor.EEG9.Dialogs
             e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
             // The text starts right of the icon column, at 48 scaled pixels, and uses the size
             // measured just above.
-            e.Graphics.DrawString(mainInstruction, mainInstructionFont, new SolidBrush(mainInstructionColor), new RectangleF(new PointF(SizingAndSpacing.ScaledPixels(MAIN_INSTRUCTION_LEFT_MARGIN), SizingAndSpacing.ScaledPixels(12)), sz));
+            using (SolidBrush brush = new SolidBrush(mainInstructionColor))
+                e.Graphics.DrawString(mainInstruction, mainInstructionFont, brush, new RectangleF(new PointF(SizingAndSpacing.ScaledPixels(MAIN_INSTRUCTION_LEFT_MARGIN), SizingAndSpacing.ScaledPixels(12)), sz));
         }
 
         private SizeF GetMainInstructionTextSizeF()
@@ -80,8 +81,9 @@ namespace Ralvidor.EEG9.Dialogs
             // Width is capped to the panel minus 40 scaled pixels so long messages wrap; the 5000
             // height only leaves room for wrapping.
             SizeF boundingBox = new SizeF(this.PanelMainInstruction.Width - SizingAndSpacing.ScaledPixels(40), 5000);
-            Graphics g = Graphics.FromHwnd(Handle);
-            SizeF sz = g.MeasureString(mainInstruction, mainInstructionFont, boundingBox); // I want to leave some space 
+            SizeF sz;
+            using (Graphics g = Graphics.FromHwnd(Handle))
+                sz = g.MeasureString(mainInstruction, mainInstructionFont, boundingBox); // I want to leave some space 
             sz.Height += SizingAndSpacing.ScaledPixels(4);
             MainInstructionHeight = (int)sz.Height + SizingAndSpacing.ScaledPixels(4);
             // The panel grows to fit the text but never shrinks below the icon height plus 24
