@@ -201,15 +201,18 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
 
                     li.AddItem(pl11);
 
-                    // The new list is recorded as the shared library's InItem so that the next
-                    // line selects it. This write goes to the shared library and not to the clone.
-                    Program.PlayListList.InItem = pl11;
+                    // The new list is recorded as the clone's InItem so that the lines below
+                    // select it. This write goes to the clone and not to the shared library.
+                    li.Library.InItem = pl11;
                 }
 
-                // The selection comes from the shared library's InItem, which may be an item of
+                // Otherwise the selection comes from the shared library's InItem, which may be an item of
                 // another list type. When it is null, SetCurrentItem receives null and the editor
                 // later loads with GridEditMode.Nothing.
-                li.Library.InItem = Program.PlayListList.InItem;
+                if (!AddNewEnabled)
+                {
+                    li.Library.InItem = Program.PlayListList.InItem;
+                }
                 li.UpdateMainGalleryEnvironment(li.Library.InItem, true, true, null);
                 li.SetCurrentItem(li.Library.InItem as FilePlayList);
             }
