@@ -111,10 +111,10 @@ namespace Ralvidor.EEG9.Dialogs.PlayList
 
                         if (this.Enabled)
                         {
-                            // The width passed here is Bounds.Width while the fill starts at
-                            // r1.Left, so at 100 the fill runs past r1. For example, 50% of a 100
-                            // px bar gives 50 px.
-                            double dx = this.ProgressToX(progress, this.Bounds.Width);
+                            // The width passed here is r1.Width and the fill starts at r1.Left,
+                            // so at 100 the fill ends at the right of r1. For example, 50% of a
+                            // 100 px bar gives 49 px.
+                            double dx = this.ProgressToX(progress, r1.Width);
                             using (var b = new SolidBrush(Color.FromArgb(128, Color.Orange)))
                                 g.FillRectangle(b, (float)r1.Left, (float)r1.Top, (float)dx, (float)r1.Height);
                         }
