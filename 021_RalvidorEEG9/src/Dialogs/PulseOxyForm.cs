@@ -92,6 +92,7 @@ namespace Ralvidor.EEG9.Dialogs
         {
             // After this the designer controls are gone, but InternalControlsCreated is not reset
             // here.
+            for (int i = Controls.Count - 1; i >= 0; i--) Controls[i].Dispose ();
             Controls.Clear (); //-- Destroys all child controls
         }
         //------------------------------------------------------------------
