@@ -46,7 +46,7 @@ namespace Ralvidor.EEG9.Dialogs
         {
             // Returns null until a slice is activated, i.e. before CreatePlotContainer has run or
             // when the slice list is empty.
-            if (PlotCon.ActiveSlice != null)
+            if (PlotCon != null && PlotCon.ActiveSlice != null)
                 return PlotCon.ActiveSlice.Pars.ActiveSubViewModePars;
 
             return null;
