@@ -177,8 +177,8 @@ namespace Ralvidor.EEG9.Dialogs
             {
                 using (Font f = new Font("Segoe UI", 12, GraphicsUnit.Pixel))
                 using (Brush b = new SolidBrush(Color.WhiteSmoke))
+                using (System.Drawing.StringFormat format = new System.Drawing.StringFormat())
                 {
-                    System.Drawing.StringFormat format = new System.Drawing.StringFormat();
                     format.Alignment = System.Drawing.StringAlignment.Far;
                     // Far alignment right-aligns the module name to the caption's right edge, just
                     // below it.
@@ -332,7 +332,14 @@ namespace Ralvidor.EEG9.Dialogs
             {
                 components.Dispose();
             }
+            Image bk = disposing ? BackgroundImage : null;
             base.Dispose(disposing);
+            if (disposing)
+            {
+                if (bk != null) bk.Dispose();
+                if (captionImage != null) captionImage.Dispose();
+                if (logoIcon != null) logoIcon.Dispose();
+            }
         }
         private void InitializeComponent()
         {
