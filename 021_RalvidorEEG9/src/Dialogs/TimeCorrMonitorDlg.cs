@@ -260,7 +260,7 @@ namespace Ralvidor.EEG9.Dialogs
                             {
                                 clr = Color.FromArgb(64, clr);
                             }
-                            g.DrawRectangle(new Pen(clr), (int)x - r, (int)y - r, r * 2, r * 2);
+                            using (var p = new Pen(clr)) g.DrawRectangle(p, (int)x - r, (int)y - r, r * 2, r * 2);
                         }
 
                         if ((d.flags & TimeNodeFlags.ECG_PAT_ANN) > 0)
@@ -271,7 +271,7 @@ namespace Ralvidor.EEG9.Dialogs
                             {
                                 clr = Color.FromArgb(64, clr);
                             }
-                            g.DrawRectangle(new Pen(clr), (int)x - r, (int)y - r, r * 2, r * 2);
+                            using (var p = new Pen(clr)) g.DrawRectangle(p, (int)x - r, (int)y - r, r * 2, r * 2);
                         }
 
                         if ((d.flags & TimeNodeFlags.TIMEMARK) > 0)
@@ -279,8 +279,8 @@ namespace Ralvidor.EEG9.Dialogs
                             int r = 6;
                             if (isNODES)
                             {
-                                g.DrawLine(new Pen(Color.LightGray), (int)x - r, (int)y - r, (int)x + r, (int)y + r);
-                                g.DrawLine(new Pen(Color.LightGray), (int)x + r, (int)y - r, (int)x - r, (int)y + r);
+                                g.DrawLine(Pens.LightGray, (int)x - r, (int)y - r, (int)x + r, (int)y + r);
+                                g.DrawLine(Pens.LightGray, (int)x + r, (int)y - r, (int)x - r, (int)y + r);
                             }
                         }
 
@@ -292,7 +292,7 @@ namespace Ralvidor.EEG9.Dialogs
                             {
                                 clr = Color.FromArgb(64, clr);
                             }
-                            g.DrawRectangle(new Pen(clr), (int)x - r, (int)y - r, r * 2, r * 2);
+                            using (var p = new Pen(clr)) g.DrawRectangle(p, (int)x - r, (int)y - r, r * 2, r * 2);
                         }
 
                         // Key events are boxed only on the corrected curves.
@@ -301,7 +301,7 @@ namespace Ralvidor.EEG9.Dialogs
                             int r = 3;
                             if (!isNODES)
                             {
-                                g.DrawRectangle(new Pen(Color.Black), (int)x - r, (int)y - r, r * 2, r * 2);
+                                g.DrawRectangle(Pens.Black, (int)x - r, (int)y - r, r * 2, r * 2);
                             }
                         }
 
@@ -329,7 +329,7 @@ namespace Ralvidor.EEG9.Dialogs
             using (var g = Graphics.FromImage(bmp))
             {
                 // The whole bitmap is cleared because OnPaintBackground does nothing.
-                g.FillRectangle(new SolidBrush(Color.White), TargetRect);
+                g.FillRectangle(Brushes.White, TargetRect);
 
                 int YTarget = 0;
                 int XTarget = 0;
