@@ -354,29 +354,31 @@ namespace Ralvidor.EEG9.Dialogs
             {
                 
                 bool enable_recalc = false;
+                InstantMeasureState shown_state = InstantManState;
                 if (ParentDocForm.InstantMan != null)
                 {
-                    // Clears flags in the form's own state before display. The Refiltered flag is
-                    // dropped only when at least one marker is present, so with both markers
+                    // Clears flags before display. The Refiltered flag is dropped from the shown
+                    // state only when at least one marker is present, so with both markers
                     // missing it is still shown.
                     InstantManState &= ~InstantMeasureState.CalcIsRealTime;
-                    if ((InstantManState & InstantMeasureState.NoBothMarkers) !=
+                    shown_state = InstantManState;
+                    if ((shown_state & InstantMeasureState.NoBothMarkers) !=
                         InstantMeasureState.NoBothMarkers)
                     {
-                        InstantManState &= ~InstantMeasureState.Refiltered;
+                        shown_state &= ~InstantMeasureState.Refiltered;
                     }
 
                     enable_recalc = ParentDocForm.InstantMan.ForcedRecalculateAllowed;
                     // Forced recalculation is offered only when no bit outside GlobalMask remains
                     // set, i.e. when no marker or map error is pending.
                     if (enable_recalc &&
-                        (((uint)InstantManState & 
+                        (((uint)shown_state & 
                          ~(uint)InstantMeasureState.GlobalMask) > 0))
                     {
                         enable_recalc = false;
                     }
                 }
-                ErrorControl.UpdateState(InstantManState, true, enable_recalc);
+                ErrorControl.UpdateState(shown_state, true, enable_recalc);
             }
         }
 
