@@ -122,13 +122,13 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			else
 			{
 
-				var sf = new System.Drawing.StringFormat
+				using (var sf = new System.Drawing.StringFormat
 				{
 					Alignment = System.Drawing.StringAlignment.Near,
 					LineAlignment = System.Drawing.StringAlignment.Center,
 					Trimming = System.Drawing.StringTrimming.EllipsisCharacter,
 					FormatFlags = System.Drawing.StringFormatFlags.MeasureTrailingSpaces | System.Drawing.StringFormatFlags.NoWrap
-				};
+				})
 
 				using (var font = new System.Drawing.Font("Segoe UI", 9))
 				{
@@ -156,8 +156,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						}
 						SizeF sz = e.Graphics.MeasureString(s, font, 100, sf);
 						int left = e.DrawingBounds.Left + padding + space;
-						// Centers the measured text vertically within the item bounds.
-						int top = (int)(e.DrawingBounds.Top + (e.DrawingBounds.Height - sz.Height) / 2F);
+						// The string format's line alignment centers the text vertically within the item bounds.
+						int top = e.DrawingBounds.Top;
 						Rectangle drawingBoundsText = new Rectangle(
 							left,
 							top,
