@@ -388,7 +388,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						
 						// An appointment without a name gets the standard derivation name before
 						// it reaches the montage.
-						if(string.IsNullOrEmpty(CurrentChAppointment.Name))
+						if(CurrentChAppointment != null && string.IsNullOrEmpty(CurrentChAppointment.Name))
 							CurrentChAppointment.Name = GetStandardCombinationlName(CurrentChAppointment);
 					
 					GetErrors(CurrentChannelConfig, this.ParentDlg.MasterInput, JointList);
@@ -1187,14 +1187,18 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 					case GridEditorColumnType.Frequency:
 					case GridEditorColumnType.LowHz:
 					case GridEditorColumnType.HighHz:
+					// The formula grid's band edges.
+					case GridEditorColumnType.Left:
+					case GridEditorColumnType.Right:
 						{
 							fullUpdateHighlights = true;
 							fullUpdatePicture = true;
 							fullUpdateErrors = true;
 							break;
 						}
-					// Toggling Enabled changes only the error list.
+					// Toggling Enabled (the formula grid's Active check box) changes only the error list.
 					case GridEditorColumnType.Enabled:
+					case GridEditorColumnType.Active:
 						{
 							fullUpdateErrors = true;
 							break;
@@ -1212,7 +1216,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			}
 			if (fullUpdateErrors | fullUpdatePicture | fullUpdateHighlights)
 			{
-				UpdateLayout(fullUpdatePicture, fullUpdateErrors, fullUpdateHighlights);
+				UpdateLayout(fullUpdateErrors, fullUpdatePicture, fullUpdateHighlights);
 			}
 			if (UpdateFormulaGrid)
 			{
@@ -1445,7 +1449,6 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						{
 							if (item.RangeFrom == itemx.RangeFrom && item.RangeTo == itemx.RangeTo)
 							{
-								JointList.Add((uint)BandGridError.Duplicate);
 								JointList.Add((uint)BandGridError.Duplicate);
 							}
 						}
