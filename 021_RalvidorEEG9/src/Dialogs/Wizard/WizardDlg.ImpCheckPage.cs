@@ -633,6 +633,8 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			if (this.messagetimer != null)
 			{
 				this.messagetimer.Elapsed -= OnMessagetimer_Elapsed;
+				this.messagetimer.Stop();
+				this.messagetimer.Dispose();
 				this.messagetimer = null;
 			}
 		}
