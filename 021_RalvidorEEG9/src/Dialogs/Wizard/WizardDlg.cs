@@ -367,9 +367,18 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
 			TuneView();
 
-			// Setup mode opens the default page without AfterEnter. OnShown calls AfterEnter once
-			// the form is visible.
-			SwitchPage(WizardPageKind.Unknown, WizardPageKind.Default, SwitchPageMode.Setup);
+			// Setup mode opens the requested page, or the default page when none matches, without
+			// AfterEnter. OnShown calls AfterEnter once the form is visible.
+			WizardPageKind startKind = WizardPageKind.Default;
+			foreach (WizardPage pg in PageList)
+			{
+				if (pg.Pars.PageKind.PageType == CurrentPageType)
+				{
+					startKind = pg.Pars.PageKind;
+					break;
+				}
+			}
+			SwitchPage(WizardPageKind.Unknown, startKind, SwitchPageMode.Setup);
 
 			// Reset so that a close without Finish counts as a cancel.
 			SaveSettings = false;
@@ -992,9 +1001,10 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			WizardPageKind realNewKind;
 			WizardPageKind realCurrentKind;
 
-			// Selecting the page that is already shown does nothing.
+			// Selecting the page that is already shown only refreshes the buttons.
 			if (CurrentPageKind == NewPageKind)
 			{
+				UpdateButtons();
 				return false;
 			}
 
@@ -1024,6 +1034,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 				finallyAllowed = realNewKind != CurrentPageKind;
 				if (!finallyAllowed)
 				{
+					UpdateButtons();
 					return false;
 				}
 			}
