@@ -176,7 +176,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                         InpCtl |= InputControlOptions.ReferentsEnabled |
                             InputControlOptions.ReferentsVisible | InputControlOptions.ReferentsEditVisible;
 
-                        bool IsMask = Config.Data.SysPar.IsSmartExtendedHeaderEnabled(DeviceRes.Version);
+                        bool IsMask = HaveActiveDevice && Config.Data.SysPar.IsSmartExtendedHeaderEnabled(DeviceRes.Version);
 
                         if (!IsMask)
                             InpCtl |= InputControlOptions.ReducedSmartCommutations;
