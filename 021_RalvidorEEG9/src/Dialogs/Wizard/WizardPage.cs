@@ -19,10 +19,10 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 
         public WizardPageParameters Pars { get; private set; }
         /// <summary>
-        /// Pars is left null by the parameterless constructor, and this overload skips
-        /// InitializeComponent, so the Segoe UI font, name and default size are not applied here.
+        /// Pars is left null by the parameterless constructor, and this overload calls it first,
+        /// so the Segoe UI font, name and default size are applied here too.
         /// </summary>
-        public WizardPage(WizardPageParameters Pars) { this.Pars = Pars; }
+        public WizardPage(WizardPageParameters Pars) : this() { this.Pars = Pars; }
 
         private WizardDlg _ParentDlg = null;
         protected WizardDlg ParentDlg
