@@ -216,7 +216,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
         /// </summary>
         private void UpdatePatDataBrief()
         {
-            string briefDescription = patInfo.GetPatientDescription(this.ResMan.session, false);
+            string briefDescription = patInfo != null ? patInfo.GetPatientDescription(this.ResMan.session, false) : null;
 
             if (!string.IsNullOrEmpty(briefDescription))
             {
