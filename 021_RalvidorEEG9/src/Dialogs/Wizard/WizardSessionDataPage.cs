@@ -71,7 +71,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 			{
 				// An index of -1 means the first session. An index out of range leaves
 				// localsession null and the page shows no data.
-				if (indx == -1)
+				if (indx == -1 && sessions.Count > 0)
 					localsession = sessions[0];
 				else if (indx >= 0 && indx < sessions.Count)
 					localsession = sessions[indx];
@@ -644,7 +644,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 						// brackets. For a 10:00:00 start and 10:05:30 stop it appends 330 s
 						// formatted. If the stop date is hidden, strvalue is still null here and
 						// the bracket follows an empty value.
-						if (localsession.Parameters.ExamMode != ExamMode.MemoryCard &&
+						if (localsession.Info != null && localsession.Parameters.ExamMode != ExamMode.MemoryCard &&
 							localsession.Info.GlobalRecStartDateTime != DateTime.MinValue &&
 							localsession.Info.StopDateTime != DateTime.MinValue &&
 							localsession.Info.StopDateTime != localsession.Info.RegisterDateTime)
@@ -671,7 +671,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
 					case SessionInfoFieldID.PreviousStopReason:
 						// A cause of 255 means no stop cause was stored. Codes outside 0 to 5 also
 						// leave the row out.
-						if (localsession.Info.RecordStopCause != 255)
+						if (localsession.Info != null && localsession.Info.RecordStopCause != 255)
 						{
 							switch (localsession.Info.RecordStopCause)
 							{
