@@ -209,7 +209,7 @@ namespace Ralvidor.EEG9
 			try
 			{
 				// Pressed on the full-screen button is assigned below, and its PressedChanged
-				// handler does not check CommandsUpdating.
+				// handler returns early while CommandsUpdating is set.
 				Owner.CommandsUpdating = true;
 
 				BioFeedbackManager manager = Owner.BFBMan;
@@ -255,8 +255,10 @@ namespace Ralvidor.EEG9
 
 		private void buttonBFBFullScreen_PressedChanged( object sender, EventArgs e )
 		{
-			// This toggles the full-screen state through the manager, so it runs whenever Pressed
-			// changes, including when the menu assigns it.
+			// This toggles the full-screen state through the manager; it is skipped while the
+			// menu assigns Pressed.
+			if( Owner.CommandsUpdating )
+				return;
 			Owner.BFBMan.SwitchPresenterFullScreenState( 0, null, true );
 		}
 
