@@ -2050,8 +2050,6 @@ namespace Ralvidor.EEG9
             if (session.Parameters.Inputing)
                 return EEG9ErrorCode.PrintRequestOnInput;
 
-            PrinterManager pm = new PrinterManager();
-
             // Print settings are taken from a fresh copy of the config. Sweep speeds force
             // non-strict intervals and put channels on every page.
             mview.PrintPar = (PrintParameters)Config.Data.PrintPar.Clone();
@@ -2099,6 +2097,8 @@ namespace Ralvidor.EEG9
 
             GraphicOccurrence markers = null;
             OccurrenceStatus markerStatus = OccurrenceStatus.Deleted;
+
+            PrinterManager pm = new PrinterManager();
 
             try
             {
@@ -2159,10 +2159,14 @@ namespace Ralvidor.EEG9
                 }
 
                 pm.Leash();
-
-                bool res = pm.PrintDocument(this, mview.PrintPar);
-
-                pm.Unleash();
+                try
+                {
+                    bool res = pm.PrintDocument(this, mview.PrintPar);
+                }
+                finally
+                {
+                    pm.Unleash();
+                }
             }
             finally
             {
@@ -2188,6 +2192,9 @@ namespace Ralvidor.EEG9
                 }
 
                 SwitchRenderer(false);
+
+                pm.ReleaseWindow();
+                pm.Dispose();
             }
 
             mview.UpdateAreas();
@@ -2202,9 +2209,6 @@ namespace Ralvidor.EEG9
 
             mview.UpdateFloatingViewTick();
             mview.BoundSession.RescanInfoValues(false);
-
-            pm.ReleaseWindow();
-            pm.Dispose();
 
             return EEG9ErrorCode.OK;
 
@@ -2743,9 +2747,9 @@ namespace Ralvidor.EEG9
                 // The clip is built in rotated coordinates, so height and width swap places.
                 Rectangle roiRect = new Rectangle(0, psb.Rect.Left, psb.Rect.Height, psb.Rect.Width);
 
-                PrinterGraphics.Clip = new Region(roiRect);
+                PrinterGraphics.SetClip(roiRect);
                 PrinterGraphics.DrawString(textToDraw, defaultFont, sdb, 0, psb.Rect.Left, format);
-                PrinterGraphics.Clip = new Region();
+                PrinterGraphics.ResetClip();
 
                 // The secondary text gets what is left of the strip after the primary text, with a
                 // 7% margin. For example, a 3000-pixel strip holding 1200 pixels of primary text
@@ -2765,9 +2769,9 @@ namespace Ralvidor.EEG9
                         int drawVertPos2 = psb.Rect.Height - TextWidth2;
                         if (drawVertPos2 + TextWidth2 > pageMaxHardOfsY_Pix) drawVertPos2 = pageMaxHardOfsY_Pix - TextWidth2;
 
-                        PrinterGraphics.Clip = new Region(roiRect);
+                        PrinterGraphics.SetClip(roiRect);
                         PrinterGraphics.DrawString(textToDraw2, defaultFont, sdb, drawVertPos2, psb.Rect.Left, format);
-                        PrinterGraphics.Clip = new Region();
+                        PrinterGraphics.ResetClip();
                     }
                 }
                 // The rotation must be reset before the next block, or every later drawing on this
@@ -2802,9 +2806,9 @@ namespace Ralvidor.EEG9
 
                 Rectangle roiRect = new Rectangle(0, psp.Rect.Left, psp.Rect.Height, psp.Rect.Width);
 
-                PrinterGraphics.Clip = new Region(roiRect);
+                PrinterGraphics.SetClip(roiRect);
                 PrinterGraphics.DrawString(textToDraw, defaultFont, sdb, 0, psp.Rect.Left + minGapInt, format);
-                PrinterGraphics.Clip = new Region();
+                PrinterGraphics.ResetClip();
 
                 textFieldWidth = psp.Rect.Height;
                 if (TextWidth > 0)
@@ -2819,9 +2823,9 @@ namespace Ralvidor.EEG9
                         int drawVertPos2 = psp.Rect.Height - TextWidth2;
                         if (drawVertPos2 + TextWidth2 > pageMaxHardOfsY_Pix) drawVertPos2 = pageMaxHardOfsY_Pix - TextWidth2;
 
-                        PrinterGraphics.Clip = new Region(roiRect);
+                        PrinterGraphics.SetClip(roiRect);
                         PrinterGraphics.DrawString(textToDraw2, defaultFont, sdb, drawVertPos2, psp.Rect.Left + minGapInt, format);
-                        PrinterGraphics.Clip = new Region();
+                        PrinterGraphics.ResetClip();
                     }
                 }
 
@@ -2847,9 +2851,9 @@ namespace Ralvidor.EEG9
                 int drawHorzPos = psb.Rect.Left;
                 if (drawHorzPos < 0) drawHorzPos = 0;
 
-                PrinterGraphics.Clip = new Region(roiRect);
+                PrinterGraphics.SetClip(roiRect);
                 PrinterGraphics.DrawString(textToDraw, defaultFont, sdb, drawHorzPos, psb.Rect.Top, format);
-                PrinterGraphics.Clip = new Region();
+                PrinterGraphics.ResetClip();
 
                 textFieldWidth = psb.Rect.Width;
                 if (TextWidth > 0)
@@ -2864,9 +2868,9 @@ namespace Ralvidor.EEG9
                         int drawHorzPos2 = psb.Rect.Left + psb.Rect.Width - TextWidth2;
                         if (drawHorzPos2 + TextWidth2 > pageMaxHardOfsX_Pix) drawHorzPos2 = pageMaxHardOfsX_Pix - TextWidth2;
 
-                        PrinterGraphics.Clip = new Region(psb.Rect);
+                        PrinterGraphics.SetClip(psb.Rect);
                         PrinterGraphics.DrawString(textToDraw2, defaultFont, sdb, drawHorzPos2, psb.Rect.Top, format);
-                        PrinterGraphics.Clip = new Region();
+                        PrinterGraphics.ResetClip();
                     }
                 }
 
@@ -2893,9 +2897,9 @@ namespace Ralvidor.EEG9
                 if (drawHorzPos < 0)
                     drawHorzPos = 0;
 
-                PrinterGraphics.Clip = new Region(roiRect);
+                PrinterGraphics.SetClip(roiRect);
                 PrinterGraphics.DrawString(textToDraw, defaultFont, sdb, drawHorzPos, psp.Rect.Top + minGapInt, format);
-                PrinterGraphics.Clip = new Region();
+                PrinterGraphics.ResetClip();
 
                 textFieldWidth = psp.Rect.Width;
                 if (TextWidth > 0)
@@ -2910,9 +2914,9 @@ namespace Ralvidor.EEG9
                         int drawHorzPos2 = psp.Rect.Left + psp.Rect.Width - TextWidth2;
                         if (drawHorzPos2 + TextWidth2 > pageMaxHardOfsX_Pix) drawHorzPos2 = pageMaxHardOfsX_Pix - TextWidth2;
 
-                        PrinterGraphics.Clip = new Region(psp.Rect);
+                        PrinterGraphics.SetClip(psp.Rect);
                         PrinterGraphics.DrawString(textToDraw2, defaultFont, sdb, drawHorzPos2, psp.Rect.Top + minGapInt, format);
-                        PrinterGraphics.Clip = new Region();
+                        PrinterGraphics.ResetClip();
                     }
                 }
             }
@@ -2922,7 +2926,7 @@ namespace Ralvidor.EEG9
             // holds in overlay mode where the printed width is zero.
             if (PageNumber == 0 || mview.PrintPar.ChannelsOnEveryPage)
             {
-                PrinterGraphics.Clip = new Region(PrintedDerPanelRect_Base);
+                PrinterGraphics.SetClip(PrintedDerPanelRect_Base);
 
                 if (fDerPanelInited)
                 {
@@ -2938,7 +2942,7 @@ namespace Ralvidor.EEG9
                     derpanel.Render(DerivationsUpdateMode.All | DerivationsUpdateMode.Populate, lp);
                 }
 
-                PrinterGraphics.Clip = new Region();
+                PrinterGraphics.ResetClip();
             }
 
             SizeF h1MeasureSF = PrinterGraphics.MeasureString("0", defaultFont, 0, format);
@@ -2998,6 +3002,7 @@ namespace Ralvidor.EEG9
                     Pen borderPen = new Pen(mview.PlotPar.Style.Element[(int)PlotView.PlotStyleElementIndex.PLOT_GridLinesHorizontal].Col.ToColor(), mview.Renderer.LineWidth);
                     PrinterGraphics.DrawLine(borderPen, mview.Renderer.BackArea.Left, mview.Renderer.BackArea.Top, mview.Renderer.BackArea.Left + mview.Renderer.BackArea.Width, mview.Renderer.BackArea.Top);
                     PrinterGraphics.DrawLine(borderPen, mview.Renderer.BackArea.Left, mview.Renderer.BackArea.Bottom, mview.Renderer.BackArea.Left + mview.Renderer.BackArea.Width, mview.Renderer.BackArea.Bottom);
+                    borderPen.Dispose();
                 }
                 else if(mview.PrintPar.EEGFrameMode == 2)
                 {
@@ -3008,6 +3013,13 @@ namespace Ralvidor.EEG9
             // MorePages tells the print loop to call PrintPage again with the next page number.
             // FinalPage ends the loop.
             PrintResult res = pageLimitReached ? PrintResult.FinalPage : PrintResult.MorePages;
+
+            defaultFont.Dispose();
+            pen.Dispose();
+            gPen.Dispose();
+            sdb.Dispose();
+            gSolidBrush.Dispose();
+            format.Dispose();
 
             return res;
         }
@@ -3375,7 +3387,7 @@ namespace Ralvidor.EEG9
             }
             finally
             {
-                mview.SetViewXExplicit((int)origViewX);
+                mview.SetViewXExplicit(origViewX ?? 0);
                 mview.UpdateFloatingViewTick();
                 session.RescanInfoValues(false);
 
@@ -3484,8 +3496,8 @@ namespace Ralvidor.EEG9
                 }
             }
 
-            // A renderer failure here leaves drops disabled and the markers and epochs hidden, and
-            // FrameExtractionEnabled stays false.
+            // A renderer failure here undoes the changes above through FrameExtractStop, and
+            // FrameExtractionEnabled ends up false.
             try
             {
                 mview.CreateRenderer(RendererType.HighBit, null);
@@ -3493,6 +3505,8 @@ namespace Ralvidor.EEG9
             catch (Exception ex)
             {
                 ErrorManager.ProcessError(ex);
+                Params.FrameExtractionEnabled = true;
+                FrameExtractStop();
                 return false;
             }
 
