@@ -79,9 +79,9 @@ namespace Ralvidor.EEG9.ERP.PostProcessing.View
             foreach (var x in _data)
             {
                 i++;
-                if (i > numValuesPerColor)
+                if (i > numValuesPerColor && clr != palete.Last())
                 {
-                    i = 0;
+                    i = 1;
                     clr = palete[Array.IndexOf(palete, clr) + 1];
                 }
                 // Each curve gets its own series at alpha 100, so overlapping curves stay visible.
