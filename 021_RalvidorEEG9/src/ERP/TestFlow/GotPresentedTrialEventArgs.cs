@@ -35,9 +35,9 @@ namespace Ralvidor.EEG9.ERP.TestFlow
         {
             Description = description;
 
-            // Only the visual list is created here; the audio list is not assigned by this
-            // constructor.
+            // The visual list holds the first stimulus; the audio list starts empty.
             DetectedVisualStimulus = new List<TimeSpan> { first_stimulus_time_stamp };
+            DetectedAudialStimulus = new List<TimeSpan>();
         }
         public GotPresentedTrialEventArgs(Trial description,
             IEnumerable<TimeSpan> col_visual,
