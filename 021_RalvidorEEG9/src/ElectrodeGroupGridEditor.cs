@@ -403,11 +403,11 @@ namespace Ralvidor.EEG9
 			// only among non-negative values.
 			if ( Name == "IDHex" || Name == "Name" || Name == "GlyphLetter" )
 				Orderer = new StringOrderer<ElectrodeGroupGridObject>();
-			else if ( Name == "BaseColor" )
+			else if ( Name == "GlyphColor" )
 			{
 				Orderer = new IntOrderer<ElectrodeGroupGridObject>();
 				// Sorts by the named int property rather than the colour itself.
-				AlternatePropertyName = "BaseColorInt";
+				AlternatePropertyName = "GlyphColorInt";
 			}
 			return Orderer;
 		}
