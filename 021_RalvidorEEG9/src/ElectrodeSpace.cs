@@ -275,7 +275,7 @@ namespace Ralvidor.EEG9
 			{
 				rname = GetCommutationName(ref_uid);
 			}
-			if (rname == null)
+			if (rname == null || aname == null)
 			{
 				return aname;
 			}
