@@ -121,6 +121,7 @@ namespace Ralvidor.EEG9
                 case DataPlotElementType.BottomArea: return Strings.ViewOptionsPage_GridElement_BottomArea;
                 case DataPlotElementType.Waveforms: return Strings.ViewOptionsPage_GridElement_Waveforms;
                 case DataPlotElementType.OtherWaveforms: return Strings.ViewOptionsPage_GridElement_OtherWaveforms;
+                case DataPlotElementType.SelectedWaveforms: return ElemType.ToString();
                 case DataPlotElementType.SuperimposedData: return Strings.ViewOptionsPage_GridElement_SuperimposedData;
                 case DataPlotElementType.GridLines: return Strings.ViewOptionsPage_GridElement_GridLines;
                 case DataPlotElementType.ZeroLines: return Strings.ViewOptionsPage_GridElement_ZeroLines;
