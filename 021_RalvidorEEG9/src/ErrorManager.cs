@@ -391,7 +391,7 @@ namespace Ralvidor.EEG9
                     break;
 
                 case EEG9ErrorCode.PROCESSING_OPERATIONCANCELED:
-                    sb.AppendFormat(Strings.ErrorMsg_Proc_FIR_Calc_Auto_Fail);
+                    sb.Append("|cancelled");
                     break;
 
                 case EEG9ErrorCode.PROCESSING_OUTOFMEMORY:
@@ -901,7 +901,7 @@ namespace Ralvidor.EEG9
                     break;
 
                 case EEG9ErrorCode.DEVICE_CLOSE_FAIL:
-                    sb.AppendFormat(Strings.ErrorMsg_Device_CloseFail, Message2, Message2);
+                    sb.AppendFormat(Strings.ErrorMsg_Device_CloseFail, Message1, Message2);
                     break;
                 case EEG9ErrorCode.DEVICE_BUSY:
                     sb.AppendFormat(Strings.ErrorMsg_Device_Busy, Message1, Message2);
@@ -2192,10 +2192,13 @@ namespace Ralvidor.EEG9
 
 
                 // Closes the options dialog first so the input restart does not run under an open
-                // modal page. This case uses doc without the null check the other cases have.
+                // modal page. Nothing is restarted when no document form is active.
                 case REACTION_RESTART_INPUT:
-                    doc.HideApplicationOptionsDlg();
-                    doc.ReanimateInput();
+                    if (doc != null)
+                    {
+                        doc.HideApplicationOptionsDlg();
+                        doc.ReanimateInput();
+                    }
                     return CTRL.RESULT_CODE_TERMINATE_OPERATION;
 
                 case REACTION_STORAGE_DEFAULT:
@@ -2562,34 +2565,38 @@ namespace Ralvidor.EEG9
 
         /// <summary>
         /// Lets the user pick a calibration file and copies it into the active configuration folder
-        /// under its own name, overwriting any existing file. Copy failures are ignored. Cancel
-        /// sets ResultAction to "CalCancel", which the caller reads; no PostProcessError case
-        /// matches it.
+        /// under its own name, overwriting any existing file. A copy failure is logged. Cancel or a
+        /// copy failure sets ResultAction to "CalCancel", which the caller reads; no
+        /// PostProcessError case matches it.
         /// </summary>
         public static void ProcessCalibrationError(int Mode)
         {
-            FindCalibrationFileDlg dlg = new FindCalibrationFileDlg(Mode);
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (FindCalibrationFileDlg dlg = new FindCalibrationFileDlg(Mode))
             {
-                // Создание и запись требуемоего файла калибровок
-                try
+                if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    // название выбранного файла
-                    var SourcePath = dlg.textBoxPath.Text;
-                    if (File.Exists(SourcePath))
+                    // Создание и запись требуемоего файла калибровок
+                    try
                     {
-                        string DPath = CommonProc.IncludeSeparator(PathParameters.ActiveConfigurationParametersPath)
-                                                + Path.GetFileName(SourcePath);
-                        File.Copy(SourcePath, DPath, true);
+                        // название выбранного файла
+                        var SourcePath = dlg.textBoxPath.Text;
+                        if (File.Exists(SourcePath))
+                        {
+                            string DPath = CommonProc.IncludeSeparator(PathParameters.ActiveConfigurationParametersPath)
+                                                    + Path.GetFileName(SourcePath);
+                            File.Copy(SourcePath, DPath, true);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.Error(ex.ToString());
+                        MBox.ResultAction = "CalCancel";
                     }
                 }
-                catch (Exception)
+                else
                 {
+                    MBox.ResultAction = "CalCancel";
                 }
-            }
-            else
-            {
-                MBox.ResultAction = "CalCancel";
             }
         }
 
