@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Ralvidor.EEG9.Properties;
 
@@ -27,7 +28,12 @@ namespace Ralvidor.EEG9
         public void TuneToControl(Control ctrl)
         {
             ServicedControl = ctrl;
-            ErrorProvider.Icon = Icon.FromHandle(Resources.Sign_Warning.GetHicon());
+            IntPtr hIcon = Resources.Sign_Warning.GetHicon();
+            using (Icon tmp = Icon.FromHandle(hIcon))
+            {
+                ErrorProvider.Icon = (Icon)tmp.Clone();
+            }
+            DestroyIcon(hIcon);
             ErrorProvider.SetIconAlignment(ctrl, ErrorIconAlignment.MiddleRight);
             ErrorProvider.SetIconPadding(ctrl, 2);
             ErrorProvider.BlinkRate = 500;
@@ -51,6 +57,9 @@ namespace Ralvidor.EEG9
             }
         }
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         public Control ServicedControl { get; private set; }
 
         public bool IsError { get; private set; }
@@ -66,7 +75,8 @@ namespace Ralvidor.EEG9
 
         public void ClearError()
         {
-            // IsError stays true here, so a later ErrorTip change shows the error again.
+            // IsError is reset here, so a later ErrorTip change does not show the error again.
+            IsError = false;
             ErrorProvider.SetError(ServicedControl, string.Empty);
         }
     }

@@ -1,4 +1,4 @@
-/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none, device notifications are never registered and a message posted or sent to a window (PostMessage, SendMessage) reaches none; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. A form brought to the front (SetForegroundWindow) is an X11 window here: its top-level window is raised through libX11, loaded as it is first needed, as the keyboard's state (GetAsyncKeyState) is the X server's; no window is ever minimized (IsIconic), so ShowWindow has nothing to restore. */
+/* Stand-in for user32.dll under Linux, for the calls that runs under Mono reach: there are no Win32 windows here (Mono's forms are X11 windows that no Win32 message reaches), so FindWindow finds none, device notifications are never registered and a message posted or sent to a window (PostMessage, SendMessage) reaches none; GetDC/ReleaseDC hand out and take back the one screen device context that gdi32's stand-in answers for; there is no screen saver to switch, so SystemParametersInfo has nothing to do. A form brought to the front (SetForegroundWindow) is an X11 window here: its top-level window is raised through libX11, loaded as it is first needed, as the keyboard's state (GetAsyncKeyState) is the X server's; no window is ever minimized (IsIconic), so ShowWindow has nothing to restore. An icon handle here is the image libgdiplus made for it (Mono's Bitmap.GetHicon), which DestroyIcon releases. */
 #include <stddef.h>
 #include <dlfcn.h>
 
@@ -142,4 +142,20 @@ int ShowWindow(void *hWnd, int nCmdShow)
     (void)hWnd;
     (void)nCmdShow;
     return 1;
+}
+
+/* Mono's Bitmap.GetHicon hands out a libgdiplus image as the icon's handle (an Icon made from it keeps a copy of its own): DestroyIcon releases that image through the libgdiplus the process has loaded. */
+int DestroyIcon(void *hIcon)
+{
+    void *gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY | RTLD_NOLOAD);
+    int (*disposeImage)(void *);
+    int done;
+    if (gdiplus == NULL)
+        gdiplus = dlopen("libgdiplus.so", RTLD_LAZY | RTLD_NOLOAD);
+    if (gdiplus == NULL)
+        return 0;
+    disposeImage = (int (*)(void *))dlsym(gdiplus, "GdipDisposeImage");
+    done = hIcon != NULL && disposeImage != NULL && disposeImage(hIcon) == 0;
+    dlclose(gdiplus);
+    return done;
 }
