@@ -218,6 +218,7 @@ namespace Ralvidor.EEG9
         protected override void OnClosed(EventArgs e)
         {
             this.ParentDocForm.DepositoryStateChanged -= DepositoryStateChanged;
+            timer.Enabled = false;
             base.OnClosed(e);
         }
 
@@ -547,6 +548,12 @@ namespace Ralvidor.EEG9
                     {
                         wndStateMode = EventSetUpdateMode.Reset;
                     }
+                }
+
+                // Without a bound session there is nothing to load, so the panel is cleared.
+                if (sess == null)
+                {
+                    wndStateMode = EventSetUpdateMode.Reset;
                 }
 
                 // The queue timer runs only in the two recording modes. Every other mode stops it.
