@@ -243,14 +243,14 @@ namespace Ralvidor.EEG9
 							isCanceled = true;
 							form.Close();
 						};
-						// A close is refused while the task runs. Cancel therefore only sets
+						// A close is refused until the task ends. Cancel therefore only sets
 						// isCanceled, and the dialog actually closes when the continuation runs.
 						form.FormClosing += (o, a) =>
 						{
-							if (videoMakerTask.Status == TaskStatus.Running)
+							if (!videoMakerTask.IsCompleted)
 								a.Cancel = true;
 						};
-						form.ShowDialog();
+						using (form) form.ShowDialog();
 
 						logger.Debug("Time elapsed: " + swtm.Elapsed.ToString());
 
@@ -286,8 +286,9 @@ namespace Ralvidor.EEG9
 				}
 				catch (Exception ex)
 				{
-					// Logged only. ErrorCode is left as it was.
+					// Logged and reported as FileOperationException.
 					logger.Error(ex);
+					ErrorCode = EEG9ErrorCode.FileOperationException;
 				}
 			}
 			return ErrorCode == EEG9ErrorCode.NoError;
@@ -315,9 +316,7 @@ namespace Ralvidor.EEG9
 
 				dataset.Add(DicomTag.SOPClassUID, DicomUID.SecondaryCaptureImageStorage);
 
-				var instanceUid = new DicomUID("2.25.225346535369506978409497649297968242009",
-					"SOP Instance UID",
-					DicomUidType.SOPInstance);
+				var instanceUid = DicomUID.Generate();
 
 				dataset.Add(DicomTag.SOPInstanceUID, instanceUid);
 

@@ -1,4 +1,6 @@
 // Stand-in for the Dicom library: a unique identifier (dotted digits) with its name and kind.
+using System.Linq;
+
 namespace Dicom
 {
     public sealed class DicomUID
@@ -13,6 +15,13 @@ namespace Dicom
         public string UID { get; }
         public string Name { get; }
         public DicomUidType Type { get; }
+
+        // A new instance UID under the 2.25 root: a random UUID written as one decimal integer.
+        public static DicomUID Generate()
+        {
+            var digits = new System.Numerics.BigInteger(System.Guid.NewGuid().ToByteArray().Concat(new byte[] { 0 }).ToArray());
+            return new DicomUID("2.25." + digits, "SOP Instance UID", DicomUidType.SOPInstance);
+        }
 
         public override string ToString()
         {
