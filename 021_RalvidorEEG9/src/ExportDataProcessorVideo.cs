@@ -65,7 +65,7 @@ namespace Ralvidor.EEG9
 		public bool Launch(List<ProcessTickInterval> ProcIntervalList, IntervalMode intervalmode, string Title)
 		{
 			// Returns true only when ErrorCode is NoError; exceptions from the rendering setup are
-			// logged and leave ErrorCode unchanged.
+			// logged and reported as a data processing error.
 			logger.Trace("Launch(...)");
 
 			var lForm = Program.FormManager.ActiveDocumentForm;
@@ -335,11 +335,11 @@ namespace Ralvidor.EEG9
 								form.Close();
 							};
 
-							// While rendering runs, closing is refused and cancellation is
-							// requested instead; the continuation closes the form once the task
-							// ends.
+							// Until the task ends (also while it is still queued), closing is
+							// refused and cancellation is requested instead; the continuation
+							// closes the form once the task ends.
 							form.FormClosing += (object o2, System.Windows.Forms.FormClosingEventArgs a) => {
-								if (videoMakerTask.Status == System.Threading.Tasks.TaskStatus.Running)
+								if (!videoMakerTask.IsCompleted)
 								{
 									a.Cancel = true;
 									videoMaker.Cancel();
@@ -347,6 +347,7 @@ namespace Ralvidor.EEG9
 							};
 
 							form.ShowDialog();
+							form.Dispose();
 
 							logger.Debug("Time elapsed: " + stopWatch.Elapsed.ToString());
 
@@ -412,6 +413,8 @@ namespace Ralvidor.EEG9
 				catch(Exception ex)
 				{
 					logger.Error(ex);
+					// Генерация ошибки - "Сбой при обработке данных"
+					this.ErrorCode = EEG9ErrorCode.DataProcessingError;
 				}
 			}
 
