@@ -79,6 +79,19 @@ namespace Program.Tests.Processing
       Assert.Equal(10.0, peak / spectrum.OverallDataDensityFactor, 0);
     }
 
+    // The same with the rectangular window (the same as none): the samples go to the FFT as they
+    // are, and the spectrum, scaled by the window's sum, is finite.
+    [Fact]
+    public void SpectrumOfSineWithRectangularWindowPeaksAtItsFrequency()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 1000 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var spectrum = Run(new SpectrumCalculator(session, new SpectrumCalcParameters { WindowType = FFTWindowType.Rect }), ticks);
+      float[] power = spectrum.Fibres[0].Fractions[0].Data;
+      Assert.All(power, v => Assert.False(float.IsInfinity(v) || float.IsNaN(v)));
+      Assert.Equal(10.0, Array.IndexOf(power, power.Max()) / spectrum.OverallDataDensityFactor, 0);
+    }
+
     // The job: coherence of two channels sharing a 10 Hz rhythm (under their own noise) is near 1
     // at 10 Hz and low where only the noise is.
     [Fact]
