@@ -82,6 +82,24 @@ namespace Program.Tests.Processing
       Assert.Equal(256, values.Length);
       Assert.Equal(20, Array.IndexOf(values, values.Max()));
     }
+    // The same with the spectrum settings' rectangular window (the same as none): the samples go
+    // to the FFT as they are, and the peak, scaled by the window's sum, is the sine's amplitude.
+    [Fact]
+    public void SpectrumTrendWithRectangularWindowPeaksAtTheSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.Spectrum);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true, KindPars = new TrendKindParameters { Kind = kind } };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendSpectrumCalculationParameters(new TrendKind(TrendBaseDataType.AutoSpectrum)) { WindowType = FFTWindowType.Rect } };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      var values = ((DataElementArray)((DataBankTracedElements)trends.Banks.GetCompatibleDataBank(slot, false)).GetDataElement(3)).Values;
+      Assert.Equal(20, Array.IndexOf(values, values.Max()));
+      Assert.InRange(values.Max(), 95, 105);
+    }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
     [Fact]
