@@ -67,6 +67,16 @@ namespace Program.Tests.Processing
       for (int i = 8000; i < 10000; i++) Assert.InRange(data[i], mean - 0.5, mean + 0.5);
     }
 
+    // The job: the HRV filter replaces an artifact (an ECG run above the artifact edge), here 11
+    // samples long, whole with the mean level before detection: no sample of it is left.
+    [Fact]
+    public void HrvArtifactIsReplacedWhole()
+    {
+      float[] ecg = Enumerable.Range(0, 200).Select(i => i >= 50 && i <= 60 ? 5000f : 100f).ToArray();
+      double[] data = new OmniFilteringHRV().TransferData(ecg, 200);
+      Assert.All(data, v => Assert.True(v < 3000, v.ToString()));
+    }
+
     // The job: the BW5 aEEG band-pass (25 Hz, 10 Hz wide), fed a sample a call as the aEEG trend
     // feeds it, goes on past its 2,000,000-sample history: a steady 25 Hz tone keeps its steady
     // output across the wrap.
