@@ -47,6 +47,15 @@ namespace Program.Tests.Processing
       Assert.InRange(slope[(Size / 2) * Size + Size / 2], 80, 100);
     }
 
+    // A map of a single electrode is made too: flat at its value.
+    [Fact]
+    public void MapOfOneElectrodeIsFlat()
+    {
+      double[] flat = Map(new List<Coordinate> { new Coordinate(0, 0) }, new[] { 7.0 });
+      Assert.All(flat, v => Assert.True(v == 0 || System.Math.Abs(v - 7) < 0.01, v.ToString()));
+      Assert.Contains(flat, v => v != 0);
+    }
+
     // Electrodes closer than 2 degrees on both angles are refused before any map is made.
     [Fact]
     public void TightOrCoincidingElectrodesAreRefused()
