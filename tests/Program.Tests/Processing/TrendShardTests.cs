@@ -100,6 +100,29 @@ namespace Program.Tests.Processing
       Assert.Equal(20, Array.IndexOf(values, values.Max()));
       Assert.InRange(values.Max(), 95, 105);
     }
+    // The job: an amplitude chaser's track of a lead (unsmoothed: no delay line) marks the span
+    // where the lead stands above the track's upper threshold: 300 over the second second, 100
+    // elsewhere, against the thresholds 50 and 200.
+    [Fact]
+    public void AmpChaserMarksTheSpanAboveItsUpperThreshold()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : (t / Rate == 1 ? 300 : 100), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.AmpChaser);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var pars = new TrendAmpChaserCalculationParameters(kind);
+      pars.Channels.Items.Add(new Ralvidor.CommonData.Trends.AmpChaseTrackParameters { UID = UID.O1, LowerMax = 50, UpperMin = 200 });
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { pars };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      DataBankOccurrence bank = null;
+      foreach (DataBankGeneric b in trends.Banks) bank = b as DataBankOccurrence ?? bank;
+      var cluster = bank.OccList.Single().Tail.Clusters.Items.Single();
+      Assert.Equal(Rate, cluster.ExpandedOffsetStart);
+      Assert.Equal(2 * Rate, cluster.ExpandedOffsetStop);
+    }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
     [Fact]
