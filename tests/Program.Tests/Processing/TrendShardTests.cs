@@ -123,6 +123,23 @@ namespace Program.Tests.Processing
       Assert.Equal(Rate, cluster.ExpandedOffsetStart);
       Assert.Equal(2 * Rate, cluster.ExpandedOffsetStop);
     }
+    // A biofeedback trend of a record that holds no biofeedback session is calculated too, its
+    // bank traced to the record's end.
+    [Fact]
+    public void BiofeedbackTrendOfARecordWithoutBiofeedbackIsCalculated()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100, UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.BFB);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      DataBankTracedElements bank = null;
+      foreach (DataBankGeneric b in trends.Banks) bank = b as DataBankTracedElements ?? bank;
+      Assert.True(bank.DataElementCount > 0);
+    }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
     [Fact]
