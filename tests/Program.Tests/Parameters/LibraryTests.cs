@@ -129,6 +129,11 @@ namespace Program.Tests.Parameters
 
       library.Rescan();
       Assert.Empty(library);
+
+      // An item file whose extension is in capitals is passed over by Verify, not read as null.
+      WriteFir("upper", "Upper", 2);
+      File.Move(Path.Combine(dir, "upper.xml"), Path.Combine(dir, "upper.XML"));
+      Assert.True(library.Verify());
     }
   }
 }
