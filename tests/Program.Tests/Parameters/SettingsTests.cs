@@ -40,5 +40,19 @@ namespace Program.Tests.Parameters
       Assert.Equal(2, spectrum.WindowWidthIndex);
       Assert.Equal(FFTWindowType.Hamminng, spectrum.WindowType);
     }
+
+    // A processing window's "show more" switch, kept on, reads back on from XML.
+    [Fact]
+    public void AWindowsShowMoreReadsBackFromXml()
+    {
+      var window = new WindowLayoutParameters(ProcessingType.Spectrum);
+      window.Validate();
+      window.ShowMoreEnabled = true;
+
+      string xml = XmlSerializerService.SerializeObject(window);
+      var read = (WindowLayoutParameters)XmlSerializerService.GetXmlSerializer<WindowLayoutParameters>().Deserialize(new StringReader(xml));
+      read.Validate();
+      Assert.True(read.ShowMoreEnabled);
+    }
   }
 }
