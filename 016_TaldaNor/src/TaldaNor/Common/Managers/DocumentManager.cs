@@ -335,11 +335,10 @@ namespace TaldaNor.Common.Managers
                 // inserted merge fields; a field code typed by hand with one space will not match.
                 // IndexOf here is culture-sensitive and case-sensitive.
                 string pattern = string.Format(MERGEFIELD_PATTERN_0, key);
-                // A substring test means a key that is a prefix of another name also matches; for
-                // key "Name" the pattern "MERGEFIELD  Name" is found inside "MERGEFIELD
-                // NameFull". Dictionary order decides which key wins, and only the first match is
-                // applied.
-                if (field.Code.Text.IndexOf(pattern) > -1)
+                // The name has to be followed by white space or the end of the code, so for key
+                // "Name" the pattern "MERGEFIELD  Name" does not match "MERGEFIELD  NameFull".
+                // Only the first match is applied.
+                if (IsFieldNameMatch(field.Code.Text, pattern))
                 {
                     var text = dictionary[key];
                     // An empty or null value removes the field completely instead of leaving its
@@ -361,6 +360,21 @@ namespace TaldaNor.Common.Managers
                     break;
                 }
             }
+        }
+
+        private static bool IsFieldNameMatch(string code, string pattern)
+        {
+            int index = code.IndexOf(pattern);
+            while (index > -1)
+            {
+                int end = index + pattern.Length;
+                if (end == code.Length || char.IsWhiteSpace(code[end]))
+                {
+                    return true;
+                }
+                index = code.IndexOf(pattern, index + 1);
+            }
+            return false;
         }
 
         private static void InsertPicture(MailMergeField field, Word.Application word, string file, bool scale = true)
@@ -390,6 +404,7 @@ namespace TaldaNor.Common.Managers
             }
             catch (Exception )
             {
+                throw;
             }
         }
 
@@ -450,9 +465,10 @@ namespace TaldaNor.Common.Managers
             foreach (string key in dictionary.Keys)
             {
                 // This matching follows the same rules as in the mail-merge overload: two spaces
-                // after MERGEFIELD, a substring test, and the first key that matches wins.
+                // after MERGEFIELD, the name followed by white space or the end of the code, and
+                // the first key that matches wins.
                 string pattern = string.Format(MERGEFIELD_PATTERN_0, key);
-                if (field.Code.Text.IndexOf(pattern) > -1)
+                if (IsFieldNameMatch(field.Code.Text, pattern))
                 {
                     var text = dictionary[key];
                     if (string.IsNullOrEmpty(text))
@@ -920,20 +936,25 @@ namespace TaldaNor.Common.Managers
             Word.Application win = GetWordApplication();
             if (win != null)
             {
-                // The window is shown before the document opens, and no try/finally is used, so an
-                // exception in GetWordDocument leaves the COM references unreleased.
-                win.Visible = true;
-                win.Activate();
-                Word.Document doc = GetWordDocument(file, win, title);
-                if (doc != null)
+                // The window is shown before the document opens.
+                try
                 {
-                    Marshal.FinalReleaseComObject(doc);
+                    win.Visible = true;
+                    win.Activate();
+                    Word.Document doc = GetWordDocument(file, win, title);
+                    if (doc != null)
+                    {
+                        Marshal.FinalReleaseComObject(doc);
+                    }
+                    else
+                    {
+                        ErrorManager.RaiseException(ErrorCode.DocumentServer_FileOpenError);
+                    }
                 }
-                else
+                finally
                 {
-                    ErrorManager.RaiseException(ErrorCode.DocumentServer_FileOpenError);
+                    Marshal.FinalReleaseComObject(win);
                 }
-                Marshal.FinalReleaseComObject(win);
             }
             else
             {
@@ -954,25 +975,35 @@ namespace TaldaNor.Common.Managers
             Word.Application win = GetWordApplication();
             if (win != null)
             {
-                Word.Document doc = GetWordDocument(file, win, title);
-                if (doc != null)
+                Word.Document doc = null;
+                try
                 {
-                    // Fields are filled while Word is still hidden or in the state it already had,
-                    // and the window is shown only after the save.
-                    DoReplaceMailMergeField(mergeSource, doc, win);
-                    if (!doc.Saved)
+                    doc = GetWordDocument(file, win, title);
+                    if (doc != null)
                     {
-                        doc.Save();
+                        // Fields are filled while Word is still hidden or in the state it already had,
+                        // and the window is shown only after the save.
+                        DoReplaceMailMergeField(mergeSource, doc, win);
+                        if (!doc.Saved)
+                        {
+                            doc.Save();
+                        }
+                        win.Visible = true;
+                        win.Activate();
                     }
-                    win.Visible = true;
-                    win.Activate();
-                    Marshal.FinalReleaseComObject(doc);
+                    else
+                    {
+                        ErrorManager.RaiseException(ErrorCode.DocumentServer_FileOpenError);
+                    }
                 }
-                else
+                finally
                 {
-                    ErrorManager.RaiseException(ErrorCode.DocumentServer_FileOpenError);
+                    if (doc != null)
+                    {
+                        Marshal.FinalReleaseComObject(doc);
+                    }
+                    Marshal.FinalReleaseComObject(win);
                 }
-                Marshal.FinalReleaseComObject(win);
             }
             else
             {
@@ -992,6 +1023,7 @@ namespace TaldaNor.Common.Managers
         public static void DocumentMergeEx(string targetFile, string insertedFile, string title = "")
         {
             Word.Application win = null;
+            Word.Document doc = null;
             try
             {
                 win = GetWordApplication();
@@ -999,7 +1031,7 @@ namespace TaldaNor.Common.Managers
                 {
                     win.Visible = true;
                     win.Activate();
-                    Word.Document doc = GetWordDocument(targetFile, win, title);
+                    doc = GetWordDocument(targetFile, win, title);
                     if (doc != null)
                     {
                         FileInfo insertedFileInfo = new FileInfo(insertedFile);
@@ -1017,8 +1049,6 @@ namespace TaldaNor.Common.Managers
                         }
                         else
                             ErrorManager.RaiseException(ErrorCode.DocumentServer_FileIsTooBig);
-
-                        Marshal.FinalReleaseComObject(doc);
                     }
                     else
                         ErrorManager.RaiseException(ErrorCode.DocumentServer_FileOpenError);
@@ -1028,6 +1058,11 @@ namespace TaldaNor.Common.Managers
             }
             finally
             {
+                if (doc != null)
+                {
+                    Marshal.FinalReleaseComObject(doc);
+                    doc = null;
+                }
                 if (win != null)
                 {
                     win.Visible = true;
@@ -1046,6 +1081,7 @@ namespace TaldaNor.Common.Managers
         public static void RestoreFromTemplateEx(string template, string file, string title = "")
         {
             Word.Application win = null;
+            Word.Document doc = null;
             try
             {
                 win = GetWordApplication();
@@ -1071,7 +1107,7 @@ namespace TaldaNor.Common.Managers
                     var docs = win.Documents;
                     // The second argument is NewTemplate; the document is named only by the SaveAs
                     // below, which always writes RTF.
-                    Word.Document doc = docs.Add(template, true);
+                    doc = docs.Add(template, true);
                     if (doc != null)
                     {
                         ((Microsoft.Office.Interop.Word._Document)doc).SaveAs(file, Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatRTF);
@@ -1096,7 +1132,6 @@ namespace TaldaNor.Common.Managers
                                 doc.ActiveWindow.WindowState = state;
                             }
                         }
-                        Marshal.FinalReleaseComObject(doc);
                     }
                     else
                     {
@@ -1112,6 +1147,11 @@ namespace TaldaNor.Common.Managers
             }
             finally
             {
+                if (doc != null)
+                {
+                    Marshal.FinalReleaseComObject(doc);
+                    doc = null;
+                }
                 if (win != null)
                 {
                     win.Visible = true;
