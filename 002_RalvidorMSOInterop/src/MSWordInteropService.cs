@@ -242,15 +242,14 @@ namespace Ralvidor.MSOInterop
 		}
 		private void ProcessMailMergeField(Dictionary<string, string> dictionary, Word.MailMergeField field, Word.Application word)  
 		{
-			// Field codes are compared by substring against "MERGEFIELD  {key}" with two spaces. A
-			// key that is a prefix of another, for example "Name" and "NameFull", matches the
-			// first one the dictionary yields.
+			// Field codes are searched for "MERGEFIELD  {key}" with two spaces, the name followed by
+			// white space or the end of the code, so "Name" does not match "NameFull".
 			if(field.Code == null) return;
 			if(string.IsNullOrEmpty(field.Code.Text)) return;
 			foreach(string key in dictionary.Keys)
 			{
 				string pattern = String.Format(MSWordConst.MERGEFIELD_PATTERN_0, key);
-				if(field.Code.Text.IndexOf(pattern) > -1)
+				if(IsFieldNameMatch(field.Code.Text, pattern))
 				{
 					string	value = dictionary[key];
 					// A null or empty value removes the field instead of leaving it in the
@@ -310,6 +309,18 @@ namespace Ralvidor.MSOInterop
 				
 			}
 		}
+		private static bool IsFieldNameMatch(string code, string pattern)
+		{
+			int index = code.IndexOf(pattern);
+			while(index > -1)
+			{
+				int end = index + pattern.Length;
+				if(end == code.Length || char.IsWhiteSpace(code[end]))
+					return true;
+				index = code.IndexOf(pattern, index + 1);
+			}
+			return false;
+		}
 		private static void InsertText(Word.MailMergeField field, Word.Application word, string text)
 		{
 			field.Select();
@@ -336,7 +347,7 @@ namespace Ralvidor.MSOInterop
 			foreach(string key in dictionary.Keys)
 			{
 				string pattern = String.Format(MSWordConst.MERGEFIELD_PATTERN_0, key);
-				if(field.Code.Text.IndexOf(pattern) > -1)
+				if(IsFieldNameMatch(field.Code.Text, pattern))
 				{
 					string	value = dictionary[key];
 					if(string.IsNullOrEmpty(value))
