@@ -56,5 +56,27 @@ namespace Program.Tests.MSOInterop
       Assert.Null(Call(service, "CreateMergeDictionary", new NotMergeable { Patient = "x" }));
       Directory.Delete(dir, true);
     }
+
+    // A key that begins another field's name (PATIENT_FULLNAME, PATIENT_FULLNAME_LATIN) fills only its own field,
+    // in the records program's DocumentManager as in the service.
+    [Fact]
+    public void AKeyFillsOnlyTheFieldOfItsWholeName()
+    {
+      string file = Path.Combine(Path.GetTempPath(), "mailmerge-" + Guid.NewGuid().ToString("N") + ".rtf");
+      var dictionary = new Dictionary<string, string> { { "PATIENT_FULLNAME", "Ivanov I." } };
+      foreach (bool service in new[] { false, true })
+      {
+        File.WriteAllText(file, "{MERGEFIELD  PATIENT_FULLNAME_LATIN} {MERGEFIELD  PATIENT_FULLNAME}");
+        var word = new ApplicationClass();
+        var document = (Document)Call(new MSWordInteropService(), "GetWordDocument", file, word, "", true);
+        if (service)
+          Call(new MSWordInteropService(), "DoReplaceMailMergeField", dictionary, document, word);
+        else
+          typeof(TaldaNor.Common.Managers.DocumentManager).GetMethod("DoReplaceMailMergeField", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { dictionary, document, word });
+        document.Save();
+        Assert.Equal("{MERGEFIELD  PATIENT_FULLNAME_LATIN} Ivanov I.", File.ReadAllText(file));
+      }
+      File.Delete(file);
+    }
   }
 }
