@@ -37,6 +37,11 @@ namespace Program.Tests.MediaCapture
       Assert.Equal(MediaFileErrorCode.FileLoadError, player.ErrorCode);
       Assert.Equal(PlayerState.Closed, player.State);
       Assert.False(player.Valid);
+
+      // The volume the file was selected with is the one it opens at.
+      Assert.True(player.SelectFile(sound, -1, false, true, 0.5f));
+      player.OpenSelected();
+      Assert.Equal(0.5f, player.Volume);
     }
 
     [Fact]
