@@ -40,6 +40,25 @@ namespace Program.Tests.Plugins
       }
     }
 
+    // A WinEEG that does not start is told by its name, its cause kept, and leaves no instance running.
+    [Fact]
+    public void AFailedStartIsToldAndLeavesNoInstance()
+    {
+      using (var run = new PluginRun("WINEEG.exe"))
+      {
+        File.WriteAllText(Path.Combine(run.Dir, "WINEEG.exe"), "not a program");
+        run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\Path", "EegEvokedPath", run.Dir);
+        run.SetValue(Registry.CurrentUser, @"Software\Ralvidor\DataBase", "Fields", null);
+        IDynamicModule module = new WinEEGModule();
+        Assert.True(module.Plug(run));
+
+        var error = Assert.Throws<Exception>(() => module.Execute(ExecuteCommand.OpenExamination, Guid.NewGuid(), "exam1.eeg"));
+        Assert.Equal("WINEEG Error!", error.Message);
+        Assert.NotNull(error.InnerException);
+        Assert.False((bool)module.DoVerb(VerboseCommand.IsAnyAppInstanceValid));
+      }
+    }
+
     static byte[] Field(Encoding encoding, string text, int length)
     {
       var bytes = new byte[length];
