@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Ralvidor.EEG9;
+using Ralvidor.EEG9.Controls.HeadControl_;
 using Xunit;
 
 namespace Program.Tests.EEGStudio
@@ -999,6 +1000,49 @@ namespace Program.Tests.EEGStudio
       });
       var sets = (IEnumerable<Ralvidor.CommonData.BandSet>)T("Program").GetField("BandSetList", All).GetValue(null);
       Assert.Equal(Ralvidor.CommonData.ColumnEnabledState.Unused, sets.Single(set => !set.IsService).Entries.Single().EnabledState);
+    }
+
+    // A fault mended: a message box link's auto click, set again, clicks once (the first timer went
+    // on ticking, and clicked the link every 250 ms).
+    [Fact]
+    public void AnAutoClickSetAgainClicksOnce()
+    {
+      int clicks = 0;
+      using (var link = new Ralvidor.EEG9.Controls.WideButton { MainText = "Restart ({0})" })
+      {
+        link.Click += delegate { clicks++; };
+        link.SetAutoClickInterval(250);
+        link.SetAutoClickInterval(250);
+        for (DateTime end = DateTime.Now.AddSeconds(1.5); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+          Application.DoEvents();
+      }
+      Assert.Equal(1, clicks);
+    }
+
+    // A fault mended: a built-in (service) montage or pair on the head is at the service level, not
+    // editable (the page's edit mode overwrote the level, so the head took edits of a built-in item).
+    [Fact]
+    public void AServiceItemOnTheHeadIsAtTheServiceLevel()
+    {
+      var item = new Ralvidor.CommonData.LibraryItem();
+      item.Parameters.ServiceID = "standard";
+      using (var head = new HeadControl(HeadActiveMode.Connections, null, false))
+      {
+        head.UdpateInteractionLevel(item, Ralvidor.EEG9.GridEditor.GridEditMode.All);
+        Assert.Equal(HeadInteractionLevel.Service, head.InteractionLevel);
+      }
+    }
+
+    // A fault mended: the media switcher keeps a presenter's sound off where its flags let it be off
+    // (the off entry was offered only where forbidden, so the stored off mode became the default list).
+    [Fact]
+    public void TheMediaSwitcherKeepsAPresentersSoundOff()
+    {
+      var pars = new Ralvidor.CommonData.PresenterParametersCommon();
+      pars.AudioPlayList.Mode = Ralvidor.CommonData.PresenterPlayListCustomizationMode.NoData;
+      using (var switcher = new Ralvidor.EEG9.Controls.PresenterMediaSwitcherControl())
+        switcher.Setup(Ralvidor.CommonData.BioFeedbackPresenterType.BFPT_MEDIA_SWITCHER, pars, true, true);
+      Assert.Equal(Ralvidor.CommonData.PresenterPlayListCustomizationMode.NoData, pars.AudioPlayList.Mode);
     }
   }
 }
