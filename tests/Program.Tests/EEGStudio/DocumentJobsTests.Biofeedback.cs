@@ -508,6 +508,23 @@ namespace Program.Tests.EEGStudio
       Assert.True(focused.PreProcessMessage(ref key));
     }
 
+    // The job: a presenter's picture list checked again in its valid stage (its settings taken again, its
+    // container linked) keeps the picture shown; its timer moves on (each check loaded the next picture).
+    [Fact]
+    public void APictureListCheckedAgainKeepsItsPicture()
+    {
+      object switcher = Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.BioFeedback.MediaPictureSwitcher", true), Any, null, new object[] { null, false }, null);
+      Call(switcher, "SetFileList", new FilePlayListParameters(Ralvidor.CommonData.PlayList.PlayListType.Picture) { Mode = PresenterPlayListCustomizationMode.AutomaticBackground });
+      var list = new Ralvidor.CommonData.PlayList.FilePlayList();
+      list.Entries.AddRange(new[] { "a.png", "b.png", "c.png" }.Select(f => new Ralvidor.CommonData.PlayList.FilePlayListElement(f)));
+      ((FilePlayListParameters)Call(switcher, "playListPars")).CustomPlayList_ = list;
+      object valid = Enum.Parse(Studio.GetType("Ralvidor.EEG9.BioFeedback.PresenterStageCondition", true), "Valid");
+      Call(switcher, "CheckStageConditions", valid, true, false);
+      Call(switcher, "CheckStageConditions", valid, true, false);
+      Call(switcher, "Destroy");
+      Assert.Equal(1, (int)Call(switcher, "CurrentMediaFileIndex"));
+    }
+
     // The job: the biofeedback report of the wizard's new document, not yet kept in a file (nothing
     // recorded), past its options dialog, says why it has nothing to report (it returned unsaid).
     [Fact]
