@@ -272,6 +272,28 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(FormulaItemRole.Positive, formula.Items.Single().Role);
     }
 
+    // The job (-sim -newb, the EEG simulator): the only band of a copy's formula unticked, the page's error
+    // list names the formula's lack of a band in use (the grid's code 8192; the click, on the grid's Active
+    // column, refreshed nothing, and the refresh took the error list's flag for the picture's).
+    [Fact]
+    public void AFormulasOnlyBandUntickedListsItsError()
+    {
+      var codes = new List<uint>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        var grid = (DataGridView)Call(page, "dgvFormulaItems");
+        grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Using").Index, 0];
+        System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+        var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+        foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+          typeof(DataGridView).GetMethod(step, Any).Invoke(grid, new object[] { click });
+        codes.AddRange(((System.Collections.IEnumerable)Call(Call(page, "listBoxErrors"), "Items")).Cast<object>().Select(e => (uint)Call(e, "ErrorCode")));
+      });
+      Assert.Contains(8192u, codes);
+    }
+
     // The job: a presenter's playlist dialog heads its files' names with their text (the grid's file name
     // kind, FileName, had no name code and no column was made: the grid held its check boxes alone).
     [Fact]
