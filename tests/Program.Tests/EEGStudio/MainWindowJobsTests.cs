@@ -1044,5 +1044,22 @@ namespace Program.Tests.EEGStudio
         switcher.Setup(Ralvidor.CommonData.BioFeedbackPresenterType.BFPT_MEDIA_SWITCHER, pars, true, true);
       Assert.Equal(Ralvidor.CommonData.PresenterPlayListCustomizationMode.NoData, pars.AudioPlayList.Mode);
     }
+
+    // The job: an address typed out of range into the device address dialog (the hardware page's
+    // manual device) is refused by OK, its warning shown (the dialog closed with OK on the address).
+    [Fact]
+    public void AnAddressOutOfRangeKeepsTheAddressDialogWithItsWarning()
+    {
+      using (var dlg = new AddressDlg())
+      {
+        dlg.Setup(new Ralvidor.Parameters.NetworkParameters { LastManualLANDeviceAddress = "192.168.1.1" }, AddressDialogOptions.IPSettingsEnabled, null);
+        dlg.Show();
+        ((Control)OnPage(dlg, "textBoxAddress")).Text = "192.168.001.300";
+        dlg.GetType().GetMethod("OKButton_Click", All).Invoke(dlg, new object[] { null, EventArgs.Empty });
+        Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
+        Assert.True(((Control)OnPage(dlg, "labelIPWarning")).Visible);
+      }
+    }
+
   }
 }
