@@ -1061,5 +1061,15 @@ namespace Program.Tests.EEGStudio
       }
     }
 
+    // The job behind the background tasks (the configuration's copy at the start, the update check): a
+    // task that fails hands its failure to EndTask's caller (it was lost, the caller went on as if done).
+    [Fact]
+    public void ABackgroundTasksFailureReachesItsCaller()
+    {
+      var launcher = new BackgroundTaskLauncherEx();
+      launcher.SetTask(() => { throw new IOException("disk full"); });
+      launcher.BeginTask();
+      Assert.Equal("disk full", Assert.Throws<IOException>(() => launcher.EndTask()).Message);
+    }
   }
 }
