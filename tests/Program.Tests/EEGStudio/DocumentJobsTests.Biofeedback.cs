@@ -502,6 +502,17 @@ namespace Program.Tests.EEGStudio
       Assert.True((bool)Call(dock, "IsShowed", presentation));
       object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
       Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
+
+      // The control panel's manual calibration, once calibrated: the upper bound's increase button
+      // raises it a step (a twentieth of the range) and its decrease button lowers it.
+      object panel = Call(dock, "GetContent", Enum.Parse(content, "BFBControlPanel"), false);
+      var adjust = (Ralvidor.CommonData.Biofeedback.BiofeedbackAdjustParameters)Call(Call(Call(bfb, "BoundSession"), "BFBParameters"), "Adjust");
+      adjust.SetCalibrationBounds(6f, 14f);
+      Call(bfb, "set_AutoCal_State", Enum.Parse(Studio.GetType("Ralvidor.EEG9.Managers.BFBCalibrationState"), "OK"));
+      Call(panel, "buttonCalManualAdjust_Click", Call(panel, "buttonCalHighInc"), EventArgs.Empty);
+      Assert.Equal(14.4f, adjust.CalibrationValueHigh, 3);
+      Call(panel, "buttonCalManualAdjust_Click", Call(panel, "buttonCalLowDec"), EventArgs.Empty);
+      Assert.Equal(5.58f, adjust.CalibrationValueLow, 3);
     }
 
     // The job: a document not of a biofeedback examination (an EDF record's) offers no presentation
