@@ -515,6 +515,37 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(5.58f, adjust.CalibrationValueLow, 3);
     }
 
+    // The job: a scenario added in the scenario settings under a name with a slash is written on
+    // Apply, to a file of its own in the scenarios' folder (the slash made a file name of a missing
+    // folder); renamed after that Apply it stays in that file, and deleted its file goes on the next.
+    [Fact]
+    public void ANewScenarioNamedWithASlashIsWrittenRenamedAndDeletedAgain()
+    {
+      Call(form, "CloseGARLARADocument");
+      object options = Call(Studio.GetType("Ralvidor.EEG9.Program"), "GetEmptyDefaultOptions", SessionExaminationMode.Biofeedback);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", options, null)));
+      string folder = System.IO.Directory.CreateDirectory(Ralvidor.Parameters.PathParameters.ScenarioProgsPath).FullName;
+      Func<string[]> files = () => System.IO.Directory.GetFiles(folder, "Alpha_Beta_*.xml").Concat(System.IO.Directory.GetFiles(folder, "Gamma_*.xml")).ToArray();
+      string[] written = null, renamed = null, left = null;
+      MainWindowJobsTests.WhileShown("BiofeedbackScenarioEditForm", dlg => MainWindowJobsTests.WhileShown("MessageBoxForm", box => { }, () =>
+      {
+        Call(dlg, "buttonAddScenario_Click", null, EventArgs.Empty);
+        var name = (Control)Call(dlg, "textBoxName");
+        name.Text = "Alpha/Beta";
+        Call(dlg, "SavePrograms");
+        written = files();
+        name.Text = "Gamma";
+        Call(dlg, "SavePrograms");
+        renamed = files();
+        Call(dlg, "buttonDeleteScenario_Click", null, EventArgs.Empty);
+        Call(dlg, "SavePrograms");
+        left = files();
+      }), () => Call(Call(form, "BFBMan"), "ShowScenarioSettingsForm"));
+      Assert.Single(written);
+      Assert.Equal(written, renamed);
+      Assert.Empty(left);
+    }
+
     // The job: a document not of a biofeedback examination (an EDF record's) offers no presentation
     // panel, as the first commit's control panel offers its commands for a biofeedback session only
     // (the panel's scenario settings, on there, ended the program: their form reads the manager's session).
