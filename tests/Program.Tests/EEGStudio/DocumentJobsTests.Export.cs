@@ -61,6 +61,12 @@ namespace Program.Tests.EEGStudio
       Assert.InRange(end - edge, span - 3, span + 3);
       var sprites = view.Renderer.SpriteList;
       Assert.Contains(sprites, s => s.Occurrence_Link != null && s.Occurrence_Link.Text == "flash");
+      // Each exported image is an instance of its own: a second file has another SOP Instance UID (0008,0018).
+      Func<byte[], int> uidAt = f => Enumerable.Range(132, f.Length - 140).First(i => f[i] == 8 && f[i + 1] == 0 && f[i + 2] == 0x18 && f[i + 3] == 0);
+      Func<byte[], string> instanceUid = f => System.Text.Encoding.ASCII.GetString(f, uidAt(f) + 8, BitConverter.ToUInt16(f, uidAt(f) + 6));
+      par.FullFileName = Path.Combine(dir, "out", "rec2.dcm");
+      Assert.True(ExportManager.StartExport(doc, session, par, new List<Occurrence> { wholeRecord }, ExternalApplicationMode.None), "export");
+      Assert.NotEqual(instanceUid(file), instanceUid(File.ReadAllBytes(par.FullFileName)));
     }
 
     // The job: Export on a new document, not yet kept in a file, opens the wizard with no file named.
