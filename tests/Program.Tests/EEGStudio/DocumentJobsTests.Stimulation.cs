@@ -65,6 +65,35 @@ namespace Program.Tests.EEGStudio
       finally { StopInput(); }
     }
 
+    // The job: a looped flash program whose entries are all switched off, started during a recording,
+    // finds none to run and stops after one pass over them (it went round them for ever, the interface hung).
+    [Fact]
+    public void ALoopedProgramWithNoEntryOnStopsAtItsStart()
+    {
+      Call(Studio.GetType("Ralvidor.EEG9.Program"), "InitLibraries");
+      object lib = Call(Studio.GetType("Ralvidor.EEG9.Program"), "FlashStimProgList");
+      Call(lib, "GetServiceItem", "manual", true, false, true, AddItemFlags.None);
+      Config.Data.InputDefPar.AuxDevDesc = new List<DeviceDescription> { Simulator(HardwareClassID.FLASH) };
+      RecordNewDocument();
+      ClickGalleryItem("FlashStimProgramGallerySource", item => ((GalleryValue<FlashStimProgram>)item).Value.Parameters.ServiceID == "manual");
+      var program = (FlashStimProgram)Call(lib, "ActiveItem");
+      var on = program.Entries.Where(e => e.Enabled).ToList();
+      bool loop = program.Loop;
+      try
+      {
+        program.Loop = true;
+        on.ForEach(e => e.Enabled = false);
+        Controller["FLASHSTART"].Execute();
+        Assert.Equal(StimulationState.Off, Call(Call(Studio.GetType("Ralvidor.EEG9.Program"), "DeviceController"), "StimState"));
+      }
+      finally
+      {
+        program.Loop = loop;
+        on.ForEach(e => e.Enabled = true);
+        StopInput();
+      }
+    }
+
     // The job: the stimulation's start commands run only for their auxiliary device, as its keys start
     // them: FLASHSTART for the photic stimulator, AUDIOSTART for the sound one.
     [Fact]
