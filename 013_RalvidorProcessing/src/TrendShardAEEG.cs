@@ -455,9 +455,13 @@ namespace Ralvidor.Processing
 							int Step=SourceSamplingFrequency/TargetSamplingFrequency;
 
 							// Decimation keeps every Step-th sample without prior low-pass
-							// filtering; a remainder is dropped, e.g. 7 samples with Step 2 give
-							// 3.
+							// filtering; a remainder is dropped unless no sample would be left,
+							// e.g. 7 samples with Step 2 give 3.
 							TargetBankLength=FirBankLength/Step;
+							if (TargetBankLength==0 && FirBankLength>0)
+							{
+								TargetBankLength=1;
+							}
 							
 							FirProcessingBank=new double[TargetBankLength];
 							int j=0;
@@ -486,8 +490,8 @@ namespace Ralvidor.Processing
 								this.flt.ProcessDataFIR(FirProcessingBank,ChDetect.firdelayline,0,TargetBankLength);
 								this.flt.Envelope.ProcessData(FirProcessingBank,ChDetect.envhistory,0,TargetBankLength);
 
-								double max=FirProcessingBank[0];
-								double min=FirProcessingBank[0];
+								double max=Math.Max(FirProcessingBank[0],0);
+								double min=Math.Max(FirProcessingBank[0],0);
 
 								List<double> bankSorted=new List<double>();
 
@@ -496,8 +500,7 @@ namespace Ralvidor.Processing
 									double x=FirProcessingBank[i];
 
 									// Negative envelope values are clamped to zero before the min
-									// and max. min and max start from the raw first sample, so a
-									// negative first sample still becomes the minimum.
+									// and max. min and max start from the clamped first sample.
 									if (x<0)
 									{
 										x=0;
@@ -522,13 +525,16 @@ namespace Ralvidor.Processing
 								bankSorted.Sort();
 
 								// The lane holds this channel's min and max; the channel values
-								// are summed into the bank elements below.
+								// are averaged into the bank elements below.
 								wr.rdata[0]=(float)min;
 								wr.rdata[1]=(float)max;
 
 							}
 							catch (Exception)
 							{
+								// A failed lane is marked, and left out of the bank's values below.
+								wr.rdata[0]=float.NaN;
+								wr.rdata[1]=float.NaN;
 							}
 						}
 						else
@@ -598,7 +604,7 @@ namespace Ralvidor.Processing
 											{
 												ShredderLane lane=this.shredder.GetLane(wr.ProcessorIndex);
 
-												if (lane!=null)
+												if (lane!=null && !float.IsNaN(lane.rdata[0]))
 												{
 													for (int j=0;j<this.ResultDataPortionLength;j++)
 													{
@@ -610,14 +616,13 @@ namespace Ralvidor.Processing
 											}
 										}
 
-										// Values are summed over the valid channels, not averaged;
-										// with no valid channel the element keeps its initial
-										// values.
+										// Values are averaged over the valid channels; with no
+										// valid channel the element keeps its initial values.
 										if (CumulativeChannelCount>0)
 										{
 											for (int j=0;j<element.Values.Length;j++)
 											{
-												element.Values[j]=cumulativeData[j];
+												element.Values[j]=cumulativeData[j]/CumulativeChannelCount;
 											}
 										}
 									}

@@ -272,6 +272,28 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(FormulaItemRole.Positive, formula.Items.Single().Role);
     }
 
+    // The job (-sim -newb, the EEG simulator): the only band of a copy's formula unticked, the page's error
+    // list names the formula's lack of a band in use (the grid's code 8192; the click, on the grid's Active
+    // column, refreshed nothing, and the refresh took the error list's flag for the picture's).
+    [Fact]
+    public void AFormulasOnlyBandUntickedListsItsError()
+    {
+      var codes = new List<uint>();
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00001", dlg =>
+      {
+        object page = Call(dlg, "CurrentPage");
+        ((Elegant.Ui.Button)Call(page, "buttonCopyProtocol")).PerformClick();
+        var grid = (DataGridView)Call(page, "dgvFormulaItems");
+        grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Using").Index, 0];
+        System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(grid.CurrentCell.ColumnIndex, 0, false);
+        var click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+        foreach (string step in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+          typeof(DataGridView).GetMethod(step, Any).Invoke(grid, new object[] { click });
+        codes.AddRange(((System.Collections.IEnumerable)Call(Call(page, "listBoxErrors"), "Items")).Cast<object>().Select(e => (uint)Call(e, "ErrorCode")));
+      });
+      Assert.Contains(8192u, codes);
+    }
+
     // The job: a presenter's playlist dialog heads its files' names with their text (the grid's file name
     // kind, FileName, had no name code and no column was made: the grid held its check boxes alone).
     [Fact]
@@ -480,6 +502,48 @@ namespace Program.Tests.EEGStudio
       Assert.True((bool)Call(dock, "IsShowed", presentation));
       object strip = Call(Call(presentation, "presenterCon"), "ErrorControl");
       Assert.Equal(Strings.MeasureDlg_State_Restricted, ((Control)Call(strip, "labelMessage")).Text);
+
+      // The control panel's manual calibration, once calibrated: the upper bound's increase button
+      // raises it a step (a twentieth of the range) and its decrease button lowers it.
+      object panel = Call(dock, "GetContent", Enum.Parse(content, "BFBControlPanel"), false);
+      var adjust = (Ralvidor.CommonData.Biofeedback.BiofeedbackAdjustParameters)Call(Call(Call(bfb, "BoundSession"), "BFBParameters"), "Adjust");
+      adjust.SetCalibrationBounds(6f, 14f);
+      Call(bfb, "set_AutoCal_State", Enum.Parse(Studio.GetType("Ralvidor.EEG9.Managers.BFBCalibrationState"), "OK"));
+      Call(panel, "buttonCalManualAdjust_Click", Call(panel, "buttonCalHighInc"), EventArgs.Empty);
+      Assert.Equal(14.4f, adjust.CalibrationValueHigh, 3);
+      Call(panel, "buttonCalManualAdjust_Click", Call(panel, "buttonCalLowDec"), EventArgs.Empty);
+      Assert.Equal(5.58f, adjust.CalibrationValueLow, 3);
+    }
+
+    // The job: a scenario added in the scenario settings under a name with a slash is written on
+    // Apply, to a file of its own in the scenarios' folder (the slash made a file name of a missing
+    // folder); renamed after that Apply it stays in that file, and deleted its file goes on the next.
+    [Fact]
+    public void ANewScenarioNamedWithASlashIsWrittenRenamedAndDeletedAgain()
+    {
+      Call(form, "CloseGARLARADocument");
+      object options = Call(Studio.GetType("Ralvidor.EEG9.Program"), "GetEmptyDefaultOptions", SessionExaminationMode.Biofeedback);
+      MainWindowJobsTests.WhileShown("MBox", box => { }, () => Assert.True((bool)Call(form, "CreateAndOpenGARLARADocument", options, null)));
+      string folder = System.IO.Directory.CreateDirectory(Ralvidor.Parameters.PathParameters.ScenarioProgsPath).FullName;
+      Func<string[]> files = () => System.IO.Directory.GetFiles(folder, "Alpha_Beta_*.xml").Concat(System.IO.Directory.GetFiles(folder, "Gamma_*.xml")).ToArray();
+      string[] written = null, renamed = null, left = null;
+      MainWindowJobsTests.WhileShown("BiofeedbackScenarioEditForm", dlg => MainWindowJobsTests.WhileShown("MessageBoxForm", box => { }, () =>
+      {
+        Call(dlg, "buttonAddScenario_Click", null, EventArgs.Empty);
+        var name = (Control)Call(dlg, "textBoxName");
+        name.Text = "Alpha/Beta";
+        Call(dlg, "SavePrograms");
+        written = files();
+        name.Text = "Gamma";
+        Call(dlg, "SavePrograms");
+        renamed = files();
+        Call(dlg, "buttonDeleteScenario_Click", null, EventArgs.Empty);
+        Call(dlg, "SavePrograms");
+        left = files();
+      }), () => Call(Call(form, "BFBMan"), "ShowScenarioSettingsForm"));
+      Assert.Single(written);
+      Assert.Equal(written, renamed);
+      Assert.Empty(left);
     }
 
     // The job: a document not of a biofeedback examination (an EDF record's) offers no presentation
@@ -506,6 +570,23 @@ namespace Program.Tests.EEGStudio
       Control focused = bar.Controls[0];
       var key = Message.Create(focused.Handle, 0x100, (IntPtr)(int)Keys.Escape, (IntPtr)1);
       Assert.True(focused.PreProcessMessage(ref key));
+    }
+
+    // The job: a presenter's picture list checked again in its valid stage (its settings taken again, its
+    // container linked) keeps the picture shown; its timer moves on (each check loaded the next picture).
+    [Fact]
+    public void APictureListCheckedAgainKeepsItsPicture()
+    {
+      object switcher = Activator.CreateInstance(Studio.GetType("Ralvidor.EEG9.BioFeedback.MediaPictureSwitcher", true), Any, null, new object[] { null, false }, null);
+      Call(switcher, "SetFileList", new FilePlayListParameters(Ralvidor.CommonData.PlayList.PlayListType.Picture) { Mode = PresenterPlayListCustomizationMode.AutomaticBackground });
+      var list = new Ralvidor.CommonData.PlayList.FilePlayList();
+      list.Entries.AddRange(new[] { "a.png", "b.png", "c.png" }.Select(f => new Ralvidor.CommonData.PlayList.FilePlayListElement(f)));
+      ((FilePlayListParameters)Call(switcher, "playListPars")).CustomPlayList_ = list;
+      object valid = Enum.Parse(Studio.GetType("Ralvidor.EEG9.BioFeedback.PresenterStageCondition", true), "Valid");
+      Call(switcher, "CheckStageConditions", valid, true, false);
+      Call(switcher, "CheckStageConditions", valid, true, false);
+      Call(switcher, "Destroy");
+      Assert.Equal(1, (int)Call(switcher, "CurrentMediaFileIndex"));
     }
 
     // The job: the biofeedback report of the wizard's new document, not yet kept in a file (nothing

@@ -82,6 +82,64 @@ namespace Program.Tests.Processing
       Assert.Equal(256, values.Length);
       Assert.Equal(20, Array.IndexOf(values, values.Max()));
     }
+    // The same with the spectrum settings' rectangular window (the same as none): the samples go
+    // to the FFT as they are, and the peak, scaled by the window's sum, is the sine's amplitude.
+    [Fact]
+    public void SpectrumTrendWithRectangularWindowPeaksAtTheSine()
+    {
+      int ticks = Rate * 8;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100 * Math.Sin(2 * Math.PI * 10 * t / Rate), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.Spectrum);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true, KindPars = new TrendKindParameters { Kind = kind } };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { new TrendSpectrumCalculationParameters(new TrendKind(TrendBaseDataType.AutoSpectrum)) { WindowType = FFTWindowType.Rect } };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      var values = ((DataElementArray)((DataBankTracedElements)trends.Banks.GetCompatibleDataBank(slot, false)).GetDataElement(3)).Values;
+      Assert.Equal(20, Array.IndexOf(values, values.Max()));
+      Assert.InRange(values.Max(), 95, 105);
+    }
+    // The job: an amplitude chaser's track of a lead (unsmoothed: no delay line) marks the span
+    // where the lead stands above the track's upper threshold: 300 over the second second, 100
+    // elsewhere, against the thresholds 50 and 200.
+    [Fact]
+    public void AmpChaserMarksTheSpanAboveItsUpperThreshold()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : (t / Rate == 1 ? 300 : 100), UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.AmpChaser);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var pars = new TrendAmpChaserCalculationParameters(kind);
+      pars.Channels.Items.Add(new Ralvidor.CommonData.Trends.AmpChaseTrackParameters { UID = UID.O1, LowerMax = 50, UpperMin = 200 });
+      parameters.ConfigPars.TrendCalcParList = new List<TrendCalculationParameters> { pars };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      DataBankOccurrence bank = null;
+      foreach (DataBankGeneric b in trends.Banks) bank = b as DataBankOccurrence ?? bank;
+      var cluster = bank.OccList.Single().Tail.Clusters.Items.Single();
+      Assert.Equal(Rate, cluster.ExpandedOffsetStart);
+      Assert.Equal(2 * Rate, cluster.ExpandedOffsetStop);
+    }
+    // A biofeedback trend of a record that holds no biofeedback session is calculated too, its
+    // bank traced to the record's end.
+    [Fact]
+    public void BiofeedbackTrendOfARecordWithoutBiofeedbackIsCalculated()
+    {
+      int ticks = Rate * 4;
+      var session = MakeSession(ticks, (t, l) => l == 1 ? 0 : 100, UID.O1, UID.Oz);
+      var kind = new TrendKind(TrendBaseDataType.BFB);
+      var slot = new TrendSlotLayout(kind) { ActivePrimaryUID = UID.O1, ActiveSecondaryUID = UID.Oz, RequiresRecalculation = true };
+      var parameters = new TrendArrayCalcParameters { TrendSlotList = new List<TrendSlotLayout> { slot }, ConfigPars = new DashboardConfigParameters() };
+      var trends = new TrendShardArrayCalculator(session, parameters, GlobalTrendCalculatorMode.Standard, false) { CalculateSecondsMin = 1 };
+      Assert.NotNull(trends.CreateTrendCalculationStructure(session.View, null, true));
+      Run(trends, ticks);
+      DataBankTracedElements bank = null;
+      foreach (DataBankGeneric b in trends.Banks) bank = b as DataBankTracedElements ?? bank;
+      Assert.True(bank.DataElementCount > 0);
+    }
     // A dashboard kind (Shredder2) is traced under its base type plus modification, the key the
     // biofeedback manager looks a tracer up by, and is calculated with no message box.
     [Fact]

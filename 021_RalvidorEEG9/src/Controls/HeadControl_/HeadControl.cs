@@ -67,8 +67,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             {
                 InteractionLevel = HeadInteractionLevel.Service;
             }
-
-            if ((EditMode & GridEditMode.Head) > 0)
+            else if ((EditMode & GridEditMode.Head) > 0)
             {
                 InteractionLevel = HeadInteractionLevel.Full;
             }
@@ -724,11 +723,11 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                         // the head picture.
                         HeadRCorrected = fHeadRadiusCorrect * (rect.Width / 2);
                     }
-                    if (rect.pHeight == 1)
+                    if (rect != null && rect.pHeight == 1)
                     {
                         ElectrodeLayout.Arrange.SetStandardElectrodeSize(rect.Height);
                     }
-                    else if (rect.pWidth == 1)
+                    else if (rect != null && rect.pWidth == 1)
                     {
                         ElectrodeLayout.Arrange.SetStandardElectrodeSize(rect.Width);
                     }
@@ -1140,7 +1139,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             // IncreasingWidth.
             ClearVisibleUIDItems();
             ElectrodeLayout.Arrange.Reset();
-            StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat();
+            using (StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat())
             if (uiditems != null)
             {
                 foreach (UIDItem uiditem in uiditems)
@@ -1656,6 +1655,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     if (ElectrodeLayout.Arrange.PureEEGDetected)
                 {
                     HeadElectrodeLayoutRect rect = ElectrodeLayout.GetLayoutRect(section.SectionType);
+                    if (rect == null)
+                    {
+                        return false;
+                    }
 
                     float rectWidth = rect.pWidth;
                     float xPos_EKG2i = 0.02f;
@@ -2014,11 +2017,13 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                 using (Graphics g = Graphics.FromImage(b))
                 {
                     g.CompositingMode = CompositingMode.SourceOver;
-                    StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat();
+                    using (StringFormat sf = ElectrodeLayout.Arrange.GetElectodeNameStringFormat())
+                    {
                     sf.Trimming = StringTrimming.None;
                     foreach (UIDItem item in uiditems)
                     {
                         DrawElectrodeLair(g, sf, item);
+                    }
                     }
                 }
             }
@@ -2564,6 +2569,10 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                                 }
                                 if (ActiveMode == HeadActiveMode.Electrodes)
                                 {
+                                    if (item0 != null)
+                                    {
+                                        item0.Tag = (int)pcconn.ActiveCapMode;
+                                    }
                                     if (item1 != null)
                                     {
                                         // Tag carries the cap mode into the cap loop below. Every
@@ -2921,7 +2930,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             g.TextRenderingHint = TextRenderingHint.AntiAlias;
             string status = Text;
 
-            StringFormat sf = new StringFormat();
+            using (StringFormat sf = new StringFormat())
+            {
             sf.Alignment = StringAlignment.Center;
             sf.LineAlignment = StringAlignment.Center;
             sf.FormatFlags = StringFormatFlags.NoFontFallback;
@@ -2944,6 +2954,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                         g.DrawRectangle(p2, rr);
                     }
                 }
+            }
             }
         }
 
@@ -3315,8 +3326,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                                 size.Width;
 
                             addWidth = section.GetXDistForFlexible(item, section.NameMode);
+                            line.IncreasingWidth += addWidth;
                         }
-                        line.IncreasingWidth += addWidth;
 
                     }
                     else if(section.NameMode == NameAlignMode.Lower)
@@ -3328,8 +3339,8 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
 
                             item.Coords.X = centerX + line.IncreasingWidth + 
                                  addWidth/2;
+                            line.IncreasingWidth += addWidth;
                         }
-                        line.IncreasingWidth += addWidth;
 
                     }
                 }
@@ -3534,7 +3545,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
                     }
                 }
             }
-            GraphicsPath drawPath = new GraphicsPath();
+            using (GraphicsPath drawPath = new GraphicsPath())
             using (Pen p = new Pen(Color.LightGray))
             {
 
