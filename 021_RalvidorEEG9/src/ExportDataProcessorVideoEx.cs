@@ -130,8 +130,8 @@ namespace Ralvidor.EEG9
 				// Цикл по всем столбцам (каналов данных и маркерам)
 				foreach (var i in this.ProcessWrappersList)
 				{
-					// Wrappers without a data box produce no column, so rows can have fewer fields
-					// than the header.
+					// Wrappers without a data box produce an empty column, so rows keep the same
+					// fields as the header.
 					UnionDataBox dataBox = i.GetDataBox();
 					if (dataBox != null)
 					{
@@ -163,9 +163,9 @@ namespace Ralvidor.EEG9
 						{
 							sb.Append(dataBox.union.data_float[j].ToString());
 						}
-
-						sb.Append(this.Separator);
 					}
+
+					sb.Append(this.Separator);
 				}
 
 				sb.Append(Environment.NewLine);
@@ -224,13 +224,18 @@ namespace Ralvidor.EEG9
 
 					bmp = eegwindow.GetFrame(Offset, false);
 
-					var imagePath = @"D:\V\a" + Offset + ".bmp";
+					var imagePath = System.IO.Path.Combine(
+						System.IO.Path.GetDirectoryName(this.FileName) ?? string.Empty,
+						System.IO.Path.GetFileNameWithoutExtension(this.FileName) + Offset + ".bmp");
 
 					bmp.Save(imagePath);
-					bmp.Dispose();
 				}
 				finally
 				{
+					if (bmp != null)
+					{
+						bmp.Dispose();
+					}
 					eegwindow.FrameExtractStop();
 					eegwindow.ComplexUpdate(
 						  PlotViewUpdateMode.PvupChannelDataV1
