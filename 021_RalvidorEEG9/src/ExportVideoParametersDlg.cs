@@ -66,7 +66,7 @@ namespace Ralvidor.EEG9
       buttonAddPatInfo.Text = Strings.ExportWizard_VideoParametersDlg_AddPatInfoButton_Text;
 
 
-      groupMuxingProfile.ScreenTip.Text = Strings.ExportWizard_VideoParametersDlg_ExcludePatVideo_Tip;
+      groupMuxingProfile.ScreenTip.Text = Strings.ExportWizard_VideoParametersDlg_groupProfile_Tip;
       textEditHeader.ScreenTip.Text = Strings.ExportWizard_VideoParametersDlg_editCaption_Tip;
       buttonAddPatInfo.ScreenTip.Text = Strings.ExportWizard_VideoParametersDlg_buttonAddPatData_Tip;
       excludeVideoCheckBox.Text = String.Format(Strings.ExportWizard_VideoParametersDlg_ExcludePatVideo_Text, 1);
