@@ -233,6 +233,7 @@ namespace Ralvidor.EEG9 {
 				{
 					g.DrawString(text, gallery.Font, sb, r, sf);
 				}
+				sf.Dispose();
 				textX2X = textX + g.MeasureString(text, gallery.Font).Width;
 			}
 			return textX2X;
@@ -249,7 +250,7 @@ namespace Ralvidor.EEG9 {
 			//create list of controls
 			List<Control> ctrlList = new List<Control>();
 			//add each control to list
-			foreach (Elegant.Ui.Control control in parent.Controls)
+			foreach (Control control in parent.Controls)
 				ctrlList.Add(control);
 			int index = ctrlList.FindIndex(delegate(Control x) {return x == to_replace;});
 			if (index < 0)
@@ -259,7 +260,7 @@ namespace Ralvidor.EEG9 {
 			//remove existing controls
 			parent.Controls.Clear();
 			//add new controls
-			foreach (Elegant.Ui.Control ctrl in ctrlList)
+			foreach (Control ctrl in ctrlList)
 				parent.Controls.Add(ctrl);
 		}
 
@@ -532,6 +533,8 @@ namespace Ralvidor.EEG9 {
 				}
 				// The expression is rebuilt from the lists first, and the combos are then resynced
 				// to it.
+				if (ExpressionColIndex < 0)
+					return;
 				UpdateExpression();
 				UpdateControls();
 
@@ -615,6 +618,7 @@ namespace Ralvidor.EEG9 {
 					if (pc != null && !pc.ExpressionMode && pc.Expr != null && pc.Expr.VariableStr.ToUpper() == VarList[i].VarID.ToUpper())
 					{
 						Found = true;
+						VarList[i].VarID = pc.Expr.VariableStr;
 						VarList[i].Title = pc.Title;
 						VarList[i].CompactTitle = pc.CompactTitle;
 						break;
@@ -993,13 +997,13 @@ namespace Ralvidor.EEG9 {
 		}
 
 		/// <summary>
-		/// Both '.' and ',' become the first character of the current UI culture's decimal
+		/// Both '.' and ',' become the first character of the current culture's decimal
 		/// separator, so either key types a valid decimal point.
 		/// </summary>
 		private void NumericUpDownExt_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			if (e.KeyChar == '.' || e.KeyChar == ',')
-				e.KeyChar = System.Globalization.CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+				e.KeyChar = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
 		}
 
 
