@@ -59,8 +59,8 @@ namespace Ralvidor.EEG9
 		public void SetList(List<FeatureListElementBase> FeatureList, bool RenderEnabled = true)
 		{
 			this.FeatureList = FeatureList;
-			// Setting a null or empty list frees the picture. OnPaint then draws nothing, and the
-			// control keeps its height.
+			// Setting a null or empty list frees the picture. OnPaint then fills the control with the
+			// background colour, and the control keeps its height.
 			if (FeatureList == null || FeatureList.Count == 0)
 			{
 				DestroyShadow();
@@ -73,13 +73,13 @@ namespace Ralvidor.EEG9
 		/// <summary> Можно вызывать SetListItemXXX перед каждым вызовом Render </summary>
 		public void SetListItemTitle(int Index, string Text)
 		{
-			if (Index >= 0 && Index < FeatureList.Count)
+			if (FeatureList != null && Index >= 0 && Index < FeatureList.Count)
 				FeatureList[Index].TitleItem.Text = Text;
 		}
 
 		public void SetListItemValue(int Index, string Text)
 		{
-			if (Index >= 0 && Index < FeatureList.Count)
+			if (FeatureList != null && Index >= 0 && Index < FeatureList.Count)
 				FeatureList[Index].ValueItem.Text = Text;
 		}
 
@@ -229,6 +229,7 @@ namespace Ralvidor.EEG9
 				VisualHeight = (int)Y; // Определение высоты конечной картинки
 				#endregion
 			}
+			sf.Dispose();
 
 			if (VisualHeight > LastHeight)
 				LastHeight = VisualHeight;
@@ -392,7 +393,7 @@ namespace Ralvidor.EEG9
 		public string GetTextPresentation()
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (FeatureListElementBase item in FeatureList)
+			foreach (FeatureListElementBase item in FeatureList ?? new List<FeatureListElementBase>())
 				if (item.AnyTextPresent && !string.IsNullOrEmpty(item.TitleItem.Text))
 				{
 					sb.AppendFormat("{0} {1}", item.TitleItem.Text, item.ValueItem.Text == null ? "-" : item.ValueItem.Text);
@@ -449,6 +450,10 @@ namespace Ralvidor.EEG9
 			if (ShadowBmp != null)
 			{
 				e.Graphics.DrawImageUnscaled(ShadowBmp, 0, 0);
+			}
+			else
+			{
+				e.Graphics.Clear(BackColor);
 			}
 		}
 		#endregion
