@@ -39,40 +39,41 @@ namespace Ralvidor.EEG9
 
             // Cancelling aborts the request, so a pending GetRequestStream or GetResponse throws
             // instead of returning.
-            cancellationToken.Register(delegate {
+            using (cancellationToken.Register(delegate {
 
                 if (request != null)
                 {
                     request.Abort();
                 }
 
-            });
-
-            string requestString = issue.ToXmlString();
-            var bytes = Encoding.UTF8.GetBytes(requestString);
-            // Length is counted in UTF-8 bytes, not characters: a subject holding "é" adds 2
-            // bytes.
-            request.ContentLength = bytes.Length;
-
-            using (var requestStream = request.GetRequestStream())
+            }))
             {
-                requestStream.Write(bytes, 0, bytes.Length);
-            }
+                string requestString = issue.ToXmlString();
+                var bytes = Encoding.UTF8.GetBytes(requestString);
+                // Length is counted in UTF-8 bytes, not characters: a subject holding "é" adds 2
+                // bytes.
+                request.ContentLength = bytes.Length;
 
-            // Error statuses throw from GetResponse; a null body leaves the result null.
-            using (var response = (HttpWebResponse)request.GetResponse())
-            {
-                using (Stream myResponseStream = response.GetResponseStream())
+                using (var requestStream = request.GetRequestStream())
                 {
-                    if (myResponseStream != null)
+                    requestStream.Write(bytes, 0, bytes.Length);
+                }
+
+                // Error statuses throw from GetResponse; a null body leaves the result null.
+                using (var response = (HttpWebResponse)request.GetResponse())
+                {
+                    using (Stream myResponseStream = response.GetResponseStream())
                     {
-                        using (StreamReader myStreamReader = new StreamReader(myResponseStream))
+                        if (myResponseStream != null)
                         {
-                            string retString = myStreamReader.ReadToEnd();
-                            result = Issue.FromXmlString(retString);
-                            if (result != null)
+                            using (StreamReader myStreamReader = new StreamReader(myResponseStream))
                             {
-                                logger.Debug(result.ToString());
+                                string retString = myStreamReader.ReadToEnd();
+                                result = Issue.FromXmlString(retString);
+                                if (result != null)
+                                {
+                                    logger.Debug(result.ToString());
+                                }
                             }
                         }
                     }
