@@ -178,7 +178,7 @@ namespace Ralvidor.EEG9
                     // the whole area under the curve.
                     SmoothPath1.AddLine(0, V + SizingAndSpacing.ScaledPixels(2), 0, (float)(V - magnitudeResponse[0] * V / AmpulitudePadding));
 
-                    for (int i = 1; i < MaxX; i++)
+                    for (int i = 1; i <= MaxX; i++)
                     {
                         ContourPath.AddLine((i - 1) * Ro, (float)(V - magnitudeResponse[i - 1] * V / AmpulitudePadding),
                             i * Ro, (float)(V - magnitudeResponse[i] * V / AmpulitudePadding));
@@ -232,11 +232,13 @@ namespace Ralvidor.EEG9
 
                     // The clip keeps the curve and fill inside the plot. It is reset before the
                     // frame is drawn.
-                    g.Clip = new Region(new Rectangle(0, 0, (int)H, (int)V));
+                    g.SetClip(new Rectangle(0, 0, (int)H, (int)V));
                     SmoothPath1.CloseFigure();
                     g.FillPath(sbSmooth, SmoothPath1);
                     g.DrawPath(ContourGraph, ContourPath);
                     g.ResetClip();
+                    ContourPath.Dispose();
+                    SmoothPath1.Dispose();
 
                     g.DrawRectangle(SmoothGraph2, 0, 0, H - SizingAndSpacing.ScaledPixels(1), V + SizingAndSpacing.ScaledPixels(2));
 
@@ -315,7 +317,7 @@ namespace Ralvidor.EEG9
                         g.DrawString(str3, this.Font, Brushes.SaddleBrown, H / 2 - s3.Width / 2, m);
                     }
 
-                    g.Clip = new Region(new Rectangle(0, 0, (int)H, (int)V));
+                    g.SetClip(new Rectangle(0, 0, (int)H, (int)V));
 
 
                     for (int q = 1; q < FirSpec.Order; q++)
@@ -332,9 +334,10 @@ namespace Ralvidor.EEG9
 
 
                     g.DrawPath(ContourGraph, ContourPath);
+                    ContourPath.Dispose();
                     // The clip is widened by 10 px each side so the frame, which reaches 2 px
                     // below V, stays visible.
-                    g.Clip = new Region(new Rectangle(-10, -10, (int)H + 20, (int)V + 20));
+                    g.SetClip(new Rectangle(-10, -10, (int)H + 20, (int)V + 20));
                     g.DrawRectangle(SmoothGraph2, 0, 0, H - SizingAndSpacing.ScaledPixels(1), V + SizingAndSpacing.ScaledPixels(2));
                 }
             }
@@ -347,7 +350,8 @@ namespace Ralvidor.EEG9
                 // the real origin.
                 g.ResetClip();
                 g.ResetTransform();
-                g.FillRectangle(new SolidBrush(Color.FromArgb(230, Skin.GetPanelBackColor())), 0, 0, E.Width, E.Height);
+                using (SolidBrush sbOverlay = new SolidBrush(Color.FromArgb(230, Skin.GetPanelBackColor())))
+                    g.FillRectangle(sbOverlay, 0, 0, E.Width, E.Height);
                 var sff = new StringFormat() { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, FormatFlags = StringFormatFlags.MeasureTrailingSpaces };
                 string strMessage = String.Format(Strings.FirsOptionsPage_LabelCheck_Text, MasterSamplingFrequency);
                 if (FirSpec != null)
@@ -360,6 +364,7 @@ namespace Ralvidor.EEG9
                 using(Font font = new Font("Segoe UI",9))
                 using (SolidBrush sbRed = new SolidBrush(Color.Red))
                     g.DrawString(strMessage, font, sbRed, this.ClientRectangle, sff);
+                sff.Dispose();
             }
         }
     }
