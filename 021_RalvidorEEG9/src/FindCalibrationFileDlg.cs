@@ -53,6 +53,7 @@ namespace Ralvidor.EEG9
             {
                 this.textBoxPath.Text = dialog1.FileName;
             }
+            dialog1.Dispose();
         }
 
         private void FindCalibrationFileDlg_Load(object sender, EventArgs e)
