@@ -117,6 +117,7 @@ namespace Ralvidor.EEG9
                 form.Close();
             };
             form.ShowDialog();
+            form.Dispose();
             return true;
         }
 
@@ -329,9 +330,12 @@ namespace Ralvidor.EEG9
                         }
                     }
                 }
-                catch (Exception) { }
-                // Reached both when no entry has a matching extension and when opening or
-                // extracting throws, since the catch swallows the exception.
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    return null;
+                }
+                // Reached when no entry has a matching extension.
                 ErrorManager.ProcessError(EEG9ErrorCode.FirmwarePackageUnknownFileInArchive);
                 return null;
             }
