@@ -28,7 +28,7 @@ namespace Ralvidor.EEG9
   /// shows no selected item.
   /// </summary>
   public static int[] StandardOrders =
-    new int[] { 32,64,96, 128, 192, 256, 320,348, 448, 512, 640, 768, 896, 1024 };
+    new int[] { 32,64,96, 128, 192, 256, 320,384, 448, 512, 640, 768, 896, 1024 };
 
    LibraryInterface<FirSpecification> li;
    FilterGraphControl graphControl;
@@ -167,7 +167,15 @@ namespace Ralvidor.EEG9
         },
         c =>
         {
-          c.Value = 0;
+          try
+          {
+            updatingControls = true;
+            c.Value = 0;
+          }
+          finally
+          {
+            updatingControls = false;
+          }           
         },
         (c, i) => i.LowPass = (double)c.Value
       );
