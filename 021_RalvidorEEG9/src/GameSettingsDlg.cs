@@ -172,9 +172,9 @@ namespace Ralvidor.EEG9
             this.sliderPower.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.sliderPower.AutoSize = false;
             this.sliderPower.Id = "802a1a62-acfe-46f1-9566-8d5f46fe6036";
-            // The large change of 1000 is one tenth of this initial Maximum. InitControls later
-            // narrows the range to 0..1000, and LargeChange is not reset there.
-            this.sliderPower.LargeChange = 1000;
+            // The large change of 100 is one tenth of the 0..1000 range that InitControls later
+            // sets, and LargeChange is not reset there.
+            this.sliderPower.LargeChange = 100;
             this.sliderPower.Location = new Point(0xa1, 4);
             this.sliderPower.Margin = new Padding(0, 0, 0, 0);
             this.sliderPower.Maximum = 10000;
@@ -559,7 +559,7 @@ namespace Ralvidor.EEG9
                         sliderVolume.ScreenTip.Text = labelVolumeFactor.ScreenTip.Text = Strings.Biofeedback_SettingsDlg_sliderVolume_Game_Tip;
                 }
                 
-                sliderVolume.ScreenTip.Text = checkBoxMute.Text = Strings.Biofeedback_SettingsDlg_checkButtonMute_Text;
+                checkBoxMute.Text = Strings.Biofeedback_SettingsDlg_checkButtonMute_Text;
                 checkBoxMute.ScreenTip.Text = Strings.Biofeedback_SettingsDlg_checkButtonMute_Tip;
             }
 
