@@ -587,11 +587,11 @@ namespace Ralvidor.EEG9
       finally
       {
         ReleaseGraphics();
-      }
-      // Refresh makes OnPaint copy the updated shadow bitmap to the screen.
-      if (Mode == ContainerProcessMode.Paint)
-      {
-        Refresh();
+        // Refresh makes OnPaint copy the updated shadow bitmap to the screen.
+        if (Mode == ContainerProcessMode.Paint)
+        {
+          Refresh();
+        }
       }
     }
 
