@@ -493,7 +493,7 @@ namespace Ralvidor.EEG9.GridEditor
 
             // The gallery is cleared each time the menu is set up, so no color looks chosen from a
             // previous use.
-            galleryColor.ActiveColor = Color.Empty;
+            if (galleryColor != null) galleryColor.ActiveColor = Color.Empty;
 
             // Localize runs after EditMode is stored, so a derived Localize can depend on it.
             this.Localize();
