@@ -253,9 +253,9 @@ internal class GridContextMenuMontage : GridContextMenuBase
 		buttonSetGroupAsInd.Text = "_Set Group as Individual";
 		buttonSetGroupAsInd.Tag = 2097161;
 		buttonSetGroupAsInd.DefaultSmallImage = Ralvidor.GARLARAView.GroupGlyphResource.GetStandardImage(1048576);
-		// The individual-group button alone goes through menuButtonGroupOperation_Click and so
-		// sends GroupSetExisting with its Tag.
-		buttonSetGroupAsInd.Click += menuButtonGroupOperation_Click;
+		// The individual-group button goes through menuButtonOperation_Click like the other fixed
+		// group buttons, so its Tag is taken as the command.
+		buttonSetGroupAsInd.Click += menuButtonOperation_Click;
 		popupMenuGroups.EndInit();
 	}
 
