@@ -1865,8 +1865,8 @@ namespace Ralvidor.EEG9.GridEditor
         }
 
         /// <summary>
-        /// The highlight and selection use the returned index. The returned row is found by
-        /// indexing SelectedRows with a grid row index, which only matches when that index is 0.
+        /// The highlight and selection use the returned index. The returned row is the grid row at
+        /// that index.
         /// </summary>
         public virtual DataGridViewRow InsertObject(DataGridViewRow selected, T obj)
         {
@@ -1879,9 +1879,9 @@ namespace Ralvidor.EEG9.GridEditor
             if ((Grid.SelectedRows != null) &&
                 (Grid.SelectedRows.Count > 0) &&
                 (Index >= 0) &&
-                (Index < Grid.SelectedRows.Count))
+                (Index < Grid.Rows.Count))
             {
-                return Grid.SelectedRows[Index];
+                return Grid.Rows[Index];
             }
             else
             {
@@ -1912,9 +1912,10 @@ namespace Ralvidor.EEG9.GridEditor
                 try
                 {
                     LockGrid(false);
+                    int Inserted = 0;
                     foreach (T obj in objList)
                     {
-                        if ((selected == null) || (selected.Index == Grid.Rows.Count - 1))
+                        if ((selected == null) || (selected.Index + Inserted == Grid.Rows.Count - 1))
                         {
                             bindingSource.Insert(Grid.Rows.Count, obj);
                             Index = Grid.Rows.Count - 1;
@@ -1922,11 +1923,11 @@ namespace Ralvidor.EEG9.GridEditor
                         else
                         {
                             // selected.Index does not change during the loop, so each object goes
-                            // directly after the selected row and ends up before the objects
-                            // inserted earlier.
-                            Index = selected.Index;
+                            // after the objects inserted earlier behind the selected row.
+                            Index = selected.Index + Inserted;
                             bindingSource.Insert(++Index, obj);
                         }
+                        Inserted++;
                     }
                     ResetSort(true);
                 }
@@ -1949,9 +1950,9 @@ namespace Ralvidor.EEG9.GridEditor
             if ((Grid.SelectedRows != null) &&
                 (Grid.SelectedRows.Count > 0) &&
                 (Index >= 0) &&
-                (Index < Grid.SelectedRows.Count))
+                (Index < Grid.Rows.Count))
             {
-                return Grid.SelectedRows[Index];
+                return Grid.Rows[Index];
             }
             else
             {
