@@ -144,7 +144,8 @@ namespace Ralvidor.EEG9.GridEditor
 
             set
             {
-                if (value != null && !value.GetType().IsAssignableFrom(typeof(DataGridViewFixedListCell)))
+                // DataGridViewComboBoxColumn's constructor sets its plain combo-box cell through this setter.
+                if (value != null && !(value is DataGridViewFixedListCell) && value.GetType() != typeof(DataGridViewComboBoxCell))
                 {
                     throw new InvalidCastException("Must be a DataGridViewFixedListColumn");
                 }
