@@ -42,7 +42,7 @@ internal class GridEditorBindingSource<T> : GridEditorBindingSource, ITypedList 
 		{
 			get
 			{
-				// Holds the type of the wrapped descriptor object, not the element type.
+				// Holds the element type of the wrapped list property.
 				return type;
 			}
 		}
@@ -263,7 +263,9 @@ internal class GridEditorBindingSource<T> : GridEditorBindingSource, ITypedList 
 			int num = MultipleColumnPropertyCount;
 			if (num > 0)
 			{
-				Type type = propertyDescriptor.GetType();
+				Type listType = propertyDescriptor.PropertyType;
+				Type genericList = new[] { listType }.Concat(listType.GetInterfaces()).FirstOrDefault(t => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(IList<>));
+				Type type = listType.HasElementType ? listType.GetElementType() : (genericList != null ? genericList.GetGenericArguments()[0] : typeof(object));
 				for (int i = 0; i < num; i++)
 				{
 					MultipleItemPropertyDescriptor value = new MultipleItemPropertyDescriptor(propertyDescriptor, i, type);
