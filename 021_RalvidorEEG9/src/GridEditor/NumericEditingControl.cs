@@ -16,6 +16,7 @@ namespace Ralvidor.EEG9.GridEditor
              // Validation is turned off so focus can leave the control while the grid commits the
              // value.
              AutoValidate = System.Windows.Forms.AutoValidate.Disable;
+             KeyPress += NumericEditingControl_KeyPress;
         }
 
         protected override bool ProcessDialogKey(Keys keyData)
@@ -35,10 +36,10 @@ namespace Ralvidor.EEG9.GridEditor
 
         private void NumericEditingControl_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Both '.' and ',' become the first character of the current UI culture's decimal
+            // Both '.' and ',' become the first character of the current culture's decimal
             // separator, so either key types a decimal point.
             if (e.KeyChar == '.' || e.KeyChar == ',')
-                e.KeyChar = CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0];
+                e.KeyChar = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0];
         }
 
         #region IDataGridViewEditingControl Members
