@@ -114,13 +114,13 @@ namespace Ralvidor.EEG9.GridEditor
       { e.Graphics.FillRectangle(new SolidBrush(Color.AliceBlue), e.DrawingBounds);
         return;
       }
-      StringFormat format = new StringFormat()
+      using (StringFormat format = new StringFormat()
       {
         Alignment = System.Drawing.StringAlignment.Near,
-        LineAlignment = StringAlignment.Center,
+        LineAlignment = StringAlignment.Near,
         Trimming = StringTrimming.EllipsisCharacter,
         FormatFlags = StringFormatFlags.MeasureTrailingSpaces | StringFormatFlags.NoWrap
-      };
+      })
       using (Font f = new System.Drawing.Font("Segoe UI", 9))
       {
         int padding = 2;
