@@ -398,7 +398,10 @@ namespace Ralvidor.EEG9
 						auxDevicedetect.ProtocolID,
                         auxAddOptions, HardwareType.Secondary, AppSharedData.conf.SysPar);
 					if (auxdevdesclist != null)
+					{
+						if (devdesclist == null) devdesclist = new List<DeviceDescription>();
 						devdesclist.AddRange(auxdevdesclist);
+					}
 				}
 				HardwareIdentifyMode identifyMode = HardwareIdentifyMode.PrimaryBundle | HardwareIdentifyMode.SecondaryBundle;
 				// Both bundles are identified after this scan, unlike the initial population in
@@ -1295,16 +1298,18 @@ namespace Ralvidor.EEG9
 
 		private void ShowWifiSettings(DeviceDescription DevDesc)
 		{
-			WifiSettingsDlg dlg = new WifiSettingsDlg();
-			NetworkParameters netpar = AppSharedData.conf.NetPar;
-			AddressDialogOptions addrdlgoptions = AddressDialogOptions.WifiSettingsVisible;
-			// The dialog opens only if Setup accepts the device. The network parameters are
-			// replaced only on OK.
-			if (dlg.Setup(netpar, addrdlgoptions, DevDesc, "", null, null))
+			using (WifiSettingsDlg dlg = new WifiSettingsDlg())
 			{
-				if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				NetworkParameters netpar = AppSharedData.conf.NetPar;
+				AddressDialogOptions addrdlgoptions = AddressDialogOptions.WifiSettingsVisible;
+				// The dialog opens only if Setup accepts the device. The network parameters are
+				// replaced only on OK.
+				if (dlg.Setup(netpar, addrdlgoptions, DevDesc, "", null, null))
 				{
-					AppSharedData.conf.NetPar = dlg.ResultNetPars;
+					if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					{
+						AppSharedData.conf.NetPar = dlg.ResultNetPars;
+					}
 				}
 			}
 		}
