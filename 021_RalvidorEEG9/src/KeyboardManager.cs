@@ -58,7 +58,7 @@ namespace Ralvidor.EEG9
 			return ProcessMessageForForm(ref m, c as DocumentForm);
 		}
 
-		private bool KeyUpPressed, KeyDownPressed;
+		private bool KeyUpPressed, KeyDownPressed, KeySpacePressed;
 
 		/// <summary>
 		/// This handles one key message for the form's active document window. It returns true when
@@ -289,10 +289,10 @@ namespace Ralvidor.EEG9
 							// enabled.
 							if (Program.DeviceController.IsBusy)
 							{
-								if (form.IsERPRunning())
+								if (!KeySpacePressed && form.IsERPRunning())
 								{
 									form.ERPPauseResumeCommand(null);
-								} else
+								} else if (!KeySpacePressed)
 								{
 									HardwareClassID auxHWClassID = Config.Data.InputDefPar.GetSelectedAuxHardwareClassID(HardwareClassID.UndefinedHardware);
 									if (auxHWClassID == HardwareClassID.ILSFlashLS)
@@ -329,6 +329,7 @@ namespace Ralvidor.EEG9
 							}
 						}
 						IsProcessed = true;
+						KeySpacePressed = true;
 					} else
 					{
 						EEGWindow ew = DockContent as EEGWindow;
@@ -345,6 +346,7 @@ namespace Ralvidor.EEG9
 							ew.PerformDashButtonOperation(-1, BtnAction, false);
 						}
 						IsProcessed = true;
+						KeySpacePressed = false;
 					}
 					break;
 				case Win32.VK.VK_ESCAPE:
@@ -948,14 +950,14 @@ namespace Ralvidor.EEG9
 			m.Result = new IntPtr(0);
 			// The wheel delta is the signed high word of WParam; the cast to short restores its
 			// sign, so one notch toward the user gives -120 and one notch away gives 120.
-			int TheDelta = (short)(((m.WParam.ToInt32() & 0xFFFF0000) & 0xFFFFFFFF) >> 16);
+			int TheDelta = (short)(((m.WParam.ToInt64() & 0xFFFF0000) & 0xFFFFFFFF) >> 16);
 			// Low bits of WParam hold the mouse-key state. The test needs the masked nibble to
 			// equal exactly 0x8, so Control held together with Shift or a mouse button does not
 			// count as Control here.
-			bool ControlPressed = ((m.WParam.ToInt32() & 0xF) == 0x8);
+			bool ControlPressed = ((m.WParam.ToInt64() & 0xF) == 0x8);
 			// Same exact-match rule as Control: Shift only counts when it is the only flag set in
 			// the low nibble.
-			bool ShiftPressed = ((m.WParam.ToInt32() & 0xF) == 0x4);
+			bool ShiftPressed = ((m.WParam.ToInt64() & 0xF) == 0x4);
 			IDockContent DockContent = form.ActiveDocumentWindow;
 			RibbonUpdateCommandsMode wnd_mode = form.GetUpdateCommandsMode(DockContent);
 			if (wnd_mode == RibbonUpdateCommandsMode.EEGWindow)
