@@ -44,9 +44,11 @@ namespace Ralvidor.EEG9.LSL {
 				Close();
 			}
 
+			forceClosing = false;
 			Status = LslStatus.Opening;
 
 			cancellationTokenSource = new CancellationTokenSource();
+			CancellationTokenSource tokenSource = cancellationTokenSource;
 			CancellationToken token = cancellationTokenSource.Token;
 
 			// Запустить задачу LSL(Lab Streaming Layer) на взаимодействие с LSL Inlet
@@ -162,6 +164,7 @@ namespace Ralvidor.EEG9.LSL {
 											logger.Debug("source_id " + source_id2);
 
 											timer = 0;
+											stopwatch.Restart();
 											continue;
 										}
 									}
@@ -192,9 +195,9 @@ namespace Ralvidor.EEG9.LSL {
 						inlet = null;
 					}
 
-					if (cancellationTokenSource != null) {
-						cancellationTokenSource.Dispose();
-						cancellationTokenSource = null;
+					if (tokenSource != null) {
+						Interlocked.CompareExchange(ref cancellationTokenSource, null, tokenSource);
+						tokenSource.Dispose();
 					}
 
 					// Closed is always raised last, including after a failure, so the owner's loop
@@ -203,7 +206,7 @@ namespace Ralvidor.EEG9.LSL {
 					OnStatusChanged();
 					logger.Trace("LslInlet closed...");
 				}
-			}, token);
+			}, CancellationToken.None);
 		}
 
 		public void Close(bool force = false) {
