@@ -334,7 +334,8 @@ namespace Ralvidor.EEG9.LSL {
 		/// </summary>
 		public void Stop() {
 			logger.Debug("Stop()");
-			if (inlet != null) inlet.Close();
+			var current = inlet;
+			if (current != null) current.Close();
 
 			syncEvent.Set();
 		}
