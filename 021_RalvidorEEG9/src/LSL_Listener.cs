@@ -51,7 +51,8 @@ namespace Ralvidor.EEG9
                     // opened.
                     if (resInfo != null && !closing)
                     {
-                        inlet = new LSL_Wrapper.StreamInlet(resInfo);
+                        LSL_Wrapper.StreamInlet localInlet = new LSL_Wrapper.StreamInlet(resInfo);
+                        inlet = localInlet;
                         string infostr = resInfo.as_xml();
                         string logStr = "";
                         string val = resInfo.name();
@@ -75,7 +76,7 @@ namespace Ralvidor.EEG9
                         double startTime = LSL_Wrapper.local_clock();
                         DateTime dtStartTime = DateTime.UtcNow;
                         onEvent("Open stream...");
-                        inlet.open_stream(timeout);
+                        localInlet.open_stream(timeout);
 
                         double tc = 0;
                         if(lslListenerParams.TimeCorrection)
@@ -85,7 +86,7 @@ namespace Ralvidor.EEG9
                             {
                                 // A timeout here leaves the correction at 0, and streaming goes on
                                 // without it.
-                                tc = inlet.time_correction(timeout);
+                                tc = localInlet.time_correction(timeout);
                             }
                             catch (TimeoutException)
                             {
@@ -109,7 +110,7 @@ namespace Ralvidor.EEG9
                         {
                             // Returns the number of rows filled; rows beyond that count are stale
                             // and are skipped.
-                            int cnt = inlet.pull_chunk(buffer, timestamps, timeout);
+                            int cnt = localInlet.pull_chunk(buffer, timestamps, timeout);
                             for (int n = 0; n < cnt; n++)
                             {
                                 // A new array per sample, so handlers may keep the reference.
@@ -137,10 +138,10 @@ namespace Ralvidor.EEG9
                     // false.
                     onEvent("Closed...");
                     Active = false;
-                    if (inlet != null)
+                    LSL_Wrapper.StreamInlet toClose = System.Threading.Interlocked.Exchange(ref inlet, null);
+                    if (toClose != null)
                     {
-                        inlet.close_stream();
-                        inlet = null;
+                        toClose.close_stream();
                     }
                 }
             };
@@ -156,10 +157,10 @@ namespace Ralvidor.EEG9
             closing = true;
             if(forse)
             {
-                if(inlet != null)
+                LSL_Wrapper.StreamInlet toClose = System.Threading.Interlocked.Exchange(ref inlet, null);
+                if(toClose != null)
                 {
-                    inlet.close_stream();
-                    inlet = null;
+                    toClose.close_stream();
                 }
             }
         }
