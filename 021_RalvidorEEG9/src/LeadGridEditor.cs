@@ -212,7 +212,7 @@ namespace Ralvidor.EEG9
 			o.SecondaryUIDName = GetSecondaryUIDName(o.SecondaryUID);
 
 			// UserName
-			string DefaultName = ResMan.electrodeSpace.GetUIDCombinationName(UID1, UID2);
+			string DefaultName = ResMan.electrodeSpace.GetUIDCombinationName(o.PrimaryUID, o.SecondaryUID);
 
 			// A stored name equal to the generated one counts as unset. UserName stays null, and
 			// the name then follows later uid edits.
@@ -1388,12 +1388,13 @@ namespace Ralvidor.EEG9
 											// If not yet processed
 											if (ReferentUID != UID.NoEEG)
 											{
+												UID OldSecondaryUID = o.SecondaryUID;
 												o.SecondaryUID = ReferentUID;
 												o.SecondaryUIDName = GetSecondaryUIDName(o.SecondaryUID);
 
 												// A name that matches the old generated name follows
 												// the new referent.
-												UpdateCombinationName(o, o.PrimaryUID, o.SecondaryUID);
+												UpdateCombinationName(o, o.PrimaryUID, OldSecondaryUID);
 											}
 										}
 									}
