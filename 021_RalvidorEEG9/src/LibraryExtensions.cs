@@ -119,13 +119,13 @@ namespace Ralvidor.EEG9
                         else if ((SizeMode & LibraryItemThumbnailSizeMode.Large) > 0)
                         {    // Большая пиктограмма
                             String LargeThumbnailID = GetThumbnailID(t, LibraryItemThumbnailSizeMode.Large);
-                            img = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject(LargeThumbnailID) as Image;
+                            img = (LargeThumbnailID == null) ? null : Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject(LargeThumbnailID) as Image;
                             return img;
                         }
                         else if ((SizeMode & LibraryItemThumbnailSizeMode.Small) > 0)
                         {    // Маленькая пиктограмма
                             String SmallThumbnailID = GetThumbnailID(t, LibraryItemThumbnailSizeMode.Small);
-                            img = Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject(SmallThumbnailID) as Image;
+                            img = (SmallThumbnailID == null) ? null : Ralvidor.EEG9.Properties.Resources.ResourceManager.GetObject(SmallThumbnailID) as Image;
                             return img;
                         }
                     }
