@@ -377,11 +377,11 @@ namespace Ralvidor.EEG9
       // по умолчанию, разрешать всё и для всех
       ActionAllowed = (TLibraryItem item, ActionControlElement action) =>
         {
-          // With no item only adding is permitted. With an item, removing, renaming and adding are
+          // With no item every action is permitted. With an item, removing, renaming and adding are
           // always permitted; every other action is refused for service items.
           if (item == null)
           {
-            return action == ActionControlElement.ADD_ITEM;
+            return true;
           }
           switch (action)
           {
@@ -425,7 +425,10 @@ namespace Ralvidor.EEG9
     /// <param name="DefaultItemCompactFileName">Имя файла компактного описания элемента библиотеки, который нужно сделать текущим по умолчанию.</param>
     public void UpdateMainGalleryEnvironment(LibraryItem SelectItem, bool PopulateGalleryEnabled = true, bool SelectAnyValidItem = false, string DefaultItemCompactFileName = null)
     {
-      PopulateGalleryLibrary(SelectItem, SelectAnyValidItem, DefaultItemCompactFileName);
+      if (PopulateGalleryEnabled)
+      {
+        PopulateGalleryLibrary(SelectItem, SelectAnyValidItem, DefaultItemCompactFileName);
+      }
       SetButtonMoveUpEnabled();
       SetButtonMoveDownEnabled();
       SetButtonDeleteEnabled();
@@ -1304,6 +1307,7 @@ namespace Ralvidor.EEG9
     {
       bool SelectedItemFound = false;
       string SelectedItemCompactFileName = null;
+      GalleryValue<TLibraryItem> previousGalleryItem = null;
       var selectedItem = GalleryLibrary.SelectedItem as GalleryValue<TLibraryItem>;
       if (selectedItem != null)
       {
@@ -1330,15 +1334,26 @@ namespace Ralvidor.EEG9
             GalleryValue<TLibraryItem> newItem = CreateGalleryItem(item2, serviceFlag);
             LibraryGallerySource.Add(newItem);
             // if new item selection required
-            if (mapKey == SelectedItemCompactFileName)
+            if (selectedItem != null && !SelectedItemFound && mapKey == SelectedItemCompactFileName)
             {
               SelectedItemFound = true;
+              previousGalleryItem = newItem;
             }
           }
         }
       }, true);
 
       GalleryExt.SetGalleryItemWidth(GalleryLibrary);
+
+      if (DefaultItemCompactFileName != null)
+      {
+        UpdateDefaultItem(DefaultItemCompactFileName);
+      }
+
+      if (item == null && previousGalleryItem != null)
+      {
+        GalleryLibrary.SelectedItem = previousGalleryItem;
+      }
 
       // select item
       if (item != null)
@@ -1757,8 +1772,8 @@ namespace Ralvidor.EEG9
       if (nameErrorProvider.IsError)
       {
         // On leaving the box with a name error, the text reverts to the stored name. The
-        // TextChanged handler has already written each typed value into the item, so this restores
-        // the last value written.
+        // TextChanged handler writes only non-duplicate values into the item, so this restores
+        // the last accepted name.
         this.textBoxName.Text = CurrentItem.Parameters.Name;
         nameErrorProvider.ClearError();
       }
@@ -1768,14 +1783,15 @@ namespace Ralvidor.EEG9
     {
       if ((this.CurrentItem != null) && (this.GalleryLibrary != null) && (this.GalleryLibrary.SelectedItem != null))
       {
-        // The name is written on every keystroke whether or not it is a duplicate; a duplicate
-        // only raises the error display.
+        // The name is written on every keystroke unless it is a duplicate; a duplicate keeps the
+        // previous name and raises the error display.
         if (Library.AllowDuplicateNames)
         {
           CurrentItem.Parameters.Name = this.TextBoxName.Text;
         }
         else
         {
+          string previousName = CurrentItem.Parameters.Name;
           CurrentItem.Parameters.Name = this.TextBoxName.Text;
           bool existName = false;
           // учитываем, что имя может содержать пробелы, выравниваем их для надёжности при сравнении
@@ -1799,7 +1815,7 @@ namespace Ralvidor.EEG9
               }
             }
           }
-          CurrentItem.Parameters.Name = this.TextBoxName.Text;
+          CurrentItem.Parameters.Name = existName ? previousName : this.TextBoxName.Text;
           if (existName)
           {
             nameErrorProvider.ErrorTip = Strings.ApplicationOptionsDlg_ItemAlreadyExist;
