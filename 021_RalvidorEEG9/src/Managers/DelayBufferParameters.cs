@@ -23,9 +23,9 @@ namespace Ralvidor.EEG9.Managers
 				return 0;
 			double s2 = ValueSum * ValueSum;
 			double q = ValueSqrSum;
-			double n = (double)(ValueCount - 1);
-			// The result is converted to float and a NaN becomes 0; with ValueCount of 1 or 2 the
-			// divisors n or n-1 become zero.
+			double n = (double)ValueCount;
+			// The result is converted to float and a NaN becomes 0; with ValueCount of 1 the
+			// divisor n-1 becomes zero.
 			float retval = (float)Math.Sqrt((double)System.Math.Abs(q - s2 / n) / (n - 1));
 			if (!float.IsNaN(retval))
 				return (retval);
