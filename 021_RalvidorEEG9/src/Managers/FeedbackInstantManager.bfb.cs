@@ -75,6 +75,8 @@ namespace Ralvidor.EEG9.Managers
 			if (bioCalcPars != null && bioCalcPars.TrackingParamList != null)
 			{
 
+				if (bioCalcPars.TrackingParamList.Count > 0)
+					MainParam = null;
 				foreach (BFBTrackingParam p in bioCalcPars.TrackingParamList)
 					if (p.Main)
 					{
