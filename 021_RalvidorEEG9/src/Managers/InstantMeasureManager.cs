@@ -1415,9 +1415,9 @@ namespace Ralvidor.EEG9.Managers
             if (DebugMessages)
             {
             }
-            // This calculator error code is the only failure reported. Any other error code and
-            // Launch's own result still count as success.
-            if ((int)procSpecific.ErrorCode == 0x4000F000)
+            // A failed or cancelled launch, or this calculator error code, is reported as failure.
+            // Any other error code still counts as success.
+            if (!ok || (int)procSpecific.ErrorCode == 0x4000F000)
             {
                 return false;
             }
