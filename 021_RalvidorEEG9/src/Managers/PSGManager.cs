@@ -370,12 +370,18 @@ namespace Ralvidor.EEG9.Managers
                         sb.Append(Strings.Bio_Report_Channels);
                         sb.Append(@" \plain\f250\fs18\ql ");
 
-                        // Channel names are appended back to back, with no separator between them.
+                        // Channel names are appended in order, separated by commas.
+                        bool firstChannel = true;
                         foreach (BioTestChannelConfig cfg in item.ChannelConfigList)
                         {
                             foreach (ChannelAppointment channel in cfg.chapList)
                             {
+                                if (!firstChannel)
+                                {
+                                    sb.Append(", ");
+                                }
                                 sb.Append(channel.Name);
+                                firstChannel = false;
                             }
                         }
 
