@@ -308,11 +308,11 @@ namespace Ralvidor.EEG9.Managers
                             // different mode than the kit holds.
                             Resource.EmitterFactory.RefMode = ResourceCommon.ValidateReferentOperationMode(InputDefPar, refMode, Resource, Index, Commutation);
                             
-                            bool ImpedanceEnabled = Commutation.GetImpedanceEnabled();
+                            bool ImpedanceEnabled = Commutation != null && Commutation.GetImpedanceEnabled();
                             // On-the-fly referent switching (shorting) stays off at engagement
                             // time, because per the comment it needs an engaged device.
                             bool ShortingEnabled = false; //cannot be engaged if device is not engaged
-                            bool AccelerometerEnabled = Commutation.GetAccelerometerEnabled() && Resource.IsAccelerometerPossible;
+                            bool AccelerometerEnabled = Commutation != null && Commutation.GetAccelerometerEnabled() && Resource.IsAccelerometerPossible;
 
                             bool SynchroChannelEnabled = Config.Data.SysPar.SyncChannelsEnabled;
 
