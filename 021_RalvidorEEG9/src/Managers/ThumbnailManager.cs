@@ -23,6 +23,8 @@ namespace Ralvidor.EEG9.Managers
 
         public void Destroy()
         {
+            foreach (Bitmap cached in this.dictionary.Values)
+                cached.Dispose();
             this.dictionary.Clear();
         }
 
@@ -54,6 +56,7 @@ namespace Ralvidor.EEG9.Managers
                     // The resized copy is what gets cached and returned, not the bitmap from the
                     // resources.
                     Bitmap stretched = new Bitmap(b, new Size(scaledSize, scaledSize));
+                    b.Dispose();
                     stretched.SetResolution(96, 96);
 
                     this.dictionary.Add(resourceName, stretched);
