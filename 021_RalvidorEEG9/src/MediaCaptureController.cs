@@ -504,7 +504,7 @@ namespace Ralvidor.EEG9
 					errormessage = ErrorMessage;
 					// A partial connection is torn down before the next attempt, so Connect starts
 					// with a fresh device.
-					if (!Connected)
+					if (Connected)
 					{
 						StopMediaTransmission(true);
 					}
@@ -691,6 +691,13 @@ namespace Ralvidor.EEG9
             {
                 // A new device object is created on every connect. Disconnect releases it and
                 // unsubscribes from its events.
+                if (CaptureDevice != null)
+                {
+                    DisconnectFromCaptureDevice(CaptureDevice);
+                    CaptureDevice.StatusChanged -= CaptureDevice_StatusChanged;
+                    CaptureDevice = null;
+                }
+
                 CaptureDevice = CreateCaptureDevice(this.Description);
 
                 if (CaptureDevice != null)
@@ -2389,7 +2396,7 @@ namespace Ralvidor.EEG9
 		{
 			var task = Task.Factory.StartNew(() =>
 			{
-				CaptureDevice.ExecuteCommand(command, parameters);
+				_ExecuteCommand(command, parameters, Continuous, false);
 
 			});
 
