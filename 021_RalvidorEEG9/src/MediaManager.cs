@@ -1971,7 +1971,7 @@ namespace Ralvidor.EEG9
                         CreateFullScreenForm(con, screen.Bounds);
                         con.Visible = true;
                         CheckContainerStates_();
-                        ComplexUpdate(0, false, true);
+                        ComplexUpdate(MediaIndex, false, true);
                     }
                 }
             }
