@@ -119,9 +119,9 @@ namespace Ralvidor.EEG9
                 // failure.
                 lock (playerlocker)
                 {
-                    // A fresh connection resets the error state to Undetermined, so Frustrated
-                    // reads true until the whole chain succeeds and the state becomes OK.
-                    if (!Connected)
+                    // A start with any step left to run resets the error state to Undetermined, so
+                    // Frustrated reads true until the whole chain succeeds and the state becomes OK.
+                    if (!Connected || !FileOpened || !Linked)
                     {
                         ErrorState = MediaErrorState.Undetermined;
                     }
@@ -327,6 +327,7 @@ namespace Ralvidor.EEG9
                 else
                 {
                     ErrorState = MediaErrorState.Common_DeviceContextFail;
+                    return false;
                 }
 
                 // Linking needs a video source; without one the method returns false and sets no
@@ -416,7 +417,7 @@ namespace Ralvidor.EEG9
 
         public override string ToString()
         {
-            return "MPC: " + FileName.ToString() + " C:" + Connected.ToString() + " O:" + FileOpened.ToString() + " L:" + Linked.ToString() + " P:" + Playing.ToString();
+            return "MPC: " + FileName + " C:" + Connected.ToString() + " O:" + FileOpened.ToString() + " L:" + Linked.ToString() + " P:" + Playing.ToString();
         }
     }
 }
