@@ -549,9 +549,10 @@ namespace Ralvidor.EEG9
 
 
 			// TimeMinimum is in milliseconds, so the default 2000 rejects pieces shorter than 2 s.
-			// The file that was already written is not registered as a segment.
+			// The file that was already written is removed, not registered as a segment.
 			if(tp - ts < TimeMinimum / 1000.0) {
 
+				CommonProc.RemoveFile(DestPath.FullFileName, 1000, true);
 				return MediaSegmentCutResult.ResultTooSmall; 
 			}
 
