@@ -179,7 +179,7 @@ namespace Ralvidor.EEG9
                         // from the sleep interval never accumulates.
                         straightms = CommonProc.StopWatchTicksToMilliseconds(currentstopwatchtick, speedFactor);
 
-                        if (MediaMan != null && MediaMan.BoundSession.Parameters.PlaybackStatus.Valid && MediaMan.BoundSession.Parameters.PlaybackStatus.TargetMilliseconds > 0)
+                        if (MediaMan != null && MediaMan.BoundSession != null && MediaMan.BoundSession.Parameters.PlaybackStatus.Valid && MediaMan.BoundSession.Parameters.PlaybackStatus.TargetMilliseconds > 0)
                         {
                             long tgms = MediaMan.BoundSession.Parameters.PlaybackStatus.TargetMilliseconds;
                             // Passing the playback target runs the checkpoint action once per
