@@ -145,12 +145,14 @@ namespace Ralvidor.EEG9
         /// </summary>
         static private void GetIndex(out long curent_value, out long peak_value)
         {
-            var process = Process.GetCurrentProcess();
-            curent_value = process.VirtualMemorySize64;
-            peak_value = process.PeakVirtualMemorySize64;
-            logger.Debug("CheckForMem, GC.GetTotalMemory: {0}", GC.GetTotalMemory(false));
-            logger.Debug("CheckForMem, Process.VirtualMemorySize64: {0}", process.VirtualMemorySize64);
-            logger.Debug("CheckForMem, Process.PrivateMemorySize64: {0}", process.PrivateMemorySize64);
+            using (var process = Process.GetCurrentProcess())
+            {
+                curent_value = process.VirtualMemorySize64;
+                peak_value = process.PeakVirtualMemorySize64;
+                logger.Debug("CheckForMem, GC.GetTotalMemory: {0}", GC.GetTotalMemory(false));
+                logger.Debug("CheckForMem, Process.VirtualMemorySize64: {0}", process.VirtualMemorySize64);
+                logger.Debug("CheckForMem, Process.PrivateMemorySize64: {0}", process.PrivateMemorySize64);
+            }
         }
     }
 }
