@@ -281,6 +281,7 @@ namespace Ralvidor.EEG9
                     e.Graphics.FillRectangle(brush, rect.Left, rect.Top, rect.Width * progressK, rect.Height);
                 }
             }
+            pen.Dispose();
         }
 
         //-------------------------------------------------
