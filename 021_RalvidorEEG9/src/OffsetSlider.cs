@@ -149,9 +149,9 @@ namespace Ralvidor.EEG9
             this.polarity = polarity;
             slider1.Minimum = min;
             slider1.Maximum = max;
-            // value is assigned in slider terms as given; loaded is not cleared, so a ValueChanged
+            // value is converted to slider terms as in SetValue; loaded is not cleared, so a ValueChanged
             // raised by these assignments is passed on to subscribers.
-            slider1.Value = value;
+            slider1.Value = polarity < 0 ? -value : value;
             slider1.TickFrequency = TickFreqeuncy;
             labelPlus.Text = maxTitle;
             labelMinus.Text = minTitle;
