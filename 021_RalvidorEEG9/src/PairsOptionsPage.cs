@@ -739,7 +739,7 @@ namespace Ralvidor.EEG9 {
                                 // "Analog = true" means that joint (referent event ?!) does not require special algorithm to get channel data, 
                                 // just value from referent level
                                 LeadJointType jt = MasterInput.GetJointType(flag, UID.FZ, refKit, true, false);
-                                LeadJointType jt1 = MasterInput.GetJointType(UID.FZ, item.uid, refKit, true, false);
+                                LeadJointType jt1 = MasterInput.GetJointType(UID.FZ, flag, refKit, true, false);
                                 item.ValidAsPrimary = jt.IsValid();
                                 item.ValidAsSecondary = jt1.IsValid();
                             } else {
