@@ -258,9 +258,9 @@ namespace Ralvidor.EEG9
                         {
                             // Each central button is centered in its own equal slice. For example,
                             // with a work height of 300, 3 buttons and a button height of 20, the
-                            // first button's Y is 300*0.5/3 - 10 = 40.
+                            // first button's Y is 300*0.5/3 - 10 = 40 below the top stack.
                             double workHeight = _BottomAligned - _TopAligned;
-                            double _calulatedButtonY = workHeight * (_CentralIndex + 0.5) /
+                            double _calulatedButtonY = _TopAligned + workHeight * (_CentralIndex + 0.5) /
                                                        CentralAlignedButtonsCount - SubPars.ButtonHeight / 2;
                             B.Rect = new Rectangle(ButtonLeft, CommonProc.FloorDown(_calulatedButtonY), ButtonWidth, ButtonHight);
                             _CentralIndex += 1;
