@@ -1545,6 +1545,9 @@ namespace Ralvidor.EEG9
 					_RulerBackColor = AppearPar.EnvironmentBackColor.ToColor();
 				}
 
+				if (ruler.BackBrush != null) ruler.BackBrush.Dispose();
+				if (ruler.TextBrush != null) ruler.TextBrush.Dispose();
+				if (ruler.AxisPen != null) ruler.AxisPen.Dispose();
 				ruler.BackBrush = new SolidBrush(_RulerBackColor);
 				ruler.TextBrush = new SolidBrush(AppearPar.RulerTextColor.ToColor());
 				ruler.AxisPen = new Pen(AppearPar.AxisColor.ToColor());
@@ -2684,8 +2687,8 @@ namespace Ralvidor.EEG9
 
 								if (_PlotData != null)
 								{
-									// A plot with fewer values ends its row at that point, so the
-									// plots after it in that row get no cell.
+									// A plot with fewer values gets an empty cell in that row, so
+									// the plots after it stay in their columns.
 									if (k < _PlotData.Values.Length)
 									{
 										txtbuilder.AppendFormat(format, _PlotData.Values[k]);
@@ -2693,7 +2696,7 @@ namespace Ralvidor.EEG9
 									}
 									else
 									{
-										break;
+										txtbuilder.Append(TabSep);
 									}
 								}
 							}
