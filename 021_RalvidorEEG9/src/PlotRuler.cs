@@ -218,9 +218,9 @@ namespace Ralvidor.EEG9
             {
               int n = (int)(Velin + 0.5);
               g.DrawLine(AxisPen, Rect.Width - 1, ynbn - n, Rect.Width - 1 - miss, ynbn - n);
-              // The mirrored mark rounds toward the axis so both halves stay symmetric about the
+              // The mirrored mark uses the same rounding so both halves stay symmetric about the
               // zero line.
-              n = (int)(Velin - 0.5);
+              n = (int)(Velin + 0.5);
               g.DrawLine(AxisPen, Rect.Width - 1, ynbn + n, Rect.Width - 1 - miss, ynbn + n);
             }
             else if (!double.IsNaN(Velin))
@@ -326,11 +326,10 @@ namespace Ralvidor.EEG9
           int st = 0;
           // Fills one coloured run per stretch of equal palette entries, one pixel per entry, in
           // three strips that fade from alpha 160 to 64; the zero colour leaves a gap.
-          for (int i = 0; i < rect.Width; i++)
+          for (int i = 0; i <= rect.Width; i++)
           {
-            if (i >= PlotSlice.Pars.BandPalette.Length)
-              break;
-            if (PlotSlice.Pars.BandPalette[i] != curcolor || i == rect.Width - 1)
+            bool end = i >= rect.Width || i >= PlotSlice.Pars.BandPalette.Length;
+            if (end || PlotSlice.Pars.BandPalette[i] != curcolor)
             {
               int j = i - 1;
               if ((curcolor != PlotSlice.Pars.ZeroColor) && (j >= st))
@@ -351,6 +350,8 @@ namespace Ralvidor.EEG9
                   g.FillRectangle(b2, x0, 6, dist, 3);
                 }
               }
+              if (end)
+                break;
               st = i;
               curcolor = PlotSlice.Pars.BandPalette[i];
             }
