@@ -350,6 +350,7 @@ namespace Ralvidor.EEG9
                     if (item1 != item2)
                     {
                         if ((item1.SourceConfigurationFileName != null) &&
+                            (!removedesclist.Contains(item1)) && (!removedesclist.Contains(item2)) &&
                             (item1.PType == item2.PType) && (item1.SourceConfigurationFileName == item2.SourceConfigurationFileName))
                         {
                             PresenterDescription remove1 = SelectNonLocal(item1, item2);
@@ -591,7 +592,12 @@ namespace Ralvidor.EEG9
                     // The thumbnail is copied into the language-specific library folder,
                     // overwriting any older copy. Only the file name is stored, so it resolves
                     // against that folder.
-                    File.Copy(frompath, topath, true);
+                    try
+                    {
+                        File.Copy(frompath, topath, true);
+                    }
+                    catch (Exception)
+                    { }
                    
                     pd.Parameters.Thumbnail = thumbnailname;
                 }
