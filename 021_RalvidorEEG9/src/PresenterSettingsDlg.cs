@@ -513,9 +513,10 @@ namespace Ralvidor.EEG9
             }
             finally
             {
-                // Destroy runs even if Setup or ShowDialog throws. The dialog is not disposed
+                // Destroy runs even if Setup or ShowDialog throws. The dialog is then disposed
                 // here.
                 dlg.Destroy();
+                dlg.Dispose();
             }
         }
 
