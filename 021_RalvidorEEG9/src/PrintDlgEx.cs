@@ -222,8 +222,8 @@ namespace Ralvidor.EEG9
 				            configPrinterIndex = i;
 				            }
 				        // Each installed printer is assigned in turn so IsDefaultPrinter can be
-				        // tested; afterwards psSettings points at the last printer listed, not the
-				        // selected one.
+				        // tested; afterwards psSettings points at the last printer listed, until
+				        // ShowPrinterProperties points it at the selected one.
 				        psSettings.PrinterName = printerName;
 				        if (psSettings.IsDefaultPrinter)
 				            {
@@ -266,6 +266,7 @@ namespace Ralvidor.EEG9
 			try
 				{
 				var hWnd = this.Handle;
+				psSettings.PrinterName = PrinterName;
 				phDevMode1 = psSettings.GetHdevmode(psSettings.DefaultPageSettings);
 				var pDevMode = Win32.GlobalLock (phDevMode1);
 				// First call, with a zero mode and no output buffer, only asks for the size of the
