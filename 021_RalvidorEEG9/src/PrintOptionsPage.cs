@@ -122,6 +122,8 @@ namespace Ralvidor.EEG9
         {
             // A new PrintDocument is created each time the page is selected, so the paper size
             // follows whichever printer is the default at that moment.
+            if (printDoc != null)
+                printDoc.Dispose();
             printDoc = new System.Drawing.Printing.PrintDocument();
             try
             {
@@ -358,6 +360,8 @@ namespace Ralvidor.EEG9
                 checkBoxSessionData.Checked = AppSharedData.conf.PrintPar.DrawSessionData;
                 checkBoxTimeGrid.Checked = AppSharedData.conf.PrintPar.DrawTimeGrid;
                 checkBoxAxis.Checked = AppSharedData.conf.PrintPar.DrawAxises;
+                checkBoxChannelsOverlay.Checked = AppSharedData.conf.PrintPar.ChannelPanelMode == ChannelPanelPrintMode.Overlay;
+                checkBoxChannelsOnEveryPage.Checked = AppSharedData.conf.PrintPar.ChannelsOnEveryPage;
 
                 // In landscape (0) the long side runs horizontally; in portrait it is the short
                 // side. Left and right margins are measured against the horizontal side, and top
@@ -674,13 +678,18 @@ namespace Ralvidor.EEG9
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // Only the designer container is disposed here; the base class disposes the child
-            // controls.
+            // The designer container and the print document are disposed here; the base class
+            // disposes the child controls.
             if (disposing)
             {
                 if (components != null)
                 {
                     components.Dispose();
+                }
+                if (printDoc != null)
+                {
+                    printDoc.Dispose();
+                    printDoc = null;
                 }
             }
             base.Dispose(disposing);
