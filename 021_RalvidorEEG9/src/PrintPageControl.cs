@@ -102,7 +102,7 @@ namespace Ralvidor.EEG9
                     Rectangle PageRect = new Rectangle((int)xOffset + 10, (int)yOffset + 10, (int)width, (int)height);
                     using (SolidBrush darkBrush = new SolidBrush(Color.FromArgb(50, Color.Black)))
                     {
-                        g.FillRectangle(darkBrush, PageRect);
+                        g.FillRectangle(darkBrush, PageRect.X + 5, PageRect.Y + 5, PageRect.Width, PageRect.Height);
                     }
 
                     g.FillRectangle(Brushes.White, PageRect);
@@ -128,7 +128,7 @@ namespace Ralvidor.EEG9
 
                     // Everything after this point is clipped to the printable area inside the
                     // margins.
-                    g.Clip = new Region(PaperRect);
+                    g.SetClip(PaperRect);
 
                     // The working area is inset by one pixel so that fills stay inside the dashed
                     // margin border.
@@ -273,6 +273,7 @@ namespace Ralvidor.EEG9
                                         krkmark = krk;
                                     }
                                     g.DrawPath(linePen, wec);
+                                    wec.Dispose();
 
                                     using (SolidBrush textBrush = new SolidBrush(Color.Black))
                                     using (SolidBrush textBrush2 = new SolidBrush(Color.White))
@@ -294,7 +295,7 @@ namespace Ralvidor.EEG9
                         }
                     }
 
-                    g.Clip.MakeEmpty();
+                    g.ResetClip();
                 }
             }
             // Refresh raises Paint, which copies the new bitmap to the screen.
@@ -326,6 +327,11 @@ namespace Ralvidor.EEG9
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing && bmp != null)
+            {
+                bmp.Dispose();
+                bmp = null;
             }
             base.Dispose(disposing);
         }
