@@ -173,7 +173,7 @@ namespace Ralvidor.EEG9
         // Draw title background first
         if (AppearPar.TitleBackColor.IsDefined())
         {
-          SolidBrush Brush = new SolidBrush(AppearPar.TitleBackColor.ToColor());
+          using (SolidBrush Brush = new SolidBrush(AppearPar.TitleBackColor.ToColor()))
           ExternalGraphics.FillRectangle(Brush, TitleRect);
         }
 
@@ -185,7 +185,7 @@ namespace Ralvidor.EEG9
           // The status indicator is a strip half the symbol height wide, at the left of the title
           // band.
           StatusRectangle = new Rectangle(TitleRect.Left, TitleRect.Top, this.Par.TitleSymbolHeight / 2, TitleRect.Height);
-          SolidBrush Brush = new SolidBrush(AssociatedColor.ToColor());
+          using (SolidBrush Brush = new SolidBrush(AssociatedColor.ToColor()))
 
           ExternalGraphics.FillRectangle(Brush, StatusRectangle);
 
