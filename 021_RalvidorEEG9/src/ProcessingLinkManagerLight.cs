@@ -247,16 +247,19 @@ namespace Ralvidor.EEG9
 
             if (fibreCalc == null)
             {
+                ResetOverallRanges();
                 return;
             }
             FibreArray fibres = fibreCalc.Fibres;
            
             if (fibres == null)
             {
+                ResetOverallRanges();
                 return;
             }
             if (TargetProcLink == null)
             {
+                ResetOverallRanges();
                 return;
             }
 
@@ -391,24 +394,32 @@ namespace Ralvidor.EEG9
                 }
             }
 
-            // No double is greater than double.MaxValue or less than double.MinValue, so these
-            // checks never fire; an untouched range keeps its inverted start values.
-            if (OverallActiveCutValueMin > double.MaxValue)
+            // A range that no link updated still holds its inverted start value and is reset
+            // to 0.
+            if (OverallActiveCutValueMin == double.MaxValue)
             {
                 OverallActiveCutValueMin = 0;
             }
-            if (OverallActiveCutValueMax < double.MinValue)
+            if (OverallActiveCutValueMax == double.MinValue)
             {
                 OverallActiveCutValueMax = 0;
             }
-            if (OverallMasterActiveCutValueMin > double.MaxValue)
+            if (OverallMasterActiveCutValueMin == double.MaxValue)
             {
                 OverallMasterActiveCutValueMin = 0;
             }
-            if (OverallMasterActiveCutValueMax < double.MinValue)
+            if (OverallMasterActiveCutValueMax == double.MinValue)
             {
                 OverallMasterActiveCutValueMax = 0;
             }
+        }
+
+        private void ResetOverallRanges()
+        {
+            OverallActiveCutValueMin = 0;
+            OverallActiveCutValueMax = 0;
+            OverallMasterActiveCutValueMin = 0;
+            OverallMasterActiveCutValueMax = 0;
         }
 
        
