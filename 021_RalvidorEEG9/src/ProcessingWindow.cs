@@ -1165,7 +1165,7 @@ namespace Ralvidor.EEG9
                     {
                         return;
                     }
-                    graphCon.ChangeVisualFactor(Param, Value);
+                    this.PlotCon.ChangeVisualFactor(Param, Value);
                     this.Complex_Update(ProcUpdateMode.BuildLayeredPresentation | ProcUpdateMode.AdjustScrollBars | ProcUpdateMode.UpdateInfoPanel, false);
                     form.UpdateSelectors(SelectorScope.ProcMenu);
                     break;
