@@ -679,8 +679,8 @@ namespace Ralvidor.EEG9
                 CommandLineProcessing = true;
             	ProcessCommandLineParameters_(commandline, Mode, FileOpenEnabled);
 
-                List<string> queue = GetCommandLineQueue();
-                if (queue != null)
+                List<string> queue;
+                while ((queue = GetCommandLineQueue()) != null)
                 {
                     foreach (string arg in queue)
                     {
@@ -744,8 +744,8 @@ namespace Ralvidor.EEG9
 					if (Mode != CommandLineProcessMode.Init)
 					{
 						// Skips "-exam" plus one separator character, e.g. "-exam=<guid>". A
-						// shorter argument such as "-exam" alone makes Substring throw.
-						string Value = s.Substring(6);
+						// shorter argument such as "-exam" alone gives an empty value.
+						string Value = s.Length >= 6 ? s.Substring(6) : "";
 						Guid guid = Guid.Empty;
 						// An unparsable GUID leaves ExternalGUID unchanged; the log then shows
 						// Guid.Empty.
@@ -839,9 +839,9 @@ namespace Ralvidor.EEG9
 				{
 					if (Mode == CommandLineProcessMode.Init || Mode == CommandLineProcessMode.Secondary)
 					{
-						// Skips "-mid" plus one separator. A bare "-mid" makes Substring throw.
+						// Skips "-mid" plus one separator. A bare "-mid" gives an empty name.
 						int len = ("-mid".Length + 1);
-						string str = s.Substring(len, s.Length - len);
+						string str = s.Length >= len ? s.Substring(len, s.Length - len) : "";
 						ExaminationMethodId methodId = ExaminationMethodsHelper.GetIdFromName(str);
 						DefaultOptions.MethodID = methodId;
 						logger.Debug("-mid " + methodId.ToString());
@@ -984,9 +984,9 @@ namespace Ralvidor.EEG9
 					{
 						if (FileOpenEnabled)
 						{
-							// Skips "-plugin" plus one separator. A bare "-plugin" makes Substring
-							// throw.
-							string plugname = s.Substring(8, s.Length - 8);
+							// Skips "-plugin" plus one separator. A bare "-plugin" gives an empty
+							// name.
+							string plugname = s.Length >= 8 ? s.Substring(8, s.Length - 8) : "";
 
 							if (!string.IsNullOrEmpty(plugname))
 							{
@@ -1002,9 +1002,9 @@ namespace Ralvidor.EEG9
 				{
 					if (Mode != CommandLineProcessMode.Init)
 					{
-						// Skips "-session" plus one separator. A bare "-session" throws. The
+						// Skips "-session" plus one separator. A bare "-session" gives no id. The
 						// session id is upper-cased because the whole argument was lowered first.
-						string str = s.Substring(9, s.Length - 9);
+						string str = s.Length >= 9 ? s.Substring(9, s.Length - 9) : "";
 
 						if (!string.IsNullOrEmpty(str))
 						{
