@@ -79,9 +79,9 @@ namespace Ralvidor.EEG9
             else
                 e.Cancel = false;
 
-            // Closed is reported even when the close was refused, so ProgressActive becomes false
-            // after a refused attempt too.
-            if (ReportCallBackFunc != null)
+            // Closed is reported only when the close goes ahead, so ProgressActive stays true
+            // after a refused attempt.
+            if (ReportCallBackFunc != null && !e.Cancel)
                 ReportCallBackFunc(ProgressReport.Closed);
         }
 
