@@ -91,7 +91,7 @@ namespace Ralvidor.EEG9
                 {
                     // The chosen folder path is remembered for the next export. The file itself is
                     // only written in FinalizeTarget.
-                    Config.Data.PathPar.ExportFilePath = Path.GetFullPath(dlg.FileName);
+                    Config.Data.PathPar.ExportFilePath = Path.GetDirectoryName(Path.GetFullPath(dlg.FileName));
                     this.FileName = dlg.FileName;
                 }
                 else
@@ -293,9 +293,9 @@ namespace Ralvidor.EEG9
                             }
                             else
                             {
-                                // With no text, the clipboard is overwritten with an empty string,
-                                // so stale content is not left behind.
-                                Clipboard.SetText("");
+                                // With no text, the clipboard is cleared, so stale content is not
+                                // left behind.
+                                Clipboard.Clear();
                             }
                         }
                     }
@@ -312,7 +312,14 @@ namespace Ralvidor.EEG9
                         if (Dump.HasText)
                         {
                             // An existing file at the chosen path is overwritten.
-                            File.WriteAllText(FileName, Dump.WholeText.ToString());
+                            try
+                            {
+                                File.WriteAllText(FileName, Dump.WholeText.ToString());
+                            }
+                            catch (Exception)
+                            {
+                                Dump.ErrorCode = PublishErrorCode.OpenFile;
+                            }
                         }
                     }
 
