@@ -48,17 +48,17 @@ namespace Ralvidor
 			labelShowDetails.Text = focused ? Strings.MessageBox_HideDetails : Strings.MessageBox_ShowDetails;
 			labelShowDetails.DefaultSmallImage = imList.Images[0];
 			AdjustLabelHeight(labelDetailsText);
-			Height -= panelShowDetails.Height;
+			Height += focused ? panelShowDetails.Height : -panelShowDetails.Height;
 		}
 
 		private void labelShowDetails_MouseEnter(object sender, EventArgs e)
 		{
-			labelShowDetails.DefaultSmallImage = imList.Images[focused ? 0 : 3];
+			labelShowDetails.DefaultSmallImage = imList.Images[focused ? 1 : 4];
 		}
 
 		private void labelShowDetails_MouseLeave(object sender, EventArgs e)
 		{
-			labelShowDetails.DefaultSmallImage = imList.Images[focused ? 1 : 4];
+			labelShowDetails.DefaultSmallImage = imList.Images[focused ? 0 : 3];
 		}
 
 		private void labelShowDetails_MouseDown(object sender, MouseEventArgs e)
@@ -447,7 +447,8 @@ namespace Ralvidor
 			if (mbS.DetailsStr == "")
 				mbS.DetailsStr = null;
 
-			m = new MBox(mbS.Caption, icon,  mbS.MainStr, mbS.DeviceDescriptionStr, mbS.AdditionalStr, mbS.DetailsStr, commandLinks, commandActions, mbuts, Flags);
+			var box = new MBox(mbS.Caption, icon,  mbS.MainStr, mbS.DeviceDescriptionStr, mbS.AdditionalStr, mbS.DetailsStr, commandLinks, commandActions, mbuts, Flags);
+			m = box;
 
             // The dialog is centred on the application's active form when there is one. Otherwise
             // it is centred on the screen with no owner.
@@ -465,6 +466,9 @@ namespace Ralvidor
                 showResult = m.ShowDialog();
             }
 
+			box.Dispose();
+			if (m == box)
+				m = null;
 			return showResult;
 		}
 
@@ -476,8 +480,13 @@ namespace Ralvidor
 		public static DialogResult Show(string text, string additional_text, Icon icon, MessageBoxButtons buts)
 		{
 			var mbuts = MessageBoxButtonsToMBoxButtons(buts);
-			m = new MBox(null, icon, text, null, additional_text, null, null, null, mbuts, MBoxFlags.FocusOnCancel);
-			return m.ShowDialog();
+			var box = new MBox(null, icon, text, null, additional_text, null, null, null, mbuts, MBoxFlags.FocusOnCancel);
+			m = box;
+			var result = box.ShowDialog();
+			box.Dispose();
+			if (m == box)
+				m = null;
+			return result;
 		}
 
 		/// <summary>
