@@ -547,7 +547,6 @@ namespace Ralvidor.EEG9
                                 options.ExternalAppMode = ExternalApplicationMode.None;
                                 options.SetFlagState(DocumentOptionsFlags.ResurrectedDocument, true);
                                 form.OpenDocument(fileName, options, true);
-                                break;
                             }
                         }
                         result = BackupProcessResult.TransferCompleted;
@@ -573,7 +572,7 @@ namespace Ralvidor.EEG9
                 return BackUpState.None;
             }
 
-            if (File.Exists(filename))
+            if (CheckTimeEnabled && File.Exists(filename))
             {
                 try
                 {
