@@ -117,7 +117,8 @@ namespace Ralvidor.EEG9
             Color cl;
 
             // фон шкалы - всегда на белом, можно и без этого
-            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, Width, Height));
+            using (SolidBrush bw = new SolidBrush(Color.White))
+                g.FillRectangle(bw, new Rectangle(0, 0, Width, Height));
 
             // Цвет фона шкалы 
             Color cl1;
@@ -135,7 +136,8 @@ namespace Ralvidor.EEG9
                     cl1 = Color.FromArgb(80, Color.PaleGoldenrod);
                 }
             // Заливаем задний фон
-            g.FillRectangle(new SolidBrush(cl1), new Rectangle(0, 0, Width, Height));
+            using (SolidBrush bb = new SolidBrush(cl1))
+                g.FillRectangle(bb, new Rectangle(0, 0, Width, Height));
                         
             // Линии
             using (Pen lc1 = new Pen(Color.FromArgb(80, Color.White)))
@@ -194,7 +196,8 @@ namespace Ralvidor.EEG9
                     if (i % mod == 0)
                     {
                         len1 = Height - 1;
-                        g.DrawString((i / div).ToString(), fnt, new SolidBrush(Color.FromArgb(180, Color.Black)), (float)(pt1 + 2), (float)(SizingAndSpacing.ScaledPixels(8)));
+                        using (SolidBrush tb = new SolidBrush(Color.FromArgb(180, Color.Black)))
+                            g.DrawString((i / div).ToString(), fnt, tb, (float)(pt1 + 2), (float)(SizingAndSpacing.ScaledPixels(8)));
                         cl = Color.FromArgb(180, Color.Black);
                     }
                     else
@@ -207,10 +210,12 @@ namespace Ralvidor.EEG9
                             len1 = SizingAndSpacing.ScaledPixels(6);
                         cl = Color.FromArgb(120, Color.Black);
                     }
-                    g.DrawLine(new Pen(cl), (float)pt1, 0, (float)pt1, len1);
+                    using (Pen tp = new Pen(cl))
+                        g.DrawLine(tp, (float)pt1, 0, (float)pt1, len1);
                 }
                 string str = Mode == RulerUnitsMode.Cm ? CommonStrings.Cm : CommonStrings.Inch;
-                g.DrawString(str, fnt, new SolidBrush(Color.FromArgb(180, Color.Black)),
+                using (SolidBrush sb = new SolidBrush(Color.FromArgb(180, Color.Black)))
+                    g.DrawString(str, fnt, sb,
                             new PointF(2, (float)(SizingAndSpacing.ScaledPixels(18))));
             }
         }
@@ -240,7 +245,7 @@ namespace Ralvidor.EEG9
             if (!mousePressed)
             {
                 mousePressed = true;
-                proportion = e.X / value;
+                proportion = Math.Max(e.X, 1) / value;
                 Invalidate();
             }
         }
@@ -248,7 +253,7 @@ namespace Ralvidor.EEG9
         public void MyScaleBar_MouseUp(object sender, MouseEventArgs e)
         {
             mousePressed = false;
-            if (((e.X > Location.X) && (e.X < Location.X + Width)) && ((e.Y > Location.Y) && (e.Y < Location.Y + Height)))
+            if (ClientRectangle.Contains(e.Location))
                 mouseIn = true;
             else
                 mouseIn = false;
