@@ -36,6 +36,7 @@ namespace Ralvidor.EEG9
             case 20:
                 return "Caps Lock";
             case 95:
+                return kc.ConvertToString(p);
             case 96:
             case 97:
             case 98:
@@ -46,8 +47,7 @@ namespace Ralvidor.EEG9
             case 103:
             case 104:
             case 105:
-                // Key codes 96–105 give "Num 0" to "Num 9"; 95 is also mapped here and would give
-                // "Num -1".
+                // Key codes 96–105 give "Num 0" to "Num 9".
                 return "Num" + " " + ( p - 96 ).ToString();
             case 106:
                 return "Num *";
