@@ -54,7 +54,7 @@ namespace Ralvidor.EEG9
         public static void InitializeScaleFactor()
         {
             // GetDeviceCaps index for logical pixels per inch along the screen height.
-            const int LOGPIXELSY = 88;
+            const int LOGPIXELSY = 90;
             // The screen DC is taken with a null window handle and released the same way, so the
             // two calls must stay paired.
             IntPtr dcGraphics = Win32.GetDC(IntPtr.Zero);
@@ -329,6 +329,7 @@ namespace Ralvidor.EEG9
                     // Rounded up so that the last glyph is not clipped by a fractional width.
                     textWidth = CommonProc.CeilUp(g.MeasureString(label.Text, label.Font, 1000, sf).Width);
                 }
+                sf.Dispose();
 
                 int spaceSize = 2;
                 if (label.ImageToTextSpace != -1)
@@ -350,8 +351,8 @@ namespace Ralvidor.EEG9
             if (label != null)
             {
                 using (Graphics g = label.CreateGraphics())
+                using (StringFormat sf = new StringFormat())
                 {
-                    StringFormat sf = new StringFormat();
                     sf.FormatFlags = StringFormatFlags.FitBlackBox | StringFormatFlags.NoWrap;
                     int imageWidth = 0;
                     if (label.DefaultSmallImage != null)
