@@ -379,6 +379,9 @@ namespace Ralvidor.EEG9 {
 
             if (galleryFreq.SelectedItem != null) {
                 impulse_params.Frequency = ((GalleryValue<int>)galleryFreq.SelectedItem).Value;
+                // The plateau limit depends on the frequency, so the controls are brought back in
+                // line before the listeners are told.
+                UpdateButtons();
                 if (!SuppressNotification) {
                     SettingsChanged();
                 }
