@@ -58,7 +58,10 @@ namespace Ralvidor.EEG9
                 pictureBox.SizeMode = Elegant.Ui.PictureBoxSizeMode.Zoom;
                 SizeF sizeF = new SizeF(im.Size.Width * SizingAndSpacing.systemScaleFactor,
                                         im.Size.Height * SizingAndSpacing.systemScaleFactor);
+                Image oldImage = pictureBox.Image;
                 pictureBox.Image = new Bitmap(im, Size.Truncate(sizeF));
+                if (oldImage != null)
+                    oldImage.Dispose();
                 // The text box leaves ErrorProviderController.InfoSize for the error icon. When
                 // there is an image, it also leaves a square of sz.Height for it.
                 textBox.Width = sz.Width - ErrorProviderController.InfoSize - sz.Height;
@@ -90,6 +93,7 @@ namespace Ralvidor.EEG9
         {
             if (e.KeyData == Keys.Return)
             {
+                escape = true;
                 UpdateDataAndClose();
             }
             else
