@@ -55,6 +55,7 @@ namespace Ralvidor.EEG9
                 }
 
                 InitialStartInputTicks = 0l; InitialStartRecordedTicks = 0l;
+                if (session == null) return;
                 if (session.Depository.TimeInfo != null)
                 {
                     InitialStartInputTicks  = session.Depository.TimeInfo.InputTicks;
@@ -128,6 +129,7 @@ namespace Ralvidor.EEG9
             if (!Active) return;
             lock (NodeKeeper)
             {
+                if (!Active) return;
                 bool KeyFlag = (ReceiveDateTime == DateTime.MinValue);
                 TimeNodeFlags Flags = 0;
 
@@ -213,9 +215,9 @@ namespace Ralvidor.EEG9
                         ViewOperationEx Operation = ViewOperationEx.FocusView;
                         Operation |= ViewOperationEx.FitHorzToData;
 
-                        // Invoke runs the view update on the window's UI thread and waits for it
-                        // while NodeKeeper is still held.
-                        Program.DeviceController.CaptureEegWindow.Invoke(new System.Windows.Forms.MethodInvoker(()=>
+                        // BeginInvoke posts the view update to the window's UI thread without
+                        // waiting for it while NodeKeeper is still held.
+                        Program.DeviceController.CaptureEegWindow.BeginInvoke(new System.Windows.Forms.MethodInvoker(()=>
                             Program.DeviceController.CaptureEegWindow.FirePerformViewOperation(Operation, 0,0, true)));
                     }
 
@@ -267,13 +269,14 @@ namespace Ralvidor.EEG9
             if (!Active) return;
             lock (NodeKeeper)
             {
+                if (!Active) return;
                 if (session == null) return;
 
+                // Active is cleared under the lock, so an AddTick or a second Stop waiting on
+                // the lock does nothing once the post-processing is done.
+                Active = false;
                 PostProcessNodes();
             }
-            // Active is cleared after the lock is released, so an AddTick waiting on the lock
-            // still runs once the post-processing is done.
-            Active = false;
         }
     }
 }
