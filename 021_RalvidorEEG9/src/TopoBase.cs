@@ -188,7 +188,7 @@ namespace Ralvidor.EEG9
 				if (SizeMargin.IsEmpty)
 					return;
 
-				using (SolidBrush WB = new SolidBrush(AppearPar.MarginTextColor1.ToColor()))
+				using (SolidBrush WB = new SolidBrush(SizeMargin1.IsEmpty ? AppearPar.MarginTextColor2.ToColor() : AppearPar.MarginTextColor1.ToColor()))
 				{
 					int y = iRectMargin.Top + CommonProc.FloorDown((iRectMargin.Height - SizeMargin.Height) / 2.0);
 					if (SizeMargin.Width < iRectMargin.Width + HalfSpace * 2)
