@@ -73,7 +73,9 @@ namespace Ralvidor.Parameters
 
         /// <summary>
         /// The colours are cloned one by one, so the copy does not share ColorStorage objects with
-        /// this instance. InternalStringFormat and the fonts are still shared.
+        /// this instance. InternalStringFormat is still shared. The fonts are copied, because a
+        /// container disposes its parameters' fonts as it makes them anew, while a window may
+        /// still draw with this instance.
         /// </summary>
         public override object Clone()
         {
@@ -85,6 +87,9 @@ namespace Ralvidor.Parameters
             c.DescriptionTextColor = (ColorStorage)this.DescriptionTextColor.Clone();
             c.MarginTextColor1 = (ColorStorage)this.MarginTextColor1.Clone();
             c.MarginTextColor2 = (ColorStorage)this.MarginTextColor2.Clone();
+            c.ScaleFont = (this.ScaleFont != null) ? (Font)this.ScaleFont.Clone() : null;
+            c.TitleFont = (this.TitleFont != null) ? (Font)this.TitleFont.Clone() : null;
+            c.BigFont = (this.BigFont != null) ? (Font)this.BigFont.Clone() : null;
 
             return (object)c;
         }

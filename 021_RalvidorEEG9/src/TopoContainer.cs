@@ -434,6 +434,8 @@ namespace Ralvidor.EEG9
 
             CaptureGraphics();
 
+            if (AppearPar.ScaleFont != null)
+                AppearPar.ScaleFont.Dispose();
             AppearPar.ScaleFont = new Font(AppearPar.ScaleFontName, (float)AppearPar.ScaleFontSize);
             SizeF TextSize = ActiveGraphics.MeasureString("o", AppearPar.ScaleFont);
             // Glyph sizes of one character are measured once per transform; every later rectangle
@@ -443,10 +445,14 @@ namespace Ralvidor.EEG9
             ActiveSlice.Pars.ScaleSymbolWidth = (int)CommonProc.FloorDown(TextSize.Width) + 1;
 
 
+            if (AppearPar.TitleFont != null)
+                AppearPar.TitleFont.Dispose();
             AppearPar.TitleFont = new Font(AppearPar.TitleFontName, (float)AppearPar.TitleFontSize);
             TextSize = ActiveGraphics.MeasureString("o", AppearPar.TitleFont);
             ActiveSlice.Pars.TitleSymbolHeight = (int)CommonProc.FloorDown(TextSize.Height);
 
+            if (AppearPar.BigFont != null)
+                AppearPar.BigFont.Dispose();
             AppearPar.BigFont = new Font(AppearPar.BigFontName, (float)AppearPar.BigFontSize);
             TextSize = ActiveGraphics.MeasureString("0", AppearPar.BigFont);
             ActiveSlice.Pars.BigFontSymbolHeight = (int)CommonProc.FloorDown(TextSize.Height);
@@ -465,7 +471,11 @@ namespace Ralvidor.EEG9
                     bCreate = true;
 
                 if (bCreate)
+                {
+                    if (SurroundBitmap != null)
+                        SurroundBitmap.Dispose();
                     SurroundBitmap = new System.Drawing.Bitmap(Properties.Resources.TopoHead_300, new Size(iHeadSize, iHeadSize));
+                }
             }
 
             RectangleF BodyRect = new RectangleF(0, 0,
