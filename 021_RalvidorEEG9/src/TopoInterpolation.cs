@@ -150,6 +150,9 @@ namespace Ralvidor.EEG9
         {
             // Without a target bitmap the map is rendered into a new bitmap at origin and drawn
             // straight away; otherwise it is written in place at PrivateRect.
+            if (LocalGradientScale == null) return;
+            if (LocalGradientScale.PaletteUint == null) return;
+
             Rectangle RectInTargetBitmap = Rectangle.Empty;
             bool DrawAtOnce = false;
             if (TargetBitmap == null)
@@ -162,9 +165,6 @@ namespace Ralvidor.EEG9
             {
                 RectInTargetBitmap = PrivateRect;
             }
-
-            if (LocalGradientScale == null) return;
-            if (LocalGradientScale.PaletteUint == null) return;
 
             int RangeSourceWidth = RectInTargetBitmap.Width;
             int RangeSourceHeight = RectInTargetBitmap.Height;
@@ -183,19 +183,21 @@ namespace Ralvidor.EEG9
             int ExtraBeginX = RectInTargetBitmap.Left; if (ExtraBeginX < 0) { ExtraX = RectInTargetBitmap.Left; ExtraBeginX = 0; }
 
             // Nothing is drawn when the map lies wholly outside the target bitmap; the far edges
-            // are then clipped to its last pixel.
+            // are then clipped to its size.
             if (x_to < 0) return;
             if (y_to < 0) return;
             if (x_from > TargetBitmap.Width - 1) return;
             if (y_from > TargetBitmap.Height - 1) return;
 
-            if (x_to > TargetBitmap.Width - 1)
-                x_to = TargetBitmap.Width - 1;
+            if (x_to > TargetBitmap.Width)
+                x_to = TargetBitmap.Width;
 
-            if (y_to > TargetBitmap.Height - 1)
-                y_to = TargetBitmap.Height - 1;
+            if (y_to > TargetBitmap.Height)
+                y_to = TargetBitmap.Height;
 
-            BitmapData TBD = TargetBitmap.LockBits(new Rectangle(ExtraBeginX, ExtraBeginY, 5, 5), ImageLockMode.ReadWrite, TargetBitmap.PixelFormat);
+            if (x_to <= ExtraBeginX || y_to <= ExtraBeginY) return;
+
+            BitmapData TBD = TargetBitmap.LockBits(new Rectangle(ExtraBeginX, ExtraBeginY, x_to - ExtraBeginX, y_to - ExtraBeginY), ImageLockMode.ReadWrite, TargetBitmap.PixelFormat);
             uint* pTarget = (uint*)TBD.Scan0;
             int TargetWidth = TBD.Stride / 4;
             int SampleCount = 0; int iii = -1;
@@ -243,7 +245,10 @@ namespace Ralvidor.EEG9
 
             //Графика
             if (DrawAtOnce)
+            {
                 ExternalGraphics.DrawImageUnscaled(TargetBitmap, PrivateRect.Left, PrivateRect.Top);
+                TargetBitmap.Dispose();
+            }
         }
     }
 }
