@@ -130,9 +130,9 @@ namespace Ralvidor.EEG9
 
             if (Reason != 0 || MapStruct == null)
             {
-                // In Ligatures mode the old grid is dropped so a fresh MapLigatureSupport is
-                // created; otherwise the existing object is reused and only reassigned.
-                if (MapStruct != null && Pars.ViewMode == MapGenerationMode.Ligatures && MapStruct != null)
+                // In Ligatures mode, or when the grid type does not match the mode, the old grid is
+                // dropped so a fresh one is created; otherwise the existing object is reused and only reassigned.
+                if (MapStruct != null && (Pars.ViewMode == MapGenerationMode.Ligatures || (Pars.ViewMode == MapGenerationMode.Interpolation) != (MapStruct is MapCalculator)))
                 {
                     MapStruct = null;
                 }
