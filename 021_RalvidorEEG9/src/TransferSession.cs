@@ -82,6 +82,7 @@ namespace Ralvidor.EEG9
             if (CaptureSession.Input.GetDataRelatedDataSource() == null)
             {
                 DataTransfer.RaiseEventServerDown();
+                return;
             }
 
             ChannelsCount = CaptureSession.Input.Channels.Count;
