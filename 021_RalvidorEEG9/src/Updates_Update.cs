@@ -70,6 +70,7 @@ namespace Ralvidor.EEG9
         public static void CheckForUpdates(IUpdateManagerUIController controller)
         {
             UpdateManager um = new UpdateManager();
+            um.Init();
 
             bool use_update_manager = true;
             if (use_update_manager == true)
@@ -443,6 +444,7 @@ namespace Ralvidor.EEG9
             }
             catch (Exception)
             {
+                ErrorCode = EEG9ErrorCode.ApplicationRuntimeError;
                 localFileName = string.Empty;
             }
 
