@@ -123,6 +123,7 @@ namespace Ralvidor.EEG9 {
 
                 if ((MediaMan != null) && (MediaMan.GetVideoContainerParentForm(VideoCon) == this)) {
                     MediaMan.DestroyMediaContainer(MediaIndex);
+                    VideoCon = null;
 
                     Result = true;
                 }
@@ -161,7 +162,8 @@ namespace Ralvidor.EEG9 {
                 } else {
                     // Runs when nothing changed. VideoCon can still be null here if MediaMan is
                     // set but no container exists.
-                    VideoCon.Redraw(true);
+                    if (VideoCon != null)
+                        VideoCon.Redraw(true);
                 }
             } else {
                 if (VideoCon != null) {
