@@ -369,7 +369,7 @@ namespace Ralvidor.EEG9
             int textBoxTop = SizingAndSpacing.ScaledPixels(6);
             // Leaves room for the left icon area and the right badge. For a gallery width of 750
             // at a scale of 1, this is 750 - (45 + 32 + 6 + 6 + 10) = 651 pixels.
-            int textBoxWidth = galleryDevices.Width - SizingAndSpacing.ScaledPixels(45 + ImageBoxWidth + ImageBoxMarginLeft + ImageBoxMarginRight + 10);
+            int textBoxWidth = galleryDevices.Width - SizingAndSpacing.ScaledPixels(45 + 10) - ImageBoxWidth - ImageBoxMarginLeft - ImageBoxMarginRight;
             int textBoxHeight = galleryDevices.ItemHeight - SizingAndSpacing.ScaledPixels(13);
             Rectangle textRectangle = new Rectangle(textBoxLeft, textBoxTop, textBoxWidth, textBoxHeight);
 
@@ -381,7 +381,10 @@ namespace Ralvidor.EEG9
 
             string description = device.Name + Environment.NewLine +
                 device._deviceUri ;
-            graphics.DrawString(description, itemTextFont, new SolidBrush(itemTextColor), textRectangle);
+            using (var textBrush = new SolidBrush(itemTextColor))
+            {
+                graphics.DrawString(description, itemTextFont, textBrush, textRectangle);
+            }
         }
 
         private void SelectGalleryItem()
@@ -566,6 +569,7 @@ namespace Ralvidor.EEG9
 
                         if (dlg.ShowDialog() != DialogResult.OK)
                         {
+                            dlg.Dispose();
                             break;
                         }
 
@@ -578,6 +582,7 @@ namespace Ralvidor.EEG9
 
                         description.LoginStr = dlg.User;
                         description.PasswordStr = dlg.Password;
+                        dlg.Dispose();
                         // Runs after the new login and password are stored, so the generated ID
                         // reflects the current credentials and address.
                         description.GenerateInstanceID();
@@ -622,6 +627,7 @@ namespace Ralvidor.EEG9
                         }
                     };
                     form.ShowDialog();
+                    form.Dispose();
                     // A fault is checked before Result is read, because reading Result on a
                     // faulted task would throw an AggregateException.
                     if (!connectToDeviceTask.IsFaulted)
@@ -635,6 +641,7 @@ namespace Ralvidor.EEG9
                                 MediaDeviceSettingsForm settingsForm = new MediaDeviceSettingsForm();
                                 settingsForm.Setup(onvifSession, description);
                                 settingsForm.ShowDialog();
+                                settingsForm.Dispose();
                             }
                             result = true;
                             break;
