@@ -385,9 +385,13 @@ namespace Ralvidor.EEG9
 						case ConnectionCheckError.AccessPointNotFound:
 							msg = "_Access point not found";
 							break;
+						case ConnectionCheckError.UnknownError:
 						case ConnectionCheckError.AttemptError:
 						case ConnectionCheckError.OtherUnknownError:
 							msg = "_Connection error";
+							break;
+						case ConnectionCheckError.Rejected:
+							msg = "_Connection rejected";
 							break;
 						case ConnectionCheckError.AuthFailure:
 							msg = "_Authentification error";
@@ -515,6 +519,8 @@ namespace Ralvidor.EEG9
 			if (UpdatingControls)
 				return;
 			ActiveSettings.AccessPointManualName = textBoxApManual.Text;
+			if (ActiveSettings.AccessPointManualMode)
+				ActiveSettings.AccessPointName = textBoxApManual.Text;
 		}
 
 		/// <summary>
@@ -609,9 +615,10 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		void PopulateSetsGallery()
 		{
+			bool wasUpdating = UpdatingControls;
 			try
 			{
-				UpdatingControls = false;
+				UpdatingControls = true;
 
 				SetsSource.Populate
 				(
@@ -624,7 +631,7 @@ namespace Ralvidor.EEG9
 			}
 			finally
 			{
-				UpdatingControls = false;
+				UpdatingControls = wasUpdating;
 			}
 		}
 
@@ -634,9 +641,10 @@ namespace Ralvidor.EEG9
 		/// <param name="ScanHardwareAccessPointsEnabled"></param>
 		void PopulateAccessPointGallery(bool ScanHardwareAccessPointsEnabled)
 		{
+			bool wasUpdating = UpdatingControls;
 			try
 			{
-				UpdatingControls = false;
+				UpdatingControls = true;
 
 				AccessPointSelectorSource.Populate
 				(
@@ -663,7 +671,7 @@ namespace Ralvidor.EEG9
 			}
 			finally
 			{
-				UpdatingControls = false;
+				UpdatingControls = wasUpdating;
 			}
 		}
 
@@ -672,9 +680,10 @@ namespace Ralvidor.EEG9
 		/// </summary>
 		void PopulateAuthGallery()
 		{
+			bool wasUpdating = UpdatingControls;
 			try
 			{
-				UpdatingControls = false;
+				UpdatingControls = true;
 
 				SecTypeSource.Populate
 				(
@@ -689,7 +698,7 @@ namespace Ralvidor.EEG9
 			}
 			finally
 			{
-				UpdatingControls = false;
+				UpdatingControls = wasUpdating;
 			}
 		}
 
@@ -847,7 +856,7 @@ namespace Ralvidor.EEG9
 										CheckError = ConnectionCheckError.Aborted;
 										break;
 									case 0x83:
-										CheckError = ConnectionCheckError.AccessPointNotFound;
+										CheckError = ConnectionCheckError.TimeOut;
 										break;
 									case 0x84:
 										CheckError = ConnectionCheckError.Rejected;
