@@ -25,6 +25,8 @@ namespace Ralvidor.EEG9
 			}
 			else
 			{
+				if (start >= str.Length)
+					return null;
 				while (start + len < str.Length && !IsSpace(str[start + len]))
 					len++;
 				pos = start + len;
