@@ -625,8 +625,9 @@ namespace TaldaNor.Win
             int percent = -1;
             string file = "";
             // Runs on the UI thread through Application.DoEvents, so the counters shared with the
-            // timer are not locked. totalSize comes from the last info load; if it is 0, the
-            // percent division gives NaN or infinity, and the int cast of that is undefined.
+            // timer are not locked. totalSize comes from the last info load, or from the tmp file
+            // in tmp mode; if it is 0, the percent division gives NaN or infinity, and the int
+            // cast of that is undefined.
             Action<long, string> progressReporter = (long bytesCopy, string copiedFile) => {
                 totalCopy += bytesCopy;
                 // Example: 300 of 1200 bytes copied gives (int)(300 * 100.0 / 1200) = 25. The bar
@@ -678,7 +679,7 @@ namespace TaldaNor.Win
                     // interval. Example: 50,000,000 bytes after 10 s gives 5,000,000 B/s.
                     lastSpeed = totalCopy / time;
                 }
-                if (Double.IsNaN(avgSpeed))
+                if (Double.IsNaN(avgSpeed) && time > 0)
                 {
                     avgSpeed = lastSpeed;
                 }
@@ -794,19 +795,22 @@ namespace TaldaNor.Win
             List<DirectoryInfo> srcDirs = new List<DirectoryInfo>();
             List<DirectoryInfo> createdDirs = new List<DirectoryInfo>();
             Action<DirectoryInfo, DirectoryInfo> copyAll = null;
-            // Recursively copies the data folder. A source folder is added to srcDirs only after
-            // all of its content is copied, so only fully copied folders are deleted when old
-            // files are removed.
+            // Recursively copies the data folder. A source folder is added to srcDirs after its
+            // content is processed, and is deleted only once empty, so a folder that still holds
+            // a skipped file is kept when old files are removed.
             copyAll = (DirectoryInfo src, DirectoryInfo dest) => {
                 if (cancellationToken.IsCancellationRequested)
                 {
                     cancellationToken.ThrowIfCancellationRequested();
                 }
-                // CreateDirectory does nothing if the folder exists. Every visited destination is
-                // recorded, so rollback deletes it recursively, including any folder that was
-                // already there.
+                // CreateDirectory does nothing if the folder exists. Only destinations that did
+                // not exist before are recorded, so rollback leaves folders that were already
+                // there.
+                if (!Directory.Exists(dest.FullName))
+                {
+                    createdDirs.Add(dest);
+                }
                 Directory.CreateDirectory(dest.FullName);
-                createdDirs.Add(dest);
                 foreach (FileInfo fi in src.GetFiles())
                 {
                     string srcFile = fi.FullName;
@@ -815,7 +819,7 @@ namespace TaldaNor.Win
                 }
                 foreach (DirectoryInfo subDir in src.GetDirectories())
                 {
-                    DirectoryInfo nextDstDir = dest.CreateSubdirectory(subDir.Name);
+                    DirectoryInfo nextDstDir = new DirectoryInfo(Path.Combine(dest.FullName, subDir.Name));
                     copyAll(subDir, nextDstDir);
                 }
                 srcDirs.Add(src);
@@ -857,11 +861,17 @@ namespace TaldaNor.Win
                         if (!tmpMode)
                         {
                             copyFile(dbFile, dbFileNewPath);
+                            if (srcFiles.Count == 0)
+                            {
+                                throw new OperationCanceledException();
+                            }
                             copyAll(new DirectoryInfo(filesDir), new DirectoryInfo(filesDirNewPath));
                         }
                         else
                         {
                             string tmpFileNewPath = Path.Combine(newLocation, Path.GetFileName(tmpFile));
+                            totalSize = new FileInfo(tmpFile).Length;
+                            totalSizeStr = CommonProc.GetSizeString((ulong)totalSize);
                             copyFile(tmpFile, tmpFileNewPath);
                             args.DeleteOldFiles = true;
                         }
@@ -900,7 +910,7 @@ namespace TaldaNor.Win
                                 {
                                     if (directoryInfo.Exists)
                                     {
-                                        directoryInfo.Delete(true);
+                                        directoryInfo.Delete(false);
                                     }
                                 }
                                 catch (Exception ex)
