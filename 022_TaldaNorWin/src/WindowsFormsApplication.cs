@@ -647,6 +647,10 @@ namespace TaldaNor.Win {
 				OnLoggingOn(eventArgs);
 				CheckCompatibility();
 				try {
+					if (_securitySystemObjectSpace != null) {
+						_securitySystemObjectSpace.Dispose();
+						_securitySystemObjectSpace = null;
+					}
 					_securitySystemObjectSpace = CreateObjectSpace(SecuritySystem.Instance.UserType);
 					SecuritySystem.Instance.Logon(_securitySystemObjectSpace);
 					if (logonWindowArgs != null) {
