@@ -38,6 +38,8 @@ namespace FFmpegWrapper
 
 		private volatile bool ShouldPlay;
 
+		private Task playerTask;
+
 		private long CurrentPosition, PrevPosition;
 
 		public void Play()
@@ -48,7 +50,10 @@ namespace FFmpegWrapper
 				Debug.WriteLine("Play Begin");
 				ShouldPlay = true;
 
-				Task.Factory.StartNew(new Action(StartPlayerLoop));
+				Task previous = playerTask;
+				playerTask = previous == null
+					? Task.Factory.StartNew(new Action(StartPlayerLoop))
+					: previous.ContinueWith(t => StartPlayerLoop());
 			}
 		}
 
@@ -60,6 +65,7 @@ namespace FFmpegWrapper
 
 		public void Stop()
 		{
+			this.StopPlayerLoop();
 			this.CurrentPosition = 0;
 			this.PrevPosition = 0;
 			this.SetPosition(0, false);
