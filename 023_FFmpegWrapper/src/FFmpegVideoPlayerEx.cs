@@ -204,8 +204,9 @@ public partial class FFmpegVideoPlayerEx
 
   private void OnFrameDecoded(IntPtr frame, int size, int width, int height, long dts, long pts, int flag)
   {
-    if (FrameDecoded != null)
-      FrameDecoded(frame, size, width, height, dts, pts, flag);
+    var handler = FrameDecoded;
+    if (handler != null)
+      handler(frame, size, width, height, dts, pts, flag);
   }
 
   private void OnAudioFrameDecoded(IntPtr frame, int size, long pts)
