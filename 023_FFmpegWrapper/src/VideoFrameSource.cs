@@ -476,7 +476,8 @@ namespace FFmpegWrapper
 							Color col = Color.Black;
 							Color col_semi = Color.FromArgb(128, col);
 
-							dc.FillRectangle(new SolidBrush(col_semi), rct);
+							using (SolidBrush semiBrush = new SolidBrush(col_semi))
+								dc.FillRectangle(semiBrush, rct);
 							dc.DrawString(str, font, brush, 10, 10);
 
 							font.Dispose();
