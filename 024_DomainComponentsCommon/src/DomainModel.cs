@@ -114,10 +114,10 @@ namespace DomainComponents.Common
         
     }
     /// <summary>
-    /// XafDefaultProperty names IdentityCardInfo, whereas the stored text property is
+    /// XafDefaultProperty names the stored text property
     /// IdentifyCardInfo.
     /// </summary>
-    [DomainComponent, XafDefaultProperty("IdentityCardInfo"), DeferredDeletion(false)]
+    [DomainComponent, XafDefaultProperty("IdentifyCardInfo"), DeferredDeletion(false)]
     public interface IPersonIdentityCard
     {
         [XafDisplayName("Type")]
