@@ -15,8 +15,8 @@ namespace DomainComponents.Common
         private string ageStr = "";
 
         /// <summary>
-        /// Captured once when the type is first used, so a long-running session keeps the start
-        /// date as "today" for ages.
+        /// Refreshed on each age calculation, so a long-running session uses the current date
+        /// as "today" for ages.
         /// </summary>
         private static DateTime today = DateTime.Today;
         private static DateTime min = today.AddYears(-150);
@@ -95,6 +95,8 @@ namespace DomainComponents.Common
         private static String CalcAge(DateTime dob)
         {
             String age = string.Empty;
+            today = DateTime.Today;
+            min = today.AddYears(-150);
             if (dob > min && dob <= today)
             {
                 DateDiff dd = new DateDiff(today, dob);
