@@ -25,7 +25,7 @@ namespace TaldaNor.FileSystemData.BusinessObjects {
         }
         public string Path {
             get { return path; }
-            set { SetPropertyValue<string>("Name", ref path, value); }
+            set { SetPropertyValue<string>("Path", ref path, value); }
         }
         protected override void OnLoaded() {
             base.OnLoaded();
