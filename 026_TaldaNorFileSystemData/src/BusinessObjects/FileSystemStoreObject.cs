@@ -153,36 +153,40 @@ namespace TaldaNor.FileSystemData.BusinessObjects {
             if (!String.IsNullOrEmpty(fileName) && TempSourceStream != null) {
                 try {
                     // проверим полный ли путь к папке задан
-                    DirectoryInfo pathInfo = Path.IsPathRooted(filePath) ? new DirectoryInfo(filePath) :
-                        new DirectoryInfo(Path.Combine(FileSystemStoreConfig.StoreLocation, filePath));
+                    DirectoryInfo pathInfo = Path.IsPathRooted(FilePath) ? new DirectoryInfo(FilePath) :
+                        new DirectoryInfo(Path.Combine(FileSystemStoreConfig.StoreLocation, FilePath));
                     if (!pathInfo.Exists) {
                         pathInfo.Create();
                     }
                     //проверим на уникальность имени, и если не уникальный добавим цифру в конец
                     string name = fileName;
                     string dir = Path.GetDirectoryName(name);
-                    string file = Path.GetFileNameWithoutExtension(name);
+                    string file = Path.GetFileNameWithoutExtension(FileName);
                     string ext = Path.GetExtension(name);
                     int t = 1;
+                    string newfile = FileName;
 
                     while (File.Exists(name)) {
-                        string newfile = file + "_" + t + ext;
-                        name = Path.Combine(dir, newfile);
+                        newfile = file + "_" + t + ext;
+                        name = String.IsNullOrEmpty(FilePath) ? Path.Combine(dir, String.Format("{0}_{1}{2}", file + "_" + t, Oid, ext)) : Path.Combine(dir, newfile);
                         t++;
                     }
 
                     if (name != fileName) {
-                        FileName = Path.GetFileName(name);
+                        FileName = newfile;
                     }
 
                     // Recomputed because FileName may have changed above.
                     fileName = RealFileName;
 
                     using (Stream destination = File.Create(fileName)) {
-                        // After a successful write tempFileName equals RealFileName, so the
+                        // When no old path is remembered, tempFileName takes RealFileName, so the
                         // cleanup that follows this save leaves the new file alone.
-                        tempFileName = fileName;
+                        if (String.IsNullOrEmpty(tempFileName)) {
+                            tempFileName = fileName;
+                        }
                         CopyStream(TempSourceStream, destination);
+                        TempSourceStream = null;
                         Size = (int)destination.Length;
                     }
                 }
@@ -324,23 +328,27 @@ namespace TaldaNor.FileSystemData.BusinessObjects {
             LoadFromStream(path, file, new MemoryStream());
         }
         /// <summary>
-        /// A null or empty path leaves the current FilePath unchanged.
+        /// A null or empty path leaves the current FilePath unchanged. The current file is
+        /// remembered before its folder changes.
         /// </summary>
         public void LoadFromStream(string path, string file, Stream source) {
+            if (String.IsNullOrEmpty(tempFileName)) {
+                tempFileName = RealFileName;
+            }
             FilePath = path;
             LoadFromStream(file, source);
         }
         /// <summary>
         /// Nothing is written here; the stream is copied on save. tempFileName is set only when
-        /// empty, and it takes the path of the new FileName.
+        /// empty, and it takes the path of the current file before FileName changes.
         /// </summary>
         public void LoadFromStream(string fileName, Stream source) {
-            FileName = fileName;
-            TempSourceStream = source;
-
             if (String.IsNullOrEmpty(tempFileName)) {
                 tempFileName = RealFileName;
             }
+
+            FileName = fileName;
+            TempSourceStream = source;
         }
         /// <summary>
         /// Uses the disk file whenever a path resolves, even if it does not exist. The pending
