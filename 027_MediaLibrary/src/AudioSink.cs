@@ -52,6 +52,10 @@ namespace MediaLibrary
 
 		public void Setup(IMediaSourceEx<AudioContext> Source)
 		{
+			if (MediaSource != null)
+				MediaSource.FrameReceived -= MediaSource_FrameReceived;
+			if (Renderer != null)
+				Renderer.Dispose();
 			MediaSource = Source;
 			Context = MediaSource.Context;
 			// The renderer format comes from the source context. Each Setup creates a new
