@@ -137,7 +137,11 @@ namespace MediaLibrary
         string CalculateMd5Hash(string input)
         {
             var inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
-            var hash = MD5.Create().ComputeHash(inputBytes);
+            byte[] hash;
+            using (var md5 = MD5.Create())
+            {
+                hash = md5.ComputeHash(inputBytes);
+            }
 
             var builder = new StringBuilder();
 
