@@ -83,9 +83,10 @@ namespace MediaLibrary
             logger.Trace("OnStatusChanged(...)");
             // Handlers run synchronously on the caller's thread, so an exception from a handler
             // reaches the caller.
-            if (StatusChanged != null)
+            var handler = StatusChanged;
+            if (handler != null)
             {
-                StatusChanged(this, args);
+                handler(this, args);
             }
         }
 
