@@ -66,6 +66,10 @@ namespace MediaLibrary
                                                          
                     Debug.WriteLine("FINAL SUM " + files.Sum(f => f.ExpandedOffsetStart));
                 }
+                catch (Exception ex)
+                {
+                    Debug.WriteLine("AnalizeFile failed: " + ex);
+                }
                 finally
                 {
                     onEnd();
