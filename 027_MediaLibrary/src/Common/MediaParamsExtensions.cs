@@ -35,14 +35,16 @@ namespace MediaLibrary.Common
         }
 
         /// <summary>
-        /// Both A-law and mu-law give PCMU; every other audio codec gives an empty string.
+        /// A-law gives PCMA and mu-law gives PCMU; every other audio codec gives an empty string.
         /// </summary>
         public static string GetSdpCodecName(this AudioCodecParams AudioParams)
         {
             string sCodecName = "";
             AudioCodecType CodecId = AudioParams.Codec;
 
-            if ((CodecId == AudioCodecType.A_PCM_ALAW) || (CodecId == AudioCodecType.A_PCM_MULAW))
+            if (CodecId == AudioCodecType.A_PCM_ALAW)
+                sCodecName = StreamCodec.PCMA;
+            else if (CodecId == AudioCodecType.A_PCM_MULAW)
                 sCodecName = StreamCodec.PCMU;
             else
                 sCodecName = "";
