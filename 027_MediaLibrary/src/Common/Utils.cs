@@ -12,14 +12,15 @@ namespace MediaLibrary.Common
         {
             try 
             {
-                FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write);
-                UnmanagedMemoryStream s = new UnmanagedMemoryStream((byte*)(void*)buffer, length);
-
-                s.CopyTo(fs);
-                fs.Close();
-                s.Close();
+                using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write))
+                using (UnmanagedMemoryStream s = new UnmanagedMemoryStream((byte*)(void*)buffer, length))
+                {
+                    s.CopyTo(fs);
+                    fs.Close();
+                    s.Close();
+                }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         public static IntPtr NativeUtf8FromString(string managedString)
