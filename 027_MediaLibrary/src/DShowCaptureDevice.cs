@@ -111,6 +111,11 @@ namespace MediaLibrary
             if (devices != null)
             {
                 result = devices.FirstOrDefault(device => device.DevicePath == DevicePath);
+                foreach (DsDevice device in devices)
+                {
+                    if (device != result)
+                        device.Dispose();
+                }
             }
 
             return result;
@@ -146,6 +151,7 @@ namespace MediaLibrary
                 var profile = (MediaProfile)Parameters[0];
 
                 SampleSource.Setup(profile);
+                isReadyToPlay = true;
             }
 
             return isReadyToPlay;
