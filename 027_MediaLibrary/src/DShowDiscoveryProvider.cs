@@ -40,6 +40,7 @@ namespace MediaLibrary
                     // change when devices are plugged in or removed. DevicePath is what Connect
                     // later matches on.
                     result.Add(new DShowDiscoveryInfo(device.Name, index, device.DevicePath));
+                    device.Dispose();
                 }
             }
             return result;

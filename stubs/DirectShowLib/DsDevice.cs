@@ -4,7 +4,7 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace DirectShowLib
 {
-    public class DsDevice
+    public class DsDevice : IDisposable
     {
         public string Name { get; private set; }
         public string DevicePath { get; private set; }
@@ -13,6 +13,13 @@ namespace DirectShowLib
         public static DsDevice[] GetDevicesOfCat(Guid category)
         {
             return new DsDevice[0];
+        }
+
+        public void Dispose()
+        {
+            if (Mon != null)
+                System.Runtime.InteropServices.Marshal.ReleaseComObject(Mon);
+            Mon = null;
         }
     }
 
