@@ -79,9 +79,10 @@ namespace MediaLibrary
         }
         private void OnRawFrameReceived(IntPtr Ptr, int Size, bool KeyFlag, long Timestamp, DateTime time)
         {
-            if (RawFrameReceived != null)
+            var handler = RawFrameReceived;
+            if (handler != null)
             {
-                RawFrameReceived(Ptr, Size, KeyFlag, Timestamp, time);
+                handler(Ptr, Size, KeyFlag, Timestamp, time);
             }
         }
         #endregion IFrameSource
@@ -113,8 +114,7 @@ namespace MediaLibrary
                 VideoParams.Codec = VideoCodecType.RAW;
 
             Parameters = new VideoSourceParameters(VideoParams);
-            // The graph is built with the profile's compression and size, but SetupGraph passes a
-            // fixed 30 as the frame rate, not VideoParams.FrameRate.
+            // The graph is built with the profile's compression, size and frame rate.
             SetupGraph(DsDevice, VideoParams.FrameRate, VideoParams.Width, VideoParams.Height, ProfileToken, ProfileInfo.Compression);
 
             return VideoParams;
@@ -171,14 +171,16 @@ namespace MediaLibrary
                                         Height = BitmapInfo.Height,
                                         BitCount = BitmapInfo.BitCount,
                                         Compression = BitmapInfo.Compression,
-                                        Fps = (int)(10000000 / VideoInfo.AvgTimePerFrame),
+                                        Fps = VideoInfo.AvgTimePerFrame > 0 ? (int)(10000000 / VideoInfo.AvgTimePerFrame) : 0,
                                     };
                                     Profiles.Add(new MediaProfile() { Token = PinId, Name = DsInfo.GetDisplayName(), 
                                         Tags = DsInfo, Index = profileIndex });
                                 }
 
                                 profileIndex++;
+                                DsUtils.FreeAMMediaType(MediaTypeArray[0]);
                             }
+                            Marshal.ReleaseComObject(MediaTypes);
                         }
 
                         DsUtils.FreePinInfo(Info);
@@ -250,7 +252,8 @@ namespace MediaLibrary
             ICaptureGraphBuilder2 CaptureGraphBuilder = null;
 
             // FilterGraph and MediaControll are the same COM object; they are replaced on every
-            // call, without releasing an earlier graph.
+            // call, after releasing an earlier graph.
+            CloseInterfaces();
             FilterGraph = (IFilterGraph2)new FilterGraph();
             MediaControll = (IMediaControl)FilterGraph;
             try
@@ -273,9 +276,11 @@ namespace MediaLibrary
 
                 // The format must be set on the pin before Connect, so the connection is
                 // negotiated with that size and compression.
-                SetVideoConfigParams((IAMStreamConfig)pinOut0, Compression, Width, Height, 30);
+                SetVideoConfigParams((IAMStreamConfig)pinOut0, Compression, Width, Height, FrameRate);
 
                 DsError.ThrowExceptionForHR(FilterGraph.Connect(pinOut0, pinIn0));
+                Marshal.ReleaseComObject(pinOut0);
+                Marshal.ReleaseComObject(pinIn0);
 
                 CaptureInfo = string.Format("{0} ", Device.Name);
 
@@ -417,11 +422,14 @@ namespace MediaLibrary
                     VideoStreamConfig.SetFormat(mediaType);
                     break;
                 }
+                DsUtils.FreeAMMediaType(mediaType);
+                mediaType = null;
             }
 
-            // Only the last media type fetched is freed; types from earlier iterations are not.
+            // Frees the matched media type, if any; unmatched ones were freed in the loop.
             DsUtils.FreeAMMediaType(mediaType);
             mediaType = null;
+            Marshal.FreeCoTaskMem(TaskMemPointer);
         }
 
         /// <summary>
@@ -504,12 +512,14 @@ namespace MediaLibrary
 
                 AMMediaType pType;
                 pSample.GetMediaType(out pType);
+                if (pType != null)
+                    DsUtils.FreeAMMediaType(pType);
 
                 TimeSpan Start1 = TimeSpan.FromSeconds(SampleTime);
 
                 if (pSample.IsSyncPoint() == 1)
                 {
-                    MessageBox.Show("AHTUNG!!");
+                    System.Diagnostics.Debug.WriteLine("AHTUNG!!");
                 }
 
             }
