@@ -54,8 +54,8 @@ namespace MediaLibrary
         private double Speed = 1;
 
         /// <summary>
-        /// Stays -1 until GetDuration reads a positive duration, so progress is computed against -1
-        /// for files with no known length.
+        /// Stays -1 until GetDuration reads a positive duration; progress is reported as 0 for files
+        /// with no known length.
         /// </summary>
         private double FileDurationMilliseconds = -1;
 
@@ -69,7 +69,7 @@ namespace MediaLibrary
         int progress;
 
         /// <summary>
-        /// The unmanaged audio buffer is allocated here and is not freed in Close.
+        /// The unmanaged audio buffer is allocated here and is freed in Close.
         /// </summary>
         public FileSource(string FileName)
         {
@@ -155,7 +155,7 @@ namespace MediaLibrary
             int sleepTime = 1;
             long lastFrameTime = CurrentFrame.Timestamp;
 
-            while (true)
+            while (!AbortGrabber)
             {
                 sw.Restart();
 
@@ -165,7 +165,7 @@ namespace MediaLibrary
 
                 // Example: a frame at 30000 ms in a 120000 ms file gives 30000*100/120000 = 25
                 // percent.
-                int p = (int)((currentPos * 100) / FileDurationMilliseconds);
+                int p = FileDurationMilliseconds > 0 ? (int)((currentPos * 100) / FileDurationMilliseconds) : 0;
 
                 progress = p;
                 OnProgressChanged(progress, TimeSpan.FromMilliseconds((double)currentPos));
@@ -298,6 +298,9 @@ namespace MediaLibrary
             VideoPlayer.FrameDecoded -= VideoPlayer_FrameDecoded;
             VideoPlayer.AudioFrameDecoded -= VideoPlayer_AudioFrameDecoded;
             VideoPlayer.Close();
+
+            Marshal.FreeHGlobal(AudioBuffer);
+            AudioBuffer = IntPtr.Zero;
         }
 
         public void WriteData(IntPtr Ptr, int Size)
