@@ -25,7 +25,7 @@ namespace MediaLibrary
 
             if (ParseH265Description(Description))
             {
-                var extraData = GetExtraData(SpropSps);
+                var extraData = GetExtraData(string.Join(",", new[] { SpropVps, SpropSps, SpropPps }.Where(s => !string.IsNullOrEmpty(s))));
                 if (extraData == null)
                 {
                     throw new Exception("Invalid extra data.");
@@ -162,11 +162,11 @@ namespace MediaLibrary
 
                 byte nalUnitType = (byte)((nalUnitHeader0 >> 1) & 0x3f);
 
-                if (nalUnitType < 49)
+                if (nalUnitType < 48)
                 {
                     //Single NAL Unit Packet
                     int size = startCodeLen + rtp.PayloadLength;
-                    var packet = new MediaPacket(size, rtp.Timestamp, 0, arrival);
+                    var packet = new MediaPacket(size, rtp.Timestamp, nalUnitType == 19 || nalUnitType == 20 ? 1 : 0, arrival);
                     
                     int offset = 0;
                     NativeMethods.CopyMemory(packet.data + offset, (IntPtr)startCode, startCodeLen);
@@ -180,7 +180,22 @@ namespace MediaLibrary
                 }
                 else if (nalUnitType == 48)
                 {
-                    throw new InvalidOperationException("Currently not supported unit type " + nalUnitType);
+                    //Aggregation Packets (APs)
+                    int pos = 2;
+                    while (pos + 2 <= payloadLength)
+                    {
+                        int nalSize = (*(byte*)((IntPtr)rtp.Payload + pos) << 8) | *(byte*)((IntPtr)rtp.Payload + pos + 1);
+                        pos += 2;
+                        if (nalSize == 0 || pos + nalSize > payloadLength)
+                            break;
+                        byte apNalType = (byte)((*(byte*)((IntPtr)rtp.Payload + pos) >> 1) & 0x3f);
+                        int apFlag = apNalType == 19 || apNalType == 20 ? 1 : 0;
+                        var packet = new MediaPacket(startCodeLen + nalSize, rtp.Timestamp, apFlag, arrival);
+                        NativeMethods.CopyMemory(packet.data, (IntPtr)startCode, startCodeLen);
+                        NativeMethods.CopyMemory(packet.data + startCodeLen, (IntPtr)rtp.Payload + pos, nalSize);
+                        packetBuffer.Add(packet);
+                        pos += nalSize;
+                    }
                 }
                 else if (nalUnitType == 49)
                 {
