@@ -143,7 +143,6 @@ namespace MediaLibrary
             });
 
             State = MediaControllerState.Opened;
-            OnEventOccurred(new MediaControllerEvent { EvenCode = MediaControllerEventCode.StateChanged });
 
 
             // Контроль ошибок в каналах
