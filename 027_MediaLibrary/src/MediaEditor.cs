@@ -66,11 +66,13 @@ namespace MediaLibrary
 				return editor.Trim(InputFile, OutputFile, LeftBound, RightBound);
 			}, CancellationToken.None);
 
-			// Runs whether the trim succeeded or faulted. If the trim threw, task.Result rethrows
-			// it wrapped in an AggregateException.
+			// Runs whether the trim succeeded or faulted. A trim that threw completes as one that
+			// returned an error does, with the bounds it was given.
 			task.ContinueWith(_ =>
 			{
-				TrimResult result = task.Result;
+				TrimResult result = task.IsFaulted
+					? new TrimResult { Status = ProcStatus.Error, SourceFileName = InputFile, DestinationFileName = OutputFile, Left = LeftBound, Right = RightBound }
+					: task.Result;
 				OnCompleted(result);
 			}, CancellationToken.None);
 		}
