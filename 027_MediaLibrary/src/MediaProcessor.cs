@@ -24,6 +24,7 @@ namespace MediaLibrary
 		private DateTime StartTime;
 		private DateTime StopTime;
 		private string ExecPath = string.Empty;
+		private readonly object OutputLock = new object();
 		private AutoResetEvent OutputSync = new AutoResetEvent(false);
 		private AutoResetEvent ErrorSync = new AutoResetEvent(false);
 
@@ -49,7 +50,8 @@ namespace MediaLibrary
 		private void OnStarted()
 		{
 			StartTime = DateTime.Now;
-			OutputBuffer.AppendLine(string.Format("{0:HH:mm:ss} >> {1} {2}", StartTime, process.StartInfo.FileName, process.StartInfo.Arguments));
+			lock (OutputLock)
+				OutputBuffer.AppendLine(string.Format("{0:HH:mm:ss} >> {1} {2}", StartTime, process.StartInfo.FileName, process.StartInfo.Arguments));
 
 			if (Started != null)
 				Started();
@@ -114,8 +116,11 @@ namespace MediaLibrary
 			if (e.Data == null)
 				ErrorSync.Set();
 
-			OutputBuffer.AppendLine(e.Data);
-			ProcessProvider.ProcessOutputData(e.Data);
+			lock (OutputLock)
+			{
+				OutputBuffer.AppendLine(e.Data);
+				ProcessProvider.ProcessOutputData(e.Data);
+			}
 
 		}
 
@@ -124,8 +129,12 @@ namespace MediaLibrary
 			if (e.Data == null)
 				OutputSync.Set();
 
-			OutputBuffer.AppendLine(e.Data);
-			int progress = ProcessProvider.ProcessOutputData(e.Data);
+			int progress;
+			lock (OutputLock)
+			{
+				OutputBuffer.AppendLine(e.Data);
+				progress = ProcessProvider.ProcessOutputData(e.Data);
+			}
 			// Only standard output drives progress. Error lines are parsed, but their return value
 			// is ignored.
 			SendOnProgressChanged(progress);
