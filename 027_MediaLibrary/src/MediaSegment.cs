@@ -118,7 +118,7 @@ namespace MediaLibrary
             StartPosition = Start;
             
             if (Duration > 0) //Duration is given
-                EndPosition = Duration;
+                EndPosition = StartPosition + Duration;
             else //or duration unknown
                 EndPosition = StartPosition + (long)FileDurationMilliseconds;
         }
@@ -172,7 +172,7 @@ namespace MediaLibrary
 
         private void DemuxerDecoder_ProgressChanged(object sender, long ts)
         {
-            var progress = (int)(ts * 100d / FileDurationMilliseconds);
+            var progress = FileDurationMilliseconds > 0 ? (int)(ts * 100d / FileDurationMilliseconds) : 0;
             if (progress != this.progress)
             {
                 this.progress = progress;
@@ -213,7 +213,7 @@ namespace MediaLibrary
             }
 
             long position = avFrame.Timestamp;
-            var progress = (int)(position * 100d / FileDurationMilliseconds);
+            var progress = FileDurationMilliseconds > 0 ? (int)(position * 100d / FileDurationMilliseconds) : 0;
             var time = TimeSpan.FromMilliseconds(position);
 
             OnProgressChanged(progress, time);
