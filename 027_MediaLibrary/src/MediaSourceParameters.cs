@@ -105,9 +105,10 @@ namespace MediaLibrary
 
         public AudioSourceParameters(AudioCodecParams AudioParameters)
         {
-            // Both G.711 variants become "PCMU", so A-law comes back from ToCodecParams as
-            // G711_ULAW.
-            if (AudioParameters.Codec == AudioCodecType.G711_ALAW || AudioParameters.Codec == AudioCodecType.G711_ULAW)
+            // G.711 A-law becomes "G721" and mu-law becomes "PCMU", matching ToCodecParams.
+            if (AudioParameters.Codec == AudioCodecType.G711_ALAW)
+                Codec = "G721";
+            else if (AudioParameters.Codec == AudioCodecType.G711_ULAW)
                 Codec = "PCMU";
             else if (AudioParameters.Codec == AudioCodecType.AAC)
                 Codec = "AAC";
@@ -131,8 +132,8 @@ namespace MediaLibrary
         {
             AudioCodecType Type = AudioCodecType.NONE;
 
-            // "PCMU" maps to G711_ULAW; only the name "G721" gives G711_ALAW, and the constructor
-            // never sets it.
+            // "PCMU" maps to G711_ULAW; only the name "G721" gives G711_ALAW, which the constructor
+            // sets for A-law.
             if (Codec == "G721")
                 Type = AudioCodecType.G711_ALAW;
             else if (Codec == "PCMU")
