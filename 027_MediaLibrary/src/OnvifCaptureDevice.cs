@@ -302,6 +302,9 @@ namespace MediaLibrary
                         var mediaUrl = GetMediaStreamUri();
                         try
                         {
+                            DisposeChannels();
+                            DisposeRtspInternals();
+                            DisposeWriter();
                             SetupRtspInternals(mediaUrl);
                             channelsController = new MediaChannelsController();
                             channelsController.EventOccurred += channelsController_EventOccurred;
@@ -358,7 +361,8 @@ namespace MediaLibrary
                 throw new ArgumentNullException("mediaUrl");
 
             rtspClient = new RtspClient();
-            rtspClient.SetCredential(credential.UserName, credential.Password);
+            if (credential != null)
+                rtspClient.SetCredential(credential.UserName, credential.Password);
             rtspClient.Open(mediaUrl);
             var optionsResult = rtspClient.SendOptionsCmd();
             var sdp = rtspClient.SendDescribeCmd();
@@ -439,6 +443,7 @@ namespace MediaLibrary
 
                 onStopPlaying = false;
                 eventQueue = new Queue<DeviceEvent>();
+                stoppingWaitEvent.Reset();
 
                 playingThread = new Thread(PlayingProc);
                 playingThread.Start();
@@ -529,6 +534,7 @@ namespace MediaLibrary
                                     break;
                                 case DeviceEventCode.WriterError:
                                     outCode = MediaEventCode.RecordError;
+                                    isWriterOpening = false;
                                     isCapture = false;
                                     break;  
                                 default:
@@ -904,9 +910,11 @@ namespace MediaLibrary
             }
             else if (isReadyToPlay)
             {
-                // CleanUp sets cleanedUp, so after this path every public method with a cleanedUp
-                // guard returns false or does nothing.
-                CleanUp();
+                // Only the media resources are released here, so the device can be set up and
+                // played again.
+                DisposeChannels();
+                DisposeRtspInternals();
+                DisposeWriter();
                 isCapture = false;
                 isStreaming = false;
                 isReadyToPlay = false;
@@ -939,6 +947,7 @@ namespace MediaLibrary
             // The finally block clears the in-progress flag even if the task fails.
             if (DelayMilliseconds > 0)
             {
+                RecordStartInProgress = true;
                 Task.Factory.StartNew(() =>
                 {                   
                     try
@@ -1127,14 +1136,24 @@ namespace MediaLibrary
             logger.Trace("SetupOnvifInternals() BEGIN");
             var binding = CreateCustomBinding();
             var devcli = new deviceio.DeviceClient(binding, new EndpointAddress(MainUri));
-            devcli.ClientCredentials.UserName.UserName = credential.UserName;
+            if (credential != null)
+                devcli.ClientCredentials.UserName.UserName = credential.UserName;
 
-            var stm = devcli.GetSystemDateAndTime();
+            deviceio.SystemDateTime stm;
+            try
+            {
+                stm = devcli.GetSystemDateAndTime();
+            }
+            catch
+            {
+                CloseOrAbort(devcli);
+                throw;
+            }
             var deviceTime = ParseSystemDateAndTime(stm);
             var localTime = DateTime.UtcNow;
             // deviceTime is UTC only when the camera reports UTCDateTime. Otherwise it is a
-            // Local-kind value, and the difference then includes the local zone offset.
-            var diff = deviceTime - localTime;
+            // Local-kind value, which is converted to UTC before the difference is taken.
+            var diff = deviceTime.ToUniversalTime() - localTime;
             logger.Debug("Device time: " + deviceTime + " local time: " + localTime + " time diff " + diff);
 
             // после set time потерять таймаут, сделать пересоздание контекста клиента
@@ -1472,8 +1491,7 @@ namespace MediaLibrary
                 case "GetPtzPosition":
                     return GetPtzPosition();
                 case "GetScopes":
-                    GetScopes();
-                    break;
+                    return GetScopes();
 
                 case "GetEndpointReference":                    
                     return GetEndpointReference();
@@ -1700,7 +1718,11 @@ namespace MediaLibrary
             {
                 if (stream != null)
                 {
-                    var myImage = new Bitmap(stream);
+                    Bitmap myImage;
+                    using (var decoded = new Bitmap(stream))
+                    {
+                        myImage = new Bitmap(decoded);
+                    }
                     stream.Close();
                     return myImage;
                 }
