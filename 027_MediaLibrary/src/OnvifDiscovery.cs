@@ -36,7 +36,7 @@ namespace MediaLibrary
         FindCompletedEventArgs findResult = null;
         /// <summary>
         /// Starts unsignalled. FindCompleted sets it once per search, so each blocking search waits
-        /// for exactly one completion.
+        /// for exactly one completion. Close also sets it so a waiting search is released.
         /// </summary>
         AutoResetEvent syncEvent = new AutoResetEvent(false);
         private object locker = new Object();
@@ -45,6 +45,7 @@ namespace MediaLibrary
         public void Open()
         {
             logger.Trace("Open()");
+            syncEvent.Reset();
 
             // The April 2005 version of WS-Discovery is the one ONVIF devices answer.
             var discoveryEndpoint = new UdpDiscoveryEndpoint(DiscoveryVersion.WSDiscoveryApril2005);
@@ -71,6 +72,7 @@ namespace MediaLibrary
                 discoveryClient.Close();
 
                 discoveryClient = null;
+                syncEvent.Set();
             }
         }
 
@@ -268,7 +270,11 @@ namespace MediaLibrary
             }
             finally
             {
-                if (device != null) device.Close();
+                if (device != null)
+                {
+                    try { device.Close(); }
+                    catch (Exception) { device.Abort(); }
+                }
             }
             return result;
         }
@@ -280,9 +286,10 @@ namespace MediaLibrary
         public static MediaLibraryContracts.DiscoveryInfo GetDiscoveryInfo(Uri DeviceUri)
         {
             MediaLibraryContracts.DiscoveryInfo result = null;
+            MediaLibraryContracts.deviceio.DeviceClient device = null;
             try
             {
-                MediaLibraryContracts.deviceio.DeviceClient device = new MediaLibraryContracts.deviceio.DeviceClient(CreateOnvifBinding(), new EndpointAddress(DeviceUri));
+                device = new MediaLibraryContracts.deviceio.DeviceClient(CreateOnvifBinding(), new EndpointAddress(DeviceUri));
                 if (device.GetSystemDateAndTime() != null)
                 {
                     string AName = device.GetHostname().Name;
@@ -297,6 +304,14 @@ namespace MediaLibrary
             catch (Exception e)
             {
                 logger.Debug(e);
+            }
+            finally
+            {
+                if (device != null)
+                {
+                    try { device.Close(); }
+                    catch (Exception) { device.Abort(); }
+                }
             }
 
             return result;
