@@ -60,7 +60,7 @@ namespace MediaLibrary
                 {
                     this.first = new PacketBufferItem(pkt as MediaPacket);
 
-                    (this.first as PacketBufferItem).Next = last;
+                    this.last = this.first;
 
                     totalSize += pkt.size;
                     totalCount++;
@@ -156,6 +156,11 @@ namespace MediaLibrary
                     item.Clear();
                     item = next;
                 }
+
+                first = null;
+                last = null;
+                totalSize = 0;
+                totalCount = 0;
             }
         }
 
