@@ -160,7 +160,7 @@ namespace MediaLibrary
 
             public int Height
             {
-                get { return (2 - frame_mbs_only_flag) * (pic_height_in_map_units_minus1 + 1) * 16 - frame_crop_top_offset * 2 - frame_crop_bottom_offset * 2; }
+                get { return (2 - frame_mbs_only_flag) * (pic_height_in_map_units_minus1 + 1) * 16 - frame_crop_top_offset * 2 * (2 - frame_mbs_only_flag) - frame_crop_bottom_offset * 2 * (2 - frame_mbs_only_flag); }
             }
 
             internal SequenceParameterSet(H264BitStream bitStream)
@@ -405,7 +405,7 @@ namespace MediaLibrary
                     // so simple structure here, reform it
                     // [header (4) | payload]
                     int size = HeaderLength + rtp.PayloadLength;
-                    int flags = 0; 
+                    int flags = type == 5 ? 1 : 0;
 
                     
                     
@@ -416,9 +416,9 @@ namespace MediaLibrary
                     offset += HeaderLength;
                     NativeMethods.CopyMemory(packet.data + offset, rtp.Payload, rtp.PayloadLength);
                     offset += rtp.PayloadLength;
-                    if(type == 1)
-                        return packet;
                     this.packetBuffer.Add(packet);
+                    if(type <= 5)
+                        return FinalizeBuffer();
                 }
                 // type: STAP-A
                 else if ( type == 24 )
