@@ -23,10 +23,10 @@ namespace MediaLibrary.Renderers
         private volatile bool Exited;
         private Thread thread;
         /// <summary>
-        /// Not volatile and written from two threads: UpdateData raises it, the render thread
+        /// Volatile and written from two threads: UpdateData raises it, the render thread
         /// clears it after copying.
         /// </summary>
-        private bool UpdateSurface;
+        private volatile bool UpdateSurface;
         private bool UpsideDown;
         private PixelFormat pixFmt = PixelFormat.Format32bppPArgb;
         private Stopwatch sw = new Stopwatch();
@@ -93,12 +93,15 @@ namespace MediaLibrary.Renderers
                     BitmapData data = currentBitmap.LockBits(new Rectangle(0, 0, currentBitmap.Width, currentBitmap.Height),
                         ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
                     int currentPtr = 0;
-                    // Copies row by row with the buffer stride, which AddData may set to the
-                    // source's line size.
+                    int dstPtr = 0;
+                    int rowBytes = Math.Min(Buffer.Stride, data.Stride);
+                    // Copies row by row, stepping the source by the buffer stride (which AddData may
+                    // set to the source's line size) and the destination by the bitmap stride.
                     for (int ptr = 0; ptr < Buffer.Height; ptr++)
                     {
-                        Common.NativeMethods.CopyMemory(data.Scan0 + currentPtr, Buffer.Data + currentPtr, Buffer.Stride);
+                        Common.NativeMethods.CopyMemory(data.Scan0 + dstPtr, Buffer.Data + currentPtr, rowBytes);
                         currentPtr += Buffer.Stride;
+                        dstPtr += data.Stride;
                     }
                     currentBitmap.UnlockBits(data);
                     if (UpsideDown)
