@@ -122,15 +122,19 @@ namespace MediaLibrary
 
         public byte[] GetBytes()
         {
-            // Layout: type byte, length byte, then text. The buffer is sized by character count
-            // and the length is one byte, so Text must be at most 255 characters and one byte each
-            // in UTF-8.
-            byte[] bytes = new byte[2 + Text.Length];
+            // Layout: type byte, length byte, then text. The buffer is sized by the UTF-8 byte
+            // count and the length is one byte, so the text is cut at a character boundary to at
+            // most 255 bytes.
+            byte[] text = System.Text.Encoding.UTF8.GetBytes(Text);
+            int length = Math.Min(text.Length, 255);
+            while (length < text.Length && length > 0 && (text[length] & 0xC0) == 0x80)
+                length--;
+            byte[] bytes = new byte[2 + length];
             int i = 0;
 
             bytes[i++] = (byte)Type;
-            bytes[i++] = (byte)Text.Length;
-            System.Text.Encoding.UTF8.GetBytes(Text, 0, Text.Length, bytes, i);
+            bytes[i++] = (byte)length;
+            Array.Copy(text, 0, bytes, i, length);
 
             return bytes;
         }
