@@ -60,6 +60,7 @@ namespace MediaLibrary
                     if (corrupt)
                     {
                         logger.Error("Payload buffer corrupt; clear buffer");                        
+                        ClearBuffer();
                         return null;
                     }
 
