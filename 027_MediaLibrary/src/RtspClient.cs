@@ -98,6 +98,10 @@ namespace MediaLibrary
 
                 #region Make Tcp client
 
+                if (tcpClient != null)
+                {
+                    tcpClient.Close();
+                }
                 tcpClient = new TcpClient();
                 tcpClient.Connect(RtspUri.DnsSafeHost, RtspUri.Port);
                 rtspStream = tcpClient.GetStream();
@@ -110,8 +114,8 @@ namespace MediaLibrary
                 CSeq = 1;
 
                 // The upper bound of Next is exclusive, so the first Open picks from 49152 to
-                // 50175. Each later reconnect draws upward from the previous pick.
-                portNumOffset = rnd.Next(portNumOffset, portNumOffset + 1024);
+                // 50175. Each later reconnect draws again from the same range.
+                portNumOffset = rnd.Next(49152, 49152 + 1024);
             }
 
             logger.Trace("Open(...) END");
@@ -462,13 +466,13 @@ namespace MediaLibrary
                     buffer = new byte[1024];
                     int len = 0;
                     // The first Read blocks for up to the read timeout. After that, looping stops
-                    // as soon as no more bytes are buffered.
+                    // once no more bytes are buffered and the headers and Content-Length body are in.
                     do
                     {
                         len = rtspStream.Read(buffer, 0, buffer.Length);
                         sb.Append(Encoding.ASCII.GetString(buffer, 0, len));
                     }
-                    while (rtspStream.DataAvailable);
+                    while (len > 0 && (rtspStream.DataAvailable || !IsMessageComplete(sb.ToString())));
                 }
 
                 recvData = sb.ToString();
@@ -502,6 +506,16 @@ namespace MediaLibrary
             } catch (Exception ex) {
                 logger.Error(ex);
             }
+        }
+
+        private static bool IsMessageComplete(string message)
+        {
+            int headerEnd = message.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+            if (headerEnd < 0)
+                return false;
+            Match m = Regex.Match(message.Substring(0, headerEnd), @"(?im)^Content-Length:[ \t]*(\d+)");
+            int bodyLength = m.Success ? int.Parse(m.Groups[1].Value) : 0;
+            return message.Length - (headerEnd + 4) >= bodyLength;
         }
 
         private static string MaskAuthorization(string message)
