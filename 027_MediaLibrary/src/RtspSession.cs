@@ -266,8 +266,8 @@ namespace MediaLibrary
             else
             {
                 logger.Debug("One of rtp session faulted");
-                // This query runs lazily and reads rtpSessions, which is cleared just below.
-                var errors = rtpSessions.Where(s => s.ErrorCode != 0).Select(s => s.ErrorCode);
+                // The error codes are copied to a list here because rtpSessions is cleared just below.
+                var errors = rtpSessions.Where(s => s.ErrorCode != 0).Select(s => s.ErrorCode).ToList();
 
                 State = RtspState.Faulted;
                 OnStateChanged(State, new object[] { errors });
