@@ -52,11 +52,11 @@ namespace MediaLibrary
             {
                 // Copies the caller's bitmap so that disposing it in Close never touches the
                 // caller's image.
-                logoBmp = new Bitmap(logo);
+                var logoCopy = new Bitmap(logo);
                 logoRect = rect;
-                // Scales to the rectangle size here, but Init rescales the logo again to one
-                // eighth of the source frame.
-                logoBmp = BitmapScale(logoBmp, rect.Width, rect.Height);
+                // Scales to the rectangle size here; Init fits the logo to the same rectangle.
+                logoBmp = BitmapScale(logoCopy, rect.Width, rect.Height);
+                logoCopy.Dispose();
             }
         }
 
@@ -73,11 +73,12 @@ namespace MediaLibrary
                 outputFormat = fmt; 
                 if (logoBmp != null)
                 {
-                    // The logo box is one eighth of the primary frame, e.g. 1920x1080 gives
-                    // 240x135, while the draw rectangle stays the one given to SetLogo.
-                    var width = frameSource.Rect.Width/8;
-                    var height = frameSource.Rect.Height/8;
-                    logoBmp = BitmapScale(logoBmp, width, height);
+                    // The logo box is the draw rectangle given to SetLogo.
+                    var width = logoRect.Width;
+                    var height = logoRect.Height;
+                    var oldLogo = logoBmp;
+                    logoBmp = BitmapScale(oldLogo, width, height);
+                    oldLogo.Dispose();
                 }
                 secondarySources = new List<IVideoFrameSource>();
 
