@@ -23,7 +23,10 @@ namespace BFBExercisePack
             // Any exercise that is already linked is destroyed first, even when the new handle or
             // name gives no exercise.
             if (exercise != null)
+            {
                 exercise.Destroy();
+                exercise = null;
+            }
             // A host that names no exercise gets the pack's first one.
             if (Name == null)
                 Name = GameList[0];
@@ -31,8 +34,7 @@ namespace BFBExercisePack
             {
                 if (Name != null)
                 {
-                    // Matching is case-insensitive. An unknown name leaves exercise pointing at
-                    // the destroyed instance.
+                    // Matching is case-insensitive. An unknown name leaves no exercise linked.
                     switch (Name.ToLower())
                     {
                         case "balloon":
