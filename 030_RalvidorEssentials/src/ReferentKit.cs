@@ -32,12 +32,11 @@ namespace Ralvidor.Essentials
         /// <param name="mode"></param>
         protected virtual void CreateDefaultScope(ReferentOperationMode mode)
         {
-            // Whatever mode is passed, the default scope is always Unassigned with device index 0,
-            // so a kit built this way holds one entry that Validate will mark as not valid.
+            // The default scope takes the passed mode with device index 0, so a kit built this way
+            // holds one entry.
             rslist = new List<ReferentScope>();
-            // The mode argument is ignored here; derived classes that override this method are the
-            // place to honour it.
-            ReferentScope scope = new ReferentScope(ReferentOperationMode.Unassigned,0);
+            // Derived classes that override this method may create a different set of scopes.
+            ReferentScope scope = new ReferentScope(mode,0);
             rslist.Add(scope);
         }
         /// <summary>
