@@ -352,9 +352,10 @@ namespace Ralvidor.Essentials
 				if (ref_uid == uid) mode = RefProcessMode.None;
 			}
 			
-			// The AADIFF channel itself is synthesized as A1_ACT minus A2_ACT, regardless of any
-			// reference. Mode ends as Generated, so the channel's own data is ignored.
-			if (uid == UID.AADIFF)
+			// When A1_ACT and A2_ACT are both registered, the AADIFF channel itself is synthesized
+			// as A1_ACT minus A2_ACT, regardless of any reference. Mode ends as Generated, so the
+			// channel's own data is ignored.
+			if (uid == UID.AADIFF && GetSignalParameters(UID.A1_ACT) != null && GetSignalParameters(UID.A2_ACT) != null)
 			{
 				SignalParameters sp_ref = GetSignalParameters(UID.A1_ACT);
 				refs = new double[sp_ref.data.Length];
