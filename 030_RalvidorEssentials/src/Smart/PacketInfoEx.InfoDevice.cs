@@ -178,10 +178,10 @@ namespace Ralvidor.Essentials.Smart
 			uint
 			GetSerialNumber ()
 		{
-			// deviceNum is signed, so a negative value wraps to a large uint here rather than
-			// keeping its sign.
+			// deviceNum is signed, so it is read as an unsigned 16-bit value before widening to
+			// uint.
 			return
-				(uint)infodevice__.deviceNum;
+				(uint)(ushort)infodevice__.deviceNum;
 		}
 
 		public
