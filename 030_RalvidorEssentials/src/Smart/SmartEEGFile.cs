@@ -110,6 +110,7 @@ namespace Ralvidor.Essentials.Smart
             }
             else if( SmartFileHeader.IsSignature( temp, 4 ) )
             {
+                signature_start = 4;
                 Mode = SmartHeaderMode.Standard;
                 HeaderSize = Marshal.SizeOf( typeof( SmartFileHeader ) );
             }
@@ -437,9 +438,7 @@ namespace Ralvidor.Essentials.Smart
         /// <summary>
         /// For extended headers, appends blocks in list order while each one is non-empty and keeps
         /// the total within HeaderLengthMax; the first block that fails stops the scan and is
-        /// marked not approved. Blocks after it keep their previous Approved value and are still
-        /// copied if that value is true. The size check does not count them, so the result can be
-        /// longer than newSize.
+        /// marked not approved. Blocks after it are also marked not approved and are not copied.
         /// </summary>
         public byte[] GetHeaderData(int HeaderLengthMax)
         {
@@ -451,6 +450,7 @@ namespace Ralvidor.Essentials.Smart
                 {
                     // verify size
                     int newSize = HeaderContents.Length;
+                    foreach( ExtendedDataBlock edb in ExtDataBlockList ) edb.Approved = false;
                     foreach( ExtendedDataBlock edb in ExtDataBlockList )
                     {
                         if( edb.contents == null || edb.contents.Length == 0 || newSize + edb.contents.Length > HeaderLengthMax )
