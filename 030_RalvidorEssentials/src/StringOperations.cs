@@ -37,7 +37,7 @@ namespace Ralvidor.Essentials
 			// exist.
 			byte[] bb = new byte[Length];
 			if (StartIndex < 0) StartIndex = 0;
-			if (StartIndex >= Length) return null;
+			if (Length <= 0) return null;
 			bool oklen = false;
 			for (int i = 0; i < Length; i++)
 			{
