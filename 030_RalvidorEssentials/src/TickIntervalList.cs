@@ -280,6 +280,15 @@ namespace Ralvidor.Essentials
 			if (resultintervals == null) resultintervals = new List<TickInterval>();
 			else resultintervals.Clear();
 			
+			foreach (TickInterval i in intervals)
+			{
+				if (i.Start > i.Stop)
+				{
+					long t = i.Start;
+					i.Start = i.Stop;
+					i.Stop = t;
+				}
+			}
 			intervals.Sort();
 			int nextindex = 0;
 			foreach (TickInterval i in intervals)
@@ -310,6 +319,7 @@ namespace Ralvidor.Essentials
 						if (i.Stop > ii.Stop) 
 						{
 							ii.Stop = i.Stop;
+							ii.ExpandedOffsetStop = i.ExpandedOffsetStop;
 						}
 						if (ii.CollapsedState < i.CollapsedState) ii.CollapsedState = i.CollapsedState;
 						match = true;
@@ -459,7 +469,7 @@ namespace Ralvidor.Essentials
 				{
 					if (ExpandedOffset > ti.Start)
 					{
-						Swallowed = true; col -= ExpandedOffset - ti.Start;
+						Swallowed = ExpandedOffset < ti.Stop; col -= ExpandedOffset - ti.Start;
 					}
 				}
 			}
