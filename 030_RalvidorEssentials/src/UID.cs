@@ -120,10 +120,9 @@ namespace Ralvidor.Essentials {
 		X3 = 0x003f,
 		X4 = 0x0040,
 		/// <summary>
-		/// X5 has the same value as X4, 0x40, and no name has 0x41.
+		/// X5 is 0x41, between X4 and X6.
 		/// </summary>
-		X5 = 0x0040,
-		UID_Lead_A1A2 = 65,
+		X5 = 0x0041,
 		X6 = 0x0042,
 		X7 = 0x0043,
 		X8 = 0x0044,
@@ -159,6 +158,7 @@ namespace Ralvidor.Essentials {
 		A1_ACT, A2_ACT,
 		UID_Lead_Aux2 = 85,
 		UID_Lead_Aux3 = 86,
+		UID_Lead_A1A2 = 87,
 		UID_Lead_Stim = 88,
 		UID_Reference = 89,
 		UID_Reference_Average = 90,
