@@ -774,13 +774,13 @@ namespace Ralvidor.Essentials
         /// </summary>
         public static UID GetUIDByName(string UIDName, UID FirstUID, UID LastUID, bool CaseSensitive = false)
         {
-            // The input is upper-cased before comparing. A case-sensitive search therefore matches
-            // only names stored fully in upper case. A null UIDName throws here.
-            string ln = UIDName.Trim().ToUpper();
+            // The input is trimmed before comparing. A case-sensitive search matches stored names
+            // exactly as written. A null UIDName throws here.
+            string ln = UIDName.Trim();
             // Special cases
-            if (ln == "AA")
+            if (ln.ToUpper() == "AA")
                 return UID.AADIFF;
-            if (ln == "ECG")
+            if (ln.ToUpper() == "ECG")
                 return UID.BIO1;
 
             // LastUID is exclusive. Several UIDs may share an alias, for example A1 and A1_ACT
@@ -1050,8 +1050,8 @@ namespace Ralvidor.Essentials
                 USTID ust = UIDDefaultsEx.GetSubType(uid);
                 // The twin is found by the same offset from the start of the other range. For
                 // example, BIO3 maps to BIO3N. This relies on both ranges being contiguous. BIO
-                // numbers above 47 map past BION_LAST.
-                if (ust == USTID.BIOBase) return (uid - BIO_FIRST) + BION_FIRST;
+                // numbers above 47 have no twin and give NOP.
+                if (ust == USTID.BIOBase) { UID twin = (uid - BIO_FIRST) + BION_FIRST; return twin <= BION_LAST ? twin : UID.NOP; }
                 else if (ust == USTID.BIOSup) return (uid - BION_FIRST) + BIO_FIRST;
             }
             return UID.NOP;
