@@ -319,7 +319,7 @@ namespace Ralvidor.EEG9.Controls
                 }
                 else
                 {
-                    Win32.SendMessage(this.Parent.Handle, (uint)m.Msg, (uint)(int)m.WParam, (uint)(int)m.LParam);
+                    Win32.SendMessage(this.Parent.Handle, (uint)m.Msg, (uint)m.WParam.ToInt64(), (uint)(int)m.LParam);
                 }
 
                 return;
