@@ -586,6 +586,28 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(Color.Red.ToArgb(), Ralvidor.CommonData.GraphicUtility.IntToColor(((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).Color).ToArgb());
     }
 
+    // The job: the lead grid's menu sets a selected lead's group as individual, and the montage is
+    // written so (the button sent its command code as an existing group's ID: 0x200009 was written).
+    [Fact]
+    public void ALeadSetAsIndividualFromTheLeadGridsMenuIsWrittenInAnIndividualGroup()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+        ((DataGridView)OnPage(page, "dgvLeads")).Rows[0].Selected = true;
+        object menu = leads.GetType().GetField("cmenu", All).GetValue(leads);
+        ((Elegant.Ui.Button)menu.GetType().GetField("buttonSetGroupAsInd", All).GetValue(menu)).PerformClick();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      int group = ((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).GroupID;
+      Assert.Equal(Ralvidor.CommonData.GroupCommonType.Individual, Ralvidor.CommonData.Composite.GroupCommon.GetGroupCommonType(group));
+    }
+
     // The rule: a lead grid sorted by a column keeps no sort once that column is edited, so the edited
     // row stays under the user (CheckResetSort compares the sorted property with the kind's printed
     // name; the name and passive kinds printed FileName and ColumnSecondaryUID).
