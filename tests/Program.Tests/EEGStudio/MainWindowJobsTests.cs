@@ -434,6 +434,25 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
 
+    // The rule: a new montage given the name of another in the library keeps its own name (the
+    // duplicate was written into it as typed, and two montages of that name were written).
+    [Fact]
+    public void ANewMontageNamedAsAnotherKeepsItsOwnName()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object li = page.GetType().GetField("li", All).GetValue(page);
+        ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+        OnPage(page, "textBoxMontageName").Text = "C4-C3";
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Single(reopened.Where(m => m.Parameters.Name == "C4-C3"));
+    }
+
     // The job: each library page's icon list offers icons, and the one chosen for a new montage is
     // written as its icon (the resources held no image under the pages' icon patterns: empty lists).
     [Fact]
