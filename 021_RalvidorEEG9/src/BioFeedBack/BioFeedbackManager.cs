@@ -2681,11 +2681,15 @@ namespace Ralvidor.EEG9.BioFeedback
                         builder.Append(Strings.Bio_Report_Channels);
                         builder.Append(" ");
                         builder.Append("\\plain\\f250\\fs18\\ql ");
+                        bool firstChannel = true;
                         foreach (BioTestChannelConfig cconfig in test.ChannelConfigList)
                         {
                             foreach (ChannelAppointment chap in cconfig.chapList)
                             {
+                                if (!firstChannel)
+                                    builder.Append(", ");
                                 builder.Append(chap.Name);
+                                firstChannel = false;
                             }
                         }
 
