@@ -513,6 +513,14 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(14.4f, adjust.CalibrationValueHigh, 3);
       Call(panel, "buttonCalManualAdjust_Click", Call(panel, "buttonCalLowDec"), EventArgs.Empty);
       Assert.Equal(5.58f, adjust.CalibrationValueLow, 3);
+
+      // A fault mended: its adjust button sets the bounds to the recent values' mean ± two standard
+      // deviations, taken over n-1 (it took n-2, and n-1 in the mean's part): 6, 10 and 14 give 2 and 18.
+      bfb.GetType().GetField("calibrationPointBuffer", Any).SetValue(bfb, new[] { 6f, 10f, 14f });
+      bfb.GetType().GetField("calibrationPointBufferPointer", Any).SetValue(bfb, 3);
+      Call(panel, "adjustButton_Click", null, EventArgs.Empty);
+      Assert.Equal(2f, adjust.CalibrationValueLow, 3);
+      Assert.Equal(18f, adjust.CalibrationValueHigh, 3);
     }
 
     // The job: a scenario added in the scenario settings under a name with a slash is written on
