@@ -103,8 +103,8 @@ namespace Program.Tests.RecordsWin
             }
         }
 
-        /// <summary>Properties of the active database › change location, to the folder given, OK (a refused folder keeps the dialog, which is then cancelled).</summary>
-        static void ChangeLocation(RecordsProgram program, string folder)
+        /// <summary>Properties of the active database › change location, to the folder given, OK (a refused folder keeps the dialog, which is then cancelled, unless it is taken).</summary>
+        static void ChangeLocation(RecordsProgram program, string folder, bool taken = false)
         {
             program.OnWindow<DatabasePropertiesDialog>(d =>
             {
@@ -124,7 +124,7 @@ namespace Program.Tests.RecordsWin
             {
                 c.NewPath = folder;
                 All(c).OfType<Button>().Single().PerformClick();
-                c.BeginInvoke((System.Action)(() => c.DialogResult = DialogResult.Cancel));
+                if (!taken) c.BeginInvoke((System.Action)(() => c.DialogResult = DialogResult.Cancel));
             });
             using (DatabasesManagmentDialog databases = new DatabasesManagmentDialog(program.Application))
                 databases.ShowProperties();
@@ -156,6 +156,24 @@ namespace Program.Tests.RecordsWin
                 ChangeLocation(program, "");
                 Assert.Equal("Enter the database's folder.", program.Messages.Last());
                 Assert.Equal(program.DatabaseFile, Config.Data.DatabasesList.Databases.Single().FileName);
+            }
+        }
+
+        /// <summary>A move that fails (the new folder's FileData already holds a file of the name; the program tells the error) leaves the files that folder held.</summary>
+        [Fact]
+        public void AFailedMoveKeepsTheFilesTheNewFolderHeld()
+        {
+            using (RecordsProgram program = new RecordsProgram())
+            {
+                StartTests.FirstStart(program, main => { });
+                string data = FileSystemStoreConfig.GetFileData(Config.Data.DatabasesList.Databases.Single().FileName);
+                string target = System.IO.Path.Combine(program.Folder, "Moved"), held = System.IO.Path.Combine(target, "FileData");
+                System.IO.Directory.CreateDirectory(data);
+                System.IO.Directory.CreateDirectory(held);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(data, "a.txt"), "moved");
+                System.IO.File.WriteAllText(System.IO.Path.Combine(held, "a.txt"), "held");
+                Assert.Throws<DevExpress.ExpressApp.UserFriendlyException>(() => ChangeLocation(program, target, true));
+                Assert.True(System.IO.File.Exists(System.IO.Path.Combine(held, "a.txt")));
             }
         }
 
