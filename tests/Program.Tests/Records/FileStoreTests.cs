@@ -44,5 +44,31 @@ namespace Program.Tests.Records
                 Assert.False(File.Exists(stored));
             }
         }
+
+        // Cleared and loaded again, a stored attachment replaces its file: the old one is removed,
+        // the name takes a plain number, and the object saves again after another edit.
+        [Fact]
+        public void ReplacedContentRemovesTheOldFileAndSavesAgain()
+        {
+            using (RecordsApplication app = new RecordsApplication())
+            {
+                app.LogonAutomatically();
+                using (IObjectSpace os = app.CreateObjectSpace())
+                {
+                    FileSystemStoreObject attachment = os.CreateObject<FileSystemStoreObject>();
+                    attachment.LoadFromStream("notes.txt", new MemoryStream(Encoding.UTF8.GetBytes("first")));
+                    os.CommitChanges();
+                    string first = attachment.RealFileName;
+                    attachment.Clear();
+                    attachment.LoadFromStream("notes.txt", new MemoryStream(Encoding.UTF8.GetBytes("second")));
+                    os.CommitChanges();
+                    Assert.False(File.Exists(first));
+                    Assert.Equal("notes_1.txt", attachment.FileName);
+                    attachment.Desctiption = "seen";
+                    os.CommitChanges();
+                    Assert.Equal("second", File.ReadAllText(attachment.RealFileName));
+                }
+            }
+        }
     }
 }
