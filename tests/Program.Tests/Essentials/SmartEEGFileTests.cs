@@ -105,5 +105,22 @@ namespace Program.Tests.Essentials
       Assert.Equal(new DateTime(2024, 5, 6, 7, 8, 10), read.HeaderDateTime);
       Assert.Equal(96, read.DeviceVersion);
     }
+
+    // A recording with the standard header (an older recorder's) reads as well.
+    [Fact]
+    public void ReadsARecordingWithTheStandardHeader()
+    {
+      var file = new SmartEEGFile(SmartHeaderMode.Standard);
+      file.UpdateSignature();
+      file.Name = "Sidorov";
+      byte[] bytes = new byte[8192];
+      byte[] header = file.GetHeaderData(4096);
+      header.CopyTo(bytes, 0);
+      SmartPacketTests.Frame(SmartConst.PacketType.PACK_SIGNALS_32, 0, 106, new byte[106]).CopyTo(bytes, header.Length);
+      var read = new SmartEEGFile();
+      Assert.True(read.ReadHeader(new MemoryStream(bytes)));
+      Assert.Equal(SmartHeaderMode.Standard, read.Mode);
+      Assert.Equal("Sidorov", read.Name);
+    }
   }
 }
