@@ -28,6 +28,7 @@ namespace MediaLibrary
 
         public void Setup(IMediaSourceEx<VideoContext> Source, IntPtr Handle, RenderMode Mode)
         {
+            CleanUp();
             MediaSource = Source;
             Context = MediaSource.Context;
 
