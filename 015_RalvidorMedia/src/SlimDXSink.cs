@@ -46,6 +46,7 @@ namespace Ralvidor.Media
         /// </summary>
         public void Setup(IMediaSourceEx<VideoContext> videoSource, IntPtr controlHandle, RenderMode mode)
         {
+            CleanUp();
             this.videoSource = videoSource;
             Context = videoSource.Context;
 
