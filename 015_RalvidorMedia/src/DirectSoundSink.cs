@@ -47,6 +47,8 @@ namespace Ralvidor.Media
 
         public void Setup(IMediaSourceEx<AudioContext> Source)
         {
+            if (MediaSource != null)
+                Close();
             MediaSource = Source;
             Context = MediaSource.Context;
             // Only these four sample formats are mapped to a WaveFormat.
