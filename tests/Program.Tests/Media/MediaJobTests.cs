@@ -120,6 +120,15 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void FileSourceClosesBeforeItPlays()
+    {
+      var source = new FileSource(MediaFiles.MakeVideo(MediaFiles.NewFolder(), "idle.mkv"));
+      source.Open();
+      // Closed before its first frame is decoded: the grabber thread ends and Close returns.
+      Assert.True(System.Threading.Tasks.Task.Run(() => source.Close()).Wait(5000));
+    }
+
+    [Fact]
     public void MediaPlayerHandsOutPicturesWhenPulled()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "pull.mkv");
