@@ -7,6 +7,8 @@ using System.Net;
 using System.Threading;
 using MediaLibrary;
 using MediaLibraryContracts;
+using OnvifCamera;
+using Program.Tests.Media;
 using Xunit;
 
 namespace Program.Tests.MediaCapture
@@ -26,9 +28,9 @@ namespace Program.Tests.MediaCapture
       Assert.True(factory.Init());
     }
 
-    ICaptureDevice Connect()
+    ICaptureDevice Connect(StandInCamera camera = null)
     {
-      var info = new OnvifDiscoveryInfo("camera", fixture.Camera.DeviceUri, "urn:uuid:1", "1");
+      var info = new OnvifDiscoveryInfo("camera", (camera ?? fixture.Camera).DeviceUri, "urn:uuid:1", "1");
       var device = factory.Create<ICaptureDevice>(new object[] { info });
       device.StatusChanged += (d, args) => events.Add(args);
       Assert.True(device.Connect(new NetworkCredential(CameraFixture.User, CameraFixture.Password)));
@@ -89,6 +91,36 @@ namespace Program.Tests.MediaCapture
       segment.Open(segments.OrderBy(f => f).First());
       Assert.InRange(segment.GetDuration().TotalSeconds, 0.5, 2.0);
       device.Disconnect();
+    }
+
+    [Fact]
+    public void PlaysAndRecordsACameraWhoseKeyFramesFitOnePacket()
+    {
+      // At 96x64 the key frame and its parameter sets come as single NAL unit packets, not fragments.
+      string video = Path.Combine(fixture.Folder, "small.h264");
+      MediaFiles.Run("ffmpeg", "-v error -y -f lavfi -i testsrc=size=96x64:rate=25 -t 2 -c:v libx264 -pix_fmt yuv420p -profile:v main -bf 0 -g 25 -f h264 \"" + video + "\"");
+      using (var camera = new StandInCamera(video, CameraFixture.User, CameraFixture.Password, 96, 64, 25))
+      {
+        var device = Connect(camera);
+        Assert.True(device.Setup(device.GetMediaProfiles()[0]));
+        int frames = 0;
+        foreach (var source in device.MediaSources)
+          source.FrameReceived += (s, e) => Interlocked.Increment(ref frames);
+        try
+        {
+          Assert.True(device.Play());
+          WaitFor(MediaEventCode.DevicePlaying);
+          Assert.True(device.Record(Path.Combine(fixture.Folder, "small.mkv"), 0));
+          // The writer begins a file at a key frame.
+          WaitFor(MediaEventCode.RecordFirstSample);
+        }
+        finally
+        {
+          device.Stop();
+        }
+        Assert.True(frames > 0, frames + " frames");
+        device.Disconnect();
+      }
     }
 
     [Fact]
