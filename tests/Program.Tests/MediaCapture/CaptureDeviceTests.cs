@@ -124,6 +124,16 @@ namespace Program.Tests.MediaCapture
     }
 
     [Fact]
+    public void SetsUpAgainAfterAStopBeforePlay()
+    {
+      var device = Connect();
+      Assert.True(device.Setup(device.GetMediaProfiles()[0]));
+      Assert.True(device.Stop());
+      Assert.True(device.Setup(device.GetMediaProfiles()[0]));
+      device.Disconnect();
+    }
+
+    [Fact]
     public void MovesAndStopsPtzAndSetsTheCameraClock()
     {
       var device = Connect();
