@@ -661,6 +661,19 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(sub.ActiveIndPars.GainFactor, gain, 6);
     }
 
+    // A fault mended: the gain step (VSUP) in the spectrum's table view steps its plots' gain (it
+    // threw: the step went to the container of the view shown, and a table has none).
+    [Fact]
+    public void TheGainStepInTheTableViewStepsThePlotsGain()
+    {
+      object window = Open("SPECTRUM");
+      var sub = ((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
+      double gain = sub.ActiveIndPars.GainFactor;
+      SwitchOn("TABLES");
+      Controller["VSUP"].Execute();
+      Assert.True(sub.ActiveIndPars.GainFactor > gain);
+    }
+
     // A fault mended: after a restart, percent chosen in the histogram leaves CHARTS, shown before
     // it, on the percents' scale (the config keeps no gain: read back 0, clamped to 1E-06, no curve).
     [Fact]
