@@ -34,12 +34,13 @@ namespace Program.Tests.EEGStudio
 
     // Each switch in the pass that takes it: -test turns test mode on before the config loads,
     // -sim picks the device simulator's mode (2 bare, else its digits), -session= names the
-    // session to open, upper-cased.
+    // session to open, upper-cased; a bare -exam takes no value and the line goes on (it threw).
     [Theory]
     [InlineData("-test", "Init", "TestModeEnabled", "True")]
     [InlineData("-sim", "Init", "DeviceController.SimulatorMode", "2")]
     [InlineData("-sim3", "Init", "DeviceController.SimulatorMode", "3")]
     [InlineData("-session=ab12", "Secondary", "DefaultOptions.SessionId", "AB12")]
+    [InlineData("-exam -sim3", "Secondary", "DeviceController.SimulatorMode", "3")]
     public void TheCommandLineSetsWhatEachSwitchNames(string line, string pass, string member, string expected)
     {
       // Main's first step: the program's logger.
