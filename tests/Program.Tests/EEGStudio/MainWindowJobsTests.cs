@@ -1112,5 +1112,35 @@ namespace Program.Tests.EEGStudio
       launcher.BeginTask();
       Assert.Equal("disk full", Assert.Throws<IOException>(() => launcher.EndTask()).Message);
     }
+
+    // A fault mended: the progress window of a task that can't be cancelled, closed by the user
+    // (refused), still closes when its task ends (it was reported closed, took no more commands and
+    // stayed open for ever).
+    [Fact]
+    public void AProgressWindowClosesAtItsTasksEndAfterARefusedClose()
+    {
+      var release = new System.Threading.ManualResetEvent(false);
+      var launcher = new BackgroundTaskLauncherEx();
+      launcher.SetTask(() => release.WaitOne());
+      int ticks = 0;
+      ProgressFormEx shown = null;
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        shown = shown ?? Application.OpenForms.OfType<ProgressFormEx>().FirstOrDefault(f => f.Visible);
+        if (shown != null && ++ticks == 1)
+        {
+          shown.Close();
+          release.Set();
+        }
+        else if (ticks == 50)
+          ((IProgressAffordable)shown).HideProgress();
+      };
+      timer.Start();
+      try { launcher.BeginTask(ProgressOptions.VisualProgressEnabled); }
+      finally { timer.Dispose(); }
+      launcher.EndTask();
+      Assert.InRange(ticks, 1, 49);
+    }
   }
 }
