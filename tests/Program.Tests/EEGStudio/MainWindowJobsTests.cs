@@ -434,6 +434,25 @@ namespace Program.Tests.EEGStudio
       Assert.Contains("Mine", reopened.Select(m => m.Parameters.Name));
     }
 
+    // The rule: a new montage given the name of another in the library keeps its own name (the
+    // duplicate was written into it as typed, and two montages of that name were written).
+    [Fact]
+    public void ANewMontageNamedAsAnotherKeepsItsOwnName()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object li = page.GetType().GetField("li", All).GetValue(page);
+        ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
+        OnPage(page, "textBoxMontageName").Text = "C4-C3";
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      Assert.Single(reopened.Where(m => m.Parameters.Name == "C4-C3"));
+    }
+
     // The job: each library page's icon list offers icons, and the one chosen for a new montage is
     // written as its icon (the resources held no image under the pages' icon patterns: empty lists).
     [Fact]
@@ -584,6 +603,28 @@ namespace Program.Tests.EEGStudio
       var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
       reopened.Rescan();
       Assert.Equal(Color.Red.ToArgb(), Ralvidor.CommonData.GraphicUtility.IntToColor(((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).Color).ToArgb());
+    }
+
+    // The job: the lead grid's menu sets a selected lead's group as individual, and the montage is
+    // written so (the button sent its command code as an existing group's ID: 0x200009 was written).
+    [Fact]
+    public void ALeadSetAsIndividualFromTheLeadGridsMenuIsWrittenInAnIndividualGroup()
+    {
+      MontageLibrary library = LibraryWithAMontageOfLeads();
+      library.ActiveItem = library.First(m => m.Parameters.Name == "C4-C3");
+      WhileShown("ApplicationOptionsDlg", dlg =>
+      {
+        object page = dlg.GetType().GetMethod("GetPage", All).Invoke(dlg, new[] { dlg.GetType().GetField("CurrentPageID", All).GetValue(dlg) });
+        object leads = page.GetType().GetField("LeadsEditor", All).GetValue(page);
+        ((DataGridView)OnPage(page, "dgvLeads")).Rows[0].Selected = true;
+        object menu = leads.GetType().GetField("cmenu", All).GetValue(leads);
+        ((Elegant.Ui.Button)menu.GetType().GetField("buttonSetGroupAsInd", All).GetValue(menu)).PerformClick();
+        dlg.DialogResult = DialogResult.OK;
+      }, () => Execute("LIBRARIES"));
+      var reopened = new MontageLibrary { Enabled = true, BaseLibraryPath = library.BaseLibraryPath, GetFilesMethod = library.GetFilesMethod };
+      reopened.Rescan();
+      int group = ((Ralvidor.ObsaNor.ViewCompositeChannel)reopened.Single(m => m.Parameters.Name == "C4-C3").Channels[0]).GroupID;
+      Assert.Equal(Ralvidor.CommonData.GroupCommonType.Individual, Ralvidor.CommonData.Composite.GroupCommon.GetGroupCommonType(group));
     }
 
     // The rule: a lead grid sorted by a column keeps no sort once that column is edited, so the edited
@@ -1070,6 +1111,36 @@ namespace Program.Tests.EEGStudio
       launcher.SetTask(() => { throw new IOException("disk full"); });
       launcher.BeginTask();
       Assert.Equal("disk full", Assert.Throws<IOException>(() => launcher.EndTask()).Message);
+    }
+
+    // A fault mended: the progress window of a task that can't be cancelled, closed by the user
+    // (refused), still closes when its task ends (it was reported closed, took no more commands and
+    // stayed open for ever).
+    [Fact]
+    public void AProgressWindowClosesAtItsTasksEndAfterARefusedClose()
+    {
+      var release = new System.Threading.ManualResetEvent(false);
+      var launcher = new BackgroundTaskLauncherEx();
+      launcher.SetTask(() => release.WaitOne());
+      int ticks = 0;
+      ProgressFormEx shown = null;
+      var timer = new Timer { Interval = 200 };
+      timer.Tick += delegate
+      {
+        shown = shown ?? Application.OpenForms.OfType<ProgressFormEx>().FirstOrDefault(f => f.Visible);
+        if (shown != null && ++ticks == 1)
+        {
+          shown.Close();
+          release.Set();
+        }
+        else if (ticks == 50)
+          ((IProgressAffordable)shown).HideProgress();
+      };
+      timer.Start();
+      try { launcher.BeginTask(ProgressOptions.VisualProgressEnabled); }
+      finally { timer.Dispose(); }
+      launcher.EndTask();
+      Assert.InRange(ticks, 1, 49);
     }
   }
 }
