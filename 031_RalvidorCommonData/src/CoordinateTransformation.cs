@@ -39,7 +39,7 @@ namespace Ralvidor.CommonData
         /// drawn on the Lambert head of radius R, and each angle is 90 plus the arcsine of its
         /// offset (front for phi, right for theta) over 2R. So the vertex is 90, 90, the midline has
         /// theta 90 with Fpz at phi 120 and Oz at 60, and the left ear line lies at theta 60. The
-        /// first commit fixes only those midline points (its derived Fpz, Cz, Oz); the rest of the
+        /// WinEEG export fixes only those midline points (its derived Fpz, Cz, Oz); the rest of the
         /// rule is chosen to agree with them.
         /// </summary>
         public static void SphereToTopPoleSphere(double Phi, double Theta, ref double phi, ref double theta, double R)

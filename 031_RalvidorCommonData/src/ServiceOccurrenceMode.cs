@@ -9,7 +9,7 @@ namespace Ralvidor.CommonData
         NotAService = None,
         NONE = None,
         Normal = None,
-        // The first commit tests "not a service mark" (a plain label) under these two names too.
+        // The session's possibilities and the label menu test "not a service mark" (a plain label) under these two names too.
         SERVICE_OCCURRENCE_MODE_UNKNOWN = None,
         Identity = None,
         ClusteredOutput = 8,
