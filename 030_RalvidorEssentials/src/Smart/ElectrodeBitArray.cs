@@ -60,7 +60,7 @@ namespace Ralvidor.Essentials.Smart
             {
                 foreach (UID uid in uidList)
                 {
-                    int bit = (int)uid - (int)UID.FP1;
+                    int bit = uid - UID.FP1;
                     if (bit >= 0 && bit < ret.Length * 8) ret[bit / 8] |= (byte)(1 << (bit % 8));
                 }
             }
@@ -74,7 +74,7 @@ namespace Ralvidor.Essentials.Smart
             int count = Math.Min(bytes.Length, new ElectrodeBitArray().GetByteCount(Version)) * 8;
             for (int bit = 0; bit < count; bit++)
             {
-                if ((bytes[bit / 8] & (1 << (bit % 8))) != 0) ret.Add((UID)((int)UID.FP1 + bit));
+                if ((bytes[bit / 8] & (1 << (bit % 8))) != 0) ret.Add(UID.FP1 + bit);
             }
             return ret;
         }
