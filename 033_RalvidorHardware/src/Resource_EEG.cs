@@ -29,7 +29,7 @@ namespace Ralvidor.Hardware
             else if (SmartConst.IsSmartVersion(Version))
             {
                 int count = new ElectrodeBitArray().GetByteCount(Version) * 8;
-                for (int i = 0; i < count; i++) SupportedUIDs.Add((UID)((int)UID.FP1 + i));
+                for (int i = 0; i < count; i++) SupportedUIDs.Add(UID.FP1 + i);
             }
         }
     }
