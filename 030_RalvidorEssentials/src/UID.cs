@@ -10,10 +10,10 @@ namespace Ralvidor.Essentials {
 	public enum UID {
 		// The names stand in the order of their values: of a value's names the runtime prints the one
 		// where its binary search over them lands, so a new name goes beside its value where the
-		// first commit's name (Fp1, Fp2 for FP1, FP2, as the code reads them) still prints; the names
-		// standing before it are [XmlIgnore] (N0 and LAST too, the first commit's other names of N's and
-		// COMPLEX128's values, which it never wrote), as the XmlSerializer writes the first it knows of a
-		// value's names: so a saved document and a montage carry the first commit's names (FP1, FP2 too).
+		// original name (Fp1, Fp2 for FP1, FP2, as the code reads them) still prints; the names
+		// standing before it are [XmlIgnore] (N0 and LAST too, the other original names of N's and
+		// COMPLEX128's values, which were never written), as the XmlSerializer writes the first it knows of a
+		// value's names: so a saved document and a montage carry the original names (FP1, FP2 too).
 		[XmlIgnore] REF = RF,
 		[XmlIgnore] Ref = RF,
 		[XmlIgnore] UNDEFINED = RF,

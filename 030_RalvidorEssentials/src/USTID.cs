@@ -78,7 +78,7 @@ namespace Ralvidor.Essentials {
 		exIsRefNotation = Average,
 		user = 0x20000033,
 		// The pages' electrode-space filters: each takes the subtypes of the UIDs it names, placed last
-		// in this order so that Mono's sort of the names still prints each first-commit value's name.
+		// in this order so that Mono's sort of the names still prints each original value's name.
 		/// <summary>The polygraphic electrodes beside the commutation's EEG.</summary>
 		_ElectrodeSpace_ = BIOBase | BIOSup,
 		/// <summary>The referents: average and ears.</summary>

@@ -7,8 +7,8 @@ namespace Ralvidor.Essentials {
 	public enum UTID : uint {
 		// The names stand in the order of their values: of a value's names the runtime prints the one
 		// where its binary search over them lands, so a new name goes beside its value where the
-		// first commit's name still prints; the names standing before it are [XmlIgnore], as the
-		// XmlSerializer writes the first it knows of a value's names, so that it writes the first commit's.
+		// original name still prints; the names standing before it are [XmlIgnore], as the
+		// XmlSerializer writes the first it knows of a value's names, so that it writes the original one.
 		[XmlIgnore] Undefined = NOP,
 		NOP = 0,
 		AD_EVENTBLOCK = 1,

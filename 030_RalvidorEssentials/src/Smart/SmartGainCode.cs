@@ -2,8 +2,7 @@ namespace Ralvidor.Essentials.Smart
 {
     /// <summary>
     /// What the service slots 9 and 18 of a 16 µV Smart packet carry, chosen by the packet's
-    /// 3-bit sequence counter (0-7). The first commit gives no values: these are chosen to agree
-    /// with every caller. Each slot's codes differ and fit in three bits; counter k carries the
+    /// 3-bit sequence counter (0-7). Each slot's codes differ and fit in three bits; counter k carries the
     /// impedances of emitters 6k..6k+5 (E-referent group in slot 9, D-referent group in slot 18),
     /// then the ground impedance and the referent selection share counter 4 and the accelerometer
     /// takes counter 5.
