@@ -9,7 +9,7 @@ namespace Ralvidor.SharedTypes
         database,
         dwn,
         garlara,
-        /// <summary>None of the above (012's plug-in takes it as undefined).</summary>
+        /// <summary>None of the above (the EEGStudio plug-in, EEGStudioModule.GetFileType, takes it as undefined).</summary>
         unknown,
     }
 }
