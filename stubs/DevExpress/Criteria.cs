@@ -206,7 +206,7 @@ namespace DevExpress.Data.Filtering
                 case "contains": return str(0).IndexOf(str(1), StringComparison.Ordinal) >= 0;
                 case "startswith": return str(0).StartsWith(str(1), StringComparison.Ordinal);
                 case "endswith": return str(0).EndsWith(str(1), StringComparison.Ordinal);
-                case "isnull": return Operands.Count == 1 ? (object)(arg(0) == null) : (arg(0) ?? arg(1));
+                case "isnull": return Operands.Count == 1 ? arg(0) == null : (arg(0) ?? arg(1));
                 case "iif": return Values.IsTrue(arg(0)) ? arg(1) : arg(2);
                 case "concat": return string.Concat(Operands.Select((o, i) => str(i)));
                 case "tostr": return str(0);

@@ -182,7 +182,7 @@ namespace DevExpress.ExpressApp.Win
         {
             WinWindow window = (WinWindow)CreateWindow(TemplateContext.ApplicationWindow, CreateControllers(typeof(Controller)), true);
             MainWindow = window;
-            ((WinShowViewStrategyBase)ShowViewStrategy).MainWindow = window;
+            ShowViewStrategy.MainWindow = window;
             if (runContext != null) runContext.MainForm = window.Form;
             View view = CreateStartupView();
             if (view != null) window.SetView(view);
@@ -403,7 +403,7 @@ namespace DevExpress.ExpressApp.Win
     {
         readonly PopupWindowShowAction action;
         public PopupWindowShowActionHelper(PopupWindowShowAction action) { this.action = action; }
-        public WinWindow CreatePopupWindow(bool isSizeable) { return CreatePopupWindow((XafApplication)action.Controller.Application, isSizeable); }
+        public WinWindow CreatePopupWindow(bool isSizeable) { return CreatePopupWindow(action.Controller.Application, isSizeable); }
         public WinWindow CreatePopupWindow(XafApplication application, bool isSizeable)
         {
             CustomizePopupWindowParamsEventArgs args = action.GetPopupWindowParams(application);
