@@ -83,7 +83,7 @@ namespace Program.Tests.EEGStudio
         running = ((Resource_MultiChannel)devices.Single().ActiveDeviceDescription.Resource).EmitterFactory.SamplingFrequency;
         var view = (Ralvidor.GARLARAView.PlotView)Call(Window, "mview");
         // A little after the record's start, which the scrolling view shows right of its origin.
-        var at = new System.Drawing.Point((int)-view.GetViewX().Value + 20, view.Height / 3);
+        var at = new System.Drawing.Point(-view.GetViewX().Value + 20, view.Height / 3);
         Cursor.Position = view.PointToScreen(at);
         Call(form, "OnExternalContextMenu", view, new Ralvidor.GARLARAView.ExternalContextEventArgs(Ralvidor.CommonData.ExternalContextMode.General, -1, 0, 0, at.X, at.Y));
         ((Elegant.Ui.Button)Call(Call(form, "ContextMan"), "buttonCreateCommentLabel")).PerformClick();

@@ -471,7 +471,7 @@ namespace Program.Tests.EEGStudio
             if (type == "MontagesOptionsPage")
             {
               ((Elegant.Ui.Button)li.GetType().GetProperty("ButtonAdd").GetValue(li)).PerformClick();
-              ((Control)OnPage(page, "textBoxMontageName")).Text = "Mine";
+              OnPage(page, "textBoxMontageName").Text = "Mine";
               icons.SelectedItem = ((System.Collections.IList)icons.DataSource)[0];
             }
           }
@@ -1095,10 +1095,10 @@ namespace Program.Tests.EEGStudio
       {
         dlg.Setup(new Ralvidor.Parameters.NetworkParameters { LastManualLANDeviceAddress = "192.168.1.1" }, AddressDialogOptions.IPSettingsEnabled, null);
         dlg.Show();
-        ((Control)OnPage(dlg, "textBoxAddress")).Text = "192.168.001.300";
+        OnPage(dlg, "textBoxAddress").Text = "192.168.001.300";
         dlg.GetType().GetMethod("OKButton_Click", All).Invoke(dlg, new object[] { null, EventArgs.Empty });
         Assert.NotEqual(DialogResult.OK, dlg.DialogResult);
-        Assert.True(((Control)OnPage(dlg, "labelIPWarning")).Visible);
+        Assert.True(OnPage(dlg, "labelIPWarning").Visible);
       }
     }
 

@@ -715,7 +715,7 @@ namespace Program.Tests.EEGStudio
       object window = Open("CORRELATION");
       object plot = Plots(window)[0];
       var sub = (Ralvidor.Parameters.SubViewModePlotParameters)((Ralvidor.Parameters.SliceLayoutBaseParameters)Call(Call(Call(window, "PlotCon"), "ActiveSlice"), "Pars")).ActiveSubViewModePars;
-      double axis = ((Ralvidor.Parameters.IndividualParametersPlot)sub.ActiveIndPars).AxisHorizontalY;
+      double axis = sub.ActiveIndPars.AxisHorizontalY;
       double zero = (double)Call(((System.Collections.IList)Call(plot, "Layers"))[0], "fZeroYLevel");
       Assert.Equal(((System.Drawing.Rectangle)Call(plot, "PrivateRect")).Top + (int)Math.Floor(zero), ((System.Drawing.Rectangle)Call(plot, "BodyRect")).Top + sub.VRulerRect.Top + (int)Math.Floor(axis));
     }

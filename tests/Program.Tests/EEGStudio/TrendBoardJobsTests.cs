@@ -688,7 +688,7 @@ namespace Program.Tests.EEGStudio
       DateTime stopped = DateTime.Now;
       CalculateAll();
       Assert.Equal(session.Parameters.TicksToSeconds(session.Parameters.TotalRecordedTranslatedSampleCount),
-        ((DashboardConfigParametersBase)Board.Pars).Layout.TimeLinePar.TotalSeconds, 2);
+        Board.Pars.Layout.TimeLinePar.TotalSeconds, 2);
       string text = Path.Combine(dir, "record.txt");
       Assert.Null(Answering(() => RightClick(Board.TrendSlotList.First(), "menuButtonTrendExport").PerformClick(), text));
       string[] stamps = File.ReadAllLines(text).Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t')[0]).ToArray();

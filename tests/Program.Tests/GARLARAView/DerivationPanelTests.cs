@@ -47,7 +47,7 @@ namespace Program.Tests.GARLARAView
       view.Size = new Size(300, 200);
       Assert.True(view.CreateRenderer(RendererType.GDIPlus));
       view.AssembleCompound();
-      var o1 = (CompositeChannel)session.ActiveView.Channels[0];
+      var o1 = session.ActiveView.Channels[0];
       o1.ValidateInfoValue();
       o1.InfoValues.SetValue(session.GetChannelInfoValueType(), 17);
 

@@ -156,7 +156,7 @@ namespace Program.Tests.GARLARAView
     public void DoubledGainDoublesTheDeflection()
     {
       Show();
-      var group = ((ViewComposite)view.BoundSession.ActiveView).GroupManager.GetGroup(((ViewCompositeChannel)view.BoundSession.ActiveView.Channels[0]).GroupID, true);
+      var group = view.BoundSession.ActiveView.GroupManager.GetGroup(((ViewCompositeChannel)view.BoundSession.ActiveView.Channels[0]).GroupID, true);
       group.Gain = GainCode.G200;
       view.Render(0, 0, true);
       int x = (int)view.TicToViewX(150), step;
