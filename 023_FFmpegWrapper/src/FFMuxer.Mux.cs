@@ -129,7 +129,7 @@ namespace FFmpegWrapper
             EventCode code = EventCode.OK;
             StreamInfo info = streams[packet.index];
             bool main = packet.index == main_stream_index;
-            bool key = (packet.flags & 1) != 0;
+            bool key = (packet.flags & NativeMethods.AV_PKT_FLAG_KEY) != 0;
 
             // RTP timestamps are 32 bits and wrap; the running sum of their steps does not.
             long raw = packet.timestamp & 0xFFFFFFFFL;
