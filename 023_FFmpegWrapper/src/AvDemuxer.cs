@@ -162,7 +162,7 @@ namespace FFmpegWrapper
             {
                 // The container duration is in microseconds, so 90,000,000 gives 90.0. Returns -1
                 // when no file is open.
-                result = (double)context->duration / 1000000.0;
+                result = context->duration / 1000000.0;
             }
             return result;
         }

@@ -81,12 +81,12 @@ namespace FFmpegWrapper
             if (frame != null)
             {
                 // The frame's decode timestamp is read first.
-                result = (double)frame->pkt_dts;
+                result = frame->pkt_dts;
                 // This double equals long.MinValue, the library's "no timestamp" marker, so the
                 // presentation timestamp is tried next, then 0.
                 if (result == -9.223372036854776E+18)
                 {
-                    result = (double)frame->pkt_pts;
+                    result = frame->pkt_pts;
                     if (result == -9.223372036854776E+18)
                     {
                         result = 0.0;
