@@ -184,15 +184,15 @@ namespace MediaLibrary
                     int pos = 2;
                     while (pos + 2 <= payloadLength)
                     {
-                        int nalSize = (*(byte*)((IntPtr)rtp.Payload + pos) << 8) | *(byte*)((IntPtr)rtp.Payload + pos + 1);
+                        int nalSize = (*(byte*)(rtp.Payload + pos) << 8) | *(byte*)(rtp.Payload + pos + 1);
                         pos += 2;
                         if (nalSize == 0 || pos + nalSize > payloadLength)
                             break;
-                        byte apNalType = (byte)((*(byte*)((IntPtr)rtp.Payload + pos) >> 1) & 0x3f);
+                        byte apNalType = (byte)((*(byte*)(rtp.Payload + pos) >> 1) & 0x3f);
                         int apFlag = apNalType == 19 || apNalType == 20 ? 1 : 0;
                         var packet = new MediaPacket(startCodeLen + nalSize, rtp.Timestamp, apFlag, arrival);
                         NativeMethods.CopyMemory(packet.data, (IntPtr)startCode, startCodeLen);
-                        NativeMethods.CopyMemory(packet.data + startCodeLen, (IntPtr)rtp.Payload + pos, nalSize);
+                        NativeMethods.CopyMemory(packet.data + startCodeLen, rtp.Payload + pos, nalSize);
                         packetBuffer.Add(packet);
                         pos += nalSize;
                     }
