@@ -293,7 +293,7 @@ namespace Ralvidor.GARLARAView.Dashboard
         /// <returns>Rectangle of Compound.</returns>
         protected Rectangle GetEntireRectangle()
         {
-            // Issue #15378, restore previous logic: shadow leftover exactly fit ClientSize on non-published dashboards
+            // Restore previous logic: shadow leftover exactly fit ClientSize on non-published dashboards
             if (!Pars.IsPublishing)
                 return ClientRectangle;
             else
