@@ -1,12 +1,14 @@
 namespace Ralvidor.Processing
 {
-    /// <summary>How an ICA solution ended.</summary>
+    /// <summary>
+    /// Outcome of an ICA solve; only OK means a result.
+    /// </summary>
     public enum ICA_SolveResult
     {
         OK,
         Cancelled,
-        InvalidData,
         NoData,
-        NoConverge,
+        InvalidData,
+        NoConverge
     }
 }
