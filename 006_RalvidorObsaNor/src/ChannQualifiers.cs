@@ -86,15 +86,16 @@ namespace Ralvidor.ObsaNor
     public enum ChannelInfoValueType : byte
     {
         None = 0,
-        InputMode = 0x01, BrowseMode = 0x02,        [XmlIgnore] Impedance = BothModes,
- BothModes = InputMode | BrowseMode,
+        InputMode = 0x01, BrowseMode = 0x02,
+        // The impedance of a panel channel, shown in both modes.
+        [XmlIgnore] Impedance = BothModes,
+        BothModes = InputMode | BrowseMode,
         /// <summary>
         /// PrimaryValue is 0, so it cannot be tested by itself; check that the SecondaryValue bit
         /// is clear instead.
         /// </summary>
         PrimaryValue = 0x00, SecondaryValue = 0x20, InputModeSecondary = InputMode | SecondaryValue, BrowseModeSecondary = BrowseMode | SecondaryValue,
         AnyMode = BothModes | SecondaryValue,
-        // The impedance of a panel channel, shown in both modes.
         // Values the input line sets: a sensor's own value, and the impedance of the hardware referent.
         Sensor = InputMode,
         HardwareImpedance = 0x40,

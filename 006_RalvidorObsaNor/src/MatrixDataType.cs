@@ -31,7 +31,7 @@ namespace Ralvidor.ObsaNor
 		_16_BIT = shorts, _32_BIT = ints, FLOAT = floats, I2 = shorts, I4c = ints,
 		MXtypeShort = shorts, MXtypeInt = ints, MXtypeFloat = floats,
 		MatrixElement_16 = shorts, MatrixElement_32 = ints, MatrixElement_FLOAT = floats,
-		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats,		Int16=shorts,
- FloatType = floats, SingleFloat = floats,
+		ShortType = shorts, Long = ints, Double = floats, DoubleType = floats,
+		Int16=shorts, FloatType = floats, SingleFloat = floats,
 	}
 }
