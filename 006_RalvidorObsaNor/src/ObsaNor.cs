@@ -209,8 +209,6 @@ namespace Ralvidor.ObsaNor
 		/// PSGMask 0xf0000 covers bits 16-19, and Unknown at bit 24 lies outside all three masks.
 		/// </summary>
 		PSGMask=0xf0000,
-		// How a session is examined
-		// The apnoe test: a recording during which no event clusters are kept.
 		// Names the plot view's watermark uses.
 		AmbulantRec = AmbulantRecordOn,
 		// Names the program's exam modes use.
@@ -227,6 +225,7 @@ namespace Ralvidor.ObsaNor
 		AmbulantBiofeedback = AmbulantRecordOn | BFBPrimary,
 		BiofeedbackExisting = BFBSecondary,
 		BioActive = BFBPrimary,
+		// The apnoe test: a recording during which no event clusters are kept.
 		ApnoeTest = 1 << 22,
 		ModFullSet = BFBDetect,
 	}
