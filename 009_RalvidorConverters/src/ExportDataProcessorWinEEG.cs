@@ -1315,7 +1315,7 @@ namespace Ralvidor.Converters
             if (string.IsNullOrEmpty(probe_name))
                 probe_name = "-";
             // The name buffer holds 25 characters, and the stored length is always exactly 25.
-            probe.NameLength = (short)Math.Min(Math.Max(probe_name.Length, ProbeLengthMax), ProbeLengthMax);
+            probe.NameLength = ProbeLengthMax;
 
             FixedBuffers.WriteCPPString(probe.Name, probe_name + " " + ProbeOccurence.AbsoluteDateTime.ToString("HH:mm:ss"), ProbeLengthMax, null);
 

@@ -288,7 +288,7 @@ namespace Ralvidor.Converters
                         {
                             HRVFrag frag = new HRVFrag();
                             frag.StartTime = ReferenceFunc(occ);
-                            frag.NameLength = (short)Math.Min(Math.Max(occ.Name.Length, 26), 26);
+                            frag.NameLength = 26;
                             FixedBuffers.WriteCPPString(frag.Name,
                                 occ.Name + " " + occ.AbsoluteDateTime.ToString("HH:mm:ss")
                                 , 26);
