@@ -555,9 +555,8 @@ namespace Ralvidor.GARLARAView
         }
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			// Mono takes the moves queued behind a press ahead of it (a quick drag's end came as a move
-			// before the press), so the drag's own move there passed as unmoved and the selection kept
-			// one edge: a move is compared with the press's place.
+			// A move is compared with the press's place: Mono can deliver the moves queued behind a
+			// press ahead of it, and a quick drag's last move would otherwise count as unmoved.
 			OldMouseLocation = e.Location;
 			OperationMan.ProcessMouseDown(e.X, e.Y, e.Button, e.Clicks);
 		}
