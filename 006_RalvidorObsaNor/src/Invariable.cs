@@ -74,7 +74,7 @@ namespace Ralvidor.ObsaNor
         /// All = 0xBB, the union of every flag above; bits 0x04 and 0x40 are not used.
         /// </summary>
         All = 0xBB,
-        // Event kinds the data-event trend follows; the byte had too few free bits for them.
+        // Event kinds the data-event trend follows, above the low byte.
         Pulse = 0x100, Movement = 0x200, Presentation = 0x400,
         Photostimulation = 0x800, Remarks = 0x1000, Requests = 0x2000,
     }
