@@ -47,7 +47,7 @@ namespace Elegant.Ui
                 e.Graphics.DrawImage(img, new Rectangle(r.Left, r.Top + (r.Height - img.Height) / 2, img.Width, img.Height));
                 r = Rectangle.FromLTRB(r.Left + img.Width + ImageToTextSpace, r.Top, r.Right, r.Bottom);
             }
-            // Drawn with no padding, in the width the first commit's SizingAndSpacing measures a label's text.
+            // Drawn with no padding, in the width SizingAndSpacing measures a label's text.
             TextRenderer.DrawText(e.Graphics, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, TextFlags.Of(TextAlignment) | TextFormatFlags.WordBreak | TextFormatFlags.NoPadding);
             base.OnPaint(e);
         }

@@ -100,7 +100,7 @@ namespace Program.Tests.BTHLEFW
       Assert.Equal(BLEErrorState.NotConnected, device.ErrorState);
     }
 
-    // The first commit's harness disconnects while its unsubscribes are still on their way.
+    // BLEDEV's harness disconnects while its unsubscribes are still on their way.
     [Fact]
     public void ASubscriptionAfterAnotherConnectionsDisconnectIsNotified()
     {

@@ -342,13 +342,12 @@ namespace Program.Tests.Converters
       }
     }
 
-    // The job: a document's header carries the first commit's names of its leads' UIDs, as the first
-    // commit's enums read them (the XmlSerializer writes the first name it knows of a value, and the
-    // added names standing before them, so that Mono prints the first commit's, wrote ElectrodeA1, T7, Cz,
-    // UID_Lead_First); each value prints and is written under that name, the first commit's lead kinds too
-    // (a value given to an added name that meets one of them shows here).
+    // The job: a document's header carries its leads' UIDs under their own names, not their aliases (the
+    // XmlSerializer writes the first name it knows of a value, so an alias standing before a name is
+    // [XmlIgnore]); each value prints and is written under that name, the lead kinds too (a value given
+    // to an alias that meets one of them shows here).
     [Fact]
-    public void ADocumentsHeaderCarriesTheFirstCommitsNames()
+    public void ADocumentsHeaderCarriesTheUidsOwnNames()
     {
       string file = Path.Combine(dir, "names.edf"), back = Path.Combine(dir, "names.garlara");
       WriteEdf(file, new[] { "EEG Fp1", "EEG T3", "EEG Cz", "EEG A1", "ECG" });

@@ -124,7 +124,7 @@ namespace Program.Tests.Converters
       doc.CloseDocument();
     }
 
-    // The job: an MDFF recording's leads take the names the first commit's UIDs give them (Cz,
+    // The job: an MDFF recording's leads take the names their UIDs give them (Cz,
     // Pz, Fpz, FCz as CZ, PZ, FPZ, FCZ; Fp1 as the code reads it), and its EDF+ export reads
     // back with every lead.
     [Fact]

@@ -222,7 +222,7 @@ namespace Program.Tests.Converters
     }
 
     // The job: a WinEEG file's leads read back under their names and the UIDs the README gives:
-    // the first commit's export codes and import tables disagree by themselves, so an MDFF's FPZ
+    // the export codes and import tables disagree by themselves, so an MDFF's FPZ
     // reads back as OZ and its FCZ as TP7, an EDF's Poly1 (BIO1) as BIO2, its T9 (code 21) as NZ, drawn
     // with T9's samples; a 10-20 lead keeps its own.
     [Fact]

@@ -109,7 +109,7 @@ namespace Program.Tests.EEGStudio
       WaitFor(() => log.Text.Contains("Closed..."));
       Assert.Equal("---", ((Label)Call(listener, "valLabel")).Text);
       listener.Close();
-      // Each EEG lead goes as the type the first commit names EEG leads by.
+      // Each EEG lead goes as the type EEG.
       Assert.All(System.Xml.Linq.XElement.Parse(described).Descendants("channel").Where(c => ((string)c.Element("name")).StartsWith("F")),
         c => Assert.Equal("EEG", (string)c.Element("type")));
     }

@@ -555,7 +555,7 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: a document not of a biofeedback examination (an EDF record's) offers no presentation
-    // panel, as the first commit's control panel offers its commands for a biofeedback session only
+    // panel, as the control panel offers its commands for a biofeedback session only
     // (the panel's scenario settings, on there, ended the program: their form reads the manager's session).
     [Fact]
     public void AnotherDocumentOffersNoPresentationPanel()

@@ -182,7 +182,7 @@ namespace Program.Tests.EEGStudio
     {
       InStudioFolder(delegate
       {
-        // The track from 0.4 s: the first commit finds no interval before a track's first sample.
+        // The track from 0.4 s: no interval is found before a track's first sample.
         AddVideoTrack(MediaFiles.MakeVideo(dir, "camera.mkv", 3), SegmentRecordState.Stopped, 100);
         Run("VID_WND1");
         // A short screen, so that the view can follow the steps.

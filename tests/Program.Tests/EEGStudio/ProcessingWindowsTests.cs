@@ -132,7 +132,7 @@ namespace Program.Tests.EEGStudio
     }
 
     // The job: a press on a lead's peak in the amplitude spectrum reads the peak's value, at a frequency the
-    // horizontal ruler's shift low (3 px, 0.75 Hz here: the first commit measures it from the ruler's shift).
+    // horizontal ruler's shift low (3 px, 0.75 Hz here: the view measures it from the ruler's shift).
     [Fact]
     public void APressOnASpectrumPeakReadsThePeaksValue()
     {

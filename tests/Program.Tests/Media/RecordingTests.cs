@@ -62,12 +62,12 @@ namespace Program.Tests.Media
       Assert.Throws<FormatException>(() => RtspResponse.Parse("HTTP/1.1 200 OK\r\n\r\n"));
     }
 
-    // The first commit's names of the media codes (and of the module, splash and built-in object kinds)
-    // print and are written under that name; the names the other files use stand beside them as aliases.
+    // The media codes' own names (and those of the module, splash and built-in object kinds) print
+    // and are written under that name; the names the other files use stand beside them as aliases.
     [Fact]
-    public void FirstCommitsEnumNamesPrintAndAreWritten()
+    public void EnumsOwnNamesPrintAndAreWritten()
     {
-      var firstNames = new System.Collections.Generic.Dictionary<Type, string>
+      var ownNames = new System.Collections.Generic.Dictionary<Type, string>
       {
         { typeof(CodecId), "None Mjpeg Mpeg4 H264 ALaw Aac Hevc" },
         { typeof(PixelFmt), "Yuv420P Bgr24 Rgb24 Bgra32 Rgba32" },
@@ -80,7 +80,7 @@ namespace Program.Tests.Media
         { typeof(Ralvidor.EEG9.Dialogs.SplashMode), "Creating" },
         { typeof(TaldaNor.Configuration.BuilInType), "IdentifyCard" },
       };
-      foreach (var pair in firstNames)
+      foreach (var pair in ownNames)
         foreach (string name in pair.Value.Split(' '))
         {
           object value = Enum.Parse(pair.Key, name);

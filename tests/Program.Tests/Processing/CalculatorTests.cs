@@ -255,9 +255,8 @@ namespace Program.Tests.Processing
       return sab / Math.Sqrt(saa * sbb);
     }
 
-    // A fault mended: the selected channel's spectrum mode prints its first commit's name again (it
-    // printed its alias SelectedChannelOnly since AlignToMarks, the measures of all channels and
-    // that spectrum, stood between them in Mono's search of the names in value order).
+    // The selected channel's spectrum mode prints its own name, not its alias SelectedChannelOnly
+    // (Mono prints the name its search of the names in value order meets first).
     [Fact]
     public void TheSelectedChannelsSpectrumModePrintsItsName()
     {
