@@ -56,7 +56,7 @@ namespace TaldaNor.Module.DatabaseUpdate
             UpdateOrganizationObject();
             UpdateExaminationMethods();
 
-            // migration of file storage issue #85: templates for conclusion and patient's dairy
+            // migration of file storage: templates for conclusion and patient's dairy
             var mgnDairyAndConclusion = new Version("1.5.1");
             // Runs only when upgrading from a database older than 1.5.1; the preset ids in
             // CreateTemplateFile keep a second run from making duplicates.
