@@ -1,4 +1,4 @@
-// Stand-in for the Microsoft Word application behind the interfaces above: documents are plain text files whose fields are written "{MERGEFIELD  Name}".
+// Stand-in for the Microsoft Word application behind the interfaces of Microsoft.Office.Interop.Word.cs: documents are plain text files whose fields are written "{MERGEFIELD  Name}".
 namespace Microsoft.Office.Interop.Word {
     using System;
     using System.Collections;
