@@ -309,7 +309,7 @@ namespace Microsoft.Office.Interop.Word {
         public IEnumerator GetEnumerator() { return fields.GetEnumerator(); }
 
         public Field Add(Range Range, ref object Type, ref object Text, ref object PreserveFormatting) {
-            FieldClass field = new FieldClass("MERGEFIELD  " + Text) { };
+            FieldClass field = new FieldClass("MERGEFIELD  " + Text);
             field.code.document = document;
             document.selection.Replace(new object[] { field });
             return field;
