@@ -8,7 +8,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
 using DisplayStyle = Ralvidor.CommonData.OccurrenceDisplayStyle;
-using SpareWaterDrops = Ralvidor.ObsaNor.WaterMarkDrawMode;
 using EventRecordingScroll = Ralvidor.Parameters.DataPlotInputScrollMode;
 
 namespace Ralvidor.GARLARAView
@@ -465,8 +464,8 @@ namespace Ralvidor.GARLARAView
 				// missing-record strip.
 				if ((Event_ & (int)DataEvent.WaterMark) > 0)
 				{
-					if (X1 < X2 && ((Compound.SessionLink.Parameters.WaterMarkMode & (SpareWaterDrops.Odd |
-						SpareWaterDrops.ForEachRecord)) > 0))
+					if (X1 < X2 && ((Compound.SessionLink.Parameters.WaterMarkMode & (WaterMarkDrawMode.Odd |
+						WaterMarkDrawMode.ForEachRecord)) > 0))
 					{
 						DrawWaterMark(X1, X2, Renderer.WaterMarkGraphicResourceIndex);
 					}
@@ -494,7 +493,7 @@ namespace Ralvidor.GARLARAView
 							}
 							VacantRecord_BackX = X2;
 							if ((Compound.SessionLink.Parameters.WaterMarkMode &
-								(SpareWaterDrops.OddFrame | SpareWaterDrops.ForEachRecord)) > 0)
+								(WaterMarkDrawMode.OddFrame | WaterMarkDrawMode.ForEachRecord)) > 0)
 							{
 								DrawWaterMark(X1, X2, Renderer.WaterMarkGraphicResourceIndex);
 							}
