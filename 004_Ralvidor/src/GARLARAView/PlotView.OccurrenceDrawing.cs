@@ -17,7 +17,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using CollapsedStateType = Ralvidor.Essentials.TickIntervalSimpleState;
 using StyleElementType = Ralvidor.Parameters.DataPlotElementType;
-using TintenStyle = Ralvidor.Parameters.DataPlotElementStyle;
 
 namespace Ralvidor.GARLARAView
 {
@@ -887,10 +886,10 @@ namespace Ralvidor.GARLARAView
             OldX = SS.Race.SmartX_Reserved;
 
 
-            TintenStyle Tinten;
-            Tinten = PlotPar.Style.Element[(int)StyleElementType.WaveDetector];
+            DataPlotElementStyle DetectorStyle;
+            DetectorStyle = PlotPar.Style.Element[(int)StyleElementType.WaveDetector];
             uint Color;
-            Color = Tinten.Col.ToUint();
+            Color = DetectorStyle.Col.ToUint();
 
 
             if (DetectorOn)
