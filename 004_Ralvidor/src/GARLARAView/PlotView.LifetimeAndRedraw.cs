@@ -22,7 +22,6 @@ using Ralvidor.Parameters;
 using Ralvidor.ObsaNor;
 
 using Ralvidor.GARLARAView.Properties;
-using BackBufferType = Ralvidor.CommonData.RendererType;
 
 namespace Ralvidor.GARLARAView
 {
@@ -85,7 +84,7 @@ namespace Ralvidor.GARLARAView
 			}
 			
             // The compatibility back buffer is never presented through this path.
-            if (Renderer.PlatformType == BackBufferType.CompatibilityKit) return;
+            if (Renderer.PlatformType == RendererType.CompatibilityKit) return;
             
 			if (!Active)
 			{
