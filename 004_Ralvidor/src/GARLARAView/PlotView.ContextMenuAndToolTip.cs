@@ -9,7 +9,6 @@ using Ralvidor.Essentials;
 using Ralvidor.ObsaNor.Depository;
 using static Ralvidor.ObsaNor.Session;
 using Ralvidor.Parameters;
-using DispStyleFlags = Ralvidor.CommonData.OccurrenceDisplayStyle;
 
 namespace Ralvidor.GARLARAView
 {
@@ -150,7 +149,7 @@ namespace Ralvidor.GARLARAView
 					{
 						// Horizontal text markers anchor the menu at their lower-left corner.
 						// Other markers anchor it at their right edge, keeping the given Y.
-						if(OperationMan.ObjCaptureForEdit.Occurrence_Link.DispStyle == (DispStyleFlags.Horz | DispStyleFlags.Text))
+						if(OperationMan.ObjCaptureForEdit.Occurrence_Link.DispStyle == (OccurrenceDisplayStyle.Horz | OccurrenceDisplayStyle.Text))
 						{
 							MousePos = new Point(OccRect.Left, OccRect.Bottom);
 						}
@@ -177,7 +176,7 @@ namespace Ralvidor.GARLARAView
 					OccurrenceIndex = OperationMan.ObjCaptureForEdit.Occurrence_Link.Index;
 					if (OperationMan.ObjCaptureForEdit.Occurrence_Link.GlobalType == GlobalOccurrenceType.Marker)
 					{
-						if (OperationMan.ObjCaptureForEdit.Occurrence_Link.DispStyle == (DispStyleFlags.Horz | DispStyleFlags.Text))
+						if (OperationMan.ObjCaptureForEdit.Occurrence_Link.DispStyle == (OccurrenceDisplayStyle.Horz | OccurrenceDisplayStyle.Text))
 						{
 							MousePos = new Point(OccRect.Left, OccRect.Bottom);
 						}
