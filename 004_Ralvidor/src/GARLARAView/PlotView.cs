@@ -10,7 +10,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
-using CaptureOccurrenceExtentFeature = Ralvidor.GARLARAView.Feature;
 
 namespace Ralvidor.GARLARAView {
     [Synchronization(true)]
@@ -343,7 +342,7 @@ namespace Ralvidor.GARLARAView {
                 } //it won't work for print since it requires an alpha blending mode
                 color = (frameColor & 0xffffff) | overalphabackground;
             } else {
-                if ((OperationMan.OccurrenceCapture == Occ) && ((OperationMan.CaptureFeature & CaptureOccurrenceExtentFeature.Custom) > 0)) {
+                if ((OperationMan.OccurrenceCapture == Occ) && ((OperationMan.CaptureFeature & Feature.Custom) > 0)) {
                     dissolve = 0x1e;
                 }
                 var neutralcolor = PlotPar.Style.Element[0].Col.ToUint();
