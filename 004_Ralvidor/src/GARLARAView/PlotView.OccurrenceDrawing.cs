@@ -15,7 +15,6 @@ using Ralvidor.Render;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
-using CollapsedStateType = Ralvidor.Essentials.TickIntervalSimpleState;
 using StyleElementType = Ralvidor.Parameters.DataPlotElementType;
 
 namespace Ralvidor.GARLARAView
@@ -123,7 +122,7 @@ namespace Ralvidor.GARLARAView
                         {
                             TailCluster T;
                             T = obj.Occurrence_Link.Tail.Clusters.Items[j];
-                            if (T.CollapsedState == (byte)CollapsedStateType.Invalid)
+                            if (T.CollapsedState == (byte)TickIntervalSimpleState.Invalid)
                             {
                                 continue;
                             }
