@@ -11,7 +11,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using DataPlotElement = Ralvidor.Parameters.DataPlotElementType;
 using ExaminationMode = Ralvidor.ObsaNor.SessionExaminationMode;
-using HardwareProtocol = Ralvidor.Essentials.ProtocolClassID;
 
 namespace Ralvidor.GARLARAView
 {
@@ -285,7 +284,7 @@ namespace Ralvidor.GARLARAView
                                     HardwareInformation info = Compound.SessionLink.GetHardwareInfoByID(splitNames[i]);
                                     if (info != null)
                                     {
-                                        if (info.ProtocolClass != HardwareProtocol.Undefined)
+                                        if (info.ProtocolClass != ProtocolClassID.Undefined)
                                         {
                                             string text = "";
                                             if (string.IsNullOrEmpty(text))
