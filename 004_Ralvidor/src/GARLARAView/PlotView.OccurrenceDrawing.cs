@@ -15,7 +15,6 @@ using Ralvidor.Render;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
-using StyleElementType = Ralvidor.Parameters.DataPlotElementType;
 
 namespace Ralvidor.GARLARAView
 {
@@ -98,7 +97,7 @@ namespace Ralvidor.GARLARAView
 
                     if (this.PrintPar.GrayScale)
                     {
-                        FrameColor = this.PlotPar.Style.Element[(int)StyleElementType.SingleSelected].Col.ToUint();
+                        FrameColor = this.PlotPar.Style.Element[(int)DataPlotElementType.SingleSelected].Col.ToUint();
                     }
                 }
 
@@ -579,8 +578,8 @@ namespace Ralvidor.GARLARAView
             {
                 if (this.PrintPar.GrayScale)
                 {
-                    BackCol = PlotPar.Style.Element[(int)StyleElementType.EpisodeFill].Col.ToUint();
-                    FontCol = FrameCol = PlotPar.Style.Element[(int)StyleElementType.SingleSelected].Col.ToUint();
+                    BackCol = PlotPar.Style.Element[(int)DataPlotElementType.EpisodeFill].Col.ToUint();
+                    FontCol = FrameCol = PlotPar.Style.Element[(int)DataPlotElementType.SingleSelected].Col.ToUint();
                 }
             }
 
@@ -602,7 +601,7 @@ namespace Ralvidor.GARLARAView
 
             if (obj.Occurrence_Link.GlobalType == GlobalOccurrenceType.TagCluster)
             {
-                ColFontColor = Renderer.ValidateColor(this.PlotPar.Style.Element[(int)StyleElementType.TagCluster].Col.ToUint());
+                ColFontColor = Renderer.ValidateColor(this.PlotPar.Style.Element[(int)DataPlotElementType.TagCluster].Col.ToUint());
             }
 
             ColFrameColor = Renderer.ValidateColor(FrameCol);
@@ -886,7 +885,7 @@ namespace Ralvidor.GARLARAView
 
 
             DataPlotElementStyle DetectorStyle;
-            DetectorStyle = PlotPar.Style.Element[(int)StyleElementType.WaveDetector];
+            DetectorStyle = PlotPar.Style.Element[(int)DataPlotElementType.WaveDetector];
             uint Color;
             Color = DetectorStyle.Col.ToUint();
 
