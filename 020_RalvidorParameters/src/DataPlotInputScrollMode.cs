@@ -8,8 +8,5 @@ namespace Ralvidor.Parameters
 	{
 		public const int WaveTrace = 0;
 		public const int Scroll = 1;
-		// Other names of the still view.
-		public const int Static = WaveTrace;
-		public const int BoundView = WaveTrace;
 	}
 }

@@ -8,7 +8,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
 using DisplayStyle = Ralvidor.CommonData.OccurrenceDisplayStyle;
-using EventRecordingScroll = Ralvidor.Parameters.DataPlotInputScrollMode;
 
 namespace Ralvidor.GARLARAView
 {
@@ -719,7 +718,7 @@ namespace Ralvidor.GARLARAView
 					if (ds.Occurrence_Link.Layer == Layer)
 					{
 						if (Compound.SessionLink.Parameters.Inputing &&
-							PlotPar.InputScrollMode == EventRecordingScroll.Static)
+							PlotPar.InputScrollMode == DataPlotInputScrollMode.WaveTrace)
 						{
 							if (ds.Occurrence_Link.DispStyle == DisplayStyle.Smear)
 							{

@@ -7,7 +7,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.Parameters;
 using Ralvidor.Render;
 using Ralvidor.Win32API;
-using InputingScrollOptions = Ralvidor.Parameters.DataPlotInputScrollMode;
 
 namespace Ralvidor.GARLARAView
 {
@@ -468,7 +467,7 @@ namespace Ralvidor.GARLARAView
                         }
                         // While recording with a view-bound scroll mode, the back area is only as
                         // wide as the view. Otherwise it runs to the end of the back buffer.
-                        if (Compound.SessionLink.Parameters.Inputing && PlotPar.InputScrollMode == InputingScrollOptions.BoundView)
+                        if (Compound.SessionLink.Parameters.Inputing && PlotPar.InputScrollMode == DataPlotInputScrollMode.WaveTrace)
                         {
                             Renderer.BackArea.Width = Renderer.ViewArea.Width;
                         }
