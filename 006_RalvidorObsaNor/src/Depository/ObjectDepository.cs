@@ -1906,8 +1906,8 @@ namespace Ralvidor.ObsaNor.Depository
 
 		private bool IsNOREF(UID uid)
 		{
-			return (uid == UIDList.iosognone) 
-				|| (uid == UIDList.transvform);
+			return (uid == UID.NOREF) 
+				|| (uid == UID.N_REF);
 		}
 
 		/// <summary>
@@ -2002,7 +2002,7 @@ namespace Ralvidor.ObsaNor.Depository
 					{
 						_go.LinkMode = CD.LabelLinkMode.Link_UID;
 						_go.Link_UID = Link_UID;
-						_go.Link_RUID = UIDList.transvform;
+						_go.Link_RUID = UID.N_REF;
 						_go.LinkRestrictions.SetUIDGroups(new UID[] { Link_UID });
 						break;
 					}
@@ -2018,9 +2018,9 @@ namespace Ralvidor.ObsaNor.Depository
 				default:
 					{
 						_go.LinkMode = CD.LabelLinkMode.None;
-						_go.Link_UID = UIDList.iosognone;
-						_go.Link_RUID = UIDList.iosognone;
-						_go.LinkRestrictions.SetUIDGroups(new UID[] { UIDList.iosognone });
+						_go.Link_UID = UID.NOREF;
+						_go.Link_RUID = UID.NOREF;
+						_go.LinkRestrictions.SetUIDGroups(new UID[] { UID.NOREF });
 					}
 					break;
 			}
