@@ -8,7 +8,6 @@ using Ralvidor.Essentials;
 using Ralvidor.CommonData;
 using Ralvidor.Parameters;
 using Ralvidor.EEG9.Managers;
-using ApparatusTypeMode = Ralvidor.EEG9.Managers.GlobalDeviceModeFlags;
 using Ralvidor.EEG9.Properties;
 using Ralvidor.EEG9.Controls;
 
@@ -158,20 +157,20 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                     // Montage is tested before cap, so a device mode carrying both flags gets the
                     // montage options. Biofeedback montage devices always get reduced smart
                     // commutations, yet commutation editing stays enabled here, unlike Ambulatory.
-                    if ((ResMan.GlobalDeviceMode & ApparatusTypeMode.IsMontage) > 0)
+                    if ((ResMan.GlobalDeviceMode & GlobalDeviceModeFlags.IsMontage) > 0)
                     {
                         InpCtl |= InputControlOptions.ReducedSmartCommutations | InputControlOptions.ReferentsEnabled;
                         InpCtl |= InputControlOptions.CommutationsEditVisible;
                         InpCtl |= InputControlOptions.CommutationsEditEnabled;
                     }
-                    else if ((ResMan.GlobalDeviceMode & ApparatusTypeMode.IsCap) > 0)
+                    else if ((ResMan.GlobalDeviceMode & GlobalDeviceModeFlags.IsCap) > 0)
                     {
                         InpCtl |= InputControlOptions.ReferentsVisible;
                     }
                 }
                 else if (ParentDlg.GlobalMode == WizardGlobalMode.Ambulatory)
                 {
-                    if ((ResMan.GlobalDeviceMode & ApparatusTypeMode.IsMontage) > 0)
+                    if ((ResMan.GlobalDeviceMode & GlobalDeviceModeFlags.IsMontage) > 0)
                     {
                         InpCtl |= InputControlOptions.ReferentsEnabled |
                             InputControlOptions.ReferentsVisible | InputControlOptions.ReferentsEditVisible;
@@ -191,7 +190,7 @@ namespace Ralvidor.EEG9.Dialogs.Wizard
                         if ((InpCtl & InputControlOptions.ReducedSmartCommutations) == 0)
                             InpCtl |= InputControlOptions.CommutationsEditEnabled;
                     }
-                    else if ((ResMan.GlobalDeviceMode & ApparatusTypeMode.IsCap) > 0)
+                    else if ((ResMan.GlobalDeviceMode & GlobalDeviceModeFlags.IsCap) > 0)
                     {
                         InpCtl |= InputControlOptions.ReferentsEnabled |
                             InputControlOptions.ReferentsVisible;
