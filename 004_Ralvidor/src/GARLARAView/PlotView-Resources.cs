@@ -369,7 +369,7 @@ namespace Ralvidor.GARLARAView
         private void RebuidWatermarkSprite()
         {
             string watermarkFullText = null;            
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.RealTimeMonitoring) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.Monitoring) > 0)
                 {
                      
                     if (Compound.SessionLink.Parameters.Inputing)
@@ -392,14 +392,14 @@ namespace Ralvidor.GARLARAView
                     }
                 }
             
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.Simulation) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.Simulation) > 0)
                 {
                     if (Compound.SessionLink.Parameters.Inputing)
                     {                            
                             watermarkFullText = CommonStrings.Simulation;
                     }
                 }
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.Postprocessing) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.BandFilter) > 0)
                 {                    
                     // The filter watermark applies only when no input is running and a filter spec
                     // exists.
@@ -411,7 +411,7 @@ namespace Ralvidor.GARLARAView
                         }
 		            }
                 }
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.RecordError) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.CardRecordError) > 0)
                 {
                     if (Compound.SessionLink.Parameters.Inputing)
                     {
