@@ -257,7 +257,7 @@ namespace Ralvidor.EEG9.Dialogs
 
             // A stop-background-work command only clears pending work. Every other command
             // refreshes parameters, and input without a session is ignored.
-            if (Args.Command == InputEventCommad.StopBackgroundWork)
+            if (Args.Command == InstantMeasuresCommand.StopBackgroundWork)
             {
                 ResetLastPending();
             }
