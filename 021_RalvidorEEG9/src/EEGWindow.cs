@@ -2359,7 +2359,7 @@ namespace Ralvidor.EEG9
                 SignsVisible = !IsComponentsWindow,
                 SubTitlesVisible = true,
 
-                ColorsEnabled = (mview.PrintPar.ColorMode != ChannelColorPrintMode.None),
+                ColorsEnabled = (mview.PrintPar.ColorMode != ColorAppearancePrintMode.Gray),
                 OverlayModeEnabled = overlayMode
             };
 
