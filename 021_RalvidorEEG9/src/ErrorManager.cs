@@ -1560,7 +1560,7 @@ namespace Ralvidor.EEG9
                 {
                     DeviceInterfaceType = "BT";
                 }
-                else if (DevDesc.ProtocolClass == ProtocolClass.SmartSilabs)
+                else if (DevDesc.ProtocolClass == ProtocolClassID.SMART_LOWLEVEL_SILABS)
                 {
                     // Test mode adds the adapter variant to the label; otherwise both forms show
                     // as the same product name.
@@ -1573,11 +1573,11 @@ namespace Ralvidor.EEG9
                         DeviceInterfaceType = "SmartAIR";
                     }
                 }
-                else if (DevDesc.ProtocolClass == ProtocolClass.SilabsBTQol)
+                else if (DevDesc.ProtocolClass == ProtocolClassID.SMART_LOWLEVEL_BT122)
                 {
                     DeviceInterfaceType = "SmartAIR (BT122)";
                 }
-                else if (DevDesc.ProtocolClass == ProtocolClass.Virtual)
+                else if (DevDesc.ProtocolClass == ProtocolClassID.COM_VIRTUAL)
                 {
                     DeviceInterfaceType = "Virtual";
                 }
