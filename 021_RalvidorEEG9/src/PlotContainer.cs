@@ -1201,7 +1201,7 @@ namespace Ralvidor.EEG9
 					ProcessingColumnBand l_ProcCol = proccol as ProcessingColumnBand;
 					if (l_ProcCol != null)
 					{
-						if ((l_ProcCol.EnabledState & FlexibleState.Checked) != 0)
+						if ((l_ProcCol.EnabledState & ColumnEnabledState.EnabledChecked) != 0)
 						{
 							// Перекраска ячеек (битмапа) в соответствии с цветами колонок (набор фильтров)
 							Color l_Color = l_ProcCol.Color.ToColor();
