@@ -11,7 +11,6 @@ using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
 using DataPlotElement = Ralvidor.Parameters.DataPlotElementType;
 using ExaminationMode = Ralvidor.ObsaNor.SessionExaminationMode;
-using HardwareProtocol = Ralvidor.Essentials.ProtocolClassID;
 
 namespace Ralvidor.GARLARAView
 {
@@ -285,7 +284,7 @@ namespace Ralvidor.GARLARAView
                                     HardwareInformation info = Compound.SessionLink.GetHardwareInfoByID(splitNames[i]);
                                     if (info != null)
                                     {
-                                        if (info.ProtocolClass != HardwareProtocol.Undefined)
+                                        if (info.ProtocolClass != ProtocolClassID.Undefined)
                                         {
                                             string text = "";
                                             if (string.IsNullOrEmpty(text))
@@ -370,7 +369,7 @@ namespace Ralvidor.GARLARAView
         private void RebuidWatermarkSprite()
         {
             string watermarkFullText = null;            
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.RealTimeMonitoring) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.Monitoring) > 0)
                 {
                      
                     if (Compound.SessionLink.Parameters.Inputing)
@@ -393,14 +392,14 @@ namespace Ralvidor.GARLARAView
                     }
                 }
             
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.Simulation) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.Simulation) > 0)
                 {
                     if (Compound.SessionLink.Parameters.Inputing)
                     {                            
                             watermarkFullText = CommonStrings.Simulation;
                     }
                 }
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.Postprocessing) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.BandFilter) > 0)
                 {                    
                     // The filter watermark applies only when no input is running and a filter spec
                     // exists.
@@ -412,7 +411,7 @@ namespace Ralvidor.GARLARAView
                         }
 		            }
                 }
-                if ((Compound.SessionLink.Parameters.WaterMarkMode & Parameters.WaterMarkModeEnumeration.RecordError) > 0)
+                if ((Compound.SessionLink.Parameters.WaterMarkMode & WaterMarkDrawMode.CardRecordError) > 0)
                 {
                     if (Compound.SessionLink.Parameters.Inputing)
                     {

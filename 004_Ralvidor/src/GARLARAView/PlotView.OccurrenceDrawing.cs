@@ -15,9 +15,6 @@ using Ralvidor.Render;
 
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
-using CollapsedStateType = Ralvidor.Essentials.TickIntervalSimpleState;
-using StyleElementType = Ralvidor.Parameters.DataPlotElementType;
-using TintenStyle = Ralvidor.Parameters.DataPlotElementStyle;
 
 namespace Ralvidor.GARLARAView
 {
@@ -100,7 +97,7 @@ namespace Ralvidor.GARLARAView
 
                     if (this.PrintPar.GrayScale)
                     {
-                        FrameColor = this.PlotPar.Style.Element[(int)StyleElementType.SingleSelected].Col.ToUint();
+                        FrameColor = this.PlotPar.Style.Element[(int)DataPlotElementType.SingleSelected].Col.ToUint();
                     }
                 }
 
@@ -124,7 +121,7 @@ namespace Ralvidor.GARLARAView
                         {
                             TailCluster T;
                             T = obj.Occurrence_Link.Tail.Clusters.Items[j];
-                            if (T.CollapsedState == (byte)CollapsedStateType.Invalid)
+                            if (T.CollapsedState == (byte)TickIntervalSimpleState.Invalid)
                             {
                                 continue;
                             }
@@ -581,8 +578,8 @@ namespace Ralvidor.GARLARAView
             {
                 if (this.PrintPar.GrayScale)
                 {
-                    BackCol = PlotPar.Style.Element[(int)StyleElementType.EpisodeFill].Col.ToUint();
-                    FontCol = FrameCol = PlotPar.Style.Element[(int)StyleElementType.SingleSelected].Col.ToUint();
+                    BackCol = PlotPar.Style.Element[(int)DataPlotElementType.EpisodeFill].Col.ToUint();
+                    FontCol = FrameCol = PlotPar.Style.Element[(int)DataPlotElementType.SingleSelected].Col.ToUint();
                 }
             }
 
@@ -604,7 +601,7 @@ namespace Ralvidor.GARLARAView
 
             if (obj.Occurrence_Link.GlobalType == GlobalOccurrenceType.TagCluster)
             {
-                ColFontColor = Renderer.ValidateColor(this.PlotPar.Style.Element[(int)StyleElementType.TagCluster].Col.ToUint());
+                ColFontColor = Renderer.ValidateColor(this.PlotPar.Style.Element[(int)DataPlotElementType.TagCluster].Col.ToUint());
             }
 
             ColFrameColor = Renderer.ValidateColor(FrameCol);
@@ -887,10 +884,10 @@ namespace Ralvidor.GARLARAView
             OldX = SS.Race.SmartX_Reserved;
 
 
-            TintenStyle Tinten;
-            Tinten = PlotPar.Style.Element[(int)StyleElementType.WaveDetector];
+            DataPlotElementStyle DetectorStyle;
+            DetectorStyle = PlotPar.Style.Element[(int)DataPlotElementType.WaveDetector];
             uint Color;
-            Color = Tinten.Col.ToUint();
+            Color = DetectorStyle.Col.ToUint();
 
 
             if (DetectorOn)

@@ -1,4 +1,4 @@
-// Stand-in for the Microsoft Word application behind the interfaces above: documents are plain text files whose fields are written "{MERGEFIELD  Name}".
+// Stand-in for the Microsoft Word application behind the interfaces of Microsoft.Office.Interop.Word.cs: documents are plain text files whose fields are written "{MERGEFIELD  Name}".
 namespace Microsoft.Office.Interop.Word {
     using System;
     using System.Collections;
@@ -309,7 +309,7 @@ namespace Microsoft.Office.Interop.Word {
         public IEnumerator GetEnumerator() { return fields.GetEnumerator(); }
 
         public Field Add(Range Range, ref object Type, ref object Text, ref object PreserveFormatting) {
-            FieldClass field = new FieldClass("MERGEFIELD  " + Text) { };
+            FieldClass field = new FieldClass("MERGEFIELD  " + Text);
             field.code.document = document;
             document.selection.Replace(new object[] { field });
             return field;
