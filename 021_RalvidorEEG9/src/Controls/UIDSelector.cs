@@ -722,8 +722,8 @@ namespace Ralvidor.EEG9.Controls
             this.BaseChannelWidth = SizingAndSpacing.ScaledPixels(50);
             this.BaseChannelHeight = SizingAndSpacing.ScaledPixels(22);
             SizingAndSpacing.SetLabelWidth(this.labelDefault, false);
-            // Measured on a graphics of its own: the button's (SetButtonBaseWidth) made its window, hidden
-            // behind a lead's list, outside the popup under Mono, so the no-channel entry stood blank.
+            // Measured on a graphics of its own: the button's (SetButtonBaseWidth) makes its window, which
+            // under Mono lies outside the popup, hidden behind a lead's list, and leaves the no-channel entry blank.
             using (Bitmap bitmap = new Bitmap(1, 1))
             using (Graphics g = Graphics.FromImage(bitmap))
                 SizingAndSpacing.SetButtonWidth(this.buttonNone, g);

@@ -100,7 +100,7 @@ namespace Ralvidor.EEG9
         // The formula grid's role (its items' Role, the column AddColumn makes for IsFormulaColor):
         // one kind, whose name code (FROLE) the grid reads back.
         FormulaItemRole = IsFormulaColor,
-        // The kinds of the first commit's grids that share a column kind (its name code): the
+        // The kinds of the grids that share a column kind (its name code): the
         // check of the lead, electrode and other grids (Enabled, whose click toggles it), the
         // electrodes of a lead (the primary and secondary UID's names) and its group.
         Enabled = Using,

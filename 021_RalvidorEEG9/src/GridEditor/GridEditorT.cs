@@ -734,7 +734,7 @@ namespace Ralvidor.EEG9.GridEditor
                         Col.MinimumWidth = 35;
                         Col.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                         // A click toggles the formula item's role (FormulaGridEditor.OnGridCellClick):
-                        // Mono's grid began an edit of its text on a click of the current cell.
+                        // Mono's grid begins an edit of its text on a click of the current cell.
                         Col.ReadOnly = true;
                         Col.DefaultCellStyle = null;
                         Col.CellTemplate.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
@@ -883,8 +883,8 @@ namespace Ralvidor.EEG9.GridEditor
             {
                 if (sr.EndsWith(ColType_.ToString()))
                 {
-                    // Mono's grid reset during the commit of an edit moved on to a row of the former
-                    // list (Return ended the program): the sort is dropped once the edit has ended.
+                    // A reset of Mono's grid during the commit of an edit moves on to a row of the former
+                    // list (and Return then ends the program): the sort is dropped once the edit has ended.
                     if (Grid.IsCurrentCellInEditMode)
                         Grid.BeginInvoke((Action)(() => ResetSort(true)));
                     else
