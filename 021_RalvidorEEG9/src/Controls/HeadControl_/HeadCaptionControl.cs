@@ -242,7 +242,7 @@ namespace Ralvidor.EEG9.Controls.HeadControl_
             Image Img = commutation.GetThumbnail(LibraryItemThumbnailSizeMode.Exact);
             // The thumbnail is cloned and each read of a resource gives a new copy, so the overlay
             // drawn below never alters the profile's cached thumbnail or the shared resource.
-            Image IImg = (Img == null) ? ((Image)Resources.Transparent1x1) : (Image)Img.Clone();
+            Image IImg = (Img == null) ? Resources.Transparent1x1 : (Image)Img.Clone();
 
             if (IImg != null)
             {
