@@ -1761,17 +1761,17 @@ namespace Ralvidor.EEG9
             return err;
         }
 
-        /// <summary>
-        /// Main entry point. It logs the error, builds the text with extension buttons, shows the
-        /// dialog unless the main field is empty, and returns a result code from PostProcessError.
-        /// Cancel always returns RESULT_CODE_TERMINATE_OPERATION, and no reaction runs.
-        /// </summary>
         /// <summary>The error with a choice of the extention buttons given (within the permitted ones) beside Yes/No/Cancel.</summary>
         public static int ProcessError(Ralvidor.Essentials.EEG9ErrorCode ComplexCode_, string Message1, string Message2, DeviceDescription DevDesc, ExtentionButtons Buttons, ExtentionButtons ExtentionButtonPermissions, bool ShowDetails)
         {
             return ProcessError(ComplexCode_, Message1, Message2, DevDesc, MBoxButtons.YesNoCancel, Buttons & ExtentionButtonPermissions, ShowDetails);
         }
 
+        /// <summary>
+        /// Main entry point. It logs the error, builds the text with extension buttons, shows the
+        /// dialog unless the main field is empty, and returns a result code from PostProcessError.
+        /// Cancel always returns RESULT_CODE_TERMINATE_OPERATION, and no reaction runs.
+        /// </summary>
         public static int ProcessError(Ralvidor.Essentials.EEG9ErrorCode ComplexCode_, string Message1 = null, string Message2 = null, DeviceDescription DevDesc = null, MBoxButtons MainButtons = MBoxButtons.OK, ExtentionButtons ExtentionButtonPermissions = ExtentionButtons.StandardMask, bool ShowDetails = true)
         {
             // The argument bits are a subsystem-specific detail packed into the code. They are
