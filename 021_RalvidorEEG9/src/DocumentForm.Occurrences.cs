@@ -1,5 +1,4 @@
 using System;
-using Ralvidor.Essentials;
 
 using Ralvidor.CommonData;
 using Ralvidor.Essentials;
