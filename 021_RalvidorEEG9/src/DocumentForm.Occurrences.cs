@@ -33,7 +33,7 @@ namespace Ralvidor.EEG9
 		private Session GetActiveSession()
 		{
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
-			return (window == null) ? null : window.GetBoundSession() as Session;
+			return (window == null) ? null : window.GetBoundSession();
 		}
 
 		/// <summary>
@@ -45,7 +45,7 @@ namespace Ralvidor.EEG9
 		public void ProcessOccurrenceTemplate(OccurrenceTemplate template, OccurrenceTemplateSource Source = OccurrenceTemplateSource.Menu, LabelInstallMode InstallMode = LabelInstallMode.Auto)
 		{
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
-			Session session = (window == null) ? null : window.GetBoundSession() as Session;
+			Session session = (window == null) ? null : window.GetBoundSession();
 			if (template == null || session == null)
 				return;
 			if (template.GlobalType == GlobalOccurrenceType.Probe && !ProbeInstallEnabled_External)
@@ -74,7 +74,7 @@ namespace Ralvidor.EEG9
 		/// <summary>Removes the mark's active cluster, or the whole mark when it has none.</summary>
 		public void RemoveClusterOrWholeOccurrence(EEGWindow eegw, Occurrence occurrence)
 		{
-			Session session = eegw.GetBoundSession() as Session;
+			Session session = eegw.GetBoundSession();
 			if (session == null)
 				return;
 			if (occurrence.Tail != null && occurrence.Tail.Clustered && occurrence.Tail.Clusters.ActiveCluster != null)
@@ -89,7 +89,7 @@ namespace Ralvidor.EEG9
 		/// <summary>Splits the mark's active cluster, or the whole mark, at the clicked place.</summary>
 		public void SplitClusterOrWholeOccurrence(EEGWindow eegw, GraphicOccurrence occurrence, int ViewX)
 		{
-			Session session = eegw.GetBoundSession() as Session;
+			Session session = eegw.GetBoundSession();
 			if (session == null)
 				return;
 			long offset = eegw.mview.ViewXToTic(ViewX);
@@ -106,7 +106,7 @@ namespace Ralvidor.EEG9
 		public void SetErrorOccurrence(EEG9ErrorCode ErrorCode, int DeviceIndex)
 		{
 			EEGWindow window = Program.DeviceController.CaptureEegWindow;
-			Session session = (window == null) ? null : window.GetBoundSession() as Session;
+			Session session = (window == null) ? null : window.GetBoundSession();
 			if (session == null || !session.Parameters.Inputing)
 				return;
 			long offset = Math.Max(0, session.Input.GetDataRelatedDataSource().TotalExpandedSampleCount - 1);

@@ -289,7 +289,7 @@ namespace Ralvidor.EEG9
 		public void MoveChannel(int Dir)
 		{
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
-			Session session = (window == null) ? null : window.GetBoundSession() as Session;
+			Session session = (window == null) ? null : window.GetBoundSession();
 			if (session == null || session.View == null)
 				return;
 			ViewCompositeChannel active = (session.ActiveView == null) ? null : session.ActiveView.GetChannelByPosition(window.mview.OperationMan.ActiveLeadPositionIndex);
