@@ -208,7 +208,7 @@ namespace Ralvidor.EEG9
 				if (o.Using)
 				{
 					ElectrodeGridError error = ElectrodeGridError.None;
-					if (o.SecondaryUID == UID.UNKNOWN || o.SecondaryUID == (UID)999)
+					if (o.SecondaryUID == UID.UNKNOWN || o.SecondaryUID == UID.INVALID)
 						error = ElectrodeGridError.ElectrodeRoleNotSet;
 					else if (roles.ContainsKey(o.SecondaryUID))
 						error = ElectrodeGridError.DuplicateRole;
