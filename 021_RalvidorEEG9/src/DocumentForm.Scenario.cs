@@ -189,13 +189,13 @@ namespace Ralvidor.EEG9
 		/// <summary>The flash frequency of the manual program, one step up or down, or set, within 1 and the maximum.</summary>
 		public void SetFlashStimulationFrequency(FactorSetMode Mode, int Value)
 		{
-			SetManualFactor(Program.FlashStimProgList.GetServiceItem("manual", false, false, true) as FlashStimProgram, Mode, Value, FlashStimProgram.FrequencyMax);
+			SetManualFactor(Program.FlashStimProgList.GetServiceItem(FlashStimProgLibrary.Program_Manual, false, false, true) as FlashStimProgram, Mode, Value, FlashStimProgram.FrequencyMax);
 		}
 
 		/// <summary>The sound period of the manual program, one step up or down, or set.</summary>
 		public void SetAudioStimulationPeriod(FactorSetMode Mode, int Value)
 		{
-			SetManualFactor(Program.AudioStimProgList.GetServiceItem("manual", false, false, true) as AudioStimProgram, Mode, Value, int.MaxValue);
+			SetManualFactor(Program.AudioStimProgList.GetServiceItem(AudioStimProgLibrary.Program_Manual, false, false, true) as AudioStimProgram, Mode, Value, int.MaxValue);
 		}
 
 		private void SetManualFactor(StimProgram program, FactorSetMode Mode, int Value, int Max)

@@ -3,6 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Ralvidor.CommonData;
+using Ralvidor.Parameters;
 using Ralvidor.Essentials.Audio;
 
 namespace Ralvidor.EEG9
@@ -74,7 +75,7 @@ namespace Ralvidor.EEG9
 		/// <summary>The first step of the manual sound program, which this page edits.</summary>
 		private AudioStimProgramEntry GetEntry(bool Create)
 		{
-			AudioStimProgram program = AppSharedData.AudioStimLib.GetServiceItem("manual", false, false, true) as AudioStimProgram;
+			AudioStimProgram program = AppSharedData.AudioStimLib.GetServiceItem(AudioStimProgLibrary.Program_Manual, false, false, true) as AudioStimProgram;
 			if (program == null)
 				return null;
 			if (program.Entries.Count == 0 && Create)
@@ -157,7 +158,7 @@ namespace Ralvidor.EEG9
 				entry.ImpLeft = soundLeft.GetImpulseParams();
 				entry.ImpRight = checkBoxDiffForm.Checked ? soundRight.GetImpulseParams() : null;
 				entry.WaveFileName = radioButtonFromFile.Checked ? textBoxFile.Text : null;
-				AudioStimProgram program = AppSharedData.AudioStimLib.GetServiceItem("manual", false, false, true) as AudioStimProgram;
+				AudioStimProgram program = AppSharedData.AudioStimLib.GetServiceItem(AudioStimProgLibrary.Program_Manual, false, false, true) as AudioStimProgram;
 				program.Parameters.Status |= LibraryItemStatus.Modified;
 			}
 			AppSharedData.ComplexUpdateSelectorScope |= SelectorScope.DS_AUDIO_STIM_PROGRAM_LIST;
