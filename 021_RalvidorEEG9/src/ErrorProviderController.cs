@@ -29,9 +29,9 @@ namespace Ralvidor.EEG9
         {
             ServicedControl = ctrl;
             IntPtr hIcon = Resources.Sign_Warning.GetHicon();
-            using (Icon tmp = Icon.FromHandle(hIcon))
+            using (Icon handleIcon = Icon.FromHandle(hIcon))
             {
-                ErrorProvider.Icon = (Icon)tmp.Clone();
+                ErrorProvider.Icon = (Icon)handleIcon.Clone();
             }
             DestroyIcon(hIcon);
             ErrorProvider.SetIconAlignment(ctrl, ErrorIconAlignment.MiddleRight);
