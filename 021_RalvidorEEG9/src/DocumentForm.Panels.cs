@@ -586,14 +586,14 @@ namespace Ralvidor.EEG9
 			for (int i = 0; i < Groups.Length; i += 2)
 			{
 				// A group of the same text on the page takes the buttons after its own.
-				groupDocument = page.Controls.OfType<Elegant.Ui.RibbonGroup>().FirstOrDefault(g => g.Text == (string)Groups[i]);
-				if (groupDocument == null)
+				currentGroup = page.Controls.OfType<Elegant.Ui.RibbonGroup>().FirstOrDefault(g => g.Text == (string)Groups[i]);
+				if (currentGroup == null)
 				{
-					groupDocument = new Elegant.Ui.RibbonGroup();
-					groupDocument.Text = (string)Groups[i];
+					currentGroup = new Elegant.Ui.RibbonGroup();
+					currentGroup.Text = (string)Groups[i];
 					if (page.Controls.Count > 0)
-						groupDocument.Left = page.Controls[page.Controls.Count - 1].Right;
-					page.Controls.Add(groupDocument);
+						currentGroup.Left = page.Controls[page.Controls.Count - 1].Right;
+					page.Controls.Add(currentGroup);
 				}
 				string[] buttons = (string[])Groups[i + 1];
 				for (int j = 0; j < buttons.Length; j += 2)

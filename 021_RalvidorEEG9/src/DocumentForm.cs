@@ -455,7 +455,7 @@ namespace Ralvidor.EEG9
 
 		#region Ribbon and commands
 
-		private RibbonGroup groupDocument;
+		private RibbonGroup currentGroup;
 
 		private void CreateCommands()
 		{
@@ -463,9 +463,9 @@ namespace Ralvidor.EEG9
 			pageMain.Text = Strings.Ribbon_TabPageMain_Text;
 			ribbon.TabPages.Add(pageMain);
 
-			groupDocument = new RibbonGroup();
-			groupDocument.Text = Strings.Ribbon_GroupDocForms_Text;
-			pageMain.Controls.Add(groupDocument);
+			currentGroup = new RibbonGroup();
+			currentGroup.Text = Strings.Ribbon_GroupDocForms_Text;
+			pageMain.Controls.Add(currentGroup);
 
 			AddCommand("CREATEDOC", Strings.Menu_Main_ButtonCreateDocument_Text, delegate { CreateNewExamination(documentOptions); }, delegate (Command cmd) { cmd.Enabled = DocumentFile == null; });
 			AddCommand("OPENDOC", Strings.Menu_Main_ButtonOpenDocument_Text, delegate { OpenDialog(null); }, null);
@@ -474,10 +474,10 @@ namespace Ralvidor.EEG9
 			AddCommand("EXIT", Strings.Menu_Main_ExitButton_Text, delegate { Close(); }, null);
 
 			// The application menu's and the user settings' commands, which need no document.
-			groupDocument = new RibbonGroup();
-			groupDocument.Left = pageMain.Controls[0].Right;
-			groupDocument.Text = Strings.Ribbon_GroupUserSettings_Text;
-			pageMain.Controls.Add(groupDocument);
+			currentGroup = new RibbonGroup();
+			currentGroup.Left = pageMain.Controls[0].Right;
+			currentGroup.Text = Strings.Ribbon_GroupUserSettings_Text;
+			pageMain.Controls.Add(currentGroup);
 			AddCommand("OPTIONS", Strings.Menu_Main_OptionsButton_Text, delegate { ShowApplicationOptions(typeof(GeneralOptionsPage), ApplicationOptionsFlags.Single); }, null);
 			AddCommand("LIBRARIES", Strings.Ribbon_buttonLibraryCustomize_Text, delegate { ShowApplicationOptions(typeof(MontagesOptionsPage), ApplicationOptionsFlags.Single); }, null);
 			AddCommand("LICENSE", Strings.Menu_Main_ButtonLicense_Text, delegate { ShowApplicationOptions(typeof(LicenseKeyOptionsPageEx), ApplicationOptionsFlags.Single); }, null);
@@ -509,13 +509,13 @@ namespace Ralvidor.EEG9
 		{
 			control.Text = Text;
 			int slot = 0;
-			foreach (System.Windows.Forms.Control c in groupDocument.Controls)
+			foreach (System.Windows.Forms.Control c in currentGroup.Controls)
 				slot = Math.Max(slot, (c.Left - 4) / 154 * 3 + (c.Bottom - 4 + 2) / 26);
 			if (slot % 3 + Rows > 3)
 				slot += 3 - slot % 3;
 			control.SetBounds(4 + slot / 3 * 154, 4 + slot % 3 * 26, 150, Rows * 26 - 2);
-			groupDocument.Controls.Add(control);
-			groupDocument.Size = new Size(slot / 3 * 154 + 158, 100);
+			currentGroup.Controls.Add(control);
+			currentGroup.Size = new Size(slot / 3 * 154 + 158, 100);
 			if (command != null)
 				command.CommandInstances.Add(control);
 			return control;
@@ -559,11 +559,11 @@ namespace Ralvidor.EEG9
 			Gallery gallery = new Gallery();
 			gallery.ItemWidth = 100;
 			gallery.ItemHeight = 19;
-			int left = (groupDocument.Controls.Count == 0) ? 4 : groupDocument.Controls[groupDocument.Controls.Count - 1].Right + 4;
+			int left = (currentGroup.Controls.Count == 0) ? 4 : currentGroup.Controls[currentGroup.Controls.Count - 1].Right + 4;
 			gallery.SetBounds(left, 4, Columns * gallery.ItemWidth, 4 * gallery.ItemHeight);
 			gallery.DataSource = DataSource;
-			groupDocument.Controls.Add(gallery);
-			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			currentGroup.Controls.Add(gallery);
+			currentGroup.Size = new Size(gallery.Right + 4, 100);
 			command.CommandInstances.Add(gallery);
 			return gallery;
 		}
@@ -579,10 +579,10 @@ namespace Ralvidor.EEG9
 			gallery.Text = Text;
 			gallery.ItemWidth = 146;
 			gallery.ItemHeight = 20;
-			int index = groupDocument.Controls.Count;
+			int index = currentGroup.Controls.Count;
 			gallery.SetBounds(4 + index * 154, 4, 150, 76);
-			groupDocument.Controls.Add(gallery);
-			groupDocument.Size = new Size(gallery.Right + 4, 100);
+			currentGroup.Controls.Add(gallery);
+			currentGroup.Size = new Size(gallery.Right + 4, 100);
 			command.CommandInstances.Add(gallery);
 		}
 
