@@ -59,8 +59,8 @@ namespace Ralvidor.EEG9
         {
             InitializeComponent();
             FitSpanningControls(separatorBandrangesList, flowLayoutPaneltemProperties, separatorBands, separatorErrors, listBoxErrors);
-            // Mono's table measures no control whose rows end at the last but one or lower (it gave the
-            // fields' rows no height with the error list hidden): the fields span the error rows alone.
+            // Mono's table measures no control whose rows end at the last but one or lower (it would give
+            // the fields' rows no height with the error list hidden): the fields span the error rows alone.
             tableLayoutPanelMain.SetRowSpan(flowLayoutPaneltemProperties, 2);
             SetupEditor();
             SetupLibraryInterface(remap, remove);

@@ -36,7 +36,7 @@ namespace Ralvidor.EEG9
 			content = DockableForm.Create(type, form);
 			if (content != null)
 			{
-				// The kind's close button hides the panel, kept for reuse (closed, it was disposed).
+				// The kind's close button hides the panel, kept for reuse (closed, it would be disposed).
 				content.HideOnClose = ContentLayoutPolicy.Defaults[type].HideOnClose;
 				contents[type] = content;
 			}

@@ -54,8 +54,8 @@ namespace Ralvidor.EEG9
 			if (manager.ResultErrorCode == EEG9ErrorCode.OK)
 			{
 				// No spike found: the spike occurrence, its clusters cleared for the detection, is deleted as the
-				// depository deletes one whose last cluster is removed (it kept the interval it was made with, 0 to
-				// 1000 ticks, and the exports wrote it as a Spikes label there).
+				// depository deletes one whose last cluster is removed (else it keeps the interval it was made with, 0 to
+				// 1000 ticks, and the exports write it as a Spikes label there).
 				if (calculator.ResultOccurrence.Tail.Clusters.Items.Count == 0)
 					calculator.ResultOccurrence.Status = OccurrenceStatus.Deleted;
 				session.Depository.ReplaceClusteredOccurrence(calculator.ResultOccurrence, true);

@@ -324,7 +324,7 @@ namespace Ralvidor.EEG9
 			// A dialog of its own for each opening: its navigation shows the pages that the active
 			// document calls for as it is made, and Mono makes a shown dialog's handles anew at its
 			// next showing, where a page that its former session ended (the montage page's head)
-			// took its grid's leads again before its entry.
+			// would take its grid's leads again before its entry.
 			if (applicationOptionsDlg != null && !applicationOptionsDlg.Visible)
 				applicationOptionsDlg.Dispose();
 			applicationOptionsDlg = new ApplicationOptionsDlg();

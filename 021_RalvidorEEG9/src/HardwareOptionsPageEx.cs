@@ -1659,7 +1659,7 @@ namespace Ralvidor.EEG9
 			// 
 			this.tableLayoutPanelInput.SetColumnSpan(this.checkBoxShowOnlyCompatible, 2);
 			// Held to the cell's right side by its anchors: Mono's scrolling table counts a right-docked
-			// cell's width again in its scroll area on each layout, so the page grew wider each time.
+			// cell's width again in its scroll area on each layout, so the page would grow wider each time.
 			this.checkBoxShowOnlyCompatible.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
 			this.checkBoxShowOnlyCompatible.Id = "ffacebca-6b03-4a2d-97df-81d2508545db";
 			this.checkBoxShowOnlyCompatible.Location = new System.Drawing.Point(352, 432);

@@ -61,9 +61,9 @@ namespace Ralvidor.EEG9
         {
             InitializeComponent();
             // Mono's table sizes its auto-size columns before its percent columns, so a control that
-            // spans both gave the auto-size column its whole width, and its scroll area keeps the reach
-            // of a right-docked cell from the layout before (the list, the leads and the head kept a few
-            // pixels, the head past the page's edge): the spanning separators and panels take the
+            // spans both gives the auto-size column its whole width, and its scroll area keeps the reach
+            // of a right-docked cell from the layout before (the list, the leads and the head would keep a
+            // few pixels, the head past the page's edge): the spanning separators and panels take the
             // width of their cells, and the check box keeps to its cell's right side by its anchors.
             foreach (Control spanning in new Control[] { separatorMontageList, separatorDerivationList, flowLayoutPanelMontageNameIcon, flowLayoutPanel2 })
             {

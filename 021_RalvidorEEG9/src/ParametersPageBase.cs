@@ -65,8 +65,8 @@ namespace Ralvidor.EEG9
 
         /// <summary>
         /// Mono's table sizes its auto-size columns before its percent columns, so a control that
-        /// spans both gave the auto-size column its whole width (the page's grids and fields kept a
-        /// few pixels or stood past its edge): the spanning controls take the width of their cells.
+        /// spans both gives the auto-size column its whole width (the page's grids and fields would
+        /// keep a few pixels or stand past its edge): the spanning controls take the width of their cells.
         /// </summary>
         internal static void FitSpanningControls(params Control[] spanning)
         {

@@ -942,8 +942,8 @@ namespace Ralvidor.EEG9
 			}
 			#endregion
 
-			// The vertical ruler counts from the private area's top, as the plots' data do (its
-			// numbers stood the title's band above it higher than the values drawn).
+			// The vertical ruler counts from the private area's top, as the plots' data do (else its
+			// numbers stand the title's band above it higher than the values drawn).
 			if (SubPars.VRulerRect != Rectangle.Empty)
 			{
 				SubPars.VRulerRect.Height -= CommonProc.FloorDown(SubPars.PrivateRect.Top) - SubPars.VRulerRect.Y;

@@ -53,10 +53,10 @@ namespace Ralvidor.EEG9
         {
             InitializeComponent();
             // Mono's scroll area counts an undocked cell's right edge from the layout before (the page
-            // kept the designer's width, its parameters past its edge): their flow keeps to its cell
+            // would keep the designer's width, its parameters past its edge): their flow keeps to its cell
             // by its dock. Mono's flow asks the path's auto-size table for its size within the flow's
             // width, but Mono's table sizes its percent column by its text box, not by the width left
-            // (the box and its browse button stood past the flow's edge): the table keeps to the flow.
+            // (the box and its browse button would stand past the flow's edge): the table keeps to the flow.
             flowLayoutPanel1.Dock = DockStyle.Top;
             flowLayoutPanel1.Layout += delegate { tableLayoutPanelPath.MaximumSize = new Size(flowLayoutPanel1.DisplayRectangle.Width - tableLayoutPanelPath.Margin.Horizontal, 0); };
 
