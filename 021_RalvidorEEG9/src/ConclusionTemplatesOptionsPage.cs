@@ -66,7 +66,7 @@ namespace Ralvidor.EEG9
                 ActionAllowed = IsEditableItem,
 
                 ButtonAdd = buttonAddTemplate,
-                ButtonCopy = DummyButton,//We cannot set the buttonAdd due to all items will be unvisible (#31428).
+                ButtonCopy = DummyButton,//We cannot set the buttonAdd due to all items will be unvisible.
                 ButtonDelete = buttonDeleteTemplate,
                 ButtonMoveDown = buttonDownTemplate,
                 ButtonMoveUp = buttonUpTemplate,

@@ -90,7 +90,6 @@ namespace Ralvidor.EEG9
 			//  When KeyPreview==false: Text boxes work fine but shortcuts don't.
 			//	When KeyPreview==true: Split buttons preserve focus after closing subwindows,
 			//  but text boxes don't receive focus on click (another click is needed).
-			// See TFS#1574.
 			KeyPreview = true;
 		}
 
