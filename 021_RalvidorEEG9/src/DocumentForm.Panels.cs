@@ -289,7 +289,7 @@ namespace Ralvidor.EEG9
 		public void MoveChannel(int Dir)
 		{
 			EEGWindow window = GetActiveDocumentWindow(true) as EEGWindow;
-			Session session = (window == null) ? null : window.GetBoundSession() as Session;
+			Session session = (window == null) ? null : window.GetBoundSession();
 			if (session == null || session.View == null)
 				return;
 			ViewCompositeChannel active = (session.ActiveView == null) ? null : session.ActiveView.GetChannelByPosition(window.mview.OperationMan.ActiveLeadPositionIndex);
@@ -324,7 +324,7 @@ namespace Ralvidor.EEG9
 			// A dialog of its own for each opening: its navigation shows the pages that the active
 			// document calls for as it is made, and Mono makes a shown dialog's handles anew at its
 			// next showing, where a page that its former session ended (the montage page's head)
-			// took its grid's leads again before its entry.
+			// would take its grid's leads again before its entry.
 			if (applicationOptionsDlg != null && !applicationOptionsDlg.Visible)
 				applicationOptionsDlg.Dispose();
 			applicationOptionsDlg = new ApplicationOptionsDlg();
@@ -586,14 +586,14 @@ namespace Ralvidor.EEG9
 			for (int i = 0; i < Groups.Length; i += 2)
 			{
 				// A group of the same text on the page takes the buttons after its own.
-				groupDocument = page.Controls.OfType<Elegant.Ui.RibbonGroup>().FirstOrDefault(g => g.Text == (string)Groups[i]);
-				if (groupDocument == null)
+				currentGroup = page.Controls.OfType<Elegant.Ui.RibbonGroup>().FirstOrDefault(g => g.Text == (string)Groups[i]);
+				if (currentGroup == null)
 				{
-					groupDocument = new Elegant.Ui.RibbonGroup();
-					groupDocument.Text = (string)Groups[i];
+					currentGroup = new Elegant.Ui.RibbonGroup();
+					currentGroup.Text = (string)Groups[i];
 					if (page.Controls.Count > 0)
-						groupDocument.Left = page.Controls[page.Controls.Count - 1].Right;
-					page.Controls.Add(groupDocument);
+						currentGroup.Left = page.Controls[page.Controls.Count - 1].Right;
+					page.Controls.Add(currentGroup);
 				}
 				string[] buttons = (string[])Groups[i + 1];
 				for (int j = 0; j < buttons.Length; j += 2)
