@@ -31,7 +31,7 @@ namespace Program.Tests.EEGStudio
     {
       string before = Environment.CurrentDirectory;
       Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(DocumentJobsTests).Assembly.Location),
-        "../../../../../021_RalvidorEEG9/bin/Debug/net48"));
+        "../../../../../Ralvidor.EEG9/bin/Debug/net48"));
       try
       {
         // As the program's start looks for them.
