@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using Lidgren.Network;
@@ -97,6 +98,17 @@ namespace Program.Tests.Lidgren
         AlnoTia.Destroy();
         Console.SetOut(console);
       }
+    }
+
+    // An RPC's arguments read back as the plain values the client wrote; a payload naming a type
+    // (here a list) is refused, not built.
+    [Fact]
+    public void RpcArgumentsReadBackPlainValuesAndRefuseANamedType()
+    {
+      Func<object, byte[]> bytes = o => { var s = new MemoryStream(); new BinaryFormatter().Serialize(s, o); return s.ToArray(); };
+      object[] plain = { 3, "hard", 2.5, new DateTime(2025, 7, 3), new[] { 1, 2 } };
+      Assert.Equal(plain, (object[])Utilities.ByteArrayToObject(bytes(plain)));
+      Assert.Throws<SerializationException>(() => Utilities.ByteArrayToObject(bytes(new object[] { new List<int> { 1 } })));
     }
   }
 }
