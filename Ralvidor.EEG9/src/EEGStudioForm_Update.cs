@@ -192,7 +192,7 @@ namespace Ralvidor.EEG9
             {
                 isCanceled = true;
             };
-            string currentVersion = form.GetType().Assembly.GetName().Version.ToString();
+            string currentVersion = EEGStudioCurrentVersion.ToString();
             string currentLangName = GetCurrentLang();
             Task<UpdateFileInfo> checkUpdateTask = new Task<UpdateFileInfo>(() =>
             {

@@ -342,10 +342,14 @@ namespace Program.Tests.EEGStudio
     }
 
     // The update check asks the update host of its settings (here a listener on this machine) for
-    // its files and offers the newer EEGStudio it lists.
-    [Fact]
-    public void TheUpdateCheckAsksTheHostOfItsSettingsAndOffersANewerVersion()
+    // its files and offers the newer EEGStudio it lists; the version running it does not offer, but
+    // says there is no update.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TheUpdateCheckAsksTheHostOfItsSettingsAndOffersANewerVersion(bool newer)
     {
+      string listed = newer ? "99.0.0.0" : T("AppUpdateManager").GetField("EEGStudioCurrentVersion").GetValue(null).ToString();
       int port = new Random().Next(20000, 60000);
       var listener = new HttpListener();
       listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -355,7 +359,7 @@ namespace Program.Tests.EEGStudio
       {
         HttpListenerContext c = listener.EndGetContext(r);
         asked.Add(c.Request.Url.AbsolutePath);
-        byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileInfo><FileInfo><Id>7</Id><Name>EEGStudioSetup.exe</Name><FileType>EEGStudio</FileType><Version>99.0.0.0</Version></FileInfo></ArrayOfFileInfo>");
+        byte[] body = Encoding.UTF8.GetBytes("<ArrayOfFileInfo><FileInfo><Id>7</Id><Name>EEGStudioSetup.exe</Name><FileType>EEGStudio</FileType><Version>" + listed + "</Version></FileInfo></ArrayOfFileInfo>");
         c.Response.OutputStream.Write(body, 0, body.Length);
         c.Response.Close();
       }, null);
@@ -367,10 +371,12 @@ namespace Program.Tests.EEGStudio
         // The check ends its progress window on the UI thread's context, as in Application.Run.
         System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         string offered = null;
+        bool toldNone = false;
         WhileShown("AppUpdateDlgEx", dlg => { offered = ((Control)dlg.GetType().GetField("labelMainText", All).GetValue(dlg)).Text; dlg.DialogResult = DialogResult.Cancel; },
-          () => Execute("UPDATE"));
+          () => WhileShown("MBox", box => toldNone = true, () => Execute("UPDATE")));
         Assert.Equal(new[] { "/getfileinfos" }, asked);
-        Assert.Equal(string.Format(Strings.Update_NewVersion, "99.0.0.0"), offered);
+        Assert.Equal(newer ? string.Format(Strings.Update_NewVersion, "99.0.0.0") : null, offered);
+        Assert.Equal(!newer, toldNone);
       }
       finally { listener.Close(); }
     }
