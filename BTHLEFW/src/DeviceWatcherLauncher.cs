@@ -110,7 +110,7 @@ namespace BTHLEFW
             // Do not exclude unnamed devices
             {
                 // device exists already?
-                if (GetDeviceDescriptionByName(deviceInfo.Name) == null)
+                if (DescList.Find(d => d.Name == deviceInfo.Name && d.Address == Address) == null)
                 {
                     // obtain rssi from addition properties
 
@@ -129,8 +129,8 @@ namespace BTHLEFW
                         }
                     }
 
-                    // Entries are matched by Name, not by Address, so a device whose name is
-                    // already listed is not added again.
+                    // Entries are matched by Name and Address, so a device already listed is not
+                    // added again, while devices that share a name (or have none) are each listed.
                     BLEDeviceDescription desc = new BLEDeviceDescription(Address, deviceInfo.Name, rssi);
                     DescList.Add(desc);
 

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using BTHLEFW;
+using Windows.Devices.Enumeration;
 using Xunit;
 
 namespace Program.Tests.BTHLEFW
@@ -40,6 +42,22 @@ namespace Program.Tests.BTHLEFW
       Assert.False(discovery.ScanStop());
       discovery.ScanDispose();
       Assert.Equal(BLEErrorState.DiscoveryNoWatcher, discovery.ErrorState);
+    }
+
+    // Two devices of one name, or with none, are each listed; a device reported again is not.
+    [Fact]
+    public void ScanListsEachDeviceOnceByNameAndAddress()
+    {
+      var discovery = new BLEDiscovery(BLEScanMode.DeviceWatcher);
+      Assert.True(discovery.ScanStart());
+      WaitFor(() => discovery.GetDetectedDevices().Count > 0);
+      object watcher = typeof(BLEDiscovery).GetField("watcher", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(discovery);
+      MethodInfo added = watcher.GetType().GetMethod("DeviceWatcher_Added", BindingFlags.NonPublic | BindingFlags.Instance);
+      ConstructorInfo info = typeof(DeviceInformation).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance).Single();
+      foreach (var device in new[] { Tuple.Create("Elratro Oximeter", "08:6b:d7:0b:7b:61"), Tuple.Create("", "00:00:00:00:00:01"), Tuple.Create("", "00:00:00:00:00:02"), Tuple.Create("", "00:00:00:00:00:02") })
+        added.Invoke(watcher, new object[] { null, info.Invoke(new object[] { device.Item2, device.Item1, new Dictionary<string, object> { { "System.Devices.Aep.DeviceAddress", device.Item2 } } }) });
+      Assert.True(discovery.ScanStop());
+      Assert.Equal(new ulong[] { 0x086BD70B7B60, 0x086BD70B7B61, 1, 2 }, discovery.GetDetectedDevices().Select(d => d.Address));
     }
 
     [Fact]
