@@ -279,9 +279,9 @@ namespace Ralvidor.EEG9.BioFeedback
                     }
 
                     // A passive session inherits calibration adjustment from the preceding session
-                    // when that session has biofeedback parameters.
+                    // when both sessions have biofeedback parameters.
                     var activeSession = BoundSession.ParentDoc.GetSequentSession(BoundSession.ID, -1);
-                    if (activeSession != null)
+                    if (activeSession != null && BoundSession.BFBParameters != null)
                     {
                         BoundSession.BFBParameters.Validate();
                         if (activeSession.BFBParameters != null)

@@ -597,6 +597,24 @@ namespace Program.Tests.EEGStudio
       Assert.Equal(1, (int)Call(switcher, "CurrentMediaFileIndex"));
     }
 
+    // The job: a passive session after another, set up while the settings hold no biofeedback
+    // parameters, is left without them (its setup validated its missing parameters and threw).
+    [Fact]
+    public void APassiveSessionSetUpWithNoParametersInTheSettingsIsLeftWithout()
+    {
+      var doc = new GARLARADocument();
+      doc.CreateDocument(System.IO.Path.Combine(dir, "passive.garlara"));
+      doc.AddDefaultSession();
+      Session passive = doc.GetSession(doc.AddDefaultSession());
+      passive.Parameters.ExamMode = SessionExaminationMode.BioPassive;
+      object bfb = Call(form, "BFBMan");
+      object bound = Call(bfb, "BoundSession");
+      Call(bfb, "Reset", passive);
+      try { Call(bfb, "Setup", null, new Ralvidor.Parameters.BioFeedbackCalcParameters(), false); }
+      finally { Call(bfb, "Reset", bound); doc.CloseDocument(); }
+      Assert.Null(passive.BFBParameters);
+    }
+
     // The job: the biofeedback report of the wizard's new document, not yet kept in a file (nothing
     // recorded), past its options dialog, says why it has nothing to report (it returned unsaid).
     [Fact]
