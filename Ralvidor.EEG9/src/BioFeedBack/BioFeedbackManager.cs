@@ -2290,7 +2290,7 @@ namespace Ralvidor.EEG9.BioFeedback
                         if (bank != null)
                         {
                             var TracerForSpectrumBank = session.Banks.GetTracer(bank.TracerGroupID, false);
-                            if (bank != null)
+                            if (TracerForSpectrumBank != null)
                             {
                                 BandSet SourceBS = bank.OriginalBands;
 
