@@ -680,8 +680,8 @@ namespace Ralvidor.EEG9
                                 akt_nature_window_count = datasource_task.TotalExpandedSampleCount - AktIndex;
                             }
 
-                            // This branch writes only to an int matrix. With a 2-byte device the
-                            // cast returns null and the writes below would fail.
+                            // Only one of the two casts succeeds, matching the int32 or int16 type
+                            // chosen in GetStandardInput.
                             var matrix_int = datasource.AccessMatrix() as CyclicDataMatrix<int>;
                             var matrix_short = datasource.AccessMatrix() as CyclicDataMatrix<short>;
 
@@ -693,6 +693,10 @@ namespace Ralvidor.EEG9
                                 var chan_uid = akt_chan.UID;
                                 if (chan_uid == UID.Stat)
                                 {
+                                    // The event bits lie above bit 15, so a 2-byte status word
+                                    // holds none of them and stays 0.
+                                    if (matrix_int == null)
+                                        continue;
                                     // The status word is cleared for the window, then event bits
                                     // are ORed in sample by sample.
                                     for (var j = 0; j < akt_nature_window_count; ++j)
@@ -791,8 +795,11 @@ namespace Ralvidor.EEG9
                                         }
 
                                         // The value is truncated to short before it is stored in
-                                        // the int matrix.
-                                        matrix_int.data[(j) * datasource.Lines + i] = (short)res_value;
+                                        // the matrix.
+                                        if (matrix_int != null)
+                                            matrix_int.data[(j) * datasource.Lines + i] = (short)res_value;
+                                        if (matrix_short != null)
+                                            matrix_short.data[(j) * datasource.Lines + i] = (short)res_value;
                                     }
 
                                 }
