@@ -154,7 +154,7 @@ namespace Ralvidor.EEG9
                 CleanUp();
 
                 // Получить текущую версию приложения
-                CurrentVersion = this.GetType().Assembly.GetName().Version.ToString();
+                CurrentVersion = AppUpdateManager.EEGStudioCurrentVersion.ToString();
 
                 // Сформировать пути для работы с обновлениями
                 try
