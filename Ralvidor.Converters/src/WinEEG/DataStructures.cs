@@ -264,10 +264,9 @@ namespace Ralvidor.Converters.WinEEG
         [FieldOffset(32)] public Int32 FragmentsDataOffset;
         [FieldOffset(36)] public Int32 LabelsInfoOffset;
         [FieldOffset(40)] public Int32 FinalReportOffset;
-        [FieldOffset(44)] public Int32 ExtensionLength;
+        [FieldOffset(44)] public UInt16 ExtensionLength;
         /// <summary>
-        /// This 4-byte field overlaps the last two bytes of ExtensionLength at offset 44, so
-        /// writing one changes the other.
+        /// This 4-byte field follows the 2-byte ExtensionLength at offset 44.
         /// </summary>
         [FieldOffset(46)] public Int32 ExtensionOffset;
         /// <summary>

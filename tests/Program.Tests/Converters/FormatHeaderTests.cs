@@ -51,5 +51,20 @@ namespace Program.Tests.Converters
       Assert.Equal(19, back.ChannelsCount);
       Assert.Equal("Bipolar", FixedBuffers.ReadCPPString(back.MontageName, Encoding.ASCII));
     }
+
+    // The WinEEG header as a file holds it: the extension's 2-byte length at 44 and its offset at
+    // 46, each read whole and apart from the other.
+    [Fact]
+    public void WinEegHeaderReadsExtensionLengthAndOffsetApart()
+    {
+      byte[] bytes = new byte[128];
+      BitConverter.GetBytes((short)300).CopyTo(bytes, 44);
+      BitConverter.GetBytes(70000).CopyTo(bytes, 46);
+
+      EEGHeader back = BinarySerializer.ReadStruct<EEGHeader>(new MemoryStream(bytes));
+
+      Assert.Equal(300, back.ExtensionLength);
+      Assert.Equal(70000, back.ExtensionOffset);
+    }
   }
 }
