@@ -641,18 +641,15 @@ namespace Ralvidor.Converters.Import
                            if (buf != null && _MDFFFile.ExtendChannelCount > 0 && frag.BytesPerSample >= 2)
                            {
                               int ChannelCountAdj_ = frag.ChannelCount + _MDFFFile.ExtendChannelCount;
-                              // The expanded block has one extra 16-bit slot per tick for the
-                              // event channel, so the layout is tick-major: tick t, channel c sits
-                              // at (t * ChannelCountAdj_ + c) * 2.
+                              // The expanded block has one extra slot per tick for the event
+                              // channel, so the layout is tick-major: tick t, channel c sits at
+                              // (t * ChannelCountAdj_ + c) * BytesPerSample.
                               byte[] buf2 = new byte[frag.TickCount * frag.BytesPerSample * ChannelCountAdj_];
                               for (int channelCounter = 0; channelCounter < frag.ChannelCount; channelCounter++)
                                  for (int tickcounter = 0; tickcounter < frag.TickCount; tickcounter++)
                                  {
-                                    // Only two bytes per sample are copied, even when
-                                    // BytesPerSample is larger, so the interleave here matches the
-                                    // 16-bit layout only.
-                                    buf2[(tickcounter * ChannelCountAdj_ + channelCounter) * 2] = buf[(tickcounter * frag.ChannelCount + channelCounter) * 2];
-                                    buf2[(tickcounter * ChannelCountAdj_ + channelCounter) * 2 + 1] = buf[(tickcounter * frag.ChannelCount + channelCounter) * 2 + 1];
+                                    // Every byte of the sample is copied, 2 or 4 of them.
+                                    Buffer.BlockCopy(buf, (tickcounter * frag.ChannelCount + channelCounter) * frag.BytesPerSample, buf2, (tickcounter * ChannelCountAdj_ + channelCounter) * frag.BytesPerSample, frag.BytesPerSample);
                                  }
                               // Enter events into the event channel
                               int eventChannelNumber = ChannelCountAdj_ - 1;
@@ -663,7 +660,7 @@ namespace Ralvidor.Converters.Import
                                     // Stims whose offsets fall outside this fragment are dropped,
                                     // so no write can land past the end of buf2.
                                     if (stim.Offset >= 0 && stim.Offset < frag.TickCount)
-                                       buf2[(stim.Offset * ChannelCountAdj_ + eventChannelNumber) * 2] = 1;
+                                       buf2[(stim.Offset * ChannelCountAdj_ + eventChannelNumber) * frag.BytesPerSample] = 1;
                                  }
                               }
                               buf = buf2;

@@ -37,9 +37,9 @@ namespace Program.Tests.Converters
     }
 
     // An MDFF 7 file: an input chunk with Fp1 and Fp2 (or the leads given: their UIDs and names;
-    // 500 Hz, 2 bytes a sample), a montage of each against A1, then a data chunk of one fragment
-    // holding the channels tick by tick.
-    internal static string MakeMdff(string dir, UID[] uids = null, string[] names = null)
+    // 500 Hz, 2 bytes a sample or the bytes given), a montage of each against A1, then a data
+    // chunk of one fragment holding the channels tick by tick.
+    internal static string MakeMdff(string dir, UID[] uids = null, string[] names = null, int bytes = 2)
     {
       uids = uids ?? new[] { UID.FP1, UID.FP2 };
       names = names ?? new[] { "Fp1", "Fp2" };
@@ -54,7 +54,7 @@ namespace Program.Tests.Converters
       {
         w.Write((short)98); w.Write((byte)3); w.Write((short)uids[ch]); w.Write(ch);
         w.Write(Encoding.ASCII.GetBytes(names[ch].PadRight(4, '\0'))); w.Write(0);
-        w.Write(Rate); w.Write((byte)2); w.Write((byte)0);
+        w.Write(Rate); w.Write((byte)bytes); w.Write((byte)0);
         Extended(w, 70); Extended(w, 0.5); Extended(w, 50); Extended(w, 0.25);
         w.Write((byte)0); w.Write(new byte[30]);
         w.Write((short)90); w.Write((short)45); w.Write((short)1);
@@ -73,27 +73,29 @@ namespace Program.Tests.Converters
         Extended(w, 0.5); Extended(w, 70); Extended(w, 0.5); Extended(w, 50);
         w.Write((byte)0); w.Write((short)0x0a); w.Write((byte)0); w.Write(0L); w.Write(new byte[16]);
       }
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * n * 2); w.Write((short)1); w.Write((short)0);
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * n * bytes); w.Write((short)1); w.Write((short)0);
       w.Write(0);
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * n * 2); w.Write(0); w.Write(Ticks); w.Write((short)n);
+      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * n * bytes); w.Write(0); w.Write(Ticks); w.Write((short)n);
       w.Write(new byte[26]);
       foreach (short part in new short[] { 2020, 1, 2, 3, 4, 5, 0 }) w.Write(part);
-      w.Write((short)2); w.Write((short)Rate); w.Write(new byte[14]);
+      w.Write((short)bytes); w.Write((short)Rate); w.Write(new byte[14]);
       for (int t = 0; t < Ticks; t++)
         for (int ch = 0; ch < n; ch++)
-          w.Write(Sample(t, ch));
+          if (bytes == 4) w.Write((int)Sample(t, ch)); else w.Write(Sample(t, ch));
       string file = Path.Combine(dir, "rec.mdf");
       File.WriteAllBytes(file, m.ToArray());
       return file;
     }
 
-    // The job: an MDFF file read into a document: its channels, rate and samples as stored, and
-    // an event line added after them.
-    [Fact]
-    public void ImportsMdffIntoDocument()
+    // The job: an MDFF file read into a document: its channels, rate and samples as stored (2 or
+    // 4 bytes a sample), and an event line added after them.
+    [Theory]
+    [InlineData(2)]
+    [InlineData(4)]
+    public void ImportsMdffIntoDocument(int size)
     {
       string target = Path.Combine(dir, "rec.garlara");
-      var importer = new ImportDataProcessorMDFF(MakeMdff(dir), target, null);
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir, bytes: size), target, null);
       Assert.True(importer.InitializeFileProcessing());
       importer.ProcessDataInterval();
       importer.FinalizeFileProcessing();
@@ -111,15 +113,16 @@ namespace Program.Tests.Converters
       Assert.Equal(0.25f, fp1.UnitsPerSample);
       Assert.Equal(2, session.View.Channels.Count);
       doc.ReconcileBinaries(session, 0);
-      var bytes = new byte[Ticks * source.Lines * 2];
+      Assert.Equal(size, source.BytesPerSample);
+      var bytes = new byte[Ticks * source.Lines * size];
       long done = 0;
       source.BinaryLink.Open();
       source.BinaryLink.Read(bytes, bytes.Length, 0, bytes.Length, ref done);
       source.BinaryLink.Close();
       for (int t = 0; t < Ticks; t++)
       {
-        Assert.Equal(Sample(t, 0), BitConverter.ToInt16(bytes, (t * 3 + fp1.DataIndex) * 2));
-        Assert.Equal(Sample(t, 1), BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2));
+        Assert.Equal(Sample(t, 0), size == 2 ? BitConverter.ToInt16(bytes, (t * 3 + fp1.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * 3 + fp1.DataIndex) * 4));
+        Assert.Equal(Sample(t, 1), size == 2 ? BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * 3 + fp2.DataIndex) * 4));
       }
       doc.CloseDocument();
     }
