@@ -85,7 +85,8 @@ namespace Ralvidor.Converters.Import
             if (!_MDFFFile.ReadHeaderChunks()) 
                 return false;
 
-            ProcessHeaderChunks();
+            if (!ProcessHeaderChunks())
+                return false;
 
             return true;
         }

@@ -127,6 +127,17 @@ namespace Program.Tests.Converters
       doc.CloseDocument();
     }
 
+    // With no document to conclude its header in (no destination named), the MDFF importer's
+    // preprocessing fails, as the other importers' does.
+    [Fact]
+    public void PreprocessingWithoutDocumentFails()
+    {
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir), null, null);
+      Assert.True(importer.InitializeFileProcessing());
+      Assert.False(importer.PreProcessData(true));
+      importer.FinalizeFileProcessing();
+    }
+
     // The job: an MDFF recording's leads take the names their UIDs give them (Cz,
     // Pz, Fpz, FCz as CZ, PZ, FPZ, FCZ; Fp1 as the code reads it), and its EDF+ export reads
     // back with every lead.
