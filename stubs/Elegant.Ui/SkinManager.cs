@@ -37,9 +37,9 @@ namespace Elegant.Ui
         /// box's four looks, unchecked, checked, unchecked and checked under the mouse: the derivation
         /// panel's selector as Normal, Pressed, Hovered and PressedHovered, IntervalTreeView as the
         /// images 0 to 3 its list takes from UncheckedNormal, UncheckedDisabled, CheckedNormal and
-        /// CheckedDisabled (its nodes draw image 1 checked, 3 checked under the mouse).
+        /// CheckedDisabled (its nodes draw image 2 checked, 3 checked under the mouse).
         /// </summary>
-        private static readonly CheckBoxState[] Ticked = { CheckBoxState.Pressed, CheckBoxState.PressedHovered, CheckBoxState.UncheckedDisabled, CheckBoxState.CheckedDisabled };
+        private static readonly CheckBoxState[] Ticked = { CheckBoxState.Pressed, CheckBoxState.PressedHovered, CheckBoxState.CheckedNormal, CheckBoxState.CheckedDisabled };
 
         /// <summary>A 13-pixel check box in that state, drawn as the system draws one.</summary>
         private static Bitmap CheckBoxTexture(CheckBoxState state)

@@ -804,13 +804,13 @@ namespace Ralvidor.EEG9.Controls
                     if (e.Node.Checked)
                         stateIndex = 3;
                     else
-                        stateIndex = 2;
+                        stateIndex = 1;
 
                 }
                 else
                 {
                     if (e.Node.Checked)
-                        stateIndex = 1;
+                        stateIndex = 2;
                     else
                         stateIndex = 0;
                 }
