@@ -86,9 +86,9 @@ namespace MediaLibrary
 
             if (e.Frame != null)
             {
-                // Only plane 0 is passed, with linesize[0] as its length. The frame must be an
-                // AvFrame.
-                Renderer.AddSample(((AvFrame)e.Frame).data[0], ((AvFrame)e.Frame).linesize[0]);
+                // Only plane 0 is passed, with the length of its samples in the renderer's format
+                // (linesize[0] may add alignment padding). The frame must be an AvFrame.
+                Renderer.AddSample(((AvFrame)e.Frame).data[0], ((AvFrame)e.Frame).nb_samples * AudioRendererBase.GetWaveFormat(Context).BlockAlign);
             }
 		}
 

@@ -143,11 +143,12 @@ namespace Ralvidor.Media
         {
             if (wavePlayer != null && e.Frame != null)
             {
-                // Only plane 0 is copied, and linesize[0] is taken as its byte count.
+                // Only plane 0 is copied: its samples, nb_samples frames of BlockAlign bytes each,
+                // without the alignment padding that linesize[0] may add.
                 IntPtr ptr = ((AvFrame)e.Frame).data[0];
                 if (ptr != IntPtr.Zero)
                 {
-                    int length = ((AvFrame)e.Frame).linesize[0];
+                    int length = ((AvFrame)e.Frame).nb_samples * waveFormat.BlockAlign;
                     // AddSamples takes a managed array, so the native frame data is copied first.
                     byte[] cpyData = new byte[length];
 

@@ -97,6 +97,59 @@ namespace Program.Tests.Media
     }
 
     [Fact]
+    public void AudioSinkQueuesOnlyTheSamplesOfEachFrame()
+    {
+      // Frames of 1000 samples, whose plane the decoder pads to 1024.
+      string file = Path.Combine(MediaFiles.NewFolder(), "tone.mkv");
+      MediaFiles.Run("ffmpeg", "-v error -y -f lavfi -i sine=frequency=440:duration=1:sample_rate=8000:samples_per_frame=1000 -c:a pcm_s16le \"" + file + "\"");
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      var sink = new KeepingSink(segment.AudioSource);
+      sink.Start();
+      int samples = 0;
+      var done = new ManualResetEvent(false);
+      segment.AudioSource.FrameReceived += (s, e) => { if ((samples += e.Frame.nb_samples) == 8000) done.Set(); };
+      segment.Start();
+      Assert.True(done.WaitOne(5000), "samples: " + samples);
+      segment.Stop();
+      // 8000 samples of 2 bytes.
+      Assert.Equal(16000, sink.Kept);
+      sink.Close();
+      segment.Close();
+    }
+
+    // An audio sink whose output plays nothing, so all it is handed stays queued.
+    class KeepingSink : AudioSink
+    {
+      public KeepingSink(IMediaSourceEx<AudioContext> source) : base(source)
+      {
+        Renderer.Dispose();
+        Renderer = new Keeper(Context);
+      }
+
+      public int Kept { get { return ((Keeper)Renderer).Kept; } }
+
+      class Keeper : MediaLibrary.Renderers.Audio.AudioRendererBase
+      {
+        public Keeper(AudioContext context) : base(context) { }
+        public int Kept { get { return Buffer.BufferedBytes; } }
+        protected override NAudio.Wave.IWavePlayer CreateOutput() { return new Silent(); }
+      }
+
+      class Silent : NAudio.Wave.IWavePlayer
+      {
+        public event EventHandler<NAudio.Wave.StoppedEventArgs> PlaybackStopped { add { } remove { } }
+        public NAudio.Wave.PlaybackState PlaybackState { get { return NAudio.Wave.PlaybackState.Stopped; } }
+        public float Volume { get; set; }
+        public void Init(NAudio.Wave.IWaveProvider provider) { }
+        public void Play() { }
+        public void Pause() { }
+        public void Stop() { }
+        public void Dispose() { }
+      }
+    }
+
+    [Fact]
     public void FileSourcePlaysBitmapsInTimeOrder()
     {
       string file = MediaFiles.MakeVideo(MediaFiles.NewFolder(), "source.mkv");
