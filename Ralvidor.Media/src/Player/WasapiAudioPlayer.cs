@@ -701,7 +701,9 @@ namespace Ralvidor.Media.Player
 				audioFileReader = new AudioFileReader(fileName);
 				audioFileReader.Volume = Volume;
 
-				double initialProgress = 0;
+				// The initial progress is a percent of the file; playback starts there.
+				double initialProgress = InitialProgress;
+				CurrentMilliseconds = TotalMilliseconds * initialProgress / 100;
 
 				waveProvider = GetWaveProvider(LoopEnabled);
 
