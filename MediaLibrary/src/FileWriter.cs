@@ -127,6 +127,9 @@ namespace MediaLibrary
                 // the stream handler.
                 this.buffer = new PacketBuffer();
 
+                // Cleared here rather than on the thread, so a Close right after Run is not lost.
+                closing = false;
+
                 this.thread = new Thread(WriterLoop);
                 this.thread.Name = "WriterThread";
                 this.thread.Start();
@@ -164,8 +167,6 @@ namespace MediaLibrary
         void WriterLoop(object obj)
         {
             logger.Trace("WRITER LOOP BEGIN...");
-
-            closing = false;
 
             Exception loopError = null;
 

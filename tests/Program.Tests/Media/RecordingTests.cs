@@ -49,6 +49,28 @@ namespace Program.Tests.Media
       Assert.True(File.Exists(first) && File.Exists(muxer.CurrentFileName));
     }
 
+    class PacketSource : IMediaPacketSource<VideoContext>
+    {
+      public VideoContext Context { get; } = new VideoContext { CodecId = CodecId.MPEG4, Width = 160, Height = 120, ClockRate = 90000 };
+      public event DataRecieveHandler<MediaPacket> DataReceived { add { } remove { } }
+    }
+
+    [Fact]
+    public void WriterClosedRightAfterItStartsEnds()
+    {
+      // The recording writer (internal to MediaLibrary), closed before its thread has run.
+      var type = typeof(RtspResponse).Assembly.GetType("MediaLibrary.FileWriter");
+      object writer = Activator.CreateInstance(type, true);
+      var sources = new IMediaPacketSource<MediaContext>[] { new PacketSource() };
+      type.GetMethod("Run").Invoke(writer, new object[] { sources, Path.Combine(MediaFiles.NewFolder(), "rec.mkv"), TimeSpan.Zero });
+      type.GetMethod("Close").Invoke(writer, null);
+      var state = type.GetProperty("State");
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      while (state.GetValue(writer).ToString() != "Closed" && watch.ElapsedMilliseconds < 5000)
+        System.Threading.Thread.Sleep(10);
+      Assert.Equal("Closed", state.GetValue(writer).ToString());
+    }
+
     [Fact]
     public void RtspReplyGivesStatusSessionAndMethods()
     {
