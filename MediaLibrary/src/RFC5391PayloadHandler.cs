@@ -8,9 +8,10 @@ namespace MediaLibrary
         {
             return new AudioContext()
             {
-                ClockRate = 8000,
+                // G.711.1 (PCMU-WB, PCMA-WB) runs on a 16 kHz RTP clock.
+                ClockRate = 16000,
                 Channels = 1,
-                CodecId = CodecId.CODEC_ID_G729,
+                CodecId = CodecId.G711,
             };
         }
 

@@ -84,6 +84,17 @@ namespace Program.Tests.Media
       Assert.Throws<FormatException>(() => RtspResponse.Parse("HTTP/1.1 200 OK\r\n\r\n"));
     }
 
+    [Fact]
+    public void WidebandG711TrackRunsOnItsSixteenKilohertzClock()
+    {
+      // RFC 5391 (G.711.1): PCMU-WB and PCMA-WB carry a 16 kHz RTP clock.
+      var description = MediaDescription.Create("audio 0 RTP/AVP 97");
+      description.AddValue("a=", "rtpmap:97 PCMU-WB/16000");
+      var context = new RFC5391PayloadHandler().CreateContext(description);
+      Assert.Equal(16000, context.ClockRate);
+      Assert.Equal(CodecId.G711, context.CodecId);
+    }
+
     // The media codes' own names (and those of the module, splash and built-in object kinds) print
     // and are written under that name; the names the other files use stand beside them as aliases.
     [Fact]
