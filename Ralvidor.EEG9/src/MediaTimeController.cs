@@ -361,7 +361,8 @@ namespace Ralvidor.EEG9
         }
 
         /// <summary>
-        /// Called on both play and pause; every segment is paused in either case.
+        /// Called on both play and pause; a segment's Pause toggles it between paused and playing,
+        /// so each call switches every segment in step with the clock.
         /// </summary>
         private void SwitchSegments()
         {
