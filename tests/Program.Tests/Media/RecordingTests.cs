@@ -49,6 +49,28 @@ namespace Program.Tests.Media
       Assert.True(File.Exists(first) && File.Exists(muxer.CurrentFileName));
     }
 
+    class PacketSource : IMediaPacketSource<VideoContext>
+    {
+      public VideoContext Context { get; } = new VideoContext { CodecId = CodecId.MPEG4, Width = 160, Height = 120, ClockRate = 90000 };
+      public event DataRecieveHandler<MediaPacket> DataReceived { add { } remove { } }
+    }
+
+    [Fact]
+    public void WriterClosedRightAfterItStartsEnds()
+    {
+      // The recording writer (internal to MediaLibrary), closed before its thread has run.
+      var type = typeof(RtspResponse).Assembly.GetType("MediaLibrary.FileWriter");
+      object writer = Activator.CreateInstance(type, true);
+      var sources = new IMediaPacketSource<MediaContext>[] { new PacketSource() };
+      type.GetMethod("Run").Invoke(writer, new object[] { sources, Path.Combine(MediaFiles.NewFolder(), "rec.mkv"), TimeSpan.Zero });
+      type.GetMethod("Close").Invoke(writer, null);
+      var state = type.GetProperty("State");
+      var watch = System.Diagnostics.Stopwatch.StartNew();
+      while (state.GetValue(writer).ToString() != "Closed" && watch.ElapsedMilliseconds < 5000)
+        System.Threading.Thread.Sleep(10);
+      Assert.Equal("Closed", state.GetValue(writer).ToString());
+    }
+
     [Fact]
     public void RtspReplyGivesStatusSessionAndMethods()
     {
@@ -60,6 +82,17 @@ namespace Program.Tests.Media
       Assert.Equal(new[] { "OPTIONS", "DESCRIBE", "SETUP", "PLAY" }, reply.Public);
       Assert.Equal("v=0\n", reply.Body);
       Assert.Throws<FormatException>(() => RtspResponse.Parse("HTTP/1.1 200 OK\r\n\r\n"));
+    }
+
+    [Fact]
+    public void WidebandG711TrackRunsOnItsSixteenKilohertzClock()
+    {
+      // RFC 5391 (G.711.1): PCMU-WB and PCMA-WB carry a 16 kHz RTP clock.
+      var description = MediaDescription.Create("audio 0 RTP/AVP 97");
+      description.AddValue("a=", "rtpmap:97 PCMU-WB/16000");
+      var context = new RFC5391PayloadHandler().CreateContext(description);
+      Assert.Equal(16000, context.ClockRate);
+      Assert.Equal(CodecId.G711, context.CodecId);
     }
 
     // The media codes' own names (and those of the module, splash and built-in object kinds) print
