@@ -995,13 +995,13 @@ namespace Ralvidor.Render
 
 
         /// <summary>
-        /// Looks up the strip by ResourceIndex without a range check.
+        /// Looks up the strip by ResourceIndex; a font without one (-1) draws nothing.
         /// </summary>
         public void PasteText(StampFontDescription Stamp, String Text, int x, int y, UInt32 color)
         {
             if (Stamp != null)
             {
-              GraphicResource resStamp = ServiceResourceList[Stamp.ResourceIndex];
+              GraphicResource resStamp = GetServiceGraphicResource(Stamp.ResourceIndex);
 
               PasteText(resStamp, Stamp, Text, x, y, color);
             }
@@ -1083,7 +1083,7 @@ namespace Ralvidor.Render
         {
             if (Stamp != null)
             {
-                GraphicResource resStamp = ServiceResourceList[Stamp.ResourceIndex];
+                GraphicResource resStamp = GetServiceGraphicResource(Stamp.ResourceIndex);
 
                 PasteFontStampResourceEx(resStamp, Stamp, Text, x, y, CutRect, color);
             }

@@ -58,6 +58,39 @@ namespace Program.Tests.GARLARAView
       File.Delete(file);
     }
 
+    // A font added with no glyph strip (texture creation off) has no resource: text pasted in it,
+    // whole or cut, is skipped, and the draw goes on.
+    [Fact]
+    public void TextInAFontWithoutItsGlyphStripIsSkipped()
+    {
+      string file = Path.Combine(Path.GetTempPath(), "plot-" + Guid.NewGuid().ToString("N") + ".garlara");
+      var doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var view = new PlotView(doc.GetSession(doc.AddDefaultSession()));
+      view.PlotPar = new DataPlotParameters();
+      ((IParametersBase)view.PlotPar).Validate(true);
+      view.SysPar = new SystemParameters();
+      view.TunePar = new TuningParameters();
+      view.Size = new Size(100, 60);
+      Assert.True(view.CreateRenderer(RendererType.GDIPlus));
+      RendererBase renderer = view.Renderer;
+      var font = new StampFontDescription();
+      Assert.Equal(-1, renderer.AddFontGraphicResource(font, false));
+
+      renderer.CaptureGraphicContext(0);
+      renderer.SetBrush(0xFFFFFFFF, ColorCombinationMode.Uniform);
+      renderer.Fill(0, 0, 100, 60);
+      renderer.PasteText(font, "12:30", 10, 10, 0xFF000000);
+      renderer.PasteTextEx(font, "12:30", 10, 30, new Rectangle(0, 0, 40, 20), 0xFF000000);
+      renderer.ReleaseGraphicContext(0);
+
+      using (Bitmap bmp = renderer.GetBitmap(new Rectangle(0, 0, 100, 60)))
+        Assert.False(Dark(bmp, 20, 20));
+      view.DestroyRenderer();
+      doc.CloseDocument();
+      File.Delete(file);
+    }
+
     static bool Dark(Bitmap bmp, int x, int y)
     {
       for (int dy = -1; dy <= 1; dy++)
