@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.RtfExport;
 using Ralvidor.GARLARAView.Dashboard;
 using Ralvidor.ObsaNor;
+using Ralvidor.ObsaNor.Depository;
 using Ralvidor.Parameters;
 using Xunit;
 
@@ -75,6 +77,44 @@ namespace Program.Tests.Dashboard
 
       board.Dispose();
       doc.CloseDocument();
+    }
+
+    // A trend's occurrence filler of the combined zone-and-epoch type draws the record's epochs
+    // (shown): the board's picture with it differs from the one without it by the epoch's mark.
+    [Fact]
+    public void TheZoneAndEpochFillerDrawsTheEpochs()
+    {
+      string file = Path.Combine(Path.GetTempPath(), "trends-" + Guid.NewGuid().ToString("N") + ".garlara");
+      GARLARADocument doc;
+      Session session = Program.Tests.Converters.EdfRoundTripTests.MakeDocument(file, out doc);
+      session.AddOccurrenceToDepository(new GraphicOccurrence(GlobalOccurrenceType.Epoch, 100, 600, IntervalVisibilityState.ShowIndend | IntervalVisibilityState.ShowPoints));
+      session.Depository.EpochState = 1;
+      session.RecalculateOffsets();
+      session.ValidateDataBanks();
+      session.Banks.AddValueBank(new DataBankGeneric(new TrendKind(TrendBaseDataType.RND)));
+      var pictures = new List<Bitmap>();
+      foreach (bool filler in new[] { false, true })
+      {
+        var pars = new DashboardConfigParameters(DashboardMode.TrendSimple);
+        pars.Layout = new DashboardLayout { AdvancedModeEnabled = true };
+        pars.Layout.InfoAreaEnabled = false;
+        pars.Layout.TrendSlotList = new List<TrendSlotLayout> { Slot(TrendBaseDataType.RND, 1, 100) };
+        var board = new DashboardTrendsCompound(session, new DataPlotParameters(), new InputDefaultParameters(), pars);
+        board.GetResourceString_ = s => s;
+        board.Size = new Size(400, 240);
+        DashboardBuilder.Rebuild(board);
+        if (filler)
+          board.TrendSlotList[0].AddFiller(new FillerIntervalOccurrences(new List<GlobalOccurrenceType> { GlobalOccurrenceType.GOT_INTERVAL_ZONE_AND_EPOCH }, FillerRenderScope.PartialAndWhole));
+        board.LinkDataToTrends(false);
+        board.Render(DashboardUpdateMode.All);
+        Bitmap picture = null;
+        board.GetPicturePresentation(null, TrendRequestMode.All, ref picture, false);
+        pictures.Add(picture);
+        board.Dispose();
+      }
+      Assert.Contains(Enumerable.Range(0, 400 * 240), i => pictures[0].GetPixel(i % 400, i / 400) != pictures[1].GetPixel(i % 400, i / 400));
+      doc.CloseDocument();
+      File.Delete(file);
     }
 
     // Published to a report file, the board asked for its own (default) form writes its picture

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using Ralvidor.CommonData;
 using Ralvidor.ObsaNor;
 using Ralvidor.ObsaNor.Depository;
@@ -64,8 +65,8 @@ namespace Ralvidor.GARLARAView.Dashboard
       }
 
     /// <summary>
-    /// Returns null for types that have no plain list here, and the caller then draws nothing for
-    /// them.
+    /// The combined zone-and-epoch type gives the zones followed by the epochs. Returns null for
+    /// types that have no plain list here, and the caller then draws nothing for them.
     /// </summary>
     protected virtual List<Occurrence> GetOccurrenceList(GlobalOccurrenceType OccType)
     {
@@ -79,6 +80,8 @@ namespace Ralvidor.GARLARAView.Dashboard
                 return Slot.Board.BoundSession.Depository.EpochList;
             case GlobalOccurrenceType.GOT_INTERVAL_ZONE:
                 return Slot.Board.BoundSession.Depository.ZoneList;
+            case GlobalOccurrenceType.GOT_INTERVAL_ZONE_AND_EPOCH:
+                return Slot.Board.BoundSession.Depository.ZoneList.Concat(Slot.Board.BoundSession.Depository.EpochList).ToList();
             default:
                 return null;
         }
