@@ -25,7 +25,7 @@ namespace Ralvidor.Processing
 		{
 			DefaultDataValueProcMode = DataValueProcessingMode.POWER_COHERENCE;
 			VerticalUnits = MeasureUnits.POWER_COHERENCE;
-			HorizontalUnits = MeasureUnits.mkV2xSec;
+			HorizontalUnits = MeasureUnits.Hz;
 		}
 
 

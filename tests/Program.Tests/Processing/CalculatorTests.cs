@@ -93,7 +93,7 @@ namespace Program.Tests.Processing
     }
 
     // The job: coherence of two channels sharing a 10 Hz rhythm (under their own noise) is near 1
-    // at 10 Hz and low where only the noise is.
+    // at 10 Hz and low where only the noise is; its horizontal axis is in Hz, as the spectrum's.
     [Fact]
     public void CoherenceOfRelatedChannelsIsHighAtSharedFrequency()
     {
@@ -112,6 +112,7 @@ namespace Program.Tests.Processing
       int ten = (int)Math.Round(10 * coherence.OverallDataDensityFactor);
       Assert.True(at(ten) > 0.9, "coherence at 10 Hz " + at(ten));
       Assert.True(at(3 * ten) < 0.5, "coherence at 30 Hz " + at(3 * ten));
+      Assert.Equal(MeasureUnits.Hz, coherence.HorizontalUnits);
     }
 
     // The job: the amplitude method marks an artifact occurrence over a burst above its edge,
