@@ -114,6 +114,9 @@ namespace Ralvidor.Processing
 				return;
 			// Only the overlap of interval and buffer is measured.
 			long rdlen = Math.Min(interval.Length, data.Length);
+			// A segment with no samples to measure is skipped, leaving the set as it was.
+			if (rdlen <= 0)
+				return;
 			float val = 0.0F;
 			double tmpDbl;
 
@@ -177,8 +180,7 @@ namespace Ralvidor.Processing
 					case MeasureID.Kolichestvo: // 1
 						if (!(TargetMsrSet.Initialized))
 						{
-							// The first sample is stored only on the first call. data[0] throws on
-							// an empty buffer.
+							// The first sample is stored only on the first segment measured.
 							it.Value = data[0];
 						}
 
@@ -189,7 +191,7 @@ namespace Ralvidor.Processing
 						{
 							rdlen1 = 0;
 						}
-						// Takes the last measured sample; with rdlen 0 this reads data[0].
+						// Takes the last measured sample.
 						it.Value = data[rdlen1];
 						break;
 					case MeasureID.Minimum: // 65539

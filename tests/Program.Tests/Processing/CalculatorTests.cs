@@ -169,6 +169,20 @@ namespace Program.Tests.Processing
       Assert.Equal(10, measures.GetMeasureItem(MeasureID.F_MEAN_FREQ).Value, 1);
     }
 
+    // A segment whose buffer holds no samples is skipped: the first and last samples come from the
+    // segment measured after it.
+    [Fact]
+    public void AnEmptySegmentIsSkippedByTheMeasures()
+    {
+      var set = new MeasureSet();
+      set.AddItem(MeasureID.Kolichestvo, MeasureUnits.UV, 0, true);
+      set.AddItem(MeasureID.Poslednij, MeasureUnits.UV, 0, true);
+      MeasureCore.MeasureArray(set, new float[0], new TickInterval(0, Rate));
+      MeasureCore.MeasureArray(set, new float[] { 5, 6, 7 }, new TickInterval(Rate, Rate + 3));
+      Assert.Equal(5, set.GetMeasureItem(MeasureID.Kolichestvo).Value);
+      Assert.Equal(7, set.GetMeasureItem(MeasureID.Poslednij).Value);
+    }
+
     // The job: the zero-crossing index of a 10 Hz sine puts its half-waves at 10 Hz.
     [Fact]
     public void IndexOfSinePeaksAtItsFrequency()
