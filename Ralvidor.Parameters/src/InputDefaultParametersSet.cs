@@ -187,8 +187,7 @@ public class InputDefaultParametersSet : ICloneable
         }
 
     /// <summary>
-    /// With no entry the level is 0, while IsRestricted returns false in that case. The two methods
-    /// differ for items that are not listed.
+    /// With no entry the level is 0, and IsRestricted returns false in that case.
     /// </summary>
     public int GetRestrictionLevel( InteractiveItemType ItemType )
         {
@@ -205,9 +204,9 @@ public class InputDefaultParametersSet : ICloneable
         if ( OptionList != null)
             {
             InputDefaultParametersConfigurationItem  Item = OptionList.Find(  x => x.ItemType==ItemType );
-            // Level 0 counts as restricted only when the item is listed explicitly.
+            // A listed item is restricted at any level above 0.
             if ( Item != null )
-                return Item.RestrictionLevel == 0;
+                return Item.RestrictionLevel > 0;
             }
         return false;
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Ralvidor.CommonData;
 using Ralvidor.CommonData.XmlSerialization;
@@ -39,6 +40,21 @@ namespace Program.Tests.Parameters
       spectrum.SetDefaults();
       Assert.Equal(2, spectrum.WindowWidthIndex);
       Assert.Equal(FFTWindowType.Hamminng, spectrum.WindowType);
+    }
+
+    // An input set's option of a nonzero restriction level is restricted, one of level zero is
+    // not, as the input parameters read the level.
+    [Fact]
+    public void AnInputOptionOfNonzeroLevelIsRestricted()
+    {
+      var set = new InputDefaultParametersSet();
+      set.OptionList = new List<InputDefaultParametersConfigurationItem>
+      {
+        new InputDefaultParametersConfigurationItem(InteractiveItemType.Speed, true, 1),
+        new InputDefaultParametersConfigurationItem(InteractiveItemType.Montage, true, 0),
+      };
+      Assert.True(set.IsRestricted(InteractiveItemType.Speed));
+      Assert.False(set.IsRestricted(InteractiveItemType.Montage));
     }
 
     // A processing window's "show more" switch, kept on, reads back on from XML.
