@@ -93,7 +93,7 @@ namespace Program.Tests.Processing
     }
 
     // The job: coherence of two channels sharing a 10 Hz rhythm (under their own noise) is near 1
-    // at 10 Hz and low where only the noise is.
+    // at 10 Hz and low where only the noise is; its horizontal axis is in Hz, as the spectrum's.
     [Fact]
     public void CoherenceOfRelatedChannelsIsHighAtSharedFrequency()
     {
@@ -112,6 +112,7 @@ namespace Program.Tests.Processing
       int ten = (int)Math.Round(10 * coherence.OverallDataDensityFactor);
       Assert.True(at(ten) > 0.9, "coherence at 10 Hz " + at(ten));
       Assert.True(at(3 * ten) < 0.5, "coherence at 30 Hz " + at(3 * ten));
+      Assert.Equal(MeasureUnits.Hz, coherence.HorizontalUnits);
     }
 
     // The job: the amplitude method marks an artifact occurrence over a burst above its edge,
@@ -166,6 +167,20 @@ namespace Program.Tests.Processing
       Assert.Equal(1000, measures.GetMeasureItem(MeasureID.F_MAX).Value, 0);
       Assert.Equal(1000 / Math.Sqrt(2), measures.GetMeasureItem(MeasureID.F_STDDEV).Value, 0);
       Assert.Equal(10, measures.GetMeasureItem(MeasureID.F_MEAN_FREQ).Value, 1);
+    }
+
+    // A segment whose buffer holds no samples is skipped: the first and last samples come from the
+    // segment measured after it.
+    [Fact]
+    public void AnEmptySegmentIsSkippedByTheMeasures()
+    {
+      var set = new MeasureSet();
+      set.AddItem(MeasureID.Kolichestvo, MeasureUnits.UV, 0, true);
+      set.AddItem(MeasureID.Poslednij, MeasureUnits.UV, 0, true);
+      MeasureCore.MeasureArray(set, new float[0], new TickInterval(0, Rate));
+      MeasureCore.MeasureArray(set, new float[] { 5, 6, 7 }, new TickInterval(Rate, Rate + 3));
+      Assert.Equal(5, set.GetMeasureItem(MeasureID.Kolichestvo).Value);
+      Assert.Equal(7, set.GetMeasureItem(MeasureID.Poslednij).Value);
     }
 
     // The job: the zero-crossing index of a 10 Hz sine puts its half-waves at 10 Hz.
