@@ -48,8 +48,9 @@ typedef struct
     int paused, closing;
 } WaveOut;
 
-/* The callback event is Mono's own handle (an EventWaitHandle of the caller): it is set through Mono's NativeEventCalls.SetEvent_internal. */
-static void SetMonoEvent(void *handle)
+/* The callback event is Mono's own handle (an EventWaitHandle of the caller): it is set through Mono's NativeEventCalls.SetEvent_internal.
+   The player's own thread is attached for the call and detached after it; a managed caller's thread stays attached. */
+static void SetMonoEvent(void *handle, int ownThread)
 {
     static void *method;
     void *(*root)(void) = (void *(*)(void))dlsym(RTLD_DEFAULT, "mono_get_root_domain");
@@ -69,7 +70,8 @@ static void SetMonoEvent(void *handle)
     void *args[1] = { &handle };
     void *exception = NULL;
     invoke(method, NULL, args, &exception);
-    detach(thread);
+    if (ownThread)
+        detach(thread);
 }
 
 static void *Play(void *arg)
@@ -102,7 +104,7 @@ static void *Play(void *arg)
         h->dwFlags = (h->dwFlags & ~WHDR_INQUEUE) | WHDR_DONE;
         void *event = wo->event;
         pthread_mutex_unlock(&wo->lock);
-        SetMonoEvent(event);
+        SetMonoEvent(event, 1);
         pthread_mutex_lock(&wo->lock);
     }
     pthread_mutex_unlock(&wo->lock);
@@ -199,7 +201,7 @@ unsigned int waveOutReset(WaveOut *wo)
     void *event = wo->event;
     pthread_cond_signal(&wo->wake);
     pthread_mutex_unlock(&wo->lock);
-    SetMonoEvent(event);
+    SetMonoEvent(event, 0);
     return 0;
 }
 

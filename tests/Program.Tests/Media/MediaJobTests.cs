@@ -118,6 +118,27 @@ namespace Program.Tests.Media
       segment.Close();
     }
 
+    // A sink playing on its sound device stops, and its device with it.
+    [Fact]
+    public void AudioSinkStopsWhilePlaying()
+    {
+      string file = Path.Combine(MediaFiles.NewFolder(), "tone.mkv");
+      MediaFiles.Run("ffmpeg", "-v error -y -f lavfi -i sine=frequency=440:duration=1:sample_rate=8000 -c:a pcm_s16le \"" + file + "\"");
+      IMediaSegment segment = new MediaSegment();
+      segment.Open(file);
+      var sink = new AudioSink(segment.AudioSource);
+      sink.Start();
+      var heard = new ManualResetEvent(false);
+      segment.AudioSource.FrameReceived += (s, e) => heard.Set();
+      segment.Start();
+      Assert.True(heard.WaitOne(5000));
+      Thread.Sleep(200);
+      sink.Stop();
+      segment.Stop();
+      sink.Close();
+      segment.Close();
+    }
+
     // An audio sink whose output plays nothing, so all it is handed stays queued.
     class KeepingSink : AudioSink
     {
