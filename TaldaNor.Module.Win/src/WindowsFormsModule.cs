@@ -253,9 +253,9 @@ namespace TaldaNor.Module.Win {
 				// below. The view is refreshed afterwards unless the command cleared modified.
 				switch(command) {
 					case "ProcessStarted":
-						// IsBusy is committed only when the status changes here. An examination
-						// that is already Recording only gets the flag in memory, and the flag is
-						// lost when the object space is disposed.
+						// IsBusy is not persisted: setting it marks the examination busy for the
+						// process at once (its marker file too). The status is committed only when
+						// it changes here; an examination that is already Recording keeps it.
 						obj.IsBusy = true;
 						if(obj.Status != ExaminationStatus.Recording) {
 							obj.Status = ExaminationStatus.Busy;
@@ -577,9 +577,10 @@ namespace TaldaNor.Module.Win {
 
 		/// <summary>
 		/// Closes an examination only while it is busy, and does nothing otherwise. A Recording or
-		/// SolvingIssue examination is released, but its status and file are left alone, and that
-		/// change is not committed here. A missing file deletes the examination unless
-		/// AllowEmptyOrNotExistsFile is set. An empty file name leaves the examination busy.
+		/// SolvingIssue examination is released, but its status and file are left alone; IsBusy is
+		/// not persisted (the process's busy set and marker file), so the release needs no commit.
+		/// A missing file deletes the examination unless AllowEmptyOrNotExistsFile is set. An empty
+		/// file name leaves the examination busy.
 		/// </summary>
 		private void FinalizeExamination(IObjectSpace objectSpace, IExamination examination, ExaminationStatus status) {
 			if(examination.IsBusy) {
