@@ -91,6 +91,37 @@ namespace Program.Tests.GARLARAView
       File.Delete(file);
     }
 
+    // A 24-bit picture deployed on the Direct3D 9 renderer becomes a texture of its pixels, row by
+    // row (its rows, padded to 4 bytes, are read as 32-bit ARGB).
+    [Fact]
+    public void SlimDxTextureHoldsTheRowsOfA24BitBitmap()
+    {
+      string file = Path.Combine(Path.GetTempPath(), "plot-" + Guid.NewGuid().ToString("N") + ".garlara");
+      var doc = new GARLARADocument();
+      doc.CreateDocument(file);
+      var view = new PlotView(doc.GetSession(doc.AddDefaultSession()));
+      view.PlotPar = new DataPlotParameters();
+      ((IParametersBase)view.PlotPar).Validate(true);
+      view.SysPar = new SystemParameters();
+      view.TunePar = new TuningParameters();
+      view.Size = new Size(100, 60);
+      Assert.True(view.CreateRenderer(RendererType.SlimDX9));
+      using (var bmp = new Bitmap(5, 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+      {
+        bmp.SetPixel(4, 2, Color.Red);
+        var res = (GraphicResourceSlimDX9)view.Renderer.CreateGraphicResource(bmp);
+        var texture = (SlimDX.Direct3D9.Texture)typeof(GraphicResourceSlimDX9).GetField("texture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(res);
+        SlimDX.DataRectangle rect = texture.GetSurfaceLevel(0).LockRectangle(SlimDX.Direct3D9.LockFlags.None);
+        var pixels = new int[rect.Pitch / 4 * 3];
+        System.Runtime.InteropServices.Marshal.Copy(rect.Data.DataPointer, pixels, 0, pixels.Length);
+        Assert.Equal(Color.Red.ToArgb(), pixels[2 * rect.Pitch / 4 + 4]);
+        Assert.Equal(Color.Black.ToArgb(), pixels[rect.Pitch / 4 + 4]);
+      }
+      view.DestroyRenderer();
+      doc.CloseDocument();
+      File.Delete(file);
+    }
+
     static bool Dark(Bitmap bmp, int x, int y)
     {
       for (int dy = -1; dy <= 1; dy++)
