@@ -552,10 +552,11 @@ namespace Ralvidor.Converters
                     {
                         for (int index = 0; index < interval.Length; index++)
                         {
-                            float val = bd.union.data_float[index];
-                            // Aux channels are stored unscaled. Values are clamped to the Int16
-                            // range before the cast, so out-of-range samples saturate instead of
-                            // wrapping around.
+                            // Aux channels, as the others, are divided by units per sample back
+                            // into digital counts, the scale of the header's physical range.
+                            // Values are clamped to the Int16 range before the cast, so
+                            // out-of-range samples saturate instead of wrapping around.
+                            float val = bd.union.data_float[index] / wrapper.UPS;
                             if (val < short.MinValue) val = short.MinValue;
                             if (val > short.MaxValue) val = short.MaxValue;
                             target_data.data_short[index] = (short)val;
