@@ -140,9 +140,11 @@ namespace Ralvidor.Converters.Import
             
             SessionInformation si = new SessionInformation();
 
-            si.RegisterDateTime = DateTime.Parse(@"2004-10-12T07:14:00");
-            si.SetStartDateTime(DateTime.Parse(@"2008-05-27T07:14:52"));
-            si.StopDateTime = DateTime.Parse(@"2011-04-13T22:10:32");
+            // The session starts at the examination's date and time of the patient chunk.
+            DateTime dt = PatInfo.GetExamDateTime(true);
+            si.RegisterDateTime = dt;
+            si.SetStartDateTime(dt);
+            si.StopDateTime = DateTime.MinValue;
 
             this.session.Info = si;
 
@@ -677,8 +679,7 @@ namespace Ralvidor.Converters.Import
                            {
                               wr = (this.TargetGARLARADoc.WriteToBinary(targetDataSource, buf, (int)(adjustedTickCount * targetDataSource.Lines * targetDataSource.BytesPerSample)) == GARLARADocument.WriteToBinaryError.Success);
                               // The next fragment is located by the tick offset that follows this
-                              // one. Any gap in the TickOffset chain therefore ends the transfer
-                              // at that point.
+                              // one. A gap in the TickOffset chain ends the loop at that point.
                               tickcount += frag.TickCount;
                            }
                         }
@@ -687,8 +688,16 @@ namespace Ralvidor.Converters.Import
                      }
                      while (wr && !this.Cancelled && frag != null && buf != null);
 
-                     // A failed write stops all remaining data sources and sessions, and the
-                     // method returns false.
+                     // A fragment left unread (one that failed to read, or any after a gap in the
+                     // tick offsets) fails the transfer as a malformed file.
+                     if (wr && !this.Cancelled && _MDFFFile.Fragments.Exists(f => f.TickOffset >= tickcount))
+                     {
+                        wr = false;
+                        this.ErrorCode = EEG9ErrorCode.FileReadMalformed;
+                     }
+
+                     // A failed write or a fragment left unread stops all remaining data
+                     // sources and sessions, and the method returns false.
                      if (!wr)
                         break;
                   }

@@ -36,17 +36,26 @@ namespace Program.Tests.Converters
       w.Write((short)(exponent | (value < 0 ? 0x8000 : 0)));
     }
 
-    // An MDFF 7 file: an input chunk with Fp1 and Fp2 (or the leads given: their UIDs and names;
-    // 500 Hz, 2 bytes a sample or the bytes given), a montage of each against A1, then a data
-    // chunk of one fragment holding the channels tick by tick.
-    internal static string MakeMdff(string dir, UID[] uids = null, string[] names = null, int bytes = 2)
+    // An MDFF 7 file: a patient chunk when an examination date and time are given, an input
+    // chunk with Fp1 and Fp2 (or the leads given: their UIDs and names; 500 Hz, 2 bytes a sample
+    // or the bytes given), a montage of each against A1, then a data chunk of one fragment holding
+    // the channels tick by tick (or, with a second offset, two fragments of half the ticks each,
+    // the second at that tick offset).
+    internal static string MakeMdff(string dir, UID[] uids = null, string[] names = null, int bytes = 2, string[] exam = null, int second = 0)
     {
       uids = uids ?? new[] { UID.FP1, UID.FP2 };
       names = names ?? new[] { "Fp1", "Fp2" };
       int n = uids.Length;
       var m = new MemoryStream();
       var w = new BinaryWriter(m);
-      w.Write(Encoding.ASCII.GetBytes("MDFFEEG ")); w.Write((short)1); w.Write((short)107); w.Write((short)3);
+      w.Write(Encoding.ASCII.GetBytes("MDFFEEG ")); w.Write((short)1); w.Write((short)107); w.Write((short)(3 + (exam != null ? 1 : 0) + (second != 0 ? 1 : 0)));
+      if (exam != null)
+      {
+        var patient = new byte[1066];
+        Encoding.ASCII.GetBytes(exam[0]).CopyTo(patient, 74); Encoding.ASCII.GetBytes(exam[1]).CopyTo(patient, 87);
+        w.Write(Encoding.ASCII.GetBytes("NAME")); w.Write(12 + patient.Length); w.Write((short)0); w.Write((short)0);
+        w.Write(patient);
+      }
       w.Write(Encoding.ASCII.GetBytes("INPT")); w.Write(12 + 4 + 8 + n * 98); w.Write((short)0); w.Write((short)0);
       w.Write(0);
       w.Write(8 + n * 98); w.Write(n);
@@ -73,29 +82,36 @@ namespace Program.Tests.Converters
         Extended(w, 0.5); Extended(w, 70); Extended(w, 0.5); Extended(w, 50);
         w.Write((byte)0); w.Write((short)0x0a); w.Write((byte)0); w.Write(0L); w.Write(new byte[16]);
       }
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + Ticks * n * bytes); w.Write((short)1); w.Write((short)0);
-      w.Write(0);
-      w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + Ticks * n * bytes); w.Write(0); w.Write(Ticks); w.Write((short)n);
-      w.Write(new byte[26]);
-      foreach (short part in new short[] { 2020, 1, 2, 3, 4, 5, 0 }) w.Write(part);
-      w.Write((short)bytes); w.Write((short)Rate); w.Write(new byte[14]);
-      for (int t = 0; t < Ticks; t++)
-        for (int ch = 0; ch < n; ch++)
-          if (bytes == 4) w.Write((int)Sample(t, ch)); else w.Write(Sample(t, ch));
+      foreach (var fragment in second != 0 ? new[] { Tuple.Create(0, 0, Ticks / 2), Tuple.Create(second, Ticks / 2, Ticks / 2) } : new[] { Tuple.Create(0, 0, Ticks) })
+      {
+        int ticks = fragment.Item3;
+        w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(12 + 4 + 76 + ticks * n * bytes); w.Write((short)1); w.Write((short)0);
+        w.Write(0);
+        w.Write(Encoding.ASCII.GetBytes("DATA")); w.Write(76 + ticks * n * bytes); w.Write(fragment.Item1); w.Write(ticks); w.Write((short)n);
+        w.Write(new byte[26]);
+        foreach (short part in new short[] { 2020, 1, 2, 3, 4, 5, 0 }) w.Write(part);
+        w.Write((short)bytes); w.Write((short)Rate); w.Write(new byte[14]);
+        for (int t = fragment.Item2; t < fragment.Item2 + ticks; t++)
+          for (int ch = 0; ch < n; ch++)
+            if (bytes == 4) w.Write((int)Sample(t, ch)); else w.Write(Sample(t, ch));
+      }
       string file = Path.Combine(dir, "rec.mdf");
       File.WriteAllBytes(file, m.ToArray());
       return file;
     }
 
     // The job: an MDFF file read into a document: its channels, rate and samples as stored (2 or
-    // 4 bytes a sample), and an event line added after them.
+    // 4 bytes a sample, in one fragment or two that follow each other), and an event line added
+    // after them; its session starts at the examination's date and time its patient chunk gives (a
+    // fault mended: it was a fixed date, 27 May 2008).
     [Theory]
-    [InlineData(2)]
-    [InlineData(4)]
-    public void ImportsMdffIntoDocument(int size)
+    [InlineData(2, 0)]
+    [InlineData(4, 0)]
+    [InlineData(2, Ticks / 2)]
+    public void ImportsMdffIntoDocument(int size, int second)
     {
       string target = Path.Combine(dir, "rec.garlara");
-      var importer = new ImportDataProcessorMDFF(MakeMdff(dir, bytes: size), target, null);
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir, bytes: size, exam: new[] { "14.03.2019", "09:15:30" }, second: second), target, null);
       Assert.True(importer.InitializeFileProcessing());
       importer.ProcessDataInterval();
       importer.FinalizeFileProcessing();
@@ -104,6 +120,8 @@ namespace Program.Tests.Converters
       var doc = new GARLARADocument();
       Assert.True(doc.OpenDocument(target, false));
       var session = doc.GetSession(0);
+      Assert.Equal(new DateTime(2019, 3, 14, 9, 15, 30), session.Info.GetStartDateTime());
+      Assert.Equal(new DateTime(2019, 3, 14, 9, 15, 30), session.Info.RegisterDateTime);
       var fp1 = session.Input.GetChannel(UID.FP1);
       var fp2 = session.Input.GetChannel(UID.FP2);
       var source = session.Input.GetDataSource(fp1.DataSourceID);
@@ -125,6 +143,21 @@ namespace Program.Tests.Converters
         Assert.Equal(Sample(t, 1), size == 2 ? BitConverter.ToInt16(bytes, (t * 3 + fp2.DataIndex) * 2) : BitConverter.ToInt32(bytes, (t * 3 + fp2.DataIndex) * 4));
       }
       doc.CloseDocument();
+    }
+
+    // A fault mended: an MDFF file whose fragments leave a gap (the second starts 100 ticks after
+    // the first ends) is refused as malformed and leaves no document (its first fragment was
+    // imported alone, as a whole record).
+    [Fact]
+    public void AGapBetweenFragmentsFailsTheImport()
+    {
+      string target = Path.Combine(dir, "rec.garlara");
+      var importer = new ImportDataProcessorMDFF(MakeMdff(dir, second: Ticks / 2 + 100), target, null);
+      Assert.True(importer.InitializeFileProcessing());
+      importer.ProcessDataInterval();
+      importer.FinalizeFileProcessing();
+      Assert.Equal(EEG9ErrorCode.FileReadMalformed, importer.ErrorCode);
+      Assert.False(File.Exists(target));
     }
 
     // With no document to conclude its header in (no destination named), the MDFF importer's
