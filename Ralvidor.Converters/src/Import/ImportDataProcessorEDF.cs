@@ -202,7 +202,7 @@ namespace Ralvidor.Converters.Import
             {
                 string id = pi[2];
                 if (id != "X")
-                    PatInfo.SetValue(PatInfoID.PatientDBID, id);
+                    PatInfo.SetValue(PatInfoID.BirthDate, id);
             }
             PatInfo.SetValue(PatInfoIDEx.PatientBirthDateFormat, "dd.MM.yyyy");
 

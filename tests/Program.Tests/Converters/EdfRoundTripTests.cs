@@ -179,12 +179,16 @@ namespace Program.Tests.Converters
     }
 
     // An EDF+ whose annotation channel has its own rate (60 bytes a record, beside Fp1's 256 Hz)
-    // imports with its annotation as a label at its time in the signal's ticks.
+    // imports with its annotation as a label at its time in the signal's ticks, and with its
+    // patient field's ("code sex birthdate name") code, sex, date of birth and name (a fault
+    // mended: the date of birth was taken for the code, then overwritten by it).
     [Fact]
     public void AnnotationsOfTheirOwnRateImportAtTheirTime()
     {
       var m = new MemoryStream();
-      m.Write(EdfFileDefTests.EdfHeader(), 0, 768);
+      byte[] header = EdfFileDefTests.EdfHeader();
+      System.Text.Encoding.ASCII.GetBytes("MCH-0234567 F 02-MAY-1951 Haagse_Harry".PadRight(80)).CopyTo(header, 8);
+      m.Write(header, 0, 768);
       m.Write(new byte[256 * 2], 0, 256 * 2);
       var tal = new byte[120];
       System.Text.Encoding.ASCII.GetBytes("+0\u0014\u0014\0+0.5\u0014blink\u0014\0").CopyTo(tal, 0);
@@ -199,6 +203,9 @@ namespace Program.Tests.Converters
       var again = new GARLARADocument();
       Assert.True(again.OpenDocument(back, false));
       Assert.Contains(again.GetSession(0).Depository.Occurrences.OfType<GraphicOccurrence>(), o => o.Text == "blink" && o.ExpandedOffset == 128);
+      var patient = again.GetPatientInformation(false, false);
+      Assert.Equal(new[] { "MCH-0234567", "F", "Haagse_Harry" }, new[] { PatInfoID.Code, PatInfoID.Sex, PatInfoID.Name }.Select(patient.GetValue));
+      Assert.Equal(new DateTime(1951, 5, 2), patient.GetBirthDate_DateTime());
       again.CloseDocument();
     }
 
