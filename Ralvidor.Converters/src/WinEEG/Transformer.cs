@@ -147,7 +147,7 @@ namespace Ralvidor.Converters.WinEEG
         };
 
         /// <summary>
-        /// Indexed by version 0..99. Indexing with a larger value throws an exception, which
+        /// Indexed by version 0..100. Indexing with a larger value throws an exception, which
         /// GetLowCutValue catches.
         /// </summary>
         static private readonly List<string[]> LowCutVersions = new List<string[]>
@@ -257,6 +257,7 @@ namespace Ralvidor.Converters.WinEEG
             LowCutType1, //97
             LowCutType1, //98
             LowCutType1, //99
+            LowCutType1, //100
         };
 
 

@@ -56,5 +56,15 @@ namespace Program.Tests.Converters
       Assert.True((bool)Internals.Call(loader, "ReadHeader", file));
       Assert.False((bool)Internals.Call(loader, "ReadChannels", file));
     }
+
+    // A fault mended: the low cut table the WinEEG importer reads a channel's filter from has an
+    // entry for every DC device version, 100 too: its index 5 reads 0.53 Hz, as on the others (it
+    // read none, double.MinValue).
+    [Fact]
+    public void EveryDcDeviceVersionReadsItsLowCut()
+    {
+      foreach (int version in Transformer.RalvidorDcDevicesVersions)
+        Assert.Equal(0.53, Transformer.GetLowCutValue(5, version));
+    }
   }
 }
