@@ -828,6 +828,7 @@ namespace Ralvidor.EEG9
 					{
 						Config.Data.InputDefPar.ActivateParametersSet( InputParametersSetType.Biofeedback_Primary );
 
+						PrimaryMode = true;
 						Result = WizardGlobalMode.BiofeedbackPrimary;
 					}
 					else

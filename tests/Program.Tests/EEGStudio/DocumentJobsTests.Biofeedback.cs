@@ -342,6 +342,25 @@ namespace Program.Tests.EEGStudio
       Assert.NotNull(Call(Call(form, "BFBMan"), "BoundSession"));
     }
 
+    // The job (-sim -newb FILE with a document that holds no session): the wizard starts a primary
+    // session and its OK opens a new biofeedback document (it opened the file as an existing one).
+    [Fact]
+    public void TheBiofeedbackWizardStartsAPrimarySessionForAFileWithoutSessions()
+    {
+      string empty = System.IO.Path.Combine(dir, "nosessions.garlara");
+      AdvancedDocumentGenerator.GenerateEmptyGARLARADocument(empty, null, false);
+      object mode = null;
+      StepTheBiofeedbackWizardOnTheServiceProtocol("SIM00005", dlg =>
+      {
+        mode = Call(dlg, "GlobalMode");
+        Call(dlg, "buttonFinish_Click", null, EventArgs.Empty);
+      }, empty);
+      Assert.Equal("BiofeedbackPrimary", mode?.ToString());
+      var document = (GARLARADocument)Call(form, "DocumentFile");
+      Assert.NotEqual(empty, document.DocumentFileName);
+      Assert.Equal(SessionExaminationMode.Biofeedback, document.GetSession(0).Parameters.ExamMode);
+    }
+
     /// <summary>MON on the document the wizard's OK opened, until it has data, then STOP; its session.</summary>
     Session MonitorTheWizardsDocument()
     {
@@ -359,7 +378,7 @@ namespace Program.Tests.EEGStudio
     /// StepTheBiofeedbackWizard with the library's protocols as the start has them: rescanned and
     /// post-processed (an empty library gets the service protocol "alpha"), none chosen before.
     /// </summary>
-    void StepTheBiofeedbackWizardOnTheServiceProtocol(string simulator, Action<Form> AtProtocols)
+    void StepTheBiofeedbackWizardOnTheServiceProtocol(string simulator, Action<Form> AtProtocols, string File = null)
     {
       var protocols = (Ralvidor.Parameters.LibraryBase)Call(Studio.GetType("Ralvidor.EEG9.Program"), "BioProtList");
       bool enabled = protocols.Enabled;
@@ -368,7 +387,7 @@ namespace Program.Tests.EEGStudio
       protocols.Rescan();
       protocols.PostRescan(Ralvidor.Parameters.LibrarySortMode.UserDefined);
       Config.Data.ProcCalcPar.BioFeedbackPar.BioProtocolFilename = null;
-      try { StepTheBiofeedbackWizard(simulator, new List<string>(), AtProtocols); }
+      try { StepTheBiofeedbackWizard(simulator, new List<string>(), AtProtocols, File); }
       finally { protocols.Enabled = enabled; }
     }
 
